@@ -1,0 +1,6 @@
+/// <summary>
+/// Record type with no members of its own.
+/// </summary>
+internal sealed class BasicRecord2 : NodeBase
+{
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// Upper length limit of 300,000,000 that this subclass returns from GetMaxLength; the capacity is
+/// passed straight to the base.
+/// </summary>
+internal sealed class BoundedRecordList : SaltedKey
+{
+    public BoundedRecordList(int capacity)
+        : base(capacity)
+    { }
+
+    public override int GetMaxLength()
+    {
+        return 300000000;
+    }
+}

@@ -1,0 +1,77 @@
+#pragma warning disable CS0108, CS0162, CS0219, CS0414, CS1522, CS1998, CS4014
+
+using System;
+
+/// <summary>
+/// Result of adding a budget template; on success it carries an int returned by the server,
+/// otherwise 0.
+/// </summary>
+internal sealed class BudgetTemplateFault : ResultBase
+{
+  int code;
+
+  public BudgetTemplateFault(DatabaseErrorCode errorCode, Exception exception)
+  :
+  base(errorCode, exception) { }
+
+  /// <summary>
+  /// Success constructor: the value becomes the payload, boxed as an int.
+  /// </summary>
+  public BudgetTemplateFault(int value)
+  :
+  base(DatabaseErrorCode.NoError, null) { code = value; }
+
+  public int GetCode() { return code; }
+
+  #region __n54fb296868dae30559efabf8
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override object __n54fb296868dae30559efabf8()
+  {
+    // Boxed, so an error result still reports 0 rather than null.
+    return code;
+  }
+
+  #endregion __n54fb296868dae30559efabf8
+  #region __nde4545c9c54ad2bbd1bfe625
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override object[] __nde4545c9c54ad2bbd1bfe625()
+  {
+    return null;
+  }
+
+  #endregion __nde4545c9c54ad2bbd1bfe625
+  #region __nc5df0957ca48ef602badf0cc
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override
+  ViewMode2
+  __nc5df0957ca48ef602badf0cc()
+  {
+    return ViewMode2.Single;
+  }
+
+  #endregion __nc5df0957ca48ef602badf0cc
+  #region __n2d1055cb24a29e87913e5fe0
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override
+  AccessPermission
+  __n2d1055cb24a29e87913e5fe0()
+  {
+    // Both the request permission and the target below refer to inserting a budget template.
+    return AccessPermission.BudgetTemplateRequestInsert;
+  }
+
+  #endregion __n2d1055cb24a29e87913e5fe0
+  #region __nfd87301868db1bcc5fdb18f5
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override PermissionTarget __nfd87301868db1bcc5fdb18f5()
+  {
+    return PermissionTarget.BudgetTemplateAdd;
+  }
+
+  #endregion __nfd87301868db1bcc5fdb18f5
+}

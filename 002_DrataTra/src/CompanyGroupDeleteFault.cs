@@ -1,0 +1,117 @@
+#pragma warning disable CS0108, CS0162, CS0219, CS0414, CS1522, CS1998, CS4014
+
+using System;
+
+/// <summary>
+/// Result of deleting a company group; carries the deleted marker, or a reason text when
+/// referencing records block the delete.
+/// </summary>
+internal sealed class CompanyGroupDeleteFault : ResultBase
+{
+  BaseMarker
+  record = null;
+
+  string
+  reason = null;
+
+  public CompanyGroupDeleteFault(DatabaseErrorCode code, Exception exception)
+  :
+  base(code, exception)
+  {
+    record = null;
+  }
+
+  public CompanyGroupDeleteFault(BaseMarker marker)
+  :
+  base(DatabaseErrorCode.NoError, null) { record = marker; }
+
+  public CompanyGroupDeleteFault(BaseMarker marker, DatabaseErrorCode code, Exception exception)
+  :
+  base(code, exception) { record = marker; }
+
+  /// <summary>
+  /// Used when other records still reference the group: the error code is fixed to
+  /// DeletedRecordHaveReferenced and the text is kept as the reason.
+  /// </summary>
+  public CompanyGroupDeleteFault(string text, Exception exception)
+  :
+  base
+  (
+  DatabaseErrorCode.DeletedRecordHaveReferenced,
+  exception
+  )
+  {
+    // No marker here, since nothing was deleted.
+    record = null;
+    reason = text;
+  }
+
+  public string GetReason() { return reason; }
+
+  public BaseMarker GetRecord() { return record; }
+
+  #region __n54fb296868dae30559efabf8
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override object __n54fb296868dae30559efabf8()
+  {
+    return record;
+  }
+
+  #endregion __n54fb296868dae30559efabf8
+  #region __nde4545c9c54ad2bbd1bfe625
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override object[] __nde4545c9c54ad2bbd1bfe625()
+  {
+    return null;
+  }
+
+  #endregion __nde4545c9c54ad2bbd1bfe625
+  #region __nc5df0957ca48ef602badf0cc
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override
+  ViewMode2
+  __nc5df0957ca48ef602badf0cc()
+  {
+    return ViewMode2.Single;
+  }
+
+  #endregion __nc5df0957ca48ef602badf0cc
+  #region __n2d1055cb24a29e87913e5fe0
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override
+  AccessPermission
+  __n2d1055cb24a29e87913e5fe0()
+  {
+    return AccessPermission.CompanyGroupDelete;
+  }
+
+  #endregion __n2d1055cb24a29e87913e5fe0
+  #region __nfd87301868db1bcc5fdb18f5
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override
+  PermissionTarget
+  __nfd87301868db1bcc5fdb18f5()
+  {
+    return PermissionTarget.CompanyGroupDelete;
+  }
+
+  #endregion __nfd87301868db1bcc5fdb18f5
+  #region __nda7e523b5ded6e5405a58b56
+  
+  /// <summary>
+  /// True only for the referenced-record error, which separates a blocked delete from other
+  /// failures.
+  /// </summary>
+  [System.Runtime.CompilerServices.SpecialName]
+  public override bool __nda7e523b5ded6e5405a58b56()
+  {
+    return jtz() == DatabaseErrorCode.DeletedRecordHaveReferenced;
+  }
+  
+  #endregion __nda7e523b5ded6e5405a58b56
+}

@@ -1,0 +1,377 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+sealed class TableResult : ItemBase {
+
+    internal CacheNode [] Items;
+
+    public TableResult () {
+        return;
+    }//end of constructor
+
+    public TableResult(ResultCode Prog, String Descr, CacheNode[] Gr)
+        : base(Prog, Descr){
+
+            Items = Gr;
+        return;
+    }//end of constructor sp
+
+    public override object Content { get { return Items; } }//eom
+
+    public override ViewMode2 Cardinality { get { return ViewMode2.Table; } }//eom
+
+    public override NodeBase[] Children { get { return Items; } }//eom
+
+    public CacheNode[] GetItems() { return Items; }//eom
+
+
+    public void Serialize(BinaryWriter Writer){
+        ObjectRegistry<CacheNode> Ops = new ObjectRegistry<CacheNode>();
+
+        if (Items == null) Writer.Write(-1);
+        else {
+            Writer.Write(Items.Length);
+            for (int j = 0; j < Items.Length; j++)
+                Writer.Write(Ops.GetOrAssignId(Items[j]));
+        }//if
+
+        Writer.Write((int)Mode2);
+
+
+
+        if (Description == null) Writer.Write((byte)0);
+        else {
+            Writer.Write((byte)1);
+            Writer.Write(Description);
+        }//if
+
+        while (!Ops.HasNoPending()) {
+            CacheNode Gr = Ops.DequeuePending();
+            Writer.Write(Ops.GetOrAssignId(Gr.ConGroup));
+
+            if (Gr.SubGroups == null) Writer.Write(-1);
+            else {
+                Writer.Write(Gr.SubGroups.Length);
+                for (int j = 0; j < Gr.SubGroups.Length; j++)
+                    Writer.Write(Ops.GetOrAssignId(Gr.SubGroups[j]));
+            }//if
+
+            if (Gr.Contractors == null) Writer.Write(-1);
+            else {
+                Writer.Write(Gr.Contractors.Length);
+                for (int j = 0; j < Gr.Contractors.Length; j++) {
+                    if (Gr.Contractors[j] == null) Writer.Write((byte)0);
+                    else {
+                        Writer.Write((byte)1);
+                        Writer.Write(Ops.GetOrAssignId(Gr.Contractors[j].Owner));
+                        Writer.Write(Gr.Contractors[j].EntryId);
+                        if (Gr.Contractors[j].Title == null) Writer.Write((byte)0);
+                        else {
+                            Writer.Write((byte)1);
+                            Writer.Write(Gr.Contractors[j].Title);
+                        }//if
+
+                        if (Gr.Contractors[j].ParentId.HasValue) {
+                            Writer.Write((byte)1);
+                            Writer.Write(Gr.Contractors[j].ParentId.Value);
+                        } else Writer.Write((byte)0);
+
+                        if (Gr.Contractors[j].Description != null) {
+                            Writer.Write((byte)1);
+                            Writer.Write(Gr.Contractors[j].Description);
+                        } else Writer.Write((byte)0);
+
+                        if (Gr.Contractors[j].Notes != null) {
+                            Writer.Write((byte)1);
+                            Writer.Write(Gr.Contractors[j].Notes);
+                        } else Writer.Write((byte)0);
+
+                        Writer.Write(Gr.Contractors[j].ReadOnlyFlag);
+                    }//if
+                }//for j
+            }//if
+
+            Writer.Write(Gr.CreateDate);
+
+            if (Gr.CreateUser == null) Writer.Write((byte)0);
+            else {
+                Writer.Write((byte)1);
+                Writer.Write(Gr.CreateUser);
+            }//if
+
+            if (Gr.ChangeDate.HasValue) {
+                Writer.Write((byte)1);
+                Writer.Write(Gr.ChangeDate.Value);
+            } else Writer.Write((byte)0);
+
+            if (Gr.ChangeUser == null) Writer.Write((byte)0);
+            else {
+                Writer.Write((byte)1);
+                Writer.Write(Gr.ChangeUser);
+            }//if
+
+            Writer.Write(Gr.IsActive);
+        }//loop
+
+
+
+
+    }//eom
+
+    public static TableResult Deserialize(BinaryReader Reader){
+        TableResult Request = new TableResult();
+        Request.DeserializeObject(Reader);
+        return Request;
+    }//eom
+
+
+    private void DeserializeObject(BinaryReader Reader){
+        ItemCache<CacheNode> Dops = new ItemCache<CacheNode>();
+
+        int NGr = Reader.ReadInt32();
+        if (NGr < 0) Items = null;
+        else {
+            List<CacheNode> Grs = new List<CacheNode>();
+            for (int j = 0; j < NGr; j++) Grs.Add(Dops.GetOrCreate(Reader.ReadInt32()));
+            Items = Grs.ToArray();
+        }//if
+
+        Mode2 = (ResultCode)Reader.ReadInt32();
+
+        if (Reader.ReadByte() == 0) Description = null;
+        else Description = Reader.ReadString();
+
+
+        int I;
+        for (I = 1; I <= Dops.GetMaxKey(); I++) {
+            CacheNode Grp = Dops.GetOrCreate(I);
+            Grp.ConGroup = Dops.GetOrCreate(Reader.ReadInt32());
+
+            int NSub = Reader.ReadInt32();
+            if (NSub < 0) Grp.SubGroups = null;
+            else {
+                List<CacheNode> Subs = new List<CacheNode>();
+                for (int j = 0; j < NSub; j++) Subs.Add(Dops.GetOrCreate(Reader.ReadInt32()));
+                Grp.SubGroups = Subs.ToArray();
+            }//if
+
+            int NCon = Reader.ReadInt32();
+            if (NCon < 0) Grp.Contractors = null;
+            else {
+                List<RecordEntry2> Cons = new List<RecordEntry2>();
+                for (int j = 0; j < NCon; j++) {
+                    if (Reader.ReadByte() == 0) Cons.Add(null);
+                    else {
+                        RecordEntry2 Con = new RecordEntry2();
+                        Cons.Add(Con);
+                        Con.Owner = Dops.GetOrCreate(Reader.ReadInt32());
+                        Con.EntryId = Reader.ReadInt32();
+
+                        if (Reader.ReadByte() == 0) Con.Title = null;
+                        else Con.Title = Reader.ReadString();
+
+                        if (Reader.ReadByte() != 0) Con.ParentId = new Nullable<int>(Reader.ReadInt32());
+                        else Con.ParentId = null;
+
+                        if (Reader.ReadByte() == 0) Con.Description = null;
+                        else Con.Description = Reader.ReadString();
+
+                        if (Reader.ReadByte() == 0) Con.Notes = null;
+                        else Con.Notes = Reader.ReadString();
+
+                        Con.ReadOnlyFlag = Reader.ReadBoolean();
+                    }//if
+                }//for j
+                Grp.Contractors = Cons.ToArray();
+            }//if
+
+            Grp.CreateDate = Reader.ReadInt32();
+
+            if (Reader.ReadByte() == 0) Grp.CreateUser = null;
+            else Grp.CreateUser = Reader.ReadString();
+
+            if (Reader.ReadByte() != 0) Grp.ChangeDate = new Nullable<int>(Reader.ReadInt32());
+            else Grp.ChangeDate = null;
+
+            if (Reader.ReadByte() == 0) Grp.ChangeUser = null;
+            else Grp.ChangeUser = Reader.ReadString();
+
+            Grp.IsActive = Reader.ReadBoolean();
+        }//for k
+
+        return;
+    }//eom
+
+
+}//end of TableResult
+
+sealed class SingleResult : ItemBase {
+
+    internal ConfigRecord Value;
+
+    public SingleResult() {
+        return;
+    }//end of constructor
+
+    public SingleResult(ResultCode Prog, String Descr, ConfigRecord Grp) :
+        base(Prog, Descr){
+            Value = Grp;
+        return;
+    }//end of constructor sp
+
+    public override object Content { get { return Value; } }//eom
+
+    public override ViewMode2 Cardinality { get { return ViewMode2.Single; } }//eom
+
+    public ConfigRecord GetValue() { return Value; }//eom
+
+    public void Serialize(BinaryWriter Writer){
+
+        if (Value == null) Writer.Write((byte)0);
+        else {
+            Writer.Write((byte)1);
+            Writer.Write(Value.ConGroup);
+
+            if (Value.Description == null) Writer.Write((byte)0);
+            else {
+                Writer.Write((byte)1);
+                Writer.Write(Value.Description);
+            }//if
+
+            Writer.Write(Value.CreateDate);
+
+            if (Value.CreateUser == null) Writer.Write((byte)0);
+            else {
+                Writer.Write((byte)1);
+                Writer.Write(Value.CreateUser);
+            }//if
+
+            if (Value.ChangeDate.HasValue) {
+                Writer.Write((byte)1);
+                Writer.Write(Value.ChangeDate.Value);
+            } else Writer.Write((byte)0);
+
+            if (Value.ChangeUser == null) Writer.Write((byte)0);
+            else {
+                Writer.Write((byte)1);
+                Writer.Write(Value.ChangeUser);
+            }//if
+
+            if (Value.DateEffective.HasValue) {
+                Writer.Write((byte)1);
+                Writer.Write(Value.DateEffective.Value);
+            } else Writer.Write((byte)0);
+
+            if (Value.DateExpires == null) Writer.Write((byte)0);
+            else {
+                Writer.Write((byte)1);
+                Writer.Write(Value.DateExpires);
+            }//if
+
+            if (Value.Comments == null) Writer.Write((byte)0);
+            else {
+                Writer.Write((byte)1);
+                Writer.Write(Value.Comments);
+            }//if
+        }//if
+
+        Writer.Write((int)Mode2);
+
+        if (Description == null) Writer.Write((byte)0);
+        else {
+            Writer.Write((byte)1);
+            Writer.Write(Description);
+        }//if
+
+    }//eom
+
+    public static SingleResult Deserialize(BinaryReader Reader){
+        SingleResult Response = new SingleResult();
+        Response.DeserializeObject(Reader);
+        return Response;
+    }//eom
+
+    private void DeserializeObject(BinaryReader Reader){
+
+        if (Reader.ReadByte() == 0) Value = null;
+        else {
+            Value = new ConfigRecord();
+            Value.ConGroup = Reader.ReadBoolean();
+
+            if (Reader.ReadByte() == 0) Value.Description = null;
+            else Value.Description = Reader.ReadString();
+
+            Value.CreateDate = Reader.ReadInt32();
+
+            if (Reader.ReadByte() == 0) Value.CreateUser = null;
+            else Value.CreateUser = Reader.ReadString();
+
+
+            if (Reader.ReadByte() == 0) Value.ChangeDate = null;
+            else Value.ChangeDate = Reader.ReadInt32();
+
+            if (Reader.ReadByte() == 0) Value.ChangeUser = null;
+            else Value.ChangeUser = Reader.ReadString();
+
+
+            if (Reader.ReadByte() == 0) Value.DateEffective = null;
+            else Value.DateEffective = Reader.ReadInt32();
+
+            if (Reader.ReadByte() == 0) Value.DateExpires = null;
+            else Value.DateExpires = Reader.ReadString();
+
+            if (Reader.ReadByte() == 0) Value.Comments = null;
+            else Value.Comments = Reader.ReadString();
+        }//if
+
+        Mode2 = (ResultCode)Reader.ReadInt32();
+
+        if (Reader.ReadByte() == 0) Description = null;
+        else Description = Reader.ReadString();
+
+        return;
+    }//eom
+
+
+}//end of SingleResult
+
+
+sealed class ContractorGroupFault : ResultBase {
+
+
+    private NoteRecord ConGroup;
+
+    public ContractorGroupFault(DatabaseErrorCode E, Exception Ex) :
+        base(E, Ex){
+            ConGroup = null;
+        return;
+    }//end of constructor sp
+
+    public ContractorGroupFault (NoteRecord G) :
+        base (DatabaseErrorCode.NoError, null) {
+            ConGroup = G;
+            return;
+    }//end of constructor sp
+
+    public ContractorGroupFault (NoteRecord G, DatabaseErrorCode E, Exception Ex) :
+        base (E, Ex){
+            ConGroup = G;
+        return;
+    }//end of constructor sp
+
+    public NoteRecord GetContractorGroup () { return ConGroup; }//eom
+
+
+
+    public override object Subject { get { return ConGroup; } }//eom
+
+    public override object[] Arguments { get { return null; } }//eom
+
+    public override ViewMode2 SubjectKind { get { return ViewMode2.Single; } }//eom
+
+    public override AccessPermission RequestType { get { return AccessPermission.ContractorGroupRequestEdit; } }//eom
+
+    public override PermissionTarget ResponseType { get { return PermissionTarget.ContractorGroupEdit; } }//eom
+
+}//end of ContractorGroupFault

@@ -1,0 +1,64 @@
+using System;
+
+/// <summary>
+/// Table result holding imported CSV rows; the same array backs both the descriptor object and the
+/// item list.
+/// </summary>
+internal sealed class CsvImportDataViewException : ResultBase
+{
+    private RecordEntry2[] _table;
+
+    /// <summary>
+    /// The table is null on this path; GetItems and GetImportRows then return null.
+    /// </summary>
+    public CsvImportDataViewException(DatabaseErrorCode code, Exception exc)
+        : base(code, exc)
+    {
+        _table = null;
+    }
+
+    public CsvImportDataViewException(RecordEntry2[] descriptors)
+        : base(DatabaseErrorCode.NoError, null)
+    {
+        _table = descriptors;
+    }
+
+    public CsvImportDataViewException(RecordEntry2[] descriptors, DatabaseErrorCode code, Exception exc)
+        : base(code, exc)
+    {
+        _table = descriptors;
+    }
+
+    public RecordEntry2[] GetImportRows()
+    {
+        return _table;
+    }
+
+    public override Object InfoDescriptorObject
+    {
+        get { return _table; }
+    }
+
+    /// <summary>
+    /// Returns the stored array itself rather than a copy.
+    /// </summary>
+    public override Object[] GetItems()
+    {
+        return _table;
+    }
+
+    public override ViewMode2 DescriptorType
+    {
+        get { return ViewMode2.Table; }
+    }
+
+    public override AccessPermission GetOperation()
+    {
+        return AccessPermission.CSVImportDataView;
+    }
+
+    public override PermissionTarget GetOperationCode()
+    {
+        return PermissionTarget.CSVImportDataView;
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+
+namespace DrataTra {
+	/// <summary>
+	/// Result of a delete on an FMA group, carrying either the group or, when it is still
+	/// referenced, only its key.
+	/// </summary>
+	internal sealed class FmaGroupResult : ResultBase {
+		private PlaceholderRecord fmaGroup;
+		private string fmaGroupKey;
+
+		public FmaGroupResult(DatabaseErrorCode code, Exception error) : base(code, error) {
+			fmaGroup = null;
+		}
+
+		public FmaGroupResult(PlaceholderRecord group) : base(DatabaseErrorCode.NoError, null) {
+			fmaGroup = group;
+		}
+
+		public FmaGroupResult(PlaceholderRecord group, DatabaseErrorCode code, Exception error) : base(code, error) {
+			fmaGroup = group;
+		}
+
+		/// <summary>
+		/// Always reports DeletedRecordHaveReferenced; the group is null and only the key is kept.
+		/// </summary>
+		public FmaGroupResult(string key, Exception error) : base(DatabaseErrorCode.DeletedRecordHaveReferenced, error) {
+			fmaGroup = null;
+			fmaGroupKey = key;
+		}
+
+		public string GetFmaGroupKey() {
+			return fmaGroupKey;
+		}
+
+		public PlaceholderRecord GetFmaGroup() {
+			return fmaGroup;
+		}
+
+		public override object __n54fb296868dae30559efabf8() {
+			return fmaGroup;
+		}
+
+		/// <summary>
+		/// Single-record result, so no value list is returned.
+		/// </summary>
+		public override object[] GetFmaGroupValues() {
+			return null;
+		}
+
+		public override ViewMode2 __nc5df0957ca48ef602badf0cc() {
+			return ViewMode2.Single;
+		}
+
+		public override AccessPermission GetFmaGroupGroup() {
+			return AccessPermission.FMAGroupDelete;
+		}
+
+		public override PermissionTarget GetFmaGroupGroupKind() {
+			return PermissionTarget.FMAGroupDelete;
+		}
+
+		public override bool IsFmaGroupReferenced() {
+			return jtz() == DatabaseErrorCode.DeletedRecordHaveReferenced;
+		}
+	}
+}

@@ -1,0 +1,317 @@
+using System;
+
+using System.Windows.Forms;
+using System.ComponentModel;
+
+internal sealed class EditDialog : DialogBase
+{
+	private ProfileRecord profile;
+
+	private int accountCID = -1;
+
+	private System.ComponentModel.IContainer components;
+
+
+	#region Constructor and Destructor
+
+	private EditDialog(ProfileRecord profile, EditMode mode)
+	{
+        this.profile = profile;
+        SetEditMode(mode);
+        InitializeComponent();
+
+        titleText = UiText.FormTitle();
+        this.Text = titleText;
+
+		Load += (sender, e) => { this.ActiveControl = captionTextBox; };
+
+        if (GetEditMode() == EditMode.Edit) {
+            captionTextBox.Text = profile.GetDescription();
+            companyPanel.SetSelectedId(profile.GetRank());
+            companyPanel.SetText(profile.GetEmail());
+            notesTextBox.Text = profile.GetPhone();
+        }
+	}
+
+	private EditDialog(PageRecord record)
+	{
+        this.profile = null;
+        SetEditMode(EditMode.AddNew);
+        InitializeComponent();
+
+        titleText = UiText.FormTitle();
+        this.Text = titleText;
+
+		Load += (sender, e) => { this.ActiveControl = captionTextBox; };
+
+        captionTextBox.Text = record.GetTitle();
+        companyPanel.SetSelectedId(record.GetParentNumber());
+        companyPanel.SetText(record.GetCategory());
+        notesTextBox.Text = record.GetSummary();
+	}
+
+
+	protected override bool DetectModification( )
+	{
+        if (captionTextBox.Text != profile.GetDescription()) {
+            return true;
+        }
+        if (companyPanel.GetSelectedId() != profile.GetRank()) {
+            return true;
+        }
+        if (notesTextBox.Text != profile.GetPhone()) {
+            return true;
+        }
+        return false;
+	}
+
+    bool VerifyCaption() {
+        return VerifyNonEmptyTextField(captionTextBox, UiText.Caption());
+    }
+
+    bool VerifyNotes() {
+        return true;
+    }
+
+    private bool VerifyCompany() {
+        return true;
+    }
+
+    bool VerifyForSave() {
+        if (!EntryFormIsEnabled()) {
+            return false;
+        }
+        VerifyCaption();
+        VerifyNotes();
+        VerifyCompany();
+
+        if (!VerifyTextFields()) {
+            return false;
+        }
+        return !HasErrors();
+    }
+
+    protected override bool Save() {
+        if (!VerifyForSave()) {
+            return false;
+        }
+
+        if (GetEditMode() == EditMode.AddNew) {
+            SerializedValue response = DelegateBridge.CreateCatalog(new CatalogRequest(AppContext.Current().GetEnterpriseKey(),
+                AppContext.Current().GetEntityId(), captionTextBox.Text,
+                companyPanel.GetSelectedId(), notesTextBox.Text,
+                null));
+            if (response.GetMode() != ResultCode.Success) {
+                AppContext.ShowError(response.GetDescription());
+                return false;
+            }
+            accountCID = response.GetValue().GetId();
+            DataModified = false;
+            return true;
+        }
+        if (GetEditMode() == EditMode.Edit) {
+            StatusResponse response = DelegateBridge.SaveRecord(new SerializedRecord(AppContext.Current().GetEnterpriseKey(),
+                AppContext.Current().GetEntityId(), profile.GetCode(),
+                this.captionTextBox.Text,
+                companyPanel.GetSelectedId(), notesTextBox.Text,
+                false,
+                null));
+            if (response.GetMode() != ResultCode.Success) {
+                AppContext.ShowError(response.GetDescription());
+                return false;
+            }
+            accountCID = profile.GetCode();
+            DataModified = false;
+            return true;
+        }
+        return false;
+    }
+
+    private void CompanySelectHandler(object sender, EventArgs e) {
+        bool fromSelection = false;
+        CategoryNode selectedCategory = ItemSelector.SelectItem(companyPanel.GetSelectedId(), null, out fromSelection);
+        if (fromSelection) {
+            if (selectedCategory == null) {
+                companyPanel.SetSelectedId(null);
+                companyPanel.SetText(string.Empty);
+                return;
+            }
+            companyPanel.SetSelectedId(selectedCategory.GetOrderIndex());
+            companyPanel.SetText(selectedCategory.GetLabel());
+        }
+    }
+
+    public static bool ShowEdit(CategoryNode category, out int newCID) {
+        newCID = -1;
+        EditDialog selectedForm = new EditDialog(null, EditMode.AddNew);
+        try {
+            if (category != null) {
+                selectedForm.companyPanel.SetSelectedId(category.GetOrderIndex());
+                selectedForm.companyPanel.SetText(category.GetLabel());
+            }
+            if (selectedForm.ShowDialog() == DialogResult.OK) {
+                newCID = selectedForm.accountCID;
+                return true;
+            }
+        } finally {
+            selectedForm.Dispose();
+        }
+        return false;
+    }
+
+    public static bool ShowFromRecord(PageRecord record, out int newCID) {
+        newCID = -1;
+        EditDialog selectedForm = new EditDialog(record);
+        try {
+            if (selectedForm.ShowDialog() == DialogResult.OK) {
+                newCID = selectedForm.accountCID;
+                return true;
+            }
+        } finally {
+            selectedForm.Dispose();
+        }
+        return false;
+    }
+
+    public static bool ShowNew(out int newCID) {
+        return ShowEdit(null, out newCID);
+    }
+
+    public static bool ShowById(int taxCID) {
+        TemplateRecord response = DelegateBridge.GetRecord(new IndexedBlobRecord(AppContext.Current().GetEnterpriseKey(),
+            AppContext.Current().GetEntityId(), taxCID));
+        if (response.GetMode() != ResultCode.Success) {
+            AppContext.ShowError(response.GetDescription());
+            return false;
+        }
+        EditDialog entryForm = new EditDialog(
+            response.GetTemplate(), EditMode.Edit );
+        try {
+            if (entryForm.ShowDialog() == DialogResult.OK) {
+                return true;
+            }
+        } finally {
+            entryForm.Dispose();
+        }
+        return false;
+    }
+
+    protected override void Delete() {
+        if (GetEditMode() == EditMode.Edit) {
+            DelegateBridge.DeleteRecord(new IndexedBlobRecord(AppContext.Current().GetEnterpriseKey(),
+                AppContext.Current().GetEntityId(), profile.GetCode()));
+        }
+    }
+
+#endregion
+
+
+	protected override void Dispose( bool disposing )
+	{
+		if( disposing && components != null ) {
+			components.Dispose();
+		}
+		base.Dispose( disposing );
+	}
+	private void InitializeComponent() {
+        captionLabel = new System.Windows.Forms.Label();
+        captionTextBox = new System.Windows.Forms.TextBox();
+        companyLabel = new System.Windows.Forms.Label();
+        companyPanel = new ValuePicker();
+        notesLabel = new System.Windows.Forms.Label();
+        notesTextBox = new System.Windows.Forms.TextBox();
+        SuspendLayout();
+        // 
+        // tableLayoutPanel
+        // 
+        tableLayoutPanel.ColumnStyles[0].Width = 87F;
+        // 
+        // captionLabel
+        // 
+        captionLabel.AutoSize = true;
+        captionLabel.Name = "captionLabel";
+        captionLabel.Text = UiText.Caption() + @":";
+        captionLabel.Location = new System.Drawing.Point( 21, 13 );
+        captionLabel.Size = new System.Drawing.Size( 100, 23 );
+        // 
+        // captionTextBox
+        // 
+        captionTextBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+        captionTextBox.Location = new System.Drawing.Point( 5, 10 );
+        captionTextBox.Name = "captionTextBox";
+        captionTextBox.Size = new System.Drawing.Size( 137, 20 );
+        captionTextBox.TabIndex = 0;
+        captionTextBox.TextChanged += OnTextChanged;
+        captionTextBox.MaxLength = 100;
+        // 
+        // companyLabel
+        // 
+        companyLabel.AutoSize = true;
+        companyLabel.Name = "companyLabel";
+        companyLabel.Text = UiText.Category();
+        companyLabel.Location = new System.Drawing.Point( 40, 43 );
+        companyLabel.Size = new System.Drawing.Size( 100, 23 );
+        // 
+        // companyPanel
+        // 
+        companyPanel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+        companyPanel.Location = new System.Drawing.Point( 5, 40 );
+        companyPanel.Name = "companyPanel";
+        companyPanel.Size = new System.Drawing.Size( 137, 20 );
+        companyPanel.TabIndex = 1;
+        companyPanel.AddValueChanged(OnTextChanged);
+        companyPanel.AddBrowseRequested(CompanySelectHandler);
+        // 
+        // notesLabel
+        // 
+        notesLabel.AutoSize = true;
+        notesLabel.Name = "notesLabel";
+        notesLabel.Text = UiText.Notes();
+        notesLabel.Location = new System.Drawing.Point( 5, 73 );
+        notesLabel.Size = new System.Drawing.Size( 100, 23 );
+        // 
+        // notesTextBox
+        // 
+        notesTextBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+        notesTextBox.Location = new System.Drawing.Point( 5, 70 );
+        notesTextBox.Name = "notesTextBox";
+        notesTextBox.Size = new System.Drawing.Size( 137, 45 );
+        notesTextBox.TabIndex = 2;
+        notesTextBox.TextChanged += OnTextChanged;
+        notesTextBox.MaxLength = 1024;
+        notesTextBox.Multiline = true;
+        // 
+        // tableLayoutPanelLeft / tableLayoutPanelRight
+        // 
+        tableLayoutPanelLeft.Controls.Add( captionLabel );
+        tableLayoutPanelRight.Controls.Add( captionTextBox );
+        tableLayoutPanelLeft.Controls.Add( companyLabel );
+        tableLayoutPanelRight.Controls.Add( companyPanel );
+        tableLayoutPanelLeft.Controls.Add( notesLabel );
+        tableLayoutPanelRight.Controls.Add( notesTextBox );
+
+        // 
+        // AccountEntryForm
+        // 
+        AutoScaleDimensions = new System.Drawing.SizeF( 6F, 13F );
+        basePanel.TabIndex = 2;
+        tableLayoutPanelBottom.TabIndex = 3;
+        AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+        ClientSize = new System.Drawing.Size( 450, 175 );
+        Name = "AccountEntryForm";
+        Text = "AccountEntryForm";
+
+        InitializeTableLayoutPanelSettings();
+        InitializeFormFonts( captionTextBox );
+        InitializeFormFonts( companyPanel );
+        InitializeFormFonts( notesTextBox );
+        ResumeLayout( false );
+    }
+    private System.Windows.Forms.Label captionLabel;
+    private System.Windows.Forms.TextBox captionTextBox;
+    private System.Windows.Forms.Label notesLabel;
+    private System.Windows.Forms.TextBox notesTextBox;
+    private System.Windows.Forms.Label companyLabel;
+    private ValuePicker companyPanel;
+
+}

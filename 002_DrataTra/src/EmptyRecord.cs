@@ -1,0 +1,7 @@
+using TortaRo;
+using TortaRo.Common;
+
+internal sealed class EmptyRecord:NodeBase
+{
+	public EmptyRecord(): base() { }
+}

@@ -1,0 +1,451 @@
+using System;
+using System.Windows.Forms;
+
+/// <summary>
+/// 予算/決算科目検索画面
+/// </summary>
+internal sealed class FmaSearchForm : CatalogPickerForm
+{
+    /// <summary>
+    /// 予算決算科目検索ウインドウ
+    /// </summary>
+    private static FmaSearchForm window;
+
+    /// <summary>
+    /// 予算/決算科目コレクション
+    /// </summary>
+    private CategoryNode[] maps;
+
+    /// <summary>
+    /// 画面コンポーネント
+    /// </summary>
+    private System.ComponentModel.IContainer components;
+
+    /// <summary>
+    /// 科目名のコラム
+    /// </summary>
+    private NameColumn ColumnSubject;
+
+    /// <summary>
+    /// 予算/決算科目検索画面の生成デリゲート
+    /// </summary>
+    private static CatalogPickerForm.FormFactory search;
+
+    /// <summary>
+    /// 除外する予算/決算科目ID
+    /// </summary>
+    private int? exceptFmaId = null;
+
+    /// <summary>
+    /// コンストラクタ
+    /// </summary>
+    /// <param name="mode">予算決算科目検索の起動方法</param>
+    protected FmaSearchForm(CatalogPickerForm.FormMode mode)
+        : base(mode)
+    {
+        // The grid column must exist before the title and button state are set, so component setup
+        // runs first.
+        InitializeComponent();
+        Text = UiText.fst();
+        UpdateDropState();
+        ShowEditButtons();
+
+        // Only the standalone window listens for change events; dialog instances are short-lived
+        // and never register.
+        if (mode == CatalogPickerForm.FormMode.Normal)
+        {
+            // 更新イベントを登録
+            AppContext.dom(new EntryAction(OnEntryChanged));
+        }
+    }
+
+    /// <summary>
+    /// 更新イベントの処理
+    /// </summary>
+    /// <param name="entry"></param>
+    private void OnEntryChanged(AuditEntry2 entry)
+    {
+        // Events of other kinds, or arriving while in dialog mode, are ignored.
+        if (GetMode() == CatalogPickerForm.FormMode.Normal && entry.hoc() == EventKind.CategoryChanged)
+        {
+            // Skips the server round trip when the shown list is still current.
+            if (!IsDataStale())
+            {
+                return;
+            }
+            ReloadCatalog();
+        }
+    }
+
+    /// <summary>
+    /// 予算/決算科目の木を構築
+    /// </summary>
+    /// <param name="parent">予算/決算科目の親行</param>
+    /// <param name="node">予算/決算科目ノード</param>
+    private void AddChildRows(TreeGridRow parent, CategoryNode node)
+    {
+        // A leaf node has a null child list, which ends the recursion here.
+        if (node.GetChildren2() == null) return;
+        foreach (CategoryNode n in node.GetChildren2())
+        {
+            // 除外する予算/決算科目
+            if (exceptFmaId != null && n.GetOrderIndex() == exceptFmaId) continue;
+
+            // A hidden node is shown only when the filter is unsupported or checked; skipping it
+            // also drops its whole subtree.
+            if (!IsFilterSupported() || IsFilterChecked() || !n.GetIsHidden())
+            {
+                TreeGridRow row = parent.GetChildRows().kax(n.GetLabel());
+                row.SetImageIndex(0);
+                row.Tag = n;
+
+                // Hidden nodes that are still shown get a strike-through font so they stand apart
+                // from active ones.
+                if (IsFilterSupported() && n.GetIsHidden())
+                {
+                    row.GetCells()[0].Style.Font = GetStrikeFont();
+                }
+
+                // 下位ノードの階層探索
+                AddChildRows(row, n);
+            }
+        }
+    }
+
+    #region 検索デリゲート処理
+
+    /// <summary>
+    /// 予算/決算科目検索を開けるか
+    /// </summary>
+    /// <returns></returns>
+    protected override bool CanOpen()
+    {
+        return AppContext.dno().zjs();
+    }
+
+    /// <summary>
+    /// サーバから最新の予算/決算科目一覧を取得
+    /// </summary>
+    /// <returns></returns>
+    protected override bool LoadItems()
+    {
+        // The two context values passed here are the same pair used by the delete request below.
+        QueryTable fmas = DelegateBridge.ConvertApaToAxc(
+            new BinaryBlob(AppContext.dno().zjm(), AppContext.dno().uho()));
+
+        // On failure the cached nodes and the grid are both cleared, so no rows from an earlier
+        // load survive.
+        if (fmas.GetMode() != DatabaseErrorCode.NoError)
+        {
+            AppContext.dql(fmas.GetDescription());
+            maps = null;
+            Grid.dvs().Clear();
+            return false;
+        }
+        maps = fmas.GetRows();
+
+        // Rows are rebuilt from scratch on every load, so repeated reloads never duplicate rows.
+        Grid.dvs().Clear();
+        foreach (CategoryNode fma in maps)
+        {
+            // The excluded ID is checked at top level and at every child level, so its subtree is
+            // never added.
+            if (exceptFmaId != null && fma.GetOrderIndex() == exceptFmaId) continue;
+
+            if (!IsFilterSupported() || IsFilterChecked() || !fma.GetIsHidden())
+            {
+                TreeGridRow row = Grid.dvs().kax(fma.GetLabel());
+                row.Tag = fma;
+                row.SetImageIndex(0);
+
+                if (IsFilterSupported() && fma.GetIsHidden())
+                {
+                    row.GetCells()[0].Style.Font = GetStrikeFont();
+                }
+
+                AddChildRows(row, fma);
+            }
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// 予算/決算科目を選択できるか
+    /// </summary>
+    /// <param name="n"></param>
+    /// <returns></returns>
+    protected override bool CanSelect(NodeBase n)
+    {
+        // A null node is never selectable; any other node must be a CategoryNode or the cast
+        // throws.
+        if (n == null) return false;
+        CategoryNode fma = (CategoryNode)n;
+        return EntryRules.znl(fma.GetOrderIndex());
+    }
+
+    /// <summary>
+    /// 予算/決算科目の削除
+    /// </summary>
+    /// <param name="n"></param>
+    /// <returns></returns>
+    protected override bool TryRemove(NodeBase n)
+    {
+        if (n == null) return false;
+        CategoryNode fma = (CategoryNode)n;
+        // The returned bool only reports the server result; the grid is not refreshed here.
+        DescriptorRecord rst = DelegateBridge.ihf(
+            new IndexedBlob3(AppContext.dno().zjm(), AppContext.dno().uho(), fma.GetOrderIndex()));
+        if (rst.GetMode() != DatabaseErrorCode.NoError)
+        {
+            AppContext.dql(rst.GetDescription());
+            return false;
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// 選択中の予算/決算科目ID
+    /// </summary>
+    /// <param name="id"></param>
+    /// <returns></returns>
+    protected override bool TryGetSelectedId(out int id)
+    {
+        // The out value is assigned before the call, so it holds -1 if the call throws.
+        id = -1;
+        return EntryRules.znk(out id);
+    }
+
+    /// <summary>
+    /// 予算/決算科目ノードのID
+    /// </summary>
+    /// <param name="n"></param>
+    /// <param name="id"></param>
+    /// <returns></returns>
+    protected override bool TryGetId(NodeBase n, out int id)
+    {
+        id = -1;
+        if (n == null) return false;
+        CategoryNode fma = (CategoryNode)n;
+        return EntryRules.zni(fma, out id);
+    }
+    #endregion
+
+    /// <summary>
+    /// 予算決算科目検索ウィンドウ
+    /// </summary>
+    public static void ShowForm()
+    {
+        // Only one standalone window exists; a second open request reloads and raises the existing
+        // one.
+        if (window != null)
+        {
+            window.ReloadCatalog();
+            window.BringToFront();
+            return;
+        }
+        // The static field is set before loading so the closed handler can clear it again.
+        window = new FmaSearchForm(CatalogPickerForm.FormMode.Normal);
+
+        //この子ウインドウのオーナーを設定する
+        window.MdiParent = AppContext.dnn();
+
+        // If the first load fails the window is disposed and the field reset, so the next call
+        // starts fresh.
+        if (window.LoadCatalog(false) == false)
+        {
+            window.Dispose();
+            window = null;
+            return;
+        }
+        window.Show();
+    }
+
+    /// <summary>
+    /// 予算/決算科目の選択
+    /// </summary>
+    /// <param name="fmaId">初期選択する予算/決算科目ID</param>
+    /// <param name="exceptFmaId">除外する予算/決算科目ID</param>
+    /// <param name="accepted">選択が確定したか</param>
+    /// <returns></returns>
+    public static CategoryNode SelectItem(int? fmaId, int? exceptFmaId, out bool accepted)
+    {
+        return SelectItem(fmaId, exceptFmaId, out accepted, null);
+    }
+
+    /// <summary>
+    /// 予算/決算科目の選択
+    /// </summary>
+    /// <param name="fmaId">初期選択する予算/決算科目ID</param>
+    /// <param name="exceptFmaId">除外する予算/決算科目ID</param>
+    /// <param name="accepted">選択が確定したか</param>
+    /// <param name="filter">候補の絞り込み条件</param>
+    /// <returns></returns>
+    public static CategoryNode SelectItem(int? fmaId, int? exceptFmaId, out bool accepted, ItemPredicate filter)
+    {
+        // The accepted flag stays true only on an OK with a selected row, or on Ignore, which
+        // returns null as an accepted empty choice.
+        accepted = true;
+
+        FmaSearchForm form = new FmaSearchForm(CatalogPickerForm.FormMode.Dialog);
+        try
+        {
+            form.exceptFmaId = exceptFmaId;
+            form.ItemFilter = filter;
+
+            if (form.LoadCatalog(false) == false)
+            {
+                accepted = false;
+                return null;
+            }
+            // The initial selection can only be made after the rows are loaded.
+            form.SelectRowById(fmaId, false);
+
+            DialogResult rst = form.ShowDialog();
+            if (rst == DialogResult.OK)
+            {
+                if (form.Grid.dvw() != null)
+                {
+                    return (CategoryNode)(form.Grid.dvw().Tag);
+                }
+            }
+            else if (rst == DialogResult.Ignore)
+            {
+                return null;
+            }
+        }
+        finally
+        {
+            // The dialog is disposed on every path, including the early returns.
+            form.Dispose();
+        }
+        // Reached on Cancel, or on OK with no selected row.
+        accepted = false;
+        return null;
+    }
+
+    /// <summary>
+    /// 予算/決算科目検索画面を開く
+    /// </summary>
+    /// <param name="fmaId"></param>
+    /// <param name="accepted"></param>
+    /// <returns></returns>
+    public static ColumnSetBase OpenForm(int? fmaId, out bool accepted)
+    {
+        // The factory delegate is created once and reused by later calls.
+        if (search == null) search = new CatalogPickerForm.FormFactory(CreateForm);
+
+        return CatalogPickerForm.PickRow(search, fmaId, out accepted);
+    }
+
+    protected override bool IsMdiChildAllowed()
+    {
+        return true;
+    }
+
+    protected override bool __ndaf83f8ef404b6a9ff7ca0ad()
+    {
+        return true;
+    }
+
+    protected override ActionKind GetExportFormat()
+    {
+        return ActionKind.Category;
+    }
+
+    /// <summary>
+    /// 画面終了イベント
+    /// </summary>
+    /// <param name="pt"></param>
+    /// <param name="p"></param>
+    private void 画面を閉じた(object pt, FormClosedEventArgs p)
+    {
+        // Only the standalone instance clears the shared window field and unregisters, matching
+        // the registration in the constructor.
+        if (GetMode() == CatalogPickerForm.FormMode.Normal)
+        {
+            window = null;
+            AppContext.don(new EntryAction(OnEntryChanged));
+        }
+    }
+
+    #region 画面スタイルの定義
+
+    /// <summary>
+    /// 画面コンポーネント部分を破棄
+    /// </summary>
+    /// <param name="disposing"></param>
+    protected override void Dispose(bool disposing)
+    {
+        // The container is null when the designer added no components.
+        if (disposing && (components != null))
+        {
+            components.Dispose();
+        }
+        base.Dispose(disposing);
+    }
+
+    /// <summary>
+    /// 画面コンポーネント部分を初期化
+    /// </summary>
+    private void InitializeComponent()
+    {
+        this.ColumnSubject = new NameColumn();
+        ((System.ComponentModel.ISupportInitialize)(this.Grid)).BeginInit();
+        this.SuspendLayout();
+        // 
+        // Grid
+        // 
+        this.Grid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+        this.ColumnSubject});
+        this.Grid.dvy(true);
+        // 
+        // ColumnSubject
+        // 
+        this.ColumnSubject.SetImage(null);
+        this.ColumnSubject.HeaderText = UiText.gie();
+        this.ColumnSubject.Name = "ColumnSubject";
+        this.ColumnSubject.ReadOnly = true;
+        this.ColumnSubject.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+        this.ColumnSubject.Width = this.ColumnSubject.GetPreferredWidth(System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells, false)+5;
+        // 
+        // 予算決算科目検索
+        // 
+        this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.画面を閉じた);
+        this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+        this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+        this.ClientSize = new System.Drawing.Size(500, 300);
+        this.Name = "予算決算科目検索";
+        this.Text = "予算決算科目検索";
+        ((System.ComponentModel.ISupportInitialize)(this.Grid)).EndInit();
+        this.ResumeLayout(false);
+    }
+    #endregion
+
+    /// <summary>
+    /// 編集可能なら追加/開くボタンを表示
+    /// </summary>
+    private void ShowEditButtons()
+    {
+        // The buttons stay at their base-class visibility when editing is not allowed.
+        if (CanEdit())
+        {
+            InsertButton.Visible = true;
+            OpenButton.Visible = true;
+        }
+    }
+
+    protected override bool AllowsClose()
+    {
+        return true;
+    }
+
+    /// <summary>
+    /// 画面の生成
+    /// </summary>
+    /// <param name="mode"></param>
+    /// <returns></returns>
+    private static CatalogPickerForm CreateForm(CatalogPickerForm.FormMode mode)
+    {
+        return new FmaSearchForm(mode);
+    }
+}

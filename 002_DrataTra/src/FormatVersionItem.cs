@@ -1,0 +1,14 @@
+internal sealed class FormatVersionItem : SaltedKey
+{
+	public FormatVersionItem(int nValue) : base(nValue)
+	{
+	}
+
+	/// <summary>
+	/// Always reports this fixed version, whatever value is passed to the constructor.
+	/// </summary>
+	public override int GetVersion()
+	{
+		return 170000000;
+	}
+}

@@ -1,0 +1,84 @@
+#pragma warning disable CS0108, CS0162, CS0219, CS0414, CS1522, CS1998, CS4014
+
+using System;
+
+/// <summary>
+/// Table-mode result holding FlagRecord rows; the error-only constructor leaves the rows null.
+/// </summary>
+internal sealed class ItemArrayFault : ResultBase
+{
+  FlagRecord[]
+  items;
+
+  public ItemArrayFault(DatabaseErrorCode code, Exception exception)
+  :
+  base(code, exception)
+  {
+    items = null;
+  }
+
+  public ItemArrayFault(FlagRecord[] records)
+  :
+  base(DatabaseErrorCode.NoError, null) { items = records; }
+
+  /// <summary>
+  /// Allows partial rows to travel together with an error code.
+  /// </summary>
+  public ItemArrayFault(FlagRecord[] records, DatabaseErrorCode code, Exception exception)
+  :
+  base(code, exception) { items = records; }
+
+  public FlagRecord[] GetItems() { return items; }
+
+  #region __n54fb296868dae30559efabf8
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override object __n54fb296868dae30559efabf8()
+  {
+    return items;
+  }
+
+  #endregion __n54fb296868dae30559efabf8
+  #region __nde4545c9c54ad2bbd1bfe625
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override object[] __nde4545c9c54ad2bbd1bfe625()
+  {
+    // The same array is returned as both the single payload and the item list, so callers share
+    // one instance.
+    return items;
+  }
+
+  #endregion __nde4545c9c54ad2bbd1bfe625
+  #region __nc5df0957ca48ef602badf0cc
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override
+  ViewMode2
+  __nc5df0957ca48ef602badf0cc()
+  {
+    return ViewMode2.Table;
+  }
+
+  #endregion __nc5df0957ca48ef602badf0cc
+  #region __n2d1055cb24a29e87913e5fe0
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override
+  AccessPermission
+  __n2d1055cb24a29e87913e5fe0()
+  {
+    return AccessPermission.Iternal;
+  }
+
+  #endregion __n2d1055cb24a29e87913e5fe0
+  #region __nfd87301868db1bcc5fdb18f5
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override PermissionTarget __nfd87301868db1bcc5fdb18f5()
+  {
+    return PermissionTarget.Internal;
+  }
+
+  #endregion __nfd87301868db1bcc5fdb18f5
+}

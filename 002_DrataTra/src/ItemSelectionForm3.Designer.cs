@@ -1,0 +1,3792 @@
+using System.Collections.Generic;
+
+internal sealed class ItemSelectionForm3 : CatalogPickerForm
+{
+    private bool isLinkMode;
+    private CatalogKind catalogKind;
+
+    private OptionRecord[] categoryItems;
+    private TreeNode4[] categoryNodes;
+    private StatefulRecordBase[] listItems;
+    private ColumnSetBase[] listNodes;
+
+    private MaskedTextBoxColumn overheadNumberColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn overheadTitleColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn overheadNotesColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn equipmentNotesColumn;
+    private MaskedTextBoxColumn materialNumberColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn materialOverheadTextColumn;
+    private AutoSizeTextColumn materialOverheadColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn materialEquipmentTextColumn;
+    private AutoSizeTextColumn materialEquipmentColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn materialPageSizeTextColumn;
+    private System.Windows.Forms.DataGridViewComboBoxColumn materialPageSizeColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn materialNotesColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn laborNameColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn laborNumberColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn laborIdColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn laborDescriptionColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn laborDetailsColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn laborReferenceColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn laborCodeColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn laborShortNameColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn laborNotesColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn laborFlagTextColumn;
+    private System.Windows.Forms.DataGridViewCheckBoxColumn laborFlagColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn productivityRankTextColumn;
+    private AutoSizeTextColumn productivityRankColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn productivityNotesColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn consumableCodeColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn consumableShortNameColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn consumableDetailsColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn consumableReferenceColumn;
+    private System.Windows.Forms.DataGridViewTextBoxColumn consumableNotesColumn;
+
+    private TableDefinition4 overheadTable;
+    private TableRecord2 equipmentTable;
+    private Dictionary<string, Listing> overheadItemsByComment;
+    private Dictionary<string, PageRecord> equipmentItemsByNote;
+
+    private System.ComponentModel.IContainer components;
+    private NameColumn nameColumn;
+    private AutoSizeTextColumn linkColumn;
+    private System.Windows.Forms.DataGridViewCheckBoxColumn selectColumn;
+    private System.Windows.Forms.Button selectButton;
+
+    private bool allowNodeSelection = true;
+    private Dictionary<string, OptionRecord> categoryItemsByCode = new Dictionary<string, OptionRecord>();
+    private Dictionary<string, TreeNode4> categoryNodesByCode = new Dictionary<string, TreeNode4>();
+    private Dictionary<string, StatefulRecordBase> listItemsByCode = new Dictionary<string, StatefulRecordBase>();
+    private Dictionary<string, ColumnSetBase> listNodesByCode = new Dictionary<string, ColumnSetBase>();
+    private Dictionary<int, StatefulRecordBase> listItemsById = new Dictionary<int, StatefulRecordBase>();
+    private Dictionary<int, ColumnSetBase> listNodesById = new Dictionary<int, ColumnSetBase>();
+    private Dictionary<int, string> listItemCodesById = new Dictionary<int, string>();
+    private Dictionary<int, string> listNodeCodesById = new Dictionary<int, string>();
+    private Dictionary<string, int> listItemIdsByCode = new Dictionary<string, int>();
+    private Dictionary<string, int> listNodeIdsByCode = new Dictionary<string, int>();
+
+    private long nextOverheadNumber = -2L;
+    private long nextMaterialNumber = -2L;
+
+    protected ItemSelectionForm3(CatalogPickerForm.FormMode mode)
+        : base(mode)
+    {
+        InitializeComponent();
+
+        int groupBoxToButtonsRightMargin = this.ButtonPanel.Width - this.CancelButton.Left - this.CancelButton.Width + 5;
+
+        this.selectButton.Left = this.ButtonPanel.Width - this.CancelButton.Width - this.selectButton.Width - groupBoxToButtonsRightMargin;
+
+        this.Text = ResourceStore.ResolveString(-415589147);
+
+        UpdateDropState();
+
+        InitializeFixedControls();
+
+        this.Grid.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.OnGridCellClick);
+        this.Grid.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnGridKeyUp);
+
+        System.Windows.Forms.ToolStripButton selectAll = new System.Windows.Forms.ToolStripButton();
+        selectAll.Name = ResourceStore.ResolveString(-415589208);
+        selectAll.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.ImageAndText;
+        selectAll.Image = ImageResources.nvy();
+        selectAll.ImageTransparentColor = System.Drawing.Color.Transparent;
+        selectAll.Text = UiText.han();
+        selectAll.Visible = true;
+        selectAll.Click += new System.EventHandler(this.OnSelectAllClick);
+        this.SecondaryToolStrip.Items.Add(selectAll);
+
+        System.Windows.Forms.ToolStripButton unselectAll = new System.Windows.Forms.ToolStripButton();
+        unselectAll.Name = ResourceStore.ResolveString(-415589195);
+        unselectAll.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.ImageAndText;
+        unselectAll.Image = ImageResources.nwb();
+        unselectAll.ImageTransparentColor = System.Drawing.Color.Transparent;
+        unselectAll.Text = UiText.hfh();
+        unselectAll.Visible = true;
+        unselectAll.Click += new System.EventHandler((sender, args) =>
+        {
+            UncheckAll();
+        });
+        this.SecondaryToolStrip.Items.Add(unselectAll);
+
+        this.Load += new System.EventHandler(this.OnFormLoad);
+
+        ((System.Windows.Forms.Form)this).CancelButton = null;
+
+        this.FormClosed += new System.Windows.Forms.FormClosedEventHandler((sender, args) =>
+        {
+            KeyedTextEntry result = DelegateBridge.ipi(new ListRequest4(AppContext.dno().zjm(), AppContext.dno().uho(), this.catalogKind, !this.isLinkMode));
+            if (result.GetMode() != 0)
+            {
+                AppContext.dql(result.GetDescription());
+            }
+        });
+    }
+
+    private string GetNodeName(ColumnSetBase node)
+    {
+        CatalogPickerForm.EmptyCatalogGroup tag = node as CatalogPickerForm.EmptyCatalogGroup;
+        if (tag != null)
+        {
+            return CatalogPickerForm.EmptyCatalogGroup.GetEmptyCaption();
+        }
+
+        switch (this.catalogKind)
+        {
+            case CatalogKind.Equipment: return ((CategoryNode)node).GetLabel();
+            case CatalogKind.Labor: return ((NavigationNode)node).GetTitle();
+            case CatalogKind.Materials: return ((CategoryNode3)node).GetName();
+            case CatalogKind.Overhead: return ((GroupNode)node).GetName();
+            case CatalogKind.ProductivityWatts: return ((TreeNode2)node).GetName();
+            case CatalogKind.Consumables: return ((ReportNode)node).GetName();
+            default: return string.Empty;
+        }
+    }
+
+    private string GetItemName(StatefulRecordBase item)
+    {
+        CatalogPickerForm.EmptyCatalogItem tag = item as CatalogPickerForm.EmptyCatalogItem;
+        if (tag != null)
+        {
+            return CatalogPickerForm.EmptyCatalogItem.ogf();
+        }
+
+        switch (this.catalogKind)
+        {
+            case CatalogKind.Equipment: return ((PageRecord)item).GetTitle();
+            case CatalogKind.Labor: return ((AccountChoice)item).aavh();
+            case CatalogKind.Materials: return ((TableDefinition3)item).GetName();
+            case CatalogKind.Overhead: return ((Listing)item).GetTitle();
+            case CatalogKind.ProductivityWatts: return ((ReportRow)item).GetTitle();
+            case CatalogKind.Consumables: return ((ItemDetails)item).GetLabel();
+            default: return string.Empty;
+        }
+    }
+
+    private string GetDisplayName(ColumnSetBase node)
+    {
+        if (this.isLinkMode)
+        {
+            return GetNodeName(node);
+        }
+        return ((TreeNode4)node).GetTitle();
+    }
+
+    private string GetDisplayName(StatefulRecordBase item)
+    {
+        if (this.isLinkMode)
+        {
+            return GetItemName(item);
+        }
+        return ((OptionRecord)item).GetTitle();
+    }
+
+    private string GetName(KeyedItem entry)
+    {
+        TreeNode4 categoryNode = entry as TreeNode4;
+        if (categoryNode != null)
+        {
+            return categoryNode.GetTitle();
+        }
+
+        OptionRecord categoryItem = entry as OptionRecord;
+        if (categoryItem != null)
+        {
+            return categoryItem.GetTitle();
+        }
+
+        ColumnSetBase listNode = entry as ColumnSetBase;
+        if (listNode != null)
+        {
+            return this.GetNodeName(listNode);
+        }
+
+        return this.GetItemName((StatefulRecordBase)entry);
+    }
+
+    private string GetNodeCode(ColumnSetBase node)
+    {
+        CatalogPickerForm.EmptyCatalogGroup tag = node as CatalogPickerForm.EmptyCatalogGroup;
+        if (tag != null)
+        {
+            return string.Empty;
+        }
+
+        switch (this.catalogKind)
+        {
+            case CatalogKind.Equipment: return ((CategoryNode)node).GetNote();
+            case CatalogKind.Labor: return ((NavigationNode)node).GetUrl();
+            case CatalogKind.Materials: return ((CategoryNode3)node).GetNote();
+            case CatalogKind.Overhead: return ((GroupNode)node).GetLabel();
+            case CatalogKind.ProductivityWatts: return ((TreeNode2)node).GetPath();
+            case CatalogKind.Consumables: return ((ReportNode)node).GetNote();
+            default: return null;
+        }
+    }
+
+    private string GetItemCode(StatefulRecordBase item)
+    {
+        CatalogPickerForm.EmptyCatalogItem tag = item as CatalogPickerForm.EmptyCatalogItem;
+        if (tag != null)
+        {
+            return string.Empty;
+        }
+
+        switch (this.catalogKind)
+        {
+            case CatalogKind.Equipment: return ((PageRecord)item).GetNote();
+            case CatalogKind.Labor: return ((AccountChoice)item).aavt();
+            case CatalogKind.Materials: return ((TableDefinition3)item).GetExpression();
+            case CatalogKind.Overhead: return ((Listing)item).GetComment();
+            case CatalogKind.ProductivityWatts: return ((ReportRow)item).GetNotes();
+            case CatalogKind.Consumables: return ((ItemDetails)item).GetNote();
+            default: return string.Empty;
+        }
+    }
+
+    private string GetCode(KeyedItem entry)
+    {
+        TreeNode4 categoryNode = entry as TreeNode4;
+        if (categoryNode != null)
+        {
+            return categoryNode.GetDescription();
+        }
+
+        OptionRecord categoryItem = entry as OptionRecord;
+        if (categoryItem != null)
+        {
+            return categoryItem.GetLabel();
+        }
+
+        ColumnSetBase listNode = entry as ColumnSetBase;
+        if (listNode != null)
+        {
+            return GetNodeCode(listNode);
+        }
+
+        return this.GetItemCode((StatefulRecordBase)entry);
+    }
+
+    private void SetNodeCode(ColumnSetBase node, string code)
+    {
+        CatalogPickerForm.EmptyCatalogGroup tag = node as CatalogPickerForm.EmptyCatalogGroup;
+        if (tag != null)
+        {
+            return;
+        }
+
+        switch (this.catalogKind)
+        {
+            case CatalogKind.Equipment: ((CategoryNode)node).SetNote(code); break;
+            case CatalogKind.Labor: ((NavigationNode)node).SetUrl(code); break;
+            case CatalogKind.Materials: ((CategoryNode3)node).SetNote(code); break;
+            case CatalogKind.Overhead: ((GroupNode)node).SetLabel(code); break;
+            case CatalogKind.ProductivityWatts: ((TreeNode2)node).SetPath(code); break;
+            case CatalogKind.Consumables: ((ReportNode)node).SetNote(code); break;
+            default: break;
+        }
+    }
+
+    private void SetItemCode(StatefulRecordBase item, string code)
+    {
+        CatalogPickerForm.EmptyCatalogItem tag = item as CatalogPickerForm.EmptyCatalogItem;
+        if (tag != null)
+        {
+            return;
+        }
+
+        switch (this.catalogKind)
+        {
+            case CatalogKind.Equipment: ((PageRecord)item).SetNote(code); break;
+            case CatalogKind.Labor: ((AccountChoice)item).aavu(code); break;
+            case CatalogKind.Materials: ((TableDefinition3)item).SetExpression(code); break;
+            case CatalogKind.Overhead: ((Listing)item).SetComment(code); break;
+            case CatalogKind.ProductivityWatts: ((ReportRow)item).SetNotes(code); break;
+            case CatalogKind.Consumables: ((ItemDetails)item).SetNote(code); break;
+            default: break;
+        }
+    }
+
+    private void SetCode(KeyedItem entry, string code)
+    {
+        TreeNode4 categoryNode = entry as TreeNode4;
+        if (categoryNode != null)
+        {
+            categoryNode.SetDescription(code);
+            return;
+        }
+
+        OptionRecord categoryItem = entry as OptionRecord;
+        if (categoryItem != null)
+        {
+            categoryItem.SetLabel(code);
+            return;
+        }
+
+        ColumnSetBase listNode = entry as ColumnSetBase;
+        if (listNode != null)
+        {
+            SetNodeCode(listNode, code);
+            return;
+        }
+
+        SetItemCode((StatefulRecordBase)entry, code);
+    }
+
+    private TreeNode4 GetParentCategoryNode(ColumnSetBase node)
+    {
+        string code = GetNodeCode(node);
+        if (string.IsNullOrEmpty(code))
+        {
+            return null;
+        }
+        TreeNode4 result = null;
+        this.categoryNodesByCode.TryGetValue(code, out result);
+        return result;
+    }
+
+    private OptionRecord GetParentCategoryItem(StatefulRecordBase item)
+    {
+        string code = GetItemCode(item);
+        if (string.IsNullOrEmpty(code))
+        {
+            return null;
+        }
+        OptionRecord result = null;
+        this.categoryItemsByCode.TryGetValue(code, out result);
+        return result;
+    }
+
+    private ColumnSetBase GetLinkedNode(TreeNode4 node)
+    {
+        if (string.IsNullOrEmpty(node.GetDescription()))
+        {
+            return null;
+        }
+        ColumnSetBase result = null;
+        this.listNodesByCode.TryGetValue(node.GetDescription(), out result);
+        return result;
+    }
+
+    private StatefulRecordBase GetLinkedItem(OptionRecord item)
+    {
+        if (string.IsNullOrEmpty(item.GetLabel()))
+        {
+            return null;
+        }
+        StatefulRecordBase result = null;
+        this.listItemsByCode.TryGetValue(item.GetLabel(), out result);
+        return result;
+    }
+
+    private KeyedItem GetLinkedEntry(KeyedItem entry)
+    {
+        TreeNode4 categoryNode = entry as TreeNode4;
+        if (categoryNode != null)
+        {
+            return GetLinkedNode(categoryNode);
+        }
+
+        OptionRecord categoryItem = entry as OptionRecord;
+        if (categoryItem != null)
+        {
+            return GetLinkedItem(categoryItem);
+        }
+
+        ColumnSetBase listNode = entry as ColumnSetBase;
+        if (listNode != null)
+        {
+            return GetParentCategoryNode(listNode);
+        }
+
+        return GetParentCategoryItem((StatefulRecordBase)entry);
+    }
+
+    private string GetLinkCaption(KeyedItem entry)
+    {
+        KeyedItem linked = this.GetLinkedEntry(entry);
+
+        if (linked == null)
+        {
+            if (entry is ColumnSetBase)
+            {
+                return UiText.fze();
+            }
+            return UiText.fzf();
+        }
+
+        return GetName(linked);
+    }
+
+    private void SetRowChecked(TreeGridRow row, bool isChecked)
+    {
+        row.GetCells()[this.selectColumn.Index].Value = isChecked;
+        foreach (TreeGridRow childRow in row.GetChildRows())
+        {
+            SetRowChecked(childRow, isChecked);
+        }
+    }
+
+    private void CheckAll()
+    {
+        this.Grid.EndEdit();
+
+        foreach (TreeGridRow row in this.Grid.dvs())
+        {
+            SetRowChecked(row, true);
+        }
+    }
+
+    private void UncheckAll()
+    {
+        this.Grid.EndEdit();
+
+        foreach (TreeGridRow row in this.Grid.dvs())
+        {
+            SetRowChecked(row, false);
+        }
+    }
+
+    private void OnSelectAllClick(object sender, System.EventArgs e)
+    {
+        CheckAll();
+    }
+
+    private void OnFormLoad(object sender, System.EventArgs e)
+    {
+        if (this.isLinkMode)
+        {
+            this.Text = UiText.gev();
+            this.selectButton.Text = UiText.geh();
+            this.selectColumn.HeaderText = UiText.geh();
+        }
+        else
+        {
+            this.Text = UiText.gkb();
+            this.selectButton.Text = UiText.gjq();
+            this.selectColumn.HeaderText = UiText.gjq();
+        }
+
+        this.ExpandAllRows();
+    }
+
+    private void OnGridKeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
+    {
+        if (this.Grid.SelectedCells.Count <= 0)
+        {
+            return;
+        }
+
+        int index = this.Grid.SelectedCells[0].RowIndex;
+
+        if (index < 0)
+        {
+            return;
+        }
+
+        if (e.KeyCode != System.Windows.Forms.Keys.Space)
+        {
+            return;
+        }
+
+        System.Windows.Forms.DataGridViewCheckBoxCell cell = (System.Windows.Forms.DataGridViewCheckBoxCell)this.Grid.dvl()[index].Cells[this.selectColumn.Index];
+
+        bool isChecked = (bool)cell.Value;
+
+        cell.Value = !isChecked;
+
+        e.Handled = true;
+    }
+
+    private void OnGridCellClick(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
+    {
+        if (e.ColumnIndex < 0 || e.RowIndex < 0)
+        {
+            return;
+        }
+
+        if (e.ColumnIndex == this.selectColumn.Index)
+        {
+            System.Windows.Forms.DataGridViewCheckBoxCell cell = (System.Windows.Forms.DataGridViewCheckBoxCell)this.Grid.dvl()[e.RowIndex].Cells[this.selectColumn.Index];
+
+            if (this.isLinkMode)
+            {
+                object tagObj = this.Grid.dvl()[e.RowIndex].Tag;
+                if (tagObj != null && tagObj is ColumnSetBase && !this.allowNodeSelection)
+                {
+                    AppContext.dqj(UiText.gif());
+                    cell.Value = false;
+                    return;
+                }
+            }
+
+            bool isChecked = (bool)cell.Value;
+
+            cell.Value = !isChecked;
+            return;
+        }
+
+        if (e.ColumnIndex == this.linkColumn.Index)
+        {
+            bool accepted = false;
+            object rowObj = this.Grid.dvl()[e.RowIndex].Tag;
+            if (rowObj != null)
+            {
+                if (this.isLinkMode)
+                {
+                    ColumnSetBase node = rowObj as ColumnSetBase;
+                    if (node != null)
+                    {
+                        string code = this.GetNodeCode(node);
+
+                        KeyedItem newCategory = ain.tsq(code, true, this.catalogKind, true, out accepted);
+                        if (accepted)
+                        {
+                            if (!string.IsNullOrEmpty(code))
+                            {
+                                this.listNodesByCode.Remove(code);
+                            }
+                            TreeNode4 category = newCategory as TreeNode4;
+                            if (category == null)
+                            {
+                                this.SetNodeCode(node, null);
+                                this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = string.Empty;
+                            }
+                            else
+                            {
+                                this.listNodesByCode[category.GetDescription()] = node;
+                                this.SetNodeCode(node, category.GetDescription());
+                                this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = category.GetTitle();
+                            }
+                        }
+                    }
+                    else
+                    {
+                        StatefulRecordBase item = rowObj as StatefulRecordBase;
+                        if (item != null)
+                        {
+                            string code = this.GetItemCode(item);
+
+                            KeyedItem newCategory = ain.tsq(code, false, this.catalogKind, true, out accepted);
+
+                            if (accepted)
+                            {
+                                if (!string.IsNullOrEmpty(code))
+                                {
+                                    this.listItemsByCode.Remove(code);
+                                }
+                                OptionRecord category = newCategory as OptionRecord;
+                                if (category == null)
+                                {
+                                    this.SetItemCode(item, null);
+                                    this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = string.Empty;
+                                }
+                                else
+                                {
+                                    this.listItemsByCode[category.GetLabel()] = item;
+                                    this.SetItemCode(item, category.GetLabel());
+                                    this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = category.GetTitle();
+                                }
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    TreeNode4 categoryNode = rowObj as TreeNode4;
+                    if (categoryNode != null)
+                    {
+                        ColumnSetBase newNode = null;
+                        ColumnSetBase oldNode = null;
+                        accepted = false;
+                        int? oldNodeId = null;
+                        if (!string.IsNullOrEmpty(categoryNode.GetDescription()) && this.listNodesByCode.TryGetValue(categoryNode.GetDescription(), out oldNode) && oldNode != null)
+                        {
+                            oldNodeId = oldNode.GetIdentifier();
+                        }
+
+                        switch (this.catalogKind)
+                        {
+                            case CatalogKind.Equipment: newNode = sn.OpenForm(oldNodeId, out accepted); break;
+                            case CatalogKind.Labor: newNode = ItemListForm.CreateSelector(oldNodeId, out accepted); break;
+                            case CatalogKind.Materials: newNode = ItemSelectorForm2.OpenCachedItem(oldNodeId, out accepted); break;
+                            case CatalogKind.Overhead: newNode = LookupService.OpenForm(oldNodeId, out accepted); break;
+                            case CatalogKind.ProductivityWatts: newNode = SelectionGridForm.Open(oldNodeId, out accepted); break;
+                            case CatalogKind.Consumables: newNode = PageTreeForm.ResolvePage(oldNodeId, out accepted); break;
+                        }
+
+                        if (accepted)
+                        {
+                            if (!string.IsNullOrEmpty(categoryNode.GetDescription()))
+                            {
+                                this.listNodesByCode.Remove(categoryNode.GetDescription());
+                                if (oldNode != null)
+                                {
+                                    this.SetNodeCode(oldNode, null);
+                                }
+                            }
+                            if (newNode == null)
+                            {
+                                this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = string.Empty;
+                            }
+                            else
+                            {
+                                this.listNodesByCode[categoryNode.GetDescription()] = newNode;
+                                this.SetNodeCode(newNode, categoryNode.GetDescription());
+                                this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = GetNodeName(newNode);
+                            }
+                        }
+                    }
+                    else
+                    {
+                        OptionRecord categoryItem = rowObj as OptionRecord;
+                        if (categoryItem != null)
+                        {
+                            StatefulRecordBase newItem = null;
+                            StatefulRecordBase oldItem = null;
+                            accepted = false;
+                            int? oldItemId = null;
+                            if (!string.IsNullOrEmpty(categoryItem.GetLabel()) && this.listItemsByCode.TryGetValue(categoryItem.GetLabel(), out oldItem) && oldItem != null)
+                            {
+                                oldItemId = oldItem.GetIdentifier();
+                            }
+
+                            switch (this.catalogKind)
+                            {
+                                case CatalogKind.Equipment: newItem = BudgetTemplateListForm.SelectRecord(oldItemId, out accepted); break;
+                                case CatalogKind.Labor: newItem = ContractorForm.OpenLookup(oldItemId, out accepted); break;
+                                case CatalogKind.Materials: newItem = FmaListForm.OpenFormShared(oldItemId, out accepted); break;
+                                case CatalogKind.Overhead: newItem = alh.PickItem(oldItemId, out accepted); break;
+                                case CatalogKind.ProductivityWatts: newItem = ProjectBrowserForm.PickRecord(oldItemId, out accepted); break;
+                                case CatalogKind.Consumables: newItem = CategoryLookup.zzh(oldItemId, out accepted); break;
+                            }
+
+                            if (accepted)
+                            {
+                                if (!string.IsNullOrEmpty(categoryItem.GetLabel()))
+                                {
+                                    this.listItemsByCode.Remove(categoryItem.GetLabel());
+                                    if (oldItem != null)
+                                    {
+                                        this.SetItemCode(oldItem, null);
+                                    }
+                                }
+                                if (newItem == null)
+                                {
+                                    this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = string.Empty;
+                                }
+                                else
+                                {
+                                    this.listItemsByCode[categoryItem.GetLabel()] = newItem;
+                                    this.SetItemCode(newItem, categoryItem.GetLabel());
+                                    this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = GetItemName(newItem);
+                                    if (newItem != null)
+                                    {
+                                        OptionRecord parentCategory = GetParentCategoryItem(newItem);
+                                        if (parentCategory != null)
+                                        {
+                                            FillItemCells(parentCategory, (TreeGridRow)this.Grid.dvl()[e.RowIndex]);
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        if (!this.isLinkMode)
+        {
+            if (this.catalogKind == CatalogKind.ProductivityWatts && e.ColumnIndex == this.productivityRankColumn.Index)
+            {
+                int? selectedId = null;
+                TreeGridRow row = this.Grid.dvl()[e.RowIndex] as TreeGridRow;
+                if (row == null) return;
+                object rowObj = row.Tag;
+                if (rowObj == null) return;
+                RangeRecord record = rowObj as RangeRecord;
+                if (record == null) return;
+                selectedId = record.GetRank();
+                bool selected;
+
+                AccountChoice selectedItem = ContractorForm.ShowItemPicker(selectedId, null, out selected, null);
+
+                if (!selected) return;
+
+                if (selectedItem == null)
+                {
+                    record.SetRank(null);
+                    row.GetCells()[this.productivityRankColumn.Index].Value = string.Empty;
+                }
+                else
+                {
+                    record.SetRank(selectedItem.aavf());
+                    row.GetCells()[this.productivityRankColumn.Index].Value = selectedItem.aavh();
+                }
+            }
+            if (this.catalogKind == CatalogKind.Materials)
+            {
+                if (e.ColumnIndex == this.materialOverheadColumn.Index)
+                {
+                    int? selectedId = null;
+                    TreeGridRow row = this.Grid.dvl()[e.RowIndex] as TreeGridRow;
+                    if (row == null) return;
+                    object rowObj = row.Tag;
+                    if (rowObj == null) return;
+                    SearchCriteria criteria = rowObj as SearchCriteria;
+                    if (criteria == null) return;
+                    selectedId = criteria.GetMinimumValue();
+                    bool selected;
+
+                    Listing selectedItem = alh.SelectItemWithFilter(selectedId, null, out selected, null);
+
+                    if (!selected) return;
+
+                    if (selectedItem == null)
+                    {
+                        criteria.SetMinimumValue(null);
+                        row.GetCells()[this.materialOverheadColumn.Index].Value = string.Empty;
+                        return;
+                    }
+
+                    criteria.SetMinimumValue(selectedItem.GetNumber());
+                    row.GetCells()[this.materialOverheadColumn.Index].Value = selectedItem.GetTitle();
+                    if (!string.IsNullOrEmpty(selectedItem.GetComment()))
+                    {
+                        this.overheadItemsByComment[selectedItem.GetComment()] = selectedItem;
+                    }
+                    return;
+                }
+                if (e.ColumnIndex == this.materialEquipmentColumn.Index)
+                {
+                    int? selectedId = null;
+                    TreeGridRow row = this.Grid.dvl()[e.RowIndex] as TreeGridRow;
+                    if (row == null) return;
+                    object rowObj = row.Tag;
+                    if (rowObj == null) return;
+                    SearchCriteria criteria = rowObj as SearchCriteria;
+                    if (criteria == null) return;
+                    selectedId = criteria.GetMaximumValue();
+                    bool selected;
+
+                    PageRecord selectedItem = BudgetTemplateListForm.SelectTemplateWithFilter(selectedId, null, out selected, null);
+
+                    if (!selected) return;
+
+                    if (selectedItem == null)
+                    {
+                        criteria.SetMaximumValue(null);
+                        row.GetCells()[this.materialEquipmentColumn.Index].Value = string.Empty;
+                        return;
+                    }
+
+                    criteria.SetMaximumValue(selectedItem.GetNumber());
+                    row.GetCells()[this.materialEquipmentColumn.Index].Value = selectedItem.GetTitle();
+                    if (!string.IsNullOrEmpty(selectedItem.GetNote()))
+                    {
+                        this.equipmentItemsByNote[selectedItem.GetNote()] = selectedItem;
+                    }
+                }
+            }
+        }
+    }
+
+    private bool CollectCheckedCodes(TreeGridRow row, List<ItemChange> checkedNodeCodes, List<ItemChange> checkedItemCodes, Dictionary<string, ValueMapping> changedNodeCodes, Dictionary<string, ValueMapping> changedItemCodes, Dictionary<int, string> checkedItemIds, Dictionary<int, string> checkedNodeIds)
+    {
+        if (row == null)
+        {
+            return true;
+        }
+
+        if (row.GetChildRows() == null)
+        {
+            return true;
+        }
+
+        foreach (TreeGridRow childRow in row.GetChildRows())
+        {
+            object checkValue = childRow.GetCells()[this.selectColumn.Index].Value;
+
+            if (checkValue != null && (bool)checkValue)
+            {
+                ColumnSetBase node = childRow.Tag as ColumnSetBase;
+                if (node != null)
+                {
+                    string code = this.GetNodeCode(node);
+
+                    if (code != null)
+                    {
+                        TreeNode4 category = null;
+                        this.categoryNodesByCode.TryGetValue(code, out category);
+                        if (category != null)
+                        {
+                            ValueMapping mapping = new ValueMapping();
+                            mapping.SetSourceValue(GetNodeName(node));
+                            mapping.SetTargetValue(category.GetTitle());
+                            changedNodeCodes[code] = mapping;
+                            checkedNodeIds[node.GetIdentifier()] = code;
+                        }
+                        checkedNodeCodes.Add(new ItemChange(node.GetIdentifier(), code));
+                    }
+                    else
+                    {
+                        checkedNodeCodes.Add(new ItemChange(node.GetIdentifier(), null));
+                    }
+                }
+                else
+                {
+                    StatefulRecordBase item = childRow.Tag as StatefulRecordBase;
+                    if (item != null)
+                    {
+                        string code = this.GetItemCode(item);
+
+                        if (code != null)
+                        {
+                            OptionRecord category = null;
+                            this.categoryItemsByCode.TryGetValue(code, out category);
+                            if (category != null)
+                            {
+                                ValueMapping mapping = new ValueMapping();
+                                mapping.SetSourceValue(GetItemName(item));
+                                mapping.SetTargetValue(category.GetTitle());
+                                changedItemCodes[code] = mapping;
+                                checkedItemIds[item.GetIdentifier()] = code;
+                            }
+                            checkedItemCodes.Add(new ItemChange(item.GetIdentifier(), code));
+                        }
+                        else
+                        {
+                            checkedItemCodes.Add(new ItemChange(item.GetIdentifier(), null));
+                        }
+                    }
+                }
+            }
+
+            if (!CollectCheckedCodes(childRow, checkedNodeCodes, checkedItemCodes, changedNodeCodes, changedItemCodes, checkedItemIds, checkedNodeIds))
+            {
+                return false;
+            }
+        }
+
+        return true;
+    }
+
+    private void CollectChildItems(ColumnSetBase node, Dictionary<int, StatefulRecordBase> itemsById)
+    {
+        foreach (StatefulRecordBase child in node.GetColumns())
+        {
+            itemsById[child.GetIdentifier()] = child;
+        }
+
+        foreach (ColumnSetBase child in node.GetChildren())
+        {
+            CollectChildItems(child, itemsById);
+        }
+    }
+
+    private void OnSelectButtonClick(object sender, System.EventArgs e)
+    {
+        if (this.isLinkMode)
+        {
+            List<ItemChange> checkedNodeCodes = new List<ItemChange>();
+            List<ItemChange> checkedItemCodes = new List<ItemChange>();
+            Dictionary<string, ValueMapping> changedNodeCodes = new Dictionary<string, ValueMapping>();
+            Dictionary<string, ValueMapping> changedItemCodes = new Dictionary<string, ValueMapping>();
+            Dictionary<int, string> checkedItemIds = new Dictionary<int, string>(this.listItemCodesById);
+            Dictionary<int, string> checkedNodeIds = new Dictionary<int, string>(this.listNodeCodesById);
+
+            foreach (TreeGridRow row in this.Grid.dvs())
+            {
+                object checkValue = row.GetCells()[this.selectColumn.Index].Value;
+                if (checkValue != null && (bool)checkValue)
+                {
+                    ColumnSetBase node = row.Tag as ColumnSetBase;
+                    if (node != null)
+                    {
+                        string code = this.GetNodeCode(node);
+
+                        if (code != null)
+                        {
+                            TreeNode4 category = null;
+                            this.categoryNodesByCode.TryGetValue(code, out category);
+                            if (category != null)
+                            {
+                                ValueMapping mapping = new ValueMapping();
+                                mapping.SetSourceValue(GetNodeName(node));
+                                mapping.SetTargetValue(category.GetTitle());
+                                changedNodeCodes[code] = mapping;
+                                checkedNodeIds[node.GetIdentifier()] = code;
+                            }
+                            checkedNodeCodes.Add(new ItemChange(node.GetIdentifier(), code));
+                        }
+                        else
+                        {
+                            checkedNodeCodes.Add(new ItemChange(node.GetIdentifier(), null));
+                        }
+                    }
+                    else
+                    {
+                        StatefulRecordBase item = row.Tag as StatefulRecordBase;
+                        if (item != null)
+                        {
+                            string code = this.GetItemCode(item);
+
+                            if (code != null)
+                            {
+                                OptionRecord category = null;
+                                this.categoryItemsByCode.TryGetValue(code, out category);
+                                if (category != null)
+                                {
+                                    ValueMapping mapping = new ValueMapping();
+                                    mapping.SetSourceValue(GetItemName(item));
+                                    mapping.SetTargetValue(category.GetTitle());
+                                    changedItemCodes[code] = mapping;
+                                    checkedItemIds[item.GetIdentifier()] = code;
+                                }
+                                checkedItemCodes.Add(new ItemChange(item.GetIdentifier(), code));
+                            }
+                            else
+                            {
+                                checkedItemCodes.Add(new ItemChange(item.GetIdentifier(), null));
+                            }
+                        }
+                    }
+                }
+
+                if (!this.CollectCheckedCodes(row, checkedNodeCodes, checkedItemCodes, changedNodeCodes, changedItemCodes, checkedItemIds, checkedNodeIds))
+                {
+                    return;
+                }
+            }
+
+            Dictionary<string, int> nodeIdsByCode = new Dictionary<string, int>();
+            foreach (KeyValuePair<int, string> pair in checkedNodeIds)
+            {
+                if (nodeIdsByCode.ContainsKey(pair.Value))
+                {
+                    int firstId = nodeIdsByCode[pair.Value];
+                    string firstName = this.GetNodeName(this.listNodesById[firstId]);
+                    string secondName = this.GetNodeName(this.listNodesById[pair.Key]);
+                    string categoryName = this.categoryNodesByCode[pair.Value].GetTitle();
+                    AppContext.dql(string.Format(UiText.fvb(), firstName, secondName, categoryName));
+                    return;
+                }
+                nodeIdsByCode[pair.Value] = pair.Key;
+            }
+            Dictionary<string, int> itemIdsByCode = new Dictionary<string, int>();
+            foreach (KeyValuePair<int, string> pair in checkedItemIds)
+            {
+                if (itemIdsByCode.ContainsKey(pair.Value))
+                {
+                    int firstId = itemIdsByCode[pair.Value];
+                    string firstName = this.GetItemName(this.listItemsById[firstId]);
+                    string secondName = this.GetItemName(this.listItemsById[pair.Key]);
+                    string categoryName = this.categoryItemsByCode[pair.Value].GetTitle();
+                    AppContext.dql(string.Format(UiText.fvb(), firstName, secondName, categoryName));
+                    return;
+                }
+                itemIdsByCode[pair.Value] = pair.Key;
+            }
+            if (checkedItemCodes.Count == 0 && checkedNodeCodes.Count == 0)
+            {
+                AppContext.dqj(UiText.got());
+                return;
+            }
+
+            if (this.catalogKind == CatalogKind.Materials)
+            {
+                if ((AppContext.dnq().aaiv() && AppContext.dnq().aajl()) || (AppContext.dnq().aaix() && AppContext.dnq().aajm()))
+                {
+                    Dictionary<int, string> overheadIdsChanged = new Dictionary<int, string>();
+                    Dictionary<int, string> equipmentIdsChanged = new Dictionary<int, string>();
+
+                    TableDefinition4 overheadData = null;
+                    TableRecord2 equipmentData = null;
+
+                    Dictionary<int, StatefulRecordBase> overheadItemsById = new Dictionary<int, StatefulRecordBase>();
+                    Dictionary<int, StatefulRecordBase> equipmentItemsById = new Dictionary<int, StatefulRecordBase>();
+
+                    if (AppContext.dnq().aaiv() && AppContext.dnq().aajl())
+                    {
+                        overheadData = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        if (overheadData.GetMode() != 0)
+                        {
+                            AppContext.dql(overheadData.GetDescription());
+                            overheadData = null;
+                        }
+                        else
+                        {
+                            foreach (StatefulRecordBase child in overheadData.GetColumns())
+                            {
+                                overheadItemsById[child.GetIdentifier()] = child;
+                            }
+
+                            foreach (ColumnSetBase child in overheadData.GetItems())
+                            {
+                                CollectChildItems(child, overheadItemsById);
+                            }
+                        }
+                    }
+
+                    if (AppContext.dnq().aaix() && AppContext.dnq().aajm())
+                    {
+                        equipmentData = DelegateBridge.ihg(new BlobRecord5(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        if (equipmentData.GetMode() != 0)
+                        {
+                            AppContext.dql(equipmentData.GetDescription());
+                            equipmentData = null;
+                        }
+                        else
+                        {
+                            foreach (StatefulRecordBase child in equipmentData.GetColumns())
+                            {
+                                equipmentItemsById[child.GetIdentifier()] = child;
+                            }
+
+                            foreach (ColumnSetBase child in equipmentData.GetItems())
+                            {
+                                CollectChildItems(child, equipmentItemsById);
+                            }
+                        }
+                    }
+
+                    if (overheadData != null || equipmentData != null)
+                    {
+                        foreach (ItemChange change in checkedItemCodes)
+                        {
+                            StatefulRecordBase item = null;
+                            if (this.listItemsById.TryGetValue(change.yld(), out item))
+                            {
+                                TableDefinition3 material = item as TableDefinition3;
+                                if (material != null)
+                                {
+                                    if (overheadData != null)
+                                    {
+                                        StatefulRecordBase linked = null;
+                                        if (overheadItemsById.TryGetValue(material.GetWidth(), out linked))
+                                        {
+                                            Listing overheadItem = linked as Listing;
+                                            if (overheadItem != null && string.IsNullOrEmpty(overheadItem.GetComment()))
+                                            {
+                                                overheadIdsChanged[overheadItem.GetIdentifier()] = null;
+                                            }
+                                        }
+                                    }
+                                    if (equipmentData != null)
+                                    {
+                                        StatefulRecordBase linked = null;
+                                        if (equipmentItemsById.TryGetValue(material.GetOrder(), out linked))
+                                        {
+                                            PageRecord equipmentItem = linked as PageRecord;
+                                            if (equipmentItem != null && string.IsNullOrEmpty(equipmentItem.GetNote()))
+                                            {
+                                                equipmentIdsChanged[equipmentItem.GetNumber()] = null;
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+
+                    if (overheadIdsChanged.Count > 0 && AppContext.dqr(UiText.ggx()) == System.Windows.Forms.DialogResult.Yes)
+                    {
+                        ShowSelectionWithMarks(CatalogKind.Overhead, true, overheadIdsChanged);
+                    }
+                    if (equipmentIdsChanged.Count > 0 && AppContext.dqr(UiText.ggw()) == System.Windows.Forms.DialogResult.Yes)
+                    {
+                        ShowSelectionWithMarks(CatalogKind.Equipment, true, equipmentIdsChanged);
+                    }
+                }
+            }
+
+            TaggedValue save = DelegateBridge.ioq(new LayoutPacket(AppContext.dno().zjm(), AppContext.dno().uho(), this.catalogKind, checkedNodeCodes.ToArray(), checkedItemCodes.ToArray()));
+            if (save.GetMode() != 0)
+            {
+                AppContext.dql(save.GetDescription());
+                return;
+            }
+            AppContext.dqj(UiText.gey());
+            this.Close();
+        }
+        else
+        {
+            List<RowBinding> checkedNodeBindings = new List<RowBinding>();
+            List<ItemBinding> checkedItemBindings = new List<ItemBinding>();
+
+            Dictionary<string, int> checkedNodeIdsByCode = new Dictionary<string, int>(this.listNodeIdsByCode);
+            Dictionary<string, int> checkedItemIdsByCode = new Dictionary<string, int>(this.listItemIdsByCode);
+
+            foreach (TreeGridRow row in this.Grid.dvs())
+            {
+                if (!this.CollectCheckedBindings(row, checkedNodeBindings, checkedItemBindings, checkedNodeIdsByCode, checkedItemIdsByCode))
+                {
+                    return;
+                }
+            }
+
+            Dictionary<int, string> nodeCodesById = new Dictionary<int, string>();
+            foreach (KeyValuePair<string, int> pair in checkedNodeIdsByCode)
+            {
+                if (nodeCodesById.ContainsKey(pair.Value))
+                {
+                    string firstCode = nodeCodesById[pair.Value];
+                    string firstCategory = this.categoryNodesByCode[firstCode].GetTitle();
+                    string secondCategory = this.categoryNodesByCode[pair.Key].GetTitle();
+                    string nodeName = this.GetNodeName(this.listNodesById[pair.Value]);
+                    AppContext.dql(string.Format(UiText.fva(), firstCategory, secondCategory, nodeName));
+                    return;
+                }
+                nodeCodesById[pair.Value] = pair.Key;
+            }
+            Dictionary<int, string> itemCodesById = new Dictionary<int, string>();
+            foreach (KeyValuePair<string, int> pair in checkedItemIdsByCode)
+            {
+                if (itemCodesById.ContainsKey(pair.Value))
+                {
+                    string firstCode = itemCodesById[pair.Value];
+                    string firstCategory = this.categoryItemsByCode[firstCode].GetTitle();
+                    string secondCategory = this.categoryItemsByCode[pair.Key].GetTitle();
+                    string itemName = this.GetItemName(this.listItemsById[pair.Value]);
+                    AppContext.dql(string.Format(UiText.fva(), firstCategory, secondCategory, itemName));
+                    return;
+                }
+                itemCodesById[pair.Value] = pair.Key;
+            }
+
+            if (checkedNodeBindings.Count == 0 && checkedItemBindings.Count == 0)
+            {
+                AppContext.dqj(UiText.gab());
+                return;
+            }
+
+            List<string> errors = new List<string>();
+
+            ApplyRequest request = new ApplyRequest();
+            request.Errors = errors;
+            request.ItemBindings = checkedItemBindings;
+            request.Bindings = checkedNodeBindings;
+            BusyForm.CallWithWaitDialog<ApplyRequest, object>(new Projection<ApplyRequest, object>(this.CreateItems), request);
+
+            if (errors.Count > 0)
+            {
+                ItemListDialog2.ShowItems(errors);
+            }
+            else
+            {
+                AppContext.dqj(UiText.gkf());
+            }
+
+            this.Close();
+        }
+    }
+
+    private object CreateItems(ApplyRequest request)
+    {
+        foreach (RowBinding binding in request.Bindings)
+        {
+            string error = null;
+            int? parentNodeId = null;
+
+            if (binding.GetItem().GetParent() != null)
+            {
+                string parentCode = binding.GetItem().GetParent().GetDescription();
+                if (!string.IsNullOrEmpty(parentCode))
+                {
+                    ColumnSetBase parentNode = null;
+                    this.listNodesByCode.TryGetValue(parentCode, out parentNode);
+                    if (parentNode != null && parentNode != CatalogPickerForm.EmptyCatalogGroup.GetInstance())
+                    {
+                        parentNodeId = parentNode.GetIdentifier();
+                    }
+                }
+            }
+
+            if (binding.GetParentEntry() == null)
+            {
+                switch (this.catalogKind)
+                {
+                    case CatalogKind.Overhead: error = this.CreateOverheadNode(binding, parentNodeId); break;
+                    case CatalogKind.Equipment: error = this.CreateEquipmentNode(binding, parentNodeId); break;
+                    case CatalogKind.Materials: error = this.CreateMaterialNode(binding, parentNodeId); break;
+                    case CatalogKind.Labor: error = this.CreateLaborNode(binding, parentNodeId); break;
+                    case CatalogKind.ProductivityWatts: error = this.CreateProductivityNode(binding, parentNodeId); break;
+                    case CatalogKind.Consumables: error = this.CreateConsumableNode(binding, parentNodeId); break;
+                }
+            }
+            else
+            {
+                switch (this.catalogKind)
+                {
+                    case CatalogKind.Overhead: error = this.UpdateOverheadNode(binding, parentNodeId); break;
+                    case CatalogKind.Equipment: error = this.UpdateEquipmentNode(binding, parentNodeId); break;
+                    case CatalogKind.Materials: error = this.UpdateMaterialNode(binding, parentNodeId); break;
+                    case CatalogKind.Labor: error = this.UpdateLaborNode(binding, parentNodeId); break;
+                    case CatalogKind.ProductivityWatts: error = this.UpdateProductivityNode(binding, parentNodeId); break;
+                    case CatalogKind.Consumables: error = this.UpdateConsumableNode(binding, parentNodeId); break;
+                }
+            }
+
+            if (error != null)
+            {
+                request.Errors.Add(error);
+            }
+        }
+
+        foreach (ItemBinding binding in request.ItemBindings)
+        {
+            string error = null;
+            int? parentNodeId = null;
+
+            if (binding.GetItem().GetOwner() != null)
+            {
+                string parentCode = binding.GetItem().GetOwner().GetDescription();
+                if (!string.IsNullOrEmpty(parentCode))
+                {
+                    ColumnSetBase parentNode = null;
+                    this.listNodesByCode.TryGetValue(parentCode, out parentNode);
+                    if (parentNode != null && parentNode != CatalogPickerForm.EmptyCatalogGroup.GetInstance())
+                    {
+                        parentNodeId = parentNode.GetIdentifier();
+                    }
+                }
+            }
+
+            if (binding.GetParentItem() == null)
+            {
+                switch (this.catalogKind)
+                {
+                    case CatalogKind.Overhead: error = this.CreateOverheadItem(binding, parentNodeId); break;
+                    case CatalogKind.Equipment: error = this.CreateEquipmentItem(binding, parentNodeId); break;
+                    case CatalogKind.Materials: error = this.CreateMaterialItem(binding, parentNodeId); break;
+                    case CatalogKind.Labor: error = this.CreateLaborItem(binding, parentNodeId); break;
+                    case CatalogKind.ProductivityWatts: error = this.CreateProductivityItem(binding, parentNodeId); break;
+                    case CatalogKind.Consumables: error = this.CreateConsumableItem(binding, parentNodeId); break;
+                }
+            }
+            else
+            {
+                switch (this.catalogKind)
+                {
+                    case CatalogKind.Overhead: error = this.UpdateOverheadItem(binding, parentNodeId); break;
+                    case CatalogKind.Equipment: error = this.UpdateEquipmentItem(binding, parentNodeId); break;
+                    case CatalogKind.Materials: error = this.UpdateMaterialItem(binding, parentNodeId); break;
+                    case CatalogKind.Labor: error = this.UpdateLaborItem(binding, parentNodeId); break;
+                    case CatalogKind.ProductivityWatts: error = this.UpdateProductivityItem(binding, parentNodeId); break;
+                    case CatalogKind.Consumables: error = this.UpdateConsumableItem(binding, parentNodeId); break;
+                }
+            }
+
+            if (error != null)
+            {
+                request.Errors.Add(error);
+            }
+        }
+
+        return null;
+    }
+
+    // null => no error, otherwise the error description
+    private string CreateOverheadNode(RowBinding binding, int? parentNodeId)
+    {
+        ConfigReply reply = DelegateBridge.GetConverter().rbv(new FileRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        if (reply.GetMode() != 0)
+        {
+            return reply.GetDescription();
+        }
+        this.listNodesByCode[binding.GetItem().GetDescription()] = new GroupNode(reply.aaot().zmd(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
+        return null;
+    }
+
+    private string UpdateOverheadNode(RowBinding binding, int? parentNodeId)
+    {
+        StructRecord lockResult = DelegateBridge.GetConverter().rbs(new AmountRecord3(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        if (lockResult.GetMode() != 0)
+        {
+            return lockResult.GetDescription();
+        }
+        try
+        {
+            ModifyResult result = DelegateBridge.GetConverter().rbu(new RecordEntry3(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            if (result.GetMode() != 0)
+            {
+                return result.GetDescription();
+            }
+        }
+        finally
+        {
+            DelegateBridge.GetConverter().rbt(new AmountRecord3(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        }
+
+        return null;
+    }
+
+    private string CreateOverheadItem(ItemBinding binding, int? parentNodeId)
+    {
+        ReferenceResponse result = DelegateBridge.GetConverter().rcb(new ExtendedBlobRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), binding.GetItem().GetLabel()));
+        if (result.GetMode() != 0)
+        {
+            return result.GetDescription();
+        }
+        return null;
+    }
+
+    private string UpdateOverheadItem(ItemBinding binding, int? parentNodeId)
+    {
+        FetchResult lockResult = DelegateBridge.GetConverter().rby(new BlobRecord2(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        if (lockResult.GetMode() != 0)
+        {
+            return lockResult.GetDescription();
+        }
+        try
+        {
+            ObjectResponse result = DelegateBridge.GetConverter().rca(new ExtendedRecordPacket(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
+            if (result.GetMode() != 0)
+            {
+                return result.GetDescription();
+            }
+        }
+        finally
+        {
+            DelegateBridge.GetConverter().rbz(new BlobRecord2(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        }
+
+        return null;
+    }
+
+    private string CreateEquipmentNode(RowBinding binding, int? parentNodeId)
+    {
+        ReferenceRecord2 reply = DelegateBridge.GetConverter().rch(new InsertEntryRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        if (reply.GetMode() != 0)
+        {
+            return reply.GetDescription();
+        }
+        this.listNodesByCode[binding.GetItem().GetDescription()] = new CategoryNode(reply.Reference().lxp(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
+        return null;
+    }
+
+    private string UpdateEquipmentNode(RowBinding binding, int? parentNodeId)
+    {
+        DetailedRecord lockResult = DelegateBridge.GetConverter().rce(new EntryQuery(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        if (lockResult.GetMode() != 0)
+        {
+            return lockResult.GetDescription();
+        }
+        try
+        {
+            GroupItem result = DelegateBridge.GetConverter().rcg(new DetailedBlob(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            if (result.GetMode() != 0)
+            {
+                return result.GetDescription();
+            }
+        }
+        finally
+        {
+            DelegateBridge.GetConverter().rcf(new EntryQuery(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        }
+
+        return null;
+    }
+
+    private string CreateEquipmentItem(ItemBinding binding, int? parentNodeId)
+    {
+        SerializedValue result = DelegateBridge.GetConverter().rcn(new CatalogRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), binding.GetItem().GetLabel()));
+        if (result.GetMode() != 0)
+        {
+            return result.GetDescription();
+        }
+        return null;
+    }
+
+    private string UpdateEquipmentItem(ItemBinding binding, int? parentNodeId)
+    {
+        TemplateRecord lockResult = DelegateBridge.GetConverter().rck(new IndexedBlobRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        if (lockResult.GetMode() != 0)
+        {
+            return lockResult.GetDescription();
+        }
+        try
+        {
+            StatusResponse result = DelegateBridge.GetConverter().rcm(new SerializedRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
+            if (result.GetMode() != 0)
+            {
+                return result.GetDescription();
+            }
+        }
+        finally
+        {
+            DelegateBridge.GetConverter().rcl(new IndexedBlobRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        }
+
+        return null;
+    }
+
+    private string CreateLaborNode(RowBinding binding, int? parentNodeId)
+    {
+        WriteResponse reply = DelegateBridge.GetConverter().rdf(new IdentityInsertRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        if (reply.GetMode() != 0)
+        {
+            return reply.GetDescription();
+        }
+        this.listNodesByCode[binding.GetItem().GetDescription()] = new NavigationNode(reply.jss().wuu(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
+        return null;
+    }
+
+    private string UpdateLaborNode(RowBinding binding, int? parentNodeId)
+    {
+        ReferenceRecord4 lockResult = DelegateBridge.GetConverter().rdc(new BinaryBlobItem(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        if (lockResult.GetMode() != 0)
+        {
+            return lockResult.GetDescription();
+        }
+        try
+        {
+            SingleItemEntry result = DelegateBridge.GetConverter().rde(new ReadRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            if (result.GetMode() != 0)
+            {
+                return result.GetDescription();
+            }
+        }
+        finally
+        {
+            DelegateBridge.GetConverter().rdd(new BinaryBlobItem(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        }
+
+        return null;
+    }
+
+    private string CreateLaborItem(ItemBinding binding, int? parentNodeId)
+    {
+        AmountRecord2 result = DelegateBridge.GetConverter().rdl(new ExtendedRecord5(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId,
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNameColumn.Index].Value),
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNumberColumn.Index].Value),
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborIdColumn.Index].Value),
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborDescriptionColumn.Index].Value),
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborDetailsColumn.Index].Value),
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborReferenceColumn.Index].Value),
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborCodeColumn.Index].Value),
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborShortNameColumn.Index].Value),
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNotesColumn.Index].Value),
+            binding.GetItem().GetLabel(),
+            (bool)binding.GetRow().GetCells()[this.laborFlagColumn.Index].Value));
+        if (result.GetMode() != 0)
+        {
+            return result.GetDescription();
+        }
+        return null;
+    }
+
+    private string UpdateLaborItem(ItemBinding binding, int? parentNodeId)
+    {
+        ExtendedRecord4 lockResult = DelegateBridge.GetConverter().rdi(new IndexedChunkBlob(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        if (lockResult.GetMode() != 0)
+        {
+            return lockResult.GetDescription();
+        }
+        try
+        {
+            PayloadRecord result = DelegateBridge.GetConverter().rdk(new LogRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNameColumn.Index].Value),
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNumberColumn.Index].Value),
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborIdColumn.Index].Value),
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborDescriptionColumn.Index].Value),
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborDetailsColumn.Index].Value),
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborReferenceColumn.Index].Value),
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborCodeColumn.Index].Value),
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborShortNameColumn.Index].Value),
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNotesColumn.Index].Value),
+                true,
+                binding.GetItem().GetLabel(),
+                (bool)binding.GetRow().GetCells()[this.laborFlagColumn.Index].Value));
+            if (result.GetMode() != 0)
+            {
+                return result.GetDescription();
+            }
+        }
+        finally
+        {
+            DelegateBridge.GetConverter().rdj(new IndexedChunkBlob(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        }
+
+        return null;
+    }
+
+    private string CreateProductivityNode(RowBinding binding, int? parentNodeId)
+    {
+        ObjectRecord2 reply = DelegateBridge.GetConverter().rdr(new InsertRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        if (reply.GetMode() != 0)
+        {
+            return reply.GetDescription();
+        }
+        this.listNodesByCode[binding.GetItem().GetDescription()] = new TreeNode2(reply.GetTarget().ddx(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
+        return null;
+    }
+
+    private string UpdateProductivityNode(RowBinding binding, int? parentNodeId)
+    {
+        AltValueRecord lockResult = DelegateBridge.GetConverter().rdo(new ControlRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        if (lockResult.GetMode() != 0)
+        {
+            return lockResult.GetDescription();
+        }
+        try
+        {
+            TemplateResponse result = DelegateBridge.GetConverter().rdq(new TimedRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            if (result.GetMode() != 0)
+            {
+                return result.GetDescription();
+            }
+        }
+        finally
+        {
+            DelegateBridge.GetConverter().rdp(new ControlRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        }
+
+        return null;
+    }
+
+    private string CreateProductivityItem(ItemBinding binding, int? parentNodeId)
+    {
+        ReferenceEntry2 result = DelegateBridge.GetConverter().rdx(new AddRequest2(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), binding.GetItem().GetLabel()));
+        if (result.GetMode() != 0)
+        {
+            return result.GetDescription();
+        }
+        return null;
+    }
+
+    private string UpdateProductivityItem(ItemBinding binding, int? parentNodeId)
+    {
+        SingleResult lockResult = DelegateBridge.GetConverter().rdu(new RecordIdRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        if (lockResult.GetMode() != 0)
+        {
+            return lockResult.GetDescription();
+        }
+        try
+        {
+            ayx result = DelegateBridge.GetConverter().rdw(new ModifyRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
+            if (result.GetMode() != 0)
+            {
+                return result.GetDescription();
+            }
+        }
+        finally
+        {
+            DelegateBridge.GetConverter().rdv(new RecordIdRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        }
+
+        return null;
+    }
+
+    private string CreateConsumableNode(RowBinding binding, int? parentNodeId)
+    {
+        InfoResult reply = DelegateBridge.GetConverter().rfo(new InsertKeyRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        if (reply.GetMode() != 0)
+        {
+            return reply.GetDescription();
+        }
+        this.listNodesByCode[binding.GetItem().GetDescription()] = new ReportNode(reply.cny().lzn(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
+        return null;
+    }
+
+    private string UpdateConsumableNode(RowBinding binding, int? parentNodeId)
+    {
+        DetailedEntry lockResult = DelegateBridge.GetConverter().rfl(new ConfigRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        if (lockResult.GetMode() != 0)
+        {
+            return lockResult.GetDescription();
+        }
+        try
+        {
+            ContractorResult result = DelegateBridge.GetConverter().rfn(new ConditionalUpdateRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            if (result.GetMode() != 0)
+            {
+                return result.GetDescription();
+            }
+        }
+        finally
+        {
+            DelegateBridge.GetConverter().rfm(new ConfigRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        }
+        return null;
+    }
+
+    private string CreateConsumableItem(ItemBinding binding, int? parentNodeId)
+    {
+        EventResult result = DelegateBridge.GetConverter().rfu(new LabelledRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId,
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableNotesColumn.Index].Value),
+            binding.GetItem().GetLabel(),
+            false,
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableCodeColumn.Index].Value),
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableShortNameColumn.Index].Value),
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableReferenceColumn.Index].Value),
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableDetailsColumn.Index].Value)));
+        if (result.GetMode() != 0)
+        {
+            return result.GetDescription();
+        }
+        return null;
+    }
+
+    private string UpdateConsumableItem(ItemBinding binding, int? parentNodeId)
+    {
+        ConfigNode lockResult = DelegateBridge.GetConverter().rfr(new SequencedMessage(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        if (lockResult.GetMode() != 0)
+        {
+            return lockResult.GetDescription();
+        }
+        try
+        {
+            ProfileResult result = DelegateBridge.GetConverter().rft(new StoredRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableNotesColumn.Index].Value),
+                true,
+                binding.GetItem().GetLabel(),
+                false,
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableCodeColumn.Index].Value),
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableShortNameColumn.Index].Value),
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableReferenceColumn.Index].Value),
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableDetailsColumn.Index].Value)));
+            if (result.GetMode() != 0)
+            {
+                return result.GetDescription();
+            }
+        }
+        finally
+        {
+            DelegateBridge.GetConverter().rfs(new SequencedMessage(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        }
+        return null;
+    }
+
+    private string CreateMaterialNode(RowBinding binding, int? parentNodeId)
+    {
+        ObjectReferenceItem reply = DelegateBridge.GetConverter().rct(new AddRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        if (reply.GetMode() != 0)
+        {
+            return reply.GetDescription();
+        }
+        this.listNodesByCode[binding.GetItem().GetDescription()] = new CategoryNode3(reply.GetLink().jii(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
+        return null;
+    }
+
+    private string UpdateMaterialNode(RowBinding binding, int? parentNodeId)
+    {
+        DetailResponse lockResult = DelegateBridge.GetConverter().rcq(new Chunk(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        if (lockResult.GetMode() != 0)
+        {
+            return lockResult.GetDescription();
+        }
+        try
+        {
+            KeyEntry result = DelegateBridge.GetConverter().rcs(new ProfileRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            if (result.GetMode() != 0)
+            {
+                return result.GetDescription();
+            }
+        }
+        finally
+        {
+            DelegateBridge.GetConverter().rcr(new Chunk(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        }
+
+        return null;
+    }
+
+    private string CreateMaterialItem(ItemBinding binding, int? parentNodeId)
+    {
+        StatusQueryResponse result = DelegateBridge.GetConverter().rcz(new FileRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId,
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.materialNumberColumn.Index].Value),
+            ((SearchCriteria)binding.GetItem()).GetMinimumValue().Value,
+            ((SearchCriteria)binding.GetItem()).GetMaximumValue().Value,
+            (int)binding.GetRow().GetCells()[this.materialPageSizeColumn.Index].Value,
+            Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.materialNotesColumn.Index].Value),
+            binding.GetItem().GetLabel()));
+        if (result.GetMode() != 0)
+        {
+            return result.GetDescription();
+        }
+        return null;
+    }
+
+    private string UpdateMaterialItem(ItemBinding binding, int? parentNodeId)
+    {
+        FieldSetResult lockResult = DelegateBridge.GetConverter().rcw(new NumberedRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        if (lockResult.GetMode() != 0)
+        {
+            return lockResult.GetDescription();
+        }
+        try
+        {
+            NamedRecord result = DelegateBridge.GetConverter().rcy(new ExportRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.materialNumberColumn.Index].Value),
+                ((SearchCriteria)binding.GetItem()).GetMinimumValue().Value,
+                ((SearchCriteria)binding.GetItem()).GetMaximumValue().Value,
+                (int)binding.GetRow().GetCells()[this.materialPageSizeColumn.Index].Value,
+                Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.materialNotesColumn.Index].Value),
+                true,
+                binding.GetItem().GetLabel()));
+            if (result.GetMode() != 0)
+            {
+                return result.GetDescription();
+            }
+        }
+        finally
+        {
+            DelegateBridge.GetConverter().rcx(new NumberedRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        }
+        return null;
+    }
+
+    private bool CollectCheckedBindings(TreeGridRow row, List<RowBinding> checkedNodeBindings, List<ItemBinding> checkedItemBindings, Dictionary<string, int> checkedNodeIdsByCode, Dictionary<string, int> checkedItemIdsByCode)
+    {
+        object checkValue = row.GetCells()[this.selectColumn.Index].Value;
+
+        if (checkValue != null)
+        {
+            bool isSelected = (bool)checkValue;
+
+            if (isSelected)
+            {
+                object rowObj = row.Tag;
+                if (rowObj != null)
+                {
+                    TreeNode4 categoryNode = rowObj as TreeNode4;
+                    if (categoryNode != null)
+                    {
+                        ColumnSetBase linkedNode = null;
+                        this.listNodesByCode.TryGetValue(categoryNode.GetDescription(), out linkedNode);
+                        if (linkedNode != null)
+                        {
+                            ColumnSetBase parentEntry = null;
+                            if (linkedNode != CatalogPickerForm.EmptyCatalogGroup.GetInstance())
+                            {
+                                parentEntry = linkedNode;
+                                checkedNodeIdsByCode[categoryNode.GetDescription()] = linkedNode.GetIdentifier();
+                            }
+                            checkedNodeBindings.Add(new RowBinding(categoryNode, parentEntry, row));
+                        }
+                        else
+                        {
+                            this.Grid.dwx(row);
+                            this.Grid.dwz(row.GetCells()[this.linkColumn.Index]);
+                            AppContext.dql(UiText.haq());
+                            return false;
+                        }
+                    }
+                    else
+                    {
+                        OptionRecord categoryItem = rowObj as OptionRecord;
+                        if (categoryItem != null)
+                        {
+                            StatefulRecordBase linkedItem = null;
+                            this.listItemsByCode.TryGetValue(categoryItem.GetLabel(), out linkedItem);
+                            if (linkedItem != null)
+                            {
+                                StatefulRecordBase parentItem = null;
+                                if (linkedItem != CatalogPickerForm.EmptyCatalogItem.oge())
+                                {
+                                    parentItem = linkedItem;
+                                    checkedItemIdsByCode[categoryItem.GetLabel()] = linkedItem.GetIdentifier();
+                                }
+                                ValidationFault fault = ValidateRow(row);
+                                if (fault != null)
+                                {
+                                    this.Grid.dwx(fault.GetFaultRow());
+                                    this.Grid.dwz(fault.GetFaultRow().GetCells()[fault.GetFaultColumn()]);
+                                    AppContext.dql(fault.GetFaultMessage());
+                                    return false;
+                                }
+                                checkedItemBindings.Add(new ItemBinding(categoryItem, parentItem, row));
+                            }
+                            else
+                            {
+                                this.Grid.dwx(row);
+                                this.Grid.dwz(row.GetCells()[this.linkColumn.Index]);
+                                AppContext.dql(UiText.haq());
+                                return false;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        foreach (TreeGridRow childRow in row.GetChildRows())
+        {
+            if (!CollectCheckedBindings(childRow, checkedNodeBindings, checkedItemBindings, checkedNodeIdsByCode, checkedItemIdsByCode))
+            {
+                return false;
+            }
+        }
+
+        return true;
+    }
+
+    private ValidationFault ValidateRow(TreeGridRow row)
+    {
+        switch (this.catalogKind)
+        {
+            case CatalogKind.Labor:
+                {
+                    string error = null;
+                    error = LicenseKeyValidator.ValidateOptionalNumber(Utilities.ToStringOrEmpty(row.GetCells()[this.laborNumberColumn.Index].Value));
+                    if (error != null)
+                    {
+                        ValidationFault fault = new ValidationFault();
+                        fault.SetFaultColumn(this.laborNumberColumn.Index);
+                        fault.SetFaultMessage(error);
+                        fault.SetFaultRow(row);
+                        return fault;
+                    }
+
+                    error = LicenseKeyValidator.ValidateOptionalNineCharacterId(Utilities.ToStringOrEmpty(row.GetCells()[this.laborIdColumn.Index].Value));
+                    if (error != null)
+                    {
+                        ValidationFault fault = new ValidationFault();
+                        fault.SetFaultColumn(this.laborIdColumn.Index);
+                        fault.SetFaultMessage(error);
+                        fault.SetFaultRow(row);
+                        return fault;
+                    }
+
+                    error = LicenseKeyValidator.ValidateOptionalNineCharacterRef(Utilities.ToStringOrEmpty(row.GetCells()[this.laborReferenceColumn.Index].Value));
+                    if (error != null)
+                    {
+                        ValidationFault fault = new ValidationFault();
+                        fault.SetFaultColumn(this.laborReferenceColumn.Index);
+                        fault.SetFaultMessage(error);
+                        fault.SetFaultRow(row);
+                        return fault;
+                    }
+
+                    error = LicenseKeyValidator.ValidateOptionalTwentyCharacterName(Utilities.ToStringOrEmpty(row.GetCells()[this.laborShortNameColumn.Index].Value));
+                    if (error != null)
+                    {
+                        ValidationFault fault = new ValidationFault();
+                        fault.SetFaultColumn(this.laborShortNameColumn.Index);
+                        fault.SetFaultMessage(error);
+                        fault.SetFaultRow(row);
+                        return fault;
+                    }
+
+                    error = LicenseKeyValidator.ValidateOptionalTwentyCharacterCode(Utilities.ToStringOrEmpty(row.GetCells()[this.laborCodeColumn.Index].Value));
+                    if (error != null)
+                    {
+                        ValidationFault fault = new ValidationFault();
+                        fault.SetFaultColumn(this.laborCodeColumn.Index);
+                        fault.SetFaultMessage(error);
+                        fault.SetFaultRow(row);
+                        return fault;
+                    }
+                    break;
+                }
+            case CatalogKind.Consumables:
+                {
+                    string error = null;
+                    error = LicenseKeyValidator.ValidateOptionalNineCharacterRef(Utilities.ToStringOrEmpty(row.GetCells()[this.consumableReferenceColumn.Index].Value));
+                    if (error != null)
+                    {
+                        ValidationFault fault = new ValidationFault();
+                        fault.SetFaultColumn(this.consumableReferenceColumn.Index);
+                        fault.SetFaultMessage(error);
+                        fault.SetFaultRow(row);
+                        return fault;
+                    }
+
+                    error = LicenseKeyValidator.ValidateOptionalTwentyCharacterName(Utilities.ToStringOrEmpty(row.GetCells()[this.consumableShortNameColumn.Index].Value));
+                    if (error != null)
+                    {
+                        ValidationFault fault = new ValidationFault();
+                        fault.SetFaultColumn(this.consumableShortNameColumn.Index);
+                        fault.SetFaultMessage(error);
+                        fault.SetFaultRow(row);
+                        return fault;
+                    }
+
+                    error = LicenseKeyValidator.ValidateOptionalTwentyCharacterCode(Utilities.ToStringOrEmpty(row.GetCells()[this.consumableCodeColumn.Index].Value));
+                    if (error != null)
+                    {
+                        ValidationFault fault = new ValidationFault();
+                        fault.SetFaultColumn(this.consumableCodeColumn.Index);
+                        fault.SetFaultMessage(error);
+                        fault.SetFaultRow(row);
+                        return fault;
+                    }
+                    break;
+                }
+            case CatalogKind.Materials:
+                {
+                    object rowObj = row.Tag;
+                    if (rowObj == null) return null;
+
+                    SearchCriteria criteria = rowObj as SearchCriteria;
+                    if (criteria == null) return null;
+
+                    int? overheadId = criteria.GetMinimumValue();
+                    if (!overheadId.HasValue)
+                    {
+                        ValidationFault fault = new ValidationFault();
+                        fault.SetFaultColumn(this.materialOverheadColumn.Index);
+                        fault.SetFaultMessage(UiText.hcu());
+                        fault.SetFaultRow(row);
+                        return fault;
+                    }
+
+                    if (!criteria.GetMaximumValue().HasValue)
+                    {
+                        ValidationFault fault = new ValidationFault();
+                        fault.SetFaultColumn(this.materialEquipmentColumn.Index);
+                        fault.SetFaultMessage(UiText.hcs());
+                        fault.SetFaultRow(row);
+                        return fault;
+                    }
+                    break;
+                }
+        }
+        return null;
+    }
+
+    protected override bool CanOpen()
+    {
+        return false;
+    }
+
+    private void AddChildRows(TreeGridRow row, ColumnSetBase node)
+    {
+        if (node.GetChildren() == null)
+        {
+            return;
+        }
+
+        foreach (ColumnSetBase childNode in node.GetChildren())
+        {
+            if (!Utilities.IsTreeRow(childNode))
+            {
+                if (GetCode(childNode) == null)
+                {
+                    SetCode(childNode, string.Empty);
+                }
+
+                string linkCaption = this.GetLinkCaption(childNode);
+
+                DataRowCollection childRows = row.GetChildRows();
+                object[] values = new object[3];
+                values[0] = Utilities.Truncate(GetDisplayName(childNode), 100);
+                values[1] = linkCaption;
+                values[2] = this.allowNodeSelection && GetLinkedEntry(childNode) == null;
+                TreeGridRow childRow = childRows.AddValuesRow(values);
+                childRow.SetImageIndex(0);
+                childRow.Tag = childNode;
+                childRow.SetMarked(false);
+                if (!this.isLinkMode && GetLinkedEntry(childNode) == null)
+                {
+                    this.listNodesByCode[((TreeNode4)childNode).GetDescription()] = CatalogPickerForm.EmptyCatalogGroup.GetInstance();
+                }
+                childRow.ReadOnly = true;
+                AddChildRows(childRow, childNode);
+            }
+        }
+
+        foreach (StatefulRecordBase childItem in node.GetColumns())
+        {
+            if (!Utilities.IsTreeRow(childItem))
+            {
+                if (GetCode(childItem) == null)
+                {
+                    SetCode(childItem, string.Empty);
+                }
+
+                string linkCaption = this.GetLinkCaption(childItem);
+
+                DataRowCollection childRows = row.GetChildRows();
+                object[] values = new object[3];
+                values[0] = Utilities.Truncate(GetDisplayName(childItem), 100);
+                values[1] = linkCaption;
+                values[2] = GetLinkedEntry(childItem) == null;
+                TreeGridRow childRow = childRows.AddValuesRow(values);
+                childRow.Tag = childItem;
+                childRow.SetImageIndex(GetItemImageIndex());
+                if (!this.isLinkMode && GetLinkedEntry(childItem) == null)
+                {
+                    this.listItemsByCode[((OptionRecord)childItem).GetLabel()] = CatalogPickerForm.EmptyCatalogItem.oge();
+                }
+                FillItemCells(childItem, childRow);
+            }
+        }
+    }
+
+    private void IndexCategoryNode(TreeNode4 node)
+    {
+        foreach (OptionRecord item in node.GetChildItems())
+        {
+            this.categoryItemsByCode[item.GetLabel()] = item;
+        }
+        foreach (TreeNode4 child in node.GetChildren6())
+        {
+            this.categoryNodesByCode[child.GetDescription()] = child;
+            IndexCategoryNode(child);
+        }
+    }
+
+    private void IndexListNode(ColumnSetBase node)
+    {
+        foreach (StatefulRecordBase item in node.GetColumns())
+        {
+            string code = GetItemCode(item);
+            if (!string.IsNullOrEmpty(code))
+            {
+                this.listItemsByCode[code] = item;
+                this.listItemCodesById[item.GetIdentifier()] = code;
+                this.listItemIdsByCode[code] = item.GetIdentifier();
+            }
+            this.listItemsById[item.GetIdentifier()] = item;
+        }
+        foreach (ColumnSetBase child in node.GetChildren())
+        {
+            string code = GetNodeCode(child);
+            if (!string.IsNullOrEmpty(code))
+            {
+                this.listNodesByCode[code] = child;
+                this.listNodeCodesById[child.GetIdentifier()] = code;
+                this.listNodeIdsByCode[code] = child.GetIdentifier();
+            }
+            this.listNodesById[child.GetIdentifier()] = child;
+            IndexListNode(child);
+        }
+    }
+
+    private string GetNextNumber(ref long lastNumber, ResultProvider provider)
+    {
+        CallResult result;
+        if (lastNumber == -2L)
+        {
+            result = provider(new LockRequest(AppContext.dno().zjm(), AppContext.dno().uho()));
+            if (result.GetMode() != 0)
+            {
+                lastNumber = -1L;
+            }
+            else if (!long.TryParse(result.cko().dkw(), out lastNumber))
+            {
+                lastNumber = -1L;
+            }
+        }
+        if (lastNumber == -1L)
+        {
+            return new string('0', SystemDefaults.GetMaxEntries());
+        }
+        lastNumber = lastNumber + 1L;
+        if (lastNumber < 0L)
+        {
+            lastNumber = -1L;
+            return new string('0', SystemDefaults.GetMaxEntries());
+        }
+        string text = lastNumber.ToString();
+        if (text.Length > SystemDefaults.GetMaxEntries())
+        {
+            lastNumber = -1L;
+            return new string('0', SystemDefaults.GetMaxEntries());
+        }
+        return text.PadLeft(SystemDefaults.GetMaxEntries(), '0');
+    }
+
+    private string GetNextOverheadNumber()
+    {
+        return GetNextNumber(ref this.nextOverheadNumber, new ResultProvider(DelegateBridge.iou));
+    }
+
+    private string GetNextMaterialNumber()
+    {
+        return GetNextNumber(ref this.nextMaterialNumber, new ResultProvider(DelegateBridge.iov));
+    }
+
+    private void FillItemCells(StatefulRecordBase item, TreeGridRow row)
+    {
+        switch (this.catalogKind)
+        {
+            case CatalogKind.Equipment:
+                {
+                    PageRecord page = item as PageRecord;
+                    if (page != null)
+                    {
+                        row.GetCells()[this.equipmentNotesColumn.Index].Value = DateComboHelper.ToSingleLine(page.GetSummary());
+                        return;
+                    }
+                    LabeledPageRecord labeledPage = item as LabeledPageRecord;
+                    if (labeledPage != null)
+                    {
+                        StatefulRecordBase parentBaseItem = GetLinkedItem(labeledPage);
+                        PageRecord parentItem = null;
+                        if (parentBaseItem != null)
+                        {
+                            parentItem = parentBaseItem as PageRecord;
+                        }
+                        if (parentItem != null)
+                        {
+                            if (AppContext.dnq().aakn())
+                            {
+                                row.GetCells()[this.equipmentNotesColumn.Index].Value = Utilities.Truncate(labeledPage.GetLabel3(), 1024);
+                                return;
+                            }
+                            row.GetCells()[this.equipmentNotesColumn.Index].Value = parentItem.GetSummary();
+                            return;
+                        }
+                        row.GetCells()[this.equipmentNotesColumn.Index].Value = Utilities.Truncate(labeledPage.GetLabel3(), 1024);
+                        return;
+                    }
+                    break;
+                }
+
+            case CatalogKind.Labor:
+                {
+                    AccountChoice account = item as AccountChoice;
+                    if (account != null)
+                    {
+                        row.GetCells()[this.laborNameColumn.Index].Value = account.aavk();
+                        row.GetCells()[this.laborNumberColumn.Index].Value = account.aavl();
+                        row.GetCells()[this.laborIdColumn.Index].Value = account.aavm();
+                        row.GetCells()[this.laborDescriptionColumn.Index].Value = account.aavn();
+                        row.GetCells()[this.laborDetailsColumn.Index].Value = account.aavo();
+                        row.GetCells()[this.laborReferenceColumn.Index].Value = account.aavp();
+                        row.GetCells()[this.laborCodeColumn.Index].Value = account.aavq();
+                        row.GetCells()[this.laborShortNameColumn.Index].Value = account.aavr();
+                        row.GetCells()[this.laborNotesColumn.Index].Value = DateComboHelper.ToSingleLine(account.aavs());
+                        row.GetCells()[this.laborFlagTextColumn.Index].Value = AppContext.drd(account.aavg());
+                        return;
+                    }
+                    ColumnDefinition3 column = item as ColumnDefinition3;
+                    if (column != null)
+                    {
+                        StatefulRecordBase parentBaseItem = GetLinkedItem(column);
+                        AccountChoice parentItem = null;
+                        if (parentBaseItem != null)
+                        {
+                            parentItem = parentBaseItem as AccountChoice;
+                        }
+                        if (parentItem != null)
+                        {
+                            if (AppContext.dnq().aakp())
+                            {
+                                row.GetCells()[this.laborNameColumn.Index].Value = Utilities.Truncate(column.nxm(), 512);
+                            }
+                            else
+                            {
+                                row.GetCells()[this.laborNameColumn.Index].Value = parentItem.aavk();
+                            }
+                            if (AppContext.dnq().aakq())
+                            {
+                                row.GetCells()[this.laborNumberColumn.Index].Value = Utilities.TrimOrNull(column.nxo());
+                            }
+                            else
+                            {
+                                row.GetCells()[this.laborNumberColumn.Index].Value = parentItem.aavl();
+                            }
+                            if (AppContext.dnq().aakr())
+                            {
+                                row.GetCells()[this.laborIdColumn.Index].Value = Utilities.TrimOrNull(column.nxp());
+                            }
+                            else
+                            {
+                                row.GetCells()[this.laborIdColumn.Index].Value = parentItem.aavm();
+                            }
+                            if (AppContext.dnq().aaks())
+                            {
+                                row.GetCells()[this.laborDescriptionColumn.Index].Value = Utilities.Truncate(column.nxq(), 1024);
+                            }
+                            else
+                            {
+                                row.GetCells()[this.laborDescriptionColumn.Index].Value = parentItem.aavn();
+                            }
+                            if (AppContext.dnq().aakt())
+                            {
+                                row.GetCells()[this.laborDetailsColumn.Index].Value = Utilities.Truncate(column.nxr(), 1024);
+                            }
+                            else
+                            {
+                                row.GetCells()[this.laborDetailsColumn.Index].Value = parentItem.aavo();
+                            }
+                            if (AppContext.dnq().aaku())
+                            {
+                                row.GetCells()[this.laborReferenceColumn.Index].Value = Utilities.TrimOrNull(column.nxs());
+                            }
+                            else
+                            {
+                                row.GetCells()[this.laborReferenceColumn.Index].Value = parentItem.aavp();
+                            }
+                            if (AppContext.dnq().aakv())
+                            {
+                                row.GetCells()[this.laborCodeColumn.Index].Value = Utilities.TrimOrNull(column.nxt());
+                            }
+                            else
+                            {
+                                row.GetCells()[this.laborCodeColumn.Index].Value = parentItem.aavq();
+                            }
+                            if (AppContext.dnq().aakw())
+                            {
+                                row.GetCells()[this.laborShortNameColumn.Index].Value = Utilities.TrimOrNull(column.nxu());
+                            }
+                            else
+                            {
+                                row.GetCells()[this.laborShortNameColumn.Index].Value = parentItem.aavr();
+                            }
+                            if (AppContext.dnq().aakx())
+                            {
+                                row.GetCells()[this.laborNotesColumn.Index].Value = column.nxv();
+                            }
+                            else
+                            {
+                                row.GetCells()[this.laborNotesColumn.Index].Value = Utilities.Truncate(parentItem.aavs(), 1024);
+                            }
+                            if (AppContext.dnq().aais())
+                            {
+                                row.GetCells()[this.laborFlagColumn.Index].Value = column.nxn();
+                                return;
+                            }
+                            row.GetCells()[this.laborFlagColumn.Index].Value = parentItem.aavg();
+                            return;
+                        }
+                        row.GetCells()[this.laborNameColumn.Index].Value = Utilities.Truncate(column.nxm(), 512);
+                        row.GetCells()[this.laborNumberColumn.Index].Value = Utilities.TrimOrNull(column.nxo());
+                        row.GetCells()[this.laborIdColumn.Index].Value = Utilities.TrimOrNull(column.nxp());
+                        row.GetCells()[this.laborDescriptionColumn.Index].Value = Utilities.Truncate(column.nxq(), 1024);
+                        row.GetCells()[this.laborDetailsColumn.Index].Value = Utilities.Truncate(column.nxr(), 1024);
+                        row.GetCells()[this.laborReferenceColumn.Index].Value = Utilities.TrimOrNull(column.nxs());
+                        row.GetCells()[this.laborCodeColumn.Index].Value = Utilities.TrimOrNull(column.nxt());
+                        row.GetCells()[this.laborShortNameColumn.Index].Value = Utilities.TrimOrNull(column.nxu());
+                        row.GetCells()[this.laborNotesColumn.Index].Value = Utilities.Truncate(column.nxv(), 1024);
+                        row.GetCells()[this.laborFlagColumn.Index].Value = column.nxn();
+                        return;
+                    }
+                    break;
+                }
+
+            case CatalogKind.Materials:
+                {
+                    TableDefinition3 material = item as TableDefinition3;
+                    if (material != null)
+                    {
+                        row.GetCells()[this.materialNumberColumn.Index].Value = material.GetType();
+                        row.GetCells()[this.materialOverheadTextColumn.Index].Value = material.GetFormat();
+                        row.GetCells()[this.materialEquipmentTextColumn.Index].Value = material.GetPrefix();
+                        row.GetCells()[this.materialPageSizeTextColumn.Index].Value = material.GetSuffix();
+                        row.GetCells()[this.materialNotesColumn.Index].Value = DateComboHelper.ToSingleLine(material.GetAlias());
+                        return;
+                    }
+                    SearchCriteria criteria = item as SearchCriteria;
+                    if (criteria != null)
+                    {
+                        StatefulRecordBase parentBaseItem = GetLinkedItem(criteria);
+                        TableDefinition3 parentItem = null;
+                        if (parentBaseItem != null)
+                        {
+                            parentItem = parentBaseItem as TableDefinition3;
+                        }
+                        if (parentItem != null)
+                        {
+                            row.GetCells()[this.materialNumberColumn.Index].Value = parentItem.GetType();
+                            if (AppContext.dnq().aajl())
+                            {
+                                Listing overheadItem = null;
+                                if (!string.IsNullOrEmpty(criteria.GetCode()))
+                                {
+                                    this.overheadItemsByComment.TryGetValue(criteria.GetCode(), out overheadItem);
+                                }
+                                if (overheadItem != null)
+                                {
+                                    row.GetCells()[this.materialOverheadColumn.Index].Value = overheadItem.GetTitle();
+                                    criteria.SetMinimumValue(overheadItem.GetNumber());
+                                }
+                                else
+                                {
+                                    row.GetCells()[this.materialOverheadColumn.Index].Value = string.Empty;
+                                    criteria.SetMinimumValue(null);
+                                }
+                            }
+                            else
+                            {
+                                row.GetCells()[this.materialOverheadColumn.Index].Value = parentItem.GetFormat();
+                                criteria.SetMinimumValue(parentItem.GetWidth());
+                            }
+                            if (AppContext.dnq().aajm())
+                            {
+                                PageRecord equipmentItem = null;
+                                if (!string.IsNullOrEmpty(criteria.GetLabel2()))
+                                {
+                                    this.equipmentItemsByNote.TryGetValue(criteria.GetLabel2(), out equipmentItem);
+                                }
+                                if (equipmentItem != null)
+                                {
+                                    row.GetCells()[this.materialEquipmentColumn.Index].Value = equipmentItem.GetTitle();
+                                    criteria.SetMaximumValue(equipmentItem.GetNumber());
+                                }
+                                else
+                                {
+                                    row.GetCells()[this.materialEquipmentColumn.Index].Value = string.Empty;
+                                    criteria.SetMaximumValue(null);
+                                }
+                            }
+                            else
+                            {
+                                row.GetCells()[this.materialEquipmentColumn.Index].Value = parentItem.GetPrefix();
+                                criteria.SetMaximumValue(parentItem.GetOrder());
+                            }
+                            criteria.SetPageSize(parentItem.GetLevel());
+                            row.GetCells()[this.materialPageSizeColumn.Index].Value = criteria.GetPageSize();
+                            if (AppContext.dnq().aako())
+                            {
+                                row.GetCells()[this.materialNotesColumn.Index].Value = criteria.GetNote();
+                                return;
+                            }
+                            row.GetCells()[this.materialNotesColumn.Index].Value = parentItem.GetAlias();
+                            return;
+                        }
+                        row.GetCells()[this.materialNumberColumn.Index].Value = GetNextMaterialNumber();
+                        Listing defaultOverheadItem = null;
+                        if (!string.IsNullOrEmpty(criteria.GetCode()))
+                        {
+                            this.overheadItemsByComment.TryGetValue(criteria.GetCode(), out defaultOverheadItem);
+                        }
+                        if (defaultOverheadItem != null)
+                        {
+                            row.GetCells()[this.materialOverheadColumn.Index].Value = defaultOverheadItem.GetTitle();
+                            criteria.SetMinimumValue(defaultOverheadItem.GetNumber());
+                        }
+                        else
+                        {
+                            row.GetCells()[this.materialOverheadColumn.Index].Value = string.Empty;
+                            criteria.SetMinimumValue(null);
+                        }
+                        PageRecord defaultEquipmentItem = null;
+                        if (!string.IsNullOrEmpty(criteria.GetLabel2()))
+                        {
+                            this.equipmentItemsByNote.TryGetValue(criteria.GetLabel2(), out defaultEquipmentItem);
+                        }
+                        if (defaultEquipmentItem != null)
+                        {
+                            row.GetCells()[this.materialEquipmentColumn.Index].Value = defaultEquipmentItem.GetTitle();
+                            criteria.SetMaximumValue(defaultEquipmentItem.GetNumber());
+                        }
+                        else
+                        {
+                            row.GetCells()[this.materialEquipmentColumn.Index].Value = string.Empty;
+                            criteria.SetMaximumValue(null);
+                        }
+                        criteria.SetPageSize(1);
+                        row.GetCells()[this.materialPageSizeColumn.Index].Value = criteria.GetPageSize();
+                        row.GetCells()[this.materialNotesColumn.Index].Value = Utilities.Truncate(criteria.GetNote(), 1024);
+                        return;
+                    }
+                    break;
+                }
+
+            case CatalogKind.Overhead:
+                {
+                    Listing listing = item as Listing;
+                    if (listing != null)
+                    {
+                        row.GetCells()[this.overheadNumberColumn.Index].Value = listing.GetCode();
+                        row.GetCells()[this.overheadTitleColumn.Index].Value = listing.GetLabel();
+                        row.GetCells()[this.overheadNotesColumn.Index].Value = DateComboHelper.ToSingleLine(listing.GetReference());
+                        return;
+                    }
+                    TitledDescribedMessage message = item as TitledDescribedMessage;
+                    if (message != null)
+                    {
+                        StatefulRecordBase parentBaseItem = GetLinkedItem(message);
+                        Listing parentItem = null;
+                        if (parentBaseItem != null)
+                        {
+                            parentItem = parentBaseItem as Listing;
+                        }
+                        if (parentItem != null)
+                        {
+                            row.GetCells()[this.overheadNumberColumn.Index].Value = parentItem.GetCode();
+                            if (AppContext.dnq().aakl())
+                            {
+                                row.GetCells()[this.overheadTitleColumn.Index].Value = Utilities.Truncate(message.GetTitle2(), 100);
+                            }
+                            else
+                            {
+                                row.GetCells()[this.overheadTitleColumn.Index].Value = parentItem.GetLabel();
+                            }
+                            if (AppContext.dnq().aakm())
+                            {
+                                row.GetCells()[this.overheadNotesColumn.Index].Value = Utilities.Truncate(message.GetDescription2(), 1024);
+                                return;
+                            }
+                            row.GetCells()[this.overheadNotesColumn.Index].Value = parentItem.GetReference();
+                            return;
+                        }
+                        row.GetCells()[this.overheadNumberColumn.Index].Value = GetNextOverheadNumber();
+                        row.GetCells()[this.overheadTitleColumn.Index].Value = Utilities.Truncate(message.GetTitle2(), 100);
+                        row.GetCells()[this.overheadNotesColumn.Index].Value = Utilities.Truncate(message.GetDescription2(), 1024);
+                        return;
+                    }
+                    break;
+                }
+
+            case CatalogKind.ProductivityWatts:
+                {
+                    ReportRow reportRow = item as ReportRow;
+                    if (reportRow != null)
+                    {
+                        row.GetCells()[this.productivityRankTextColumn.Index].Value = reportRow.GetCaption();
+                        row.GetCells()[this.productivityNotesColumn.Index].Value = reportRow.GetPath();
+                        return;
+                    }
+                    RangeRecord range = item as RangeRecord;
+                    if (range != null)
+                    {
+                        StatefulRecordBase parentBaseItem = GetLinkedItem(range);
+                        ReportRow parentItem = null;
+                        if (parentBaseItem != null)
+                        {
+                            parentItem = parentBaseItem as ReportRow;
+                        }
+                        if (parentItem != null)
+                        {
+                            if (AppContext.dnq().aaky())
+                            {
+                                row.GetCells()[this.productivityNotesColumn.Index].Value = Utilities.Truncate(range.GetNote(), 1024);
+                            }
+                            else
+                            {
+                                row.GetCells()[this.productivityNotesColumn.Index].Value = parentItem.GetPath();
+                            }
+                            row.GetCells()[this.productivityRankColumn.Index].Value = parentItem.GetCaption();
+                            range.SetRank(parentItem.GetSequence());
+                            return;
+                        }
+                        row.GetCells()[this.productivityNotesColumn.Index].Value = Utilities.Truncate(range.GetNote(), 1024);
+                        range.SetRank(null);
+                        return;
+                    }
+                    break;
+                }
+
+            case CatalogKind.Consumables:
+                {
+                    ItemDetails details = item as ItemDetails;
+                    if (details != null)
+                    {
+                        row.GetCells()[this.consumableDetailsColumn.Index].Value = details.GetComment();
+                        row.GetCells()[this.consumableReferenceColumn.Index].Value = details.GetTag();
+                        row.GetCells()[this.consumableCodeColumn.Index].Value = details.GetPrefix();
+                        row.GetCells()[this.consumableShortNameColumn.Index].Value = details.GetSuffix();
+                        row.GetCells()[this.consumableNotesColumn.Index].Value = DateComboHelper.ToSingleLine(details.GetTarget());
+                        return;
+                    }
+                    CaptionedRecord captioned = item as CaptionedRecord;
+                    if (captioned != null)
+                    {
+                        StatefulRecordBase parentBaseItem = GetLinkedItem(captioned);
+                        ItemDetails parentItem = null;
+                        if (parentBaseItem != null)
+                        {
+                            parentItem = parentBaseItem as ItemDetails;
+                        }
+                        if (parentItem != null)
+                        {
+                            if (AppContext.dnq().aalk())
+                            {
+                                row.GetCells()[this.consumableDetailsColumn.Index].Value = Utilities.Truncate(captioned.GetSource2(), 1024);
+                            }
+                            else
+                            {
+                                row.GetCells()[this.consumableDetailsColumn.Index].Value = parentItem.GetComment();
+                            }
+                            if (AppContext.dnq().aalj())
+                            {
+                                row.GetCells()[this.consumableReferenceColumn.Index].Value = Utilities.TrimOrNull(captioned.GetUnit());
+                            }
+                            else
+                            {
+                                row.GetCells()[this.consumableReferenceColumn.Index].Value = parentItem.GetTag();
+                            }
+                            if (AppContext.dnq().aalh())
+                            {
+                                row.GetCells()[this.consumableCodeColumn.Index].Value = Utilities.TrimOrNull(captioned.GetFormula());
+                            }
+                            else
+                            {
+                                row.GetCells()[this.consumableCodeColumn.Index].Value = parentItem.GetPrefix();
+                            }
+                            if (AppContext.dnq().aali())
+                            {
+                                row.GetCells()[this.consumableShortNameColumn.Index].Value = Utilities.TrimOrNull(captioned.GetFormat());
+                            }
+                            else
+                            {
+                                row.GetCells()[this.consumableShortNameColumn.Index].Value = parentItem.GetSuffix();
+                            }
+                            if (AppContext.dnq().aalg())
+                            {
+                                row.GetCells()[this.consumableNotesColumn.Index].Value = captioned.GetCaption();
+                                return;
+                            }
+                            row.GetCells()[this.consumableNotesColumn.Index].Value = Utilities.Truncate(parentItem.GetTarget(), 1024);
+                            return;
+                        }
+                        row.GetCells()[this.consumableDetailsColumn.Index].Value = Utilities.Truncate(captioned.GetSource2(), 1024);
+                        row.GetCells()[this.consumableReferenceColumn.Index].Value = Utilities.TrimOrNull(captioned.GetUnit());
+                        row.GetCells()[this.consumableCodeColumn.Index].Value = Utilities.TrimOrNull(captioned.GetFormula());
+                        row.GetCells()[this.consumableShortNameColumn.Index].Value = Utilities.TrimOrNull(captioned.GetFormat());
+                        row.GetCells()[this.consumableNotesColumn.Index].Value = Utilities.Truncate(captioned.GetCaption(), 1024);
+                    }
+                    break;
+                }
+        }
+    }
+
+    private void IndexOverheadItems(GroupNode[] nodes, Listing[] items)
+    {
+        if (items != null)
+        {
+            foreach (Listing item in items)
+            {
+                if (!string.IsNullOrEmpty(item.GetComment()))
+                {
+                    this.overheadItemsByComment[item.GetComment()] = item;
+                }
+            }
+        }
+        if (nodes != null)
+        {
+            foreach (GroupNode node in nodes)
+            {
+                IndexOverheadItems(node.GetChildren7(), node.GetTags());
+            }
+        }
+    }
+
+    private void IndexEquipmentItems(CategoryNode[] nodes, PageRecord[] items)
+    {
+        if (items != null)
+        {
+            foreach (PageRecord item in items)
+            {
+                if (!string.IsNullOrEmpty(item.GetNote()))
+                {
+                    this.equipmentItemsByNote[item.GetNote()] = item;
+                }
+            }
+        }
+        if (nodes != null)
+        {
+            foreach (CategoryNode node in nodes)
+            {
+                IndexEquipmentItems(node.GetChildren2(), node.GetDetails());
+            }
+        }
+    }
+
+    protected override bool LoadItems()
+    {
+        this.categoryItemsByCode.Clear();
+        this.categoryNodesByCode.Clear();
+        this.listItemsByCode.Clear();
+        this.listNodesByCode.Clear();
+        this.listItemsById.Clear();
+        this.listNodesById.Clear();
+        this.listItemCodesById.Clear();
+        this.listNodeCodesById.Clear();
+        this.listItemIdsByCode.Clear();
+        this.listNodeIdsByCode.Clear();
+
+        ParameterTable data = null;
+
+        if (this.isLinkMode)
+        {
+            data = DelegateBridge.iop(new PayloadEnvelope(AppContext.dno().zjm(), AppContext.dno().uho(), this.catalogKind));
+        }
+        else
+        {
+            this.Grid.ReadOnly = false;
+            this.Grid.EditMode = System.Windows.Forms.DataGridViewEditMode.EditOnEnter;
+            this.nameColumn.ReadOnly = true;
+            this.linkColumn.ReadOnly = true;
+            this.selectColumn.ReadOnly = true;
+
+            switch (this.catalogKind)
+            {
+                case CatalogKind.Overhead:
+                    {
+                        SchemaDefinition treeData = DelegateBridge.iow(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        if (treeData.GetMode() != 0)
+                        {
+                            data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
+                        }
+                        else
+                        {
+                            data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])treeData.GetColumns(), treeData.GetRootNodes());
+                        }
+                        break;
+                    }
+
+                case CatalogKind.Equipment:
+                    {
+                        DatabaseSchema treeData = DelegateBridge.iox(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        if (treeData.GetMode() != 0)
+                        {
+                            data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
+                        }
+                        else
+                        {
+                            data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])treeData.GetColumnDefinitions(), treeData.GetTableDefinitions());
+                        }
+                        break;
+                    }
+
+                case CatalogKind.Materials:
+                    {
+                        SchemaDefinition2 treeData = DelegateBridge.ioy(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        if (treeData.GetMode() != 0)
+                        {
+                            data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
+                        }
+                        else
+                        {
+                            data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])treeData.GetColumns(), treeData.GetSections());
+                        }
+
+                        this.overheadTable = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        if (this.overheadTable.GetMode() != 0)
+                        {
+                            AppContext.dql(this.overheadTable.GetDescription());
+                            return false;
+                        }
+                        this.equipmentTable = DelegateBridge.ihg(new BlobRecord5(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        if (this.equipmentTable.GetMode() != 0)
+                        {
+                            AppContext.dql(this.equipmentTable.GetDescription());
+                            return false;
+                        }
+                        this.overheadItemsByComment = new Dictionary<string, Listing>();
+                        this.equipmentItemsByNote = new Dictionary<string, PageRecord>();
+                        IndexOverheadItems(this.overheadTable.GetNodes(), this.overheadTable.GetColumns());
+                        IndexEquipmentItems(this.equipmentTable.GetRows(), this.equipmentTable.GetColumns());
+                        break;
+                    }
+
+                case CatalogKind.Labor:
+                    {
+                        TableDescriptor2 treeData = DelegateBridge.ioz(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        if (treeData.GetMode() != 0)
+                        {
+                            data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
+                        }
+                        else
+                        {
+                            data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])treeData.TypedColumns(), treeData.TypedRelations());
+                        }
+                        break;
+                    }
+
+                case CatalogKind.ProductivityWatts:
+                    {
+                        ItemResult3 treeData = DelegateBridge.ipa(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        if (treeData.GetMode() != 0)
+                        {
+                            data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
+                        }
+                        else
+                        {
+                            data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])treeData.dtk(), treeData.dtl());
+                        }
+                        break;
+                    }
+
+                case CatalogKind.Consumables:
+                    {
+                        RuleSet treeData = DelegateBridge.ipj(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        if (treeData.GetMode() != 0)
+                        {
+                            data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
+                        }
+                        else
+                        {
+                            data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])treeData.GetTriggers(), treeData.GetRules());
+                        }
+                        break;
+                    }
+            }
+        }
+
+        if (data.GetMode() != 0)
+        {
+            AppContext.dql(data.GetDescription());
+
+            this.categoryItems = null;
+            this.categoryNodes = null;
+            this.listNodes = null;
+            this.listItems = null;
+            this.Grid.dvs().Clear();
+
+            return false;
+        }
+
+        string loadError = null;
+
+        switch (this.catalogKind)
+        {
+            case CatalogKind.Equipment:
+                {
+                    TableRecord2 response = DelegateBridge.ihg(new BlobRecord5(AppContext.dno().zjm(), AppContext.dno().uho()));
+
+                    if (response.GetMode() != 0)
+                    {
+                        loadError = response.GetDescription();
+                    }
+                    else
+                    {
+                        this.listNodes = response.GetItems();
+                        this.listItems = response.GetColumns();
+                    }
+
+                    if (this.equipmentNotesColumn == null)
+                    {
+                        this.equipmentNotesColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.equipmentNotesColumn.HeaderText = UiText.fxe();
+                        this.equipmentNotesColumn.Name = ResourceStore.ResolveString(-415588542);
+                        this.equipmentNotesColumn.ReadOnly = true;
+                        this.equipmentNotesColumn.MaxInputLength = 1024;
+                        this.Grid.Columns.Add(this.equipmentNotesColumn);
+                        this.equipmentNotesColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        if (!this.isLinkMode)
+                        {
+                            this.equipmentNotesColumn.ReadOnly = false;
+                        }
+                    }
+                    if (this.isLinkMode && AppContext.dnq().aala())
+                    {
+                        this.allowNodeSelection = false;
+                    }
+                    break;
+                }
+
+            case CatalogKind.Labor:
+                {
+                    ViewSchema response = DelegateBridge.iie(new ByteBlobRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
+
+                    if (response.GetMode() != 0)
+                    {
+                        loadError = response.GetDescription();
+                    }
+                    else
+                    {
+                        this.listNodes = response.GetItems();
+                        this.listItems = response.GetViewColumns();
+                    }
+
+                    if (this.laborNameColumn == null)
+                    {
+                        this.laborNameColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.laborNameColumn.HeaderText = UiText.ght();
+                        this.laborNameColumn.Name = ResourceStore.ResolveString(-415588508);
+                        this.laborNameColumn.ReadOnly = true;
+                        this.laborNameColumn.MaxInputLength = 512;
+
+                        this.laborNumberColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.laborNumberColumn.HeaderText = UiText.gkk();
+                        this.laborNumberColumn.Name = ResourceStore.ResolveString(-415588597);
+                        this.laborNumberColumn.ReadOnly = true;
+                        this.laborNumberColumn.MaxInputLength = 12;
+
+                        this.laborIdColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.laborIdColumn.HeaderText = UiText.glp();
+                        this.laborIdColumn.Name = ResourceStore.ResolveString(-415588563);
+                        this.laborIdColumn.ReadOnly = true;
+                        this.laborIdColumn.MaxInputLength = 9;
+
+                        this.laborDescriptionColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.laborDescriptionColumn.HeaderText = UiText.frh();
+                        this.laborDescriptionColumn.Name = ResourceStore.ResolveString(-415592069);
+                        this.laborDescriptionColumn.ReadOnly = true;
+                        this.laborDescriptionColumn.MaxInputLength = 1024;
+
+                        this.laborDetailsColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.laborDetailsColumn.HeaderText = UiText.fsi();
+                        this.laborDetailsColumn.Name = ResourceStore.ResolveString(-415588553);
+                        this.laborDetailsColumn.ReadOnly = true;
+                        this.laborDetailsColumn.MaxInputLength = 1024;
+
+                        this.laborReferenceColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.laborReferenceColumn.HeaderText = UiText.fsm();
+                        this.laborReferenceColumn.Name = ResourceStore.ResolveString(-415588390);
+                        this.laborReferenceColumn.ReadOnly = true;
+                        this.laborReferenceColumn.MaxInputLength = 9;
+
+                        this.laborCodeColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.laborCodeColumn.HeaderText = UiText.hcq();
+                        this.laborCodeColumn.Name = ResourceStore.ResolveString(-415588356);
+                        this.laborCodeColumn.ReadOnly = true;
+                        this.laborCodeColumn.MaxInputLength = 20;
+
+                        this.laborShortNameColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.laborShortNameColumn.HeaderText = UiText.fyw();
+                        this.laborShortNameColumn.Name = ResourceStore.ResolveString(-415588460);
+                        this.laborShortNameColumn.ReadOnly = true;
+                        this.laborShortNameColumn.MaxInputLength = 20;
+
+                        this.laborNotesColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.laborNotesColumn.HeaderText = UiText.fxe();
+                        this.laborNotesColumn.Name = ResourceStore.ResolveString(-415588431);
+                        this.laborNotesColumn.MaxInputLength = 1024;
+                        this.laborNotesColumn.ReadOnly = true;
+
+                        this.Grid.Columns.Add(this.laborNameColumn);
+                        this.Grid.Columns.Add(this.laborNumberColumn);
+                        this.Grid.Columns.Add(this.laborIdColumn);
+                        this.Grid.Columns.Add(this.laborDescriptionColumn);
+                        this.Grid.Columns.Add(this.laborDetailsColumn);
+                        this.Grid.Columns.Add(this.laborReferenceColumn);
+                        this.Grid.Columns.Add(this.laborCodeColumn);
+                        this.Grid.Columns.Add(this.laborShortNameColumn);
+                        this.Grid.Columns.Add(this.laborNotesColumn);
+
+                        this.laborNameColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        this.laborNumberColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        this.laborIdColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        this.laborDescriptionColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        this.laborDetailsColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        this.laborReferenceColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        this.laborCodeColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        this.laborShortNameColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        this.laborNotesColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+
+                        if (!this.isLinkMode)
+                        {
+                            this.laborNameColumn.ReadOnly = false;
+                            this.laborNumberColumn.ReadOnly = false;
+                            this.laborIdColumn.ReadOnly = false;
+                            this.laborDescriptionColumn.ReadOnly = false;
+                            this.laborDetailsColumn.ReadOnly = false;
+                            this.laborReferenceColumn.ReadOnly = false;
+                            this.laborCodeColumn.ReadOnly = false;
+                            this.laborShortNameColumn.ReadOnly = false;
+                            this.laborNotesColumn.ReadOnly = false;
+                        }
+
+                        if (this.isLinkMode)
+                        {
+                            this.laborFlagTextColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                            this.laborFlagTextColumn.HeaderText = UiText.gki();
+                            this.laborFlagTextColumn.Name = ResourceStore.ResolveString(-415588777);
+                            this.laborFlagTextColumn.MaxInputLength = 1024;
+                            this.laborFlagTextColumn.ReadOnly = true;
+                            this.Grid.Columns.Add(this.laborFlagTextColumn);
+                            this.laborFlagTextColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        }
+                        else
+                        {
+                            this.laborFlagColumn = new System.Windows.Forms.DataGridViewCheckBoxColumn();
+                            this.laborFlagColumn.HeaderText = UiText.gki();
+                            this.laborFlagColumn.Name = ResourceStore.ResolveString(-415588745);
+                            this.laborFlagColumn.ReadOnly = false;
+                            this.Grid.Columns.Add(this.laborFlagColumn);
+                            this.laborFlagColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        }
+                    }
+
+                    if (this.isLinkMode && AppContext.dnq().aalc())
+                    {
+                        this.allowNodeSelection = false;
+                    }
+                    break;
+                }
+
+            case CatalogKind.Materials:
+                {
+                    NestedGraphRecord response = DelegateBridge.ihs(new ChunkBlob(AppContext.dno().zjm(), AppContext.dno().uho()));
+
+                    if (response.GetMode() != 0)
+                    {
+                        loadError = response.GetDescription();
+                    }
+                    else
+                    {
+                        this.listNodes = response.GetItems();
+                        this.listItems = response.GetChildren();
+                    }
+
+                    if (this.materialNumberColumn == null)
+                    {
+                        this.materialNumberColumn = new MaskedTextBoxColumn();
+                        this.materialNumberColumn.HeaderText = UiText.fwr();
+                        this.materialNumberColumn.Name = ResourceStore.ResolveString(-415591791);
+                        this.materialNumberColumn.ReadOnly = true;
+                        this.materialNumberColumn.SetMask(new string('0', SystemDefaults.GetMaxEntries()));
+                        this.materialNumberColumn.SetPromptChar('0');
+                        this.materialNumberColumn.SetResetOnSpace(true);
+                        this.materialNumberColumn.SetResetOnPrompt(true);
+
+                        if (this.isLinkMode)
+                        {
+                            this.materialOverheadTextColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                            this.materialOverheadTextColumn.HeaderText = UiText.ghq();
+                            this.materialOverheadTextColumn.Name = ResourceStore.ResolveString(-415588818);
+                            this.materialOverheadTextColumn.ReadOnly = true;
+                        }
+                        else
+                        {
+                            this.materialOverheadColumn = new AutoSizeTextColumn();
+                            this.materialOverheadColumn.HeaderText = UiText.ghq();
+                            this.materialOverheadColumn.Name = ResourceStore.ResolveString(-415588818);
+                            this.materialOverheadColumn.ReadOnly = true;
+                            this.materialOverheadColumn.yla(20);
+                        }
+
+                        if (this.isLinkMode)
+                        {
+                            this.materialEquipmentTextColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                            this.materialEquipmentTextColumn.HeaderText = UiText.fth();
+                            this.materialEquipmentTextColumn.Name = ResourceStore.ResolveString(-415588801);
+                            this.materialEquipmentTextColumn.ReadOnly = true;
+                        }
+                        else
+                        {
+                            this.materialEquipmentColumn = new AutoSizeTextColumn();
+                            this.materialEquipmentColumn.HeaderText = UiText.fth();
+                            this.materialEquipmentColumn.Name = ResourceStore.ResolveString(-415588801);
+                            this.materialEquipmentColumn.ReadOnly = true;
+                            this.materialEquipmentColumn.yla(20);
+                        }
+
+                        if (this.isLinkMode)
+                        {
+                            this.materialPageSizeTextColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                            this.materialPageSizeTextColumn.HeaderText = UiText.gbh();
+                            this.materialPageSizeTextColumn.Name = ResourceStore.ResolveString(-415591833);
+                            this.materialPageSizeTextColumn.ReadOnly = true;
+                        }
+                        else
+                        {
+                            this.materialPageSizeColumn = new System.Windows.Forms.DataGridViewComboBoxColumn();
+                            this.materialPageSizeColumn.HeaderText = UiText.gbh();
+                            this.materialPageSizeColumn.Name = ResourceStore.ResolveString(-415591833);
+                            this.materialPageSizeColumn.ReadOnly = false;
+                            this.materialPageSizeColumn.DataSource = ComboOption.GetOptions();
+                            this.materialPageSizeColumn.DisplayMember = ResourceStore.ResolveString(-415602742);
+                            this.materialPageSizeColumn.ValueMember = ResourceStore.ResolveString(-415588661);
+                        }
+
+                        this.materialNotesColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.materialNotesColumn.HeaderText = UiText.fxe();
+                        this.materialNotesColumn.Name = ResourceStore.ResolveString(-415593741);
+                        this.materialNotesColumn.ReadOnly = true;
+                        this.materialNotesColumn.MaxInputLength = 1024;
+
+                        this.Grid.Columns.Add(this.materialNumberColumn);
+                        if (this.isLinkMode)
+                        {
+                            this.Grid.Columns.Add(this.materialOverheadTextColumn);
+                            this.Grid.Columns.Add(this.materialEquipmentTextColumn);
+                            this.Grid.Columns.Add(this.materialPageSizeTextColumn);
+                        }
+                        else
+                        {
+                            this.Grid.Columns.Add(this.materialOverheadColumn);
+                            this.Grid.Columns.Add(this.materialEquipmentColumn);
+                            this.Grid.Columns.Add(this.materialPageSizeColumn);
+                        }
+                        this.Grid.Columns.Add(this.materialNotesColumn);
+
+                        this.materialNumberColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        if (this.isLinkMode)
+                        {
+                            this.materialOverheadTextColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                            this.materialEquipmentTextColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                            this.materialPageSizeTextColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        }
+                        else
+                        {
+                            this.materialOverheadColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                            this.materialEquipmentColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                            this.materialPageSizeColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        }
+                        this.materialNotesColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        if (!this.isLinkMode)
+                        {
+                            this.materialNumberColumn.ReadOnly = false;
+                            this.materialNotesColumn.ReadOnly = false;
+                        }
+                    }
+
+                    if (this.isLinkMode && AppContext.dnq().aalb())
+                    {
+                        this.allowNodeSelection = false;
+                    }
+                    break;
+                }
+
+            case CatalogKind.Overhead:
+                {
+                    TableDefinition4 response = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
+
+                    if (response.GetMode() != 0)
+                    {
+                        loadError = response.GetDescription();
+                    }
+                    else
+                    {
+                        this.listNodes = response.GetItems();
+                        this.listItems = response.GetColumns();
+                    }
+
+                    if (this.overheadNumberColumn == null)
+                    {
+                        this.overheadNumberColumn = new MaskedTextBoxColumn();
+                        this.overheadNumberColumn.HeaderText = UiText.fwr();
+                        this.overheadNumberColumn.Name = ResourceStore.ResolveString(-415589337);
+                        this.overheadNumberColumn.ReadOnly = true;
+                        this.overheadNumberColumn.SetMask(new string('0', SystemDefaults.GetMaxEntries()));
+                        this.overheadNumberColumn.SetPromptChar('0');
+                        this.overheadNumberColumn.SetResetOnSpace(true);
+                        this.overheadNumberColumn.SetResetOnPrompt(true);
+
+                        this.overheadTitleColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.overheadTitleColumn.HeaderText = UiText.gyr();
+                        this.overheadTitleColumn.Name = ResourceStore.ResolveString(-415589323);
+                        this.overheadTitleColumn.ReadOnly = true;
+                        this.overheadTitleColumn.MaxInputLength = 100;
+
+                        this.overheadNotesColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.overheadNotesColumn.HeaderText = UiText.fxe();
+                        this.overheadNotesColumn.Name = ResourceStore.ResolveString(-415588644);
+                        this.overheadNotesColumn.ReadOnly = true;
+                        this.overheadNotesColumn.MaxInputLength = 1024;
+
+                        this.Grid.Columns.Add(this.overheadNumberColumn);
+                        this.Grid.Columns.Add(this.overheadTitleColumn);
+                        this.Grid.Columns.Add(this.overheadNotesColumn);
+
+                        this.overheadNumberColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        this.overheadTitleColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        this.overheadNotesColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+
+                        if (!this.isLinkMode)
+                        {
+                            this.overheadNumberColumn.ReadOnly = false;
+                            this.overheadTitleColumn.ReadOnly = false;
+                            this.overheadNotesColumn.ReadOnly = false;
+                        }
+                    }
+
+                    if (this.isLinkMode && AppContext.dnq().aakz())
+                    {
+                        this.allowNodeSelection = false;
+                    }
+                    break;
+                }
+
+            case CatalogKind.ProductivityWatts:
+                {
+                    ItemSource response = DelegateBridge.iiq(new RecordListRequest(AppContext.dno().zjm(), AppContext.dno().uho()));
+
+                    if (response.GetMode() != 0)
+                    {
+                        loadError = response.GetDescription();
+                    }
+                    else
+                    {
+                        this.listNodes = response.GetItems();
+                        this.listItems = response.nwe();
+                    }
+
+                    if (this.productivityNotesColumn == null)
+                    {
+                        if (!this.isLinkMode)
+                        {
+                            this.productivityRankColumn = new AutoSizeTextColumn();
+                            this.productivityRankColumn.yla(20);
+                            this.productivityRankColumn.HeaderText = UiText.fyd();
+                            this.productivityRankColumn.Name = ResourceStore.ResolveString(-415588629);
+                            this.productivityRankColumn.ReadOnly = true;
+                        }
+                        else
+                        {
+                            this.productivityRankTextColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                            this.productivityRankTextColumn.HeaderText = UiText.fyd();
+                            this.productivityRankTextColumn.Name = ResourceStore.ResolveString(-415588629);
+                            this.productivityRankTextColumn.ReadOnly = true;
+                        }
+
+                        this.productivityNotesColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.productivityNotesColumn.HeaderText = UiText.fxe();
+                        this.productivityNotesColumn.Name = ResourceStore.ResolveString(-415588621);
+                        this.productivityNotesColumn.ReadOnly = true;
+                        this.productivityNotesColumn.MaxInputLength = 1024;
+
+                        if (!this.isLinkMode)
+                        {
+                            this.Grid.Columns.Add(this.productivityRankColumn);
+                        }
+                        else
+                        {
+                            this.Grid.Columns.Add(this.productivityRankTextColumn);
+                        }
+
+                        this.Grid.Columns.Add(this.productivityNotesColumn);
+
+                        if (!this.isLinkMode)
+                        {
+                            this.productivityRankColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        }
+                        else
+                        {
+                            this.productivityRankTextColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        }
+                        this.productivityNotesColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+
+                        if (!this.isLinkMode)
+                        {
+                            this.productivityNotesColumn.ReadOnly = false;
+                        }
+                    }
+
+                    if (this.isLinkMode && AppContext.dnq().aald())
+                    {
+                        this.allowNodeSelection = false;
+                    }
+                    break;
+                }
+
+            case CatalogKind.Consumables:
+                {
+                    SchemaTable response = DelegateBridge.ikm(new BytePayload(AppContext.dno().zjm(), AppContext.dno().uho()));
+
+                    if (response.GetMode() != 0)
+                    {
+                        loadError = response.GetDescription();
+                    }
+                    else
+                    {
+                        this.listNodes = response.GetItems();
+                        this.listItems = response.GetColumns();
+                    }
+
+                    if (this.consumableDetailsColumn == null)
+                    {
+                        this.consumableDetailsColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.consumableDetailsColumn.HeaderText = UiText.fsi();
+                        this.consumableDetailsColumn.Name = ResourceStore.ResolveString(-415588714);
+                        this.consumableDetailsColumn.ReadOnly = true;
+                        this.consumableDetailsColumn.MaxInputLength = 1024;
+
+                        this.consumableReferenceColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.consumableReferenceColumn.HeaderText = UiText.fsm();
+                        this.consumableReferenceColumn.Name = ResourceStore.ResolveString(-415588674);
+                        this.consumableReferenceColumn.ReadOnly = true;
+                        this.consumableReferenceColumn.MaxInputLength = 9;
+
+                        this.consumableCodeColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.consumableCodeColumn.HeaderText = UiText.hcq();
+                        this.consumableCodeColumn.Name = ResourceStore.ResolveString(-415590075);
+                        this.consumableCodeColumn.ReadOnly = true;
+                        this.consumableCodeColumn.MaxInputLength = 20;
+
+                        this.consumableShortNameColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.consumableShortNameColumn.HeaderText = UiText.fyw();
+                        this.consumableShortNameColumn.Name = ResourceStore.ResolveString(-415590046);
+                        this.consumableShortNameColumn.ReadOnly = true;
+                        this.consumableShortNameColumn.MaxInputLength = 20;
+
+                        this.consumableNotesColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+                        this.consumableNotesColumn.HeaderText = UiText.fxe();
+                        this.consumableNotesColumn.Name = ResourceStore.ResolveString(-415594151);
+                        this.consumableNotesColumn.MaxInputLength = 1024;
+                        this.consumableNotesColumn.ReadOnly = true;
+
+                        this.Grid.Columns.Add(this.consumableDetailsColumn);
+                        this.Grid.Columns.Add(this.consumableReferenceColumn);
+                        this.Grid.Columns.Add(this.consumableCodeColumn);
+                        this.Grid.Columns.Add(this.consumableShortNameColumn);
+                        this.Grid.Columns.Add(this.consumableNotesColumn);
+
+                        this.consumableDetailsColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        this.consumableReferenceColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        this.consumableCodeColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        this.consumableShortNameColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+                        this.consumableNotesColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+
+                        if (!this.isLinkMode)
+                        {
+                            this.consumableDetailsColumn.ReadOnly = false;
+                            this.consumableReferenceColumn.ReadOnly = false;
+                            this.consumableCodeColumn.ReadOnly = false;
+                            this.consumableShortNameColumn.ReadOnly = false;
+                            this.consumableNotesColumn.ReadOnly = false;
+                        }
+                    }
+
+                    if (this.isLinkMode && AppContext.dnq().aall())
+                    {
+                        this.allowNodeSelection = false;
+                    }
+                    break;
+                }
+        }
+
+        if (loadError != null)
+        {
+            AppContext.dql(loadError);
+
+            this.categoryItems = null;
+            this.categoryNodes = null;
+            this.listNodes = null;
+            this.listItems = null;
+            this.Grid.dvs().Clear();
+
+            return false;
+        }
+
+        this.categoryItems = data.GetParameters();
+        this.categoryNodes = data.GetMethods();
+        foreach (OptionRecord categoryItem in this.categoryItems)
+        {
+            this.categoryItemsByCode[categoryItem.GetLabel()] = categoryItem;
+        }
+        foreach (TreeNode4 categoryNode in this.categoryNodes)
+        {
+            this.categoryNodesByCode[categoryNode.GetDescription()] = categoryNode;
+            IndexCategoryNode(categoryNode);
+        }
+        foreach (StatefulRecordBase item in this.listItems)
+        {
+            string code = this.GetItemCode(item);
+            if (!string.IsNullOrEmpty(code))
+            {
+                this.listItemsByCode[code] = item;
+                this.listItemCodesById[item.GetIdentifier()] = code;
+                this.listItemIdsByCode[code] = item.GetIdentifier();
+            }
+            this.listItemsById[item.GetIdentifier()] = item;
+        }
+        foreach (ColumnSetBase node in this.listNodes)
+        {
+            string code = this.GetNodeCode(node);
+            if (!string.IsNullOrEmpty(code))
+            {
+                this.listNodesByCode[code] = node;
+                this.listNodeCodesById[node.GetIdentifier()] = code;
+                this.listNodeIdsByCode[code] = node.GetIdentifier();
+            }
+            this.listNodesById[node.GetIdentifier()] = node;
+            IndexListNode(node);
+        }
+
+        this.Grid.dvs().Clear();
+
+        ColumnSetBase[] rootNodes = null;
+        StatefulRecordBase[] rootItems = null;
+        if (this.isLinkMode)
+        {
+            rootNodes = this.listNodes;
+            rootItems = this.listItems;
+        }
+        else
+        {
+            rootNodes = this.categoryNodes;
+            rootItems = this.categoryItems;
+        }
+        foreach (ColumnSetBase node in rootNodes)
+        {
+            if (!Utilities.IsTreeRow(node))
+            {
+                if (GetCode(node) == null)
+                {
+                    SetCode(node, string.Empty);
+                }
+
+                string linkCaption = this.GetLinkCaption(node);
+
+                DataRowCollection rows = this.Grid.dvs();
+                object[] values = new object[3];
+                values[0] = Utilities.Truncate(GetDisplayName(node), 100);
+                values[1] = linkCaption;
+                values[2] = this.allowNodeSelection && GetLinkedEntry(node) == null;
+                TreeGridRow row = rows.AddValuesRow(values);
+                row.Tag = node;
+                row.SetImageIndex(0);
+                row.SetMarked(false);
+                if (!this.isLinkMode && GetLinkedEntry(node) == null)
+                {
+                    this.listNodesByCode[((TreeNode4)node).GetDescription()] = CatalogPickerForm.EmptyCatalogGroup.GetInstance();
+                }
+                row.ReadOnly = true;
+                AddChildRows(row, node);
+            }
+        }
+        foreach (StatefulRecordBase item in rootItems)
+        {
+            if (!Utilities.IsTreeRow(item))
+            {
+                if (GetCode(item) == null)
+                {
+                    SetCode(item, string.Empty);
+                }
+
+                string linkCaption = this.GetLinkCaption(item);
+
+                DataRowCollection rows = this.Grid.dvs();
+                object[] values = new object[3];
+                values[0] = Utilities.Truncate(GetDisplayName(item), 100);
+                values[1] = linkCaption;
+                values[2] = GetLinkedEntry(item) == null;
+                TreeGridRow row = rows.AddValuesRow(values);
+                row.Tag = item;
+                row.SetImageIndex(GetItemImageIndex());
+                if (!this.isLinkMode && GetLinkedEntry(item) == null)
+                {
+                    this.listItemsByCode[((OptionRecord)item).GetLabel()] = CatalogPickerForm.EmptyCatalogItem.oge();
+                }
+                FillItemCells(item, row);
+            }
+        }
+        return true;
+    }
+
+    protected override bool CanSelect(NodeBase node)
+    {
+        return false;
+    }
+
+    protected override bool IsValidCode(NodeBase node)
+    {
+        return false;
+    }
+
+    protected override bool TryRemove(NodeBase node)
+    {
+        return false;
+    }
+
+    protected override bool CanDeleteNode(NodeBase node)
+    {
+        return false;
+    }
+
+    public override bool HasSelectedRow()
+    {
+        return false;
+    }
+
+    protected override bool TryGetSelectedId(out int id)
+    {
+        id = -1;
+        return false;
+    }
+
+    protected override bool TryGetNextId(out int id)
+    {
+        id = -1;
+        return false;
+    }
+
+    protected override bool TryGetId(NodeBase node, out int id)
+    {
+        id = -1;
+        return false;
+    }
+
+    protected override bool TryGetRowId(ColumnSetBase node, out int id)
+    {
+        id = -1;
+        return false;
+    }
+
+    protected override bool __ne72ef0bb03340d905be58079()
+    {
+        return false;
+    }
+
+    private void CheckMatchingRows(TreeGridRow row, Dictionary<int, string> marks)
+    {
+        StatefulRecordBase item = row.Tag as StatefulRecordBase;
+        if (item != null && marks.ContainsKey(item.GetIdentifier()))
+        {
+            row.GetCells()[this.selectColumn.Index].Value = true;
+        }
+        foreach (TreeGridRow childRow in row.GetChildRows())
+        {
+            CheckMatchingRows(childRow, marks);
+        }
+    }
+
+    private void CheckRows(Dictionary<int, string> marks)
+    {
+        if (marks == null)
+        {
+            return;
+        }
+        UncheckAll();
+        foreach (TreeGridRow row in this.Grid.dvs())
+        {
+            CheckMatchingRows(row, marks);
+        }
+    }
+
+    public static void ShowSelection(CatalogKind kind, bool isLinkMode)
+    {
+        ShowSelectionWithMarks(kind, isLinkMode, null);
+    }
+
+    public static void ShowSelectionWithMarks(CatalogKind kind, bool isLinkMode, Dictionary<int, string> marks)
+    {
+        abw.qao();
+
+        TypedValue2 state = DelegateBridge.iph(new ListRequest4(AppContext.dno().zjm(), AppContext.dno().uho(), kind, !isLinkMode));
+
+        if (state.GetMode() != 0)
+        {
+            AppContext.dql(state.GetDescription());
+            return;
+        }
+
+        ItemSelectionForm3 form = new ItemSelectionForm3(CatalogPickerForm.FormMode.Normal);
+        form.isLinkMode = isLinkMode;
+        form.catalogKind = kind;
+        if (!form.LoadCatalog(false))
+        {
+            form.Dispose();
+            return;
+        }
+        form.Grid.AutoResizeColumns(System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells);
+        if (marks != null)
+        {
+            form.CheckRows(marks);
+        }
+        form.ShowDialog();
+    }
+
+    protected override bool CanDeleteRow(TreeGridRow row)
+    {
+        if (row == null)
+        {
+            return false;
+        }
+        if (row.Tag == null)
+        {
+            return false;
+        }
+        if (row.Tag is ColumnSetBase)
+        {
+            return true;
+        }
+        return false;
+    }
+
+    protected override bool TryActivateItem(TreeGridRow row)
+    {
+        return false;
+    }
+
+    protected override void RemoveItem(TreeGridRow row)
+    {
+    }
+
+    protected override void __nb432d1ceae23d5f1feb8cdb5(TreeGridRow row, TreeGridRow nextVisible)
+    {
+    }
+
+    protected override void OnRowDoubleClick(TreeGridRow row)
+    {
+    }
+
+    protected override bool AllowsFilter()
+    {
+        return true;
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing && (components != null))
+        {
+            components.Dispose();
+        }
+
+        base.Dispose(disposing);
+    }
+
+    #region Windows Form Designer generated code
+
+    private void InitializeComponent()
+    {
+        this.nameColumn = new NameColumn();
+        this.linkColumn = new AutoSizeTextColumn();
+        this.selectColumn = new System.Windows.Forms.DataGridViewCheckBoxColumn();
+        this.selectButton = new System.Windows.Forms.Button();
+        this.SuspendLayout();
+
+        this.Grid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+        this.nameColumn,
+        this.linkColumn,
+        this.selectColumn});
+
+        this.Grid.dvy(true);
+
+        this.nameColumn.SetImage(null);
+        this.nameColumn.HeaderText = ResourceStore.ResolveString(-415590118);
+        this.nameColumn.Name = ResourceStore.ResolveString(-415590095);
+        this.nameColumn.ReadOnly = true;
+        this.nameColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+        this.nameColumn.Width = this.nameColumn.GetPreferredWidth(System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
+
+        this.linkColumn.HeaderText = ResourceStore.ResolveString(-415589928);
+        this.linkColumn.Name = ResourceStore.ResolveString(-415589897);
+        this.linkColumn.ReadOnly = true;
+        this.linkColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+        this.linkColumn.yla(22);
+        this.linkColumn.Width = this.linkColumn.GetPreferredWidth(System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
+
+        this.selectColumn.HeaderText = ResourceStore.ResolveString(-415589989);
+        this.selectColumn.Name = ResourceStore.ResolveString(-415590310);
+        this.selectColumn.ReadOnly = false;
+        this.selectColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+        this.selectColumn.Width = this.selectColumn.GetPreferredWidth(System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
+
+        this.selectButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
+        this.selectButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+        this.selectButton.Location = new System.Drawing.Point(400, 8);
+        this.selectButton.Name = ResourceStore.ResolveString(-415590275);
+        this.selectButton.Size = new System.Drawing.Size(150, 23);
+        this.selectButton.TabIndex = 6;
+        this.selectButton.Text = ResourceStore.ResolveString(-415590394);
+        this.selectButton.UseVisualStyleBackColor = true;
+        this.selectButton.Click += new System.EventHandler(this.OnSelectButtonClick);
+
+        this.ButtonPanel.Controls.Add(this.selectButton);
+
+        this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+        this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+        this.ClientSize = new System.Drawing.Size(274, 233);
+        this.Name = ResourceStore.ResolveString(-415590367);
+        this.Text = ResourceStore.ResolveString(-415590367);
+        this.ResumeLayout(false);
+    }
+
+    private int GetItemImageIndex()
+    {
+        if (!this.isLinkMode)
+        {
+            return 2;
+        }
+        switch (this.catalogKind)
+        {
+            case CatalogKind.Equipment: return 3;
+            case CatalogKind.Labor: return 4;
+            case CatalogKind.Materials: return 5;
+            case CatalogKind.Overhead: return 6;
+            case CatalogKind.ProductivityWatts: return 7;
+            case CatalogKind.Consumables: return 8;
+            default: return 2;
+        }
+    }
+
+    private void InitializeFixedControls()
+    {
+        this.IconList.Images.Add(ImageResources.nvo());
+        this.IconList.Images.Add(ImageResources.nuw());
+        this.IconList.Images.Add(ImageResources.nve());
+        this.IconList.Images.Add(ImageResources.nvh());
+        this.IconList.Images.Add(ImageResources.nvl());
+        this.IconList.Images.Add(ImageResources.nvt());
+        this.IconList.Images.Add(ImageResources.nul());
+
+        this.InsertButton.Visible = false;
+        this.InsertSiblingButton.Visible = false;
+        this.OpenButton.Visible = false;
+        this.PropertiesButton.Visible = false;
+        this.DeleteButton.Visible = false;
+        this.RefreshButton.Visible = false;
+        this.InsertMenuItem.Visible = false;
+        this.InsertChildMenuItem.Visible = false;
+        this.InsertAfterMenuItem.Visible = false;
+        this.InsertSiblingMenuItem.Visible = false;
+        this.DeleteMenuItem.Visible = false;
+        this.EditMenuItem.Visible = false;
+        this.PropertiesMenuItem.Visible = false;
+        this.RefreshMenuItem.Visible = false;
+        this.MainToolStrip.Visible = false;
+        this.Grid.ReadOnly = false;
+    }
+
+    #endregion
+
+    protected override bool AllowsClose()
+    {
+        return false;
+    }
+
+    private sealed class RowBinding
+    {
+        private TreeNode4 ItemRef;
+        private ColumnSetBase NodeRef;
+        private TreeGridRow RowRef;
+
+        public RowBinding(TreeNode4 categoryNode, ColumnSetBase parentEntry, TreeGridRow row)
+        {
+            this.ItemRef = categoryNode;
+            this.NodeRef = parentEntry;
+            this.RowRef = row;
+        }
+
+        public TreeNode4 GetItem()
+        {
+            return this.ItemRef;
+        }
+
+        public ColumnSetBase GetParentEntry()
+        {
+            return this.NodeRef;
+        }
+
+        public TreeGridRow GetRow()
+        {
+            return this.RowRef;
+        }
+    }
+
+    private sealed class ValidationFault
+    {
+        private TreeGridRow faultRow;
+        private int faultColumn;
+        private string faultMessage;
+
+        public ValidationFault() { }
+
+        public TreeGridRow GetFaultRow()
+        {
+            return this.faultRow;
+        }
+
+        public void SetFaultRow(TreeGridRow row)
+        {
+            this.faultRow = row;
+        }
+
+        public int GetFaultColumn()
+        {
+            return this.faultColumn;
+        }
+
+        public void SetFaultColumn(int column)
+        {
+            this.faultColumn = column;
+        }
+
+        public string GetFaultMessage()
+        {
+            return this.faultMessage;
+        }
+
+        public void SetFaultMessage(string message)
+        {
+            this.faultMessage = message;
+        }
+    }
+
+    private sealed class ItemBinding
+    {
+        private OptionRecord item;
+        private StatefulRecordBase parentItem;
+        private TreeGridRow row;
+
+        public ItemBinding(OptionRecord categoryItem, StatefulRecordBase parentItem, TreeGridRow row)
+        {
+            this.item = categoryItem;
+            this.parentItem = parentItem;
+            this.row = row;
+        }
+
+        public OptionRecord GetItem()
+        {
+            return this.item;
+        }
+
+        public StatefulRecordBase GetParentItem()
+        {
+            return this.parentItem;
+        }
+
+        public TreeGridRow GetRow()
+        {
+            return this.row;
+        }
+    }
+
+    private sealed class ValueMapping
+    {
+        private string sourceValue;
+        private string targetValue;
+
+        public ValueMapping() { }
+
+        public string GetSourceValue()
+        {
+            return this.sourceValue;
+        }
+
+        public void SetSourceValue(string value)
+        {
+            this.sourceValue = value;
+        }
+
+        public string GetTargetValue()
+        {
+            return this.targetValue;
+        }
+
+        public void SetTargetValue(string value)
+        {
+            this.targetValue = value;
+        }
+    }
+
+    public sealed class ComboOption
+    {
+        private readonly int id;
+        private readonly string name;
+
+        public ComboOption(int id, string name)
+        {
+            this.id = id;
+            this.name = name;
+        }
+
+        public int ID
+        {
+            get
+            {
+                return this.id;
+            }
+        }
+
+        public string Name
+        {
+            get
+            {
+                return this.name;
+            }
+        }
+
+        public static IEnumerable<ComboOption> GetOptions()
+        {
+            List<ComboOption> options = new List<ComboOption>();
+
+            options.Add(new ComboOption(0, UiText.gwp()));
+            options.Add(new ComboOption(1, UiText.gee()));
+
+            return options;
+        }
+    }
+
+    private struct ApplyRequest
+    {
+        public List<RowBinding> Bindings;
+        public List<ItemBinding> ItemBindings;
+        public List<string> Errors;
+    }
+
+    private delegate CallResult ResultProvider(LockRequest request);
+}

@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+internal sealed class ListPacket : BinaryPayload2 {
+    internal int Revision;
+    internal EntryRecord[] Entries;
+
+    public ListPacket() {
+    }
+
+    public ListPacket(int payloadId, byte[] payload, int revision, EntryRecord[] entries) : base(payloadId, payload) {
+        Revision = revision;
+        Entries = entries;
+    }
+
+    public int GetRevision5() {
+        return Revision;
+    }
+
+    public EntryRecord[] GetEntries() {
+        return Entries;
+    }
+
+    /// <summary>
+    /// Layout: revision, entry count with -1 for null, each entry behind a presence byte, then the
+    /// payload id and the length-prefixed payload.
+    /// </summary>
+    public void Serialize(BinaryWriter writer) {
+        writer.Write(Revision);
+        if (Entries == null) {
+            writer.Write(-1);
+        } else {
+            writer.Write(Entries.Length);
+            for (int i = 0; i < Entries.Length; i++) {
+                if (Entries[i] == null) {
+                    writer.Write((byte)0);
+                } else {
+                    writer.Write((byte)1);
+                    WriteEntry(writer, Entries[i]);
+                }
+            }
+        }
+        writer.Write(payloadId);
+        if (payload == null) {
+            writer.Write(-1);
+            return;
+        }
+        writer.Write(payload.Length);
+        writer.Write(payload, 0, payload.Length);
+    }
+
+    public static ListPacket Deserialize(BinaryReader reader) {
+        ListPacket packet = new ListPacket();
+        packet.ReadFrom(reader);
+        return packet;
+    }
+
+    private void ReadFrom(BinaryReader reader) {
+        Revision = reader.ReadInt32();
+        int count = reader.ReadInt32();
+        // A negative count means the array was null; null entries inside it are kept by their flag
+        // byte.
+        if (count < 0) {
+            Entries = null;
+        } else {
+            List<EntryRecord> entries = new List<EntryRecord>();
+            for (int i = 0; i < count; i++) {
+                entries.Add(reader.ReadByte() == 0 ? null : ReadEntry(reader));
+            }
+            Entries = entries.ToArray();
+        }
+        payloadId = reader.ReadInt32();
+        int length = reader.ReadInt32();
+        if (length < 0) {
+            payload = null;
+            return;
+        }
+        payload = ReadPayload(reader, length);
+    }
+
+    /// <summary>
+    /// Reads in chunks of at most 81920 bytes and returns a short array if the stream ends early.
+    /// </summary>
+    private static byte[] ReadPayload(BinaryReader reader, int length) {
+        using (MemoryStream buffer = new MemoryStream()) {
+            byte[] chunk = new byte[Math.Min(length, 81920)];
+            int remaining = length;
+            while (remaining > 0) {
+                int read = reader.Read(chunk, 0, Math.Min(remaining, chunk.Length));
+                if (read == 0) {
+                    break;
+                }
+                buffer.Write(chunk, 0, read);
+                remaining -= read;
+            }
+            return buffer.ToArray();
+        }
+    }
+
+    /// <summary>
+    /// Writes the fields in a fixed order that ReadEntry repeats exactly. Amounts go out as 16-byte
+    /// decimals, nullable ints carry a presence byte, and texts carry a flag. Inserting a field on
+    /// only one side corrupts every entry that follows.
+    /// </summary>
+    private static void WriteEntry(BinaryWriter writer, EntryRecord entry) {
+        writer.Write(entry.IsChecked);
+        writer.Write(entry.Id);
+        WriteNullable(writer, entry.ParentId);
+        writer.Write(entry.GroupId);
+        WriteNullable(writer, entry.PositionId);
+        writer.Write(entry.Amount);
+        writer.Write(entry.PlannedAmount);
+        WriteText(writer, entry.Code);
+        WriteText(writer, entry.Name);
+        WriteText(writer, entry.Note);
+        writer.Write(entry.IsFixed);
+        WriteNullable(writer, entry.StartYear);
+        WriteNullable(writer, entry.EndYear);
+        writer.Write(entry.IsActive);
+        writer.Write(entry.Order);
+    }
+
+    /// <summary>
+    /// Must read each field in the same order and width as WriteEntry writes it.
+    /// </summary>
+    private static EntryRecord ReadEntry(BinaryReader reader) {
+        EntryRecord entry = new EntryRecord();
+        entry.IsChecked = reader.ReadBoolean();
+        entry.Id = reader.ReadInt32();
+        entry.ParentId = ReadNullable(reader);
+        entry.GroupId = reader.ReadInt32();
+        entry.PositionId = ReadNullable(reader);
+        entry.Amount = reader.ReadDecimal();
+        entry.PlannedAmount = reader.ReadDecimal();
+        entry.Code = ReadText(reader);
+        entry.Name = ReadText(reader);
+        entry.Note = ReadText(reader);
+        entry.IsFixed = reader.ReadBoolean();
+        entry.StartYear = ReadNullable(reader);
+        entry.EndYear = ReadNullable(reader);
+        entry.IsActive = reader.ReadBoolean();
+        entry.Order = reader.ReadInt32();
+        return entry;
+    }
+
+    /// <summary>
+    /// One flag byte, then four bytes only when a value is present, so null and zero stay distinct.
+    /// </summary>
+    private static void WriteNullable(BinaryWriter writer, int? value) {
+        if (value.HasValue) {
+            writer.Write((byte)1);
+            writer.Write(value.Value);
+        } else {
+            writer.Write((byte)0);
+        }
+    }
+
+    private static int? ReadNullable(BinaryReader reader) {
+        if (reader.ReadByte() != 0) {
+            return reader.ReadInt32();
+        }
+        return null;
+    }
+
+    private static void WriteText(BinaryWriter writer, string text) {
+        if (text == null) {
+            writer.Write((byte)0);
+            return;
+        }
+        writer.Write((byte)1);
+        writer.Write(text);
+    }
+
+    private static string ReadText(BinaryReader reader) {
+        return reader.ReadByte() == 0 ? null : reader.ReadString();
+    }
+}

@@ -1,0 +1,15 @@
+internal sealed class MaxCodeRecord : SaltedKey
+{
+	public MaxCodeRecord(int value)
+		: base(value)
+	{
+	}
+
+	/// <summary>
+	/// This override always returns the fixed value 110000000.
+	/// </summary>
+	public override int __nd1981cdecf78e0f9d90cf766()
+	{
+		return 110000000;
+	}
+}

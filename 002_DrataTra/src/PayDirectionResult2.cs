@@ -1,0 +1,47 @@
+using System;
+/// <summary>
+/// Result holding one pay direction. GetValues always returns null because this is a single-value
+/// view.
+/// </summary>
+internal sealed class PayDirectionResult2 : ResultBase {
+        private IndexNode payDirection;
+        public PayDirectionResult2(DatabaseErrorCode errorCode, Exception exception) : base(errorCode, exception) {
+            this.payDirection = null;
+        }
+        public PayDirectionResult2(IndexNode payDirection) : base(DatabaseErrorCode.NoError, null) {
+            this.payDirection = payDirection;
+        }
+        public PayDirectionResult2(IndexNode payDirection, DatabaseErrorCode errorCode, Exception exception) : base(errorCode, exception) {
+            this.payDirection = payDirection;
+        }
+        public IndexNode GetPayDirection() {
+            return this.payDirection;
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        public override object GetValue() {
+            return this.payDirection;
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        public override object[] GetValues() {
+            return null;
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        public override ViewMode2 GetViewMode() {
+            return ViewMode2.Single;
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        public override AccessPermission GetViewType() {
+            return AccessPermission.FMAPayDirectionRequestInsert;
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        public override PermissionTarget GetViewName() {
+            return PermissionTarget.FMAPayDirectionAdd;
+        }
+        /// <summary>
+        /// Lets callers tell a rejected duplicate insert apart from other database errors.
+        /// </summary>
+        [System.Runtime.CompilerServices.SpecialName]
+        public override bool IsDuplicateKeyError() {
+            return GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
+        }
+    }

@@ -1,0 +1,96 @@
+#pragma warning disable CS0108, CS0162, CS0219, CS0414, CS1522, CS1998, CS4014
+
+using System;
+
+/// <summary>
+/// Single-mode result for editing a payment register template request; the row is null on the
+/// error-only path.
+/// </summary>
+internal sealed class PaymentRegisterTemplateFault : ResultBase
+{
+  DetailRow
+  request;
+
+  public PaymentRegisterTemplateFault(DatabaseErrorCode code, Exception exception)
+  :
+  base(code, exception)
+  {
+    request = null;
+  }
+
+  public PaymentRegisterTemplateFault(DetailRow row)
+  :
+  base
+  (
+  DatabaseErrorCode.NoError,
+  null
+  )
+  {
+    request = row;
+  }
+
+  /// <summary>
+  /// Carries the row alongside an error so the caller can still show what was being saved.
+  /// </summary>
+  public PaymentRegisterTemplateFault(DetailRow row, DatabaseErrorCode code, Exception exception)
+  :
+  base(code, exception)
+  {
+    request = row;
+  }
+
+  public DetailRow GetRequest() { return request; }
+
+  #region __n54fb296868dae30559efabf8
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override object __n54fb296868dae30559efabf8()
+  {
+    return request;
+  }
+
+  #endregion __n54fb296868dae30559efabf8
+  #region __nde4545c9c54ad2bbd1bfe625
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override object[] __nde4545c9c54ad2bbd1bfe625()
+  {
+    // Single mode, so there is no item list; the row is exposed as the single payload instead.
+    return null;
+  }
+
+  #endregion __nde4545c9c54ad2bbd1bfe625
+  #region __nc5df0957ca48ef602badf0cc
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override
+  ViewMode2
+  __nc5df0957ca48ef602badf0cc()
+  {
+    return ViewMode2.Single;
+  }
+
+  #endregion __nc5df0957ca48ef602badf0cc
+  #region __n2d1055cb24a29e87913e5fe0
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override
+  AccessPermission
+  __n2d1055cb24a29e87913e5fe0()
+  {
+    return AccessPermission.PaymentRegisterTemplateRequestEdit;
+  }
+
+  #endregion __n2d1055cb24a29e87913e5fe0
+  #region __nfd87301868db1bcc5fdb18f5
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override
+  PermissionTarget
+  __nfd87301868db1bcc5fdb18f5()
+  {
+    return PermissionTarget.PaymentRegisterTemplateEdit;
+  }
+
+  #endregion __nfd87301868db1bcc5fdb18f5
+}

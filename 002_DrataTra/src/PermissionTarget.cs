@@ -1,0 +1,114 @@
+/// <summary>
+/// One value for each action that can be granted. Most areas follow the same order: group view,
+/// edit, add and delete, then item view, edit, add and delete.
+/// </summary>
+internal enum PermissionTarget
+{
+    /// <summary>
+    /// Values carry no explicit numbers, so each one equals its position and Internal is 0.
+    /// Inserting or reordering entries shifts every later value and would misread any permission
+    /// stored or sent as an integer. New entries should go at the end.
+    /// </summary>
+    Internal
+    , FRCGroupView
+    , FRCGroupEdit
+    , FRCGroupAdd
+    , FRCGroupDelete
+    , FRCView
+    , FRCEdit
+    , FRCAdd
+    , FRCDelete
+    , BudgetGroupView
+    , BudgetGroupEdit
+    , BudgetGroupAdd
+    , BudgetGroupDelete
+    , BudgetView
+    , BudgetEdit
+    , BudgetAdd
+    , BudgetDelete
+    , FMAPayDirectionView
+    , FMAPayDirectionEdit
+    , FMAPayDirectionAdd
+    , FMAPayDirectionDelete
+    , FMAGroupView
+    , FMAGroupEdit
+    , FMAGroupAdd
+    , FMAGroupDelete
+    , FMAView
+    , FMAEdit
+    , FMAAdd
+    , FMADelete
+    , ContractorGroupView
+    , ContractorGroupEdit
+    , ContractorGroupAdd
+    , ContractorGroupDelete
+    , ContractorView
+    , ContractorEdit
+    , ContractorAdd
+    , ContractorDelete
+    , ProjectGroupView
+    , ProjectGroupEdit
+    , ProjectGroupAdd
+    , ProjectGroupDelete
+    , ProjectView
+    , ProjectEdit
+    , ProjectAdd
+    , ProjectDelete
+    , BudgetTemplateGroupView
+    , BudgetTemplateGroupEdit
+    , BudgetTemplateGroupAdd
+    , BudgetTemplateGroupDelete
+    , BudgetTemplateView
+    , BudgetTemplateEdit
+    , BudgetTemplateAdd
+    , BudgetTemplateDelete
+    , PaymentRegisterTemplateGroupView
+    , PaymentRegisterTemplateGroupEdit
+    , PaymentRegisterTemplateGroupAdd
+    , PaymentRegisterTemplateGroupDelete
+    , PaymentRegisterTemplateView
+    , PaymentRegisterTemplateEdit
+    , PaymentRegisterTemplateAdd
+    , PaymentRegisterTemplateDelete
+    , ReportGroupView
+    , ReportGroupEdit
+    , ReportGroupAdd
+    , ReportGroupDelete
+    , ReportView
+    , ReportEdit
+    , ReportAdd
+    , ReportDelete
+    , OneCExport
+    , AccountGroupView
+    , AccountGroupEdit
+    , AccountGroupAdd
+    , AccountGroupDelete
+    , AccountView
+    , AccountEdit
+    , AccountAdd
+    , AccountDelete
+    , PaysCSVImportDataGroupView
+    , PaysCSVImportDataGroupEdit
+    , PaysCSVImportDataGroupAdd
+    , PaysCSVImportDataGroupDelete
+    , PaysCSVImportDataView
+    , PaysCSVImportDataEdit
+    , PaysCSVImportDataAdd
+    , PaysCSVImportDataDelete
+    , CSVImportDataGroupView
+    , CSVImportDataGroupEdit
+    , CSVImportDataGroupAdd
+    , CSVImportDataGroupDelete
+    , CSVImportDataView
+    , CSVImportDataEdit
+    , CSVImportDataAdd
+    , CSVImportDataDelete
+    , CompanyGroupView
+    , CompanyGroupEdit
+    , CompanyGroupAdd
+    , CompanyGroupDelete
+    , CompanyView
+    , CompanyEdit
+    , CompanyAdd
+    , CompanyDelete
+}

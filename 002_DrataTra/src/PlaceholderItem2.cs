@@ -1,0 +1,9 @@
+/// <summary>
+/// Subclass with no members of its own. All behaviour comes from LocalizedStrings.
+/// </summary>
+internal sealed class PlaceholderItem2 : LocalizedStrings
+{
+    public PlaceholderItem2()
+    {
+    }
+}

@@ -1,0 +1,62 @@
+/// <summary>
+/// Result carrying a product list; an error result built from a code and exception holds null
+/// products.
+/// </summary>
+internal sealed class ProductsException : ResultBase
+{
+    private TableDefinition3[] products;
+    public ProductsException(DatabaseErrorCode errorCode, System.Exception exception) : base(errorCode, exception)
+    {
+        this.products = null;
+    }
+
+    /// <summary>
+    /// Success form: the error code is NoError and no exception is kept.
+    /// </summary>
+    public ProductsException(TableDefinition3[] products) : base(DatabaseErrorCode.NoError, null)
+    {
+        this.products = products;
+    }
+
+    public ProductsException(TableDefinition3[] products, DatabaseErrorCode errorCode, System.Exception exception) : base(errorCode, exception)
+    {
+        this.products = products;
+    }
+
+    public TableDefinition3[] GetProducts()
+    {
+        return this.products;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public override object Content()
+    {
+        return this.products;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public override object[] Items()
+    {
+        // Returns the same array as Content, so callers can change the stored products through it.
+        return this.products;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public override ViewMode2 Cardinality()
+    {
+        // Reported as a table because the content is an array of rows.
+        return ViewMode2.Table;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public override AccessPermission ViewName()
+    {
+        return AccessPermission.FMAView;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public override PermissionTarget ActionName()
+    {
+        return PermissionTarget.FMAView;
+    }
+}

@@ -1,0 +1,76 @@
+/// <summary>
+/// Объект возвращает информацию о факте вставки отчета.
+/// </summary>
+[global::System.Serializable()]
+internal sealed class ReportInsertError : ResultBase
+{
+    #region Поля
+    /// <summary>
+    /// Вставленный объект.
+    /// </summary>
+    private RowIndexTag record;
+    #endregion
+    #region Методы
+
+    /// <summary>
+    /// A failure result with no record attached. The other constructors may pass both a record and
+    /// an error.
+    /// </summary>
+    public ReportInsertError(DatabaseErrorCode spError, global::System.Exception oex)
+        : base(spError, oex)
+    {
+        record = null;
+    }
+
+    /// <summary>
+    /// A success result. The error code is NoError and there is no exception.
+    /// </summary>
+    public ReportInsertError(RowIndexTag formUniqueObject)
+        : base(DatabaseErrorCode.NoError, null)
+    {
+        record = formUniqueObject;
+    }
+
+    public ReportInsertError(RowIndexTag formUniqueObject, DatabaseErrorCode spError, global::System.Exception oex)
+        : base(spError, oex)
+    {
+        record = formUniqueObject;
+    }
+
+    public RowIndexTag GetRecord()
+    {
+        return record;
+    }
+    #endregion
+
+    [global::System.Runtime.CompilerServices.SpecialName]
+    public override object __n54fb296868dae30559efabf8()
+    {
+        // Returns the same object as GetRecord.
+        return record;
+    }
+
+    [global::System.Runtime.CompilerServices.SpecialName]
+    public override object[] get_Arguments()
+    {
+        return null;
+    }
+
+    [global::System.Runtime.CompilerServices.SpecialName]
+    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    {
+        return ViewMode2.Single;
+    }
+
+    [global::System.Runtime.CompilerServices.SpecialName]
+    public override AccessPermission get_Request()
+    {
+        return AccessPermission.ReportRequestInsert;
+    }
+
+    [global::System.Runtime.CompilerServices.SpecialName]
+    public override PermissionTarget get_Action()
+    {
+        return PermissionTarget.ReportAdd;
+    }
+}

@@ -1,0 +1,1360 @@
+using System;
+
+using System.Windows.Forms;
+
+/// <summary>
+/// Implements IQueryGateway with no logic of its own. Every request method passes its argument
+/// straight to the QueryFacade and returns that result unchanged, so any validation, storage or
+/// error reporting happens there. The one exception is CreateNotSupportedForAje, which answers
+/// without reaching the facade.
+/// </summary>
+sealed class ServiceFacade: IQueryGateway
+{
+    
+    /// <summary>
+    /// Starts as null and is filled in by GetQueryFacade on first use. Read it only through that
+    /// method, because direct reads before any request has been made will see null.
+    /// </summary>
+    private QueryFacade queryFacade;
+    
+    /// <summary>
+    /// The constructor does no work, so building an instance does not create the query handler.
+    /// That cost is paid on the first request or on ApplyOptions.
+    /// </summary>
+    public ServiceFacade()
+    {
+    }
+    
+    /// <summary>
+    /// Several requests come in pairs that share one request type. One member of the pair calls a
+    /// Resolve method and the other calls the matching Prepare method, which returns a
+    /// KeyedTextEntry. Both of them go to the same facade instance.
+    /// </summary>
+    public StructRecord ExchangeCode112(AmountRecord3 request)
+    {
+        return this.GetQueryFacade().ResolveKs(request);
+    }
+    
+    public TableRecord ExchangeCode111(PayloadRecord5 request)
+    {
+        return this.GetQueryFacade().ResolveQk(request);
+    }
+    
+    public KeyedTextEntry ExchangeCode113(AmountRecord3 request)
+    {
+        return this.GetQueryFacade().PrepareKs(request);
+    }
+    
+    public ModifyResult ExchangeCode114(RecordEntry3 request)
+    {
+        return this.GetQueryFacade().ResolveTz(request);
+    }
+    
+    public ConfigReply ExchangeCode115(FileRequest request)
+    {
+        return this.GetQueryFacade().ResolveAjx(request);
+    }
+    
+    public ObjectNode ExchangeCode116(BinaryRecord request)
+    {
+        return this.GetQueryFacade().ResolveAzc(request);
+    }
+    
+    public TableDefinition4 ExchangeCode117(ByteArrayRecord request)
+    {
+        return this.GetQueryFacade().ResolveEg(request);
+    }
+    
+    public FetchResult ExchangeCode118(BlobRecord2 request)
+    {
+        return this.GetQueryFacade().ResolveAlo(request);
+    }
+    
+    public KeyedTextEntry ExchangeCode119(BlobRecord2 request)
+    {
+        return this.GetQueryFacade().PrepareAlo(request);
+    }
+    
+    public ObjectResponse ExchangeCode120(ExtendedRecordPacket request)
+    {
+        return this.GetQueryFacade().ResolveVf(request);
+    }
+    
+    public ReferenceResponse ExchangePing121(ExtendedBlobRecord request)
+    {
+        return this.GetQueryFacade().ResolveAvy(request);
+    }
+    
+    public ChoiceEntry ExchangeStatus122(FlaggedPayload2 request)
+    {
+        return this.GetQueryFacade().ResolveGg(request);
+    }
+    
+    public QueryTable ExchangeConfig123(BinaryBlob request)
+    {
+        return this.GetQueryFacade().ResolveApa(request);
+    }
+    
+    public DetailedRecord ExchangeQuery124(EntryQuery request)
+    {
+        return this.GetQueryFacade().ResolveDt(request);
+    }
+    
+    public KeyedTextEntry ExchangeFetch125(EntryQuery request)
+    {
+        return this.GetQueryFacade().PrepareDt(request);
+    }
+    
+    public GroupItem ExchangeUpdate126(DetailedBlob request)
+    {
+        return this.GetQueryFacade().ResolveApd(request);
+    }
+    
+    public ReferenceRecord2 ExchangeList127(InsertEntryRequest request)
+    {
+        return this.GetQueryFacade().ResolveWm(request);
+    }
+    
+    public DescriptorRecord ExchangeDelete128(IndexedBlob3 request)
+    {
+        return this.GetQueryFacade().ResolveI(request);
+    }
+    
+    public TableRecord2 ExchangeSync129(BlobRecord5 request)
+    {
+        return this.GetQueryFacade().ResolveAyc(request);
+    }
+    
+    public TemplateRecord ExchangeCount130(IndexedBlobRecord request)
+    {
+        return this.GetQueryFacade().ResolveAvi(request);
+    }
+    
+    public KeyedTextEntry ExchangeFetchAlt131(IndexedBlobRecord request)
+    {
+        return this.GetQueryFacade().PrepareAvi(request);
+    }
+    
+    public StatusResponse ExchangeConfigure(SerializedRecord request)
+    {
+        return this.GetQueryFacade().ResolveAws(request);
+    }
+    
+    public SerializedValue ExchangeCatalog(CatalogRequest request)
+    {
+        return this.GetQueryFacade().ResolveAcr(request);
+    }
+    
+    public ParameterEntry ExchangeSession(TaggedBlob2 request)
+    {
+        return this.GetQueryFacade().ResolveRp(request);
+    }
+    
+    public RecordSetTable ExchangeDeviceInfo(DataBlockRecord request)
+    {
+        return this.GetQueryFacade().ResolveAqa(request);
+    }
+    
+    public DetailResponse ExchangeConfig(Chunk request)
+    {
+        return this.GetQueryFacade().ResolveBaz(request);
+    }
+    
+    public KeyedTextEntry ExchangeStatus(Chunk request)
+    {
+        return this.GetQueryFacade().PrepareBaz(request);
+    }
+    
+    public KeyEntry ExchangeProfile(ProfileRequest request)
+    {
+        return this.GetQueryFacade().ResolveAza(request);
+    }
+    
+    public ObjectReferenceItem ExchangeTelemetry(AddRequest request)
+    {
+        return this.GetQueryFacade().ResolveAbs(request);
+    }
+    
+    public ItemRecord ExchangeChannel(ChannelRequest2 request)
+    {
+        return this.GetQueryFacade().ResolveYp(request);
+    }
+    
+    public NestedGraphRecord ExchangeFirmware(ChunkBlob request)
+    {
+        return this.GetQueryFacade().ResolveFj(request);
+    }
+    
+    public FieldSetResult ExchangeFrame142(NumberedRecord request)
+    {
+        return this.GetQueryFacade().ResolveAcw(request);
+    }
+    
+    public KeyedTextEntry ExchangeFrame143(NumberedRecord request)
+    {
+        return this.GetQueryFacade().PrepareAcw(request);
+    }
+    
+    public NamedRecord ExchangeExport144(ExportRecord request)
+    {
+        return this.GetQueryFacade().ResolveNt(request);
+    }
+    
+    public StatusQueryResponse ExchangeStatus145(FileRecord request)
+    {
+        return this.GetQueryFacade().ResolveQj(request);
+    }
+    
+    public ConfigResponse ExchangeConfig146(SerializedChunk request)
+    {
+        return this.GetQueryFacade().ResolveHl(request);
+    }
+    
+    public RecordTable ExchangeProbe147(PayloadRecord3 request)
+    {
+        return this.GetQueryFacade().ResolveAmw(request);
+    }
+    
+    public ReferenceRecord4 ExchangeScan148(BinaryBlobItem request)
+    {
+        return this.GetQueryFacade().ResolveOu(request);
+    }
+    
+    public KeyedTextEntry ExchangeScan149(BinaryBlobItem request)
+    {
+        return this.GetQueryFacade().PrepareOu(request);
+    }
+    
+    public SingleItemEntry ExchangeRead150(ReadRequest request)
+    {
+        return this.GetQueryFacade().ResolveAjt(request);
+    }
+    
+    public WriteResponse ExchangeWrite151(IdentityInsertRequest request)
+    {
+        return this.GetQueryFacade().ResolveAtn(request);
+    }
+    
+    public ValueEntry ExchangeList152(ListRequest request)
+    {
+        return this.GetQueryFacade().ResolveAtm(request);
+    }
+    
+    public ViewSchema ExchangeReset153(ByteBlobRecord request)
+    {
+        return this.GetQueryFacade().ResolveAvx(request);
+    }
+    
+    /// <summary>
+    /// This overload and the ExchangeStatus overload that follows differ only by request type from
+    /// the ExchangeConfig and ExchangeStatus methods that take a Chunk. The compiler picks the
+    /// method from the argument's static type, so which handler runs depends on the type the caller
+    /// declares.
+    /// </summary>
+    public ExtendedRecord4 ExchangeConfig(IndexedChunkBlob request)
+    {
+        return this.GetQueryFacade().ResolveFq(request);
+    }
+    
+    public KeyedTextEntry ExchangeStatus(IndexedChunkBlob request)
+    {
+        return this.GetQueryFacade().PrepareFq(request);
+    }
+    
+    public PayloadRecord ExchangeLog(LogRequest request)
+    {
+        return this.GetQueryFacade().ResolveAcb(request);
+    }
+    
+    public AmountRecord2 ExchangeFirmware(ExtendedRecord5 request)
+    {
+        return this.GetQueryFacade().ResolveSb(request);
+    }
+    
+    public CalibrationResponse ExchangeCalibration(IndexedPayload2 request)
+    {
+        return this.GetQueryFacade().ResolveZu(request);
+    }
+    
+    public DataResponse2 ExchangeBinaryBlob(BinaryBlob2 request)
+    {
+        return this.GetQueryFacade().ResolveBbk(request);
+    }
+    
+    public AltValueRecord ExchangeControl(ControlRequest request)
+    {
+        return this.GetQueryFacade().ResolveJv(request);
+    }
+    
+    public KeyedTextEntry ExchangeControlStatus(ControlRequest request)
+    {
+        return this.GetQueryFacade().PrepareJv(request);
+    }
+    
+    public TemplateResponse ExchangeScan(TimedRecord request)
+    {
+        return this.GetQueryFacade().ResolveNj(request);
+    }
+    
+    public ObjectRecord2 ExchangeTransfer(InsertRequest request)
+    {
+        return this.GetQueryFacade().ResolvePb(request);
+    }
+    
+    public AttachmentLink ExchangeReset(SavedRecord request)
+    {
+        return this.GetQueryFacade().ResolveAhr(request);
+    }
+    
+    public ItemSource Exchange165(RecordListRequest request)
+    {
+        return this.GetQueryFacade().ResolveDj(request);
+    }
+    
+    public SingleResult Exchange166(RecordIdRequest request)
+    {
+        return this.GetQueryFacade().ResolveAhc(request);
+    }
+    
+    public KeyedTextEntry Exchange167(RecordIdRequest request)
+    {
+        return this.GetQueryFacade().PrepareAhc(request);
+    }
+    
+    public ModifyReply Exchange168(ModifyRequest request)
+    {
+        return this.GetQueryFacade().ResolveOz(request);
+    }
+    
+    public ReferenceEntry2 Exchange169(AddRequest2 request)
+    {
+        return this.GetQueryFacade().ResolveAhn(request);
+    }
+    
+    public RemoveReply Exchange170(RemoveRequest request)
+    {
+        return this.GetQueryFacade().ResolveAit(request);
+    }
+    
+    public TreeNode5 Exchange171(RangeMessage request)
+    {
+        return this.GetQueryFacade().ResolveAuy(request);
+    }
+    
+    public ContractorInfoResult Exchange172(VersionedBlobRecord request)
+    {
+        return this.GetQueryFacade().ResolveAna(request);
+    }
+    
+    public KeyedTextEntry Exchange173(VersionedBlobRecord request)
+    {
+        return this.GetQueryFacade().PrepareAna(request);
+    }
+    
+    public LabelRecordReply Exchange174(NullableLabelRecord request)
+    {
+        return this.GetQueryFacade().ResolveAvq(request);
+    }
+    
+    public CreateReply Exchange175(CreateRequest2 request)
+    {
+        return this.GetQueryFacade().ResolveAkl(request);
+    }
+    
+    public AttachmentRecord ExchangeStatus176(DestroyRequest request)
+    {
+        return this.GetQueryFacade().ResolveAhi(request);
+    }
+    
+    public TableSchema2 ExchangeDevice177(FlaggedAmountRecord request)
+    {
+        return this.GetQueryFacade().ResolveKt(request);
+    }
+    
+    public ConfigResponse2 ExchangeChannel178(ChannelRequest request)
+    {
+        return this.GetQueryFacade().ResolveWl(request);
+    }
+    
+    public KeyedTextEntry ExchangeConfig179(ChannelRequest request)
+    {
+        return this.GetQueryFacade().PrepareWl(request);
+    }
+    
+    public ReferenceDefinition ExchangeAlert180(AlertData request)
+    {
+        return this.GetQueryFacade().ResolveAxo(request);
+    }
+    
+    public RecordPacket ExchangePower181(ScheduledRecordPacket request)
+    {
+        return this.GetQueryFacade().ResolveVk(request);
+    }
+    
+    public OwnerRecord ExchangeNetwork182(IndexedBlob2 request)
+    {
+        return this.GetQueryFacade().ResolveBbm(request);
+    }
+    
+    public DiagnosticReply ExchangeDiagnostic183(PriorityMessage request)
+    {
+        return this.GetQueryFacade().ResolveAaa(request);
+    }
+    
+    public ValueRecord3 ExchangeConfig184(BinaryRecord2 request)
+    {
+        return this.GetQueryFacade().ResolveCi(request);
+    }
+    
+    public KeyedTextEntry ExchangeConfigReply185(BinaryRecord2 request)
+    {
+        return this.GetQueryFacade().PrepareCi(request);
+    }
+    
+    public BindingEntry ExchangeCommand186(OptionalRecord request)
+    {
+        return this.GetQueryFacade().ResolveAcu(request);
+    }
+    
+    public ReferenceRecord3 ExchangeCommand187(PackedRecord request)
+    {
+        return this.GetQueryFacade().ResolveAdt(request);
+    }
+    
+    public SourceNode ExchangeCommand188(VersionedBlobRecord2 request)
+    {
+        return this.GetQueryFacade().ResolveLv(request);
+    }
+    
+    public TableDefinition5 ExchangeCommand189(LimitedRecord request)
+    {
+        return this.GetQueryFacade().ResolveAgx(request);
+    }
+    
+    public SessionResult ExchangeCommand190(IndexedPayload request)
+    {
+        return this.GetQueryFacade().ResolveGh(request);
+    }
+    
+    public KeyedTextEntry ExchangeCommand191(IndexedPayload request)
+    {
+        return this.GetQueryFacade().PrepareGh(request);
+    }
+    
+    public ObjectRecord ExchangeCommand192(BatchKey request)
+    {
+        return this.GetQueryFacade().ResolveAyj(request);
+    }
+    
+    public UpdateResult2 ExchangeCommand193(DetailedRecord4 request)
+    {
+        return this.GetQueryFacade().ResolveHq(request);
+    }
+    
+    public ValueTextRecord ExchangeCommand194(VersionedChunk request)
+    {
+        return this.GetQueryFacade().ResolveAer(request);
+    }
+    
+    public LoadResult ExchangeCommand195(SelectableRecord request)
+    {
+        return this.GetQueryFacade().ResolveAgk(request);
+    }
+    
+    public StreamResult ExchangeCommand196(OrdinalMessage request)
+    {
+        return this.GetQueryFacade().ResolveAak(request);
+    }
+    
+    public KeyedTextEntry ExchangeCommand197(OrdinalMessage request)
+    {
+        return this.GetQueryFacade().PrepareAak(request);
+    }
+    
+    public ValueReference SendAckRequest(ModelPacket request)
+    {
+        return this.GetQueryFacade().ResolveAia(request);
+    }
+    
+    public QueryReply SendQueryRequest(NamedBlobEntry request)
+    {
+        return this.GetQueryFacade().ResolveAas(request);
+    }
+    
+    public ItemResponse SendListRequest(ListRequest2 request)
+    {
+        return this.GetQueryFacade().ResolveAxv(request);
+    }
+    
+    public TableDefinition SendItemRequest(FlaggedRecord2 request)
+    {
+        return this.GetQueryFacade().ResolveBv(request);
+    }
+    
+    public ComplexResult SendRecordRequest(SequencedRecord request)
+    {
+        return this.GetQueryFacade().ResolveAgd(request);
+    }
+    
+    public KeyedTextEntry SendRecordSummaryRequest(SequencedRecord request)
+    {
+        return this.GetQueryFacade().PrepareAgd(request);
+    }
+    
+    public StatusResult SendTransferRequest(TransferRequest3 request)
+    {
+        return this.GetQueryFacade().ResolvePc(request);
+    }
+    
+    public TargetedMessage SendConfigRequest(ConfigRequest2 request)
+    {
+        return this.GetQueryFacade().ResolveAgy(request);
+    }
+    
+    public TargetNode SendSyncRequest(ChunkRecord request)
+    {
+        return this.GetQueryFacade().ResolveAtw(request);
+    }
+    
+    public ControlReply SendControlRequest(BaseMessage request)
+    {
+        return this.GetQueryFacade().ResolveAae(request);
+    }
+    
+    public DetailedEntry SendStateRequest(ConfigRequest request)
+    {
+        return this.GetQueryFacade().ResolveAce(request);
+    }
+    
+    public KeyedTextEntry SendRequest209(ConfigRequest request)
+    {
+        return this.GetQueryFacade().PrepareAce(request);
+    }
+    
+    public ContractorResult SendRequest210(ConditionalUpdateRequest request)
+    {
+        return this.GetQueryFacade().ResolveAcq(request);
+    }
+    
+    public InfoResult SendRequest211(InsertKeyRequest request)
+    {
+        return this.GetQueryFacade().ResolveAgz(request);
+    }
+    
+    public MemoLink SendRequest212(OffsetRecord request)
+    {
+        return this.GetQueryFacade().ResolveAgr(request);
+    }
+    
+    public SchemaTable SendRequest213(BytePayload request)
+    {
+        return this.GetQueryFacade().ResolveZs(request);
+    }
+    
+    public ConfigNode SendRequest214(SequencedMessage request)
+    {
+        return this.GetQueryFacade().ResolveAaf(request);
+    }
+    
+    public KeyedTextEntry SendRequest215(SequencedMessage request)
+    {
+        return this.GetQueryFacade().PrepareAaf(request);
+    }
+    
+    public ProfileResult SendRequest216(StoredRecord request)
+    {
+        return this.GetQueryFacade().ResolveYb(request);
+    }
+    
+    public EventResult SendRequest217(LabelledRecord request)
+    {
+        return this.GetQueryFacade().ResolveAjg(request);
+    }
+    
+    public ContentNode SendRequest218(SizedChunkBlob request)
+    {
+        return this.GetQueryFacade().ResolveFx(request);
+    }
+    
+    public PageNode SendRequest219(ValueBlob request)
+    {
+        return this.GetQueryFacade().ResolveXn(request);
+    }
+    
+    public ParameterItem ExchangeOpcode220(IndexedBlob request)
+    {
+        return this.GetQueryFacade().ResolveApc(request);
+    }
+    
+    public KeyedTextEntry ExchangeOpcode221(IndexedBlob request)
+    {
+        return this.GetQueryFacade().PrepareApc(request);
+    }
+    
+    public ObjectRefRecord ExchangeOpcode222(CountedNamedMessage request)
+    {
+        return this.GetQueryFacade().ResolveAac(request);
+    }
+    
+    public ReferenceRecord ExchangeOpcode223(NamedAmountRecord request)
+    {
+        return this.GetQueryFacade().ResolveKw(request);
+    }
+    
+    public SensorReport ExchangeOpcode224(TaggedBlob request)
+    {
+        return this.GetQueryFacade().ResolveAzq(request);
+    }
+    
+    public TableSchema ExchangeOpcode225(BinaryPayloadPacket request)
+    {
+        return this.GetQueryFacade().ResolveVg(request);
+    }
+    
+    public ExtendedRecord ExchangeOpcode226(VersionedRecord request)
+    {
+        return this.GetQueryFacade().ResolveAgq(request);
+    }
+    
+    public KeyedTextEntry ExchangeOpcode227(VersionedRecord request)
+    {
+        return this.GetQueryFacade().PrepareAgq(request);
+    }
+    
+    public HolderNode ExchangeOpcode228(ExtendedPayload request)
+    {
+        return this.GetQueryFacade().ResolveZw(request);
+    }
+    
+    public RefItem ExchangeOpcode229(DetailedRecord3 request)
+    {
+        return this.GetQueryFacade().ResolveBao(request);
+    }
+    
+    public TextRefRecord ExchangeOpcode230(DiagnosticsCommand request)
+    {
+        return this.GetQueryFacade().ResolveApv(request);
+    }
+    
+    public TableResult ExchangeAho(OutboundRequest request)
+    {
+        return this.GetQueryFacade().ResolveAho(request);
+    }
+    
+    public RecordEntry ExchangeAuhToAov(BinaryPayload request)
+    {
+        return this.GetQueryFacade().ResolveAuh(request);
+    }
+    
+    public KeyedTextEntry ExchangeAuhToFi(BinaryPayload request)
+    {
+        return this.GetQueryFacade().PrepareAuh(request);
+    }
+    
+    public SerializedDetailRecord ExchangeNfToAqp(IndexedRecord5 request)
+    {
+        return this.GetQueryFacade().ResolveNf(request);
+    }
+    
+    public GroupRefNode ExchangeGroupTransfer(TransferRequest2 request)
+    {
+        return this.GetQueryFacade().ResolveDr(request);
+    }
+    
+    public OwnedLabelMessage ExchangeAdyToAab(CountedRecord request)
+    {
+        return this.GetQueryFacade().ResolveAdy(request);
+    }
+    
+    public CompositeTypeDefinition ExchangeAylToCf(LedgerRequest request)
+    {
+        return this.GetQueryFacade().ResolveAyl(request);
+    }
+    
+    public DetailRecord4 ExchangeYtToGb(BalanceRequest request)
+    {
+        return this.GetQueryFacade().ResolveYt(request);
+    }
+    
+    public KeyedTextEntry SendRequest48(BalanceRequest request)
+    {
+        return this.GetQueryFacade().PrepareYt(request);
+    }
+    
+    public SegmentItem ExchangeTransferRequest(TransferRequest request)
+    {
+        return this.GetQueryFacade().ResolveAbr(request);
+    }
+    
+    public RecordLink ExchangeHeartbeatRequest(DetailedRecord2 request)
+    {
+        return this.GetQueryFacade().ResolveAt(request);
+    }
+    
+    public InfoResponse SendRequestCode3(IndexedRecord2 request)
+    {
+        return this.GetQueryFacade().ResolveBd(request);
+    }
+    
+    public HierarchyTable SendRequestCode4(BinaryPacket request)
+    {
+        return this.GetQueryFacade().ResolveAil(request);
+    }
+    
+    public ScalarRecord SendRequestCode5(CountRecord2 request)
+    {
+        return this.GetQueryFacade().ResolveNe(request);
+    }
+    
+    public KeyedTextEntry SendRequestCode6(CountRecord2 request)
+    {
+        return this.GetQueryFacade().PrepareNe(request);
+    }
+    
+    public ResultValue SendRequestCode7(SerializableEntry request)
+    {
+        return this.GetQueryFacade().ResolveDc(request);
+    }
+    
+    public GroupResponse SendRequestCode8(OutgoingRequest8 request)
+    {
+        return this.GetQueryFacade().ResolveTr(request);
+    }
+    
+    public ReferenceEntry SendRequestCode9(SequencedMessage2 request)
+    {
+        return this.GetQueryFacade().ResolveAuo(request);
+    }
+    
+    public TableDefinition2 SendRequestCode10(EntryListRequest request)
+    {
+        return this.GetQueryFacade().ResolveYi(request);
+    }
+    
+    public TemplateRecord2 ExchangeCommand11(DeleteRequest2 request)
+    {
+        return this.GetQueryFacade().ResolveAhp(request);
+    }
+    
+    public KeyedTextEntry ExchangeCommand12(DeleteRequest2 request)
+    {
+        return this.GetQueryFacade().PrepareAhp(request);
+    }
+    
+    public ItemValue ExchangeCommand13(ExtendedRecord3 request)
+    {
+        return this.GetQueryFacade().ResolveKk(request);
+    }
+    
+    public TypedValueField ExchangeCommand14(ContactRecord request)
+    {
+        return this.GetQueryFacade().ResolveAuj(request);
+    }
+    
+    public LabeledSourceRecord ExchangeCommand15(CountedRecord2 request)
+    {
+        return this.GetQueryFacade().ResolveBk(request);
+    }
+    
+    /// <summary>
+    /// Lazy creation with a plain null check and no lock. If two threads make their first call at
+    /// the same moment, each can build its own QueryFacade, and one of them overwrites the other.
+    /// Once the field is set, every later call reuses the same instance.
+    /// </summary>
+    private QueryFacade GetQueryFacade()
+    {
+        if ((this.queryFacade == null))
+        {
+            this.queryFacade = new QueryFacade();
+        }
+        return this.queryFacade;
+    }
+    
+    /// <summary>
+    /// A factory that only calls the parameterless constructor. Callers get a new, independent
+    /// instance each time, not a shared one.
+    /// </summary>
+    public static ServiceFacade Create()
+    {
+        return new ServiceFacade();
+    }
+    
+    /// <summary>
+    /// Kept so the type still satisfies its interface. The key and iv are ignored and nothing is
+    /// stored, so calling this has no effect on any later request.
+    /// </summary>
+    public void SetKeys(byte[] key, byte[] iv)
+    {
+    }
+    
+    /// <summary>
+    /// The flag is ignored. Requests behave the same whether it is passed true or false.
+    /// </summary>
+    public void SetEncryptionEnabled(bool enabled)
+    {
+    }
+    
+    /// <summary>
+    /// Only dbHelper, option and timeout come from the caller. Every other argument is always
+    /// passed as false or null. This call also creates the QueryFacade if no request has done so
+    /// yet.
+    /// </summary>
+    public void ApplyOptions(DbHelper dbHelper, int option, System.TimeSpan timeout)
+    {
+        this.GetQueryFacade().ApplyOptions(dbHelper, option, timeout, false, null, false, false, false, false, null);
+    }
+    
+    public KeyedTextEntry ExchangeCommand16(StatusRequest request)
+    {
+        return this.GetQueryFacade().PrepareAkc(request);
+    }
+    
+    public KeyedTextEntry ExchangeCommand17(IndexedRecord4 request)
+    {
+        return this.GetQueryFacade().PrepareEl(request);
+    }
+    
+    public KeyedTextEntry ExchangeCommand18(CounterRecord request)
+    {
+        return this.GetQueryFacade().PrepareGx(request);
+    }
+    
+    public KeyedTextEntry ExchangeCommand19(PrioritizedRecord2 request)
+    {
+        return this.GetQueryFacade().PrepareAjh(request);
+    }
+    
+    public KeyedTextEntry ExchangeCommand20(VersionedMessage request)
+    {
+        return this.GetQueryFacade().PrepareZz(request);
+    }
+    
+    public PricedLineItemsMessage ExchangeCommand21(TaggedBlock request)
+    {
+        return this.GetQueryFacade().ResolveCl(request);
+    }
+    
+    public ScheduleState SendRequest22(RawDataRecord request)
+    {
+        return this.GetQueryFacade().ResolveBc(request);
+    }
+    
+    /// <summary>
+    /// The address and port are ignored and nothing is opened. All requests are handled in this
+    /// process, whether or not Connect has been called.
+    /// </summary>
+    public void Connect(System.Net.IPAddress address, ushort port)
+    {
+    }
+    
+    /// <summary>
+    /// This takes the same request type as ExchangeCode111 but calls ResolveQkLookup and returns
+    /// SerializedModel, not TableRecord.
+    /// </summary>
+    public SerializedModel SendRequest23(PayloadRecord5 request)
+    {
+        return this.GetQueryFacade().ResolveQkLookup(request);
+    }
+    
+    public DataModel SendRequest24(IndexedRecord4 request)
+    {
+        return this.GetQueryFacade().ResolveEl(request);
+    }
+    
+    public FlaggedTextRecord SendRequest25(SchemaDefinition3 request)
+    {
+        return this.GetQueryFacade().ResolveD(request);
+    }
+    
+    /// <summary>
+    /// SendRequest26 and SendRequest38 take the same request type and return the same type, but
+    /// they call ResolveAgj and ResolveAgjBranch respectively. Keep the two separate.
+    /// </summary>
+    public DataModel SendRequest26(PrioritizedRecord request)
+    {
+        return this.GetQueryFacade().ResolveAgj(request);
+    }
+    
+    /// <summary>
+    /// Three methods take a ConfigRequest4: this one, SendRequest28 and SendRequest55. Each goes to
+    /// a different facade method (ResolveJt, ResolveJtOp and ResolveJtAlt). Calling the wrong one
+    /// sends the request down a different path.
+    /// </summary>
+    public TableCell SendRequest27(ConfigRequest4 request)
+    {
+        return this.GetQueryFacade().ResolveJt(request);
+    }
+    
+    public TableResult4 SendRequest28(ConfigRequest4 request)
+    {
+        return this.GetQueryFacade().ResolveJtOp(request);
+    }
+    
+    public DataModel SendRequest29(ScheduleRecord request)
+    {
+        return this.GetQueryFacade().ResolveGv(request);
+    }
+    
+    public ErrorResult SendRequest30(RecordRequest request)
+    {
+        return this.GetQueryFacade().ResolveJi(request);
+    }
+    
+    public EntryListResponse SendRequest31(RangeRecord3 request)
+    {
+        return this.GetQueryFacade().ResolveUf(request);
+    }
+    
+    public GroupNode2 SendRequest32(VersionedMessage request)
+    {
+        return this.GetQueryFacade().ResolveZz(request);
+    }
+    
+    public ReferenceNode SendRequest33(DatedRecord request)
+    {
+        return this.GetQueryFacade().ResolveAgm(request);
+    }
+    
+    public TicketResult SendRequest34(DocumentRecord request)
+    {
+        return this.GetQueryFacade().ResolveOj(request);
+    }
+    
+    public LoginResponse SendRequest35(DeleteRequest request)
+    {
+        return this.GetQueryFacade().ResolveAcl(request);
+    }
+    
+    public RecordSnapshot SendRequest36(PrioritizedRecord2 request)
+    {
+        return this.GetQueryFacade().ResolveAjh(request);
+    }
+    
+    public ScalarEntry SendRequest37(TableSnapshotRecord request)
+    {
+        return this.GetQueryFacade().ResolveAvr(request);
+    }
+    
+    public DataModel SendRequest38(PrioritizedRecord request)
+    {
+        return this.GetQueryFacade().ResolveAgjBranch(request);
+    }
+    
+    public RecordSnapshot SendRequest39(FlaggedPayload request)
+    {
+        return this.GetQueryFacade().ResolveAow(request);
+    }
+    
+    /// <summary>
+    /// Despite the CreateNotSupportedFor prefix, this is passed to PrepareJp on the facade like any
+    /// other request. The reply is whatever that method builds.
+    /// </summary>
+    public ExtendedResult CreateNotSupportedForJp(ConnectionCheckRequest request)
+    {
+        return this.GetQueryFacade().PrepareJp(request);
+    }
+    
+    public ListResponse SendRequest40(PlainDataRecord request)
+    {
+        return this.GetQueryFacade().ResolveAqg(request);
+    }
+    
+    public CheckOutResult SendRequest41(CounterRecord request)
+    {
+        return this.GetQueryFacade().ResolveGx(request);
+    }
+    
+    public TaggedPayload SendRequest42(CatalogItemData request)
+    {
+        return this.GetQueryFacade().ResolveBar(request);
+    }
+    
+    public LinkRecord SendRequest43(PageDocument request)
+    {
+        return this.GetQueryFacade().ResolveNc(request);
+    }
+    
+    public DeleteResult SendRequest44(CodePacket request)
+    {
+        return this.GetQueryFacade().ResolveAhy(request);
+    }
+    
+    public SingleItemRecord SendRequest45(NamedRecord2 request)
+    {
+        return this.GetQueryFacade().PrepareNk(request);
+    }
+    
+    public ScalarResult SendRequest46(ConfigRequest3 request)
+    {
+        return this.GetQueryFacade().PrepareAtr(request);
+    }
+    
+    public BinaryPayloadEntry SendRequest47(BlobRecord4 request)
+    {
+        return this.GetQueryFacade().ResolveAu(request);
+    }
+    
+    /// <summary>
+    /// Passed on to PrepareB on the facade. This method does not build a not-supported reply
+    /// itself.
+    /// </summary>
+    public FallbackValueProvider CreateNotSupportedForB(SerializedBlob request)
+    {
+        return this.GetQueryFacade().PrepareB(request);
+    }
+    
+    /// <summary>
+    /// Passed on to PrepareAzx on the facade. This method does not build a not-supported reply
+    /// itself.
+    /// </summary>
+    public DefaultProvider CreateNotSupportedForAzx(NotSupportedRequestAzx request)
+    {
+        return this.GetQueryFacade().PrepareAzx(request);
+    }
+
+    /// <summary>
+    /// This is the only request answered without the facade, so no handler is created for it. It
+    /// always returns ResultCode.NotSupportedInLocalVersion, with null, false and 0 in the
+    /// remaining fields, whatever the request holds; the request itself is not read.
+    /// </summary>
+    public ByteTripleItem CreateNotSupportedForAje(BlobRecord request)
+    {
+        return new ByteTripleItem(ResultCode.NotSupportedInLocalVersion, null, null, null, false, 0, null, false);
+    }
+
+    public SaveResponse SendRequest49(StatusRecord2 request)
+    {
+        return this.GetQueryFacade().ResolveBe(request);
+    }
+    
+    public EntryCollection SendRequest50(OffsetRecord2 request)
+    {
+        return this.GetQueryFacade().ResolveUj(request);
+    }
+    
+    public DataModel SendRequest51(DateRecord request)
+    {
+        return this.GetQueryFacade().ResolveKl(request);
+    }
+    
+    public KeyedTextEntry SendRequest52(PositionedPayload request)
+    {
+        return this.GetQueryFacade().PrepareZv(request);
+    }
+    
+    public ResourceState SendRequest53(CodedRecord request)
+    {
+        return this.GetQueryFacade().ResolveAjf(request);
+    }
+    
+    public DataModel SendRequest54(IndexedRecord request)
+    {
+        return this.GetQueryFacade().ResolveAcs(request);
+    }
+    
+    public TableResult4 SendRequest55(ConfigRequest4 request)
+    {
+        return this.GetQueryFacade().ResolveJtAlt(request);
+    }
+    
+    public DataModel SendRequest56(BatchAltRequest request)
+    {
+        return this.GetQueryFacade().ResolveLo(request);
+    }
+    
+    public DataModel SendRequest57(ExtendedDataRecord request)
+    {
+        return this.GetQueryFacade().ResolveAqb(request);
+    }
+    
+    public DetailTable SendRequest58(LookupRequest request)
+    {
+        return this.GetQueryFacade().ResolveAbn(request);
+    }
+    
+    public ScalarEntry SendRequest59(DocumentPayload request)
+    {
+        return this.GetQueryFacade().ResolveArx(request);
+    }
+    
+    public RecordSnapshot SendRequest60(FlagRecord2 request)
+    {
+        return this.GetQueryFacade().ResolveHb(request);
+    }
+    
+    public FileSegment SendRequest61(FileRequest2 request)
+    {
+        return this.GetQueryFacade().ResolveSs(request);
+    }
+    
+    public ReportPackage SendRequest62(AccessCheckRequest request)
+    {
+        return this.GetQueryFacade().ResolveAoc(request);
+    }
+    
+    public ScalarNode SendRequest63(ReportLayoutRecord request)
+    {
+        return this.GetQueryFacade().ResolveXp(request);
+    }
+    
+    public ReportSegmentation SendRequest64(ListRequest3 request)
+    {
+        return this.GetQueryFacade().ResolveLh(request);
+    }
+    
+    public ExchangeReply68 SendRequest65(PeriodSnapshot request)
+    {
+        return this.GetQueryFacade().ResolveBaf(request);
+    }
+    
+    public ReportRecord ExchangeCommand66(CommandRequest66 request)
+    {
+        return this.GetQueryFacade().ResolvePj(request);
+    }
+    
+    /// <summary>
+    /// This has the same signature shape as SendItemRequest but calls ResolveBvAlt instead of
+    /// ResolveBv.
+    /// </summary>
+    public TableDefinition ExchangeCommand67(FlaggedRecord2 request)
+    {
+        return this.GetQueryFacade().ResolveBvAlt(request);
+    }
+    
+    public ExchangeReply68 ExchangeCommand68(ReportSnapshot request)
+    {
+        return this.GetQueryFacade().ResolveNl(request);
+    }
+    
+    public ValueDeclaration ExchangeCommand69(RawChunkBlob request)
+    {
+        return this.GetQueryFacade().ResolveFs(request);
+    }
+    
+    public KeyedTextEntry ExchangeCommand70(RawChunkBlob request)
+    {
+        return this.GetQueryFacade().PrepareFs(request);
+    }
+    
+    public FieldDescriptor ExchangeCommand71(SaveRecord request)
+    {
+        return this.GetQueryFacade().ResolveAqt(request);
+    }
+    
+    public ParameterTable ExchangeCommand72(PayloadEnvelope request)
+    {
+        return this.GetQueryFacade().ResolveEy(request);
+    }
+    
+    public TaggedValue ExchangeCommand73(LayoutPacket request)
+    {
+        return this.GetQueryFacade().ResolveAhw(request);
+    }
+    
+    public OptionsPacket ExchangeCommand74(BlobRecord3 request)
+    {
+        return this.GetQueryFacade().ResolveAne(request);
+    }
+    
+    public ValueRecord2 ExchangeCommand75(BatchPayload request)
+    {
+        return this.GetQueryFacade().ResolveAee(request);
+    }
+    
+    public SavedState ExchangeCommand76(ItemListRecord request)
+    {
+        return this.GetQueryFacade().ResolveCd(request);
+    }
+    
+    /// <summary>
+    /// ExchangeOpcode77 and ExchangeOpcode78 share both the request type and the return type, but
+    /// they call ResolveAhe and ResolveAheAlt respectively. The compiler will not catch it if the
+    /// two are swapped.
+    /// </summary>
+    public CallResult ExchangeOpcode77(LockRequest request)
+    {
+        return this.GetQueryFacade().ResolveAhe(request);
+    }
+    
+    public CallResult ExchangeOpcode78(LockRequest request)
+    {
+        return this.GetQueryFacade().ResolveAheAlt(request);
+    }
+    
+    /// <summary>
+    /// Six methods take a PayloadRecord4: this one, ExchangeOpcode80 to 83, and ExchangeToken. Each
+    /// goes to a different facade method and returns its own result type, so they cannot be swapped
+    /// for one another.
+    /// </summary>
+    public SchemaDefinition ExchangeOpcode79(PayloadRecord4 request)
+    {
+        return this.GetQueryFacade().ResolveKu(request);
+    }
+    
+    public DatabaseSchema ExchangeOpcode80(PayloadRecord4 request)
+    {
+        return this.GetQueryFacade().ResolveKuTwo(request);
+    }
+    
+    public SchemaDefinition2 ExchangeOpcode81(PayloadRecord4 request)
+    {
+        return this.GetQueryFacade().ResolveKuThree(request);
+    }
+    
+    public TableDescriptor2 ExchangeOpcode82(PayloadRecord4 request)
+    {
+        return this.GetQueryFacade().ResolveKuFour(request);
+    }
+    
+    public ItemResult3 ExchangeOpcode83(PayloadRecord4 request)
+    {
+        return this.GetQueryFacade().ResolveKuFive(request);
+    }
+    
+    public ColumnTable ExchangeOpcode84(DatedBlob request)
+    {
+        return this.GetQueryFacade().ResolveAbv(request);
+    }
+    
+    public RecordWithItems ExchangeOpcode85(ListPacket request)
+    {
+        return this.GetQueryFacade().ResolveAii(request);
+    }
+    
+    public TableDescriptor ExchangeOpcode86(FlagPayload request)
+    {
+        return this.GetQueryFacade().ResolveCo(request);
+    }
+    
+    public IntArrayRecord ExchangeOpcode87(DataRequest request)
+    {
+        return this.GetQueryFacade().PrepareDv(request);
+    }
+    
+    public EntryList ExchangeHandshake(KindRecord request)
+    {
+        return this.GetQueryFacade().PrepareKx(request);
+    }
+    
+    public NameNode ExchangeStatus(ItemRecord3 request)
+    {
+        return this.GetQueryFacade().PrepareOa(request);
+    }
+    
+    public TypedValue2 ExchangeList(ListRequest4 request)
+    {
+        return this.GetQueryFacade().PrepareUr(request);
+    }
+    
+    /// <summary>
+    /// This is paired with ExchangeList on ListRequest4. It calls PrepareUrPending, not PrepareUr.
+    /// </summary>
+    public KeyedTextEntry ExchangeItem(ListRequest4 request)
+    {
+        return this.GetQueryFacade().PrepareUrPending(request);
+    }
+    
+    public RuleSet ExchangeToken(PayloadRecord4 request)
+    {
+        return this.GetQueryFacade().ResolveKuSix(request);
+    }
+    
+    public TableTypeDefinition ExchangeClose(FlaggedBlobEntry request)
+    {
+        return this.GetQueryFacade().ResolveAat(request);
+    }
+    
+    public KeyedTextEntry ExchangeReset(FlaggedRecord request)
+    {
+        return this.GetQueryFacade().PrepareAxh(request);
+    }
+    
+    public ValueRecord ExchangeSync(FlaggedItemsRecord request)
+    {
+        return this.GetQueryFacade().ResolveWr(request);
+    }
+    
+    public ScalarCell ExchangePing(FlaggedRecord3 request)
+    {
+        return this.GetQueryFacade().ResolveQn(request);
+    }
+    
+    public EntryListResponse ExchangeQuery(SizedMessage request)
+    {
+        return this.GetQueryFacade().ResolveAah(request);
+    }
+    
+    public FlaggedEntry ExchangeUpdate(PayloadRecord6 request)
+    {
+        return this.GetQueryFacade().ResolveRh(request);
+    }
+    
+    /// <summary>
+    /// This has the same request and result types as ExchangeOpcode226 but calls ResolveAgqAlt.
+    /// </summary>
+    public ExtendedRecord ExchangeOutgoingRequest(VersionedRecord request)
+    {
+        return this.GetQueryFacade().ResolveAgqAlt(request);
+    }
+    
+    /// <summary>
+    /// This has the same request and result types as ExchangeYtToGb but calls ResolveYtAlt.
+    /// </summary>
+    public DetailRecord4 ExchangeControlRequest(BalanceRequest request)
+    {
+        return this.GetQueryFacade().ResolveYtAlt(request);
+    }
+    
+    /// <summary>
+    /// This has the same request and result types as ExchangeCommand68 but calls ResolveNlAlt.
+    /// </summary>
+    public ExchangeReply68 ExchangeProfileRequest(ReportSnapshot request)
+    {
+        return this.GetQueryFacade().ResolveNlAlt(request);
+    }
+    
+    public KeyedTextEntry ExchangeSyncRequest(SelectionRequest request)
+    {
+        return this.GetQueryFacade().PrepareJr(request);
+    }
+    
+    public TableDocument ExchangeCatalogRequest(CatalogRequest2 request)
+    {
+        return this.GetQueryFacade().ResolveAoa(request);
+    }
+    
+    public KeyedTextValue ExchangeConfigRequest(SelectionRequestRecord request)
+    {
+        return this.GetQueryFacade().ResolveAqh(request);
+    }
+    
+    public ResourceBundle SendRequestCode1(ClientVersionRequest request)
+    {
+        return this.GetQueryFacade().PrepareAkk(request);
+    }
+    
+    public DataResponse SendRequestCode2(FileChunkRequest request)
+    {
+        return this.GetQueryFacade().PrepareAxs(request);
+    }
+    
+    public BinaryPayloadResponse ExchangeLogRequest(KeyedBlobMessage request)
+    {
+        return this.GetQueryFacade().PrepareZy(request);
+    }
+    
+    public VersionedBlob ExchangeAuthRequest(AuthRequest request)
+    {
+        return this.GetQueryFacade().PrepareDn(request);
+    }
+    
+    public TypedValue ExchangeStatusRequest(PayloadRecord2 request)
+    {
+        return this.GetQueryFacade().ResolveAgv(request);
+    }
+    
+    public GenericReply ExchangeCode110(SegmentedPayload request)
+    {
+        return this.GetQueryFacade().ResolveQh(request);
+    }
+}

@@ -1,0 +1,76 @@
+/// <summary>
+/// Объект возвращает информацию о факте редактирования группы шаблонов.
+/// </summary>
+[global::System.Serializable()]
+internal sealed class TemplateGroupSaveError : ResultBase
+{
+    #region Поля
+    /// <summary>
+    /// Обновленный объект.
+    /// </summary>
+    private EmptyResponse group;
+    #endregion
+
+    #region Методы
+
+    public TemplateGroupSaveError(DatabaseErrorCode spError, global::System.Exception oex)
+        : base(spError, oex)
+    {
+        group = null;
+    }
+
+    /// <summary>
+    /// A success result. The error code is NoError and there is no exception.
+    /// </summary>
+    public TemplateGroupSaveError(EmptyResponse documentTemplateGroupUniqueObject)
+        : base(DatabaseErrorCode.NoError, null)
+    {
+        group = documentTemplateGroupUniqueObject;
+    }
+
+    /// <summary>
+    /// Both the group and an error code can be stored together.
+    /// </summary>
+    public TemplateGroupSaveError(EmptyResponse documentTemplateGroupUniqueObject, DatabaseErrorCode spError, global::System.Exception oex)
+        : base(spError, oex)
+    {
+        group = documentTemplateGroupUniqueObject;
+    }
+
+    public EmptyResponse GetGroup()
+    {
+        return group;
+    }
+    #endregion
+
+    [global::System.Runtime.CompilerServices.SpecialName]
+    public override object __n54fb296868dae30559efabf8()
+    {
+        // Returns the same object as GetGroup.
+        return group;
+    }
+
+    [global::System.Runtime.CompilerServices.SpecialName]
+    public override object[] get_Arguments()
+    {
+        return null;
+    }
+
+    [global::System.Runtime.CompilerServices.SpecialName]
+    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    {
+        return ViewMode2.Single;
+    }
+
+    [global::System.Runtime.CompilerServices.SpecialName]
+    public override AccessPermission get_Request()
+    {
+        return AccessPermission.PaymentRegisterTemplateGroupSave;
+    }
+
+    [global::System.Runtime.CompilerServices.SpecialName]
+    public override PermissionTarget get_Action()
+    {
+        return PermissionTarget.PaymentRegisterTemplateGroupEdit;
+    }
+}
