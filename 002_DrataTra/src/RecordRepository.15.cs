@@ -1,5 +1,4 @@
-internal sealed class RecordRepository : IReportingService {
-	private DbHelper database;
+internal sealed partial class RecordRepository : IReportingService {
 
 	/// <summary>
 	/// Inserts a report row and then reads back its identity with a second command on the same

@@ -4,9 +4,8 @@ using System;
 /// Loads the single row of report display settings and turns it into a DisplayOptions value for the
 /// balance reports.
 /// </summary>
-internal sealed class RecordRepository : IReportingService
+internal sealed partial class RecordRepository : IReportingService
 {
-    private DbHelper database;
 
     /// <summary>
     /// Returns an ItemSaveFailure that carries either the loaded DisplayOptions or an error code.
