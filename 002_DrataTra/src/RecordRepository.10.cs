@@ -26,19 +26,19 @@ internal sealed partial class RecordRepository : IReportingService
             sql = string.Format(sql, ResourceStore.ResolveString(-415756370));
         }
 
-        using (System.Data.Common.DbCommand cmd = database.__ne39e1f675eb8eccbd0f6780e(scope, sql))
+        using (System.Data.Common.DbCommand cmd = database.CreateCommand(scope, sql))
         {
             // The parameters must match the clause chosen above. The month is bound only for an
             // open period, so changing one condition without the other leaves a placeholder with
             // no value, or a value with no placeholder.
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415756701), period.GetTimestamp().Year);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415756701), period.GetTimestamp().Year);
 
             if (!period.GetIsClosed())
-                database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415756686), period.GetTimestamp().Month);
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415756686), period.GetTimestamp().Month);
 
             // The full timestamp is bound for both kinds of period, so the query text must use
             // this parameter either way.
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415756914), period.GetTimestamp());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415756914), period.GetTimestamp());
 
             // This stays null when ExecuteReader throws, so the finally block closes only a reader
             // that was actually opened.
@@ -54,7 +54,7 @@ internal sealed partial class RecordRepository : IReportingService
                     // When this check on the exception is true, the exception is rethrown to the
                     // caller. Otherwise it is wrapped in an error result with the
                     // GetDataReaderError code.
-                    if (database.__ne334b58108f0e18825fdfcb6(ex))
+                    if (database.IsCriticalException(ex))
                         throw;
                     return new FmaViewFault(DatabaseErrorCode.GetDataReaderError, ex);
                 }
@@ -170,17 +170,17 @@ internal sealed partial class RecordRepository : IReportingService
             sql = string.Format(sql, ResourceStore.ResolveString(-415759177));
         }
 
-        using (System.Data.Common.DbCommand cmd = database.__ne39e1f675eb8eccbd0f6780e(scope, sql))
+        using (System.Data.Common.DbCommand cmd = database.CreateCommand(scope, sql))
         {
             // These parameter names come from different resource keys than the entry loaders use,
             // so the appended query text must match them.
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415747416), period.GetTimestamp().Year);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415747416), period.GetTimestamp().Year);
 
             if (!period.GetIsClosed())
-                database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415747429), period.GetTimestamp().Month);
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415747429), period.GetTimestamp().Month);
 
             // The timestamp name is shared with the entry loaders.
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415756914), period.GetTimestamp());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415756914), period.GetTimestamp());
 
             System.Data.Common.DbDataReader dr = null;
             try
@@ -191,7 +191,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.__ne334b58108f0e18825fdfcb6(ex))
+                    if (database.IsCriticalException(ex))
                         throw;
                     return new ItemsErrorException(DatabaseErrorCode.GetDataReaderError, ex);
                 }
@@ -252,14 +252,14 @@ internal sealed partial class RecordRepository : IReportingService
             sql = string.Format(sql, ResourceStore.ResolveString(-415759177));
         }
 
-        using (System.Data.Common.DbCommand cmd = database.__ne39e1f675eb8eccbd0f6780e(scope, sql))
+        using (System.Data.Common.DbCommand cmd = database.CreateCommand(scope, sql))
         {
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415747416), period.GetTimestamp().Year);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415747416), period.GetTimestamp().Year);
 
             if (!period.GetIsClosed())
-                database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415747429), period.GetTimestamp().Month);
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415747429), period.GetTimestamp().Month);
 
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415756914), period.GetTimestamp());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415756914), period.GetTimestamp());
 
             System.Data.Common.DbDataReader dr = null;
             try
@@ -270,7 +270,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.__ne334b58108f0e18825fdfcb6(ex))
+                    if (database.IsCriticalException(ex))
                         throw;
                     return new ItemsErrorException(DatabaseErrorCode.GetDataReaderError, ex);
                 }
@@ -326,12 +326,12 @@ internal sealed partial class RecordRepository : IReportingService
             sql = string.Format(sql, ResourceStore.ResolveString(-415759177));
         }
 
-        using (System.Data.Common.DbCommand cmd = database.__ne39e1f675eb8eccbd0f6780e(scope, sql))
+        using (System.Data.Common.DbCommand cmd = database.CreateCommand(scope, sql))
         {
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415747416), period.GetTimestamp().Year);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415747416), period.GetTimestamp().Year);
 
             if (!period.GetIsClosed())
-                database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415747429), period.GetTimestamp().Month);
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415747429), period.GetTimestamp().Month);
 
             System.Data.Common.DbDataReader dr = null;
             try
@@ -342,7 +342,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.__ne334b58108f0e18825fdfcb6(ex))
+                    if (database.IsCriticalException(ex))
                         throw;
                     return new ItemsErrorException(DatabaseErrorCode.GetDataReaderError, ex);
                 }
@@ -390,15 +390,15 @@ internal sealed partial class RecordRepository : IReportingService
             sql = string.Format(sql, ResourceStore.ResolveString(-415756370));
         }
 
-        using (System.Data.Common.DbCommand cmd = database.__ne39e1f675eb8eccbd0f6780e(scope, sql))
+        using (System.Data.Common.DbCommand cmd = database.CreateCommand(scope, sql))
         {
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415756701), period.GetTimestamp().Year);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415756701), period.GetTimestamp().Year);
 
             if (!period.GetIsClosed())
-                database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415756686), period.GetTimestamp().Month);
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415756686), period.GetTimestamp().Month);
 
             // The timestamp is bound here, which LoadPaymentSummariesByYear does not do.
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415756914), period.GetTimestamp());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415756914), period.GetTimestamp());
 
             System.Data.Common.DbDataReader dr = null;
             try
@@ -409,7 +409,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.__ne334b58108f0e18825fdfcb6(ex))
+                    if (database.IsCriticalException(ex))
                         throw;
                     return new ItemsErrorException(DatabaseErrorCode.GetDataReaderError, ex);
                 }
@@ -456,12 +456,12 @@ internal sealed partial class RecordRepository : IReportingService
             sql = string.Format(sql, ResourceStore.ResolveString(-415756370));
         }
 
-        using (System.Data.Common.DbCommand cmd = database.__ne39e1f675eb8eccbd0f6780e(scope, sql))
+        using (System.Data.Common.DbCommand cmd = database.CreateCommand(scope, sql))
         {
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415756701), period.GetTimestamp().Year);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415756701), period.GetTimestamp().Year);
 
             if (!period.GetIsClosed())
-                database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415756686), period.GetTimestamp().Month);
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415756686), period.GetTimestamp().Month);
 
             System.Data.Common.DbDataReader dr = null;
             try
@@ -472,7 +472,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.__ne334b58108f0e18825fdfcb6(ex))
+                    if (database.IsCriticalException(ex))
                         throw;
                     return new ItemsErrorException(DatabaseErrorCode.GetDataReaderError, ex);
                 }
@@ -510,9 +510,9 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sql = ResourceStore.ResolveString(-415754329);
 
-        using (System.Data.Common.DbCommand cmd = database.__ne39e1f675eb8eccbd0f6780e(scope, sql))
+        using (System.Data.Common.DbCommand cmd = database.CreateCommand(scope, sql))
         {
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415527848), parent.GetCount());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415527848), parent.GetCount());
 
             System.Data.Common.DbDataReader dr = null;
             try
@@ -523,7 +523,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.__ne334b58108f0e18825fdfcb6(ex))
+                    if (database.IsCriticalException(ex))
                         throw;
                     return new ProductsException(DatabaseErrorCode.GetDataReaderError, ex);
                 }
@@ -573,10 +573,10 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sql = ResourceStore.ResolveString(-415755978);
 
-        using (System.Data.Common.DbCommand cmd = database.__ne39e1f675eb8eccbd0f6780e(scope, sql))
+        using (System.Data.Common.DbCommand cmd = database.CreateCommand(scope, sql))
         {
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415732162), parent);
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415527848), year);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415732162), parent);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415527848), year);
 
             System.Data.Common.DbDataReader dr = null;
             try
@@ -587,7 +587,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.__ne334b58108f0e18825fdfcb6(ex))
+                    if (database.IsCriticalException(ex))
                         throw;
                     return new CodeError(DatabaseErrorCode.GetDataReaderError, ex);
                 }
@@ -621,9 +621,9 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sql = ResourceStore.ResolveString(-415755863);
 
-        using (System.Data.Common.DbCommand cmd = database.__ne39e1f675eb8eccbd0f6780e(scope, sql))
+        using (System.Data.Common.DbCommand cmd = database.CreateCommand(scope, sql))
         {
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415526521), child);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415526521), child);
 
             System.Data.Common.DbDataReader dr = null;
             try
@@ -634,7 +634,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.__ne334b58108f0e18825fdfcb6(ex))
+                    if (database.IsCriticalException(ex))
                         throw;
                     return new ErrorCodeResponse(DatabaseErrorCode.GetDataReaderError, ex);
                 }
@@ -666,9 +666,9 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sql = ResourceStore.ResolveString(-415756283);
 
-        using (System.Data.Common.DbCommand cmd = database.__ne39e1f675eb8eccbd0f6780e(scope, sql))
+        using (System.Data.Common.DbCommand cmd = database.CreateCommand(scope, sql))
         {
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415756154), category);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415756154), category);
 
             System.Data.Common.DbDataReader dr = null;
             try
@@ -679,7 +679,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.__ne334b58108f0e18825fdfcb6(ex))
+                    if (database.IsCriticalException(ex))
                         throw;
                     return new LineRecordResult(DatabaseErrorCode.GetDataReaderError, ex);
                 }
@@ -715,9 +715,9 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sql = ResourceStore.ResolveString(-415756112);
 
-        using (System.Data.Common.DbCommand cmd = database.__ne39e1f675eb8eccbd0f6780e(scope, sql))
+        using (System.Data.Common.DbCommand cmd = database.CreateCommand(scope, sql))
         {
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415755293), category);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415755293), category);
 
             System.Data.Common.DbDataReader dr = null;
             try
@@ -728,7 +728,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.__ne334b58108f0e18825fdfcb6(ex))
+                    if (database.IsCriticalException(ex))
                         throw;
                     return new RetryableException(DatabaseErrorCode.GetDataReaderError, ex);
                 }
@@ -767,9 +767,9 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sql = ResourceStore.ResolveString(-415755362);
 
-        using (System.Data.Common.DbCommand cmd = database.__ne39e1f675eb8eccbd0f6780e(scope, sql))
+        using (System.Data.Common.DbCommand cmd = database.CreateCommand(scope, sql))
         {
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415733251), category);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415733251), category);
 
             System.Data.Common.DbDataReader dr = null;
             try
@@ -780,7 +780,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.__ne334b58108f0e18825fdfcb6(ex))
+                    if (database.IsCriticalException(ex))
                         throw;
                     return new RowPositionFault(DatabaseErrorCode.GetDataReaderError, ex);
                 }
@@ -812,9 +812,9 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sql = ResourceStore.ResolveString(-415755717);
 
-        using (System.Data.Common.DbCommand cmd = database.__ne39e1f675eb8eccbd0f6780e(scope, sql))
+        using (System.Data.Common.DbCommand cmd = database.CreateCommand(scope, sql))
         {
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415730560), category);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415730560), category);
 
             System.Data.Common.DbDataReader dr = null;
             try
@@ -825,7 +825,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.__ne334b58108f0e18825fdfcb6(ex))
+                    if (database.IsCriticalException(ex))
                         throw;
                     return new RowPositionFault(DatabaseErrorCode.GetDataReaderError, ex);
                 }
@@ -857,9 +857,9 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sql = ResourceStore.ResolveString(-415752874);
 
-        using (System.Data.Common.DbCommand cmd = database.__ne39e1f675eb8eccbd0f6780e(scope, sql))
+        using (System.Data.Common.DbCommand cmd = database.CreateCommand(scope, sql))
         {
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415730798), category);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415730798), category);
 
             System.Data.Common.DbDataReader dr = null;
             try
@@ -870,7 +870,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.__ne334b58108f0e18825fdfcb6(ex))
+                    if (database.IsCriticalException(ex))
                         throw;
                     return new TableException2(DatabaseErrorCode.GetDataReaderError, ex);
                 }
@@ -901,9 +901,9 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sql = ResourceStore.ResolveString(-415752719);
 
-        using (System.Data.Common.DbCommand cmd = database.__ne39e1f675eb8eccbd0f6780e(scope, sql))
+        using (System.Data.Common.DbCommand cmd = database.CreateCommand(scope, sql))
         {
-            database.__n934ec4727c38b4b00967c5e3(cmd, ResourceStore.ResolveString(-415728853), child);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415728853), child);
 
             System.Data.Common.DbDataReader dr = null;
             try
@@ -914,7 +914,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.__ne334b58108f0e18825fdfcb6(ex))
+                    if (database.IsCriticalException(ex))
                         throw;
                     return new PayDirectionResult3(DatabaseErrorCode.GetDataReaderError, ex);
                 }

@@ -9,8 +9,8 @@ internal sealed partial class RecordRepository : IReportingService
 	{
 			var query = ResourceStore.ResolveString(-415753180);
 			
-			using (var command = database.GetQueryCommand(p, query)){
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415732162), e.GetOffset());
+			using (var command = database.CreateCommand(p, query)){
+				database.AddParameter(command, ResourceStore.ResolveString(-415732162), e.GetOffset());
 				
 				DbDataReader reader = null;
 				try {
@@ -87,12 +87,12 @@ internal sealed partial class RecordRepository : IReportingService
 				query += ResourceStore.ResolveString(-415752480);
 			}
 			
-			using (var command = database.GetQueryCommand(p, query)){
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415732162), e.GetIndex());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415527848), e.GetCount());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415747416), e.GetLevel());
+			using (var command = database.CreateCommand(p, query)){
+				database.AddParameter(command, ResourceStore.ResolveString(-415732162), e.GetIndex());
+				database.AddParameter(command, ResourceStore.ResolveString(-415527848), e.GetCount());
+				database.AddParameter(command, ResourceStore.ResolveString(-415747416), e.GetLevel());
 				if (!e.GetIsLocked()) {
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415747429), e.GetKind());
+					database.AddParameter(command, ResourceStore.ResolveString(-415747429), e.GetKind());
 				}
 				
 				DbDataReader reader = null;
@@ -138,12 +138,12 @@ internal sealed partial class RecordRepository : IReportingService
 			else {
 				query = string.Format(query, ResourceStore.ResolveString(-415747334));
 			}
-			using (var command = database.GetQueryCommand(p, query)){
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415732162), e.GetIndex());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415527848), e.GetCount());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415747416), e.GetLevel());
+			using (var command = database.CreateCommand(p, query)){
+				database.AddParameter(command, ResourceStore.ResolveString(-415732162), e.GetIndex());
+				database.AddParameter(command, ResourceStore.ResolveString(-415527848), e.GetCount());
+				database.AddParameter(command, ResourceStore.ResolveString(-415747416), e.GetLevel());
 				if (!e.GetIsLocked()) {
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415747429), e.GetKind());
+					database.AddParameter(command, ResourceStore.ResolveString(-415747429), e.GetKind());
 				}
 				
 				DbDataReader reader = null;
@@ -180,13 +180,13 @@ internal sealed partial class RecordRepository : IReportingService
 				else {
 					query = string.Format(query, ResourceStore.ResolveString(-415747334));
 				}
-				using (var command = database.GetQueryCommand(p, query)){
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415732162), e.GetIndex());
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415527848), e.GetCount());
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415747416), e.GetLevel());
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415754226), e.GetValue());
+				using (var command = database.CreateCommand(p, query)){
+					database.AddParameter(command, ResourceStore.ResolveString(-415732162), e.GetIndex());
+					database.AddParameter(command, ResourceStore.ResolveString(-415527848), e.GetCount());
+					database.AddParameter(command, ResourceStore.ResolveString(-415747416), e.GetLevel());
+					database.AddParameter(command, ResourceStore.ResolveString(-415754226), e.GetValue());
 					if (!e.GetIsLocked()) {
-						database.SetSqlParameter(command, ResourceStore.ResolveString(-415747429), e.GetKind());
+						database.AddParameter(command, ResourceStore.ResolveString(-415747429), e.GetKind());
 					}
 					try {
 						command.ExecuteNonQuery();
@@ -201,18 +201,18 @@ internal sealed partial class RecordRepository : IReportingService
 			}
 			else {
 				query = ResourceStore.ResolveString(-415754220);
-				using (var command = database.GetQueryCommand(p, query)){
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415753403), e.GetIndex());
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415753389), e.GetCount());
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415753356), e.GetLevel());
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415754226), e.GetValue());
+				using (var command = database.CreateCommand(p, query)){
+					database.AddParameter(command, ResourceStore.ResolveString(-415753403), e.GetIndex());
+					database.AddParameter(command, ResourceStore.ResolveString(-415753389), e.GetCount());
+					database.AddParameter(command, ResourceStore.ResolveString(-415753356), e.GetLevel());
+					database.AddParameter(command, ResourceStore.ResolveString(-415754226), e.GetValue());
 					// Locked rows are stored with 0 in the kind column, because locked lookups
 					// never filter on it.
 					if (e.GetIsLocked()) {
-						database.SetSqlParameter(command, ResourceStore.ResolveString(-415753444), 0);
+						database.AddParameter(command, ResourceStore.ResolveString(-415753444), 0);
 					}
 					else {
-						database.SetSqlParameter(command, ResourceStore.ResolveString(-415753444), e.GetKind());
+						database.AddParameter(command, ResourceStore.ResolveString(-415753444), e.GetKind());
 					}
 					try {
 						command.ExecuteNonQuery();
@@ -244,10 +244,10 @@ internal sealed partial class RecordRepository : IReportingService
 				query = string.Format(query, ResourceStore.ResolveString(-415753324));
 			}
 			
-			using (var command = database.GetQueryCommand(p, query)){
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415747416), e.GetPriority());
+			using (var command = database.CreateCommand(p, query)){
+				database.AddParameter(command, ResourceStore.ResolveString(-415747416), e.GetPriority());
 				if (!e.GetIsLocked()) {
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415747429), e.GetLevel());
+					database.AddParameter(command, ResourceStore.ResolveString(-415747429), e.GetLevel());
 				}
 				
 				DbDataReader reader = null;
@@ -292,10 +292,10 @@ internal sealed partial class RecordRepository : IReportingService
 			else {
 				query = string.Format(query, ResourceStore.ResolveString(-415753324));
 			}
-			using (var command = database.GetQueryCommand(p, query)){
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415747416), priority);
+			using (var command = database.CreateCommand(p, query)){
+				database.AddParameter(command, ResourceStore.ResolveString(-415747416), priority);
 				if (!isLocked) {
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415747429), level);
+					database.AddParameter(command, ResourceStore.ResolveString(-415747429), level);
 				}
 				
 				DbDataReader reader = null;
@@ -330,11 +330,11 @@ internal sealed partial class RecordRepository : IReportingService
 				else {
 					query = string.Format(query, ResourceStore.ResolveString(-415753324));
 				}
-				using (var command = database.GetQueryCommand(p, query)){
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415747416), priority);
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415753672), value);
+				using (var command = database.CreateCommand(p, query)){
+					database.AddParameter(command, ResourceStore.ResolveString(-415747416), priority);
+					database.AddParameter(command, ResourceStore.ResolveString(-415753672), value);
 					if (!isLocked) {
-						database.SetSqlParameter(command, ResourceStore.ResolveString(-415747429), level);
+						database.AddParameter(command, ResourceStore.ResolveString(-415747429), level);
 					}
 					try {
 						command.ExecuteNonQuery();
@@ -349,17 +349,17 @@ internal sealed partial class RecordRepository : IReportingService
 			}
 			else {
 				query = ResourceStore.ResolveString(-415753529);
-				using (var command = database.GetQueryCommand(p, query)){
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415756701), priority);
+				using (var command = database.CreateCommand(p, query)){
+					database.AddParameter(command, ResourceStore.ResolveString(-415756701), priority);
 					// Locked inserts store 0 as the level, matching the locked lookups, which
 					// ignore level.
 					if (isLocked) {
-						database.SetSqlParameter(command, ResourceStore.ResolveString(-415756686), 0);
+						database.AddParameter(command, ResourceStore.ResolveString(-415756686), 0);
 					}
 					else {
-						database.SetSqlParameter(command, ResourceStore.ResolveString(-415756686), level);
+						database.AddParameter(command, ResourceStore.ResolveString(-415756686), level);
 					}
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415753672), value);
+					database.AddParameter(command, ResourceStore.ResolveString(-415753672), value);
 					try {
 						command.ExecuteNonQuery();
 					}
@@ -401,10 +401,10 @@ internal sealed partial class RecordRepository : IReportingService
 			query = string.Format(query, amountColumn, filter);
 			var records = new List<AmountRecord>();
 			
-			using (var command = database.GetQueryCommand(p, query)){
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415747416), e.GetPriority());
+			using (var command = database.CreateCommand(p, query)){
+				database.AddParameter(command, ResourceStore.ResolveString(-415747416), e.GetPriority());
 				if (!e.GetIsLocked()) {
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415747429), e.GetLevel());
+					database.AddParameter(command, ResourceStore.ResolveString(-415747429), e.GetLevel());
 				}
 				
 				DbDataReader reader = null;
@@ -465,12 +465,12 @@ internal sealed partial class RecordRepository : IReportingService
 			else {
 				query = string.Format(query, ResourceStore.ResolveString(-415753324));
 			}
-			using (var command = database.GetQueryCommand(p, query)){
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415747416), priority);
+			using (var command = database.CreateCommand(p, query)){
+				database.AddParameter(command, ResourceStore.ResolveString(-415747416), priority);
 				if (!isLocked) {
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415747429), level);
+					database.AddParameter(command, ResourceStore.ResolveString(-415747429), level);
 				}
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415741209), flags);
+				database.AddParameter(command, ResourceStore.ResolveString(-415741209), flags);
 				
 				DbDataReader reader = null;
 				try {
@@ -515,13 +515,13 @@ internal sealed partial class RecordRepository : IReportingService
 					filter = ResourceStore.ResolveString(-415753324);
 				}
 				query = string.Format(query, amountColumn, filter);
-				using (var command = database.GetQueryCommand(p, query)){
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415747416), priority);
+				using (var command = database.CreateCommand(p, query)){
+					database.AddParameter(command, ResourceStore.ResolveString(-415747416), priority);
 					if (!isLocked) {
-						database.SetSqlParameter(command, ResourceStore.ResolveString(-415747429), level);
+						database.AddParameter(command, ResourceStore.ResolveString(-415747429), level);
 					}
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415741209), flags);
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415701873), EncodeDecimal(amount));
+					database.AddParameter(command, ResourceStore.ResolveString(-415741209), flags);
+					database.AddParameter(command, ResourceStore.ResolveString(-415701873), EncodeDecimal(amount));
 					try {
 						command.ExecuteNonQuery();
 					}
@@ -535,18 +535,18 @@ internal sealed partial class RecordRepository : IReportingService
 			}
 			else {
 				query = ResourceStore.ResolveString(-415701864);
-				using (var command = database.GetQueryCommand(p, query)){
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415756701), priority);
+				using (var command = database.CreateCommand(p, query)){
+					database.AddParameter(command, ResourceStore.ResolveString(-415756701), priority);
 					// Locked rows are keyed without a level, so 0 is stored in that column.
 					// Inserting here means the existence query above, which has no level condition
 					// when locked, will match this row next time.
 					if (isLocked) {
-						database.SetSqlParameter(command, ResourceStore.ResolveString(-415756686), 0);
+						database.AddParameter(command, ResourceStore.ResolveString(-415756686), 0);
 					}
 					else {
-						database.SetSqlParameter(command, ResourceStore.ResolveString(-415756686), level);
+						database.AddParameter(command, ResourceStore.ResolveString(-415756686), level);
 					}
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415741209), flags);
+					database.AddParameter(command, ResourceStore.ResolveString(-415741209), flags);
 					// A new row stores the amount only in the column that matches isActive. The
 					// other column gets decimal.MinValue, which SumAmounts treats as "no amount"
 					// and skips.
@@ -558,8 +558,8 @@ internal sealed partial class RecordRepository : IReportingService
 					else {
 						inactiveAmount = amount;
 					}
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415701036), EncodeDecimal(inactiveAmount));
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415700995), EncodeDecimal(activeAmount));
+					database.AddParameter(command, ResourceStore.ResolveString(-415701036), EncodeDecimal(inactiveAmount));
+					database.AddParameter(command, ResourceStore.ResolveString(-415700995), EncodeDecimal(activeAmount));
 					try {
 						command.ExecuteNonQuery();
 					}
@@ -580,23 +580,23 @@ internal sealed partial class RecordRepository : IReportingService
 	{
 			var query = ResourceStore.ResolveString(-415701118);
 			
-			using (var command = database.GetQueryCommand(p, query)){
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415526521), e.GetParentId());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415701348), e.GetDate());
+			using (var command = database.CreateCommand(p, query)){
+				database.AddParameter(command, ResourceStore.ResolveString(-415526521), e.GetParentId());
+				database.AddParameter(command, ResourceStore.ResolveString(-415701348), e.GetDate());
 				// A missing group id, reference id or secondary id is sent as DBNull.Value,
 				// because a null object cannot be bound as a parameter value.
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415523858), e.GetGroupId().HasValue ? (object)e.GetGroupId().Value : DBNull.Value);
+				database.AddParameter(command, ResourceStore.ResolveString(-415523858), e.GetGroupId().HasValue ? (object)e.GetGroupId().Value : DBNull.Value);
 				// Amounts and balances are stored in encoded form. They must be read back through
 				// DecodeDecimal, as SumAmounts does.
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(e.GetAmount()));
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(e.GetBalance()));
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415529530), e.GetMemo());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415702706), e.GetCategory());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415702718), e.GetStatus());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415702702), e.GetIsPosted());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415730560), e.GetReferenceId().HasValue ? (object)e.GetReferenceId().Value : DBNull.Value);
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415732474), e.GetSecondaryId().HasValue ? (object)e.GetSecondaryId().Value : DBNull.Value);
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415741209), e.GetFlags());
+				database.AddParameter(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(e.GetAmount()));
+				database.AddParameter(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(e.GetBalance()));
+				database.AddParameter(command, ResourceStore.ResolveString(-415529530), e.GetMemo());
+				database.AddParameter(command, ResourceStore.ResolveString(-415702706), e.GetCategory());
+				database.AddParameter(command, ResourceStore.ResolveString(-415702718), e.GetStatus());
+				database.AddParameter(command, ResourceStore.ResolveString(-415702702), e.GetIsPosted());
+				database.AddParameter(command, ResourceStore.ResolveString(-415730560), e.GetReferenceId().HasValue ? (object)e.GetReferenceId().Value : DBNull.Value);
+				database.AddParameter(command, ResourceStore.ResolveString(-415732474), e.GetSecondaryId().HasValue ? (object)e.GetSecondaryId().Value : DBNull.Value);
+				database.AddParameter(command, ResourceStore.ResolveString(-415741209), e.GetFlags());
 				
 				try {
 					command.ExecuteNonQuery();
@@ -617,22 +617,22 @@ internal sealed partial class RecordRepository : IReportingService
 	{
 			var query = ResourceStore.ResolveString(-415702658);
 			
-			using (var command = database.GetQueryCommand(p, query)){
+			using (var command = database.CreateCommand(p, query)){
 				// The id selects the row to update. Every other field is overwritten with the
 				// entry's values.
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415755293), e.GetId());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415526521), e.GetParentId());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415701348), e.GetDate());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415523858), e.GetGroupId().HasValue ? (object)e.GetGroupId().Value : DBNull.Value);
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(e.GetAmount()));
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(e.GetBalance()));
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415529530), e.GetMemo());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415702706), e.GetCategory());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415702718), e.GetStatus());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415702702), e.GetIsPosted());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415730560), e.GetReferenceId().HasValue ? (object)e.GetReferenceId().Value : DBNull.Value);
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415732474), e.GetSecondaryId().HasValue ? (object)e.GetSecondaryId().Value : DBNull.Value);
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415741209), e.GetFlags());
+				database.AddParameter(command, ResourceStore.ResolveString(-415755293), e.GetId());
+				database.AddParameter(command, ResourceStore.ResolveString(-415526521), e.GetParentId());
+				database.AddParameter(command, ResourceStore.ResolveString(-415701348), e.GetDate());
+				database.AddParameter(command, ResourceStore.ResolveString(-415523858), e.GetGroupId().HasValue ? (object)e.GetGroupId().Value : DBNull.Value);
+				database.AddParameter(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(e.GetAmount()));
+				database.AddParameter(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(e.GetBalance()));
+				database.AddParameter(command, ResourceStore.ResolveString(-415529530), e.GetMemo());
+				database.AddParameter(command, ResourceStore.ResolveString(-415702706), e.GetCategory());
+				database.AddParameter(command, ResourceStore.ResolveString(-415702718), e.GetStatus());
+				database.AddParameter(command, ResourceStore.ResolveString(-415702702), e.GetIsPosted());
+				database.AddParameter(command, ResourceStore.ResolveString(-415730560), e.GetReferenceId().HasValue ? (object)e.GetReferenceId().Value : DBNull.Value);
+				database.AddParameter(command, ResourceStore.ResolveString(-415732474), e.GetSecondaryId().HasValue ? (object)e.GetSecondaryId().Value : DBNull.Value);
+				database.AddParameter(command, ResourceStore.ResolveString(-415741209), e.GetFlags());
 				
 				try {
 					command.ExecuteNonQuery();
@@ -656,8 +656,8 @@ internal sealed partial class RecordRepository : IReportingService
 	{
 			var query = ResourceStore.ResolveString(-415702919);
 			
-			using (var command = database.GetQueryCommand(p, query)){
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415755293), e.GetRowIndex());
+			using (var command = database.CreateCommand(p, query)){
+				database.AddParameter(command, ResourceStore.ResolveString(-415755293), e.GetRowIndex());
 				
 				try {
 					command.ExecuteNonQuery();
@@ -678,9 +678,9 @@ internal sealed partial class RecordRepository : IReportingService
 	{
 			var query = ResourceStore.ResolveString(-415702991);
 			
-			using (var command = database.GetQueryCommand(p, query)){
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415732162), e.GetOffset());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415527848), e.GetLength());
+			using (var command = database.CreateCommand(p, query)){
+				database.AddParameter(command, ResourceStore.ResolveString(-415732162), e.GetOffset());
+				database.AddParameter(command, ResourceStore.ResolveString(-415527848), e.GetLength());
 				
 				DbDataReader reader = null;
 				try {
@@ -791,11 +791,11 @@ internal sealed partial class RecordRepository : IReportingService
 				query = ResourceStore.ResolveString(-415699089);
 			}
 			
-			using (var command = database.GetQueryCommand(p, query)){
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415756701), e.GetStart());
-				database.SetSqlParameter(command, ResourceStore.ResolveString(-415756686), e.GetEnd());
+			using (var command = database.CreateCommand(p, query)){
+				database.AddParameter(command, ResourceStore.ResolveString(-415756701), e.GetStart());
+				database.AddParameter(command, ResourceStore.ResolveString(-415756686), e.GetEnd());
 				if (e.GetLimit().HasValue) {
-					database.SetSqlParameter(command, ResourceStore.ResolveString(-415732162), e.GetLimit().Value);
+					database.AddParameter(command, ResourceStore.ResolveString(-415732162), e.GetLimit().Value);
 				}
 				
 				DbDataReader reader = null;

@@ -8,7 +8,7 @@ internal sealed partial class RecordRepository : IReportingService
 
     /// <summary>
     /// Reads a single header row keyed by the value from e.GetVersion(). A database failure comes
-    /// back as an error code inside RecordResult3, unless HandleDbExceptions asks for it to be
+    /// back as an error code inside RecordResult3, unless IsCriticalException asks for it to be
     /// rethrown.
     /// </summary>
     public RecordResult3 GetHeader(VersionedMessage e, ConnectionScope scope)
@@ -17,7 +17,7 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand cmd = database.CreateCommand(scope, strSql))
         {
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415700966), e.GetVersion());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415700966), e.GetVersion());
 
             // Declared outside the try so the finally block can close the reader on every exit. It
             // stays null when ExecuteReader itself throws.
@@ -33,9 +33,9 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exc)
                 {
-                    // When HandleDbExceptions returns true, a bare throw rethrows the exception
+                    // When IsCriticalException returns true, a bare throw rethrows the exception
                     // with its original stack trace. Otherwise it is turned into a result object.
-                    if (database.HandleDbExceptions(exc))
+                    if (database.IsCriticalException(exc))
                     {
                         throw;
                     }
@@ -119,18 +119,18 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand cmd = database.CreateCommand(scope, strSql))
         {
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415700966), e.GetRevision3());
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415700129), e.GetTitle());
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415700126), e.GetDate());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415700966), e.GetRevision3());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415700129), e.GetTitle());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415700126), e.GetDate());
             // A null note is sent as DBNull.Value so the column is stored as SQL NULL rather than
             // left as an unset parameter value.
             if (e.GetNote() != null)
             {
-                database.SetSqlParams(cmd, ResourceStore.ResolveString(-415529530), e.GetNote());
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415529530), e.GetNote());
             }
             else
             {
-                database.SetSqlParams(cmd, ResourceStore.ResolveString(-415529530), System.DBNull.Value);
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415529530), System.DBNull.Value);
             }
 
             try
@@ -139,7 +139,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception exc)
             {
-                if (database.HandleDbExceptions(exc))
+                if (database.IsCriticalException(exc))
                 {
                     throw;
                 }
@@ -183,9 +183,9 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand cmd = database.CreateCommand(scope, strSql))
         {
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415700966), e.GetPriority());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415700966), e.GetPriority());
             // The flag is bound as the integer 1 or 0 rather than as a bool.
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415700069), e.GetIsActive() ? 1 : 0);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415700069), e.GetIsActive() ? 1 : 0);
 
             try
             {
@@ -193,7 +193,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception exc)
             {
-                if (database.HandleDbExceptions(exc))
+                if (database.IsCriticalException(exc))
                 {
                     throw;
                 }
@@ -218,8 +218,8 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand cmd = database.CreateCommand(scope, strSql))
         {
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415700966), e.GetStart());
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415700444), e.GetEnd());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415700966), e.GetStart());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415700444), e.GetEnd());
 
             try
             {
@@ -227,7 +227,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception exc)
             {
-                if (database.HandleDbExceptions(exc))
+                if (database.IsCriticalException(exc))
                 {
                     throw;
                 }
@@ -252,27 +252,27 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand cmd = database.CreateCommand(scope, strSql))
         {
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415700129), e.GetLabel());
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415700126), e.GetCreatedDate());
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415697558), e.GetVersion());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415700129), e.GetLabel());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415700126), e.GetCreatedDate());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415697558), e.GetVersion());
             // A null source and a missing parent id are both bound as DBNull.Value so the
             // statement always receives the full parameter set.
             if (e.GetSource() != null)
             {
-                database.SetSqlParams(cmd, ResourceStore.ResolveString(-415529530), e.GetSource());
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415529530), e.GetSource());
             }
             else
             {
-                database.SetSqlParams(cmd, ResourceStore.ResolveString(-415529530), System.DBNull.Value);
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415529530), System.DBNull.Value);
             }
             int? parentId = e.GetParentId();
             if (parentId.HasValue)
             {
-                database.SetSqlParams(cmd, ResourceStore.ResolveString(-415732162), e.GetParentId());
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415732162), e.GetParentId());
             }
             else
             {
-                database.SetSqlParams(cmd, ResourceStore.ResolveString(-415732162), System.DBNull.Value);
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415732162), System.DBNull.Value);
             }
 
             try
@@ -281,7 +281,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception exc)
             {
-                if (database.HandleDbExceptions(exc))
+                if (database.IsCriticalException(exc))
                 {
                     throw;
                 }
@@ -318,7 +318,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exc)
                 {
-                    if (database.HandleDbExceptions(exc))
+                    if (database.IsCriticalException(exc))
                     {
                         throw;
                     }
@@ -346,7 +346,7 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand cmd = database.CreateCommand(scope, strSql))
         {
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415700966), e.GetId());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415700966), e.GetId());
 
             try
             {
@@ -354,7 +354,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception exc)
             {
-                if (database.HandleDbExceptions(exc))
+                if (database.IsCriticalException(exc))
                 {
                     throw;
                 }
@@ -399,7 +399,7 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand cmd = database.CreateCommand(scope, strSql))
         {
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415697093), ownerKey);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415697093), ownerKey);
 
             DbDataReader dr = null;
             try
@@ -410,7 +410,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exc)
                 {
-                    if (database.HandleDbExceptions(exc))
+                    if (database.IsCriticalException(exc))
                     {
                         throw;
                     }
@@ -519,14 +519,14 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand cmd = database.CreateCommand(scope, strSql))
         {
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415756701), ownerKey);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415756701), ownerKey);
             // The user parameter is added only together with the user condition added above.
             // Binding it unconditionally would leave a parameter with no placeholder.
             if (!showAll)
             {
-                database.SetSqlParams(cmd, ResourceStore.ResolveString(-415756686), userKey);
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415756686), userKey);
             }
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415700966), recordKey);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415700966), recordKey);
 
             DbDataReader dr = null;
             try
@@ -537,7 +537,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exc)
                 {
-                    if (database.HandleDbExceptions(exc))
+                    if (database.IsCriticalException(exc))
                     {
                         throw;
                     }
@@ -635,7 +635,7 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand cmd = database.CreateCommand(scope, strSql))
         {
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415700966), recordKey);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415700966), recordKey);
 
             DbDataReader dr = null;
             try
@@ -646,7 +646,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exc)
                 {
-                    if (database.HandleDbExceptions(exc))
+                    if (database.IsCriticalException(exc))
                     {
                         throw;
                     }
@@ -770,7 +770,7 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand cmd = database.CreateCommand(scope, strSql))
         {
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415700966), recordKey);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415700966), recordKey);
 
             DbDataReader dr = null;
             try
@@ -781,7 +781,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exc)
                 {
-                    if (database.HandleDbExceptions(exc))
+                    if (database.IsCriticalException(exc))
                     {
                         throw;
                     }
@@ -902,28 +902,28 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand cmd = database.CreateCommand(scope, strSql))
         {
-            database.SetSqlParams(cmd, ResourceStore.ResolveString(-415756701), ownerKey);
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415756701), ownerKey);
             if (!showAll)
             {
-                database.SetSqlParams(cmd, ResourceStore.ResolveString(-415756686), userKey);
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415756686), userKey);
             }
             // Parameters are bound only for the bounds actually present, mirroring the template
             // choice above. If the two branch structures drift apart, a placeholder ends up
             // unbound or a parameter is left unused.
             if (!fromKey.HasValue && toKey.HasValue)
             {
-                database.SetSqlParams(cmd, ResourceStore.ResolveString(-415527848), toKey.Value);
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415527848), toKey.Value);
             }
             else if (fromKey.HasValue && !toKey.HasValue)
             {
-                database.SetSqlParams(cmd, ResourceStore.ResolveString(-415732162), fromKey.Value);
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415732162), fromKey.Value);
             }
             else if (fromKey.HasValue && toKey.HasValue)
             {
                 // When both bounds are present, both parameters are bound: the upper bound first,
                 // then the lower.
-                database.SetSqlParams(cmd, ResourceStore.ResolveString(-415527848), toKey.Value);
-                database.SetSqlParams(cmd, ResourceStore.ResolveString(-415732162), fromKey.Value);
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415527848), toKey.Value);
+                database.AddParameter(cmd, ResourceStore.ResolveString(-415732162), fromKey.Value);
             }
 
             DbDataReader dr = null;
@@ -935,7 +935,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exc)
                 {
-                    if (database.HandleDbExceptions(exc))
+                    if (database.IsCriticalException(exc))
                     {
                         throw;
                     }

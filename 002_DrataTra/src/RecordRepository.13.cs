@@ -28,25 +28,25 @@ internal sealed partial class RecordRepository : IReportingService
 		// ttq(). The parameter list below must agree with that choice, because only the ttq()
 		// branch binds an extra value.
 		commandText = string.Format(commandText, priceBookName);
-		using (DbCommand command = database.__ne39e1f675eb8eccbd0f6780e(contextSession, commandText))
+		using (DbCommand command = database.CreateCommand(contextSession, commandText))
 		{
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415696060), activityData.ttv().HasValue ? (object)activityData.ttv().Value : DBNull.Value);
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415526521), activityData.ttu());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415523858), activityData.ttw().HasValue ? (object)activityData.ttw().Value : DBNull.Value);
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415732474), activityData.tud().HasValue ? (object)activityData.tud().Value : DBNull.Value);
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(activityData.ttx()));
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(activityData.tty()));
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415529530), activityData.ttz());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415702706), activityData.tua());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415702718), activityData.tub());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415697093), activityData.tts().HasValue ? (object)activityData.tts().Value : DBNull.Value);
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415741209), activityData.ttt());
+			database.AddParameter(command, ResourceStore.ResolveString(-415696060), activityData.ttv().HasValue ? (object)activityData.ttv().Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415526521), activityData.ttu());
+			database.AddParameter(command, ResourceStore.ResolveString(-415523858), activityData.ttw().HasValue ? (object)activityData.ttw().Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415732474), activityData.tud().HasValue ? (object)activityData.tud().Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(activityData.ttx()));
+			database.AddParameter(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(activityData.tty()));
+			database.AddParameter(command, ResourceStore.ResolveString(-415529530), activityData.ttz());
+			database.AddParameter(command, ResourceStore.ResolveString(-415702706), activityData.tua());
+			database.AddParameter(command, ResourceStore.ResolveString(-415702718), activityData.tub());
+			database.AddParameter(command, ResourceStore.ResolveString(-415697093), activityData.tts().HasValue ? (object)activityData.tts().Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415741209), activityData.ttt());
 			// This parameter is bound only when ttq() is true, the same condition that picked the
 			// fragment at the top. Binding it on the other path would leave a parameter that the
 			// chosen command text may not reference.
 			if (activityData.ttq())
 			{
-				database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415696047), activityData.tuc());
+				database.AddParameter(command, ResourceStore.ResolveString(-415696047), activityData.tuc());
 			}
 			try
 			{
@@ -57,7 +57,7 @@ internal sealed partial class RecordRepository : IReportingService
 				// When the database helper's check returns false for the exception, it is wrapped
 				// in an InsertError result. Otherwise it is rethrown unchanged, and the using
 				// block still disposes the command.
-				if (!database.__ne334b58108f0e18825fdfcb6(executeNonQueryEx))
+				if (!database.IsCriticalException(executeNonQueryEx))
 				{
 					return new StatusFailure(DatabaseErrorCode.InsertError, executeNonQueryEx);
 				}
@@ -68,7 +68,7 @@ internal sealed partial class RecordRepository : IReportingService
                 // identity query report a different row's key.
                 int newId = 0;
 			string getIdentityScript = ResourceStore.ResolveString(-415516168);
-			using (DbCommand idCommand = database.__ne39e1f675eb8eccbd0f6780e(contextSession, getIdentityScript))
+			using (DbCommand idCommand = database.CreateCommand(contextSession, getIdentityScript))
 			{
 				try
 				{
@@ -79,7 +79,7 @@ internal sealed partial class RecordRepository : IReportingService
 				}
 				catch (Exception getIdentityEx)
 				{
-					if (!database.__ne334b58108f0e18825fdfcb6(getIdentityEx))
+					if (!database.IsCriticalException(getIdentityEx))
 					{
 						return new StatusFailure(DatabaseErrorCode.GetIdentityError, getIdentityEx);
 					}
@@ -102,27 +102,27 @@ internal sealed partial class RecordRepository : IReportingService
 		string commandText = ResourceStore.ResolveString(-415696026);
 		// The parameter names here match those in InsertRecord. A change to one method's column
 		// set likely needs the same change in the other.
-		using (DbCommand command = database.__ne39e1f675eb8eccbd0f6780e(contextSession, commandText))
+		using (DbCommand command = database.CreateCommand(contextSession, commandText))
 		{
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415696060), activityData.ttv().HasValue ? (object)activityData.ttv().Value : DBNull.Value);
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415526521), activityData.ttu());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415523858), activityData.ttw().HasValue ? (object)activityData.ttw().Value : DBNull.Value);
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415732474), activityData.tud().HasValue ? (object)activityData.tud().Value : DBNull.Value);
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(activityData.ttx()));
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(activityData.tty()));
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415529530), activityData.ttz());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415702706), activityData.tua());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415702718), activityData.tub());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415696262), activityData.cku());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415696047), activityData.tuc());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415741209), activityData.ttt());
+			database.AddParameter(command, ResourceStore.ResolveString(-415696060), activityData.ttv().HasValue ? (object)activityData.ttv().Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415526521), activityData.ttu());
+			database.AddParameter(command, ResourceStore.ResolveString(-415523858), activityData.ttw().HasValue ? (object)activityData.ttw().Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415732474), activityData.tud().HasValue ? (object)activityData.tud().Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(activityData.ttx()));
+			database.AddParameter(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(activityData.tty()));
+			database.AddParameter(command, ResourceStore.ResolveString(-415529530), activityData.ttz());
+			database.AddParameter(command, ResourceStore.ResolveString(-415702706), activityData.tua());
+			database.AddParameter(command, ResourceStore.ResolveString(-415702718), activityData.tub());
+			database.AddParameter(command, ResourceStore.ResolveString(-415696262), activityData.cku());
+			database.AddParameter(command, ResourceStore.ResolveString(-415696047), activityData.tuc());
+			database.AddParameter(command, ResourceStore.ResolveString(-415741209), activityData.ttt());
 			try
 			{
 				command.ExecuteNonQuery();
 			}
 			catch (Exception executeNonQueryEx)
 			{
-				if (!database.__ne334b58108f0e18825fdfcb6(executeNonQueryEx))
+				if (!database.IsCriticalException(executeNonQueryEx))
 				{
 					return new StatusFailure(DatabaseErrorCode.InsertError, executeNonQueryEx);
 				}
@@ -130,7 +130,7 @@ internal sealed partial class RecordRepository : IReportingService
 			}
                 int newId = 0;
 			string getIdentityScript = ResourceStore.ResolveString(-415516168);
-			using (DbCommand idCommand = database.__ne39e1f675eb8eccbd0f6780e(contextSession, getIdentityScript))
+			using (DbCommand idCommand = database.CreateCommand(contextSession, getIdentityScript))
 			{
 				try
 				{
@@ -138,7 +138,7 @@ internal sealed partial class RecordRepository : IReportingService
 				}
 				catch (Exception getIdentityEx)
 				{
-					if (!database.__ne334b58108f0e18825fdfcb6(getIdentityEx))
+					if (!database.IsCriticalException(getIdentityEx))
 					{
 						return new StatusFailure(DatabaseErrorCode.GetIdentityError, getIdentityEx);
 					}
@@ -167,26 +167,26 @@ internal sealed partial class RecordRepository : IReportingService
 			// removed. Leaving the text unformatted would send the literal braces to the database.
 			updateText = string.Format(updateText, string.Empty);
 		}
-		using (DbCommand command = database.__ne39e1f675eb8eccbd0f6780e(contextSession, updateText))
+		using (DbCommand command = database.CreateCommand(contextSession, updateText))
 		{
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415756154), activityData.GetId());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415696060), activityData.GetParentId().HasValue ? (object)activityData.GetParentId().Value : DBNull.Value);
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415526521), activityData.GetIndex());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415523858), activityData.GetSequence().HasValue ? (object)activityData.GetSequence().Value : DBNull.Value);
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415732474), activityData.GetLimit().HasValue ? (object)activityData.GetLimit().Value : DBNull.Value);
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(activityData.GetAmount()));
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(activityData.GetFee()));
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415529530), activityData.GetCode());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415702706), activityData.GetTitle());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415702718), activityData.GetDescription());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415697093), activityData.GetOffset().HasValue ? (object)activityData.GetOffset().Value : DBNull.Value);
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415741209), activityData.GetKind());
+			database.AddParameter(command, ResourceStore.ResolveString(-415756154), activityData.GetId());
+			database.AddParameter(command, ResourceStore.ResolveString(-415696060), activityData.GetParentId().HasValue ? (object)activityData.GetParentId().Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415526521), activityData.GetIndex());
+			database.AddParameter(command, ResourceStore.ResolveString(-415523858), activityData.GetSequence().HasValue ? (object)activityData.GetSequence().Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415732474), activityData.GetLimit().HasValue ? (object)activityData.GetLimit().Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(activityData.GetAmount()));
+			database.AddParameter(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(activityData.GetFee()));
+			database.AddParameter(command, ResourceStore.ResolveString(-415529530), activityData.GetCode());
+			database.AddParameter(command, ResourceStore.ResolveString(-415702706), activityData.GetTitle());
+			database.AddParameter(command, ResourceStore.ResolveString(-415702718), activityData.GetDescription());
+			database.AddParameter(command, ResourceStore.ResolveString(-415697093), activityData.GetOffset().HasValue ? (object)activityData.GetOffset().Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415741209), activityData.GetKind());
 			// This guard must stay identical to the one that chose the command text above. If they
 			// differ, a parameter is bound without its fragment, or the fragment refers to a
 			// parameter that was never bound.
 			if (activityData.GetIsSelected())
 			{
-				database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415696047), activityData.GetIsActive());
+				database.AddParameter(command, ResourceStore.ResolveString(-415696047), activityData.GetIsActive());
 			}
 			try
 			{
@@ -194,7 +194,7 @@ internal sealed partial class RecordRepository : IReportingService
 			}
 			catch (Exception executeNonQueryEx)
 			{
-				if (!database.__ne334b58108f0e18825fdfcb6(executeNonQueryEx))
+				if (!database.IsCriticalException(executeNonQueryEx))
 				{
 					return new InternalFailure(DatabaseErrorCode.UpdateError, executeNonQueryEx);
 				}
@@ -213,16 +213,16 @@ internal sealed partial class RecordRepository : IReportingService
 	public InternalFailure DeleteRecord(DeleteRequest3 activityData, ConnectionScope contextSession)
 	{
 		string deleteText = ResourceStore.ResolveString(-415709928);
-		using (DbCommand command = database.__ne39e1f675eb8eccbd0f6780e(contextSession, deleteText))
+		using (DbCommand command = database.CreateCommand(contextSession, deleteText))
 		{
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415756154), activityData.tvq());
+			database.AddParameter(command, ResourceStore.ResolveString(-415756154), activityData.tvq());
 			try
 			{
 				command.ExecuteNonQuery();
 			}
 			catch (Exception deleteEx)
 			{
-				if (!database.__ne334b58108f0e18825fdfcb6(deleteEx))
+				if (!database.IsCriticalException(deleteEx))
 				{
 					return new InternalFailure(DatabaseErrorCode.DeleteError, deleteEx);
 				}
@@ -241,7 +241,7 @@ internal sealed partial class RecordRepository : IReportingService
             // The reader is declared outside the try so the finally block can close it on every
             // path, including the early error return and exceptions thrown while reading columns.
             DbDataReader reader = null;
-		using (DbCommand command = database.__ne39e1f675eb8eccbd0f6780e(contextSession, query))
+		using (DbCommand command = database.CreateCommand(contextSession, query))
 		{
 			reader = null;
 			try
@@ -252,7 +252,7 @@ internal sealed partial class RecordRepository : IReportingService
 				}
 				catch (Exception queryEx)
 				{
-					if (!database.__ne334b58108f0e18825fdfcb6(queryEx))
+					if (!database.IsCriticalException(queryEx))
 					{
 						return new TableResult3(DatabaseErrorCode.GetDataReaderError, queryEx);
 					}
@@ -348,9 +348,9 @@ internal sealed partial class RecordRepository : IReportingService
 	public InternalFailure2 GetRecord(CounterRecord param, ConnectionScope contextSession)
 	{
 		string query = ResourceStore.ResolveString(-415710399);
-		using (DbCommand command = database.__ne39e1f675eb8eccbd0f6780e(contextSession, query))
+		using (DbCommand command = database.CreateCommand(contextSession, query))
 		{
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415707749), param.GetCount());
+			database.AddParameter(command, ResourceStore.ResolveString(-415707749), param.GetCount());
                 DbDataReader reader = null;
 			try
 			{
@@ -360,7 +360,7 @@ internal sealed partial class RecordRepository : IReportingService
 				}
 				catch (Exception queryEx)
 				{
-					if (!database.__ne334b58108f0e18825fdfcb6(queryEx))
+					if (!database.IsCriticalException(queryEx))
 					{
 						return new InternalFailure2(DatabaseErrorCode.GetDataReaderError, queryEx);
 					}
@@ -445,10 +445,10 @@ internal sealed partial class RecordRepository : IReportingService
 	public NoDataException GetRecordDetail(NamedRecord2 param, ConnectionScope contextSession)
 	{
 		string query = ResourceStore.ResolveString(-415707735);
-		using (DbCommand command = database.__ne39e1f675eb8eccbd0f6780e(contextSession, query))
+		using (DbCommand command = database.CreateCommand(contextSession, query))
 		{
 
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415707490), param.GetKey());
+			database.AddParameter(command, ResourceStore.ResolveString(-415707490), param.GetKey());
 			DbDataReader reader = null;
 			try
 			{
@@ -459,7 +459,7 @@ internal sealed partial class RecordRepository : IReportingService
 				}
 				catch (Exception queryEx)
 				{
-					if (!database.__ne334b58108f0e18825fdfcb6(queryEx))
+					if (!database.IsCriticalException(queryEx))
 					{
 						return new NoDataException(DatabaseErrorCode.GetDataReaderError, queryEx);
 					}
@@ -547,52 +547,52 @@ internal sealed partial class RecordRepository : IReportingService
 	public KeyedErrorResult UpdateFullRecord(CatalogItemData param, ConnectionScope contextSession)
 	{
 		string query = ResourceStore.ResolveString(-415707486);
-		using (DbCommand command = database.__ne39e1f675eb8eccbd0f6780e(contextSession, query))
+		using (DbCommand command = database.CreateCommand(contextSession, query))
 		{
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415707749), param.GetVersion());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415707490), param.GetTitle());
+			database.AddParameter(command, ResourceStore.ResolveString(-415707749), param.GetVersion());
+			database.AddParameter(command, ResourceStore.ResolveString(-415707490), param.GetTitle());
 			// A null description is sent as DBNull.Value. The other reference-typed getters are
 			// bound as returned.
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415524196), param.GetDescription() == null ? (object)DBNull.Value : param.GetDescription());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415708193), param.admd());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415708187), param.adme());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415708274), param.admf());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415708269), param.admh());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415708233), param.admi());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415708584), param.admj());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415708552), (int)param.admk());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415708643), param.adml());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415708610), (int)param.admm());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415708477), param.admn());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415708447), (int)param.admp());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415708542), (int)param.admq());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415708503), (int)param.admr());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705787), param.adms());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705749), param.admt());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705845), param.admo());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705818), (int)param.GetType());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705649), param.admg());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705624), param.admu());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705613), param.admv());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705700), param.admw());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705683), param.admx());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705670), param.admy());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415706041), param.admz());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415706032), param.adna());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415706015), param.adnb());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415706102), param.adnc());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415706093), param.adnd());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415706055), param.adne());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705913), param.adnf());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705873), param.adng());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705865), param.adnh());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705961), param.adni());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705929), param.adnj());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705260), param.adnk());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705246), param.adnl());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705336), param.adnm());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705281), param.adnn());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705124), param.adno());
+			database.AddParameter(command, ResourceStore.ResolveString(-415524196), param.GetDescription() == null ? (object)DBNull.Value : param.GetDescription());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708193), param.admd());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708187), param.adme());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708274), param.admf());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708269), param.admh());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708233), param.admi());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708584), param.admj());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708552), (int)param.admk());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708643), param.adml());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708610), (int)param.admm());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708477), param.admn());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708447), (int)param.admp());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708542), (int)param.admq());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708503), (int)param.admr());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705787), param.adms());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705749), param.admt());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705845), param.admo());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705818), (int)param.GetType());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705649), param.admg());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705624), param.admu());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705613), param.admv());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705700), param.admw());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705683), param.admx());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705670), param.admy());
+			database.AddParameter(command, ResourceStore.ResolveString(-415706041), param.admz());
+			database.AddParameter(command, ResourceStore.ResolveString(-415706032), param.adna());
+			database.AddParameter(command, ResourceStore.ResolveString(-415706015), param.adnb());
+			database.AddParameter(command, ResourceStore.ResolveString(-415706102), param.adnc());
+			database.AddParameter(command, ResourceStore.ResolveString(-415706093), param.adnd());
+			database.AddParameter(command, ResourceStore.ResolveString(-415706055), param.adne());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705913), param.adnf());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705873), param.adng());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705865), param.adnh());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705961), param.adni());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705929), param.adnj());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705260), param.adnk());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705246), param.adnl());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705336), param.adnm());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705281), param.adnn());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705124), param.adno());
 
 			try
 			{
@@ -603,7 +603,7 @@ internal sealed partial class RecordRepository : IReportingService
 				// Here the check is tested the other way round from the other methods: when it is
 				// true, the exception is rethrown first, and only the remaining failures are
 				// mapped.
-				if (database.__ne334b58108f0e18825fdfcb6(updateEx))
+				if (database.IsCriticalException(updateEx))
 				{
 					throw;
 				}
@@ -637,11 +637,11 @@ internal sealed partial class RecordRepository : IReportingService
 	public KeyedErrorResult UpdateBlobs(BlobRecord4 param, ConnectionScope contextSession)
 	{
 		string query = ResourceStore.ResolveString(-415705210);
-		using (DbCommand command = database.__ne39e1f675eb8eccbd0f6780e(contextSession, query))
+		using (DbCommand command = database.CreateCommand(contextSession, query))
 		{
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415707749), param.GetVersion());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705494), param.GetFirstBlob());
-			database.__n934ec4727c38b4b00967c5e3(command, ResourceStore.ResolveString(-415705478), param.GetSecondBlob());
+			database.AddParameter(command, ResourceStore.ResolveString(-415707749), param.GetVersion());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705494), param.GetFirstBlob());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705478), param.GetSecondBlob());
 
 			try
 			{
@@ -649,7 +649,7 @@ internal sealed partial class RecordRepository : IReportingService
 			}
 			catch (Exception updateEx)
 			{
-				if (!database.__ne334b58108f0e18825fdfcb6(updateEx))
+				if (!database.IsCriticalException(updateEx))
 				{
 					return new KeyedErrorResult(DatabaseErrorCode.UpdateError, updateEx);
 				}

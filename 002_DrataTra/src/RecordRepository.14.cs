@@ -10,65 +10,65 @@ internal sealed partial class RecordRepository : IReportingService
         /// <summary>
         /// Inserts one page with its title, slug, thumbnail, flags, enum values and payload, then
         /// reads back its generated key. Every error becomes a DuplicateKeyError result, unless
-        /// HandleException asks for the exception to be rethrown.
+        /// IsCriticalException asks for the exception to be rethrown.
         /// </summary>
         public DuplicateKeyError InsertItem(PageDocument page, ConnectionScope conn)
         {
             string sSQL = ResourceStore.ResolveString(-415705590);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415707490), page.GetTitle());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415707490), page.GetTitle());
                 // A null slug is bound as DBNull.Value, so the column receives SQL NULL rather
                 // than an unset parameter.
                 if (page.GetSlug() == null)
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415524196), DBNull.Value);
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415524196), DBNull.Value);
                 else
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415524196), page.GetSlug());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705494), page.GetThumbnail());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415708193), page.GetIsVisible());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415708187), page.GetIsLocked());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415708274), page.GetIsEnabled());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415708269), page.GetIsHidden());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415708233), page.GetIsCached());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415708584), page.GetIsArchived());
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415524196), page.GetSlug());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705494), page.GetThumbnail());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415708193), page.GetIsVisible());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415708187), page.GetIsLocked());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415708274), page.GetIsEnabled());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415708269), page.GetIsHidden());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415708233), page.GetIsCached());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415708584), page.GetIsArchived());
                 // Enum values are cast to int before binding, so the column holds the numeric
                 // value of the enum member. Renumbering the enum would change what stored rows
                 // mean.
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415708552), (int)page.GetStatus());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415708643), page.GetIsDraft());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415708610), (int)page.GetPriority());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415708477), page.GetIsFeatured());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415708447), (int)page.GetMode());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415708542), (int)page.GetLayout());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415708503), (int)page.GetTarget());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705787), page.GetIsReadOnly());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705749), page.GetIsPinned());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705845), page.GetIsPublished());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705818), (int)page.GetKind());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705649), page.GetIsSticky());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705624), page.GetIsSearchable());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705613), page.GetIsExpanded());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705700), page.GetIsCollapsible());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705683), page.GetIsIndexed());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705670), page.GetIsCompressed());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415706041), page.GetIsTranslated());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415706032), page.GetIsSharable());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415706015), page.GetIsExported());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415706102), page.GetIsMirrored());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415706093), page.GetIsPrinted());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415706055), page.GetIsLinked());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705913), page.GetIsVerified());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705873), page.GetIsRetired());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705865), page.GetIsBookmarked());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705961), page.GetIsWatched());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705929), page.GetIsHighlighted());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705260), page.GetIsMuted());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705246), page.GetIsSplit());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705336), page.GetIsAnchored());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705281), page.GetIsMerged());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705124), page.GetIsRated());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415705478), page.GetPayload3());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415708552), (int)page.GetStatus());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415708643), page.GetIsDraft());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415708610), (int)page.GetPriority());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415708477), page.GetIsFeatured());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415708447), (int)page.GetMode());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415708542), (int)page.GetLayout());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415708503), (int)page.GetTarget());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705787), page.GetIsReadOnly());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705749), page.GetIsPinned());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705845), page.GetIsPublished());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705818), (int)page.GetKind());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705649), page.GetIsSticky());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705624), page.GetIsSearchable());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705613), page.GetIsExpanded());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705700), page.GetIsCollapsible());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705683), page.GetIsIndexed());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705670), page.GetIsCompressed());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415706041), page.GetIsTranslated());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415706032), page.GetIsSharable());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415706015), page.GetIsExported());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415706102), page.GetIsMirrored());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415706093), page.GetIsPrinted());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415706055), page.GetIsLinked());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705913), page.GetIsVerified());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705873), page.GetIsRetired());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705865), page.GetIsBookmarked());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705961), page.GetIsWatched());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705929), page.GetIsHighlighted());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705260), page.GetIsMuted());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705246), page.GetIsSplit());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705336), page.GetIsAnchored());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705281), page.GetIsMerged());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705124), page.GetIsRated());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415705478), page.GetPayload3());
 
                 try
                 {
@@ -76,10 +76,10 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    // HandleException decides the policy for every catch block in this class. When
+                    // IsCriticalException decides the policy for every catch block in this class. When
                     // it returns true, the original exception propagates with its stack intact.
                     // When it returns false, the failure is turned into a result object.
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
 
                     // The error text is built from the exception together with a title and
@@ -111,7 +111,7 @@ internal sealed partial class RecordRepository : IReportingService
                 // has completed without an exception.
                 string sSQLget = ResourceStore.ResolveString(-415516168);
 
-                using (System.Data.Common.DbCommand dbCmdget = database.GetDbCommand(conn, sSQLget))
+                using (System.Data.Common.DbCommand dbCmdget = database.CreateCommand(conn, sSQLget))
                 {
                     try
                     {
@@ -121,7 +121,7 @@ internal sealed partial class RecordRepository : IReportingService
                     }
                     catch (Exception eget)
                     {
-                        if (database.HandleException(eget))
+                        if (database.IsCriticalException(eget))
                             throw;
                         // Reaching this point means the page row was already inserted. Only its
                         // key is missing from the result.
@@ -142,9 +142,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415706241);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415707749), code.GetCode());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415707749), code.GetCode());
 
                 try
                 {
@@ -152,9 +152,9 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
-                    // Any failure that HandleException does not rethrow is reported with the
+                    // Any failure that IsCriticalException does not rethrow is reported with the
                     // DeleteError code.
                     return new DeletedRecordError(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -170,9 +170,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415706334);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415707749), query.GetValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415707749), query.GetValue());
 
                 DbDataReader dbReader = null;
 
@@ -184,7 +184,7 @@ internal sealed partial class RecordRepository : IReportingService
                     }
                     catch (Exception exception)
                     {
-                        if (database.HandleException(exception))
+                        if (database.IsCriticalException(exception))
                             throw;
                         return new RecordArrayException(DatabaseErrorCode.GetDataReaderError, exception);
                     }
@@ -237,10 +237,10 @@ internal sealed partial class RecordRepository : IReportingService
 
             Boolean inFlag = false;
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415706484), itemId);
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415732162), range.GetIndex());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415706484), itemId);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415732162), range.GetIndex());
 
                 DbDataReader dbReader = null;
 
@@ -252,7 +252,7 @@ internal sealed partial class RecordRepository : IReportingService
                     }
                     catch (Exception exception)
                     {
-                        if (database.HandleException(exception))
+                        if (database.IsCriticalException(exception))
                             throw;
                         return new InternalErrorResponse(DatabaseErrorCode.GetDataReaderError, exception);
                     }
@@ -287,12 +287,12 @@ internal sealed partial class RecordRepository : IReportingService
             {
                 sSQL = ResourceStore.ResolveString(-415706466);
 
-                using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+                using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
                 {
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415706484), itemId);
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415732162), range.GetIndex());
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415703771), (int)range.GetStart());
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415703753), (int)range.GetEnd());
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415706484), itemId);
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415732162), range.GetIndex());
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415703771), (int)range.GetStart());
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415703753), (int)range.GetEnd());
 
                     try
                     {
@@ -300,7 +300,7 @@ internal sealed partial class RecordRepository : IReportingService
                     }
                     catch (Exception exception)
                     {
-                        if (database.HandleException(exception))
+                        if (database.IsCriticalException(exception))
                             throw;
                         // Write failures are reported with the GetDataReaderError code as well, so
                         // the code alone does not tell whether the lookup or the write failed.
@@ -312,12 +312,12 @@ internal sealed partial class RecordRepository : IReportingService
             {
                 sSQL = ResourceStore.ResolveString(-415703587);
 
-                using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+                using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
                 {
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415706484), itemId);
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415732162), range.GetIndex());
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415703771), (int)range.GetStart());
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415703753), (int)range.GetEnd());
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415706484), itemId);
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415732162), range.GetIndex());
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415703771), (int)range.GetStart());
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415703753), (int)range.GetEnd());
 
                     try
                     {
@@ -325,7 +325,7 @@ internal sealed partial class RecordRepository : IReportingService
                     }
                     catch (Exception exception)
                     {
-                        if (database.HandleException(exception))
+                        if (database.IsCriticalException(exception))
                             throw;
                         return new InternalErrorResponse(DatabaseErrorCode.GetDataReaderError, exception);
                     }
@@ -344,9 +344,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415703978);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415707749), key.GetOrdinal());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415707749), key.GetOrdinal());
 
                 DbDataReader dbReader = null;
 
@@ -358,7 +358,7 @@ internal sealed partial class RecordRepository : IReportingService
                     }
                     catch (Exception exception)
                     {
-                        if (database.HandleException(exception))
+                        if (database.IsCriticalException(exception))
                             throw;
                         return new ItemArrayFault(DatabaseErrorCode.GetDataReaderError, exception);
                     }
@@ -409,10 +409,10 @@ internal sealed partial class RecordRepository : IReportingService
 
             Boolean inFlag = false;
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415707749), itemId);
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), flag.GetId());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415707749), itemId);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), flag.GetId());
 
                 DbDataReader dbReader = null;
 
@@ -424,7 +424,7 @@ internal sealed partial class RecordRepository : IReportingService
                     }
                     catch (Exception exception)
                     {
-                        if (database.HandleException(exception))
+                        if (database.IsCriticalException(exception))
                             throw;
                         return new EmptyResult(DatabaseErrorCode.GetDataReaderError, exception);
                     }
@@ -455,12 +455,12 @@ internal sealed partial class RecordRepository : IReportingService
             {
                 sSQL = ResourceStore.ResolveString(-415703257);
 
-                using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+                using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
                 {
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415707749), itemId);
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), flag.GetId());
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415707749), itemId);
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), flag.GetId());
                     // The flag value is bound as the Boolean returned by GetFlag.
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415703113), flag.GetFlag());
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415703113), flag.GetFlag());
 
                     try
                     {
@@ -468,7 +468,7 @@ internal sealed partial class RecordRepository : IReportingService
                     }
                     catch (Exception exception)
                     {
-                        if (database.HandleException(exception))
+                        if (database.IsCriticalException(exception))
                             throw;
                         return new EmptyResult(DatabaseErrorCode.GetDataReaderError, exception);
                     }
@@ -478,14 +478,14 @@ internal sealed partial class RecordRepository : IReportingService
             {
                 sSQL = ResourceStore.ResolveString(-415703482);
 
-                using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+                using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
                 {
                     // The insert branch binds the item id under a different parameter name than
                     // the lookup and update branches. That name must match the one used in the
                     // insert statement's text.
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415706484), itemId);
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), flag.GetId());
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415703113), flag.GetFlag());
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415706484), itemId);
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), flag.GetId());
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415703113), flag.GetFlag());
 
                     try
                     {
@@ -493,7 +493,7 @@ internal sealed partial class RecordRepository : IReportingService
                     }
                     catch (Exception exception)
                     {
-                        if (database.HandleException(exception))
+                        if (database.IsCriticalException(exception))
                             throw;
                         return new EmptyResult(DatabaseErrorCode.GetDataReaderError, exception);
                     }
@@ -512,9 +512,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415703495);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
 
                 try
                 {
@@ -522,7 +522,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     return new GeneralFault(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -538,9 +538,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415703302);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
 
                 try
                 {
@@ -548,7 +548,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     return new GeneralFault(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -560,9 +560,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415704747);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
 
                 try
                 {
@@ -570,7 +570,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     return new GeneralFault(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -585,9 +585,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415704772);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
 
                 try
                 {
@@ -595,7 +595,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     return new GeneralFault(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -607,9 +607,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415704683);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
 
                 try
                 {
@@ -617,7 +617,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     return new GeneralFault(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -629,9 +629,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415704966);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
 
                 try
                 {
@@ -639,7 +639,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     return new GeneralFault(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -651,9 +651,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415704875);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
 
                 try
                 {
@@ -661,7 +661,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     return new GeneralFault(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -673,9 +673,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415704900);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
 
                 try
                 {
@@ -683,7 +683,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     return new GeneralFault(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -695,9 +695,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415704275);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
 
                 try
                 {
@@ -705,7 +705,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     return new GeneralFault(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -717,9 +717,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415704182);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
 
                 try
                 {
@@ -727,7 +727,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     return new GeneralFault(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -739,9 +739,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415704451);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
 
                 try
                 {
@@ -749,7 +749,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     return new GeneralFault(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -761,9 +761,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415704356);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
 
                 try
                 {
@@ -771,7 +771,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     return new GeneralFault(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -787,9 +787,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415704393);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
 
                 try
                 {
@@ -797,7 +797,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     return new GeneralFault(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -809,9 +809,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415718122);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
 
                 try
                 {
@@ -819,7 +819,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     return new GeneralFault(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -831,9 +831,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415718007);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), id);
 
                 try
                 {
@@ -841,7 +841,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     return new GeneralFault(DatabaseErrorCode.DeleteError, exception);
                 }
@@ -857,9 +857,9 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415718296);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415742768), query.IsFlagged());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415742768), query.IsFlagged());
 
                 DbDataReader dbReader = null;
 
@@ -871,7 +871,7 @@ internal sealed partial class RecordRepository : IReportingService
                     }
                     catch (Exception exception)
                     {
-                        if (database.HandleException(exception))
+                        if (database.IsCriticalException(exception))
                             throw;
                         return new TableReportResult(DatabaseErrorCode.GetDataReaderError, exception);
                     }
@@ -940,36 +940,36 @@ internal sealed partial class RecordRepository : IReportingService
         {
             string sSQL = ResourceStore.ResolveString(-415717524);
 
-            using (System.Data.Common.DbCommand dbCmd = database.GetDbCommand(conn, sSQL))
+            using (System.Data.Common.DbCommand dbCmd = database.CreateCommand(conn, sSQL))
             {
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415740599), report.GetTitle());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415740599), report.GetTitle());
                 // A missing parent id is bound as DBNull.Value so that the column stores NULL.
                 if (report.GetParentId().HasValue)
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415742080), report.GetParentId());
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415742080), report.GetParentId());
                 else
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415742080), DBNull.Value);
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415742080), DBNull.Value);
                 // A null code is bound as DBNull.Value in the same way as the slug in InsertItem.
                 if (report.GetCode() == null)
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415529530), DBNull.Value);
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415529530), DBNull.Value);
                 else
-                    database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415529530), report.GetCode());
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415529530), report.GetCode());
                 // Each rule contributes three values, bound in the order default, active,
                 // fallback, override, extra. The parameter names tie each value to its column.
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415717831), report.GetDefaultRule().GetFirstValue());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415717691), report.GetDefaultRule().GetSecondValue());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415717678), report.GetDefaultRule().GetThirdValue());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415717639), report.GetActiveRule().GetFirstValue());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415717760), report.GetActiveRule().GetSecondValue());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415717720), report.GetActiveRule().GetThirdValue());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415717710), report.GetFallbackRule().GetFirstValue());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415719074), report.GetFallbackRule().GetSecondValue());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415719061), report.GetFallbackRule().GetThirdValue());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415719054), report.GetOverrideRule().GetFirstValue());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415719147), report.GetOverrideRule().GetSecondValue());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415719111), report.GetOverrideRule().GetThirdValue());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415718945), report.GetExtraRule().GetFirstValue());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415718937), report.GetExtraRule().GetSecondValue());
-                database.AddInParameter(dbCmd, ResourceStore.ResolveString(-415719032), report.GetExtraRule().GetThirdValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717831), report.GetDefaultRule().GetFirstValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717691), report.GetDefaultRule().GetSecondValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717678), report.GetDefaultRule().GetThirdValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717639), report.GetActiveRule().GetFirstValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717760), report.GetActiveRule().GetSecondValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717720), report.GetActiveRule().GetThirdValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717710), report.GetFallbackRule().GetFirstValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719074), report.GetFallbackRule().GetSecondValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719061), report.GetFallbackRule().GetThirdValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719054), report.GetOverrideRule().GetFirstValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719147), report.GetOverrideRule().GetSecondValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719111), report.GetOverrideRule().GetThirdValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415718945), report.GetExtraRule().GetFirstValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415718937), report.GetExtraRule().GetSecondValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719032), report.GetExtraRule().GetThirdValue());
 
                 try
                 {
@@ -977,7 +977,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception exception)
                 {
-                    if (database.HandleException(exception))
+                    if (database.IsCriticalException(exception))
                         throw;
                     // The insert failed, so no row was written and no key lookup is attempted.
                     return new ReportInsertError(DatabaseErrorCode.InsertError, exception);
@@ -992,7 +992,7 @@ internal sealed partial class RecordRepository : IReportingService
                 // key comes back.
                 string sSQLget = ResourceStore.ResolveString(-415516168);
 
-                using (System.Data.Common.DbCommand dbCmdget = database.GetDbCommand(conn, sSQLget))
+                using (System.Data.Common.DbCommand dbCmdget = database.CreateCommand(conn, sSQLget))
                 {
                     try
                     {
@@ -1003,7 +1003,7 @@ internal sealed partial class RecordRepository : IReportingService
                     }
                     catch (Exception eget)
                     {
-                        if (database.HandleException(eget))
+                        if (database.IsCriticalException(eget))
                             throw;
                         // The report row already exists at this point. Only its key could not be
                         // read.

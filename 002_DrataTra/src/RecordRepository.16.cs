@@ -31,7 +31,7 @@ DbDataReader reader = null;
 					{
 						// Thread aborts are rethrown; any other failure to execute is returned as
 						// GetDataReaderError instead of thrown.
-						if (database.IsThreadAbortException(exc))
+						if (database.IsCriticalException(exc))
 							throw;
 						else
 							return new IdListResult(DatabaseErrorCode.GetDataReaderError, exc);
@@ -80,7 +80,7 @@ DbDataReader reader = null;
 					}
 					catch (Exception exc)
 					{
-						if (database.IsThreadAbortException(exc))
+						if (database.IsCriticalException(exc))
 							throw;
 						else
 							return new IdListResult(DatabaseErrorCode.GetDataReaderError, exc);
@@ -125,7 +125,7 @@ DbDataReader reader = null;
 					}
 					catch (Exception exc)
 					{
-						if (database.IsThreadAbortException(exc))
+						if (database.IsCriticalException(exc))
 							throw;
 						else
 							return new IdListResult(DatabaseErrorCode.GetDataReaderError, exc);
@@ -170,7 +170,7 @@ DbDataReader reader = null;
 					}
 					catch (Exception exc)
 					{
-						if (database.IsThreadAbortException(exc))
+						if (database.IsCriticalException(exc))
 							throw;
 						else
 							return new IdListResult(DatabaseErrorCode.GetDataReaderError, exc);
@@ -215,7 +215,7 @@ DbDataReader reader = null;
 					}
 					catch (Exception exc)
 					{
-						if (database.IsThreadAbortException(exc))
+						if (database.IsCriticalException(exc))
 							throw;
 						else
 							return new IdListResult(DatabaseErrorCode.GetDataReaderError, exc);
@@ -260,7 +260,7 @@ DbDataReader reader = null;
 					}
 					catch (Exception exc)
 					{
-						if (database.IsThreadAbortException(exc))
+						if (database.IsCriticalException(exc))
 							throw;
 						else
 							return new IdListResult(DatabaseErrorCode.GetDataReaderError, exc);
@@ -305,7 +305,7 @@ DbDataReader reader = null;
 					}
 					catch (Exception exc)
 					{
-						if (database.IsThreadAbortException(exc))
+						if (database.IsCriticalException(exc))
 							throw;
 						else
 							return new IdListResult(DatabaseErrorCode.GetDataReaderError, exc);
@@ -350,7 +350,7 @@ DbDataReader reader = null;
 					}
 					catch (Exception exc)
 					{
-						if (database.IsThreadAbortException(exc))
+						if (database.IsCriticalException(exc))
 							throw;
 						else
 							return new IdListResult(DatabaseErrorCode.GetDataReaderError, exc);
@@ -395,7 +395,7 @@ DbDataReader reader = null;
 					}
 					catch (Exception exc)
 					{
-						if (database.IsThreadAbortException(exc))
+						if (database.IsCriticalException(exc))
 							throw;
 						else
 							return new IdListResult(DatabaseErrorCode.GetDataReaderError, exc);
@@ -440,7 +440,7 @@ DbDataReader reader = null;
 					}
 					catch (Exception exc)
 					{
-						if (database.IsThreadAbortException(exc))
+						if (database.IsCriticalException(exc))
 							throw;
 						else
 							return new IdListResult(DatabaseErrorCode.GetDataReaderError, exc);
@@ -485,7 +485,7 @@ DbDataReader reader = null;
 					}
 					catch (Exception exc)
 					{
-						if (database.IsThreadAbortException(exc))
+						if (database.IsCriticalException(exc))
 							throw;
 						else
 							return new IdListResult(DatabaseErrorCode.GetDataReaderError, exc);
@@ -530,7 +530,7 @@ DbDataReader reader = null;
 					}
 					catch (Exception exc)
 					{
-						if (database.IsThreadAbortException(exc))
+						if (database.IsCriticalException(exc))
 							throw;
 						else
 							return new IdListResult(DatabaseErrorCode.GetDataReaderError, exc);
@@ -575,7 +575,7 @@ DbDataReader reader = null;
 					}
 					catch (Exception exc)
 					{
-						if (database.IsThreadAbortException(exc))
+						if (database.IsCriticalException(exc))
 							throw;
 						else
 							return new IdListResult(DatabaseErrorCode.GetDataReaderError, exc);
@@ -826,7 +826,7 @@ DbDataReader reader = null;
 					}
 					catch (Exception exc)
 					{
-						if (database.IsThreadAbortException(exc))
+						if (database.IsCriticalException(exc))
 							throw;
 						else
 							return new TableResult2(DatabaseErrorCode.GetDataReaderError, exc);

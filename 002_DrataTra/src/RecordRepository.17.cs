@@ -114,10 +114,10 @@ internal sealed partial class RecordRepository : IReportingService
 				}
 				catch (Exception error)
 				{
-					// Errors that ShouldRethrow rejects become a GetDataReaderError result instead
+					// Errors that IsCriticalException rejects become a GetDataReaderError result instead
 					// of an exception. The reader is still null then, so the finally block has
 					// nothing to close.
-					if (!database.ShouldRethrow(error))
+					if (!database.IsCriticalException(error))
 					{
 						return new TableResult2(DatabaseErrorCode.GetDataReaderError, error);
 					}
@@ -233,7 +233,7 @@ internal sealed partial class RecordRepository : IReportingService
 				}
 				catch (Exception error)
 				{
-					if (!database.ShouldRethrow(error))
+					if (!database.IsCriticalException(error))
 					{
 						return new RecordResult2(DatabaseErrorCode.GetDataReaderError, error);
 					}

@@ -25,7 +25,7 @@ internal sealed partial class RecordRepository : IReportingService
         // The command is disposed when this block ends, whichever way it is left. The inner
         // finally closes the reader before that happens.
         using ( System.Data.Common.DbCommand cmd = 
-            database.__ne39e1f675eb8eccbd0f6780e( scope, selectString ) )
+            database.CreateCommand( scope, selectString ) )
         {
             // Declared outside the try so that the finally block can close it even when opening
             // fails.
@@ -44,7 +44,7 @@ internal sealed partial class RecordRepository : IReportingService
                     // When it returns true, the exception is rethrown unchanged. Exceptions raised
                     // later by Read, the casts or ToString are not caught in this method; the
                     // finally block still closes the reader.
-                    if ( !database.__ne334b58108f0e18825fdfcb6( ex ) ) 
+                    if ( !database.IsCriticalException( ex ) ) 
                     {
                         toReturn = 
                             new ItemSaveFailure        

@@ -14,7 +14,7 @@ public UnknownException ExecuteUpdate(SaveRecord record, ConnectionScope scope) 
 string sql = ResourceStore.ResolveString(-415722420);
 // The using block disposes the command on every path out, including the wrapped error result and
 // the rethrow in the catch block.
-using (System.Data.Common.DbCommand command = database.__ne39e1f675eb8eccbd0f6780e(scope, sql)) {
+using (System.Data.Common.DbCommand command = database.CreateCommand(scope, sql)) {
 // The profile is read once, so every parameter below takes its value from the same object in a
 // single update.
 var profile = record.GetProfile();
@@ -170,7 +170,7 @@ catch (System.Exception ex)
 // Exceptions this check accepts are rethrown below with their original stack. Every other failure
 // is turned into an UpdateError result, with the exception attached, so the caller gets a value
 // instead of an exception.
-if (!database.__ne334b58108f0e18825fdfcb6(ex))
+if (!database.IsCriticalException(ex))
 return new UnknownException(DatabaseErrorCode.UpdateError, ex);
 // A bare throw keeps the original stack trace. Throwing ex again would reset the trace to this
 // line.
@@ -186,7 +186,7 @@ return new UnknownException(DatabaseErrorCode.NoError, null);
 /// a value. Nullable columns go through AddNullableUpdateParameter.
 /// </summary>
 private void AddUpdateParameter(System.Data.Common.DbCommand command, string name, object value) {
-database.__n934ec4727c38b4b00967c5e3(command, name, value);
+database.AddParameter(command, name, value);
 }
 /// <summary>
 /// Use this for columns that may be empty: a null value is stored as a database NULL rather than

@@ -7,8 +7,8 @@ internal sealed partial class RecordRepository : IReportingService {
     /// </summary>
     public BudgetResponse GetItem(IndexedBlobRecord dto, ConnectionScope session) {
         string sqlText = ResourceStore.ResolveString(-415527673);
-        using (System.Data.Common.DbCommand command = jyk.CreateCommand(session, sqlText)) {
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415527848), dto.GetSequence());
+        using (System.Data.Common.DbCommand command = database.CreateCommand(session, sqlText)) {
+            database.AddParameter(command, ResourceStore.ResolveString(-415527848), dto.GetSequence());
             System.Data.Common.DbDataReader dr = null;
             try {
                 try {
@@ -17,7 +17,7 @@ internal sealed partial class RecordRepository : IReportingService {
                     // finally block still closes the reader.
                     dr = command.ExecuteReader();
                 } catch (System.Exception exception) {
-                    if (!jyk.IsCriticalException(exception)) {
+                    if (!database.IsCriticalException(exception)) {
                         return new BudgetResponse(DatabaseErrorCode.GetDataReaderError, exception);
                     }
                     throw;
@@ -72,24 +72,24 @@ internal sealed partial class RecordRepository : IReportingService {
         } else {
             sqlText = string.Format(sqlText, string.Empty);
         }
-        using (System.Data.Common.DbCommand command = jyk.CreateCommand(session, sqlText)) {
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415527848), dto.GetId());
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415527708), dto.GetName());
+        using (System.Data.Common.DbCommand command = database.CreateCommand(session, sqlText)) {
+            database.AddParameter(command, ResourceStore.ResolveString(-415527848), dto.GetId());
+            database.AddParameter(command, ResourceStore.ResolveString(-415527708), dto.GetName());
             // A null parent id is sent as DBNull.Value, since passing a C# null would leave the
             // parameter without a value instead of storing SQL NULL.
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415530920), dto.GetParentId().HasValue ? (object)dto.GetParentId() : System.DBNull.Value);
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415529530), dto.GetLabel() == null ? System.DBNull.Value : (object)dto.GetLabel());
+            database.AddParameter(command, ResourceStore.ResolveString(-415530920), dto.GetParentId().HasValue ? (object)dto.GetParentId() : System.DBNull.Value);
+            database.AddParameter(command, ResourceStore.ResolveString(-415529530), dto.GetLabel() == null ? System.DBNull.Value : (object)dto.GetLabel());
             // This parameter is bound only when the fragment was spliced into the SQL above;
             // adding it unconditionally would leave an unused parameter in the command for the
             // empty-fragment case.
             if (dto.GetIsActive()) {
                 object note = dto.GetNote();
-                jyk.AddInParameter(command, ResourceStore.ResolveString(-415516291), note ?? System.DBNull.Value);
+                database.AddParameter(command, ResourceStore.ResolveString(-415516291), note ?? System.DBNull.Value);
             }
             try {
                 command.ExecuteNonQuery();
             } catch (System.Exception exception) {
-                if (!jyk.IsCriticalException(exception)) {
+                if (!database.IsCriticalException(exception)) {
                     return new ErrorResult4(DatabaseErrorCode.UpdateError, exception);
                 }
                 throw;
@@ -100,16 +100,16 @@ internal sealed partial class RecordRepository : IReportingService {
 
     public BudgetResult InsertItem(CatalogRequest dto, ConnectionScope session) {
         string sqlText = ResourceStore.ResolveString(-415527690);
-        using (System.Data.Common.DbCommand dbCommand = jyk.CreateCommand(session, sqlText)) {
-            jyk.AddInParameter(dbCommand, ResourceStore.ResolveString(-415527708), dto.GetName());
-            jyk.AddInParameter(dbCommand, ResourceStore.ResolveString(-415530920), dto.GetParentId().HasValue ? (object)dto.GetParentId() : System.DBNull.Value);
-            jyk.AddInParameter(dbCommand, ResourceStore.ResolveString(-415529530), dto.GetLabel() == null ? System.DBNull.Value : (object)dto.GetLabel());
+        using (System.Data.Common.DbCommand dbCommand = database.CreateCommand(session, sqlText)) {
+            database.AddParameter(dbCommand, ResourceStore.ResolveString(-415527708), dto.GetName());
+            database.AddParameter(dbCommand, ResourceStore.ResolveString(-415530920), dto.GetParentId().HasValue ? (object)dto.GetParentId() : System.DBNull.Value);
+            database.AddParameter(dbCommand, ResourceStore.ResolveString(-415529530), dto.GetLabel() == null ? System.DBNull.Value : (object)dto.GetLabel());
             object note = dto.GetNote();
-            jyk.AddInParameter(dbCommand, ResourceStore.ResolveString(-415516291), note ?? System.DBNull.Value);
+            database.AddParameter(dbCommand, ResourceStore.ResolveString(-415516291), note ?? System.DBNull.Value);
             try {
                 dbCommand.ExecuteNonQuery();
             } catch (System.Exception exception) {
-                if (!jyk.IsCriticalException(exception)) {
+                if (!database.IsCriticalException(exception)) {
                     return new BudgetResult(DatabaseErrorCode.InsertError, exception);
                 }
                 throw;
@@ -120,7 +120,7 @@ internal sealed partial class RecordRepository : IReportingService {
             // the insert itself already succeeded.
             int identity = 0;
             string sqlIdentity = ResourceStore.ResolveString(-415516168);
-            using (System.Data.Common.DbCommand commandIdentity = jyk.CreateCommand(session, sqlIdentity)) {
+            using (System.Data.Common.DbCommand commandIdentity = database.CreateCommand(session, sqlIdentity)) {
                 try {
                     // ExecuteScalar returns object; Convert.ToInt32 accepts whatever numeric type
                     // the provider gives back, such as a decimal identity value. A DBNull result
@@ -128,7 +128,7 @@ internal sealed partial class RecordRepository : IReportingService {
                     // error.
                     identity = System.Convert.ToInt32(commandIdentity.ExecuteScalar());
                 } catch (System.Exception exception) {
-                    if (!jyk.IsCriticalException(exception)) {
+                    if (!database.IsCriticalException(exception)) {
                         return new BudgetResult(DatabaseErrorCode.GetIdentityError, exception);
                     }
                     throw;
@@ -145,14 +145,14 @@ internal sealed partial class RecordRepository : IReportingService {
     /// </summary>
     public DeleteResult4 DeleteItem(TaggedBlob2 dto, ConnectionScope session) {
         string sqlText = ResourceStore.ResolveString(-415527051);
-        using (System.Data.Common.DbCommand command = jyk.CreateCommand(session, sqlText)) {
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415527848), dto.GetTag());
+        using (System.Data.Common.DbCommand command = database.CreateCommand(session, sqlText)) {
+            database.AddParameter(command, ResourceStore.ResolveString(-415527848), dto.GetTag());
             try {
                 command.ExecuteNonQuery();
             } catch (System.Exception exception) {
                 // Critical exceptions are rethrown before any work is done for the detailed
                 // message, so only recoverable database errors reach the mapping below.
-                if (jyk.IsCriticalException(exception)) {
+                if (database.IsCriticalException(exception)) {
                     throw;
                 }
                 List<TextPair> ld = new List<TextPair>();
@@ -177,7 +177,7 @@ internal sealed partial class RecordRepository : IReportingService {
                 // This repeats the critical check already done at the top of the handler, so here
                 // it is always true and the generic result is returned; the rethrow after it is
                 // not reached.
-                if (!jyk.IsCriticalException(exception)) {
+                if (!database.IsCriticalException(exception)) {
                     return new DeleteResult4(DatabaseErrorCode.DeleteError, exception);
                 }
                 throw;
@@ -192,13 +192,13 @@ internal sealed partial class RecordRepository : IReportingService {
     /// </summary>
     public ListResult ListItems(PlainBlobRecord dto, ConnectionScope session) {
         string sqlText = ResourceStore.ResolveString(-415527324);
-        using (System.Data.Common.DbCommand command = jyk.CreateCommand(session, sqlText)) {
+        using (System.Data.Common.DbCommand command = database.CreateCommand(session, sqlText)) {
             System.Data.Common.DbDataReader dr = null;
             try {
                 try {
                     dr = command.ExecuteReader();
                 } catch (System.Exception exception) {
-                    if (!jyk.IsCriticalException(exception)) {
+                    if (!database.IsCriticalException(exception)) {
                         return new ListResult(DatabaseErrorCode.GetDataReaderError, exception);
                     }
                     throw;
@@ -228,14 +228,14 @@ internal sealed partial class RecordRepository : IReportingService {
     /// </summary>
     public ValidationFailedException GetSummary(IndexedRecord3 dto, ConnectionScope session) {
         string sqlText = ResourceStore.ResolveString(-415527191);
-        using (System.Data.Common.DbCommand command = jyk.CreateCommand(session, sqlText)) {
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415528579), dto.GetItemIndex());
+        using (System.Data.Common.DbCommand command = database.CreateCommand(session, sqlText)) {
+            database.AddParameter(command, ResourceStore.ResolveString(-415528579), dto.GetItemIndex());
             System.Data.Common.DbDataReader dr = null;
             try {
                 try {
                     dr = command.ExecuteReader();
                 } catch (System.Exception exception) {
-                    if (!jyk.IsCriticalException(exception)) {
+                    if (!database.IsCriticalException(exception)) {
                         return new ValidationFailedException(DatabaseErrorCode.GetDataReaderError, exception);
                     }
                     throw;
@@ -257,13 +257,13 @@ internal sealed partial class RecordRepository : IReportingService {
 
     public PayDirectionResult UpdateRecord(TaggedNamedBlob dto, ConnectionScope session) {
         string sqlText = ResourceStore.ResolveString(-415528698);
-        using (System.Data.Common.DbCommand command = jyk.CreateCommand(session, sqlText)) {
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415528579), dto.GetCode());
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415528561), dto.GetLabel());
+        using (System.Data.Common.DbCommand command = database.CreateCommand(session, sqlText)) {
+            database.AddParameter(command, ResourceStore.ResolveString(-415528579), dto.GetCode());
+            database.AddParameter(command, ResourceStore.ResolveString(-415528561), dto.GetLabel());
             try {
                 command.ExecuteNonQuery();
             } catch (System.Exception exception) {
-                if (!jyk.IsCriticalException(exception)) {
+                if (!database.IsCriticalException(exception)) {
                     return new PayDirectionResult(DatabaseErrorCode.UpdateError, exception);
                 }
                 throw;
@@ -274,12 +274,12 @@ internal sealed partial class RecordRepository : IReportingService {
 
     public PayDirectionResult2 CreateRecord(CreateRequest dto, ConnectionScope session) {
         string sqlText = ResourceStore.ResolveString(-415528558);
-        using (System.Data.Common.DbCommand dbCommand = jyk.CreateCommand(session, sqlText)) {
-            jyk.AddInParameter(dbCommand, ResourceStore.ResolveString(-415528561), dto.GetLabel());
+        using (System.Data.Common.DbCommand dbCommand = database.CreateCommand(session, sqlText)) {
+            database.AddParameter(dbCommand, ResourceStore.ResolveString(-415528561), dto.GetLabel());
             try {
                 dbCommand.ExecuteNonQuery();
             } catch (System.Exception exception) {
-                if (!jyk.IsCriticalException(exception)) {
+                if (!database.IsCriticalException(exception)) {
                     return new PayDirectionResult2(DatabaseErrorCode.InsertError, exception);
                 }
                 throw;
@@ -289,11 +289,11 @@ internal sealed partial class RecordRepository : IReportingService {
             // separately from an insert failure.
             int identity = 0;
             string sqlIdentity = ResourceStore.ResolveString(-415516168);
-            using (System.Data.Common.DbCommand commandIdentity = jyk.CreateCommand(session, sqlIdentity)) {
+            using (System.Data.Common.DbCommand commandIdentity = database.CreateCommand(session, sqlIdentity)) {
                 try {
                     identity = System.Convert.ToInt32(commandIdentity.ExecuteScalar());
                 } catch (System.Exception exception) {
-                    if (!jyk.IsCriticalException(exception)) {
+                    if (!database.IsCriticalException(exception)) {
                         return new PayDirectionResult2(DatabaseErrorCode.GetIdentityError, exception);
                     }
                     throw;
@@ -309,12 +309,12 @@ internal sealed partial class RecordRepository : IReportingService {
     /// </summary>
     public DeletedRecordException RemoveRecord(CountRecord dto, ConnectionScope session) {
         string sqlText = ResourceStore.ResolveString(-415528833);
-        using (System.Data.Common.DbCommand command = jyk.CreateCommand(session, sqlText)) {
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415528579), dto.GetCount());
+        using (System.Data.Common.DbCommand command = database.CreateCommand(session, sqlText)) {
+            database.AddParameter(command, ResourceStore.ResolveString(-415528579), dto.GetCount());
             try {
                 command.ExecuteNonQuery();
             } catch (System.Exception exception) {
-                if (jyk.IsCriticalException(exception)) {
+                if (database.IsCriticalException(exception)) {
                     throw;
                 }
                 List<TextPair> ld = new List<TextPair>();
@@ -330,7 +330,7 @@ internal sealed partial class RecordRepository : IReportingService {
                 if (errorCode != null) {
                     return new DeletedRecordException(errorCode, exception);
                 }
-                if (!jyk.IsCriticalException(exception)) {
+                if (!database.IsCriticalException(exception)) {
                     return new DeletedRecordException(DatabaseErrorCode.DeleteError, exception);
                 }
                 throw;
@@ -345,13 +345,13 @@ internal sealed partial class RecordRepository : IReportingService {
     /// </summary>
     public FmaGroupResponse SearchRecords(DataBlockRecord dto, ConnectionScope session) {
         string sqlText = ResourceStore.ResolveString(-415528774);
-        using (System.Data.Common.DbCommand command = jyk.CreateCommand(session, sqlText)) {
+        using (System.Data.Common.DbCommand command = database.CreateCommand(session, sqlText)) {
             System.Data.Common.DbDataReader dr = null;
             try {
                 try {
                     dr = command.ExecuteReader();
                 } catch (System.Exception exception) {
-                    if (!jyk.IsCriticalException(exception)) {
+                    if (!database.IsCriticalException(exception)) {
                         return new FmaGroupResponse(DatabaseErrorCode.GetDataReaderError, exception);
                     }
                     throw;
@@ -398,14 +398,14 @@ internal sealed partial class RecordRepository : IReportingService {
     /// </summary>
     public FmaGroupFault GetDetail(Chunk dto, ConnectionScope session) {
         string sqlText = ResourceStore.ResolveString(-415528356);
-        using (System.Data.Common.DbCommand command = jyk.CreateCommand(session, sqlText)) {
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415528296), dto.GetVersion());
+        using (System.Data.Common.DbCommand command = database.CreateCommand(session, sqlText)) {
+            database.AddParameter(command, ResourceStore.ResolveString(-415528296), dto.GetVersion());
             System.Data.Common.DbDataReader dr = null;
             try {
                 try {
                     dr = command.ExecuteReader();
                 } catch (System.Exception exception) {
-                    if (!jyk.IsCriticalException(exception)) {
+                    if (!database.IsCriticalException(exception)) {
                         return new FmaGroupFault(DatabaseErrorCode.GetDataReaderError, exception);
                     }
                     throw;
@@ -447,20 +447,20 @@ internal sealed partial class RecordRepository : IReportingService {
         } else {
             sqlText = string.Format(sqlText, string.Empty);
         }
-        using (System.Data.Common.DbCommand command = jyk.CreateCommand(session, sqlText)) {
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415528296), dto.GetId());
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415525586), dto.GetName());
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415525574), dto.GetParentId().HasValue ? (object)dto.GetParentId() : System.DBNull.Value);
+        using (System.Data.Common.DbCommand command = database.CreateCommand(session, sqlText)) {
+            database.AddParameter(command, ResourceStore.ResolveString(-415528296), dto.GetId());
+            database.AddParameter(command, ResourceStore.ResolveString(-415525586), dto.GetName());
+            database.AddParameter(command, ResourceStore.ResolveString(-415525574), dto.GetParentId().HasValue ? (object)dto.GetParentId() : System.DBNull.Value);
             // Bound only together with the fragment inserted above; the two checks rely on the
             // same flag.
             if (dto.GetIsActive()) {
                 object note = dto.GetNote();
-                jyk.AddInParameter(command, ResourceStore.ResolveString(-415516291), note ?? System.DBNull.Value);
+                database.AddParameter(command, ResourceStore.ResolveString(-415516291), note ?? System.DBNull.Value);
             }
             try {
                 command.ExecuteNonQuery();
             } catch (System.Exception exception) {
-                if (!jyk.IsCriticalException(exception)) {
+                if (!database.IsCriticalException(exception)) {
                     return new FmaGroupSaveError(DatabaseErrorCode.UpdateError, exception);
                 }
                 throw;
@@ -471,15 +471,15 @@ internal sealed partial class RecordRepository : IReportingService {
 
     public FmaGroupAddFailure AddItem(AddRequest dto, ConnectionScope session) {
         string sqlText = ResourceStore.ResolveString(-415525440);
-        using (System.Data.Common.DbCommand dbCommand = jyk.CreateCommand(session, sqlText)) {
-            jyk.AddInParameter(dbCommand, ResourceStore.ResolveString(-415525586), dto.GetName());
-            jyk.AddInParameter(dbCommand, ResourceStore.ResolveString(-415525574), dto.GetParentId().HasValue ? (object)dto.GetParentId() : System.DBNull.Value);
+        using (System.Data.Common.DbCommand dbCommand = database.CreateCommand(session, sqlText)) {
+            database.AddParameter(dbCommand, ResourceStore.ResolveString(-415525586), dto.GetName());
+            database.AddParameter(dbCommand, ResourceStore.ResolveString(-415525574), dto.GetParentId().HasValue ? (object)dto.GetParentId() : System.DBNull.Value);
             object note = dto.GetNote();
-            jyk.AddInParameter(dbCommand, ResourceStore.ResolveString(-415516291), note ?? System.DBNull.Value);
+            database.AddParameter(dbCommand, ResourceStore.ResolveString(-415516291), note ?? System.DBNull.Value);
             try {
                 dbCommand.ExecuteNonQuery();
             } catch (System.Exception exception) {
-                if (!jyk.IsCriticalException(exception)) {
+                if (!database.IsCriticalException(exception)) {
                     return new FmaGroupAddFailure(DatabaseErrorCode.InsertError, exception);
                 }
                 throw;
@@ -488,11 +488,11 @@ internal sealed partial class RecordRepository : IReportingService {
             // method returns before this query is ever run.
             int identity = 0;
             string sqlIdentity = ResourceStore.ResolveString(-415516168);
-            using (System.Data.Common.DbCommand commandIdentity = jyk.CreateCommand(session, sqlIdentity)) {
+            using (System.Data.Common.DbCommand commandIdentity = database.CreateCommand(session, sqlIdentity)) {
                 try {
                     identity = System.Convert.ToInt32(commandIdentity.ExecuteScalar());
                 } catch (System.Exception exception) {
-                    if (!jyk.IsCriticalException(exception)) {
+                    if (!database.IsCriticalException(exception)) {
                         return new FmaGroupAddFailure(DatabaseErrorCode.GetIdentityError, exception);
                     }
                     throw;
@@ -508,12 +508,12 @@ internal sealed partial class RecordRepository : IReportingService {
     /// </summary>
     public FmaGroupResult ClearItems(ChannelRequest2 dto, ConnectionScope session) {
         string sqlText = ResourceStore.ResolveString(-415525812);
-        using (System.Data.Common.DbCommand command = jyk.CreateCommand(session, sqlText)) {
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415528296), dto.GetId());
+        using (System.Data.Common.DbCommand command = database.CreateCommand(session, sqlText)) {
+            database.AddParameter(command, ResourceStore.ResolveString(-415528296), dto.GetId());
             try {
                 command.ExecuteNonQuery();
             } catch (System.Exception exception) {
-                if (jyk.IsCriticalException(exception)) {
+                if (database.IsCriticalException(exception)) {
                     throw;
                 }
                 List<TextPair> ld = new List<TextPair>();
@@ -529,7 +529,7 @@ internal sealed partial class RecordRepository : IReportingService {
                 if (errorCode != null) {
                     return new FmaGroupResult(errorCode, exception);
                 }
-                if (!jyk.IsCriticalException(exception)) {
+                if (!database.IsCriticalException(exception)) {
                     return new FmaGroupResult(DatabaseErrorCode.DeleteError, exception);
                 }
                 throw;
@@ -545,13 +545,13 @@ internal sealed partial class RecordRepository : IReportingService {
     /// </summary>
     public ProductsException LoadTableDefinitions(ChunkBlob dto, ConnectionScope session) {
         string sqlText = ResourceStore.ResolveString(-415525639);
-        using (System.Data.Common.DbCommand command = jyk.CreateCommand(session, sqlText)) {
+        using (System.Data.Common.DbCommand command = database.CreateCommand(session, sqlText)) {
             System.Data.Common.DbDataReader dr = null;
             try {
                 try {
                     dr = command.ExecuteReader();
                 } catch (System.Exception exception) {
-                    if (!jyk.IsCriticalException(exception)) {
+                    if (!database.IsCriticalException(exception)) {
                         return new ProductsException(DatabaseErrorCode.GetDataReaderError, exception);
                     }
                     throw;
@@ -611,14 +611,14 @@ internal sealed partial class RecordRepository : IReportingService {
     /// </summary>
     public TableFailure GetItemDetail(NumberedRecord dto, ConnectionScope session) {
         string sqlText = ResourceStore.ResolveString(-415525334);
-        using (System.Data.Common.DbCommand command = jyk.CreateCommand(session, sqlText)) {
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415526521), dto.GetValue());
+        using (System.Data.Common.DbCommand command = database.CreateCommand(session, sqlText)) {
+            database.AddParameter(command, ResourceStore.ResolveString(-415526521), dto.GetValue());
             System.Data.Common.DbDataReader dr = null;
             try {
                 try {
                     dr = command.ExecuteReader();
                 } catch (System.Exception exception) {
-                    if (!jyk.IsCriticalException(exception)) {
+                    if (!database.IsCriticalException(exception)) {
                         return new TableFailure(DatabaseErrorCode.GetDataReaderError, exception);
                     }
                     throw;
@@ -678,27 +678,27 @@ internal sealed partial class RecordRepository : IReportingService {
         } else {
             sqlText = string.Format(sqlText, string.Empty);
         }
-        using (System.Data.Common.DbCommand command = jyk.CreateCommand(session, sqlText)) {
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415526521), dto.GetSequence());
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415526713), dto.GetLabel());
+        using (System.Data.Common.DbCommand command = database.CreateCommand(session, sqlText)) {
+            database.AddParameter(command, ResourceStore.ResolveString(-415526521), dto.GetSequence());
+            database.AddParameter(command, ResourceStore.ResolveString(-415526713), dto.GetLabel());
             // An optional count with no value is sent as DBNull so the column is written as SQL
             // NULL.
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415528296), dto.GetOptionalCount().HasValue ? (object)dto.GetOptionalCount() : System.DBNull.Value);
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415526698), dto.GetDescription());
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415526683), dto.GetWidth());
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415526667), dto.GetHeight());
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415526784), dto.GetDepth());
-            jyk.AddInParameter(command, ResourceStore.ResolveString(-415529530), dto.GetTag() == null ? System.DBNull.Value : (object)dto.GetTag());
+            database.AddParameter(command, ResourceStore.ResolveString(-415528296), dto.GetOptionalCount().HasValue ? (object)dto.GetOptionalCount() : System.DBNull.Value);
+            database.AddParameter(command, ResourceStore.ResolveString(-415526698), dto.GetDescription());
+            database.AddParameter(command, ResourceStore.ResolveString(-415526683), dto.GetWidth());
+            database.AddParameter(command, ResourceStore.ResolveString(-415526667), dto.GetHeight());
+            database.AddParameter(command, ResourceStore.ResolveString(-415526784), dto.GetDepth());
+            database.AddParameter(command, ResourceStore.ResolveString(-415529530), dto.GetTag() == null ? System.DBNull.Value : (object)dto.GetTag());
             // Matches the fragment chosen above; the notes parameter exists only in the enabled
             // form of the statement.
             if (dto.IsEnabled()) {
                 object notes = dto.GetNotes();
-                jyk.AddInParameter(command, ResourceStore.ResolveString(-415516291), notes ?? System.DBNull.Value);
+                database.AddParameter(command, ResourceStore.ResolveString(-415516291), notes ?? System.DBNull.Value);
             }
             try {
                 command.ExecuteNonQuery();
             } catch (System.Exception exception) {
-                if (jyk.IsCriticalException(exception)) {
+                if (database.IsCriticalException(exception)) {
                     throw;
                 }
                 List<TextPair> ld = new List<TextPair>();
@@ -710,7 +710,7 @@ internal sealed partial class RecordRepository : IReportingService {
                 if (errorCode != null) {
                     return new DuplicateKeyException3(errorCode, exception);
                 }
-                if (!jyk.IsCriticalException(exception)) {
+                if (!database.IsCriticalException(exception)) {
                     return new DuplicateKeyException3(DatabaseErrorCode.UpdateError, exception);
                 }
                 throw;

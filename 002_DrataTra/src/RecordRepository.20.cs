@@ -6,18 +6,18 @@ internal sealed partial class RecordRepository : IReportingService
 {
     /// <summary>
     /// Writes one text value for the row aId. A null aValue is stored as NULL. A database error
-    /// comes back inside the result unless BD_TractarExceptionOdbc asks for a rethrow.
+    /// comes back inside the result unless IsCriticalException asks for a rethrow.
     /// </summary>
     public ErrorResult2 UpdatePageValue01(ConnectionScope aConBD, int aId, string aValue)
     {
         string HiSQL = ResourceStore.ResolveString(-415669598);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415527848), aId);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415527848), aId);
             // The cast to object is needed so both branches of the conditional share a type.
             // DBNull.Value makes a null string reach the database as SQL NULL.
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415516291),
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415516291),
                 aValue != null ? (object)aValue : DBNull.Value);
             try
             {
@@ -28,7 +28,7 @@ internal sealed partial class RecordRepository : IReportingService
                 // When the handler returns true, a bare throw rethrows the exception and keeps its
                 // stack trace. Otherwise the failure is reported through the result and the method
                 // does not throw.
-                if (this.database.BD_TractarExceptionOdbc(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 return new ErrorResult2(DatabaseErrorCode.UpdateError, ex);
@@ -47,10 +47,10 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415666824);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415530920), aId);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415516291),
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415530920), aId);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415516291),
                 aValue != null ? (object)aValue : DBNull.Value);
             try
             {
@@ -58,7 +58,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (this.database.BD_TractarExceptionOdbc(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 return new ErrorResult2(DatabaseErrorCode.UpdateError, ex);
@@ -75,10 +75,10 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415666747);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415732162), aId);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415516291),
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415732162), aId);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415516291),
                 aValue != null ? (object)aValue : DBNull.Value);
             try
             {
@@ -86,7 +86,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (this.database.BD_TractarExceptionOdbc(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 return new ErrorResult2(DatabaseErrorCode.UpdateError, ex);
@@ -103,10 +103,10 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415666806);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415515118), aId);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415516291),
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415515118), aId);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415516291),
                 aValue != null ? (object)aValue : DBNull.Value);
             try
             {
@@ -114,7 +114,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (this.database.BD_TractarExceptionOdbc(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 return new ErrorResult2(DatabaseErrorCode.UpdateError, ex);
@@ -131,10 +131,10 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415667106);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415526521), aId);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415516291),
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415526521), aId);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415516291),
                 aValue != null ? (object)aValue : DBNull.Value);
             try
             {
@@ -142,7 +142,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (this.database.BD_TractarExceptionOdbc(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 return new ErrorResult2(DatabaseErrorCode.UpdateError, ex);
@@ -159,10 +159,10 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415667197);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415528296), aId);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415516291),
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415528296), aId);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415516291),
                 aValue != null ? (object)aValue : DBNull.Value);
             try
             {
@@ -170,7 +170,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (this.database.BD_TractarExceptionOdbc(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 return new ErrorResult2(DatabaseErrorCode.UpdateError, ex);
@@ -187,10 +187,10 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415666985);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415523858), aId);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415516291),
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415523858), aId);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415516291),
                 aValue != null ? (object)aValue : DBNull.Value);
             try
             {
@@ -198,7 +198,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (this.database.BD_TractarExceptionOdbc(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 return new ErrorResult2(DatabaseErrorCode.UpdateError, ex);
@@ -215,10 +215,10 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415667039);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415523717), aId);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415516291),
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415523717), aId);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415516291),
                 aValue != null ? (object)aValue : DBNull.Value);
             try
             {
@@ -226,7 +226,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (this.database.BD_TractarExceptionOdbc(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 return new ErrorResult2(DatabaseErrorCode.UpdateError, ex);
@@ -243,10 +243,10 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415666430);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415732474), aId);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415516291),
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415732474), aId);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415516291),
                 aValue != null ? (object)aValue : DBNull.Value);
             try
             {
@@ -254,7 +254,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (this.database.BD_TractarExceptionOdbc(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 return new ErrorResult2(DatabaseErrorCode.UpdateError, ex);
@@ -271,10 +271,10 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415666213);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415734106), aId);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415516291),
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415734106), aId);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415516291),
                 aValue != null ? (object)aValue : DBNull.Value);
             try
             {
@@ -282,7 +282,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (this.database.BD_TractarExceptionOdbc(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 return new ErrorResult2(DatabaseErrorCode.UpdateError, ex);
@@ -299,10 +299,10 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415666269);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415741209), aId);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415516291),
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415741209), aId);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415516291),
                 aValue != null ? (object)aValue : DBNull.Value);
             try
             {
@@ -310,7 +310,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (this.database.BD_TractarExceptionOdbc(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 return new ErrorResult2(DatabaseErrorCode.UpdateError, ex);
@@ -327,10 +327,10 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415666572);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415739913), aId);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415516291),
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415739913), aId);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415516291),
                 aValue != null ? (object)aValue : DBNull.Value);
             try
             {
@@ -338,7 +338,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (this.database.BD_TractarExceptionOdbc(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 return new ErrorResult2(DatabaseErrorCode.UpdateError, ex);
@@ -355,16 +355,16 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415666468);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415756154), aId);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415756154), aId);
             try
             {
                 HiCommand.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
-                if (this.database.BD_TractarExceptionOdbc(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 return new ErrorResult2(DatabaseErrorCode.UpdateError, ex);
@@ -381,7 +381,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415666553);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
             DbDataReader HiReader = null;
             try
@@ -392,7 +392,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (this.database.BD_TractarExceptionOdbc(ex))
+                    if (this.database.IsCriticalException(ex))
                         throw;
 
                     // A failed query yields an error result with no name, so callers must check
@@ -455,7 +455,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415667893);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
             DbDataReader HiReader = null;
             try
@@ -466,7 +466,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (this.database.BD_TractarExceptionOdbc(ex))
+                    if (this.database.IsCriticalException(ex))
                         throw;
 
                     return new NextNumberResult(DatabaseErrorCode.UpdateError, ex, null);
@@ -511,9 +511,9 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415667847);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415667316), aPageId);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415667316), aPageId);
             DbDataReader HiReader = null;
             try
             {
@@ -523,7 +523,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (this.database.BD_TractarExceptionOdbc(ex))
+                    if (this.database.IsCriticalException(ex))
                         throw;
 
                     return new ListFailure(DatabaseErrorCode.GetDataReaderError, ex);
@@ -604,16 +604,16 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415667308);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415667316), aPageId);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415667316), aPageId);
             try
             {
                 HiCommand.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
-                if (this.database.BD_TractarExceptionOdbc(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 return new EmptyFault(DatabaseErrorCode.DeleteError, ex);
@@ -630,60 +630,60 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string HiSQL = ResourceStore.ResolveString(-415667597);
 
-        using (DbCommand HiCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiSQL))
+        using (DbCommand HiCommand = this.database.CreateCommand(aConBD, HiSQL))
         {
             // ODBC binds parameters by position, so these calls must stay in the same order as the
             // placeholders in the insert text. Adding, removing or reordering a call shifts every
             // later value into the wrong column.
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415667316), aOptions.GetLevel());
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415664309), aOptions.GetIsVisible());
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415705913), aOptions.GetIsLocked());
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415705873), aOptions.GetIsHidden());
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415667316), aOptions.GetLevel());
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415664309), aOptions.GetIsVisible());
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415705913), aOptions.GetIsLocked());
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415705873), aOptions.GetIsHidden());
             // Null text is converted to DBNull.Value by OrDbNull, because a C# null parameter
             // value is not sent as an SQL NULL.
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415719721), OrDbNull(aOptions.GetTitle()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415719686), OrDbNull(aOptions.GetSubtitle()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415719784), OrDbNull(aOptions.GetFooter()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415719746), OrDbNull(aOptions.GetHeader()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415721149), OrDbNull(aOptions.GetPrefix()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415721089), OrDbNull(aOptions.GetSuffix()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415721192), OrDbNull(aOptions.GetCategory()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415721158), OrDbNull(aOptions.GetGroup()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415720999), OrDbNull(aOptions.GetFormat()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415720968), OrDbNull(aOptions.GetUnit()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415721059), OrDbNull(aOptions.GetSource()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415721026), OrDbNull(aOptions.GetTarget()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415721405), OrDbNull(aOptions.GetTag()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415668908), OrDbNull(aOptions.GetAlias()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415668976), OrDbNull(aOptions.GetPattern()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415719721), OrDbNull(aOptions.GetTitle()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415719686), OrDbNull(aOptions.GetSubtitle()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415719784), OrDbNull(aOptions.GetFooter()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415719746), OrDbNull(aOptions.GetHeader()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415721149), OrDbNull(aOptions.GetPrefix()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415721089), OrDbNull(aOptions.GetSuffix()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415721192), OrDbNull(aOptions.GetCategory()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415721158), OrDbNull(aOptions.GetGroup()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415720999), OrDbNull(aOptions.GetFormat()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415720968), OrDbNull(aOptions.GetUnit()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415721059), OrDbNull(aOptions.GetSource()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415721026), OrDbNull(aOptions.GetTarget()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415721405), OrDbNull(aOptions.GetTag()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415668908), OrDbNull(aOptions.GetAlias()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415668976), OrDbNull(aOptions.GetPattern()));
             // These flags are sent as 1 or 0. The visible, locked, hidden, favorite, pinned and
             // archived flags are passed as bool values instead. Keep each one in its current form,
             // because the form decides the parameter type the driver sees.
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415668740), aOptions.GetIsSelected() ? 1 : 0);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415668843), aOptions.GetIsDefault() ? 1 : 0);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415669170), aOptions.GetIsExpanded() ? 1 : 0);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415669146), aOptions.GetIsCollapsed() ? 1 : 0);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415669227), aOptions.GetIsReadOnly() ? 1 : 0);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415669047), aOptions.GetIsRequired() ? 1 : 0);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415668994), aOptions.GetIsSearchable() ? 1 : 0);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415669104), aOptions.GetIsSortable() ? 1 : 0);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415668406), aOptions.GetIsExportable() ? 1 : 0);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415668354), aOptions.GetIsPrintable() ? 1 : 0);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415668458), aOptions.GetIsDirty() ? 1 : 0);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415669762), OrDbNull(aOptions.GetNote()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415670192), aOptions.GetIsEnabled() ? 1 : 0);
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415670220), OrDbNull(aOptions.GetComment()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415669270), aOptions.GetIsFavorite());
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415669344), OrDbNull(aOptions.GetColor()));
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415669638), aOptions.GetIsPinned());
-            this.database.BD_FitxarParametre(HiCommand, ResourceStore.ResolveString(-415669542), aOptions.GetIsArchived());
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415668740), aOptions.GetIsSelected() ? 1 : 0);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415668843), aOptions.GetIsDefault() ? 1 : 0);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415669170), aOptions.GetIsExpanded() ? 1 : 0);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415669146), aOptions.GetIsCollapsed() ? 1 : 0);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415669227), aOptions.GetIsReadOnly() ? 1 : 0);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415669047), aOptions.GetIsRequired() ? 1 : 0);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415668994), aOptions.GetIsSearchable() ? 1 : 0);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415669104), aOptions.GetIsSortable() ? 1 : 0);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415668406), aOptions.GetIsExportable() ? 1 : 0);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415668354), aOptions.GetIsPrintable() ? 1 : 0);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415668458), aOptions.GetIsDirty() ? 1 : 0);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415669762), OrDbNull(aOptions.GetNote()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415670192), aOptions.GetIsEnabled() ? 1 : 0);
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415670220), OrDbNull(aOptions.GetComment()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415669270), aOptions.GetIsFavorite());
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415669344), OrDbNull(aOptions.GetColor()));
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415669638), aOptions.GetIsPinned());
+            this.database.AddParameter(HiCommand, ResourceStore.ResolveString(-415669542), aOptions.GetIsArchived());
             try
             {
                 HiCommand.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
-                if (this.database.BD_TractarExceptionOdbc(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 return new BudgetTemplateFault(DatabaseErrorCode.InsertError, ex);
@@ -694,7 +694,7 @@ internal sealed partial class RecordRepository : IReportingService
             // see the row just written.
             int HiNewId = 0;
             string HiIdentitySQL = ResourceStore.ResolveString(-415516168);
-            using (DbCommand HiIdentityCommand = this.database.BD_CrearComandaSQLOdbc(aConBD, HiIdentitySQL))
+            using (DbCommand HiIdentityCommand = this.database.CreateCommand(aConBD, HiIdentitySQL))
             {
                 try
                 {
@@ -705,7 +705,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (this.database.BD_TractarExceptionOdbc(ex))
+                    if (this.database.IsCriticalException(ex))
                         throw;
 
                     return new BudgetTemplateFault(DatabaseErrorCode.GetIdentityError, ex);

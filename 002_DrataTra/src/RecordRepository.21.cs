@@ -50,7 +50,7 @@ internal sealed partial class RecordRepository : IReportingService
         {
           // Critical errors are rethrown as they are. Every other failure becomes an error result
           // that carries the exception.
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -108,7 +108,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (database.IsCriticalError(ex))
+        if (database.IsCriticalException(ex))
         {
           throw;
         }
@@ -137,7 +137,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -185,7 +185,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -239,7 +239,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (database.IsCriticalError(ex))
+        if (database.IsCriticalException(ex))
         {
           throw;
         }
@@ -270,7 +270,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (database.IsCriticalError(ex))
+        if (database.IsCriticalException(ex))
         {
           throw;
         }
@@ -301,7 +301,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -344,7 +344,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -408,7 +408,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -445,7 +445,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -467,7 +467,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -500,7 +500,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -541,7 +541,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -598,7 +598,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (database.IsCriticalError(ex))
+        if (database.IsCriticalException(ex))
         {
           throw;
         }
@@ -629,7 +629,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -715,7 +715,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -775,7 +775,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -817,7 +817,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -881,7 +881,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -938,7 +938,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (database.IsCriticalError(ex))
+          if (database.IsCriticalException(ex))
           {
             throw;
           }
@@ -982,7 +982,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (database.IsCriticalError(ex))
+        if (database.IsCriticalException(ex))
         {
           throw;
         }
@@ -1010,7 +1010,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (database.IsCriticalError(ex))
+        if (database.IsCriticalException(ex))
         {
           throw;
         }

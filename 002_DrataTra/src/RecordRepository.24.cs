@@ -222,7 +222,7 @@ internal sealed partial class RecordRepository : IReportingService {
                     // Exceptions that the database layer classes as fatal are rethrown. All others
                     // become a GetDataReaderError result so that the calling step can stop
                     // cleanly.
-                    if (!database.IsFatal(ex)) {
+                    if (!database.IsCriticalException(ex)) {
                         result.Error = new InternalError(DatabaseErrorCode.GetDataReaderError, ex);
                         return result;
                     }
@@ -257,7 +257,7 @@ internal sealed partial class RecordRepository : IReportingService {
             try {
                 command.ExecuteNonQuery();
             } catch (System.Exception ex) {
-                if (!database.IsFatal(ex)) {
+                if (!database.IsCriticalException(ex)) {
                     return new InternalError(DatabaseErrorCode.GetDataReaderError, ex);
                 }
                 throw;
@@ -396,7 +396,7 @@ internal sealed partial class RecordRepository : IReportingService {
                 try {
                     reader = command.ExecuteReader();
                 } catch (System.Exception ex) {
-                    if (!database.IsFatal(ex)) {
+                    if (!database.IsCriticalException(ex)) {
                         result.SetError(new InternalError(DatabaseErrorCode.GetDataReaderError, ex));
                         return result;
                     }
@@ -431,7 +431,7 @@ internal sealed partial class RecordRepository : IReportingService {
             try {
                 command.ExecuteNonQuery();
             } catch (System.Exception ex) {
-                if (!database.IsFatal(ex)) {
+                if (!database.IsCriticalException(ex)) {
                     return new InternalError(DatabaseErrorCode.GetDataReaderError, ex);
                 }
                 throw;

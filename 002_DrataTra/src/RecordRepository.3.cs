@@ -6,7 +6,7 @@ internal sealed partial class RecordRepository : IReportingService
 {
   /// <summary>
   /// Inserts a file record and returns the new identity, or a typed failure. Failures from
-  /// IsDataAccessException are rethrown; every other execution failure becomes a returned result,
+  /// IsCriticalException are rethrown; every other execution failure becomes a returned result,
   /// so callers must check the result and cannot rely on catching.
   /// </summary>
   public UniqueKeyViolationException InsertFileRecord(FileRecord record, ConnectionScope scope)
@@ -15,17 +15,17 @@ internal sealed partial class RecordRepository : IReportingService
 
     using (DbCommand createCommand = this.database.CreateCommand(scope, createSql))
     {
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415526713), record.GetTitle());
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415526713), record.GetTitle());
       // Null optional values are sent as DBNull.Value because a provider parameter holding a plain
       // null is not treated as SQL NULL; the same pattern is used for every nullable field in this
       // class.
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415528296), (object)record.GetVersion() ?? DBNull.Value);
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415526698), record.GetPath());
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415526683), record.GetWidth());
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415526667), record.GetHeight());
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415526784), record.GetDepth());
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415529530), (object)record.GetTag() ?? DBNull.Value);
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415516291), (object)record.GetComment() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415528296), (object)record.GetVersion() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415526698), record.GetPath());
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415526683), record.GetWidth());
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415526667), record.GetHeight());
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415526784), record.GetDepth());
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415529530), (object)record.GetTag() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415516291), (object)record.GetComment() ?? DBNull.Value);
 
       try
       {
@@ -35,7 +35,7 @@ internal sealed partial class RecordRepository : IReportingService
       {
         // This guard sits first in every catch block here, so errors it recognizes always
         // propagate to the caller and never turn into a result object.
-        if (this.database.IsDataAccessException(ex))
+        if (this.database.IsCriticalException(ex))
         {
           throw;
         }
@@ -73,7 +73,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (this.database.IsDataAccessException(ex))
+          if (this.database.IsCriticalException(ex))
           {
             throw;
           }
@@ -98,7 +98,7 @@ internal sealed partial class RecordRepository : IReportingService
 
     using (DbCommand deleteCommand = this.database.CreateCommand(scope, deleteSql))
     {
-      this.database.AddParameterWithValue(deleteCommand, ResourceStore.ResolveString(-415526521), request.GetCount());
+      this.database.AddParameter(deleteCommand, ResourceStore.ResolveString(-415526521), request.GetCount());
 
       try
       {
@@ -106,7 +106,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (this.database.IsDataAccessException(ex))
+        if (this.database.IsCriticalException(ex))
         {
           throw;
         }
@@ -152,7 +152,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (this.database.IsDataAccessException(ex))
+        if (this.database.IsCriticalException(ex))
         {
           throw;
         }
@@ -196,7 +196,7 @@ internal sealed partial class RecordRepository : IReportingService
 
     using (DbCommand selectCommand = this.database.CreateCommand(scope, selectSql))
     {
-      this.database.AddParameterWithValue(selectCommand, ResourceStore.ResolveString(-415523717), request.GetOrdinal());
+      this.database.AddParameter(selectCommand, ResourceStore.ResolveString(-415523717), request.GetOrdinal());
 
       DbDataReader reader = null;
       try
@@ -205,7 +205,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (this.database.IsDataAccessException(ex))
+        if (this.database.IsCriticalException(ex))
         {
           throw;
         }
@@ -254,14 +254,14 @@ internal sealed partial class RecordRepository : IReportingService
     using (DbCommand updateCommand = this.database.CreateCommand(scope, updateSql))
     {
       // The same parameter name is used as the key here and in SelectEntity and RemoveEntity.
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415523717), request.GetId());
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415523682), request.GetName());
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415523679), (object)request.GetParentId() ?? DBNull.Value);
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415523717), request.GetId());
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415523682), request.GetName());
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415523679), (object)request.GetParentId() ?? DBNull.Value);
       // When HasMarker is false the parameter is left out entirely, so the stored marker keeps its
       // old value rather than being set to NULL.
       if (request.HasMarker())
       {
-        this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415516291), (object)request.GetMarker() ?? DBNull.Value);
+        this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415516291), (object)request.GetMarker() ?? DBNull.Value);
       }
 
       try
@@ -270,7 +270,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (this.database.IsDataAccessException(ex))
+        if (this.database.IsCriticalException(ex))
         {
           throw;
         }
@@ -294,9 +294,9 @@ internal sealed partial class RecordRepository : IReportingService
 
     using (DbCommand createCommand = this.database.CreateCommand(scope, createSql))
     {
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415523682), request.GetName());
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415523679), (object)request.GetParentId() ?? DBNull.Value);
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415516291), (object)request.GetMarker() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415523682), request.GetName());
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415523679), (object)request.GetParentId() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415516291), (object)request.GetMarker() ?? DBNull.Value);
 
       try
       {
@@ -304,7 +304,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (this.database.IsDataAccessException(ex))
+        if (this.database.IsCriticalException(ex))
         {
           throw;
         }
@@ -323,7 +323,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (this.database.IsDataAccessException(ex))
+          if (this.database.IsCriticalException(ex))
           {
             throw;
           }
@@ -347,7 +347,7 @@ internal sealed partial class RecordRepository : IReportingService
 
     using (DbCommand deleteCommand = this.database.CreateCommand(scope, deleteSql))
     {
-      this.database.AddParameterWithValue(deleteCommand, ResourceStore.ResolveString(-415523717), request.GetId());
+      this.database.AddParameter(deleteCommand, ResourceStore.ResolveString(-415523717), request.GetId());
 
       try
       {
@@ -355,7 +355,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (this.database.IsDataAccessException(ex))
+        if (this.database.IsCriticalException(ex))
         {
           throw;
         }
@@ -399,7 +399,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (this.database.IsDataAccessException(ex))
+        if (this.database.IsCriticalException(ex))
         {
           throw;
         }
@@ -450,7 +450,7 @@ internal sealed partial class RecordRepository : IReportingService
 
     using (DbCommand selectCommand = this.database.CreateCommand(scope, selectSql))
     {
-      this.database.AddParameterWithValue(selectCommand, ResourceStore.ResolveString(-415523858), request.GetIndex());
+      this.database.AddParameter(selectCommand, ResourceStore.ResolveString(-415523858), request.GetIndex());
 
       DbDataReader reader = null;
       try
@@ -459,7 +459,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (this.database.IsDataAccessException(ex))
+        if (this.database.IsCriticalException(ex))
         {
           throw;
         }
@@ -513,26 +513,26 @@ internal sealed partial class RecordRepository : IReportingService
 
     using (DbCommand updateCommand = this.database.CreateCommand(scope, updateSql))
     {
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415523858), request.GetIndex());
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415524106), request.GetCode());
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415523858), request.GetIndex());
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415524106), request.GetCode());
       // GetRank is bound to the key used for the group id in UpdateEntity, so it binds to whatever
       // placeholder that key names in this SQL.
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415523717), (object)request.GetRank() ?? DBNull.Value);
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415524196), (object)request.GetPrefix() ?? DBNull.Value);
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415524180), (object)request.GetSuffix() ?? DBNull.Value);
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415524185), (object)request.GetRegion() ?? DBNull.Value);
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415524166), (object)request.GetCategoryName() ?? DBNull.Value);
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415734455), (object)request.GetOwner() ?? DBNull.Value);
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415734435), (object)request.GetDescription() ?? DBNull.Value);
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415734448), (object)request.GetNote() ?? DBNull.Value);
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415734407), (object)request.GetReferenceName() ?? DBNull.Value);
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415523717), (object)request.GetRank() ?? DBNull.Value);
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415524196), (object)request.GetPrefix() ?? DBNull.Value);
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415524180), (object)request.GetSuffix() ?? DBNull.Value);
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415524185), (object)request.GetRegion() ?? DBNull.Value);
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415524166), (object)request.GetCategoryName() ?? DBNull.Value);
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415734455), (object)request.GetOwner() ?? DBNull.Value);
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415734435), (object)request.GetDescription() ?? DBNull.Value);
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415734448), (object)request.GetNote() ?? DBNull.Value);
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415734407), (object)request.GetReferenceName() ?? DBNull.Value);
       // Label shares its parameter key with the tag in InsertFileRecord; the key names a
       // placeholder in the SQL, not a field.
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415529530), (object)request.GetLabel() ?? DBNull.Value);
-      this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415734499), request.GetIsEnabled());
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415529530), (object)request.GetLabel() ?? DBNull.Value);
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415734499), request.GetIsEnabled());
       if (request.HasMarker())
       {
-        this.database.AddParameterWithValue(updateCommand, ResourceStore.ResolveString(-415516291), (object)request.GetMarker() ?? DBNull.Value);
+        this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415516291), (object)request.GetMarker() ?? DBNull.Value);
       }
 
       try
@@ -541,7 +541,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (this.database.IsDataAccessException(ex))
+        if (this.database.IsCriticalException(ex))
         {
           throw;
         }
@@ -563,19 +563,19 @@ internal sealed partial class RecordRepository : IReportingService
 
     using (DbCommand createCommand = this.database.CreateCommand(scope, createSql))
     {
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415524106), record.GetCode());
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415523717), (object)record.GetRank() ?? DBNull.Value);
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415524196), (object)record.GetPrefix() ?? DBNull.Value);
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415524180), (object)record.GetSuffix() ?? DBNull.Value);
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415524185), (object)record.GetRegion() ?? DBNull.Value);
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415524166), (object)record.GetCategoryName() ?? DBNull.Value);
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415734455), (object)record.GetOwner() ?? DBNull.Value);
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415734435), (object)record.GetDescription() ?? DBNull.Value);
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415734448), (object)record.GetNote() ?? DBNull.Value);
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415734407), (object)record.GetReferenceName() ?? DBNull.Value);
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415529530), (object)record.GetLabel() ?? DBNull.Value);
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415516291), (object)record.GetMarker() ?? DBNull.Value);
-      this.database.AddParameterWithValue(createCommand, ResourceStore.ResolveString(-415734499), record.GetIsEnabled());
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415524106), record.GetCode());
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415523717), (object)record.GetRank() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415524196), (object)record.GetPrefix() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415524180), (object)record.GetSuffix() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415524185), (object)record.GetRegion() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415524166), (object)record.GetCategoryName() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415734455), (object)record.GetOwner() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415734435), (object)record.GetDescription() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415734448), (object)record.GetNote() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415734407), (object)record.GetReferenceName() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415529530), (object)record.GetLabel() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415516291), (object)record.GetMarker() ?? DBNull.Value);
+      this.database.AddParameter(createCommand, ResourceStore.ResolveString(-415734499), record.GetIsEnabled());
 
       try
       {
@@ -583,7 +583,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (this.database.IsDataAccessException(ex))
+        if (this.database.IsCriticalException(ex))
         {
           throw;
         }
@@ -602,7 +602,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-          if (this.database.IsDataAccessException(ex))
+          if (this.database.IsCriticalException(ex))
           {
             throw;
           }
@@ -625,7 +625,7 @@ internal sealed partial class RecordRepository : IReportingService
 
     using (DbCommand deleteCommand = this.database.CreateCommand(scope, deleteSql))
     {
-      this.database.AddParameterWithValue(deleteCommand, ResourceStore.ResolveString(-415523858), request.GetIndex());
+      this.database.AddParameter(deleteCommand, ResourceStore.ResolveString(-415523858), request.GetIndex());
 
       try
       {
@@ -633,7 +633,7 @@ internal sealed partial class RecordRepository : IReportingService
       }
       catch (Exception ex)
       {
-        if (this.database.IsDataAccessException(ex))
+        if (this.database.IsCriticalException(ex))
         {
           throw;
         }

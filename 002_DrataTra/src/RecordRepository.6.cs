@@ -19,14 +19,14 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand objCommand = database.CreateCommand(connectionScope, strSql))
         {
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415742768), request.IsFlagged());
-            // database.ReThrowException decides whether a failure propagates. When it returns
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415742768), request.IsFlagged());
+            // database.IsCriticalException decides whether a failure propagates. When it returns
             // true, "throw;" rethrows with the original stack. Otherwise the failure becomes an
             // error code in the result.
             try { objDataReader = objCommand.ExecuteReader(); }
             catch (Exception ex)
             {
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
                 return new TableReportResult(DatabaseErrorCode.GetDataReaderError, ex);
             }
             List<ProfileEntry> objEntryList = new List<ProfileEntry>();
@@ -83,11 +83,11 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand objCommand = database.CreateCommand(connectionScope, strSql))
         {
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415743431), request.GetSequence());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415743431), request.GetSequence());
             try { objDataReader = objCommand.ExecuteReader(); }
             catch (Exception ex)
             {
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
                 return new ReportEditFailure(DatabaseErrorCode.GetDataReaderError, ex);
             }
             try
@@ -127,21 +127,21 @@ internal sealed partial class RecordRepository : IReportingService
         string strSql = ResourceStore.ResolveString(-415743287);
         using (DbCommand objCommand = database.CreateCommand(connectionScope, strSql))
         {
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415743431), request.GetId());
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415740599), request.GetName());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415743431), request.GetId());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415740599), request.GetName());
             // A null sort order is sent as DBNull.Value. A parameter whose Value is null is
             // treated by ADO.NET as unset rather than as SQL NULL.
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415742080), request.GetSortOrder().HasValue == true ? (object)request.GetSortOrder() : DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415742080), request.GetSortOrder().HasValue == true ? (object)request.GetSortOrder() : DBNull.Value);
             // A null description becomes SQL NULL, and an empty string is passed through
             // unchanged.
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415529530), (object)request.GetDescription() ?? DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415529530), (object)request.GetDescription() ?? DBNull.Value);
             try
             {
                 objCommand.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
                 return new ReportError(DatabaseErrorCode.UpdateError, ex);
             }
             return new ReportError(new Contact());
@@ -156,10 +156,10 @@ internal sealed partial class RecordRepository : IReportingService
         string strSql = ResourceStore.ResolveString(-415740581);
         using (DbCommand objCommand = database.CreateCommand(connectionScope, strSql))
         {
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415740599), request.GetName());
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415742080), request.GetSortOrder().HasValue == true ? (object)request.GetSortOrder() : DBNull.Value);
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415529530), (object)request.GetDescription() ?? DBNull.Value);
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415742768), request.IsFlagged());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415740599), request.GetName());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415742080), request.GetSortOrder().HasValue == true ? (object)request.GetSortOrder() : DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415529530), (object)request.GetDescription() ?? DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415742768), request.IsFlagged());
 
             // If the insert fails, the method returns here and the identity query below never
             // runs.
@@ -169,7 +169,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
                 return new ReportInsertError(DatabaseErrorCode.InsertError, ex);
             }
 
@@ -186,7 +186,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.ReThrowException(ex) == true) { throw; }
+                    if (database.IsCriticalException(ex) == true) { throw; }
                     return new ReportInsertError(DatabaseErrorCode.GetIdentityError, ex);
                 }
             }
@@ -203,14 +203,14 @@ internal sealed partial class RecordRepository : IReportingService
         string strSql = ResourceStore.ResolveString(-415740458);
         using (DbCommand objCommand = database.CreateCommand(connectionScope, strSql))
         {
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415743431), request.GetChunkIndex());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415743431), request.GetChunkIndex());
             try
             {
                 objCommand.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
                 return new DeleteResult2(DatabaseErrorCode.DeleteError, ex);
             }
             return new DeleteResult2(new DeleteSuccess2());
@@ -231,7 +231,7 @@ internal sealed partial class RecordRepository : IReportingService
             try { objDataReader = objCommand.ExecuteReader(); }
             catch (Exception ex)
             {
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
                 return new CategoryResult(DatabaseErrorCode.GetDataReaderError, ex);
             }
             List<ReportNode> objNodeList = new List<ReportNode>();
@@ -280,11 +280,11 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand objCommand = database.CreateCommand(connectionScope, strSql))
         {
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415739913), request.GetId());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415739913), request.GetId());
             try { objDataReader = objCommand.ExecuteReader(); }
             catch (Exception ex)
             {
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
                 return new ItemResult(DatabaseErrorCode.GetDataReaderError, ex);
             }
             try
@@ -324,14 +324,14 @@ internal sealed partial class RecordRepository : IReportingService
         else { strSql = String.Format(strSql, String.Empty); }
         using (DbCommand objCommand = database.CreateCommand(connectionScope, strSql))
         {
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415739913), request.GetId());
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415740379), request.GetName());
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415740211), request.GetSortOrder().HasValue == true ? (object)request.GetSortOrder() : DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415739913), request.GetId());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415740379), request.GetName());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415740211), request.GetSortOrder().HasValue == true ? (object)request.GetSortOrder() : DBNull.Value);
             // The label parameter exists only when the fragment was inserted above. Adding it
             // without the fragment would give the command a parameter its SQL never uses.
             if (request.GetIsActive() == true)
             {
-                database.CreateParameter(objCommand, ResourceStore.ResolveString(-415516291), (object)request.GetLabel() ?? DBNull.Value);
+                database.AddParameter(objCommand, ResourceStore.ResolveString(-415516291), (object)request.GetLabel() ?? DBNull.Value);
             }
             try
             {
@@ -339,7 +339,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
                 return new AccountGroupFailure(DatabaseErrorCode.UpdateError, ex);
             }
             return new AccountGroupFailure(new EmptyRecord());
@@ -355,9 +355,9 @@ internal sealed partial class RecordRepository : IReportingService
         string strSql = ResourceStore.ResolveString(-415740201);
         using (DbCommand objCommand = database.CreateCommand(connectionScope, strSql))
         {
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415740379), request.GetName());
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415740211), request.GetSortOrder().HasValue == true ? (object)request.GetSortOrder() : DBNull.Value);
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415516291), (object)request.GetLabel() ?? DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415740379), request.GetName());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415740211), request.GetSortOrder().HasValue == true ? (object)request.GetSortOrder() : DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415516291), (object)request.GetLabel() ?? DBNull.Value);
 
             try
             {
@@ -365,7 +365,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
                 return new AccountGroupAddFault(DatabaseErrorCode.InsertError, ex);
             }
 
@@ -382,7 +382,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.ReThrowException(ex) == true) { throw; }
+                    if (database.IsCriticalException(ex) == true) { throw; }
                     return new AccountGroupAddFault(DatabaseErrorCode.GetIdentityError, ex);
                 }
             }
@@ -400,7 +400,7 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand objCommand = database.CreateCommand(connectionScope, strSql))
         {
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415739913), request.GetOffset());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415739913), request.GetOffset());
 
             try
             {
@@ -410,7 +410,7 @@ internal sealed partial class RecordRepository : IReportingService
             {
                 // Exceptions the database layer wants propagated leave here before any message is
                 // built.
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
 
                 //  Check for DB errors.
                 List<TextPair> objs = new List<TextPair>();
@@ -427,7 +427,7 @@ internal sealed partial class RecordRepository : IReportingService
                 // the text plus the exception instead of DeleteError.
                 if (strDBErrorMessage != null) { return new AccountGroupDeleteResult(strDBErrorMessage, ex); }
 
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
                 return new AccountGroupDeleteResult(DatabaseErrorCode.DeleteError, ex);
             }
             return new AccountGroupDeleteResult(new EmptyReply());
@@ -448,7 +448,7 @@ internal sealed partial class RecordRepository : IReportingService
             try { objDataReader = objCommand.ExecuteReader(); }
             catch (Exception ex)
             {
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
                 return new AccountListException(DatabaseErrorCode.GetDataReaderError, ex);
             }
             List<ItemDetails> objDetailsList = new List<ItemDetails>();
@@ -519,11 +519,11 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand objCommand = database.CreateCommand(connectionScope, strSql))
         {
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415741209), request.GetSequence());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415741209), request.GetSequence());
             try { objDataReader = objCommand.ExecuteReader(); }
             catch (Exception ex)
             {
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
                 return new AccountEditFault(DatabaseErrorCode.GetDataReaderError, ex);
             }
             try
@@ -572,21 +572,21 @@ internal sealed partial class RecordRepository : IReportingService
         else { strSql = String.Format(strSql, String.Empty); }
         using (DbCommand objCommand = database.CreateCommand(connectionScope, strSql))
         {
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415741209), request.GetNumber());
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415738561), request.GetTitle());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415741209), request.GetNumber());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415738561), request.GetTitle());
             // A null parent id becomes SQL NULL. It is sent under the same parameter name that the
             // group queries use for their id.
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415739913), request.GetParentId().HasValue == true ? (object)request.GetParentId() : DBNull.Value);
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415529530), (object)request.GetDescription() ?? DBNull.Value);
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415734448), (object)request.GetTag() ?? DBNull.Value);
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415734407), (object)request.GetOwner() ?? DBNull.Value);
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415734435), (object)request.GetTarget() ?? DBNull.Value);
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415734455), (object)request.GetSource() ?? DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415739913), request.GetParentId().HasValue == true ? (object)request.GetParentId() : DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415529530), (object)request.GetDescription() ?? DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415734448), (object)request.GetTag() ?? DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415734407), (object)request.GetOwner() ?? DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415734435), (object)request.GetTarget() ?? DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415734455), (object)request.GetSource() ?? DBNull.Value);
             // Must stay in step with the String.Format choice above, or the parameter list and SQL
             // text disagree.
             if (request.GetIsActive() == true)
             {
-                database.CreateParameter(objCommand, ResourceStore.ResolveString(-415516291), (object)request.GetLabel() ?? DBNull.Value);
+                database.AddParameter(objCommand, ResourceStore.ResolveString(-415516291), (object)request.GetLabel() ?? DBNull.Value);
             }
             try
             {
@@ -594,7 +594,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
                 return new AccountSaveException(DatabaseErrorCode.UpdateError, ex);
             }
             return new AccountSaveException(new EmptyRecord4());
@@ -610,14 +610,14 @@ internal sealed partial class RecordRepository : IReportingService
         string strSql = ResourceStore.ResolveString(-415738422);
         using (DbCommand objCommand = database.CreateCommand(connectionScope, strSql))
         {
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415738561), request.GetName());
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415739913), request.GetRank().HasValue == true ? (object)request.GetRank() : DBNull.Value);
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415529530), (object)request.GetCaption() ?? DBNull.Value);
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415516291), (object)request.GetCode() ?? DBNull.Value);
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415734448), (object)request.GetLabel() ?? DBNull.Value);
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415734407), (object)request.GetTooltip() ?? DBNull.Value);
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415734435), (object)request.GetHint() ?? DBNull.Value);
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415734455), (object)request.GetRemark() ?? DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415738561), request.GetName());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415739913), request.GetRank().HasValue == true ? (object)request.GetRank() : DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415529530), (object)request.GetCaption() ?? DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415516291), (object)request.GetCode() ?? DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415734448), (object)request.GetLabel() ?? DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415734407), (object)request.GetTooltip() ?? DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415734435), (object)request.GetHint() ?? DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415734455), (object)request.GetRemark() ?? DBNull.Value);
 
             try
             {
@@ -625,7 +625,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
                 return new ServiceError(DatabaseErrorCode.InsertError, ex);
             }
 
@@ -643,7 +643,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (database.ReThrowException(ex) == true) { throw; }
+                    if (database.IsCriticalException(ex) == true) { throw; }
                     return new ServiceError(DatabaseErrorCode.GetIdentityError, ex);
                 }
             }
@@ -661,7 +661,7 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand objCommand = database.CreateCommand(connectionScope, strSql))
         {
-            database.CreateParameter(objCommand, ResourceStore.ResolveString(-415741209), request.GetSize());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415741209), request.GetSize());
 
             try
             {
@@ -671,7 +671,7 @@ internal sealed partial class RecordRepository : IReportingService
             {
                 // Exceptions the database layer wants propagated leave before any message is
                 // built.
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
 
                 //  Check for DB errors.
                 List<TextPair> objs = new List<TextPair>();
@@ -696,7 +696,7 @@ internal sealed partial class RecordRepository : IReportingService
                 // falls through to DeleteError.
                 if (strDBErrorMessage != null) { return new DeleteWithReferencesResult(strDBErrorMessage, ex); }
 
-                if (database.ReThrowException(ex) == true) { throw; }
+                if (database.IsCriticalException(ex) == true) { throw; }
                 return new DeleteWithReferencesResult(DatabaseErrorCode.DeleteError, ex);
             }
             return new DeleteWithReferencesResult(new PlainRecord());

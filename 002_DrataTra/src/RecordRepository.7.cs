@@ -14,7 +14,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415737905);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             // The reader is declared outside the try so the finally block can close it even when
             // an early return happens.
@@ -29,7 +29,7 @@ internal sealed partial class RecordRepository : IReportingService
                 {
                     // Non-fatal database errors come back as an error result. Fatal ones are
                     // rethrown so callers still see them.
-                    if (!this.database.IsFatalException(ex))
+                    if (!this.database.IsCriticalException(ex))
                         return new NodeListResult(DatabaseErrorCode.GetDataReaderError, ex);
                     else
                         throw;
@@ -84,7 +84,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415738237);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415739419), request.GetIndex());
 
@@ -97,7 +97,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (!this.database.IsFatalException(ex))
+                    if (!this.database.IsCriticalException(ex))
                         return new PayGroupResponse(DatabaseErrorCode.GetDataReaderError, ex);
                     else
                         throw;
@@ -138,7 +138,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415739515);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415739419), request.GetCount());
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415739887), request.GetName());
@@ -152,7 +152,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (!this.database.IsFatalException(ex))
+                if (!this.database.IsCriticalException(ex))
                     return new ImportGroupException(DatabaseErrorCode.UpdateError, ex);
                 else
                     throw;
@@ -168,7 +168,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415739665);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415739887), request.GetTitle());
             // Rank follows the same rule: no value becomes DBNull.
@@ -180,7 +180,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (!this.database.IsFatalException(ex))
+                if (!this.database.IsCriticalException(ex))
                     return new InsertIdResult(DatabaseErrorCode.InsertError, ex);
                 else
                     throw;
@@ -193,7 +193,7 @@ internal sealed partial class RecordRepository : IReportingService
         int id = 0;
         sqlCommand = ResourceStore.ResolveString(-415516168);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             try
             {
@@ -203,7 +203,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (!this.database.IsFatalException(ex))
+                if (!this.database.IsCriticalException(ex))
                     return new InsertIdResult(DatabaseErrorCode.GetIdentityError, ex);
                 else
                     throw;
@@ -225,7 +225,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415739135);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415739419), request.GetTag());
 
@@ -236,8 +236,8 @@ internal sealed partial class RecordRepository : IReportingService
             catch (Exception ex)
             {
                 // Fatal exceptions are rethrown before any message building, so the later
-                // IsFatalException check in this handler only sees non-fatal exceptions.
-                if (this.database.IsFatalException(ex))
+                // IsCriticalException check in this handler only sees non-fatal exceptions.
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 // The two title and description pairs describe the constraints this delete can
@@ -261,7 +261,7 @@ internal sealed partial class RecordRepository : IReportingService
                 if (fkMessage != null)
                     return new RecordResult(fkMessage, ex);
 
-                if (!this.database.IsFatalException(ex))
+                if (!this.database.IsCriticalException(ex))
                     return new RecordResult(DatabaseErrorCode.DeleteError, ex);
 
                 // Kept so the handler never falls through without a result, although the fatal
@@ -283,7 +283,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415739144);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             DbDataReader dbReader = null;
             try
@@ -294,7 +294,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (!this.database.IsFatalException(ex))
+                    if (!this.database.IsCriticalException(ex))
                         return new PayRecordsResponse(DatabaseErrorCode.GetDataReaderError, ex);
                     else
                         throw;
@@ -346,7 +346,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415736324);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415735841), request.GetVersion());
 
@@ -359,7 +359,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (!this.database.IsFatalException(ex))
+                    if (!this.database.IsCriticalException(ex))
                         return new PaysCsvImportFault(DatabaseErrorCode.GetDataReaderError, ex);
                     else
                         throw;
@@ -446,7 +446,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415737512);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415735841), request.GetId());
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415737711), request.GetName());
@@ -483,7 +483,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (!this.database.IsFatalException(ex))
+                if (!this.database.IsCriticalException(ex))
                     return new DetailUpdateResult(DatabaseErrorCode.UpdateError, ex);
                 else
                     throw;
@@ -503,7 +503,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415737206);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415737711), request.GetTitle());
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415739419), request.GetParentId().HasValue ? (object)request.GetParentId() : DBNull.Value);
@@ -536,7 +536,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (!this.database.IsFatalException(ex))
+                if (!this.database.IsCriticalException(ex))
                     return new ResultError(DatabaseErrorCode.InsertError, ex);
                 else
                     throw;
@@ -548,7 +548,7 @@ internal sealed partial class RecordRepository : IReportingService
         // scope.
         sqlCommand = ResourceStore.ResolveString(-415516168);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             try
             {
@@ -558,7 +558,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (!this.database.IsFatalException(ex))
+                if (!this.database.IsCriticalException(ex))
                     return new ResultError(DatabaseErrorCode.GetIdentityError, ex);
                 else
                     throw;
@@ -578,7 +578,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415750971);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415735841), request.GetId());
 
@@ -588,7 +588,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (!this.database.IsFatalException(ex))
+                if (!this.database.IsCriticalException(ex))
                     return new PaysCsvImportDeleteResult(DatabaseErrorCode.DeleteError, ex);
                 else
                     throw;
@@ -604,7 +604,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415750980);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             // The kind enum is sent as its integer value to filter the rows.
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415750226), (int)request.GetKind());
@@ -618,7 +618,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (!this.database.IsFatalException(ex))
+                    if (!this.database.IsCriticalException(ex))
                         return new CsvGroupViewResult(DatabaseErrorCode.GetDataReaderError, ex);
                     else
                         throw;
@@ -665,7 +665,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415750625);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415751922), request.GetRevision6());
 
@@ -678,7 +678,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (!this.database.IsFatalException(ex))
+                    if (!this.database.IsCriticalException(ex))
                         return new ErrorResponse(DatabaseErrorCode.GetDataReaderError, ex);
                     else
                         throw;
@@ -716,7 +716,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415751873);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415751922), request.GetIndex());
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415751757), request.GetLabel());
@@ -728,7 +728,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (!this.database.IsFatalException(ex))
+                if (!this.database.IsCriticalException(ex))
                     return new SummaryUpdateResult(DatabaseErrorCode.UpdateError, ex);
                 else
                     throw;
@@ -748,7 +748,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415752079);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415751757), request.GetName());
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415752111), request.GetLimit().HasValue ? (object)request.GetLimit() : DBNull.Value);
@@ -760,7 +760,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (!this.database.IsFatalException(ex))
+                if (!this.database.IsCriticalException(ex))
                     return new CsvImportFault(DatabaseErrorCode.InsertError, ex);
                 else
                     throw;
@@ -772,7 +772,7 @@ internal sealed partial class RecordRepository : IReportingService
         // insert.
         sqlCommand = ResourceStore.ResolveString(-415516168);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             try
             {
@@ -782,7 +782,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (!this.database.IsFatalException(ex))
+                if (!this.database.IsCriticalException(ex))
                     return new CsvImportFault(DatabaseErrorCode.GetIdentityError, ex);
                 else
                     throw;
@@ -798,7 +798,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415752061);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415751922), request.GetNumber());
 
@@ -810,7 +810,7 @@ internal sealed partial class RecordRepository : IReportingService
             {
                 // Same order as DeleteEntry: fatal exceptions are rethrown first, then a
                 // constraint message is tried, and only then the generic DeleteError.
-                if (this.database.IsFatalException(ex))
+                if (this.database.IsCriticalException(ex))
                     throw;
 
                 // These pairs describe the constraints that can block deleting a linked entry. A
@@ -832,7 +832,7 @@ internal sealed partial class RecordRepository : IReportingService
                 if (fkMessage != null)
                     return new RecordReferenceResult(fkMessage, ex);
 
-                if (!this.database.IsFatalException(ex))
+                if (!this.database.IsCriticalException(ex))
                     return new RecordReferenceResult(DatabaseErrorCode.DeleteError, ex);
 
                 throw;
@@ -852,7 +852,7 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string sqlCommand = ResourceStore.ResolveString(-415751246);
 
-        using (DbCommand cmd = this.database.PrepareCommand(connectionScope, sqlCommand))
+        using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415750226), (int)request.GetKind());
 
@@ -865,7 +865,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (!this.database.IsFatalException(ex))
+                    if (!this.database.IsCriticalException(ex))
                         return new CsvImportDataViewException(DatabaseErrorCode.GetDataReaderError, ex);
                     else
                         throw;

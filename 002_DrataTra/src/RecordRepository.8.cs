@@ -1022,7 +1022,7 @@ internal sealed partial class RecordRepository : IReportingService
         {
             try
             {
-                database.Open(connection);
+                database.OpenConnection(connection);
             }
             catch (Exception ex)
             {

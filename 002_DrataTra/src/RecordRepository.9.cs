@@ -9,12 +9,12 @@ internal sealed partial class RecordRepository : IReportingService
     // opens connection; begins a transaction when requested
     public PayloadFault OpenConnection(bool beginTransaction)
     {
-        // On failure, HandleException decides the outcome. If it returns false, the error becomes
+        // On failure, IsCriticalException decides the outcome. If it returns false, the error becomes
         // a result object. If it returns true, the original exception is rethrown with its stack
         // trace intact.
         try
         {
-            DbConnection connection = database.GetConnectionObject();
+            DbConnection connection = database.CreateConnection();
             database.OpenConnection(connection);
             // Stays null when no transaction is requested. The commit and rollback calls go
             // through the HandleNull variants, which take this null transaction.
@@ -29,7 +29,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-            if (!database.HandleException(ex))
+            if (!database.IsCriticalException(ex))
             {
                 return new PayloadFault(DatabaseErrorCode.OpenConnectionError, ex);
             }
@@ -47,7 +47,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-            if (!database.HandleException(ex))
+            if (!database.IsCriticalException(ex))
             {
                 return new TableException(DatabaseErrorCode.CommitTransactionError, ex);
             }
@@ -65,7 +65,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-            if (!database.HandleException(ex))
+            if (!database.IsCriticalException(ex))
             {
                 return new FailureResult(DatabaseErrorCode.RollbackTransactionError, ex);
             }
@@ -83,7 +83,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
-            if (!database.HandleException(ex))
+            if (!database.IsCriticalException(ex))
             {
                 return new CloseResult(DatabaseErrorCode.CloseConnectionError, ex);
             }
@@ -130,7 +130,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (!database.HandleException(ex))
+                    if (!database.IsCriticalException(ex))
                     {
                         return new ErrorResultWithErrors(DatabaseErrorCode.GetDataReaderError, ex);
                     }
@@ -224,7 +224,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (!database.HandleException(ex))
+                    if (!database.IsCriticalException(ex))
                     {
                         return new CreateResult3(DatabaseErrorCode.GetDataReaderError, ex);
                     }
@@ -279,7 +279,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (!database.HandleException(ex))
+                    if (!database.IsCriticalException(ex))
                     {
                         return new FilterResult(DatabaseErrorCode.GetDataReaderError, ex);
                     }
@@ -357,7 +357,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception ex)
                 {
-                    if (!database.HandleException(ex))
+                    if (!database.IsCriticalException(ex))
                     {
                         return new ErrorWithCodesException(DatabaseErrorCode.GetDataReaderError, ex);
                     }
@@ -602,7 +602,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception ex)
             {
-                if (!database.HandleException(ex))
+                if (!database.IsCriticalException(ex))
                 {
                     return new FmaViewFault(DatabaseErrorCode.GetDataReaderError, ex);
                 }

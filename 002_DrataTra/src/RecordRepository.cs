@@ -26,7 +26,7 @@ internal sealed partial class RecordRepository : IReportingService
         DbDataReader reader = null;
         try
         {
-            using (DbCommand command = this.database.private_prepare_command(tran,
+            using (DbCommand command = this.database.CreateCommand(tran,
                     COMMAND_TEXT))
             {
                 try
@@ -38,7 +38,7 @@ internal sealed partial class RecordRepository : IReportingService
                     // The helper decides each failure. False turns it into an error result for the
                     // caller, true rethrows it with the bare throw, which keeps the original stack
                     // trace.
-                    if (this.database.private_ex_handler(executeException) == false)
+                    if (this.database.IsCriticalException(executeException) == false)
                         return new ItemsResult2(DatabaseErrorCode.GetDataReaderError, executeException);
                     else
                         throw;
@@ -95,17 +95,17 @@ internal sealed partial class RecordRepository : IReportingService
         DbDataReader reader = null;
         try
         {
-            using (DbCommand command = this.database.private_prepare_command(tran,
+            using (DbCommand command = this.database.CreateCommand(tran,
                     COMMAND_TEXT))
             {
-                this.database.private_add_param(command, ResourceStore.ResolveString(-415515118), request.GetAmount());
+                this.database.AddParameter(command, ResourceStore.ResolveString(-415515118), request.GetAmount());
                 try
                 {
                     reader = command.ExecuteReader();
                 }
                 catch (Exception executeException)
                 {
-                    if (this.database.private_ex_handler(executeException) == false)
+                    if (this.database.IsCriticalException(executeException) == false)
                         return new GroupEditException(
                             DatabaseErrorCode.GetDataReaderError, executeException);
                     else
@@ -154,25 +154,25 @@ internal sealed partial class RecordRepository : IReportingService
         else
             COMMAND_TEXT = String.Format(COMMAND_TEXT, String.Empty);
 
-        using (DbCommand command = this.database.private_prepare_command(tran,
+        using (DbCommand command = this.database.CreateCommand(tran,
                 COMMAND_TEXT))
         {
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415515118), request.GetNumber());
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415516341), request.GetTitle());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415515118), request.GetNumber());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415516341), request.GetTitle());
             // A nullable without a value must be sent as DBNull.Value. ADO.NET does not send a
             // parameter whose Value is null as SQL NULL.
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415516329), request.GetRank().HasValue ? (object)request.GetRank() : DBNull.Value);
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415516329), request.GetRank().HasValue ? (object)request.GetRank() : DBNull.Value);
             // This parameter is added only when the fragment was inserted above, so the parameters
             // always match the placeholders in the final text. Both checks must use the same flag.
             if (request.GetIsActive())
-                this.database.private_add_param(command, ResourceStore.ResolveString(-415516291), request.GetNote() ?? (object)DBNull.Value);
+                this.database.AddParameter(command, ResourceStore.ResolveString(-415516291), request.GetNote() ?? (object)DBNull.Value);
             try
             {
                 command.ExecuteNonQuery();
             }
             catch (Exception executeException)
             {
-                if (this.database.private_ex_handler(executeException) == false)
+                if (this.database.IsCriticalException(executeException) == false)
                     return new ModifyOutcome(DatabaseErrorCode.UpdateError, executeException);
                 else
                     throw;
@@ -192,19 +192,19 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string COMMAND_TEXT = ResourceStore.ResolveString(-415516404);
 
-        using (DbCommand command = this.database.private_prepare_command(tran,
+        using (DbCommand command = this.database.CreateCommand(tran,
                 COMMAND_TEXT))
         {
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415516341), request.GetTitle());
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415516329), request.GetRank().HasValue ? (object)request.GetRank() : DBNull.Value);
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415516291), request.GetNote() ?? (object)DBNull.Value);
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415516341), request.GetTitle());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415516329), request.GetRank().HasValue ? (object)request.GetRank() : DBNull.Value);
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415516291), request.GetNote() ?? (object)DBNull.Value);
             try
             {
                 command.ExecuteNonQuery();
             }
             catch (Exception executeException)
             {
-                if (this.database.private_ex_handler(executeException) == false)
+                if (this.database.IsCriticalException(executeException) == false)
                     return new DuplicateKeyException4(DatabaseErrorCode.InsertError, executeException);
                 else
                     throw;
@@ -212,7 +212,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         int newId = 0;
         string READ_BACK_COMMAND_TEXT = ResourceStore.ResolveString(-415516168);
-        using (DbCommand command = this.database.private_prepare_command(tran,
+        using (DbCommand command = this.database.CreateCommand(tran,
                 READ_BACK_COMMAND_TEXT))
         {
             try
@@ -224,7 +224,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception executeException)
             {
-                if (this.database.private_ex_handler(executeException) == false)
+                if (this.database.IsCriticalException(executeException) == false)
                     return new DuplicateKeyException4(DatabaseErrorCode.GetIdentityError, executeException);
                 else
                     throw;
@@ -242,17 +242,17 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string COMMAND_TEXT = ResourceStore.ResolveString(-415516288);
 
-        using (DbCommand command = this.database.private_prepare_command(tran,
+        using (DbCommand command = this.database.CreateCommand(tran,
                 COMMAND_TEXT))
         {
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415515118), request.GetRevision7());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415515118), request.GetRevision7());
             try
             {
                 command.ExecuteNonQuery();
             }
             catch (Exception executeException)
             {
-                if (this.database.private_ex_handler(executeException) == false)
+                if (this.database.IsCriticalException(executeException) == false)
                 {
                     // Each pair holds a title and a description for one dependent kind of record.
                     // BuildDetailedErrorText uses them together with the exception to build the
@@ -276,7 +276,7 @@ internal sealed partial class RecordRepository : IReportingService
                     {
                         // The helper is asked a second time on this fallback path, and its answer
                         // again chooses between an error result and a rethrow.
-                        if (this.database.private_ex_handler(executeException) == false)
+                        if (this.database.IsCriticalException(executeException) == false)
                             return new DeleteResult3(DatabaseErrorCode.DeleteError, executeException);
                         else
                             throw;
@@ -300,7 +300,7 @@ internal sealed partial class RecordRepository : IReportingService
         DbDataReader reader = null;
         try
         {
-            using (DbCommand command = this.database.private_prepare_command(tran,
+            using (DbCommand command = this.database.CreateCommand(tran,
                     COMMAND_TEXT))
             {
                 try
@@ -309,7 +309,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception executeException)
                 {
-                    if (this.database.private_ex_handler(executeException) == false)
+                    if (this.database.IsCriticalException(executeException) == false)
                         return new ItemsResult3(DatabaseErrorCode.GetDataReaderError, executeException);
                     else
                         throw;
@@ -373,17 +373,17 @@ internal sealed partial class RecordRepository : IReportingService
         DbDataReader reader = null;
         try
         {
-            using (DbCommand command = this.database.private_prepare_command(tran,
+            using (DbCommand command = this.database.CreateCommand(tran,
                     COMMAND_TEXT))
             {
-                this.database.private_add_param(command, ResourceStore.ResolveString(-415515957), request.GetVersion());
+                this.database.AddParameter(command, ResourceStore.ResolveString(-415515957), request.GetVersion());
                 try
                 {
                     reader = command.ExecuteReader();
                 }
                 catch (Exception executeException)
                 {
-                    if (this.database.private_ex_handler(executeException) == false)
+                    if (this.database.IsCriticalException(executeException) == false)
                         return new DetailResult(
                             DatabaseErrorCode.GetDataReaderError, executeException);
                     else
@@ -437,27 +437,27 @@ internal sealed partial class RecordRepository : IReportingService
         else
             COMMAND_TEXT = String.Format(COMMAND_TEXT, String.Empty);
 
-        using (DbCommand command = this.database.private_prepare_command(tran,
+        using (DbCommand command = this.database.CreateCommand(tran,
                 COMMAND_TEXT))
         {
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415515957), request.GetOrder());
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415529727), request.GetLabel());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415515957), request.GetOrder());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415529727), request.GetLabel());
             // A limit without a value is sent as DBNull.Value so the column is stored as SQL NULL.
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415515118), request.GetLimit().HasValue ? (object)request.GetLimit() : DBNull.Value);
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415529712), request.GetCode());
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415529689), request.GetTitle());
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415529530), request.GetNote() ?? (object)DBNull.Value);
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415515118), request.GetLimit().HasValue ? (object)request.GetLimit() : DBNull.Value);
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415529712), request.GetCode());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415529689), request.GetTitle());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415529530), request.GetNote() ?? (object)DBNull.Value);
             // Added only when the flag inserted the extra fragment, so the parameter list matches
             // the final statement text.
             if (request.GetIsEnabled())
-                this.database.private_add_param(command, ResourceStore.ResolveString(-415516291), request.GetReference() ?? (object)DBNull.Value);
+                this.database.AddParameter(command, ResourceStore.ResolveString(-415516291), request.GetReference() ?? (object)DBNull.Value);
             try
             {
                 command.ExecuteNonQuery();
             }
             catch (Exception executeException)
             {
-                if (this.database.private_ex_handler(executeException) == false)
+                if (this.database.IsCriticalException(executeException) == false)
                 {
                     // One pair names the constraint to match, and its description comes from the
                     // shared duplicate message. BuildErrorText returns null when the exception
@@ -474,7 +474,7 @@ internal sealed partial class RecordRepository : IReportingService
                         return new DuplicateKeyException2(outputMessage, executeException);
                     else
                     {
-                        if (this.database.private_ex_handler(executeException) == false)
+                        if (this.database.IsCriticalException(executeException) == false)
                             return new DuplicateKeyException2(DatabaseErrorCode.UpdateError, executeException);
                         else
                             throw;
@@ -497,22 +497,22 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string COMMAND_TEXT = ResourceStore.ResolveString(-415529502);
 
-        using (DbCommand command = this.database.private_prepare_command(tran,
+        using (DbCommand command = this.database.CreateCommand(tran,
                 COMMAND_TEXT))
         {
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415529727), request.GetLabel());
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415515118), request.GetOrder().HasValue ? (object)request.GetOrder() : DBNull.Value);
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415529712), request.GetCategory());
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415529689), request.GetGroup());
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415529530), request.GetTag() ?? (object)DBNull.Value);
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415516291), request.GetNote() ?? (object)DBNull.Value);
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415529727), request.GetLabel());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415515118), request.GetOrder().HasValue ? (object)request.GetOrder() : DBNull.Value);
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415529712), request.GetCategory());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415529689), request.GetGroup());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415529530), request.GetTag() ?? (object)DBNull.Value);
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415516291), request.GetNote() ?? (object)DBNull.Value);
             try
             {
                 command.ExecuteNonQuery();
             }
             catch (Exception executeException)
             {
-                if (this.database.private_ex_handler(executeException) == false)
+                if (this.database.IsCriticalException(executeException) == false)
                 {
                     List<TextPair> constraintList = new List<TextPair>();
                     TextPair duplicateKey = new TextPair();
@@ -524,7 +524,7 @@ internal sealed partial class RecordRepository : IReportingService
                         return new DuplicateKeyException(outputMessage, executeException);
                     else
                     {
-                        if (this.database.private_ex_handler(executeException) == false)
+                        if (this.database.IsCriticalException(executeException) == false)
                             return new DuplicateKeyException(DatabaseErrorCode.InsertError, executeException);
                         else
                             throw;
@@ -536,7 +536,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         int newId = 0;
         string READ_BACK_COMMAND_TEXT = ResourceStore.ResolveString(-415516168);
-        using (DbCommand command = this.database.private_prepare_command(tran,
+        using (DbCommand command = this.database.CreateCommand(tran,
                 READ_BACK_COMMAND_TEXT))
         {
             try
@@ -547,7 +547,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception executeException)
             {
-                if (this.database.private_ex_handler(executeException) == false)
+                if (this.database.IsCriticalException(executeException) == false)
                     return new DuplicateKeyException(DatabaseErrorCode.GetIdentityError, executeException);
                 else
                     throw;
@@ -565,17 +565,17 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string COMMAND_TEXT = ResourceStore.ResolveString(-415529944);
 
-        using (DbCommand command = this.database.private_prepare_command(tran,
+        using (DbCommand command = this.database.CreateCommand(tran,
                 COMMAND_TEXT))
         {
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415515957), request.GetFlags());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415515957), request.GetFlags());
             try
             {
                 command.ExecuteNonQuery();
             }
             catch (Exception executeException)
             {
-                if (this.database.private_ex_handler(executeException) == false)
+                if (this.database.IsCriticalException(executeException) == false)
                 {
                     List<TextPair> dependantTableList = new List<TextPair>();
                     TextPair firstDependant = new TextPair();
@@ -609,7 +609,7 @@ internal sealed partial class RecordRepository : IReportingService
                         return new DeletedReferenceException(outputMessage, executeException);
                     else
                     {
-                        if (this.database.private_ex_handler(executeException) == false)
+                        if (this.database.IsCriticalException(executeException) == false)
                             return new DeletedReferenceException(DatabaseErrorCode.DeleteError, executeException);
                         else
                             throw;
@@ -633,7 +633,7 @@ internal sealed partial class RecordRepository : IReportingService
         DbDataReader reader = null;
         try
         {
-            using (DbCommand command = this.database.private_prepare_command(tran,
+            using (DbCommand command = this.database.CreateCommand(tran,
                     COMMAND_TEXT))
             {
                 try
@@ -642,7 +642,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception executeException)
                 {
-                    if (this.database.private_ex_handler(executeException) == false)
+                    if (this.database.IsCriticalException(executeException) == false)
                         return new GroupViewException(DatabaseErrorCode.GetDataReaderError, executeException);
                     else
                         throw;
@@ -694,17 +694,17 @@ internal sealed partial class RecordRepository : IReportingService
         DbDataReader reader = null;
         try
         {
-            using (DbCommand command = this.database.private_prepare_command(tran,
+            using (DbCommand command = this.database.CreateCommand(tran,
                     COMMAND_TEXT))
             {
-                this.database.private_add_param(command, ResourceStore.ResolveString(-415530920), request.GetId());
+                this.database.AddParameter(command, ResourceStore.ResolveString(-415530920), request.GetId());
                 try
                 {
                     reader = command.ExecuteReader();
                 }
                 catch (Exception executeException)
                 {
-                    if (this.database.private_ex_handler(executeException) == false)
+                    if (this.database.IsCriticalException(executeException) == false)
                         return new BudgetGroupResponse(
                             DatabaseErrorCode.GetDataReaderError, executeException);
                     else
@@ -750,22 +750,22 @@ internal sealed partial class RecordRepository : IReportingService
         else
             COMMAND_TEXT = String.Format(COMMAND_TEXT, String.Empty);
 
-        using (DbCommand command = this.database.private_prepare_command(tran,
+        using (DbCommand command = this.database.CreateCommand(tran,
                 COMMAND_TEXT))
         {
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415530920), request.GetNumber());
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415530762), request.GetLabel());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415530920), request.GetNumber());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415530762), request.GetLabel());
             // A missing optional id is sent as DBNull.Value so the column is stored as SQL NULL.
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415530851), request.GetOptionalId().HasValue ? (object)request.GetOptionalId() : DBNull.Value);
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415530851), request.GetOptionalId().HasValue ? (object)request.GetOptionalId() : DBNull.Value);
             if (request.GetIsLocked())
-                this.database.private_add_param(command, ResourceStore.ResolveString(-415516291), request.GetNote() ?? (object)DBNull.Value);
+                this.database.AddParameter(command, ResourceStore.ResolveString(-415516291), request.GetNote() ?? (object)DBNull.Value);
             try
             {
                 command.ExecuteNonQuery();
             }
             catch (Exception executeException)
             {
-                if (this.database.private_ex_handler(executeException) == false)
+                if (this.database.IsCriticalException(executeException) == false)
                     return new BatchUpdate(DatabaseErrorCode.UpdateError, executeException);
                 else
                     throw;
@@ -782,19 +782,19 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string COMMAND_TEXT = ResourceStore.ResolveString(-415530842);
 
-        using (DbCommand command = this.database.private_prepare_command(tran,
+        using (DbCommand command = this.database.CreateCommand(tran,
                 COMMAND_TEXT))
         {
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415530762), request.GetLabel());
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415530851), request.GetOrder().HasValue ? (object)request.GetOrder() : DBNull.Value);
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415516291), request.GetNote() ?? (object)DBNull.Value);
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415530762), request.GetLabel());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415530851), request.GetOrder().HasValue ? (object)request.GetOrder() : DBNull.Value);
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415516291), request.GetNote() ?? (object)DBNull.Value);
             try
             {
                 command.ExecuteNonQuery();
             }
             catch (Exception executeException)
             {
-                if (this.database.private_ex_handler(executeException) == false)
+                if (this.database.IsCriticalException(executeException) == false)
                     return new ErrorResult5(DatabaseErrorCode.InsertError, executeException);
                 else
                     throw;
@@ -804,7 +804,7 @@ internal sealed partial class RecordRepository : IReportingService
         // as the insert to return this row's id.
         int newId = 0;
         string READ_BACK_COMMAND_TEXT = ResourceStore.ResolveString(-415516168);
-        using (DbCommand command = this.database.private_prepare_command(tran,
+        using (DbCommand command = this.database.CreateCommand(tran,
                 READ_BACK_COMMAND_TEXT))
         {
             try
@@ -813,7 +813,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
             catch (Exception executeException)
             {
-                if (this.database.private_ex_handler(executeException) == false)
+                if (this.database.IsCriticalException(executeException) == false)
                     return new ErrorResult5(DatabaseErrorCode.GetIdentityError, executeException);
                 else
                     throw;
@@ -831,17 +831,17 @@ internal sealed partial class RecordRepository : IReportingService
     {
         string COMMAND_TEXT = ResourceStore.ResolveString(-415530207);
 
-        using (DbCommand command = this.database.private_prepare_command(tran,
+        using (DbCommand command = this.database.CreateCommand(tran,
                 COMMAND_TEXT))
         {
-            this.database.private_add_param(command, ResourceStore.ResolveString(-415530920), request.GetIndex());
+            this.database.AddParameter(command, ResourceStore.ResolveString(-415530920), request.GetIndex());
             try
             {
                 command.ExecuteNonQuery();
             }
             catch (Exception executeException)
             {
-                if (this.database.private_ex_handler(executeException) == false)
+                if (this.database.IsCriticalException(executeException) == false)
                 {
                     List<TextPair> dependantTableList = new List<TextPair>();
                     TextPair firstDependant = new TextPair();
@@ -857,7 +857,7 @@ internal sealed partial class RecordRepository : IReportingService
                         return new ReferencedDeleteException(outputMessage, executeException);
                     else
                     {
-                        if (this.database.private_ex_handler(executeException) == false)
+                        if (this.database.IsCriticalException(executeException) == false)
                             return new ReferencedDeleteException(DatabaseErrorCode.DeleteError, executeException);
                         else
                             throw;
@@ -881,7 +881,7 @@ internal sealed partial class RecordRepository : IReportingService
         DbDataReader reader = null;
         try
         {
-            using (DbCommand command = this.database.private_prepare_command(tran,
+            using (DbCommand command = this.database.CreateCommand(tran,
                     COMMAND_TEXT))
             {
                 try
@@ -890,7 +890,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 catch (Exception executeException)
                 {
-                    if (this.database.private_ex_handler(executeException) == false)
+                    if (this.database.IsCriticalException(executeException) == false)
                         return new BudgetViewFault(DatabaseErrorCode.GetDataReaderError, executeException);
                     else
                         throw;
