@@ -230,7 +230,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// This has the same parameters and row mapping as LoadPaymentsByPeriod; only the base query
     /// text differs.
     /// </summary>
-    public ItemsErrorException LoadPaymentsByPeriodAlternate(DateRecord period, ConnectionScope scope)
+    public ItemsErrorException LoadPaymentTotals(DateRecord period, ConnectionScope scope)
     {
         string sql = ResourceStore.ResolveString(-415757891);
 

@@ -4,7 +4,7 @@ using System.Data.Common;
 
 internal sealed partial class RecordRepository : IReportingService
 {
-	public ProductsException ListByOffset (IndexedRecord e
+	public ProductsException LoadItemsByLink (IndexedRecord e
 , ConnectionScope p)
 	{
 			var query = ResourceStore.ResolveString(-415753180);
@@ -74,7 +74,7 @@ internal sealed partial class RecordRepository : IReportingService
 		}
 	
 	
-	public FlagResult2 CheckFlag (IndexedRecord4 e
+	public FlagResult2 CheckEntriesInRange (IndexedRecord4 e
 , ConnectionScope p)
 	{
 			// The lock state picks one of two query endings. Only the unlocked ending takes the

@@ -11,7 +11,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// back as an error code inside RecordResult3, unless IsCriticalException asks for it to be
     /// rethrown.
     /// </summary>
-    public RecordResult3 GetHeader(VersionedMessage e, ConnectionScope scope)
+    public RecordResult3 ReadVersioned(VersionedMessage e, ConnectionScope scope)
     {
         string strSql = ResourceStore.ResolveString(-415700675);
 
@@ -393,7 +393,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// Lists every record for ownerKey. An empty result gives a zero-length array, never null.
     /// </summary>
-    public ListResult3 ListRecords(int ownerKey, ConnectionScope scope)
+    public ListResult3 ListEntries(int ownerKey, ConnectionScope scope)
     {
         string strSql = ResourceStore.ResolveString(-415697853);
 

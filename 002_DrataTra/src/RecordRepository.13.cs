@@ -235,7 +235,7 @@ internal sealed partial class RecordRepository : IReportingService
 	/// Reads every options row into an array. An empty table gives an empty array, not a failure.
 	/// The param argument is not used.
 	/// </summary>
-	public TableResult3 GetAllExportOptions(PlainDataRecord param, ConnectionScope contextSession)
+	public TableResult3 ReadTable(PlainDataRecord param, ConnectionScope contextSession)
 	{
 		string query = ResourceStore.ResolveString(-415709747);
             // The reader is declared outside the try so the finally block can close it on every
@@ -634,7 +634,7 @@ internal sealed partial class RecordRepository : IReportingService
 	/// Replaces both images for the row keyed by GetVersion(). Both are bound exactly as returned,
 	/// with no DBNull substitution.
 	/// </summary>
-	public KeyedErrorResult UpdateBlobs(BlobRecord4 param, ConnectionScope contextSession)
+	public KeyedErrorResult UpdateBlobRecord(BlobRecord4 param, ConnectionScope contextSession)
 	{
 		string query = ResourceStore.ResolveString(-415705210);
 		using (DbCommand command = database.CreateCommand(contextSession, query))

@@ -138,7 +138,7 @@ internal sealed partial class RecordRepository : IReportingService
         /// Deletes the rows matching the packet's code. Affected-row counts are not checked, so
         /// deleting a code that does not exist still reports success.
         /// </summary>
-        public DeletedRecordError DeleteByCode(CodePacket code, ConnectionScope conn)
+        public DeletedRecordError DeleteItemByCode(CodePacket code, ConnectionScope conn)
         {
             string sSQL = ResourceStore.ResolveString(-415706241);
 
@@ -166,7 +166,7 @@ internal sealed partial class RecordRepository : IReportingService
         /// Lists the slot ranges stored for the queried value. Each row supplies an index plus
         /// start and end values that are read as EditMode2.
         /// </summary>
-        public RecordArrayException ReadSlotRanges(ValueHolder query, ConnectionScope conn)
+        public RecordArrayException ReadRecordArray(ValueHolder query, ConnectionScope conn)
         {
             string sSQL = ResourceStore.ResolveString(-415706334);
 
@@ -508,7 +508,7 @@ internal sealed partial class RecordRepository : IReportingService
         /// Deletes by id. As with every ById delete in this class, zero affected rows still counts
         /// as success, and a non-rethrown failure becomes DeleteError.
         /// </summary>
-        public GeneralFault DeleteFlagById(Int32 id, ConnectionScope conn)
+        public GeneralFault DeleteFileById(Int32 id, ConnectionScope conn)
         {
             string sSQL = ResourceStore.ResolveString(-415703495);
 
@@ -603,7 +603,7 @@ internal sealed partial class RecordRepository : IReportingService
             }
         }
 
-        public GeneralFault DeleteEntryById(Int32 id, ConnectionScope conn)
+        public GeneralFault DeleteChunkById(Int32 id, ConnectionScope conn)
         {
             string sSQL = ResourceStore.ResolveString(-415704683);
 

@@ -345,7 +345,7 @@ internal sealed partial class RecordRepository : IReportingService {
 		}
 	}
 
-	public ReportAddFailure LinkGroup(int id, int linkedId, ConnectionScope scope) {
+	public ReportAddFailure LinkCompany(int id, int linkedId, ConnectionScope scope) {
 		string sql;
 
 		sql = ResourceStore.ResolveString(-415717336);
@@ -437,7 +437,7 @@ internal sealed partial class RecordRepository : IReportingService {
 		}
 	}
 
-	public ReportAddFailure LinkCategory(int id, int linkedId, ConnectionScope scope) {
+	public ReportAddFailure LinkContractor(int id, int linkedId, ConnectionScope scope) {
 		string sql;
 
 		sql = ResourceStore.ResolveString(-415716426);
@@ -506,7 +506,7 @@ internal sealed partial class RecordRepository : IReportingService {
 		}
 	}
 
-	public ReportAddFailure LinkVersion(int id, int linkedId, ConnectionScope scope) {
+	public ReportAddFailure LinkProject(int id, int linkedId, ConnectionScope scope) {
 		string sql;
 
 		sql = ResourceStore.ResolveString(-415713925);
@@ -580,7 +580,7 @@ internal sealed partial class RecordRepository : IReportingService {
 	/// ignored. If there is no row, the result is NoDataLoadedError with a null exception rather
 	/// than a thrown exception.
 	/// </summary>
-	public ReportEditRequest GetReportEditRequest(int id, ConnectionScope scope) {
+	public ReportEditRequest ReadReport(int id, ConnectionScope scope) {
 		string sql;
 
 		sql = ResourceStore.ResolveString(-415714264);

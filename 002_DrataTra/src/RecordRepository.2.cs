@@ -543,7 +543,7 @@ internal sealed partial class RecordRepository : IReportingService {
     /// rows without a group, while the remaining columns are cast directly and must always hold
     /// values.
     /// </summary>
-    public ProductsException LoadTableDefinitions(ChunkBlob dto, ConnectionScope session) {
+    public ProductsException FetchProducts(ChunkBlob dto, ConnectionScope session) {
         string sqlText = ResourceStore.ResolveString(-415525639);
         using (System.Data.Common.DbCommand command = database.CreateCommand(session, sqlText)) {
             System.Data.Common.DbDataReader dr = null;

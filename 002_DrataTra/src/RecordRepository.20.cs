@@ -626,7 +626,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// Inserts one option record and returns its new id. The page id is bound from
     /// aOptions.GetLevel().
     /// </summary>
-    public BudgetTemplateFault InsertPage(ReportOptions2 aOptions, ConnectionScope aConBD)
+    public BudgetTemplateFault ReadBudgetTemplate(ReportOptions2 aOptions, ConnectionScope aConBD)
     {
         string HiSQL = ResourceStore.ResolveString(-415667597);
 

@@ -1084,17 +1084,17 @@ internal sealed partial class RecordRepository : IReportingService
     return InsertByColumn(id, linkedId, scope, ResourceStore.ResolveString(-415674915), ResourceStore.ResolveString(-415740679));
   }
 
-  public IdListFailure FindIdsByCategory(int id, ConnectionScope scope)
+  public IdListFailure FindIdsByType(int id, ConnectionScope scope)
   {
     return GetIdsByColumn(id, scope, ResourceStore.ResolveString(-415674911), ResourceStore.ResolveString(-415733848));
   }
 
-  public ChangeResult RemoveByCategory(int id, ConnectionScope scope)
+  public ChangeResult RemoveByType(int id, ConnectionScope scope)
   {
     return DeleteByColumn(id, scope, ResourceStore.ResolveString(-415674911));
   }
 
-  public ChangeResult AddByCategory(int id, int linkedId, ConnectionScope scope)
+  public ChangeResult AddByType(int id, int linkedId, ConnectionScope scope)
   {
     return InsertByColumn(id, linkedId, scope, ResourceStore.ResolveString(-415674911), ResourceStore.ResolveString(-415733848));
   }

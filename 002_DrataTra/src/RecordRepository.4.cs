@@ -124,7 +124,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// Updates a record. Database failures other than critical ones come back as UpdateError, and
     /// success carries an empty value.
     /// </summary>
-    public ProjectGroupError UpdateTimedRecord(TimedRecord record, ConnectionScope scope)
+    public ProjectGroupError UpdateProjectGroup(TimedRecord record, ConnectionScope scope)
     {
         // The stored statement is a format template: active records get an extra fragment in its
         // placeholder and inactive ones get nothing. The description parameter below is added only
@@ -638,7 +638,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// Loads one row keyed by the value of GetVersion. No matching row gives NoDataLoadedError.
     /// </summary>
-    public BudgetTemplateGroupEditException SelectVersionedRecord(VersionedBlobRecord record, ConnectionScope scope)
+    public BudgetTemplateGroupEditException EditBudgetTemplateGroup(VersionedBlobRecord record, ConnectionScope scope)
     {
         string sql = ResourceStore.ResolveString(-415732057);
         using (DbCommand command = database.CreateCommand(scope, sql))

@@ -171,7 +171,7 @@ internal sealed partial class RecordRepository : IReportingService {
     /// Loads one group for editing by its code. Only the first row is read; any further rows are
     /// ignored.
     /// </summary>
-    public TemplateGroupEditException ReadGroupDetail(BinaryRecord2 request, ConnectionScope scope) {
+    public TemplateGroupEditException EditTemplateGroup(BinaryRecord2 request, ConnectionScope scope) {
         string sql = ResourceStore.ResolveString(-415731532);
         System.Data.Common.DbDataReader reader = null;
         using (System.Data.Common.DbCommand command = database.CreateCommand(scope, sql)) {

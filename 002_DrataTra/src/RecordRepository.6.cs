@@ -75,7 +75,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// Loads a single record by sequence. Only the first row is read, and any further rows are
     /// ignored.
     /// </summary>
-    public ReportEditFailure SelectComplexInfo(SequencedRecord request, ConnectionScope connectionScope)
+    public ReportEditFailure EditReport(SequencedRecord request, ConnectionScope connectionScope)
     {
         //  Get Data Reader
         string strSql = ResourceStore.ResolveString(-415743021);
@@ -220,7 +220,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// Lists all rows without parameters. An empty table yields an empty array.
     /// </summary>
-    public CategoryResult SelectReportNodes(BaseMessage request, ConnectionScope connectionScope)
+    public CategoryResult FetchCategory(BaseMessage request, ConnectionScope connectionScope)
     {
         //  Get Data Reader
         string strSql = ResourceStore.ResolveString(-415740519);
@@ -565,7 +565,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// Uses the same placeholder scheme as UpdateConditional. The label parameter is added only
     /// when the active fragment is placed into the SQL.
     /// </summary>
-    public AccountSaveException UpdateStoredRecord(StoredRecord request, ConnectionScope connectionScope)
+    public AccountSaveException SaveAccount(StoredRecord request, ConnectionScope connectionScope)
     {
         string strSql = ResourceStore.ResolveString(-415741200);
         if (request.GetIsActive() == true) { strSql = String.Format(strSql, ResourceStore.ResolveString(-415514976)); }

@@ -41,7 +41,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// 列定義を1件取得します。
     /// </summary>
-    public CsvImportResponse GetColumnDefinition(BalanceRequest request, ConnectionScope scope)
+    public CsvImportResponse ReadCsvImport(BalanceRequest request, ConnectionScope scope)
     {
         string sqlStr = ResourceStore.ResolveString(-415748772);
         using (DbCommand command = database.CreateCommand(scope, sqlStr))
@@ -157,7 +157,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// 列定義を更新します。
     /// </summary>
-    public UpdateResult UpdateColumnDefinition(TransferRequest request, ConnectionScope scope)
+    public UpdateResult UpdateCsvImport(TransferRequest request, ConnectionScope scope)
     {
         string sqlStr = ResourceStore.ResolveString(-415748928);
         using (DbCommand command = database.CreateCommand(scope, sqlStr))
@@ -209,7 +209,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// 列定義を登録し、採番されたIDを返します。
     /// </summary>
-    public CsvImportException InsertColumnDefinition(DetailedRecord2 record, ConnectionScope scope)
+    public CsvImportException InsertCsvImport(DetailedRecord2 record, ConnectionScope scope)
     {
         string sqlStr = ResourceStore.ResolveString(-415748197);
         using (DbCommand command = database.CreateCommand(scope, sqlStr))
@@ -278,7 +278,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// 列定義を削除します。
     /// </summary>
-    public RecordErrorResult DeleteColumnDefinition(IndexedRecord2 record, ConnectionScope scope)
+    public RecordErrorResult DeleteCsvImport(IndexedRecord2 record, ConnectionScope scope)
     {
         string sqlStr = ResourceStore.ResolveString(-415749811);
         using (DbCommand command = database.CreateCommand(scope, sqlStr))
@@ -303,7 +303,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// フォルダ一覧を取得します。
     /// </summary>
-    public GroupViewError GetFolders(BinaryPacket request, ConnectionScope scope)
+    public GroupViewError ReadCompanyGroupList(BinaryPacket request, ConnectionScope scope)
     {
         string sqlStr = ResourceStore.ResolveString(-415749868);
         using (DbCommand command = database.CreateCommand(scope, sqlStr))
@@ -379,7 +379,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// フォルダを1件取得します。
     /// </summary>
-    public OperationFailure GetFolder(CountRecord2 request, ConnectionScope scope)
+    public OperationFailure ReadCompanyGroup(CountRecord2 request, ConnectionScope scope)
     {
         string sqlStr = ResourceStore.ResolveString(-415750092);
         using (DbCommand command = database.CreateCommand(scope, sqlStr))
@@ -440,7 +440,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// フォルダを更新します。
     /// </summary>
-    public CompanyGroupSaveException UpdateFolder(SerializableEntry entry, ConnectionScope scope)
+    public CompanyGroupSaveException SaveCompanyGroup(SerializableEntry entry, ConnectionScope scope)
     {
         string sqlStr = ResourceStore.ResolveString(-415749350);
         // The SQL text holds a format slot that is filled with an extra fragment only when the
@@ -489,7 +489,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// フォルダを登録し、採番されたIDを返します。
     /// </summary>
-    public CompanyGroupException InsertFolder(OutgoingRequest8 request, ConnectionScope scope)
+    public CompanyGroupException InsertCompanyGroup(OutgoingRequest8 request, ConnectionScope scope)
     {
         string sqlStr = ResourceStore.ResolveString(-415749523);
         using (DbCommand command = database.CreateCommand(scope, sqlStr))
@@ -539,7 +539,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// フォルダを削除します。
     /// 参照されている場合は原因を示すメッセージを返します。
     /// </summary>
-    public CompanyGroupDeleteFault DeleteFolder(SequencedMessage2 message, ConnectionScope scope)
+    public CompanyGroupDeleteFault DeleteCompanyGroup(SequencedMessage2 message, ConnectionScope scope)
     {
         string sqlStr = ResourceStore.ResolveString(-415749403);
         using (DbCommand command = database.CreateCommand(scope, sqlStr))
@@ -582,7 +582,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// レポート一覧を取得します。
     /// </summary>
-    public TableResult5 GetReportList(EntryListRequest request, ConnectionScope scope)
+    public TableResult5 ReadCompanyList(EntryListRequest request, ConnectionScope scope)
     {
         string sqlStr = ResourceStore.ResolveString(-415746594);
         using (DbCommand command = database.CreateCommand(scope, sqlStr))
@@ -667,7 +667,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// レポートを1件取得します。
     /// </summary>
-    public EditException GetReport(DeleteRequest2 request, ConnectionScope scope)
+    public EditException ReadCompany(DeleteRequest2 request, ConnectionScope scope)
     {
         string sqlStr = ResourceStore.ResolveString(-415747018);
         using (DbCommand command = database.CreateCommand(scope, sqlStr))
@@ -745,7 +745,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// 全レポートを内容付きで取得します。
     /// </summary>
-    public ItemsResult GetAllReports(ConnectionScope scope)
+    public ItemsResult ReadAllItems(ConnectionScope scope)
     {
         string sqlStr = ResourceStore.ResolveString(-415746062);
         using (DbCommand command = database.CreateCommand(scope, sqlStr))
@@ -828,7 +828,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// レポートを更新します。
     /// </summary>
-    public EntityErrorResult UpdateReport(ExtendedRecord3 record, ConnectionScope scope)
+    public EntityErrorResult SaveCompany(ExtendedRecord3 record, ConnectionScope scope)
     {
         string sqlStr = ResourceStore.ResolveString(-415746380);
         // As in UpdateFolder, the format slot and the extra description parameter both depend on
@@ -891,7 +891,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// レポートを登録し、採番されたIDを返します。
     /// </summary>
-    public CreateResult InsertReport(ContactRecord record, ConnectionScope scope)
+    public CreateResult InsertCompany(ContactRecord record, ConnectionScope scope)
     {
         string sqlStr = ResourceStore.ResolveString(-415748086);
         using (DbCommand command = database.CreateCommand(scope, sqlStr))
@@ -955,7 +955,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// レポートを削除します。
     /// </summary>
-    public DeleteBlockedException DeleteReport(CountedRecord2 record, ConnectionScope scope)
+    public DeleteBlockedException DeleteCompany(CountedRecord2 record, ConnectionScope scope)
     {
         string sqlStr = ResourceStore.ResolveString(-415747228);
         using (DbCommand command = database.CreateCommand(scope, sqlStr))
@@ -990,7 +990,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// 初期化処理を実行します。
     /// </summary>
-    public SourceException Initialize(SerializedBlob blob)
+    public SourceException CheckSource(SerializedBlob blob)
     {
         // Passing null clears the connection string; it must be set again, as in CheckConnection,
         // before the next connection opens.
@@ -1003,7 +1003,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// </summary>
     /// <param name="ex">例外</param>
     /// <returns>エラー原因文字列</returns>
-    public string GetErrorReason(Exception ex)
+    public string FormatError(Exception ex)
     {
         return database.GetErrorReason(ex);
     }

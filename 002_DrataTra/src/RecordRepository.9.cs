@@ -316,7 +316,7 @@ internal sealed partial class RecordRepository : IReportingService
         return ReadIdColumn(request, scope, ResourceStore.ResolveString(-415744815), ResourceStore.ResolveString(-415527568));
     }
 
-    public ErrorWithCodesException FindRelatedIds(ConfigRequest4 request, ConnectionScope scope)
+    public ErrorWithCodesException FindCodes(ConfigRequest4 request, ConnectionScope scope)
     {
         return ReadIdColumn(request, scope, ResourceStore.ResolveString(-415744007), ResourceStore.ResolveString(-415747177));
     }
@@ -554,7 +554,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// Year and the full timestamp are always bound. Month is bound only when the record is not
     /// closed, to match the tail chosen above.
     /// </summary>
-    public FmaViewFault LoadEntriesByDate(DateRecord record, ConnectionScope scope)
+    public FmaViewFault LoadYearlyEntries(DateRecord record, ConnectionScope scope)
     {
         string sql = ResourceStore.ResolveString(-415759365);
         if (record.GetIsClosed())

@@ -188,7 +188,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// ConnectionScope. The read-back relies on the same connection to see the value produced by
     /// this insert.
     /// </summary>
-    public DuplicateKeyException4 InsertItem(FileRequest request, ConnectionScope tran)
+    public DuplicateKeyException4 ProcessFileRequest(FileRequest request, ConnectionScope tran)
     {
         string COMMAND_TEXT = ResourceStore.ResolveString(-415516404);
 
@@ -238,7 +238,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// Deletes one record by key. A failure the helper does not rethrow is turned into a readable
     /// message that names the records blocking the delete, when one can be matched.
     /// </summary>
-    public DeleteResult3 DeleteItem(BinaryRecord request, ConnectionScope tran)
+    public DeleteResult3 DeleteBinaryRecord(BinaryRecord request, ConnectionScope tran)
     {
         string COMMAND_TEXT = ResourceStore.ResolveString(-415516288);
 
@@ -293,7 +293,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// Same shape as FetchItemList, with more columns. The id from the first catalogue is read here
     /// as the nullable parentId.
     /// </summary>
-    public ItemsResult3 FetchDetailList(ByteArrayRecord request, ConnectionScope tran)
+    public ItemsResult3 FetchByteItems(ByteArrayRecord request, ConnectionScope tran)
     {
         string COMMAND_TEXT = ResourceStore.ResolveString(-415516473);
 
@@ -366,7 +366,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// Loads one record by the key from request.GetVersion(). It returns NoDataLoadedError when
     /// nothing matches.
     /// </summary>
-    public DetailResult FetchDetail(BlobRecord2 request, ConnectionScope tran)
+    public DetailResult FetchBlobDetail(BlobRecord2 request, ConnectionScope tran)
     {
         string COMMAND_TEXT = ResourceStore.ResolveString(-415515694);
 
@@ -687,7 +687,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// Loads one record by request.GetId(). No row gives NoDataLoadedError with a null exception,
     /// and only the first row is used.
     /// </summary>
-    public BudgetGroupResponse FetchOption(EntryQuery request, ConnectionScope tran)
+    public BudgetGroupResponse FetchBudgetGroup(EntryQuery request, ConnectionScope tran)
     {
         string COMMAND_TEXT = ResourceStore.ResolveString(-415530745);
 
