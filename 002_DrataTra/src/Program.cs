@@ -25,7 +25,7 @@ internal sealed partial class RecordService
             }
             // The scope is opened only after the session check, so an unconnected caller never
             // causes a store scope to be opened.
-            PayloadFault gstr = GetStore().OpenScope(false);
+            PayloadFault gstr = GetStore().OpenConnection(false);
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
@@ -39,7 +39,7 @@ internal sealed partial class RecordService
         {
             // The direction lookup runs before the rights check because the check depends on
             // whether the record has a direction id and on its pay direction.
-            PayDirectionResult3 sar = GetStore().FindPayDirection(e.GetKey(), s);
+            PayDirectionResult3 sar = GetStore().LoadCountAndLimit(e.GetKey(), s);
             if (sar.HasError())
             {
                 ErrorInfo se = BuildErrorResult(sar);
@@ -94,7 +94,7 @@ internal sealed partial class RecordService
             {
                 return new ObjectRecord(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
-            ErrorResult3 actr = GetStore().SaveDocument(e, s);
+            ErrorResult3 actr = GetStore().UpdateLink(e, s);
             if (actr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(actr);
@@ -109,7 +109,7 @@ internal sealed partial class RecordService
         {
             if (!externalTransaction)
             {
-                GetStore().CloseScope(s);
+                GetStore().CloseConnection(s);
             }
         }
     }
@@ -167,7 +167,7 @@ internal sealed partial class RecordService
                     return new UpdateResult2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }
             }
-            PayloadFault gstr = GetStore().OpenScope(false);
+            PayloadFault gstr = GetStore().OpenConnection(false);
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
@@ -177,7 +177,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            ResponseError ebtr = GetStore().ReadRecord(e, s);
+            ResponseError ebtr = GetStore().InsertLink(e, s);
             if (ebtr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(ebtr);
@@ -191,7 +191,7 @@ internal sealed partial class RecordService
         {
             if (!externalTransaction)
             {
-                GetStore().CloseScope(s);
+                GetStore().CloseConnection(s);
             }
         }
     }
@@ -217,7 +217,7 @@ internal sealed partial class RecordService
             {
                 return new ValueTextRecord(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
-            PayloadFault gstr = GetStore().OpenScope(false);
+            PayloadFault gstr = GetStore().OpenConnection(false);
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
@@ -227,7 +227,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            PayDirectionResult3 sr = GetStore().FindPayDirection(e.GetVersion(), s);
+            PayDirectionResult3 sr = GetStore().LoadCountAndLimit(e.GetVersion(), s);
             if (sr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(sr);
@@ -287,7 +287,7 @@ internal sealed partial class RecordService
                 // Set before the store call so that both failure and success release the lock in
                 // finally.
                 needUnlock = true;
-                TemplateDeleteError dair = GetStore().DeleteDocument(e, s);
+                TemplateDeleteError dair = GetStore().DeleteLink(e, s);
                 if (dair.HasError())
                 {
                     ErrorInfo se = BuildErrorResult(dair);
@@ -316,7 +316,7 @@ internal sealed partial class RecordService
                     // because container is only known on that path.
                     RemoveSessionMapping(notice, container);
                 }
-                GetStore().CloseScope(s);
+                GetStore().CloseConnection(s);
             }
         }
     }
@@ -343,7 +343,7 @@ internal sealed partial class RecordService
                     return new LoadResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }
             }
-            PayloadFault gstr = GetStore().OpenScope(false);
+            PayloadFault gstr = GetStore().OpenConnection(false);
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
@@ -356,7 +356,7 @@ internal sealed partial class RecordService
             // The request is flagged with the service-wide forceRefresh value before the store
             // reads it.
             e.SetIsSelected(forceRefresh);
-            ListResult2 gdrr = GetStore().LoadDependencies(e, s);
+            ListResult2 gdrr = GetStore().ReadList(e, s);
             if (gdrr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gdrr);
@@ -371,7 +371,7 @@ internal sealed partial class RecordService
         {
             if (!externalTransaction)
             {
-                GetStore().CloseScope(s);
+                GetStore().CloseConnection(s);
             }
         }
     }
@@ -408,7 +408,7 @@ internal sealed partial class RecordService
                 return new StreamResult(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), blockingUser.GetAccount().GetFullName()), null);
             }
             needUnlock = true;
-            PayloadFault gstr = GetStore().OpenScope(false);
+            PayloadFault gstr = GetStore().OpenConnection(false);
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
@@ -418,7 +418,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            DetailResult2 arr = GetStore().GetReportOptions(e, s);
+            DetailResult2 arr = GetStore().ReadDetailRow(e, s);
             if (arr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(arr);
@@ -442,7 +442,7 @@ internal sealed partial class RecordService
                 {
                     RemoveSessionMapping(key, container);
                 }
-                GetStore().CloseScope(s);
+                GetStore().CloseConnection(s);
             }
         }
     }
@@ -487,7 +487,7 @@ internal sealed partial class RecordService
             {
                 return new ValueReference(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
-            PayloadFault gstr = GetStore().OpenScope(false);
+            PayloadFault gstr = GetStore().OpenConnection(false);
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
@@ -502,7 +502,7 @@ internal sealed partial class RecordService
             // changes cannot each pass the cycle check and together form a cycle.
             lock (syncRoot)
             {
-                DetailResult2 fr = GetStore().GetReportOptions(new OrdinalMessage(e.GetRevision(), e.GetPayload(), e.GetNumber()), s);
+                DetailResult2 fr = GetStore().ReadDetailRow(new OrdinalMessage(e.GetRevision(), e.GetPayload(), e.GetNumber()), s);
                 if (fr.HasError())
                 {
                     ErrorInfo se = BuildErrorResult(fr);
@@ -526,7 +526,7 @@ internal sealed partial class RecordService
                 {
                     return new ValueReference(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), null);
                 }
-                asr = GetStore().SetRelation(e, s);
+                asr = GetStore().UpdateTag(e, s);
                 if (asr.HasError())
                 {
                     ErrorInfo se = BuildErrorResult(asr);
@@ -541,7 +541,7 @@ internal sealed partial class RecordService
         {
             if (!externalTransaction)
             {
-                GetStore().CloseScope(s);
+                GetStore().CloseConnection(s);
             }
         }
     }
@@ -567,7 +567,7 @@ internal sealed partial class RecordService
                     return new QueryReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }
             }
-            PayloadFault gstr = GetStore().OpenScope(false);
+            PayloadFault gstr = GetStore().OpenConnection(false);
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
@@ -579,7 +579,7 @@ internal sealed partial class RecordService
         {
             // Sets the request flag from forceRefresh before the store call.
             e.SetLocked(forceRefresh);
-            global::ExecutionResult efdr = GetStore().ConfirmRecord(e, s);
+            global::ExecutionResult efdr = GetStore().InsertTag(e, s);
             if (efdr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(efdr);
@@ -593,7 +593,7 @@ internal sealed partial class RecordService
         {
             if (!externalTransaction)
             {
-                GetStore().CloseScope(s);
+                GetStore().CloseConnection(s);
             }
         }
     }
@@ -632,7 +632,7 @@ internal sealed partial class RecordService
             {
                 return new ItemResponse(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), blockingUser.GetAccount().GetFullName()), null);
             }
-            PayloadFault gstr = GetStore().OpenScope(false);
+            PayloadFault gstr = GetStore().OpenConnection(false);
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
@@ -642,7 +642,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            DeleteReferenceException dar = GetStore().RemoveRecord(e, s);
+            DeleteReferenceException dar = GetStore().DeleteTag(e, s);
             if (dar.HasError())
             {
                 ErrorInfo se = BuildErrorResult(dar);
@@ -663,7 +663,7 @@ internal sealed partial class RecordService
             if (!externalTransaction)
             {
                 RemoveSessionMapping(key, container);
-                GetStore().CloseScope(s);
+                GetStore().CloseConnection(s);
             }
         }
     }
@@ -683,7 +683,7 @@ internal sealed partial class RecordService
             {
                 return new TableDefinition(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null, null);
             }
-            PayloadFault gstr = GetStore().OpenScope(false);
+            PayloadFault gstr = GetStore().OpenConnection(false);
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
@@ -694,7 +694,7 @@ internal sealed partial class RecordService
         try
         {
             e.SetFlagged(forceRefresh);
-            TableReportResult tr = GetStore().LoadAttachments(e, s);
+            TableReportResult tr = GetStore().SelectAll(e, s);
             if (tr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(tr);
@@ -704,7 +704,7 @@ internal sealed partial class RecordService
             ai.SetIsSelected(forceRefresh);
             // Calls the store directly rather than LoadDependencies, so the view-mode check is not
             // applied here.
-            ListResult2 gdrr = GetStore().LoadDependencies(ai, s);
+            ListResult2 gdrr = GetStore().ReadList(ai, s);
             if (gdrr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gdrr);
@@ -719,7 +719,7 @@ internal sealed partial class RecordService
         {
             if (!externalTransaction)
             {
-                GetStore().CloseScope(s);
+                GetStore().CloseConnection(s);
             }
         }
     }
@@ -756,7 +756,7 @@ internal sealed partial class RecordService
                 return new ComplexResult(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), blockingUser.GetAccount().GetFullName()), null);
             }
             needUnlock = true;
-            PayloadFault gstr = GetStore().OpenScope(false);
+            PayloadFault gstr = GetStore().OpenConnection(false);
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
@@ -766,7 +766,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            ReportEditFailure arr = GetStore().ClaimRecord(e, s);
+            ReportEditFailure arr = GetStore().EditReport(e, s);
             if (arr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(arr);
@@ -784,7 +784,7 @@ internal sealed partial class RecordService
                 {
                     RemoveSessionMapping(key, container);
                 }
-                GetStore().CloseScope(s);
+                GetStore().CloseConnection(s);
             }
         }
     }
@@ -824,7 +824,7 @@ internal sealed partial class RecordService
             {
                 return new StatusResult(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
-            PayloadFault gstr = GetStore().OpenScope(false);
+            PayloadFault gstr = GetStore().OpenConnection(false);
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
@@ -834,7 +834,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            ReportEditRequest fr = GetStore().GetEditState(e.GetReportId(), s);
+            ReportEditRequest fr = GetStore().ReadReport(e.GetReportId(), s);
             if (fr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(fr);
@@ -845,7 +845,7 @@ internal sealed partial class RecordService
             {
                 return new StatusResult(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString015(), null);
             }
-            ReportError asr = GetStore().SubmitRequest(e, s);
+            ReportError asr = GetStore().UpdateRecord(e, s);
             if (asr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(asr);
@@ -858,7 +858,7 @@ internal sealed partial class RecordService
         {
             if (!externalTransaction)
             {
-                GetStore().CloseScope(s);
+                GetStore().CloseConnection(s);
             }
         }
     }
@@ -889,7 +889,7 @@ internal sealed partial class RecordService
             }
             // OpenScope(true) is the only transactional open in this file. The later CommitScope
             // and RollbackScope depend on it.
-            PayloadFault gstr = GetStore().OpenScope(true);
+            PayloadFault gstr = GetStore().OpenConnection(true);
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
@@ -900,7 +900,7 @@ internal sealed partial class RecordService
         try
         {
             e.SetForceRefresh(forceRefresh);
-            ReportInsertError arr = GetStore().PublishReport(e, s);
+            ReportInsertError arr = GetStore().InsertRecord(e, s);
             if (arr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(arr);
@@ -938,33 +938,33 @@ internal sealed partial class RecordService
             {
                 // The table id returned in GetErrorCode is used as the parent of the columns
                 // below.
-                ErrorCodeException table = GetStore().CreateTable(LocalizedStrings.LocalizedString150(), arr.GetRecord().GetRowIndex(), ColumnInfo.ToPeriodValue(PeriodType.Month), s);
+                ErrorCodeException table = GetStore().InsertPairAndGetId(LocalizedStrings.LocalizedString150(), arr.GetRecord().GetRowIndex(), ColumnInfo.ToPeriodValue(PeriodType.Month), s);
                 if (table.HasError())
                 {
                     ErrorInfo se = BuildErrorResult(table);
                     return new TargetedMessage(se.GetCode(), se.GetMessage(), null);
                 }
-                ErrorCodeException column = GetStore().AddColumn(LocalizedStrings.LocalizedString151(), table.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.MonthPlan), false, false, ReportColumnSegmentationType.NoSegmentation, s);
+                ErrorCodeException column = GetStore().InsertReportColumnAndGetId(LocalizedStrings.LocalizedString151(), table.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.MonthPlan), false, false, ReportColumnSegmentationType.NoSegmentation, s);
                 if (column.HasError())
                 {
                     ErrorInfo se = BuildErrorResult(column);
                     return new TargetedMessage(se.GetCode(), se.GetMessage(), null);
                 }
                 // The last two columns pass true, true where the first passes false, false.
-                column = GetStore().AddColumn(LocalizedStrings.LocalizedString149(), table.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.Fact), true, true, ReportColumnSegmentationType.NoSegmentation, s);
+                column = GetStore().InsertReportColumnAndGetId(LocalizedStrings.LocalizedString149(), table.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.Fact), true, true, ReportColumnSegmentationType.NoSegmentation, s);
                 if (column.HasError())
                 {
                     ErrorInfo se = BuildErrorResult(column);
                     return new TargetedMessage(se.GetCode(), se.GetMessage(), null);
                 }
-                column = GetStore().AddColumn(LocalizedStrings.LocalizedString152(), table.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.YearPlan), true, true, ReportColumnSegmentationType.NoSegmentation, s);
+                column = GetStore().InsertReportColumnAndGetId(LocalizedStrings.LocalizedString152(), table.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.YearPlan), true, true, ReportColumnSegmentationType.NoSegmentation, s);
                 if (column.HasError())
                 {
                     ErrorInfo se = BuildErrorResult(column);
                     return new TargetedMessage(se.GetCode(), se.GetMessage(), null);
                 }
             }
-            TableException commit = GetStore().CommitScope(s);
+            TableException commit = GetStore().CommitTransaction(s);
             if (commit.HasError())
             {
                 ErrorInfo se = BuildErrorResult(commit);
@@ -980,11 +980,11 @@ internal sealed partial class RecordService
             // Rolls back on every early return, even when the caller supplied the scope.
             if (!committed)
             {
-                GetStore().RollbackScope(s);
+                GetStore().RollbackTransaction(s);
             }
             if (!externalTransaction)
             {
-                GetStore().CloseScope(s);
+                GetStore().CloseConnection(s);
             }
         }
     }
@@ -1022,7 +1022,7 @@ internal sealed partial class RecordService
             {
                 return new TargetNode(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), blockingUser.GetAccount().GetFullName()), null);
             }
-            PayloadFault gstr = GetStore().OpenScope(false);
+            PayloadFault gstr = GetStore().OpenConnection(false);
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
@@ -1032,7 +1032,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            ReportEditRequest fr = GetStore().GetEditState(e.GetChunkIndex(), s);
+            ReportEditRequest fr = GetStore().ReadReport(e.GetChunkIndex(), s);
             if (fr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(fr);
@@ -1043,7 +1043,7 @@ internal sealed partial class RecordService
             {
                 return new TargetNode(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString014(), null);
             }
-            DeleteResult2 dar = GetStore().ArchiveRecord(e, s);
+            DeleteResult2 dar = GetStore().DeleteRecord(e, s);
             if (dar.HasError())
             {
                 ErrorInfo se = BuildErrorResult(dar);
@@ -1066,7 +1066,7 @@ internal sealed partial class RecordService
                 // Runs without a needUnlock guard, so it releases the key even when this call did
                 // not take it.
                 RemoveSessionMapping(key, container);
-                GetStore().CloseScope(s);
+                GetStore().CloseConnection(s);
             }
         }
     }

@@ -631,7 +631,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
         finally
         {
-            CloseConnectionScope(holder.GetPayload());
+            CloseConnection(holder.GetPayload());
         }
     }
 

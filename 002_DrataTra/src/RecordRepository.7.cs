@@ -712,7 +712,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// As with UpdateRecord, an update that changes no rows is still reported as success.
     /// </summary>
-    public CsvGroupUpdateResult UpdateSummary(IndexedRecord5 request, ConnectionScope connectionScope)
+    public RecordUpdateResult UpdateSummary(IndexedRecord5 request, ConnectionScope connectionScope)
     {
         string sqlCommand = ResourceStore.ResolveString(-415751873);
 
@@ -729,12 +729,12 @@ internal sealed partial class RecordRepository : IReportingService
             catch (Exception ex)
             {
                 if (!this.database.IsCriticalException(ex))
-                    return new CsvGroupUpdateResult(DatabaseErrorCode.UpdateError, ex);
+                    return new RecordUpdateResult(DatabaseErrorCode.UpdateError, ex);
                 else
                     throw;
             }
 
-            return new CsvGroupUpdateResult(new SpacerItem());
+            return new RecordUpdateResult(new SpacerItem());
         }
     }
     #endregion

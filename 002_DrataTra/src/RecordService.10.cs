@@ -44,7 +44,7 @@ internal sealed partial class RecordService
 
         try
         {
-            FmaViewFault periodEntries = GetStore().LoadPeriodEntries(request, scope);
+            FmaViewFault periodEntries = GetStore().LoadYearlyEntries(request, scope);
             if (periodEntries.HasError())
             {
                 RecordService.ErrorInfo error = BuildErrorResult(periodEntries);

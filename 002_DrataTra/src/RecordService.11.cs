@@ -858,7 +858,7 @@ internal sealed partial class RecordService
                 }
             }
 
-            var entries = GetStore().LoadPaymentEntries(e.GetSequence(),
+            var entries = GetStore().ListEntries(e.GetSequence(),
                scope);
             if (entries.HasError())
             {
@@ -867,7 +867,7 @@ internal sealed partial class RecordService
                 return failure;
             }
 
-            var products = GetStore().LoadProducts(new ChunkBlob
+            var products = GetStore().FetchProducts(new ChunkBlob
                 (e.GetRevision(), e.GetPayload()), scope);
             if (products.HasError())
             {

@@ -127,7 +127,7 @@ internal sealed partial class RecordService
                 ErrorInfo detailError = BuildErrorResult(detail);
                 return FailedSnapshot(detailError.GetCode(), detailError.GetMessage());
             }
-            ListResult3 records = GetStore().LoadRecordList(request.GetIndex(), scope);
+            ListResult3 records = GetStore().ListEntries(request.GetIndex(), scope);
             if (records.HasError())
             {
                 ErrorInfo recordsError = BuildErrorResult(records);
@@ -196,7 +196,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            RecordResult3 recordResult = GetStore().LoadVersionedRecord(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetPriority()), scope);
+            RecordResult3 recordResult = GetStore().ReadVersioned(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetPriority()), scope);
             if (recordResult.HasError())
             {
                 ErrorInfo recordError = BuildErrorResult(recordResult);
@@ -386,7 +386,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            RecordResult3 recordResult = GetStore().LoadVersionedRecord(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetPriority()), connection.GetPayload());
+            RecordResult3 recordResult = GetStore().ReadVersioned(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetPriority()), connection.GetPayload());
             if (recordResult.HasError())
             {
                 ErrorInfo recordError = BuildErrorResult(recordResult);
@@ -506,11 +506,11 @@ internal sealed partial class RecordService
             ProductsException products = null;
             if (direction.GetDirectionId().HasValue)
             {
-                products = GetStore().LoadDirectionProducts(new IndexedRecord(document.GetRevision(), document.GetPayload(), 0, 0, direction.GetDirectionId().Value, false), scope);
+                products = GetStore().LoadItemsByLink(new IndexedRecord(document.GetRevision(), document.GetPayload(), 0, 0, direction.GetDirectionId().Value, false), scope);
             }
             else
             {
-                products = GetStore().LoadProducts(new ChunkBlob(document.GetRevision(), document.GetPayload()), scope);
+                products = GetStore().FetchProducts(new ChunkBlob(document.GetRevision(), document.GetPayload()), scope);
             }
             foreach (TableDefinition3 table in FilterAllowedIds(user.GetAccount(), products.GetProducts()))
             {

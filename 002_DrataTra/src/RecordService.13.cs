@@ -54,7 +54,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            RecordResult3 documentResult = GetStore().LoadDocument(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetFlags()), connection);
+            RecordResult3 documentResult = GetStore().ReadVersioned(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetFlags()), connection);
 
             if (documentResult.HasError())
             {
@@ -214,7 +214,7 @@ internal sealed partial class RecordService
 
         try
         {
-            RecordResult3 documentResult = GetStore().LoadDocument(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetPriority()), connection);
+            RecordResult3 documentResult = GetStore().ReadVersioned(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetPriority()), connection);
 
             if (documentResult.HasError())
             {
@@ -449,11 +449,11 @@ internal sealed partial class RecordService
             {
                 // Grouped documents check lines against the group's products and ungrouped ones
                 // against the full product list.
-                products = GetStore().ListGroupProducts(new IndexedRecord(request.GetRevision(), request.GetPayload(), 0, 0, documentResult.GetDocument().GetGroupId().Value, false), connection);
+                products = GetStore().LoadItemsByLink(new IndexedRecord(request.GetRevision(), request.GetPayload(), 0, 0, documentResult.GetDocument().GetGroupId().Value, false), connection);
             }
             else
             {
-                products = GetStore().ListProducts(new ChunkBlob(request.GetRevision(), request.GetPayload()), connection);
+                products = GetStore().FetchProducts(new ChunkBlob(request.GetRevision(), request.GetPayload()), connection);
             }
 
             // A line index is allowed only if the account may use that product and the product's
@@ -908,7 +908,7 @@ internal sealed partial class RecordService
             if (request.GetVersion() >= 0)
             {
                 // Получить опердокумент, если request.GetVersion() >= 0.
-                documentResult = GetStore().LoadDocument(request, connection);
+                documentResult = GetStore().ReadVersioned(request, connection);
 
                 if (documentResult.HasError())
                 {
@@ -1059,7 +1059,7 @@ internal sealed partial class RecordService
         try
         {
 
-            RecordResult3 documentResult = GetStore().LoadDocument(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetRevision3()), connection);
+            RecordResult3 documentResult = GetStore().ReadVersioned(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetRevision3()), connection);
 
             if (documentResult.HasError())
             {

@@ -166,7 +166,7 @@ internal sealed partial class RecordService
 		{
 			// Rights are checked against the stored record, not the request, because the parent id
 			// and version come from the fetched item.
-			RecordResult3 found = this.GetStore().FetchRecord(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetRecordId()), scope);
+			RecordResult3 found = this.GetStore().ReadVersioned(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetRecordId()), scope);
 			if (found.HasError())
 			{
 				RecordService.ErrorInfo fetchError = this.BuildErrorResult(found);
@@ -353,7 +353,7 @@ internal sealed partial class RecordService
 		ReportSegmentation result2;
 		try
 		{
-			TableQueryFailure records = this.GetStore().LoadRecords(request.GetListId(), scope);
+			TableQueryFailure records = this.GetStore().GetItemList(request.GetListId(), scope);
 			if (records.HasError())
 			{
 				RecordService.ErrorInfo recordsError = this.BuildErrorResult(records);
@@ -363,7 +363,7 @@ internal sealed partial class RecordService
 			{
 				// Both queries run on the same scope. A failure in either one returns no data at
 				// all, never a partial result.
-				ChildRecords children = this.GetStore().LoadChildRecords(request.GetListId(), scope);
+				ChildRecords children = this.GetStore().GetSegmentList(request.GetListId(), scope);
 				if (children.HasError())
 				{
 					RecordService.ErrorInfo childrenError = this.BuildErrorResult(children);

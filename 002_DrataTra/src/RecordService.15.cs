@@ -323,7 +323,7 @@ internal sealed partial class RecordService {
                     System.DateTime dayBefore = periodStart.AddDays(-1);
                     ItemsErrorException summaries = null;
                     if (usePlan) {
-                        summaries = this.GetStore().LoadPlanSummaries(new DateRecord(userId, token, dayBefore, wholeYear), scope);
+                        summaries = this.GetStore().LoadPaymentTotals(new DateRecord(userId, token, dayBefore, wholeYear), scope);
                     }
                     else {
                         summaries = this.GetStore().LoadPaymentSummaries(new DateRecord(userId, token, dayBefore, false), scope);

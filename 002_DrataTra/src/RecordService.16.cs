@@ -80,103 +80,103 @@ internal sealed partial class RecordService {
 
             // Every list below is read for the same record id on the same scope. The first error
             // stops the load and returns that error's code and message.
-            ReportEditRequest report = GetStore().LoadReport(request.GetRecordId(), scope);
+            ReportEditRequest report = GetStore().ReadReport(request.GetRecordId(), scope);
             if (report.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(report);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            TableQueryFailure records = GetStore().LoadRecords(request.GetRecordId(), scope);
+            TableQueryFailure records = GetStore().GetItemList(request.GetRecordId(), scope);
             if (records.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(records);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            ChildRecords children = GetStore().LoadChildRecords(request.GetRecordId(), scope);
+            ChildRecords children = GetStore().GetSegmentList(request.GetRecordId(), scope);
             if (children.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(children);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            IdListResult indexes = GetStore().LoadIndexes(request.GetRecordId(), scope);
+            IdListResult indexes = GetStore().GetIdList(request.GetRecordId(), scope);
             if (indexes.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(indexes);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            IdListResult offsets = GetStore().LoadOffsets(request.GetRecordId(), scope);
+            IdListResult offsets = GetStore().ReadIntList01(request.GetRecordId(), scope);
             if (offsets.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(offsets);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            IdListResult lengths = GetStore().LoadLengths(request.GetRecordId(), scope);
+            IdListResult lengths = GetStore().ReadIntList02(request.GetRecordId(), scope);
             if (lengths.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(lengths);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            IdListResult widths = GetStore().LoadWidths(request.GetRecordId(), scope);
+            IdListResult widths = GetStore().ReadIntList03(request.GetRecordId(), scope);
             if (widths.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(widths);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            IdListResult heights = GetStore().LoadHeights(request.GetRecordId(), scope);
+            IdListResult heights = GetStore().ReadIntList04(request.GetRecordId(), scope);
             if (heights.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(heights);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            IdListResult flags = GetStore().LoadFlags(request.GetRecordId(), scope);
+            IdListResult flags = GetStore().ReadIntList05(request.GetRecordId(), scope);
             if (flags.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(flags);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            IdListResult marks = GetStore().LoadMarks(request.GetRecordId(), scope);
+            IdListResult marks = GetStore().ReadIntList06(request.GetRecordId(), scope);
             if (marks.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(marks);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            IdListResult orders = GetStore().LoadOrders(request.GetRecordId(), scope);
+            IdListResult orders = GetStore().ReadIntList07(request.GetRecordId(), scope);
             if (orders.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(orders);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            IdListResult sizes = GetStore().LoadSizes(request.GetRecordId(), scope);
+            IdListResult sizes = GetStore().ReadIntList08(request.GetRecordId(), scope);
             if (sizes.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(sizes);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            IdListResult counts = GetStore().LoadCounts(request.GetRecordId(), scope);
+            IdListResult counts = GetStore().ReadIntList09(request.GetRecordId(), scope);
             if (counts.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(counts);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            IdListResult keys = GetStore().LoadKeys(request.GetRecordId(), scope);
+            IdListResult keys = GetStore().ReadIntList10(request.GetRecordId(), scope);
             if (keys.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(keys);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            IdListResult groups = GetStore().LoadGroups(request.GetRecordId(), scope);
+            IdListResult groups = GetStore().ReadIntList11(request.GetRecordId(), scope);
             if (groups.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(groups);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            IdListResult tags = GetStore().LoadTags(request.GetRecordId(), scope);
+            IdListResult tags = GetStore().ReadIntList12(request.GetRecordId(), scope);
             if (tags.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(tags);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
 
-            IdListResult weights = GetStore().LoadWeights(request.GetRecordId(), scope);
+            IdListResult weights = GetStore().ReadIntList13(request.GetRecordId(), scope);
             if (weights.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(weights);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
@@ -354,7 +354,7 @@ internal sealed partial class RecordService {
 
             int reportId = request.GetLayout().GetKind();
 
-            ReportEditRequest report = GetStore().LoadReport(reportId, scope);
+            ReportEditRequest report = GetStore().ReadReport(reportId, scope);
             if (report.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(report);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -368,91 +368,91 @@ internal sealed partial class RecordService {
             // are inserted again, so no rows from the old layout remain beside the new ones. When
             // this method owns the connection, an error at any step returns without committing,
             // and the finally block rolls back the deletes.
-            GeneralFault cleared = GetStore().ClearReportPart1(reportId, scope);
+            GeneralFault cleared = GetStore().DeleteNoteById(reportId, scope);
             if (cleared.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(cleared);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
             }
 
-            cleared = GetStore().ClearReportPart2(reportId, scope);
+            cleared = GetStore().DeleteTagById(reportId, scope);
             if (cleared.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(cleared);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
             }
 
-            cleared = GetStore().ClearReportPart3(reportId, scope);
+            cleared = GetStore().DeleteLinkById(reportId, scope);
             if (cleared.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(cleared);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
             }
 
-            cleared = GetStore().ClearReportPart4(reportId, scope);
+            cleared = GetStore().DeleteFileById(reportId, scope);
             if (cleared.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(cleared);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
             }
 
-            cleared = GetStore().ClearReportPart5(reportId, scope);
+            cleared = GetStore().DeleteChunkById(reportId, scope);
             if (cleared.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(cleared);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
             }
 
-            cleared = GetStore().ClearReportPart6(reportId, scope);
+            cleared = GetStore().DeleteBlobById(reportId, scope);
             if (cleared.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(cleared);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
             }
 
-            cleared = GetStore().ClearReportPart7(reportId, scope);
+            cleared = GetStore().DeleteVoteById(reportId, scope);
             if (cleared.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(cleared);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
             }
 
-            cleared = GetStore().ClearReportPart8(reportId, scope);
+            cleared = GetStore().DeleteBadgeById(reportId, scope);
             if (cleared.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(cleared);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
             }
 
-            cleared = GetStore().ClearReportPart9(reportId, scope);
+            cleared = GetStore().DeleteRuleById(reportId, scope);
             if (cleared.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(cleared);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
             }
 
-            cleared = GetStore().ClearReportPart10(reportId, scope);
+            cleared = GetStore().DeleteQuotaById(reportId, scope);
             if (cleared.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(cleared);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
             }
 
-            cleared = GetStore().ClearReportPart11(reportId, scope);
+            cleared = GetStore().DeleteTokenById(reportId, scope);
             if (cleared.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(cleared);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
             }
 
-            cleared = GetStore().ClearReportPart12(reportId, scope);
+            cleared = GetStore().DeleteGroupById(reportId, scope);
             if (cleared.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(cleared);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
             }
 
-            cleared = GetStore().ClearReportPart13(reportId, scope);
+            cleared = GetStore().DeleteSlotById(reportId, scope);
             if (cleared.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(cleared);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
             }
 
-            cleared = GetStore().ClearReportPart14(reportId, scope);
+            cleared = GetStore().DeleteTopicById(reportId, scope);
             if (cleared.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(cleared);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
             }
 
-            cleared = GetStore().ClearReportPart15(reportId, scope);
+            cleared = GetStore().DeleteStampById(reportId, scope);
             if (cleared.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(cleared);
                 return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -470,7 +470,7 @@ internal sealed partial class RecordService {
             // returned by AddColumn in retries, and AddReportColumn uses that value to refer to
             // its column.
             foreach (RecordService.ItemBinding binding in bindings.Values) {
-                ErrorCodeException added = GetStore().AddColumn(binding.owner.GetName(), reportId, binding.owner.GetKind(), scope);
+                ErrorCodeException added = GetStore().InsertPairAndGetId(binding.owner.GetName(), reportId, binding.owner.GetKind(), scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -481,7 +481,7 @@ internal sealed partial class RecordService {
 
             foreach (ReportColumnInfo reportColumn in request.GetLayout().GetEntries()) {
                 RecordService.ItemBinding binding = bindings[reportColumn.GetOrder()];
-                ErrorCodeException added = GetStore().AddReportColumn(reportColumn.GetTitle(), binding.retries, reportColumn.GetColumnTypeValue(), reportColumn.GetIsHidden(), reportColumn.GetIsSummed(), reportColumn.GetSegmentation(), scope);
+                ErrorCodeException added = GetStore().InsertReportColumnAndGetId(reportColumn.GetTitle(), binding.retries, reportColumn.GetColumnTypeValue(), reportColumn.GetIsHidden(), reportColumn.GetIsSummed(), reportColumn.GetSegmentation(), scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -489,7 +489,7 @@ internal sealed partial class RecordService {
             }
 
             foreach (int id in request.GetLayout().GetIndexes()) {
-                ReportAddFailure added = GetStore().AddIndex(reportId, id, scope);
+                ReportAddFailure added = GetStore().LinkUnit(reportId, id, scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -497,7 +497,7 @@ internal sealed partial class RecordService {
             }
 
             foreach (int id in request.GetLayout().GetOffsets()) {
-                ReportAddFailure added = GetStore().AddOffset(reportId, id, scope);
+                ReportAddFailure added = GetStore().LinkSection(reportId, id, scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -505,7 +505,7 @@ internal sealed partial class RecordService {
             }
 
             foreach (int id in request.GetLayout().GetLengths()) {
-                ReportAddFailure added = GetStore().AddLength(reportId, id, scope);
+                ReportAddFailure added = GetStore().LinkBlock(reportId, id, scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -513,7 +513,7 @@ internal sealed partial class RecordService {
             }
 
             foreach (int id in request.GetLayout().GetWidths()) {
-                ReportAddFailure added = GetStore().AddWidth(reportId, id, scope);
+                ReportAddFailure added = GetStore().LinkRegion(reportId, id, scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -521,7 +521,7 @@ internal sealed partial class RecordService {
             }
 
             foreach (int id in request.GetLayout().GetHeights()) {
-                ReportAddFailure added = GetStore().AddHeight(reportId, id, scope);
+                ReportAddFailure added = GetStore().LinkAccount(reportId, id, scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -529,7 +529,7 @@ internal sealed partial class RecordService {
             }
 
             foreach (int id in request.GetLayout().GetFlags()) {
-                ReportAddFailure added = GetStore().AddFlag(reportId, id, scope);
+                ReportAddFailure added = GetStore().LinkSource(reportId, id, scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -537,7 +537,7 @@ internal sealed partial class RecordService {
             }
 
             foreach (int id in request.GetLayout().GetMarks()) {
-                ReportAddFailure added = GetStore().AddMark(reportId, id, scope);
+                ReportAddFailure added = GetStore().LinkMetric(reportId, id, scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -545,7 +545,7 @@ internal sealed partial class RecordService {
             }
 
             foreach (int id in request.GetLayout().GetOrders()) {
-                ReportAddFailure added = GetStore().AddOrder(reportId, id, scope);
+                ReportAddFailure added = GetStore().LinkFilter(reportId, id, scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -553,7 +553,7 @@ internal sealed partial class RecordService {
             }
 
             foreach (int id in request.GetLayout().GetSizes()) {
-                ReportAddFailure added = GetStore().AddSize(reportId, id, scope);
+                ReportAddFailure added = GetStore().LinkCompany(reportId, id, scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -561,7 +561,7 @@ internal sealed partial class RecordService {
             }
 
             foreach (int id in request.GetLayout().GetCounts()) {
-                ReportAddFailure added = GetStore().AddCount(reportId, id, scope);
+                ReportAddFailure added = GetStore().LinkContractor(reportId, id, scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -569,7 +569,7 @@ internal sealed partial class RecordService {
             }
 
             foreach (int id in request.GetLayout().GetKeys()) {
-                ReportAddFailure added = GetStore().AddKey(reportId, id, scope);
+                ReportAddFailure added = GetStore().LinkPeriod(reportId, id, scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -577,7 +577,7 @@ internal sealed partial class RecordService {
             }
 
             foreach (int id in request.GetLayout().GetGroups()) {
-                ReportAddFailure added = GetStore().AddGroup(reportId, id, scope);
+                ReportAddFailure added = GetStore().LinkProject(reportId, id, scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -585,7 +585,7 @@ internal sealed partial class RecordService {
             }
 
             foreach (int id in request.GetLayout().GetTags()) {
-                ReportAddFailure added = GetStore().AddTag(reportId, id, scope);
+                ReportAddFailure added = GetStore().LinkTarget(reportId, id, scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -593,7 +593,7 @@ internal sealed partial class RecordService {
             }
 
             foreach (int id in request.GetLayout().GetWeights()) {
-                ReportAddFailure added = GetStore().AddWeight(reportId, id, scope);
+                ReportAddFailure added = GetStore().LinkOwner(reportId, id, scope);
                 if (added.HasError()) {
                     RecordService.ErrorInfo error = BuildErrorResult(added);
                     return new ScalarNode(error.GetCode(), error.GetMessage());
@@ -656,14 +656,14 @@ internal sealed partial class RecordService {
             SelectableRecord selection = new SelectableRecord(request.GetRevision(), request.GetPayload());
             selection.SetIsSelected(forceRefresh);
 
-            ListResult2 folders = GetStore().LoadFolders(selection, scope);
+            ListResult2 folders = GetStore().ReadList(selection, scope);
             if (folders.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(folders);
                 return new TableDefinition(error.GetCode(), error.GetMessage(), null, null);
             }
 
             request.SetFlagged(forceRefresh);
-            TableReportResult profiles = GetStore().LoadProfiles(request, scope);
+            TableReportResult profiles = GetStore().ReadRecords(request, scope);
             if (profiles.HasError()) {
                 RecordService.ErrorInfo error = BuildErrorResult(profiles);
                 return new TableDefinition(error.GetCode(), error.GetMessage(), null, null);

@@ -114,7 +114,7 @@ internal sealed partial class RecordService
                 _res = new ReportRecord(_err.GetCode(), _err.GetMessage());
                 return _res;
             }
-            CategoryResult _dbOp1 = GetStore().LoadCategories(
+            CategoryResult _dbOp1 = GetStore().FetchCategory(
                 new BaseMessage(input.GetRevision(), input.GetPayload()),
                 uo
                 );
@@ -987,7 +987,7 @@ internal sealed partial class RecordService
             }
             foreach (ReportOptions2 _slot in input.GetSlots())
             {
-                BudgetTemplateFault _saveRes = GetStore().SavePage(_slot, uo);
+                BudgetTemplateFault _saveRes = GetStore().ReadBudgetTemplate(_slot, uo);
                 if (_saveRes.Failed())
                 {
                     ErrorInfo _err = BuildErrorResult(_saveRes);

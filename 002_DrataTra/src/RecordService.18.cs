@@ -72,7 +72,7 @@ internal sealed partial class RecordService
                         break;
                 }
             }
-            PayloadFault scopeResult = GetStore().AcquireScope(false);
+            PayloadFault scopeResult = GetStore().OpenConnection(false);
             if (scopeResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(scopeResult);
@@ -83,7 +83,7 @@ internal sealed partial class RecordService
 
         try
         {
-            RecordResult2 connectionResult = GetStore().OpenConnection(new RawChunkBlob(request.GetRevision(), request.GetPayload()), scope);
+            RecordResult2 connectionResult = GetStore().LoadRecord(new RawChunkBlob(request.GetRevision(), request.GetPayload()), scope);
             if (connectionResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(connectionResult);
@@ -155,7 +155,7 @@ internal sealed partial class RecordService
         {
             if (!isExternalScope)
             {
-                GetStore().ReleaseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -242,7 +242,7 @@ internal sealed partial class RecordService
                     break;
             }
             // True requests a scope for writing. The read-only methods pass false.
-            PayloadFault scopeResult = GetStore().AcquireScope(true);
+            PayloadFault scopeResult = GetStore().OpenConnection(true);
             if (scopeResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(scopeResult);
@@ -253,7 +253,7 @@ internal sealed partial class RecordService
 
         try
         {
-            RecordResult2 connectionResult = GetStore().OpenConnection(new RawChunkBlob(request.GetRevision(), request.GetPayload()), scope);
+            RecordResult2 connectionResult = GetStore().LoadRecord(new RawChunkBlob(request.GetRevision(), request.GetPayload()), scope);
             if (connectionResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(connectionResult);
@@ -283,7 +283,7 @@ internal sealed partial class RecordService
                     {
                         if (change.GetValue() == null)
                         {
-                            GetStore().DeleteEntriesHeader(scope, change.GetId(), null);
+                            GetStore().UpdatePageValue01(scope, change.GetId(), null);
                         }
                         else
                         {
@@ -301,7 +301,7 @@ internal sealed partial class RecordService
                     {
                         if (change.GetValue() == null)
                         {
-                            GetStore().DeleteEntriesFooter(scope, change.GetId(), null);
+                            GetStore().UpdatePageValue02(scope, change.GetId(), null);
                         }
                         else
                         {
@@ -314,7 +314,7 @@ internal sealed partial class RecordService
                     {
                         // This is the only place in this method that commits explicitly. Changes
                         // that go through SendComplexTask are committed, or not, by that call.
-                        GetStore().Commit(scope);
+                        GetStore().CommitTransaction(scope);
                         return new TaggedValue(ResultCode.Success, (string)null);
                     }
                     // The repacked packet holds only the non-deletion changes, so the exporter
@@ -341,7 +341,7 @@ internal sealed partial class RecordService
                     {
                         if (change.GetValue() == null)
                         {
-                            GetStore().DeleteMoneyMovementHeader(scope, change.GetId(), null);
+                            GetStore().UpdatePageValue03(scope, change.GetId(), null);
                         }
                         else
                         {
@@ -357,7 +357,7 @@ internal sealed partial class RecordService
                     {
                         if (change.GetValue() == null)
                         {
-                            GetStore().DeleteMoneyMovementFooter(scope, change.GetId(), null);
+                            GetStore().UpdatePageValue04(scope, change.GetId(), null);
                         }
                         else
                         {
@@ -366,7 +366,7 @@ internal sealed partial class RecordService
                     }
                     if (headers.Count == 0 && footers.Count == 0)
                     {
-                        GetStore().Commit(scope);
+                        GetStore().CommitTransaction(scope);
                         return new TaggedValue(ResultCode.Success, (string)null);
                     }
                     LayoutPacket packet = new LayoutPacket(request.GetRevision(), request.GetPayload(), request.GetKind(), headers.ToArray(), footers.ToArray());
@@ -389,7 +389,7 @@ internal sealed partial class RecordService
                     {
                         if (change.GetValue() == null)
                         {
-                            GetStore().DeleteExpenditureHeader(scope, change.GetId(), null);
+                            GetStore().UpdatePageValue05(scope, change.GetId(), null);
                         }
                         else
                         {
@@ -405,7 +405,7 @@ internal sealed partial class RecordService
                     {
                         if (change.GetValue() == null)
                         {
-                            GetStore().DeleteExpenditureFooter(scope, change.GetId(), null);
+                            GetStore().UpdatePageValue06(scope, change.GetId(), null);
                         }
                         else
                         {
@@ -414,7 +414,7 @@ internal sealed partial class RecordService
                     }
                     if (headers.Count == 0 && footers.Count == 0)
                     {
-                        GetStore().Commit(scope);
+                        GetStore().CommitTransaction(scope);
                         return new TaggedValue(ResultCode.Success, (string)null);
                     }
                     LayoutPacket packet = new LayoutPacket(request.GetRevision(), request.GetPayload(), request.GetKind(), headers.ToArray(), footers.ToArray());
@@ -466,7 +466,7 @@ internal sealed partial class RecordService
                     {
                         if (change.GetValue() == null)
                         {
-                            GetStore().DeleteBalanceChangeHeader(scope, change.GetId(), null);
+                            GetStore().UpdatePageValue07(scope, change.GetId(), null);
                         }
                         else
                         {
@@ -482,7 +482,7 @@ internal sealed partial class RecordService
                     {
                         if (change.GetValue() == null)
                         {
-                            GetStore().DeleteBalanceChangeFooter(scope, change.GetId(), null);
+                            GetStore().UpdatePageValue08(scope, change.GetId(), null);
                         }
                         else
                         {
@@ -491,7 +491,7 @@ internal sealed partial class RecordService
                     }
                     if (headers.Count == 0 && footers.Count == 0)
                     {
-                        GetStore().Commit(scope);
+                        GetStore().CommitTransaction(scope);
                         return new TaggedValue(ResultCode.Success, (string)null);
                     }
                     LayoutPacket packet = new LayoutPacket(request.GetRevision(), request.GetPayload(), request.GetKind(), headers.ToArray(), footers.ToArray());
@@ -514,7 +514,7 @@ internal sealed partial class RecordService
                     {
                         if (change.GetValue() == null)
                         {
-                            GetStore().DeleteCashAccrualHeader(scope, change.GetId(), null);
+                            GetStore().UpdatePageValue09(scope, change.GetId(), null);
                         }
                         else
                         {
@@ -530,7 +530,7 @@ internal sealed partial class RecordService
                     {
                         if (change.GetValue() == null)
                         {
-                            GetStore().DeleteCashAccrualFooter(scope, change.GetId(), null);
+                            GetStore().UpdatePageValue10(scope, change.GetId(), null);
                         }
                         else
                         {
@@ -539,7 +539,7 @@ internal sealed partial class RecordService
                     }
                     if (headers.Count == 0 && footers.Count == 0)
                     {
-                        GetStore().Commit(scope);
+                        GetStore().CommitTransaction(scope);
                         return new TaggedValue(ResultCode.Success, (string)null);
                     }
                     LayoutPacket packet = new LayoutPacket(request.GetRevision(), request.GetPayload(), request.GetKind(), headers.ToArray(), footers.ToArray());
@@ -562,7 +562,7 @@ internal sealed partial class RecordService
                     {
                         if (change.GetValue() == null)
                         {
-                            GetStore().DeleteCashMovementHeader(scope, change.GetId(), null);
+                            GetStore().UpdatePageValue11(scope, change.GetId(), null);
                         }
                         else
                         {
@@ -578,7 +578,7 @@ internal sealed partial class RecordService
                     {
                         if (change.GetValue() == null)
                         {
-                            GetStore().DeleteCashMovementFooter(scope, change.GetId(), null);
+                            GetStore().UpdatePageValue12(scope, change.GetId(), null);
                         }
                         else
                         {
@@ -587,7 +587,7 @@ internal sealed partial class RecordService
                     }
                     if (headers.Count == 0 && footers.Count == 0)
                     {
-                        GetStore().Commit(scope);
+                        GetStore().CommitTransaction(scope);
                         return new TaggedValue(ResultCode.Success, (string)null);
                     }
                     LayoutPacket packet = new LayoutPacket(request.GetRevision(), request.GetPayload(), request.GetKind(), headers.ToArray(), footers.ToArray());
@@ -609,7 +609,7 @@ internal sealed partial class RecordService
             // neither undone nor committed on early returns.
             if (!isExternalScope)
             {
-                GetStore().ReleaseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -669,7 +669,7 @@ internal sealed partial class RecordService
                     return new SavedState(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                 }
             }
-            PayloadFault scopeResult = GetStore().AcquireScope(true);
+            PayloadFault scopeResult = GetStore().OpenConnection(true);
             if (scopeResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(scopeResult);
@@ -680,7 +680,7 @@ internal sealed partial class RecordService
 
         try
         {
-            RecordResult2 connectionResult = GetStore().OpenConnection(new RawChunkBlob(request.GetRevision(), request.GetPayload()), scope);
+            RecordResult2 connectionResult = GetStore().LoadRecord(new RawChunkBlob(request.GetRevision(), request.GetPayload()), scope);
             if (connectionResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(connectionResult);
@@ -688,7 +688,7 @@ internal sealed partial class RecordService
             }
             // Report options are loaded before the availability check because the import task
             // below needs them. A failure here ends the call before anything is deleted.
-            ListFailure optionsResult = GetStore().LoadReportOptions(connectionResult.GetConnectionInfo().GetOptionsKey(), scope);
+            ListFailure optionsResult = GetStore().LoadPages(connectionResult.GetConnectionInfo().GetOptionsKey(), scope);
             if (optionsResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(optionsResult);
@@ -699,7 +699,7 @@ internal sealed partial class RecordService
             {
                 return new SavedState(ResultCode.OneCConnectionError, LocalizedStrings.LocalizedString101());
             }
-            RecordResult3 paymentResult = GetStore().LoadPayment(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetRevision8()), scope);
+            RecordResult3 paymentResult = GetStore().ReadVersioned(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetRevision8()), scope);
             if (paymentResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(paymentResult);
@@ -751,7 +751,7 @@ internal sealed partial class RecordService
                 // repeats an id, the last entry with that id wins.
                 entriesById[entry.GetId()] = entry;
             }
-            ItemsResult5 batchResult = GetStore().LoadBatchEntries(request.GetRevision8(), scope);
+            ItemsResult5 batchResult = GetStore().ListDetails(request.GetRevision8(), scope);
             if (batchResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(batchResult);
@@ -775,7 +775,7 @@ internal sealed partial class RecordService
             // inside the same scope, so the deletes become permanent only with the commit below.
             foreach (BatchEntry batchEntry in changed)
             {
-                GetStore().DeleteBatchEntry(scope, batchEntry.GetScheduleId());
+                GetStore().UpdatePageNumber(scope, batchEntry.GetScheduleId());
             }
             // Only Income sets the flag. Any other direction is sent to the import as not income.
             bool isIncome = false;
@@ -794,7 +794,7 @@ internal sealed partial class RecordService
             }
             // The commit comes only after the import reports success. A failed import returns
             // early, and the finally block then rolls back the deletes.
-            TableException commitResult = GetStore().Commit(scope);
+            TableException commitResult = GetStore().CommitTransaction(scope);
             if (commitResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(commitResult);
@@ -813,9 +813,9 @@ internal sealed partial class RecordService
             {
                 if (!committed)
                 {
-                    GetStore().Rollback(scope);
+                    GetStore().RollbackTransaction(scope);
                 }
-                GetStore().ReleaseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -839,7 +839,7 @@ internal sealed partial class RecordService
             {
                 return new CallResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (NameHolder)null);
             }
-            PayloadFault scopeResult = GetStore().AcquireScope(false);
+            PayloadFault scopeResult = GetStore().OpenConnection(false);
             if (scopeResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(scopeResult);
@@ -852,7 +852,7 @@ internal sealed partial class RecordService
         {
             // The number comes from the store inside the scope. A scope opened here is read-only
             // and is released without a commit.
-            NextNumberResult numberResult = GetStore().GetNextReferenceNumber(scope);
+            NextNumberResult numberResult = GetStore().GetNextNumber(scope);
             if (numberResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(numberResult);
@@ -864,7 +864,7 @@ internal sealed partial class RecordService
         {
             if (!isExternalScope)
             {
-                GetStore().ReleaseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -889,7 +889,7 @@ internal sealed partial class RecordService
             {
                 return new CallResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (NameHolder)null);
             }
-            PayloadFault scopeResult = GetStore().AcquireScope(false);
+            PayloadFault scopeResult = GetStore().OpenConnection(false);
             if (scopeResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(scopeResult);
@@ -900,7 +900,7 @@ internal sealed partial class RecordService
 
         try
         {
-            NextNumberResult numberResult = GetStore().GetNextHistoryNumber(scope);
+            NextNumberResult numberResult = GetStore().GetNextNumberAgain(scope);
             if (numberResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(numberResult);
@@ -912,7 +912,7 @@ internal sealed partial class RecordService
         {
             if (!isExternalScope)
             {
-                GetStore().ReleaseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -938,7 +938,7 @@ internal sealed partial class RecordService
             {
                 return new SchemaDefinition(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
             }
-            PayloadFault scopeResult = GetStore().AcquireScope(false);
+            PayloadFault scopeResult = GetStore().OpenConnection(false);
             if (scopeResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(scopeResult);
@@ -949,7 +949,7 @@ internal sealed partial class RecordService
 
         try
         {
-            RecordResult2 connectionResult = GetStore().OpenConnection(new RawChunkBlob(request.GetRevision(), request.GetPayload()), scope);
+            RecordResult2 connectionResult = GetStore().LoadRecord(new RawChunkBlob(request.GetRevision(), request.GetPayload()), scope);
             if (connectionResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(connectionResult);
@@ -977,7 +977,7 @@ internal sealed partial class RecordService
         {
             if (!isExternalScope)
             {
-                GetStore().ReleaseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -1002,7 +1002,7 @@ internal sealed partial class RecordService
             {
                 return new DatabaseSchema(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
             }
-            PayloadFault scopeResult = GetStore().AcquireScope(false);
+            PayloadFault scopeResult = GetStore().OpenConnection(false);
             if (scopeResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(scopeResult);
@@ -1013,7 +1013,7 @@ internal sealed partial class RecordService
 
         try
         {
-            RecordResult2 connectionResult = GetStore().OpenConnection(new RawChunkBlob(request.GetRevision(), request.GetPayload()), scope);
+            RecordResult2 connectionResult = GetStore().LoadRecord(new RawChunkBlob(request.GetRevision(), request.GetPayload()), scope);
             if (connectionResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(connectionResult);
@@ -1041,7 +1041,7 @@ internal sealed partial class RecordService
         {
             if (!isExternalScope)
             {
-                GetStore().ReleaseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }

@@ -567,7 +567,7 @@ internal sealed partial class RecordService
 
         try
         {
-            RecordResult3 loaded = GetStore().LoadVersionedRecord(
+            RecordResult3 loaded = GetStore().ReadVersioned(
                 new VersionedMessage( request.GetUserId(),
                     request.GetToken(),
                     request.GetRevision5() ),
@@ -625,7 +625,7 @@ internal sealed partial class RecordService
             // Used as a set: only the keys matter, and the values stay null.
             System.Collections.Generic.Dictionary<int, string> allowedItems = new System.Collections.Generic.Dictionary<int, string>();
 
-            ProductsException projectParameters = GetStore().LoadProducts(
+            ProductsException projectParameters = GetStore().FetchProducts(
                 new ChunkBlob( request.GetUserId(),
                     request.GetToken() ),
                 scope );

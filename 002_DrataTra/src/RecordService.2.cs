@@ -40,7 +40,7 @@ internal sealed partial class RecordService
             // the lock in the finally block.
             lockUpdate = true;
 
-            PayloadFault transactionResult = GetStore().StartTransaction( false );
+            PayloadFault transactionResult = GetStore().OpenConnection( false );
             if( transactionResult.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( transactionResult );
@@ -54,21 +54,21 @@ internal sealed partial class RecordService
         {
             // Every step below returns on its first error. It does not roll back, because the
             // transaction was opened with false and the steps only read data.
-            InternalFailure2 ret = GetStore().AddFilter( e, transaction );
+            InternalFailure2 ret = GetStore().GetRecord( e, transaction );
             if( ret.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( ret );
                 return new CheckOutResult( joe.GetCode(), joe.GetMessage(), null );
             }
 
-            RecordArrayException luser = GetStore().AddFilterUser( new ValueHolder( e.GetCount() ), transaction );
+            RecordArrayException luser = GetStore().ReadRecordArray( new ValueHolder( e.GetCount() ), transaction );
             if( luser.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( luser );
                 return new CheckOutResult( joe.GetCode(), joe.GetMessage(), null );
             }
 
-            ItemArrayFault lgroup = GetStore().AddFilterGroup( new SlotKey( e.GetCount() ), transaction );
+            ItemArrayFault lgroup = GetStore().ReadFlags( new SlotKey( e.GetCount() ), transaction );
             if( lgroup.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( lgroup );
@@ -80,42 +80,42 @@ internal sealed partial class RecordService
             ret.GetRecord().SetItems( luser.GetRecords() );
             ret.GetRecord().SetParts( lgroup.GetItems() );
 
-            IdListFailure r = GetStore().AddFilterDay( e.GetCount(), transaction );
+            IdListFailure r = GetStore().FindIdsByName( e.GetCount(), transaction );
             if( r.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( r );
                 return new CheckOutResult( joe.GetCode(), joe.GetMessage(), null );
             }
 
-            IdListFailure r2 = GetStore().AddFilterWeek( e.GetCount(), transaction );
+            IdListFailure r2 = GetStore().FindIdsByCode( e.GetCount(), transaction );
             if( r2.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( r2 );
                 return new CheckOutResult( joe.GetCode(), joe.GetMessage(), null );
             }
 
-            IdListFailure r3 = GetStore().AddFilterMonth( e.GetCount(), transaction );
+            IdListFailure r3 = GetStore().FindIdsByTitle( e.GetCount(), transaction );
             if( r3.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( r3 );
                 return new CheckOutResult( joe.GetCode(), joe.GetMessage(), null );
             }
 
-            IdListFailure r4 = GetStore().AddFilterQuarter( e.GetCount(), transaction );
+            IdListFailure r4 = GetStore().FindIdsByOwner( e.GetCount(), transaction );
             if( r4.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( r4 );
                 return new CheckOutResult( joe.GetCode(), joe.GetMessage(), null );
             }
 
-            IdListFailure r5 = GetStore().AddFilterSemester( e.GetCount(), transaction );
+            IdListFailure r5 = GetStore().FindIdsByType( e.GetCount(), transaction );
             if( r5.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( r5 );
                 return new CheckOutResult( joe.GetCode(), joe.GetMessage(), null );
             }
 
-            IdListFailure r6 = GetStore().AddFilterYear( e.GetCount(), transaction );
+            IdListFailure r6 = GetStore().FindIdsByGroup( e.GetCount(), transaction );
             if( r6.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( r6 );
@@ -149,7 +149,7 @@ internal sealed partial class RecordService
             // caller stays open.
             if( !createdTransaction )
             {
-                GetStore().CloseTransaction( transaction );
+                GetStore().CloseConnection( transaction );
             }
         }
     }
@@ -174,7 +174,7 @@ internal sealed partial class RecordService
     /// </summary>
     private SingleItemRecord DownloadRecord( NamedRecord2 e )
     {
-        PayloadFault transactionResult = GetStore().StartTransaction( false );
+        PayloadFault transactionResult = GetStore().OpenConnection( false );
         if( transactionResult.HasError() )
         {
             ErrorInfo joe = BuildErrorResult( transactionResult );
@@ -185,7 +185,7 @@ internal sealed partial class RecordService
 
         try
         {
-            NoDataException lhist = GetStore().GetFilterHistory( e, transaction );
+            NoDataException lhist = GetStore().GetRecordDetail( e, transaction );
             if( lhist.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( lhist );
@@ -196,7 +196,7 @@ internal sealed partial class RecordService
         }
         finally
         {
-            GetStore().CloseTransaction( transaction );
+            GetStore().CloseConnection( transaction );
         }
     }
 
@@ -206,7 +206,7 @@ internal sealed partial class RecordService
     /// </summary>
     private SingleItemRecord ExportRecord( NamedRecord2 e )
     {
-        PayloadFault transactionResult = GetStore().StartTransaction( false );
+        PayloadFault transactionResult = GetStore().OpenConnection( false );
         if( transactionResult.HasError() )
         {
             ErrorInfo joe = BuildErrorResult( transactionResult );
@@ -219,7 +219,7 @@ internal sealed partial class RecordService
 
         try
         {
-            lhist = GetStore().GetFilterHistory( e, transaction );
+            lhist = GetStore().GetRecordDetail( e, transaction );
             if( lhist.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( lhist );
@@ -228,14 +228,14 @@ internal sealed partial class RecordService
 
             // Each related list is looked up by the limit of the history record, not by a value
             // taken from the request.
-            RecordArrayException luser = GetStore().AddFilterUser( new ValueHolder( lhist.GetRecord().GetLimit() ), transaction );
+            RecordArrayException luser = GetStore().ReadRecordArray( new ValueHolder( lhist.GetRecord().GetLimit() ), transaction );
             if( luser.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( luser );
                 return new SingleItemRecord( joe.GetCode(), joe.GetMessage(), null, null );
             }
 
-            ItemArrayFault lgroup = GetStore().AddFilterGroup( new SlotKey( lhist.GetRecord().GetLimit() ), transaction );
+            ItemArrayFault lgroup = GetStore().ReadFlags( new SlotKey( lhist.GetRecord().GetLimit() ), transaction );
             if( lgroup.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( lgroup );
@@ -245,42 +245,42 @@ internal sealed partial class RecordService
             lhist.GetRecord().SetItems( luser.GetRecords() );
             lhist.GetRecord().SetParts( lgroup.GetItems() );
 
-            IdListFailure r = GetStore().AddFilterDay( lhist.GetRecord().GetLimit(), transaction );
+            IdListFailure r = GetStore().FindIdsByName( lhist.GetRecord().GetLimit(), transaction );
             if( r.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( r );
                 return new SingleItemRecord( joe.GetCode(), joe.GetMessage(), null, null );
             }
 
-            IdListFailure r2 = GetStore().AddFilterWeek( lhist.GetRecord().GetLimit(), transaction );
+            IdListFailure r2 = GetStore().FindIdsByCode( lhist.GetRecord().GetLimit(), transaction );
             if( r2.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( r2 );
                 return new SingleItemRecord( joe.GetCode(), joe.GetMessage(), null, null );
             }
 
-            IdListFailure r3 = GetStore().AddFilterMonth( lhist.GetRecord().GetLimit(), transaction );
+            IdListFailure r3 = GetStore().FindIdsByTitle( lhist.GetRecord().GetLimit(), transaction );
             if( r3.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( r3 );
                 return new SingleItemRecord( joe.GetCode(), joe.GetMessage(), null, null );
             }
 
-            IdListFailure r4 = GetStore().AddFilterQuarter( lhist.GetRecord().GetLimit(), transaction );
+            IdListFailure r4 = GetStore().FindIdsByOwner( lhist.GetRecord().GetLimit(), transaction );
             if( r4.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( r4 );
                 return new SingleItemRecord( joe.GetCode(), joe.GetMessage(), null, null );
             }
 
-            IdListFailure r5 = GetStore().AddFilterSemester( lhist.GetRecord().GetLimit(), transaction );
+            IdListFailure r5 = GetStore().FindIdsByType( lhist.GetRecord().GetLimit(), transaction );
             if( r5.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( r5 );
                 return new SingleItemRecord( joe.GetCode(), joe.GetMessage(), null, null );
             }
 
-            IdListFailure r6 = GetStore().AddFilterYear( lhist.GetRecord().GetLimit(), transaction );
+            IdListFailure r6 = GetStore().FindIdsByGroup( lhist.GetRecord().GetLimit(), transaction );
             if( r6.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( r6 );
@@ -299,7 +299,7 @@ internal sealed partial class RecordService
         finally
         {
             // The transaction is always closed here, because this method always opens its own.
-            GetStore().CloseTransaction( transaction );
+            GetStore().CloseConnection( transaction );
         }
     }
 
@@ -353,7 +353,7 @@ internal sealed partial class RecordService
                     return new BinaryPayloadEntry( ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null );
             }
 
-            PayloadFault transactionResult = GetStore().StartTransaction( false );
+            PayloadFault transactionResult = GetStore().OpenConnection( false );
             if( transactionResult.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( transactionResult );
@@ -369,7 +369,7 @@ internal sealed partial class RecordService
             e.SetFirstBlob( adate.GetFirstPart() );
             e.SetSecondBlob( adate.GetSecondPart() );
 
-            KeyedErrorResult aph = GetStore().AddHistory( e, transaction );
+            KeyedErrorResult aph = GetStore().UpdateBlobRecord( e, transaction );
             if( aph.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( aph );
@@ -395,7 +395,7 @@ internal sealed partial class RecordService
         finally
         {
             if( !createdTransaction )
-                GetStore().CloseTransaction( transaction );
+                GetStore().CloseConnection( transaction );
 
             // Only the temporary lock taken by this call is released. A lock taken earlier by
             // checkout stays held after check-in.
@@ -462,7 +462,7 @@ internal sealed partial class RecordService
 
             // This method and CreateRecord open their transactions with true, while the read-only
             // methods pass false.
-            PayloadFault transactionResult = GetStore().StartTransaction( true );
+            PayloadFault transactionResult = GetStore().OpenConnection( true );
             if( transactionResult.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( transactionResult );
@@ -474,7 +474,7 @@ internal sealed partial class RecordService
 
         try
         {
-            KeyedErrorResult id = GetStore().AddColumn( e, transaction );
+            KeyedErrorResult id = GetStore().UpdateFullRecord( e, transaction );
             if( id.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( id );
@@ -493,7 +493,7 @@ internal sealed partial class RecordService
 
             foreach( SlotRange verb in e.GetItems() )
             {
-                InternalErrorResponse verbRes = GetStore().AddColumnVerb( e.GetVersion(), verb, transaction );
+                InternalErrorResponse verbRes = GetStore().SaveItem( e.GetVersion(), verb, transaction );
                 if( verbRes.HasError() )
                 {
                     ErrorInfo joe = BuildErrorResult( verbRes );
@@ -503,7 +503,7 @@ internal sealed partial class RecordService
 
             foreach( FlagRecord keyword in e.GetRules() )
             {
-                EmptyResult keyRes = GetStore().AddColumnVerbKeywords( e.GetVersion(), keyword, transaction );
+                EmptyResult keyRes = GetStore().SaveFlag( e.GetVersion(), keyword, transaction );
                 if( keyRes.HasError() )
                 {
                     ErrorInfo joe = BuildErrorResult( keyRes );
@@ -513,37 +513,37 @@ internal sealed partial class RecordService
 
             // Each required-setting group gets one base insert here, before the per-value inserts
             // below.
-            ChangeResult ret = GetStore().InsertColumnRequiredVerbKeyword( e.GetVersion(), transaction );
+            ChangeResult ret = GetStore().RemoveByName( e.GetVersion(), transaction );
             if( ret.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( ret );
                 return new TaggedPayload( joe.GetCode(), joe.GetMessage(), null );
             }
-            ret = GetStore().InsertColumnRequiredPeriod( e.GetVersion(), transaction );
+            ret = GetStore().RemoveByCode( e.GetVersion(), transaction );
             if( ret.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( ret );
                 return new TaggedPayload( joe.GetCode(), joe.GetMessage(), null );
             }
-            ret = GetStore().InsertColumnRequiredDrill( e.GetVersion(), transaction );
+            ret = GetStore().RemoveByTitle( e.GetVersion(), transaction );
             if( ret.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( ret );
                 return new TaggedPayload( joe.GetCode(), joe.GetMessage(), null );
             }
-            ret = GetStore().InsertColumnRequiredOption( e.GetVersion(), transaction );
+            ret = GetStore().RemoveByOwner( e.GetVersion(), transaction );
             if( ret.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( ret );
                 return new TaggedPayload( joe.GetCode(), joe.GetMessage(), null );
             }
-            ret = GetStore().InsertColumnRequiredScope( e.GetVersion(), transaction );
+            ret = GetStore().RemoveByType( e.GetVersion(), transaction );
             if( ret.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( ret );
                 return new TaggedPayload( joe.GetCode(), joe.GetMessage(), null );
             }
-            ret = GetStore().InsertColumnRequiredTimeValue( e.GetVersion(), transaction );
+            ret = GetStore().RemoveByGroup( e.GetVersion(), transaction );
             if( ret.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( ret );
@@ -556,7 +556,7 @@ internal sealed partial class RecordService
             {
                 foreach( int period in e.GetWeights() )
                 {
-                    ret = GetStore().InsertColumnRequiredPeriod( e.GetVersion(), period, transaction );
+                    ret = GetStore().AddByCode( e.GetVersion(), period, transaction );
                     if( ret.HasError() )
                     {
                         ErrorInfo joe = BuildErrorResult( ret );
@@ -569,7 +569,7 @@ internal sealed partial class RecordService
             {
                 foreach( int drill in e.GetWidths() )
                 {
-                    ret = GetStore().InsertColumnRequiredDrill( e.GetVersion(), drill, transaction );
+                    ret = GetStore().AddByTitle( e.GetVersion(), drill, transaction );
                     if( ret.HasError() )
                     {
                         ErrorInfo joe = BuildErrorResult( ret );
@@ -582,7 +582,7 @@ internal sealed partial class RecordService
             {
                 foreach( int options in e.GetOffsets() )
                 {
-                    ret = GetStore().InsertColumnRequiredOption( e.GetVersion(), options, transaction );
+                    ret = GetStore().AddByOwner( e.GetVersion(), options, transaction );
                     if( ret.HasError() )
                     {
                         ErrorInfo joe = BuildErrorResult( ret );
@@ -595,7 +595,7 @@ internal sealed partial class RecordService
             {
                 foreach( int scope in e.GetHeights() )
                 {
-                    ret = GetStore().InsertColumnRequiredScope( e.GetVersion(), scope, transaction );
+                    ret = GetStore().AddByType( e.GetVersion(), scope, transaction );
                     if( ret.HasError() )
                     {
                         ErrorInfo joe = BuildErrorResult( ret );
@@ -608,7 +608,7 @@ internal sealed partial class RecordService
             {
                 foreach( int verbs in e.GetRows() )
                 {
-                    ret = GetStore().InsertColumnRequiredTimeValue( e.GetVersion(), verbs, transaction );
+                    ret = GetStore().AddByGroup( e.GetVersion(), verbs, transaction );
                     if( ret.HasError() )
                     {
                         ErrorInfo joe = BuildErrorResult( ret );
@@ -621,7 +621,7 @@ internal sealed partial class RecordService
             {
                 foreach( int verbKeywords in e.GetColumns() )
                 {
-                    ret = GetStore().InsertColumnRequiredVerbKeyword( e.GetVersion(), verbKeywords, transaction );
+                    ret = GetStore().AddByName( e.GetVersion(), verbKeywords, transaction );
                     if( ret.HasError() )
                     {
                         ErrorInfo joe = BuildErrorResult( ret );
@@ -632,7 +632,7 @@ internal sealed partial class RecordService
 
             // This is the last database step. The commit follows from completed being true when
             // the finally block runs.
-            TableException splitRef = GetStore().SplitRequiredRec( transaction );
+            TableException splitRef = GetStore().CommitTransaction( transaction );
             if( splitRef.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( splitRef );
@@ -739,7 +739,7 @@ internal sealed partial class RecordService
                 GetStore().RollbackTransaction( transaction );
 
             if( !createdTransaction )
-                GetStore().CloseTransaction( transaction );
+                GetStore().CloseConnection( transaction );
         }
     }
 
@@ -793,7 +793,7 @@ internal sealed partial class RecordService
             if( !lockingRecord.GetAccount().GetIsDistinct() && lockingRecord.GetAccount().GetCondition() != ViewMode.Edit )
                 return new LinkRecord( ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null );
 
-            PayloadFault transactionResult = GetStore().StartTransaction( true );
+            PayloadFault transactionResult = GetStore().OpenConnection( true );
             if( transactionResult.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( transactionResult );
@@ -812,7 +812,7 @@ internal sealed partial class RecordService
 
             // The level of the inserted row is the id that every child insert below is written
             // against.
-            DuplicateKeyError ret = GetStore().AddFilterRow( e, transaction );
+            DuplicateKeyError ret = GetStore().InsertItem( e, transaction );
             if( ret.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( ret );
@@ -828,7 +828,7 @@ internal sealed partial class RecordService
             {
                 foreach( SlotRange verb in e.GetSections() )
                 {
-                    verbRes = GetStore().AddColumnVerb( ret.GetRecord().GetLevel(), verb, transaction );
+                    verbRes = GetStore().SaveItem( ret.GetRecord().GetLevel(), verb, transaction );
                     if( verbRes.HasError() )
                     {
                         ErrorInfo joe = BuildErrorResult( verbRes );
@@ -842,7 +842,7 @@ internal sealed partial class RecordService
             {
                 foreach( FlagRecord keyword in e.GetBlocks() )
                 {
-                    keyRes = GetStore().AddColumnVerbKeywords( ret.GetRecord().GetLevel(), keyword, transaction );
+                    keyRes = GetStore().SaveFlag( ret.GetRecord().GetLevel(), keyword, transaction );
                     if( keyRes.HasError() )
                     {
                         ErrorInfo joe = BuildErrorResult( keyRes );
@@ -856,7 +856,7 @@ internal sealed partial class RecordService
             {
                 foreach( int period in e.GetWeights() )
                 {
-                    res = GetStore().InsertColumnRequiredPeriod( ret.GetRecord().GetLevel(), period, transaction );
+                    res = GetStore().AddByCode( ret.GetRecord().GetLevel(), period, transaction );
                     if( res.HasError() )
                     {
                         ErrorInfo joe = BuildErrorResult( res );
@@ -869,7 +869,7 @@ internal sealed partial class RecordService
             {
                 foreach( int drill in e.GetWidths() )
                 {
-                    res = GetStore().InsertColumnRequiredDrill( ret.GetRecord().GetLevel(), drill, transaction );
+                    res = GetStore().AddByTitle( ret.GetRecord().GetLevel(), drill, transaction );
                     if( res.HasError() )
                     {
                         ErrorInfo joe = BuildErrorResult( res );
@@ -882,7 +882,7 @@ internal sealed partial class RecordService
             {
                 foreach( int options in e.GetOffsets() )
                 {
-                    res = GetStore().InsertColumnRequiredOption( ret.GetRecord().GetLevel(), options, transaction );
+                    res = GetStore().AddByOwner( ret.GetRecord().GetLevel(), options, transaction );
                     if( res.HasError() )
                     {
                         ErrorInfo joe = BuildErrorResult( res );
@@ -895,7 +895,7 @@ internal sealed partial class RecordService
             {
                 foreach( int scope in e.GetHeights() )
                 {
-                    res = GetStore().InsertColumnRequiredScope( ret.GetRecord().GetLevel(), scope, transaction );
+                    res = GetStore().AddByType( ret.GetRecord().GetLevel(), scope, transaction );
                     if( res.HasError() )
                     {
                         ErrorInfo joe = BuildErrorResult( res );
@@ -908,7 +908,7 @@ internal sealed partial class RecordService
             {
                 foreach( int verbs in e.GetRows() )
                 {
-                    res = GetStore().InsertColumnRequiredTimeValue( ret.GetRecord().GetLevel(), verbs, transaction );
+                    res = GetStore().AddByGroup( ret.GetRecord().GetLevel(), verbs, transaction );
                     if( res.HasError() )
                     {
                         ErrorInfo joe = BuildErrorResult( res );
@@ -921,7 +921,7 @@ internal sealed partial class RecordService
             {
                 foreach( int verbKeywords in e.GetColumns() )
                 {
-                    res = GetStore().InsertColumnRequiredVerbKeyword( ret.GetRecord().GetLevel(), verbKeywords, transaction );
+                    res = GetStore().AddByName( ret.GetRecord().GetLevel(), verbKeywords, transaction );
                     if( res.HasError() )
                     {
                         ErrorInfo joe = BuildErrorResult( res );
@@ -930,7 +930,7 @@ internal sealed partial class RecordService
                 }
             }
 
-            TableException splitRes = GetStore().SplitRequiredRec( transaction );
+            TableException splitRes = GetStore().CommitTransaction( transaction );
             if( splitRes.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( splitRes );
@@ -950,7 +950,7 @@ internal sealed partial class RecordService
                 GetStore().RollbackTransaction( transaction );
 
             if( !createdTransaction )
-                GetStore().CloseTransaction( transaction );
+                GetStore().CloseConnection( transaction );
         }
     }
 
@@ -981,7 +981,7 @@ internal sealed partial class RecordService
             if( blockedBy != null )
                 return new DeleteResult( ResultCode.RecordBlocked, string.Format( LocalizedStrings.LocalizedString132(), blockedBy.GetAccount().GetFilter() ), null );
 
-            PayloadFault transactionResult = GetStore().StartTransaction( false );
+            PayloadFault transactionResult = GetStore().OpenConnection( false );
             if( transactionResult.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( transactionResult );
@@ -993,7 +993,7 @@ internal sealed partial class RecordService
 
         try
         {
-            DeletedRecordError ret = GetStore().AddLink( e, transaction );
+            DeletedRecordError ret = GetStore().DeleteItemByCode( e, transaction );
             if( ret.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( ret );
@@ -1016,7 +1016,7 @@ internal sealed partial class RecordService
 
             if( !createdTransaction )
             {
-                GetStore().CloseTransaction( transaction );
+                GetStore().CloseConnection( transaction );
             }
         }
     }
@@ -1041,7 +1041,7 @@ internal sealed partial class RecordService
             if( lockingRecord.GetAccount().GetIsDistinct() == false && lockingRecord.GetAccount().GetIsGrouped() == false )
                 return new TableRecord( ResultCode.Success, null, new GroupNode[] { } );
 
-            PayloadFault transactionResult = GetStore().StartTransaction( false );
+            PayloadFault transactionResult = GetStore().OpenConnection( false );
             if( transactionResult.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( transactionResult );
@@ -1053,7 +1053,7 @@ internal sealed partial class RecordService
 
         try
         {
-            ItemsResult2 r = GetStore().ListBudgetColumns( e, transaction );
+            ItemsResult2 r = GetStore().FetchItemList( e, transaction );
             if( r.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( r );
@@ -1070,7 +1070,7 @@ internal sealed partial class RecordService
         {
             if( !createdTransaction )
             {
-                GetStore().CloseTransaction( transaction );
+                GetStore().CloseConnection( transaction );
             }
         }
     }

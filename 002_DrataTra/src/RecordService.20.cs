@@ -38,7 +38,7 @@ internal sealed partial class RecordService
             }
 
             // Начать транзакцию
-            PayloadFault TrResult = GetStore().TD_BeginTransaction(true);
+            PayloadFault TrResult = GetStore().OpenConnection(true);
             if (TrResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(TrResult);
@@ -52,7 +52,7 @@ internal sealed partial class RecordService
         try
         {
             // Получить данные из головной БД
-            RecordResult3 ApplicationResult = GetStore().AS_Application_Read(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetLimit()), context);
+            RecordResult3 ApplicationResult = GetStore().ReadVersioned(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetLimit()), context);
             if (ApplicationResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(ApplicationResult);
@@ -104,7 +104,7 @@ internal sealed partial class RecordService
 
             // The store decides whether payment is allowed for this direction. A false result gets
             // a direction-specific message, 175 for receipts and 174 for expenditure.
-            FlagResult AllowedResult = GetStore().AS_Payment_IsAllowed(request.GetRevision(), IsReceipts, context);
+            FlagResult AllowedResult = GetStore().Exists(request.GetRevision(), IsReceipts, context);
             if (AllowedResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(AllowedResult);
@@ -121,7 +121,7 @@ internal sealed partial class RecordService
             }
 
             // Сохранить оплату
-            InternalFault2 SaveResult = GetStore().AS_Payment_Save(request.GetRevision(), request.GetLimit(), request.GetEnabled(), context);
+            InternalFault2 SaveResult = GetStore().SaveOrUpdate(request.GetRevision(), request.GetLimit(), request.GetEnabled(), context);
             if (SaveResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(SaveResult);
@@ -129,7 +129,7 @@ internal sealed partial class RecordService
             }
 
             // Завершить транзакцию
-            TableException HeadResult = GetStore().TD_EndTransaction(context);
+            TableException HeadResult = GetStore().CommitTransaction(context);
             if (HeadResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(HeadResult);
@@ -155,11 +155,11 @@ internal sealed partial class RecordService
                 {
                     // Any early return after BeginTransaction ends up here and rolls back,
                     // including the permission and state checks that return error codes.
-                    GetStore().TD_RevertTransaction(context);
+                    GetStore().RollbackTransaction(context);
                 }
 
                 // Close runs whether or not the transaction was reverted.
-                GetStore().TD_CloseTransaction(context);
+                GetStore().CloseConnection(context);
             }
         }
     }
@@ -236,7 +236,7 @@ internal sealed partial class RecordService
             }
 
             // Начать транзакцию
-            PayloadFault TrResult = GetStore().TD_BeginTransaction(false);
+            PayloadFault TrResult = GetStore().OpenConnection(false);
             if (TrResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(TrResult);
@@ -255,7 +255,7 @@ internal sealed partial class RecordService
             // Получить заявки на доходы
             if (IsReceiptsVisible)
             {
-                ItemsResult4 StatusResponse = GetStore().AS_Status_List(new FlaggedBlobEntry(request.GetRevision(), request.GetPayload(), true), context);
+                ItemsResult4 StatusResponse = GetStore().FetchItemsByCode(new FlaggedBlobEntry(request.GetRevision(), request.GetPayload(), true), context);
                 if (StatusResponse.HasError())
                 {
                     ErrorInfo Error = BuildErrorResult(StatusResponse);
@@ -288,7 +288,7 @@ internal sealed partial class RecordService
                         }
                     }
 
-                    CollectionFailure ReceiptsResponse = GetStore().AS_Application_List(true, request.GetWidth(), request.GetHeight(), PreviousSeverity, context);
+                    CollectionFailure ReceiptsResponse = GetStore().SearchPages(true, request.GetWidth(), request.GetHeight(), PreviousSeverity, context);
                     if (ReceiptsResponse.HasError())
                     {
                         ErrorInfo Error = BuildErrorResult(ReceiptsResponse);
@@ -302,7 +302,7 @@ internal sealed partial class RecordService
             // Получить заявки на расходы
             if (IsExpenditureVisible)
             {
-                ItemsResult4 StatusResponse = GetStore().AS_Status_List(new FlaggedBlobEntry(request.GetRevision(), request.GetPayload(), false), context);
+                ItemsResult4 StatusResponse = GetStore().FetchItemsByCode(new FlaggedBlobEntry(request.GetRevision(), request.GetPayload(), false), context);
                 if (StatusResponse.HasError())
                 {
                     ErrorInfo Error = BuildErrorResult(StatusResponse);
@@ -331,7 +331,7 @@ internal sealed partial class RecordService
                         }
                     }
 
-                    CollectionFailure ExpenditureResponse = GetStore().AS_Application_List(false, request.GetWidth(), request.GetHeight(), PreviousSeverity, context);
+                    CollectionFailure ExpenditureResponse = GetStore().SearchPages(false, request.GetWidth(), request.GetHeight(), PreviousSeverity, context);
                     if (ExpenditureResponse.HasError())
                     {
                         ErrorInfo Error = BuildErrorResult(ExpenditureResponse);
@@ -351,7 +351,7 @@ internal sealed partial class RecordService
         {
             if (!isExternalTransaction)
             {
-                GetStore().TD_CloseTransaction(context);
+                GetStore().CloseConnection(context);
             }
         }
     }
@@ -374,7 +374,7 @@ internal sealed partial class RecordService
             }
 
             // Начать транзакцию
-            PayloadFault TrResult = GetStore().TD_BeginTransaction(false);
+            PayloadFault TrResult = GetStore().OpenConnection(false);
             if (TrResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(TrResult);
@@ -385,7 +385,7 @@ internal sealed partial class RecordService
 
         try
         {
-            FlagResult HeadResult = GetStore().AS_PayRequest_Read(request.GetRevision(), context);
+            FlagResult HeadResult = GetStore().HasRecord(request.GetRevision(), context);
             if (HeadResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(HeadResult);
@@ -398,7 +398,7 @@ internal sealed partial class RecordService
         {
             if (!isExternalTransaction)
             {
-                GetStore().TD_CloseTransaction(context);
+                GetStore().CloseConnection(context);
             }
         }
     }
@@ -427,7 +427,7 @@ internal sealed partial class RecordService
             }
 
             // Начать транзакцию
-            PayloadFault TrResult = GetStore().TD_BeginTransaction(false);
+            PayloadFault TrResult = GetStore().OpenConnection(false);
             if (TrResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(TrResult);
@@ -438,7 +438,7 @@ internal sealed partial class RecordService
 
         try
         {
-            PaysCsvImportFault HeadResult = GetStore().AS_PaySummary_Read(request, context);
+            PaysCsvImportFault HeadResult = GetStore().ReadDetailedEntry(request, context);
             if (HeadResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(HeadResult);
@@ -451,7 +451,7 @@ internal sealed partial class RecordService
         {
             if (!isExternalTransaction)
             {
-                GetStore().TD_CloseTransaction(context);
+                GetStore().CloseConnection(context);
             }
         }
     }
@@ -474,7 +474,7 @@ internal sealed partial class RecordService
             }
 
             // Начать транзакцию
-            PayloadFault TrResult = GetStore().TD_BeginTransaction(false);
+            PayloadFault TrResult = GetStore().OpenConnection(false);
             if (TrResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(TrResult);
@@ -485,7 +485,7 @@ internal sealed partial class RecordService
 
         try
         {
-            CsvImportResponse HeadResult = GetStore().AS_Statement_Read(request, context);
+            CsvImportResponse HeadResult = GetStore().ReadCsvImport(request, context);
             if (HeadResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(HeadResult);
@@ -498,7 +498,7 @@ internal sealed partial class RecordService
         {
             if (!isExternalTransaction)
             {
-                GetStore().TD_CloseTransaction(context);
+                GetStore().CloseConnection(context);
             }
         }
     }
@@ -609,7 +609,7 @@ internal sealed partial class RecordService
             }
 
             // Начать транзакцию
-            PayloadFault TrResult = GetStore().TD_BeginTransaction(false);
+            PayloadFault TrResult = GetStore().OpenConnection(false);
             if (TrResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(TrResult);
@@ -622,7 +622,7 @@ internal sealed partial class RecordService
         {
             // This lists candidate applications in the caller's transaction, and the charges are
             // read in the same transaction.
-            CollectionFailure ListResult = GetStore().AS_Application_ListForEdit(request, context);
+            CollectionFailure ListResult = GetStore().GetPaymentRecords(request, context);
             if (ListResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(ListResult);
@@ -674,7 +674,7 @@ internal sealed partial class RecordService
             List<ExtendedRecord2> Charges = new List<ExtendedRecord2>();
             foreach (AppointmentRecord Item in Accepted)
             {
-                ListResult3 ChargeResult = GetStore().AS_GetCharge_Application_Read(Item.GetId(), context);
+                ListResult3 ChargeResult = GetStore().ListSummaries(Item.GetId(), context);
                 // An error here returns early. The finally block then releases every lock taken in
                 // the loop above.
                 if (ChargeResult.HasError())
@@ -692,7 +692,7 @@ internal sealed partial class RecordService
             // list being enumerated would throw InvalidOperationException.
             foreach (ResolvedTarget Item in new List<ResolvedTarget>(Rejected))
             {
-                ListResult3 ChargeResult = GetStore().AS_GetCharge_Application_Read(Item.GetTarget().GetId(), context);
+                ListResult3 ChargeResult = GetStore().ListSummaries(Item.GetTarget().GetId(), context);
                 if (ChargeResult.HasError())
                 {
                     ErrorInfo Error = BuildErrorResult(ChargeResult);
@@ -740,7 +740,7 @@ internal sealed partial class RecordService
 
             if (!isExternalTransaction)
             {
-                GetStore().TD_CloseTransaction(context);
+                GetStore().CloseConnection(context);
             }
         }
     }
@@ -843,7 +843,7 @@ internal sealed partial class RecordService
             }
 
             // Начать транзакцию
-            PayloadFault TrResult = GetStore().TD_BeginTransaction(true);
+            PayloadFault TrResult = GetStore().OpenConnection(true);
             if (TrResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(TrResult);
@@ -855,7 +855,7 @@ internal sealed partial class RecordService
         try
         {
             // Получить данные из головной БД
-            RecordResult3 ApplicationResult = GetStore().AS_Application_Read(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetCount()), context);
+            RecordResult3 ApplicationResult = GetStore().ReadVersioned(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetCount()), context);
             if (ApplicationResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(ApplicationResult);
@@ -899,7 +899,7 @@ internal sealed partial class RecordService
 
             foreach (int SourceId in SourceIds)
             {
-                RecordResult3 SourceResult = GetStore().AS_Application_Read(new VersionedMessage(request.GetRevision(), request.GetPayload(), SourceId), context);
+                RecordResult3 SourceResult = GetStore().ReadVersioned(new VersionedMessage(request.GetRevision(), request.GetPayload(), SourceId), context);
                 if (SourceResult.HasError())
                 {
                     ErrorInfo Error = BuildErrorResult(SourceResult);
@@ -912,7 +912,7 @@ internal sealed partial class RecordService
                     return new KeyedTextValue(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
                 }
 
-                ListResult3 ChargeResult = GetStore().AS_GetCharge_Application_Read(SourceId, context);
+                ListResult3 ChargeResult = GetStore().ListSummaries(SourceId, context);
                 if (ChargeResult.HasError())
                 {
                     ErrorInfo Error = BuildErrorResult(ChargeResult);
@@ -929,7 +929,7 @@ internal sealed partial class RecordService
                         ChargeIds.Remove(Charge.GetCbaValue());
                         // The result of the move is not checked. A failure here does not stop the
                         // loop.
-                        GetStore().AS_GetCharge_Application_Move(Charge.GetCbaValue(), ApplicationRecord.GetId(), context);
+                        GetStore().UpdateRecordStatus(Charge.GetCbaValue(), ApplicationRecord.GetId(), context);
                     }
                 }
             }
@@ -944,7 +944,7 @@ internal sealed partial class RecordService
             // header.
             foreach (int SourceId in SourceIds)
             {
-                RecordResult3 SourceResult = GetStore().AS_Application_Read(new VersionedMessage(request.GetRevision(), request.GetPayload(), SourceId), context);
+                RecordResult3 SourceResult = GetStore().ReadVersioned(new VersionedMessage(request.GetRevision(), request.GetPayload(), SourceId), context);
                 if (SourceResult.HasError())
                 {
                     ErrorInfo Error = BuildErrorResult(SourceResult);
@@ -960,7 +960,7 @@ internal sealed partial class RecordService
             BroadcastToSessions(new AuditEntry(ApplicationRecord.GetId(), ApplicationRecord.GetReference(), false, false, ApplicationRecord.GetIsReady(), ApplicationRecord.GetReference()), request.GetRevision());
 
             // Завершить транзакцию
-            TableException HeadResult = GetStore().TD_EndTransaction(context);
+            TableException HeadResult = GetStore().CommitTransaction(context);
             if (HeadResult.HasError())
             {
                 ErrorInfo Error = BuildErrorResult(HeadResult);
@@ -983,10 +983,10 @@ internal sealed partial class RecordService
                 // Если транзакция была успешно завершена, то откат не требуется
                 if (!successfulCompletion)
                 {
-                    GetStore().TD_RevertTransaction(context);
+                    GetStore().RollbackTransaction(context);
                 }
 
-                GetStore().TD_CloseTransaction(context);
+                GetStore().CloseConnection(context);
             }
         }
     }

@@ -65,7 +65,7 @@ internal sealed partial class RecordService
 			// If opening the scope fails here, the method returns before the try block, so the
 			// finally does not run. The record lock taken just above is therefore not removed on
 			// this path.
-			PayloadFault scopeResult = GetStore().OpenScope(false);
+			PayloadFault scopeResult = GetStore().OpenConnection(false);
 			if (scopeResult.IsError())
 			{
 				RecordService.ErrorInfo scopeError = BuildErrorResult(scopeResult);
@@ -88,7 +88,7 @@ internal sealed partial class RecordService
 				{ 
 					if (request.IsEnabled())
 					{
-						RowPositionFault enabledRow = GetStore().LocateEnabledRow(request.GetNumber(), scope);
+						RowPositionFault enabledRow = GetStore().LoadFlagRecord(request.GetNumber(), scope);
 						if (enabledRow.IsError())
 						{ 
 							RecordService.ErrorInfo enabledRowError = BuildErrorResult(enabledRow);
@@ -103,7 +103,7 @@ internal sealed partial class RecordService
 					}
 					else
 					{
-						RowPositionFault row = GetStore().LocateRow(request.GetNumber(), scope);
+						RowPositionFault row = GetStore().LoadFlagRecordById(request.GetNumber(), scope);
 						if (row.IsError())
 						{ 
 							RecordService.ErrorInfo rowError = BuildErrorResult(row);
@@ -122,7 +122,7 @@ internal sealed partial class RecordService
 				{
 					if (request.IsEnabled())
 					{
-						TableException2 record = GetStore().LocateEnabledRecord(request.GetNumber(), scope);
+						TableException2 record = GetStore().LoadNullableValue(request.GetNumber(), scope);
 						if (record.IsError())
 						{ 
 							RecordService.ErrorInfo recordError = BuildErrorResult(record);
@@ -152,7 +152,7 @@ internal sealed partial class RecordService
 					}
 					else
 					{
-						PayDirectionResult3 direction = GetStore().LocatePayDirection(request.GetNumber(), scope);
+						PayDirectionResult3 direction = GetStore().LoadCountAndLimit(request.GetNumber(), scope);
 						if (direction.IsError())
 						{
 							RecordService.ErrorInfo directionError = BuildErrorResult(direction);
@@ -199,7 +199,7 @@ internal sealed partial class RecordService
 					{
 						// Documents are checked against the right the store reports as required
 						// for that document, not against a fixed row or record right.
-						ErrorResponse document = GetStore().LocateEnabledDocument(new BinaryPayload(request.GetRevision(), request.GetPayload(), request.GetNumber()), scope);
+						ErrorResponse document = GetStore().ReadSummary(new BinaryPayload(request.GetRevision(), request.GetPayload(), request.GetNumber()), scope);
 						if (document.IsError())
 						{ 
 							RecordService.ErrorInfo documentError = BuildErrorResult(document);
@@ -213,7 +213,7 @@ internal sealed partial class RecordService
 					}
 					else
 					{
-						CsvImportResponse import = GetStore().LocateImport(new BalanceRequest(request.GetRevision(), request.GetPayload(), request.GetNumber()), scope);
+						CsvImportResponse import = GetStore().ReadCsvImport(new BalanceRequest(request.GetRevision(), request.GetPayload(), request.GetNumber()), scope);
 						if (import.IsError())
 						{ 
 							RecordService.ErrorInfo importError = BuildErrorResult(import);
@@ -230,7 +230,7 @@ internal sealed partial class RecordService
 
 			// The operation runs only after every check above has passed; any error from the store
 			// is mapped to a reply code and message.
-			ResultException result = GetStore().ExecuteRequest(request, scope);
+			ResultException result = GetStore().DeleteRecord(request, scope);
 			if (result.IsError())
 			{
 				RecordService.ErrorInfo resultError = BuildErrorResult(result);
@@ -249,7 +249,7 @@ internal sealed partial class RecordService
 			if (!scopeProvided)
 			{
 				RemoveSessionMapping(handler, session);
-				GetStore().CloseScope(scope);
+				GetStore().CloseConnection(scope);
 			}
 		}
 	}

@@ -52,7 +52,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            GroupEditException result = GetStore().LoadAmountRecord(e, connection);
+            GroupEditException result = GetStore().FetchItem(e, connection);
             if (result.IsError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -147,7 +147,7 @@ internal sealed partial class RecordService
                 {
                     return new ModifyResult(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), (EmptyBody)null);
                 }
-                result = GetStore().UpdateEntry(e, connection);
+                result = GetStore().UpdateItem(e, connection);
                 if (result.IsError())
                 {
                     ErrorInfo error = BuildErrorResult(result);
@@ -198,7 +198,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            DuplicateKeyException4 result = GetStore().InsertEntry(e, connection);
+            DuplicateKeyException4 result = GetStore().ProcessFileRequest(e, connection);
             if (result.IsError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -260,7 +260,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            DeleteResult3 result = GetStore().DeleteEntry(e, connection);
+            DeleteResult3 result = GetStore().DeleteBinaryRecord(e, connection);
             if (result.IsError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -315,13 +315,13 @@ internal sealed partial class RecordService
         }
         try
         {
-            ItemsResult3 entriesResult = GetStore().SelectEntries(e, connection);
+            ItemsResult3 entriesResult = GetStore().FetchByteItems(e, connection);
             if (entriesResult.IsError())
             {
                 ErrorInfo error = BuildErrorResult(entriesResult);
                 return new TableDefinition4(error.GetCode(), error.GetMessage(), (Listing[])null, (GroupNode[])null);
             }
-            ItemsResult2 groupsResult = GetStore().SelectEntryGroups(new PayloadRecord5(e.GetRevision(), e.GetPayload()), connection);
+            ItemsResult2 groupsResult = GetStore().FetchItemList(new PayloadRecord5(e.GetRevision(), e.GetPayload()), connection);
             if (groupsResult.IsError())
             {
                 ErrorInfo error = BuildErrorResult(groupsResult);
@@ -437,7 +437,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            DetailResult result = GetStore().SelectImport(e, connection);
+            DetailResult result = GetStore().FetchBlobDetail(e, connection);
             if (result.IsError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -509,7 +509,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            DuplicateKeyException2 result = GetStore().UpdateItem(e, connection);
+            DuplicateKeyException2 result = GetStore().UpdateDetail(e, connection);
             if (result.IsError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -563,7 +563,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            DuplicateKeyException result = GetStore().InsertItem(e, connection);
+            DuplicateKeyException result = GetStore().InsertDetail(e, connection);
             if (result.IsError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -625,7 +625,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            DeletedReferenceException result = GetStore().DeleteItem(e, connection);
+            DeletedReferenceException result = GetStore().DeleteDetail(e, connection);
             if (result.IsError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -681,7 +681,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            GroupViewException result = GetStore().SelectGroups(e, connection);
+            GroupViewException result = GetStore().FetchOptionList(e, connection);
             if (result.IsError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -739,7 +739,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            BudgetGroupResponse result = GetStore().SelectBatch(e, connection);
+            BudgetGroupResponse result = GetStore().FetchBudgetGroup(e, connection);
             if (result.IsError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -822,7 +822,7 @@ internal sealed partial class RecordService
                 {
                     return new GroupItem(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), (DimensionGroup)null);
                 }
-                result = GetStore().UpdateBatch(e, connection);
+                result = GetStore().UpdateOption(e, connection);
                 if (result.IsError())
                 {
                     ErrorInfo error = BuildErrorResult(result);
@@ -872,7 +872,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            ErrorResult5 result = GetStore().InsertBatch(e, connection);
+            ErrorResult5 result = GetStore().InsertOption(e, connection);
             if (result.IsError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -930,7 +930,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            ReferencedDeleteException result = GetStore().DeleteBatch(e, connection);
+            ReferencedDeleteException result = GetStore().DeleteOption(e, connection);
             if (result.IsError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -982,13 +982,13 @@ internal sealed partial class RecordService
         try
         {
             BbaIdFilter filter = new BbaIdFilter();
-            BudgetViewFault pagesResult = GetStore().SelectPages(e, connection);
+            BudgetViewFault pagesResult = GetStore().FetchSummaryList(e, connection);
             if (pagesResult.IsError())
             {
                 ErrorInfo error = BuildErrorResult(pagesResult);
                 return new TableRecord2(error.GetCode(), error.GetMessage(), (PageRecord[])null, (CategoryNode[])null, (int[])null);
             }
-            GroupViewException groupsResult = GetStore().SelectGroups(new BinaryBlob(e.GetRevision(), e.GetPayload()), connection);
+            GroupViewException groupsResult = GetStore().FetchOptionList(new BinaryBlob(e.GetRevision(), e.GetPayload()), connection);
             if (groupsResult.IsError())
             {
                 ErrorInfo error = BuildErrorResult(groupsResult);
@@ -1000,7 +1000,7 @@ internal sealed partial class RecordService
             Pipeline<PageRecord, CategoryNode> pipeline = null;
             if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditGroups() && !readOnlyAccess)
             {
-                ProductsException productsResult = GetStore().SelectProducts(new ChunkBlob(e.GetRevision(), e.GetPayload()), connection);
+                ProductsException productsResult = GetStore().FetchProducts(new ChunkBlob(e.GetRevision(), e.GetPayload()), connection);
                 if (productsResult.IsError())
                 {
                     ErrorInfo error = BuildErrorResult(productsResult);
@@ -1112,7 +1112,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            BudgetResponse result = GetStore().SelectTag(e, connection);
+            BudgetResponse result = GetStore().GetItem(e, connection);
             if (result.IsError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -1181,7 +1181,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            ErrorResult4 result = GetStore().UpdateTag(e, connection);
+            ErrorResult4 result = GetStore().UpdateItem(e, connection);
             if (result.IsError())
             {
                 ErrorInfo error = BuildErrorResult(result);

@@ -37,7 +37,7 @@ sealed partial class RecordService
             // The budget is written only after the session and rights checks pass, or, when a
             // scope is passed in, under whatever checks the caller made. The new budget's code
             // goes into the change notice sent to other sessions.
-            BudgetResult result = GetStore().AddBudget(request, scope);
+            BudgetResult result = GetStore().InsertItem(request, scope);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -89,7 +89,7 @@ sealed partial class RecordService
         }
         try
         {
-            DeleteResult4 result = GetStore().DeleteBudget(request, scope);
+            DeleteResult4 result = GetStore().DeleteItem(request, scope);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -141,7 +141,7 @@ sealed partial class RecordService
         }
         try
         {
-            FmaGroupResponse result = GetStore().GetProductGroups(request, scope);
+            FmaGroupResponse result = GetStore().SearchRecords(request, scope);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -193,7 +193,7 @@ sealed partial class RecordService
         }
         try
         {
-            FmaGroupFault result = GetStore().ReadProductGroup(request, scope);
+            FmaGroupFault result = GetStore().GetDetail(request, scope);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -272,7 +272,7 @@ sealed partial class RecordService
                 // Rejects any parent that would make the group its own ancestor.
                 if (!IsAllowedParent(groups.GetNodes(), request.GetParentId(), request.GetId()))
                     return new KeyEntry(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), null);
-                saved = GetStore().UpdateProductGroup(request, scope);
+                saved = GetStore().SaveItem(request, scope);
                 if (saved.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(saved);
@@ -321,7 +321,7 @@ sealed partial class RecordService
         }
         try
         {
-            FmaGroupAddFailure result = GetStore().AddProductGroup(request, scope);
+            FmaGroupAddFailure result = GetStore().AddItem(request, scope);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -368,7 +368,7 @@ sealed partial class RecordService
         }
         try
         {
-            FmaGroupResult result = GetStore().DeleteProductGroup(request, scope);
+            FmaGroupResult result = GetStore().ClearItems(request, scope);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -416,13 +416,13 @@ sealed partial class RecordService
         }
         try
         {
-            ProductsException products = GetStore().GetProducts(request, scope);
+            ProductsException products = GetStore().FetchProducts(request, scope);
             if (products.HasError())
             {
                 ErrorInfo error = BuildErrorResult(products);
                 return new NestedGraphRecord(error.GetCode(), error.GetMessage(), null, null);
             }
-            FmaGroupResponse groups = GetStore().GetProductGroups(new DataBlockRecord(request.GetRevision(), request.GetPayload()), scope);
+            FmaGroupResponse groups = GetStore().SearchRecords(new DataBlockRecord(request.GetRevision(), request.GetPayload()), scope);
             if (groups.HasError())
             {
                 ErrorInfo error = BuildErrorResult(groups);
@@ -518,7 +518,7 @@ sealed partial class RecordService
             DetailedItemRecord product = null;
             if (request.GetValue() >= 0)
             {
-                TableFailure read = GetStore().ReadProduct(request, scope);
+                TableFailure read = GetStore().GetItemDetail(request, scope);
                 if (read.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(read);
@@ -526,7 +526,7 @@ sealed partial class RecordService
                 }
                 product = read.GetTable();
             }
-            ListResult directions = GetStore().GetPayDirections(new PlainBlobRecord(request.GetRevision(), request.GetPayload()), scope);
+            ListResult directions = GetStore().ListItems(new PlainBlobRecord(request.GetRevision(), request.GetPayload()), scope);
             if (directions.HasError())
             {
                 ErrorInfo error = BuildErrorResult(directions);
@@ -585,7 +585,7 @@ sealed partial class RecordService
         }
         try
         {
-            DuplicateKeyException3 result = GetStore().UpdateProduct(request, scope);
+            DuplicateKeyException3 result = GetStore().ModifyItem(request, scope);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -631,7 +631,7 @@ sealed partial class RecordService
         }
         try
         {
-            UniqueKeyViolationException result = GetStore().AddProduct(request, scope);
+            UniqueKeyViolationException result = GetStore().InsertFileRecord(request, scope);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -683,7 +683,7 @@ sealed partial class RecordService
         }
         try
         {
-            DeleteFailure result = GetStore().DeleteProduct(request, scope);
+            DeleteFailure result = GetStore().DeleteEntity(request, scope);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -730,7 +730,7 @@ sealed partial class RecordService
         }
         try
         {
-            ContractorGroupResponse result = GetStore().GetContractorGroups(request, scope);
+            ContractorGroupResponse result = GetStore().SelectEntityList(request, scope);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -778,7 +778,7 @@ sealed partial class RecordService
         }
         try
         {
-            ContractorGroupFault result = GetStore().ReadContractorGroup(request, scope);
+            ContractorGroupFault result = GetStore().SelectEntity(request, scope);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -848,7 +848,7 @@ sealed partial class RecordService
                     return new SingleItemEntry(groups.GetMode(), groups.GetDescription(), null);
                 if (!IsAllowedParent(groups.GetRows(), request.GetParentId(), request.GetId()))
                     return new SingleItemEntry(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), null);
-                saved = GetStore().UpdateContractorGroup(request, scope);
+                saved = GetStore().UpdateEntity(request, scope);
                 if (saved.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(saved);
@@ -894,7 +894,7 @@ sealed partial class RecordService
         }
         try
         {
-            ContractorGroupException result = GetStore().AddContractorGroup(request, scope);
+            ContractorGroupException result = GetStore().InsertEntityWithIdentity(request, scope);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -940,7 +940,7 @@ sealed partial class RecordService
         }
         try
         {
-            ContractorGroupDeleteResult result = GetStore().DeleteContractorGroup(request, scope);
+            ContractorGroupDeleteResult result = GetStore().RemoveEntity(request, scope);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -985,13 +985,13 @@ sealed partial class RecordService
         }
         try
         {
-            ItemsResult6 items = GetStore().GetContractors(request, scope);
+            ItemsResult6 items = GetStore().SelectEntityRows(request, scope);
             if (items.HasError())
             {
                 ErrorInfo error = BuildErrorResult(items);
                 return new ViewSchema(error.GetCode(), error.GetMessage(), null, null);
             }
-            ContractorGroupResponse groups = GetStore().GetContractorGroups(new PayloadRecord3(request.GetRevision(), request.GetPayload()), scope);
+            ContractorGroupResponse groups = GetStore().SelectEntityList(new PayloadRecord3(request.GetRevision(), request.GetPayload()), scope);
             if (groups.HasError())
             {
                 ErrorInfo error = BuildErrorResult(groups);

@@ -44,7 +44,7 @@ internal sealed partial class RecordService {
             // This is set only after the lock is ours, so a rejected request never releases a lock
             // that belongs to another session.
             needLogAction = true;
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ExtendedRecord4(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -54,7 +54,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var openRegResult = GetStore().OpenRegistration(e, actionsLogger);
+            var openRegResult = GetStore().SelectEntityDetail(e, actionsLogger);
             if (openRegResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(openRegResult);
                 return new ExtendedRecord4(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -72,7 +72,7 @@ internal sealed partial class RecordService {
                 if (needLogAction) {
                     RemoveSessionMapping(lockKey, context);
                 }
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -118,7 +118,7 @@ internal sealed partial class RecordService {
                 return new PayloadRecord(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new PayloadRecord(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -128,7 +128,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getFileContainerResult = GetStore().GetFileContainer(e, actionsLogger);
+            var getFileContainerResult = GetStore().UpdateEntityDetail(e, actionsLogger);
             if (getFileContainerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getFileContainerResult);
                 return new PayloadRecord(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -142,7 +142,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -166,7 +166,7 @@ internal sealed partial class RecordService {
                 return new AmountRecord2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new AmountRecord2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -176,7 +176,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getBinaryDataResult = GetStore().GetBinaryData(e, actionsLogger);
+            var getBinaryDataResult = GetStore().InsertEntityDetail(e, actionsLogger);
             if (getBinaryDataResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getBinaryDataResult);
                 return new AmountRecord2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -190,7 +190,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -228,7 +228,7 @@ internal sealed partial class RecordService {
                     string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new CalibrationResponse(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -240,7 +240,7 @@ internal sealed partial class RecordService {
         try {
             // The lock taken above is always released in the finally block, whether the delete
             // succeeds or fails, because a deleted record has nothing left to edit.
-            var deleteResult = GetStore().Delete(e, actionsLogger);
+            var deleteResult = GetStore().RemoveEntityDetail(e, actionsLogger);
             if (deleteResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(deleteResult);
                 // When other records still reference this one, the referencing record and note are
@@ -260,7 +260,7 @@ internal sealed partial class RecordService {
         finally {
             if (!isHotUser) {
                 RemoveSessionMapping(lockKey, context);
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -287,7 +287,7 @@ internal sealed partial class RecordService {
                 return new DataResponse2(ResultCode.Success, null, new TreeNode2[0]);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new DataResponse2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -297,7 +297,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getAsocRecordsPropResult = GetStore().GetAsocRecordsProp(e, actionsLogger);
+            var getAsocRecordsPropResult = GetStore().SelectEntryList(e, actionsLogger);
             if (getAsocRecordsPropResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getAsocRecordsPropResult);
                 return new DataResponse2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -311,7 +311,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -347,7 +347,7 @@ internal sealed partial class RecordService {
             // As in AddRecord, the lock is released only if a later step fails. On success it is
             // held until RemoveRelation.
             needLogAction = true;
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new AltValueRecord(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -357,7 +357,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getAsocRecordFondResult = GetStore().GetAsocRecordFond(e, actionsLogger);
+            var getAsocRecordFondResult = GetStore().SelectEntry(e, actionsLogger);
             if (getAsocRecordFondResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getAsocRecordFondResult);
                 return new AltValueRecord(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -371,7 +371,7 @@ internal sealed partial class RecordService {
                 if (needLogAction) {
                     RemoveSessionMapping(lockKey, context);
                 }
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -411,7 +411,7 @@ internal sealed partial class RecordService {
                 return new TemplateResponse(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new TemplateResponse(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -438,7 +438,7 @@ internal sealed partial class RecordService {
                 if (!IsAllowedParent(result.GetRecords(), e.GetVersion(), e.GetId())) {
                     return new TemplateResponse(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), null);
                 }
-                resultAddNewType = GetStore().AddNewType(e, actionsLogger);
+                resultAddNewType = GetStore().UpdateProjectGroup(e, actionsLogger);
                 if (resultAddNewType.IsNotSuccessResultCode()) {
                     var exceptionInfo = BuildErrorResult(resultAddNewType);
                     return new TemplateResponse(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -453,7 +453,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -478,7 +478,7 @@ internal sealed partial class RecordService {
                 return new ObjectRecord2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ObjectRecord2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -488,7 +488,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getTypeResult = GetStore().GetNewType(e, actionsLogger);
+            var getTypeResult = GetStore().InsertRecord(e, actionsLogger);
             if (getTypeResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getTypeResult);
                 return new ObjectRecord2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -500,7 +500,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -538,7 +538,7 @@ internal sealed partial class RecordService {
                     string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new AttachmentLink(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -548,7 +548,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var deleteResult = GetStore().DeleteNewType(e, actionsLogger);
+            var deleteResult = GetStore().DeleteRecord(e, actionsLogger);
             if (deleteResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(deleteResult);
                 // When something still references the relation, the group and its name are
@@ -567,7 +567,7 @@ internal sealed partial class RecordService {
         finally {
             if (!isHotUser) {
                 RemoveSessionMapping(lockKey, context);
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -590,7 +590,7 @@ internal sealed partial class RecordService {
 
             // No rights check happens before the store reads. Rights are only used afterwards to
             // decide filtering.
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ItemSource(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null, null);
@@ -600,13 +600,13 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getRelationTypesResult = GetStore().GetRelationTypes(e, actionsLogger);
+            var getRelationTypesResult = GetStore().SelectRecordList(e, actionsLogger);
             if (getRelationTypesResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getRelationTypesResult);
                 return new ItemSource(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null, null);
             }
 
-            var getAsocRecordsPropResult = GetStore().GetAsocRecordsProp(new BinaryBlob2(e.GetRevision(), e.GetPayload()), actionsLogger);
+            var getAsocRecordsPropResult = GetStore().SelectEntryList(new BinaryBlob2(e.GetRevision(), e.GetPayload()), actionsLogger);
             if (getAsocRecordsPropResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getAsocRecordsPropResult);
                 return new ItemSource(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null, null);
@@ -634,7 +634,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -669,7 +669,7 @@ internal sealed partial class RecordService {
 
             // The lock is released only if a later step fails, as in AddRecord.
             needLogAction = true;
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new SingleResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -679,7 +679,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getAsocReferencedInfoResult = GetStore().GetAsocReferencedInfo(e, actionsLogger);
+            var getAsocReferencedInfoResult = GetStore().SelectRecord(e, actionsLogger);
             if (getAsocReferencedInfoResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getAsocReferencedInfoResult);
                 return new SingleResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -693,7 +693,7 @@ internal sealed partial class RecordService {
                 if (needLogAction) {
                     RemoveSessionMapping(lockKey, context);
                 }
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -736,7 +736,7 @@ internal sealed partial class RecordService {
                 return new AttachmentUpdateResult(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new AttachmentUpdateResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -746,7 +746,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var result = GetStore().SaveNewAsocRecordKind(e, actionsLogger);
+            var result = GetStore().ModifyRecord(e, actionsLogger);
             if (result.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(result);
                 return new AttachmentUpdateResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -758,7 +758,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -782,7 +782,7 @@ internal sealed partial class RecordService {
                 return new ReferenceEntry2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ReferenceEntry2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -792,7 +792,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var result = GetStore().GetNewKindAsocRecord(e, actionsLogger);
+            var result = GetStore().AddRecord(e, actionsLogger);
             if (result.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(result);
                 return new ReferenceEntry2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -804,7 +804,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -840,7 +840,7 @@ internal sealed partial class RecordService {
                     string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new AttachmentDeleteResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -850,7 +850,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var deleteResult = GetStore().DeleteAsocRecordKind(e, actionsLogger);
+            var deleteResult = GetStore().RemoveRecord(e, actionsLogger);
             if (deleteResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(deleteResult);
                 // When the kind is still referenced, the value and record name are returned so the
@@ -869,7 +869,7 @@ internal sealed partial class RecordService {
         finally {
             if (!isHotUser) {
                 RemoveSessionMapping(lockKey, context);
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -899,7 +899,7 @@ internal sealed partial class RecordService {
                 }
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new TreeNode5(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -909,7 +909,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getKindDocumentExtendResult = GetStore().GetKindDocumentExtend(e, actionsLogger);
+            var getKindDocumentExtendResult = GetStore().SearchRecords(e, actionsLogger);
             if (getKindDocumentExtendResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getKindDocumentExtendResult);
                 return new TreeNode5(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -922,7 +922,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -945,7 +945,7 @@ internal sealed partial class RecordService {
                 return new ContractorInfoResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ContractorInfoResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -960,7 +960,7 @@ internal sealed partial class RecordService {
             // the document's file id first.
             if (!context.GetAccount().IsAdmin())
             {
-                var getFileIdResult = GetStore().GetFileIdByDocument(e.GetVersion(), actionsLogger);
+                var getFileIdResult = GetStore().LoadFlagRecord(e.GetVersion(), actionsLogger);
                 if (getFileIdResult.IsNotSuccessResultCode()) {
                     var exceptionInfo = BuildErrorResult(getFileIdResult);
                     return new ContractorInfoResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -984,7 +984,7 @@ internal sealed partial class RecordService {
 
             // From here a failing version read releases the lock again. On success it is kept.
             needLogAction = true;
-            var getVersionResult = GetStore().GetVersion(e, actionsLogger);
+            var getVersionResult = GetStore().EditBudgetTemplateGroup(e, actionsLogger);
             if (getVersionResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getVersionResult);
                 return new ContractorInfoResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -998,7 +998,7 @@ internal sealed partial class RecordService {
                 if (needLogAction) {
                     RemoveSessionMapping(lockKey, context);
                 }
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -1033,7 +1033,7 @@ internal sealed partial class RecordService {
                 return new EditApplyResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new EditApplyResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -1046,7 +1046,7 @@ internal sealed partial class RecordService {
             EditMode2 dataAccess;
             // The file id is needed both for the rights check and for building the dependency tree
             // below, so it is fetched even for admins.
-            var getFileIdResult = GetStore().GetFileIdByDocument(e.GetIndex(), actionsLogger);
+            var getFileIdResult = GetStore().LoadFlagRecord(e.GetIndex(), actionsLogger);
             if (getFileIdResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getFileIdResult);
                 return new EditApplyResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -1084,7 +1084,7 @@ internal sealed partial class RecordService {
                     return new EditApplyResult(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), null);
                 }
 
-                saveChangedResult = GetStore().SaveChangedAsocRecordKind(e, actionsLogger);
+                saveChangedResult = GetStore().ChangeRecord(e, actionsLogger);
                 if (saveChangedResult.IsNotSuccessResultCode()) {
                     var exceptionInfo = BuildErrorResult(saveChangedResult);
                     return new EditApplyResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -1099,7 +1099,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -1129,7 +1129,7 @@ internal sealed partial class RecordService {
                 }
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new CheckOutResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -1139,7 +1139,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getKindNewDocumentResult = GetStore().GetKindNewDocument(e, actionsLogger);
+            var getKindNewDocumentResult = GetStore().CreateRecord(e, actionsLogger);
             if (getKindNewDocumentResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getKindNewDocumentResult);
                 return new CheckOutResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -1153,7 +1153,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }

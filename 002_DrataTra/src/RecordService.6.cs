@@ -30,7 +30,7 @@ internal sealed partial class RecordService
 
             // false is passed through to OpenScope unchanged. Every method in this class opens its
             // scope the same way.
-            PayloadFault opened = GetStore().OpenScope(false);
+            PayloadFault opened = GetStore().OpenConnection(false);
             if (opened.HasError())
             {
                 ErrorInfo openError = BuildErrorResult(opened);
@@ -42,7 +42,7 @@ internal sealed partial class RecordService
 
         try
         {
-            RowPositionFault owner = GetStore().GetThresholdOwner(request.GetThresholdId(), scope);
+            RowPositionFault owner = GetStore().LoadFlagRecord(request.GetThresholdId(), scope);
             if (owner.HasError())
             {
                 ErrorInfo error = BuildErrorResult(owner);
@@ -71,7 +71,7 @@ internal sealed partial class RecordService
                 return new AttachmentRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetUserName()), null);
             }
 
-            DestroyResult deleted = GetStore().DeleteThreshold(request, scope);
+            DestroyResult deleted = GetStore().DestroyRecord(request, scope);
             if (deleted.HasError())
             {
                 ErrorInfo error = BuildErrorResult(deleted);
@@ -98,7 +98,7 @@ internal sealed partial class RecordService
             if (!scopeGiven)
             {
                 RemoveSessionMapping(lockKey, session);
-                GetStore().CloseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -130,7 +130,7 @@ internal sealed partial class RecordService
                 }
             }
 
-            PayloadFault opened = GetStore().OpenScope(false);
+            PayloadFault opened = GetStore().OpenConnection(false);
             if (opened.HasError())
             {
                 ErrorInfo openError = BuildErrorResult(opened);
@@ -142,7 +142,7 @@ internal sealed partial class RecordService
 
         try
         {
-            TableViewResult views = GetStore().GetTableViews(request, scope);
+            TableViewResult views = GetStore().ListRecords(request, scope);
             if (views.HasError())
             {
                 ErrorInfo error = BuildErrorResult(views);
@@ -151,7 +151,7 @@ internal sealed partial class RecordService
 
             // Groups are fetched with a new range message built from the same request fields, so
             // both queries use one revision and one range.
-            TemplateGroupException groups = GetStore().GetTemplateGroupsInRange(new RangeMessage(request.GetRevision(), request.GetPayload(), request.GetLow(), request.GetHigh(), request.IsEnabled()), scope);
+            TemplateGroupException groups = GetStore().SearchRecords(new RangeMessage(request.GetRevision(), request.GetPayload(), request.GetLow(), request.GetHigh(), request.IsEnabled()), scope);
             if (groups.HasError())
             {
                 ErrorInfo error = BuildErrorResult(groups);
@@ -167,7 +167,7 @@ internal sealed partial class RecordService
         {
             if (!scopeGiven)
             {
-                GetStore().CloseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -192,7 +192,7 @@ internal sealed partial class RecordService
                 return new ConfigResponse2(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            PayloadFault opened = GetStore().OpenScope(false);
+            PayloadFault opened = GetStore().OpenConnection(false);
             if (opened.HasError())
             {
                 ErrorInfo openError = BuildErrorResult(opened);
@@ -206,7 +206,7 @@ internal sealed partial class RecordService
         {
             if (!session.GetAccount().IsAdministrator())
             {
-                RowPositionFault owner = GetStore().GetFormatVersionOwner(request.GetFormatId(), scope);
+                RowPositionFault owner = GetStore().LoadFlagRecord(request.GetFormatId(), scope);
                 if (owner.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(owner);
@@ -229,7 +229,7 @@ internal sealed partial class RecordService
             // Set only after AddOrGetSession returned null, meaning this session now holds the
             // key. From here, a store failure must give the lock back in the finally block.
             lockTaken = true;
-            GetResult changed = GetStore().ChangeFormatVersion(request, scope);
+            GetResult changed = GetStore().GetRecord(request, scope);
             if (changed.HasError())
             {
                 ErrorInfo error = BuildErrorResult(changed);
@@ -250,7 +250,7 @@ internal sealed partial class RecordService
                     RemoveSessionMapping(lockKey, session);
                 }
 
-                GetStore().CloseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -286,7 +286,7 @@ internal sealed partial class RecordService
                 return new ReferenceDefinition(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            PayloadFault opened = GetStore().OpenScope(false);
+            PayloadFault opened = GetStore().OpenConnection(false);
             if (opened.HasError())
             {
                 ErrorInfo openError = BuildErrorResult(opened);
@@ -298,7 +298,7 @@ internal sealed partial class RecordService
 
         try
         {
-            RowPositionFault owner = GetStore().GetFormatVersionOwner(request.GetRecordId(), scope);
+            RowPositionFault owner = GetStore().LoadFlagRecord(request.GetRecordId(), scope);
             if (owner.HasError())
             {
                 ErrorInfo error = BuildErrorResult(owner);
@@ -333,7 +333,7 @@ internal sealed partial class RecordService
         {
             if (!scopeGiven)
             {
-                GetStore().CloseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -364,7 +364,7 @@ internal sealed partial class RecordService
                 }
             }
 
-            PayloadFault opened = GetStore().OpenScope(false);
+            PayloadFault opened = GetStore().OpenConnection(false);
             if (opened.HasError())
             {
                 ErrorInfo openError = BuildErrorResult(opened);
@@ -376,7 +376,7 @@ internal sealed partial class RecordService
 
         try
         {
-            PayloadException loaded = GetStore().LoadScheduledRecord(request, scope);
+            PayloadException loaded = GetStore().InsertOrder(request, scope);
             if (loaded.HasError())
             {
                 ErrorInfo error = BuildErrorResult(loaded);
@@ -392,7 +392,7 @@ internal sealed partial class RecordService
         {
             if (!scopeGiven)
             {
-                GetStore().CloseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -417,7 +417,7 @@ internal sealed partial class RecordService
                 return new OwnerRecord(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            PayloadFault opened = GetStore().OpenScope(false);
+            PayloadFault opened = GetStore().OpenConnection(false);
             if (opened.HasError())
             {
                 ErrorInfo openError = BuildErrorResult(opened);
@@ -429,7 +429,7 @@ internal sealed partial class RecordService
 
         try
         {
-            RowPositionFault owner = GetStore().GetFormatVersionOwner(request.GetIndex(), scope);
+            RowPositionFault owner = GetStore().LoadFlagRecord(request.GetIndex(), scope);
             if (owner.HasError())
             {
                 ErrorInfo error = BuildErrorResult(owner);
@@ -456,7 +456,7 @@ internal sealed partial class RecordService
             // The flag is never cleared afterwards in this method, so the lock is released on
             // success as well as on failure.
             lockTaken = true;
-            DeleteBlockedResult removed = GetStore().DeleteIndexedBlob(request, scope);
+            DeleteBlockedResult removed = GetStore().DeleteRecord(request, scope);
             if (removed.HasError())
             {
                 ErrorInfo error = BuildErrorResult(removed);
@@ -480,7 +480,7 @@ internal sealed partial class RecordService
                     RemoveSessionMapping(lockKey, session);
                 }
 
-                GetStore().CloseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -519,7 +519,7 @@ internal sealed partial class RecordService
                 }
             }
 
-            PayloadFault opened = GetStore().OpenScope(false);
+            PayloadFault opened = GetStore().OpenConnection(false);
             if (opened.HasError())
             {
                 ErrorInfo openError = BuildErrorResult(opened);
@@ -531,7 +531,7 @@ internal sealed partial class RecordService
 
         try
         {
-            TemplateGroupViewException groups = GetStore().GetTemplateGroups(request, scope);
+            TemplateGroupViewException groups = GetStore().ReadPagedList(request, scope);
             if (groups.HasError())
             {
                 ErrorInfo error = BuildErrorResult(groups);
@@ -548,7 +548,7 @@ internal sealed partial class RecordService
         {
             if (!scopeGiven)
             {
-                GetStore().CloseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -572,7 +572,7 @@ internal sealed partial class RecordService
                 return new ValueRecord3(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            PayloadFault opened = GetStore().OpenScope(false);
+            PayloadFault opened = GetStore().OpenConnection(false);
             if (opened.HasError())
             {
                 ErrorInfo openError = BuildErrorResult(opened);
@@ -586,7 +586,7 @@ internal sealed partial class RecordService
         {
             if (!session.GetAccount().IsAdministrator())
             {
-                TableException2 owner = GetStore().GetTemplateGroupOwner(request.GetCode(), scope);
+                TableException2 owner = GetStore().LoadNullableValue(request.GetCode(), scope);
                 if (owner.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(owner);
@@ -621,7 +621,7 @@ internal sealed partial class RecordService
             }
 
             lockTaken = true;
-            TemplateGroupEditException saved = GetStore().SaveTemplateGroup(request, scope);
+            TemplateGroupEditException saved = GetStore().EditTemplateGroup(request, scope);
             if (saved.HasError())
             {
                 ErrorInfo error = BuildErrorResult(saved);
@@ -641,7 +641,7 @@ internal sealed partial class RecordService
                     RemoveSessionMapping(lockKey, session);
                 }
 
-                GetStore().CloseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -679,7 +679,7 @@ internal sealed partial class RecordService
                 return new BindingEntry(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            PayloadFault opened = GetStore().OpenScope(false);
+            PayloadFault opened = GetStore().OpenConnection(false);
             if (opened.HasError())
             {
                 ErrorInfo openError = BuildErrorResult(opened);
@@ -691,7 +691,7 @@ internal sealed partial class RecordService
 
         try
         {
-            TableException2 owner = GetStore().GetTemplateGroupOwner(request.GetNumber(), scope);
+            TableException2 owner = GetStore().LoadNullableValue(request.GetNumber(), scope);
             if (owner.HasError())
             {
                 ErrorInfo error = BuildErrorResult(owner);
@@ -748,7 +748,7 @@ internal sealed partial class RecordService
                     return new BindingEntry(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), null);
                 }
 
-                moved = GetStore().MoveTemplateGroup(request, scope);
+                moved = GetStore().UpdateItem(request, scope);
                 if (moved.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(moved);
@@ -763,7 +763,7 @@ internal sealed partial class RecordService
         {
             if (!scopeGiven)
             {
-                GetStore().CloseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -805,7 +805,7 @@ internal sealed partial class RecordService
                 }
             }
 
-            PayloadFault opened = GetStore().OpenScope(false);
+            PayloadFault opened = GetStore().OpenConnection(false);
             if (opened.HasError())
             {
                 ErrorInfo openError = BuildErrorResult(opened);
@@ -817,7 +817,7 @@ internal sealed partial class RecordService
 
         try
         {
-            FailureResult2 created = GetStore().InsertPackedRecord(request, scope);
+            FailureResult2 created = GetStore().InsertItem(request, scope);
             if (created.HasError())
             {
                 ErrorInfo error = BuildErrorResult(created);
@@ -832,7 +832,7 @@ internal sealed partial class RecordService
         {
             if (!scopeGiven)
             {
-                GetStore().CloseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -856,7 +856,7 @@ internal sealed partial class RecordService
                 return new SourceNode(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            PayloadFault opened = GetStore().OpenScope(false);
+            PayloadFault opened = GetStore().OpenConnection(false);
             if (opened.HasError())
             {
                 ErrorInfo openError = BuildErrorResult(opened);
@@ -868,7 +868,7 @@ internal sealed partial class RecordService
 
         try
         {
-            TableException2 owner = GetStore().GetTemplateGroupOwner(request.GetRevision10(), scope);
+            TableException2 owner = GetStore().LoadNullableValue(request.GetRevision10(), scope);
             if (owner.HasError())
             {
                 ErrorInfo error = BuildErrorResult(owner);
@@ -907,7 +907,7 @@ internal sealed partial class RecordService
                 return new SourceNode(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetUserName()), null);
             }
 
-            DeletedRecordException3 removed = GetStore().DeleteTemplateGroup(request, scope);
+            DeletedRecordException3 removed = GetStore().DeleteWithLog(request, scope);
             if (removed.HasError())
             {
                 ErrorInfo error = BuildErrorResult(removed);
@@ -927,7 +927,7 @@ internal sealed partial class RecordService
             if (!scopeGiven)
             {
                 RemoveSessionMapping(lockKey, session);
-                GetStore().CloseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -991,7 +991,7 @@ internal sealed partial class RecordService
                 request.SetIsFlagged(true);
             }
 
-            PayloadFault opened = GetStore().OpenScope(false);
+            PayloadFault opened = GetStore().OpenConnection(false);
             if (opened.HasError())
             {
                 ErrorInfo openError = BuildErrorResult(opened);
@@ -1003,7 +1003,7 @@ internal sealed partial class RecordService
 
         try
         {
-            ItemsServiceException items = GetStore().ListItems(request, scope);
+            ItemsServiceException items = GetStore().ReadFiltered(request, scope);
             if (items.HasError())
             {
                 ErrorInfo error = BuildErrorResult(items);
@@ -1012,7 +1012,7 @@ internal sealed partial class RecordService
 
             // Groups are read with the same revision, payload and limit as the items, so the paged
             // result pairs matching data.
-            TemplateGroupViewException groups = GetStore().GetTemplateGroups(new PriorityMessage(request.GetRevision(), request.GetPayload(), request.GetLimit()), scope);
+            TemplateGroupViewException groups = GetStore().ReadPagedList(new PriorityMessage(request.GetRevision(), request.GetPayload(), request.GetLimit()), scope);
             if (groups.HasError())
             {
                 ErrorInfo error = BuildErrorResult(groups);
@@ -1026,7 +1026,7 @@ internal sealed partial class RecordService
         {
             if (!scopeGiven)
             {
-                GetStore().CloseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }
@@ -1050,7 +1050,7 @@ internal sealed partial class RecordService
                 return new SessionResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            PayloadFault opened = GetStore().OpenScope(false);
+            PayloadFault opened = GetStore().OpenConnection(false);
             if (opened.HasError())
             {
                 ErrorInfo openError = BuildErrorResult(opened);
@@ -1067,7 +1067,7 @@ internal sealed partial class RecordService
                 // Rights depend on the payment direction. A direction id means group rights are
                 // checked. Otherwise Expenditure needs expense rights and Income needs income
                 // rights.
-                PayDirectionResult3 direction = GetStore().FindPayDirection(request.GetIndex(), scope);
+                PayDirectionResult3 direction = GetStore().LoadCountAndLimit(request.GetIndex(), scope);
                 if (direction.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(direction);
@@ -1111,7 +1111,7 @@ internal sealed partial class RecordService
             }
 
             lockTaken = true;
-            PaymentRegisterTemplateFault saved = GetStore().SavePaymentRegisterTemplate(request, scope);
+            PaymentRegisterTemplateFault saved = GetStore().ReadDetail(request, scope);
             if (saved.HasError())
             {
                 ErrorInfo error = BuildErrorResult(saved);
@@ -1131,7 +1131,7 @@ internal sealed partial class RecordService
                     RemoveSessionMapping(lockKey, session);
                 }
 
-                GetStore().CloseScope(scope);
+                GetStore().CloseConnection(scope);
             }
         }
     }

@@ -69,7 +69,7 @@ internal sealed partial class RecordService
             if (!ContainsSession(new SizeLimit(request.GetId()), authUserData))
                 return new HolderNode(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (Holder)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
+            var transactionResponse = GetStore().OpenConnection(false);
             if (transactionResponse.IsError())
             {
                 var error = BuildErrorResult(transactionResponse);
@@ -83,7 +83,7 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().SaveRecord(request, innerData);
+            var dataResponse = GetStore().UpdateDetailedEntry(request, innerData);
             if (dataResponse.IsError())
             {
                 var error = BuildErrorResult(dataResponse);
@@ -106,7 +106,7 @@ internal sealed partial class RecordService
             // The reference is released only when this method took it, so a caller's shared
             // transaction survives nested calls.
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -172,7 +172,7 @@ internal sealed partial class RecordService
             if (!CanAccessRecord(authUserData.GetAccount(), true))
                 return new RefItem(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (RefTarget)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
+            var transactionResponse = GetStore().OpenConnection(false);
             if (transactionResponse.IsError())
             {
                 var error = BuildErrorResult(transactionResponse);
@@ -184,7 +184,7 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().CreateRecord(request, innerData);
+            var dataResponse = GetStore().InsertDetailedEntry(request, innerData);
             if (dataResponse.IsError())
             {
                 var error = BuildErrorResult(dataResponse);
@@ -199,7 +199,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -241,7 +241,7 @@ internal sealed partial class RecordService
                     string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetName()),
                     (PaysCsvImportData)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
+            var transactionResponse = GetStore().OpenConnection(false);
             if (transactionResponse.IsError())
             {
                 var error = BuildErrorResult(transactionResponse);
@@ -276,7 +276,7 @@ internal sealed partial class RecordService
             if (!haveOpenTransaction)
             {
                 RemoveSessionMapping(lockKey, authUserData);
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
             }
         }
     }
@@ -332,7 +332,7 @@ internal sealed partial class RecordService
             if (authUserData == null)
                 return new TableResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (CacheNode[])null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
+            var transactionResponse = GetStore().OpenConnection(false);
             if (transactionResponse.IsError())
             {
                 var error = BuildErrorResult(transactionResponse);
@@ -344,7 +344,7 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().ListRecordItems(request, innerData);
+            var dataResponse = GetStore().ReadSummaryList(request, innerData);
             if (dataResponse.IsError())
             {
                 var error = BuildErrorResult(dataResponse);
@@ -359,7 +359,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -383,7 +383,7 @@ internal sealed partial class RecordService
             if (authUserData == null)
                 return new RecordEntry(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (QueryRequest2)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
+            var transactionResponse = GetStore().OpenConnection(false);
             if (transactionResponse.IsError())
             {
                 var error = BuildErrorResult(transactionResponse);
@@ -395,7 +395,7 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().FetchRecord(request, innerData);
+            var dataResponse = GetStore().ReadSummary(request, innerData);
             // Rights can only be checked after the fetch, because the catalog kind comes from the
             // fetched data and not from the request.
             if (dataResponse.IsError())
@@ -420,7 +420,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
 
@@ -459,7 +459,7 @@ internal sealed partial class RecordService
             if (!ContainsSession(new ItemLockKey(request.GetIndex()), authUserData))
                 return new SerializedDetailRecord(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (SpacerItem)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
+            var transactionResponse = GetStore().OpenConnection(false);
             if (transactionResponse.IsError())
             {
                 var error = BuildErrorResult(transactionResponse);
@@ -471,7 +471,7 @@ internal sealed partial class RecordService
         try
         {
             // The record is loaded first only to learn its catalog kind for the rights check.
-            var recordResponse = GetStore().FetchRecord(
+            var recordResponse = GetStore().ReadSummary(
                 new BinaryPayload(request.GetRevision(), request.GetPayload(), request.GetIndex()), innerData);
             if (recordResponse.IsError())
             {
@@ -499,7 +499,7 @@ internal sealed partial class RecordService
                 if (!IsAllowedParent(itemsResponse.GetItems(), request.GetLimit(), request.GetIndex()))
                     return new SerializedDetailRecord(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), (SpacerItem)null);
                 //обработка
-                dataResponse = GetStore().UpdateRecord(request, innerData);
+                dataResponse = GetStore().UpdateSummary(request, innerData);
                 // A return inside the lock block still passes through the finally block, so the
                 // reference is released on this path as well.
                 if (dataResponse.IsError())
@@ -516,7 +516,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -542,7 +542,7 @@ internal sealed partial class RecordService
             if (!HasRequiredRight(authUserData, request.GetCatalogKind()))
                 return new GroupRefNode(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (IdRequest)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
+            var transactionResponse = GetStore().OpenConnection(false);
             if (transactionResponse.IsError())
             {
                 var error = BuildErrorResult(transactionResponse);
@@ -554,7 +554,7 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().LoadRecordDetails(request, innerData);
+            var dataResponse = GetStore().InsertLinkedEntry(request, innerData);
             if (dataResponse.IsError())
             {
                 var error = BuildErrorResult(dataResponse);
@@ -568,7 +568,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -605,7 +605,7 @@ internal sealed partial class RecordService
                     string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetName()),
                     (EmptyRequest4)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
+            var transactionResponse = GetStore().OpenConnection(false);
             if (transactionResponse.IsError())
             {
                 var error = BuildErrorResult(transactionResponse);
@@ -618,7 +618,7 @@ internal sealed partial class RecordService
         {
             // The item is fetched first so that a missing item fails with the store's error before
             // any removal is attempted.
-            var recordResponse = GetStore().FetchRecord(
+            var recordResponse = GetStore().ReadSummary(
                 new BinaryPayload(request.GetRevision(), request.GetPayload(), request.GetNumber()), innerData);
             if (recordResponse.IsError())
             {
@@ -626,7 +626,7 @@ internal sealed partial class RecordService
                 return new OwnedLabelMessage(error.GetCode(), error.GetMessage(), (EmptyRequest4)null);
             }
             //обработка
-            var dataResponse = GetStore().RemoveRecord(request, innerData);
+            var dataResponse = GetStore().DeleteLinkedEntry(request, innerData);
             if (dataResponse.IsError())
             {
                 var error = BuildErrorResult(dataResponse);
@@ -646,7 +646,7 @@ internal sealed partial class RecordService
             if (!haveOpenTransaction)
             {
                 RemoveSessionMapping(lockKey, authUserData);
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
             }
         }
     }
@@ -670,7 +670,7 @@ internal sealed partial class RecordService
             if (authUserData == null)
                 return new CompositeTypeDefinition(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (RecordEntry2[])null, (CacheNode[])null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
+            var transactionResponse = GetStore().OpenConnection(false);
             if (transactionResponse.IsError())
             {
                 var error = BuildErrorResult(transactionResponse);
@@ -682,13 +682,13 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().LoadRecordWithItems(request, innerData);
+            var dataResponse = GetStore().ReadLinkedList(request, innerData);
             if (dataResponse.IsError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new CompositeTypeDefinition(error.GetCode(), error.GetMessage(), (RecordEntry2[])null, (CacheNode[])null);
             }
-            var groupsResponse = GetStore().ListRecordItems(
+            var groupsResponse = GetStore().ReadSummaryList(
                 new OutboundRequest(request.GetRevision(), request.GetPayload(), request.GetCatalogKind()), innerData);
             if (groupsResponse.IsError())
             {
@@ -703,7 +703,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -727,7 +727,7 @@ internal sealed partial class RecordService
             if (authUserData == null)
                 return new DetailRecord4(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (ColumnDefinition2)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
+            var transactionResponse = GetStore().OpenConnection(false);
             if (transactionResponse.IsError())
             {
                 var error = BuildErrorResult(transactionResponse);
@@ -739,7 +739,7 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().FetchRecordSummary(request, innerData);
+            var dataResponse = GetStore().ReadCsvImport(request, innerData);
             if (dataResponse.IsError())
             {
                 var error = BuildErrorResult(dataResponse);
@@ -759,7 +759,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
 
@@ -814,7 +814,7 @@ internal sealed partial class RecordService
             if (!ContainsSession(new BoundedRecordList(request.GetId()), authUserData))
                 return new SegmentItem(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (EmptyContext)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
+            var transactionResponse = GetStore().OpenConnection(false);
             if (transactionResponse.IsError())
             {
                 var error = BuildErrorResult(transactionResponse);
@@ -827,7 +827,7 @@ internal sealed partial class RecordService
         {
             // The summary is reread inside the transaction only to find the catalog kind for the
             // rights check.
-            var summaryResponse = GetStore().FetchRecordSummary(
+            var summaryResponse = GetStore().ReadCsvImport(
                 new BalanceRequest(request.GetRevision(), request.GetPayload(), request.GetId()), innerData);
             if (summaryResponse.IsError())
             {
@@ -838,7 +838,7 @@ internal sealed partial class RecordService
             if (!HasRequiredRight(authUserData, summaryResponse.GetCsvImportData().GetDescriptor()))
                 return new SegmentItem(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (EmptyContext)null);
             //обработка
-            var dataResponse = GetStore().UpdateRecordField(request, innerData);
+            var dataResponse = GetStore().UpdateCsvImport(request, innerData);
             if (dataResponse.IsError())
             {
                 var error = BuildErrorResult(dataResponse);
@@ -852,7 +852,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -899,7 +899,7 @@ internal sealed partial class RecordService
             if (!HasRequiredRight(authUserData, request.GetStatus()))
                 return new RecordLink(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (IdValue)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
+            var transactionResponse = GetStore().OpenConnection(false);
             if (transactionResponse.IsError())
             {
                 var error = BuildErrorResult(transactionResponse);
@@ -911,7 +911,7 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().SetRecordAttribute(request, innerData);
+            var dataResponse = GetStore().InsertCsvImport(request, innerData);
             if (dataResponse.IsError())
             {
                 var error = BuildErrorResult(dataResponse);
@@ -925,7 +925,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -958,7 +958,7 @@ internal sealed partial class RecordService
                     string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetName()),
                     (ImportRecord)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
+            var transactionResponse = GetStore().OpenConnection(false);
             if (transactionResponse.IsError())
             {
                 var error = BuildErrorResult(transactionResponse);
@@ -969,7 +969,7 @@ internal sealed partial class RecordService
 
         try
         {
-            var summaryResponse = GetStore().FetchRecordSummary(
+            var summaryResponse = GetStore().ReadCsvImport(
                 new BalanceRequest(request.GetRevision(), request.GetPayload(), request.GetIndex()), innerData);
             if (summaryResponse.IsError())
             {
@@ -980,7 +980,7 @@ internal sealed partial class RecordService
             if (!HasRequiredRight(authUserData, summaryResponse.GetCsvImportData().GetDescriptor()))
                 return new InfoResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (ImportRecord)null);
             //обработка
-            var dataResponse = GetStore().DeleteRecordItem(request, innerData);
+            var dataResponse = GetStore().DeleteCsvImport(request, innerData);
             if (dataResponse.IsError())
             {
                 var error = BuildErrorResult(dataResponse);
@@ -998,7 +998,7 @@ internal sealed partial class RecordService
             if (!haveOpenTransaction)
             {
                 RemoveSessionMapping(lockKey, authUserData);
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
             }
         }
     }
@@ -1021,7 +1021,7 @@ internal sealed partial class RecordService
             if (authUserData == null)
                 return new HierarchyTable(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (Folder[])null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
+            var transactionResponse = GetStore().OpenConnection(false);
             if (transactionResponse.IsError())
             {
                 var error = BuildErrorResult(transactionResponse);
@@ -1033,7 +1033,7 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().ListLinkedRecords(request, innerData);
+            var dataResponse = GetStore().ReadCompanyGroupList(request, innerData);
             if (dataResponse.IsError())
             {
                 var error = BuildErrorResult(dataResponse);
@@ -1046,7 +1046,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -1084,7 +1084,7 @@ internal sealed partial class RecordService
             // From here on, any failure must free the lock in the finally block.
             lockTaken = true;
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
+            var transactionResponse = GetStore().OpenConnection(false);
             if (transactionResponse.IsError())
             {
                 var error = BuildErrorResult(transactionResponse);
@@ -1096,7 +1096,7 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().AppendRecordEntry(request, innerData);
+            var dataResponse = GetStore().ReadCompanyGroup(request, innerData);
             if (dataResponse.IsError())
             {
                 var error = BuildErrorResult(dataResponse);
@@ -1113,7 +1113,7 @@ internal sealed partial class RecordService
             {
                 if (lockTaken)
                     RemoveSessionMapping(lockKey, authUserData);
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
             }
         }
     }

@@ -52,7 +52,7 @@ internal sealed partial class RecordService
                     return new ResultValue(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), (BasicRecord)null);
                 }
 
-                saveResult = GetStore().SaveDocument(request, scope);
+                saveResult = GetStore().SaveCompanyGroup(request, scope);
                 if (saveResult.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(saveResult);
@@ -99,7 +99,7 @@ internal sealed partial class RecordService
 
         try
         {
-            CompanyGroupException readResult = GetStore().GetRecord(request, scope);
+            CompanyGroupException readResult = GetStore().InsertCompanyGroup(request, scope);
             if (readResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(readResult);
@@ -156,7 +156,7 @@ internal sealed partial class RecordService
 
         try
         {
-            CompanyGroupDeleteFault deleteResult = GetStore().DeleteDocument(request, scope);
+            CompanyGroupDeleteFault deleteResult = GetStore().DeleteCompanyGroup(request, scope);
             if (deleteResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(deleteResult);
@@ -205,14 +205,14 @@ internal sealed partial class RecordService
 
         try
         {
-            TableResult5 entries = GetStore().GetEntryPairs(request, scope);
+            TableResult5 entries = GetStore().ReadCompanyList(request, scope);
             if (entries.HasError())
             {
                 ErrorInfo error = BuildErrorResult(entries);
                 return new TableDefinition2(error.GetCode(), error.GetMessage(), (ColumnDefinition[])null, (Folder[])null);
             }
 
-            GroupViewError groups = GetStore().ListGroups(new BinaryPacket(request.GetRevision(), request.GetPayload()), scope);
+            GroupViewError groups = GetStore().ReadCompanyGroupList(new BinaryPacket(request.GetRevision(), request.GetPayload()), scope);
             if (groups.HasError())
             {
                 ErrorInfo error = BuildErrorResult(groups);
@@ -271,7 +271,7 @@ internal sealed partial class RecordService
 
         try
         {
-            EditException checkOutResult = GetStore().CheckOutRecord(request, scope);
+            EditException checkOutResult = GetStore().ReadCompany(request, scope);
             if (checkOutResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(checkOutResult);
@@ -339,7 +339,7 @@ internal sealed partial class RecordService
 
         try
         {
-            EntityErrorResult updateResult = GetStore().ApplyUpdate(request, scope);
+            EntityErrorResult updateResult = GetStore().SaveCompany(request, scope);
             if (updateResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(updateResult);
@@ -385,7 +385,7 @@ internal sealed partial class RecordService
 
         try
         {
-            CreateResult detailsResult = GetStore().GetDetails(request, scope);
+            CreateResult detailsResult = GetStore().InsertCompany(request, scope);
             if (detailsResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(detailsResult);
@@ -442,7 +442,7 @@ internal sealed partial class RecordService
 
         try
         {
-            DeleteBlockedException purgeResult = GetStore().PurgeDocument(request, scope);
+            DeleteBlockedException purgeResult = GetStore().DeleteCompany(request, scope);
             if (purgeResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(purgeResult);
@@ -497,7 +497,7 @@ internal sealed partial class RecordService
 
     public ExtendedResult GetStatus(ConnectionCheckRequest request)
     {
-        SourceException status = GetStore().GetStatus(request);
+        SourceException status = GetStore().CheckConnection(request);
         if (status.HasError())
         {
             ErrorInfo error = BuildErrorResult(status);
@@ -519,7 +519,7 @@ internal sealed partial class RecordService
 
     public FallbackValueProvider ChangePassword(SerializedBlob request)
     {
-        SourceException changeResult = GetStore().ChangePassword(request);
+        SourceException changeResult = GetStore().CheckSource(request);
         if (changeResult.HasError())
         {
             ErrorInfo error = BuildErrorResult(changeResult);
@@ -796,7 +796,7 @@ internal sealed partial class RecordService
 
         try
         {
-            ErrorWithCodesException ids = GetStore().FindSummaryIds(request, scope);
+            ErrorWithCodesException ids = GetStore().FindCodes(request, scope);
             if (ids.HasError())
             {
                 ErrorInfo error = BuildErrorResult(ids);

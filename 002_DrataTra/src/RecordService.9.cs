@@ -184,7 +184,7 @@ internal sealed partial class RecordService
 			{
 				// The request is rebuilt so that the store sees the report flag computed here, not
 				// the one the caller sent.
-				openResult = GetStore().OpenRecord(new IndexedRecord4(info.GetRevision(), info.GetPayload(), info.GetIndex(), info.GetCount(), info.GetLevel(), info.GetKind(), getReport, info.GetIsLocked(), info.GetParentId()), scope);
+				openResult = GetStore().CheckEntriesInRange(new IndexedRecord4(info.GetRevision(), info.GetPayload(), info.GetIndex(), info.GetCount(), info.GetLevel(), info.GetKind(), getReport, info.GetIsLocked(), info.GetParentId()), scope);
 				if (openResult.HasError())
 				{
 				    ErrorInfo openError = BuildErrorResult(openResult);
@@ -696,7 +696,7 @@ internal sealed partial class RecordService
 				return CreateFailedModel(rowsError.GetCode(), rowsError.GetMessage());
 			}
 			
-			ProductsException products = GetStore().LoadRelatedItems(new IndexedRecord(request.GetRevision(), request.GetPayload(), request.GetPriority(), request.GetCategory(), request.GetIndex(), request.GetEnabled()), scope);
+			ProductsException products = GetStore().LoadItemsByLink(new IndexedRecord(request.GetRevision(), request.GetPayload(), request.GetPriority(), request.GetCategory(), request.GetIndex(), request.GetEnabled()), scope);
 			if (products.HasError())
 			{
 				ErrorInfo productsError = BuildErrorResult(products);

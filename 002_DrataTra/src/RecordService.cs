@@ -255,7 +255,7 @@ internal sealed partial class RecordService
                     {
                         writer.WriteLine(LocalizedStrings.LocalizedString073() + result.GetException().InnerException.ToString());
                     }
-                    description = GetStore().DescribeException(result.GetException());
+                    description = GetStore().FormatError(result.GetException());
                     if (!string.IsNullOrEmpty(description))
                     {
                         writer.WriteLine(description + Environment.NewLine);

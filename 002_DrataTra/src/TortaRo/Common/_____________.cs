@@ -168,7 +168,7 @@ internal interface IReportingService
 	PaysCsvImportDeleteResult DeleteRecord(DiagnosticsCommand request, ConnectionScope scope);
 	CsvGroupViewResult ReadSummaryList(OutboundRequest request, ConnectionScope scope);
 	ErrorResponse ReadSummary(BinaryPayload request, ConnectionScope scope);
-	CsvGroupUpdateResult UpdateSummary(IndexedRecord5 request, ConnectionScope scope);
+	RecordUpdateResult UpdateSummary(IndexedRecord5 request, ConnectionScope scope);
 	CsvImportFault InsertLinkedEntry(TransferRequest2 request, ConnectionScope scope);
 	RecordReferenceResult DeleteLinkedEntry(CountedRecord request, ConnectionScope scope);
 	CsvImportDataViewException ReadLinkedList(LedgerRequest request, ConnectionScope scope);
