@@ -462,32 +462,32 @@ internal sealed class ErrorWithCodesException : ResultBase
     /// <summary>
     /// No name table or result rows. The only payload is the array from GetErrorCodes.
     /// </summary>
-    public override object getNameTable()
+    public override object GetData()
     {
         return null;
     }
 
-    public override object[] GetResultItems()
+    public override object[] GetParameters()
     {
         return null;
     }
 
-    public override ViewMode2 getTypeMethod()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Table;
     }
 
-    public override AccessPermission GetRequestType()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
 
-    public override PermissionTarget GetActionType()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }
 
-    public override bool IsSpecialFailure()
+    public override bool IsExpectedError()
     {
         return false;
     }
@@ -538,27 +538,27 @@ internal sealed class DeletedRecordException3 : ResultBase
         return this.Шаблон_которого_не_смогли_удалить;
     }
 
-    public override object getNameTable()
+    public override object GetData()
     {
         return this.Шаблон_которого_не_смогли_удалить;
     }
 
-    public override object[] GetResultItems()
+    public override object[] GetParameters()
     {
         return null;
     }
 
-    public override ViewMode2 getTypeMethod()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetRequestType()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.PaymentRegisterTemplateGroupDelete;
     }
 
-    public override PermissionTarget GetActionType()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.PaymentRegisterTemplateGroupDelete;
     }
@@ -567,9 +567,9 @@ internal sealed class DeletedRecordException3 : ResultBase
     /// Only the referenced-record error counts as special, so callers can show GetReferencedBy
     /// instead of a generic failure.
     /// </summary>
-    public override bool IsSpecialFailure()
+    public override bool IsExpectedError()
     {
-        return (this.returnError() == DatabaseErrorCode.DeletedRecordHaveReferenced);
+        return (this.GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced);
     }
 }
 
@@ -604,27 +604,27 @@ internal sealed class ContractorAddException : ResultBase
         return this.Запрос_на_включение_контрагента_по_которому_не_получилось_получить_ответ;
     }
 
-    public override object getNameTable()
+    public override object GetData()
     {
         return this.Запрос_на_включение_контрагента_по_которому_не_получилось_получить_ответ;
     }
 
-    public override object[] GetResultItems()
+    public override object[] GetParameters()
     {
         return null;
     }
 
-    public override ViewMode2 getTypeMethod()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetRequestType()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.ContractorRequestInsert;
     }
 
-    public override PermissionTarget GetActionType()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.ContractorAdd;
     }
@@ -632,9 +632,9 @@ internal sealed class ContractorAddException : ResultBase
     /// <summary>
     /// A duplicate unique key is the special failure here, distinct from other database errors.
     /// </summary>
-    public override bool IsSpecialFailure()
+    public override bool IsExpectedError()
     {
-        return (this.returnError() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError);
+        return (this.GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError);
     }
 }
 
@@ -650,27 +650,27 @@ internal sealed class AccountSaveException2 : ResultBase
     {
     }
 
-    public override object getNameTable()
+    public override object GetData()
     {
         return null;
     }
 
-    public override object[] GetResultItems()
+    public override object[] GetParameters()
     {
         return null;
     }
 
-    public override ViewMode2 getTypeMethod()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetRequestType()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.AccountSave;
     }
 
-    public override PermissionTarget GetActionType()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.AccountEdit;
     }

@@ -50,12 +50,12 @@ sealed class ItemsResult6 : ResultBase
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public override object GetResult()
+	public override object GetData()
 	{
 		return items;
 	}
 	[System.Runtime.CompilerServices.SpecialName]
-	public override object[] GetItemsAsObjectArray()
+	public override object[] GetParameters()
 	{
 		// Hands out the same array that is stored, through array covariance, so no copy is made.
 		return items;
@@ -66,12 +66,12 @@ sealed class ItemsResult6 : ResultBase
 		return ViewMode2.Table;
 	}
 	[System.Runtime.CompilerServices.SpecialName]
-	public override AccessPermission GetContractorView()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.ContractorView;
 	}
 	[System.Runtime.CompilerServices.SpecialName]
-	public override PermissionTarget GetContractorViewKind()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.ContractorView;
 	}

@@ -49,12 +49,12 @@ internal sealed class AccountEditFault : ResultBase
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetRequestType()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.AccountRequestEdit;
     }
 
-    public override PermissionTarget GetOperation()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.AccountEdit;
     }

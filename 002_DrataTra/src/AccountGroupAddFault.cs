@@ -49,12 +49,12 @@ internal sealed class AccountGroupAddFault : ResultBase
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetRequestType()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.AccountGroupRequestInsert;
     }
 
-    public override PermissionTarget GetOperation()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.AccountGroupAdd;
     }

@@ -46,23 +46,23 @@ internal sealed class AccountGroupDeleteResult : ResultBase
 
     public EmptyReply GetAccountGroup() { return m__objSource; }
 
-    public override object GetSourceObject() { return m__objSource; }
+    public override object GetData() { return m__objSource; }
 
     /// <summary>
     /// A single-record result, so it has no value array.
     /// </summary>
-    public override object[] GetValueArray() { return null; }
+    public override object[] GetParameters() { return null; }
 
-    public override ViewMode2 GetCardinality() { return ViewMode2.Single; }
+    public override ViewMode2 GetViewMode() { return ViewMode2.Single; }
 
-    public override AccessPermission GetOperationCode() { return AccessPermission.AccountGroupDelete; }
+    public override AccessPermission GetOperation() { return AccessPermission.AccountGroupDelete; }
 
-    public override PermissionTarget GetPermissionKey() { return PermissionTarget.AccountGroupDelete; }
+    public override PermissionTarget GetChangeScope() { return PermissionTarget.AccountGroupDelete; }
 
     /// <summary>
     /// True only for the referenced-record error code.
     /// </summary>
-    public override Boolean HasReferenceError()
+    public override Boolean IsExpectedError()
     {
         return (GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced);
     }

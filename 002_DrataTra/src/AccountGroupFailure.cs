@@ -31,7 +31,7 @@ internal sealed class AccountGroupFailure : ResultBase
         return this.group;
     }
 
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         return this.group;
     }
@@ -39,22 +39,22 @@ internal sealed class AccountGroupFailure : ResultBase
     /// <summary>
     /// A single group has no array form, so this returns null.
     /// </summary>
-    public override object[] GetGroupArray()
+    public override object[] GetParameters()
     {
         return null;
     }
 
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetViewSave()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.AccountGroupSave;
     }
 
-    public override PermissionTarget GetEditState()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.AccountGroupEdit;
     }

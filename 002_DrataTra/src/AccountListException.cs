@@ -28,32 +28,32 @@ internal sealed class AccountListException : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object Content()
+    public override object GetData()
     {
         return this.accounts;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object[] Items()
+    public override object[] GetParameters()
     {
         // Returns the stored array itself, not a copy.
         return this.accounts;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 Cardinality()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Table;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override AccessPermission ViewName()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.AccountView;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override PermissionTarget ActionName()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.AccountView;
     }

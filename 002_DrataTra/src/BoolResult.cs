@@ -24,27 +24,27 @@ internal sealed class BoolResult : ResultBase
     /// <summary>
     /// The bool is boxed on each call.
     /// </summary>
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         return this.value;
     }
 
-    public override object[] GetValueArray()
+    public override object[] GetParameters()
     {
         return null;
     }
 
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetViewInternal()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
 
-    public override PermissionTarget GetInternalState()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }

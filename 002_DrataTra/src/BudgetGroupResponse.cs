@@ -27,7 +27,7 @@ internal sealed class BudgetGroupResponse : ResultBase
 		return _req;
 	}
 
-	public override object __n54fb296868dae30559efabf8()
+	public override object GetData()
 	{
 		return _req;
 	}
@@ -35,22 +35,22 @@ internal sealed class BudgetGroupResponse : ResultBase
 	/// <summary>
 	/// There is no list of items for a single group, so this always returns null.
 	/// </summary>
-	public override object[] GetItemValues()
+	public override object[] GetParameters()
 	{
 		return null;
 	}
 
-	public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+	public override ViewMode2 GetViewMode()
 	{
 		return ViewMode2.Single;
 	}
 
-	public override AccessPermission GetViewKind()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.BudgetGroupRequestEdit;
 	}
 
-	public override PermissionTarget GetScreenKind()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.BudgetGroupEdit;
 	}

@@ -40,7 +40,7 @@ internal sealed class BudgetResponse : ResultBase
 	/// <summary>
 	/// Null rather than an empty array, since a single budget has no item list.
 	/// </summary>
-	public override object[] GetItems()
+	public override object[] GetParameters()
 	{
 		return null;
 	}
@@ -50,12 +50,12 @@ internal sealed class BudgetResponse : ResultBase
 		return ViewMode2.Single;
 	}
 
-	public override AccessPermission GetRequestKind()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.BudgetRequestEdit;
 	}
 
-	public override PermissionTarget GetEditKind()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.BudgetEdit;
 	}

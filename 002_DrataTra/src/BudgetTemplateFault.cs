@@ -26,7 +26,7 @@ internal sealed class BudgetTemplateFault : ResultBase
   #region __n54fb296868dae30559efabf8
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object __n54fb296868dae30559efabf8()
+  public override object GetData()
   {
     // Boxed, so an error result still reports 0 rather than null.
     return code;
@@ -36,7 +36,7 @@ internal sealed class BudgetTemplateFault : ResultBase
   #region __nde4545c9c54ad2bbd1bfe625
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object[] __nde4545c9c54ad2bbd1bfe625()
+  public override object[] GetParameters()
   {
     return null;
   }
@@ -47,7 +47,7 @@ internal sealed class BudgetTemplateFault : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   ViewMode2
-  __nc5df0957ca48ef602badf0cc()
+  GetViewMode()
   {
     return ViewMode2.Single;
   }
@@ -58,7 +58,7 @@ internal sealed class BudgetTemplateFault : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   AccessPermission
-  __n2d1055cb24a29e87913e5fe0()
+  GetOperation()
   {
     // Both the request permission and the target below refer to inserting a budget template.
     return AccessPermission.BudgetTemplateRequestInsert;
@@ -68,7 +68,7 @@ internal sealed class BudgetTemplateFault : ResultBase
   #region __nfd87301868db1bcc5fdb18f5
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override PermissionTarget __nfd87301868db1bcc5fdb18f5()
+  public override PermissionTarget GetChangeScope()
   {
     return PermissionTarget.BudgetTemplateAdd;
   }

@@ -37,31 +37,31 @@ internal sealed class BudgetTemplateGroupResponse : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override Object __n54fb296868dae30559efabf8()
+    public override Object GetData()
     {
         return _group;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override Object[] __nde4545c9c54ad2bbd1bfe625()
+    public override Object[] GetParameters()
     {
         return null;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override AccessPermission __n2d1055cb24a29e87913e5fe0()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.BudgetTemplateGroupSave;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override PermissionTarget __nfd87301868db1bcc5fdb18f5()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.BudgetTemplateGroupEdit;
     }

@@ -27,14 +27,14 @@ internal sealed class BudgetViewFault : ResultBase {
 		return m_items;
 	}
 
-	public override object GetPayload() {
+	public override object GetData() {
 		return m_items;
 	}
 
 	/// <summary>
 	/// Returns the same array as GetPayload, since the table view uses the rows directly.
 	/// </summary>
-	public override object[] GetPayloadItems() {
+	public override object[] GetParameters() {
 		return m_items;
 	}
 
@@ -42,11 +42,11 @@ internal sealed class BudgetViewFault : ResultBase {
 		return ViewMode2.Table;
 	}
 
-	public override AccessPermission GetViewKind() {
+	public override AccessPermission GetOperation() {
 		return AccessPermission.BudgetView;
 	}
 
-	public override PermissionTarget GetOperationKind() {
+	public override PermissionTarget GetChangeScope() {
 		return PermissionTarget.BudgetView;
 	}
 

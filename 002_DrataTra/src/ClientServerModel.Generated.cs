@@ -196,26 +196,26 @@ internal sealed class FailureResult2 : ResultBase {
 		return this.error;
 	}
 	
-	public override object Result() {
+	public override object GetData() {
 		return this.error;
 	}
 	
 	/// <summary>
 	/// This result never carries arguments.
 	/// </summary>
-	public override object[] Arguments() {
+	public override object[] GetParameters() {
 		return null;
 	}
 	
-	public override ViewMode2 Cardinality() {
+	public override ViewMode2 GetViewMode() {
 		return ViewMode2.Single;
 	}
 	
-	public override AccessPermission Operation() {
+	public override AccessPermission GetOperation() {
 		return AccessPermission.PaymentRegisterTemplateGroupRequestInsert;
 	}
 	
-	public override PermissionTarget Action() {
+	public override PermissionTarget GetChangeScope() {
 		return PermissionTarget.PaymentRegisterTemplateGroupAdd;
 	}
 }

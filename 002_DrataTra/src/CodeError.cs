@@ -51,19 +51,19 @@ internal sealed class CodeError : ResultBase
     /// Получение данных.
     /// </summary>
     /// <returns>Нет данных.</returns>
-    public override Object GetObject() { return null; }
+    public override Object GetData() { return null; }
 
     /// <summary>
     /// Получение артефактов.
     /// </summary>
     /// <returns>Нет артефактов.</returns>
-    public override Object[] Details() { return null; }
+    public override Object[] GetParameters() { return null; }
 
     /// <summary>
     /// Тип элемента.
     /// </summary>
     /// <returns>Тип элемента.</returns>
-    public override ViewMode2 GetSymbolType()
+    public override ViewMode2 GetViewMode()
     {
         // The result is a set of codes, so it reports Table.
         return ViewMode2.Table;
@@ -73,7 +73,7 @@ internal sealed class CodeError : ResultBase
     /// Возвращает источник события.
     /// </summary>
     /// <returns>Источник события.</returns>
-    public override AccessPermission SaveKind()
+    public override AccessPermission GetOperation()
     {
         // The Internal kinds keep this result apart from the report and group saves.
         return AccessPermission.Iternal;
@@ -83,7 +83,7 @@ internal sealed class CodeError : ResultBase
     /// Возвращает тип события.
     /// </summary>
     /// <returns>Тип события.</returns>
-    public override PermissionTarget EditKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }

@@ -30,7 +30,7 @@ internal sealed class CollectionFailure : ResultBase
         return this.items;
     }
 
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         return this.items;
     }
@@ -38,22 +38,22 @@ internal sealed class CollectionFailure : ResultBase
     /// <summary>
     /// Returns the same array instance, without copying it.
     /// </summary>
-    public override object[] GetItemArray()
+    public override object[] GetParameters()
     {
         return this.items;
     }
 
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Table;
     }
 
-    public override AccessPermission GetViewInternal()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
 
-    public override PermissionTarget GetInternalState()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }

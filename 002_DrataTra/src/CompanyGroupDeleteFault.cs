@@ -53,7 +53,7 @@ internal sealed class CompanyGroupDeleteFault : ResultBase
   #region __n54fb296868dae30559efabf8
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object __n54fb296868dae30559efabf8()
+  public override object GetData()
   {
     return record;
   }
@@ -62,7 +62,7 @@ internal sealed class CompanyGroupDeleteFault : ResultBase
   #region __nde4545c9c54ad2bbd1bfe625
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object[] __nde4545c9c54ad2bbd1bfe625()
+  public override object[] GetParameters()
   {
     return null;
   }
@@ -73,7 +73,7 @@ internal sealed class CompanyGroupDeleteFault : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   ViewMode2
-  __nc5df0957ca48ef602badf0cc()
+  GetViewMode()
   {
     return ViewMode2.Single;
   }
@@ -84,7 +84,7 @@ internal sealed class CompanyGroupDeleteFault : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   AccessPermission
-  __n2d1055cb24a29e87913e5fe0()
+  GetOperation()
   {
     return AccessPermission.CompanyGroupDelete;
   }
@@ -95,7 +95,7 @@ internal sealed class CompanyGroupDeleteFault : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   PermissionTarget
-  __nfd87301868db1bcc5fdb18f5()
+  GetChangeScope()
   {
     return PermissionTarget.CompanyGroupDelete;
   }
@@ -108,9 +108,9 @@ internal sealed class CompanyGroupDeleteFault : ResultBase
   /// failures.
   /// </summary>
   [System.Runtime.CompilerServices.SpecialName]
-  public override bool __nda7e523b5ded6e5405a58b56()
+  public override bool IsExpectedError()
   {
-    return jtz() == DatabaseErrorCode.DeletedRecordHaveReferenced;
+    return GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
   }
   
   #endregion __nda7e523b5ded6e5405a58b56

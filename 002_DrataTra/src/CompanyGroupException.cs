@@ -24,16 +24,16 @@ internal sealed class CompanyGroupException : ResultBase
 
     public CompanyGroup GetCompanyGroup() { return ToSave; }
 
-    public override object GetErrorSerializable() { return ToSave; }
-    public override object[] CompanyGroupItems() { return null; }
-    public override ViewMode2 GetSerializableSingleDataType() { return ViewMode2.Single; }
-    public override AccessPermission CompanyOperationValue() { return AccessPermission.CompanyGroupRequestInsert; }
-    public override PermissionTarget CompanyMenuValue() { return PermissionTarget.CompanyGroupAdd; }
+    public override object GetData() { return ToSave; }
+    public override object[] GetParameters() { return null; }
+    public override ViewMode2 GetViewMode() { return ViewMode2.Single; }
+    public override AccessPermission GetOperation() { return AccessPermission.CompanyGroupRequestInsert; }
+    public override PermissionTarget GetChangeScope() { return PermissionTarget.CompanyGroupAdd; }
     /// <summary>
     /// True only when the store reported a duplicate unique key. Callers can tell this apart from
     /// other failures.
     /// </summary>
-    public override bool IsDuplicateKey()
+    public override bool IsExpectedError()
     {
         return (GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError);
     }

@@ -50,12 +50,12 @@ internal sealed class ContractorEditFault : ResultBase
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetRequestType()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.ContractorRequestEdit;
     }
 
-    public override PermissionTarget GetOperation()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.ContractorEdit;
     }

@@ -30,14 +30,14 @@ internal sealed class ContractorFault : ResultBase {
 		return m_contractor;
 	}
 
-	public override object GetPayload() {
+	public override object GetData() {
 		return m_contractor;
 	}
 
 	/// <summary>
 	/// A contractor is a single object, so there are no table items.
 	/// </summary>
-	public override object[] GetPayloadItems() {
+	public override object[] GetParameters() {
 		return null;
 	}
 
@@ -45,18 +45,18 @@ internal sealed class ContractorFault : ResultBase {
 		return ViewMode2.Single;
 	}
 
-	public override AccessPermission GetViewKind() {
+	public override AccessPermission GetOperation() {
 		return AccessPermission.ContractorSave;
 	}
 
-	public override PermissionTarget GetOperationKind() {
+	public override PermissionTarget GetChangeScope() {
 		return PermissionTarget.ContractorEdit;
 	}
 
 	/// <summary>
 	///	保存先のキーが重複していたかどうか
 	/// </summary>
-	public override bool IsDuplicateKey() {
+	public override bool IsExpectedError() {
 		// True only for the duplicate-unique-key error code; any other failure returns false.
 		return (GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError);
 	}

@@ -28,31 +28,31 @@ internal sealed class ContractorGroupException : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object Content()
+    public override object GetData()
     {
         return this.group;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object[] Items()
+    public override object[] GetParameters()
     {
         return null;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 Cardinality()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override AccessPermission ViewName()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.ContractorGroupRequestInsert;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override PermissionTarget ActionName()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.ContractorGroupAdd;
     }
@@ -61,8 +61,8 @@ internal sealed class ContractorGroupException : ResultBase
     /// A duplicate unique key error is reported as a conflict; every other error code is not.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    public override bool IsConflict()
+    public override bool IsExpectedError()
     {
-        return this.jtz() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
+        return this.GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
     }
 }

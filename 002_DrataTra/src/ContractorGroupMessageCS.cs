@@ -364,14 +364,14 @@ sealed class ContractorGroupFault : ResultBase {
 
 
 
-    public override object Subject { get { return ConGroup; } }//eom
+    public override object GetData() { return ConGroup; }//eom
 
-    public override object[] Arguments { get { return null; } }//eom
+    public override object[] GetParameters() { return null; }//eom
 
-    public override ViewMode2 SubjectKind { get { return ViewMode2.Single; } }//eom
+    public override ViewMode2 GetViewMode() { return ViewMode2.Single; }//eom
 
-    public override AccessPermission RequestType { get { return AccessPermission.ContractorGroupRequestEdit; } }//eom
+    public override AccessPermission GetOperation() { return AccessPermission.ContractorGroupRequestEdit; }//eom
 
-    public override PermissionTarget ResponseType { get { return PermissionTarget.ContractorGroupEdit; } }//eom
+    public override PermissionTarget GetChangeScope() { return PermissionTarget.ContractorGroupEdit; }//eom
 
 }//end of ContractorGroupFault

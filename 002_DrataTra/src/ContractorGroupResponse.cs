@@ -30,7 +30,7 @@ internal sealed class ContractorGroupResponse : ResultBase
 		return data;
 	}
 
-	public override object __n54fb296868dae30559efabf8()
+	public override object GetData()
 	{
 		return data;
 	}
@@ -38,22 +38,22 @@ internal sealed class ContractorGroupResponse : ResultBase
 	/// <summary>
 	/// Returns the same array as the rows, since an array of a reference type converts to object[].
 	/// </summary>
-	public override object[] GetItemValues()
+	public override object[] GetParameters()
 	{
 		return data;
 	}
 
-	public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+	public override ViewMode2 GetViewMode()
 	{
 		return ViewMode2.Table;
 	}
 
-	public override AccessPermission GetViewKind()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.ContractorGroupView;
 	}
 
-	public override PermissionTarget GetScreenKind()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.ContractorGroupView;
 	}

@@ -44,7 +44,7 @@ internal sealed class CreateResult3 : ResultBase
     /// <summary>
     /// This result carries no single value, so null is returned.
     /// </summary>
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         return null;
     }
@@ -52,23 +52,23 @@ internal sealed class CreateResult3 : ResultBase
     /// <summary>
     /// The errors are exposed only through GetErrors, not through this array.
     /// </summary>
-    public override object[] __nde4545c9c54ad2bbd1bfe625()
+    public override object[] GetParameters()
     {
         return null;
     }
 
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Table;
     }
 
-    public override AccessPermission __n2d1055cb24a29e87913e5fe0()
+    public override AccessPermission GetOperation()
     {
         // The enum member is spelled this way in its declaration.
         return AccessPermission.Iternal;
     }
 
-    public override PermissionTarget __nfd87301868db1bcc5fdb18f5()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }
@@ -76,7 +76,7 @@ internal sealed class CreateResult3 : ResultBase
     /// <summary>
     /// Always false for this result type.
     /// </summary>
-    public override bool __nda7e523b5ded6e5405a58b56()
+    public override bool IsExpectedError()
     {
         return false;
     }

@@ -34,22 +34,22 @@ internal sealed class CsvImportDataViewException : ResultBase
         return _table;
     }
 
-    public override Object InfoDescriptorObject
+    public override Object GetData()
     {
-        get { return _table; }
+        return _table;
     }
 
     /// <summary>
     /// Returns the stored array itself rather than a copy.
     /// </summary>
-    public override Object[] GetItems()
+    public override Object[] GetParameters()
     {
         return _table;
     }
 
-    public override ViewMode2 DescriptorType
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Table; }
+        return ViewMode2.Table;
     }
 
     public override AccessPermission GetOperation()
@@ -57,7 +57,7 @@ internal sealed class CsvImportDataViewException : ResultBase
         return AccessPermission.CSVImportDataView;
     }
 
-    public override PermissionTarget GetOperationCode()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.CSVImportDataView;
     }

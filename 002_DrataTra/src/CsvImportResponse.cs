@@ -39,7 +39,7 @@ internal sealed class CsvImportResponse : ResultBase
 	/// <summary>
 	/// Null, not an empty array: the import data is shown as one object, not a list.
 	/// </summary>
-	public override object[] GetItems()
+	public override object[] GetParameters()
 	{
 		return null;
 	}
@@ -49,12 +49,12 @@ internal sealed class CsvImportResponse : ResultBase
 		return ViewMode2.Single;
 	}
 
-	public override AccessPermission GetRequestKind()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.CSVImportDataRequestEdit;
 	}
 
-	public override PermissionTarget GetEditKind()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.CSVImportDataEdit;
 	}

@@ -226,16 +226,16 @@ internal sealed class ItemsResult5 : ResultBase {
     public BatchEntry[] GetItems() {
         return items;
     }
-    public override AccessPermission GetScope() {
+    public override AccessPermission GetOperation() {
         return AccessPermission.Iternal;
     }
     public override ViewMode2 GetViewMode() {
         return ViewMode2.Table;
     }
-    public override PermissionTarget GetVisibility() {
+    public override PermissionTarget GetChangeScope() {
         return PermissionTarget.Internal;
     }
-    public override object GetContent() {
+    public override object GetData() {
         return items;
     }
 }

@@ -51,22 +51,22 @@ internal sealed class DeleteBlockedException : ResultBase
         return _record;
     }
 
-    public override Object InfoDescriptorObject
+    public override Object GetData()
     {
-        get { return _record; }
+        return _record;
     }
 
     /// <summary>
     /// Single-item result, so there is no item list.
     /// </summary>
-    public override Object[] GetItems()
+    public override Object[] GetParameters()
     {
         return null;
     }
 
-    public override ViewMode2 DescriptorType
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Single; }
+        return ViewMode2.Single;
     }
 
     public override AccessPermission GetOperation()
@@ -74,7 +74,7 @@ internal sealed class DeleteBlockedException : ResultBase
         return AccessPermission.CompanyDelete;
     }
 
-    public override PermissionTarget GetOperationCode()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.CompanyDelete;
     }
@@ -82,7 +82,7 @@ internal sealed class DeleteBlockedException : ResultBase
     /// <summary>
     /// True only for the referenced-record code; any other error returns false.
     /// </summary>
-    public override Boolean IsDeleteBlocked()
+    public override Boolean IsExpectedError()
     {
         return GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
     }

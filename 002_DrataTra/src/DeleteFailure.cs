@@ -45,7 +45,7 @@ internal sealed class DeleteFailure : ResultBase
         return this.entry;
     }
 
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         return this.entry;
     }
@@ -53,22 +53,22 @@ internal sealed class DeleteFailure : ResultBase
     /// <summary>
     /// A single entry has no array form, so this returns null.
     /// </summary>
-    public override object[] GetEntryArray()
+    public override object[] GetParameters()
     {
         return null;
     }
 
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetViewDelete()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.FMADelete;
     }
 
-    public override PermissionTarget GetInternalDelete()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.FMADelete;
     }
@@ -76,8 +76,8 @@ internal sealed class DeleteFailure : ResultBase
     /// <summary>
     /// True only when the stored code is DeletedRecordHaveReferenced.
     /// </summary>
-    public override bool IsReferenced()
+    public override bool IsExpectedError()
     {
-        return this.jtz() == DatabaseErrorCode.DeletedRecordHaveReferenced;
+        return this.GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
     }
 }

@@ -46,38 +46,38 @@ internal sealed class DeleteRecordResult : ResultBase
     /// referenced-record paths.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         return _value;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object[] GetPayloadItems()
+    public override object[] GetParameters()
     {
         return null;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override AccessPermission GetOperationKind()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.ProjectDelete;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override PermissionTarget GetScopeKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.ProjectDelete;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override bool HasReferenceError()
+    public override bool IsExpectedError()
     {
-        return jtz() == DatabaseErrorCode.DeletedRecordHaveReferenced;
+        return GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
     }
 }

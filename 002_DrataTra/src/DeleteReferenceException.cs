@@ -44,27 +44,27 @@ internal sealed class DeleteReferenceException : ResultBase
         return this.reference;
     }
 
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         return this.reference;
     }
 
-    public override object[] GetExtraArgs()
+    public override object[] GetParameters()
     {
         return null;
     }
 
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetOperationKind()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.ReportGroupDelete;
     }
 
-    public override PermissionTarget GetCategory()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.ReportGroupDelete;
     }
@@ -72,8 +72,8 @@ internal sealed class DeleteReferenceException : ResultBase
     /// <summary>
     /// True only for the referenced-record code, whichever constructor set it.
     /// </summary>
-    public override bool IsReferenceError()
+    public override bool IsExpectedError()
     {
-        return this.jtz() == DatabaseErrorCode.DeletedRecordHaveReferenced;
+        return this.GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
     }
 }

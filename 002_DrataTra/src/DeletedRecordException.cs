@@ -44,7 +44,7 @@ internal sealed class DeletedRecordException : ResultBase
         return this.record;
     }
 
-    public override object GetDataObject()
+    public override object GetData()
     {
         return this.record;
     }
@@ -52,7 +52,7 @@ internal sealed class DeletedRecordException : ResultBase
     /// <summary>
     /// This is a single-record result, so there is never an array.
     /// </summary>
-    public override object[] GetDataObjects()
+    public override object[] GetParameters()
     {
         return null;
     }
@@ -62,17 +62,17 @@ internal sealed class DeletedRecordException : ResultBase
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetViewKind()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.FMAPayDirectionDelete;
     }
 
-    public override PermissionTarget GetViewKindCode()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.FMAPayDirectionDelete;
     }
 
-    public override bool IsReferencedDeletion()
+    public override bool IsExpectedError()
     {
         return (this.GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced);
     }

@@ -36,13 +36,13 @@ internal sealed class DeletedRecordException2 : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object Content()
+    public override object GetData()
     {
         return this.record;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object[] Items()
+    public override object[] GetParameters()
     {
         return null;
     }
@@ -53,19 +53,19 @@ internal sealed class DeletedRecordException2 : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 Cardinality()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override AccessPermission ViewName()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override PermissionTarget ActionName()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }
@@ -74,8 +74,8 @@ internal sealed class DeletedRecordException2 : ResultBase
     /// Only a delete refused because the record is still referenced is a conflict.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    public override bool IsConflict()
+    public override bool IsExpectedError()
     {
-        return this.jtz() == DatabaseErrorCode.DeletedRecordHaveReferenced;
+        return this.GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
     }
 }

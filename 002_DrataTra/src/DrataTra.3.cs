@@ -228,23 +228,23 @@ internal sealed class ItemsResult2 : ResultBase {
       return items;
    }
    [System.Runtime.CompilerServices.SpecialName]
-   public override object ItemsAsObject() {
+   public override object GetData() {
       return items;
    }
    [System.Runtime.CompilerServices.SpecialName]
-   public override object[] ItemsAsObjectArray() {
+   public override object[] GetParameters() {
       return items;
    }
    [System.Runtime.CompilerServices.SpecialName]
-   public override ViewMode2 ViewMode() {
+   public override ViewMode2 GetViewMode() {
       return ViewMode2.Table;
    }
    [System.Runtime.CompilerServices.SpecialName]
-   public override AccessPermission ViewKindCode() {
+   public override AccessPermission GetOperation() {
       return AccessPermission.FRCGroupView;
    }
    [System.Runtime.CompilerServices.SpecialName]
-   public override PermissionTarget ViewTargetCode() {
+   public override PermissionTarget GetChangeScope() {
       return PermissionTarget.FRCGroupView;
    }
 }

@@ -1060,25 +1060,17 @@ internal sealed class ConnectionError : ResultBase {
     public System.Data.Common.DbConnection GetConnection() {
         return connection;
     }
-    public override AccessPermission Status {
-        get {
-            return AccessPermission.Iternal;
-        }
+    public override AccessPermission GetOperation() {
+        return AccessPermission.Iternal;
     }
-    public override ViewMode2 DisplayMode {
-        get {
-            return ViewMode2.Single;
-        }
+    public override ViewMode2 GetViewMode() {
+        return ViewMode2.Single;
     }
-    public override PermissionTarget Scope {
-        get {
-            return PermissionTarget.Internal;
-        }
+    public override PermissionTarget GetChangeScope() {
+        return PermissionTarget.Internal;
     }
-    public override object Result {
-        get {
-            return connection;
-        }
+    public override object GetData() {
+        return connection;
     }
 }
 /// <summary>
@@ -1112,30 +1104,20 @@ internal sealed class GroupViewError : ResultBase {
     public Folder[] GetGroups() {
         return groups;
     }
-    public override object Result {
-        get {
-            return groups;
-        }
+    public override object GetData() {
+        return groups;
     }
-    public override object[] Elements {
-        get {
-            return groups;
-        }
+    public override object[] GetParameters() {
+        return groups;
     }
-    public override ViewMode2 DisplayMode {
-        get {
-            return ViewMode2.Table;
-        }
+    public override ViewMode2 GetViewMode() {
+        return ViewMode2.Table;
     }
-    public override AccessPermission Status {
-        get {
-            return AccessPermission.CompanyGroupView;
-        }
+    public override AccessPermission GetOperation() {
+        return AccessPermission.CompanyGroupView;
     }
-    public override PermissionTarget Scope {
-        get {
-            return PermissionTarget.CompanyGroupView;
-        }
+    public override PermissionTarget GetChangeScope() {
+        return PermissionTarget.CompanyGroupView;
     }
 }
 /// <summary>

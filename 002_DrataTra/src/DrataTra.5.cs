@@ -202,12 +202,12 @@ public int GetErrorCode()
 return errorCode;
 } // GetErrorCode
 
-public override object GetPayload()
+public override object GetData()
 {
 return errorCode;
 } // GetPayload
 
-public override object[] GetPayloadItems()
+public override object[] GetParameters()
 {
 return null;
 } // GetPayloadItems
@@ -217,12 +217,12 @@ public override ViewMode2 GetViewMode()
 return ViewMode2.Single;
 } // GetViewMode
 
-public override AccessPermission GetRequestType()
+public override AccessPermission GetOperation()
 {
 return AccessPermission.ReportRequestInsert;
 } // GetRequestType
 
-public override PermissionTarget GetActionType()
+public override PermissionTarget GetChangeScope()
 {
 return PermissionTarget.ReportAdd;
 } // GetActionType
@@ -1297,12 +1297,12 @@ public CategoryNode2[] GetColumns()
 return columns;
 } // GetColumns
 
-public override object GetPayload()
+public override object GetData()
 {
 return columns;
 } // GetPayload
 
-public override object[] GetPayloadItems()
+public override object[] GetParameters()
 {
 return columns;
 } // GetPayloadItems
@@ -1312,12 +1312,12 @@ public override ViewMode2 GetViewMode()
 return ViewMode2.Table;
 } // GetViewMode
 
-public override AccessPermission GetRequestType()
+public override AccessPermission GetOperation()
 {
 return AccessPermission.BudgetTemplateGroupView;
 } // GetRequestType
 
-public override PermissionTarget GetActionType()
+public override PermissionTarget GetChangeScope()
 {
 return PermissionTarget.BudgetTemplateGroupView;
 } // GetActionType

@@ -146,11 +146,11 @@ internal sealed class ItemsServiceException			:	ResultBase
 	//
 	//	Overridden methods.
 	//
-	public override object	GetPayload	(	)
+	public override object	GetData	(	)
 	{
 		return items;
 	}
-	public override object[]	PayloadArray	(	)
+	public override object[]	GetParameters	(	)
 	{
 		return items;
 	}
@@ -158,11 +158,11 @@ internal sealed class ItemsServiceException			:	ResultBase
 	{
 		return	ViewMode2	.	Table;	
 	}
-	public override AccessPermission	Request	(	)
+	public override AccessPermission	GetOperation	(	)
 	{
 		return AccessPermission	.	PaymentRegisterTemplateView;	
 	}
-	public override PermissionTarget	Operation	(	)
+	public override PermissionTarget	GetChangeScope	(	)
 	{
 		return PermissionTarget	.	PaymentRegisterTemplateView;	
 	}
@@ -207,11 +207,11 @@ internal sealed	class	UniqueKeyViolationException							:	ResultBase, IDisplayab
 	//
 	//	Overridden methods.
 	//
-	public override object GetPayload	(	)
+	public override object GetData	(	)
 	{
 		return entity;
 	}
-	public override object[] PayloadArray	(	)
+	public override object[] GetParameters	(	)
 	{
 		return null;
 	}
@@ -219,17 +219,17 @@ internal sealed	class	UniqueKeyViolationException							:	ResultBase, IDisplayab
 	{
 		return	ViewMode2.Single;	
 	}
-	public override AccessPermission Request	(	)
+	public override AccessPermission GetOperation	(	)
 	{
 		return AccessPermission.FMARequestInsert;	
 	}
-	public override PermissionTarget Operation	(	)
+	public override PermissionTarget GetChangeScope	(	)
 	{
 		return PermissionTarget.FMAAdd;	
 	}
-	public override bool IsDuplicateKeyError	(	)
+	public override bool IsExpectedError	(	)
 	{
-		return (	DatabaseErrorCode.DuplicateUniqueKeyExpectedError	==	jtz	(	)	);
+		return (	DatabaseErrorCode.DuplicateUniqueKeyExpectedError	==	GetErrorCode	(	)	);
 	}
 }
 internal sealed	class	EditItemDialog								:	DialogBase

@@ -48,28 +48,28 @@ internal sealed class DuplicateKeyException : ResultBase, IDisplayable
         return payload;
     }
 
-    public override object ResultData()
+    public override object GetData()
     {
         return payload;
     }
 
-    public override object[] Arguments()
+    public override object[] GetParameters()
     {
         // This result has no format arguments.
         return null;
     }
 
-    public override ViewMode2 ResultShape()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission Category()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.FRCRequestInsert;
     }
 
-    public override PermissionTarget Source()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.FRCAdd;
     }
@@ -77,7 +77,7 @@ internal sealed class DuplicateKeyException : ResultBase, IDisplayable
     /// <summary>
     /// Checks the error code itself, not the type of the exception.
     /// </summary>
-    public override bool IsDuplicateKeyError()
+    public override bool IsExpectedError()
     {
         return GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
     }

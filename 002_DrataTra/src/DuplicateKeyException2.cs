@@ -57,7 +57,7 @@ internal sealed class DuplicateKeyException2 : ResultBase, IDisplayable
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override object GetSubject()
+    public override object GetData()
     {
         return this.payload;
     }
@@ -67,7 +67,7 @@ internal sealed class DuplicateKeyException2 : ResultBase, IDisplayable
     /// placeholders.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName()]
-    public override object[] GetErrorArguments()
+    public override object[] GetParameters()
     {
         return null;
     }
@@ -79,13 +79,13 @@ internal sealed class DuplicateKeyException2 : ResultBase, IDisplayable
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override AccessPermission GetOperationKind()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.FRCSave;
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override PermissionTarget GetOperationArea()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.FRCEdit;
     }
@@ -95,7 +95,7 @@ internal sealed class DuplicateKeyException2 : ResultBase, IDisplayable
     /// constructor is passed that same code.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName()]
-    public override bool IsDuplicateKey()
+    public override bool IsExpectedError()
     {
         return (this.GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError);
     }

@@ -49,7 +49,7 @@ internal sealed class DuplicateKeyException3 : ResultBase, IDisplayable
         return this._mRequestData;
     }
 
-    public override object GetRequestData()
+    public override object GetData()
     {
         return _mRequestData;
     }
@@ -59,17 +59,17 @@ internal sealed class DuplicateKeyException3 : ResultBase, IDisplayable
         return null;
     }
 
-    public override ViewMode2 GetCardinality()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetActionType()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.FMASave;
     }
 
-    public override PermissionTarget GetEditMode()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.FMAEdit;
     }
@@ -77,7 +77,7 @@ internal sealed class DuplicateKeyException3 : ResultBase, IDisplayable
     /// <summary>
     /// True only when the code is DuplicateUniqueKeyExpectedError, whichever constructor set it.
     /// </summary>
-    public override bool IsDuplicateKeyError()
+    public override bool IsExpectedError()
     {
         return (this.GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError);
     }

@@ -37,19 +37,19 @@ internal sealed class DuplicateKeyException4 : ResultBase
         return _group;
     }
 
-    public override Object InfoDescriptorObject
+    public override Object GetData()
     {
-        get { return _group; }
+        return _group;
     }
 
-    public override Object[] GetItems()
+    public override Object[] GetParameters()
     {
         return null;
     }
 
-    public override ViewMode2 DescriptorType
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Single; }
+        return ViewMode2.Single;
     }
 
     public override AccessPermission GetOperation()
@@ -57,7 +57,7 @@ internal sealed class DuplicateKeyException4 : ResultBase
         return AccessPermission.FRCGroupRequestInsert;
     }
 
-    public override PermissionTarget GetOperationCode()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.FRCGroupAdd;
     }
@@ -65,7 +65,7 @@ internal sealed class DuplicateKeyException4 : ResultBase
     /// <summary>
     /// True only for the duplicate-unique-key code; other failures return false.
     /// </summary>
-    public override Boolean IsDuplicateKey()
+    public override Boolean IsExpectedError()
     {
         return GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
     }

@@ -51,12 +51,12 @@ internal sealed class DuplicateKeyFault : ResultBase, IDisplayable
 
     #region DDG Interface
 
-    public override object GetValue()
+    public override object GetData()
     {
         return payload;
     }
 
-    public override object[] Arguments()
+    public override object[] GetParameters()
     {
         return null;
     }
@@ -66,12 +66,12 @@ internal sealed class DuplicateKeyFault : ResultBase, IDisplayable
         return ViewMode2.Single;
     }
 
-    public override AccessPermission Scope()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
 
-    public override PermissionTarget Visibility()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }
@@ -80,7 +80,7 @@ internal sealed class DuplicateKeyFault : ResultBase, IDisplayable
     /// This is decided by the error code alone, so any constructor given
     /// DuplicateUniqueKeyExpectedError reports true, even when no key text was stored.
     /// </summary>
-    public override bool IsDuplicateKey()
+    public override bool IsExpectedError()
     {
         return GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;   
     }

@@ -24,7 +24,7 @@ internal sealed class EmptyFault : ResultBase
     /// <summary>
     /// Both data getters return null, so callers must handle a null result from either form.
     /// </summary>
-    public override object[] GetDataArray()
+    public override object[] GetParameters()
     {
         return null;
     }

@@ -33,23 +33,23 @@ internal sealed class EntryListResult : ResultBase
         return summaries;
     }
 
-    public override AccessPermission Permission
+    public override AccessPermission GetOperation()
     {
-        get { return AccessPermission.Iternal; }
+        return AccessPermission.Iternal;
     }
 
-    public override ViewMode2 ViewKind
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Table; }
+        return ViewMode2.Table;
     }
 
-    public override PermissionTarget Target
+    public override PermissionTarget GetChangeScope()
     {
-        get { return PermissionTarget.Internal; }
+        return PermissionTarget.Internal;
     }
 
-    public override object Value
+    public override object GetData()
     {
-        get { return summaries; }
+        return summaries;
     }
 }

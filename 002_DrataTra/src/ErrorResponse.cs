@@ -42,7 +42,7 @@ internal sealed class ErrorResponse : ResultBase
   }
 
   [SpecialName]
-  public override object __n54fb296868dae30559efabf8()
+  public override object GetData()
   {
     return this.request;
   }
@@ -51,13 +51,13 @@ internal sealed class ErrorResponse : ResultBase
   /// Always null, because this result carries no detail rows.
   /// </summary>
   [SpecialName]
-  public override object[] GetDetails()
+  public override object[] GetParameters()
   {
     return null;
   }
 
   [SpecialName]
-  public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+  public override ViewMode2 GetViewMode()
   {
     return ViewMode2.Single;
   }
@@ -66,13 +66,13 @@ internal sealed class ErrorResponse : ResultBase
   /// These two values are fixed, so this type only ever describes the CSV import-group edit.
   /// </summary>
   [SpecialName]
-  public override AccessPermission GetRequestType()
+  public override AccessPermission GetOperation()
   {
     return AccessPermission.CSVImportDataGroupRequestEdit;
   }
 
   [SpecialName]
-  public override PermissionTarget GetEditType()
+  public override PermissionTarget GetChangeScope()
   {
     return PermissionTarget.CSVImportDataGroupEdit;
   }

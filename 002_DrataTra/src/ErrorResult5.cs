@@ -31,40 +31,40 @@ internal sealed class ErrorResult5 : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         return insertedId;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object[] Arguments()
+    public override object[] GetParameters()
     {
         // This result has no arguments and returns null, not an empty array.
         return null;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override AccessPermission RequestType()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.BudgetGroupRequestInsert;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override PermissionTarget ActionType()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.BudgetGroupAdd;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override bool IsDuplicateKey()
+    public override bool IsExpectedError()
     {
         // True only for the duplicate-unique-key code; every other error gives false.
-        return jtz() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
+        return GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
     }
 }

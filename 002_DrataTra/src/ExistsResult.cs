@@ -46,19 +46,19 @@ internal sealed class ExistsResult : ResultBase
         return flag;
     }
 
-    public override AccessPermission __n2d1055cb24a29e87913e5fe0()
+    public override AccessPermission GetOperation()
     {
         // Permission and view settings differ from CreateResult3: single view with view
         // permission.
         return AccessPermission.FMAView;
     }
 
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
-    public override PermissionTarget __nfd87301868db1bcc5fdb18f5()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.FMAView;
     }
@@ -67,7 +67,7 @@ internal sealed class ExistsResult : ResultBase
     /// The boolean result is boxed as the result value, and is false in the failure-only
     /// constructor.
     /// </summary>
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         return flag;
     }

@@ -10,28 +10,22 @@ internal sealed class FailureResult: ResultBase
 	{
 	}
 
-	public override object Details
+	public override object GetData()
 	{
-		get
-		{
-			return null;
-		}
+		return null;
 	}
 
-	public override ViewMode2 Context
+	public override ViewMode2 GetViewMode()
 	{
-		get
-		{
-			return ViewMode2.Table;
-		}
+		return ViewMode2.Table;
 	}
 
-	public override AccessPermission GetInternalKind()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.Iternal;
 	}
 
-	public override PermissionTarget GetScope()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.Internal;
 	}

@@ -19,32 +19,32 @@ internal sealed class FlagResult : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         // The bool is boxed, so the untyped payload is never null for this result.
         return _flag;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object[] GetPayloadItems()
+    public override object[] GetParameters()
     {
         return null;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override AccessPermission GetOperationKind()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override PermissionTarget GetScopeKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }

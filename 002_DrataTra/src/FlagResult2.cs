@@ -17,7 +17,7 @@ internal sealed class FlagResult2 : ResultBase {
             return this.flag;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override AccessPermission GetViewType() {
+        public override AccessPermission GetOperation() {
             return AccessPermission.FMAView;
         }
         [System.Runtime.CompilerServices.SpecialName]
@@ -25,11 +25,11 @@ internal sealed class FlagResult2 : ResultBase {
             return ViewMode2.Single;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override PermissionTarget GetViewName() {
+        public override PermissionTarget GetChangeScope() {
             return PermissionTarget.FMAView;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override object GetValue() {
+        public override object GetData() {
             return this.flag;
         }
     }

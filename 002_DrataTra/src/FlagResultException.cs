@@ -30,19 +30,19 @@ internal sealed class FlagResultException : ResultBase
     /// <summary>
     /// The Boolean is boxed each time this property is read.
     /// </summary>
-    public override Object InfoDescriptorObject
+    public override Object GetData()
     {
-        get { return _flag; }
+        return _flag;
     }
 
-    public override Object[] GetItems()
+    public override Object[] GetParameters()
     {
         return null;
     }
 
-    public override ViewMode2 DescriptorType
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Single; }
+        return ViewMode2.Single;
     }
 
     /// <summary>
@@ -53,7 +53,7 @@ internal sealed class FlagResultException : ResultBase
         return AccessPermission.Iternal;
     }
 
-    public override PermissionTarget GetOperationCode()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }

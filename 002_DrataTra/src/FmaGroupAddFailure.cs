@@ -57,7 +57,7 @@ internal sealed class FmaGroupAddFailure : ResultBase
     /// </summary>
     /// <returns>Returns an object.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override object GetResult()
+    public override object GetData()
     {
         // GetResult returns the same group object as GetGroup.
         return this.group;
@@ -79,7 +79,7 @@ internal sealed class FmaGroupAddFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="ViewMode2"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 GetCardinality()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
@@ -89,7 +89,7 @@ internal sealed class FmaGroupAddFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="AccessPermission"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override AccessPermission GetRequestKind()
+    public override AccessPermission GetOperation()
     {
         // Request and operation kinds both mark an FMA group insert and must agree.
         return AccessPermission.FMAGroupRequestInsert;
@@ -100,7 +100,7 @@ internal sealed class FmaGroupAddFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="PermissionTarget"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override PermissionTarget GetOperationKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.FMAGroupAdd;
     }
@@ -110,7 +110,7 @@ internal sealed class FmaGroupAddFailure : ResultBase
     /// </summary>
     /// <returns>Returns true if duplicate otherwise false.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override bool IsDuplicateKey()
+    public override bool IsExpectedError()
     {
         // Only a duplicate-unique-key error counts here, so other failures give false even when
         // the insert failed.

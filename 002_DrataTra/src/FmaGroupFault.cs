@@ -29,14 +29,14 @@ internal sealed class FmaGroupFault : ResultBase {
 		return m_group;
 	}
 
-	public override object GetPayload() {
+	public override object GetData() {
 		return m_group;
 	}
 
 	/// <summary>
 	/// One group is edited at a time, so there are no table items.
 	/// </summary>
-	public override object[] GetPayloadItems() {
+	public override object[] GetParameters() {
 		return null;
 	}
 
@@ -47,11 +47,11 @@ internal sealed class FmaGroupFault : ResultBase {
 	/// <summary>
 	/// View kind is the request-edit permission while the operation kind is the group edit.
 	/// </summary>
-	public override AccessPermission GetViewKind() {
+	public override AccessPermission GetOperation() {
 		return AccessPermission.FMAGroupRequestEdit;
 	}
 
-	public override PermissionTarget GetOperationKind() {
+	public override PermissionTarget GetChangeScope() {
 		return PermissionTarget.FMAGroupEdit;
 	}
 

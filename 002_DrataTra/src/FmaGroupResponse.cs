@@ -47,12 +47,12 @@ internal sealed class FmaGroupResponse : ResultBase
 	/// <summary>
 	/// Returns the same array as GetPayloadItems; it may be null.
 	/// </summary>
-	public override object GetPayload()
+	public override object GetData()
 	{
 		return m_FMAGroups;
 	}
 
-	public override object[] GetPayloadItems()
+	public override object[] GetParameters()
 	{
 		return m_FMAGroups;
 	}
@@ -62,12 +62,12 @@ internal sealed class FmaGroupResponse : ResultBase
 		return ViewMode2.Table;
 	}
 
-	public override AccessPermission GetViewType()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.FMAGroupView;
 	}
 
-	public override PermissionTarget GetViewKind()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.FMAGroupView;
 	}

@@ -31,12 +31,12 @@ internal sealed class FmaGroupSaveError : ResultBase {
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override object GetSubject() {
+    public override object GetData() {
         return this.group;
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override object[] InnerFaults() {
+    public override object[] GetParameters() {
         return null;
     }
     
@@ -46,12 +46,12 @@ internal sealed class FmaGroupSaveError : ResultBase {
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override AccessPermission OperationKind() {
+    public override AccessPermission GetOperation() {
         return AccessPermission.FMAGroupSave;
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override PermissionTarget EditKind() {
+    public override PermissionTarget GetChangeScope() {
         return PermissionTarget.FMAGroupEdit;
     }
     
@@ -60,7 +60,7 @@ internal sealed class FmaGroupSaveError : ResultBase {
     /// type.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName()]
-    public override bool IsDuplicateKey() {
+    public override bool IsExpectedError() {
         return (this.GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError);
     }
 }

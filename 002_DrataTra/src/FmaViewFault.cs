@@ -31,7 +31,7 @@ internal sealed class FmaViewFault : ResultBase
         return this.items;
     }
 
-    public override AccessPermission GetRequestType()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.FMAView;
     }
@@ -41,7 +41,7 @@ internal sealed class FmaViewFault : ResultBase
         return ViewMode2.Table;
     }
 
-    public override PermissionTarget GetOperation()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.FMAView;
     }

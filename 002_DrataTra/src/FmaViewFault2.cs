@@ -32,7 +32,7 @@ internal sealed class FmaViewFault2 : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   AccessPermission
-  __n2d1055cb24a29e87913e5fe0()
+  GetOperation()
   {
     return AccessPermission.FMAView;
   }
@@ -43,7 +43,7 @@ internal sealed class FmaViewFault2 : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   ViewMode2
-  __nc5df0957ca48ef602badf0cc()
+  GetViewMode()
   {
     return ViewMode2.Single;
   }
@@ -54,7 +54,7 @@ internal sealed class FmaViewFault2 : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   PermissionTarget
-  __nfd87301868db1bcc5fdb18f5()
+  GetChangeScope()
   {
     return PermissionTarget.FMAView;
   }
@@ -65,7 +65,7 @@ internal sealed class FmaViewFault2 : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   object
-  __n54fb296868dae30559efabf8()
+  GetData()
   {
     // The flag is boxed, so callers reading the payload get a bool, never null.
     return flag;

@@ -14,7 +14,7 @@ internal sealed class GeneralFault : ResultBase
   #region __n54fb296868dae30559efabf8
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object __n54fb296868dae30559efabf8()
+  public override object GetData()
   {
     // There is no payload in either success or failure.
     return null;
@@ -26,7 +26,7 @@ internal sealed class GeneralFault : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   ViewMode2
-  __nc5df0957ca48ef602badf0cc()
+  GetViewMode()
   {
     return ViewMode2.Table;
   }
@@ -37,7 +37,7 @@ internal sealed class GeneralFault : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   AccessPermission
-  __n2d1055cb24a29e87913e5fe0()
+  GetOperation()
   {
     return AccessPermission.Iternal;
   }
@@ -46,7 +46,7 @@ internal sealed class GeneralFault : ResultBase
   #region __nfd87301868db1bcc5fdb18f5
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override PermissionTarget __nfd87301868db1bcc5fdb18f5()
+  public override PermissionTarget GetChangeScope()
   {
     return PermissionTarget.Internal;
   }

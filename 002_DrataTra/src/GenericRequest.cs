@@ -13,14 +13,14 @@ internal sealed class EditException : ResultBase
     public EditException(EntryData data, DatabaseErrorCode t, Exception e) : base(t, e) { _data = data; }
 
     public EntryData GetPayload() { return _data; }
-    public override object targetedValue() { return _data; }
+    public override object GetData() { return _data; }
     /// <summary>
     /// This result has no arguments; callers get null, not an empty array.
     /// </summary>
-    public override object[] GetArguments() { return null; }
-    public override ViewMode2 identifierType() { return ViewMode2.Single; }
-    public override AccessPermission GetRequestKind() { return AccessPermission.CompanyRequestEdit; }
-    public override PermissionTarget GetOperationKind() { return PermissionTarget.CompanyEdit; }
+    public override object[] GetParameters() { return null; }
+    public override ViewMode2 GetViewMode() { return ViewMode2.Single; }
+    public override AccessPermission GetOperation() { return AccessPermission.CompanyRequestEdit; }
+    public override PermissionTarget GetChangeScope() { return PermissionTarget.CompanyEdit; }
 }
 
 internal sealed class DefaultFault : UiResources

@@ -22,11 +22,11 @@ internal sealed class GroupEditException : ResultBase {
         return result;
     }
 
-    public override object GetResultObject() {
+    public override object GetData() {
         return result;
     }
 
-    public override object[] GetPayloadArray() {
+    public override object[] GetParameters() {
         return null;
     }
 
@@ -34,11 +34,11 @@ internal sealed class GroupEditException : ResultBase {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetViewKind() {
+    public override AccessPermission GetOperation() {
         return AccessPermission.FRCGroupRequestEdit;
     }
 
-    public override PermissionTarget GetGroupViewKind() {
+    public override PermissionTarget GetChangeScope() {
         return PermissionTarget.FRCGroupEdit;
     }
 }

@@ -40,19 +40,19 @@ internal sealed class GroupErrorResult : ResultBase
 
     #region Implémentation des membres virtuels de la classe de base
 
-    public override object GetMessage() { return groupProject; }
+    public override object GetData() { return groupProject; }
 
-    public override object[] GetGroupDetails() { return null; }
+    public override object[] GetParameters() { return null; }
 
-    public override ViewMode2 GetCategory() { return ViewMode2.Single; }
+    public override ViewMode2 GetViewMode() { return ViewMode2.Single; }
 
     /// <summary>
     /// The operation value and the operation code value are different members,
     /// ProjectGroupRequestInsert and ProjectGroupAdd.
     /// </summary>
-    public override AccessPermission GetGroupOperation() { return AccessPermission.ProjectGroupRequestInsert; }
+    public override AccessPermission GetOperation() { return AccessPermission.ProjectGroupRequestInsert; }
 
-    public override PermissionTarget GetGroupOperationCode() { return PermissionTarget.ProjectGroupAdd; }
+    public override PermissionTarget GetChangeScope() { return PermissionTarget.ProjectGroupAdd; }
 
     #endregion
 }

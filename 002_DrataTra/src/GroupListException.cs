@@ -23,14 +23,14 @@ internal sealed class GroupListException : ResultBase {
         return errors;
     }
 
-    public override object GetResultObject() {
+    public override object GetData() {
         return errors;
     }
 
     /// <summary>
     /// Returns the same array as GetResultObject.
     /// </summary>
-    public override object[] GetPayloadArray() {
+    public override object[] GetParameters() {
         return errors;
     }
 
@@ -38,11 +38,11 @@ internal sealed class GroupListException : ResultBase {
         return ViewMode2.Table;
     }
 
-    public override AccessPermission GetViewKind() {
+    public override AccessPermission GetOperation() {
         return AccessPermission.ProjectGroupView;
     }
 
-    public override PermissionTarget GetGroupViewKind() {
+    public override PermissionTarget GetChangeScope() {
         return PermissionTarget.ProjectGroupView;
     }
 }

@@ -31,7 +31,7 @@ internal sealed class GroupViewException : ResultBase
         return this.groups;
     }
 
-    public override object GetDataObject()
+    public override object GetData()
     {
         return this.groups;
     }
@@ -39,7 +39,7 @@ internal sealed class GroupViewException : ResultBase
     /// <summary>
     /// Returns the same array as GetDataObject; the view reads it in table mode.
     /// </summary>
-    public override object[] GetDataObjects()
+    public override object[] GetParameters()
     {
         return this.groups;
     }
@@ -49,12 +49,12 @@ internal sealed class GroupViewException : ResultBase
         return ViewMode2.Table;
     }
 
-    public override AccessPermission GetViewKind()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.BudgetGroupView;
     }
 
-    public override PermissionTarget GetViewKindCode()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.BudgetGroupView;
     }

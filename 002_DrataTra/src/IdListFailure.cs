@@ -57,7 +57,7 @@ internal sealed class IdListFailure : ResultBase
     /// </summary>
     /// <returns>Returns an object.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override object GetResult()
+    public override object GetData()
     {
         // GetResult returns the same array as GetIds.
         return this.ids;
@@ -79,7 +79,7 @@ internal sealed class IdListFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="ViewMode2"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 GetCardinality()
+    public override ViewMode2 GetViewMode()
     {
         // Table cardinality, unlike the single-object results, because the result is a list of
         // IDs.
@@ -91,7 +91,7 @@ internal sealed class IdListFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="AccessPermission"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override AccessPermission GetRequestKind()
+    public override AccessPermission GetOperation()
     {
         // The ID-list result is tagged as internal in both request and operation kind.
         return AccessPermission.Iternal;
@@ -102,7 +102,7 @@ internal sealed class IdListFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="PermissionTarget"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override PermissionTarget GetOperationKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }

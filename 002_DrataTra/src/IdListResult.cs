@@ -26,11 +26,11 @@ internal sealed class IdListResult : ResultBase {
     /// <summary>
     /// Returns the same array as GetIds, not a copy.
     /// </summary>
-    public override object GetValue() {
+    public override object GetData() {
         return ids;
     }
 
-    public override object[] GetChildren() {
+    public override object[] GetParameters() {
         return null;
     }
 
@@ -38,11 +38,11 @@ internal sealed class IdListResult : ResultBase {
         return ViewMode2.Table;
     }
 
-    public override AccessPermission GetViewKind() {
+    public override AccessPermission GetOperation() {
         return AccessPermission.ReportView;
     }
 
-    public override PermissionTarget GetViewScope() {
+    public override PermissionTarget GetChangeScope() {
         return PermissionTarget.ReportView;
     }
 }

@@ -28,9 +28,9 @@ internal sealed class ImportGroupException : ResultBase
     /// The serialized error content is the request itself. It is null when the error-only
     /// constructor was used.
     /// </summary>
-    public override object GetErrorSerializable() { return ToSave; }
-    public override object[] GroupItems() { return null; }
-    public override ViewMode2 GetSerializableSingleDataType() { return ViewMode2.Single; }
-    public override AccessPermission OperationValue() { return AccessPermission.PaysCSVImportDataGroupSave; }
-    public override PermissionTarget MenuValue() { return PermissionTarget.PaysCSVImportDataGroupEdit; }
+    public override object GetData() { return ToSave; }
+    public override object[] GetParameters() { return null; }
+    public override ViewMode2 GetViewMode() { return ViewMode2.Single; }
+    public override AccessPermission GetOperation() { return AccessPermission.PaysCSVImportDataGroupSave; }
+    public override PermissionTarget GetChangeScope() { return PermissionTarget.PaysCSVImportDataGroupEdit; }
 }

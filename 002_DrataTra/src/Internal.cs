@@ -502,12 +502,12 @@ internal sealed class RetryableException : ResultBase
         return isRetryable;
     }
 
-    public override Object GetPayload()
+    public override Object GetData()
     {
         return null;
     }
 
-    public override object[] GetPayloadItems()
+    public override object[] GetParameters()
     {
         return null;
     }
@@ -517,12 +517,12 @@ internal sealed class RetryableException : ResultBase
         return ViewMode2.Table;
     }
 
-    public override AccessPermission GetDeleteSource()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
 
-    public override PermissionTarget GetDeleteScope()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }
@@ -1777,12 +1777,12 @@ internal sealed class DeletedReferenceException : ResultBase
         return deletedItem;
     }
 
-    public override Object GetPayload()
+    public override Object GetData()
     {
         return deletedItem;
     }
 
-    public override object[] GetPayloadItems()
+    public override object[] GetParameters()
     {
         return null;
     }
@@ -1792,12 +1792,12 @@ internal sealed class DeletedReferenceException : ResultBase
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetDeleteSource()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.FRCDelete;
     }
 
-    public override PermissionTarget GetDeleteScope()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.FRCDelete;
     }
@@ -1806,7 +1806,7 @@ internal sealed class DeletedReferenceException : ResultBase
     /// True only when the stored code is DeletedRecordHaveReferenced, whatever deleted item is
     /// held.
     /// </summary>
-    public override Boolean IsDeletedRecordReferenced()
+    public override Boolean IsExpectedError()
     {
         return GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
     }
@@ -1858,12 +1858,12 @@ internal sealed class ContractorDeleteException : ResultBase
         return contractorRecord;
     }
 
-    public override Object GetPayload()
+    public override Object GetData()
     {
         return contractorRecord;
     }
 
-    public override object[] GetPayloadItems()
+    public override object[] GetParameters()
     {
         return null;
     }
@@ -1873,17 +1873,17 @@ internal sealed class ContractorDeleteException : ResultBase
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetDeleteSource()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.ContractorDelete;
     }
 
-    public override PermissionTarget GetDeleteScope()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.ContractorDelete;
     }
 
-    public override Boolean IsDeletedRecordReferenced()
+    public override Boolean IsExpectedError()
     {
         return GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
     }

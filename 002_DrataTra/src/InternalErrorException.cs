@@ -9,12 +9,12 @@ internal sealed class InternalErrorException : ResultBase
     {
     }
 
-    public override object GetDataObject()
+    public override object GetData()
     {
         return null;
     }
 
-    public override object[] GetDataObjects()
+    public override object[] GetParameters()
     {
         return null;
     }
@@ -24,12 +24,12 @@ internal sealed class InternalErrorException : ResultBase
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetViewKind()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
 
-    public override PermissionTarget GetViewKindCode()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }

@@ -24,12 +24,12 @@ internal sealed class InternalErrorResponse : ResultBase
 		return ViewMode2.Table;
 	}
 
-	public override AccessPermission GetRequestKind()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.Iternal;
 	}
 
-	public override PermissionTarget GetEditKind()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.Internal;
 	}

@@ -26,7 +26,7 @@ internal sealed class InternalFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="AccessPermission"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override AccessPermission GetRequestKind()
+    public override AccessPermission GetOperation()
     {
         // Request kind and operation kind both mark this as internal and must stay consistent.
         return AccessPermission.Iternal;
@@ -37,7 +37,7 @@ internal sealed class InternalFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="ViewMode2"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 GetCardinality()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
@@ -47,7 +47,7 @@ internal sealed class InternalFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="PermissionTarget"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override PermissionTarget GetOperationKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }
@@ -57,7 +57,7 @@ internal sealed class InternalFailure : ResultBase
     /// </summary>
     /// <returns>Returns an object.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override object GetResult()
+    public override object GetData()
     {
         // This result never carries an object, even on success.
         return null;

@@ -43,32 +43,32 @@ internal sealed class InternalFailure2 : ResultBase
     #endregion
 
     [global::System.Runtime.CompilerServices.SpecialName]
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         // Returns the same object as GetRecord.
         return options;
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
-    public override object[] get_Arguments()
+    public override object[] GetParameters()
     {
         return null;
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
-    public override AccessPermission get_Request()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
-    public override PermissionTarget get_Action()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }

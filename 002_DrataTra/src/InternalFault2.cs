@@ -14,7 +14,7 @@ internal sealed class InternalFault2 : ResultBase
   #region __n54fb296868dae30559efabf8
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object __n54fb296868dae30559efabf8()
+  public override object GetData()
   {
     // Returns no payload and no item list, and uses Single mode with the internal permission and
     // target.
@@ -25,7 +25,7 @@ internal sealed class InternalFault2 : ResultBase
   #region __nde4545c9c54ad2bbd1bfe625
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object[] __nde4545c9c54ad2bbd1bfe625()
+  public override object[] GetParameters()
   {
     return null;
   }
@@ -36,7 +36,7 @@ internal sealed class InternalFault2 : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   ViewMode2
-  __nc5df0957ca48ef602badf0cc()
+  GetViewMode()
   {
     return ViewMode2.Single;
   }
@@ -47,7 +47,7 @@ internal sealed class InternalFault2 : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   AccessPermission
-  __n2d1055cb24a29e87913e5fe0()
+  GetOperation()
   {
     return AccessPermission.Iternal;
   }
@@ -56,7 +56,7 @@ internal sealed class InternalFault2 : ResultBase
   #region __nfd87301868db1bcc5fdb18f5
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override PermissionTarget __nfd87301868db1bcc5fdb18f5()
+  public override PermissionTarget GetChangeScope()
   {
     return PermissionTarget.Internal;
   }

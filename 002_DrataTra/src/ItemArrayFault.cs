@@ -33,7 +33,7 @@ internal sealed class ItemArrayFault : ResultBase
   #region __n54fb296868dae30559efabf8
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object __n54fb296868dae30559efabf8()
+  public override object GetData()
   {
     return items;
   }
@@ -42,7 +42,7 @@ internal sealed class ItemArrayFault : ResultBase
   #region __nde4545c9c54ad2bbd1bfe625
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object[] __nde4545c9c54ad2bbd1bfe625()
+  public override object[] GetParameters()
   {
     // The same array is returned as both the single payload and the item list, so callers share
     // one instance.
@@ -55,7 +55,7 @@ internal sealed class ItemArrayFault : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   ViewMode2
-  __nc5df0957ca48ef602badf0cc()
+  GetViewMode()
   {
     return ViewMode2.Table;
   }
@@ -66,7 +66,7 @@ internal sealed class ItemArrayFault : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   AccessPermission
-  __n2d1055cb24a29e87913e5fe0()
+  GetOperation()
   {
     return AccessPermission.Iternal;
   }
@@ -75,7 +75,7 @@ internal sealed class ItemArrayFault : ResultBase
   #region __nfd87301868db1bcc5fdb18f5
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override PermissionTarget __nfd87301868db1bcc5fdb18f5()
+  public override PermissionTarget GetChangeScope()
   {
     return PermissionTarget.Internal;
   }

@@ -32,11 +32,11 @@ internal sealed class ItemResult2 : ResultBase, IDisplayable {
         return record;
     }
 
-    public override object GetValue() {
+    public override object GetData() {
         return record;
     }
 
-    public override object[] GetChildren() {
+    public override object[] GetParameters() {
         return null;
     }
 
@@ -44,18 +44,18 @@ internal sealed class ItemResult2 : ResultBase, IDisplayable {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetViewKind() {
+    public override AccessPermission GetOperation() {
         return AccessPermission.Iternal;
     }
 
-    public override PermissionTarget GetViewScope() {
+    public override PermissionTarget GetChangeScope() {
         return PermissionTarget.Internal;
     }
 
     /// <summary>
     /// True only for results built with, or given, the duplicate-key error code.
     /// </summary>
-    public override bool IsDuplicateKey() {
+    public override bool IsExpectedError() {
         return GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
     }
 

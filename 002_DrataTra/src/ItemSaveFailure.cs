@@ -30,7 +30,7 @@ internal sealed class ItemSaveFailure : ResultBase
         return this.entry;
     }
 
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         return this.entry;
     }
@@ -38,22 +38,22 @@ internal sealed class ItemSaveFailure : ResultBase
     /// <summary>
     /// A single entry has no array form, so this returns null.
     /// </summary>
-    public override object[] GetEntryArray()
+    public override object[] GetParameters()
     {
         return null;
     }
 
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetViewInternal()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
 
-    public override PermissionTarget GetInternalState()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }

@@ -36,17 +36,17 @@ internal sealed class ItemsErrorException : ResultBase
         return items;
     }
 
-    public override AccessPermission Category()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.FMAView;
     }
 
-    public override ViewMode2 ResultShape()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Table;
     }
 
-    public override PermissionTarget Source()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.FMAView;
     }
@@ -54,7 +54,7 @@ internal sealed class ItemsErrorException : ResultBase
     /// <summary>
     /// Returns the same array that GetItems returns.
     /// </summary>
-    public override object ResultData()
+    public override object GetData()
     {
         return items;
     }

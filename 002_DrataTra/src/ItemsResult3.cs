@@ -32,19 +32,19 @@ internal sealed class ItemsResult3 : ResultBase
 
     // 区块 CS 中的访问器方法
 
-    public override object GetSourceObject() { return m__objItems; }
+    public override object GetData() { return m__objItems; }
 
     /// <summary>
     /// Returns the same array as GetItems, relying on array covariance to type it as object[].
     /// </summary>
-    public override object[] GetValueArray() { return m__objItems; }
+    public override object[] GetParameters() { return m__objItems; }
 
-    public override ViewMode2 GetCardinality() { return ViewMode2.Table; }
+    public override ViewMode2 GetViewMode() { return ViewMode2.Table; }
 
     /// <summary>
     /// Operation code and permission key both name the FRC view permission.
     /// </summary>
-    public override AccessPermission GetOperationCode() { return AccessPermission.FRCView; }
+    public override AccessPermission GetOperation() { return AccessPermission.FRCView; }
 
-    public override PermissionTarget GetPermissionKey() { return PermissionTarget.FRCView; }
+    public override PermissionTarget GetChangeScope() { return PermissionTarget.FRCView; }
 }

@@ -40,32 +40,32 @@ internal sealed class KeyedErrorResult : ResultBase, IDisplayable
 		return this.item;
 	}
 
-	public override object Payload()
+	public override object GetData()
 	{
 		return this.item;
 	}
 
-	public override object[] Items()
+	public override object[] GetParameters()
 	{
 		return null;
 	}
 
-	public override ViewMode2 ViewMode()
+	public override ViewMode2 GetViewMode()
 	{
 		return ViewMode2.Single;
 	}
 
-	public override AccessPermission ScreenId()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.Iternal;
 	}
 
-	public override PermissionTarget Screen()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.Internal;
 	}
 
-	public override bool IsDuplicateKey()
+	public override bool IsExpectedError()
 	{
 		return GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
 	}

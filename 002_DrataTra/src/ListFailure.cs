@@ -30,22 +30,22 @@ internal sealed class ListFailure : ResultBase
         return this.items;
     }
 
-    public override AccessPermission GetViewInternal()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
 
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Table;
     }
 
-    public override PermissionTarget GetInternalState()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }
 
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         return this.items;
     }

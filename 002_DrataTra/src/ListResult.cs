@@ -33,28 +33,28 @@ internal sealed class ListResult : ResultBase
         return payDirections;
     }
 
-    public override object Value
+    public override object GetData()
     {
-        get { return payDirections; }
+        return payDirections;
     }
 
-    public override object[] Values
+    public override object[] GetParameters()
     {
-        get { return payDirections; }
+        return payDirections;
     }
 
-    public override ViewMode2 ViewKind
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Table; }
+        return ViewMode2.Table;
     }
 
-    public override AccessPermission Permission
+    public override AccessPermission GetOperation()
     {
-        get { return AccessPermission.FMAPayDirectionView; }
+        return AccessPermission.FMAPayDirectionView;
     }
 
-    public override PermissionTarget Target
+    public override PermissionTarget GetChangeScope()
     {
-        get { return PermissionTarget.FMAPayDirectionView; }
+        return PermissionTarget.FMAPayDirectionView;
     }
 }

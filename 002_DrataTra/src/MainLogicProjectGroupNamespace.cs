@@ -58,22 +58,22 @@ internal sealed class ProjectGroupException : ResultBase
         return this.assId;
     }
 
-    public override System.Object[] GetDetails ()
+    public override System.Object[] GetParameters ()
     {
         return null;
     }
 
-    public override ViewMode2 GetDataType()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetRequestKind()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.ProjectGroupDelete;
     }
 
-    public override PermissionTarget GetOperationKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.ProjectGroupDelete;
     }
@@ -81,9 +81,9 @@ internal sealed class ProjectGroupException : ResultBase
     /// <summary>
     /// True only for the referenced-record code, which the name-only constructor sets.
     /// </summary>
-    public override bool IsDeletedRecordError()
+    public override bool IsExpectedError()
     {
-        return this.GetExceptionCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
+        return this.GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
     }
     #endregion
 }
@@ -125,17 +125,17 @@ internal sealed class TableException2 : ResultBase
         return null;
     }
 
-    public override ViewMode2 GetDataType ()
+    public override ViewMode2 GetViewMode ()
     {
         return ViewMode2.Table;
     }
 
-    public override AccessPermission GetRequestKind ()
+    public override AccessPermission GetOperation ()
     {
         return AccessPermission.Iternal;
     }
 
-    public override PermissionTarget GetOperationKind ()
+    public override PermissionTarget GetChangeScope ()
     {
         return PermissionTarget.Internal;
     }

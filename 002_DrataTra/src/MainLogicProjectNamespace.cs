@@ -70,7 +70,7 @@ internal sealed class CsvImportException : ResultBase
         return null;
     }
 
-    public override ViewMode2 GetDataType ()
+    public override ViewMode2 GetViewMode ()
     {
         return ViewMode2.Single;
     }
@@ -79,12 +79,12 @@ internal sealed class CsvImportException : ResultBase
     /// The request kind and the operation kind use different names for the same import, and both
     /// are fixed for this class.
     /// </summary>
-    public override AccessPermission GetRequestKind ()
+    public override AccessPermission GetOperation ()
     {
         return AccessPermission.CSVImportDataRequestInsert;
     }
 
-    public override PermissionTarget GetOperationKind ()
+    public override PermissionTarget GetChangeScope ()
     {
         return PermissionTarget.CSVImportDataAdd;
     }
@@ -144,17 +144,17 @@ internal sealed class ProjectRequestException : ResultBase
         return null;
     }
 
-    public override ViewMode2 GetDataType ()
+    public override ViewMode2 GetViewMode ()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetRequestKind ()
+    public override AccessPermission GetOperation ()
     {
         return AccessPermission.ProjectRequestEdit;
     }
 
-    public override PermissionTarget GetOperationKind ()
+    public override PermissionTarget GetChangeScope ()
     {
         return PermissionTarget.ProjectEdit;
     }

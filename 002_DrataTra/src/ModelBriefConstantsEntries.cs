@@ -65,7 +65,7 @@ internal sealed class DeleteBlockedResult : ResultBase
         return budget;
     }
 
-    public override object[] GetPayloads()
+    public override object[] GetParameters()
     {
         // A delete result carries no payload list, only the single budget from GetData.
         return null;
@@ -81,12 +81,12 @@ internal sealed class DeleteBlockedResult : ResultBase
         return AccessPermission.BudgetTemplateDelete;
     }
 
-    public override PermissionTarget GetEntityKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.BudgetTemplateDelete;
     }
 
-    public override bool HasReferenceConflict()
+    public override bool IsExpectedError()
     {
         return GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
     }
@@ -126,7 +126,7 @@ internal sealed class TableResult2 : ResultBase
         return ViewMode2.Table;
     }
 
-    public override PermissionTarget GetEntityKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }
@@ -172,7 +172,7 @@ internal sealed class TableViewResult : ResultBase
     /// <summary>
     /// Views serve both as the data and the payload list, so both are null after a failed request.
     /// </summary>
-    public override object[] GetPayloads()
+    public override object[] GetParameters()
     {
         return views;
     }
@@ -187,7 +187,7 @@ internal sealed class TableViewResult : ResultBase
         return AccessPermission.BudgetTemplateView;
     }
 
-    public override PermissionTarget GetEntityKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.BudgetTemplateView;
     }

@@ -944,32 +944,32 @@ internal sealed class ErrorResult3 : ResultBase
         return message;
     }
 
-    public override object Content
+    public override object GetData()
     {
-        get { return message; }
+        return message;
     }
 
     /// <summary>
     /// This result never exposes a list. Callers get the single message through Content.
     /// </summary>
-    public override object[] Items
+    public override object[] GetParameters()
     {
-        get { return null; }
+        return null;
     }
 
-    public override ViewMode2 Cardinality
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Single; }
+        return ViewMode2.Single;
     }
 
-    public override AccessPermission Permission
+    public override AccessPermission GetOperation()
     {
-        get { return AccessPermission.PaymentRegisterTemplateSave; }
+        return AccessPermission.PaymentRegisterTemplateSave;
     }
 
-    public override PermissionTarget Target
+    public override PermissionTarget GetChangeScope()
     {
-        get { return PermissionTarget.PaymentRegisterTemplateEdit; }
+        return PermissionTarget.PaymentRegisterTemplateEdit;
     }
 }
 

@@ -30,21 +30,21 @@ internal sealed class PayDirectionResult : ResultBase
 
     // 区块 CS 中的访问器方法
 
-    public override object GetSourceObject() { return m__objSource; }
+    public override object GetData() { return m__objSource; }
 
-    public override object[] GetValueArray() { return null; }
+    public override object[] GetParameters() { return null; }
 
-    public override ViewMode2 GetCardinality() { return ViewMode2.Single; }
+    public override ViewMode2 GetViewMode() { return ViewMode2.Single; }
 
-    public override AccessPermission GetOperationCode() { return AccessPermission.FMAPayDirectionSave; }
+    public override AccessPermission GetOperation() { return AccessPermission.FMAPayDirectionSave; }
 
     /// <summary>
     /// The permission key names edit, while the operation code names save.
     /// </summary>
-    public override PermissionTarget GetPermissionKey() { return PermissionTarget.FMAPayDirectionEdit; }
+    public override PermissionTarget GetChangeScope() { return PermissionTarget.FMAPayDirectionEdit; }
     // 区块 CS 中的方法有效性验证器
 
-    public override Boolean HasReferenceError()
+    public override Boolean IsExpectedError()
     {
         return (GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError);
     }

@@ -18,11 +18,11 @@ internal sealed class PayDirectionResult2 : ResultBase {
             return this.payDirection;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override object GetValue() {
+        public override object GetData() {
             return this.payDirection;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override object[] GetValues() {
+        public override object[] GetParameters() {
             return null;
         }
         [System.Runtime.CompilerServices.SpecialName]
@@ -30,18 +30,18 @@ internal sealed class PayDirectionResult2 : ResultBase {
             return ViewMode2.Single;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override AccessPermission GetViewType() {
+        public override AccessPermission GetOperation() {
             return AccessPermission.FMAPayDirectionRequestInsert;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override PermissionTarget GetViewName() {
+        public override PermissionTarget GetChangeScope() {
             return PermissionTarget.FMAPayDirectionAdd;
         }
         /// <summary>
         /// Lets callers tell a rejected duplicate insert apart from other database errors.
         /// </summary>
         [System.Runtime.CompilerServices.SpecialName]
-        public override bool IsDuplicateKeyError() {
+        public override bool IsExpectedError() {
             return GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
         }
     }

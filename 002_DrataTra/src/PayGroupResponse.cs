@@ -38,7 +38,7 @@ internal sealed class PayGroupResponse : ResultBase
 	/// <summary>
 	/// A pay group is shown as one object, so there is no item list.
 	/// </summary>
-	public override object[] GetItems()
+	public override object[] GetParameters()
 	{
 		return null;
 	}
@@ -48,12 +48,12 @@ internal sealed class PayGroupResponse : ResultBase
 		return ViewMode2.Single;
 	}
 
-	public override AccessPermission GetRequestKind()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.PaysCSVImportDataGroupRequestEdit;
 	}
 
-	public override PermissionTarget GetEditKind()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.PaysCSVImportDataGroupEdit;
 	}

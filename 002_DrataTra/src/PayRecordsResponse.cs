@@ -40,7 +40,7 @@ internal sealed class PayRecordsResponse : ResultBase
 	/// <summary>
 	/// Returns the same array as the data, so the table rows and the data are one object.
 	/// </summary>
-	public override object[] GetItems()
+	public override object[] GetParameters()
 	{
 		return payRecords;
 	}
@@ -50,12 +50,12 @@ internal sealed class PayRecordsResponse : ResultBase
 		return ViewMode2.Table;
 	}
 
-	public override AccessPermission GetRequestKind()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.PaysCSVImportDataView;
 	}
 
-	public override PermissionTarget GetEditKind()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.PaysCSVImportDataView;
 	}

@@ -44,7 +44,7 @@ internal sealed class PaymentRegisterTemplateFault : ResultBase
   #region __n54fb296868dae30559efabf8
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object __n54fb296868dae30559efabf8()
+  public override object GetData()
   {
     return request;
   }
@@ -53,7 +53,7 @@ internal sealed class PaymentRegisterTemplateFault : ResultBase
   #region __nde4545c9c54ad2bbd1bfe625
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object[] __nde4545c9c54ad2bbd1bfe625()
+  public override object[] GetParameters()
   {
     // Single mode, so there is no item list; the row is exposed as the single payload instead.
     return null;
@@ -65,7 +65,7 @@ internal sealed class PaymentRegisterTemplateFault : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   ViewMode2
-  __nc5df0957ca48ef602badf0cc()
+  GetViewMode()
   {
     return ViewMode2.Single;
   }
@@ -76,7 +76,7 @@ internal sealed class PaymentRegisterTemplateFault : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   AccessPermission
-  __n2d1055cb24a29e87913e5fe0()
+  GetOperation()
   {
     return AccessPermission.PaymentRegisterTemplateRequestEdit;
   }
@@ -87,7 +87,7 @@ internal sealed class PaymentRegisterTemplateFault : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   PermissionTarget
-  __nfd87301868db1bcc5fdb18f5()
+  GetChangeScope()
   {
     return PermissionTarget.PaymentRegisterTemplateEdit;
   }

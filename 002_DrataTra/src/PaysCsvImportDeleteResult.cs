@@ -47,21 +47,21 @@ internal sealed class PaysCsvImportDeleteResult : ResultBase
     public PaysCsvImportData GetImportData() { return m__objSource; }
     // 区块 CS 中的访问器方法
 
-    public override object GetSourceObject() { return m__objSource; }
+    public override object GetData() { return m__objSource; }
 
     /// <summary>
     /// Single-record result; there is no value array.
     /// </summary>
-    public override object[] GetValueArray() { return null; }
+    public override object[] GetParameters() { return null; }
 
-    public override ViewMode2 GetCardinality() { return ViewMode2.Single; }
+    public override ViewMode2 GetViewMode() { return ViewMode2.Single; }
 
-    public override AccessPermission GetOperationCode() { return AccessPermission.PaysCSVImportDataDelete; }
-    public override PermissionTarget GetPermissionKey() { return PermissionTarget.PaysCSVImportDataDelete; }
+    public override AccessPermission GetOperation() { return AccessPermission.PaysCSVImportDataDelete; }
+    public override PermissionTarget GetChangeScope() { return PermissionTarget.PaysCSVImportDataDelete; }
     /// <summary>
     /// True only when the record could not be deleted because it is still referenced.
     /// </summary>
-    public override Boolean HasReferenceError()
+    public override Boolean IsExpectedError()
     {
         return (GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced);
     }

@@ -29,14 +29,14 @@ internal sealed class PaysCsvImportFault : ResultBase {
 		return m_request;
 	}
 
-	public override object GetPayload() {
+	public override object GetData() {
 		return m_request;
 	}
 
 	/// <summary>
 	/// Single-record result, so there are no table items.
 	/// </summary>
-	public override object[] GetPayloadItems() {
+	public override object[] GetParameters() {
 		return null;
 	}
 
@@ -47,11 +47,11 @@ internal sealed class PaysCsvImportFault : ResultBase {
 	/// <summary>
 	/// View kind and operation kind use different enum members for the same edit.
 	/// </summary>
-	public override AccessPermission GetViewKind() {
+	public override AccessPermission GetOperation() {
 		return AccessPermission.PaysCSVImportDataRequestEdit;
 	}
 
-	public override PermissionTarget GetOperationKind() {
+	public override PermissionTarget GetChangeScope() {
 		return PermissionTarget.PaysCSVImportDataEdit;
 	}
 

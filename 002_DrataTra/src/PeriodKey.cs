@@ -298,12 +298,12 @@ internal sealed class CompanyGroupSaveException : ResultBase {// Fields
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object GetResult() {
+  public override object GetData() {
     return _payload;
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object[] GetArguments() {
+  public override object[] GetParameters() {
     return null;
   }
 
@@ -313,17 +313,17 @@ internal sealed class CompanyGroupSaveException : ResultBase {// Fields
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override AccessPermission GetSaveAction() {
+  public override AccessPermission GetOperation() {
     return AccessPermission.CompanyGroupSave;
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override PermissionTarget GetEditAction() {
+  public override PermissionTarget GetChangeScope() {
     return PermissionTarget.CompanyGroupEdit;
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override bool IsDuplicateKeyError() {
+  public override bool IsExpectedError() {
     // Only the duplicate unique key code counts as a duplicate; other error codes return false.
     return GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
   }
@@ -337,7 +337,7 @@ internal sealed class FmaSaveException : ResultBase {// Methods
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override AccessPermission GetSaveAction() {
+  public override AccessPermission GetOperation() {
     return AccessPermission.FMASave;
   }
 
@@ -347,12 +347,12 @@ internal sealed class FmaSaveException : ResultBase {// Methods
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override PermissionTarget GetEditAction() {
+  public override PermissionTarget GetChangeScope() {
     return PermissionTarget.FMAEdit;
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object GetResult() {
+  public override object GetData() {
     return null;
   }
 }// End of Class FmaSaveException

@@ -29,33 +29,33 @@ internal sealed class ProductsException : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object Content()
+    public override object GetData()
     {
         return this.products;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object[] Items()
+    public override object[] GetParameters()
     {
         // Returns the same array as Content, so callers can change the stored products through it.
         return this.products;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 Cardinality()
+    public override ViewMode2 GetViewMode()
     {
         // Reported as a table because the content is an array of rows.
         return ViewMode2.Table;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override AccessPermission ViewName()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.FMAView;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override PermissionTarget ActionName()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.FMAView;
     }

@@ -72,13 +72,13 @@ internal sealed class ProjectGroupError : ResultBase
     /// Получение данных.
     /// </summary>
     /// <returns>Группа.</returns>
-    public override Object GetObject() { return _group; }
+    public override Object GetData() { return _group; }
 
     /// <summary>
     /// Получение артефактов.
     /// </summary>
     /// <returns>Нет артефактов.</returns>
-    public override Object[] Details() { return null; }
+    public override Object[] GetParameters() { return null; }
     #endregion
 
     /// <summary>
@@ -86,7 +86,7 @@ internal sealed class ProjectGroupError : ResultBase
     /// в структуру результата.
     /// </summary>
     /// <returns>Тип элемента.</returns>
-    public override ViewMode2 GetSymbolType()
+    public override ViewMode2 GetViewMode()
     {
         // The result describes one group, so it reports Single.
         return ViewMode2.Single;
@@ -96,7 +96,7 @@ internal sealed class ProjectGroupError : ResultBase
     /// Возвращает источник события.
     /// </summary>
     /// <returns>Источник события.</returns>
-    public override AccessPermission SaveKind()
+    public override AccessPermission GetOperation()
     {
         // Save and edit kinds name the project group, so the result can be routed separately from
         // report results.
@@ -107,7 +107,7 @@ internal sealed class ProjectGroupError : ResultBase
     /// Возвращает тип события.
     /// </summary>
     /// <returns>Тип события.</returns>
-    public override PermissionTarget EditKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.ProjectGroupEdit;
     }

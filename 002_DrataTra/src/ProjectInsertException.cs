@@ -40,13 +40,13 @@ internal sealed class ProjectInsertException : ResultBase
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override object GetSubject()
+    public override object GetData()
     {
         return this.request;
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override object[] GetErrorArguments()
+    public override object[] GetParameters()
     {
         return null;
     }
@@ -62,13 +62,13 @@ internal sealed class ProjectInsertException : ResultBase
     /// whatever the error code.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName()]
-    public override AccessPermission GetOperationKind()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.ProjectRequestInsert;
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override PermissionTarget GetOperationArea()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.ProjectAdd;
     }

@@ -59,21 +59,21 @@ internal sealed class RecordErrorResult : ResultBase
     /// The message object is the import result, not the file name. A caller handling referenced
     /// records must use GetErrorText.
     /// </summary>
-    public override object GetMessage() { return importResult; }
+    public override object GetData() { return importResult; }
 
-    public override object[] GetErrorDetails() { return null; }
+    public override object[] GetParameters() { return null; }
 
-    public override ViewMode2 GetCategory() { return ViewMode2.Single; }
+    public override ViewMode2 GetViewMode() { return ViewMode2.Single; }
 
-    public override AccessPermission GetErrorOperation() { return AccessPermission.CSVImportDataDelete; }
+    public override AccessPermission GetOperation() { return AccessPermission.CSVImportDataDelete; }
 
-    public override PermissionTarget GetErrorOperationCode() { return PermissionTarget.CSVImportDataDelete; }
+    public override PermissionTarget GetChangeScope() { return PermissionTarget.CSVImportDataDelete; }
 
     /// <summary>
     /// True only when the result code is DeletedRecordHaveReferenced, which is the code the string
     /// constructor passes.
     /// </summary>
-    public override bool IsRecordReferenced() { return (base.GetResultCode() == DatabaseErrorCode.DeletedRecordHaveReferenced); }
+    public override bool IsExpectedError() { return (base.GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced); }
 
     #endregion
 

@@ -34,28 +34,28 @@ internal sealed class RecordListResult : ResultBase
         return records;
     }
 
-    public override object Value
+    public override object GetData()
     {
-        get { return records; }
+        return records;
     }
 
-    public override object[] Values
+    public override object[] GetParameters()
     {
-        get { return records; }
+        return records;
     }
 
-    public override ViewMode2 ViewKind
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Table; }
+        return ViewMode2.Table;
     }
 
-    public override AccessPermission Permission
+    public override AccessPermission GetOperation()
     {
-        get { return AccessPermission.ProjectView; }
+        return AccessPermission.ProjectView;
     }
 
-    public override PermissionTarget Target
+    public override PermissionTarget GetChangeScope()
     {
-        get { return PermissionTarget.ProjectView; }
+        return PermissionTarget.ProjectView;
     }
 }

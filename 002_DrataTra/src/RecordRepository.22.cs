@@ -560,7 +560,7 @@ internal sealed partial class RecordRepository : IReportingService
             SourceException version = ReadDatabaseVersion(holder.GetPayload().GetConnection());
 
             if (version.HasError())
-                return new InternalError(version.GetCode(), version.GetException());
+                return new InternalError(version.GetErrorCode(), version.GetException());
 
             if (version.GetSource() == DataSource.DocumentEqualToProgram)
                 return new InternalError(DatabaseErrorCode.NoError, null);
@@ -750,7 +750,7 @@ internal sealed partial class RecordRepository : IReportingService
             insertResult = InsertDetailed(report, scope);
 
         if (insertResult.HasError())
-            return new InternalError(insertResult.GetCode(), insertResult.GetException());
+            return new InternalError(insertResult.GetErrorCode(), insertResult.GetException());
 
         string periodCaption = string.Empty;
         bool addYearPlan = false;
@@ -786,17 +786,17 @@ internal sealed partial class RecordRepository : IReportingService
         ErrorCodeException periodResult = InsertPairAndGetId(periodCaption, insertResult.GetRecord().GetId(), ColumnInfo.ToPeriodValue(periodType), scope);
 
         if (periodResult.HasError())
-            return new InternalError(periodResult.GetCode(), periodResult.GetException());
+            return new InternalError(periodResult.GetErrorCode(), periodResult.GetException());
 
         ErrorCodeException planResult = InsertReportColumnAndGetId(UiResources.GetMonthPlanCaption(), periodResult.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.MonthPlan), false, false, ReportColumnSegmentationType.NoSegmentation, scope);
 
         if (planResult.HasError())
-            return new InternalError(planResult.GetCode(), planResult.GetException());
+            return new InternalError(planResult.GetErrorCode(), planResult.GetException());
 
         ErrorCodeException factResult = InsertReportColumnAndGetId(UiResources.GetFactCaption(), periodResult.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.Fact), true, true, ReportColumnSegmentationType.NoSegmentation, scope);
 
         if (factResult.HasError())
-            return new InternalError(factResult.GetCode(), factResult.GetException());
+            return new InternalError(factResult.GetErrorCode(), factResult.GetException());
 
         // Only Month, MonthRange and Year add a year plan column. Date and DateRange periods get
         // two columns, Month gets three.
@@ -805,7 +805,7 @@ internal sealed partial class RecordRepository : IReportingService
             ErrorCodeException yearPlanResult = InsertReportColumnAndGetId(UiResources.GetYearPlanCaption(), periodResult.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.YearPlan), true, true, ReportColumnSegmentationType.NoSegmentation, scope);
 
             if (yearPlanResult.HasError())
-                return new InternalError(yearPlanResult.GetCode(), yearPlanResult.GetException());
+                return new InternalError(yearPlanResult.GetErrorCode(), yearPlanResult.GetException());
         }
 
         return new InternalError(DatabaseErrorCode.NoError, null);
@@ -861,12 +861,12 @@ internal sealed partial class RecordRepository : IReportingService
         insertResult = InsertReportAndGetId(report, scope);
 
         if (insertResult.HasError())
-            return new InternalError(insertResult.GetCode(), insertResult.GetException());
+            return new InternalError(insertResult.GetErrorCode(), insertResult.GetException());
 
         ErrorCodeException periodResult = InsertPairAndGetId(UiResources.GetYearPeriodName(), insertResult.GetRecord().GetId(), ColumnInfo.ToPeriodValue(PeriodType.Year), scope);
 
         if (periodResult.HasError())
-            return new InternalError(periodResult.GetCode(), periodResult.GetException());
+            return new InternalError(periodResult.GetErrorCode(), periodResult.GetException());
 
         // planMode only selects the column type, MonthPlan or Fact; the caption passed below is
         // the same in both cases.
@@ -880,7 +880,7 @@ internal sealed partial class RecordRepository : IReportingService
         ErrorCodeException columnResult = InsertReportColumnAndGetId(UiResources.GetMonthPlanCaption(), periodResult.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(columnType), false, false, ReportColumnSegmentationType.ByMonthsWithTotalColumn, scope);
 
         if (columnResult.HasError())
-            return new InternalError(columnResult.GetCode(), columnResult.GetException());
+            return new InternalError(columnResult.GetErrorCode(), columnResult.GetException());
 
         return new InternalError(DatabaseErrorCode.NoError, null);
     }
@@ -951,7 +951,7 @@ internal sealed partial class RecordRepository : IReportingService
         insertResult = InsertReportAndGetId(report, scope);
 
         if (insertResult.HasError())
-            return new InternalError(insertResult.GetCode(), insertResult.GetException());
+            return new InternalError(insertResult.GetErrorCode(), insertResult.GetException());
 
         PeriodType periodType = PeriodType.Year;
         string periodCaption = UiResources.GetYearPeriodName();
@@ -965,7 +965,7 @@ internal sealed partial class RecordRepository : IReportingService
         ErrorCodeException periodResult = InsertPairAndGetId(periodCaption, insertResult.GetRecord().GetId(), ColumnInfo.ToPeriodValue(periodType), scope);
 
         if (periodResult.HasError())
-            return new InternalError(periodResult.GetCode(), periodResult.GetException());
+            return new InternalError(periodResult.GetErrorCode(), periodResult.GetException());
 
         string columnCaption = UiResources.GetMonthPlanCaption();
         ReportColumnType columnType = ReportColumnType.Fact;
@@ -1012,7 +1012,7 @@ internal sealed partial class RecordRepository : IReportingService
         ErrorCodeException columnResult = InsertReportColumnAndGetId(columnCaption, periodResult.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(columnType), false, false, segmentation, scope);
 
         if (columnResult.HasError())
-            return new InternalError(columnResult.GetCode(), columnResult.GetException());
+            return new InternalError(columnResult.GetErrorCode(), columnResult.GetException());
 
         return new InternalError(DatabaseErrorCode.NoError, null);
     }
@@ -1101,17 +1101,17 @@ internal sealed partial class RecordRepository : IReportingService
         insertResult = InsertReportAndGetId(report, scope);
 
         if (insertResult.HasError())
-            return new InternalError(insertResult.GetCode(), insertResult.GetException());
+            return new InternalError(insertResult.GetErrorCode(), insertResult.GetException());
 
         ErrorCodeException periodResult = InsertPairAndGetId(periodCaption, insertResult.GetRecord().GetId(), ColumnInfo.ToPeriodValue(periodType), scope);
 
         if (periodResult.HasError())
-            return new InternalError(periodResult.GetCode(), periodResult.GetException());
+            return new InternalError(periodResult.GetErrorCode(), periodResult.GetException());
 
         ErrorCodeException firstResult = InsertReportColumnAndGetId(firstColumnCaption, periodResult.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(firstColumnType), false, false, firstSegmentation, scope);
 
         if (firstResult.HasError())
-            return new InternalError(firstResult.GetCode(), firstResult.GetException());
+            return new InternalError(firstResult.GetErrorCode(), firstResult.GetException());
 
         // A null caption means a one-column report. Unlike the first column, the second column is
         // passed true for both flags.
@@ -1120,7 +1120,7 @@ internal sealed partial class RecordRepository : IReportingService
             ErrorCodeException secondResult = InsertReportColumnAndGetId(secondColumnCaption, periodResult.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(secondColumnType), true, true, secondSegmentation, scope);
 
             if (secondResult.HasError())
-                return new InternalError(secondResult.GetCode(), secondResult.GetException());
+                return new InternalError(secondResult.GetErrorCode(), secondResult.GetException());
         }
 
         return new InternalError(DatabaseErrorCode.NoError, null);

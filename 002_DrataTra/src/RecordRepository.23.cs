@@ -58,7 +58,7 @@ internal sealed partial class RecordRepository : IReportingService
         })
         {
             err = this.ExecuteSqlStatement(e, ResourceStore.ResolveString(scriptId));
-            if (err.IsError())
+            if (err.HasError())
             {
                 return err;
             }
@@ -69,11 +69,11 @@ internal sealed partial class RecordRepository : IReportingService
         // parent to each report that follows, so the reports are only built after this insert
         // succeeds.
         var res = this.InsertTagChecked(new NamedBlobEntry(0, (byte[])null, UiResources.FourthTierGroupName(), null), sc);
-        if (res.IsError())
+        if (res.HasError())
         {
             // The tag result is converted into an InternalError that keeps its error type and
             // exception.
-            return new InternalError(res.GetErrorType(), res.GetException());
+            return new InternalError(res.GetErrorCode(), res.GetException());
         }
 
         // These BuildPeriodReport calls return nothing that is checked here, so the next group is
@@ -86,9 +86,9 @@ internal sealed partial class RecordRepository : IReportingService
         // range (the true flag), single date and date range. The Fourth group has no cumulative
         // report.
         var res1 = this.InsertTagChecked(new NamedBlobEntry(0, (byte[])null, UiResources.SecondTierGroupName(), null), sc);
-        if (res1.IsError())
+        if (res1.HasError())
         {
-            return new InternalError(res1.GetErrorType(), res1.GetException());
+            return new InternalError(res1.GetErrorCode(), res1.GetException());
         }
 
         this.BuildPeriodReport(sc, res1, UiResources.SecondTierMonthName(), UiResources.SecondTierMonthDescription(), DataTier.Second, false, PeriodType.Month);
@@ -97,9 +97,9 @@ internal sealed partial class RecordRepository : IReportingService
         this.BuildPeriodReport(sc, res1, UiResources.SecondTierRangeName(), UiResources.SecondTierRangeDescription(), DataTier.Second, false, PeriodType.DateRange);
 
         var res2 = this.InsertTagChecked(new NamedBlobEntry(0, (byte[])null, UiResources.FifthTierGroupName(), null), sc);
-        if (res2.IsError())
+        if (res2.HasError())
         {
-            return new InternalError(res2.GetErrorType(), res2.GetException());
+            return new InternalError(res2.GetErrorCode(), res2.GetException());
         }
 
         this.BuildPeriodReport(sc, res2, UiResources.FifthTierMonthName(), UiResources.FifthTierMonthDescription(), DataTier.Fifth, false, PeriodType.Month);
@@ -108,9 +108,9 @@ internal sealed partial class RecordRepository : IReportingService
         this.BuildPeriodReport(sc, res2, UiResources.FifthTierRangeName(), UiResources.FifthTierRangeDescription(), DataTier.Fifth, false, PeriodType.DateRange);
 
         var res3 = this.InsertTagChecked(new NamedBlobEntry(0, (byte[])null, UiResources.ThirdTierGroupName(), null), sc);
-        if (res3.IsError())
+        if (res3.HasError())
         {
-            return new InternalError(res3.GetErrorType(), res3.GetException());
+            return new InternalError(res3.GetErrorCode(), res3.GetException());
         }
 
         this.BuildPeriodReport(sc, res3, UiResources.ThirdTierMonthName(), UiResources.ThirdTierMonthDescription(), DataTier.Third, false, PeriodType.Month);
@@ -119,9 +119,9 @@ internal sealed partial class RecordRepository : IReportingService
         this.BuildPeriodReport(sc, res3, UiResources.ThirdTierRangeName(), UiResources.ThirdTierRangeDescription(), DataTier.Third, false, PeriodType.DateRange);
 
         var res4 = this.InsertTagChecked(new NamedBlobEntry(0, (byte[])null, UiResources.FirstTierGroupName(), null), sc);
-        if (res4.IsError())
+        if (res4.HasError())
         {
-            return new InternalError(res4.GetErrorType(), res4.GetException());
+            return new InternalError(res4.GetErrorCode(), res4.GetException());
         }
 
         this.BuildPeriodReport(sc, res4, UiResources.FirstTierMonthName(), UiResources.FirstTierMonthDescription(), DataTier.First, false, PeriodType.Month);
@@ -131,7 +131,7 @@ internal sealed partial class RecordRepository : IReportingService
 
         // The closing script runs only after every group above has been created.
         err = this.ExecuteSqlStatement(e, ResourceStore.ResolveString(-415684560));
-        if (err.IsError())
+        if (err.HasError())
         {
             return err;
         }
@@ -152,7 +152,7 @@ internal sealed partial class RecordRepository : IReportingService
         foreach (int scriptId in new[] { -415684475, -415683703 })
         {
             err = this.ExecuteSqlStatement(e, ResourceStore.ResolveString(scriptId));
-            if (err.IsError())
+            if (err.HasError())
             {
                 return err;
             }
@@ -203,7 +203,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
 
         err = this.ExecuteSqlStatement(e, ResourceStore.ResolveString(-415681237));
-        if (err.IsError())
+        if (err.HasError())
         {
             return err;
         }
@@ -230,7 +230,7 @@ internal sealed partial class RecordRepository : IReportingService
         foreach (int scriptId in new[] { -415681436, -415681497 })
         {
             err = this.ExecuteSqlStatement(e, ResourceStore.ResolveString(scriptId));
-            if (err.IsError())
+            if (err.HasError())
             {
                 return err;
             }
@@ -255,7 +255,7 @@ internal sealed partial class RecordRepository : IReportingService
         }
 
         err = this.ExecuteSqlStatement(e, ResourceStore.ResolveString(-415680675));
-        if (err.IsError())
+        if (err.HasError())
         {
             return err;
         }
@@ -282,7 +282,7 @@ internal sealed partial class RecordRepository : IReportingService
         foreach (int scriptId in new[] { -415680899, -415680985, -415680773 })
         {
             err = this.ExecuteSqlStatement(e, ResourceStore.ResolveString(scriptId));
-            if (err.IsError())
+            if (err.HasError())
             {
                 return err;
             }
@@ -324,7 +324,7 @@ internal sealed partial class RecordRepository : IReportingService
         })
         {
             err = this.ExecuteSqlStatement(e, ResourceStore.ResolveString(scriptId));
-            if (err.IsError())
+            if (err.HasError())
             {
                 return err;
             }
@@ -332,9 +332,9 @@ internal sealed partial class RecordRepository : IReportingService
 
         ConnectionScope sc = new ConnectionScope(e, null);
         var res = this.InsertTagChecked(new NamedBlobEntry(0, (byte[])null, UiResources.SixthTierGroupName(), null), sc);
-        if (res.IsError())
+        if (res.HasError())
         {
-            return new InternalError(res.GetErrorType(), res.GetException());
+            return new InternalError(res.GetErrorCode(), res.GetException());
         }
 
         InternalError reportErr = null;
@@ -342,90 +342,90 @@ internal sealed partial class RecordRepository : IReportingService
         // BuildPeriodReportCore with a trailing true, and its result is checked. The first failure
         // stops the whole install.
         reportErr = this.BuildPeriodReportCore(sc, res, UiResources.SixthTierMonthName(), UiResources.SixthTierMonthDescription(), DataTier.Sixth, false, PeriodType.Month, true);
-        if (reportErr.IsError())
+        if (reportErr.HasError())
         {
-            return new InternalError(reportErr.GetErrorType(), reportErr.GetException());
+            return new InternalError(reportErr.GetErrorCode(), reportErr.GetException());
         }
         reportErr = this.BuildPeriodReportCore(sc, res, UiResources.SixthTierCumulativeName(), UiResources.SixthTierCumulativeDescription(), DataTier.Sixth, true, PeriodType.DateRange, true);
-        if (reportErr.IsError())
+        if (reportErr.HasError())
         {
-            return new InternalError(reportErr.GetErrorType(), reportErr.GetException());
+            return new InternalError(reportErr.GetErrorCode(), reportErr.GetException());
         }
         reportErr = this.BuildPeriodReportCore(sc, res, UiResources.SixthTierDateName(), UiResources.SixthTierDateDescription(), DataTier.Sixth, false, PeriodType.Date, true);
-        if (reportErr.IsError())
+        if (reportErr.HasError())
         {
-            return new InternalError(reportErr.GetErrorType(), reportErr.GetException());
+            return new InternalError(reportErr.GetErrorCode(), reportErr.GetException());
         }
         reportErr = this.BuildPeriodReportCore(sc, res, UiResources.SixthTierRangeName(), UiResources.SixthTierRangeDescription(), DataTier.Sixth, false, PeriodType.DateRange, true);
-        if (reportErr.IsError())
+        if (reportErr.HasError())
         {
-            return new InternalError(reportErr.GetErrorType(), reportErr.GetException());
+            return new InternalError(reportErr.GetErrorCode(), reportErr.GetException());
         }
 
         // The yearly group holds ten reports, a cumulative one and a plain one for each of the
         // First, Second, Fourth, Fifth and Sixth tiers. There is no Third-tier yearly report.
         var res1 = this.InsertTagChecked(new NamedBlobEntry(0, (byte[])null, UiResources.YearReportGroupName(), null), sc);
-        if (res1.IsError())
+        if (res1.HasError())
         {
-            return new InternalError(res1.GetErrorType(), res1.GetException());
+            return new InternalError(res1.GetErrorCode(), res1.GetException());
         }
 
         reportErr = this.BuildYearReport(sc, res1, UiResources.FirstTierYearCumulativeName(), UiResources.FirstTierYearCumulativeDescription(), DataTier.First, true);
-        if (reportErr.IsError())
+        if (reportErr.HasError())
         {
-            return new InternalError(reportErr.GetErrorType(), reportErr.GetException());
+            return new InternalError(reportErr.GetErrorCode(), reportErr.GetException());
         }
         reportErr = this.BuildYearReport(sc, res1, UiResources.FirstTierYearName(), UiResources.FirstTierYearDescription(), DataTier.First, false);
-        if (reportErr.IsError())
+        if (reportErr.HasError())
         {
-            return new InternalError(reportErr.GetErrorType(), reportErr.GetException());
+            return new InternalError(reportErr.GetErrorCode(), reportErr.GetException());
         }
         reportErr = this.BuildYearReport(sc, res1, UiResources.SecondTierYearCumulativeName(), UiResources.SecondTierYearCumulativeDescription(), DataTier.Second, true);
-        if (reportErr.IsError())
+        if (reportErr.HasError())
         {
-            return new InternalError(reportErr.GetErrorType(), reportErr.GetException());
+            return new InternalError(reportErr.GetErrorCode(), reportErr.GetException());
         }
         reportErr = this.BuildYearReport(sc, res1, UiResources.SecondTierYearName(), UiResources.SecondTierYearDescription(), DataTier.Second, false);
-        if (reportErr.IsError())
+        if (reportErr.HasError())
         {
-            return new InternalError(reportErr.GetErrorType(), reportErr.GetException());
+            return new InternalError(reportErr.GetErrorCode(), reportErr.GetException());
         }
         reportErr = this.BuildYearReport(sc, res1, UiResources.FourthTierYearCumulativeName(), UiResources.FourthTierYearCumulativeDescription(), DataTier.Fourth, true);
-        if (reportErr.IsError())
+        if (reportErr.HasError())
         {
-            return new InternalError(reportErr.GetErrorType(), reportErr.GetException());
+            return new InternalError(reportErr.GetErrorCode(), reportErr.GetException());
         }
         reportErr = this.BuildYearReport(sc, res1, UiResources.FourthTierYearName(), UiResources.FourthTierYearDescription(), DataTier.Fourth, false);
-        if (reportErr.IsError())
+        if (reportErr.HasError())
         {
-            return new InternalError(reportErr.GetErrorType(), reportErr.GetException());
+            return new InternalError(reportErr.GetErrorCode(), reportErr.GetException());
         }
         reportErr = this.BuildYearReport(sc, res1, UiResources.FifthTierYearCumulativeName(), UiResources.FifthTierYearCumulativeDescription(), DataTier.Fifth, true);
-        if (reportErr.IsError())
+        if (reportErr.HasError())
         {
-            return new InternalError(reportErr.GetErrorType(), reportErr.GetException());
+            return new InternalError(reportErr.GetErrorCode(), reportErr.GetException());
         }
         reportErr = this.BuildYearReport(sc, res1, UiResources.FifthTierYearName(), UiResources.FifthTierYearDescription(), DataTier.Fifth, false);
-        if (reportErr.IsError())
+        if (reportErr.HasError())
         {
-            return new InternalError(reportErr.GetErrorType(), reportErr.GetException());
+            return new InternalError(reportErr.GetErrorCode(), reportErr.GetException());
         }
         reportErr = this.BuildYearReport(sc, res1, UiResources.SixthTierYearCumulativeName(), UiResources.SixthTierYearCumulativeDescription(), DataTier.Sixth, true);
-        if (reportErr.IsError())
+        if (reportErr.HasError())
         {
-            return new InternalError(reportErr.GetErrorType(), reportErr.GetException());
+            return new InternalError(reportErr.GetErrorCode(), reportErr.GetException());
         }
         reportErr = this.BuildYearReport(sc, res1, UiResources.SixthTierYearName(), UiResources.SixthTierYearDescription(), DataTier.Sixth, false);
-        if (reportErr.IsError())
+        if (reportErr.HasError())
         {
-            return new InternalError(reportErr.GetErrorType(), reportErr.GetException());
+            return new InternalError(reportErr.GetErrorCode(), reportErr.GetException());
         }
 
         // The last scripts run only after the Sixth-tier and yearly report entries are in place.
         foreach (int scriptId in new[] { -415692008, -415691778, -415692108, -415689639, -415688868, -415689055 })
         {
             err = this.ExecuteSqlStatement(e, ResourceStore.ResolveString(scriptId));
-            if (err.IsError())
+            if (err.HasError())
             {
                 return err;
             }

@@ -73,91 +73,91 @@ internal sealed partial class RecordRepository : IReportingService {
         entry.SetLocked(true);
         ExecutionResult insertResult = InsertTagChecked(entry, scope);
         if (insertResult.HasError()) {
-            return new InternalError(insertResult.GetCode(), insertResult.GetException());
+            return new InternalError(insertResult.GetErrorCode(), insertResult.GetException());
         }
         // Errors from the group inserts and template builders come back as other result types and
         // are rewrapped as InternalError with the same code and exception, so callers see one
         // error type for the whole method.
         InternalError reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415688606), ResourceStore.ResolveString(-415688647), TortaRo.Common.PeriodType.Year, SelectionMode.SelectAll, true, (DataTier)5, (DataTier)2, TortaRo.Common.ReportColumnType.YearPlan, TortaRo.Common.ReportColumnSegmentationType.ByMonthsWithTotalColumn);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415687953), ResourceStore.ResolveString(-415688030), TortaRo.Common.PeriodType.Month, SelectionMode.SelectAll, true, (DataTier)5, (DataTier)2, TortaRo.Common.ReportColumnType.MonthPlan, TortaRo.Common.ReportColumnSegmentationType.ByDaysWithTotalColumn);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         // In the plan group only the two date range templates pass false and tiers 3 and 7. Of
         // these, only the first restricts the selection to holdings.
         reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415635632), ResourceStore.ResolveString(-415635669), TortaRo.Common.PeriodType.DateRange, SelectionMode.SelectInHolding, false, (DataTier)3, (DataTier)7, TortaRo.Common.ReportColumnType.MonthPlan, TortaRo.Common.ReportColumnSegmentationType.ByDaysWithTotalColumn);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415635954), ResourceStore.ResolveString(-415635753), TortaRo.Common.PeriodType.DateRange, SelectionMode.SelectAll, false, (DataTier)3, (DataTier)7, TortaRo.Common.ReportColumnType.MonthPlan, TortaRo.Common.ReportColumnSegmentationType.ByDaysWithTotalColumn);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415637030), ResourceStore.ResolveString(-415637057), TortaRo.Common.PeriodType.DateRange, SelectionMode.SelectAll, true, (DataTier)5, (DataTier)7, TortaRo.Common.ReportColumnType.MonthPlan, TortaRo.Common.ReportColumnSegmentationType.ByDaysWithTotalColumn);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415637338), ResourceStore.ResolveString(-415636735), TortaRo.Common.PeriodType.MonthRange, SelectionMode.SelectAll, true, (DataTier)5, (DataTier)7, TortaRo.Common.ReportColumnType.YearPlan, TortaRo.Common.ReportColumnSegmentationType.ByMonthsWithTotalColumn);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         entry = new NamedBlobEntry(0, (byte[])null, UiResources.FactReportsTitle(), default(int?));
         entry.SetLocked(true);
         insertResult = InsertTagChecked(entry, scope);
         if (insertResult.HasError()) {
-            return new InternalError(insertResult.GetCode(), insertResult.GetException());
+            return new InternalError(insertResult.GetErrorCode(), insertResult.GetException());
         }
         reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415636987), ResourceStore.ResolveString(-415636774), TortaRo.Common.PeriodType.Year, SelectionMode.SelectAll, true, (DataTier)5, (DataTier)2, TortaRo.Common.ReportColumnType.Fact, TortaRo.Common.ReportColumnSegmentationType.ByMonthsWithTotalColumn);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415634289), ResourceStore.ResolveString(-415633576), TortaRo.Common.PeriodType.Month, SelectionMode.SelectAll, true, (DataTier)5, (DataTier)2, TortaRo.Common.ReportColumnType.Fact, TortaRo.Common.ReportColumnSegmentationType.ByDaysWithTotalColumn);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415635085), ResourceStore.ResolveString(-415634980), TortaRo.Common.PeriodType.DateRange, SelectionMode.SelectInHolding, false, (DataTier)3, (DataTier)7, TortaRo.Common.ReportColumnType.Fact, TortaRo.Common.ReportColumnSegmentationType.ByDaysWithTotalColumn);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415635395), ResourceStore.ResolveString(-415635300), TortaRo.Common.PeriodType.DateRange, SelectionMode.SelectAll, false, (DataTier)3, (DataTier)7, TortaRo.Common.ReportColumnType.Fact, TortaRo.Common.ReportColumnSegmentationType.ByDaysWithTotalColumn);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415634531), ResourceStore.ResolveString(-415634824), TortaRo.Common.PeriodType.DateRange, SelectionMode.SelectAll, true, (DataTier)5, (DataTier)7, TortaRo.Common.ReportColumnType.Fact, TortaRo.Common.ReportColumnSegmentationType.ByDaysWithTotalColumn);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415632007), ResourceStore.ResolveString(-415631918), TortaRo.Common.PeriodType.MonthRange, SelectionMode.SelectAll, true, (DataTier)5, (DataTier)7, TortaRo.Common.ReportColumnType.Fact, TortaRo.Common.ReportColumnSegmentationType.ByMonthsWithTotalColumn);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         entry = new NamedBlobEntry(0, (byte[])null, UiResources.ForecastReportsTitle(), default(int?));
         entry.SetLocked(true);
         insertResult = InsertTagChecked(entry, scope);
         if (insertResult.HasError()) {
-            return new InternalError(insertResult.GetCode(), insertResult.GetException());
+            return new InternalError(insertResult.GetErrorCode(), insertResult.GetException());
         }
         reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415632152), ResourceStore.ResolveString(-415632241), TortaRo.Common.PeriodType.Year, SelectionMode.SelectAll, true, (DataTier)5, (DataTier)2, TortaRo.Common.ReportColumnType.YearPrediction, TortaRo.Common.ReportColumnSegmentationType.ByMonthsWithTotalColumn);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         // The month and date range forecast templates segment by days without the total column
         // that the plan and actual monthly templates use. The month range forecast template
         // likewise uses months without a total.
         reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415633150), ResourceStore.ResolveString(-415633091), TortaRo.Common.PeriodType.Month, SelectionMode.SelectAll, true, (DataTier)5, (DataTier)2, TortaRo.Common.ReportColumnType.MonthPrediction, TortaRo.Common.ReportColumnSegmentationType.ByDays);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415632464), ResourceStore.ResolveString(-415632879), TortaRo.Common.PeriodType.DateRange, SelectionMode.SelectAll, true, (DataTier)5, (DataTier)7, TortaRo.Common.ReportColumnType.MonthPrediction, TortaRo.Common.ReportColumnSegmentationType.ByDays);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildTypedReport(scope, insertResult, ResourceStore.ResolveString(-415630053), ResourceStore.ResolveString(-415629838), TortaRo.Common.PeriodType.MonthRange, SelectionMode.SelectAll, true, (DataTier)5, (DataTier)7, TortaRo.Common.ReportColumnType.YearPrediction, TortaRo.Common.ReportColumnSegmentationType.ByMonths);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         // The date group uses the simpler builder: one selection mode and one tier per template,
         // with no period, column type or segmentation.
@@ -165,35 +165,35 @@ internal sealed partial class RecordRepository : IReportingService {
         entry.SetLocked(true);
         insertResult = InsertTagChecked(entry, scope);
         if (insertResult.HasError()) {
-            return new InternalError(insertResult.GetCode(), insertResult.GetException());
+            return new InternalError(insertResult.GetErrorCode(), insertResult.GetException());
         }
         reportResult = BuildDateRangeReport(scope, insertResult, ResourceStore.ResolveString(-415630095), ResourceStore.ResolveString(-415629450), SelectionMode.SelectAll, (DataTier)1);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildDateRangeReport(scope, insertResult, ResourceStore.ResolveString(-415629701), ResourceStore.ResolveString(-415629696), SelectionMode.SelectNotInHoldingOrEmpty, (DataTier)3);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildDateRangeReport(scope, insertResult, ResourceStore.ResolveString(-415630915), ResourceStore.ResolveString(-415631326), SelectionMode.SelectAll, (DataTier)4);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildDateRangeReport(scope, insertResult, ResourceStore.ResolveString(-415630585), ResourceStore.ResolveString(-415630462), SelectionMode.SelectAll, (DataTier)2);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildDateRangeReport(scope, insertResult, ResourceStore.ResolveString(-415630597), ResourceStore.ResolveString(-415644292), SelectionMode.SelectAll, (DataTier)5);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildDateRangeReport(scope, insertResult, ResourceStore.ResolveString(-415644571), ResourceStore.ResolveString(-415644464), SelectionMode.SelectAll, (DataTier)0);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         reportResult = BuildDateRangeReport(scope, insertResult, ResourceStore.ResolveString(-415643651), ResourceStore.ResolveString(-415644090), SelectionMode.SelectInHolding, (DataTier)3);
         if (reportResult.HasError()) {
-            return new InternalError(reportResult.GetCode(), reportResult.GetException());
+            return new InternalError(reportResult.GetErrorCode(), reportResult.GetException());
         }
         // This final statement runs only after every template above has been built, and only its
         // failure is returned as is. Reaching the end returns an explicit NoError result, not

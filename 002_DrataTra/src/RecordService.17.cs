@@ -44,7 +44,7 @@ internal sealed partial class RecordService
                     LocalizedStrings.LocalizedString166());
             }
             PayloadFault _res1 = GetStore().OpenConnection(false);
-            if (_res1.Failed())
+            if (_res1.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_res1);
                 return new ReportRecord(_err.GetCode(), _err.GetMessage());
@@ -58,7 +58,7 @@ internal sealed partial class RecordService
                 new DateRecord(input.GetRevision(), input.GetPayload(), input.GetReportDate(), false),
                 uo
                 );
-            if (_dbRes.Failed())
+            if (_dbRes.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_dbRes);
                 return new ReportRecord(_err.GetCode(), _err.GetMessage());
@@ -66,7 +66,7 @@ internal sealed partial class RecordService
             ItemsErrorException _dbRes1 = GetStore().LoadPaymentSummaries(
                 new DateRecord(input.GetRevision(), input.GetPayload(), input.GetReportDate(), false), uo
                 );
-            if (_dbRes1.Failed())
+            if (_dbRes1.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_dbRes1);
                 return new ReportRecord(_err.GetCode(), _err.GetMessage());
@@ -74,7 +74,7 @@ internal sealed partial class RecordService
             ItemsErrorException _dbRes2 = GetStore().LoadPaymentsByYear(
                 new DateRecord(input.GetRevision(), input.GetPayload(), input.GetReportDate(), false), uo
                 );
-            if (_dbRes2.Failed())
+            if (_dbRes2.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_dbRes2);
                 return new ReportRecord(_err.GetCode(), _err.GetMessage());
@@ -84,7 +84,7 @@ internal sealed partial class RecordService
             BalanceResult _incBalance = GetStore().SumAmounts(
                 new PrioritizedRecord(input.GetRevision(), input.GetPayload(), (short)input.GetReportDate().Year, (byte)input.GetReportDate().Month, false, false), uo
                 );
-            if (_incBalance.Failed())
+            if (_incBalance.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_incBalance);
                 return new ReportRecord(_err.GetCode(), _err.GetMessage());
@@ -92,7 +92,7 @@ internal sealed partial class RecordService
             BalanceResult _expBalance = GetStore().SumAmounts(
                 new PrioritizedRecord(input.GetRevision(), input.GetPayload(), (short)input.GetReportDate().Year, (byte)input.GetReportDate().Month, true, false), uo
                 );
-            if (_expBalance.Failed())
+            if (_expBalance.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_expBalance);
                 return new ReportRecord(_err.GetCode(), _err.GetMessage());
@@ -108,7 +108,7 @@ internal sealed partial class RecordService
                 new BytePayload(input.GetRevision(), input.GetPayload()),
                 uo
                 );
-            if (_dbOp.Failed())
+            if (_dbOp.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_dbOp);
                 _res = new ReportRecord(_err.GetCode(), _err.GetMessage());
@@ -118,7 +118,7 @@ internal sealed partial class RecordService
                 new BaseMessage(input.GetRevision(), input.GetPayload()),
                 uo
                 );
-            if (_dbOp1.Failed())
+            if (_dbOp1.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_dbOp1);
                 _res = new ReportRecord(_err.GetCode(), _err.GetMessage());
@@ -431,7 +431,7 @@ internal sealed partial class RecordService
                     AccountEditFault _fetchCatRes = GetStore().SelectDetailed(
                             new SequencedMessage(input.GetRevision(), input.GetPayload(), _overQuotaCorrId),
                             uo);
-                    if (_fetchCatRes.Failed())
+                    if (_fetchCatRes.HasError())
                     {
                         ErrorInfo _err = BuildErrorResult(_fetchCatRes);
                         return new ReportRecord(_err.GetCode(), _err.GetMessage());
@@ -450,7 +450,7 @@ internal sealed partial class RecordService
                 DateTime _graphMaxDate = input.GetReportDate().Date;
                 DateTime _graphBaseDate = _graphMaxDate.AddDays(-input.GetDayRange());
                 EntryListResult _graphSales = GetStore().FetchDailyTotals(_graphBaseDate, _graphMaxDate, uo);
-                if (_graphSales.Failed())
+                if (_graphSales.HasError())
                 {
                     ErrorInfo _err = BuildErrorResult(_graphSales);
                     return new ReportRecord(_err.GetCode(), _err.GetMessage());
@@ -468,7 +468,7 @@ internal sealed partial class RecordService
                 if ((_graphMaxDate.Year == _graphBaseDate.Year) && (_graphMaxDate.Month == _graphBaseDate.Month))
                 {
                     EntryListResult _expCorrPlanMDM = GetStore().FetchMonthlyTotals(_graphBaseDate, _graphMaxDate, uo);
-                    if (_expCorrPlanMDM.Failed())
+                    if (_expCorrPlanMDM.HasError())
                     {
                         ErrorInfo _err = BuildErrorResult(_expCorrPlanMDM);
                         return new ReportRecord(_err.GetCode(), _err.GetMessage());
@@ -479,7 +479,7 @@ internal sealed partial class RecordService
                 {
                     DateTime _endOfMinBoundMonth = FileHelpers.GetMonthEnd(_graphBaseDate.Year, _graphBaseDate.Month);
                     EntryListResult _expCorrPlanMiMDM = GetStore().FetchMonthlyTotals(_graphBaseDate, _endOfMinBoundMonth, uo);
-                    if (_expCorrPlanMiMDM.Failed())
+                    if (_expCorrPlanMiMDM.HasError())
                     {
                         ErrorInfo _err = BuildErrorResult(_expCorrPlanMiMDM);
                         return new ReportRecord(_err.GetCode(), _err.GetMessage());
@@ -487,7 +487,7 @@ internal sealed partial class RecordService
                     _expCorrPlan.AddRange(_expCorrPlanMiMDM.GetEntries());
                     DateTime _beginningOfMaxBoundMonth = new DateTime(_graphMaxDate.Year, _graphMaxDate.Month, 1);
                     EntryListResult _expCorrPlanMaMDM = GetStore().FetchMonthlyTotals(_beginningOfMaxBoundMonth, _graphMaxDate, uo);
-                    if (_expCorrPlanMaMDM.Failed())
+                    if (_expCorrPlanMaMDM.HasError())
                     {
                         ErrorInfo _err = BuildErrorResult(_expCorrPlanMaMDM);
                         return new ReportRecord(_err.GetCode(), _err.GetMessage());
@@ -587,7 +587,7 @@ internal sealed partial class RecordService
                 return new TypedValue(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
             }
             PayloadFault _res1 = GetStore().OpenConnection(false);
-            if (_res1.Failed())
+            if (_res1.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_res1);
                 return new TypedValue(_err.GetCode(), _err.GetMessage());
@@ -597,7 +597,7 @@ internal sealed partial class RecordService
         try
         {
             ReleaseResult _schemaRes = GetStore().CreateSchema(uo);
-            if (_schemaRes.Failed())
+            if (_schemaRes.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_schemaRes);
                 return new TypedValue(_err.GetCode(), _err.GetMessage());
@@ -643,7 +643,7 @@ internal sealed partial class RecordService
             // From here on, any failure before success must release the lock in the finally block.
             _locked = true;
             PayloadFault _res1 = GetStore().OpenConnection(false);
-            if (_res1.Failed())
+            if (_res1.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_res1);
                 return new ValueDeclaration(_err.GetCode(), _err.GetMessage(), null, null);
@@ -653,13 +653,13 @@ internal sealed partial class RecordService
         try
         {
             RecordResult2 _recordRes = GetStore().LoadRecord(input, uo);
-            if (_recordRes.Failed())
+            if (_recordRes.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_recordRes);
                 return new ValueDeclaration(_err.GetCode(), _err.GetMessage(), null, null);
             }
             ListFailure _pagesRes = GetStore().LoadPages(_recordRes.GetConnectionInfo().GetId(), uo);
-            if (_pagesRes.Failed())
+            if (_pagesRes.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_pagesRes);
                 return new ValueDeclaration(_err.GetCode(), _err.GetMessage(), null, null);
@@ -704,7 +704,7 @@ internal sealed partial class RecordService
                 return new ValueDeclaration(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null, null);
             }
             PayloadFault _res1 = GetStore().OpenConnection(false);
-            if (_res1.Failed())
+            if (_res1.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_res1);
                 return new ValueDeclaration(_err.GetCode(), _err.GetMessage(), null, null);
@@ -714,7 +714,7 @@ internal sealed partial class RecordService
         try
         {
             RecordResult2 _recordRes = GetStore().LoadRecord(input, uo);
-            if (_recordRes.Failed())
+            if (_recordRes.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_recordRes);
                 return new ValueDeclaration(_err.GetCode(), _err.GetMessage(), null, null);
@@ -762,7 +762,7 @@ internal sealed partial class RecordService
                 return new OptionsPacket(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
             PayloadFault _res1 = GetStore().OpenConnection(false);
-            if (_res1.Failed())
+            if (_res1.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_res1);
                 return new OptionsPacket(_err.GetCode(), _err.GetMessage(), null);
@@ -772,13 +772,13 @@ internal sealed partial class RecordService
         try
         {
             ItemSaveFailure _recordRes = GetStore().LoadRecord(input, uo);
-            if (_recordRes.Failed())
+            if (_recordRes.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_recordRes);
                 return new OptionsPacket(_err.GetCode(), _err.GetMessage(), null);
             }
             ListFailure _pagesRes = GetStore().LoadPages(_recordRes.GetEntry().GetId(), uo);
-            if (_pagesRes.Failed())
+            if (_pagesRes.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_pagesRes);
                 return new OptionsPacket(_err.GetCode(), _err.GetMessage(), null);
@@ -962,7 +962,7 @@ internal sealed partial class RecordService
             // Unlike the other methods, this opens with true. That pairs with the commit below and
             // the rollback in the finally block.
             PayloadFault _res1 = GetStore().OpenConnection(true);
-            if (_res1.Failed())
+            if (_res1.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_res1);
                 return new FieldDescriptor(_err.GetCode(), _err.GetMessage());
@@ -972,7 +972,7 @@ internal sealed partial class RecordService
         try
         {
             UnknownException _updateRes = GetStore().ExecuteUpdate(input, uo);
-            if (_updateRes.Failed())
+            if (_updateRes.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_updateRes);
                 return new FieldDescriptor(_err.GetCode(), _err.GetMessage());
@@ -980,7 +980,7 @@ internal sealed partial class RecordService
             // All existing pages are deleted before the slots are saved, so the saved set replaces
             // the old one rather than merging with it.
             EmptyFault _deleteRes = GetStore().DeletePage(input.GetProfile().GetId(), uo);
-            if (_deleteRes.Failed())
+            if (_deleteRes.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_deleteRes);
                 return new FieldDescriptor(_err.GetCode(), _err.GetMessage());
@@ -988,7 +988,7 @@ internal sealed partial class RecordService
             foreach (ReportOptions2 _slot in input.GetSlots())
             {
                 BudgetTemplateFault _saveRes = GetStore().SavePage(_slot, uo);
-                if (_saveRes.Failed())
+                if (_saveRes.HasError())
                 {
                     ErrorInfo _err = BuildErrorResult(_saveRes);
                     return new FieldDescriptor(_err.GetCode(), _err.GetMessage());
@@ -997,7 +997,7 @@ internal sealed partial class RecordService
             // Any failed step above returns before this point with _committed still false, and the
             // finally block then rolls back.
             TableException _commitRes = GetStore().CommitTransaction(uo);
-            if (_commitRes.Failed())
+            if (_commitRes.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_commitRes);
                 return new FieldDescriptor(_err.GetCode(), _err.GetMessage());

@@ -66,7 +66,7 @@ internal sealed partial class RecordService
 			// finally does not run. The record lock taken just above is therefore not removed on
 			// this path.
 			PayloadFault scopeResult = GetStore().OpenScope(false);
-			if (scopeResult.IsError())
+			if (scopeResult.HasError())
 			{
 				RecordService.ErrorInfo scopeError = BuildErrorResult(scopeResult);
 				return new GenericReply(scopeError.GetCode(), scopeError.GetMessage(), null);
@@ -89,7 +89,7 @@ internal sealed partial class RecordService
 					if (request.IsEnabled())
 					{
 						RowPositionFault enabledRow = GetStore().LocateEnabledRow(request.GetNumber(), scope);
-						if (enabledRow.IsError())
+						if (enabledRow.HasError())
 						{ 
 							RecordService.ErrorInfo enabledRowError = BuildErrorResult(enabledRow);
 							return new GenericReply(enabledRowError.GetCode(), enabledRowError.GetMessage(), null);
@@ -104,7 +104,7 @@ internal sealed partial class RecordService
 					else
 					{
 						RowPositionFault row = GetStore().LocateRow(request.GetNumber(), scope);
-						if (row.IsError())
+						if (row.HasError())
 						{ 
 							RecordService.ErrorInfo rowError = BuildErrorResult(row);
 							return new GenericReply(rowError.GetCode(), rowError.GetMessage(), null);
@@ -123,7 +123,7 @@ internal sealed partial class RecordService
 					if (request.IsEnabled())
 					{
 						TableException2 record = GetStore().LocateEnabledRecord(request.GetNumber(), scope);
-						if (record.IsError())
+						if (record.HasError())
 						{ 
 							RecordService.ErrorInfo recordError = BuildErrorResult(record);
 							return new GenericReply(recordError.GetCode(), recordError.GetMessage(), null);
@@ -153,7 +153,7 @@ internal sealed partial class RecordService
 					else
 					{
 						PayDirectionResult3 direction = GetStore().LocatePayDirection(request.GetNumber(), scope);
-						if (direction.IsError())
+						if (direction.HasError())
 						{
 							RecordService.ErrorInfo directionError = BuildErrorResult(direction);
 							return new GenericReply(directionError.GetCode(), directionError.GetMessage(), null);
@@ -200,7 +200,7 @@ internal sealed partial class RecordService
 						// Documents are checked against the right the store reports as required
 						// for that document, not against a fixed row or record right.
 						ErrorResponse document = GetStore().LocateEnabledDocument(new BinaryPayload(request.GetRevision(), request.GetPayload(), request.GetNumber()), scope);
-						if (document.IsError())
+						if (document.HasError())
 						{ 
 							RecordService.ErrorInfo documentError = BuildErrorResult(document);
 							return new GenericReply(documentError.GetCode(), documentError.GetMessage(), null);
@@ -214,7 +214,7 @@ internal sealed partial class RecordService
 					else
 					{
 						CsvImportResponse import = GetStore().LocateImport(new BalanceRequest(request.GetRevision(), request.GetPayload(), request.GetNumber()), scope);
-						if (import.IsError())
+						if (import.HasError())
 						{ 
 							RecordService.ErrorInfo importError = BuildErrorResult(import);
 							return new GenericReply(importError.GetCode(), importError.GetMessage(), null);
@@ -231,7 +231,7 @@ internal sealed partial class RecordService
 			// The operation runs only after every check above has passed; any error from the store
 			// is mapped to a reply code and message.
 			ResultException result = GetStore().ExecuteRequest(request, scope);
-			if (result.IsError())
+			if (result.HasError())
 			{
 				RecordService.ErrorInfo resultError = BuildErrorResult(result);
 				return new GenericReply(resultError.GetCode(), resultError.GetMessage(), null);

@@ -43,7 +43,7 @@ internal sealed partial class RecordService
             // release in finally.
             lockAdded = true;
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new StructRecord(error.GetCode(), error.GetMessage(), (Item)null);
@@ -53,7 +53,7 @@ internal sealed partial class RecordService
         try
         {
             GroupEditException result = GetStore().LoadAmountRecord(e, connection);
-            if (result.IsError())
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new StructRecord(error.GetCode(), error.GetMessage(), (Item)null);
@@ -121,7 +121,7 @@ internal sealed partial class RecordService
                 return new ModifyResult(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (EmptyBody)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new ModifyResult(error.GetCode(), error.GetMessage(), (EmptyBody)null);
@@ -148,7 +148,7 @@ internal sealed partial class RecordService
                     return new ModifyResult(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), (EmptyBody)null);
                 }
                 result = GetStore().UpdateEntry(e, connection);
-                if (result.IsError())
+                if (result.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(result);
                     return new ModifyResult(error.GetCode(), error.GetMessage(), (EmptyBody)null);
@@ -189,7 +189,7 @@ internal sealed partial class RecordService
                 return new ConfigReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (PositionMessage)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new ConfigReply(error.GetCode(), error.GetMessage(), (PositionMessage)null);
@@ -199,7 +199,7 @@ internal sealed partial class RecordService
         try
         {
             DuplicateKeyException4 result = GetStore().InsertEntry(e, connection);
-            if (result.IsError())
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new ConfigReply(error.GetCode(), error.GetMessage(), (PositionMessage)null);
@@ -251,7 +251,7 @@ internal sealed partial class RecordService
                 return new ObjectNode(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (DeleteSuccess3)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new ObjectNode(error.GetCode(), error.GetMessage(), (DeleteSuccess3)null);
@@ -261,7 +261,7 @@ internal sealed partial class RecordService
         try
         {
             DeleteResult3 result = GetStore().DeleteEntry(e, connection);
-            if (result.IsError())
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 // When the record is still referenced, the item and a note about the reference are
@@ -306,7 +306,7 @@ internal sealed partial class RecordService
         {
             transactionStarted = false;
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new TableDefinition4(error.GetCode(), error.GetMessage(), (Listing[])null, (GroupNode[])null);
@@ -316,13 +316,13 @@ internal sealed partial class RecordService
         try
         {
             ItemsResult3 entriesResult = GetStore().SelectEntries(e, connection);
-            if (entriesResult.IsError())
+            if (entriesResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(entriesResult);
                 return new TableDefinition4(error.GetCode(), error.GetMessage(), (Listing[])null, (GroupNode[])null);
             }
             ItemsResult2 groupsResult = GetStore().SelectEntryGroups(new PayloadRecord5(e.GetRevision(), e.GetPayload()), connection);
-            if (groupsResult.IsError())
+            if (groupsResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(groupsResult);
                 return new TableDefinition4(error.GetCode(), error.GetMessage(), (Listing[])null, (GroupNode[])null);
@@ -379,7 +379,7 @@ internal sealed partial class RecordService
                 return new TableDefinition4(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (Listing[])null, (GroupNode[])null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new TableDefinition4(error.GetCode(), error.GetMessage(), (Listing[])null, (GroupNode[])null);
@@ -428,7 +428,7 @@ internal sealed partial class RecordService
             }
             lockAdded = true;
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new FetchResult(error.GetCode(), error.GetMessage(), (ReportFilter)null);
@@ -438,7 +438,7 @@ internal sealed partial class RecordService
         try
         {
             DetailResult result = GetStore().SelectImport(e, connection);
-            if (result.IsError())
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new FetchResult(error.GetCode(), error.GetMessage(), (ReportFilter)null);
@@ -500,7 +500,7 @@ internal sealed partial class RecordService
                 return new ObjectResponse(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (ObjectRef)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new ObjectResponse(error.GetCode(), error.GetMessage(), (ObjectRef)null);
@@ -510,7 +510,7 @@ internal sealed partial class RecordService
         try
         {
             DuplicateKeyException2 result = GetStore().UpdateItem(e, connection);
-            if (result.IsError())
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 // On a duplicate key, the conflicting payload and its display name are returned,
@@ -554,7 +554,7 @@ internal sealed partial class RecordService
                 return new ReferenceResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (ApplyPayload)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new ReferenceResponse(error.GetCode(), error.GetMessage(), (ApplyPayload)null);
@@ -564,7 +564,7 @@ internal sealed partial class RecordService
         try
         {
             DuplicateKeyException result = GetStore().InsertItem(e, connection);
-            if (result.IsError())
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 if (error.GetCode() == ResultCode.DuplicateUniqueKey)
@@ -616,7 +616,7 @@ internal sealed partial class RecordService
                 return new ChoiceEntry(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (EmptyRecord2)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new ChoiceEntry(error.GetCode(), error.GetMessage(), (EmptyRecord2)null);
@@ -626,7 +626,7 @@ internal sealed partial class RecordService
         try
         {
             DeletedReferenceException result = GetStore().DeleteItem(e, connection);
-            if (result.IsError())
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 if (error.GetCode() == ResultCode.DeletedRecordHaveReferenced)
@@ -672,7 +672,7 @@ internal sealed partial class RecordService
                 return new QueryTable(ResultCode.Success, (string)null, new CategoryNode[0]);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new QueryTable(error.GetCode(), error.GetMessage(), (CategoryNode[])null);
@@ -682,7 +682,7 @@ internal sealed partial class RecordService
         try
         {
             GroupViewException result = GetStore().SelectGroups(e, connection);
-            if (result.IsError())
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new QueryTable(error.GetCode(), error.GetMessage(), (CategoryNode[])null);
@@ -730,7 +730,7 @@ internal sealed partial class RecordService
             }
             lockAdded = true;
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new DetailedRecord(error.GetCode(), error.GetMessage(), (ConfigMessage)null);
@@ -740,7 +740,7 @@ internal sealed partial class RecordService
         try
         {
             BudgetGroupResponse result = GetStore().SelectBatch(e, connection);
-            if (result.IsError())
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new DetailedRecord(error.GetCode(), error.GetMessage(), (ConfigMessage)null);
@@ -799,7 +799,7 @@ internal sealed partial class RecordService
                 return new GroupItem(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (DimensionGroup)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new GroupItem(error.GetCode(), error.GetMessage(), (DimensionGroup)null);
@@ -823,7 +823,7 @@ internal sealed partial class RecordService
                     return new GroupItem(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), (DimensionGroup)null);
                 }
                 result = GetStore().UpdateBatch(e, connection);
-                if (result.IsError())
+                if (result.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(result);
                     return new GroupItem(error.GetCode(), error.GetMessage(), (DimensionGroup)null);
@@ -863,7 +863,7 @@ internal sealed partial class RecordService
                 return new ReferenceRecord2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (OptionInsertedId)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new ReferenceRecord2(error.GetCode(), error.GetMessage(), (OptionInsertedId)null);
@@ -873,7 +873,7 @@ internal sealed partial class RecordService
         try
         {
             ErrorResult5 result = GetStore().InsertBatch(e, connection);
-            if (result.IsError())
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new ReferenceRecord2(error.GetCode(), error.GetMessage(), (OptionInsertedId)null);
@@ -921,7 +921,7 @@ internal sealed partial class RecordService
                 return new DescriptorRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (EmptyPageItem)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new DescriptorRecord(error.GetCode(), error.GetMessage(), (EmptyPageItem)null);
@@ -931,7 +931,7 @@ internal sealed partial class RecordService
         try
         {
             ReferencedDeleteException result = GetStore().DeleteBatch(e, connection);
-            if (result.IsError())
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 if (error.GetCode() == ResultCode.DeletedRecordHaveReferenced)
@@ -972,7 +972,7 @@ internal sealed partial class RecordService
         {
             transactionStarted = false;
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new TableRecord2(error.GetCode(), error.GetMessage(), (PageRecord[])null, (CategoryNode[])null, (int[])null);
@@ -983,13 +983,13 @@ internal sealed partial class RecordService
         {
             BbaIdFilter filter = new BbaIdFilter();
             BudgetViewFault pagesResult = GetStore().SelectPages(e, connection);
-            if (pagesResult.IsError())
+            if (pagesResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(pagesResult);
                 return new TableRecord2(error.GetCode(), error.GetMessage(), (PageRecord[])null, (CategoryNode[])null, (int[])null);
             }
             GroupViewException groupsResult = GetStore().SelectGroups(new BinaryBlob(e.GetRevision(), e.GetPayload()), connection);
-            if (groupsResult.IsError())
+            if (groupsResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(groupsResult);
                 return new TableRecord2(error.GetCode(), error.GetMessage(), (PageRecord[])null, (CategoryNode[])null, (int[])null);
@@ -1001,7 +1001,7 @@ internal sealed partial class RecordService
             if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditGroups() && !readOnlyAccess)
             {
                 ProductsException productsResult = GetStore().SelectProducts(new ChunkBlob(e.GetRevision(), e.GetPayload()), connection);
-                if (productsResult.IsError())
+                if (productsResult.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(productsResult);
                     return new TableRecord2(error.GetCode(), error.GetMessage(), (PageRecord[])null, (CategoryNode[])null, (int[])null);
@@ -1054,7 +1054,7 @@ internal sealed partial class RecordService
                 return new TableRecord2(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (PageRecord[])null, (CategoryNode[])null, (int[])null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new TableRecord2(error.GetCode(), error.GetMessage(), (PageRecord[])null, (CategoryNode[])null, (int[])null);
@@ -1103,7 +1103,7 @@ internal sealed partial class RecordService
             }
             lockAdded = true;
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new TemplateRecord(error.GetCode(), error.GetMessage(), (ProfileRecord)null);
@@ -1113,7 +1113,7 @@ internal sealed partial class RecordService
         try
         {
             BudgetResponse result = GetStore().SelectTag(e, connection);
-            if (result.IsError())
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new TemplateRecord(error.GetCode(), error.GetMessage(), (ProfileRecord)null);
@@ -1172,7 +1172,7 @@ internal sealed partial class RecordService
                 return new StatusResponse(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (DefaultBlob)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new StatusResponse(error.GetCode(), error.GetMessage(), (DefaultBlob)null);
@@ -1182,7 +1182,7 @@ internal sealed partial class RecordService
         try
         {
             ErrorResult4 result = GetStore().UpdateTag(e, connection);
-            if (result.IsError())
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new StatusResponse(error.GetCode(), error.GetMessage(), (DefaultBlob)null);

@@ -70,7 +70,7 @@ internal sealed partial class RecordService
                 return new HolderNode(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (Holder)null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new HolderNode(error.GetCode(), error.GetMessage(), (Holder)null);
@@ -84,7 +84,7 @@ internal sealed partial class RecordService
         {
             //обработка
             var dataResponse = GetStore().SaveRecord(request, innerData);
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new HolderNode(error.GetCode(),
@@ -173,7 +173,7 @@ internal sealed partial class RecordService
                 return new RefItem(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (RefTarget)null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new RefItem(error.GetCode(), error.GetMessage(), (RefTarget)null);
@@ -185,7 +185,7 @@ internal sealed partial class RecordService
         {
             //обработка
             var dataResponse = GetStore().CreateRecord(request, innerData);
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new RefItem(error.GetCode(), error.GetMessage(), (RefTarget)null);
@@ -242,7 +242,7 @@ internal sealed partial class RecordService
                     (PaysCsvImportData)null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new TextRefRecord(error.GetCode(), error.GetMessage(), (PaysCsvImportData)null);
@@ -254,7 +254,7 @@ internal sealed partial class RecordService
         {
             //обработка
             var dataResponse = GetStore().DeleteRecord(request, innerData);
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 // Only DeletedRecordHaveReferenced carries the referencing data back to the
@@ -333,7 +333,7 @@ internal sealed partial class RecordService
                 return new TableResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (CacheNode[])null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new TableResult(error.GetCode(), error.GetMessage(), (CacheNode[])null);
@@ -345,7 +345,7 @@ internal sealed partial class RecordService
         {
             //обработка
             var dataResponse = GetStore().ListRecordItems(request, innerData);
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new TableResult(error.GetCode(), error.GetMessage(), (CacheNode[])null);
@@ -384,7 +384,7 @@ internal sealed partial class RecordService
                 return new RecordEntry(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (QueryRequest2)null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new RecordEntry(error.GetCode(), error.GetMessage(), (QueryRequest2)null);
@@ -398,7 +398,7 @@ internal sealed partial class RecordService
             var dataResponse = GetStore().FetchRecord(request, innerData);
             // Rights can only be checked after the fetch, because the catalog kind comes from the
             // fetched data and not from the request.
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new RecordEntry(error.GetCode(), error.GetMessage(), (QueryRequest2)null);
@@ -460,7 +460,7 @@ internal sealed partial class RecordService
                 return new SerializedDetailRecord(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (SpacerItem)null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new SerializedDetailRecord(error.GetCode(), error.GetMessage(), (SpacerItem)null);
@@ -473,7 +473,7 @@ internal sealed partial class RecordService
             // The record is loaded first only to learn its catalog kind for the rights check.
             var recordResponse = GetStore().FetchRecord(
                 new BinaryPayload(request.GetRevision(), request.GetPayload(), request.GetIndex()), innerData);
-            if (recordResponse.IsError())
+            if (recordResponse.HasError())
             {
                 var error = BuildErrorResult(recordResponse);
                 return new SerializedDetailRecord(error.GetCode(), error.GetMessage(), (SpacerItem)null);
@@ -502,7 +502,7 @@ internal sealed partial class RecordService
                 dataResponse = GetStore().UpdateRecord(request, innerData);
                 // A return inside the lock block still passes through the finally block, so the
                 // reference is released on this path as well.
-                if (dataResponse.IsError())
+                if (dataResponse.HasError())
                 {
                     var error = BuildErrorResult(dataResponse);
                     return new SerializedDetailRecord(error.GetCode(), error.GetMessage(), (SpacerItem)null);
@@ -543,7 +543,7 @@ internal sealed partial class RecordService
                 return new GroupRefNode(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (IdRequest)null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new GroupRefNode(error.GetCode(), error.GetMessage(), (IdRequest)null);
@@ -555,7 +555,7 @@ internal sealed partial class RecordService
         {
             //обработка
             var dataResponse = GetStore().LoadRecordDetails(request, innerData);
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new GroupRefNode(error.GetCode(), error.GetMessage(), (IdRequest)null);
@@ -606,7 +606,7 @@ internal sealed partial class RecordService
                     (EmptyRequest4)null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new OwnedLabelMessage(error.GetCode(), error.GetMessage(), (EmptyRequest4)null);
@@ -620,14 +620,14 @@ internal sealed partial class RecordService
             // any removal is attempted.
             var recordResponse = GetStore().FetchRecord(
                 new BinaryPayload(request.GetRevision(), request.GetPayload(), request.GetNumber()), innerData);
-            if (recordResponse.IsError())
+            if (recordResponse.HasError())
             {
                 var error = BuildErrorResult(recordResponse);
                 return new OwnedLabelMessage(error.GetCode(), error.GetMessage(), (EmptyRequest4)null);
             }
             //обработка
             var dataResponse = GetStore().RemoveRecord(request, innerData);
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 // Only on DeletedRecordHaveReferenced does the reply carry the referencing record
@@ -671,7 +671,7 @@ internal sealed partial class RecordService
                 return new CompositeTypeDefinition(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (RecordEntry2[])null, (CacheNode[])null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new CompositeTypeDefinition(error.GetCode(), error.GetMessage(), (RecordEntry2[])null, (CacheNode[])null);
@@ -683,14 +683,14 @@ internal sealed partial class RecordService
         {
             //обработка
             var dataResponse = GetStore().LoadRecordWithItems(request, innerData);
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new CompositeTypeDefinition(error.GetCode(), error.GetMessage(), (RecordEntry2[])null, (CacheNode[])null);
             }
             var groupsResponse = GetStore().ListRecordItems(
                 new OutboundRequest(request.GetRevision(), request.GetPayload(), request.GetCatalogKind()), innerData);
-            if (groupsResponse.IsError())
+            if (groupsResponse.HasError())
             {
                 var error = BuildErrorResult(groupsResponse);
                 return new CompositeTypeDefinition(error.GetCode(), error.GetMessage(), (RecordEntry2[])null, (CacheNode[])null);
@@ -728,7 +728,7 @@ internal sealed partial class RecordService
                 return new DetailRecord4(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (ColumnDefinition2)null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new DetailRecord4(error.GetCode(), error.GetMessage(), (ColumnDefinition2)null);
@@ -740,7 +740,7 @@ internal sealed partial class RecordService
         {
             //обработка
             var dataResponse = GetStore().FetchRecordSummary(request, innerData);
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new DetailRecord4(error.GetCode(), error.GetMessage(), (ColumnDefinition2)null);
@@ -815,7 +815,7 @@ internal sealed partial class RecordService
                 return new SegmentItem(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (EmptyContext)null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new SegmentItem(error.GetCode(), error.GetMessage(), (EmptyContext)null);
@@ -829,7 +829,7 @@ internal sealed partial class RecordService
             // rights check.
             var summaryResponse = GetStore().FetchRecordSummary(
                 new BalanceRequest(request.GetRevision(), request.GetPayload(), request.GetId()), innerData);
-            if (summaryResponse.IsError())
+            if (summaryResponse.HasError())
             {
                 var error = BuildErrorResult(summaryResponse);
                 return new SegmentItem(error.GetCode(), error.GetMessage(), (EmptyContext)null);
@@ -839,7 +839,7 @@ internal sealed partial class RecordService
                 return new SegmentItem(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (EmptyContext)null);
             //обработка
             var dataResponse = GetStore().UpdateRecordField(request, innerData);
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new SegmentItem(error.GetCode(), error.GetMessage(), (EmptyContext)null);
@@ -900,7 +900,7 @@ internal sealed partial class RecordService
                 return new RecordLink(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (IdValue)null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new RecordLink(error.GetCode(), error.GetMessage(), (IdValue)null);
@@ -912,7 +912,7 @@ internal sealed partial class RecordService
         {
             //обработка
             var dataResponse = GetStore().SetRecordAttribute(request, innerData);
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new RecordLink(error.GetCode(), error.GetMessage(), (IdValue)null);
@@ -959,7 +959,7 @@ internal sealed partial class RecordService
                     (ImportRecord)null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new InfoResponse(error.GetCode(), error.GetMessage(), (ImportRecord)null);
@@ -971,7 +971,7 @@ internal sealed partial class RecordService
         {
             var summaryResponse = GetStore().FetchRecordSummary(
                 new BalanceRequest(request.GetRevision(), request.GetPayload(), request.GetIndex()), innerData);
-            if (summaryResponse.IsError())
+            if (summaryResponse.HasError())
             {
                 var error = BuildErrorResult(summaryResponse);
                 return new InfoResponse(error.GetCode(), error.GetMessage(), (ImportRecord)null);
@@ -981,7 +981,7 @@ internal sealed partial class RecordService
                 return new InfoResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (ImportRecord)null);
             //обработка
             var dataResponse = GetStore().DeleteRecordItem(request, innerData);
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 if (error.GetCode() == ResultCode.DeletedRecordHaveReferenced)
@@ -1022,7 +1022,7 @@ internal sealed partial class RecordService
                 return new HierarchyTable(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (Folder[])null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new HierarchyTable(error.GetCode(), error.GetMessage(), (Folder[])null);
@@ -1034,7 +1034,7 @@ internal sealed partial class RecordService
         {
             //обработка
             var dataResponse = GetStore().ListLinkedRecords(request, innerData);
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new HierarchyTable(error.GetCode(), error.GetMessage(), (Folder[])null);
@@ -1085,7 +1085,7 @@ internal sealed partial class RecordService
             lockTaken = true;
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new ScalarRecord(error.GetCode(), error.GetMessage(), (ItemDescriptor)null);
@@ -1097,7 +1097,7 @@ internal sealed partial class RecordService
         {
             //обработка
             var dataResponse = GetStore().AppendRecordEntry(request, innerData);
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new ScalarRecord(error.GetCode(), error.GetMessage(), (ItemDescriptor)null);

@@ -237,7 +237,7 @@ internal sealed partial class RecordService
                 writer.WriteLine(LocalizedStrings.LocalizedString042() + result.GetErrorCode().ToString());
                 writer.WriteLine(LocalizedStrings.LocalizedString040() + result.GetOperation().ToString());
                 writer.WriteLine(LocalizedStrings.LocalizedString045() + result.GetChangeScope().ToString());
-                writer.WriteLine(LocalizedStrings.LocalizedString041() + result.GetRecordType().ToString());
+                writer.WriteLine(LocalizedStrings.LocalizedString041() + result.GetViewMode().ToString());
                 string description;
                 if (result.GetException() != null)
                 {

@@ -52,7 +52,7 @@ internal sealed class ReferencedDeleteException : ResultBase
     }
     #endregion
 
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         return innerRecord;
     }
@@ -60,22 +60,22 @@ internal sealed class ReferencedDeleteException : ResultBase
     /// <summary>
     /// No format arguments are supplied.
     /// </summary>
-    public override object[] Arguments()
+    public override object[] GetParameters()
     {
         return null;
     }
 
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission Operation()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.BudgetGroupDelete;
     }
 
-    public override PermissionTarget ErrorKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.BudgetGroupDelete;
     }
@@ -83,8 +83,8 @@ internal sealed class ReferencedDeleteException : ResultBase
     /// <summary>
     /// True only for the referenced-record code, not just for results built by that constructor.
     /// </summary>
-    public override bool IsReferenceError()
+    public override bool IsExpectedError()
     {
-        return jtz() == DatabaseErrorCode.DeletedRecordHaveReferenced;
+        return GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
     }
 }

@@ -15,23 +15,23 @@ internal sealed class ReleaseResult : ResultBase
     {
     }
 
-    public override object Value
+    public override object GetData()
     {
-        get { return null; }
+        return null;
     }
 
-    public override ViewMode2 ViewKind
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Table; }
+        return ViewMode2.Table;
     }
 
-    public override AccessPermission Permission
+    public override AccessPermission GetOperation()
     {
-        get { return AccessPermission.Iternal; }
+        return AccessPermission.Iternal;
     }
 
-    public override PermissionTarget Target
+    public override PermissionTarget GetChangeScope()
     {
-        get { return PermissionTarget.Internal; }
+        return PermissionTarget.Internal;
     }
 }

@@ -57,7 +57,7 @@ internal sealed class ReportEditFailure : ResultBase
     /// </summary>
     /// <returns>Returns an object.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override object GetResult()
+    public override object GetData()
     {
         // GetResult returns the same report object that GetReport does.
         return this.report;
@@ -79,7 +79,7 @@ internal sealed class ReportEditFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="ViewMode2"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 GetCardinality()
+    public override ViewMode2 GetViewMode()
     {
         // Single cardinality: the result is one report.
         return ViewMode2.Single;
@@ -90,7 +90,7 @@ internal sealed class ReportEditFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="AccessPermission"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override AccessPermission GetRequestKind()
+    public override AccessPermission GetOperation()
     {
         // Request kind and operation kind both identify a report edit and must stay consistent
         // with each other.
@@ -102,7 +102,7 @@ internal sealed class ReportEditFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="PermissionTarget"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override PermissionTarget GetOperationKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.ReportEdit;
     }

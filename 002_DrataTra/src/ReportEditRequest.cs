@@ -126,12 +126,12 @@ internal sealed class ReportEditRequest : ResultBase
     /// <summary>
     /// The title serves as the single value for this request.
     /// </summary>
-    public override object GetValue()
+    public override object GetData()
     {
         return this.title;
     }
 
-    public override object[] GetArguments()
+    public override object[] GetParameters()
     {
         // This request has no argument list; callers get null, not an empty array.
         return null;
@@ -142,12 +142,12 @@ internal sealed class ReportEditRequest : ResultBase
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetRequestType()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.ReportRequestEdit;
     }
 
-    public override PermissionTarget GetEditType()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.ReportEdit;
     }

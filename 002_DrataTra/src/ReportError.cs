@@ -70,13 +70,13 @@ internal sealed class ReportError : ResultBase
     /// Получение данных.
     /// </summary>
     /// <returns>Отчет.</returns>
-    public override Object GetObject() { return _report; }
+    public override Object GetData() { return _report; }
 
 	/// <summary>
 	/// Получение артефактов.
 	/// </summary>
     /// <returns>Нет артефактов.</returns>
-    public override Object[] Details() { return null; }
+    public override Object[] GetParameters() { return null; }
 	#endregion
 
 	/// <summary>
@@ -84,7 +84,7 @@ internal sealed class ReportError : ResultBase
 	/// в структуру результата.
 	/// </summary>
 	/// <returns>Тип элемента.</returns>
-	public override ViewMode2 GetSymbolType()
+	public override ViewMode2 GetViewMode()
 	{
 		// A single report is the result content, unlike the table result of CodeError.
 		return ViewMode2.Single;
@@ -94,7 +94,7 @@ internal sealed class ReportError : ResultBase
 	/// Возвращает источник события.
 	/// </summary>
 	/// <returns>Источник события.</returns>
-	public override AccessPermission SaveKind()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.ReportSave;
 	}
@@ -103,7 +103,7 @@ internal sealed class ReportError : ResultBase
 	/// Возвращает тип события.
 	/// </summary>
 	/// <returns>Тип события.</returns>
-	public override PermissionTarget EditKind()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.ReportEdit;
 	}

@@ -46,7 +46,7 @@ internal sealed class RequestFault : ResultBase
     /// <summary>
     /// Only the single-item getter returns data; the array form is always null.
     /// </summary>
-    public override object[] GetDataArray()
+    public override object[] GetParameters()
     {
         return null;
     }

@@ -35,24 +35,24 @@ sealed class ResponseError : ResultBase {
         return this.payload;
     }
 
-    public override object __n54fb296868dae30559efabf8() {
+    public override object GetData() {
         return this.payload;
     }
 
-    public override object[] __nde4545c9c54ad2bbd1bfe625() {
+    public override object[] GetParameters() {
         // This type has no list content; it is always a single result.
         return null;
     }
 
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc() {
+    public override ViewMode2 GetViewMode() {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission __n2d1055cb24a29e87913e5fe0() {
+    public override AccessPermission GetOperation() {
         return AccessPermission.PaymentRegisterTemplateRequestInsert;
     }
 
-    public override PermissionTarget __nfd87301868db1bcc5fdb18f5() {
+    public override PermissionTarget GetChangeScope() {
         return PermissionTarget.PaymentRegisterTemplateAdd;
     }
 }

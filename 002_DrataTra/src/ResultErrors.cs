@@ -33,7 +33,7 @@ sealed class ResultError : ResultBase
         return m_Detail;
     }
 
-    public override object[] Arguments()
+    public override object[] GetParameters()
     {
         return null;
     }
@@ -43,12 +43,12 @@ sealed class ResultError : ResultBase
         return ViewMode2.Single;
     }
 
-    public override AccessPermission ErrorCode()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.PaysCSVImportDataRequestInsert;
     }
 
-    public override PermissionTarget Category()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.PaysCSVImportDataAdd;
     }
@@ -98,7 +98,7 @@ sealed class DeletedRecordError : ResultBase
         return m_Record;
     }
 
-    public override object[] Arguments()
+    public override object[] GetParameters()
     {
         return null;
     }
@@ -108,12 +108,12 @@ sealed class DeletedRecordError : ResultBase
         return ViewMode2.Single;
     }
 
-    public override AccessPermission ErrorCode()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
 
-    public override PermissionTarget Category()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }
@@ -121,9 +121,9 @@ sealed class DeletedRecordError : ResultBase
     /// <summary>
     /// True only when the database code is DeletedRecordHaveReferenced.
     /// </summary>
-    public override bool IsDeletedRecordReferenced()
+    public override bool IsExpectedError()
     {
-        return GetDatabaseErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
+        return GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
     }
 }
 
@@ -172,7 +172,7 @@ sealed class DuplicateKeyError : ResultBase, IDisplayable
         return m_Record;
     }
 
-    public override object[] Arguments()
+    public override object[] GetParameters()
     {
         return null;
     }
@@ -182,12 +182,12 @@ sealed class DuplicateKeyError : ResultBase, IDisplayable
         return ViewMode2.Single;
     }
 
-    public override AccessPermission ErrorCode()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
 
-    public override PermissionTarget Category()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }
@@ -195,8 +195,8 @@ sealed class DuplicateKeyError : ResultBase, IDisplayable
     /// <summary>
     /// Other constructors give true only if the given code is DuplicateUniqueKeyExpectedError.
     /// </summary>
-    public override bool IsDuplicateKeyError()
+    public override bool IsExpectedError()
     {
-        return GetDatabaseErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
+        return GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
     }
 }

@@ -35,7 +35,7 @@ internal sealed class ResultException : ResultBase
         return errorInfo;
     }
 
-    public override object[] GetExtraArgs()
+    public override object[] GetParameters()
     {
         // Always null, because this result has no extra arguments.
         return null;
@@ -46,18 +46,18 @@ internal sealed class ResultException : ResultBase
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetAction()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.FMADelete;
     }
 
-    public override PermissionTarget GetMode()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.FMADelete;
     }
 
     // Удаляемая запись имеет ссылки
-    public override bool IsDeletedRecordReferenced()
+    public override bool IsExpectedError()
     {
         return GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
     }

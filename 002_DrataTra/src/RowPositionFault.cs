@@ -41,7 +41,7 @@ internal sealed class RowPositionFault : ResultBase
   #region __n54fb296868dae30559efabf8
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object __n54fb296868dae30559efabf8()
+  public override object GetData()
   {
     // The position is exposed only through the getters; the payload and item list are both null.
     return null;
@@ -51,7 +51,7 @@ internal sealed class RowPositionFault : ResultBase
   #region __nde4545c9c54ad2bbd1bfe625
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object[] __nde4545c9c54ad2bbd1bfe625()
+  public override object[] GetParameters()
   {
     return null;
   }
@@ -62,7 +62,7 @@ internal sealed class RowPositionFault : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   ViewMode2
-  __nc5df0957ca48ef602badf0cc()
+  GetViewMode()
   {
     return ViewMode2.Table;
   }
@@ -73,7 +73,7 @@ internal sealed class RowPositionFault : ResultBase
   [System.Runtime.CompilerServices.SpecialName]
   public override
   AccessPermission
-  __n2d1055cb24a29e87913e5fe0()
+  GetOperation()
   {
     return AccessPermission.Iternal;
   }
@@ -82,7 +82,7 @@ internal sealed class RowPositionFault : ResultBase
   #region __nfd87301868db1bcc5fdb18f5
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override PermissionTarget __nfd87301868db1bcc5fdb18f5()
+  public override PermissionTarget GetChangeScope()
   {
     return PermissionTarget.Internal;
   }

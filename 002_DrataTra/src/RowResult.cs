@@ -15,23 +15,23 @@ internal sealed class RowResult : ResultBase
     {
     }
 
-    public override AccessPermission Permission
+    public override AccessPermission GetOperation()
     {
-        get { return AccessPermission.FMAView; }
+        return AccessPermission.FMAView;
     }
 
-    public override ViewMode2 ViewKind
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Single; }
+        return ViewMode2.Single;
     }
 
-    public override PermissionTarget Target
+    public override PermissionTarget GetChangeScope()
     {
-        get { return PermissionTarget.FMAView; }
+        return PermissionTarget.FMAView;
     }
 
-    public override object Value
+    public override object GetData()
     {
-        get { return null; }
+        return null;
     }
 }

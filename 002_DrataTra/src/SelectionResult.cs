@@ -33,28 +33,28 @@ internal sealed class SelectionResult : ResultBase
         return selection;
     }
 
-    public override object Value
+    public override object GetData()
     {
-        get { return selection; }
+        return selection;
     }
 
-    public override object[] Values
+    public override object[] GetParameters()
     {
-        get { return null; }
+        return null;
     }
 
-    public override ViewMode2 ViewKind
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Single; }
+        return ViewMode2.Single;
     }
 
-    public override AccessPermission Permission
+    public override AccessPermission GetOperation()
     {
-        get { return AccessPermission.PaysCSVImportDataGroupRequestInsert; }
+        return AccessPermission.PaysCSVImportDataGroupRequestInsert;
     }
 
-    public override PermissionTarget Target
+    public override PermissionTarget GetChangeScope()
     {
-        get { return PermissionTarget.PaysCSVImportDataGroupAdd; }
+        return PermissionTarget.PaysCSVImportDataGroupAdd;
     }
 }

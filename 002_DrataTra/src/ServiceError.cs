@@ -38,17 +38,17 @@ internal sealed class ServiceError : ResultBase
   /// The result handed out is the fault detail, which is null when only the error code and
   /// exception were given.
   /// </summary>
-  public override object GetResult()
+  public override object GetData()
   {
     return mDetail;
   }
 
-  public override object[] GetArguments()
+  public override object[] GetParameters()
   {
     return null;
   }
 
-  public override ViewMode2 GetCardinality()
+  public override ViewMode2 GetViewMode()
   {
     return ViewMode2.Single;
   }
@@ -56,12 +56,12 @@ internal sealed class ServiceError : ResultBase
   /// <summary>
   /// Request kind and action are fixed values here and do not depend on the error held.
   /// </summary>
-  public override AccessPermission GetRequestKind()
+  public override AccessPermission GetOperation()
   {
     return AccessPermission.AccountRequestInsert;
   }
 
-  public override PermissionTarget GetAccountAction()
+  public override PermissionTarget GetChangeScope()
   {
     return PermissionTarget.AccountAdd;
   }

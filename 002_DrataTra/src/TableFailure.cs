@@ -57,7 +57,7 @@ internal sealed class TableFailure : ResultBase
     /// </summary>
     /// <returns>Returns an object.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override object GetResult()
+    public override object GetData()
     {
         // GetResult exposes the same table as GetTable, so callers using the base type get the
         // table object.
@@ -81,7 +81,7 @@ internal sealed class TableFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="ViewMode2"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 GetCardinality()
+    public override ViewMode2 GetViewMode()
     {
         // Single cardinality: the result is one table record, not a list.
         return ViewMode2.Single;
@@ -92,7 +92,7 @@ internal sealed class TableFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="AccessPermission"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override AccessPermission GetRequestKind()
+    public override AccessPermission GetOperation()
     {
         // The request and operation kinds tag this result as an edit of the FMA kind, and must
         // stay paired with GetOperationKind.
@@ -104,7 +104,7 @@ internal sealed class TableFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="PermissionTarget"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override PermissionTarget GetOperationKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.FMAEdit;
     }

@@ -34,7 +34,7 @@ internal sealed class TableQueryFailure : ResultBase
         return this.records;
     }
 
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         return this.records;
     }
@@ -42,22 +42,22 @@ internal sealed class TableQueryFailure : ResultBase
     /// <summary>
     /// Returns the same array instance, without copying it.
     /// </summary>
-    public override object[] GetRecordArray()
+    public override object[] GetParameters()
     {
         return this.records;
     }
 
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Table;
     }
 
-    public override AccessPermission GetViewKind()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.ReportView;
     }
 
-    public override PermissionTarget GetInternalKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.ReportView;
     }

@@ -19,11 +19,11 @@ internal sealed class TableReportResult : ResultBase {
             return this.rows;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override object GetValue() {
+        public override object GetData() {
             return this.rows;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override object[] GetValues() {
+        public override object[] GetParameters() {
             return this.rows;
         }
         [System.Runtime.CompilerServices.SpecialName]
@@ -31,11 +31,11 @@ internal sealed class TableReportResult : ResultBase {
             return ViewMode2.Table;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override AccessPermission GetViewType() {
+        public override AccessPermission GetOperation() {
             return AccessPermission.ReportView;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override PermissionTarget GetViewName() {
+        public override PermissionTarget GetChangeScope() {
             return PermissionTarget.ReportView;
         }
     }

@@ -29,31 +29,31 @@ internal sealed class TableResult5 : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object __n54fb296868dae30559efabf8()
+    public override object GetData()
     {
         return _items;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object[] GetPayloadItems()
+    public override object[] GetParameters()
     {
         return _items;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 __nc5df0957ca48ef602badf0cc()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Table;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override AccessPermission GetOperationKind()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.CompanyView;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override PermissionTarget GetScopeKind()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.CompanyView;
     }

@@ -36,7 +36,7 @@ internal sealed class TemplateException : ResultBase
         return this._mRequestData;
     }
 
-    public override object GetRequestData()
+    public override object GetData()
     {
         return _mRequestData;
     }
@@ -46,17 +46,17 @@ internal sealed class TemplateException : ResultBase
         return null;
     }
 
-    public override ViewMode2 GetCardinality()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetActionType()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.BudgetTemplateSave;
     }
 
-    public override PermissionTarget GetEditMode()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.BudgetTemplateEdit;
     }

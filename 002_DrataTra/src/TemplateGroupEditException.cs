@@ -36,22 +36,22 @@ internal sealed class TemplateGroupEditException : ResultBase
         return _templateGroup;
     }
 
-    public override Object InfoDescriptorObject
+    public override Object GetData()
     {
-        get { return _templateGroup; }
+        return _templateGroup;
     }
 
     /// <summary>
     /// Single-item result, so no item list is returned.
     /// </summary>
-    public override Object[] GetItems()
+    public override Object[] GetParameters()
     {
         return null;
     }
 
-    public override ViewMode2 DescriptorType
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Single; }
+        return ViewMode2.Single;
     }
 
     public override AccessPermission GetOperation()
@@ -59,7 +59,7 @@ internal sealed class TemplateGroupEditException : ResultBase
         return AccessPermission.PaymentRegisterTemplateGroupRequestEdit;
     }
 
-    public override PermissionTarget GetOperationCode()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.PaymentRegisterTemplateGroupEdit;
     }

@@ -35,23 +35,23 @@ internal sealed class TemplateGroupViewException : ResultBase
         return _table;
     }
 
-    public override Object InfoDescriptorObject
+    public override Object GetData()
     {
-        get { return _table; }
+        return _table;
     }
 
     /// <summary>
     /// Returns the internal array itself, so changes made by a caller are visible through this
     /// result.
     /// </summary>
-    public override Object[] GetItems()
+    public override Object[] GetParameters()
     {
         return _table;
     }
 
-    public override ViewMode2 DescriptorType
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Table; }
+        return ViewMode2.Table;
     }
 
     public override AccessPermission GetOperation()
@@ -59,7 +59,7 @@ internal sealed class TemplateGroupViewException : ResultBase
         return AccessPermission.PaymentRegisterTemplateGroupView;
     }
 
-    public override PermissionTarget GetOperationCode()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.PaymentRegisterTemplateGroupView;
     }

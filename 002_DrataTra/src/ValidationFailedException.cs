@@ -37,7 +37,7 @@ internal sealed class ValidationFailedException : ResultBase
         return this._mRequestData;
     }
 
-    public override object GetRequestData()
+    public override object GetData()
     {
         return _mRequestData;
     }
@@ -47,17 +47,17 @@ internal sealed class ValidationFailedException : ResultBase
         return null;
     }
 
-    public override ViewMode2 GetCardinality()
+    public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetActionType()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.FMAPayDirectionRequestEdit;
     }
 
-    public override PermissionTarget GetEditMode()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.FMAPayDirectionEdit;
     }

@@ -14,7 +14,7 @@ internal sealed class ViewFault : ResultBase {
 	public ViewFault() : base(DatabaseErrorCode.NoError, null) {
 	}
 
-	public override AccessPermission GetViewKind() {
+	public override AccessPermission GetOperation() {
 		return AccessPermission.FMAView;
 	}
 
@@ -22,14 +22,14 @@ internal sealed class ViewFault : ResultBase {
 		return ViewMode2.Single;
 	}
 
-	public override PermissionTarget GetOperationKind() {
+	public override PermissionTarget GetChangeScope() {
 		return PermissionTarget.FMAView;
 	}
 
 	/// <summary>
 	/// This result carries no data, so callers always get null.
 	/// </summary>
-	public override object GetPayload() {
+	public override object GetData() {
 		return null;
 	}
 

@@ -27,12 +27,12 @@ internal sealed class ProjectSaveError : ResultBase {
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override object GetSubject() {
+    public override object GetData() {
         return this.project;
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override object[] InnerFaults() {
+    public override object[] GetParameters() {
         return null;
     }
     
@@ -42,12 +42,12 @@ internal sealed class ProjectSaveError : ResultBase {
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override AccessPermission OperationKind() {
+    public override AccessPermission GetOperation() {
         return AccessPermission.ProjectSave;
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override PermissionTarget EditKind() {
+    public override PermissionTarget GetChangeScope() {
         return PermissionTarget.ProjectEdit;
     }
 }
@@ -61,7 +61,7 @@ internal sealed class InternalError : ResultBase {
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override AccessPermission OperationKind() {
+    public override AccessPermission GetOperation() {
         return AccessPermission.Iternal;
     }
     
@@ -71,12 +71,12 @@ internal sealed class InternalError : ResultBase {
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override PermissionTarget EditKind() {
+    public override PermissionTarget GetChangeScope() {
         return PermissionTarget.Internal;
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override object GetSubject() {
+    public override object GetData() {
         return null;
     }
 }

@@ -1047,7 +1047,7 @@ internal sealed class TableException : ResultBase
 	: base(DatabaseErrorCode.NoError, null)
 	{}
 
-	public override object GetValue()
+	public override object GetData()
     {
         return null;
 	}
@@ -1057,12 +1057,12 @@ internal sealed class TableException : ResultBase
 		return ViewMode2.Table;
 	}
 
-	public override AccessPermission GetCategory()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.Iternal;
 	}
 
-	public override PermissionTarget GetScope()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.Internal;
 	}
@@ -1107,12 +1107,12 @@ internal sealed class NoDataException : ResultBase
 		account = record;
 	}
 
-	public override object GetValue()
+	public override object GetData()
     {
         return account;
 	}
 
-	public override object[] GetItems()
+	public override object[] GetParameters()
     {
         return null;
 	}
@@ -1122,12 +1122,12 @@ internal sealed class NoDataException : ResultBase
 		return ViewMode2.Single;
 	}
 
-	public override AccessPermission GetCategory()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.Iternal;
 	}
 
-	public override PermissionTarget GetScope()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.Internal;
 	}
@@ -1136,7 +1136,7 @@ internal sealed class NoDataException : ResultBase
 	/// No data counts as loaded only when the error code is exactly NoDataLoadedError. Any other
 	/// error, including NoError, returns false.
 	/// </summary>
-	public override bool IsNoDataLoaded()
+	public override bool IsExpectedError()
 	{
 		return GetErrorCode() == DatabaseErrorCode.NoDataLoadedError;
 	}
@@ -1173,12 +1173,12 @@ internal sealed class BudgetTemplateGroupEditException : ResultBase
 		group = item;
 	}
 
-	public override object GetValue()
+	public override object GetData()
     {
         return group;
 	}
 
-	public override object[] GetItems()
+	public override object[] GetParameters()
     {
         return null;
 	}
@@ -1188,12 +1188,12 @@ internal sealed class BudgetTemplateGroupEditException : ResultBase
 		return ViewMode2.Single;
 	}
 
-	public override AccessPermission GetCategory()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.BudgetTemplateGroupRequestEdit;
 	}
 
-	public override PermissionTarget GetScope()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.BudgetTemplateGroupEdit;
 	}
@@ -1243,12 +1243,12 @@ internal sealed class AccountSaveException : ResultBase
 		account = record;
 	}
 
-	public override object GetValue()
+	public override object GetData()
     {
         return account;
 	}
 
-	public override object[] GetItems()
+	public override object[] GetParameters()
     {
         return null;
 	}
@@ -1258,12 +1258,12 @@ internal sealed class AccountSaveException : ResultBase
 		return ViewMode2.Single;
 	}
 
-	public override AccessPermission GetCategory()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.AccountSave;
 	}
 
-	public override PermissionTarget GetScope()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.AccountEdit;
 	}
@@ -1300,12 +1300,12 @@ internal sealed class RecordArrayException : ResultBase
 		records = items;
 	}
 
-	public override object GetValue()
+	public override object GetData()
     {
         return records;
 	}
 
-	public override object[] GetItems()
+	public override object[] GetParameters()
     {
         return records;
 	}
@@ -1315,12 +1315,12 @@ internal sealed class RecordArrayException : ResultBase
 		return ViewMode2.Table;
 	}
 
-	public override AccessPermission GetCategory()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.Iternal;
 	}
 
-	public override PermissionTarget GetScope()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.Internal;
 	}
@@ -1335,12 +1335,12 @@ internal sealed class UnknownException : ResultBase
 	: base(errorCode, exception)
 	{ }
 
-	public override object GetValue()
+	public override object GetData()
     {
         return null;
 	}
 
-	public override object[] GetItems()
+	public override object[] GetParameters()
     {
         return null;
 	}
@@ -1350,12 +1350,12 @@ internal sealed class UnknownException : ResultBase
 		return ViewMode2.Single;
 	}
 
-	public override AccessPermission GetCategory()
+	public override AccessPermission GetOperation()
 	{
 		return AccessPermission.Iternal;
 	}
 
-	public override PermissionTarget GetScope()
+	public override PermissionTarget GetChangeScope()
 	{
 		return PermissionTarget.Internal;
 	}

@@ -569,7 +569,7 @@ internal sealed class OperationFailure : ResultBase
         return this.errorDetail;
     }
 
-    public override object GetResult()
+    public override object GetData()
     {
         return this.errorDetail;
     }
@@ -584,12 +584,12 @@ internal sealed class OperationFailure : ResultBase
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetRequestType()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.CompanyGroupRequestEdit;
     }
 
-    public override PermissionTarget GetCategory()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.CompanyGroupEdit;
     }
@@ -608,7 +608,7 @@ internal sealed class StatusFailure : ResultBase
         this.statusCode = statusCode;
     }
 
-    public override AccessPermission GetRequestType()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
@@ -618,12 +618,12 @@ internal sealed class StatusFailure : ResultBase
         return ViewMode2.Single;
     }
 
-    public override PermissionTarget GetCategory()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }
 
-    public override object GetResult()
+    public override object GetData()
     {
         return null;
     }

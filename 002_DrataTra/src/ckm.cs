@@ -286,24 +286,24 @@ internal sealed class DetailedEntry : ItemBase
 /// </summary>
 internal sealed class EmptyResult : ResultBase
 {
-    public override object Value
+    public override object GetData()
     {
-        get { return null; }
+        return null;
     }
 
-    public override ViewMode2 Cardinality
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Table; }
+        return ViewMode2.Table;
     }
 
-    public override AccessPermission ActionCode
+    public override AccessPermission GetOperation()
     {
-        get { return AccessPermission.Iternal; }
+        return AccessPermission.Iternal;
     }
 
-    public override PermissionTarget TargetKind
+    public override PermissionTarget GetChangeScope()
     {
-        get { return PermissionTarget.Internal; }
+        return PermissionTarget.Internal;
     }
 
     public EmptyResult(DatabaseErrorCode errorCode, System.Exception exception)
@@ -384,29 +384,29 @@ internal sealed class VersionedChunk : BinaryPayload2
 /// </summary>
 internal sealed class ItemsResult : ResultBase
 {
-    public override object Value
+    public override object GetData()
     {
-        get { return this.items; }
+        return this.items;
     }
 
-    public override object[] Values
+    public override object[] GetParameters()
     {
-        get { return this.items; }
+        return this.items;
     }
 
-    public override ViewMode2 Cardinality
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Table; }
+        return ViewMode2.Table;
     }
 
-    public override AccessPermission ActionCode
+    public override AccessPermission GetOperation()
     {
-        get { return AccessPermission.CompanyView; }
+        return AccessPermission.CompanyView;
     }
 
-    public override PermissionTarget TargetKind
+    public override PermissionTarget GetChangeScope()
     {
-        get { return PermissionTarget.CompanyView; }
+        return PermissionTarget.CompanyView;
     }
 
     /// <summary>
@@ -442,37 +442,37 @@ internal sealed class ItemsResult : ResultBase
 /// </summary>
 internal sealed class RecordResult : ResultBase
 {
-    public override object Value
+    public override object GetData()
     {
-        get { return this.record; }
+        return this.record;
     }
 
-    public override object[] Values
+    public override object[] GetParameters()
     {
-        get { return null; }
+        return null;
     }
 
-    public override ViewMode2 Cardinality
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Single; }
+        return ViewMode2.Single;
     }
 
-    public override AccessPermission ActionCode
+    public override AccessPermission GetOperation()
     {
-        get { return AccessPermission.PaysCSVImportDataGroupDelete; }
+        return AccessPermission.PaysCSVImportDataGroupDelete;
     }
 
-    public override PermissionTarget TargetKind
+    public override PermissionTarget GetChangeScope()
     {
-        get { return PermissionTarget.PaysCSVImportDataGroupDelete; }
+        return PermissionTarget.PaysCSVImportDataGroupDelete;
     }
 
     /// <summary>
     /// True only when the record could not be deleted because another record refers to it.
     /// </summary>
-    public override bool IsReferenceError
+    public override bool IsExpectedError()
     {
-        get { return this.GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced; }
+        return this.GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
     }
 
     public RecordResult(DatabaseErrorCode errorCode, System.Exception exception)
@@ -522,37 +522,37 @@ internal sealed class RecordResult : ResultBase
 /// </summary>
 internal sealed class BudgetResult : ResultBase
 {
-    public override object Value
+    public override object GetData()
     {
-        get { return this.budget; }
+        return this.budget;
     }
 
-    public override object[] Values
+    public override object[] GetParameters()
     {
-        get { return null; }
+        return null;
     }
 
-    public override ViewMode2 Cardinality
+    public override ViewMode2 GetViewMode()
     {
-        get { return ViewMode2.Single; }
+        return ViewMode2.Single;
     }
 
-    public override AccessPermission ActionCode
+    public override AccessPermission GetOperation()
     {
-        get { return AccessPermission.BudgetRequestInsert; }
+        return AccessPermission.BudgetRequestInsert;
     }
 
-    public override PermissionTarget TargetKind
+    public override PermissionTarget GetChangeScope()
     {
-        get { return PermissionTarget.BudgetAdd; }
+        return PermissionTarget.BudgetAdd;
     }
 
     /// <summary>
     /// True only when the insert hit a unique key that already exists.
     /// </summary>
-    public override bool IsDuplicateKeyError
+    public override bool IsExpectedError()
     {
-        get { return this.GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError; }
+        return this.GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
     }
 
     public BudgetResult(DatabaseErrorCode errorCode, System.Exception exception)

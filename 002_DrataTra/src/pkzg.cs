@@ -89,7 +89,7 @@ internal sealed class SourceException : ResultBase
         return length;
     }
 
-    public override AccessPermission GetAction()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
@@ -99,7 +99,7 @@ internal sealed class SourceException : ResultBase
         return ViewMode2.Single;
     }
 
-    public override PermissionTarget GetMode()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }

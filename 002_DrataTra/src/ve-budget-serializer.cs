@@ -20,23 +20,23 @@ internal sealed class ErrorResultWithErrors : ResultBase {
         return this.errors;
     }
 
-    public override object Payload() {
+    public override object GetData() {
         return this.errors;
     }
 
-    public override object[] Items() {
+    public override object[] GetParameters() {
         return this.errors;
     }
 
-    public override ViewMode2 ViewMode() {
+    public override ViewMode2 GetViewMode() {
         return ViewMode2.Table;
     }
 
-    public override AccessPermission ScreenId() {
+    public override AccessPermission GetOperation() {
         return AccessPermission.FMAView;
     }
 
-    public override PermissionTarget Screen() {
+    public override PermissionTarget GetChangeScope() {
         return PermissionTarget.FMAView;
     }
 }
@@ -62,23 +62,23 @@ internal sealed class CodeErrorResult : ResultBase {
         return this.message;
     }
 
-    public override object Payload() {
+    public override object GetData() {
         return this.code;
     }
 
-    public override object[] Items() {
+    public override object[] GetParameters() {
         return null;
     }
 
-    public override ViewMode2 ViewMode() {
+    public override ViewMode2 GetViewMode() {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission ScreenId() {
+    public override AccessPermission GetOperation() {
         return AccessPermission.AccountSave;
     }
 
-    public override PermissionTarget Screen() {
+    public override PermissionTarget GetChangeScope() {
         return PermissionTarget.AccountEdit;
     }
 }
@@ -103,27 +103,27 @@ internal sealed class EntityErrorResult : ResultBase {
         return this.entity;
     }
 
-    public override object Payload() {
+    public override object GetData() {
         return this.entity;
     }
 
-    public override object[] Items() {
+    public override object[] GetParameters() {
         return null;
     }
 
-    public override ViewMode2 ViewMode() {
+    public override ViewMode2 GetViewMode() {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission ScreenId() {
+    public override AccessPermission GetOperation() {
         return AccessPermission.CompanySave;
     }
 
-    public override PermissionTarget Screen() {
+    public override PermissionTarget GetChangeScope() {
         return PermissionTarget.CompanyEdit;
     }
 
-    public override bool IsDuplicateKey() {
+    public override bool IsExpectedError() {
         return GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
     }
 }

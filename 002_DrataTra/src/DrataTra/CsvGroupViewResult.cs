@@ -28,23 +28,23 @@ namespace DrataTra {
 			return groups;
 		}
 
-		public override object __n54fb296868dae30559efabf8() {
+		public override object GetData() {
 			return groups;
 		}
 
-		public override object[] GetGroupsValues() {
+		public override object[] GetParameters() {
 			return groups;
 		}
 
-		public override ViewMode2 __nc5df0957ca48ef602badf0cc() {
+		public override ViewMode2 GetViewMode() {
 			return ViewMode2.Table;
 		}
 
-		public override AccessPermission GetGroupsGroup() {
+		public override AccessPermission GetOperation() {
 			return AccessPermission.CSVImportDataGroupView;
 		}
 
-		public override PermissionTarget GetGroupsGroupKind() {
+		public override PermissionTarget GetChangeScope() {
 			return PermissionTarget.CSVImportDataGroupView;
 		}
 	}

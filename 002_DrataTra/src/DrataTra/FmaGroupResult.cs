@@ -37,31 +37,31 @@ namespace DrataTra {
 			return fmaGroup;
 		}
 
-		public override object __n54fb296868dae30559efabf8() {
+		public override object GetData() {
 			return fmaGroup;
 		}
 
 		/// <summary>
 		/// Single-record result, so no value list is returned.
 		/// </summary>
-		public override object[] GetFmaGroupValues() {
+		public override object[] GetParameters() {
 			return null;
 		}
 
-		public override ViewMode2 __nc5df0957ca48ef602badf0cc() {
+		public override ViewMode2 GetViewMode() {
 			return ViewMode2.Single;
 		}
 
-		public override AccessPermission GetFmaGroupGroup() {
+		public override AccessPermission GetOperation() {
 			return AccessPermission.FMAGroupDelete;
 		}
 
-		public override PermissionTarget GetFmaGroupGroupKind() {
+		public override PermissionTarget GetChangeScope() {
 			return PermissionTarget.FMAGroupDelete;
 		}
 
-		public override bool IsFmaGroupReferenced() {
-			return jtz() == DatabaseErrorCode.DeletedRecordHaveReferenced;
+		public override bool IsExpectedError() {
+			return GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
 		}
 	}
 }

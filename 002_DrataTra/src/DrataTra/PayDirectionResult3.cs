@@ -36,23 +36,23 @@ namespace DrataTra {
 		/// <summary>
 		/// Carries no record object or rows, only the two fields.
 		/// </summary>
-		public override object __n54fb296868dae30559efabf8() {
+		public override object GetData() {
 			return null;
 		}
 
-		public override object[] GetPayDirectionValues() {
+		public override object[] GetParameters() {
 			return null;
 		}
 
-		public override ViewMode2 __nc5df0957ca48ef602badf0cc() {
+		public override ViewMode2 GetViewMode() {
 			return ViewMode2.Table;
 		}
 
-		public override AccessPermission GetPayDirectionGroup() {
+		public override AccessPermission GetOperation() {
 			return AccessPermission.Iternal;
 		}
 
-		public override PermissionTarget GetPayDirectionGroupKind() {
+		public override PermissionTarget GetChangeScope() {
 			return PermissionTarget.Internal;
 		}
 	}

@@ -38,31 +38,31 @@ namespace DrataTra {
 			return record;
 		}
 
-		public override object __n54fb296868dae30559efabf8() {
+		public override object GetData() {
 			return record;
 		}
 
 		/// <summary>
 		/// Single-record result, so there is no list of values to return.
 		/// </summary>
-		public override object[] GetRecordValues() {
+		public override object[] GetParameters() {
 			return null;
 		}
 
-		public override ViewMode2 __nc5df0957ca48ef602badf0cc() {
+		public override ViewMode2 GetViewMode() {
 			return ViewMode2.Single;
 		}
 
-		public override AccessPermission GetRecordGroup() {
+		public override AccessPermission GetOperation() {
 			return AccessPermission.CSVImportDataGroupDelete;
 		}
 
-		public override PermissionTarget GetRecordGroupKind() {
+		public override PermissionTarget GetChangeScope() {
 			return PermissionTarget.CSVImportDataGroupDelete;
 		}
 
-		public override bool IsRecordReferenced() {
-			return jtz() == DatabaseErrorCode.DeletedRecordHaveReferenced;
+		public override bool IsExpectedError() {
+			return GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
 		}
 	}
 }

@@ -26,23 +26,23 @@ namespace DrataTra {
 			return tables;
 		}
 
-		public override object __n54fb296868dae30559efabf8() {
+		public override object GetData() {
 			return tables;
 		}
 
-		public override object[] GetTablesValues() {
+		public override object[] GetParameters() {
 			return tables;
 		}
 
-		public override ViewMode2 __nc5df0957ca48ef602badf0cc() {
+		public override ViewMode2 GetViewMode() {
 			return ViewMode2.Table;
 		}
 
-		public override AccessPermission GetTablesGroup() {
+		public override AccessPermission GetOperation() {
 			return AccessPermission.Iternal;
 		}
 
-		public override PermissionTarget GetTablesGroupKind() {
+		public override PermissionTarget GetChangeScope() {
 			return PermissionTarget.Internal;
 		}
 	}
