@@ -197,10 +197,10 @@ public ErrorCodeException(int errorCode) : base(DatabaseErrorCode.NoError, null)
 this.errorCode = errorCode;
 } // ErrorCodeException
 
-public int GetErrorCode()
+public int GetId()
 {
 return errorCode;
-} // GetErrorCode
+} // GetId
 
 public override object GetData()
 {

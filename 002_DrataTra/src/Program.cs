@@ -944,20 +944,20 @@ internal sealed partial class RecordService
                     ErrorInfo se = BuildErrorResult(table);
                     return new TargetedMessage(se.GetCode(), se.GetMessage(), null);
                 }
-                ErrorCodeException column = GetStore().AddColumn(LocalizedStrings.LocalizedString151(), table.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.MonthPlan), false, false, ReportColumnSegmentationType.NoSegmentation, s);
+                ErrorCodeException column = GetStore().AddColumn(LocalizedStrings.LocalizedString151(), table.GetId(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.MonthPlan), false, false, ReportColumnSegmentationType.NoSegmentation, s);
                 if (column.HasError())
                 {
                     ErrorInfo se = BuildErrorResult(column);
                     return new TargetedMessage(se.GetCode(), se.GetMessage(), null);
                 }
                 // The last two columns pass true, true where the first passes false, false.
-                column = GetStore().AddColumn(LocalizedStrings.LocalizedString149(), table.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.Fact), true, true, ReportColumnSegmentationType.NoSegmentation, s);
+                column = GetStore().AddColumn(LocalizedStrings.LocalizedString149(), table.GetId(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.Fact), true, true, ReportColumnSegmentationType.NoSegmentation, s);
                 if (column.HasError())
                 {
                     ErrorInfo se = BuildErrorResult(column);
                     return new TargetedMessage(se.GetCode(), se.GetMessage(), null);
                 }
-                column = GetStore().AddColumn(LocalizedStrings.LocalizedString152(), table.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.YearPlan), true, true, ReportColumnSegmentationType.NoSegmentation, s);
+                column = GetStore().AddColumn(LocalizedStrings.LocalizedString152(), table.GetId(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.YearPlan), true, true, ReportColumnSegmentationType.NoSegmentation, s);
                 if (column.HasError())
                 {
                     ErrorInfo se = BuildErrorResult(column);

@@ -788,12 +788,12 @@ internal sealed partial class RecordRepository : IReportingService
         if (periodResult.HasError())
             return new InternalError(periodResult.GetErrorCode(), periodResult.GetException());
 
-        ErrorCodeException planResult = InsertReportColumnAndGetId(UiResources.GetMonthPlanCaption(), periodResult.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.MonthPlan), false, false, ReportColumnSegmentationType.NoSegmentation, scope);
+        ErrorCodeException planResult = InsertReportColumnAndGetId(UiResources.GetMonthPlanCaption(), periodResult.GetId(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.MonthPlan), false, false, ReportColumnSegmentationType.NoSegmentation, scope);
 
         if (planResult.HasError())
             return new InternalError(planResult.GetErrorCode(), planResult.GetException());
 
-        ErrorCodeException factResult = InsertReportColumnAndGetId(UiResources.GetFactCaption(), periodResult.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.Fact), true, true, ReportColumnSegmentationType.NoSegmentation, scope);
+        ErrorCodeException factResult = InsertReportColumnAndGetId(UiResources.GetFactCaption(), periodResult.GetId(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.Fact), true, true, ReportColumnSegmentationType.NoSegmentation, scope);
 
         if (factResult.HasError())
             return new InternalError(factResult.GetErrorCode(), factResult.GetException());
@@ -802,7 +802,7 @@ internal sealed partial class RecordRepository : IReportingService
         // two columns, Month gets three.
         if (addYearPlan)
         {
-            ErrorCodeException yearPlanResult = InsertReportColumnAndGetId(UiResources.GetYearPlanCaption(), periodResult.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.YearPlan), true, true, ReportColumnSegmentationType.NoSegmentation, scope);
+            ErrorCodeException yearPlanResult = InsertReportColumnAndGetId(UiResources.GetYearPlanCaption(), periodResult.GetId(), ReportColumnInfo.ToColumnTypeValue(ReportColumnType.YearPlan), true, true, ReportColumnSegmentationType.NoSegmentation, scope);
 
             if (yearPlanResult.HasError())
                 return new InternalError(yearPlanResult.GetErrorCode(), yearPlanResult.GetException());
@@ -877,7 +877,7 @@ internal sealed partial class RecordRepository : IReportingService
         else
             columnType = ReportColumnType.Fact;
 
-        ErrorCodeException columnResult = InsertReportColumnAndGetId(UiResources.GetMonthPlanCaption(), periodResult.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(columnType), false, false, ReportColumnSegmentationType.ByMonthsWithTotalColumn, scope);
+        ErrorCodeException columnResult = InsertReportColumnAndGetId(UiResources.GetMonthPlanCaption(), periodResult.GetId(), ReportColumnInfo.ToColumnTypeValue(columnType), false, false, ReportColumnSegmentationType.ByMonthsWithTotalColumn, scope);
 
         if (columnResult.HasError())
             return new InternalError(columnResult.GetErrorCode(), columnResult.GetException());
@@ -1009,7 +1009,7 @@ internal sealed partial class RecordRepository : IReportingService
                 break;
         }
 
-        ErrorCodeException columnResult = InsertReportColumnAndGetId(columnCaption, periodResult.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(columnType), false, false, segmentation, scope);
+        ErrorCodeException columnResult = InsertReportColumnAndGetId(columnCaption, periodResult.GetId(), ReportColumnInfo.ToColumnTypeValue(columnType), false, false, segmentation, scope);
 
         if (columnResult.HasError())
             return new InternalError(columnResult.GetErrorCode(), columnResult.GetException());
@@ -1108,7 +1108,7 @@ internal sealed partial class RecordRepository : IReportingService
         if (periodResult.HasError())
             return new InternalError(periodResult.GetErrorCode(), periodResult.GetException());
 
-        ErrorCodeException firstResult = InsertReportColumnAndGetId(firstColumnCaption, periodResult.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(firstColumnType), false, false, firstSegmentation, scope);
+        ErrorCodeException firstResult = InsertReportColumnAndGetId(firstColumnCaption, periodResult.GetId(), ReportColumnInfo.ToColumnTypeValue(firstColumnType), false, false, firstSegmentation, scope);
 
         if (firstResult.HasError())
             return new InternalError(firstResult.GetErrorCode(), firstResult.GetException());
@@ -1117,7 +1117,7 @@ internal sealed partial class RecordRepository : IReportingService
         // passed true for both flags.
         if (secondColumnCaption != null)
         {
-            ErrorCodeException secondResult = InsertReportColumnAndGetId(secondColumnCaption, periodResult.GetErrorCode(), ReportColumnInfo.ToColumnTypeValue(secondColumnType), true, true, secondSegmentation, scope);
+            ErrorCodeException secondResult = InsertReportColumnAndGetId(secondColumnCaption, periodResult.GetId(), ReportColumnInfo.ToColumnTypeValue(secondColumnType), true, true, secondSegmentation, scope);
 
             if (secondResult.HasError())
                 return new InternalError(secondResult.GetErrorCode(), secondResult.GetException());

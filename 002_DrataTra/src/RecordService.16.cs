@@ -476,7 +476,7 @@ internal sealed partial class RecordService {
                     return new ScalarNode(error.GetCode(), error.GetMessage());
                 }
 
-                binding.retries = added.GetErrorCode();
+                binding.retries = added.GetId();
             }
 
             foreach (ReportColumnInfo reportColumn in request.GetLayout().GetEntries()) {
