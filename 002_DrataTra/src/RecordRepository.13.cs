@@ -616,7 +616,7 @@ internal sealed partial class RecordRepository : IReportingService
 				List<TextPair> addTarget2 = errors;
 				TextPair errorPair = new TextPair();
 				errorPair.SetTitle(ResourceStore.ResolveString(-415705090));
-				errorPair.SetDescription(UiResources.kjc());
+				errorPair.SetDescription(UiResources.GetCurrentUser());
 				addTarget2.Add(errorPair);
 				string resultOfErrorExtraction = BuildErrorText(updateEx, errors);
 				if (resultOfErrorExtraction != null)

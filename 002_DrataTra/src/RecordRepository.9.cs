@@ -104,7 +104,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// Turns a null string into DBNull.Value so that a parameter is sent as SQL NULL.
     /// </summary>
-    private static object ToDbValue(string value)
+    private object ToDbValue(string value)
     {
         if (value == null)
         {

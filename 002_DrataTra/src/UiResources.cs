@@ -40,298 +40,298 @@ class UiResources {
 	/// Every accessor below has the same form: resolve the resource name, then look it up in the
 	/// current culture, with null returned when no resource has that name.
 	/// </summary>
-	public static string Text001() {
+	public static string DateReportsTitle() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415586264), culture);
 	}
-	public static string Text002() {
+	public static string DefaultReportName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415586105), culture);
 	}
-	public static string Text003() {
+	public static string FactReportsTitle() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415586077), culture);
 	}
-	public static string Text004() {
+	public static string FifthTierCumulativeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415586148), culture);
 	}
-	public static string Text005() {
+	public static string FifthTierCumulativeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415586142), culture);
 	}
-	public static string Text006() {
+	public static string FifthTierDateDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415585448), culture);
 	}
-	public static string Text007() {
+	public static string FifthTierDateName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415585413), culture);
 	}
-	public static string Text008() {
+	public static string FifthTierGroupName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415585514), culture);
 	}
-	public static string Text009() {
+	public static string FifthTierMonthDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415585482), culture);
 	}
-	public static string Text010() {
+	public static string FifthTierMonthName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415585328), culture);
 	}
-	public static string Text011() {
+	public static string FifthTierRangeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415585289), culture);
 	}
-	public static string Text012() {
+	public static string FifthTierRangeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415585390), culture);
 	}
-	public static string Text013() {
+	public static string FifthTierYearCumulativeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415585358), culture);
 	}
-	public static string Text014() {
+	public static string FifthTierYearCumulativeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415585705), culture);
 	}
-	public static string Text015() {
+	public static string FifthTierYearDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415585675), culture);
 	}
-	public static string Text016() {
+	public static string FifthTierYearName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415585773), culture);
 	}
-	public static string Text017() {
+	public static string FirstTierCumulativeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415585586), culture);
 	}
-	public static string Text018() {
+	public static string FirstTierCumulativeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415585554), culture);
 	}
-	public static string Text019() {
+	public static string FirstTierDateDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415585549), culture);
 	}
-	public static string Text020() {
+	public static string FirstTierDateName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415585624), culture);
 	}
-	public static string Text021() {
+	public static string FirstTierGroupName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582902), culture);
 	}
-	public static string Text022() {
+	public static string FirstTierMonthDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582876), culture);
 	}
-	public static string Text023() {
+	public static string FirstTierMonthName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582965), culture);
 	}
-	public static string Text024() {
+	public static string FirstTierRangeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582940), culture);
 	}
-	public static string Text025() {
+	public static string FirstTierRangeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582774), culture);
 	}
-	public static string Text026() {
+	public static string FirstTierYearCumulativeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582748), culture);
 	}
-	public static string Text027() {
+	public static string FirstTierYearCumulativeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582837), culture);
 	}
-	public static string Text028() {
+	public static string FirstTierYearDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415611102), culture);
 	}
-	public static string Text029() {
+	public static string FirstTierYearName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582801), culture);
 	}
-	public static string Text030() {
+	public static string ForecastReportsTitle() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583157), culture);
 	}
-	public static string Text031() {
+	public static string FourthTierDateDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583132), culture);
 	}
-	public static string Text032() {
+	public static string FourthTierDateName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583230), culture);
 	}
-	public static string Text033() {
+	public static string FourthTierGroupName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583171), culture);
 	}
-	public static string Text034() {
+	public static string FourthTierMonthDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583014), culture);
 	}
-	public static string Text035() {
+	public static string FourthTierMonthName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582990), culture);
 	}
-	public static string Text036() {
+	public static string FourthTierRangeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583064), culture);
 	}
-	public static string Text037() {
+	public static string FourthTierRangeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582389), culture);
 	}
-	public static string Text038() {
+	public static string FourthTierYearCumulativeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582367), culture);
 	}
-	public static string Text039() {
+	public static string FourthTierYearCumulativeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582436), culture);
 	}
-	public static string Text040() {
+	public static string FourthTierYearDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582403), culture);
 	}
-	public static string Text041() {
+	public static string FourthTierYearName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582257), culture);
 	}
-	public static string Text042() {
+	public static string GetActualCaption() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582252), culture);
 	}
-	public static string Text043() {
+	public static string GetCurrentUser() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582210), culture);
 	}
-	public static string Text044() {
+	public static string GetDateCaption() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582312), culture);
 	}
-	public static string Text045() {
+	public static string GetDatePeriodName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582295), culture);
 	}
-	public static string Text046() {
+	public static string GetDateRangeCaption() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582652), culture);
 	}
-	public static string Text047() {
+	public static string GetDateRangePeriodName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582620), culture);
 	}
-	public static string Text048() {
+	public static string GetDuplicateMessage() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582711), culture);
 	}
-	public static string Text049() {
+	public static string GetFactCaption() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582701), culture);
 	}
-	public static string Text050() {
+	public static string GetFailingDataText() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582515), culture);
 	}
-	public static string Text051() {
+	public static string GetFieldCaption() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582484), culture);
 	}
-	public static string Text052() {
+	public static string GetMonthCaption() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582478), culture);
 	}
-	public static string Text053() {
+	public static string GetMonthPeriodName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582571), culture);
 	}
-	public static string Text054() {
+	public static string GetMonthPlanCaption() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415582530), culture);
 	}
-	public static string Text055() {
+	public static string GetMonthPredictionCaption() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583928), culture);
 	}
-	public static string Text056() {
+	public static string GetMonthRangeCaption() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583893), culture);
 	}
-	public static string Text057() {
+	public static string GetMonthRangePeriodName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583989), culture);
 	}
-	public static string Text058() {
+	public static string GetYearCaption() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583960), culture);
 	}
-	public static string Text059() {
+	public static string GetYearPeriodName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583950), culture);
 	}
-	public static string Text060() {
+	public static string GetYearPlanCaption() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583764), culture);
 	}
-	public static string Text061() {
+	public static string GetYearPredictionCaption() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583757), culture);
 	}
-	public static string Text062() {
+	public static string PlanReportsTitle() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583854), culture);
 	}
-	public static string Text063() {
+	public static string SecondTierCumulativeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583818), culture);
 	}
-	public static string Text064() {
+	public static string SecondTierCumulativeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415584172), culture);
 	}
-	public static string Text065() {
+	public static string SecondTierDateDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415584129), culture);
 	}
-	public static string Text066() {
+	public static string SecondTierDateName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415584226), culture);
 	}
-	public static string Text067() {
+	public static string SecondTierGroupName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415584222), culture);
 	}
-	public static string Text068() {
+	public static string SecondTierMonthDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415584053), culture);
 	}
-	public static string Text069() {
+	public static string SecondTierMonthName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415584045), culture);
 	}
-	public static string Text070() {
+	public static string SecondTierRangeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415567832), culture);
 	}
-	public static string Text071() {
+	public static string SecondTierRangeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415584005), culture);
 	}
-	public static string Text072() {
+	public static string SecondTierYearCumulativeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415617492), culture);
 	}
-	public static string Text073() {
+	public static string SecondTierYearCumulativeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415584107), culture);
 	}
-	public static string Text074() {
+	public static string SecondTierYearDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415584093), culture);
 	}
-	public static string Text075() {
+	public static string SecondTierYearName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583415), culture);
 	}
-	public static string Text076() {
+	public static string SixthTierCumulativeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583401), culture);
 	}
-	public static string Text077() {
+	public static string SixthTierCumulativeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583363), culture);
 	}
-	public static string Text078() {
+	public static string SixthTierDateDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583487), culture);
 	}
-	public static string Text079() {
+	public static string SixthTierDateName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583452), culture);
 	}
-	public static string Text080() {
+	public static string SixthTierGroupName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583434), culture);
 	}
-	public static string Text081() {
+	public static string SixthTierMonthDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583294), culture);
 	}
-	public static string Text082() {
+	public static string SixthTierMonthName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583251), culture);
 	}
-	public static string Text083() {
+	public static string SixthTierRangeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583240), culture);
 	}
-	public static string Text084() {
+	public static string SixthTierRangeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583354), culture);
 	}
-	public static string Text085() {
+	public static string SixthTierYearCumulativeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583313), culture);
 	}
-	public static string Text086() {
+	public static string SixthTierYearCumulativeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583304), culture);
 	}
-	public static string Text087() {
+	public static string SixthTierYearDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583673), culture);
 	}
-	public static string Text088() {
+	public static string SixthTierYearName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583618), culture);
 	}
-	public static string Text089() {
+	public static string ThirdTierCumulativeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583718), culture);
 	}
-	public static string Text090() {
+	public static string ThirdTierCumulativeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583685), culture);
 	}
-	public static string Text091() {
+	public static string ThirdTierDateDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583527), culture);
 	}
-	public static string Text092() {
+	public static string ThirdTierDateName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583497), culture);
 	}
-	public static string Text093() {
+	public static string ThirdTierGroupName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415583598), culture);
 	}
-	public static string Text094() {
+	public static string ThirdTierMonthDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415580851), culture);
 	}
-	public static string Text095() {
+	public static string ThirdTierMonthName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415580819), culture);
 	}
-	public static string Text096() {
+	public static string ThirdTierRangeDescription() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415580913), culture);
 	}
-	public static string Text097() {
+	public static string ThirdTierRangeName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415580882), culture);
 	}
-	public static string Text098() {
+	public static string YearReportGroupName() {
 		return ResourceManager().GetString(ResourceStore.ResolveString(-415580727), culture);
 	}
 	public static string Text099() {
