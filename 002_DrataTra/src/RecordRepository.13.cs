@@ -207,7 +207,7 @@ internal sealed partial class RecordRepository : IReportingService
 	}
 
 	/// <summary>
-	/// Deletes by the key from tvq(). A failure the helper check rejects becomes a DeleteError
+	/// Deletes by the key from GetId(). A failure the helper check rejects becomes a DeleteError
 	/// result.
 	/// </summary>
 	public InternalFailure DeleteRecord(DeleteRequest3 activityData, ConnectionScope contextSession)
@@ -215,7 +215,7 @@ internal sealed partial class RecordRepository : IReportingService
 		string deleteText = ResourceStore.ResolveString(-415709928);
 		using (DbCommand command = database.CreateCommand(contextSession, deleteText))
 		{
-			database.AddParameter(command, ResourceStore.ResolveString(-415756154), activityData.tvq());
+			database.AddParameter(command, ResourceStore.ResolveString(-415756154), activityData.GetId());
 			try
 			{
 				command.ExecuteNonQuery();

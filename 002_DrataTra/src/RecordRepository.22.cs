@@ -7,7 +7,7 @@ internal sealed partial class RecordRepository : IReportingService
 {
     /// <summary>
     /// Reads budget items in the id range from GetItemIdFrom to GetItemIdTo for one payment
-    /// direction. Expenditure maps to 1 and None to 0; any other direction is rejected with
+    /// direction. Expenditure maps to 1 and Receipts to 0; any other direction is rejected with
     /// RequestError before any query runs.
     /// </summary>
     public CollectionFailure GetPaymentRecords(CatalogRequest2 request, ConnectionScope scope)
@@ -18,7 +18,7 @@ internal sealed partial class RecordRepository : IReportingService
 
         if (request.GetPaymentDirection() == FMAPayDirection.Expenditure)
             direction = 1;
-        else if (request.GetPaymentDirection() == FMAPayDirection.None)
+        else if (request.GetPaymentDirection() == FMAPayDirection.Receipts)
             direction = 0;
         else
             return new CollectionFailure(DatabaseErrorCode.RequestError, null);
@@ -783,7 +783,7 @@ internal sealed partial class RecordRepository : IReportingService
         // The period row is attached to the report id just inserted. The value it returns through
         // GetErrorCode is passed as the parent of every column below, so the period must be
         // inserted first.
-        ErrorCodeException periodResult = InsertPairAndGetId(periodCaption, insertResult.GetRecord().GetId(), ColumnInfo.ToPeriodValue(periodType), scope);
+        ErrorCodeException periodResult = InsertPairAndGetId(periodCaption, insertResult.GetRecord().GetRowIndex(), ColumnInfo.ToPeriodValue(periodType), scope);
 
         if (periodResult.HasError())
             return new InternalError(periodResult.GetErrorCode(), periodResult.GetException());
@@ -863,7 +863,7 @@ internal sealed partial class RecordRepository : IReportingService
         if (insertResult.HasError())
             return new InternalError(insertResult.GetErrorCode(), insertResult.GetException());
 
-        ErrorCodeException periodResult = InsertPairAndGetId(UiResources.GetYearPeriodName(), insertResult.GetRecord().GetId(), ColumnInfo.ToPeriodValue(PeriodType.Year), scope);
+        ErrorCodeException periodResult = InsertPairAndGetId(UiResources.GetYearPeriodName(), insertResult.GetRecord().GetRowIndex(), ColumnInfo.ToPeriodValue(PeriodType.Year), scope);
 
         if (periodResult.HasError())
             return new InternalError(periodResult.GetErrorCode(), periodResult.GetException());
@@ -962,7 +962,7 @@ internal sealed partial class RecordRepository : IReportingService
             periodCaption = UiResources.GetMonthPeriodName();
         }
 
-        ErrorCodeException periodResult = InsertPairAndGetId(periodCaption, insertResult.GetRecord().GetId(), ColumnInfo.ToPeriodValue(periodType), scope);
+        ErrorCodeException periodResult = InsertPairAndGetId(periodCaption, insertResult.GetRecord().GetRowIndex(), ColumnInfo.ToPeriodValue(periodType), scope);
 
         if (periodResult.HasError())
             return new InternalError(periodResult.GetErrorCode(), periodResult.GetException());
@@ -1103,7 +1103,7 @@ internal sealed partial class RecordRepository : IReportingService
         if (insertResult.HasError())
             return new InternalError(insertResult.GetErrorCode(), insertResult.GetException());
 
-        ErrorCodeException periodResult = InsertPairAndGetId(periodCaption, insertResult.GetRecord().GetId(), ColumnInfo.ToPeriodValue(periodType), scope);
+        ErrorCodeException periodResult = InsertPairAndGetId(periodCaption, insertResult.GetRecord().GetRowIndex(), ColumnInfo.ToPeriodValue(periodType), scope);
 
         if (periodResult.HasError())
             return new InternalError(periodResult.GetErrorCode(), periodResult.GetException());

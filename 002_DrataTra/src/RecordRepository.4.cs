@@ -539,7 +539,7 @@ internal sealed partial class RecordRepository : IReportingService
         string sql = ResourceStore.ResolveString(-415732492);
         using (DbCommand command = database.CreateCommand(scope, sql))
         {
-            database.AddParameter(command, ResourceStore.ResolveString(-415732474), request.GetId());
+            database.AddParameter(command, ResourceStore.ResolveString(-415732474), request.GetTargetId());
             try
             {
                 command.ExecuteNonQuery();
