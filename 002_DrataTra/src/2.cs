@@ -1449,20 +1449,20 @@ sealed class IntArrayRecord : ItemBase
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public override ViewMode2 get_Cardinality()
-	{
+	public override ViewMode2 Cardinality
+	{ get {
 		return ViewMode2.Single;
-	}
+	} }
 	[System.Runtime.CompilerServices.SpecialName]
-	public override object get_Content()
-	{
+	public override object Content
+	{ get {
 		return Values;
-	}
+	} }
 	[System.Runtime.CompilerServices.SpecialName]
-	public override NodeBase[] get_Children()
-	{
+	public override NodeBase[] Children
+	{ get {
 		return null;
-	}
+	} }
 
 	/// <summary>
 	/// Wire layout is: count (-1 for a null array) and that many Int32 values, then the Int32 code,
@@ -1566,7 +1566,7 @@ sealed class BytePayload : BinaryPayload2
 	/// </summary>
 	public  void WriteTo(BinaryWriter writer)
 	{
-		writer.Write(payloadId);
+		writer.Write(revision);
 		if (payload == null)
 		{
 			writer.Write(-1);
@@ -1591,7 +1591,7 @@ sealed class BytePayload : BinaryPayload2
 	/// </summary>
 	void ReadFields(BinaryReader reader)
 	{
-		payloadId = reader.ReadInt32();
+		revision = reader.ReadInt32();
 		int length = reader.ReadInt32();
 		if (length < 0)
 		{
@@ -1671,15 +1671,15 @@ sealed class TaggedPayload : ItemBase
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public override ViewMode2 get_Cardinality()
-	{
+	public override ViewMode2 Cardinality
+	{ get {
 		return ViewMode2.Single;
-	}
+	} }
 	[System.Runtime.CompilerServices.SpecialName]
-	public override object get_Content()
-	{
+	public override object Content
+	{ get {
 		return Payload;
-	}
+	} }
 
 	public EmptyNode GetPayload()
 	{
@@ -1771,7 +1771,7 @@ sealed class IndexedPayload2 : BinaryPayload2
 	public  void WriteTo(BinaryWriter writer)
 	{
 		writer.Write(Index);
-		writer.Write(payloadId);
+		writer.Write(revision);
 		if (payload == null)
 		{
 			writer.Write(-1);
@@ -1792,7 +1792,7 @@ sealed class IndexedPayload2 : BinaryPayload2
 	void ReadFields(BinaryReader reader)
 	{
 		Index = reader.ReadInt32();
-		payloadId = reader.ReadInt32();
+		revision = reader.ReadInt32();
 		int length = reader.ReadInt32();
 		if (length < 0)
 		{
@@ -1869,7 +1869,7 @@ sealed class PositionedPayload : BinaryPayload2
 	{
 		writer.Write(Row);
 		writer.Write(Column);
-		writer.Write(payloadId);
+		writer.Write(revision);
 		if (payload == null)
 		{
 			writer.Write(-1);
@@ -1891,7 +1891,7 @@ sealed class PositionedPayload : BinaryPayload2
 	{
 		Row = reader.ReadInt32();
 		Column = reader.ReadInt32();
-		payloadId = reader.ReadInt32();
+		revision = reader.ReadInt32();
 		int length = reader.ReadInt32();
 		if (length < 0)
 		{
@@ -2241,7 +2241,7 @@ sealed class ExtendedPayload : BinaryPayload2
 			writer.Write(Reference);
 		}
 
-		writer.Write(payloadId);
+		writer.Write(revision);
 		if (payload == null)
 		{
 			writer.Write(-1);
@@ -2354,7 +2354,7 @@ sealed class ExtendedPayload : BinaryPayload2
 			Reference = reader.ReadString();
 		}
 
-		payloadId = reader.ReadInt32();
+		revision = reader.ReadInt32();
 		int length = reader.ReadInt32();
 		if (length < 0)
 		{

@@ -53,7 +53,7 @@ internal sealed class AccountGroupDeleteResult : ResultBase
     /// </summary>
     public override object[] GetValueArray() { return null; }
 
-    public override ViewMode2 GetCardinality() { return ViewMode2.Single; }
+    public override ViewMode2 Cardinality { get { return ViewMode2.Single; } }
 
     public override AccessPermission GetOperationCode() { return AccessPermission.AccountGroupDelete; }
 

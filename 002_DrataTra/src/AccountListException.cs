@@ -28,10 +28,10 @@ internal sealed class AccountListException : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object Content()
-    {
+    public override object Content
+    { get {
         return this.accounts;
-    }
+    } }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override object[] Items()
@@ -41,10 +41,10 @@ internal sealed class AccountListException : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Table;
-    }
+    } }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override AccessPermission ViewName()

@@ -16,7 +16,7 @@ internal sealed class BaseMessage : BinaryPayload2
 
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(sessionId);
+        writer.Write(revision);
         BinaryFieldIO.WriteBytes(writer, payload);
     }
 
@@ -32,7 +32,7 @@ internal sealed class BaseMessage : BinaryPayload2
     /// </summary>
     private void ReadContent(BinaryReader reader)
     {
-        sessionId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         payload = BinaryFieldIO.ReadBytes(reader);
     }
 }

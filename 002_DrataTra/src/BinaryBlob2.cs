@@ -14,7 +14,7 @@ internal sealed class BinaryBlob2 : BinaryPayload2 {
     /// Layout: int error, int length, bytes. A length of -1 stands for a null payload.
     /// </summary>
     public void WriteBlob(BinaryWriter w) {
-        w.Write(this.mError);
+        w.Write(this.revision);
         if (this.payload == null) {
             w.Write(-1);
             return;
@@ -30,7 +30,7 @@ internal sealed class BinaryBlob2 : BinaryPayload2 {
     }
 
     private void Deserialize2(BinaryReader r) {
-        mError = r.ReadInt32();
+        revision = r.ReadInt32();
         int dataLen = r.ReadInt32();
         // Any negative length reads back as a null payload.
         if (dataLen < 0) {

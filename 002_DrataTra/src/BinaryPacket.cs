@@ -13,7 +13,7 @@ internal sealed class BinaryPacket : BinaryPayload2 {
     /// distinct from an empty array of length 0.
     /// </summary>
     public void Serialize(BinaryWriter writer) {
-        writer.Write(payloadId);
+        writer.Write(revision);
         if (payload == null) {
             writer.Write(-1);
             return;
@@ -29,7 +29,7 @@ internal sealed class BinaryPacket : BinaryPayload2 {
     }
 
     private void ReadFrom(BinaryReader reader) {
-        payloadId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         if (length < 0) {
             payload = null;

@@ -31,7 +31,7 @@ using System;
 		public void Save(System.IO.BinaryWriter writer)
 		{
 			writer.Write(Revision);
-			writer.Write(id);
+			writer.Write(revision);
 			if (payload == null)
 				writer.Write((Int32)(-1));
 			else
@@ -53,7 +53,7 @@ using System;
 			int count;
 
 			Revision = reader.ReadInt32();
-			id = reader.ReadInt32();
+			revision = reader.ReadInt32();
 
 			count = reader.ReadInt32();
 			// Any negative length is read back as a null payload.

@@ -22,7 +22,7 @@ internal sealed class BinaryPayloadPacket : BinaryPayload2
   /// </summary>
   public void Serialize(BinaryWriter bw)
   {
-    bw.Write(adrv);
+    bw.Write(revision);
 
     if (null == payload)
     {
@@ -48,7 +48,7 @@ internal sealed class BinaryPayloadPacket : BinaryPayload2
 
   private void Read(BinaryReader br)
   {
-    adrv = br.ReadInt32();
+    revision = br.ReadInt32();
 
     var c = br.ReadInt32();
     // A negative length means null, so null and an empty payload round-trip differently.

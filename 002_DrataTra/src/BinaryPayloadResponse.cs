@@ -78,22 +78,22 @@ internal sealed class BinaryPayloadResponse : ItemBase
     /// </summary>
     /// <returns>Returns an instance of ViewMode2.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     /// <summary>
     /// Returns the content.
     /// </summary>
     /// <returns>Returns an object.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override object get_Content()
-    {
+    public override object Content
+    { get {
         // The content exposed through the base type is the key data only; the value, signature and
         // checksum are reached through their own getters.
         return this.KeyData;
-    }
+    } }
 
     /// <summary>
     /// Returns the key data.

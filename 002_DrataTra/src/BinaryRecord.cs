@@ -27,7 +27,7 @@ internal sealed class BinaryRecord : BinaryPayload2 {
 		/// 読み込み方に倣う事
 
 		sw.Write(Revision);
-		sw.Write(kind);
+		sw.Write(revision);
 
 		// A null payload is written as length -1 so Read can restore null rather than an empty
 		// array.
@@ -53,7 +53,7 @@ internal sealed class BinaryRecord : BinaryPayload2 {
 		/// 書き込み方に倣う事
 
 		Revision	= sr.ReadInt32();
-		kind		= sr.ReadInt32();
+		revision		= sr.ReadInt32();
 
 		int slen = sr.ReadInt32();
 		// Any negative length means the payload was null when written.

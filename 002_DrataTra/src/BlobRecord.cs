@@ -35,7 +35,7 @@ internal sealed class BlobRecord : BinaryPayload2
 			writer.Write(this.data.Length);
 			writer.Write(this.data, 0, this.data.Length);
 		}
-		writer.Write(this.recordId);
+		writer.Write(this.revision);
 		if (this.payload == null)
 		{
 			writer.Write(-1);
@@ -66,7 +66,7 @@ internal sealed class BlobRecord : BinaryPayload2
 			this.data = new byte[dataLength];
 			this.data = reader.ReadBytes(dataLength);
 		}
-		this.recordId = reader.ReadInt32();
+		this.revision = reader.ReadInt32();
 		int payloadLength = reader.ReadInt32();
 		if (payloadLength < 0)
 		{

@@ -29,7 +29,7 @@ internal sealed class BlobRecord2 : BinaryPayload2
     public void Write(System.IO.BinaryWriter responseWriter)
     {
         responseWriter.Write(this.Version);
-        responseWriter.Write(this.payloadType);
+        responseWriter.Write(this.revision);
         if (payload == null)
         {
             responseWriter.Write(-1);
@@ -52,7 +52,7 @@ internal sealed class BlobRecord2 : BinaryPayload2
     private void ReadFields(System.IO.BinaryReader responseReader)
     {
         Version = responseReader.ReadInt32();
-        payloadType = responseReader.ReadInt32();
+        revision = responseReader.ReadInt32();
         int arrayLength = responseReader.ReadInt32();
         // Any negative length, not only -1, reads back as a null payload.
         if (arrayLength < 0)

@@ -7,7 +7,7 @@ internal sealed class BlobRecord3 : BinaryPayload2
 	public BlobRecord3(int id, byte[] data) : base(id, data) {}
 	public void Save(System.IO.BinaryWriter writer)
 	{
-		writer.Write(id);
+		writer.Write(revision);
 		if (payload == null)
 			writer.Write(-1);
 		else {
@@ -34,7 +34,7 @@ internal sealed class BlobRecord3 : BinaryPayload2
 	
 	private void ReadContent(System.IO.BinaryReader reader)
 	{
-		id = reader.ReadInt32();
+		revision = reader.ReadInt32();
 		int length = reader.ReadInt32();
 		if (length < 0)
 			payload = null;

@@ -79,7 +79,7 @@ internal sealed class BlobRecord4 : BinaryPayload2
       writer.Write(SecondBlob.Length);
       writer.Write(SecondBlob, 0, SecondBlob.Length);
     }
-    writer.Write(tag);
+    writer.Write(revision);
     if (payload == null)
     {
       writer.Write(-1);
@@ -122,7 +122,7 @@ internal sealed class BlobRecord4 : BinaryPayload2
     {
       SecondBlob = reader.ReadBytes(secondLength);
     }
-    tag = reader.ReadInt32();
+    revision = reader.ReadInt32();
     int length = reader.ReadInt32();
     if (length < 0)
     {

@@ -10,7 +10,7 @@ internal sealed class BlobRecord5 : BinaryPayload2
 
 	public void WriteBlob(BinaryWriter w)
 	{
-		w.Write(count);
+		w.Write(revision);
 		if (payload == null)
 		{
 			w.Write(-1);
@@ -29,7 +29,7 @@ internal sealed class BlobRecord5 : BinaryPayload2
 
 	private void Read(BinaryReader r)
 	{
-		count = r.ReadInt32();
+		revision = r.ReadInt32();
 		int l = r.ReadInt32();
 		if (l < 0)
 			payload = null;

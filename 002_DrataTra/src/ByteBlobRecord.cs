@@ -22,7 +22,7 @@ internal sealed class ByteBlobRecord : BinaryPayload2
   /// </summary>
   public void WriteBlob(BinaryWriter writer)
   {
-    writer.Write(this.adrv);
+    writer.Write(this.revision);
     if (this.payload == null)
     {
       writer.Write(-1);
@@ -43,7 +43,7 @@ internal sealed class ByteBlobRecord : BinaryPayload2
 
   private void LoadFrom(BinaryReader reader)
   {
-    this.adrv = reader.ReadInt32();
+    this.revision = reader.ReadInt32();
     int length = reader.ReadInt32();
     // Any negative length is read back as null, not just -1.
     if (length < 0)

@@ -349,7 +349,7 @@ internal sealed class CatalogItemData : BinaryPayload2
         }
         // SL and payload come from the base class. They are written last, so their position
         // depends on everything before them.
-        bw.Write(SL);
+        bw.Write(revision);
         if (payload == null)
             bw.Write((int)(-1));
         else
@@ -537,7 +537,7 @@ internal sealed class CatalogItemData : BinaryPayload2
             this.blob = br.ReadBytes(BlobLength);
         }
         // SL is read after the blob, matching its position in WriteTo.
-        this.SL = br.ReadInt32();
+        this.revision = br.ReadInt32();
         int PayloadLength = br.ReadInt32();
         if (PayloadLength < 0)
             this.payload = null;

@@ -21,7 +21,7 @@ internal sealed class ChunkBlob : BinaryPayload2
     {
         // ReadFrom reads these fields in the same order, so any change here must be made in both
         // methods at once.
-        bw.Write(adrv);
+        bw.Write(revision);
         if (payload == null)
         {
             bw.Write((int)(-1));
@@ -45,7 +45,7 @@ internal sealed class ChunkBlob : BinaryPayload2
 
     private void ReadFrom(global::System.IO.BinaryReader br)
     {
-        adrv = br.ReadInt32();
+        revision = br.ReadInt32();
         int __count = br.ReadInt32();
         // Any negative count, not only -1, turns into a null payload; zero gives an empty array.
         if (__count < 0)

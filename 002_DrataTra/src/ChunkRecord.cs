@@ -37,7 +37,7 @@ internal sealed class ChunkRecord : BinaryPayload2
         // payload takes 12 + 3 = 15 bytes. A length of -1 marks a null payload, so null and an
         // empty array round-trip differently.
         writestream.Write(this.ChunkIndex);                                    // index du bloc
-        writestream.Write(this.itemId);                                        // identifiant
+        writestream.Write(this.revision);                                        // identifiant
         if (this.payload == null)
         {
             writestream.Write(-1);                                             // -1 si pas de données
@@ -69,7 +69,7 @@ internal sealed class ChunkRecord : BinaryPayload2
     private void Read(BinaryReader readstream)
     {
         this.ChunkIndex = readstream.ReadInt32();                              // index du bloc
-        this.itemId = readstream.ReadInt32();                                  // identifiant
+        this.revision = readstream.ReadInt32();                                  // identifiant
         int icount = readstream.ReadInt32();                                   // taille
 
         // Any negative length is read as a null payload, not just -1.

@@ -131,7 +131,7 @@ internal sealed class SerializedChunk : BinaryPayload2 {
 	/// </summary>
 	public void WriteTo(System.IO.BinaryWriter writer) {
 		writer.Write(this.Count);
-		writer.Write(this.id);
+		writer.Write(this.revision);
 		if ((this.payload == null)) {
 			writer.Write(-1);
 			return;
@@ -153,7 +153,7 @@ internal sealed class SerializedChunk : BinaryPayload2 {
 	/// </summary>
 	private void Load(System.IO.BinaryReader reader) {
 		this.Count = reader.ReadInt32();
-		this.id = reader.ReadInt32();
+		this.revision = reader.ReadInt32();
 		int length = reader.ReadInt32();
 		if ((length < 0)) {
 			this.payload = null;
@@ -207,9 +207,9 @@ internal sealed class FailureResult2 : ResultBase {
 		return null;
 	}
 	
-	public override ViewMode2 Cardinality() {
+	public override ViewMode2 Cardinality { get {
 		return ViewMode2.Single;
-	}
+	} }
 	
 	public override AccessPermission Operation() {
 		return AccessPermission.PaymentRegisterTemplateGroupRequestInsert;
@@ -447,7 +447,7 @@ internal sealed class DetailedRecord4 : BinaryPayload2 {
 		}
 		// The base id and payload come last, in the same -1-for-null length form that
 		// SerializedChunk uses.
-		writer.Write(this.id);
+		writer.Write(this.revision);
 		if ((this.payload == null)) {
 			writer.Write(-1);
 			return;
@@ -493,7 +493,7 @@ internal sealed class DetailedRecord4 : BinaryPayload2 {
 		else {
 			this.OptionalLimit = default(System.Nullable<int>);
 		}
-		this.id = reader.ReadInt32();
+		this.revision = reader.ReadInt32();
 		int length = reader.ReadInt32();
 		if ((length < 0)) {
 			this.payload = null;

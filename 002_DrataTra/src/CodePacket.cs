@@ -20,7 +20,7 @@ internal sealed class CodePacket : BinaryPayload2 {
     /// </summary>
     public void Serialize(BinaryWriter writer) {
         writer.Write(Code);
-        writer.Write(payloadId);
+        writer.Write(revision);
         if (payload == null) {
             writer.Write(-1);
             return;
@@ -37,7 +37,7 @@ internal sealed class CodePacket : BinaryPayload2 {
 
     private void ReadFrom(BinaryReader reader) {
         Code = reader.ReadInt32();
-        payloadId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         // A negative length means the payload was null when written.
         if (length < 0) {

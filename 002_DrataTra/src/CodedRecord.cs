@@ -66,7 +66,7 @@ internal sealed class CodedRecord : BinaryPayload2
 				writer.Write(this.Values[i]);
 			}
 		}
-		writer.Write(this.recordId);
+		writer.Write(this.revision);
 		if (this.payload == null)
 		{
 			writer.Write(-1);
@@ -104,7 +104,7 @@ internal sealed class CodedRecord : BinaryPayload2
 				this.Values[i] = reader.ReadInt32();
 			}
 		}
-		this.recordId = reader.ReadInt32();
+		this.revision = reader.ReadInt32();
 		int payloadLength = reader.ReadInt32();
 		if (payloadLength < 0)
 		{

@@ -28,10 +28,10 @@ internal sealed class ContractorGroupException : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object Content()
-    {
+    public override object Content
+    { get {
         return this.group;
-    }
+    } }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override object[] Items()
@@ -40,10 +40,10 @@ internal sealed class ContractorGroupException : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override AccessPermission ViewName()

@@ -14,16 +14,16 @@ internal sealed class ContractorResult : ItemBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object get_Content()
-    {
+    public override object Content
+    { get {
         return this.Contractor;
-    }
+    } }
 
     public EmptyRecord GetContractor()
     {

@@ -42,7 +42,7 @@ internal sealed class CountedNamedMessage : BinaryPayload2
         BinaryFieldIO.WriteString(writer, Name);
         // A null limit takes one byte and a set limit takes five.
         BinaryFieldIO.WriteNullableInt(writer, Limit);
-        writer.Write(sessionId);
+        writer.Write(revision);
         BinaryFieldIO.WriteBytes(writer, payload);
     }
 
@@ -61,7 +61,7 @@ internal sealed class CountedNamedMessage : BinaryPayload2
         Count = reader.ReadInt32();
         Name = BinaryFieldIO.ReadString(reader);
         Limit = BinaryFieldIO.ReadNullableInt(reader);
-        sessionId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         payload = BinaryFieldIO.ReadBytes(reader);
     }
 }

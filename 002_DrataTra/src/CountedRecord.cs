@@ -29,7 +29,7 @@ internal sealed class CountedRecord : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(number);
-        writer.Write(adrv);
+        writer.Write(revision);
         if (payload == null)
         {
             writer.Write(-1);
@@ -49,7 +49,7 @@ internal sealed class CountedRecord : BinaryPayload2
     private void ReadFields(BinaryReader reader)
     {
         number = reader.ReadInt32();
-        adrv = reader.ReadInt32();
+        revision = reader.ReadInt32();
         Int32 count = reader.ReadInt32();
         if (count < 0)
         {

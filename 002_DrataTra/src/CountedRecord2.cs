@@ -45,7 +45,7 @@ internal sealed class CountedRecord2 : BinaryPayload2
         // Wire order is count, element ID, then the length-prefixed payload, and ReadFrom must
         // follow the same order.
         writer.Write(this.Count);
-        writer.Write(this.elementId);
+        writer.Write(this.revision);
         if (this.payload == null)
         {
             // -1 marks a null payload, which keeps it distinct from an empty one.
@@ -79,7 +79,7 @@ internal sealed class CountedRecord2 : BinaryPayload2
     {
         // Reads mirror Serialize: count, element ID, then the length.
         this.Count = reader.ReadInt32();
-        this.elementId = reader.ReadInt32();
+        this.revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         // Any negative length gives a null payload.
         if (length < 0)

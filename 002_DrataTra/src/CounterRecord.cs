@@ -26,7 +26,7 @@ internal sealed class CounterRecord : BinaryPayload2
     public void Serialize(BinaryWriter w)
     {
         w.Write(this.Count);
-        w.Write(this.Identifier);
+        w.Write(this.revision);
         // A length of -1 stands for a null payload; zero is an empty one.
         if (this.payload == null)
         {
@@ -47,7 +47,7 @@ internal sealed class CounterRecord : BinaryPayload2
     private void Read(BinaryReader r)
     {
         this.Count = r.ReadInt32();
-        this.Identifier = r.ReadInt32();
+        this.revision = r.ReadInt32();
         int length = r.ReadInt32();
         // Any negative length is read as a null payload.
         if (length < 0)

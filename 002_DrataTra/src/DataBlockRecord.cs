@@ -17,7 +17,7 @@ internal sealed class DataBlockRecord : BinaryPayload2
 
 	public void WriteBody(BinaryWriter writer)
 	{
-		writer.Write(adrv);
+		writer.Write(revision);
 		if (payload == null)
 		{
 			// The -1 marker lets the reader restore null instead of an empty array.
@@ -37,7 +37,7 @@ internal sealed class DataBlockRecord : BinaryPayload2
 
 	private void ReadBody(BinaryReader reader)
 	{
-		adrv = reader.ReadInt32();
+		revision = reader.ReadInt32();
 		int length = reader.ReadInt32();
 		if (length < 0)
 		{

@@ -66,7 +66,7 @@ internal sealed class DateRecord : BinaryPayload2
         writer.Write(this.Timestamp.Month);
         writer.Write(this.Timestamp.Day);
         writer.Write(this.IsClosed);
-        writer.Write(this.id);
+        writer.Write(this.revision);
         if (this.payload == null)
         {
             writer.Write(-1);
@@ -104,7 +104,7 @@ internal sealed class DateRecord : BinaryPayload2
             throw new System.IO.IOException();
         }
         this.IsClosed = reader.ReadBoolean();
-        this.id = reader.ReadInt32();
+        this.revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         if (length < 0)
         {

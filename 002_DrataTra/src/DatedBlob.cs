@@ -29,7 +29,7 @@ internal sealed class DatedBlob : BinaryPayload2
         db.Write(Timestamp.Year);
         db.Write(Timestamp.Month);
         db.Write(Timestamp.Day);
-        db.Write(dbAcc);
+        db.Write(revision);
         if (payload == null)
         {
             db.Write(-1);   // -1 denotes a null array.
@@ -62,7 +62,7 @@ internal sealed class DatedBlob : BinaryPayload2
             throw new IOException();
         }
 
-        dbAcc = ms.ReadInt32();
+        revision = ms.ReadInt32();
         int size = ms.ReadInt32();
         // Any negative length, not only -1, reads back as a null array.
         if (size < 0)

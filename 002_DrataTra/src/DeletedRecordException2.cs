@@ -36,10 +36,10 @@ internal sealed class DeletedRecordException2 : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object Content()
-    {
+    public override object Content
+    { get {
         return this.record;
-    }
+    } }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override object[] Items()
@@ -53,10 +53,10 @@ internal sealed class DeletedRecordException2 : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override AccessPermission ViewName()

@@ -26,16 +26,16 @@ internal sealed class DetailRecord4 : ItemBase
     #endregion
 
     [global::System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     [global::System.Runtime.CompilerServices.SpecialName]
-    public override object get_Content()
-    {
+    public override object Content
+    { get {
         return Detail;
-    }
+    } }
 
     #region Методы
 

@@ -28,22 +28,22 @@ internal sealed class DetailTable : ItemBase
   }
 
   [SpecialName]
-  public override object get_Content()
-  {
+  public override object Content
+  { get {
     return Items;
-  }
+  } }
 
   [SpecialName]
-  public override NodeBase[] get_Children()
-  {
+  public override NodeBase[] Children
+  { get {
     return Items;
-  }
+  } }
 
   [SpecialName]
-  public override ViewMode2 get_Cardinality()
-  {
+  public override ViewMode2 Cardinality
+  { get {
     return ViewMode2.Table;
-  }
+  } }
 
   /// <summary>
   /// Items may be null, written as count -1. A null row is written as a single 0 byte. Field order

@@ -153,7 +153,7 @@ internal sealed class DetailedRecord2 : BinaryPayload2
       }
     }
     // The base tag and data block come last; a length of -1 stands for a null block.
-    writer.Write(tag);
+    writer.Write(revision);
     if (payload == null)
     {
       writer.Write(-1);
@@ -217,7 +217,7 @@ internal sealed class DetailedRecord2 : BinaryPayload2
         }
       }
     }
-    tag = reader.ReadInt32();
+    revision = reader.ReadInt32();
     int length = reader.ReadInt32();
     if (length < 0)
     {

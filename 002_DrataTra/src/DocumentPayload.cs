@@ -196,7 +196,7 @@ sealed class DocumentPayload : BinaryPayload2 {
             Writer.Write(Note);
         }//if
 
-        Writer.Write(payloadKind);
+        Writer.Write(revision);
 
         if (payload == null) Writer.Write(-1);
         else {
@@ -328,7 +328,7 @@ sealed class DocumentPayload : BinaryPayload2 {
         if (Reader.ReadByte() == 0) Note = null;
         else Note = Reader.ReadString();
 
-        payloadKind = Reader.ReadInt32();
+        revision = Reader.ReadInt32();
 
         int NBytes = Reader.ReadInt32();
         if (NBytes < 0) payload = null;

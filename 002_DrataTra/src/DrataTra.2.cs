@@ -331,7 +331,7 @@ public sealed class ReportSnapshot : BinaryPayload2 {
             }
         }
         // The base fields come after all the snapshot fields, not before them.
-        w.Write(MessageId);
+        w.Write(revision);
         if (payload == null) {
             w.Write(-1);
         } else {
@@ -715,7 +715,7 @@ public sealed class ReportSnapshot : BinaryPayload2 {
                 }
             }
         }
-        MessageId = r.ReadInt32();
+        revision = r.ReadInt32();
         Int32 iCount19 = r.ReadInt32();
         // The payload is raw bytes with no per-element prefix, so 1 byte per element is exact.
         EnsureAvailable(r, iCount19, 1);

@@ -18,7 +18,7 @@ internal sealed class SequencedRecord : BinaryPayload2 {
    /// </summary>
    public void Serialize(System.IO.BinaryWriter writer) {
       writer.Write(Sequence);
-      writer.Write(payloadType);
+      writer.Write(revision);
       if (payload == null) {
          // -1 marks a null payload, which keeps it distinct from an empty array, written as length
          // 0.
@@ -35,7 +35,7 @@ internal sealed class SequencedRecord : BinaryPayload2 {
    }
    private void Read(System.IO.BinaryReader reader) {
       Sequence = reader.ReadInt32();
-      payloadType = reader.ReadInt32();
+      revision = reader.ReadInt32();
       int length = reader.ReadInt32();
       // A negative length is the null marker written by Serialize. Zero gives an empty, non-null
       // array.
@@ -264,13 +264,13 @@ internal sealed class ParameterEntry : ItemBase {
       return Caption;
    }
    [System.Runtime.CompilerServices.SpecialName]
-   public override ViewMode2 get_Cardinality() {
+   public override ViewMode2 Cardinality { get {
       return ViewMode2.Single;
-   }
+   } }
    [System.Runtime.CompilerServices.SpecialName]
-   public override object get_Content() {
+   public override object Content { get {
       return Parameter;
-   }
+   } }
    public DeleteSuccess GetParameter() {
       return Parameter;
    }
@@ -363,7 +363,7 @@ internal sealed class PrioritizedRecord : BinaryPayload2 {
       writer.Write(Level);
       writer.Write(IsActive);
       writer.Write(IsLocked);
-      writer.Write(payloadType);
+      writer.Write(revision);
       if (payload == null) {
          writer.Write(-1);
          return;
@@ -381,7 +381,7 @@ internal sealed class PrioritizedRecord : BinaryPayload2 {
       Level = reader.ReadByte();
       IsActive = reader.ReadBoolean();
       IsLocked = reader.ReadBoolean();
-      payloadType = reader.ReadInt32();
+      revision = reader.ReadInt32();
       int length = reader.ReadInt32();
       if (length < 0) {
          payload = null;
@@ -422,7 +422,7 @@ internal sealed class SelectableRecord : BinaryPayload2 {
    /// </summary>
    public void Serialize(System.IO.BinaryWriter writer) {
       writer.Write(IsSelected);
-      writer.Write(payloadType);
+      writer.Write(revision);
       if (payload == null) {
          writer.Write(-1);
          return;
@@ -437,7 +437,7 @@ internal sealed class SelectableRecord : BinaryPayload2 {
    }
    private void Read(System.IO.BinaryReader reader) {
       IsSelected = reader.ReadBoolean();
-      payloadType = reader.ReadInt32();
+      revision = reader.ReadInt32();
       int length = reader.ReadInt32();
       if (length < 0) {
          payload = null;
@@ -476,13 +476,13 @@ internal sealed class ChoiceEntry : ItemBase {
       return Description3;
    }
    [System.Runtime.CompilerServices.SpecialName]
-   public override ViewMode2 get_Cardinality() {
+   public override ViewMode2 Cardinality { get {
       return ViewMode2.Single;
-   }
+   } }
    [System.Runtime.CompilerServices.SpecialName]
-   public override object get_Content() {
+   public override object Content { get {
       return Option;
-   }
+   } }
    public EmptyRecord2 GetOption() {
       return Option;
    }
@@ -584,7 +584,7 @@ internal sealed class DatedRecord : BinaryPayload2 {
          writer.Write((byte)1);
          writer.Write(Note);
       }
-      writer.Write(payloadType);
+      writer.Write(revision);
       if (payload == null) {
          writer.Write(-1);
          return;
@@ -619,7 +619,7 @@ internal sealed class DatedRecord : BinaryPayload2 {
       } else {
          Note = reader.ReadString();
       }
-      payloadType = reader.ReadInt32();
+      revision = reader.ReadInt32();
       int length = reader.ReadInt32();
       if (length < 0) {
          payload = null;
@@ -935,13 +935,13 @@ internal sealed class ReferenceEntry : ItemBase {
       return Summary;
    }
    [System.Runtime.CompilerServices.SpecialName]
-   public override ViewMode2 get_Cardinality() {
+   public override ViewMode2 Cardinality { get {
       return ViewMode2.Single;
-   }
+   } }
    [System.Runtime.CompilerServices.SpecialName]
-   public override object get_Content() {
+   public override object Content { get {
       return Reference;
-   }
+   } }
    public BaseMarker GetReference() {
       return Reference;
    }
@@ -1005,7 +1005,7 @@ internal sealed class VersionedRecord : BinaryPayload2 {
    }
    public void Serialize(System.IO.BinaryWriter writer) {
       writer.Write(Version);
-      writer.Write(payloadType);
+      writer.Write(revision);
       if (payload == null) {
          writer.Write(-1);
          return;
@@ -1020,7 +1020,7 @@ internal sealed class VersionedRecord : BinaryPayload2 {
    }
    private void Read(System.IO.BinaryReader reader) {
       Version = reader.ReadInt32();
-      payloadType = reader.ReadInt32();
+      revision = reader.ReadInt32();
       int length = reader.ReadInt32();
       if (length < 0) {
          payload = null;
@@ -1055,7 +1055,7 @@ internal sealed class OffsetRecord : BinaryPayload2 {
    }
    public void Serialize(System.IO.BinaryWriter writer) {
       writer.Write(Offset);
-      writer.Write(payloadType);
+      writer.Write(revision);
       if (payload == null) {
          writer.Write(-1);
          return;
@@ -1070,7 +1070,7 @@ internal sealed class OffsetRecord : BinaryPayload2 {
    }
    private void Read(System.IO.BinaryReader reader) {
       Offset = reader.ReadInt32();
-      payloadType = reader.ReadInt32();
+      revision = reader.ReadInt32();
       int length = reader.ReadInt32();
       if (length < 0) {
          payload = null;
@@ -1105,13 +1105,13 @@ internal sealed class KeyEntry : ItemBase {
       Key = key;
    }
    [System.Runtime.CompilerServices.SpecialName]
-   public override ViewMode2 get_Cardinality() {
+   public override ViewMode2 Cardinality { get {
       return ViewMode2.Single;
-   }
+   } }
    [System.Runtime.CompilerServices.SpecialName]
-   public override object get_Content() {
+   public override object Content { get {
       return Key;
-   }
+   } }
    public BlankNode GetKey() {
       return Key;
    }
@@ -1266,7 +1266,7 @@ internal sealed class PayloadRecord2 : BinaryPayload2 {
    /// payload. The other payload records use this same tail after their own fields.
    /// </summary>
    public void Serialize(System.IO.BinaryWriter writer) {
-      writer.Write(payloadType);
+      writer.Write(revision);
       if (payload == null) {
          writer.Write(-1);
          return;
@@ -1280,7 +1280,7 @@ internal sealed class PayloadRecord2 : BinaryPayload2 {
       return record;
    }
    private void Read(System.IO.BinaryReader reader) {
-      payloadType = reader.ReadInt32();
+      revision = reader.ReadInt32();
       int length = reader.ReadInt32();
       if (length < 0) {
          payload = null;
@@ -1311,13 +1311,13 @@ internal sealed class BindingEntry : ItemBase {
       Binding = binding;
    }
    [System.Runtime.CompilerServices.SpecialName]
-   public override ViewMode2 get_Cardinality() {
+   public override ViewMode2 Cardinality { get {
       return ViewMode2.Single;
-   }
+   } }
    [System.Runtime.CompilerServices.SpecialName]
-   public override object get_Content() {
+   public override object Content { get {
       return Binding;
-   }
+   } }
    public EmptyResponse GetBinding() {
       return Binding;
    }
@@ -1397,7 +1397,7 @@ internal sealed class LimitedRecord : BinaryPayload2 {
       }
       writer.Write(isFlagged);
       writer.Write(isPinned);
-      writer.Write(payloadType);
+      writer.Write(revision);
       if (payload == null) {
          writer.Write(-1);
          return;
@@ -1418,7 +1418,7 @@ internal sealed class LimitedRecord : BinaryPayload2 {
       }
       isFlagged = reader.ReadBoolean();
       isPinned = reader.ReadBoolean();
-      payloadType = reader.ReadInt32();
+      revision = reader.ReadInt32();
       int length = reader.ReadInt32();
       if (length < 0) {
          payload = null;

@@ -844,7 +844,7 @@ public void Write(System.IO.BinaryWriter writer)
 writer.Write(Code);
 writer.Write(Level);
 writer.Write(IsActive);
-writer.Write(id);
+writer.Write(revision);
 if (payload == null)
 {
 writer.Write(-1);
@@ -866,7 +866,7 @@ private void ReadFrom(System.IO.BinaryReader reader)
 Code = reader.ReadInt16();
 Level = reader.ReadByte();
 IsActive = reader.ReadBoolean();
-id = reader.ReadInt32();
+revision = reader.ReadInt32();
 int length = reader.ReadInt32();
 if (length < 0)
 {
@@ -1032,7 +1032,7 @@ public BinaryBlob(int id, byte[] payload) : base(id, payload)
 
 public void Write(System.IO.BinaryWriter writer)
 {
-writer.Write(id);
+writer.Write(revision);
 if (payload == null)
 {
 writer.Write(-1);
@@ -1051,7 +1051,7 @@ return blob;
 
 private void ReadFrom(System.IO.BinaryReader reader)
 {
-id = reader.ReadInt32();
+revision = reader.ReadInt32();
 int length = reader.ReadInt32();
 if (length < 0)
 {
@@ -1090,7 +1090,7 @@ return Index;
 public void Write(System.IO.BinaryWriter writer)
 {
 writer.Write(Index);
-writer.Write(id);
+writer.Write(revision);
 if (payload == null)
 {
 writer.Write(-1);
@@ -1110,7 +1110,7 @@ return blob;
 private void ReadFrom(System.IO.BinaryReader reader)
 {
 Index = reader.ReadInt32();
-id = reader.ReadInt32();
+revision = reader.ReadInt32();
 int length = reader.ReadInt32();
 if (length < 0)
 {
@@ -1198,7 +1198,7 @@ else
 writer.Write((byte)1);
 writer.Write(Note);
 }
-writer.Write(id);
+writer.Write(revision);
 if (payload == null)
 {
 writer.Write(-1);
@@ -1243,7 +1243,7 @@ else
 {
 Note = reader.ReadString();
 }
-id = reader.ReadInt32();
+revision = reader.ReadInt32();
 int length = reader.ReadInt32();
 if (length < 0)
 {

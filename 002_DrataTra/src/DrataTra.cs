@@ -50,7 +50,7 @@ internal sealed class PayloadEnvelope	:	BinaryPayload2
 	public void 	WriteTo	(	BinaryWriter writer	)
 	{
 		writer.Write	(	(int)kind					);
-		writer.Write	(	adrv						);
+		writer.Write	(	revision						);
 		if	(	payload	==	null	)
 		{
 			writer.Write	(-1							);
@@ -79,7 +79,7 @@ internal sealed class PayloadEnvelope	:	BinaryPayload2
 		// The kind is cast without range checking, so a stored value outside 0..6 comes back as an
 		// undefined CatalogKind; IsKindValid can be used to test it.
 		kind	=	(CatalogKind)reader.ReadInt32	(	);
-		adrv=	reader.ReadInt32	(	);
+		revision=	reader.ReadInt32	(	);
 		int length	=	reader.ReadInt32	(	);
 		// A negative length marks a null payload, matching the -1 that WriteTo writes; an empty
 		// array round-trips as length 0 and stays distinct from null.

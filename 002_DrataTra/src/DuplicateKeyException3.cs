@@ -59,10 +59,10 @@ internal sealed class DuplicateKeyException3 : ResultBase, IDisplayable
         return null;
     }
 
-    public override ViewMode2 GetCardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     public override AccessPermission GetActionType()
     {

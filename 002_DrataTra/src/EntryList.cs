@@ -32,24 +32,24 @@ internal sealed class EntryList : ItemBase
     #endregion
 
     [global::System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     [global::System.Runtime.CompilerServices.SpecialName]
-    public override object get_Content()
-    {
+    public override object Content
+    { get {
         return Entries;
-    }
+    } }
 
     [global::System.Runtime.CompilerServices.SpecialName]
-    public override NodeBase[] get_Children()
-    {
+    public override NodeBase[] Children
+    { get {
         // Returns the entries array as NodeBase[], which relies on EntryData2 deriving from
         // NodeBase.
         return Entries;
-    }
+    } }
 
     #region Методы сериализации
 

@@ -130,7 +130,7 @@ sealed class ExportRecord : BinaryPayload2
 
         // The base id and payload come last; payload length -1 marks null, so an empty array
         // (length 0) reads back as an empty array, not null.
-        p_Writer.Write(recordId);
+        p_Writer.Write(revision);
         if (payload == null)
         {
             p_Writer.Write(-1);
@@ -199,7 +199,7 @@ sealed class ExportRecord : BinaryPayload2
             Notes = p_Reader.ReadString();
         }
 
-        recordId = p_Reader.ReadInt32();
+        revision = p_Reader.ReadInt32();
         int l_Count = p_Reader.ReadInt32();
         // Any negative length is treated as null; ReadBytes may return fewer bytes than asked if
         // the stream ends early.

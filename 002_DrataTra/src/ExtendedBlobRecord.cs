@@ -133,7 +133,7 @@ internal sealed class ExtendedBlobRecord : BinaryPayload2
       writer.Write(this.Note);
     }
     // From here the layout matches ByteBlobRecord.WriteBlob. A length of -1 means a null payload.
-    writer.Write(this.adrv);
+    writer.Write(this.revision);
     if (this.payload == null)
     {
       writer.Write(-1);
@@ -206,7 +206,7 @@ internal sealed class ExtendedBlobRecord : BinaryPayload2
     {
       this.Note = reader.ReadString();
     }
-    this.adrv = reader.ReadInt32();
+    this.revision = reader.ReadInt32();
     // Any negative length is read back as null, and 0 gives an empty array.
     int length = reader.ReadInt32();
     if (length < 0)

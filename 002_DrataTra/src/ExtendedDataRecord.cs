@@ -57,7 +57,7 @@ internal sealed class ExtendedDataRecord : BinaryPayload2
 		writer.Write(category);
 		writer.Write(index);
 		writer.Write(isEnabled);
-		writer.Write(adrv);
+		writer.Write(revision);
 		if (payload == null)
 		{
 			// A length of -1 marks a null payload, so the reader can tell it apart from a
@@ -82,7 +82,7 @@ internal sealed class ExtendedDataRecord : BinaryPayload2
 		category = reader.ReadByte();
 		index = reader.ReadInt32();
 		isEnabled = reader.ReadBoolean();
-		adrv = reader.ReadInt32();
+		revision = reader.ReadInt32();
 		int length = reader.ReadInt32();
 		if (length < 0)
 		{

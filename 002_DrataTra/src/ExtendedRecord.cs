@@ -18,15 +18,15 @@ internal sealed class ExtendedRecord : ItemBase
         Data = responseData;
     }
 
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
-    public override object get_Content()
-    {
+    public override object Content
+    { get {
         return Data;
-    }
+    } }
 
     public DetailRecord GetData()
     {

@@ -167,7 +167,7 @@ internal sealed class ExtendedRecord3 : BinaryPayload2
         }
         writer.Write(this.IsLocked);
         // Base-class fields come last; Load reads them after IsLocked in the same order.
-        writer.Write(this.id);
+        writer.Write(this.revision);
         if (this.payload == null)
         {
             writer.Write(-1);
@@ -238,7 +238,7 @@ internal sealed class ExtendedRecord3 : BinaryPayload2
             this.Payload = ReadPayload(reader, length);
         }
         this.IsLocked = reader.ReadBoolean();
-        this.id = reader.ReadInt32();
+        this.revision = reader.ReadInt32();
         int payloadLength = reader.ReadInt32();
         if (payloadLength < 0)
         {

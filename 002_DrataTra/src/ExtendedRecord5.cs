@@ -222,7 +222,7 @@ internal sealed class ExtendedRecord5 : BinaryPayload2
         }
         // The enabled flag, the adrv int and the payload come last, after all the optional fields.
         writer.Write(this.IsEnabled);
-        writer.Write(this.adrv);
+        writer.Write(this.revision);
         // A length of -1 stands for a null payload; an empty array writes 0 and reads back as
         // empty, not null.
         if (this.payload == null)
@@ -346,7 +346,7 @@ internal sealed class ExtendedRecord5 : BinaryPayload2
             this.Marker = reader.ReadString();
         }
         this.IsEnabled = reader.ReadBoolean();
-        this.adrv = reader.ReadInt32();
+        this.revision = reader.ReadInt32();
         // Any negative length, not only -1, gives a null payload.
         int length = reader.ReadInt32();
         if (length < 0)

@@ -147,7 +147,7 @@ internal sealed class ExtendedRecordPacket : BinaryPayload2
     
     bw.Write(isEnabled);
     
-    bw.Write(adrv);
+    bw.Write(revision);
 
     // A length of -1 marks a null payload; a zero length means an empty array, so the two stay
     // distinct.
@@ -233,7 +233,7 @@ internal sealed class ExtendedRecordPacket : BinaryPayload2
 
     isEnabled = br.ReadBoolean();
     
-    adrv = br.ReadInt32();
+    revision = br.ReadInt32();
 
     // Any negative length is read as null, not only -1.
     var c = br.ReadInt32();

@@ -104,7 +104,7 @@ internal sealed class FileRecord : BinaryPayload2
         if (Comment != null)
             writer.Write(Comment);
 
-        writer.Write(id);
+        writer.Write(revision);
         if (payload == null)
         {
             // A length of -1 marks a null payload, so null and an empty array stay distinct after
@@ -137,7 +137,7 @@ internal sealed class FileRecord : BinaryPayload2
         Tag = reader.ReadByte() != 0 ? reader.ReadString() : null;
         Comment = reader.ReadByte() != 0 ? reader.ReadString() : null;
 
-        id = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         // Any negative length reads back as a null payload, not only -1.
         if (length < 0)

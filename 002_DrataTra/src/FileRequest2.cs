@@ -44,7 +44,7 @@ internal sealed class FileRequest2 : BinaryPayload2
         // the same order.
         bw.Write(sequence);
 
-        bw.Write(adrv);
+        bw.Write(revision);
         if (payload == null)
         {
             // A length of -1 marks a null payload, so null and empty arrays stay distinct on read.
@@ -75,7 +75,7 @@ internal sealed class FileRequest2 : BinaryPayload2
     {
         sequence = br.ReadInt32();
 
-        adrv = br.ReadInt32();
+        revision = br.ReadInt32();
 
         // Any negative length is read back as a null payload.
         int n = br.ReadInt32();

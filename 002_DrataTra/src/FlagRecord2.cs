@@ -37,7 +37,7 @@ internal sealed class FlagRecord2 : BinaryPayload2
     {
         w.Write(this.Index);
         w.Write(this.Selected);
-        w.Write(this.Identifier);
+        w.Write(this.revision);
         // A length of -1 marks a null payload; an empty array is written with length 0.
         if (this.payload == null)
         {
@@ -62,7 +62,7 @@ internal sealed class FlagRecord2 : BinaryPayload2
     {
         this.Index = r.ReadInt32();
         this.Selected = r.ReadBoolean();
-        this.Identifier = r.ReadInt32();
+        this.revision = r.ReadInt32();
         int length = r.ReadInt32();
         // Any negative length, not just -1, yields a null payload.
         if (length < 0)

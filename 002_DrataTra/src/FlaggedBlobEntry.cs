@@ -45,7 +45,7 @@ internal sealed class FlaggedBlobEntry : BinaryPayload2
     {
         // Field order must match Read: flag byte, int id, int length, bytes.
         writer.Write(this.flag);
-        writer.Write(this.id);
+        writer.Write(this.revision);
         if ((this.payload == null))
         {
             writer.Write(-1);
@@ -67,7 +67,7 @@ internal sealed class FlaggedBlobEntry : BinaryPayload2
     private void Read(System.IO.BinaryReader reader)
     {
         this.flag = reader.ReadBoolean();
-        this.id = reader.ReadInt32();
+        this.revision = reader.ReadInt32();
         // A negative length means the payload was null; 0 gives an empty array.
         int length = reader.ReadInt32();
         if ((length < 0))

@@ -25,23 +25,23 @@ internal sealed class FlaggedEntry : ItemBase
     }
 
     [SpecialName]
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     [SpecialName]
-    public override object get_Content()
-    {
+    public override object Content
+    { get {
         return this.flagged;
-    }
+    } }
 
     [SpecialName]
-    public override NodeBase[] get_Children()
-    {
+    public override NodeBase[] Children
+    { get {
         // Null, not an empty array, marks this entry as a leaf.
         return null;
-    }
+    } }
 
     /// <summary>
     /// Writes the flag, the mode as a 4-byte int, then a presence byte and the description;

@@ -28,7 +28,7 @@ internal sealed class FlaggedRecord2 : BinaryPayload2
     public void Write(BinaryWriter writer)
     {
         writer.Write(isFlagged);
-        writer.Write(payloadId);
+        writer.Write(revision);
         if (payload == null)
         {
             // -1 separates null from an empty array, which writes length 0 and no bytes.
@@ -51,7 +51,7 @@ internal sealed class FlaggedRecord2 : BinaryPayload2
     private void FillData(BinaryReader reader)
     {
         isFlagged = reader.ReadBoolean();
-        payloadId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         if (length < 0)
         {

@@ -39,7 +39,7 @@ internal sealed class FlaggedRecord3 : BinaryPayload2
         // 4 + 4 + 4 + 2 = 15 bytes.
         writer.Write(IsEnabled);
         writer.Write(Limit);
-        writer.Write(id);
+        writer.Write(revision);
         if (payload == null)
         {
             writer.Write(-1);
@@ -61,7 +61,7 @@ internal sealed class FlaggedRecord3 : BinaryPayload2
     {
         IsEnabled = reader.ReadBoolean();
         Limit = reader.ReadInt32();
-        id = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         // A negative length gives a null payload, so null and empty arrays survive a round trip.
         if (length < 0)

@@ -79,10 +79,10 @@ internal sealed class FmaGroupAddFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="ViewMode2"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 GetCardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     /// <summary>
     /// Returns the request kind.

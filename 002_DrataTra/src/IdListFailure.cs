@@ -79,12 +79,12 @@ internal sealed class IdListFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="ViewMode2"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 GetCardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         // Table cardinality, unlike the single-object results, because the result is a list of
         // IDs.
         return ViewMode2.Table;
-    }
+    } }
 
     /// <summary>
     /// Returns the request kind.

@@ -21,7 +21,7 @@ internal sealed class IndexedBlob2 : BinaryPayload2 {
     /// </summary>
     public void WriteIndexedBlob(BinaryWriter w) {
         w.Write(index);
-        w.Write(mError);
+        w.Write(revision);
         if (payload == null) {
             w.Write(-1);
             return;
@@ -38,7 +38,7 @@ internal sealed class IndexedBlob2 : BinaryPayload2 {
 
     private void Deserialize2(BinaryReader r) {
         index = r.ReadInt32();
-        mError = r.ReadInt32();
+        revision = r.ReadInt32();
         int dataLen = r.ReadInt32();
         // Any negative length reads back as a null payload.
         if (dataLen < 0) {

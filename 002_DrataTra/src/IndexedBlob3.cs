@@ -29,7 +29,7 @@ internal sealed class IndexedBlob3 : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.Index);
-        writer.Write(this.adrv);
+        writer.Write(this.revision);
         if (this.payload == null)
         {
             writer.Write(-1);
@@ -52,7 +52,7 @@ internal sealed class IndexedBlob3 : BinaryPayload2
     private void ReadFields(BinaryReader reader)
     {
         this.Index = reader.ReadInt32();
-        this.adrv = reader.ReadInt32();
+        this.revision = reader.ReadInt32();
         int num = reader.ReadInt32();
         if (num < 0)
         {

@@ -17,7 +17,7 @@ internal sealed class IndexedPayload : BinaryPayload2 {
         /// </summary>
         public void Save(BinaryWriter writer) {
             writer.Write(this.Index);
-            writer.Write(base.code);
+            writer.Write(base.revision);
             if (base.payload == null) {
                 writer.Write(-1);
                 return;
@@ -36,7 +36,7 @@ internal sealed class IndexedPayload : BinaryPayload2 {
         /// </summary>
         private void ReadFrom(BinaryReader reader) {
             this.Index = reader.ReadInt32();
-            base.code = reader.ReadInt32();
+            base.revision = reader.ReadInt32();
             int length = reader.ReadInt32();
             if (length < 0) {
                 base.payload = null;

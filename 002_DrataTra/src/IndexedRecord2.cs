@@ -31,7 +31,7 @@ internal sealed class IndexedRecord2 : BinaryPayload2
   {
     // The index comes before the tag and data block; ReadFields must read in this same order.
     writer.Write(Index);
-    writer.Write(tag);
+    writer.Write(revision);
     if (payload == null)
     {
       writer.Write(-1);
@@ -54,7 +54,7 @@ internal sealed class IndexedRecord2 : BinaryPayload2
   private void ReadFields(BinaryReader reader)
   {
     Index = reader.ReadInt32();
-    tag = reader.ReadInt32();
+    revision = reader.ReadInt32();
     int length = reader.ReadInt32();
     // A negative length reads back as a null block, so null and empty blocks stay distinct.
     if (length < 0)

@@ -1119,10 +1119,10 @@ internal sealed class ResultValue : ItemBase
     #endregion
 
     #region properties
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     public override Object get_Content()
     {
@@ -1349,10 +1349,10 @@ internal sealed class ContractorInfoResult : ItemBase
     #endregion
 
     #region properties
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     public override Object get_Content()
     {
@@ -1529,10 +1529,10 @@ internal sealed class ComplexResult : ItemBase
     #endregion
 
     #region properties
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     public override Object get_Content()
     {

@@ -9,9 +9,9 @@ public abstract class ItemBase
     internal string Description;
     #endregion
 
-    public abstract ViewMode2 get_Cardinality();
+    public abstract ViewMode2 Cardinality { get; }
 
-    public abstract object get_Content();
+    public abstract object Content { get; }
 
     #region Свойства
     public ItemBase()
@@ -48,8 +48,8 @@ public abstract class ItemBase
     /// <summary>
     /// Returns no children by default. EntryList overrides this to return its entries.
     /// </summary>
-    public virtual NodeBase[] get_Children()
+    public virtual NodeBase[] Children
     {
-        return null;
+        get { return null; }
     }
 }

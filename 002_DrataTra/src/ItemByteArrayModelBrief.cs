@@ -28,7 +28,7 @@ internal sealed class AmountRecord3 : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(Amount);
-        writer.Write(id);
+        writer.Write(revision);
         if (payload == null)
         {
             // A length of -1 marks a null payload, so a null array and an empty one stay distinct
@@ -51,7 +51,7 @@ internal sealed class AmountRecord3 : BinaryPayload2
     private void ReadBody(BinaryReader reader)
     {
         Amount = reader.ReadInt32();
-        id = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         // Any negative length reads back as null, not just -1.
         if (length < 0)
@@ -109,7 +109,7 @@ internal sealed class FlaggedAmountRecord : BinaryPayload2
         writer.Write(Low);
         writer.Write(High);
         writer.Write(Enabled);
-        writer.Write(id);
+        writer.Write(revision);
         if (payload == null)
         {
             writer.Write(-1);
@@ -132,7 +132,7 @@ internal sealed class FlaggedAmountRecord : BinaryPayload2
         Low = reader.ReadInt32();
         High = reader.ReadInt32();
         Enabled = reader.ReadBoolean();
-        id = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         if (length < 0)
         {
@@ -157,7 +157,7 @@ internal sealed class PayloadRecord4 : BinaryPayload2
 
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(id);
+        writer.Write(revision);
         if (payload == null)
         {
             writer.Write(-1);
@@ -177,7 +177,7 @@ internal sealed class PayloadRecord4 : BinaryPayload2
 
     private void ReadBody(BinaryReader reader)
     {
-        id = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         if (length < 0)
         {
@@ -241,7 +241,7 @@ internal sealed class NamedAmountRecord : BinaryPayload2
             writer.Write((byte)0);
         }
 
-        writer.Write(id);
+        writer.Write(revision);
         if (payload == null)
         {
             writer.Write(-1);
@@ -280,7 +280,7 @@ internal sealed class NamedAmountRecord : BinaryPayload2
             Rank = null;
         }
 
-        id = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         if (length < 0)
         {
@@ -328,7 +328,7 @@ internal sealed class KindRecord : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write((int)Kind);
-        writer.Write(id);
+        writer.Write(revision);
         if (payload == null)
         {
             writer.Write(-1);
@@ -351,7 +351,7 @@ internal sealed class KindRecord : BinaryPayload2
         // The kind is cast without checking, so unknown values pass through; IsValidKind can test
         // them.
         Kind = (FieldKind)reader.ReadInt32();
-        id = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         if (length < 0)
         {

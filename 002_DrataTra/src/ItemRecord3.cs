@@ -44,7 +44,7 @@ sealed class ItemRecord3 : BinaryPayload2
             WriteNullableString(p_Writer, attachment.Comment);
         }
 
-        p_Writer.Write(recordId);
+        p_Writer.Write(revision);
         if (payload == null)
         {
             p_Writer.Write(-1);
@@ -82,7 +82,7 @@ sealed class ItemRecord3 : BinaryPayload2
             attachment.Comment = ReadNullableString(p_Reader);
         }
 
-        recordId = p_Reader.ReadInt32();
+        revision = p_Reader.ReadInt32();
         int l_Count = p_Reader.ReadInt32();
         if (l_Count < 0)
         {

@@ -22,15 +22,15 @@ internal sealed class ItemValue : ItemBase
     /// <summary>
     /// This item holds at most one target, so it always reports Single.
     /// </summary>
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
-    public override object get_Content()
-    {
+    public override object Content
+    { get {
         return this.Target;
-    }
+    } }
 
     public ItemTarget GetTarget()
     {

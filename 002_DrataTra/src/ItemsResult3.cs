@@ -39,7 +39,7 @@ internal sealed class ItemsResult3 : ResultBase
     /// </summary>
     public override object[] GetValueArray() { return m__objItems; }
 
-    public override ViewMode2 GetCardinality() { return ViewMode2.Table; }
+    public override ViewMode2 Cardinality { get { return ViewMode2.Table; } }
 
     /// <summary>
     /// Operation code and permission key both name the FRC view permission.

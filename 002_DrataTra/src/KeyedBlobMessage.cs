@@ -43,7 +43,7 @@ internal sealed class KeyedBlobMessage : BinaryPayload2
         BinaryFieldIO.WriteBytes(writer, Blob);
         // The flag is sent as a raw bool and carries no presence byte.
         writer.Write(Compressed);
-        writer.Write(sessionId);
+        writer.Write(revision);
         BinaryFieldIO.WriteBytes(writer, payload);
     }
 
@@ -62,7 +62,7 @@ internal sealed class KeyedBlobMessage : BinaryPayload2
         Key = BinaryFieldIO.ReadString(reader);
         Blob = BinaryFieldIO.ReadBytes(reader);
         Compressed = reader.ReadBoolean();
-        sessionId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         payload = BinaryFieldIO.ReadBytes(reader);
     }
 }

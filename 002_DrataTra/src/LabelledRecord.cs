@@ -166,7 +166,7 @@ internal sealed class LabelledRecord : BinaryPayload2
 			writer.Write((byte)1);
 			writer.Write(this.Remark);
 		}
-		writer.Write(this.recordId);
+		writer.Write(this.revision);
 		if (this.payload == null)
 		{
 			writer.Write(-1);
@@ -251,7 +251,7 @@ internal sealed class LabelledRecord : BinaryPayload2
 		{
 			this.Remark = reader.ReadString();
 		}
-		this.recordId = reader.ReadInt32();
+		this.revision = reader.ReadInt32();
 		int payloadLength = reader.ReadInt32();
 		if (payloadLength < 0)
 		{

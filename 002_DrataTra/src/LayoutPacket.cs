@@ -36,7 +36,7 @@ internal sealed class LayoutPacket : BinaryPayload2 {
         writer.Write((int)Kind);
         WriteChanges(writer, Headers);
         WriteChanges(writer, Footers);
-        writer.Write(payloadId);
+        writer.Write(revision);
         if (payload == null) {
             writer.Write(-1);
             return;
@@ -55,7 +55,7 @@ internal sealed class LayoutPacket : BinaryPayload2 {
         Kind = (CatalogKind)reader.ReadInt32();
         Headers = ReadChanges(reader);
         Footers = ReadChanges(reader);
-        payloadId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         if (length < 0) {
             payload = null;

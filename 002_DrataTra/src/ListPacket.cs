@@ -41,7 +41,7 @@ internal sealed class ListPacket : BinaryPayload2 {
                 }
             }
         }
-        writer.Write(payloadId);
+        writer.Write(revision);
         if (payload == null) {
             writer.Write(-1);
             return;
@@ -70,7 +70,7 @@ internal sealed class ListPacket : BinaryPayload2 {
             }
             Entries = entries.ToArray();
         }
-        payloadId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         if (length < 0) {
             payload = null;

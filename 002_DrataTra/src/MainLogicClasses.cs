@@ -420,7 +420,7 @@ internal sealed class FlagPayload : BinaryPayload2
     public void Save ( BinaryWriter writer )
     {
         writer.Write ( this.IsFlagged );
-        writer.Write ( this.code );
+        writer.Write ( this.revision );
         if ( this.payload == null )
         {
             writer.Write ( -1 );
@@ -440,7 +440,7 @@ internal sealed class FlagPayload : BinaryPayload2
     private void LoadFrom ( BinaryReader reader )
     {
         this.IsFlagged = reader.ReadBoolean ();
-        this.code = reader.ReadInt32 ();
+        this.revision = reader.ReadInt32 ();
         int length = reader.ReadInt32 ();
         // A negative length restores null; a length of 0 gives an empty array, so null and empty
         // stay distinct.

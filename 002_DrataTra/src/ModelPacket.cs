@@ -46,7 +46,7 @@ internal sealed class ModelPacket : BinaryPayload2 {
         } else {
             writer.Write((byte)0);
         }
-        writer.Write(payloadId);
+        writer.Write(revision);
         if (payload == null) {
             writer.Write(-1);
             return;
@@ -69,7 +69,7 @@ internal sealed class ModelPacket : BinaryPayload2 {
         } else {
             Limit = null;
         }
-        payloadId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         // A negative length stands for a null payload; zero gives an empty array.
         if (length < 0) {

@@ -160,7 +160,7 @@ sealed class BinaryBlobItem : BinaryPayload2
     public void WriteTo(BinaryWriter bw)
     {
         bw.Write(Ordinal);
-        bw.Write(id);
+        bw.Write(revision);
         if (payload == null)
         {
             bw.Write(-1);
@@ -181,7 +181,7 @@ sealed class BinaryBlobItem : BinaryPayload2
     private void deserialiseA(BinaryReader br)
     {
         Ordinal = br.ReadInt32();
-        id = br.ReadInt32();
+        revision = br.ReadInt32();
         // A negative length gives a null payload; zero gives an empty array.
         int length = br.ReadInt32();
         if (length < 0)

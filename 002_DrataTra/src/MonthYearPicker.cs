@@ -190,7 +190,7 @@ internal sealed class PayloadRecord3 : BinaryPayload2
     /// </summary>
     public void Write(BinaryWriter writer)
     {
-        writer.Write(recordId);
+        writer.Write(revision);
         if (payload == null)
         {
             writer.Write(-1);
@@ -213,7 +213,7 @@ internal sealed class PayloadRecord3 : BinaryPayload2
 
     private void ReadFrom(BinaryReader reader)
     {
-        recordId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         // Any negative length is read back as a null payload, which matches the -1 that Write uses
         // for null.

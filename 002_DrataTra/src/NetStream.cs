@@ -506,7 +506,7 @@ internal sealed class PageDocument : BinaryPayload2
         // Payload belongs to this class and is written apart from the base payload. The two are
         // separate fields, and both travel.
         BinaryFieldIO.WriteBytes(writer, Payload);
-        writer.Write(actionId);
+        writer.Write(revision);
         BinaryFieldIO.WriteBytes(writer, payload);
     }
 
@@ -625,7 +625,7 @@ internal sealed class PageDocument : BinaryPayload2
         Rows = BinaryFieldIO.ReadInts(reader);
         Payload = BinaryFieldIO.ReadBytes(reader);
         // The base fields come last here, matching their position in WriteTo.
-        actionId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         payload = BinaryFieldIO.ReadBytes(reader);
     }
 }
@@ -742,7 +742,7 @@ internal sealed class CountRecord2 : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(Count);
-        writer.Write(actionId);
+        writer.Write(revision);
         BinaryFieldIO.WriteBytes(writer, payload);
     }
 
@@ -756,7 +756,7 @@ internal sealed class CountRecord2 : BinaryPayload2
     private void ReadFields(BinaryReader reader)
     {
         Count = reader.ReadInt32();
-        actionId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         payload = BinaryFieldIO.ReadBytes(reader);
     }
 }
@@ -802,7 +802,7 @@ internal sealed class IndexedRecord5 : BinaryPayload2
         writer.Write(Index);
         BinaryFieldIO.WriteString(writer, Label);
         BinaryFieldIO.WriteNullableInt(writer, Limit);
-        writer.Write(actionId);
+        writer.Write(revision);
         BinaryFieldIO.WriteBytes(writer, payload);
     }
 
@@ -818,7 +818,7 @@ internal sealed class IndexedRecord5 : BinaryPayload2
         Index = reader.ReadInt32();
         Label = BinaryFieldIO.ReadString(reader);
         Limit = BinaryFieldIO.ReadNullableInt(reader);
-        actionId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         payload = BinaryFieldIO.ReadBytes(reader);
     }
 }
@@ -1102,7 +1102,7 @@ internal sealed class TimedRecord : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, Version);
         writer.Write(IsActive);
         BinaryFieldIO.WriteString(writer, Description);
-        writer.Write(actionId);
+        writer.Write(revision);
         BinaryFieldIO.WriteBytes(writer, payload);
     }
 
@@ -1120,7 +1120,7 @@ internal sealed class TimedRecord : BinaryPayload2
         Version = BinaryFieldIO.ReadNullableInt(reader);
         IsActive = reader.ReadBoolean();
         Description = BinaryFieldIO.ReadString(reader);
-        actionId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         payload = BinaryFieldIO.ReadBytes(reader);
     }
 }
@@ -1151,7 +1151,7 @@ internal sealed class NamedRecord2 : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         BinaryFieldIO.WriteString(writer, Key);
-        writer.Write(actionId);
+        writer.Write(revision);
         BinaryFieldIO.WriteBytes(writer, payload);
     }
 
@@ -1165,7 +1165,7 @@ internal sealed class NamedRecord2 : BinaryPayload2
     private void ReadFields(BinaryReader reader)
     {
         Key = BinaryFieldIO.ReadString(reader);
-        actionId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         payload = BinaryFieldIO.ReadBytes(reader);
     }
 }

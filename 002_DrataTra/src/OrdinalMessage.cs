@@ -25,7 +25,7 @@ internal sealed class OrdinalMessage : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(Ordinal);
-        writer.Write(sessionId);
+        writer.Write(revision);
         BinaryFieldIO.WriteBytes(writer, payload);
     }
 
@@ -42,7 +42,7 @@ internal sealed class OrdinalMessage : BinaryPayload2
     private void ReadContent(BinaryReader reader)
     {
         Ordinal = reader.ReadInt32();
-        sessionId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         payload = BinaryFieldIO.ReadBytes(reader);
     }
 }

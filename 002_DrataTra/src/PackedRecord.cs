@@ -69,7 +69,7 @@ internal sealed class PackedRecord : BinaryPayload2
         {
             writer.Write((Byte)0);
         }
-        writer.Write(adrv);
+        writer.Write(revision);
         if (payload == null)
         {
             writer.Write(-1);
@@ -100,7 +100,7 @@ internal sealed class PackedRecord : BinaryPayload2
             endIndex = new Nullable<Int32>(reader.ReadInt32());
         else
             endIndex = null;
-        adrv = reader.ReadInt32();
+        revision = reader.ReadInt32();
         Int32 count = reader.ReadInt32();
         if (count < 0)
         {

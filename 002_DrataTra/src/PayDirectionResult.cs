@@ -34,7 +34,7 @@ internal sealed class PayDirectionResult : ResultBase
 
     public override object[] GetValueArray() { return null; }
 
-    public override ViewMode2 GetCardinality() { return ViewMode2.Single; }
+    public override ViewMode2 Cardinality { get { return ViewMode2.Single; } }
 
     public override AccessPermission GetOperationCode() { return AccessPermission.FMAPayDirectionSave; }
 

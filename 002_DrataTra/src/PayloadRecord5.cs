@@ -19,7 +19,7 @@ internal sealed class PayloadRecord5 : BinaryPayload2
         // Format is the id, then the payload length, then the bytes. A length of -1 stands for a
         // null payload, so null and empty stay distinct. A 3-byte payload takes 4 + 4 + 3 = 11
         // bytes.
-        writer.Write(id);
+        writer.Write(revision);
         if (payload == null)
         {
             writer.Write(-1);
@@ -39,7 +39,7 @@ internal sealed class PayloadRecord5 : BinaryPayload2
 
     private void ReadFrom(BinaryReader reader)
     {
-        id = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         // Every negative length is read back as a null payload.
         if (length < 0)

@@ -54,7 +54,7 @@ internal sealed class PaysCsvImportDeleteResult : ResultBase
     /// </summary>
     public override object[] GetValueArray() { return null; }
 
-    public override ViewMode2 GetCardinality() { return ViewMode2.Single; }
+    public override ViewMode2 Cardinality { get { return ViewMode2.Single; } }
 
     public override AccessPermission GetOperationCode() { return AccessPermission.PaysCSVImportDataDelete; }
     public override PermissionTarget GetPermissionKey() { return PermissionTarget.PaysCSVImportDataDelete; }

@@ -236,7 +236,7 @@ internal sealed class ByteArrayRecord : BinaryPayload2 {// Methods
   /// null.
   /// </summary>
   public void Serialize(System.IO.BinaryWriter writer) {
-    writer.Write(id);
+    writer.Write(revision);
 
     if (payload == null) {
       writer.Write(-1);
@@ -254,7 +254,7 @@ internal sealed class ByteArrayRecord : BinaryPayload2 {// Methods
   }
 
   private void Read(System.IO.BinaryReader reader) {
-    id = reader.ReadInt32();
+    revision = reader.ReadInt32();
     var length = reader.ReadInt32();
 
     // Any negative length is read back as a null payload.
@@ -430,7 +430,7 @@ internal sealed class IndexedRecord4 : BinaryPayload2 {// Fields
     else
       writer.Write((byte) 0);
 
-    writer.Write(id);
+    writer.Write(revision);
 
     if (payload == null) {
       writer.Write(-1);
@@ -460,7 +460,7 @@ internal sealed class IndexedRecord4 : BinaryPayload2 {// Fields
     else
       ParentId = null;
 
-    id = reader.ReadInt32();
+    revision = reader.ReadInt32();
     var length = reader.ReadInt32();
 
     if (length < 0)

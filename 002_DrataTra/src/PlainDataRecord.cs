@@ -17,7 +17,7 @@ internal sealed class PlainDataRecord : BinaryPayload2
 
 	public void WriteFields(BinaryWriter writer)
 	{
-		writer.Write(adrv);
+		writer.Write(revision);
 		if (payload == null)
 		{
 			writer.Write(-1);
@@ -36,7 +36,7 @@ internal sealed class PlainDataRecord : BinaryPayload2
 
 	private void ReadFields(BinaryReader reader)
 	{
-		adrv = reader.ReadInt32();
+		revision = reader.ReadInt32();
 		int length = reader.ReadInt32();
 		if (length < 0)
 		{

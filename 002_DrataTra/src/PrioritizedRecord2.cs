@@ -49,7 +49,7 @@ internal sealed class PrioritizedRecord2 : BinaryPayload2
 		writer.Write(this.Priority);
 		writer.Write(this.IsRequired);
 		writer.Write(this.IsLocked);
-		writer.Write(this.recordId);
+		writer.Write(this.revision);
 		if (this.payload == null)
 		{
 			writer.Write(-1);
@@ -71,7 +71,7 @@ internal sealed class PrioritizedRecord2 : BinaryPayload2
 		this.Priority = reader.ReadInt32();
 		this.IsRequired = reader.ReadBoolean();
 		this.IsLocked = reader.ReadBoolean();
-		this.recordId = reader.ReadInt32();
+		this.revision = reader.ReadInt32();
 		int payloadLength = reader.ReadInt32();
 		if (payloadLength < 0)
 		{

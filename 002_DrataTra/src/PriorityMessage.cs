@@ -25,7 +25,7 @@ internal sealed class PriorityMessage : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         BinaryFieldIO.WriteNullableInt(writer, priority);
-        writer.Write(sessionId);
+        writer.Write(revision);
         BinaryFieldIO.WriteBytes(writer, payload);
     }
 
@@ -40,7 +40,7 @@ internal sealed class PriorityMessage : BinaryPayload2
     {
         // On a 0 presence byte only one byte is taken, so a null priority costs one byte.
         priority = BinaryFieldIO.ReadNullableInt(reader);
-        sessionId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         payload = BinaryFieldIO.ReadBytes(reader);
     }
 }

@@ -29,10 +29,10 @@ internal sealed class ProductsException : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object Content()
-    {
+    public override object Content
+    { get {
         return this.products;
-    }
+    } }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override object[] Items()
@@ -42,11 +42,11 @@ internal sealed class ProductsException : ResultBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         // Reported as a table because the content is an array of rows.
         return ViewMode2.Table;
-    }
+    } }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override AccessPermission ViewName()

@@ -16,7 +16,7 @@ internal sealed class RawChunkBlob : BinaryPayload2
     /// </summary>
     public void WriteTo(global::System.IO.BinaryWriter bw)
     {
-        bw.Write(adrv);
+        bw.Write(revision);
         if (payload == null)
         {
             bw.Write((int)(-1));
@@ -37,7 +37,7 @@ internal sealed class RawChunkBlob : BinaryPayload2
 
     private void ReadFrom(global::System.IO.BinaryReader br)
     {
-        adrv = br.ReadInt32();
+        revision = br.ReadInt32();
         int __count = br.ReadInt32();
         // A negative count gives a null payload. ReadBytes can return fewer bytes than the count
         // if the stream ends early.

@@ -21,7 +21,7 @@ internal sealed class RawDataRecord : BinaryPayload2
   public void WriteTo(BinaryWriter writer)
   {
     // Layout: tag, then the block length or -1 for null, then the block bytes.
-    writer.Write(tag);
+    writer.Write(revision);
     if (payload == null)
     {
       writer.Write(-1);
@@ -43,7 +43,7 @@ internal sealed class RawDataRecord : BinaryPayload2
 
   private void ReadFields(BinaryReader reader)
   {
-    tag = reader.ReadInt32();
+    revision = reader.ReadInt32();
     // A negative length means a null block; ReadBytes may return fewer bytes than the length if
     // the stream ends early.
     int length = reader.ReadInt32();

@@ -17,15 +17,15 @@ internal sealed class RecordLink : ItemBase
         this.LinkedItem = linkedItem;
     }
 
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
-    public override object get_Content()
-    {
+    public override object Content
+    { get {
         return this.LinkedItem;
-    }
+    } }
 
     public IdValue GetLinkedItem()
     {

@@ -17,20 +17,20 @@ internal sealed class RecordSetTable : ItemBase
         this.Nodes = nodes;
     }
 
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Table;
-    }
+    } }
 
-    public override object get_Content()
-    {
+    public override object Content
+    { get {
         return this.Nodes;
-    }
+    } }
 
-    public override NodeBase[] get_Children()
-    {
+    public override NodeBase[] Children
+    { get {
         return this.Nodes;
-    }
+    } }
 
     public CategoryNode3[] GetNodes()
     {

@@ -27,25 +27,25 @@ internal sealed class RecordTable : ItemBase
   }
 
   [SpecialName]
-  public override ViewMode2 get_Cardinality()
-  {
+  public override ViewMode2 Cardinality
+  { get {
     return ViewMode2.Table;
-  }
+  } }
 
   [SpecialName]
-  public override object get_Content()
-  {
+  public override object Content
+  { get {
     return Rows;
-  }
+  } }
 
   /// <summary>
   /// The rows are also exposed as the child nodes.
   /// </summary>
   [SpecialName]
-  public override NodeBase[] get_Children()
-  {
+  public override NodeBase[] Children
+  { get {
     return Rows;
-  }
+  } }
 
   public NavigationNode[] GetRows()
   {

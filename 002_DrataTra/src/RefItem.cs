@@ -17,15 +17,15 @@ internal sealed class RefItem : ItemBase
         this.Target = target;
     }
 
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
-    public override object get_Content()
-    {
+    public override object Content
+    { get {
         return this.Target;
-    }
+    } }
 
     public RefTarget GetTarget()
     {

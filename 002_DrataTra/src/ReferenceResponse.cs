@@ -61,20 +61,20 @@ internal sealed class ReferenceResponse : ItemBase
     /// </summary>
     /// <returns>Returns an instance of ViewMode2.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     /// <summary>
     /// Returns the content.
     /// </summary>
     /// <returns>Returns an object.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override object get_Content()
-    {
+    public override object Content
+    { get {
         return this.Reference;
-    }
+    } }
 
     /// <summary>
     /// Returns the reference value.

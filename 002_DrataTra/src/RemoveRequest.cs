@@ -29,7 +29,7 @@ internal sealed class RemoveRequest : BinaryPayload2
     public void Write(BinaryWriter writer)
     {
         writer.Write(targetId);
-        writer.Write(kind);
+        writer.Write(revision);
         if (payload == null)
         {
             writer.Write(-1);
@@ -49,7 +49,7 @@ internal sealed class RemoveRequest : BinaryPayload2
     private void ReadFrom(BinaryReader reader)
     {
         targetId = reader.ReadInt32();
-        kind = reader.ReadInt32();
+        revision = reader.ReadInt32();
         // Any negative length reads back as a null payload, so an empty array and null stay
         // distinct.
         int length = reader.ReadInt32();

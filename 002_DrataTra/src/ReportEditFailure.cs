@@ -79,11 +79,11 @@ internal sealed class ReportEditFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="ViewMode2"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 GetCardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         // Single cardinality: the result is one report.
         return ViewMode2.Single;
-    }
+    } }
 
     /// <summary>
     /// Returns the request kind.

@@ -372,7 +372,7 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
 
         // Id and payload are written even when Layout is null, so a null layout is one zero byte
         // followed by them.
-        writer.Write(Id);
+        writer.Write(revision);
 
         if (payload == null)
             writer.Write((Int32)(-1));
@@ -733,7 +733,7 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
             Layout.IsEnabled = reader.ReadBoolean();
         }
 
-        Id = reader.ReadInt32();
+        revision = reader.ReadInt32();
         Int32 hlength = reader.ReadInt32();
         
         if (hlength < 0)

@@ -26,7 +26,7 @@ internal sealed class SavedRecord : BinaryPayload2
   public void WriteTo(BinaryWriter writer)
   {
     writer.Write(this.Revision);
-    writer.Write(this.adrv);
+    writer.Write(this.revision);
     if (this.payload == null)
     {
       // A length of -1 marks a null payload, which keeps it distinct from an empty array.
@@ -49,7 +49,7 @@ internal sealed class SavedRecord : BinaryPayload2
   private void ReadFields(BinaryReader reader)
   {
     this.Revision = reader.ReadInt32();
-    this.adrv = reader.ReadInt32();
+    this.revision = reader.ReadInt32();
     int length = reader.ReadInt32();
     // Any negative length reads as null, not only -1.
     if (length < 0)

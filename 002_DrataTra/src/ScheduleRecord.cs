@@ -54,7 +54,7 @@ internal sealed class ScheduleRecord : BinaryPayload2
         w.Write(this.Flags);
         w.Write(this.Count);
         w.Write(this.IsEnabled);
-        w.Write(this.Identifier);
+        w.Write(this.revision);
         // A length of -1 marks a null payload; an empty array writes 0 and reads back as an empty
         // array, not null.
         if (this.payload == null)
@@ -79,7 +79,7 @@ internal sealed class ScheduleRecord : BinaryPayload2
         this.Flags = r.ReadByte();
         this.Count = r.ReadInt32();
         this.IsEnabled = r.ReadBoolean();
-        this.Identifier = r.ReadInt32();
+        this.revision = r.ReadInt32();
         int length = r.ReadInt32();
         // Any negative length is taken as null, not only -1.
         if (length < 0)

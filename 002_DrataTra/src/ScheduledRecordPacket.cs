@@ -103,7 +103,7 @@ internal sealed class ScheduledRecordPacket : BinaryPayload2
 
     bw.Write(active);
 
-    bw.Write(adrv);
+    bw.Write(revision);
 
     if (null == payload)
     {
@@ -161,7 +161,7 @@ internal sealed class ScheduledRecordPacket : BinaryPayload2
 
     active = br.ReadBoolean();
 
-    adrv = br.ReadInt32();
+    revision = br.ReadInt32();
 
     var c = br.ReadInt32();
 

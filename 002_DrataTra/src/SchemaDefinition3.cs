@@ -380,7 +380,7 @@ internal sealed class SchemaDefinition3 : BinaryPayload2
         }
         // The base id is written after every derived field, and the payload last. This matches
         // IndexedBlob3's trailing layout.
-        writer.Write(this.adrv);
+        writer.Write(this.revision);
         // A -1 length marks a null payload. A zero length round-trips as an empty array.
         if (this.payload == null)
         {
@@ -640,7 +640,7 @@ internal sealed class SchemaDefinition3 : BinaryPayload2
         {
             this.Label = reader.ReadString();
         }
-        this.adrv = reader.ReadInt32();
+        this.revision = reader.ReadInt32();
         // A negative length restores a null payload. Otherwise exactly that many bytes are
         // requested.
         int num4 = reader.ReadInt32();

@@ -77,7 +77,7 @@ internal sealed class SelectionRequestRecord : BinaryPayload2
 			}
 		}
 		writer.Write(count);
-		writer.Write(adrv);
+		writer.Write(revision);
 		if (payload == null)
 		{
 			writer.Write(-1);
@@ -135,7 +135,7 @@ internal sealed class SelectionRequestRecord : BinaryPayload2
 			pageRanges = ranges.ToArray();
 		}
 		count = reader.ReadInt32();
-		adrv = reader.ReadInt32();
+		revision = reader.ReadInt32();
 		int length = reader.ReadInt32();
 		if (length < 0)
 		{

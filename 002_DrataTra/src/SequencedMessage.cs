@@ -25,7 +25,7 @@ internal sealed class SequencedMessage : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(Sequence);
-        writer.Write(sessionId);
+        writer.Write(revision);
         BinaryFieldIO.WriteBytes(writer, payload);
     }
 
@@ -41,7 +41,7 @@ internal sealed class SequencedMessage : BinaryPayload2
         // The order must match WriteTo, because a swapped int would be read back without any
         // error.
         Sequence = reader.ReadInt32();
-        sessionId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         payload = BinaryFieldIO.ReadBytes(reader);
     }
 }

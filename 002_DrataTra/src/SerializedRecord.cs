@@ -60,7 +60,7 @@ internal sealed class SerializedRecord : BinaryPayload2 {
         WriteOptionalString(writer, label);
         writer.Write(isActive);
         WriteOptionalString(writer, note);
-        writer.Write(payloadType);
+        writer.Write(revision);
         if (payload == null) {
             writer.Write(-1);
             return;
@@ -82,7 +82,7 @@ internal sealed class SerializedRecord : BinaryPayload2 {
         label = ReadOptionalString(reader);
         isActive = reader.ReadBoolean();
         note = ReadOptionalString(reader);
-        payloadType = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         // Any negative length restores a null payload. A length of 0 gives an empty array.
         if (length < 0) {

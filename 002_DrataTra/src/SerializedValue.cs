@@ -21,13 +21,13 @@ sealed class SerializedValue : ItemBase {
     }
     #endregion
 
-    public override ViewMode2 get_Cardinality() {
+    public override ViewMode2 Cardinality { get {
         return ViewMode2.Single;
-    }
+    } }
 
-    public override object get_Content() {
+    public override object Content { get {
         return this.CodeValue;
-    }
+    } }
 
     /// <summary>
     /// Data object

@@ -46,7 +46,7 @@ internal sealed class IndexedRecord : BinaryPayload2
         bw.Write(Kind);
         bw.Write(Offset);
         bw.Write(Flag);
-        bw.Write(stamp);
+        bw.Write(revision);
 
         if (payload == null)
             bw.Write(-1);
@@ -70,7 +70,7 @@ internal sealed class IndexedRecord : BinaryPayload2
         Kind = br.ReadByte();
         Offset = br.ReadInt32();
         Flag = br.ReadBoolean();
-        stamp = br.ReadInt32();
+        revision = br.ReadInt32();
 
         int length = br.ReadInt32();
         if (length < 0)
@@ -179,7 +179,7 @@ internal sealed class OptionalRecord : BinaryPayload2
         bw.Write(OptionalNumber.HasValue ? (byte)1 : (byte)0);
         if (OptionalNumber.HasValue)
             bw.Write(OptionalNumber.Value);
-        bw.Write(stamp);
+        bw.Write(revision);
 
         if (payload == null)
             bw.Write(-1);
@@ -208,7 +208,7 @@ internal sealed class OptionalRecord : BinaryPayload2
             OptionalNumber = br.ReadInt32();
         else
             OptionalNumber = null;
-        stamp = br.ReadInt32();
+        revision = br.ReadInt32();
 
         int length = br.ReadInt32();
         if (length < 0)
@@ -242,7 +242,7 @@ internal sealed class NumberedRecord : BinaryPayload2
     public void Save(BinaryWriter bw)
     {
         bw.Write(Value);
-        bw.Write(stamp);
+        bw.Write(revision);
 
         if (payload == null)
             bw.Write(-1);
@@ -263,7 +263,7 @@ internal sealed class NumberedRecord : BinaryPayload2
     private void Read(BinaryReader br)
     {
         Value = br.ReadInt32();
-        stamp = br.ReadInt32();
+        revision = br.ReadInt32();
 
         int length = br.ReadInt32();
         if (length < 0)

@@ -48,10 +48,10 @@ internal sealed class ServiceError : ResultBase
     return null;
   }
 
-  public override ViewMode2 GetCardinality()
-  {
+  public override ViewMode2 Cardinality
+  { get {
     return ViewMode2.Single;
-  }
+  } }
 
   /// <summary>
   /// Request kind and action are fixed values here and do not depend on the error held.

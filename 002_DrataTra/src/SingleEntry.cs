@@ -20,13 +20,13 @@ sealed class SingleEntry : ItemBase {
     }
     #endregion
 
-    public override ViewMode2 get_Cardinality() {
+    public override ViewMode2 Cardinality { get {
         return ViewMode2.Single;
-    }
+    } }
 
-    public override object get_Content() {
+    public override object Content { get {
         return this.EntryValue;
-    }
+    } }
 
     /// <summary>
     /// Data object

@@ -29,16 +29,16 @@ internal sealed class SingleItemEntry : ItemBase
   /// Always reports Single, so callers treat Content as one object rather than an array.
   /// </summary>
   [SpecialName]
-  public override ViewMode2 get_Cardinality()
-  {
+  public override ViewMode2 Cardinality
+  { get {
     return ViewMode2.Single;
-  }
+  } }
 
   [SpecialName]
-  public override object get_Content()
-  {
+  public override object Content
+  { get {
     return Item;
-  }
+  } }
 
   public ItemData GetItem()
   {

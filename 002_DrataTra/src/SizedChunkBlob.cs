@@ -43,7 +43,7 @@ internal sealed class SizedChunkBlob : BinaryPayload2
     public void WriteTo(global::System.IO.BinaryWriter bw)
     {
         bw.Write(Size);
-        bw.Write(adrv);
+        bw.Write(revision);
         if (payload == null)
         {
             bw.Write((int)(-1));
@@ -68,7 +68,7 @@ internal sealed class SizedChunkBlob : BinaryPayload2
     private void ReadFrom(global::System.IO.BinaryReader br)
     {
         Size = br.ReadInt32();
-        adrv = br.ReadInt32();
+        revision = br.ReadInt32();
         int __count = br.ReadInt32();
         // A negative count gives a null payload. ReadBytes can return fewer bytes than the count
         // if the stream ends early.

@@ -34,7 +34,7 @@ internal sealed class SizedMessage : BinaryPayload2
     {
         writer.Write(Width);
         writer.Write(Height);
-        writer.Write(sessionId);
+        writer.Write(revision);
         BinaryFieldIO.WriteBytes(writer, payload);
     }
 
@@ -52,7 +52,7 @@ internal sealed class SizedMessage : BinaryPayload2
     {
         Width = reader.ReadInt32();
         Height = reader.ReadInt32();
-        sessionId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         payload = BinaryFieldIO.ReadBytes(reader);
     }
 }

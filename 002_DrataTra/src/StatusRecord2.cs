@@ -99,7 +99,7 @@ internal sealed class StatusRecord2 : BinaryPayload2
         writer.Write(this.Mode);
         writer.Write(this.Active);
         writer.Write(this.Locked);
-        writer.Write(this.elementId);
+        writer.Write(this.revision);
         if (this.payload == null)
         {
             // A length of -1 marks a null payload, so an empty array (length 0) and null stay
@@ -137,7 +137,7 @@ internal sealed class StatusRecord2 : BinaryPayload2
         this.Mode = reader.ReadByte();
         this.Active = reader.ReadBoolean();
         this.Locked = reader.ReadBoolean();
-        this.elementId = reader.ReadInt32();
+        this.revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         // Any negative length, not just -1, is taken as null.
         if (length < 0)

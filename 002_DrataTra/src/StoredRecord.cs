@@ -113,7 +113,7 @@ internal sealed class StoredRecord : BinaryPayload2
 		WriteOptional(writer, Source);
 		// Base-class fields close the record; a null payload is written as length -1 so it reads
 		// back as null rather than as an empty array.
-		writer.Write(adrv);
+		writer.Write(revision);
 		if (payload == null)
 		{
 			writer.Write(-1);
@@ -151,7 +151,7 @@ internal sealed class StoredRecord : BinaryPayload2
 		Owner = ReadOptional(reader);
 		Target = ReadOptional(reader);
 		Source = ReadOptional(reader);
-		adrv = reader.ReadInt32();
+		revision = reader.ReadInt32();
 		int length = reader.ReadInt32();
 		if (length < 0)
 		{

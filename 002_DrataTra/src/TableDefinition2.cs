@@ -11,22 +11,22 @@ internal sealed class TableDefinition2 : NamedProvider
 	}
 	
 	[System.Runtime.CompilerServices.SpecialName]
-	public override	ViewMode2 get_Cardinality()
-	{
+	public override	ViewMode2 Cardinality
+	{ get {
 		return ViewMode2.Table;
-	}
+	} }
 	
 	[System.Runtime.CompilerServices.SpecialName]
-	public override	object get_Content()
-	{
+	public override	object Content
+	{ get {
 		return Columns;
-	}
+	} }
 	
 	[System.Runtime.CompilerServices.SpecialName]
-	public override	NodeBase[] get_Children()
-	{
+	public override	NodeBase[] Children
+	{ get {
 		return Columns;
-	}
+	} }
 	
 	public ColumnDefinition[] GetColumnDefinitions()
 	{

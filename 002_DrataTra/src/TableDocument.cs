@@ -21,14 +21,14 @@ public sealed class TableDocument : ItemBase {
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 get_Cardinality() {
+    public override ViewMode2 Cardinality { get {
         return ViewMode2.Table;
-    }
+    } }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object get_Content() {
+    public override object Content { get {
         return Rows;
-    }
+    } }
     public ResolvedTarget[] GetSections() {
         return Sections;
     }

@@ -81,11 +81,11 @@ internal sealed class TableFailure : ResultBase
     /// </summary>
     /// <returns>Returns an instance of <see cref="ViewMode2"/>.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 GetCardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         // Single cardinality: the result is one table record, not a list.
         return ViewMode2.Single;
-    }
+    } }
 
     /// <summary>
     /// Returns the request kind.

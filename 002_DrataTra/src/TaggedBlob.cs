@@ -25,7 +25,7 @@ internal sealed class TaggedBlob : BinaryPayload2
     public void WriteTo(BinaryWriter bw)
     {
         bw.Write(Tag);
-        bw.Write(recordId);
+        bw.Write(revision);
         if (payload == null)
         {
             // The -1 marker tells the reader there are no bytes to follow.
@@ -47,7 +47,7 @@ internal sealed class TaggedBlob : BinaryPayload2
     private void deserializeSelf(BinaryReader br)
     {
         Tag = br.ReadInt32();
-        recordId = br.ReadInt32();
+        revision = br.ReadInt32();
         int length = br.ReadInt32();
         if (length < 0)
         {

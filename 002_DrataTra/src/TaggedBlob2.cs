@@ -31,7 +31,7 @@ internal sealed class TaggedBlob2 : BinaryPayload2
     public void Serialize(BinaryWriter writer)
     {
         writer.Write(this.Tag);
-        writer.Write(this.adrv);
+        writer.Write(this.revision);
         if (this.payload == null)
         {
             writer.Write(-1);
@@ -58,7 +58,7 @@ internal sealed class TaggedBlob2 : BinaryPayload2
     private void Read(BinaryReader reader)
     {
         this.Tag = reader.ReadInt32();
-        this.adrv = reader.ReadInt32();
+        this.revision = reader.ReadInt32();
         int size = reader.ReadInt32();
         if (size < 0)
         {

@@ -65,7 +65,7 @@ internal sealed class TaggedBlock : BinaryPayload2
         writer.Write ( this.IsCompressed );
         writer.Write ( this.IsEncrypted );
         writer.Write ( this.IsSigned );
-        writer.Write ( this.code );
+        writer.Write ( this.revision );
         if ( this.payload == null )
         {
             writer.Write ( -1 );
@@ -89,7 +89,7 @@ internal sealed class TaggedBlock : BinaryPayload2
         this.IsCompressed = reader.ReadBoolean ();
         this.IsEncrypted = reader.ReadBoolean ();
         this.IsSigned = reader.ReadBoolean ();
-        this.code = reader.ReadInt32 ();
+        this.revision = reader.ReadInt32 ();
         int length = reader.ReadInt32 ();
         // A negative length restores null; 0 gives an empty array.
         this.payload = length < 0 ? null : ReadPayload ( reader , length );

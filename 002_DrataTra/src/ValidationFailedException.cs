@@ -47,10 +47,10 @@ internal sealed class ValidationFailedException : ResultBase
         return null;
     }
 
-    public override ViewMode2 GetCardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     public override AccessPermission GetActionType()
     {

@@ -21,7 +21,7 @@ internal sealed class ValueBlob : BinaryPayload2
 
     public void WriteBlob(BinaryWriter writer)
     {
-        writer.Write(Id);
+        writer.Write(revision);
 
         // A null payload is written as length -1 so the reader can tell null from an empty array,
         // which is written as length 0.
@@ -46,7 +46,7 @@ internal sealed class ValueBlob : BinaryPayload2
 
     private void DeserializeInstance(BinaryReader reader)
     {
-        Id = reader.ReadInt32();
+        revision = reader.ReadInt32();
         Int32 hlength = reader.ReadInt32();
         
         // Any negative length restores a null payload, not only -1.

@@ -7,19 +7,19 @@ internal sealed class ValueRecord : ItemBase {
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 get_Cardinality() {
+    public override ViewMode2 Cardinality { get {
         return ViewMode2.Single;
-    }
+    } }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override object get_Content() {
+    public override object Content { get {
         return null;
-    }
+    } }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override NodeBase[] get_Children() {
+    public override NodeBase[] Children { get {
         return null;
-    }
+    } }
 
     public void SaveTo(System.IO.BinaryWriter writer) {
         // Layout is an int code, a presence byte, then the description only when that byte is 1;

@@ -20,16 +20,16 @@ internal sealed class ValueRecord2 : ItemBase
     /// Holds no content value, so always returns null.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    public override object get_Content()
-    {
+    public override object Content
+    { get {
         return null;
-    }
+    } }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     public void WriteTo(BinaryWriter writer)
     {

@@ -37,18 +37,18 @@ internal sealed class VersionedBlob : ItemBase
     /// <summary>
     /// Always reports a single-valued result, whatever the fields hold.
     /// </summary>
-    public override ViewMode2 get_Cardinality()
-    {
+    public override ViewMode2 Cardinality
+    { get {
         return ViewMode2.Single;
-    }
+    } }
 
     /// <summary>
     /// The content is the raw Data array, so callers see the same instance that Serialize writes.
     /// </summary>
-    public override object get_Content()
-    {
+    public override object Content
+    { get {
         return Data;
-    }
+    } }
     #endregion
 
     #region Public property

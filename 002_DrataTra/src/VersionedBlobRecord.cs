@@ -15,7 +15,7 @@ internal sealed class VersionedBlobRecord : BinaryPayload2
 	public void Write(System.IO.BinaryWriter writer)
 	{
 		writer.Write(Version);
-		writer.Write(id);
+		writer.Write(revision);
 		if (payload == null)
 			writer.Write(-1);
 		else {
@@ -43,7 +43,7 @@ internal sealed class VersionedBlobRecord : BinaryPayload2
 	private void ReadContent(System.IO.BinaryReader reader)
 	{
 		Version = reader.ReadInt32();
-		id = reader.ReadInt32();
+		revision = reader.ReadInt32();
 		int length = reader.ReadInt32();
 		if (length < 0)
 			payload = null;

@@ -25,7 +25,7 @@ internal sealed class VersionedMessage : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(Version);
-        writer.Write(sessionId);
+        writer.Write(revision);
         BinaryFieldIO.WriteBytes(writer, payload);
     }
 
@@ -42,7 +42,7 @@ internal sealed class VersionedMessage : BinaryPayload2
     private void ReadContent(BinaryReader reader)
     {
         Version = reader.ReadInt32();
-        sessionId = reader.ReadInt32();
+        revision = reader.ReadInt32();
         payload = BinaryFieldIO.ReadBytes(reader);
     }
 }

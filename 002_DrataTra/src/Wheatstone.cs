@@ -214,7 +214,7 @@ public sealed class PeriodSnapshot : BinaryPayload2 {
         }
         // The base class fields go last. DetailedRecord3 uses the same tail, so the reader can
         // handle both payloads the same way after the subclass fields.
-        writer.Write(this.version);
+        writer.Write(this.revision);
         // The payload follows the same rule as the arrays: -1 for null, otherwise the length and
         // then the raw bytes. An empty array writes 0 and no bytes.
         if ((this.payload == null)) {
@@ -313,7 +313,7 @@ public sealed class PeriodSnapshot : BinaryPayload2 {
                 }
             }
         }
-        this.version = reader.ReadInt32();
+        this.revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         if ((length < 0)) {
             this.payload = null;
@@ -344,14 +344,14 @@ internal sealed class ReferenceRecord2 : ItemBase {
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override ViewMode2 get_Cardinality() {
+    public override ViewMode2 Cardinality { get {
         return ViewMode2.Single;
-    }
+    } }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override object get_Content() {
+    public override object Content { get {
         return this.reference;
-    }
+    } }
     
     public OptionInsertedId Reference() {
         return this.reference;
@@ -875,14 +875,14 @@ internal sealed class ValueTextRecord : ItemBase {
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override ViewMode2 get_Cardinality() {
+    public override ViewMode2 Cardinality { get {
         return ViewMode2.Single;
-    }
+    } }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override object get_Content() {
+    public override object Content { get {
         return this.row;
-    }
+    } }
     
     public EmptyRow GetValue() {
         return this.row;
@@ -961,14 +961,14 @@ internal sealed class ObjectRecord : ItemBase {
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override ViewMode2 get_Cardinality() {
+    public override ViewMode2 Cardinality { get {
         return ViewMode2.Single;
-    }
+    } }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override object get_Content() {
+    public override object Content { get {
         return this.message;
-    }
+    } }
     
     public PlainMessage2 GetValue() {
         return this.message;
@@ -1072,14 +1072,14 @@ internal sealed class AmountRecord2 : ItemBase {
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override ViewMode2 get_Cardinality() {
+    public override ViewMode2 Cardinality { get {
         return ViewMode2.Single;
-    }
+    } }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override object get_Content() {
+    public override object Content { get {
         return this.key;
-    }
+    } }
     
     public RecordKey GetAmount() {
         return this.key;
@@ -1406,7 +1406,7 @@ internal sealed class DetailedRecord3 : BinaryPayload2 {
             writer.Write(((byte)(1)));
             writer.Write(this.comment);
         }
-        writer.Write(this.version);
+        writer.Write(this.revision);
         if ((this.payload == null)) {
             writer.Write(-1);
         }
@@ -1486,7 +1486,7 @@ internal sealed class DetailedRecord3 : BinaryPayload2 {
         else {
             this.comment = reader.ReadString();
         }
-        this.version = reader.ReadInt32();
+        this.revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         if ((length < 0)) {
             this.payload = null;

@@ -292,7 +292,7 @@ internal sealed class BatchPayload : BinaryPayload2
             }
         }
 
-        writer.Write(this.payloadId);
+        writer.Write(this.revision);
         if (this.payload == null)
         {
             writer.Write(-1);
@@ -509,7 +509,7 @@ internal sealed class BatchPayload : BinaryPayload2
             }
         }
 
-        this.payloadId = reader.ReadInt32();
+        this.revision = reader.ReadInt32();
         int payloadLength = reader.ReadInt32();
         if (payloadLength < 0)
         {

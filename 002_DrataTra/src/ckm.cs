@@ -343,7 +343,7 @@ internal sealed class VersionedChunk : BinaryPayload2
     public void WriteTo(System.IO.BinaryWriter writer)
     {
         writer.Write(this.Version);
-        writer.Write(this.code);
+        writer.Write(this.revision);
         if (this.payload == null)
         {
             writer.Write(-1);
@@ -363,7 +363,7 @@ internal sealed class VersionedChunk : BinaryPayload2
     private void Load(System.IO.BinaryReader reader)
     {
         this.Version = (reader.ReadInt32());
-        this.code = reader.ReadInt32();
+        this.revision = reader.ReadInt32();
         int num = reader.ReadInt32();
         // Any negative length is read as a null payload.
         if (num < 0)

@@ -23,7 +23,7 @@ namespace DrataTra {
 		/// </summary>
 		public void WriteBinary(BinaryWriter writer) {
 			writer.Write(Revision);
-			writer.Write(adrv);
+			writer.Write(revision);
 			if (payload == null) {
 				writer.Write(-1);
 				return;
@@ -44,7 +44,7 @@ namespace DrataTra {
 		/// </summary>
 		private void ReadFrom(BinaryReader reader) {
 			Revision = reader.ReadInt32();
-			adrv = reader.ReadInt32();
+			revision = reader.ReadInt32();
 			int length = reader.ReadInt32();
 			if (length < 0) {
 				payload = null;
