@@ -87,7 +87,7 @@ public sealed class ClientUpdateForm : Form
         TortaRo.Presentation.Properties.Settings.Default.CurrentClientVersion = 0;
         TortaRo.Presentation.Properties.Settings.Default.Save();
         ResourceBundle Назарим_сведения_об_обновлениях = DelegateBridge.Execute(new ClientVersionRequest());
-        if ((Назарим_сведения_об_обновлениях.GetMode() != DatabaseErrorCode.NoError))
+        if ((Назарим_сведения_об_обновлениях.GetMode() != ResultCode.Success))
         {
             AppContext.ShowError(Назарим_сведения_об_обновлениях.GetDescription());
             this.Close();
@@ -220,7 +220,7 @@ public sealed class ClientUpdateForm : Form
                             return;
                         }
 
-                        if ((Получено_сообщение_от_клиента.GetMode() != DatabaseErrorCode.NoError))
+                        if ((Получено_сообщение_от_клиента.GetMode() != ResultCode.Success))
                         {
                             Произошло_событие.Result = Получено_сообщение_от_клиента.GetDescription();
                             return;

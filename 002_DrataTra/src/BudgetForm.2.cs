@@ -175,7 +175,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             }
             // On refusal, the existing window keeps its old data. It is still brought forward when
             // activate is set, so the user sees which window the error refers to.
-            if (collection.GetMode() != ErrorReason.None)
+            if (collection.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(collection.GetDescription());
                 if (activate)
@@ -234,7 +234,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                     false,
                     row.GetIsTemporary()));
         }
-        if (collection.GetMode() != ErrorReason.None)
+        if (collection.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(collection.GetDescription());
             return;
@@ -425,7 +425,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                     (byte)batchKey.GetMonth(),
                     batchKey.GetPage().GetNumber(),
                     batchKey.GetIsAdHoc()));
-            if (collection.GetMode() != ErrorReason.None)
+            if (collection.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(collection.GetDescription());
                 if (activate)
@@ -449,7 +449,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 (byte)batchKey.GetMonth(),
                 batchKey.GetPage().GetNumber(),
                 batchKey.GetIsAdHoc()));
-        if (collection.GetMode() != ErrorReason.None)
+        if (collection.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(collection.GetDescription());
             return;
@@ -497,7 +497,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                     (byte)ledgerKey.GetRevision(),
                     ledgerKey.GetKey().GetNumber(),
                     ledgerKey.IsPartial()));
-            if (collection.GetMode() != ErrorReason.None)
+            if (collection.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(collection.GetDescription());
                 if (activate)
@@ -521,7 +521,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 (byte)ledgerKey.GetRevision(),
                 ledgerKey.GetKey().GetNumber(),
                 ledgerKey.IsPartial()));
-        if (collection.GetMode() != ErrorReason.None)
+        if (collection.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(collection.GetDescription());
             return;
@@ -569,7 +569,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                     (byte)batchKey.GetMonth(),
                     batchKey.GetPage().GetNumber(),
                     batchKey.GetIsAdHoc()));
-            if (response.GetMode() != ErrorReason.None)
+            if (response.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(response.GetDescription());
                 if (activate)
@@ -593,7 +593,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 (byte)batchKey.GetMonth(),
                 batchKey.GetPage().GetNumber(),
                 batchKey.GetIsAdHoc()));
-        if (response.GetMode() != ErrorReason.None)
+        if (response.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(response.GetDescription());
             return;
@@ -640,7 +640,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                     (byte)ledgerKey.GetRevision(),
                     ledgerKey.GetKey().GetNumber(),
                     ledgerKey.IsPartial()));
-            if (collection.GetMode() != ErrorReason.None)
+            if (collection.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(collection.GetDescription());
                 if (activate)
@@ -664,7 +664,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 (byte)ledgerKey.GetRevision(),
                 ledgerKey.GetKey().GetNumber(),
                 ledgerKey.IsPartial()));
-        if (collection.GetMode() != ErrorReason.None)
+        if (collection.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(collection.GetDescription());
             return;
@@ -737,7 +737,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                     filter.GetIsCorrection(),
                     filter.GetIsAdHoc(),
                     new int?(filter.GetEntry().GetId())));
-            if (response.GetMode() != ErrorReason.None)
+            if (response.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(response.GetDescription());
                 if (activate)
@@ -779,7 +779,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 filter.GetIsCorrection(),
                 filter.GetIsAdHoc(),
                 new int?(filter.GetEntry().GetId())));
-        if (response.GetMode() != ErrorReason.None)
+        if (response.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(response.GetDescription());
             return openedWindow;

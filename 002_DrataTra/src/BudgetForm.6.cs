@@ -199,7 +199,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 		
 		bool result;
 		
-		if (response.GetMode() != InternalStatusType.Success)
+		if (response.GetMode() != ResultCode.Success)
 		{
 			result = false;
 			AppContext.ShowError(response.GetDescription());
@@ -218,7 +218,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 						// Year and month are narrowed to short and byte to match the unlock
 						// request.
 						SaveResponse unlockResponse = DelegateBridge.UnlockBudget(new StatusRecord2(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionToken(), (short) selectedYear, (byte) month, IsAdHoc, false));
-						if (unlockResponse.GetMode() != InternalStatusType.Success)
+						if (unlockResponse.GetMode() != ResultCode.Success)
 						{
 							AppContext.ShowError(unlockResponse.GetDescription());
 						}

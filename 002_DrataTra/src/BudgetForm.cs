@@ -1119,7 +1119,7 @@ public sealed partial class BudgetForm : Form
         sri = DelegateBridge.LoadBudget(new IndexedRecord4(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionId(), p.GetProfile().GetNumber(), p.GetPeriod().GetNumber(), (short)p.GetYear(), (byte)p.GetMonth(), p.GetIsExclusive(), p.GetIsAdHoc(), default(int?)));
         // When loading fails, any form already open stays as it was and is returned; otherwise the
         // result is null.
-        if (sri.GetMode() != ResultStatus.Success)
+        if (sri.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(sri.GetDescription());
             if (h && chk != null)

@@ -141,7 +141,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         // On failure the cached templates are set to null and the grid is emptied, so no stale
         // rows stay on screen.
         TableRecord2 table = DelegateBridge.GetTemplateTable(new BlobRecord5(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties()));
-        if (table.GetMode() != DatabaseErrorCode.NoError)
+        if (table.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(table.GetDescription());
             this.budgetTemplates = null;
@@ -233,7 +233,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
 
         PageRecord template = (PageRecord)item;
         ParameterEntry result = DelegateBridge.DeleteTemplate(new TaggedBlob2(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), template.GetNumber()));
-        if (result.GetMode() != DatabaseErrorCode.NoError)
+        if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
             return false;
@@ -251,7 +251,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
 
         CategoryNode group = (CategoryNode)(object)item;
         DescriptorRecord result = DelegateBridge.DeleteGroup(new IndexedBlob3(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), group.GetOrderIndex()));
-        if (result.GetMode() != DatabaseErrorCode.NoError)
+        if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
             return false;
@@ -434,7 +434,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         if (group != null)
         {
             DetailedRecord groupResult = DelegateBridge.ConvertDtToAdz(new EntryQuery(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), group.GetOrderIndex()));
-            if (groupResult.GetMode() != DatabaseErrorCode.NoError)
+            if (groupResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(groupResult.GetDescription());
                 return false;
@@ -447,7 +447,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         if (template != null)
         {
             TemplateRecord templateResult = DelegateBridge.ActivateTemplate(new IndexedBlobRecord(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), template.GetNumber()));
-            if (templateResult.GetMode() != DatabaseErrorCode.NoError)
+            if (templateResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(templateResult.GetDescription());
                 return false;
@@ -465,7 +465,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         if (group != null)
         {
             KeyedTextEntry groupResult = DelegateBridge.ConvertDtToFi(new EntryQuery(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), group.GetOrderIndex()));
-            if (groupResult.GetMode() != DatabaseErrorCode.NoError)
+            if (groupResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(groupResult.GetDescription());
             }
@@ -477,7 +477,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         if (template != null)
         {
             KeyedTextEntry templateResult = DelegateBridge.DeactivateTemplate(new IndexedBlobRecord(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), template.GetNumber()));
-            if (templateResult.GetMode() != DatabaseErrorCode.NoError)
+            if (templateResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(templateResult.GetDescription());
             }
@@ -493,7 +493,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
             // Moving keeps the group's label and only changes its parent to the target group;
             // targetRow is expected to carry a group.
             GroupItem groupResult = DelegateBridge.UpdateGroup(new DetailedBlob(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), group.GetOrderIndex(), group.GetLabel(), targetGroup.GetOrderIndex(), false, null));
-            if (groupResult.GetMode() != DatabaseErrorCode.NoError)
+            if (groupResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(groupResult.GetDescription());
             }
@@ -507,7 +507,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         if (template != null)
         {
             StatusResponse templateResult = DelegateBridge.UpdateTemplate(new SerializedRecord(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), template.GetNumber(), template.GetTitle(), targetGroup.GetOrderIndex(), template.GetSummary(), false, null));
-            if (templateResult.GetMode() != DatabaseErrorCode.NoError)
+            if (templateResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(templateResult.GetDescription());
             }
@@ -737,7 +737,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     {
         CategoryNode group = (object)item as CategoryNode;
         ReferenceRecord2 result = DelegateBridge.InsertGroup(new InsertEntryRequest(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), group.GetLabel(), parentId, null));
-        if (result.GetMode() != DatabaseErrorCode.NoError)
+        if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
             // -1 signals failure to the caller after the error has already been shown.
@@ -751,7 +751,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     {
         PageRecord template = (object)item as PageRecord;
         SerializedValue result = DelegateBridge.InsertTemplate(new CatalogRequest(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), template.GetTitle(), parentId, template.GetSummary(), null));
-        if (result.GetMode() != DatabaseErrorCode.NoError)
+        if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
             return -1;

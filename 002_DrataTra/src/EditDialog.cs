@@ -36,7 +36,7 @@ internal sealed class EditDialog : DialogBase
 	private EditDialog(PageRecord record)
 	{
         this.profile = null;
-        SetEditMode(EditMode.AddNew);
+        SetEditMode(EditMode.Create);
         InitializeComponent();
 
         titleText = UiText.FormTitle();
@@ -96,7 +96,7 @@ internal sealed class EditDialog : DialogBase
             return false;
         }
 
-        if (GetEditMode() == EditMode.AddNew) {
+        if (GetEditMode() == EditMode.Create) {
             SerializedValue response = DelegateBridge.CreateCatalog(new CatalogRequest(AppContext.Current().GetEnterpriseKey(),
                 AppContext.Current().GetEntityId(), captionTextBox.Text,
                 companyPanel.GetSelectedId(), notesTextBox.Text,
@@ -143,7 +143,7 @@ internal sealed class EditDialog : DialogBase
 
     public static bool ShowEdit(CategoryNode category, out int newCID) {
         newCID = -1;
-        EditDialog selectedForm = new EditDialog(null, EditMode.AddNew);
+        EditDialog selectedForm = new EditDialog(null, EditMode.Create);
         try {
             if (category != null) {
                 selectedForm.companyPanel.SetSelectedId(category.GetOrderIndex());

@@ -52,7 +52,7 @@ internal sealed class EditEntryForm : DialogBase
 
 		Load += new EventHandler(FMAGroupForm_Load);
 
-		if (GetEditMode() == EditMode.Update)
+		if (GetEditMode() == EditMode.Edit)
 		{
 			this.txtName.Text = m_FmaGroup.GetGroupName();
 			this.txtAccountantId.SetSelectedId(m_FmaGroup.GetAccountantId());
@@ -68,7 +68,7 @@ internal sealed class EditEntryForm : DialogBase
 	private EditEntryForm(ProfileEntry item)
 	{
 		m_FmaGroup = null;
-		SetEditMode(EditMode.Add);
+		SetEditMode(EditMode.Create);
 
 		InitializeComponent();
 
@@ -188,7 +188,7 @@ internal sealed class EditEntryForm : DialogBase
 	public static bool ShowAddDialog(FolderNode node, out int nNewFMAGroupId)
 	{
 		nNewFMAGroupId = -1;
-		EditEntryForm frm = new EditEntryForm(null, EditMode.Add);
+		EditEntryForm frm = new EditEntryForm(null, EditMode.Create);
 		try
 		{
 			if (node != null)
@@ -248,13 +248,13 @@ internal sealed class EditEntryForm : DialogBase
 				AppContext.GetCurrent().GetHostName(),
 				AppContext.GetCurrent().GetUserAlias(),
 				nFMAGroupId));
-		if (res.GetMode() != DatabaseErrorCode.NoError)
+		if (res.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(res.GetDescription());
 			return false;
 		}
 
-		EditEntryForm frm = new EditEntryForm(res.GetDetails(), EditMode.Update);
+		EditEntryForm frm = new EditEntryForm(res.GetDetails(), EditMode.Edit);
 		try
 		{
 			if (frm.ShowDialog() == DialogResult.OK)
@@ -280,11 +280,11 @@ internal sealed class EditEntryForm : DialogBase
 	{
 		if (!ValidateDataAndServer()) return false;
 
-		if (GetEditMode() == EditMode.Add)
+		if (GetEditMode() == EditMode.Create)
 		{
 			TargetedMessage res = DelegateBridge.AddFmaGroup(new ConfigRequest2(AppContext.GetCurrent().GetHostName(), AppContext.GetCurrent().GetUserAlias(), txtName.Text,
 				txtAccountantId.GetSelectedId(), txtDescription.Text, m_nContactId));
-			if (res.GetMode() != DatabaseErrorCode.NoError)
+			if (res.GetMode() != ResultCode.Success)
 			{
 				AppContext.ShowError(res.GetDescription());
 				return false;
@@ -293,11 +293,11 @@ internal sealed class EditEntryForm : DialogBase
 			CheckFieldChanges = false;
 			return true;
 		}
-		else if (GetEditMode() == EditMode.Update)
+		else if (GetEditMode() == EditMode.Edit)
 		{
 			StatusResult res = DelegateBridge.UpdateFmaGroup(new TransferRequest3(AppContext.GetCurrent().GetHostName(), AppContext.GetCurrent().GetUserAlias(),
 				m_FmaGroup.GetGroupId(), txtName.Text, txtAccountantId.GetSelectedId(), txtDescription.Text));
-			if (res.GetMode() != DatabaseErrorCode.NoError)
+			if (res.GetMode() != ResultCode.Success)
 			{
 				AppContext.ShowError(res.GetDescription());
 				return false;
@@ -314,7 +314,7 @@ internal sealed class EditEntryForm : DialogBase
 	/// </summary>
 	protected override void DeleteEntry()
 	{
-		if (GetEditMode() == EditMode.Update)
+		if (GetEditMode() == EditMode.Edit)
 		{
 			DelegateBridge.UnlockFmaGroupById(new SequencedRecord(AppContext.GetCurrent().GetHostName(), AppContext.GetCurrent().GetUserAlias(), m_FmaGroup.GetGroupId()));
 		}

@@ -24,7 +24,7 @@ public sealed partial class EntryForm: Form
 		
 		// Read the configuration
 		ExtendedRecord conf = DelegateBridge.LoadSettings(new VersionedRecord(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetToken(), docType.GetId()));
-		if (conf.GetMode() != ResultMode.Ok)
+		if (conf.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(conf.GetDescription());
 			return null;
@@ -47,7 +47,7 @@ public sealed partial class EntryForm: Form
 		if (options.GetHeight() > 0)
 		{
 			NestedGraphRecord lookup = DelegateBridge.LoadLookup(new ChunkBlob(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetToken()));
-			if (lookup.GetMode() != ResultMode.Ok)
+			if (lookup.GetMode() != ResultCode.Success)
 			{
 				AppContext.ShowError(lookup.GetDescription());
 				return null;
@@ -66,7 +66,7 @@ public sealed partial class EntryForm: Form
 		if (options.GetMinimum() > 0)
 		{
 			SchemaTable links = DelegateBridge.LoadLinks(new BytePayload(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetToken()));
-			if (links.GetMode() != ResultMode.Ok)
+			if (links.GetMode() != ResultCode.Success)
 			{
 				AppContext.ShowError(links.GetDescription());
 				return null;
@@ -77,7 +77,7 @@ public sealed partial class EntryForm: Form
 		if (options.GetMaximum() > 0)
 		{
 			ViewSchema dates = DelegateBridge.LoadDates(new ByteBlobRecord(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetToken()));
-			if (dates.GetMode() != ResultMode.Ok)
+			if (dates.GetMode() != ResultCode.Success)
 			{
 				AppContext.ShowError(dates.GetDescription());
 				return null;
@@ -90,7 +90,7 @@ public sealed partial class EntryForm: Form
 		if (options.GetMode() > 0)
 		{
 			ItemSource amounts = DelegateBridge.LoadAmounts(new RecordListRequest(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetToken()));
-			if (amounts.GetMode() != ResultMode.Ok)
+			if (amounts.GetMode() != ResultCode.Success)
 			{
 				AppContext.ShowError(amounts.GetDescription());
 				return null;
@@ -326,7 +326,7 @@ public sealed partial class EntryForm: Form
 		
 		// Read the configuration
 		ExtendedRecord conf = DelegateBridge.LoadSettings(new VersionedRecord(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetToken(), docType.GetId()));
-		if (conf.GetMode() != ResultMode.Ok)
+		if (conf.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(conf.GetDescription());
 			return;
@@ -551,7 +551,7 @@ public sealed partial class EntryForm: Form
 		{
 			model = DelegateBridge.LoadData(new PrioritizedRecord(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetToken(), (short) d.Value.Year, (byte) d.Value.Month, false, false));
 		}
-		if (model.GetMode() != ResultMode.Ok) { AppContext.ShowError(model.GetDescription()); return; }
+		if (model.GetMode() != ResultCode.Success) { AppContext.ShowError(model.GetDescription()); return; }
 		
 		Dictionary<int, TableDefinition3> items = new Dictionary<int, TableDefinition3>();
 		// Top-level items and the items of every node are merged into one dictionary keyed by

@@ -90,7 +90,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		NestedGraphRecord tree = DelegateBridge.LoadFmaTree(new ChunkBlob(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId()));
 		// On a failed load the cached records and the grid are both cleared, so no stale rows stay
 		// visible after the error.
-		if(tree.GetMode() != ResponseStatus.None) {
+		if(tree.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(tree.GetDescription());
 			records = null;
 			Grid.GetRows().Clear();
@@ -183,7 +183,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		}
 		TableDefinition3 record = node as TableDefinition3;
 		ConfigResponse response = DelegateBridge.DeleteFma(new SerializedChunk(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), record.GetId()));
-		if(response.GetMode() != ResponseStatus.None) {
+		if(response.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(response.GetDescription());
 			return false;
 		}
@@ -195,7 +195,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		}
 		CategoryNode3 group = node as CategoryNode3;
 		ItemRecord response = DelegateBridge.DeleteFmaGroup(new ChannelRequest2(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), group.GetId()));
-		if(response.GetMode() != ResponseStatus.None) {
+		if(response.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(response.GetDescription());
 			return false;
 		}
@@ -340,7 +340,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		if (row.Tag is CategoryNode3) {
 			CategoryNode3 group = row.Tag as CategoryNode3;
 			DetailResponse groupResponse = DelegateBridge.ActivateFmaGroup(new Chunk(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), group.GetId()));
-			if (groupResponse.GetMode() != ResponseStatus.None) {
+			if (groupResponse.GetMode() != ResultCode.Success) {
 				AppContext.ShowError(groupResponse.GetDescription());
 				return false;
 			}
@@ -348,7 +348,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		} else if (row.Tag is TableDefinition3) {
 			TableDefinition3 record = row.Tag as TableDefinition3;
 			FieldSetResult recordResponse = DelegateBridge.ActivateFma(new NumberedRecord(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), record.GetId()));
-			if (recordResponse.GetMode() != ResponseStatus.None) {
+			if (recordResponse.GetMode() != ResultCode.Success) {
 				AppContext.ShowError(recordResponse.GetDescription());
 				return false;
 			}
@@ -365,13 +365,13 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		if (row.Tag is CategoryNode3) {
 			CategoryNode3 group = row.Tag as CategoryNode3;
 			KeyedTextEntry groupResponse = DelegateBridge.DeactivateFmaGroup(new Chunk(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), group.GetId()));
-			if (groupResponse.GetMode() != ResponseStatus.None) {
+			if (groupResponse.GetMode() != ResultCode.Success) {
 				AppContext.ShowError(groupResponse.GetDescription());
 			}
 		} else if (row.Tag is TableDefinition3) {
 			TableDefinition3 record = row.Tag as TableDefinition3;
 			KeyedTextEntry recordResponse = DelegateBridge.DeactivateFma(new NumberedRecord(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), record.GetId()));
-			if (recordResponse.GetMode() != ResponseStatus.None) {
+			if (recordResponse.GetMode() != ResultCode.Success) {
 				AppContext.ShowError(recordResponse.GetDescription());
 			}
 		}
@@ -385,7 +385,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		if (row.Tag is CategoryNode3) {
 			CategoryNode3 group = row.Tag as CategoryNode3;
 			KeyEntry groupResponse = DelegateBridge.MoveFmaGroup(new ProfileRequest(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), group.GetId(), group.GetName(), targetGroup.GetId(), false, null));
-			if (groupResponse.GetMode() != ResponseStatus.None) {
+			if (groupResponse.GetMode() != ResultCode.Success) {
 				AppContext.ShowError(groupResponse.GetDescription());
 			}
 			ReloadCatalog();
@@ -393,7 +393,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 			TableDefinition3 record = row.Tag as TableDefinition3;
 			// An account is moved by resending every field unchanged except the parent category.
 			NamedRecord recordResponse = DelegateBridge.UpdateFma(new ExportRecord(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), record.GetId(), record.GetName(), targetGroup.GetId(), record.GetType(), record.GetWidth(), record.GetOrder(), record.GetLevel(), record.GetAlias(), false, null));
-			if (recordResponse.GetMode() != ResponseStatus.None) {
+			if (recordResponse.GetMode() != ResultCode.Success) {
 				AppContext.ShowError(recordResponse.GetDescription());
 			}
 			ReloadCatalog();
@@ -595,7 +595,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	protected override int GetItemSequence(ColumnSetBase columns, int? parentId) {
 		CategoryNode3 group = columns as CategoryNode3;
 		ObjectReferenceItem response = DelegateBridge.AddFmaGroup(new AddRequest(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), group.GetName(), parentId, null));
-		if(response.GetMode() != ResponseStatus.None) {
+		if(response.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(response.GetDescription());
 			return -1;
 		}
@@ -608,7 +608,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	protected override int CreateItemSequence(StatefulRecordBase item, int parentId) {
 		string text = new string('0', SystemDefaults.GetMaxEntries());
 		CallResult reservation = DelegateBridge.ReserveNumber(new LockRequest(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId()));
-		if(reservation.GetMode() != ResponseStatus.None) {
+		if(reservation.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(reservation.GetDescription());
 			return -1;
 		}
@@ -616,7 +616,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		// The reserved number replaces any number on the given item, so the server's number is
 		// always the one stored.
 		StatusQueryResponse response = DelegateBridge.AddFma(new FileRecord(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), record.GetName(), parentId, reservation.GetReservation().GetNumber(), record.GetWidth(), record.GetOrder(), record.GetLevel(), record.GetAlias(), null));
-		if(response.GetMode() != ResponseStatus.None) {
+		if(response.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(response.GetDescription());
 			return -1;
 		}

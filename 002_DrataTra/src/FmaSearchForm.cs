@@ -135,7 +135,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
 
         // On failure the cached nodes and the grid are both cleared, so no rows from an earlier
         // load survive.
-        if (fmas.GetMode() != DatabaseErrorCode.NoError)
+        if (fmas.GetMode() != ResultCode.Success)
         {
             AppContext.dql(fmas.GetDescription());
             maps = null;
@@ -195,7 +195,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         // The returned bool only reports the server result; the grid is not refreshed here.
         DescriptorRecord rst = DelegateBridge.ihf(
             new IndexedBlob3(AppContext.dno().zjm(), AppContext.dno().uho(), fma.GetOrderIndex()));
-        if (rst.GetMode() != DatabaseErrorCode.NoError)
+        if (rst.GetMode() != ResultCode.Success)
         {
             AppContext.dql(rst.GetDescription());
             return false;

@@ -153,7 +153,7 @@ public sealed class ItemListDialog : Form
          !(blnIsDeclared),
          objSnapshot.GetHeader().GetId()));
       // On a failed result the grid and document are left as they were.
-      if (_result.GetMode() != ResultMode.Ok) {
+      if (_result.GetMode() != ResultCode.Success) {
          AppContext.ShowError(_result.GetDescription());
          return;
       }
@@ -161,7 +161,7 @@ public sealed class ItemListDialog : Form
       // and button text stay.
       RecordSnapshot _newSnapshot = objEntryForm.GetSession();
       if (_newSnapshot != null) {
-         if (_newSnapshot.GetMode() == ResultMode.Ok) {
+         if (_newSnapshot.GetMode() == ResultCode.Success) {
             LoadData(_newSnapshot, objEntryForm);
          }
       }

@@ -133,12 +133,12 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         switch (this.catalogKind)
         {
-            case CatalogKind.Equipment: return ((CategoryNode)node).GetLabel();
-            case CatalogKind.Labor: return ((NavigationNode)node).GetTitle();
-            case CatalogKind.Materials: return ((CategoryNode3)node).GetName();
-            case CatalogKind.Overhead: return ((GroupNode)node).GetName();
-            case CatalogKind.ProductivityWatts: return ((TreeNode2)node).GetName();
-            case CatalogKind.Consumables: return ((ReportNode)node).GetName();
+            case CatalogKind.BudgetTemplates: return ((CategoryNode)node).GetLabel();
+            case CatalogKind.Contractors: return ((NavigationNode)node).GetTitle();
+            case CatalogKind.Fma: return ((CategoryNode3)node).GetName();
+            case CatalogKind.PaymentRegisterTemplate: return ((GroupNode)node).GetName();
+            case CatalogKind.Projects: return ((TreeNode2)node).GetName();
+            case CatalogKind.Pages: return ((ReportNode)node).GetName();
             default: return string.Empty;
         }
     }
@@ -153,12 +153,12 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         switch (this.catalogKind)
         {
-            case CatalogKind.Equipment: return ((PageRecord)item).GetTitle();
-            case CatalogKind.Labor: return ((AccountChoice)item).aavh();
-            case CatalogKind.Materials: return ((TableDefinition3)item).GetName();
-            case CatalogKind.Overhead: return ((Listing)item).GetTitle();
-            case CatalogKind.ProductivityWatts: return ((ReportRow)item).GetTitle();
-            case CatalogKind.Consumables: return ((ItemDetails)item).GetLabel();
+            case CatalogKind.BudgetTemplates: return ((PageRecord)item).GetTitle();
+            case CatalogKind.Contractors: return ((AccountChoice)item).aavh();
+            case CatalogKind.Fma: return ((TableDefinition3)item).GetName();
+            case CatalogKind.PaymentRegisterTemplate: return ((Listing)item).GetTitle();
+            case CatalogKind.Projects: return ((ReportRow)item).GetTitle();
+            case CatalogKind.Pages: return ((ItemDetails)item).GetLabel();
             default: return string.Empty;
         }
     }
@@ -214,12 +214,12 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         switch (this.catalogKind)
         {
-            case CatalogKind.Equipment: return ((CategoryNode)node).GetNote();
-            case CatalogKind.Labor: return ((NavigationNode)node).GetUrl();
-            case CatalogKind.Materials: return ((CategoryNode3)node).GetNote();
-            case CatalogKind.Overhead: return ((GroupNode)node).GetLabel();
-            case CatalogKind.ProductivityWatts: return ((TreeNode2)node).GetPath();
-            case CatalogKind.Consumables: return ((ReportNode)node).GetNote();
+            case CatalogKind.BudgetTemplates: return ((CategoryNode)node).GetNote();
+            case CatalogKind.Contractors: return ((NavigationNode)node).GetUrl();
+            case CatalogKind.Fma: return ((CategoryNode3)node).GetNote();
+            case CatalogKind.PaymentRegisterTemplate: return ((GroupNode)node).GetLabel();
+            case CatalogKind.Projects: return ((TreeNode2)node).GetPath();
+            case CatalogKind.Pages: return ((ReportNode)node).GetNote();
             default: return null;
         }
     }
@@ -234,12 +234,12 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         switch (this.catalogKind)
         {
-            case CatalogKind.Equipment: return ((PageRecord)item).GetNote();
-            case CatalogKind.Labor: return ((AccountChoice)item).aavt();
-            case CatalogKind.Materials: return ((TableDefinition3)item).GetExpression();
-            case CatalogKind.Overhead: return ((Listing)item).GetComment();
-            case CatalogKind.ProductivityWatts: return ((ReportRow)item).GetNotes();
-            case CatalogKind.Consumables: return ((ItemDetails)item).GetNote();
+            case CatalogKind.BudgetTemplates: return ((PageRecord)item).GetNote();
+            case CatalogKind.Contractors: return ((AccountChoice)item).aavt();
+            case CatalogKind.Fma: return ((TableDefinition3)item).GetExpression();
+            case CatalogKind.PaymentRegisterTemplate: return ((Listing)item).GetComment();
+            case CatalogKind.Projects: return ((ReportRow)item).GetNotes();
+            case CatalogKind.Pages: return ((ItemDetails)item).GetNote();
             default: return string.Empty;
         }
     }
@@ -277,12 +277,12 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         switch (this.catalogKind)
         {
-            case CatalogKind.Equipment: ((CategoryNode)node).SetNote(code); break;
-            case CatalogKind.Labor: ((NavigationNode)node).SetUrl(code); break;
-            case CatalogKind.Materials: ((CategoryNode3)node).SetNote(code); break;
-            case CatalogKind.Overhead: ((GroupNode)node).SetLabel(code); break;
-            case CatalogKind.ProductivityWatts: ((TreeNode2)node).SetPath(code); break;
-            case CatalogKind.Consumables: ((ReportNode)node).SetNote(code); break;
+            case CatalogKind.BudgetTemplates: ((CategoryNode)node).SetNote(code); break;
+            case CatalogKind.Contractors: ((NavigationNode)node).SetUrl(code); break;
+            case CatalogKind.Fma: ((CategoryNode3)node).SetNote(code); break;
+            case CatalogKind.PaymentRegisterTemplate: ((GroupNode)node).SetLabel(code); break;
+            case CatalogKind.Projects: ((TreeNode2)node).SetPath(code); break;
+            case CatalogKind.Pages: ((ReportNode)node).SetNote(code); break;
             default: break;
         }
     }
@@ -297,12 +297,12 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         switch (this.catalogKind)
         {
-            case CatalogKind.Equipment: ((PageRecord)item).SetNote(code); break;
-            case CatalogKind.Labor: ((AccountChoice)item).aavu(code); break;
-            case CatalogKind.Materials: ((TableDefinition3)item).SetExpression(code); break;
-            case CatalogKind.Overhead: ((Listing)item).SetComment(code); break;
-            case CatalogKind.ProductivityWatts: ((ReportRow)item).SetNotes(code); break;
-            case CatalogKind.Consumables: ((ItemDetails)item).SetNote(code); break;
+            case CatalogKind.BudgetTemplates: ((PageRecord)item).SetNote(code); break;
+            case CatalogKind.Contractors: ((AccountChoice)item).aavu(code); break;
+            case CatalogKind.Fma: ((TableDefinition3)item).SetExpression(code); break;
+            case CatalogKind.PaymentRegisterTemplate: ((Listing)item).SetComment(code); break;
+            case CatalogKind.Projects: ((ReportRow)item).SetNotes(code); break;
+            case CatalogKind.Pages: ((ItemDetails)item).SetNote(code); break;
             default: break;
         }
     }
@@ -607,12 +607,12 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                         switch (this.catalogKind)
                         {
-                            case CatalogKind.Equipment: newNode = sn.OpenForm(oldNodeId, out accepted); break;
-                            case CatalogKind.Labor: newNode = ItemListForm.CreateSelector(oldNodeId, out accepted); break;
-                            case CatalogKind.Materials: newNode = ItemSelectorForm2.OpenCachedItem(oldNodeId, out accepted); break;
-                            case CatalogKind.Overhead: newNode = LookupService.OpenForm(oldNodeId, out accepted); break;
-                            case CatalogKind.ProductivityWatts: newNode = SelectionGridForm.Open(oldNodeId, out accepted); break;
-                            case CatalogKind.Consumables: newNode = PageTreeForm.ResolvePage(oldNodeId, out accepted); break;
+                            case CatalogKind.BudgetTemplates: newNode = sn.OpenForm(oldNodeId, out accepted); break;
+                            case CatalogKind.Contractors: newNode = ItemListForm.CreateSelector(oldNodeId, out accepted); break;
+                            case CatalogKind.Fma: newNode = ItemSelectorForm2.OpenCachedItem(oldNodeId, out accepted); break;
+                            case CatalogKind.PaymentRegisterTemplate: newNode = LookupService.OpenForm(oldNodeId, out accepted); break;
+                            case CatalogKind.Projects: newNode = SelectionGridForm.Open(oldNodeId, out accepted); break;
+                            case CatalogKind.Pages: newNode = PageTreeForm.ResolvePage(oldNodeId, out accepted); break;
                         }
 
                         if (accepted)
@@ -653,12 +653,12 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                             switch (this.catalogKind)
                             {
-                                case CatalogKind.Equipment: newItem = BudgetTemplateListForm.SelectRecord(oldItemId, out accepted); break;
-                                case CatalogKind.Labor: newItem = ContractorForm.OpenLookup(oldItemId, out accepted); break;
-                                case CatalogKind.Materials: newItem = FmaListForm.OpenFormShared(oldItemId, out accepted); break;
-                                case CatalogKind.Overhead: newItem = alh.PickItem(oldItemId, out accepted); break;
-                                case CatalogKind.ProductivityWatts: newItem = ProjectBrowserForm.PickRecord(oldItemId, out accepted); break;
-                                case CatalogKind.Consumables: newItem = CategoryLookup.zzh(oldItemId, out accepted); break;
+                                case CatalogKind.BudgetTemplates: newItem = BudgetTemplateListForm.SelectRecord(oldItemId, out accepted); break;
+                                case CatalogKind.Contractors: newItem = ContractorForm.OpenLookup(oldItemId, out accepted); break;
+                                case CatalogKind.Fma: newItem = FmaListForm.OpenFormShared(oldItemId, out accepted); break;
+                                case CatalogKind.PaymentRegisterTemplate: newItem = alh.PickItem(oldItemId, out accepted); break;
+                                case CatalogKind.Projects: newItem = ProjectBrowserForm.PickRecord(oldItemId, out accepted); break;
+                                case CatalogKind.Pages: newItem = CategoryLookup.zzh(oldItemId, out accepted); break;
                             }
 
                             if (accepted)
@@ -698,7 +698,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         if (!this.isLinkMode)
         {
-            if (this.catalogKind == CatalogKind.ProductivityWatts && e.ColumnIndex == this.productivityRankColumn.Index)
+            if (this.catalogKind == CatalogKind.Projects && e.ColumnIndex == this.productivityRankColumn.Index)
             {
                 int? selectedId = null;
                 TreeGridRow row = this.Grid.dvl()[e.RowIndex] as TreeGridRow;
@@ -725,7 +725,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     row.GetCells()[this.productivityRankColumn.Index].Value = selectedItem.aavh();
                 }
             }
-            if (this.catalogKind == CatalogKind.Materials)
+            if (this.catalogKind == CatalogKind.Fma)
             {
                 if (e.ColumnIndex == this.materialOverheadColumn.Index)
                 {
@@ -994,7 +994,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 return;
             }
 
-            if (this.catalogKind == CatalogKind.Materials)
+            if (this.catalogKind == CatalogKind.Fma)
             {
                 if ((AppContext.dnq().aaiv() && AppContext.dnq().aajl()) || (AppContext.dnq().aaix() && AppContext.dnq().aajm()))
                 {
@@ -1092,11 +1092,11 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                     if (overheadIdsChanged.Count > 0 && AppContext.dqr(UiText.ggx()) == System.Windows.Forms.DialogResult.Yes)
                     {
-                        ShowSelectionWithMarks(CatalogKind.Overhead, true, overheadIdsChanged);
+                        ShowSelectionWithMarks(CatalogKind.PaymentRegisterTemplate, true, overheadIdsChanged);
                     }
                     if (equipmentIdsChanged.Count > 0 && AppContext.dqr(UiText.ggw()) == System.Windows.Forms.DialogResult.Yes)
                     {
-                        ShowSelectionWithMarks(CatalogKind.Equipment, true, equipmentIdsChanged);
+                        ShowSelectionWithMarks(CatalogKind.BudgetTemplates, true, equipmentIdsChanged);
                     }
                 }
             }
@@ -1207,24 +1207,24 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             {
                 switch (this.catalogKind)
                 {
-                    case CatalogKind.Overhead: error = this.CreateOverheadNode(binding, parentNodeId); break;
-                    case CatalogKind.Equipment: error = this.CreateEquipmentNode(binding, parentNodeId); break;
-                    case CatalogKind.Materials: error = this.CreateMaterialNode(binding, parentNodeId); break;
-                    case CatalogKind.Labor: error = this.CreateLaborNode(binding, parentNodeId); break;
-                    case CatalogKind.ProductivityWatts: error = this.CreateProductivityNode(binding, parentNodeId); break;
-                    case CatalogKind.Consumables: error = this.CreateConsumableNode(binding, parentNodeId); break;
+                    case CatalogKind.PaymentRegisterTemplate: error = this.CreateOverheadNode(binding, parentNodeId); break;
+                    case CatalogKind.BudgetTemplates: error = this.CreateEquipmentNode(binding, parentNodeId); break;
+                    case CatalogKind.Fma: error = this.CreateMaterialNode(binding, parentNodeId); break;
+                    case CatalogKind.Contractors: error = this.CreateLaborNode(binding, parentNodeId); break;
+                    case CatalogKind.Projects: error = this.CreateProductivityNode(binding, parentNodeId); break;
+                    case CatalogKind.Pages: error = this.CreateConsumableNode(binding, parentNodeId); break;
                 }
             }
             else
             {
                 switch (this.catalogKind)
                 {
-                    case CatalogKind.Overhead: error = this.UpdateOverheadNode(binding, parentNodeId); break;
-                    case CatalogKind.Equipment: error = this.UpdateEquipmentNode(binding, parentNodeId); break;
-                    case CatalogKind.Materials: error = this.UpdateMaterialNode(binding, parentNodeId); break;
-                    case CatalogKind.Labor: error = this.UpdateLaborNode(binding, parentNodeId); break;
-                    case CatalogKind.ProductivityWatts: error = this.UpdateProductivityNode(binding, parentNodeId); break;
-                    case CatalogKind.Consumables: error = this.UpdateConsumableNode(binding, parentNodeId); break;
+                    case CatalogKind.PaymentRegisterTemplate: error = this.UpdateOverheadNode(binding, parentNodeId); break;
+                    case CatalogKind.BudgetTemplates: error = this.UpdateEquipmentNode(binding, parentNodeId); break;
+                    case CatalogKind.Fma: error = this.UpdateMaterialNode(binding, parentNodeId); break;
+                    case CatalogKind.Contractors: error = this.UpdateLaborNode(binding, parentNodeId); break;
+                    case CatalogKind.Projects: error = this.UpdateProductivityNode(binding, parentNodeId); break;
+                    case CatalogKind.Pages: error = this.UpdateConsumableNode(binding, parentNodeId); break;
                 }
             }
 
@@ -1257,24 +1257,24 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             {
                 switch (this.catalogKind)
                 {
-                    case CatalogKind.Overhead: error = this.CreateOverheadItem(binding, parentNodeId); break;
-                    case CatalogKind.Equipment: error = this.CreateEquipmentItem(binding, parentNodeId); break;
-                    case CatalogKind.Materials: error = this.CreateMaterialItem(binding, parentNodeId); break;
-                    case CatalogKind.Labor: error = this.CreateLaborItem(binding, parentNodeId); break;
-                    case CatalogKind.ProductivityWatts: error = this.CreateProductivityItem(binding, parentNodeId); break;
-                    case CatalogKind.Consumables: error = this.CreateConsumableItem(binding, parentNodeId); break;
+                    case CatalogKind.PaymentRegisterTemplate: error = this.CreateOverheadItem(binding, parentNodeId); break;
+                    case CatalogKind.BudgetTemplates: error = this.CreateEquipmentItem(binding, parentNodeId); break;
+                    case CatalogKind.Fma: error = this.CreateMaterialItem(binding, parentNodeId); break;
+                    case CatalogKind.Contractors: error = this.CreateLaborItem(binding, parentNodeId); break;
+                    case CatalogKind.Projects: error = this.CreateProductivityItem(binding, parentNodeId); break;
+                    case CatalogKind.Pages: error = this.CreateConsumableItem(binding, parentNodeId); break;
                 }
             }
             else
             {
                 switch (this.catalogKind)
                 {
-                    case CatalogKind.Overhead: error = this.UpdateOverheadItem(binding, parentNodeId); break;
-                    case CatalogKind.Equipment: error = this.UpdateEquipmentItem(binding, parentNodeId); break;
-                    case CatalogKind.Materials: error = this.UpdateMaterialItem(binding, parentNodeId); break;
-                    case CatalogKind.Labor: error = this.UpdateLaborItem(binding, parentNodeId); break;
-                    case CatalogKind.ProductivityWatts: error = this.UpdateProductivityItem(binding, parentNodeId); break;
-                    case CatalogKind.Consumables: error = this.UpdateConsumableItem(binding, parentNodeId); break;
+                    case CatalogKind.PaymentRegisterTemplate: error = this.UpdateOverheadItem(binding, parentNodeId); break;
+                    case CatalogKind.BudgetTemplates: error = this.UpdateEquipmentItem(binding, parentNodeId); break;
+                    case CatalogKind.Fma: error = this.UpdateMaterialItem(binding, parentNodeId); break;
+                    case CatalogKind.Contractors: error = this.UpdateLaborItem(binding, parentNodeId); break;
+                    case CatalogKind.Projects: error = this.UpdateProductivityItem(binding, parentNodeId); break;
+                    case CatalogKind.Pages: error = this.UpdateConsumableItem(binding, parentNodeId); break;
                 }
             }
 
@@ -1827,7 +1827,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     {
         switch (this.catalogKind)
         {
-            case CatalogKind.Labor:
+            case CatalogKind.Contractors:
                 {
                     string error = null;
                     error = LicenseKeyValidator.ValidateOptionalNumber(Utilities.ToStringOrEmpty(row.GetCells()[this.laborNumberColumn.Index].Value));
@@ -1881,7 +1881,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     }
                     break;
                 }
-            case CatalogKind.Consumables:
+            case CatalogKind.Pages:
                 {
                     string error = null;
                     error = LicenseKeyValidator.ValidateOptionalNineCharacterRef(Utilities.ToStringOrEmpty(row.GetCells()[this.consumableReferenceColumn.Index].Value));
@@ -1915,7 +1915,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     }
                     break;
                 }
-            case CatalogKind.Materials:
+            case CatalogKind.Fma:
                 {
                     object rowObj = row.Tag;
                     if (rowObj == null) return null;
@@ -2104,7 +2104,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     {
         switch (this.catalogKind)
         {
-            case CatalogKind.Equipment:
+            case CatalogKind.BudgetTemplates:
                 {
                     PageRecord page = item as PageRecord;
                     if (page != null)
@@ -2137,7 +2137,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     break;
                 }
 
-            case CatalogKind.Labor:
+            case CatalogKind.Contractors:
                 {
                     AccountChoice account = item as AccountChoice;
                     if (account != null)
@@ -2260,7 +2260,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     break;
                 }
 
-            case CatalogKind.Materials:
+            case CatalogKind.Fma:
                 {
                     TableDefinition3 material = item as TableDefinition3;
                     if (material != null)
@@ -2379,7 +2379,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     break;
                 }
 
-            case CatalogKind.Overhead:
+            case CatalogKind.PaymentRegisterTemplate:
                 {
                     Listing listing = item as Listing;
                     if (listing != null)
@@ -2425,7 +2425,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     break;
                 }
 
-            case CatalogKind.ProductivityWatts:
+            case CatalogKind.Projects:
                 {
                     ReportRow reportRow = item as ReportRow;
                     if (reportRow != null)
@@ -2464,7 +2464,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     break;
                 }
 
-            case CatalogKind.Consumables:
+            case CatalogKind.Pages:
                 {
                     ItemDetails details = item as ItemDetails;
                     if (details != null)
@@ -2609,7 +2609,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             switch (this.catalogKind)
             {
-                case CatalogKind.Overhead:
+                case CatalogKind.PaymentRegisterTemplate:
                     {
                         SchemaDefinition treeData = DelegateBridge.iow(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
                         if (treeData.GetMode() != 0)
@@ -2623,7 +2623,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         break;
                     }
 
-                case CatalogKind.Equipment:
+                case CatalogKind.BudgetTemplates:
                     {
                         DatabaseSchema treeData = DelegateBridge.iox(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
                         if (treeData.GetMode() != 0)
@@ -2637,7 +2637,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         break;
                     }
 
-                case CatalogKind.Materials:
+                case CatalogKind.Fma:
                     {
                         SchemaDefinition2 treeData = DelegateBridge.ioy(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
                         if (treeData.GetMode() != 0)
@@ -2668,7 +2668,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         break;
                     }
 
-                case CatalogKind.Labor:
+                case CatalogKind.Contractors:
                     {
                         TableDescriptor2 treeData = DelegateBridge.ioz(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
                         if (treeData.GetMode() != 0)
@@ -2682,7 +2682,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         break;
                     }
 
-                case CatalogKind.ProductivityWatts:
+                case CatalogKind.Projects:
                     {
                         ItemResult3 treeData = DelegateBridge.ipa(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
                         if (treeData.GetMode() != 0)
@@ -2696,7 +2696,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         break;
                     }
 
-                case CatalogKind.Consumables:
+                case CatalogKind.Pages:
                     {
                         RuleSet treeData = DelegateBridge.ipj(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
                         if (treeData.GetMode() != 0)
@@ -2729,7 +2729,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         switch (this.catalogKind)
         {
-            case CatalogKind.Equipment:
+            case CatalogKind.BudgetTemplates:
                 {
                     TableRecord2 response = DelegateBridge.ihg(new BlobRecord5(AppContext.dno().zjm(), AppContext.dno().uho()));
 
@@ -2764,7 +2764,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     break;
                 }
 
-            case CatalogKind.Labor:
+            case CatalogKind.Contractors:
                 {
                     ViewSchema response = DelegateBridge.iie(new ByteBlobRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
 
@@ -2895,7 +2895,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     break;
                 }
 
-            case CatalogKind.Materials:
+            case CatalogKind.Fma:
                 {
                     NestedGraphRecord response = DelegateBridge.ihs(new ChunkBlob(AppContext.dno().zjm(), AppContext.dno().uho()));
 
@@ -3019,7 +3019,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     break;
                 }
 
-            case CatalogKind.Overhead:
+            case CatalogKind.PaymentRegisterTemplate:
                 {
                     TableDefinition4 response = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
 
@@ -3079,7 +3079,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     break;
                 }
 
-            case CatalogKind.ProductivityWatts:
+            case CatalogKind.Projects:
                 {
                     ItemSource response = DelegateBridge.iiq(new RecordListRequest(AppContext.dno().zjm(), AppContext.dno().uho()));
 
@@ -3151,7 +3151,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     break;
                 }
 
-            case CatalogKind.Consumables:
+            case CatalogKind.Pages:
                 {
                     SchemaTable response = DelegateBridge.ikm(new BytePayload(AppContext.dno().zjm(), AppContext.dno().uho()));
 
@@ -3573,12 +3573,12 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         switch (this.catalogKind)
         {
-            case CatalogKind.Equipment: return 3;
-            case CatalogKind.Labor: return 4;
-            case CatalogKind.Materials: return 5;
-            case CatalogKind.Overhead: return 6;
-            case CatalogKind.ProductivityWatts: return 7;
-            case CatalogKind.Consumables: return 8;
+            case CatalogKind.BudgetTemplates: return 3;
+            case CatalogKind.Contractors: return 4;
+            case CatalogKind.Fma: return 5;
+            case CatalogKind.PaymentRegisterTemplate: return 6;
+            case CatalogKind.Projects: return 7;
+            case CatalogKind.Pages: return 8;
             default: return 2;
         }
     }

@@ -98,7 +98,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 	{
 		LoadResult jm = DelegateBridge.LoadFolders(new SelectableRecord(AppContext.GetSession().GetConnection(), AppContext.GetSession().GetBudgetId()));
 		// On failure the rows and cached folders are cleared so no stale tree remains visible.
-		if (jm.GetMode() != ResultStatus.Success)
+		if (jm.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(jm.GetDescription());
 			folders = null;
@@ -155,7 +155,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 		}
 		FolderNode p = (FolderNode) node;
 		ItemResponse rs = DelegateBridge.DeleteFolder(new ListRequest2(AppContext.GetSession().GetConnection(), AppContext.GetSession().GetBudgetId(), p.GetNodeId()));
-		if (rs.GetMode() != ResultStatus.Success)
+		if (rs.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(rs.GetDescription());
 			return false;

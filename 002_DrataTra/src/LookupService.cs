@@ -133,7 +133,7 @@ internal sealed class LookupService : CatalogPickerForm
 
         // On failure the cached nodes and the grid are both cleared, so no rows from an earlier
         // load survive.
-        if (result.GetMode() != DatabaseErrorCode.NoError)
+        if (result.GetMode() != ResultCode.Success)
         {
             AppContext.dql(result.GetDescription());
             maps = null;
@@ -192,7 +192,7 @@ internal sealed class LookupService : CatalogPickerForm
         // The returned bool only reports the server result; the grid is not refreshed here.
         ObjectNode rst = DelegateBridge.ConvertAzcToAhv(
             new BinaryRecord(AppContext.dno().zjm(), AppContext.dno().uho(), map.GetLevel()));
-        if (rst.GetMode() != DatabaseErrorCode.NoError)
+        if (rst.GetMode() != ResultCode.Success)
         {
             AppContext.dql(rst.GetDescription());
             return false;

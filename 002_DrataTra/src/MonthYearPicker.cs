@@ -268,7 +268,7 @@ internal sealed class PaymentEntryDialog : DialogBase
         // is chosen until one is loaded or picked.
         this.directionComboBox.SelectedIndex = -1;
 
-        if (GetEditMode() == EditMode.Modify)
+        if (GetEditMode() == EditMode.Edit)
         {
             this.numberTextBox.Text = this.document.GetNumber();
             this.datePicker.Value = this.document.GetDate();
@@ -278,7 +278,7 @@ internal sealed class PaymentEntryDialog : DialogBase
 
         // In Modify mode the direction cannot change. UpdatePayment sends no direction, so an edit
         // in the combo would not be saved.
-        if (GetEditMode() == EditMode.Modify)
+        if (GetEditMode() == EditMode.Edit)
         {
             this.directionComboBox.Enabled = false;
         }
@@ -293,7 +293,7 @@ internal sealed class PaymentEntryDialog : DialogBase
         this.document = null;
         this.directions = directions;
 
-        SetEditMode(EditMode.Add);
+        SetEditMode(EditMode.Create);
 
         InitializeComponent();
 
@@ -392,7 +392,7 @@ internal sealed class PaymentEntryDialog : DialogBase
         }
 
         // A default direction is applied only to new payments made outside a listing.
-        if (GetEditMode() == EditMode.Add && !this.listingNumber.HasValue)
+        if (GetEditMode() == EditMode.Create && !this.listingNumber.HasValue)
         {
             SetDefaultDirection(this.directionComboBox, this.directions);
         }
@@ -480,7 +480,7 @@ internal sealed class PaymentEntryDialog : DialogBase
 
         // Add sends the direction and the optional listing number. On success it keeps the new id
         // for the caller.
-        if (GetEditMode() == EditMode.Add)
+        if (GetEditMode() == EditMode.Create)
         {
             int year = AppContext.GetSession().GetYear();
             byte[] sessionToken = AppContext.GetSession().GetSessionToken();
@@ -491,7 +491,7 @@ internal sealed class PaymentEntryDialog : DialogBase
             // The date is truncated to midnight so any time of day from the picker is not stored.
             TicketResult result = DelegateBridge.AddPayment(new DocumentRecord(year, sessionToken, number, date.Date, (int)this.directionComboBox.SelectedValue, this.notesTextBox.Text, this.listingNumber));
 
-            if (result.GetMode() != OperationResult.Success)
+            if (result.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(result.GetDescription());
                 return false;
@@ -502,7 +502,7 @@ internal sealed class PaymentEntryDialog : DialogBase
             return true;
         }
 
-        if (GetEditMode() == EditMode.Modify)
+        if (GetEditMode() == EditMode.Edit)
         {
             int year = AppContext.GetSession().GetYear();
             byte[] sessionToken = AppContext.GetSession().GetSessionToken();
@@ -515,7 +515,7 @@ internal sealed class PaymentEntryDialog : DialogBase
             // payment exists.
             ReferenceNode result = DelegateBridge.UpdatePayment(new DatedRecord(year, sessionToken, documentId, number, date.Date, this.notesTextBox.Text));
 
-            if (result.GetMode() != OperationResult.Success)
+            if (result.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(result.GetDescription());
                 return false;
@@ -560,13 +560,13 @@ internal sealed class PaymentEntryDialog : DialogBase
         // An id of -1 fetches only the list of directions, with no existing payment.
         GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), -1));
 
-        if (group.GetMode() != OperationResult.Success)
+        if (group.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(group.GetDescription());
             return null;
         }
 
-        PaymentEntryDialog dialog = new PaymentEntryDialog(null, group.GetItems(), EditMode.Add);
+        PaymentEntryDialog dialog = new PaymentEntryDialog(null, group.GetItems(), EditMode.Create);
         try
         {
             dialog.listing = listing;
@@ -592,7 +592,7 @@ internal sealed class PaymentEntryDialog : DialogBase
 
         GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), -1));
 
-        if (group.GetMode() != OperationResult.Success)
+        if (group.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(group.GetDescription());
             return null;
@@ -621,13 +621,13 @@ internal sealed class PaymentEntryDialog : DialogBase
         // Fetches both the header of this payment and the directions list in one call.
         GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), documentId));
 
-        if (group.GetMode() != OperationResult.Success)
+        if (group.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(group.GetDescription());
             return false;
         }
 
-        PaymentEntryDialog dialog = new PaymentEntryDialog(group.GetHeader(), group.GetItems(), EditMode.Modify);
+        PaymentEntryDialog dialog = new PaymentEntryDialog(group.GetHeader(), group.GetItems(), EditMode.Edit);
         try
         {
             if (dialog.ShowDialog() == DialogResult.OK)
@@ -645,7 +645,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     /// </summary>
     protected override void DeleteRecord()
     {
-        if (GetEditMode() == EditMode.Modify)
+        if (GetEditMode() == EditMode.Edit)
         {
             DelegateBridge.DeletePayment(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), this.document.GetId()));
         }

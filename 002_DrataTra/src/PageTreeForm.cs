@@ -91,7 +91,7 @@ sealed class PageTreeForm:CatalogPickerForm
     protected override bool LoadItems()
     {
         ControlReply reply = DelegateBridge.ikg(new BaseMessage(AppContext.dno().zjm(), AppContext.dno().uho()));
-        if (reply.GetMode() != ReplyStatus.Success)
+        if (reply.GetMode() != ResultCode.Success)
         {
             AppContext.dql(reply.GetDescription());
             // On failure the cached items and grid are both cleared so no stale pages stay
@@ -151,7 +151,7 @@ sealed class PageTreeForm:CatalogPickerForm
         }
         ReportNode node = (ReportNode)item;
         MemoLink reply = DelegateBridge.ikl(new OffsetRecord(AppContext.dno().zjm(),AppContext.dno().uho(), node.GetId()));
-        if (reply.GetMode() != ReplyStatus.Success)
+        if (reply.GetMode() != ResultCode.Success)
         {
             AppContext.dql(reply.GetDescription());
             return false;

@@ -887,7 +887,7 @@ public sealed class PaymentAllocationForm : Form
         // the call with false, so no dialog appears.
         abw.qao();
         NestedGraphRecord IDSources = DelegateBridge.ihs(new ChunkBlob(AppContext.dno().zjm(), AppContext.dno().uho()));
-        if (IDSources.GetMode() != MyError.Result.OK)
+        if (IDSources.GetMode() != ResultCode.Success.OK)
         {
             AppContext.dql(IDSources.GetDescription());
             return false;
@@ -899,7 +899,7 @@ public sealed class PaymentAllocationForm : Form
         if (PayDirectionConverter.ToPayDirection(argTransfer.qgh()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
         else expOrIncom = true; // доход
         TableDescriptor IDPayments = DelegateBridge.ipd(new FlagPayload(AppContext.dno().zjm(), AppContext.dno().uho(), expOrIncom));
-        if (IDPayments.GetMode() != MyError.Result.OK)
+        if (IDPayments.GetMode() != ResultCode.Success.OK)
         {
             AppContext.dql(IDPayments.GetDescription());
             return false;
@@ -1069,7 +1069,7 @@ public sealed class PaymentAllocationForm : Form
         if (PayDirectionConverter.ToPayDirection(argTransfer.qgh()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
         else expOrIncom = true; // доход
         ColumnTable sRes = DelegateBridge.ipb(new DatedBlob(AppContext.dno().zjm(), AppContext.dno().uho(), expOrIncom, pickedDate.Value));
-        if (sRes.GetMode() != MyError.Result.OK)
+        if (sRes.GetMode() != ResultCode.Success.OK)
         {
             AppContext.dql(sRes.GetDescription());
             return null;
@@ -1128,7 +1128,7 @@ public sealed class PaymentAllocationForm : Form
         {
             // A failed catalog fetch aborts before the form is shown, and null is returned.
             IDSources = DelegateBridge.ihs(new ChunkBlob(AppContext.dno().zjm(), AppContext.dno().uho()));
-            if (IDSources.GetMode() != MyError.Result.OK)
+            if (IDSources.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.dql(IDSources.GetDescription());
                 return null;
@@ -1137,7 +1137,7 @@ public sealed class PaymentAllocationForm : Form
         if (usePayments)
         {
             IDPayments = DelegateBridge.iie(new ByteBlobRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
-            if (IDPayments.GetMode() != MyError.Result.OK)
+            if (IDPayments.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.dql(IDPayments.GetDescription());
                 return null;
@@ -1146,7 +1146,7 @@ public sealed class PaymentAllocationForm : Form
         if (useObjects)
         {
             IDObjects = DelegateBridge.iiq(new RecordListRequest(AppContext.dno().zjm(), AppContext.dno().uho()));
-            if (IDObjects.GetMode() != MyError.Result.OK)
+            if (IDObjects.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.dql(IDObjects.GetDescription());
                 return null;
@@ -1155,7 +1155,7 @@ public sealed class PaymentAllocationForm : Form
         if (useProfits)
         {
             IDProfits = DelegateBridge.ikm(new BytePayload(AppContext.dno().zjm(), AppContext.dno().uho()));
-            if (IDProfits.GetMode() != MyError.Result.OK)
+            if (IDProfits.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.dql(IDProfits.GetDescription());
                 return null;
@@ -1359,7 +1359,7 @@ public sealed class PaymentAllocationForm : Form
                 // server only when at least one ID of that kind was collected. A failed fetch
                 // aborts the whole save before anything is written.
                 TableDefinition4 groups = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
-                if (groups.GetMode() != MyError.Result.OK)
+                if (groups.GetMode() != ResultCode.Success.OK)
                 {
                     AppContext.dql(groups.GetDescription());
                     return;
@@ -1385,7 +1385,7 @@ public sealed class PaymentAllocationForm : Form
             if (pageIds.Count > 0)
             {
                 TableRecord2 pages = DelegateBridge.ihg(new BlobRecord5(AppContext.dno().zjm(), AppContext.dno().uho()));
-                if (pages.GetMode() != MyError.Result.OK)
+                if (pages.GetMode() != ResultCode.Success.OK)
                 {
                     AppContext.dql(pages.GetDescription());
                     return;
@@ -1409,7 +1409,7 @@ public sealed class PaymentAllocationForm : Form
             if (accountIds.Count > 0)
             {
                 ViewSchema accounts = DelegateBridge.iie(new ByteBlobRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
-                if (accounts.GetMode() != MyError.Result.OK)
+                if (accounts.GetMode() != ResultCode.Success.OK)
                 {
                     AppContext.dql(accounts.GetDescription());
                     return;
@@ -1433,7 +1433,7 @@ public sealed class PaymentAllocationForm : Form
             if (objectIds.Count > 0)
             {
                 ItemSource objects = DelegateBridge.iiq(new RecordListRequest(AppContext.dno().zjm(), AppContext.dno().uho()));
-                if (objects.GetMode() != MyError.Result.OK)
+                if (objects.GetMode() != ResultCode.Success.OK)
                 {
                     AppContext.dql(objects.GetDescription());
                     return;
@@ -1457,7 +1457,7 @@ public sealed class PaymentAllocationForm : Form
             if (profitIds.Count > 0)
             {
                 SchemaTable profits = DelegateBridge.ikm(new BytePayload(AppContext.dno().zjm(), AppContext.dno().uho()));
-                if (profits.GetMode() != MyError.Result.OK)
+                if (profits.GetMode() != ResultCode.Success.OK)
                 {
                     AppContext.dql(profits.GetDescription());
                     return;
@@ -1481,7 +1481,7 @@ public sealed class PaymentAllocationForm : Form
             // The save happens only after all the catalog checks. Only then is TransfersSaved set,
             // which is what TryEditSelection returns to its caller.
             SavedState saveResult = DelegateBridge.iot(new ItemListRecord(AppContext.dno().zjm(), AppContext.dno().uho(), schedule.ToArray(), record_pb.qgj()));
-            if (saveResult.GetMode() != MyError.Result.OK)
+            if (saveResult.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.dql(saveResult.GetDescription());
                 return;
@@ -1602,7 +1602,7 @@ public sealed class PaymentAllocationForm : Form
                 return;
             }
             RecordWithItems saved = DelegateBridge.ipc(new ListPacket(AppContext.dno().zjm(), AppContext.dno().uho(), record_pb.qgj(), entries.ToArray()));
-            if (saved.GetMode() != MyError.Result.OK)
+            if (saved.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.dql(saved.GetDescription());
                 return;

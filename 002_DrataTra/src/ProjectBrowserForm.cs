@@ -150,7 +150,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     protected override bool LoadItems()
     {
         ItemSource source = DelegateBridge.iiq(new RecordListRequest(AppContext.dno().zjm(), AppContext.dno().uho()));
-        if (source.GetMode() != ResultCode.NoError)
+        if (source.GetMode() != ResultCode.Success)
         {
             AppContext.dql(source.GetDescription());
             this.reportRows = null;
@@ -234,7 +234,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         }
         ReportRow report = (ReportRow) e;
         aki result = DelegateBridge.iiv(new RemoveRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId()));
-        if (result.GetMode() != ResultCode.NoError)
+        if (result.GetMode() != ResultCode.Success)
         {
             AppContext.dql(result.GetDescription());
             return false;
@@ -250,7 +250,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         }
         TreeNode2 node = (TreeNode2) e;
         AttachmentLink result = DelegateBridge.iip(new SavedRecord(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetId()));
-        if (result.GetMode() != ResultCode.NoError)
+        if (result.GetMode() != ResultCode.Success)
         {
             AppContext.dql(result.GetDescription());
             return false;
@@ -428,7 +428,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         if (node != null)
         {
             AltValueRecord nodeResult = DelegateBridge.iil(new ControlRequest(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetId()));
-            if (nodeResult.GetMode() != ResultCode.NoError)
+            if (nodeResult.GetMode() != ResultCode.Success)
             {
                 AppContext.dql(nodeResult.GetDescription());
                 return false;
@@ -439,7 +439,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         if (report != null)
         {
             SingleResult reportResult = DelegateBridge.iir(new RecordIdRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId()));
-            if (reportResult.GetMode() != ResultCode.NoError)
+            if (reportResult.GetMode() != ResultCode.Success)
             {
                 AppContext.dql(reportResult.GetDescription());
                 return false;
@@ -455,7 +455,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         if (node != null)
         {
             KeyedTextEntry nodeResult = DelegateBridge.iim(new ControlRequest(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetId()));
-            if (nodeResult.GetMode() != ResultCode.NoError)
+            if (nodeResult.GetMode() != ResultCode.Success)
             {
                 AppContext.dql(nodeResult.GetDescription());
             }
@@ -466,7 +466,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             if (report != null)
             {
                 KeyedTextEntry reportResult = DelegateBridge.iis(new RecordIdRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId()));
-                if (reportResult.GetMode() != ResultCode.NoError)
+                if (reportResult.GetMode() != ResultCode.Success)
                 {
                     AppContext.dql(reportResult.GetDescription());
                 }
@@ -486,7 +486,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         if (node != null)
         {
             TemplateResponse nodeResult = DelegateBridge.iin(new TimedRecord(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetId(), node.GetName(), new int?(targetNode.GetId()), false, null));
-            if (nodeResult.GetMode() != ResultCode.NoError)
+            if (nodeResult.GetMode() != ResultCode.Success)
             {
                 AppContext.dql(nodeResult.GetDescription());
             }
@@ -500,7 +500,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
                 // Moving a project resends its title, sequence and path with the new parent id, so
                 // those values stay as they were.
                 ayx reportResult = DelegateBridge.iit(new ModifyRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId(), report.GetTitle(), new int?(targetNode.GetId()), report.GetSequence(), report.GetPath(), false, null));
-                if (reportResult.GetMode() != ResultCode.NoError)
+                if (reportResult.GetMode() != ResultCode.Success)
                 {
                     AppContext.dql(reportResult.GetDescription());
                 }
@@ -547,7 +547,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
 
     protected override CatalogKind GetDefaultMode()
     {
-        return CatalogKind.Zoom;
+        return CatalogKind.Projects;
     }
 
     /// <summary>
@@ -649,12 +649,12 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
 
     protected override void ShowBusy()
     {
-        ItemSelectionForm3.ShowSelection(CatalogKind.Zoom, true);
+        ItemSelectionForm3.ShowSelection(CatalogKind.Projects, true);
     }
 
     protected override void HideBusy()
     {
-        ItemSelectionForm3.ShowSelection(CatalogKind.Zoom, false);
+        ItemSelectionForm3.ShowSelection(CatalogKind.Projects, false);
     }
 
     /// <summary>
@@ -711,7 +711,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     {
         TreeNode2 node = e as TreeNode2;
         ObjectRecord2 result = DelegateBridge.iio(new InsertRequest(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetName(), parentId, null));
-        if (result.GetMode() != ResultCode.NoError)
+        if (result.GetMode() != ResultCode.Success)
         {
             AppContext.dql(result.GetDescription());
             return -1;
@@ -727,7 +727,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     {
         ReportRow report = e as ReportRow;
         ReferenceEntry2 result = DelegateBridge.iiu(new AddRequest2(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetTitle(), new int?(parentId), report.GetSequence(), report.GetPath(), null));
-        if (result.GetMode() != ResultCode.NoError)
+        if (result.GetMode() != ResultCode.Success)
         {
             AppContext.dql(result.GetDescription());
             return -1;

@@ -42,7 +42,7 @@ internal sealed class RecordEditForm: DialogBase {
       this.page = page;
       this.scopeFlag = scopeFlag;
       this.record = null;
-      SetMode(EditMode.Add);
+      SetMode(EditMode.Create);
       this.InitializeComponent();
       Caption = string.Format(UiText.GetEditTitleFormat(), listing.GetTitle(), page.GetTitle());
       this.Text = Caption;
@@ -111,12 +111,12 @@ internal sealed class RecordEditForm: DialogBase {
       if (!ValidateInput()) {
          return false;
       }
-      if (GetMode() == EditMode.Add) {
+      if (GetMode() == EditMode.Create) {
          RecordPacket response;
          // Add sends listing and page numbers plus scopeFlag; the new id comes back in the
          // response detail.
          response = DelegateBridge.CreateRecord(new ScheduledRecordPacket(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionToken(), nameTextBox.Text, categoryPicker.GetSelectedId(), descriptionTextBox.Text, listing.GetNumber(), page.GetNumber(), this.scopeFlag));
-         if (response.GetMode() != ResponseStatus.Success) {
+         if (response.GetMode() != ResultCode.Success) {
             AppContext.ShowError(response.GetDescription());
             return false;
          }
@@ -129,7 +129,7 @@ internal sealed class RecordEditForm: DialogBase {
       if (GetMode() == EditMode.Edit) {
          ReferenceDefinition result;
          result = DelegateBridge.UpdateRecord(new AlertData(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionToken(), record.GetRank(), nameTextBox.Text, categoryPicker.GetSelectedId(), descriptionTextBox.Text));
-         if (result.GetMode() != ResponseStatus.Success) {
+         if (result.GetMode() != ResultCode.Success) {
             AppContext.ShowError(result.GetDescription());
             return false;
          }
@@ -163,7 +163,7 @@ internal sealed class RecordEditForm: DialogBase {
       RecordEditForm form;
       // Passing a null record in Add mode skips the field copy in the constructor; a preset
       // category is applied afterwards.
-      using (form = new RecordEditForm(null, EditMode.Add, listing, page, scopeFlag)) {
+      using (form = new RecordEditForm(null, EditMode.Create, listing, page, scopeFlag)) {
          if (category != null) {
             form.categoryPicker.SetSelectedId(category.GetId());
             form.categoryPicker.SetText(category.GetName());
@@ -197,7 +197,7 @@ internal sealed class RecordEditForm: DialogBase {
       ConfigResponse2 response;
       // The record is fetched first; on failure the error is shown and no dialog opens.
       response = DelegateBridge.GetRecord(new ChannelRequest(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionToken(), id));
-      if (response.GetMode() != ResponseStatus.Success) {
+      if (response.GetMode() != ResultCode.Success) {
          AppContext.ShowError(response.GetDescription());
          return false;
       }

@@ -212,7 +212,7 @@ public sealed class RecordEditorForm2 : Form
         }
         // In create mode the controls start from setDefaultValues rather than from a record. In
         // that case the record and definition arguments are not read.
-        if (this.mode == EditMode.EditDocument)
+        if (this.mode == EditMode.Edit)
         {
             if (this.catalogKind != CatalogKind.License)
                 this.loadDefinition(this.editedDefinition);
@@ -239,7 +239,7 @@ public sealed class RecordEditorForm2 : Form
         // them in edit mode, which this constructor never sets.
         this.editedRecord = null;
         this.editedDefinition = null;
-        this.mode = EditMode.CreateDocument;
+        this.mode = EditMode.Create;
         this.initializeComponent();
         this.loading = true;
         if (this.catalogKind != CatalogKind.License)
@@ -777,13 +777,13 @@ public sealed class RecordEditorForm2 : Form
             return false;
         switch (this.mode)
         {
-            case EditMode.CreateDocument:
+            case EditMode.Create:
                 if (this.catalogKind == CatalogKind.License)
                 {
                     // The address, BIK, bank and account texts are trimmed before sending, but the
                     // name, comment and chart code are sent as typed.
                     RefItem created = DelegateBridge.CreateDetailRecord(new DetailedRecord3(AppContext.GetInstance().GetHostName(), AppContext.GetInstance().GetClientId(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, (int)this.udLevel.Value, (int)this.udAccType.Value, (int)this.udPosition.Value, (int)this.udFinSrc.Value, (int)this.udINN.Value, (int)this.udKPP.Value, (int)this.udExpLimit.Value, (int)this.udRecLimit.Value, (int)this.udRate.Value, (int)this.udPeriod.Value, (int)this.udControl.Value, this.tbGRBSCode.Text, (int)this.udFinSrcDetail.Value, this.cbIsMemberOfHolding.Checked));
-                    if (created.GetMode() != OperationResultTypes.Success)
+                    if (created.GetMode() != ResultCode.Success)
                     {
                         AppContext.ShowError(created.GetDescription());
                         return false;
@@ -793,7 +793,7 @@ public sealed class RecordEditorForm2 : Form
                 else
                 {
                     RecordLink link = DelegateBridge.CreateColumnDefinition(new DetailedRecord2(AppContext.GetInstance().GetHostName(), AppContext.GetInstance().GetClientId(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, this.tbGRBSCode.Text, this.catalogKind, this.getProperty()));
-                    if (link.GetMode() != OperationResultTypes.Success)
+                    if (link.GetMode() != ResultCode.Success)
                     {
                         AppContext.ShowError(link.GetDescription());
                         return false;
@@ -802,11 +802,11 @@ public sealed class RecordEditorForm2 : Form
                 }
                 this.hasChanges = false;
                 return true;
-            case EditMode.EditDocument:
+            case EditMode.Edit:
                 if (this.catalogKind == CatalogKind.License)
                 {
                     HolderNode updated = DelegateBridge.UpdateDetailRecord(new ExtendedPayload(AppContext.GetInstance().GetHostName(), AppContext.GetInstance().GetClientId(), this.editedRecord.GetLevel(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, (int)this.udLevel.Value, (int)this.udAccType.Value, (int)this.udPosition.Value, (int)this.udFinSrc.Value, (int)this.udINN.Value, (int)this.udKPP.Value, (int)this.udExpLimit.Value, (int)this.udRecLimit.Value, (int)this.udRate.Value, (int)this.udPeriod.Value, (int)this.udControl.Value, this.tbGRBSCode.Text, (int)this.udFinSrcDetail.Value, this.cbIsMemberOfHolding.Checked));
-                    if (updated.GetMode() != OperationResultTypes.Success)
+                    if (updated.GetMode() != ResultCode.Success)
                     {
                         AppContext.ShowError(updated.GetDescription());
                         return false;
@@ -818,7 +818,7 @@ public sealed class RecordEditorForm2 : Form
                 else
                 {
                     SegmentItem segment = DelegateBridge.UpdateColumnDefinition(new TransferRequest(AppContext.GetInstance().GetHostName(), AppContext.GetInstance().GetClientId(), this.editedDefinition.GetLength(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, this.tbGRBSCode.Text, this.getProperty()));
-                    if (segment.GetMode() != OperationResultTypes.Success)
+                    if (segment.GetMode() != ResultCode.Success)
                     {
                         AppContext.ShowError(segment.GetDescription());
                         return false;
@@ -911,7 +911,7 @@ public sealed class RecordEditorForm2 : Form
     public static bool PromptCreate(HierarchyNode owner, out int new_id)
     {
         new_id = -1;
-        RecordEditorForm2 form = new RecordEditorForm2(null, CatalogKind.License, null, EditMode.CreateDocument);
+        RecordEditorForm2 form = new RecordEditorForm2(null, CatalogKind.License, null, EditMode.Create);
         try
         {
             if (owner != null)
@@ -942,7 +942,7 @@ public sealed class RecordEditorForm2 : Form
     public static bool PromptCreateOfKind(CacheNode owner, CatalogKind kind, out int new_id)
     {
         new_id = -1;
-        RecordEditorForm2 form = new RecordEditorForm2(null, kind, null, EditMode.CreateDocument);
+        RecordEditorForm2 form = new RecordEditorForm2(null, kind, null, EditMode.Create);
         try
         {
             if (owner != null)
@@ -972,7 +972,7 @@ public sealed class RecordEditorForm2 : Form
     {
         new_id = -1;
         ExtendedRecord loaded = DelegateBridge.LoadDetailRecord(new VersionedRecord(AppContext.GetInstance().GetHostName(), AppContext.GetInstance().GetClientId(), data.GetId()));
-        if (loaded.GetMode() != OperationResultTypes.Success)
+        if (loaded.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
             return false;
@@ -1001,7 +1001,7 @@ public sealed class RecordEditorForm2 : Form
     {
         new_id = -1;
         DetailRecord4 loaded = DelegateBridge.LoadColumnDefinition(new BalanceRequest(AppContext.GetInstance().GetHostName(), AppContext.GetInstance().GetClientId(), data.GetEntryId()));
-        if (loaded.GetMode() != OperationResultTypes.Success)
+        if (loaded.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
             return false;
@@ -1051,12 +1051,12 @@ public sealed class RecordEditorForm2 : Form
     public static bool PromptEdit(int documentId)
     {
         ExtendedRecord loaded = DelegateBridge.OpenDetailRecord(new VersionedRecord(AppContext.GetInstance().GetHostName(), AppContext.GetInstance().GetClientId(), documentId));
-        if (loaded.GetMode() != OperationResultTypes.Success)
+        if (loaded.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
             return false;
         }
-        RecordEditorForm2 form = new RecordEditorForm2(loaded.GetData(), CatalogKind.License, null, EditMode.EditDocument);
+        RecordEditorForm2 form = new RecordEditorForm2(loaded.GetData(), CatalogKind.License, null, EditMode.Edit);
         try
         {
             if (form.ShowDialog() == DialogResult.OK)
@@ -1078,12 +1078,12 @@ public sealed class RecordEditorForm2 : Form
     public static bool PromptEditOfKind(int documentId, CatalogKind kind)
     {
         DetailRecord4 loaded = DelegateBridge.OpenColumnDefinition(new BalanceRequest(AppContext.GetInstance().GetHostName(), AppContext.GetInstance().GetClientId(), documentId));
-        if (loaded.GetMode() != OperationResultTypes.Success)
+        if (loaded.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
             return false;
         }
-        RecordEditorForm2 form = new RecordEditorForm2(null, kind, loaded.GetDetail(), EditMode.EditDocument);
+        RecordEditorForm2 form = new RecordEditorForm2(null, kind, loaded.GetDetail(), EditMode.Edit);
         try
         {
             if (form.ShowDialog() == DialogResult.OK)
@@ -1105,7 +1105,7 @@ public sealed class RecordEditorForm2 : Form
     {
         if (this.loading)
             return;
-        if (this.mode != EditMode.EditDocument)
+        if (this.mode != EditMode.Edit)
             return;
         if (this.HasUnsavedChanges())
         {
@@ -1649,7 +1649,7 @@ public sealed class RecordEditorForm2 : Form
         // Cancel keeps the form open. Yes saves, and a failed save keeps the form open.
         this.FormClosing += (FormClosingEventHandler)((sender, e) =>
         {
-            if (this.mode != EditMode.EditDocument)
+            if (this.mode != EditMode.Edit)
             {
                 e.Cancel = false;
             }
@@ -1681,7 +1681,7 @@ public sealed class RecordEditorForm2 : Form
         // saving. Create mode has nothing to release.
         this.FormClosed += (FormClosedEventHandler)((sender, e) =>
         {
-            if (this.mode != EditMode.EditDocument)
+            if (this.mode != EditMode.Edit)
                 return;
             if (this.catalogKind == CatalogKind.License)
             {
@@ -1695,7 +1695,7 @@ public sealed class RecordEditorForm2 : Form
             this.ActiveControl = this.tbName;
             // In edit mode, Save starts disabled and is enabled only once a value differs from the
             // saved one.
-            if (this.mode == EditMode.EditDocument)
+            if (this.mode == EditMode.Edit)
                 this.btnOk.Enabled = false;
             this.moveLables();
             this.setControlLocations();

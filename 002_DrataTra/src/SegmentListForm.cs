@@ -74,7 +74,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
         if (AppContext.Ask(strQuestion) != DialogResult.Yes) { return; }
 
         ScalarResult wjAccountGroupApplyResult = DelegateBridge.ApplyConfig(new ConfigRequest3(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionKey(), AccountGroup.GetIdentifier3()));
-        if (wjAccountGroupApplyResult.GetMode() != ResultCode.NoError)
+        if (wjAccountGroupApplyResult.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(wjAccountGroupApplyResult.GetDescription());
         }
@@ -111,7 +111,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
     {
         // On failure the cached items and grid rows are both cleared, so no stale rows remain.
         ListResponse objListResponse = DelegateBridge.GetList(new PlainDataRecord(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionKey()));
-        if (objListResponse.GetMode() != ResultCode.NoError)
+        if (objListResponse.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(objListResponse.GetDescription());
             loadedItems = null;
@@ -166,7 +166,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
         ExportOptions thisAccountGroup = (ExportOptions)objSource;
         //将要删除的账户组
         DeleteResult thisAccountGroupDelete = DelegateBridge.Delete(new CodePacket(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionKey(), thisAccountGroup.GetIdentifier3()));
-        if (thisAccountGroupDelete.GetMode() != ResultCode.NoError)
+        if (thisAccountGroupDelete.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(thisAccountGroupDelete.GetDescription());
             return false;

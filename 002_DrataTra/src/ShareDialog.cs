@@ -92,7 +92,7 @@ public sealed class ShareDialog : Form
 
 		/* Optimize Dialog */
 
-		if (mode == EditMode.IMNewEntry)
+		if (mode == EditMode.Create)
 		{
 			Text = UiText.NewEntryTitle();
 			saveButton.Text = UiText.CreateButton();
@@ -143,7 +143,7 @@ public sealed class ShareDialog : Form
 		secondModeComboBox.DataSource = NodeAccessItem.GetNodeAccessLevels();
 		secondModeComboBox.SelectedValue = ViewMode.Node;
 
-		if (mode == EditMode.IMEditEntry)
+		if (mode == EditMode.Edit)
 		{
 			/* Populate For Details */
 
@@ -244,7 +244,7 @@ public sealed class ShareDialog : Form
 		// A null entry means LoadListings and LoadProfiles start every row at no access or
 		// disabled.
 		entry = null;
-		mode = EditMode.IMNewEntry;
+		mode = EditMode.Create;
 
 		/* Initialize Component */
 
@@ -956,7 +956,7 @@ public sealed class ShareDialog : Form
 	{
 		if (isLoading) { return; }
 
-		if (mode == EditMode.IMEditEntry)
+		if (mode == EditMode.Edit)
 		{
 			if (HasUnsavedChanges())
 			{
@@ -1023,7 +1023,7 @@ public sealed class ShareDialog : Form
 		isValid &= ValidateName();
 		// Edit mode has no password field. Passwords are changed there through
 		// OnChangePasswordClick.
-		if (mode == EditMode.IMNewEntry) { isValid &= passwordBox.ValidatePasswords(isValid); }
+		if (mode == EditMode.Create) { isValid &= passwordBox.ValidatePasswords(isValid); }
 
 		return isValid;
 	}
@@ -1062,7 +1062,7 @@ public sealed class ShareDialog : Form
 		var rowSelection = rowSelector.GetSelection();
 		var accountSelection = accountSelector.GetSelection();
 
-		if (mode == EditMode.IMNewEntry)
+		if (mode == EditMode.Create)
 		{
 			var document = new PageDocument
 			(
@@ -1134,7 +1134,7 @@ public sealed class ShareDialog : Form
 
 			return true;
 		}
-		else if (mode == EditMode.IMEditEntry)
+		else if (mode == EditMode.Edit)
 		{
 			var data = new CatalogItemData
 			(
@@ -1245,7 +1245,7 @@ public sealed class ShareDialog : Form
 			return false;
 		}
 
-		using (var dialog = new ShareDialog(null, EditMode.IMNewEntry, listings, profiles))
+		using (var dialog = new ShareDialog(null, EditMode.Create, listings, profiles))
 		{
 			if (dialog.ShowDialog() == DialogResult.OK)
 			{
@@ -1325,7 +1325,7 @@ public sealed class ShareDialog : Form
 			return false;
 		}
 
-		using (var dialog = new ShareDialog(checkOut.GetEntry(), EditMode.IMEditEntry, listings, profiles))
+		using (var dialog = new ShareDialog(checkOut.GetEntry(), EditMode.Edit, listings, profiles))
 		{
 			if (dialog.ShowDialog() == DialogResult.OK)
 			{
@@ -1389,7 +1389,7 @@ public sealed class ShareDialog : Form
 		FormClosingEventArgs args
 	)
 	{
-		if (mode == EditMode.IMNewEntry) { return; }
+		if (mode == EditMode.Create) { return; }
 
 		if (isSaved) { return; }
 		if (!HasUnsavedChanges()) { return; }
@@ -1515,7 +1515,7 @@ public sealed class ShareDialog : Form
 		FormClosedEventArgs args
 	)
 	{
-		if (mode == EditMode.IMEditEntry)
+		if (mode == EditMode.Edit)
 		{
 			if (entry != null)
 			{

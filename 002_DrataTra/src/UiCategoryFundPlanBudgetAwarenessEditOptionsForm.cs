@@ -73,7 +73,7 @@ internal sealed class UiCategoryFundPlanBudgetAwarenessEditOptionsForm : Catalog
     protected override bool LoadItems()
     {
         ParameterTable getResult = DelegateBridge.GetParameterTable(new PayloadEnvelope(AppContext.GetCurrent().GetSessionId(), AppContext.GetCurrent().GetWorkspaceId(), status));
-        if (getResult.GetMode() != ResultCode.NoError)
+        if (getResult.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(getResult.GetDescription());
             NodeChilds = null;

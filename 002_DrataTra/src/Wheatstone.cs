@@ -525,7 +525,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
     /// </summary>
     protected override bool LoadItems() {
         DataResponse2 response = DelegateBridge.LoadNodes(new BinaryBlob2(AppContext.GetSession().GetConnection(), AppContext.GetSession().GetBudgetId()));
-        if ((response.GetMode() != ResultCode.NoError)) {
+        if ((response.GetMode() != ResultCode.Success)) {
             AppContext.ShowError(response.GetDescription());
             this.nodes = null;
             this.Grid.GetRows().Clear();
@@ -573,7 +573,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
         }
         TreeNode2 node = ((TreeNode2)(item));
         AttachmentLink result = DelegateBridge.DeleteNode(new SavedRecord(AppContext.GetSession().GetConnection(), AppContext.GetSession().GetBudgetId(), node.GetId()));
-        if ((result.GetMode() != ResultCode.NoError)) {
+        if ((result.GetMode() != ResultCode.Success)) {
             AppContext.ShowError(result.GetDescription());
             return false;
         }

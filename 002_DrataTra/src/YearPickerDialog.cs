@@ -189,7 +189,7 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
         TableResult4 ret_load_note = DelegateBridge.GetBudgetNotes(new ConfigRequest4(AppContext.GetSession().GetPeriodId(), AppContext.GetSession().GetScenarioId(), idserie, this.selectedYear, pproj));
 
         // On a server error the icons keep their previous state.
-        if (ret_load_note.GetMode() != DatabaseErrorCode.NoError)
+        if (ret_load_note.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(ret_load_note.GetDescription());
             return;
