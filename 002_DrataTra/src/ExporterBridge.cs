@@ -218,7 +218,7 @@ internal sealed class ExporterBridge
                             ((TableDefinition4)(object)provider).Write(bw);
                             break;
                         case CatalogKind.Japanese:
-                            ((ItemSource)(object)provider).nwg(bw);
+                            ((ItemSource)(object)provider).Serialize(bw);
                             break;
                         case CatalogKind.BankAccounts:
                             ((SchemaTable)(object)provider).Serialize(bw);
@@ -495,7 +495,7 @@ internal sealed class ExporterBridge
             {
                 using (MemoryStream ms = new MemoryStream(reply.GetPayload()))
                     using (BinaryReader br = new BinaryReader(ms))
-                        ret = ItemResult3.dtn(br);
+                        ret = ItemResult3.ReadFrom(br);
             }
             catch (EndOfStreamException)
             {
@@ -610,7 +610,7 @@ internal sealed class ExporterBridge
             using (MemoryStream ms = new MemoryStream())
                 using(BinaryWriter bw = new BinaryWriter(ms))
                 {
-                    request.cnu(bw);
+                    request.WriteTo(bw);
                     bw.Flush();
                     payload = ms.ToArray();
                 }

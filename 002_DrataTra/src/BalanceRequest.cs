@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Request message: its own fields, then the revision (user id) and payload (session token) of BinaryPayload2.
+/// </summary>
+internal sealed class BalanceRequest : BinaryPayload2
+{
+    internal int id;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public BalanceRequest()
+    {
+    }
+
+    /// <summary>
+    /// Creates the request from its values.
+    /// </summary>
+    public BalanceRequest(int revision, byte[] payload, int id) : base(revision, payload)
+    {
+        this.id = id;
+    }
+
+    /// <summary>
+    /// Returns the id.
+    /// </summary>
+    public int GetId()
+    {
+        return this.id;
+    }
+
+    /// <summary>
+    /// Writes the fields, then the revision and the payload; Deserialize reads them back in this order.
+    /// </summary>
+    public void Serialize(BinaryWriter writer)
+    {
+        writer.Write(this.id);
+        writer.Write(this.revision);
+        BinaryFieldIO.WriteBytes(writer, this.payload);
+    }
+
+    /// <summary>
+    /// Reads a BalanceRequest written by Serialize.
+    /// </summary>
+    public static BalanceRequest Deserialize(BinaryReader reader)
+    {
+        BalanceRequest result = new BalanceRequest();
+        result.id = reader.ReadInt32();
+        result.revision = reader.ReadInt32();
+        result.payload = BinaryFieldIO.ReadBytes(reader);
+        return result;
+    }
+}

@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Request message: its own fields, then the revision (user id) and payload (session token) of BinaryPayload2.
+/// </summary>
+internal sealed class BatchAltRequest : BinaryPayload2
+{
+    internal short year;
+    internal byte month;
+    internal int number;
+    internal int isadhoc;
+    internal int priority;
+    internal int level;
+    internal bool isLocked;
+    internal int? parentId;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public BatchAltRequest()
+    {
+    }
+
+    /// <summary>
+    /// Creates the request from its values.
+    /// </summary>
+    public BatchAltRequest(int revision, byte[] payload, short year, byte month, int number, int isadhoc) : base(revision, payload)
+    {
+        this.year = year;
+        this.month = month;
+        this.number = number;
+        this.isadhoc = isadhoc;
+    }
+
+    /// <summary>
+    /// Returns the priority.
+    /// </summary>
+    public int GetPriority()
+    {
+        return this.priority;
+    }
+
+    /// <summary>
+    /// Returns the level.
+    /// </summary>
+    public int GetLevel()
+    {
+        return this.level;
+    }
+
+    /// <summary>
+    /// Returns the is locked.
+    /// </summary>
+    public bool GetIsLocked()
+    {
+        return this.isLocked;
+    }
+
+    /// <summary>
+    /// Returns the parent id.
+    /// </summary>
+    public int? GetParentId()
+    {
+        return this.parentId;
+    }
+
+    /// <summary>
+    /// Writes the fields, then the revision and the payload; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.year);
+        writer.Write(this.month);
+        writer.Write(this.number);
+        writer.Write(this.isadhoc);
+        writer.Write(this.priority);
+        writer.Write(this.level);
+        writer.Write(this.isLocked);
+        BinaryFieldIO.WriteNullableInt(writer, this.parentId);
+        writer.Write(this.revision);
+        BinaryFieldIO.WriteBytes(writer, this.payload);
+    }
+
+    /// <summary>
+    /// Reads a BatchAltRequest written by WriteTo.
+    /// </summary>
+    public static BatchAltRequest ReadFrom(BinaryReader reader)
+    {
+        BatchAltRequest result = new BatchAltRequest();
+        result.year = reader.ReadInt16();
+        result.month = reader.ReadByte();
+        result.number = reader.ReadInt32();
+        result.isadhoc = reader.ReadInt32();
+        result.priority = reader.ReadInt32();
+        result.level = reader.ReadInt32();
+        result.isLocked = reader.ReadBoolean();
+        result.parentId = BinaryFieldIO.ReadNullableInt(reader);
+        result.revision = reader.ReadInt32();
+        result.payload = BinaryFieldIO.ReadBytes(reader);
+        return result;
+    }
+}

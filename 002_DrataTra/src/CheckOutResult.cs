@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Reply message: its own fields, then the result code and the description of ItemBase.
+/// </summary>
+internal sealed class CheckOutResult : ItemBase
+{
+    internal QueryOptions document;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public CheckOutResult()
+    {
+    }
+
+    /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public CheckOutResult(ResultCode mode, string description, QueryOptions document) : base(mode, description)
+    {
+        this.document = document;
+    }
+
+    public override ViewMode2 Cardinality
+    {
+        get { return ViewMode2.Single; }
+    }
+
+    public override object Content
+    {
+        get { return this.document; }
+    }
+
+    /// <summary>
+    /// Writes the fields, then the result code and the description; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        // this.document cannot be written: no writer for QueryOptions
+        writer.Write((int)this.Mode2);
+        BinaryFieldIO.WriteString(writer, this.Description);
+    }
+
+    /// <summary>
+    /// Reads a CheckOutResult written by WriteTo.
+    /// </summary>
+    public static CheckOutResult ReadFrom(BinaryReader reader)
+    {
+        CheckOutResult result = new CheckOutResult();
+        // result.document cannot be read: no reader for QueryOptions
+        result.Mode2 = (ResultCode)reader.ReadInt32();
+        result.Description = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
+}

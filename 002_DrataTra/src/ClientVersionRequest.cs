@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Request message: its own fields, then the revision (user id) and payload (session token) of BinaryPayload2.
+/// </summary>
+internal sealed class ClientVersionRequest : BinaryPayload2
+{
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public ClientVersionRequest()
+    {
+    }
+
+    /// <summary>
+    /// Writes the fields, then the revision and the payload; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.revision);
+        BinaryFieldIO.WriteBytes(writer, this.payload);
+    }
+
+    /// <summary>
+    /// Reads a ClientVersionRequest written by WriteTo.
+    /// </summary>
+    public static ClientVersionRequest ReadFrom(BinaryReader reader)
+    {
+        ClientVersionRequest result = new ClientVersionRequest();
+        result.revision = reader.ReadInt32();
+        result.payload = BinaryFieldIO.ReadBytes(reader);
+        return result;
+    }
+}

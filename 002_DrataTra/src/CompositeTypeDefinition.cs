@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Reply message: its own fields, then the result code and the description of ItemBase.
+/// </summary>
+internal sealed class CompositeTypeDefinition : ItemBase
+{
+    internal RecordEntry2[] recordentry2;
+    internal CacheNode[] cachenode;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public CompositeTypeDefinition()
+    {
+    }
+
+    /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public CompositeTypeDefinition(ResultCode mode, string description, RecordEntry2[] recordentry2, CacheNode[] cachenode) : base(mode, description)
+    {
+        this.recordentry2 = recordentry2;
+        this.cachenode = cachenode;
+    }
+
+    public override ViewMode2 Cardinality
+    {
+        get { return ViewMode2.Single; }
+    }
+
+    public override object Content
+    {
+        get { return this.recordentry2; }
+    }
+
+    /// <summary>
+    /// Writes the fields, then the result code and the description; Deserialize reads them back in this order.
+    /// </summary>
+    public void Serialize(BinaryWriter writer)
+    {
+        if (this.recordentry2 == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.recordentry2.Length);
+            foreach (RecordEntry2 item8 in this.recordentry2)
+            {
+                // item8 cannot be written: no writer for RecordEntry2
+            }
+        }
+        if (this.cachenode == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.cachenode.Length);
+            foreach (CacheNode item8 in this.cachenode)
+            {
+                // item8 cannot be written: no writer for CacheNode
+            }
+        }
+        writer.Write((int)this.Mode2);
+        BinaryFieldIO.WriteString(writer, this.Description);
+    }
+
+    /// <summary>
+    /// Reads a CompositeTypeDefinition written by Serialize.
+    /// </summary>
+    public static CompositeTypeDefinition Deserialize(BinaryReader reader)
+    {
+        CompositeTypeDefinition result = new CompositeTypeDefinition();
+        int count1 = reader.ReadInt32();
+        result.recordentry2 = count1 < 0 ? null : new RecordEntry2[count1];
+        for (int i1 = 0; i1 < count1; i1++)
+        {
+            // result.recordentry2[i1] cannot be read: no reader for RecordEntry2
+        }
+        int count2 = reader.ReadInt32();
+        result.cachenode = count2 < 0 ? null : new CacheNode[count2];
+        for (int i2 = 0; i2 < count2; i2++)
+        {
+            // result.cachenode[i2] cannot be read: no reader for CacheNode
+        }
+        result.Mode2 = (ResultCode)reader.ReadInt32();
+        result.Description = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Request message: its own fields, then the revision (user id) and payload (session token) of BinaryPayload2.
+/// </summary>
+internal sealed class ConditionalUpdateRequest : BinaryPayload2
+{
+    internal int identifier;
+    internal string title;
+    internal int? parentnodeid;
+    internal bool isActive;
+    internal string descriptionValue;
+    internal int id;
+    internal int name;
+    internal int sortOrder;
+    internal int label;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public ConditionalUpdateRequest()
+    {
+    }
+
+    /// <summary>
+    /// Creates the request from its values.
+    /// </summary>
+    public ConditionalUpdateRequest(int revision, byte[] payload, int identifier, string title, int? parentnodeid, bool isActive, string descriptionValue) : base(revision, payload)
+    {
+        this.identifier = identifier;
+        this.title = title;
+        this.parentnodeid = parentnodeid;
+        this.isActive = isActive;
+        this.descriptionValue = descriptionValue;
+    }
+
+    /// <summary>
+    /// Returns the is active.
+    /// </summary>
+    public bool GetIsActive()
+    {
+        return this.isActive;
+    }
+
+    /// <summary>
+    /// Returns the id.
+    /// </summary>
+    public int GetId()
+    {
+        return this.id;
+    }
+
+    /// <summary>
+    /// Returns the name.
+    /// </summary>
+    public int GetName()
+    {
+        return this.name;
+    }
+
+    /// <summary>
+    /// Returns the sort order.
+    /// </summary>
+    public int GetSortOrder()
+    {
+        return this.sortOrder;
+    }
+
+    /// <summary>
+    /// Returns the label.
+    /// </summary>
+    public int GetLabel()
+    {
+        return this.label;
+    }
+
+    /// <summary>
+    /// Writes the fields, then the revision and the payload; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.identifier);
+        BinaryFieldIO.WriteString(writer, this.title);
+        BinaryFieldIO.WriteNullableInt(writer, this.parentnodeid);
+        writer.Write(this.isActive);
+        BinaryFieldIO.WriteString(writer, this.descriptionValue);
+        writer.Write(this.id);
+        writer.Write(this.name);
+        writer.Write(this.sortOrder);
+        writer.Write(this.label);
+        writer.Write(this.revision);
+        BinaryFieldIO.WriteBytes(writer, this.payload);
+    }
+
+    /// <summary>
+    /// Reads a ConditionalUpdateRequest written by WriteTo.
+    /// </summary>
+    public static ConditionalUpdateRequest ReadFrom(BinaryReader reader)
+    {
+        ConditionalUpdateRequest result = new ConditionalUpdateRequest();
+        result.identifier = reader.ReadInt32();
+        result.title = BinaryFieldIO.ReadString(reader);
+        result.parentnodeid = BinaryFieldIO.ReadNullableInt(reader);
+        result.isActive = reader.ReadBoolean();
+        result.descriptionValue = BinaryFieldIO.ReadString(reader);
+        result.id = reader.ReadInt32();
+        result.name = reader.ReadInt32();
+        result.sortOrder = reader.ReadInt32();
+        result.label = reader.ReadInt32();
+        result.revision = reader.ReadInt32();
+        result.payload = BinaryFieldIO.ReadBytes(reader);
+        return result;
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Request message: its own fields, then the revision (user id) and payload (session token) of BinaryPayload2.
+/// </summary>
+internal sealed class ControlRequest : BinaryPayload2
+{
+    internal int id;
+    internal int typeName;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public ControlRequest()
+    {
+    }
+
+    /// <summary>
+    /// Creates the request from its values.
+    /// </summary>
+    public ControlRequest(int revision, byte[] payload, int id) : base(revision, payload)
+    {
+        this.id = id;
+    }
+
+    /// <summary>
+    /// Returns the id.
+    /// </summary>
+    public int GetId()
+    {
+        return this.id;
+    }
+
+    /// <summary>
+    /// Returns the type name.
+    /// </summary>
+    public int GetTypeName()
+    {
+        return this.typeName;
+    }
+
+    /// <summary>
+    /// Writes the fields, then the revision and the payload; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.id);
+        writer.Write(this.typeName);
+        writer.Write(this.revision);
+        BinaryFieldIO.WriteBytes(writer, this.payload);
+    }
+
+    /// <summary>
+    /// Reads a ControlRequest written by WriteTo.
+    /// </summary>
+    public static ControlRequest ReadFrom(BinaryReader reader)
+    {
+        ControlRequest result = new ControlRequest();
+        result.id = reader.ReadInt32();
+        result.typeName = reader.ReadInt32();
+        result.revision = reader.ReadInt32();
+        result.payload = BinaryFieldIO.ReadBytes(reader);
+        return result;
+    }
+}

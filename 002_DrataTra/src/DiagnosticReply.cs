@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Reply message: its own fields, then the result code and the description of ItemBase.
+/// </summary>
+internal sealed class DiagnosticReply : ItemBase
+{
+    internal TreeNode3[] nodes;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public DiagnosticReply()
+    {
+    }
+
+    /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public DiagnosticReply(ResultCode mode, string description, TreeNode3[] nodes) : base(mode, description)
+    {
+        this.nodes = nodes;
+    }
+
+    /// <summary>
+    /// Returns the nodes.
+    /// </summary>
+    public TreeNode3[] GetNodes()
+    {
+        return this.nodes;
+    }
+
+    public override ViewMode2 Cardinality
+    {
+        get { return ViewMode2.Single; }
+    }
+
+    public override object Content
+    {
+        get { return this.nodes; }
+    }
+
+    /// <summary>
+    /// Writes the fields, then the result code and the description; Deserialize reads them back in this order.
+    /// </summary>
+    public void Serialize(BinaryWriter writer)
+    {
+        if (this.nodes == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.nodes.Length);
+            foreach (TreeNode3 item8 in this.nodes)
+            {
+                // item8 cannot be written: no writer for TreeNode3
+            }
+        }
+        writer.Write((int)this.Mode2);
+        BinaryFieldIO.WriteString(writer, this.Description);
+    }
+
+    /// <summary>
+    /// Reads a DiagnosticReply written by Serialize.
+    /// </summary>
+    public static DiagnosticReply Deserialize(BinaryReader reader)
+    {
+        DiagnosticReply result = new DiagnosticReply();
+        int count5 = reader.ReadInt32();
+        result.nodes = count5 < 0 ? null : new TreeNode3[count5];
+        for (int i5 = 0; i5 < count5; i5++)
+        {
+            // result.nodes[i5] cannot be read: no reader for TreeNode3
+        }
+        result.Mode2 = (ResultCode)reader.ReadInt32();
+        result.Description = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
+}

@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Request message: its own fields, then the revision (user id) and payload (session token) of BinaryPayload2.
+/// </summary>
+internal sealed class DocumentRecord : BinaryPayload2
+{
+    internal string number;
+    internal System.DateTime createdDate;
+    internal int selectedvalue;
+    internal string text;
+    internal int? parentId;
+    internal int label;
+    internal int version;
+    internal int source;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public DocumentRecord()
+    {
+    }
+
+    /// <summary>
+    /// Creates the request from its values.
+    /// </summary>
+    public DocumentRecord(int revision, byte[] payload, string number, System.DateTime createdDate, int selectedvalue, string text, int? parentId) : base(revision, payload)
+    {
+        this.number = number;
+        this.createdDate = createdDate;
+        this.selectedvalue = selectedvalue;
+        this.text = text;
+        this.parentId = parentId;
+    }
+
+    /// <summary>
+    /// Returns the created date.
+    /// </summary>
+    public System.DateTime GetCreatedDate()
+    {
+        return this.createdDate;
+    }
+
+    /// <summary>
+    /// Returns the parent id.
+    /// </summary>
+    public int? GetParentId()
+    {
+        return this.parentId;
+    }
+
+    /// <summary>
+    /// Returns the label.
+    /// </summary>
+    public int GetLabel()
+    {
+        return this.label;
+    }
+
+    /// <summary>
+    /// Returns the version.
+    /// </summary>
+    public int GetVersion()
+    {
+        return this.version;
+    }
+
+    /// <summary>
+    /// Returns the source.
+    /// </summary>
+    public int GetSource()
+    {
+        return this.source;
+    }
+
+    /// <summary>
+    /// Writes the fields, then the revision and the payload; Load reads them back in this order.
+    /// </summary>
+    public void Save(BinaryWriter writer)
+    {
+        BinaryFieldIO.WriteString(writer, this.number);
+        writer.Write(this.createdDate.ToBinary());
+        writer.Write(this.selectedvalue);
+        BinaryFieldIO.WriteString(writer, this.text);
+        BinaryFieldIO.WriteNullableInt(writer, this.parentId);
+        writer.Write(this.label);
+        writer.Write(this.version);
+        writer.Write(this.source);
+        writer.Write(this.revision);
+        BinaryFieldIO.WriteBytes(writer, this.payload);
+    }
+
+    /// <summary>
+    /// Reads a DocumentRecord written by Save.
+    /// </summary>
+    public static DocumentRecord Load(BinaryReader reader)
+    {
+        DocumentRecord result = new DocumentRecord();
+        result.number = BinaryFieldIO.ReadString(reader);
+        result.createdDate = System.DateTime.FromBinary(reader.ReadInt64());
+        result.selectedvalue = reader.ReadInt32();
+        result.text = BinaryFieldIO.ReadString(reader);
+        result.parentId = BinaryFieldIO.ReadNullableInt(reader);
+        result.label = reader.ReadInt32();
+        result.version = reader.ReadInt32();
+        result.source = reader.ReadInt32();
+        result.revision = reader.ReadInt32();
+        result.payload = BinaryFieldIO.ReadBytes(reader);
+        return result;
+    }
+}

@@ -1,0 +1,96 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Reply message: its own fields, then the result code and the description of ItemBase.
+/// </summary>
+internal sealed class GroupNode2 : ItemBase
+{
+    internal int document;
+    internal PayDirection[] items;
+    internal int header;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public GroupNode2()
+    {
+    }
+
+    /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public GroupNode2(ResultCode mode, string description, int document, PayDirection[] items) : base(mode, description)
+    {
+        this.document = document;
+        this.items = items;
+    }
+
+    /// <summary>
+    /// Returns the items.
+    /// </summary>
+    public PayDirection[] GetItems()
+    {
+        return this.items;
+    }
+
+    /// <summary>
+    /// Returns the header.
+    /// </summary>
+    public int GetHeader()
+    {
+        return this.header;
+    }
+
+    public override ViewMode2 Cardinality
+    {
+        get { return ViewMode2.Single; }
+    }
+
+    public override object Content
+    {
+        get { return this.document; }
+    }
+
+    /// <summary>
+    /// Writes the fields, then the result code and the description; Load reads them back in this order.
+    /// </summary>
+    public void Save(BinaryWriter writer)
+    {
+        writer.Write(this.document);
+        if (this.items == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.items.Length);
+            foreach (PayDirection item8 in this.items)
+            {
+                // item8 cannot be written: no writer for PayDirection
+            }
+        }
+        writer.Write(this.header);
+        writer.Write((int)this.Mode2);
+        BinaryFieldIO.WriteString(writer, this.Description);
+    }
+
+    /// <summary>
+    /// Reads a GroupNode2 written by Save.
+    /// </summary>
+    public static GroupNode2 Load(BinaryReader reader)
+    {
+        GroupNode2 result = new GroupNode2();
+        result.document = reader.ReadInt32();
+        int count9 = reader.ReadInt32();
+        result.items = count9 < 0 ? null : new PayDirection[count9];
+        for (int i9 = 0; i9 < count9; i9++)
+        {
+            // result.items[i9] cannot be read: no reader for PayDirection
+        }
+        result.header = reader.ReadInt32();
+        result.Mode2 = (ResultCode)reader.ReadInt32();
+        result.Description = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
+}

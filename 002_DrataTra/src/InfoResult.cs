@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Reply message: its own fields, then the result code and the description of ItemBase.
+/// </summary>
+internal sealed class InfoResult : ItemBase
+{
+    internal int cnyValue;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public InfoResult()
+    {
+    }
+
+    /// <summary>
+    /// Returns the cny value.
+    /// </summary>
+    public int cny()
+    {
+        return this.cnyValue;
+    }
+
+    public override ViewMode2 Cardinality
+    {
+        get { return ViewMode2.Single; }
+    }
+
+    public override object Content
+    {
+        get { return this.cnyValue; }
+    }
+
+    /// <summary>
+    /// Writes the fields, then the result code and the description; Read reads them back in this order.
+    /// </summary>
+    public void Write(BinaryWriter writer)
+    {
+        writer.Write(this.cnyValue);
+        writer.Write((int)this.Mode2);
+        BinaryFieldIO.WriteString(writer, this.Description);
+    }
+
+    /// <summary>
+    /// Reads a InfoResult written by Write.
+    /// </summary>
+    public static InfoResult Read(BinaryReader reader)
+    {
+        InfoResult result = new InfoResult();
+        result.cnyValue = reader.ReadInt32();
+        result.Mode2 = (ResultCode)reader.ReadInt32();
+        result.Description = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
+}

@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Request message: its own fields, then the revision (user id) and payload (session token) of BinaryPayload2.
+/// </summary>
+internal sealed class LedgerRequest : BinaryPayload2
+{
+    internal int catalogKind;
+    internal int kind;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public LedgerRequest()
+    {
+    }
+
+    /// <summary>
+    /// Returns the catalog kind.
+    /// </summary>
+    public int GetCatalogKind()
+    {
+        return this.catalogKind;
+    }
+
+    /// <summary>
+    /// Returns the kind.
+    /// </summary>
+    public int GetKind()
+    {
+        return this.kind;
+    }
+
+    /// <summary>
+    /// Writes the fields, then the revision and the payload; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.catalogKind);
+        writer.Write(this.kind);
+        writer.Write(this.revision);
+        BinaryFieldIO.WriteBytes(writer, this.payload);
+    }
+
+    /// <summary>
+    /// Reads a LedgerRequest written by WriteTo.
+    /// </summary>
+    public static LedgerRequest ReadFrom(BinaryReader reader)
+    {
+        LedgerRequest result = new LedgerRequest();
+        result.catalogKind = reader.ReadInt32();
+        result.kind = reader.ReadInt32();
+        result.revision = reader.ReadInt32();
+        result.payload = BinaryFieldIO.ReadBytes(reader);
+        return result;
+    }
+}

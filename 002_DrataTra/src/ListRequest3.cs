@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Request message: its own fields, then the revision (user id) and payload (session token) of BinaryPayload2.
+/// </summary>
+internal sealed class ListRequest3 : BinaryPayload2
+{
+    internal int identifier2;
+    internal int listId;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public ListRequest3()
+    {
+    }
+
+    /// <summary>
+    /// Creates the request from its values.
+    /// </summary>
+    public ListRequest3(int revision, byte[] payload, int identifier2) : base(revision, payload)
+    {
+        this.identifier2 = identifier2;
+    }
+
+    /// <summary>
+    /// Returns the list id.
+    /// </summary>
+    public int GetListId()
+    {
+        return this.listId;
+    }
+
+    /// <summary>
+    /// Writes the fields, then the revision and the payload; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.identifier2);
+        writer.Write(this.listId);
+        writer.Write(this.revision);
+        BinaryFieldIO.WriteBytes(writer, this.payload);
+    }
+
+    /// <summary>
+    /// Reads a ListRequest3 written by WriteTo.
+    /// </summary>
+    public static ListRequest3 ReadFrom(BinaryReader reader)
+    {
+        ListRequest3 result = new ListRequest3();
+        result.identifier2 = reader.ReadInt32();
+        result.listId = reader.ReadInt32();
+        result.revision = reader.ReadInt32();
+        result.payload = BinaryFieldIO.ReadBytes(reader);
+        return result;
+    }
+}

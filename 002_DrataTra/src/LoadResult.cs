@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Reply message: its own fields, then the result code and the description of ItemBase.
+/// </summary>
+internal sealed class LoadResult : ItemBase
+{
+    internal FolderNode[] folders;
+    internal TreeItem[] nodes;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public LoadResult()
+    {
+    }
+
+    /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public LoadResult(ResultCode mode, string description, FolderNode[] folders) : base(mode, description)
+    {
+        this.folders = folders;
+    }
+
+    /// <summary>
+    /// Returns the folders.
+    /// </summary>
+    public FolderNode[] GetFolders()
+    {
+        return this.folders;
+    }
+
+    /// <summary>
+    /// Returns the nodes.
+    /// </summary>
+    public TreeItem[] GetNodes()
+    {
+        return this.nodes;
+    }
+
+    public override ViewMode2 Cardinality
+    {
+        get { return ViewMode2.Single; }
+    }
+
+    public override object Content
+    {
+        get { return this.folders; }
+    }
+
+    /// <summary>
+    /// Writes the fields, then the result code and the description; Deserialize reads them back in this order.
+    /// </summary>
+    public void Serialize(BinaryWriter writer)
+    {
+        if (this.folders == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.folders.Length);
+            foreach (FolderNode item8 in this.folders)
+            {
+                // item8 cannot be written: no writer for FolderNode
+            }
+        }
+        if (this.nodes == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.nodes.Length);
+            foreach (TreeItem item8 in this.nodes)
+            {
+                // item8 cannot be written: no writer for TreeItem
+            }
+        }
+        writer.Write((int)this.Mode2);
+        BinaryFieldIO.WriteString(writer, this.Description);
+    }
+
+    /// <summary>
+    /// Reads a LoadResult written by Serialize.
+    /// </summary>
+    public static LoadResult Deserialize(BinaryReader reader)
+    {
+        LoadResult result = new LoadResult();
+        int count22 = reader.ReadInt32();
+        result.folders = count22 < 0 ? null : new FolderNode[count22];
+        for (int i22 = 0; i22 < count22; i22++)
+        {
+            // result.folders[i22] cannot be read: no reader for FolderNode
+        }
+        int count23 = reader.ReadInt32();
+        result.nodes = count23 < 0 ? null : new TreeItem[count23];
+        for (int i23 = 0; i23 < count23; i23++)
+        {
+            // result.nodes[i23] cannot be read: no reader for TreeItem
+        }
+        result.Mode2 = (ResultCode)reader.ReadInt32();
+        result.Description = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
+}

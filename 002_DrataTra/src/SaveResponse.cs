@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Reply message: its own fields, then the result code and the description of ItemBase.
+/// </summary>
+internal sealed class SaveResponse : ItemBase
+{
+    internal bool dumValue;
+    internal int keys;
+    internal int value2;
+    internal int dunValue;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public SaveResponse()
+    {
+    }
+
+    /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public SaveResponse(bool dumValue, int keys, int value2)
+    {
+        this.dumValue = dumValue;
+        this.keys = keys;
+        this.value2 = value2;
+    }
+
+    /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public SaveResponse(ResultCode mode, string description) : base(mode, description)
+    {
+    }
+
+    /// <summary>
+    /// Returns the dum value.
+    /// </summary>
+    public bool dum()
+    {
+        return this.dumValue;
+    }
+
+    /// <summary>
+    /// Returns the dun value.
+    /// </summary>
+    public int dun()
+    {
+        return this.dunValue;
+    }
+
+    public override ViewMode2 Cardinality
+    {
+        get { return ViewMode2.Single; }
+    }
+
+    public override object Content
+    {
+        get { return this.dumValue; }
+    }
+
+    /// <summary>
+    /// Writes the fields, then the result code and the description; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.dumValue);
+        writer.Write(this.keys);
+        writer.Write(this.value2);
+        writer.Write(this.dunValue);
+        writer.Write((int)this.Mode2);
+        BinaryFieldIO.WriteString(writer, this.Description);
+    }
+
+    /// <summary>
+    /// Reads a SaveResponse written by WriteTo.
+    /// </summary>
+    public static SaveResponse ReadFrom(BinaryReader reader)
+    {
+        SaveResponse result = new SaveResponse();
+        result.dumValue = reader.ReadBoolean();
+        result.keys = reader.ReadInt32();
+        result.value2 = reader.ReadInt32();
+        result.dunValue = reader.ReadInt32();
+        result.Mode2 = (ResultCode)reader.ReadInt32();
+        result.Description = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
+}

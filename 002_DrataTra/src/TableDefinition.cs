@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Reply message: its own fields, then the result code and the description of ItemBase.
+/// </summary>
+internal sealed class TableDefinition : ItemBase
+{
+    internal ProfileEntry[] secondarray;
+    internal FolderNode[] firstarray;
+    internal int tables;
+    internal int columns;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public TableDefinition()
+    {
+    }
+
+    /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public TableDefinition(ResultCode mode, string description, ProfileEntry[] secondarray, FolderNode[] firstarray) : base(mode, description)
+    {
+        this.secondarray = secondarray;
+        this.firstarray = firstarray;
+    }
+
+    /// <summary>
+    /// Returns the tables.
+    /// </summary>
+    public int GetTables()
+    {
+        return this.tables;
+    }
+
+    /// <summary>
+    /// Returns the columns.
+    /// </summary>
+    public int GetColumns()
+    {
+        return this.columns;
+    }
+
+    public override ViewMode2 Cardinality
+    {
+        get { return ViewMode2.Single; }
+    }
+
+    public override object Content
+    {
+        get { return this.secondarray; }
+    }
+
+    /// <summary>
+    /// Writes the fields, then the result code and the description; Read reads them back in this order.
+    /// </summary>
+    public void Write(BinaryWriter writer)
+    {
+        if (this.secondarray == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.secondarray.Length);
+            foreach (ProfileEntry item8 in this.secondarray)
+            {
+                // item8 cannot be written: no writer for ProfileEntry
+            }
+        }
+        if (this.firstarray == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.firstarray.Length);
+            foreach (FolderNode item8 in this.firstarray)
+            {
+                // item8 cannot be written: no writer for FolderNode
+            }
+        }
+        writer.Write(this.tables);
+        writer.Write(this.columns);
+        writer.Write((int)this.Mode2);
+        BinaryFieldIO.WriteString(writer, this.Description);
+    }
+
+    /// <summary>
+    /// Reads a TableDefinition written by Write.
+    /// </summary>
+    public static TableDefinition Read(BinaryReader reader)
+    {
+        TableDefinition result = new TableDefinition();
+        int count31 = reader.ReadInt32();
+        result.secondarray = count31 < 0 ? null : new ProfileEntry[count31];
+        for (int i31 = 0; i31 < count31; i31++)
+        {
+            // result.secondarray[i31] cannot be read: no reader for ProfileEntry
+        }
+        int count32 = reader.ReadInt32();
+        result.firstarray = count32 < 0 ? null : new FolderNode[count32];
+        for (int i32 = 0; i32 < count32; i32++)
+        {
+            // result.firstarray[i32] cannot be read: no reader for FolderNode
+        }
+        result.tables = reader.ReadInt32();
+        result.columns = reader.ReadInt32();
+        result.Mode2 = (ResultCode)reader.ReadInt32();
+        result.Description = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
+}

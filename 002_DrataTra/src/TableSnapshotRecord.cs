@@ -1,0 +1,211 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Request message: its own fields, then the revision (user id) and payload (session token) of BinaryPayload2.
+/// </summary>
+internal sealed class TableSnapshotRecord : BinaryPayload2
+{
+    internal LineItem[] items;
+    internal DrataTra.PaymentDetails[] details;
+    internal DeleteRequest3[] tags;
+    internal int priority;
+    internal bool isActive;
+    internal bool isLocked;
+    internal string title;
+    internal System.DateTime date;
+    internal string note;
+    internal bool isArchived;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public TableSnapshotRecord()
+    {
+    }
+
+    /// <summary>
+    /// Creates the request from its values.
+    /// </summary>
+    public TableSnapshotRecord(int revision, byte[] payload, LineItem[] items, DrataTra.PaymentDetails[] details, DeleteRequest3[] tags, int priority, bool isActive, bool isLocked, string title, System.DateTime date, string note, bool isArchived) : base(revision, payload)
+    {
+        this.items = items;
+        this.details = details;
+        this.tags = tags;
+        this.priority = priority;
+        this.isActive = isActive;
+        this.isLocked = isLocked;
+        this.title = title;
+        this.date = date;
+        this.note = note;
+        this.isArchived = isArchived;
+    }
+
+    /// <summary>
+    /// Returns the items.
+    /// </summary>
+    public LineItem[] GetItems()
+    {
+        return this.items;
+    }
+
+    /// <summary>
+    /// Returns the details.
+    /// </summary>
+    public DrataTra.PaymentDetails[] GetDetails()
+    {
+        return this.details;
+    }
+
+    /// <summary>
+    /// Returns the tags.
+    /// </summary>
+    public DeleteRequest3[] GetTags()
+    {
+        return this.tags;
+    }
+
+    /// <summary>
+    /// Returns the priority.
+    /// </summary>
+    public int GetPriority()
+    {
+        return this.priority;
+    }
+
+    /// <summary>
+    /// Returns the is active.
+    /// </summary>
+    public bool GetIsActive()
+    {
+        return this.isActive;
+    }
+
+    /// <summary>
+    /// Returns the is locked.
+    /// </summary>
+    public bool GetIsLocked()
+    {
+        return this.isLocked;
+    }
+
+    /// <summary>
+    /// Returns the title.
+    /// </summary>
+    public string GetTitle()
+    {
+        return this.title;
+    }
+
+    /// <summary>
+    /// Returns the date.
+    /// </summary>
+    public System.DateTime GetDate()
+    {
+        return this.date;
+    }
+
+    /// <summary>
+    /// Returns the note.
+    /// </summary>
+    public string GetNote()
+    {
+        return this.note;
+    }
+
+    /// <summary>
+    /// Returns the is archived.
+    /// </summary>
+    public bool GetIsArchived()
+    {
+        return this.isArchived;
+    }
+
+    /// <summary>
+    /// Writes the fields, then the revision and the payload; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        if (this.items == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.items.Length);
+            foreach (LineItem item8 in this.items)
+            {
+                // item8 cannot be written: no writer for LineItem
+            }
+        }
+        if (this.details == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.details.Length);
+            foreach (DrataTra.PaymentDetails item8 in this.details)
+            {
+                // item8 cannot be written: no writer for DrataTra.PaymentDetails
+            }
+        }
+        if (this.tags == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.tags.Length);
+            foreach (DeleteRequest3 item8 in this.tags)
+            {
+                // item8 cannot be written: no writer for DeleteRequest3
+            }
+        }
+        writer.Write(this.priority);
+        writer.Write(this.isActive);
+        writer.Write(this.isLocked);
+        BinaryFieldIO.WriteString(writer, this.title);
+        writer.Write(this.date.ToBinary());
+        BinaryFieldIO.WriteString(writer, this.note);
+        writer.Write(this.isArchived);
+        writer.Write(this.revision);
+        BinaryFieldIO.WriteBytes(writer, this.payload);
+    }
+
+    /// <summary>
+    /// Reads a TableSnapshotRecord written by WriteTo.
+    /// </summary>
+    public static TableSnapshotRecord ReadFrom(BinaryReader reader)
+    {
+        TableSnapshotRecord result = new TableSnapshotRecord();
+        int count41 = reader.ReadInt32();
+        result.items = count41 < 0 ? null : new LineItem[count41];
+        for (int i41 = 0; i41 < count41; i41++)
+        {
+            // result.items[i41] cannot be read: no reader for LineItem
+        }
+        int count42 = reader.ReadInt32();
+        result.details = count42 < 0 ? null : new DrataTra.PaymentDetails[count42];
+        for (int i42 = 0; i42 < count42; i42++)
+        {
+            // result.details[i42] cannot be read: no reader for DrataTra.PaymentDetails
+        }
+        int count43 = reader.ReadInt32();
+        result.tags = count43 < 0 ? null : new DeleteRequest3[count43];
+        for (int i43 = 0; i43 < count43; i43++)
+        {
+            // result.tags[i43] cannot be read: no reader for DeleteRequest3
+        }
+        result.priority = reader.ReadInt32();
+        result.isActive = reader.ReadBoolean();
+        result.isLocked = reader.ReadBoolean();
+        result.title = BinaryFieldIO.ReadString(reader);
+        result.date = System.DateTime.FromBinary(reader.ReadInt64());
+        result.note = BinaryFieldIO.ReadString(reader);
+        result.isArchived = reader.ReadBoolean();
+        result.revision = reader.ReadInt32();
+        result.payload = BinaryFieldIO.ReadBytes(reader);
+        return result;
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Reply message: its own fields, then the result code and the description of ItemBase.
+/// </summary>
+internal sealed class TargetNode : ItemBase
+{
+    internal int payloadValue;
+    internal int referencedname;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public TargetNode()
+    {
+    }
+
+    /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public TargetNode(ResultCode mode, string description, int payloadValue) : base(mode, description)
+    {
+        this.payloadValue = payloadValue;
+    }
+
+    /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public TargetNode(ResultCode mode, string description, int payloadValue, int referencedname) : base(mode, description)
+    {
+        this.payloadValue = payloadValue;
+        this.referencedname = referencedname;
+    }
+
+    public override ViewMode2 Cardinality
+    {
+        get { return ViewMode2.Single; }
+    }
+
+    public override object Content
+    {
+        get { return this.payloadValue; }
+    }
+
+    /// <summary>
+    /// Writes the fields, then the result code and the description; Load reads them back in this order.
+    /// </summary>
+    public void Save(BinaryWriter writer)
+    {
+        writer.Write(this.payloadValue);
+        writer.Write(this.referencedname);
+        writer.Write((int)this.Mode2);
+        BinaryFieldIO.WriteString(writer, this.Description);
+    }
+
+    /// <summary>
+    /// Reads a TargetNode written by Save.
+    /// </summary>
+    public static TargetNode Load(BinaryReader reader)
+    {
+        TargetNode result = new TargetNode();
+        result.payloadValue = reader.ReadInt32();
+        result.referencedname = reader.ReadInt32();
+        result.Mode2 = (ResultCode)reader.ReadInt32();
+        result.Description = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Reply message: its own fields, then the result code and the description of ItemBase.
+/// </summary>
+internal sealed class WriteResponse : ItemBase
+{
+    internal CodeMessage group;
+    internal int jssValue;
+    internal int result;
+
+    /// <summary>
+    /// Creates an empty message; the reader fills it.
+    /// </summary>
+    public WriteResponse()
+    {
+    }
+
+    /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public WriteResponse(ResultCode mode, string description, CodeMessage group) : base(mode, description)
+    {
+        this.group = group;
+    }
+
+    /// <summary>
+    /// Returns the jss value.
+    /// </summary>
+    public int jss()
+    {
+        return this.jssValue;
+    }
+
+    /// <summary>
+    /// Returns the result.
+    /// </summary>
+    public int GetResult()
+    {
+        return this.result;
+    }
+
+    public override ViewMode2 Cardinality
+    {
+        get { return ViewMode2.Single; }
+    }
+
+    public override object Content
+    {
+        get { return this.group; }
+    }
+
+    /// <summary>
+    /// Writes the fields, then the result code and the description; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        // this.group cannot be written: no writer for CodeMessage
+        writer.Write(this.jssValue);
+        writer.Write(this.result);
+        writer.Write((int)this.Mode2);
+        BinaryFieldIO.WriteString(writer, this.Description);
+    }
+
+    /// <summary>
+    /// Reads a WriteResponse written by WriteTo.
+    /// </summary>
+    public static WriteResponse ReadFrom(BinaryReader reader)
+    {
+        WriteResponse result = new WriteResponse();
+        // result.group cannot be read: no reader for CodeMessage
+        result.jssValue = reader.ReadInt32();
+        result.result = reader.ReadInt32();
+        result.Mode2 = (ResultCode)reader.ReadInt32();
+        result.Description = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
+}
