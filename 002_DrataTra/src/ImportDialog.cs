@@ -1235,7 +1235,7 @@ public sealed partial class ImportDialog : Form {
 		toolStrip.TabIndex = 0;
 		toolStrip.Text = ResourceStore.ResolveString(-415535337);
 
-		ButtonFind.Image = Images.Find;
+		ButtonFind.Image = Images.Find();
 		ButtonFind.ImageTransparentColor = Color.Transparent;
 		ButtonFind.Name = ResourceStore.ResolveString(-415535154);
 		ButtonFind.Size = new Size(62, 22);
@@ -1252,7 +1252,7 @@ public sealed partial class ImportDialog : Form {
 		ButtonCopyToFile.Click += new EventHandler(CopyToFileToolStripMenuItem_Click);
 
 		ButtonCopy.DropDownItems.AddRange(new ToolStripItem[] { MenuCopyWithFormat });
-		ButtonCopy.Image = Images.Copy;
+		ButtonCopy.Image = Images.Copy();
 		ButtonCopy.ImageTransparentColor = Color.Transparent;
 		ButtonCopy.Name = ResourceStore.ResolveString(-415535125);
 		ButtonCopy.Size = new Size(78, 22);

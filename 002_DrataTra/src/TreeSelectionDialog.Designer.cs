@@ -60,7 +60,7 @@ partial class TreeSelectionDialog
         cancelButton.Name = ResourceStore.ResolveString(-415499093);
         cancelButton.Size = new System.Drawing.Size(90, 23);
         cancelButton.TabIndex = 1;
-        cancelButton.Text = UiText.Cancel;
+        cancelButton.Text = UiText.Cancel();
         cancelButton.UseVisualStyleBackColor = true;
         cancelButton.Click += new System.EventHandler(cancelButton_Click);
         // 

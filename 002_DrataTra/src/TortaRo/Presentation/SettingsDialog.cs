@@ -463,7 +463,7 @@ namespace TortaRo.Presentation
          // neither raises a tracked change.
          isLoading = false;
 
-         txtDataFolder.Text = AppPaths.fec();
+         txtDataFolder.Text = AppPaths.GetDataFolder();
 
          if (AppContext.dni())
             butClientUpdate.Visible = true;
