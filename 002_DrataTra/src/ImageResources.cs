@@ -4,8 +4,12 @@ using System.Drawing;
 /// Stand-in for the tree and list images of the program, which are not part of this source.
 /// Each member hands out a new blank (transparent) placeholder bitmap of the size the code uses.
 /// </summary>
-internal static class ImageResources
+internal class ImageResources
 {
+    internal ImageResources()
+    {
+    }
+
     private static Bitmap CreateBlank(int width, int height)
     {
         return new Bitmap(width, height);
