@@ -31,6 +31,7 @@ namespace DrataTra.Tests
                 Settings settings = new Settings();
                 settings.Reload();
                 Assert.Equal("ResourcesTests", settings.DefaultConnectionName);
+                Assert.Equal(Settings.Default.ServerName, settings.ServerName);
             }
             finally
             {

@@ -20,6 +20,20 @@ namespace TortaRo.Presentation.Properties
         }
 
         /// <summary>
+        /// Writes the settings to the user's configuration file. Mono's provider writes a setting
+        /// still on its default value as empty, so each value is set to itself first and is
+        /// written as it reads.
+        /// </summary>
+        public override void Save()
+        {
+            foreach (SettingsPropertyValue value in PropertyValues)
+            {
+                value.PropertyValue = value.PropertyValue;
+            }
+            base.Save();
+        }
+
+        /// <summary>
         /// Path of the local database file; empty until one is chosen.
         /// </summary>
         [UserScopedSetting]
