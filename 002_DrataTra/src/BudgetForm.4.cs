@@ -137,11 +137,11 @@ public sealed partial class BudgetForm : Form
 			return;
 		if (!CanSaveChanges())
 			return;
-		if (item.IsPending())
+		if (item.GetIsDeleted())
 			return;
 		if (!IsLimitReached())
 			return;
-		if (ActiveSelection3.GetId() == item.GetEntryId())
+		if (ActiveSelection3.GetId() == item.GetId())
 			ShowCurrentView();
 	}
 
@@ -181,9 +181,9 @@ public sealed partial class BudgetForm : Form
 
 	void ApplyDateFilter(AuditEntry entry)
 	{
-		if (!entry.IsApplied())
+		if (!entry.GetIsPosted())
 			return;
-		if (entry.IsCancelled())
+		if (entry.GetIsDeleted())
 			return;
 		if (!IsLimitReached())
 			return;

@@ -54,7 +54,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     {
         // Only a Closed event on the free-standing catalog reloads it, and only when its data is
         // stale, so other events cause no reload.
-        if (GetMode() == FormMode.NotSelected && e.GetEventKind() == EventKind.Closed)
+        if (GetMode() == FormMode.NotSelected && e.GetKind() == EventKind.Closed)
         {
             if (!IsDataStale())
             {

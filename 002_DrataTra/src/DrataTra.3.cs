@@ -97,7 +97,7 @@ internal sealed class ValidationRule : FlagRecordBase {
       return MaxLength;
    }
    [System.Runtime.CompilerServices.SpecialName]
-   public override RecordKind Category() {
+   public override RecordKind GetRecordKind() {
       return RecordKind.ValidationRule;
    }
 }

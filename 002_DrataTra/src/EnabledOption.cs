@@ -19,8 +19,8 @@ internal sealed class EnabledOption : FlagRecordBase
         return this.Enabled;
     }
 
-    public override RecordKind Kind
+    public override RecordKind GetRecordKind()
     {
-        get { return RecordKind.EnabledOption; }
+        return RecordKind.EnabledOption;
     }
 }

@@ -44,9 +44,9 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     {
         if (this.GetMode() == CatalogPickerForm.FormMode.Normal)
         {
-            if (message.hoc() == EventKind.Changed)
+            if (message.GetKind() == EventKind.Changed)
             {
-                if (message.GetFlags() == this.listing.GetNumber())
+                if (message.GetId() == this.listing.GetNumber())
                 {
                     if (!this.IsDataStale())
                     {

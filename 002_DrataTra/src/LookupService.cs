@@ -66,7 +66,7 @@ internal sealed class LookupService : CatalogPickerForm
     private void OnEntryChanged(AuditEntry2 entry)
     {
         // Events of other kinds, or arriving while in dialog mode, are ignored.
-        if (GetMode() == CatalogPickerForm.FormMode.Normal && entry.hoc() == EventKind.GroupChanged)
+        if (GetMode() == CatalogPickerForm.FormMode.Normal && entry.GetKind() == EventKind.GroupChanged)
         {
             // Skips the server round trip when the shown list is still current.
             if (!IsDataStale())

@@ -223,14 +223,14 @@ internal sealed class ScheduleState : ItemBase
         else
         {
             writer.Write ( (byte) 1 );
-            PacketSerializer.WriteArray ( writer , schedule.Entries , ( w , item ) =>
+            PacketSerializer.WriteArray ( writer , schedule.secondaryAuditEntries , ( w , item ) =>
             {
                 w.Write ( (int) item.Kind );
                 w.Write ( (int) item.Action );
                 w.Write ( item.IsActive );
                 w.Write ( item.Value );
             } );
-            PacketSerializer.WriteArray ( writer , schedule.Sorting , ( w , item ) =>
+            PacketSerializer.WriteArray ( writer , schedule.sortOptions , ( w , item ) =>
             {
                 w.Write ( item.Ascending );
                 w.Write ( item.Offset );
@@ -240,7 +240,7 @@ internal sealed class ScheduleState : ItemBase
                 w.Write ( item.Cascade );
                 w.Write ( item.Locked );
             } );
-            PacketSerializer.WriteArray ( writer , schedule.AuditEntries , ( w , item ) =>
+            PacketSerializer.WriteArray ( writer , schedule.auditEntries , ( w , item ) =>
             {
                 w.Write ( item.Number );
                 PacketSerializer.WriteDate ( w , item.FromDate );
@@ -249,7 +249,7 @@ internal sealed class ScheduleState : ItemBase
                 PacketSerializer.WriteDate ( w , item.ToDate );
                 w.Write ( item.IsClosed );
             } );
-            PacketSerializer.WriteArray ( writer , schedule.FlagItems , ( w , item ) =>
+            PacketSerializer.WriteArray ( writer , schedule.flagItems , ( w , item ) =>
             {
                 w.Write ( item.Id );
                 w.Write ( (int) item.Kind );
@@ -258,25 +258,25 @@ internal sealed class ScheduleState : ItemBase
                 w.Write ( item.Value );
             } );
             // Elements carry no fields, so only the count and the presence markers are kept.
-            PacketSerializer.WriteArray ( writer , schedule.AuditRecords , ( w , item ) => { } );
-            PacketSerializer.WriteArray ( writer , schedule.Options , ( w , item ) =>
+            PacketSerializer.WriteArray ( writer , schedule.auditRecords , ( w , item ) => { } );
+            PacketSerializer.WriteArray ( writer , schedule.enabledOptions , ( w , item ) =>
             {
                 w.Write ( item.Enabled );
             } );
-            PacketSerializer.WriteArray ( writer , schedule.Rules , ( w , item ) =>
+            PacketSerializer.WriteArray ( writer , schedule.validationRules , ( w , item ) =>
             {
                 w.Write ( item.IsReadOnly );
                 w.Write ( item.IsRequired );
                 w.Write ( item.MinLength );
                 w.Write ( item.MaxLength );
             } );
-            PacketSerializer.WriteArray ( writer , schedule.Stamps , ( w , item ) =>
+            PacketSerializer.WriteArray ( writer , schedule.valueStamps , ( w , item ) =>
             {
                 w.Write ( item.amount );
                 PacketSerializer.WriteDate ( w , item.stamp );
                 w.Write ( item.flag );
             } );
-            PacketSerializer.WriteArray ( writer , schedule.TimedRecords , ( w , item ) =>
+            PacketSerializer.WriteArray ( writer , schedule.timedIdLists , ( w , item ) =>
             {
                 PacketSerializer.WriteIds ( w , item.Ids );
                 w.Write ( item.Number );
@@ -286,7 +286,7 @@ internal sealed class ScheduleState : ItemBase
                 PacketSerializer.WriteDate ( w , item.ToDate );
                 w.Write ( item.IsClosed );
             } );
-            PacketSerializer.WriteArray ( writer , schedule.Flags , ( w , item ) =>
+            PacketSerializer.WriteArray ( writer , schedule.flagTriples , ( w , item ) =>
             {
                 w.Write ( item.enabled );
                 w.Write ( item.lower );
@@ -319,14 +319,14 @@ internal sealed class ScheduleState : ItemBase
         {
             ScheduleData schedule = new ScheduleData ();
             this.Schedule = schedule;
-            schedule.Entries = PacketSerializer.ReadArray ( reader , r => new AuditEntry2
+            schedule.secondaryAuditEntries = PacketSerializer.ReadArray ( reader , r => new AuditEntry2
             {
                 Kind = (EventKind) r.ReadInt32 (),
                 Action = (ActionKind2) r.ReadInt32 (),
                 IsActive = r.ReadBoolean (),
                 Value = r.ReadInt32 ()
             } );
-            schedule.Sorting = PacketSerializer.ReadArray ( reader , r => new SortOptions
+            schedule.sortOptions = PacketSerializer.ReadArray ( reader , r => new SortOptions
             {
                 Ascending = r.ReadBoolean (),
                 Offset = r.ReadInt32 (),
@@ -336,7 +336,7 @@ internal sealed class ScheduleState : ItemBase
                 Cascade = r.ReadBoolean (),
                 Locked = r.ReadBoolean ()
             } );
-            schedule.AuditEntries = PacketSerializer.ReadArray ( reader , r => new AuditEntry
+            schedule.auditEntries = PacketSerializer.ReadArray ( reader , r => new AuditEntry
             {
                 Number = r.ReadInt32 (),
                 FromDate = PacketSerializer.ReadDate ( r ),
@@ -345,7 +345,7 @@ internal sealed class ScheduleState : ItemBase
                 ToDate = PacketSerializer.ReadDate ( r ),
                 IsClosed = r.ReadBoolean ()
             } );
-            schedule.FlagItems = PacketSerializer.ReadArray ( reader , r => new FlagItem
+            schedule.flagItems = PacketSerializer.ReadArray ( reader , r => new FlagItem
             {
                 Id = r.ReadInt32 (),
                 Kind = (EventKind) r.ReadInt32 (),
@@ -353,25 +353,25 @@ internal sealed class ScheduleState : ItemBase
                 IsActive = r.ReadBoolean (),
                 Value = r.ReadInt32 ()
             } );
-            schedule.AuditRecords = PacketSerializer.ReadArray ( reader , r => new AuditRecord () );
-            schedule.Options = PacketSerializer.ReadArray ( reader , r => new EnabledOption
+            schedule.auditRecords = PacketSerializer.ReadArray ( reader , r => new AuditRecord () );
+            schedule.enabledOptions = PacketSerializer.ReadArray ( reader , r => new EnabledOption
             {
                 Enabled = r.ReadBoolean ()
             } );
-            schedule.Rules = PacketSerializer.ReadArray ( reader , r => new ValidationRule
+            schedule.validationRules = PacketSerializer.ReadArray ( reader , r => new ValidationRule
             {
                 IsReadOnly = r.ReadBoolean (),
                 IsRequired = r.ReadBoolean (),
                 MinLength = r.ReadInt32 (),
                 MaxLength = r.ReadInt32 ()
             } );
-            schedule.Stamps = PacketSerializer.ReadArray ( reader , r => new ValueStamp
+            schedule.valueStamps = PacketSerializer.ReadArray ( reader , r => new ValueStamp
             {
                 amount = r.ReadInt32 (),
                 stamp = PacketSerializer.ReadDate ( r ),
                 flag = r.ReadBoolean ()
             } );
-            schedule.TimedRecords = PacketSerializer.ReadArray ( reader , r => new TimedIdListRecord
+            schedule.timedIdLists = PacketSerializer.ReadArray ( reader , r => new TimedIdListRecord
             {
                 Ids = PacketSerializer.ReadIds ( r ),
                 Number = r.ReadInt32 (),
@@ -381,7 +381,7 @@ internal sealed class ScheduleState : ItemBase
                 ToDate = PacketSerializer.ReadDate ( r ),
                 IsClosed = r.ReadBoolean ()
             } );
-            schedule.Flags = PacketSerializer.ReadArray ( reader , r => new FlagTriple
+            schedule.flagTriples = PacketSerializer.ReadArray ( reader , r => new FlagTriple
             {
                 enabled = r.ReadBoolean (),
                 lower = r.ReadInt32 (),

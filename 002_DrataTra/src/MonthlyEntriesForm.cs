@@ -118,12 +118,12 @@ public sealed class MonthlyEntriesForm : Form
     // On database changed
     private void m_OnDatabaseChanged(AuditEntry e)
     {
-        if (!e.ffk())
+        if (!e.GetIsPosted())
         {
             return;
         }
 
-        if (e.ffl())
+        if (e.GetIsDeleted())
         {
             return;
         }
@@ -133,13 +133,13 @@ public sealed class MonthlyEntriesForm : Form
             return;
         }
 
-        if (m_IsMatch(e.ffj().Year, e.ffj().Month))
+        if (m_IsMatch(e.GetStartDate().Year, e.GetStartDate().Month))
         {
             m_ResubmitBudget();
             return;
         }
 
-        if (m_IsMatch(e.ffm().Year, e.ffm().Month))
+        if (m_IsMatch(e.GetEndDate().Year, e.GetEndDate().Month))
         {
             m_ResubmitBudget();
         }

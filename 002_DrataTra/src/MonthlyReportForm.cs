@@ -154,14 +154,14 @@ public sealed partial class MonthlyReportForm : Form
         if (date.Year == rule.GetMinLength() && date.Month == rule.GetMaxLength()) { RefreshReport(); } }
 
     private void OnNodeAction(AuditEntry entry)
-    { if (!entry.ffk()) { return; }
-        if (entry.ffl()) { return; }
+    { if (!entry.GetIsPosted()) { return; }
+        if (entry.GetIsDeleted()) { return; }
         if (!IsOutdated()) { return; }
         DateTime date = new DateTime(year: 2015, month: 11, day: 17);
         // A change counts if either date falls in the report month, or within the four days before
         // the report day that the recent charts cover.
-        if (IsSameMonth(entry.ffj(), date) || IsSameMonth(entry.ffm(), date)) { RefreshReport(); return; }
-        if (IsWithinLastDays(entry.ffj(), date) || IsWithinLastDays(entry.ffm(), date)) { RefreshReport(); } }
+        if (IsSameMonth(entry.GetStartDate(), date) || IsSameMonth(entry.GetEndDate(), date)) { RefreshReport(); return; }
+        if (IsWithinLastDays(entry.GetStartDate(), date) || IsWithinLastDays(entry.GetEndDate(), date)) { RefreshReport(); } }
 
     private void OnItemChanged(SortOptions options)
     { if (!options.GetCascade()) { return; }

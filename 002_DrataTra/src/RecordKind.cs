@@ -9,4 +9,8 @@ internal enum RecordKind
     TransactionSheetIO = 3,
     StateError = 4,
     ValidationRule = 5,
+    AuditEntry = 6,
+    AuditEntry2 = 7,
+    FlagItem = 8,
+    AuditRecord = 9,
 }

@@ -62,7 +62,7 @@ internal sealed class SortOptions : FlagRecordBase
 
     #endregion
 
-    public override RecordKind Category()
+    public override RecordKind GetRecordKind()
     {
         return RecordKind.StateError;
     }

@@ -36,7 +36,7 @@ internal sealed class ValueStamp : FlagRecordBase
         return flag;
     }
 
-    public override RecordKind GetKind()
+    public override RecordKind GetRecordKind()
     {
         return RecordKind.TransactionSheetIO;
     }

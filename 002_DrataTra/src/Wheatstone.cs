@@ -1051,7 +1051,7 @@ internal sealed class FlagTriple : FlagRecordBase {
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    public override RecordKind Kind() {
+    public override RecordKind GetRecordKind() {
         return RecordKind.HostMessageClientUpdateAdminFee;
     }
 }
