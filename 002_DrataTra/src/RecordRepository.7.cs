@@ -10,7 +10,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// Reads every row into HierarchyNode objects. An empty table gives an empty array, not an
     /// error.
     /// </summary>
-    public PayGroupListResult ReadRecordList(ValueBlob request, ConnectionScope connectionScope)
+    public NodeListResult ReadRecordList(ValueBlob request, ConnectionScope connectionScope)
     {
         string sqlCommand = ResourceStore.ResolveString(-415737905);
 
@@ -30,7 +30,7 @@ internal sealed partial class RecordRepository : IReportingService
                     // Non-fatal database errors come back as an error result. Fatal ones are
                     // rethrown so callers still see them.
                     if (!this.database.IsCriticalException(ex))
-                        return new PayGroupListResult(DatabaseErrorCode.GetDataReaderError, ex);
+                        return new NodeListResult(DatabaseErrorCode.GetDataReaderError, ex);
                     else
                         throw;
                 }
@@ -62,7 +62,7 @@ internal sealed partial class RecordRepository : IReportingService
                 HierarchyNode[] nodeArray = new HierarchyNode[list.Count];
                 list.CopyTo(nodeArray);
 
-                return new PayGroupListResult(nodeArray);
+                return new NodeListResult(nodeArray);
             }
             finally
             {
@@ -164,7 +164,7 @@ internal sealed partial class RecordRepository : IReportingService
     #endregion
 
     #region InsertEntryWithId
-    public PayGroupInsertResult InsertEntryWithId(NamedAmountRecord request, ConnectionScope connectionScope)
+    public InsertIdResult InsertEntryWithId(NamedAmountRecord request, ConnectionScope connectionScope)
     {
         string sqlCommand = ResourceStore.ResolveString(-415739665);
 
@@ -181,7 +181,7 @@ internal sealed partial class RecordRepository : IReportingService
             catch (Exception ex)
             {
                 if (!this.database.IsCriticalException(ex))
-                    return new PayGroupInsertResult(DatabaseErrorCode.InsertError, ex);
+                    return new InsertIdResult(DatabaseErrorCode.InsertError, ex);
                 else
                     throw;
             }
@@ -204,7 +204,7 @@ internal sealed partial class RecordRepository : IReportingService
             catch (Exception ex)
             {
                 if (!this.database.IsCriticalException(ex))
-                    return new PayGroupInsertResult(DatabaseErrorCode.GetIdentityError, ex);
+                    return new InsertIdResult(DatabaseErrorCode.GetIdentityError, ex);
                 else
                     throw;
             }
@@ -212,7 +212,7 @@ internal sealed partial class RecordRepository : IReportingService
 
         // A zero id can only be returned if the scalar converts to zero, because any exception
         // leaves through an earlier return.
-        return new PayGroupInsertResult(new ItemSelection(id));
+        return new InsertIdResult(new ItemSelection(id));
     }
     #endregion
 
@@ -442,7 +442,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// Every column is written. Nullable values go through DBNull, while text fields go through
     /// ToDbValue.
     /// </summary>
-    public PaysCsvImportUpdateResult UpdateDetailedEntry(ExtendedPayload request, ConnectionScope connectionScope)
+    public DetailUpdateResult UpdateDetailedEntry(ExtendedPayload request, ConnectionScope connectionScope)
     {
         string sqlCommand = ResourceStore.ResolveString(-415737512);
 
@@ -484,12 +484,12 @@ internal sealed partial class RecordRepository : IReportingService
             catch (Exception ex)
             {
                 if (!this.database.IsCriticalException(ex))
-                    return new PaysCsvImportUpdateResult(DatabaseErrorCode.UpdateError, ex);
+                    return new DetailUpdateResult(DatabaseErrorCode.UpdateError, ex);
                 else
                     throw;
             }
 
-            return new PaysCsvImportUpdateResult(new Holder());
+            return new DetailUpdateResult(new Holder());
         }
     }
     #endregion
@@ -712,7 +712,7 @@ internal sealed partial class RecordRepository : IReportingService
     /// <summary>
     /// As with UpdateRecord, an update that changes no rows is still reported as success.
     /// </summary>
-    public RecordUpdateResult UpdateSummary(IndexedRecord5 request, ConnectionScope connectionScope)
+    public SummaryUpdateResult UpdateSummary(IndexedRecord5 request, ConnectionScope connectionScope)
     {
         string sqlCommand = ResourceStore.ResolveString(-415751873);
 
@@ -729,12 +729,12 @@ internal sealed partial class RecordRepository : IReportingService
             catch (Exception ex)
             {
                 if (!this.database.IsCriticalException(ex))
-                    return new RecordUpdateResult(DatabaseErrorCode.UpdateError, ex);
+                    return new SummaryUpdateResult(DatabaseErrorCode.UpdateError, ex);
                 else
                     throw;
             }
 
-            return new RecordUpdateResult(new SpacerItem());
+            return new SummaryUpdateResult(new SpacerItem());
         }
     }
     #endregion

@@ -482,7 +482,7 @@ internal sealed partial class RecordService
             if (!HasRequiredRight(authUserData, recordResponse.GetErrorInfo().GetCriteria()))
                 return new SerializedDetailRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (SpacerItem)null);
 
-            RecordUpdateResult dataResponse = null;
+            SummaryUpdateResult dataResponse = null;
             // The tree is read, the cycle is checked and the update is written all under one lock.
             // A concurrent update of another item could otherwise change the parents between the
             // check and the write and leave a cycle.
