@@ -120,7 +120,7 @@ internal sealed class TableException2 : ResultBase
         return null;
     }
 
-    public override System.Object [ ] GetDetails ()
+    public override System.Object [ ] GetParameters ()
     {
         return null;
     }

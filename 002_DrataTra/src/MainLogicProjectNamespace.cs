@@ -65,7 +65,7 @@ internal sealed class CsvImportException : ResultBase
         return this.request;
     }
 
-    public override System.Object [ ] GetDetails ()
+    public override System.Object [ ] GetParameters ()
     {
         return null;
     }
@@ -139,7 +139,7 @@ internal sealed class ProjectRequestException : ResultBase
         return this.assId;
     }
 
-    public override System.Object [ ] GetDetails ()
+    public override System.Object [ ] GetParameters ()
     {
         return null;
     }
