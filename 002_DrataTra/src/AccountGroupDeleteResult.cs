@@ -32,7 +32,7 @@ internal sealed class AccountGroupDeleteResult : ResultBase
     }
 
     /// <summary>
-    /// Always records DeletedRecordHaveReferenced, so HasReferenceError is true for results built
+    /// Always records DeletedRecordHaveReferenced, so IsExpectedError is true for results built
     /// this way.
     /// </summary>
     public AccountGroupDeleteResult(String _strErrorMessage, System.Exception _objException) :

@@ -23,7 +23,7 @@ internal sealed class BudgetTemplateFault : ResultBase
 
   public int GetCode() { return code; }
 
-  #region __n54fb296868dae30559efabf8
+  #region GetData
 
   [System.Runtime.CompilerServices.SpecialName]
   public override object GetData()
@@ -32,8 +32,8 @@ internal sealed class BudgetTemplateFault : ResultBase
     return code;
   }
 
-  #endregion __n54fb296868dae30559efabf8
-  #region __nde4545c9c54ad2bbd1bfe625
+  #endregion GetData
+  #region GetParameters
 
   [System.Runtime.CompilerServices.SpecialName]
   public override object[] GetParameters()
@@ -41,8 +41,8 @@ internal sealed class BudgetTemplateFault : ResultBase
     return null;
   }
 
-  #endregion __nde4545c9c54ad2bbd1bfe625
-  #region __nc5df0957ca48ef602badf0cc
+  #endregion GetParameters
+  #region GetViewMode
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -52,8 +52,8 @@ internal sealed class BudgetTemplateFault : ResultBase
     return ViewMode2.Single;
   }
 
-  #endregion __nc5df0957ca48ef602badf0cc
-  #region __n2d1055cb24a29e87913e5fe0
+  #endregion GetViewMode
+  #region GetOperation
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -64,8 +64,8 @@ internal sealed class BudgetTemplateFault : ResultBase
     return AccessPermission.BudgetTemplateRequestInsert;
   }
 
-  #endregion __n2d1055cb24a29e87913e5fe0
-  #region __nfd87301868db1bcc5fdb18f5
+  #endregion GetOperation
+  #region GetChangeScope
 
   [System.Runtime.CompilerServices.SpecialName]
   public override PermissionTarget GetChangeScope()
@@ -73,5 +73,5 @@ internal sealed class BudgetTemplateFault : ResultBase
     return PermissionTarget.BudgetTemplateAdd;
   }
 
-  #endregion __nfd87301868db1bcc5fdb18f5
+  #endregion GetChangeScope
 }

@@ -8,7 +8,7 @@ internal sealed class BudgetViewFault : ResultBase {
 	private PageRecord[] m_items;
 
 	public BudgetViewFault(DatabaseErrorCode errtype, Exception e) : base(errtype, e) {
-		// Error-only results have no items; GetItems and GetPayloadItems return null.
+		// Error-only results have no items; GetItems and GetParameters return null.
 		m_items = null;
 	}
 
@@ -32,7 +32,7 @@ internal sealed class BudgetViewFault : ResultBase {
 	}
 
 	/// <summary>
-	/// Returns the same array as GetPayload, since the table view uses the rows directly.
+	/// Returns the same array as GetData, since the table view uses the rows directly.
 	/// </summary>
 	public override object[] GetParameters() {
 		return m_items;

@@ -50,7 +50,7 @@ internal sealed class CompanyGroupDeleteFault : ResultBase
 
   public BaseMarker GetRecord() { return record; }
 
-  #region __n54fb296868dae30559efabf8
+  #region GetData
 
   [System.Runtime.CompilerServices.SpecialName]
   public override object GetData()
@@ -58,8 +58,8 @@ internal sealed class CompanyGroupDeleteFault : ResultBase
     return record;
   }
 
-  #endregion __n54fb296868dae30559efabf8
-  #region __nde4545c9c54ad2bbd1bfe625
+  #endregion GetData
+  #region GetParameters
 
   [System.Runtime.CompilerServices.SpecialName]
   public override object[] GetParameters()
@@ -67,8 +67,8 @@ internal sealed class CompanyGroupDeleteFault : ResultBase
     return null;
   }
 
-  #endregion __nde4545c9c54ad2bbd1bfe625
-  #region __nc5df0957ca48ef602badf0cc
+  #endregion GetParameters
+  #region GetViewMode
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -78,8 +78,8 @@ internal sealed class CompanyGroupDeleteFault : ResultBase
     return ViewMode2.Single;
   }
 
-  #endregion __nc5df0957ca48ef602badf0cc
-  #region __n2d1055cb24a29e87913e5fe0
+  #endregion GetViewMode
+  #region GetOperation
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -89,8 +89,8 @@ internal sealed class CompanyGroupDeleteFault : ResultBase
     return AccessPermission.CompanyGroupDelete;
   }
 
-  #endregion __n2d1055cb24a29e87913e5fe0
-  #region __nfd87301868db1bcc5fdb18f5
+  #endregion GetOperation
+  #region GetChangeScope
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -100,8 +100,8 @@ internal sealed class CompanyGroupDeleteFault : ResultBase
     return PermissionTarget.CompanyGroupDelete;
   }
 
-  #endregion __nfd87301868db1bcc5fdb18f5
-  #region __nda7e523b5ded6e5405a58b56
+  #endregion GetChangeScope
+  #region IsExpectedError
   
   /// <summary>
   /// True only for the referenced-record error, which separates a blocked delete from other
@@ -113,5 +113,5 @@ internal sealed class CompanyGroupDeleteFault : ResultBase
     return GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
   }
   
-  #endregion __nda7e523b5ded6e5405a58b56
+  #endregion IsExpectedError
 }

@@ -9,7 +9,7 @@ internal sealed class CsvImportDataViewException : ResultBase
     private RecordEntry2[] _table;
 
     /// <summary>
-    /// The table is null on this path; GetItems and GetImportRows then return null.
+    /// The table is null on this path; GetParameters and GetImportRows then return null.
     /// </summary>
     public CsvImportDataViewException(DatabaseErrorCode code, Exception exc)
         : base(code, exc)

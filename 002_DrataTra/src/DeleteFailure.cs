@@ -27,7 +27,7 @@ internal sealed class DeleteFailure : ResultBase
 
     /// <summary>
     /// This constructor always sets the code to DeletedRecordHaveReferenced, which is what
-    /// IsReferenced checks.
+    /// IsExpectedError checks.
     /// </summary>
     public DeleteFailure(string message, Exception error) : base(DatabaseErrorCode.DeletedRecordHaveReferenced, error)
     {

@@ -26,7 +26,7 @@ internal sealed class DeletedRecordException : ResultBase
 
     /// <summary>
     /// Used when the delete is blocked by a reference. The error code is fixed to
-    /// DeletedRecordHaveReferenced, which IsReferencedDeletion tests.
+    /// DeletedRecordHaveReferenced, which IsExpectedError tests.
     /// </summary>
     public DeletedRecordException(string referenceKey, Exception exception) : base(DatabaseErrorCode.DeletedRecordHaveReferenced, exception)
     {

@@ -12,7 +12,7 @@ internal sealed class DeletedRecordException2 : ResultBase
     }
 
     /// <summary>
-    /// This form fixes the error code to DeletedRecordHaveReferenced, so IsConflict is true for it.
+    /// This form fixes the error code to DeletedRecordHaveReferenced, so IsExpectedError is true for it.
     /// </summary>
     public DeletedRecordException2(string message, System.Exception exception) : base(DatabaseErrorCode.DeletedRecordHaveReferenced, exception)
     {

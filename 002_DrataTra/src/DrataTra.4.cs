@@ -1049,7 +1049,7 @@ internal sealed class ConnectionError : ResultBase {
 
 
     /// <summary>
-    /// The connection is kept as passed, and Result returns this same instance.
+    /// The connection is kept as passed, and GetData returns this same instance.
     /// </summary>
     public ConnectionError(System.Data.Common.DbConnection connection) : base(DatabaseErrorCode.NoError, null) {
         this.connection = connection;

@@ -205,12 +205,12 @@ return errorCode;
 public override object GetData()
 {
 return errorCode;
-} // GetPayload
+} // GetData
 
 public override object[] GetParameters()
 {
 return null;
-} // GetPayloadItems
+} // GetParameters
 
 public override ViewMode2 GetViewMode()
 {
@@ -220,12 +220,12 @@ return ViewMode2.Single;
 public override AccessPermission GetOperation()
 {
 return AccessPermission.ReportRequestInsert;
-} // GetRequestType
+} // GetOperation
 
 public override PermissionTarget GetChangeScope()
 {
 return PermissionTarget.ReportAdd;
-} // GetActionType
+} // GetChangeScope
 } // ErrorCodeException
 
 /// <summary>
@@ -1300,12 +1300,12 @@ return columns;
 public override object GetData()
 {
 return columns;
-} // GetPayload
+} // GetData
 
 public override object[] GetParameters()
 {
 return columns;
-} // GetPayloadItems
+} // GetParameters
 
 public override ViewMode2 GetViewMode()
 {
@@ -1315,12 +1315,12 @@ return ViewMode2.Table;
 public override AccessPermission GetOperation()
 {
 return AccessPermission.BudgetTemplateGroupView;
-} // GetRequestType
+} // GetOperation
 
 public override PermissionTarget GetChangeScope()
 {
 return PermissionTarget.BudgetTemplateGroupView;
-} // GetActionType
+} // GetChangeScope
 } // TemplateGroupException
 
 internal sealed class AmountTable

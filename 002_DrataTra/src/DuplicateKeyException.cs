@@ -28,7 +28,7 @@ internal sealed class DuplicateKeyException : ResultBase, IDisplayable
     }
 
     /// <summary>
-    /// This constructor sets the duplicate-key code, so IsDuplicateKeyError returns true only for
+    /// This constructor sets the duplicate-key code, so IsExpectedError returns true only for
     /// results built this way or given that code explicitly.
     /// </summary>
     public DuplicateKeyException(string displayName, Exception error)

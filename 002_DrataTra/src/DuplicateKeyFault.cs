@@ -12,7 +12,7 @@ internal sealed class DuplicateKeyFault : ResultBase, IDisplayable
 	private string duplicateKey;
 
 	/// <summary>
-	/// Error-only result, so GetPayload and GetValue return null.
+	/// Error-only result, so GetPayload and GetData return null.
 	/// </summary>
 	public DuplicateKeyFault(DatabaseErrorCode code, Exception exception)
 		: base(code, exception)
@@ -33,7 +33,7 @@ internal sealed class DuplicateKeyFault : ResultBase, IDisplayable
 		payload = value;
 	}
     /// <summary>
-    /// Always records DuplicateUniqueKeyExpectedError, so IsDuplicateKey is true for results built
+    /// Always records DuplicateUniqueKeyExpectedError, so IsExpectedError is true for results built
     /// here. Only this constructor sets the key that GetDisplayName returns; the payload stays
     /// null.
     /// </summary>

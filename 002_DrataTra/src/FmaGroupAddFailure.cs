@@ -16,7 +16,7 @@ internal sealed class FmaGroupAddFailure : ResultBase
     public FmaGroupAddFailure(DatabaseErrorCode code, System.Exception exception)
     : base(code, exception)
     {
-        // With no group, GetResult and GetGroup return null.
+        // With no group, GetData and GetGroup return null.
         this.group = null;
     }
 
@@ -59,7 +59,7 @@ internal sealed class FmaGroupAddFailure : ResultBase
     [System.Runtime.CompilerServices.SpecialName]
     public override object GetData()
     {
-        // GetResult returns the same group object as GetGroup.
+        // GetData returns the same group object as GetGroup.
         return this.group;
     }
 

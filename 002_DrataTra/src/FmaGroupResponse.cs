@@ -45,7 +45,7 @@ internal sealed class FmaGroupResponse : ResultBase
 
 	#region Override Methods
 	/// <summary>
-	/// Returns the same array as GetPayloadItems; it may be null.
+	/// Returns the same array as GetParameters; it may be null.
 	/// </summary>
 	public override object GetData()
 	{

@@ -27,7 +27,7 @@ internal sealed class FmaViewFault2 : ResultBase
 
   public bool GetFlag() { return flag; }
 
-  #region __n2d1055cb24a29e87913e5fe0
+  #region GetOperation
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -37,8 +37,8 @@ internal sealed class FmaViewFault2 : ResultBase
     return AccessPermission.FMAView;
   }
 
-  #endregion __n2d1055cb24a29e87913e5fe0
-  #region __nc5df0957ca48ef602badf0cc
+  #endregion GetOperation
+  #region GetViewMode
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -48,8 +48,8 @@ internal sealed class FmaViewFault2 : ResultBase
     return ViewMode2.Single;
   }
 
-  #endregion __nc5df0957ca48ef602badf0cc
-  #region __nfd87301868db1bcc5fdb18f5
+  #endregion GetViewMode
+  #region GetChangeScope
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -59,8 +59,8 @@ internal sealed class FmaViewFault2 : ResultBase
     return PermissionTarget.FMAView;
   }
 
-  #endregion __nfd87301868db1bcc5fdb18f5
-  #region __n54fb296868dae30559efabf8
+  #endregion GetChangeScope
+  #region GetData
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -71,5 +71,5 @@ internal sealed class FmaViewFault2 : ResultBase
     return flag;
   }
 
-  #endregion __n54fb296868dae30559efabf8
+  #endregion GetData
 }

@@ -11,7 +11,7 @@ internal sealed class GeneralFault : ResultBase
   :
   base(code, exception) { }
 
-  #region __n54fb296868dae30559efabf8
+  #region GetData
 
   [System.Runtime.CompilerServices.SpecialName]
   public override object GetData()
@@ -20,8 +20,8 @@ internal sealed class GeneralFault : ResultBase
     return null;
   }
 
-  #endregion __n54fb296868dae30559efabf8
-  #region __nc5df0957ca48ef602badf0cc
+  #endregion GetData
+  #region GetViewMode
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -31,8 +31,8 @@ internal sealed class GeneralFault : ResultBase
     return ViewMode2.Table;
   }
 
-  #endregion __nc5df0957ca48ef602badf0cc
-  #region __n2d1055cb24a29e87913e5fe0
+  #endregion GetViewMode
+  #region GetOperation
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -42,8 +42,8 @@ internal sealed class GeneralFault : ResultBase
     return AccessPermission.Iternal;
   }
 
-  #endregion __n2d1055cb24a29e87913e5fe0
-  #region __nfd87301868db1bcc5fdb18f5
+  #endregion GetOperation
+  #region GetChangeScope
 
   [System.Runtime.CompilerServices.SpecialName]
   public override PermissionTarget GetChangeScope()
@@ -51,7 +51,7 @@ internal sealed class GeneralFault : ResultBase
     return PermissionTarget.Internal;
   }
 
-  #endregion __nfd87301868db1bcc5fdb18f5
+  #endregion GetChangeScope
   
   /// <summary>
   /// Success with no payload: NoError and no exception.

@@ -28,7 +28,7 @@ internal sealed class GroupListException : ResultBase {
     }
 
     /// <summary>
-    /// Returns the same array as GetResultObject.
+    /// Returns the same array as GetData.
     /// </summary>
     public override object[] GetParameters() {
         return errors;

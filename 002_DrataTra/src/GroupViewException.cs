@@ -37,7 +37,7 @@ internal sealed class GroupViewException : ResultBase
     }
 
     /// <summary>
-    /// Returns the same array as GetDataObject; the view reads it in table mode.
+    /// Returns the same array as GetData; the view reads it in table mode.
     /// </summary>
     public override object[] GetParameters()
     {

@@ -16,7 +16,7 @@ internal sealed class IdListFailure : ResultBase
     public IdListFailure(DatabaseErrorCode code, System.Exception exception)
     : base(code, exception)
     {
-        // With no IDs, GetResult and GetIds return null.
+        // With no IDs, GetData and GetIds return null.
         this.ids = null;
     }
 
@@ -59,7 +59,7 @@ internal sealed class IdListFailure : ResultBase
     [System.Runtime.CompilerServices.SpecialName]
     public override object GetData()
     {
-        // GetResult returns the same array as GetIds.
+        // GetData returns the same array as GetIds.
         return this.ids;
     }
 

@@ -1839,7 +1839,7 @@ internal sealed class ContractorDeleteException : ResultBase
     }
 
     /// <summary>
-    /// Forces DeletedRecordHaveReferenced and leaves the record null, so GetPayload returns null.
+    /// Forces DeletedRecordHaveReferenced and leaves the record null, so GetData returns null.
     /// </summary>
     public ContractorDeleteException(string contractorNote, Exception innerException)
         : base(DatabaseErrorCode.DeletedRecordHaveReferenced, innerException)

@@ -42,7 +42,7 @@ internal sealed class DeleteBlockedResult : ResultBase
 
     /// <summary>
     /// This constructor always sets the code to DeletedRecordHaveReferenced, so
-    /// HasReferenceConflict returns true for it and referenceName names the blocking record.
+    /// IsExpectedError returns true for it and referenceName names the blocking record.
     /// </summary>
     public DeleteBlockedResult(string referenceName, Exception exception) : base(DatabaseErrorCode.DeletedRecordHaveReferenced, exception)
     {

@@ -915,7 +915,7 @@ internal sealed class ErrorResult3 : ResultBase
     private PlainMessage2 message;
 
     /// <summary>
-    /// No message is attached on this path. Content is null and only the code and exception carry
+    /// No message is attached on this path. GetData is null and only the code and exception carry
     /// the outcome.
     /// </summary>
     public ErrorResult3(DatabaseErrorCode code, Exception exception)
@@ -950,7 +950,7 @@ internal sealed class ErrorResult3 : ResultBase
     }
 
     /// <summary>
-    /// This result never exposes a list. Callers get the single message through Content.
+    /// This result never exposes a list. Callers get the single message through GetData.
     /// </summary>
     public override object[] GetParameters()
     {

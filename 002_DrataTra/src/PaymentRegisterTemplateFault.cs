@@ -41,7 +41,7 @@ internal sealed class PaymentRegisterTemplateFault : ResultBase
 
   public DetailRow GetRequest() { return request; }
 
-  #region __n54fb296868dae30559efabf8
+  #region GetData
 
   [System.Runtime.CompilerServices.SpecialName]
   public override object GetData()
@@ -49,8 +49,8 @@ internal sealed class PaymentRegisterTemplateFault : ResultBase
     return request;
   }
 
-  #endregion __n54fb296868dae30559efabf8
-  #region __nde4545c9c54ad2bbd1bfe625
+  #endregion GetData
+  #region GetParameters
 
   [System.Runtime.CompilerServices.SpecialName]
   public override object[] GetParameters()
@@ -59,8 +59,8 @@ internal sealed class PaymentRegisterTemplateFault : ResultBase
     return null;
   }
 
-  #endregion __nde4545c9c54ad2bbd1bfe625
-  #region __nc5df0957ca48ef602badf0cc
+  #endregion GetParameters
+  #region GetViewMode
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -70,8 +70,8 @@ internal sealed class PaymentRegisterTemplateFault : ResultBase
     return ViewMode2.Single;
   }
 
-  #endregion __nc5df0957ca48ef602badf0cc
-  #region __n2d1055cb24a29e87913e5fe0
+  #endregion GetViewMode
+  #region GetOperation
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -81,8 +81,8 @@ internal sealed class PaymentRegisterTemplateFault : ResultBase
     return AccessPermission.PaymentRegisterTemplateRequestEdit;
   }
 
-  #endregion __n2d1055cb24a29e87913e5fe0
-  #region __nfd87301868db1bcc5fdb18f5
+  #endregion GetOperation
+  #region GetChangeScope
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -92,5 +92,5 @@ internal sealed class PaymentRegisterTemplateFault : ResultBase
     return PermissionTarget.PaymentRegisterTemplateEdit;
   }
 
-  #endregion __nfd87301868db1bcc5fdb18f5
+  #endregion GetChangeScope
 }

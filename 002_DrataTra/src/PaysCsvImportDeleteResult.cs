@@ -32,7 +32,7 @@ internal sealed class PaysCsvImportDeleteResult : ResultBase
     }
 
     /// <summary>
-    /// Always uses DeletedRecordHaveReferenced as the error code, so HasReferenceError returns true
+    /// Always uses DeletedRecordHaveReferenced as the error code, so IsExpectedError returns true
     /// for it.
     /// </summary>
     public PaysCsvImportDeleteResult(String _strErrorMessage, System.Exception _objException)

@@ -37,7 +37,7 @@ internal sealed class ProductsException : ResultBase
     [System.Runtime.CompilerServices.SpecialName]
     public override object[] GetParameters()
     {
-        // Returns the same array as Content, so callers can change the stored products through it.
+        // Returns the same array as GetData, so callers can change the stored products through it.
         return this.products;
     }
 

@@ -22,7 +22,7 @@ internal sealed class ProjectGroupError : ResultBase
     /// <param name="ex">Исключение.</param>
     public ProjectGroupError(DatabaseErrorCode endState, Exception ex) : base(endState, ex)
     {
-        // Without a group, GetObject and GetProjectGroup both return null.
+        // Without a group, GetData and GetProjectGroup both return null.
         _group = null;
     }
 

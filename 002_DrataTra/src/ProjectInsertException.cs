@@ -11,7 +11,7 @@ internal sealed class ProjectInsertException : ResultBase
     private CountRequest request;
     
     /// <summary>
-    /// Builds a failure with no request attached, so GetRequest and GetSubject return null.
+    /// Builds a failure with no request attached, so GetRequest and GetData return null.
     /// </summary>
     public ProjectInsertException(DatabaseErrorCode errorCode, System.Exception exception) : 
             base(errorCode, exception)

@@ -31,7 +31,7 @@ internal sealed class ReferencedDeleteException : ResultBase
     }
 
     /// <summary>
-    /// Always uses the referenced-record code, so IsReferenceError is true for results built this
+    /// Always uses the referenced-record code, so IsExpectedError is true for results built this
     /// way.
     /// </summary>
     public ReferencedDeleteException(string deletedChildrenNameListString, Exception baseExcep)

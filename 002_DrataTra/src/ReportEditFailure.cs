@@ -16,7 +16,7 @@ internal sealed class ReportEditFailure : ResultBase
     public ReportEditFailure(DatabaseErrorCode code, System.Exception exception)
     : base(code, exception)
     {
-        // With no report, GetResult and GetReport return null on this path.
+        // With no report, GetData and GetReport return null on this path.
         this.report = null;
     }
 
@@ -59,7 +59,7 @@ internal sealed class ReportEditFailure : ResultBase
     [System.Runtime.CompilerServices.SpecialName]
     public override object GetData()
     {
-        // GetResult returns the same report object that GetReport does.
+        // GetData returns the same report object that GetReport does.
         return this.report;
     }
 

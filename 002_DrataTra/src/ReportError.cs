@@ -21,7 +21,7 @@ internal sealed class ReportError : ResultBase
     /// <param name="ex">Исключение.</param>
     public ReportError(DatabaseErrorCode endState, Exception ex) : base(endState, ex)
     {
-        // With no report, GetObject returns null for this failure result.
+        // With no report, GetData returns null for this failure result.
         _report = null;
     }
 

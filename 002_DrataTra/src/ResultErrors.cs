@@ -149,7 +149,7 @@ sealed class DuplicateKeyError : ResultBase, IDisplayable
 
     /// <summary>
     /// Built from a display name only, this error always carries DuplicateUniqueKeyExpectedError,
-    /// so IsDuplicateKeyError returns true; the record is null.
+    /// so IsExpectedError returns true; the record is null.
     /// </summary>
     public DuplicateKeyError(string p0, Exception p1) : base(DatabaseErrorCode.DuplicateUniqueKeyExpectedError, p1)
     {

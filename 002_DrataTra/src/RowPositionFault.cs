@@ -38,7 +38,7 @@ internal sealed class RowPositionFault : ResultBase
 
   public bool GetFlag() { return flag; }
 
-  #region __n54fb296868dae30559efabf8
+  #region GetData
 
   [System.Runtime.CompilerServices.SpecialName]
   public override object GetData()
@@ -47,8 +47,8 @@ internal sealed class RowPositionFault : ResultBase
     return null;
   }
 
-  #endregion __n54fb296868dae30559efabf8
-  #region __nde4545c9c54ad2bbd1bfe625
+  #endregion GetData
+  #region GetParameters
 
   [System.Runtime.CompilerServices.SpecialName]
   public override object[] GetParameters()
@@ -56,8 +56,8 @@ internal sealed class RowPositionFault : ResultBase
     return null;
   }
 
-  #endregion __nde4545c9c54ad2bbd1bfe625
-  #region __nc5df0957ca48ef602badf0cc
+  #endregion GetParameters
+  #region GetViewMode
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -67,8 +67,8 @@ internal sealed class RowPositionFault : ResultBase
     return ViewMode2.Table;
   }
 
-  #endregion __nc5df0957ca48ef602badf0cc
-  #region __n2d1055cb24a29e87913e5fe0
+  #endregion GetViewMode
+  #region GetOperation
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
@@ -78,8 +78,8 @@ internal sealed class RowPositionFault : ResultBase
     return AccessPermission.Iternal;
   }
 
-  #endregion __n2d1055cb24a29e87913e5fe0
-  #region __nfd87301868db1bcc5fdb18f5
+  #endregion GetOperation
+  #region GetChangeScope
 
   [System.Runtime.CompilerServices.SpecialName]
   public override PermissionTarget GetChangeScope()
@@ -87,5 +87,5 @@ internal sealed class RowPositionFault : ResultBase
     return PermissionTarget.Internal;
   }
 
-  #endregion __nfd87301868db1bcc5fdb18f5
+  #endregion GetChangeScope
 }

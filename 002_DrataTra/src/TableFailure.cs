@@ -16,7 +16,7 @@ internal sealed class TableFailure : ResultBase
     public TableFailure(DatabaseErrorCode code, System.Exception exception)
     : base(code, exception)
     {
-        // With no table, GetResult and GetTable return null on this path.
+        // With no table, GetData and GetTable return null on this path.
         this.table = null;
     }
 
@@ -59,7 +59,7 @@ internal sealed class TableFailure : ResultBase
     [System.Runtime.CompilerServices.SpecialName]
     public override object GetData()
     {
-        // GetResult exposes the same table as GetTable, so callers using the base type get the
+        // GetData exposes the same table as GetTable, so callers using the base type get the
         // table object.
         return this.table;
     }
@@ -95,7 +95,7 @@ internal sealed class TableFailure : ResultBase
     public override AccessPermission GetOperation()
     {
         // The request and operation kinds tag this result as an edit of the FMA kind, and must
-        // stay paired with GetOperationKind.
+        // stay paired with GetChangeScope.
         return AccessPermission.FMARequestEdit;
     }
 

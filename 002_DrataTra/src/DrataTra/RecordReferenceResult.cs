@@ -22,7 +22,7 @@ namespace DrataTra {
 		}
 
 		/// <summary>
-		/// This overload always reports DeletedRecordHaveReferenced, so IsRecordReferenced is true
+		/// This overload always reports DeletedRecordHaveReferenced, so IsExpectedError is true
 		/// and GetRecord returns null.
 		/// </summary>
 		public RecordReferenceResult(string key, Exception error) : base(DatabaseErrorCode.DeletedRecordHaveReferenced, error) {
