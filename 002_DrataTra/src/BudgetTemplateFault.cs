@@ -23,55 +23,55 @@ internal sealed class BudgetTemplateFault : ResultBase
 
   public int GetCode() { return code; }
 
-  #region __n54fb296868dae30559efabf8
+  #region GetData
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object __n54fb296868dae30559efabf8()
+  public override object GetData()
   {
     // Boxed, so an error result still reports 0 rather than null.
     return code;
   }
 
-  #endregion __n54fb296868dae30559efabf8
-  #region __nde4545c9c54ad2bbd1bfe625
+  #endregion GetData
+  #region GetParameters
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object[] __nde4545c9c54ad2bbd1bfe625()
+  public override object[] GetParameters()
   {
     return null;
   }
 
-  #endregion __nde4545c9c54ad2bbd1bfe625
-  #region __nc5df0957ca48ef602badf0cc
+  #endregion GetParameters
+  #region GetViewMode
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
   ViewMode2
-  __nc5df0957ca48ef602badf0cc()
+  GetViewMode()
   {
     return ViewMode2.Single;
   }
 
-  #endregion __nc5df0957ca48ef602badf0cc
-  #region __n2d1055cb24a29e87913e5fe0
+  #endregion GetViewMode
+  #region GetOperation
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
   AccessPermission
-  __n2d1055cb24a29e87913e5fe0()
+  GetOperation()
   {
     // Both the request permission and the target below refer to inserting a budget template.
     return AccessPermission.BudgetTemplateRequestInsert;
   }
 
-  #endregion __n2d1055cb24a29e87913e5fe0
-  #region __nfd87301868db1bcc5fdb18f5
+  #endregion GetOperation
+  #region GetChangeScope
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override PermissionTarget __nfd87301868db1bcc5fdb18f5()
+  public override PermissionTarget GetChangeScope()
   {
     return PermissionTarget.BudgetTemplateAdd;
   }
 
-  #endregion __nfd87301868db1bcc5fdb18f5
+  #endregion GetChangeScope
 }

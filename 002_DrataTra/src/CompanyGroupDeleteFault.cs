@@ -50,68 +50,68 @@ internal sealed class CompanyGroupDeleteFault : ResultBase
 
   public BaseMarker GetRecord() { return record; }
 
-  #region __n54fb296868dae30559efabf8
+  #region GetData
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object __n54fb296868dae30559efabf8()
+  public override object GetData()
   {
     return record;
   }
 
-  #endregion __n54fb296868dae30559efabf8
-  #region __nde4545c9c54ad2bbd1bfe625
+  #endregion GetData
+  #region GetParameters
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object[] __nde4545c9c54ad2bbd1bfe625()
+  public override object[] GetParameters()
   {
     return null;
   }
 
-  #endregion __nde4545c9c54ad2bbd1bfe625
-  #region __nc5df0957ca48ef602badf0cc
+  #endregion GetParameters
+  #region GetViewMode
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
   ViewMode2
-  __nc5df0957ca48ef602badf0cc()
+  GetViewMode()
   {
     return ViewMode2.Single;
   }
 
-  #endregion __nc5df0957ca48ef602badf0cc
-  #region __n2d1055cb24a29e87913e5fe0
+  #endregion GetViewMode
+  #region GetOperation
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
   AccessPermission
-  __n2d1055cb24a29e87913e5fe0()
+  GetOperation()
   {
     return AccessPermission.CompanyGroupDelete;
   }
 
-  #endregion __n2d1055cb24a29e87913e5fe0
-  #region __nfd87301868db1bcc5fdb18f5
+  #endregion GetOperation
+  #region GetChangeScope
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
   PermissionTarget
-  __nfd87301868db1bcc5fdb18f5()
+  GetChangeScope()
   {
     return PermissionTarget.CompanyGroupDelete;
   }
 
-  #endregion __nfd87301868db1bcc5fdb18f5
-  #region __nda7e523b5ded6e5405a58b56
+  #endregion GetChangeScope
+  #region IsExpectedError
   
   /// <summary>
   /// True only for the referenced-record error, which separates a blocked delete from other
   /// failures.
   /// </summary>
   [System.Runtime.CompilerServices.SpecialName]
-  public override bool __nda7e523b5ded6e5405a58b56()
+  public override bool IsExpectedError()
   {
-    return jtz() == DatabaseErrorCode.DeletedRecordHaveReferenced;
+    return GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
   }
   
-  #endregion __nda7e523b5ded6e5405a58b56
+  #endregion IsExpectedError
 }

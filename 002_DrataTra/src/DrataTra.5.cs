@@ -197,35 +197,35 @@ public ErrorCodeException(int errorCode) : base(DatabaseErrorCode.NoError, null)
 this.errorCode = errorCode;
 } // ErrorCodeException
 
-public int GetErrorCode()
+public int GetId()
 {
 return errorCode;
-} // GetErrorCode
+} // GetId
 
-public override object GetPayload()
+public override object GetData()
 {
 return errorCode;
-} // GetPayload
+} // GetData
 
-public override object[] GetPayloadItems()
+public override object[] GetParameters()
 {
 return null;
-} // GetPayloadItems
+} // GetParameters
 
 public override ViewMode2 GetViewMode()
 {
 return ViewMode2.Single;
 } // GetViewMode
 
-public override AccessPermission GetRequestType()
+public override AccessPermission GetOperation()
 {
 return AccessPermission.ReportRequestInsert;
-} // GetRequestType
+} // GetOperation
 
-public override PermissionTarget GetActionType()
+public override PermissionTarget GetChangeScope()
 {
 return PermissionTarget.ReportAdd;
-} // GetActionType
+} // GetChangeScope
 } // ErrorCodeException
 
 /// <summary>
@@ -1297,30 +1297,30 @@ public CategoryNode2[] GetColumns()
 return columns;
 } // GetColumns
 
-public override object GetPayload()
+public override object GetData()
 {
 return columns;
-} // GetPayload
+} // GetData
 
-public override object[] GetPayloadItems()
+public override object[] GetParameters()
 {
 return columns;
-} // GetPayloadItems
+} // GetParameters
 
 public override ViewMode2 GetViewMode()
 {
 return ViewMode2.Table;
 } // GetViewMode
 
-public override AccessPermission GetRequestType()
+public override AccessPermission GetOperation()
 {
 return AccessPermission.BudgetTemplateGroupView;
-} // GetRequestType
+} // GetOperation
 
-public override PermissionTarget GetActionType()
+public override PermissionTarget GetChangeScope()
 {
 return PermissionTarget.BudgetTemplateGroupView;
-} // GetActionType
+} // GetChangeScope
 } // TemplateGroupException
 
 internal sealed class AmountTable

@@ -27,49 +27,49 @@ internal sealed class FmaViewFault2 : ResultBase
 
   public bool GetFlag() { return flag; }
 
-  #region __n2d1055cb24a29e87913e5fe0
+  #region GetOperation
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
   AccessPermission
-  __n2d1055cb24a29e87913e5fe0()
+  GetOperation()
   {
     return AccessPermission.FMAView;
   }
 
-  #endregion __n2d1055cb24a29e87913e5fe0
-  #region __nc5df0957ca48ef602badf0cc
+  #endregion GetOperation
+  #region GetViewMode
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
   ViewMode2
-  __nc5df0957ca48ef602badf0cc()
+  GetViewMode()
   {
     return ViewMode2.Single;
   }
 
-  #endregion __nc5df0957ca48ef602badf0cc
-  #region __nfd87301868db1bcc5fdb18f5
+  #endregion GetViewMode
+  #region GetChangeScope
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
   PermissionTarget
-  __nfd87301868db1bcc5fdb18f5()
+  GetChangeScope()
   {
     return PermissionTarget.FMAView;
   }
 
-  #endregion __nfd87301868db1bcc5fdb18f5
-  #region __n54fb296868dae30559efabf8
+  #endregion GetChangeScope
+  #region GetData
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
   object
-  __n54fb296868dae30559efabf8()
+  GetData()
   {
     // The flag is boxed, so callers reading the payload get a bool, never null.
     return flag;
   }
 
-  #endregion __n54fb296868dae30559efabf8
+  #endregion GetData
 }

@@ -11,47 +11,47 @@ internal sealed class GeneralFault : ResultBase
   :
   base(code, exception) { }
 
-  #region __n54fb296868dae30559efabf8
+  #region GetData
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object __n54fb296868dae30559efabf8()
+  public override object GetData()
   {
     // There is no payload in either success or failure.
     return null;
   }
 
-  #endregion __n54fb296868dae30559efabf8
-  #region __nc5df0957ca48ef602badf0cc
+  #endregion GetData
+  #region GetViewMode
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
   ViewMode2
-  __nc5df0957ca48ef602badf0cc()
+  GetViewMode()
   {
     return ViewMode2.Table;
   }
 
-  #endregion __nc5df0957ca48ef602badf0cc
-  #region __n2d1055cb24a29e87913e5fe0
+  #endregion GetViewMode
+  #region GetOperation
 
   [System.Runtime.CompilerServices.SpecialName]
   public override
   AccessPermission
-  __n2d1055cb24a29e87913e5fe0()
+  GetOperation()
   {
     return AccessPermission.Iternal;
   }
 
-  #endregion __n2d1055cb24a29e87913e5fe0
-  #region __nfd87301868db1bcc5fdb18f5
+  #endregion GetOperation
+  #region GetChangeScope
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override PermissionTarget __nfd87301868db1bcc5fdb18f5()
+  public override PermissionTarget GetChangeScope()
   {
     return PermissionTarget.Internal;
   }
 
-  #endregion __nfd87301868db1bcc5fdb18f5
+  #endregion GetChangeScope
   
   /// <summary>
   /// Success with no payload: NoError and no exception.

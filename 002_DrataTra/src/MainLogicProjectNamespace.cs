@@ -65,12 +65,12 @@ internal sealed class CsvImportException : ResultBase
         return this.request;
     }
 
-    public override System.Object [ ] GetDetails ()
+    public override System.Object [ ] GetParameters ()
     {
         return null;
     }
 
-    public override ViewMode2 GetDataType ()
+    public override ViewMode2 GetViewMode ()
     {
         return ViewMode2.Single;
     }
@@ -79,12 +79,12 @@ internal sealed class CsvImportException : ResultBase
     /// The request kind and the operation kind use different names for the same import, and both
     /// are fixed for this class.
     /// </summary>
-    public override AccessPermission GetRequestKind ()
+    public override AccessPermission GetOperation ()
     {
         return AccessPermission.CSVImportDataRequestInsert;
     }
 
-    public override PermissionTarget GetOperationKind ()
+    public override PermissionTarget GetChangeScope ()
     {
         return PermissionTarget.CSVImportDataAdd;
     }
@@ -139,22 +139,22 @@ internal sealed class ProjectRequestException : ResultBase
         return this.assId;
     }
 
-    public override System.Object [ ] GetDetails ()
+    public override System.Object [ ] GetParameters ()
     {
         return null;
     }
 
-    public override ViewMode2 GetDataType ()
+    public override ViewMode2 GetViewMode ()
     {
         return ViewMode2.Single;
     }
 
-    public override AccessPermission GetRequestKind ()
+    public override AccessPermission GetOperation ()
     {
         return AccessPermission.ProjectRequestEdit;
     }
 
-    public override PermissionTarget GetOperationKind ()
+    public override PermissionTarget GetChangeScope ()
     {
         return PermissionTarget.ProjectEdit;
     }
