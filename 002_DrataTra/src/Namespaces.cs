@@ -2,6 +2,14 @@
 global using DrataTra;
 global using DrataTraSpreadsheetApp;
 
+namespace DrataTra
+{
+}
+
+namespace DrataTraSpreadsheetApp
+{
+}
+
 namespace VENetStream
 {
 }
