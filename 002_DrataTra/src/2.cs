@@ -388,7 +388,7 @@ sealed class QueryFacade
 		return this.GetService().RemoveAttachment(request);
 	}
 
-	public AttachmentUpdateReply ResolveOz(ModifyRequest request)
+	public ModifyResult ResolveOz(ModifyRequest request)
 	{
 		return this.GetService().UpdateAttachment(request, null);
 	}
@@ -398,7 +398,7 @@ sealed class QueryFacade
 		return this.GetService().ReadAttachment(request, null);
 	}
 
-	public AttachmentDeleteReply ResolveAit(RemoveRequest request)
+	public AttachmentDeleteResult ResolveAit(RemoveRequest request)
 	{
 		return this.GetService().DeleteAttachment(request, null);
 	}
@@ -418,12 +418,12 @@ sealed class QueryFacade
 		return this.GetService().CloseEdit(request);
 	}
 
-	public EditApplyReply ResolveAvq(NullableLabelRecord request)
+	public EditApplyResult ResolveAvq(NullableLabelRecord request)
 	{
 		return this.GetService().ApplyEdit(request, null);
 	}
 
-	public CheckOutReply ResolveAkl(CreateRequest2 request)
+	public CheckOutResult ResolveAkl(CreateRequest2 request)
 	{
 		return this.GetService().CheckOutRecord(request, null);
 	}

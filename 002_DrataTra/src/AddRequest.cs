@@ -9,7 +9,7 @@ internal sealed class AddRequest : BinaryPayload2
     internal string name;
     internal int? parentId;
     internal string descriptionValue;
-    internal int note;
+    internal string note;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -47,7 +47,7 @@ internal sealed class AddRequest : BinaryPayload2
     /// <summary>
     /// Returns the note.
     /// </summary>
-    public int GetNote()
+    public string GetNote()
     {
         return this.note;
     }
@@ -60,7 +60,7 @@ internal sealed class AddRequest : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.name);
         BinaryFieldIO.WriteNullableInt(writer, this.parentId);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        writer.Write(this.note);
+        BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -74,7 +74,7 @@ internal sealed class AddRequest : BinaryPayload2
         result.name = BinaryFieldIO.ReadString(reader);
         result.parentId = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.note = reader.ReadInt32();
+        result.note = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

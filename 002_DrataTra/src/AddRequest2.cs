@@ -10,8 +10,8 @@ internal sealed class AddRequest2 : BinaryPayload2
     internal int? groupId;
     internal int? priority;
     internal string valueValue;
-    internal int label;
-    internal int note;
+    internal string label;
+    internal string note;
     internal int descriptionValue;
 
     /// <summary>
@@ -24,7 +24,7 @@ internal sealed class AddRequest2 : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public AddRequest2(int revision, byte[] payload, string name, int? groupId, int? priority, string valueValue, int label) : base(revision, payload)
+    public AddRequest2(int revision, byte[] payload, string name, int? groupId, int? priority, string valueValue, string label) : base(revision, payload)
     {
         this.name = name;
         this.groupId = groupId;
@@ -60,7 +60,7 @@ internal sealed class AddRequest2 : BinaryPayload2
     /// <summary>
     /// Returns the note.
     /// </summary>
-    public int GetNote()
+    public string GetNote()
     {
         return this.note;
     }
@@ -82,8 +82,8 @@ internal sealed class AddRequest2 : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.groupId);
         BinaryFieldIO.WriteNullableInt(writer, this.priority);
         BinaryFieldIO.WriteString(writer, this.valueValue);
-        writer.Write(this.label);
-        writer.Write(this.note);
+        BinaryFieldIO.WriteString(writer, this.label);
+        BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.descriptionValue);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -99,8 +99,8 @@ internal sealed class AddRequest2 : BinaryPayload2
         result.groupId = BinaryFieldIO.ReadNullableInt(reader);
         result.priority = BinaryFieldIO.ReadNullableInt(reader);
         result.valueValue = BinaryFieldIO.ReadString(reader);
-        result.label = reader.ReadInt32();
-        result.note = reader.ReadInt32();
+        result.label = BinaryFieldIO.ReadString(reader);
+        result.note = BinaryFieldIO.ReadString(reader);
         result.descriptionValue = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

@@ -11,7 +11,7 @@ internal sealed class AlertData : BinaryPayload2
     internal int? limit;
     internal string label;
     internal int index;
-    internal int code;
+    internal string code;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -66,7 +66,7 @@ internal sealed class AlertData : BinaryPayload2
     /// <summary>
     /// Returns the code.
     /// </summary>
-    public int GetCode()
+    public string GetCode()
     {
         return this.code;
     }
@@ -81,7 +81,7 @@ internal sealed class AlertData : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.limit);
         BinaryFieldIO.WriteString(writer, this.label);
         writer.Write(this.index);
-        writer.Write(this.code);
+        BinaryFieldIO.WriteString(writer, this.code);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -97,7 +97,7 @@ internal sealed class AlertData : BinaryPayload2
         result.limit = BinaryFieldIO.ReadNullableInt(reader);
         result.label = BinaryFieldIO.ReadString(reader);
         result.index = reader.ReadInt32();
-        result.code = reader.ReadInt32();
+        result.code = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class AttachmentDeleteResult : ItemBase
 {
     internal int valueValue;
-    internal int recordname;
+    internal string recordname;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -27,7 +27,7 @@ internal sealed class AttachmentDeleteResult : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public AttachmentDeleteResult(ResultCode mode, string description, int valueValue, int recordname) : base(mode, description)
+    public AttachmentDeleteResult(ResultCode mode, string description, int valueValue, string recordname) : base(mode, description)
     {
         this.valueValue = valueValue;
         this.recordname = recordname;
@@ -44,24 +44,24 @@ internal sealed class AttachmentDeleteResult : ItemBase
     }
 
     /// <summary>
-    /// Writes the fields, then the result code and the description; ReadFrom reads them back in this order.
+    /// Writes the fields, then the result code and the description; Deserialize reads them back in this order.
     /// </summary>
-    public void WriteTo(BinaryWriter writer)
+    public void Serialize(BinaryWriter writer)
     {
         writer.Write(this.valueValue);
-        writer.Write(this.recordname);
+        BinaryFieldIO.WriteString(writer, this.recordname);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
 
     /// <summary>
-    /// Reads a AttachmentDeleteResult written by WriteTo.
+    /// Reads a AttachmentDeleteResult written by Serialize.
     /// </summary>
-    public static AttachmentDeleteResult ReadFrom(BinaryReader reader)
+    public static AttachmentDeleteResult Deserialize(BinaryReader reader)
     {
         AttachmentDeleteResult result = new AttachmentDeleteResult();
         result.valueValue = reader.ReadInt32();
-        result.recordname = reader.ReadInt32();
+        result.recordname = BinaryFieldIO.ReadString(reader);
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

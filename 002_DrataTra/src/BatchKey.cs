@@ -11,9 +11,9 @@ internal sealed class BatchKey : BinaryPayload2
     internal int? code;
     internal string note;
     internal int index;
-    internal int text;
+    internal string text;
     internal int optionalNumber;
-    internal int remark;
+    internal string remark;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -52,7 +52,7 @@ internal sealed class BatchKey : BinaryPayload2
     /// <summary>
     /// Returns the text.
     /// </summary>
-    public int GetText()
+    public string GetText()
     {
         return this.text;
     }
@@ -68,7 +68,7 @@ internal sealed class BatchKey : BinaryPayload2
     /// <summary>
     /// Returns the remark.
     /// </summary>
-    public int GetRemark()
+    public string GetRemark()
     {
         return this.remark;
     }
@@ -83,9 +83,9 @@ internal sealed class BatchKey : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.code);
         BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.index);
-        writer.Write(this.text);
+        BinaryFieldIO.WriteString(writer, this.text);
         writer.Write(this.optionalNumber);
-        writer.Write(this.remark);
+        BinaryFieldIO.WriteString(writer, this.remark);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -101,9 +101,9 @@ internal sealed class BatchKey : BinaryPayload2
         result.code = BinaryFieldIO.ReadNullableInt(reader);
         result.note = BinaryFieldIO.ReadString(reader);
         result.index = reader.ReadInt32();
-        result.text = reader.ReadInt32();
+        result.text = BinaryFieldIO.ReadString(reader);
         result.optionalNumber = reader.ReadInt32();
-        result.remark = reader.ReadInt32();
+        result.remark = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

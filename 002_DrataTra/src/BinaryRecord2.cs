@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class BinaryRecord2 : BinaryPayload2
 {
-    internal int code;
+    internal string code;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -18,7 +18,7 @@ internal sealed class BinaryRecord2 : BinaryPayload2
     /// <summary>
     /// Returns the code.
     /// </summary>
-    public int GetCode()
+    public string GetCode()
     {
         return this.code;
     }
@@ -28,7 +28,7 @@ internal sealed class BinaryRecord2 : BinaryPayload2
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        writer.Write(this.code);
+        BinaryFieldIO.WriteString(writer, this.code);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -39,7 +39,7 @@ internal sealed class BinaryRecord2 : BinaryPayload2
     public static BinaryRecord2 Deserialize(BinaryReader reader)
     {
         BinaryRecord2 result = new BinaryRecord2();
-        result.code = reader.ReadInt32();
+        result.code = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class CalibrationResponse : ItemBase
 {
     internal int contractorrecord;
-    internal int contractornote;
+    internal string contractornote;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -27,7 +27,7 @@ internal sealed class CalibrationResponse : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public CalibrationResponse(ResultCode mode, string description, int contractorrecord, int contractornote) : base(mode, description)
+    public CalibrationResponse(ResultCode mode, string description, int contractorrecord, string contractornote) : base(mode, description)
     {
         this.contractorrecord = contractorrecord;
         this.contractornote = contractornote;
@@ -49,7 +49,7 @@ internal sealed class CalibrationResponse : ItemBase
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.contractorrecord);
-        writer.Write(this.contractornote);
+        BinaryFieldIO.WriteString(writer, this.contractornote);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -61,7 +61,7 @@ internal sealed class CalibrationResponse : ItemBase
     {
         CalibrationResponse result = new CalibrationResponse();
         result.contractorrecord = reader.ReadInt32();
-        result.contractornote = reader.ReadInt32();
+        result.contractornote = BinaryFieldIO.ReadString(reader);
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

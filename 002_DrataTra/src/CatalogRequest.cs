@@ -9,8 +9,8 @@ internal sealed class CatalogRequest : BinaryPayload2
     internal string name;
     internal int? parentId;
     internal string summary;
-    internal int label;
-    internal int note;
+    internal string label;
+    internal string note;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -22,7 +22,7 @@ internal sealed class CatalogRequest : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public CatalogRequest(int revision, byte[] payload, string name, int? parentId, string summary, int label) : base(revision, payload)
+    public CatalogRequest(int revision, byte[] payload, string name, int? parentId, string summary, string label) : base(revision, payload)
     {
         this.name = name;
         this.parentId = parentId;
@@ -49,7 +49,7 @@ internal sealed class CatalogRequest : BinaryPayload2
     /// <summary>
     /// Returns the label.
     /// </summary>
-    public int GetLabel()
+    public string GetLabel()
     {
         return this.label;
     }
@@ -57,7 +57,7 @@ internal sealed class CatalogRequest : BinaryPayload2
     /// <summary>
     /// Returns the note.
     /// </summary>
-    public int GetNote()
+    public string GetNote()
     {
         return this.note;
     }
@@ -70,8 +70,8 @@ internal sealed class CatalogRequest : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.name);
         BinaryFieldIO.WriteNullableInt(writer, this.parentId);
         BinaryFieldIO.WriteString(writer, this.summary);
-        writer.Write(this.label);
-        writer.Write(this.note);
+        BinaryFieldIO.WriteString(writer, this.label);
+        BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -85,8 +85,8 @@ internal sealed class CatalogRequest : BinaryPayload2
         result.name = BinaryFieldIO.ReadString(reader);
         result.parentId = BinaryFieldIO.ReadNullableInt(reader);
         result.summary = BinaryFieldIO.ReadString(reader);
-        result.label = reader.ReadInt32();
-        result.note = reader.ReadInt32();
+        result.label = BinaryFieldIO.ReadString(reader);
+        result.note = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -34,9 +34,9 @@ internal sealed class CheckOutResult : ItemBase
     }
 
     /// <summary>
-    /// Writes the fields, then the result code and the description; ReadFrom reads them back in this order.
+    /// Writes the fields, then the result code and the description; Deserialize reads them back in this order.
     /// </summary>
-    public void WriteTo(BinaryWriter writer)
+    public void Serialize(BinaryWriter writer)
     {
         // this.document cannot be written: no writer for QueryOptions
         writer.Write((int)this.Mode2);
@@ -44,9 +44,9 @@ internal sealed class CheckOutResult : ItemBase
     }
 
     /// <summary>
-    /// Reads a CheckOutResult written by WriteTo.
+    /// Reads a CheckOutResult written by Serialize.
     /// </summary>
-    public static CheckOutResult ReadFrom(BinaryReader reader)
+    public static CheckOutResult Deserialize(BinaryReader reader)
     {
         CheckOutResult result = new CheckOutResult();
         // result.document cannot be read: no reader for QueryOptions

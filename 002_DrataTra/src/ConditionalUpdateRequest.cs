@@ -12,9 +12,9 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
     internal bool isActive;
     internal string descriptionValue;
     internal int id;
-    internal int name;
+    internal string name;
     internal int sortOrder;
-    internal int label;
+    internal string label;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -54,7 +54,7 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
     /// <summary>
     /// Returns the name.
     /// </summary>
-    public int GetName()
+    public string GetName()
     {
         return this.name;
     }
@@ -70,7 +70,7 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
     /// <summary>
     /// Returns the label.
     /// </summary>
-    public int GetLabel()
+    public string GetLabel()
     {
         return this.label;
     }
@@ -86,9 +86,9 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
         writer.Write(this.isActive);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
         writer.Write(this.id);
-        writer.Write(this.name);
+        BinaryFieldIO.WriteString(writer, this.name);
         writer.Write(this.sortOrder);
-        writer.Write(this.label);
+        BinaryFieldIO.WriteString(writer, this.label);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -105,9 +105,9 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
         result.isActive = reader.ReadBoolean();
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
         result.id = reader.ReadInt32();
-        result.name = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
         result.sortOrder = reader.ReadInt32();
-        result.label = reader.ReadInt32();
+        result.label = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -12,7 +12,7 @@ internal sealed class ConfigRequest2 : BinaryPayload2
     internal int? title;
     internal int sortOrder;
     internal int descriptionValue;
-    internal int isFlagged;
+    internal bool isFlagged;
     internal bool forceRefresh;
 
     /// <summary>
@@ -84,7 +84,7 @@ internal sealed class ConfigRequest2 : BinaryPayload2
     /// <summary>
     /// Returns the is flagged.
     /// </summary>
-    public int IsFlagged()
+    public bool IsFlagged()
     {
         return this.isFlagged;
     }
@@ -126,7 +126,7 @@ internal sealed class ConfigRequest2 : BinaryPayload2
         result.title = BinaryFieldIO.ReadNullableInt(reader);
         result.sortOrder = reader.ReadInt32();
         result.descriptionValue = reader.ReadInt32();
-        result.isFlagged = reader.ReadInt32();
+        result.isFlagged = reader.ReadBoolean();
         result.forceRefresh = reader.ReadBoolean();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

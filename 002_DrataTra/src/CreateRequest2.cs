@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class CreateRequest2 : BinaryPayload2
 {
     internal int documentKindId;
-    internal int label;
+    internal string label;
     internal int? optionalCount;
     internal int amount;
     internal int reference;
@@ -31,7 +31,7 @@ internal sealed class CreateRequest2 : BinaryPayload2
     /// <summary>
     /// Returns the label.
     /// </summary>
-    public int GetLabel()
+    public string GetLabel()
     {
         return this.label;
     }
@@ -74,7 +74,7 @@ internal sealed class CreateRequest2 : BinaryPayload2
     public void Serialize(BinaryWriter writer)
     {
         writer.Write(this.documentKindId);
-        writer.Write(this.label);
+        BinaryFieldIO.WriteString(writer, this.label);
         BinaryFieldIO.WriteNullableInt(writer, this.optionalCount);
         writer.Write(this.amount);
         writer.Write(this.reference);
@@ -90,7 +90,7 @@ internal sealed class CreateRequest2 : BinaryPayload2
     {
         CreateRequest2 result = new CreateRequest2();
         result.documentKindId = reader.ReadInt32();
-        result.label = reader.ReadInt32();
+        result.label = BinaryFieldIO.ReadString(reader);
         result.optionalCount = BinaryFieldIO.ReadNullableInt(reader);
         result.amount = reader.ReadInt32();
         result.reference = reader.ReadInt32();

@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class DeleteRequest2 : BinaryPayload2
 {
     internal int recordId;
-    internal int code;
+    internal string code;
     internal bool isReadOnly;
 
     /// <summary>
@@ -36,7 +36,7 @@ internal sealed class DeleteRequest2 : BinaryPayload2
     /// <summary>
     /// Returns the code.
     /// </summary>
-    public int GetCode()
+    public string GetCode()
     {
         return this.code;
     }
@@ -55,7 +55,7 @@ internal sealed class DeleteRequest2 : BinaryPayload2
     public void Write(BinaryWriter writer)
     {
         writer.Write(this.recordId);
-        writer.Write(this.code);
+        BinaryFieldIO.WriteString(writer, this.code);
         writer.Write(this.isReadOnly);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -68,7 +68,7 @@ internal sealed class DeleteRequest2 : BinaryPayload2
     {
         DeleteRequest2 result = new DeleteRequest2();
         result.recordId = reader.ReadInt32();
-        result.code = reader.ReadInt32();
+        result.code = BinaryFieldIO.ReadString(reader);
         result.isReadOnly = reader.ReadBoolean();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

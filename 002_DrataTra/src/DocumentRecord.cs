@@ -11,7 +11,7 @@ internal sealed class DocumentRecord : BinaryPayload2
     internal int selectedvalue;
     internal string text;
     internal int? parentId;
-    internal int label;
+    internal string label;
     internal int version;
     internal int source;
 
@@ -53,7 +53,7 @@ internal sealed class DocumentRecord : BinaryPayload2
     /// <summary>
     /// Returns the label.
     /// </summary>
-    public int GetLabel()
+    public string GetLabel()
     {
         return this.label;
     }
@@ -84,7 +84,7 @@ internal sealed class DocumentRecord : BinaryPayload2
         writer.Write(this.selectedvalue);
         BinaryFieldIO.WriteString(writer, this.text);
         BinaryFieldIO.WriteNullableInt(writer, this.parentId);
-        writer.Write(this.label);
+        BinaryFieldIO.WriteString(writer, this.label);
         writer.Write(this.version);
         writer.Write(this.source);
         writer.Write(this.revision);
@@ -102,7 +102,7 @@ internal sealed class DocumentRecord : BinaryPayload2
         result.selectedvalue = reader.ReadInt32();
         result.text = BinaryFieldIO.ReadString(reader);
         result.parentId = BinaryFieldIO.ReadNullableInt(reader);
-        result.label = reader.ReadInt32();
+        result.label = BinaryFieldIO.ReadString(reader);
         result.version = reader.ReadInt32();
         result.source = reader.ReadInt32();
         result.revision = reader.ReadInt32();

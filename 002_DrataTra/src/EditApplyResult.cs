@@ -6,9 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class EditApplyResult : ItemBase
 {
-    internal int modeValue;
-    internal int descriptionValue;
-    internal int value2;
+    internal EmptyColumnBase group;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -20,19 +18,9 @@ internal sealed class EditApplyResult : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public EditApplyResult(int modeValue, int descriptionValue, int value2)
+    public EditApplyResult(ResultCode mode, string description, EmptyColumnBase group) : base(mode, description)
     {
-        this.modeValue = modeValue;
-        this.descriptionValue = descriptionValue;
-        this.value2 = value2;
-    }
-
-    /// <summary>
-    /// Creates the reply from its values.
-    /// </summary>
-    public EditApplyResult(ResultCode mode, string description, int modeValue) : base(mode, description)
-    {
-        this.modeValue = modeValue;
+        this.group = group;
     }
 
     public override ViewMode2 Cardinality
@@ -42,30 +30,26 @@ internal sealed class EditApplyResult : ItemBase
 
     public override object Content
     {
-        get { return this.modeValue; }
+        get { return this.group; }
     }
 
     /// <summary>
-    /// Writes the fields, then the result code and the description; ReadFrom reads them back in this order.
+    /// Writes the fields, then the result code and the description; Deserialize reads them back in this order.
     /// </summary>
-    public void WriteTo(BinaryWriter writer)
+    public void Serialize(BinaryWriter writer)
     {
-        writer.Write(this.modeValue);
-        writer.Write(this.descriptionValue);
-        writer.Write(this.value2);
+        // this.group cannot be written: no writer for EmptyColumnBase
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
 
     /// <summary>
-    /// Reads a EditApplyResult written by WriteTo.
+    /// Reads a EditApplyResult written by Serialize.
     /// </summary>
-    public static EditApplyResult ReadFrom(BinaryReader reader)
+    public static EditApplyResult Deserialize(BinaryReader reader)
     {
         EditApplyResult result = new EditApplyResult();
-        result.modeValue = reader.ReadInt32();
-        result.descriptionValue = reader.ReadInt32();
-        result.value2 = reader.ReadInt32();
+        // result.group cannot be read: no reader for EmptyColumnBase
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -10,7 +10,7 @@ internal sealed class FileRequest : BinaryPayload2
     internal int? parentnodeid;
     internal string descriptionValue;
     internal int rank;
-    internal int note;
+    internal string note;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -48,7 +48,7 @@ internal sealed class FileRequest : BinaryPayload2
     /// <summary>
     /// Returns the note.
     /// </summary>
-    public int GetNote()
+    public string GetNote()
     {
         return this.note;
     }
@@ -62,7 +62,7 @@ internal sealed class FileRequest : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.parentnodeid);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
         writer.Write(this.rank);
-        writer.Write(this.note);
+        BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -77,7 +77,7 @@ internal sealed class FileRequest : BinaryPayload2
         result.parentnodeid = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
         result.rank = reader.ReadInt32();
-        result.note = reader.ReadInt32();
+        result.note = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

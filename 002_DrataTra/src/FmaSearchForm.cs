@@ -66,7 +66,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
     private void OnEntryChanged(AuditEntry2 entry)
     {
         // Events of other kinds, or arriving while in dialog mode, are ignored.
-        if (GetMode() == CatalogPickerForm.FormMode.Normal && entry.hoc() == EventKind.CategoryChanged)
+        if (GetMode() == CatalogPickerForm.FormMode.Normal && entry.GetKind() == EventKind.CategoryChanged)
         {
             // Skips the server round trip when the shown list is still current.
             if (!IsDataStale())

@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class GroupNode2 : ItemBase
 {
-    internal int document;
+    internal DocumentHeader document;
     internal PayDirection[] items;
     internal int header;
 
@@ -20,7 +20,7 @@ internal sealed class GroupNode2 : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public GroupNode2(ResultCode mode, string description, int document, PayDirection[] items) : base(mode, description)
+    public GroupNode2(ResultCode mode, string description, DocumentHeader document, PayDirection[] items) : base(mode, description)
     {
         this.document = document;
         this.items = items;
@@ -57,7 +57,7 @@ internal sealed class GroupNode2 : ItemBase
     /// </summary>
     public void Save(BinaryWriter writer)
     {
-        writer.Write(this.document);
+        // this.document cannot be written: no writer for DocumentHeader
         if (this.items == null)
         {
             writer.Write(-1);
@@ -81,7 +81,7 @@ internal sealed class GroupNode2 : ItemBase
     public static GroupNode2 Load(BinaryReader reader)
     {
         GroupNode2 result = new GroupNode2();
-        result.document = reader.ReadInt32();
+        // result.document cannot be read: no reader for DocumentHeader
         int count9 = reader.ReadInt32();
         result.items = count9 < 0 ? null : new PayDirection[count9];
         for (int i9 = 0; i9 < count9; i9++)

@@ -80,17 +80,17 @@ interface IQueryGateway {
     ItemSource Exchange165 ( RecordListRequest request ) ;
     SingleResult Exchange166 ( RecordIdRequest request ) ;
     KeyedTextEntry Exchange167 ( RecordIdRequest request ) ;
-    ModifyResponse Exchange168 ( ModifyRequest request ) ;
+    ModifyResult Exchange168 ( ModifyRequest request ) ;
     ReferenceEntry2 Exchange169 ( AddRequest2 request ) ;
-    RemoveResponse Exchange170 ( RemoveRequest request ) ;
+    AttachmentDeleteResult Exchange170 ( RemoveRequest request ) ;
     /// <summary>
     /// TreeNode5 here is a gateway type and is not the Windows Forms TreeNode.
     /// </summary>
     TreeNode5 Exchange171 ( RangeMessage request ) ;
     ContractorInfoResult Exchange172 ( VersionedBlobRecord request ) ;
     KeyedTextEntry Exchange173 ( VersionedBlobRecord request ) ;
-    LabelResponse Exchange174 ( NullableLabelRecord request ) ;
-    CreateResponse Exchange175 ( CreateRequest2 request ) ;
+    EditApplyResult Exchange174 ( NullableLabelRecord request ) ;
+    CheckOutResult Exchange175 ( CreateRequest2 request ) ;
     AttachmentRecord ExchangeStatus176 ( DestroyRequest request ) ;
     TableSchema2 ExchangeDevice177 ( FlaggedAmountRecord request ) ;
     ConfigResponse2 ExchangeChannel178 ( ChannelRequest request ) ;

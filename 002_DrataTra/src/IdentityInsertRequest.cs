@@ -9,7 +9,7 @@ internal sealed class IdentityInsertRequest : BinaryPayload2
     internal string title;
     internal int? parentnodeid;
     internal string descriptionValue;
-    internal int name;
+    internal string name;
     internal int parentId;
     internal int marker;
 
@@ -33,7 +33,7 @@ internal sealed class IdentityInsertRequest : BinaryPayload2
     /// <summary>
     /// Returns the name.
     /// </summary>
-    public int GetName()
+    public string GetName()
     {
         return this.name;
     }
@@ -62,7 +62,7 @@ internal sealed class IdentityInsertRequest : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.title);
         BinaryFieldIO.WriteNullableInt(writer, this.parentnodeid);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        writer.Write(this.name);
+        BinaryFieldIO.WriteString(writer, this.name);
         writer.Write(this.parentId);
         writer.Write(this.marker);
         writer.Write(this.revision);
@@ -78,7 +78,7 @@ internal sealed class IdentityInsertRequest : BinaryPayload2
         result.title = BinaryFieldIO.ReadString(reader);
         result.parentnodeid = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.name = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
         result.parentId = reader.ReadInt32();
         result.marker = reader.ReadInt32();
         result.revision = reader.ReadInt32();

@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class InfoResponse : ItemBase
 {
     internal int erroritem;
-    internal int errortext;
+    internal string errortext;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -27,7 +27,7 @@ internal sealed class InfoResponse : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public InfoResponse(ResultCode mode, string description, int erroritem, int errortext) : base(mode, description)
+    public InfoResponse(ResultCode mode, string description, int erroritem, string errortext) : base(mode, description)
     {
         this.erroritem = erroritem;
         this.errortext = errortext;
@@ -49,7 +49,7 @@ internal sealed class InfoResponse : ItemBase
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.erroritem);
-        writer.Write(this.errortext);
+        BinaryFieldIO.WriteString(writer, this.errortext);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -61,7 +61,7 @@ internal sealed class InfoResponse : ItemBase
     {
         InfoResponse result = new InfoResponse();
         result.erroritem = reader.ReadInt32();
-        result.errortext = reader.ReadInt32();
+        result.errortext = BinaryFieldIO.ReadString(reader);
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -10,7 +10,7 @@ internal sealed class InsertEntryRequest : BinaryPayload2
     internal int? parentid;
     internal string descriptionValue;
     internal int order;
-    internal int note;
+    internal string note;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -48,7 +48,7 @@ internal sealed class InsertEntryRequest : BinaryPayload2
     /// <summary>
     /// Returns the note.
     /// </summary>
-    public int GetNote()
+    public string GetNote()
     {
         return this.note;
     }
@@ -62,7 +62,7 @@ internal sealed class InsertEntryRequest : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.parentid);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
         writer.Write(this.order);
-        writer.Write(this.note);
+        BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -77,7 +77,7 @@ internal sealed class InsertEntryRequest : BinaryPayload2
         result.parentid = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
         result.order = reader.ReadInt32();
-        result.note = reader.ReadInt32();
+        result.note = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

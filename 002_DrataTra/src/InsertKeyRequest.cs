@@ -9,9 +9,9 @@ internal sealed class InsertKeyRequest : BinaryPayload2
     internal string title;
     internal int? parentnodeid;
     internal string descriptionValue;
-    internal int name;
+    internal string name;
     internal int sortOrder;
-    internal int label;
+    internal string label;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -33,7 +33,7 @@ internal sealed class InsertKeyRequest : BinaryPayload2
     /// <summary>
     /// Returns the name.
     /// </summary>
-    public int GetName()
+    public string GetName()
     {
         return this.name;
     }
@@ -49,7 +49,7 @@ internal sealed class InsertKeyRequest : BinaryPayload2
     /// <summary>
     /// Returns the label.
     /// </summary>
-    public int GetLabel()
+    public string GetLabel()
     {
         return this.label;
     }
@@ -62,9 +62,9 @@ internal sealed class InsertKeyRequest : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.title);
         BinaryFieldIO.WriteNullableInt(writer, this.parentnodeid);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        writer.Write(this.name);
+        BinaryFieldIO.WriteString(writer, this.name);
         writer.Write(this.sortOrder);
-        writer.Write(this.label);
+        BinaryFieldIO.WriteString(writer, this.label);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -78,9 +78,9 @@ internal sealed class InsertKeyRequest : BinaryPayload2
         result.title = BinaryFieldIO.ReadString(reader);
         result.parentnodeid = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.name = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
         result.sortOrder = reader.ReadInt32();
-        result.label = reader.ReadInt32();
+        result.label = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -73,7 +73,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         }
 
         // Any other event kind is ignored, so unrelated activity never triggers a reload.
-        if (pe.hoc() != EventKind.AccountPlanUpdated)
+        if (pe.GetKind() != EventKind.AccountPlanUpdated)
         {
             return;
         }

@@ -174,41 +174,41 @@ internal sealed class ItemSource : ItemBase
     public static ItemSource Deserialize(BinaryReader reader)
     {
         ItemSource result = new ItemSource();
-        int count15 = reader.ReadInt32();
-        result.items = count15 < 0 ? null : new ReportRow[count15];
-        for (int i15 = 0; i15 < count15; i15++)
-        {
-            // result.items[i15] cannot be read: no reader for ReportRow
-        }
-        int count16 = reader.ReadInt32();
-        result.links = count16 < 0 ? null : new TreeNode2[count16];
-        for (int i16 = 0; i16 < count16; i16++)
-        {
-            // result.links[i16] cannot be read: no reader for TreeNode2
-        }
         int count17 = reader.ReadInt32();
-        result.rows = count17 < 0 ? null : new ReportRow[count17];
+        result.items = count17 < 0 ? null : new ReportRow[count17];
         for (int i17 = 0; i17 < count17; i17++)
         {
-            // result.rows[i17] cannot be read: no reader for ReportRow
+            // result.items[i17] cannot be read: no reader for ReportRow
         }
         int count18 = reader.ReadInt32();
-        result.treeNodes = count18 < 0 ? null : new TreeNode2[count18];
+        result.links = count18 < 0 ? null : new TreeNode2[count18];
         for (int i18 = 0; i18 < count18; i18++)
         {
-            // result.treeNodes[i18] cannot be read: no reader for TreeNode2
+            // result.links[i18] cannot be read: no reader for TreeNode2
         }
         int count19 = reader.ReadInt32();
-        result.nwfValue = count19 < 0 ? null : new TreeNode2[count19];
+        result.rows = count19 < 0 ? null : new ReportRow[count19];
         for (int i19 = 0; i19 < count19; i19++)
         {
-            // result.nwfValue[i19] cannot be read: no reader for TreeNode2
+            // result.rows[i19] cannot be read: no reader for ReportRow
         }
         int count20 = reader.ReadInt32();
-        result.nweValue = count20 < 0 ? null : new StatefulRecordBase[count20];
+        result.treeNodes = count20 < 0 ? null : new TreeNode2[count20];
         for (int i20 = 0; i20 < count20; i20++)
         {
-            // result.nweValue[i20] cannot be read: no reader for StatefulRecordBase
+            // result.treeNodes[i20] cannot be read: no reader for TreeNode2
+        }
+        int count21 = reader.ReadInt32();
+        result.nwfValue = count21 < 0 ? null : new TreeNode2[count21];
+        for (int i21 = 0; i21 < count21; i21++)
+        {
+            // result.nwfValue[i21] cannot be read: no reader for TreeNode2
+        }
+        int count22 = reader.ReadInt32();
+        result.nweValue = count22 < 0 ? null : new StatefulRecordBase[count22];
+        for (int i22 = 0; i22 < count22; i22++)
+        {
+            // result.nweValue[i22] cannot be read: no reader for StatefulRecordBase
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -60,11 +60,11 @@ internal sealed class ListResponse : ItemBase
     public static ListResponse ReadFrom(BinaryReader reader)
     {
         ListResponse result = new ListResponse();
-        int count21 = reader.ReadInt32();
-        result.items = count21 < 0 ? null : new ExportOptions[count21];
-        for (int i21 = 0; i21 < count21; i21++)
+        int count23 = reader.ReadInt32();
+        result.items = count23 < 0 ? null : new ExportOptions[count23];
+        for (int i23 = 0; i23 < count23; i23++)
         {
-            // result.items[i21] cannot be read: no reader for ExportOptions
+            // result.items[i23] cannot be read: no reader for ExportOptions
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -89,17 +89,17 @@ internal sealed class LoadResult : ItemBase
     public static LoadResult Deserialize(BinaryReader reader)
     {
         LoadResult result = new LoadResult();
-        int count22 = reader.ReadInt32();
-        result.folders = count22 < 0 ? null : new FolderNode[count22];
-        for (int i22 = 0; i22 < count22; i22++)
+        int count24 = reader.ReadInt32();
+        result.folders = count24 < 0 ? null : new FolderNode[count24];
+        for (int i24 = 0; i24 < count24; i24++)
         {
-            // result.folders[i22] cannot be read: no reader for FolderNode
+            // result.folders[i24] cannot be read: no reader for FolderNode
         }
-        int count23 = reader.ReadInt32();
-        result.nodes = count23 < 0 ? null : new TreeItem[count23];
-        for (int i23 = 0; i23 < count23; i23++)
+        int count25 = reader.ReadInt32();
+        result.nodes = count25 < 0 ? null : new TreeItem[count25];
+        for (int i25 = 0; i25 < count25; i25++)
         {
-            // result.nodes[i23] cannot be read: no reader for TreeItem
+            // result.nodes[i25] cannot be read: no reader for TreeItem
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

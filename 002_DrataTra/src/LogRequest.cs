@@ -19,19 +19,19 @@ internal sealed class LogRequest : BinaryPayload2
     internal string valueValue8;
     internal string valueValue9;
     internal bool hasMarker;
-    internal int label;
+    internal string label;
     internal bool valueValue10;
     internal int index;
-    internal int code;
+    internal string code;
     internal int rank;
     internal int prefix;
     internal int suffix;
     internal int region;
     internal int owner;
     internal int descriptionValue;
-    internal int note;
-    internal int referenceName;
-    internal int isEnabled;
+    internal string note;
+    internal string referenceName;
+    internal bool isEnabled;
     internal int marker;
 
     /// <summary>
@@ -44,7 +44,7 @@ internal sealed class LogRequest : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public LogRequest(int revision, byte[] payload, int fileContainerId, string categoryName, int? parentnodeid, string valueValue, string valueValue2, string valueValue3, string valueValue4, string valueValue5, string valueValue6, string valueValue7, string valueValue8, string valueValue9, bool hasMarker, int label, bool valueValue10) : base(revision, payload)
+    public LogRequest(int revision, byte[] payload, int fileContainerId, string categoryName, int? parentnodeid, string valueValue, string valueValue2, string valueValue3, string valueValue4, string valueValue5, string valueValue6, string valueValue7, string valueValue8, string valueValue9, bool hasMarker, string label, bool valueValue10) : base(revision, payload)
     {
         this.fileContainerId = fileContainerId;
         this.categoryName = categoryName;
@@ -90,7 +90,7 @@ internal sealed class LogRequest : BinaryPayload2
     /// <summary>
     /// Returns the label.
     /// </summary>
-    public int GetLabel()
+    public string GetLabel()
     {
         return this.label;
     }
@@ -106,7 +106,7 @@ internal sealed class LogRequest : BinaryPayload2
     /// <summary>
     /// Returns the code.
     /// </summary>
-    public int GetCode()
+    public string GetCode()
     {
         return this.code;
     }
@@ -162,7 +162,7 @@ internal sealed class LogRequest : BinaryPayload2
     /// <summary>
     /// Returns the note.
     /// </summary>
-    public int GetNote()
+    public string GetNote()
     {
         return this.note;
     }
@@ -170,7 +170,7 @@ internal sealed class LogRequest : BinaryPayload2
     /// <summary>
     /// Returns the reference name.
     /// </summary>
-    public int GetReferenceName()
+    public string GetReferenceName()
     {
         return this.referenceName;
     }
@@ -178,7 +178,7 @@ internal sealed class LogRequest : BinaryPayload2
     /// <summary>
     /// Returns the is enabled.
     /// </summary>
-    public int GetIsEnabled()
+    public bool GetIsEnabled()
     {
         return this.isEnabled;
     }
@@ -209,18 +209,18 @@ internal sealed class LogRequest : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.valueValue8);
         BinaryFieldIO.WriteString(writer, this.valueValue9);
         writer.Write(this.hasMarker);
-        writer.Write(this.label);
+        BinaryFieldIO.WriteString(writer, this.label);
         writer.Write(this.valueValue10);
         writer.Write(this.index);
-        writer.Write(this.code);
+        BinaryFieldIO.WriteString(writer, this.code);
         writer.Write(this.rank);
         writer.Write(this.prefix);
         writer.Write(this.suffix);
         writer.Write(this.region);
         writer.Write(this.owner);
         writer.Write(this.descriptionValue);
-        writer.Write(this.note);
-        writer.Write(this.referenceName);
+        BinaryFieldIO.WriteString(writer, this.note);
+        BinaryFieldIO.WriteString(writer, this.referenceName);
         writer.Write(this.isEnabled);
         writer.Write(this.marker);
         writer.Write(this.revision);
@@ -246,19 +246,19 @@ internal sealed class LogRequest : BinaryPayload2
         result.valueValue8 = BinaryFieldIO.ReadString(reader);
         result.valueValue9 = BinaryFieldIO.ReadString(reader);
         result.hasMarker = reader.ReadBoolean();
-        result.label = reader.ReadInt32();
+        result.label = BinaryFieldIO.ReadString(reader);
         result.valueValue10 = reader.ReadBoolean();
         result.index = reader.ReadInt32();
-        result.code = reader.ReadInt32();
+        result.code = BinaryFieldIO.ReadString(reader);
         result.rank = reader.ReadInt32();
         result.prefix = reader.ReadInt32();
         result.suffix = reader.ReadInt32();
         result.region = reader.ReadInt32();
         result.owner = reader.ReadInt32();
         result.descriptionValue = reader.ReadInt32();
-        result.note = reader.ReadInt32();
-        result.referenceName = reader.ReadInt32();
-        result.isEnabled = reader.ReadInt32();
+        result.note = BinaryFieldIO.ReadString(reader);
+        result.referenceName = BinaryFieldIO.ReadString(reader);
+        result.isEnabled = reader.ReadBoolean();
         result.marker = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

@@ -12,12 +12,12 @@ internal sealed class ModifyRequest : BinaryPayload2
     internal int? rank;
     internal string valueValue;
     internal bool isActive;
-    internal int label;
+    internal string label;
     internal int kindName;
-    internal int name;
+    internal string name;
     internal int groupId;
     internal int priority;
-    internal int note;
+    internal string note;
     internal int descriptionValue;
 
     /// <summary>
@@ -30,7 +30,7 @@ internal sealed class ModifyRequest : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public ModifyRequest(int revision, byte[] payload, int id, string title, int? parentnodeid, int? rank, string valueValue, bool isActive, int label) : base(revision, payload)
+    public ModifyRequest(int revision, byte[] payload, int id, string title, int? parentnodeid, int? rank, string valueValue, bool isActive, string label) : base(revision, payload)
     {
         this.id = id;
         this.title = title;
@@ -68,7 +68,7 @@ internal sealed class ModifyRequest : BinaryPayload2
     /// <summary>
     /// Returns the name.
     /// </summary>
-    public int GetName()
+    public string GetName()
     {
         return this.name;
     }
@@ -92,7 +92,7 @@ internal sealed class ModifyRequest : BinaryPayload2
     /// <summary>
     /// Returns the note.
     /// </summary>
-    public int GetNote()
+    public string GetNote()
     {
         return this.note;
     }
@@ -116,12 +116,12 @@ internal sealed class ModifyRequest : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.rank);
         BinaryFieldIO.WriteString(writer, this.valueValue);
         writer.Write(this.isActive);
-        writer.Write(this.label);
+        BinaryFieldIO.WriteString(writer, this.label);
         writer.Write(this.kindName);
-        writer.Write(this.name);
+        BinaryFieldIO.WriteString(writer, this.name);
         writer.Write(this.groupId);
         writer.Write(this.priority);
-        writer.Write(this.note);
+        BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.descriptionValue);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -139,12 +139,12 @@ internal sealed class ModifyRequest : BinaryPayload2
         result.rank = BinaryFieldIO.ReadNullableInt(reader);
         result.valueValue = BinaryFieldIO.ReadString(reader);
         result.isActive = reader.ReadBoolean();
-        result.label = reader.ReadInt32();
+        result.label = BinaryFieldIO.ReadString(reader);
         result.kindName = reader.ReadInt32();
-        result.name = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
         result.groupId = reader.ReadInt32();
         result.priority = reader.ReadInt32();
-        result.note = reader.ReadInt32();
+        result.note = BinaryFieldIO.ReadString(reader);
         result.descriptionValue = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

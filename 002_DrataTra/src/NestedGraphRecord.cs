@@ -153,35 +153,35 @@ public sealed class NestedGraphRecord : NamedProvider
     public static NestedGraphRecord ReadFrom(BinaryReader reader)
     {
         NestedGraphRecord result = new NestedGraphRecord();
-        int count24 = reader.ReadInt32();
-        result.children = count24 < 0 ? null : new TableDefinition3[count24];
-        for (int i24 = 0; i24 < count24; i24++)
-        {
-            // result.children[i24] cannot be read: no reader for TableDefinition3
-        }
-        int count25 = reader.ReadInt32();
-        result.links = count25 < 0 ? null : new CategoryNode3[count25];
-        for (int i25 = 0; i25 < count25; i25++)
-        {
-            // result.links[i25] cannot be read: no reader for CategoryNode3
-        }
         int count26 = reader.ReadInt32();
-        result.tables = count26 < 0 ? null : new TableDefinition3[count26];
+        result.children = count26 < 0 ? null : new TableDefinition3[count26];
         for (int i26 = 0; i26 < count26; i26++)
         {
-            // result.tables[i26] cannot be read: no reader for TableDefinition3
+            // result.children[i26] cannot be read: no reader for TableDefinition3
         }
         int count27 = reader.ReadInt32();
-        result.categoryNodes = count27 < 0 ? null : new CategoryNode3[count27];
+        result.links = count27 < 0 ? null : new CategoryNode3[count27];
         for (int i27 = 0; i27 < count27; i27++)
         {
-            // result.categoryNodes[i27] cannot be read: no reader for CategoryNode3
+            // result.links[i27] cannot be read: no reader for CategoryNode3
         }
         int count28 = reader.ReadInt32();
-        result.items = count28 < 0 ? null : new ColumnSetBase[count28];
+        result.tables = count28 < 0 ? null : new TableDefinition3[count28];
         for (int i28 = 0; i28 < count28; i28++)
         {
-            // result.items[i28] cannot be read: no reader for ColumnSetBase
+            // result.tables[i28] cannot be read: no reader for TableDefinition3
+        }
+        int count29 = reader.ReadInt32();
+        result.categoryNodes = count29 < 0 ? null : new CategoryNode3[count29];
+        for (int i29 = 0; i29 < count29; i29++)
+        {
+            // result.categoryNodes[i29] cannot be read: no reader for CategoryNode3
+        }
+        int count30 = reader.ReadInt32();
+        result.items = count30 < 0 ? null : new ColumnSetBase[count30];
+        for (int i30 = 0; i30 < count30; i30++)
+        {
+            // result.items[i30] cannot be read: no reader for ColumnSetBase
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

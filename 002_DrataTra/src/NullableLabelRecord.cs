@@ -8,7 +8,7 @@ internal sealed class NullableLabelRecord : BinaryPayload2
 {
     internal int index;
     internal int? optionalCount;
-    internal int label;
+    internal string label;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -36,7 +36,7 @@ internal sealed class NullableLabelRecord : BinaryPayload2
     /// <summary>
     /// Returns the label.
     /// </summary>
-    public int GetLabel()
+    public string GetLabel()
     {
         return this.label;
     }
@@ -48,7 +48,7 @@ internal sealed class NullableLabelRecord : BinaryPayload2
     {
         writer.Write(this.index);
         BinaryFieldIO.WriteNullableInt(writer, this.optionalCount);
-        writer.Write(this.label);
+        BinaryFieldIO.WriteString(writer, this.label);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -61,7 +61,7 @@ internal sealed class NullableLabelRecord : BinaryPayload2
         NullableLabelRecord result = new NullableLabelRecord();
         result.index = reader.ReadInt32();
         result.optionalCount = BinaryFieldIO.ReadNullableInt(reader);
-        result.label = reader.ReadInt32();
+        result.label = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

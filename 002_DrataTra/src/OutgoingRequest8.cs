@@ -6,9 +6,9 @@ using System.IO;
 /// </summary>
 internal sealed class OutgoingRequest8 : BinaryPayload2
 {
-    internal int name;
-    internal int optionalCode;
-    internal int comment;
+    internal string name;
+    internal string optionalCode;
+    internal string comment;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -20,7 +20,7 @@ internal sealed class OutgoingRequest8 : BinaryPayload2
     /// <summary>
     /// Returns the name.
     /// </summary>
-    public int GetName()
+    public string GetName()
     {
         return this.name;
     }
@@ -28,7 +28,7 @@ internal sealed class OutgoingRequest8 : BinaryPayload2
     /// <summary>
     /// Returns the optional code.
     /// </summary>
-    public int GetOptionalCode()
+    public string GetOptionalCode()
     {
         return this.optionalCode;
     }
@@ -36,7 +36,7 @@ internal sealed class OutgoingRequest8 : BinaryPayload2
     /// <summary>
     /// Returns the comment.
     /// </summary>
-    public int GetComment()
+    public string GetComment()
     {
         return this.comment;
     }
@@ -46,9 +46,9 @@ internal sealed class OutgoingRequest8 : BinaryPayload2
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.name);
-        writer.Write(this.optionalCode);
-        writer.Write(this.comment);
+        BinaryFieldIO.WriteString(writer, this.name);
+        BinaryFieldIO.WriteString(writer, this.optionalCode);
+        BinaryFieldIO.WriteString(writer, this.comment);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -59,9 +59,9 @@ internal sealed class OutgoingRequest8 : BinaryPayload2
     public static OutgoingRequest8 ReadFrom(BinaryReader reader)
     {
         OutgoingRequest8 result = new OutgoingRequest8();
-        result.name = reader.ReadInt32();
-        result.optionalCode = reader.ReadInt32();
-        result.comment = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
+        result.optionalCode = BinaryFieldIO.ReadString(reader);
+        result.comment = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

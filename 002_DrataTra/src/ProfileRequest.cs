@@ -12,7 +12,7 @@ internal sealed class ProfileRequest : BinaryPayload2
     internal bool isActive;
     internal string descriptionValue;
     internal int? parentId;
-    internal int note;
+    internal string note;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -68,7 +68,7 @@ internal sealed class ProfileRequest : BinaryPayload2
     /// <summary>
     /// Returns the note.
     /// </summary>
-    public int GetNote()
+    public string GetNote()
     {
         return this.note;
     }
@@ -84,7 +84,7 @@ internal sealed class ProfileRequest : BinaryPayload2
         writer.Write(this.isActive);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
         BinaryFieldIO.WriteNullableInt(writer, this.parentId);
-        writer.Write(this.note);
+        BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -101,7 +101,7 @@ internal sealed class ProfileRequest : BinaryPayload2
         result.isActive = reader.ReadBoolean();
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
         result.parentId = BinaryFieldIO.ReadNullableInt(reader);
-        result.note = reader.ReadInt32();
+        result.note = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

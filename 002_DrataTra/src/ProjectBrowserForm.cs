@@ -37,7 +37,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     {
         // A document update only triggers a reload when the catalog reports its data as stale,
         // which avoids rebuilding the grid on every event.
-        if ((this.GetMode() == FormMode.Zoom) && (entry.hoc() == EventKind.DocumentUpdated))
+        if ((this.GetMode() == FormMode.Zoom) && (entry.GetKind() == EventKind.DocumentUpdated))
         {
             if (!this.IsDataStale())
             {
@@ -233,7 +233,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             return false;
         }
         ReportRow report = (ReportRow) e;
-        aki result = DelegateBridge.iiv(new RemoveRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId()));
+        AttachmentDeleteResult result = DelegateBridge.iiv(new RemoveRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId()));
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.dql(result.GetDescription());
@@ -499,7 +499,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             {
                 // Moving a project resends its title, sequence and path with the new parent id, so
                 // those values stay as they were.
-                ayx reportResult = DelegateBridge.iit(new ModifyRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId(), report.GetTitle(), new int?(targetNode.GetId()), report.GetSequence(), report.GetPath(), false, null));
+                ModifyResult reportResult = DelegateBridge.iit(new ModifyRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId(), report.GetTitle(), new int?(targetNode.GetId()), report.GetSequence(), report.GetPath(), false, null));
                 if (reportResult.GetMode() != ResultCode.Success)
                 {
                     AppContext.dql(reportResult.GetDescription());

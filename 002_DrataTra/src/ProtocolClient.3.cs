@@ -870,7 +870,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
         try {
             BinaryReader reader = new BinaryReader(replyStream);
             try {
-                response = CheckOutResult.ReadFrom(reader);
+                response = CheckOutResult.Deserialize(reader);
             }
             catch (EndOfStreamException) {
                 response = new CheckOutResult();

@@ -11,7 +11,7 @@ internal sealed class ReadRequest : BinaryPayload2
     internal int? parentId;
     internal bool hasMarker;
     internal string descriptionValue;
-    internal int name;
+    internal string name;
     internal int marker;
 
     /// <summary>
@@ -60,7 +60,7 @@ internal sealed class ReadRequest : BinaryPayload2
     /// <summary>
     /// Returns the name.
     /// </summary>
-    public int GetName()
+    public string GetName()
     {
         return this.name;
     }
@@ -83,7 +83,7 @@ internal sealed class ReadRequest : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.parentId);
         writer.Write(this.hasMarker);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        writer.Write(this.name);
+        BinaryFieldIO.WriteString(writer, this.name);
         writer.Write(this.marker);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -100,7 +100,7 @@ internal sealed class ReadRequest : BinaryPayload2
         result.parentId = BinaryFieldIO.ReadNullableInt(reader);
         result.hasMarker = reader.ReadBoolean();
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.name = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
         result.marker = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

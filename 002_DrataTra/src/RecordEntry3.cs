@@ -11,7 +11,7 @@ internal sealed class RecordEntry3 : BinaryPayload2
     internal int? rank;
     internal bool isActive;
     internal string descriptionValue;
-    internal int note;
+    internal string note;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -67,7 +67,7 @@ internal sealed class RecordEntry3 : BinaryPayload2
     /// <summary>
     /// Returns the note.
     /// </summary>
-    public int GetNote()
+    public string GetNote()
     {
         return this.note;
     }
@@ -82,7 +82,7 @@ internal sealed class RecordEntry3 : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.rank);
         writer.Write(this.isActive);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        writer.Write(this.note);
+        BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -98,7 +98,7 @@ internal sealed class RecordEntry3 : BinaryPayload2
         result.rank = BinaryFieldIO.ReadNullableInt(reader);
         result.isActive = reader.ReadBoolean();
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.note = reader.ReadInt32();
+        result.note = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

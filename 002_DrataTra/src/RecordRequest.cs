@@ -117,11 +117,11 @@ internal sealed class RecordRequest : BinaryPayload2
         result.month = reader.ReadInt32();
         result.isCategoryFilter = reader.ReadBoolean();
         result.isAlsoOther = reader.ReadBoolean();
-        int count29 = reader.ReadInt32();
-        result.amounts = count29 < 0 ? null : new AmountRecord[count29];
-        for (int i29 = 0; i29 < count29; i29++)
+        int count31 = reader.ReadInt32();
+        result.amounts = count31 < 0 ? null : new AmountRecord[count31];
+        for (int i31 = 0; i31 < count31; i31++)
         {
-            // result.amounts[i29] cannot be read: no reader for AmountRecord
+            // result.amounts[i31] cannot be read: no reader for AmountRecord
         }
         result.isYearly = reader.ReadBoolean();
         result.revision = reader.ReadInt32();

@@ -202,7 +202,7 @@ internal sealed partial class RecordService
                 ErrorInfo recordError = BuildErrorResult(recordResult);
                 return FailedSnapshot(recordError.GetCode(), recordError.GetMessage());
             }
-            DocumentHeader header = recordResult.GetHeader();
+            DocumentHeader header = recordResult.GetDocument();
             bool isDirectionSpecific = false;
             bool isIncome = false;
             if (header.GetDirectionId().HasValue)
@@ -394,11 +394,11 @@ internal sealed partial class RecordService
             }
             // Direction-specific periods are unlocked without a broadcast. Only other periods
             // notify the other sessions with the period date.
-            if (recordResult.GetHeader().GetDirectionId().HasValue)
+            if (recordResult.GetDocument().GetDirectionId().HasValue)
             {
                 return new KeyedTextEntry(ResultCode.Success, null);
             }
-            BroadcastToSessions(new ValueStamp(request.GetPriority(), recordResult.GetHeader().GetPeriod(), true), request.GetRevision());
+            BroadcastToSessions(new ValueStamp(request.GetPriority(), recordResult.GetDocument().GetPeriod(), true), request.GetRevision());
         }
         finally
         {

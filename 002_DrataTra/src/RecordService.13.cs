@@ -110,7 +110,7 @@ internal sealed partial class RecordService
                     ErrorInfo error = BuildErrorResult(summariesResult);
                     return new ResourceState(error.GetCode(), error.GetMessage(), null);
                 }
-                foreach (ExtendedRecord2 summary in summariesResult.GetItems())
+                foreach (ExtendedRecord2 summary in summariesResult.GetRecords())
                 {
                     items.Add(summary);
                     // Each summary becomes a new line item with the flag false and a null for the

@@ -174,7 +174,7 @@ internal sealed partial class RecordService
 			}
 			else
 			{
-				int? parentId = found.GetItem().GetParentId();
+				int? parentId = found.GetDocument().GetParentId();
 				if (parentId != null)
 				{
 					EditMode2 mode = EditMode2.None;
@@ -188,7 +188,7 @@ internal sealed partial class RecordService
 						foreach (SlotRange range in ranges)
 						{
 							int index = range.GetIndex();
-							int? currentParentId = found.GetItem().GetParentId();
+							int? currentParentId = found.GetDocument().GetParentId();
 							if (index == currentParentId.GetValueOrDefault() && currentParentId != null)
 							{
 								mode = range.GetEnd();
@@ -220,7 +220,7 @@ internal sealed partial class RecordService
 						else
 						{
 							bool isGroup = false;
-							if (found.GetItem().IsGroup())
+							if (found.GetDocument().IsGroup())
 							{
 								isGroup = true;
 							}
@@ -230,12 +230,12 @@ internal sealed partial class RecordService
 							}
 							// The broadcast uses the created date of the fetched record, because
 							// the store has already removed it.
-							this.BroadcastToSessions(new AuditEntry(request.GetRecordId(), found.GetItem().GetCreatedDate(), isGroup, found.GetItem().GetParentId() != null, false, found.GetItem().GetCreatedDate()), request.GetRevision());
+							this.BroadcastToSessions(new AuditEntry(request.GetRecordId(), found.GetDocument().GetCreatedDate(), isGroup, found.GetDocument().GetParentId() != null, false, found.GetDocument().GetCreatedDate()), request.GetRevision());
 							result2 = new LoginResponse(ResultCode.Success, null, deleteResult.GetRecord());
 						}
 					}
 				}
-				else if (PayDirectionConverter.ToPayDirection(found.GetItem().GetVersion()) == PayDirection.Electricity)
+				else if (PayDirectionConverter.ToPayDirection(found.GetDocument().GetVersion()) == PayDirection.Electricity)
 				{
 					if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetElectricityRights() != EditMode2.Edit && session.GetAccount().GetElectricityRights() != EditMode2.EditAndReady)
 					{
@@ -259,7 +259,7 @@ internal sealed partial class RecordService
 						else
 						{
 							bool isGroup = false;
-							if (found.GetItem().IsGroup())
+							if (found.GetDocument().IsGroup())
 							{
 								isGroup = true;
 							}
@@ -267,7 +267,7 @@ internal sealed partial class RecordService
 							{
 								isGroup = false;
 							}
-							this.BroadcastToSessions(new AuditEntry(request.GetRecordId(), found.GetItem().GetCreatedDate(), isGroup, found.GetItem().GetParentId() != null, false, found.GetItem().GetCreatedDate()), request.GetRevision());
+							this.BroadcastToSessions(new AuditEntry(request.GetRecordId(), found.GetDocument().GetCreatedDate(), isGroup, found.GetDocument().GetParentId() != null, false, found.GetDocument().GetCreatedDate()), request.GetRevision());
 							result2 = new LoginResponse(ResultCode.Success, null, deleteResult.GetRecord());
 						}
 					}
@@ -294,7 +294,7 @@ internal sealed partial class RecordService
 					else
 					{
 						bool isGroup = false;
-						if (found.GetItem().IsGroup())
+						if (found.GetDocument().IsGroup())
 						{
 							isGroup = true;
 						}
@@ -302,7 +302,7 @@ internal sealed partial class RecordService
 						{
 							isGroup = false;
 						}
-						this.BroadcastToSessions(new AuditEntry(request.GetRecordId(), found.GetItem().GetCreatedDate(), isGroup, found.GetItem().GetParentId() != null, false, found.GetItem().GetCreatedDate()), request.GetRevision());
+						this.BroadcastToSessions(new AuditEntry(request.GetRecordId(), found.GetDocument().GetCreatedDate(), isGroup, found.GetDocument().GetParentId() != null, false, found.GetDocument().GetCreatedDate()), request.GetRevision());
 						result2 = new LoginResponse(ResultCode.Success, null, deleteResult.GetRecord());
 					}
 				}

@@ -683,7 +683,7 @@ internal sealed partial class RecordService {
 
             // Folders and the filtered profiles are grouped together. The result returns the
             // second array before the first.
-            RecordService.PagedResult<FolderNode, ProfileEntry> grouped = BuildGroups<FolderNode, ProfileEntry>(folders.GetFolders(), visible.ToArray(), null, null, null);
+            RecordService.PagedResult<FolderNode, ProfileEntry> grouped = BuildGroups<FolderNode, ProfileEntry>(folders.GetItems(), visible.ToArray(), null, null, null);
 
             return new TableDefinition(ResultCode.Success, null, grouped.GetSecondArray(), grouped.GetFirstArray());
         } finally {

@@ -707,7 +707,7 @@ internal sealed partial class RecordService
             }
             // The stored payment's direction decides which rights and which document settings
             // apply. Anything other than Expenditure is checked against the income side.
-            FMAPayDirection direction = PayDirectionConverter.ToPayDirection(paymentResult.GetRecord().GetPayDirection());
+            FMAPayDirection direction = PayDirectionConverter.ToPayDirection(paymentResult.GetDocument().GetPayDirection());
             if (direction == FMAPayDirection.Expenditure)
             {
                 // Session is null when the caller passed in a scope. In that case the

@@ -582,12 +582,12 @@ internal sealed partial class RecordService
 
             // A record in the locked state refuses new entries even when the caller holds the
             // session lock.
-            if( loaded.GetRecord().IsLocked() )
+            if( loaded.GetDocument().IsLocked() )
             {
                 return new RecordWithItems( ResultCode.NoRightsForOperation,
                     LocalizedStrings.LocalizedString018() );
             }
-            int? parentId = loaded.GetRecord().GetParentId();
+            int? parentId = loaded.GetDocument().GetParentId();
 
             // Only top-level records accept a batch. A record with a parent id is refused as an
             // invalid request.
@@ -597,7 +597,7 @@ internal sealed partial class RecordService
                     LocalizedStrings.LocalizedString076() );
             }
 
-            FMAPayDirection direction = PayDirectionConverter.ToPayDirection( loaded.GetRecord().GetDirection() );
+            FMAPayDirection direction = PayDirectionConverter.ToPayDirection( loaded.GetDocument().GetDirection() );
             // Income and expenditure are governed by separate modes. Administrators always pass.
             // Other accounts need Edit or EditAndReady in the mode that matches the record's
             // direction.
@@ -637,7 +637,7 @@ internal sealed partial class RecordService
 
             foreach( TableDefinition3 table in tables )
             {
-                if( loaded.GetRecord().GetDirection() == table.GetLevel() )
+                if( loaded.GetDocument().GetDirection() == table.GetLevel() )
                 {
                     allowedItems[table.GetIdentifier()] = null;
                 }
@@ -823,12 +823,12 @@ internal sealed partial class RecordService
             committed = true;
             // The requesting user id is passed so that the change is broadcast to the other
             // sessions.
-            BroadcastToSessions( new AuditEntry( loaded.GetRecord().GetOwnerId(),
-                loaded.GetRecord().GetRecordId(),
+            BroadcastToSessions( new AuditEntry( loaded.GetDocument().GetOwnerId(),
+                loaded.GetDocument().GetRecordId(),
                 false,
                 false,
                 false,
-                loaded.GetRecord().GetRecordId() ),
+                loaded.GetDocument().GetRecordId() ),
                 request.GetUserId() );
 
             return new RecordWithItems( ResultCode.Success,
@@ -1328,7 +1328,7 @@ internal sealed partial class RecordService
 
             return new TableTypeDefinition( ResultCode.Success,
                 null,
-                items.GetRecords() );
+                items.GetStatuses() );
         }
         finally
         {

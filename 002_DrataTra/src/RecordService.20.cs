@@ -60,7 +60,7 @@ internal sealed partial class RecordService
             }
 
             // Получить данные по заявке
-            DocumentHeader ApplicationRecord = ApplicationResult.GetHeader();
+            DocumentHeader ApplicationRecord = ApplicationResult.GetDocument();
 
             // An application marked ready cannot take a payment.
             if (ApplicationRecord.GetIsReady())
@@ -685,7 +685,7 @@ internal sealed partial class RecordService
 
                 // Only charges that are not deleted from accepted applications are offered for
                 // transfer.
-                Charges.AddRange(ChargeResult.GetCharges().Where(IsNotDeleted));
+                Charges.AddRange(ChargeResult.GetRecords().Where(IsNotDeleted));
             }
 
             // This loop walks a copy because Rejected.Remove runs inside it. Removing from the
@@ -702,7 +702,7 @@ internal sealed partial class RecordService
                 // A rejected application whose charges are all deleted has nothing left to move,
                 // so it is dropped from the rejection list. All also returns true for an empty
                 // charge list, so an application with no charges is dropped as well.
-                if (ChargeResult.GetCharges().All(IsDeleted))
+                if (ChargeResult.GetRecords().All(IsDeleted))
                 {
                     Rejected.Remove(Item);
                 }
@@ -863,7 +863,7 @@ internal sealed partial class RecordService
             }
 
             // Получить данные по заявке
-            DocumentHeader ApplicationRecord = ApplicationResult.GetHeader();
+            DocumentHeader ApplicationRecord = ApplicationResult.GetDocument();
 
             // A ready target is rejected in either direction. The right matching the target's
             // direction must be Edit or EditAndReady.
@@ -907,7 +907,7 @@ internal sealed partial class RecordService
                 }
 
                 // Тип заявки-источника должен совпадать с типом заявки-приемника
-                if (SourceResult.GetHeader().GetPayDirection() != ApplicationRecord.GetPayDirection())
+                if (SourceResult.GetDocument().GetPayDirection() != ApplicationRecord.GetPayDirection())
                 {
                     return new KeyedTextValue(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
                 }
@@ -919,7 +919,7 @@ internal sealed partial class RecordService
                     return new KeyedTextValue(Error.GetCode(), Error.GetMessage());
                 }
 
-                foreach (ExtendedRecord2 Charge in ChargeResult.GetCharges())
+                foreach (ExtendedRecord2 Charge in ChargeResult.GetRecords())
                 {
                     // A charge moves only when its id was requested and it sits in one of the
                     // listed sources. Each matched id is removed, so one request entry moves at
@@ -953,7 +953,7 @@ internal sealed partial class RecordService
 
                 // These notifications go out before EndTransaction. If the commit then fails, the
                 // changes they announce are reverted.
-                BroadcastToSessions(new AuditEntry(SourceId, SourceResult.GetHeader().GetReference(), false, false, SourceResult.GetHeader().GetIsReady(), SourceResult.GetHeader().GetReference()), request.GetRevision());
+                BroadcastToSessions(new AuditEntry(SourceId, SourceResult.GetDocument().GetReference(), false, false, SourceResult.GetDocument().GetIsReady(), SourceResult.GetDocument().GetReference()), request.GetRevision());
             }
 
             // The target is notified with the header read before the moves.

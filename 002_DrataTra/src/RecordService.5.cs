@@ -716,7 +716,7 @@ internal sealed partial class RecordService {
     /// Updates an attachment kind. The session must already hold the lock taken by AddAttachment
     /// for the same kind name.
     /// </summary>
-    public AttachmentUpdateResult UpdateAttachment(ModifyRequest e, ConnectionScope actionsLogger)
+    public ModifyResult UpdateAttachment(ModifyRequest e, ConnectionScope actionsLogger)
     {
         bool isHotUser = true;
 
@@ -725,21 +725,21 @@ internal sealed partial class RecordService {
         if (actionsLogger == null) {
             isHotUser = false;
             if ((context = FindAuthorizedSession(e.GetRevision(), e.GetPayload())) == null) {
-                return new AttachmentUpdateResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
+                return new ModifyResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
             if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
-                return new AttachmentUpdateResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
+                return new ModifyResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
             if (!ContainsSession(new LegacyVersionRecord(e.GetKindName()), context)) {
-                return new AttachmentUpdateResult(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
+                return new ModifyResult(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
 
             var getActionsLoggerResult = GetStore().GetActionsLogger(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
-                return new AttachmentUpdateResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
+                return new ModifyResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
 
             actionsLogger = getActionsLoggerResult.GetPayload();
@@ -749,12 +749,12 @@ internal sealed partial class RecordService {
             var result = GetStore().SaveNewAsocRecordKind(e, actionsLogger);
             if (result.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(result);
-                return new AttachmentUpdateResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
+                return new ModifyResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
 
             BroadcastToSessions(new AuditEntry2(EventKind.AsocRecord, ActionKind2.Edit,
                 false, e.GetKindName()), e.GetRevision());
-            return new AttachmentUpdateResult(ResultCode.Success, null, result.Project());
+            return new ModifyResult(ResultCode.Success, null, result.Project());
         }
         finally {
             if (!isHotUser) {

@@ -547,7 +547,7 @@ internal sealed partial class RecordService
 			
 			// The rows are cast to ItemRecord2[] because the response expects that element type.
 			// An array of another runtime type would throw here.
-			return new DataModel(ResultCode.Success, null, true, null, (ItemRecord2[])rows.GetRows(), graph.GetChildren(), graph.GetLinks(), true, idPairs.GetErrors(), balance.GetTotal(), false, null, -1, null, balance.GetAmounts(), schema.GetTables(), schema.GetColumns());
+			return new DataModel(ResultCode.Success, null, true, null, (ItemRecord2[])rows.GetRecords(), graph.GetChildren(), graph.GetLinks(), true, idPairs.GetErrors(), balance.GetTotal(), false, null, -1, null, balance.GetAmounts(), schema.GetTables(), schema.GetColumns());
 		}
 		finally
 		{
@@ -639,7 +639,7 @@ internal sealed partial class RecordService
 				return CreateFailedModel(schema.GetMode(), schema.GetDescription());
 			}
 			
-			return new DataModel(ResultCode.Success, null, true, null, (ItemRecord2[])rows.GetRows(), groups.GetSecondArray(), groups.GetFirstArray(), true, idPairs.GetErrors(), 0m, false, null, -1, null, null, schema.GetTables(), schema.GetColumns());
+			return new DataModel(ResultCode.Success, null, true, null, (ItemRecord2[])rows.GetRecords(), groups.GetSecondArray(), groups.GetFirstArray(), true, idPairs.GetErrors(), 0m, false, null, -1, null, null, schema.GetTables(), schema.GetColumns());
 		}
 		finally
 		{
@@ -730,7 +730,7 @@ internal sealed partial class RecordService
 				return CreateFailedModel(schema.GetMode(), schema.GetDescription());
 			}
 			
-			return new DataModel(ResultCode.Success, null, true, null, (ItemRecord2[])rows.GetRows(), groups.GetSecondArray(), groups.GetFirstArray(), true, idPairs.GetErrors(), 0m, false, null, -1, null, null, schema.GetTables(), schema.GetColumns());
+			return new DataModel(ResultCode.Success, null, true, null, (ItemRecord2[])rows.GetRecords(), groups.GetSecondArray(), groups.GetFirstArray(), true, idPairs.GetErrors(), 0m, false, null, -1, null, null, schema.GetTables(), schema.GetColumns());
 		}
 		finally
 		{

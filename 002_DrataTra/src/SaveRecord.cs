@@ -72,11 +72,11 @@ internal sealed class SaveRecord : BinaryPayload2
     {
         SaveRecord result = new SaveRecord();
         // result.connectioninfo cannot be read: no reader for ConnectionInfo
-        int count30 = reader.ReadInt32();
-        result.slots = count30 < 0 ? null : new ReportOptions2[count30];
-        for (int i30 = 0; i30 < count30; i30++)
+        int count32 = reader.ReadInt32();
+        result.slots = count32 < 0 ? null : new ReportOptions2[count32];
+        for (int i32 = 0; i32 < count32; i32++)
         {
-            // result.slots[i30] cannot be read: no reader for ReportOptions2
+            // result.slots[i32] cannot be read: no reader for ReportOptions2
         }
         result.profile = reader.ReadInt32();
         result.revision = reader.ReadInt32();

@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class SaveResponse : ItemBase
 {
     internal bool dumValue;
-    internal int keys;
+    internal ItemKey[] keys;
     internal int value2;
     internal int dunValue;
 
@@ -21,7 +21,7 @@ internal sealed class SaveResponse : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public SaveResponse(bool dumValue, int keys, int value2)
+    public SaveResponse(bool dumValue, ItemKey[] keys, int value2)
     {
         this.dumValue = dumValue;
         this.keys = keys;
@@ -67,7 +67,18 @@ internal sealed class SaveResponse : ItemBase
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.dumValue);
-        writer.Write(this.keys);
+        if (this.keys == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.keys.Length);
+            foreach (ItemKey item8 in this.keys)
+            {
+                // item8 cannot be written: no writer for ItemKey
+            }
+        }
         writer.Write(this.value2);
         writer.Write(this.dunValue);
         writer.Write((int)this.Mode2);
@@ -81,7 +92,12 @@ internal sealed class SaveResponse : ItemBase
     {
         SaveResponse result = new SaveResponse();
         result.dumValue = reader.ReadBoolean();
-        result.keys = reader.ReadInt32();
+        int count33 = reader.ReadInt32();
+        result.keys = count33 < 0 ? null : new ItemKey[count33];
+        for (int i33 = 0; i33 < count33; i33++)
+        {
+            // result.keys[i33] cannot be read: no reader for ItemKey
+        }
         result.value2 = reader.ReadInt32();
         result.dunValue = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();

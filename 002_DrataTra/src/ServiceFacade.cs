@@ -321,7 +321,7 @@ sealed class ServiceFacade: IQueryGateway
         return this.GetQueryFacade().PrepareAhc(request);
     }
     
-    public ModifyReply Exchange168(ModifyRequest request)
+    public ModifyResult Exchange168(ModifyRequest request)
     {
         return this.GetQueryFacade().ResolveOz(request);
     }
@@ -331,7 +331,7 @@ sealed class ServiceFacade: IQueryGateway
         return this.GetQueryFacade().ResolveAhn(request);
     }
     
-    public RemoveReply Exchange170(RemoveRequest request)
+    public AttachmentDeleteResult Exchange170(RemoveRequest request)
     {
         return this.GetQueryFacade().ResolveAit(request);
     }
@@ -351,12 +351,12 @@ sealed class ServiceFacade: IQueryGateway
         return this.GetQueryFacade().PrepareAna(request);
     }
     
-    public LabelRecordReply Exchange174(NullableLabelRecord request)
+    public EditApplyResult Exchange174(NullableLabelRecord request)
     {
         return this.GetQueryFacade().ResolveAvq(request);
     }
     
-    public CreateReply Exchange175(CreateRequest2 request)
+    public CheckOutResult Exchange175(CreateRequest2 request)
     {
         return this.GetQueryFacade().ResolveAkl(request);
     }

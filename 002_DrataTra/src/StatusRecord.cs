@@ -11,7 +11,7 @@ internal sealed class StatusRecord : BinaryPayload2
     internal int severity;
     internal bool isEnabled;
     internal bool isHidden;
-    internal int message;
+    internal string message;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -77,7 +77,7 @@ internal sealed class StatusRecord : BinaryPayload2
     /// <summary>
     /// Returns the message.
     /// </summary>
-    public int GetMessage()
+    public string GetMessage()
     {
         return this.message;
     }
@@ -92,7 +92,7 @@ internal sealed class StatusRecord : BinaryPayload2
         writer.Write(this.severity);
         writer.Write(this.isEnabled);
         writer.Write(this.isHidden);
-        writer.Write(this.message);
+        BinaryFieldIO.WriteString(writer, this.message);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -108,7 +108,7 @@ internal sealed class StatusRecord : BinaryPayload2
         result.severity = reader.ReadInt32();
         result.isEnabled = reader.ReadBoolean();
         result.isHidden = reader.ReadBoolean();
-        result.message = reader.ReadInt32();
+        result.message = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class StreamResult : ItemBase
 {
-    internal int options;
+    internal ReportOptions options;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -18,7 +18,7 @@ internal sealed class StreamResult : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public StreamResult(ResultCode mode, string description, int options) : base(mode, description)
+    public StreamResult(ResultCode mode, string description, ReportOptions options) : base(mode, description)
     {
         this.options = options;
     }
@@ -38,7 +38,7 @@ internal sealed class StreamResult : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        writer.Write(this.options);
+        // this.options cannot be written: no writer for ReportOptions
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +49,7 @@ internal sealed class StreamResult : ItemBase
     public static StreamResult Deserialize(BinaryReader reader)
     {
         StreamResult result = new StreamResult();
-        result.options = reader.ReadInt32();
+        // result.options cannot be read: no reader for ReportOptions
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -94,17 +94,17 @@ internal sealed class TableDefinition : ItemBase
     public static TableDefinition Read(BinaryReader reader)
     {
         TableDefinition result = new TableDefinition();
-        int count31 = reader.ReadInt32();
-        result.secondarray = count31 < 0 ? null : new ProfileEntry[count31];
-        for (int i31 = 0; i31 < count31; i31++)
+        int count34 = reader.ReadInt32();
+        result.secondarray = count34 < 0 ? null : new ProfileEntry[count34];
+        for (int i34 = 0; i34 < count34; i34++)
         {
-            // result.secondarray[i31] cannot be read: no reader for ProfileEntry
+            // result.secondarray[i34] cannot be read: no reader for ProfileEntry
         }
-        int count32 = reader.ReadInt32();
-        result.firstarray = count32 < 0 ? null : new FolderNode[count32];
-        for (int i32 = 0; i32 < count32; i32++)
+        int count35 = reader.ReadInt32();
+        result.firstarray = count35 < 0 ? null : new FolderNode[count35];
+        for (int i35 = 0; i35 < count35; i35++)
         {
-            // result.firstarray[i32] cannot be read: no reader for FolderNode
+            // result.firstarray[i35] cannot be read: no reader for FolderNode
         }
         result.tables = reader.ReadInt32();
         result.columns = reader.ReadInt32();

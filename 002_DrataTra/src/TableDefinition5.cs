@@ -74,17 +74,17 @@ internal sealed class TableDefinition5 : ItemBase
     public static TableDefinition5 Deserialize(BinaryReader reader)
     {
         TableDefinition5 result = new TableDefinition5();
-        int count33 = reader.ReadInt32();
-        result.secondarray = count33 < 0 ? null : new ErrorDetail[count33];
-        for (int i33 = 0; i33 < count33; i33++)
+        int count36 = reader.ReadInt32();
+        result.secondarray = count36 < 0 ? null : new ErrorDetail[count36];
+        for (int i36 = 0; i36 < count36; i36++)
         {
-            // result.secondarray[i33] cannot be read: no reader for ErrorDetail
+            // result.secondarray[i36] cannot be read: no reader for ErrorDetail
         }
-        int count34 = reader.ReadInt32();
-        result.firstarray = count34 < 0 ? null : new TreeNode3[count34];
-        for (int i34 = 0; i34 < count34; i34++)
+        int count37 = reader.ReadInt32();
+        result.firstarray = count37 < 0 ? null : new TreeNode3[count37];
+        for (int i37 = 0; i37 < count37; i37++)
         {
-            // result.firstarray[i34] cannot be read: no reader for TreeNode3
+            // result.firstarray[i37] cannot be read: no reader for TreeNode3
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

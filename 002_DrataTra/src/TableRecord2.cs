@@ -175,41 +175,41 @@ internal sealed class TableRecord2 : NamedProvider
     public static TableRecord2 Deserialize(BinaryReader reader)
     {
         TableRecord2 result = new TableRecord2();
-        int count35 = reader.ReadInt32();
-        result.columns = count35 < 0 ? null : new PageRecord[count35];
-        for (int i35 = 0; i35 < count35; i35++)
-        {
-            // result.columns[i35] cannot be read: no reader for PageRecord
-        }
-        int count36 = reader.ReadInt32();
-        result.rows = count36 < 0 ? null : new CategoryNode[count36];
-        for (int i36 = 0; i36 < count36; i36++)
-        {
-            // result.rows[i36] cannot be read: no reader for CategoryNode
-        }
-        int count37 = reader.ReadInt32();
-        result.indexes = count37 < 0 ? null : new int[count37];
-        for (int i37 = 0; i37 < count37; i37++)
-        {
-            result.indexes[i37] = reader.ReadInt32();
-        }
         int count38 = reader.ReadInt32();
-        result.pages = count38 < 0 ? null : new PageRecord[count38];
+        result.columns = count38 < 0 ? null : new PageRecord[count38];
         for (int i38 = 0; i38 < count38; i38++)
         {
-            // result.pages[i38] cannot be read: no reader for PageRecord
+            // result.columns[i38] cannot be read: no reader for PageRecord
         }
         int count39 = reader.ReadInt32();
-        result.categories = count39 < 0 ? null : new CategoryNode[count39];
+        result.rows = count39 < 0 ? null : new CategoryNode[count39];
         for (int i39 = 0; i39 < count39; i39++)
         {
-            // result.categories[i39] cannot be read: no reader for CategoryNode
+            // result.rows[i39] cannot be read: no reader for CategoryNode
         }
         int count40 = reader.ReadInt32();
-        result.items = count40 < 0 ? null : new ColumnSetBase[count40];
+        result.indexes = count40 < 0 ? null : new int[count40];
         for (int i40 = 0; i40 < count40; i40++)
         {
-            // result.items[i40] cannot be read: no reader for ColumnSetBase
+            result.indexes[i40] = reader.ReadInt32();
+        }
+        int count41 = reader.ReadInt32();
+        result.pages = count41 < 0 ? null : new PageRecord[count41];
+        for (int i41 = 0; i41 < count41; i41++)
+        {
+            // result.pages[i41] cannot be read: no reader for PageRecord
+        }
+        int count42 = reader.ReadInt32();
+        result.categories = count42 < 0 ? null : new CategoryNode[count42];
+        for (int i42 = 0; i42 < count42; i42++)
+        {
+            // result.categories[i42] cannot be read: no reader for CategoryNode
+        }
+        int count43 = reader.ReadInt32();
+        result.items = count43 < 0 ? null : new ColumnSetBase[count43];
+        for (int i43 = 0; i43 < count43; i43++)
+        {
+            // result.items[i43] cannot be read: no reader for ColumnSetBase
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

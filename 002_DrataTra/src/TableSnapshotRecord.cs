@@ -179,23 +179,23 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
     public static TableSnapshotRecord ReadFrom(BinaryReader reader)
     {
         TableSnapshotRecord result = new TableSnapshotRecord();
-        int count41 = reader.ReadInt32();
-        result.items = count41 < 0 ? null : new LineItem[count41];
-        for (int i41 = 0; i41 < count41; i41++)
+        int count44 = reader.ReadInt32();
+        result.items = count44 < 0 ? null : new LineItem[count44];
+        for (int i44 = 0; i44 < count44; i44++)
         {
-            // result.items[i41] cannot be read: no reader for LineItem
+            // result.items[i44] cannot be read: no reader for LineItem
         }
-        int count42 = reader.ReadInt32();
-        result.details = count42 < 0 ? null : new DrataTra.PaymentDetails[count42];
-        for (int i42 = 0; i42 < count42; i42++)
+        int count45 = reader.ReadInt32();
+        result.details = count45 < 0 ? null : new DrataTra.PaymentDetails[count45];
+        for (int i45 = 0; i45 < count45; i45++)
         {
-            // result.details[i42] cannot be read: no reader for DrataTra.PaymentDetails
+            // result.details[i45] cannot be read: no reader for DrataTra.PaymentDetails
         }
-        int count43 = reader.ReadInt32();
-        result.tags = count43 < 0 ? null : new DeleteRequest3[count43];
-        for (int i43 = 0; i43 < count43; i43++)
+        int count46 = reader.ReadInt32();
+        result.tags = count46 < 0 ? null : new DeleteRequest3[count46];
+        for (int i46 = 0; i46 < count46; i46++)
         {
-            // result.tags[i43] cannot be read: no reader for DeleteRequest3
+            // result.tags[i46] cannot be read: no reader for DeleteRequest3
         }
         result.priority = reader.ReadInt32();
         result.isActive = reader.ReadBoolean();

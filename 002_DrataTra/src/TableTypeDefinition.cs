@@ -75,11 +75,11 @@ internal sealed class TableTypeDefinition : ItemBase
     {
         TableTypeDefinition result = new TableTypeDefinition();
         result.records = reader.ReadInt32();
-        int count44 = reader.ReadInt32();
-        result.fields = count44 < 0 ? null : new StatusRecord[count44];
-        for (int i44 = 0; i44 < count44; i44++)
+        int count47 = reader.ReadInt32();
+        result.fields = count47 < 0 ? null : new StatusRecord[count47];
+        for (int i47 = 0; i47 < count47; i47++)
         {
-            result.fields[i44] = reader.ReadBoolean() ? StatusRecord.ReadFrom(reader) : null;
+            result.fields[i47] = reader.ReadBoolean() ? StatusRecord.ReadFrom(reader) : null;
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

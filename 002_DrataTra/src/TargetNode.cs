@@ -6,8 +6,8 @@ using System.IO;
 /// </summary>
 internal sealed class TargetNode : ItemBase
 {
-    internal int payloadValue;
-    internal int referencedname;
+    internal DeleteSuccess2 payloadValue;
+    internal string referencedname;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -19,7 +19,7 @@ internal sealed class TargetNode : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public TargetNode(ResultCode mode, string description, int payloadValue) : base(mode, description)
+    public TargetNode(ResultCode mode, string description, DeleteSuccess2 payloadValue) : base(mode, description)
     {
         this.payloadValue = payloadValue;
     }
@@ -27,7 +27,7 @@ internal sealed class TargetNode : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public TargetNode(ResultCode mode, string description, int payloadValue, int referencedname) : base(mode, description)
+    public TargetNode(ResultCode mode, string description, DeleteSuccess2 payloadValue, string referencedname) : base(mode, description)
     {
         this.payloadValue = payloadValue;
         this.referencedname = referencedname;
@@ -48,8 +48,8 @@ internal sealed class TargetNode : ItemBase
     /// </summary>
     public void Save(BinaryWriter writer)
     {
-        writer.Write(this.payloadValue);
-        writer.Write(this.referencedname);
+        // this.payloadValue cannot be written: no writer for DeleteSuccess2
+        BinaryFieldIO.WriteString(writer, this.referencedname);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -60,8 +60,8 @@ internal sealed class TargetNode : ItemBase
     public static TargetNode Load(BinaryReader reader)
     {
         TargetNode result = new TargetNode();
-        result.payloadValue = reader.ReadInt32();
-        result.referencedname = reader.ReadInt32();
+        // result.payloadValue cannot be read: no reader for DeleteSuccess2
+        result.referencedname = BinaryFieldIO.ReadString(reader);
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

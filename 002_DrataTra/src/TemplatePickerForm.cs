@@ -182,7 +182,7 @@ class TemplatePickerForm : CatalogPickerForm {
     private void OnAuditEntry(AuditEntry2 entry) {
         // Only master data events matter, and only for the shared window.
         if (base.GetMode() == CatalogPickerForm.FormMode.Normal &&
-            entry.hoc() == EventKind.MasterData) {
+            entry.GetKind() == EventKind.MasterData) {
 
             // Skips the reload when the base class reports the loaded data as still current, so
             // repeated events do not rebuild the tree each time.

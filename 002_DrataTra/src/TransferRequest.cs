@@ -18,7 +18,7 @@ internal sealed class TransferRequest : BinaryPayload2
     internal CodePage kind;
     internal string shortName;
     internal KindValue[] items;
-    internal int title;
+    internal string title;
     internal int descriptionValue;
     internal int sequence;
     internal int source;
@@ -142,7 +142,7 @@ internal sealed class TransferRequest : BinaryPayload2
     /// <summary>
     /// Returns the title.
     /// </summary>
-    public int GetTitle()
+    public string GetTitle()
     {
         return this.title;
     }
@@ -215,7 +215,7 @@ internal sealed class TransferRequest : BinaryPayload2
                 // item8 cannot be written: no writer for KindValue
             }
         }
-        writer.Write(this.title);
+        BinaryFieldIO.WriteString(writer, this.title);
         writer.Write(this.descriptionValue);
         writer.Write(this.sequence);
         writer.Write(this.source);
@@ -242,13 +242,13 @@ internal sealed class TransferRequest : BinaryPayload2
         result.name = BinaryFieldIO.ReadString(reader);
         result.kind = (CodePage)reader.ReadInt32();
         result.shortName = BinaryFieldIO.ReadString(reader);
-        int count45 = reader.ReadInt32();
-        result.items = count45 < 0 ? null : new KindValue[count45];
-        for (int i45 = 0; i45 < count45; i45++)
+        int count48 = reader.ReadInt32();
+        result.items = count48 < 0 ? null : new KindValue[count48];
+        for (int i48 = 0; i48 < count48; i48++)
         {
-            // result.items[i45] cannot be read: no reader for KindValue
+            // result.items[i48] cannot be read: no reader for KindValue
         }
-        result.title = reader.ReadInt32();
+        result.title = BinaryFieldIO.ReadString(reader);
         result.descriptionValue = reader.ReadInt32();
         result.sequence = reader.ReadInt32();
         result.source = reader.ReadInt32();

@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class TransferRequest2 : BinaryPayload2
 {
     internal CatalogKind catalogKind;
-    internal int name;
+    internal string name;
     internal int limit;
     internal int kind;
 
@@ -29,7 +29,7 @@ internal sealed class TransferRequest2 : BinaryPayload2
     /// <summary>
     /// Returns the name.
     /// </summary>
-    public int GetName()
+    public string GetName()
     {
         return this.name;
     }
@@ -56,7 +56,7 @@ internal sealed class TransferRequest2 : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write((int)this.catalogKind);
-        writer.Write(this.name);
+        BinaryFieldIO.WriteString(writer, this.name);
         writer.Write(this.limit);
         writer.Write(this.kind);
         writer.Write(this.revision);
@@ -70,7 +70,7 @@ internal sealed class TransferRequest2 : BinaryPayload2
     {
         TransferRequest2 result = new TransferRequest2();
         result.catalogKind = (CatalogKind)reader.ReadInt32();
-        result.name = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
         result.limit = reader.ReadInt32();
         result.kind = reader.ReadInt32();
         result.revision = reader.ReadInt32();

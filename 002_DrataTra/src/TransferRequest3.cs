@@ -11,7 +11,7 @@ internal sealed class TransferRequest3 : BinaryPayload2
     internal int? selectedid;
     internal string text2;
     internal int id;
-    internal int name;
+    internal string name;
     internal int sortOrder;
     internal int descriptionValue;
 
@@ -52,7 +52,7 @@ internal sealed class TransferRequest3 : BinaryPayload2
     /// <summary>
     /// Returns the name.
     /// </summary>
-    public int GetName()
+    public string GetName()
     {
         return this.name;
     }
@@ -83,7 +83,7 @@ internal sealed class TransferRequest3 : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.selectedid);
         BinaryFieldIO.WriteString(writer, this.text2);
         writer.Write(this.id);
-        writer.Write(this.name);
+        BinaryFieldIO.WriteString(writer, this.name);
         writer.Write(this.sortOrder);
         writer.Write(this.descriptionValue);
         writer.Write(this.revision);
@@ -101,7 +101,7 @@ internal sealed class TransferRequest3 : BinaryPayload2
         result.selectedid = BinaryFieldIO.ReadNullableInt(reader);
         result.text2 = BinaryFieldIO.ReadString(reader);
         result.id = reader.ReadInt32();
-        result.name = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
         result.sortOrder = reader.ReadInt32();
         result.descriptionValue = reader.ReadInt32();
         result.revision = reader.ReadInt32();

@@ -68,11 +68,11 @@ internal sealed class TreeNode5 : ItemBase
     public static TreeNode5 Load(BinaryReader reader)
     {
         TreeNode5 result = new TreeNode5();
-        int count46 = reader.ReadInt32();
-        result.nodes = count46 < 0 ? null : new CategoryNode2[count46];
-        for (int i46 = 0; i46 < count46; i46++)
+        int count49 = reader.ReadInt32();
+        result.nodes = count49 < 0 ? null : new CategoryNode2[count49];
+        for (int i49 = 0; i49 < count49; i49++)
         {
-            // result.nodes[i46] cannot be read: no reader for CategoryNode2
+            // result.nodes[i49] cannot be read: no reader for CategoryNode2
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -32,7 +32,7 @@ namespace DrataTra {
 		/// </summary>
 		private void OnEntryChanged(AuditEntry2 entry) {
 			if (GetMode() == CatalogPickerForm.FormMode.List) {
-				if (entry.hoc() == EventKind.FMAUpdate) {
+				if (entry.GetKind() == EventKind.FMAUpdate) {
 					if (!IsDataStale()) {
 						return;
 					}

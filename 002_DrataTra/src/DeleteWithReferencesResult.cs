@@ -1,0 +1,55 @@
+using System;
+
+/// <summary>
+/// Result of a store call: the error code and exception of ResultBase, or the data read.
+/// </summary>
+internal sealed class DeleteWithReferencesResult : ResultBase
+{
+    private PlainRecord payloadValue;
+    private string message;
+
+    public DeleteWithReferencesResult(DatabaseErrorCode code, Exception error) : base(code, error)
+    {
+    }
+
+    /// <summary>
+    /// Creates the result of a delete refused because other records refer to this one.
+    /// </summary>
+    public DeleteWithReferencesResult(string message, Exception error) : base(DatabaseErrorCode.DeletedRecordHaveReferenced, error)
+    {
+        this.message = message;
+    }
+
+    /// <summary>
+    /// Creates a successful result holding the data read.
+    /// </summary>
+    public DeleteWithReferencesResult(PlainRecord payloadValue) : base(DatabaseErrorCode.NoError, null)
+    {
+        this.payloadValue = payloadValue;
+    }
+
+    public override object GetData()
+    {
+        return this.payloadValue;
+    }
+
+    public override ViewMode2 GetViewMode()
+    {
+        return ViewMode2.Single;
+    }
+
+    public override AccessPermission GetOperation()
+    {
+        return AccessPermission.Iternal;
+    }
+
+    public override PermissionTarget GetChangeScope()
+    {
+        return PermissionTarget.Internal;
+    }
+
+    public override bool IsExpectedError()
+    {
+        return this.GetErrorCode() == DatabaseErrorCode.DeletedRecordHaveReferenced;
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+
+/// <summary>
+/// Result of a store call: the error code and exception of ResultBase, or the data read.
+/// </summary>
+internal sealed class UpdateResult3 : ResultBase
+{
+    private ItemData group;
+
+    public UpdateResult3(DatabaseErrorCode code, Exception error) : base(code, error)
+    {
+    }
+
+    /// <summary>
+    /// Creates a successful result holding the data read.
+    /// </summary>
+    public UpdateResult3(ItemData group) : base(DatabaseErrorCode.NoError, null)
+    {
+        this.group = group;
+    }
+
+    public ItemData GetGroup()
+    {
+        return this.group;
+    }
+
+    public override object GetData()
+    {
+        return this.group;
+    }
+
+    public override ViewMode2 GetViewMode()
+    {
+        return ViewMode2.Single;
+    }
+
+    public override AccessPermission GetOperation()
+    {
+        return AccessPermission.Iternal;
+    }
+
+    public override PermissionTarget GetChangeScope()
+    {
+        return PermissionTarget.Internal;
+    }
+}
