@@ -334,7 +334,7 @@ internal sealed partial class RecordService {
 
                 // A segmented column is allowed only when it is the single entry of the layout.
                 // With two entries, any segmentation other than None is rejected.
-                if (reportColumn.GetSegmentation() != ReportColumnSegmentationType.None && request.GetLayout().GetEntries().Length != 1)
+                if (reportColumn.GetSegmentation() != ReportColumnSegmentationType.NoSegmentation && request.GetLayout().GetEntries().Length != 1)
                     return new ScalarNode(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
 
                 RecordService.ItemBinding binding = bindings[reportColumn.GetOrder()];
@@ -683,7 +683,7 @@ internal sealed partial class RecordService {
 
             // Folders and the filtered profiles are grouped together. The result returns the
             // second array before the first.
-            RecordService.PagedResult<FolderNode, ProfileEntry> grouped = BuildGroups<FolderNode, ProfileEntry>(folders.GetFolders(), visible.ToArray(), null, null, null);
+            RecordService.PagedResult<FolderNode, ProfileEntry> grouped = BuildGroups<FolderNode, ProfileEntry>(folders.GetItems(), visible.ToArray(), null, null, null);
 
             return new TableDefinition(ResultCode.Success, null, grouped.GetSecondArray(), grouped.GetFirstArray());
         } finally {
