@@ -94,17 +94,17 @@ internal sealed class TableDefinition : ItemBase
     public static TableDefinition Read(BinaryReader reader)
     {
         TableDefinition result = new TableDefinition();
-        int count34 = reader.ReadInt32();
-        result.secondarray = count34 < 0 ? null : new ProfileEntry[count34];
-        for (int i34 = 0; i34 < count34; i34++)
-        {
-            // result.secondarray[i34] cannot be read: no reader for ProfileEntry
-        }
         int count35 = reader.ReadInt32();
-        result.firstarray = count35 < 0 ? null : new FolderNode[count35];
+        result.secondarray = count35 < 0 ? null : new ProfileEntry[count35];
         for (int i35 = 0; i35 < count35; i35++)
         {
-            // result.firstarray[i35] cannot be read: no reader for FolderNode
+            // result.secondarray[i35] cannot be read: no reader for ProfileEntry
+        }
+        int count36 = reader.ReadInt32();
+        result.firstarray = count36 < 0 ? null : new FolderNode[count36];
+        for (int i36 = 0; i36 < count36; i36++)
+        {
+            // result.firstarray[i36] cannot be read: no reader for FolderNode
         }
         result.tables = reader.ReadInt32();
         result.columns = reader.ReadInt32();

@@ -74,17 +74,17 @@ internal sealed class TableDefinition5 : ItemBase
     public static TableDefinition5 Deserialize(BinaryReader reader)
     {
         TableDefinition5 result = new TableDefinition5();
-        int count36 = reader.ReadInt32();
-        result.secondarray = count36 < 0 ? null : new ErrorDetail[count36];
-        for (int i36 = 0; i36 < count36; i36++)
-        {
-            // result.secondarray[i36] cannot be read: no reader for ErrorDetail
-        }
         int count37 = reader.ReadInt32();
-        result.firstarray = count37 < 0 ? null : new TreeNode3[count37];
+        result.secondarray = count37 < 0 ? null : new ErrorDetail[count37];
         for (int i37 = 0; i37 < count37; i37++)
         {
-            // result.firstarray[i37] cannot be read: no reader for TreeNode3
+            // result.secondarray[i37] cannot be read: no reader for ErrorDetail
+        }
+        int count38 = reader.ReadInt32();
+        result.firstarray = count38 < 0 ? null : new TreeNode3[count38];
+        for (int i38 = 0; i38 < count38; i38++)
+        {
+            // result.firstarray[i38] cannot be read: no reader for TreeNode3
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -175,41 +175,41 @@ internal sealed class TableRecord2 : NamedProvider
     public static TableRecord2 Deserialize(BinaryReader reader)
     {
         TableRecord2 result = new TableRecord2();
-        int count38 = reader.ReadInt32();
-        result.columns = count38 < 0 ? null : new PageRecord[count38];
-        for (int i38 = 0; i38 < count38; i38++)
-        {
-            // result.columns[i38] cannot be read: no reader for PageRecord
-        }
         int count39 = reader.ReadInt32();
-        result.rows = count39 < 0 ? null : new CategoryNode[count39];
+        result.columns = count39 < 0 ? null : new PageRecord[count39];
         for (int i39 = 0; i39 < count39; i39++)
         {
-            // result.rows[i39] cannot be read: no reader for CategoryNode
+            // result.columns[i39] cannot be read: no reader for PageRecord
         }
         int count40 = reader.ReadInt32();
-        result.indexes = count40 < 0 ? null : new int[count40];
+        result.rows = count40 < 0 ? null : new CategoryNode[count40];
         for (int i40 = 0; i40 < count40; i40++)
         {
-            result.indexes[i40] = reader.ReadInt32();
+            // result.rows[i40] cannot be read: no reader for CategoryNode
         }
         int count41 = reader.ReadInt32();
-        result.pages = count41 < 0 ? null : new PageRecord[count41];
+        result.indexes = count41 < 0 ? null : new int[count41];
         for (int i41 = 0; i41 < count41; i41++)
         {
-            // result.pages[i41] cannot be read: no reader for PageRecord
+            result.indexes[i41] = reader.ReadInt32();
         }
         int count42 = reader.ReadInt32();
-        result.categories = count42 < 0 ? null : new CategoryNode[count42];
+        result.pages = count42 < 0 ? null : new PageRecord[count42];
         for (int i42 = 0; i42 < count42; i42++)
         {
-            // result.categories[i42] cannot be read: no reader for CategoryNode
+            // result.pages[i42] cannot be read: no reader for PageRecord
         }
         int count43 = reader.ReadInt32();
-        result.items = count43 < 0 ? null : new ColumnSetBase[count43];
+        result.categories = count43 < 0 ? null : new CategoryNode[count43];
         for (int i43 = 0; i43 < count43; i43++)
         {
-            // result.items[i43] cannot be read: no reader for ColumnSetBase
+            // result.categories[i43] cannot be read: no reader for CategoryNode
+        }
+        int count44 = reader.ReadInt32();
+        result.items = count44 < 0 ? null : new ColumnSetBase[count44];
+        for (int i44 = 0; i44 < count44; i44++)
+        {
+            // result.items[i44] cannot be read: no reader for ColumnSetBase
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

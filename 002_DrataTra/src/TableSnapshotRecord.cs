@@ -179,23 +179,23 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
     public static TableSnapshotRecord ReadFrom(BinaryReader reader)
     {
         TableSnapshotRecord result = new TableSnapshotRecord();
-        int count44 = reader.ReadInt32();
-        result.items = count44 < 0 ? null : new LineItem[count44];
-        for (int i44 = 0; i44 < count44; i44++)
-        {
-            // result.items[i44] cannot be read: no reader for LineItem
-        }
         int count45 = reader.ReadInt32();
-        result.details = count45 < 0 ? null : new DrataTra.PaymentDetails[count45];
+        result.items = count45 < 0 ? null : new LineItem[count45];
         for (int i45 = 0; i45 < count45; i45++)
         {
-            // result.details[i45] cannot be read: no reader for DrataTra.PaymentDetails
+            // result.items[i45] cannot be read: no reader for LineItem
         }
         int count46 = reader.ReadInt32();
-        result.tags = count46 < 0 ? null : new DeleteRequest3[count46];
+        result.details = count46 < 0 ? null : new DrataTra.PaymentDetails[count46];
         for (int i46 = 0; i46 < count46; i46++)
         {
-            // result.tags[i46] cannot be read: no reader for DeleteRequest3
+            // result.details[i46] cannot be read: no reader for DrataTra.PaymentDetails
+        }
+        int count47 = reader.ReadInt32();
+        result.tags = count47 < 0 ? null : new DeleteRequest3[count47];
+        for (int i47 = 0; i47 < count47; i47++)
+        {
+            // result.tags[i47] cannot be read: no reader for DeleteRequest3
         }
         result.priority = reader.ReadInt32();
         result.isActive = reader.ReadBoolean();

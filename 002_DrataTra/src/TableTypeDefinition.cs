@@ -6,7 +6,6 @@ using System.IO;
 /// </summary>
 internal sealed class TableTypeDefinition : ItemBase
 {
-    internal int records;
     internal StatusRecord[] fields;
 
     /// <summary>
@@ -19,9 +18,9 @@ internal sealed class TableTypeDefinition : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public TableTypeDefinition(ResultCode mode, string description, int records) : base(mode, description)
+    public TableTypeDefinition(ResultCode mode, string description, StatusRecord[] fields) : base(mode, description)
     {
-        this.records = records;
+        this.fields = fields;
     }
 
     /// <summary>
@@ -39,7 +38,7 @@ internal sealed class TableTypeDefinition : ItemBase
 
     public override object Content
     {
-        get { return this.records; }
+        get { return this.fields; }
     }
 
     /// <summary>
@@ -47,7 +46,6 @@ internal sealed class TableTypeDefinition : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        writer.Write(this.records);
         if (this.fields == null)
         {
             writer.Write(-1);
@@ -74,12 +72,11 @@ internal sealed class TableTypeDefinition : ItemBase
     public static TableTypeDefinition Deserialize(BinaryReader reader)
     {
         TableTypeDefinition result = new TableTypeDefinition();
-        result.records = reader.ReadInt32();
-        int count47 = reader.ReadInt32();
-        result.fields = count47 < 0 ? null : new StatusRecord[count47];
-        for (int i47 = 0; i47 < count47; i47++)
+        int count48 = reader.ReadInt32();
+        result.fields = count48 < 0 ? null : new StatusRecord[count48];
+        for (int i48 = 0; i48 < count48; i48++)
         {
-            result.fields[i47] = reader.ReadBoolean() ? StatusRecord.ReadFrom(reader) : null;
+            result.fields[i48] = reader.ReadBoolean() ? StatusRecord.ReadFrom(reader) : null;
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

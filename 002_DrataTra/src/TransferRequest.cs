@@ -242,11 +242,11 @@ internal sealed class TransferRequest : BinaryPayload2
         result.name = BinaryFieldIO.ReadString(reader);
         result.kind = (CodePage)reader.ReadInt32();
         result.shortName = BinaryFieldIO.ReadString(reader);
-        int count48 = reader.ReadInt32();
-        result.items = count48 < 0 ? null : new KindValue[count48];
-        for (int i48 = 0; i48 < count48; i48++)
+        int count49 = reader.ReadInt32();
+        result.items = count49 < 0 ? null : new KindValue[count49];
+        for (int i49 = 0; i49 < count49; i49++)
         {
-            // result.items[i48] cannot be read: no reader for KindValue
+            // result.items[i49] cannot be read: no reader for KindValue
         }
         result.title = BinaryFieldIO.ReadString(reader);
         result.descriptionValue = reader.ReadInt32();

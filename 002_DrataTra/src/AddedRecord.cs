@@ -1,0 +1,164 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Record carried inside the messages.
+/// </summary>
+internal sealed class AddedRecord
+{
+    internal int rowid;
+    internal System.DateTime columnid;
+    internal int? resolvestring;
+    internal decimal amount;
+    internal decimal balance;
+    internal string tostring;
+    internal string tostring2;
+    internal string tostring3;
+    internal bool isPosted;
+    internal int? id;
+    internal int? resolvestring2;
+    internal int resolvestring3;
+    internal int parentId;
+    internal int date;
+    internal int groupId;
+    internal int memo;
+    internal int category;
+    internal int status;
+    internal int referenceId;
+    internal int secondaryId;
+    internal int flags;
+    internal int aavx;
+    internal System.DateTime aavy;
+    internal int aavz;
+    internal decimal aawa;
+    internal decimal aawb;
+    internal string aawc;
+    internal string aawd;
+    internal string aawe;
+    internal bool aawf;
+    internal int aawg;
+    internal int aawh;
+    internal int aawi;
+
+    /// <summary>
+    /// Creates an empty record; the reader fills it.
+    /// </summary>
+    public AddedRecord()
+    {
+    }
+
+    /// <summary>
+    /// Creates the record from its values.
+    /// </summary>
+    public AddedRecord(int rowid, System.DateTime columnid, int? resolvestring, decimal amount, decimal balance, string tostring, string tostring2, string tostring3, bool isPosted, int? id, int? resolvestring2, int resolvestring3)
+    {
+        this.rowid = rowid;
+        this.columnid = columnid;
+        this.resolvestring = resolvestring;
+        this.amount = amount;
+        this.balance = balance;
+        this.tostring = tostring;
+        this.tostring2 = tostring2;
+        this.tostring3 = tostring3;
+        this.isPosted = isPosted;
+        this.id = id;
+        this.resolvestring2 = resolvestring2;
+        this.resolvestring3 = resolvestring3;
+    }
+
+    /// <summary>
+    /// Returns the amount.
+    /// </summary>
+    public decimal GetAmount()
+    {
+        return this.amount;
+    }
+
+    /// <summary>
+    /// Returns the balance.
+    /// </summary>
+    public decimal GetBalance()
+    {
+        return this.balance;
+    }
+
+    /// <summary>
+    /// Returns the is posted.
+    /// </summary>
+    public bool GetIsPosted()
+    {
+        return this.isPosted;
+    }
+
+    /// <summary>
+    /// Returns the parent id.
+    /// </summary>
+    public int GetParentId()
+    {
+        return this.parentId;
+    }
+
+    /// <summary>
+    /// Returns the date.
+    /// </summary>
+    public int GetDate()
+    {
+        return this.date;
+    }
+
+    /// <summary>
+    /// Returns the group id.
+    /// </summary>
+    public int GetGroupId()
+    {
+        return this.groupId;
+    }
+
+    /// <summary>
+    /// Returns the memo.
+    /// </summary>
+    public int GetMemo()
+    {
+        return this.memo;
+    }
+
+    /// <summary>
+    /// Returns the category.
+    /// </summary>
+    public int GetCategory()
+    {
+        return this.category;
+    }
+
+    /// <summary>
+    /// Returns the status.
+    /// </summary>
+    public int GetStatus()
+    {
+        return this.status;
+    }
+
+    /// <summary>
+    /// Returns the reference id.
+    /// </summary>
+    public int GetReferenceId()
+    {
+        return this.referenceId;
+    }
+
+    /// <summary>
+    /// Returns the secondary id.
+    /// </summary>
+    public int GetSecondaryId()
+    {
+        return this.secondaryId;
+    }
+
+    /// <summary>
+    /// Returns the flags.
+    /// </summary>
+    public int GetFlags()
+    {
+        return this.flags;
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Record carried inside the messages.
+/// </summary>
+internal sealed class ConfigRecord
+{
+    internal bool value0;
+    internal int value1;
+    internal int aayhValue;
+    internal string title;
+    internal int? aayjValue;
+    internal string aayiValue;
+    internal int? aaylValue;
+    internal string aaykValue;
+    internal string aaymValue;
+    internal string aaynValue;
+    internal bool ConGroup;
+    internal string Description;
+    internal int CreateDate;
+    internal string CreateUser;
+    internal int ChangeDate;
+    internal string ChangeUser;
+    internal int DateEffective;
+    internal string DateExpires;
+    internal string Comments;
+
+    /// <summary>
+    /// Creates an empty record; the reader fills it.
+    /// </summary>
+    public ConfigRecord()
+    {
+    }
+
+    /// <summary>
+    /// Creates the record from its values.
+    /// </summary>
+    public ConfigRecord(bool value0, int value1, int aayhValue, string title, int? aayjValue, string aayiValue, int? aaylValue, string aaykValue, string aaymValue)
+    {
+        this.value0 = value0;
+        this.value1 = value1;
+        this.aayhValue = aayhValue;
+        this.title = title;
+        this.aayjValue = aayjValue;
+        this.aayiValue = aayiValue;
+        this.aaylValue = aaylValue;
+        this.aaykValue = aaykValue;
+        this.aaymValue = aaymValue;
+    }
+
+    /// <summary>
+    /// Returns the aayh value.
+    /// </summary>
+    public int aayh()
+    {
+        return this.aayhValue;
+    }
+
+    /// <summary>
+    /// Returns the title.
+    /// </summary>
+    public string GetTitle()
+    {
+        return this.title;
+    }
+
+    /// <summary>
+    /// Returns the aayj value.
+    /// </summary>
+    public int? aayj()
+    {
+        return this.aayjValue;
+    }
+
+    /// <summary>
+    /// Returns the aayi value.
+    /// </summary>
+    public string aayi()
+    {
+        return this.aayiValue;
+    }
+
+    /// <summary>
+    /// Returns the aayl value.
+    /// </summary>
+    public int? aayl()
+    {
+        return this.aaylValue;
+    }
+
+    /// <summary>
+    /// Returns the aayk value.
+    /// </summary>
+    public string aayk()
+    {
+        return this.aaykValue;
+    }
+
+    /// <summary>
+    /// Returns the aaym value.
+    /// </summary>
+    public string aaym()
+    {
+        return this.aaymValue;
+    }
+
+    /// <summary>
+    /// Returns the aayn value.
+    /// </summary>
+    public string aayn()
+    {
+        return this.aaynValue;
+    }
+}

@@ -1,0 +1,376 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Record carried inside the messages.
+/// </summary>
+internal sealed class DocumentHeader
+{
+    internal bool isLocked;
+    internal string name;
+    internal int qgjValue;
+    internal string qgkValue;
+    internal System.DateTime date;
+    internal bool qggValue;
+    internal int qghValue;
+    internal string qgnValue;
+    internal int? parentId;
+    internal int? ownerId;
+    internal int level;
+    internal int number;
+    internal System.DateTime? qglValue;
+    internal int direction;
+    internal System.DateTime recordId;
+    internal int directionId;
+    internal bool isClosed;
+    internal string payDirectionCode;
+    internal System.DateTime period;
+    internal bool isClosed2;
+    internal string note;
+    internal int id;
+    internal int kind;
+    internal bool isReady;
+    internal bool isGroup;
+    internal System.DateTime createdDate;
+    internal int version;
+    internal int qgoValue;
+    internal int qgpValue;
+    internal int? groupId;
+    internal int payDirection;
+    internal int? linkedId;
+    internal string title;
+    internal int docNumber;
+    internal System.DateTime reference;
+    internal string notes;
+    internal int categoryId;
+    internal bool IsDefault;
+    internal string Name;
+    internal int Number;
+    internal string Description;
+    internal System.DateTime Date;
+    internal bool IsClosedValue;
+    internal int Version;
+    internal string Note;
+    internal int FirstNumber;
+    internal int LastNumber;
+
+    /// <summary>
+    /// Creates an empty record; the reader fills it.
+    /// </summary>
+    public DocumentHeader()
+    {
+    }
+
+    /// <summary>
+    /// Creates the record from its values.
+    /// </summary>
+    public DocumentHeader(bool isLocked, string name, int qgjValue, string qgkValue, System.DateTime date, bool qggValue, int qghValue, string qgnValue, int? parentId, int? ownerId)
+    {
+        this.isLocked = isLocked;
+        this.name = name;
+        this.qgjValue = qgjValue;
+        this.qgkValue = qgkValue;
+        this.date = date;
+        this.qggValue = qggValue;
+        this.qghValue = qghValue;
+        this.qgnValue = qgnValue;
+        this.parentId = parentId;
+        this.ownerId = ownerId;
+    }
+
+    /// <summary>
+    /// Returns the is locked.
+    /// </summary>
+    public bool IsLocked()
+    {
+        return this.isLocked;
+    }
+
+    /// <summary>
+    /// Returns the name.
+    /// </summary>
+    public string GetName()
+    {
+        return this.name;
+    }
+
+    /// <summary>
+    /// Returns the qgj value.
+    /// </summary>
+    public int qgj()
+    {
+        return this.qgjValue;
+    }
+
+    /// <summary>
+    /// Returns the qgk value.
+    /// </summary>
+    public string qgk()
+    {
+        return this.qgkValue;
+    }
+
+    /// <summary>
+    /// Returns the date.
+    /// </summary>
+    public System.DateTime GetDate()
+    {
+        return this.date;
+    }
+
+    /// <summary>
+    /// Returns the qgg value.
+    /// </summary>
+    public bool qgg()
+    {
+        return this.qggValue;
+    }
+
+    /// <summary>
+    /// Returns the qgh value.
+    /// </summary>
+    public int qgh()
+    {
+        return this.qghValue;
+    }
+
+    /// <summary>
+    /// Returns the qgn value.
+    /// </summary>
+    public string qgn()
+    {
+        return this.qgnValue;
+    }
+
+    /// <summary>
+    /// Returns the parent id.
+    /// </summary>
+    public int? GetParentId()
+    {
+        return this.parentId;
+    }
+
+    /// <summary>
+    /// Returns the owner id.
+    /// </summary>
+    public int? GetOwnerId()
+    {
+        return this.ownerId;
+    }
+
+    /// <summary>
+    /// Returns the level.
+    /// </summary>
+    public int GetLevel()
+    {
+        return this.level;
+    }
+
+    /// <summary>
+    /// Returns the number.
+    /// </summary>
+    public int GetNumber()
+    {
+        return this.number;
+    }
+
+    /// <summary>
+    /// Returns the qgl value.
+    /// </summary>
+    public System.DateTime? qgl()
+    {
+        return this.qglValue;
+    }
+
+    /// <summary>
+    /// Returns the direction.
+    /// </summary>
+    public int GetDirection()
+    {
+        return this.direction;
+    }
+
+    /// <summary>
+    /// Returns the record id.
+    /// </summary>
+    public System.DateTime GetRecordId()
+    {
+        return this.recordId;
+    }
+
+    /// <summary>
+    /// Returns the direction id.
+    /// </summary>
+    public int GetDirectionId()
+    {
+        return this.directionId;
+    }
+
+    /// <summary>
+    /// Returns the is closed.
+    /// </summary>
+    public bool IsClosed()
+    {
+        return this.isClosed;
+    }
+
+    /// <summary>
+    /// Returns the pay direction code.
+    /// </summary>
+    public string GetPayDirectionCode()
+    {
+        return this.payDirectionCode;
+    }
+
+    /// <summary>
+    /// Returns the period.
+    /// </summary>
+    public System.DateTime GetPeriod()
+    {
+        return this.period;
+    }
+
+    /// <summary>
+    /// Returns the is closed2.
+    /// </summary>
+    public bool GetIsClosed()
+    {
+        return this.isClosed2;
+    }
+
+    /// <summary>
+    /// Returns the note.
+    /// </summary>
+    public string GetNote()
+    {
+        return this.note;
+    }
+
+    /// <summary>
+    /// Returns the id.
+    /// </summary>
+    public int GetId()
+    {
+        return this.id;
+    }
+
+    /// <summary>
+    /// Returns the kind.
+    /// </summary>
+    public int GetKind()
+    {
+        return this.kind;
+    }
+
+    /// <summary>
+    /// Returns the is ready.
+    /// </summary>
+    public bool GetIsReady()
+    {
+        return this.isReady;
+    }
+
+    /// <summary>
+    /// Returns the is group.
+    /// </summary>
+    public bool IsGroup()
+    {
+        return this.isGroup;
+    }
+
+    /// <summary>
+    /// Returns the created date.
+    /// </summary>
+    public System.DateTime GetCreatedDate()
+    {
+        return this.createdDate;
+    }
+
+    /// <summary>
+    /// Returns the version.
+    /// </summary>
+    public int GetVersion()
+    {
+        return this.version;
+    }
+
+    /// <summary>
+    /// Returns the qgo value.
+    /// </summary>
+    public int qgo()
+    {
+        return this.qgoValue;
+    }
+
+    /// <summary>
+    /// Returns the qgp value.
+    /// </summary>
+    public int qgp()
+    {
+        return this.qgpValue;
+    }
+
+    /// <summary>
+    /// Returns the group id.
+    /// </summary>
+    public int? GetGroupId()
+    {
+        return this.groupId;
+    }
+
+    /// <summary>
+    /// Returns the pay direction.
+    /// </summary>
+    public int GetPayDirection()
+    {
+        return this.payDirection;
+    }
+
+    /// <summary>
+    /// Returns the linked id.
+    /// </summary>
+    public int? GetLinkedId()
+    {
+        return this.linkedId;
+    }
+
+    /// <summary>
+    /// Returns the title.
+    /// </summary>
+    public string GetTitle()
+    {
+        return this.title;
+    }
+
+    /// <summary>
+    /// Returns the doc number.
+    /// </summary>
+    public int GetDocNumber()
+    {
+        return this.docNumber;
+    }
+
+    /// <summary>
+    /// Returns the reference.
+    /// </summary>
+    public System.DateTime GetReference()
+    {
+        return this.reference;
+    }
+
+    /// <summary>
+    /// Returns the notes.
+    /// </summary>
+    public string GetNotes()
+    {
+        return this.notes;
+    }
+
+    /// <summary>
+    /// Returns the category id.
+    /// </summary>
+    public int GetCategoryId()
+    {
+        return this.categoryId;
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Record carried inside the messages.
+/// </summary>
+internal sealed class Holder
+{
+
+    /// <summary>
+    /// Creates an empty record; the reader fills it.
+    /// </summary>
+    public Holder()
+    {
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Record carried inside the messages.
+/// </summary>
+internal sealed class OptionInsertedId
+{
+    internal int id;
+    internal int lxpValue;
+    internal int Id;
+
+    /// <summary>
+    /// Creates an empty record; the reader fills it.
+    /// </summary>
+    public OptionInsertedId()
+    {
+    }
+
+    /// <summary>
+    /// Creates the record from its values.
+    /// </summary>
+    public OptionInsertedId(int id)
+    {
+        this.id = id;
+    }
+
+    /// <summary>
+    /// Returns the id.
+    /// </summary>
+    public int GetId()
+    {
+        return this.id;
+    }
+
+    /// <summary>
+    /// Returns the lxp value.
+    /// </summary>
+    public int lxp()
+    {
+        return this.lxpValue;
+    }
+}
