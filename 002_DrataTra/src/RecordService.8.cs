@@ -471,7 +471,7 @@ internal sealed partial class RecordService
         dataFilePath = dataFile;
         session = RecordRepository.Create(database);
         settingsHolder = database;
-        rnd = timeout;
+        this.timeout = timeout;
         attemptCount = attempts;
         isReadOnly = readOnly;
         forceRefresh = refresh;
