@@ -53,7 +53,7 @@ internal sealed partial class RecordService
                 itemId = sar.GetDirectionId().Value;
                 // container is dereferenced here and in the checks below. With a caller-supplied
                 // scope it is still null at this point.
-                EditMode2 mode = container.GetAccount().GetEditMode(sar.GetDirectionId().Value);
+                EditMode2 mode = container.GetAccount().GetDirectionRights(sar.GetDirectionId().Value);
                 if (mode != EditMode2.Edit && mode != EditMode2.EditAndReady)
                 {
                     return new ObjectRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -68,7 +68,7 @@ internal sealed partial class RecordService
                     // is refused outright.
                     if (sar.GetPayDirection() == FMAPayDirection.Expenditure)
                     {
-                        EditMode2 tmp = container.GetAccount().GetExpenditureMode();
+                        EditMode2 tmp = container.GetAccount().GetExpenseRights();
                         if (tmp != EditMode2.Edit && tmp != EditMode2.EditAndReady)
                         {
                             return new ObjectRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -76,7 +76,7 @@ internal sealed partial class RecordService
                     }
                     else if (sar.GetPayDirection() == FMAPayDirection.Receipt)
                     {
-                        EditMode2 tmp = container.GetAccount().GetReceiptMode();
+                        EditMode2 tmp = container.GetAccount().GetIncomeRights();
                         if (tmp != EditMode2.Edit && tmp != EditMode2.EditAndReady)
                         {
                             return new ObjectRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -136,7 +136,7 @@ internal sealed partial class RecordService
             if (aix != null)
             {
                 itemId = e.GetOptionalLimit().Value;
-                EditMode2 mode = container.GetAccount().GetEditMode(e.GetOptionalLimit().Value);
+                EditMode2 mode = container.GetAccount().GetDirectionRights(e.GetOptionalLimit().Value);
                 if (mode != EditMode2.Edit && mode != EditMode2.EditAndReady)
                 {
                     return new UpdateResult2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -148,7 +148,7 @@ internal sealed partial class RecordService
                 // Expenditure nor Receipt is refused.
                 if (PayDirectionConverter.ToPayDirection(e.GetIndex()) == FMAPayDirection.Expenditure)
                 {
-                    EditMode2 tmp = container.GetAccount().GetExpenditureMode();
+                    EditMode2 tmp = container.GetAccount().GetExpenseRights();
                     if (tmp != EditMode2.Edit && tmp != EditMode2.EditAndReady)
                     {
                         return new UpdateResult2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -156,7 +156,7 @@ internal sealed partial class RecordService
                 }
                 else if (PayDirectionConverter.ToPayDirection(e.GetIndex()) == FMAPayDirection.Receipt)
                 {
-                    EditMode2 tmp = container.GetAccount().GetReceiptMode();
+                    EditMode2 tmp = container.GetAccount().GetIncomeRights();
                     if (tmp != EditMode2.Edit && tmp != EditMode2.EditAndReady)
                     {
                         return new UpdateResult2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -237,7 +237,7 @@ internal sealed partial class RecordService
             if (aix != null)
             {
                 itemId = sr.GetDirectionId().Value;
-                EditMode2 mode = container.GetAccount().GetEditMode(sr.GetDirectionId().Value);
+                EditMode2 mode = container.GetAccount().GetDirectionRights(sr.GetDirectionId().Value);
                 if (mode != EditMode2.Edit && mode != EditMode2.EditAndReady)
                 {
                     return new ValueTextRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -249,7 +249,7 @@ internal sealed partial class RecordService
                 {
                     if (sr.GetPayDirection() == FMAPayDirection.Expenditure)
                     {
-                        EditMode2 tmp = container.GetAccount().GetExpenditureMode();
+                        EditMode2 tmp = container.GetAccount().GetExpenseRights();
                         if (tmp != EditMode2.Edit && tmp != EditMode2.EditAndReady)
                         {
                             return new ValueTextRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -257,7 +257,7 @@ internal sealed partial class RecordService
                     }
                     else if (sr.GetPayDirection() == FMAPayDirection.Receipt)
                     {
-                        EditMode2 tmp = container.GetAccount().GetReceiptMode();
+                        EditMode2 tmp = container.GetAccount().GetIncomeRights();
                         if (tmp != EditMode2.Edit && tmp != EditMode2.EditAndReady)
                         {
                             return new ValueTextRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -338,7 +338,7 @@ internal sealed partial class RecordService
             }
             if (!container.GetAccount().GetCanEditAll())
             {
-                if (container.GetAccount().GetViewMode() == ViewMode.None)
+                if (container.GetAccount().GetViewMode() == ViewMode.Node)
                 {
                     return new LoadResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }

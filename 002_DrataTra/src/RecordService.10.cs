@@ -27,7 +27,7 @@ internal sealed partial class RecordService
                 return new DataModel(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), true, null, null, null, null, false, null, 0, false, null, -1, null, null, null, null);
             }
 
-            if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanViewSummary())
+            if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanViewReports())
             {
                 return new DataModel(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), true, null, null, null, null, false, null, 0, false, null, -1, null, null, null, null);
             }
@@ -186,12 +186,12 @@ internal sealed partial class RecordService
             }
             else
             {
-                if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetOtherMode() != ViewMode.Edit && session.GetAccount().GetOtherMode() != ViewMode.View)
+                if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetCategoryMode() != ViewMode.Edit && session.GetAccount().GetCategoryMode() != ViewMode.View)
                 {
                     return new PricedLineItemsMessage(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), 0, null, false, 0, null, null, null, null, false);
                 }
 
-                if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetOtherMode() != ViewMode.Edit)
+                if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetCategoryMode() != ViewMode.Edit)
                 {
                     readOnly = true;
                 }
@@ -242,7 +242,7 @@ internal sealed partial class RecordService
                         if (lockOwner != null)
                         {
                             readOnly = true;
-                            lockedBy = lockOwner.GetAccount().GetUserName();
+                            lockedBy = lockOwner.GetAccount().GetLogin();
                         }
                         else
                         {
@@ -274,7 +274,7 @@ internal sealed partial class RecordService
                         if (lockOwner != null)
                         {
                             readOnly = true;
-                            lockedBy = lockOwner.GetAccount().GetUserName();
+                            lockedBy = lockOwner.GetAccount().GetLogin();
                         }
                         else
                         {
@@ -626,7 +626,7 @@ internal sealed partial class RecordService
             }
             else
             {
-                if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetOtherMode() != ViewMode.Edit)
+                if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetCategoryMode() != ViewMode.Edit)
                 {
                     return new ErrorResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                 }
@@ -753,7 +753,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEdit())
+            if (!session.GetAccount().IsAdministrator() && !session.GetAccount().GetHasEditRights())
             {
                 return new SaveResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
             }
@@ -794,7 +794,7 @@ internal sealed partial class RecordService
                     RecordService.UserSession lockOwner = AddOrGetSession(filter, session);
                     if (lockOwner != null)
                     {
-                        return new SaveResponse(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockOwner.GetAccount().GetUserName()));
+                        return new SaveResponse(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockOwner.GetAccount().GetLogin()));
                     }
                 }
 
@@ -870,7 +870,7 @@ internal sealed partial class RecordService
                 return new EntryCollection(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167());
             }
 
-            if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEdit())
+            if (!session.GetAccount().IsAdministrator() && !session.GetAccount().GetHasEditRights())
             {
                 return new EntryCollection(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
             }

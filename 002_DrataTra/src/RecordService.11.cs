@@ -27,7 +27,7 @@ internal sealed partial class RecordService
                 return failure;
             }
 
-            if (!session.GetAccount().GetIsAdmin() && !session.GetAccount().GetCanEditPayments())
+            if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditPayments())
             {
                 var failure = new DataModel(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), true, null, null, null, null, false, null, 0m, false, null, -1, null, null, null, null);
                 return failure;
@@ -156,7 +156,7 @@ internal sealed partial class RecordService
 
             // Viewing needs any of View, Edit or EditAndReady, and admins need no matching range
             // at all.
-            if (!session.GetAccount().GetIsAdmin() && mode != EditMode2.View &&
+            if (!session.GetAccount().IsAdministrator() && mode != EditMode2.View &&
                 mode != EditMode2.Edit && mode != EditMode2.EditAndReady)
             {
                 var failure = new DataModel(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), true, null, null, null, null, false, null, 0m, false, null, -1, null, null, null, null);
@@ -337,7 +337,7 @@ internal sealed partial class RecordService
             // With an external scope, session is still null here, and this call would throw.
             EditMode2 mode = EditMode2.None;
 
-            if (session.GetAccount().GetIsAdmin())
+            if (session.GetAccount().IsAdministrator())
             {
                 mode = EditMode2.EditAndReady;
             }
@@ -773,15 +773,15 @@ internal sealed partial class RecordService
             incomeMode = EditMode2.None;
             expenditureMode = EditMode2.None;
 
-            if (session.GetAccount().GetIsAdmin())
+            if (session.GetAccount().IsAdministrator())
             {
                 incomeMode = EditMode2.EditAndReady;
                 expenditureMode = EditMode2.EditAndReady;
             }
             else
             {
-                incomeMode = session.GetAccount().GetIncomeMode();
-                expenditureMode = session.GetAccount().GetExpenditureMode();
+                incomeMode = session.GetAccount().GetIncomeRights();
+                expenditureMode = session.GetAccount().GetExpenseRights();
             }
 
             var connection = GetStore().OpenConnection(false);
@@ -814,14 +814,14 @@ internal sealed partial class RecordService
                 var mode = EditMode2.None;
 
                 // A stored direction id overrides the general income and expenditure modes.
-                if (session.GetAccount().GetIsAdmin())
+                if (session.GetAccount().IsAdministrator())
                 {
                     mode = EditMode2.EditAndReady;
                 }
                 else
                 {
                     int id = direction.GetDirectionId().Value;
-                    mode =session.GetAccount().GetEditMode(id);
+                    mode =session.GetAccount().GetDirectionRights(id);
                 }
 
                 if (mode != EditMode2.View && mode != EditMode2.Edit &&

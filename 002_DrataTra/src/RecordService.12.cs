@@ -37,7 +37,7 @@ internal sealed partial class RecordService
             else
             {
                 incomeRights = user.GetAccount().GetIncomeRights();
-                expenditureRights = user.GetAccount().GetExpenditureRights();
+                expenditureRights = user.GetAccount().GetExpenseRights();
             }
             PayloadFault connection = GetStore().OpenConnection(false);
             if (connection.HasError())
@@ -184,7 +184,7 @@ internal sealed partial class RecordService
             else
             {
                 incomeRights = user.GetAccount().GetIncomeRights();
-                expenditureRights = user.GetAccount().GetExpenditureRights();
+                expenditureRights = user.GetAccount().GetExpenseRights();
             }
             PayloadFault connection = GetStore().OpenConnection(false);
             if (connection.HasError())
@@ -490,7 +490,7 @@ internal sealed partial class RecordService
             }
             else if (direction.GetPayDirection() == FMAPayDirection.Expenditure)
             {
-                hasRights = user.GetAccount().IsAdministrator() || user.GetAccount().GetExpenditureRights() == EditMode2.Edit || user.GetAccount().GetExpenditureRights() == EditMode2.EditAndReady;
+                hasRights = user.GetAccount().IsAdministrator() || user.GetAccount().GetExpenseRights() == EditMode2.Edit || user.GetAccount().GetExpenseRights() == EditMode2.EditAndReady;
             }
             else
             {

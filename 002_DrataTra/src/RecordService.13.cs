@@ -75,8 +75,8 @@ internal sealed partial class RecordService
             if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Revenue)
             {
                 if (!session.GetAccount().IsOperator()
-                    && session.GetAccount().GetIncomeAccess() != EditMode2.Edit
-                    && session.GetAccount().GetIncomeAccess() != EditMode2.EditAndReady)
+                    && session.GetAccount().GetIncomeRights() != EditMode2.Edit
+                    && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                 {
                     return new ResourceState(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }
@@ -84,8 +84,8 @@ internal sealed partial class RecordService
             else
             {
                 if (!session.GetAccount().IsOperator()
-                    && session.GetAccount().GetExpenseAccess() != EditMode2.Edit
-                    && session.GetAccount().GetExpenseAccess() != EditMode2.EditAndReady)
+                    && session.GetAccount().GetExpenseRights() != EditMode2.Edit
+                    && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                 {
                     return new ResourceState(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }
@@ -240,7 +240,7 @@ internal sealed partial class RecordService
                 }
                 else
                 {
-                    foreach (SlotRange range in session.GetAccount().GetGroupAccess())
+                    foreach (SlotRange range in session.GetAccount().GetSlotRanges())
                     {
                         if (range.GetIndex() == documentResult.GetDocument().GetGroupId().Value)
                         {
@@ -283,7 +283,7 @@ internal sealed partial class RecordService
                                     UserSession lockOwner = AddOrGetSession(periodKey, session);
                                     if (lockOwner != null)
                                     {
-                                        return new ScalarEntry(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockOwner.GetAccount().GetUserName()));
+                                        return new ScalarEntry(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockOwner.GetAccount().GetLogin()));
                                     }
                                 }
                             }
@@ -305,8 +305,8 @@ internal sealed partial class RecordService
 
                     if (
                         (!session.GetAccount().IsOperator()
-                        && session.GetAccount().GetExpenseAccess() != EditMode2.Edit
-                        && session.GetAccount().GetExpenseAccess() != EditMode2.EditAndReady)
+                        && session.GetAccount().GetExpenseRights() != EditMode2.Edit
+                        && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                         )
                     {
                         return new ScalarEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
@@ -315,7 +315,7 @@ internal sealed partial class RecordService
                     if (request.GetIsLocked())
                     {
                         if (!session.GetAccount().IsOperator()
-                            && session.GetAccount().GetExpenseAccess() != EditMode2.EditAndReady)
+                            && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                         {
                             return new ScalarEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                         }
@@ -325,7 +325,7 @@ internal sealed partial class RecordService
                     // holds only for operators or EditAndReady, so users with plain Edit save
                     // unselected lines.
                     if (session.GetAccount().IsOperator()
-                        || session.GetAccount().GetExpenseAccess() == EditMode2.EditAndReady)
+                        || session.GetAccount().GetExpenseRights() == EditMode2.EditAndReady)
                     {
                         isReady = true;
                     }
@@ -336,8 +336,8 @@ internal sealed partial class RecordService
                     if
                         (
                         !session.GetAccount().IsOperator()
-                        && session.GetAccount().GetIncomeAccess() != EditMode2.Edit
-                        && session.GetAccount().GetIncomeAccess() != EditMode2.EditAndReady
+                        && session.GetAccount().GetIncomeRights() != EditMode2.Edit
+                        && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady
                         )
                     {
                         return new ScalarEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
@@ -346,14 +346,14 @@ internal sealed partial class RecordService
                     if (request.GetIsLocked())
                     {
                         if (!session.GetAccount().IsOperator()
-                            && session.GetAccount().GetIncomeAccess() != EditMode2.EditAndReady)
+                            && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                         {
                             return new ScalarEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                         }
                     }
 
                     if (session.GetAccount().IsOperator()
-                        || session.GetAccount().GetIncomeAccess() == EditMode2.EditAndReady)
+                        || session.GetAccount().GetIncomeRights() == EditMode2.EditAndReady)
                     {
                         isReady = true;
                     }
@@ -700,12 +700,12 @@ internal sealed partial class RecordService
             if (request.GetLimit() == null)
             {
                 if (!session.GetAccount().IsOperator()
-                    && session.GetAccount().GetIncomeAccess() != EditMode2.View
-                    && session.GetAccount().GetIncomeAccess() != EditMode2.Edit
-                    && session.GetAccount().GetIncomeAccess() != EditMode2.EditAndReady
-                    && session.GetAccount().GetExpenseAccess() != EditMode2.View
-                    && session.GetAccount().GetExpenseAccess() != EditMode2.Edit
-                    && session.GetAccount().GetExpenseAccess() != EditMode2.EditAndReady)
+                    && session.GetAccount().GetIncomeRights() != EditMode2.View
+                    && session.GetAccount().GetIncomeRights() != EditMode2.Edit
+                    && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady
+                    && session.GetAccount().GetExpenseRights() != EditMode2.View
+                    && session.GetAccount().GetExpenseRights() != EditMode2.Edit
+                    && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                 {
                     return new EntryListResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }
@@ -720,18 +720,18 @@ internal sealed partial class RecordService
                     }
                     if (request.GetVisible()
                         && !session.GetAccount().IsOperator()
-                        && session.GetAccount().GetIncomeAccess() != EditMode2.View
-                        && session.GetAccount().GetIncomeAccess() != EditMode2.Edit
-                        && session.GetAccount().GetIncomeAccess() != EditMode2.EditAndReady)
+                        && session.GetAccount().GetIncomeRights() != EditMode2.View
+                        && session.GetAccount().GetIncomeRights() != EditMode2.Edit
+                        && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                     {
                         return new EntryListResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                     }
 
                     if (request.GetEnabled()
                         && !session.GetAccount().IsOperator()
-                        && session.GetAccount().GetExpenseAccess() != EditMode2.View
-                        && session.GetAccount().GetExpenseAccess() != EditMode2.Edit
-                        && session.GetAccount().GetExpenseAccess() != EditMode2.EditAndReady)
+                        && session.GetAccount().GetExpenseRights() != EditMode2.View
+                        && session.GetAccount().GetExpenseRights() != EditMode2.Edit
+                        && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                     {
                         return new EntryListResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                     }
@@ -744,7 +744,7 @@ internal sealed partial class RecordService
                     UserSession lockOwner = AddOrGetSession(periodKey, session);
                     if (lockOwner != null)
                     {
-                        return new EntryListResponse(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockOwner.GetAccount().GetUserName()), null);
+                        return new EntryListResponse(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockOwner.GetAccount().GetLogin()), null);
                     }
                 }
                 else
@@ -754,9 +754,9 @@ internal sealed partial class RecordService
                     request.SetEnabled(false);
                     request.SetVisible(false);
                     if (session.GetAccount().IsOperator()
-                        || session.GetAccount().GetIncomeAccess() == EditMode2.View
-                        || session.GetAccount().GetIncomeAccess() == EditMode2.Edit
-                        || session.GetAccount().GetIncomeAccess() == EditMode2.EditAndReady)
+                        || session.GetAccount().GetIncomeRights() == EditMode2.View
+                        || session.GetAccount().GetIncomeRights() == EditMode2.Edit
+                        || session.GetAccount().GetIncomeRights() == EditMode2.EditAndReady)
                     {
                         request.SetVisible(true);
                     }
@@ -766,9 +766,9 @@ internal sealed partial class RecordService
                     }
 
                     if (session.GetAccount().IsOperator()
-                        || session.GetAccount().GetExpenseAccess() == EditMode2.View
-                        || session.GetAccount().GetExpenseAccess() == EditMode2.Edit
-                        || session.GetAccount().GetExpenseAccess() == EditMode2.EditAndReady)
+                        || session.GetAccount().GetExpenseRights() == EditMode2.View
+                        || session.GetAccount().GetExpenseRights() == EditMode2.Edit
+                        || session.GetAccount().GetExpenseRights() == EditMode2.EditAndReady)
                     {
                         request.SetEnabled(true);
                     }
@@ -795,7 +795,7 @@ internal sealed partial class RecordService
                 }
                 else
                 {
-                    foreach (SlotRange range in session.GetAccount().GetGroupAccess())
+                    foreach (SlotRange range in session.GetAccount().GetSlotRanges())
                     {
                         if (range.GetIndex() == request.GetLimit().Value)
                         {
@@ -928,7 +928,7 @@ internal sealed partial class RecordService
                     }
                     else
                     {
-                        foreach (SlotRange range in session.GetAccount().GetGroupAccess())
+                        foreach (SlotRange range in session.GetAccount().GetSlotRanges())
                         {
                             if (range.GetIndex() == documentResult.GetDocument().GetGroupId().Value)
                             {
@@ -948,8 +948,8 @@ internal sealed partial class RecordService
                     if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Revenue)
                     {
                         if (!session.GetAccount().IsOperator()
-                            && session.GetAccount().GetIncomeAccess() != EditMode2.Edit
-                            && session.GetAccount().GetIncomeAccess() != EditMode2.EditAndReady)
+                            && session.GetAccount().GetIncomeRights() != EditMode2.Edit
+                            && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                         {
                             return new GroupNode2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null, null);
                         }
@@ -957,8 +957,8 @@ internal sealed partial class RecordService
                     else
                     {
                         if (!session.GetAccount().IsOperator()
-                            && session.GetAccount().GetExpenseAccess() != EditMode2.Edit
-                            && session.GetAccount().GetExpenseAccess() != EditMode2.EditAndReady)
+                            && session.GetAccount().GetExpenseRights() != EditMode2.Edit
+                            && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                         {
                             return new GroupNode2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null, null);
                         }
@@ -972,7 +972,7 @@ internal sealed partial class RecordService
 
                 if (lockOwner != null)
                 {
-                    return new GroupNode2(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockOwner.GetAccount().GetUserName()), null, null);
+                    return new GroupNode2(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockOwner.GetAccount().GetLogin()), null, null);
                 }
 
                 isLocked = true;
@@ -1082,7 +1082,7 @@ internal sealed partial class RecordService
                 }
                 else
                 {
-                    foreach (SlotRange range in session.GetAccount().GetGroupAccess())
+                    foreach (SlotRange range in session.GetAccount().GetSlotRanges())
                     {
                         if (range.GetIndex() == documentResult.GetDocument().GetGroupId().Value)
                         {
@@ -1103,8 +1103,8 @@ internal sealed partial class RecordService
                 if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Revenue)
                 {
                     if (!session.GetAccount().IsOperator()
-                        && session.GetAccount().GetIncomeAccess() != EditMode2.Edit
-                        && session.GetAccount().GetIncomeAccess() != EditMode2.EditAndReady)
+                        && session.GetAccount().GetIncomeRights() != EditMode2.Edit
+                        && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                     {
                         return new ReferenceNode(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                     }
@@ -1112,8 +1112,8 @@ internal sealed partial class RecordService
                 else
                 {
                     if (!session.GetAccount().IsOperator()
-                        && session.GetAccount().GetExpenseAccess() != EditMode2.Edit
-                        && session.GetAccount().GetExpenseAccess() != EditMode2.EditAndReady)
+                        && session.GetAccount().GetExpenseRights() != EditMode2.Edit
+                        && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                     {
                         return new ReferenceNode(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                     }

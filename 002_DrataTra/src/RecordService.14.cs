@@ -46,15 +46,15 @@ internal sealed partial class RecordService
 					return result;
 				}
 			}
-			else if (PayDirectionConverter.ToPayDirection(record.GetVersion()) == PayDirection.Electricity)
+			else if (PayDirectionConverter.ToPayDirection(record.GetVersion()) == TortaRo.Common.FMAPayDirection.Receipts)
 			{
-				if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetElectricityRights() != EditMode2.Edit && session.GetAccount().GetElectricityRights() != EditMode2.EditAndReady)
+				if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetIncomeRights() != EditMode2.Edit && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
 				{
 					TicketResult result = new TicketResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
 					return result;
 				}
 			}
-			else if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetOtherRights() != EditMode2.Edit && session.GetAccount().GetOtherRights() != EditMode2.EditAndReady)
+			else if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetExpenseRights() != EditMode2.Edit && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
 			{
 				TicketResult result = new TicketResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
 				return result;
@@ -146,7 +146,7 @@ internal sealed partial class RecordService
 			RecordService.UserSession blockingSession = this.AddOrGetSession(lockKey, session);
 			if (blockingSession != null)
 			{
-				LoginResponse result = new LoginResponse(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), blockingSession.GetAccount().GetUserName()), null);
+				LoginResponse result = new LoginResponse(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), blockingSession.GetAccount().GetLogin()), null);
 				return result;
 			}
 			// Set only after the lock is owned, so that the finally block never removes another
@@ -235,9 +235,9 @@ internal sealed partial class RecordService
 						}
 					}
 				}
-				else if (PayDirectionConverter.ToPayDirection(found.GetItem().GetVersion()) == PayDirection.Electricity)
+				else if (PayDirectionConverter.ToPayDirection(found.GetItem().GetVersion()) == TortaRo.Common.FMAPayDirection.Receipts)
 				{
-					if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetElectricityRights() != EditMode2.Edit && session.GetAccount().GetElectricityRights() != EditMode2.EditAndReady)
+					if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetIncomeRights() != EditMode2.Edit && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
 					{
 						result2 = new LoginResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
 					}
@@ -272,7 +272,7 @@ internal sealed partial class RecordService
 						}
 					}
 				}
-				else if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetOtherRights() != EditMode2.Edit && session.GetAccount().GetOtherRights() != EditMode2.EditAndReady)
+				else if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetExpenseRights() != EditMode2.Edit && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
 				{
 					result2 = new LoginResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
 				}
@@ -336,7 +336,7 @@ internal sealed partial class RecordService
 				return result;
 			}
 			// Administrators may load any list; other users need access to this list id.
-			if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanAccessList(request.GetListId()))
+			if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanAccess(request.GetListId()))
 			{
 				ReportSegmentation result = new ReportSegmentation(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null, null);
 				return result;

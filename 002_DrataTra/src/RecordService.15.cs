@@ -410,7 +410,7 @@ internal sealed partial class RecordService {
         // when groups and objects are split. The same rule is repeated for each of the other
         // sections.
         System.Boolean listingRights = ((session.GetAccount().IsAdministrator() == true) 
-                    || (session.GetAccount().CanEditListings() == true));
+                    || (session.GetAccount().CanEditEntries() == true));
         if ((factTransform == null)) {
             factTransform = new System.Func<Listing, Listing>(CloneHkRecordAlt);
         }
@@ -425,7 +425,7 @@ internal sealed partial class RecordService {
         System.Int32[] pageWidths = definition.GetWidths();
         System.Int32[] pageLengths = definition.GetLengths();
         System.Boolean pageRights = ((session.GetAccount().IsAdministrator() == true) 
-                    || (session.GetAccount().CanEditPages() == true));
+                    || (session.GetAccount().CanEditGroups() == true));
         if ((planTransform == null)) {
             planTransform = new System.Func<PageRecord, PageRecord>(CloneBbaRecordAlt);
         }
@@ -436,7 +436,7 @@ internal sealed partial class RecordService {
         System.Int32[] tableFlags = definition.GetFlags();
         System.Int32[] tableHeights = definition.GetHeights();
         System.Boolean tableRights = ((session.GetAccount().IsAdministrator() == true) 
-                    || (session.GetAccount().CanEditTables() == true));
+                    || (session.GetAccount().CanEditProducts() == true));
         if ((predictionTransform == null)) {
             predictionTransform = new System.Func<TableDefinition3, TableDefinition3>(CloneAwzRecordAlt);
         }
@@ -447,7 +447,7 @@ internal sealed partial class RecordService {
         System.Int32[] accountOrders = definition.GetOrders();
         System.Int32[] accountMarks = definition.GetMarks();
         System.Boolean accountRights = ((session.GetAccount().IsAdministrator() == true) 
-                    || (session.GetAccount().CanEditAccounts() == true));
+                    || (session.GetAccount().CanEditContractors() == true));
         if ((expenseTransform == null)) {
             expenseTransform = new System.Func<AccountChoice, AccountChoice>(CloneAysRecordAlt);
         }
@@ -458,7 +458,7 @@ internal sealed partial class RecordService {
         System.Int32[] rowCounts = definition.GetCounts();
         System.Int32[] rowSizes = definition.GetSizes();
         System.Boolean rowRights = ((session.GetAccount().IsAdministrator() == true) 
-                    || (session.GetAccount().CanEditRows() == true));
+                    || (session.GetAccount().GetHasEditRights() == true));
         if ((yearTransform == null)) {
             yearTransform = new System.Func<ReportRow, ReportRow>(CloneAmfRecordAlt);
         }
@@ -469,7 +469,7 @@ internal sealed partial class RecordService {
         System.Int32[] itemGroups = definition.GetGroups();
         System.Int32[] itemKeys = definition.GetKeys();
         System.Boolean itemRights = ((session.GetAccount().IsAdministrator() == true) 
-                    || (session.GetAccount().CanEditItems() == true));
+                    || (session.GetAccount().CanEditRecords() == true));
         if ((forecastItemTransformMissing())) {
         }
         return null;

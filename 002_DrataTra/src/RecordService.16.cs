@@ -37,7 +37,7 @@ internal sealed partial class RecordService {
                 // message.
                 RecordService.UserSession holder = AddOrGetSession(lockKey, session);
                 if (holder != null)
-                    return new ReportPackage(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetUserName()), null);
+                    return new ReportPackage(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetLogin()), null);
 
                 locked = true;
             }

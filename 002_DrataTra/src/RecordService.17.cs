@@ -38,7 +38,7 @@ internal sealed partial class RecordService
                     LocalizedStrings.LocalizedString167());
             }
             // Either right is enough. Users who can only edit records are refused.
-            if (!_child.GetAccount().CanManageAll() && !_child.GetAccount().CanViewReports())
+            if (!_child.GetAccount().IsSuperUser() && !_child.GetAccount().CanViewReports())
             {
                 return new ReportRecord(ResultCode.NoRightsForOperation,
                     LocalizedStrings.LocalizedString166());
@@ -582,7 +582,7 @@ internal sealed partial class RecordService
             {
                 return new TypedValue(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167());
             }
-            if (!_child.GetAccount().CanManageAll() && !_child.GetAccount().CanEditRecords())
+            if (!_child.GetAccount().IsSuperUser() && !_child.GetAccount().CanEditRecords())
             {
                 return new TypedValue(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
             }
@@ -629,7 +629,7 @@ internal sealed partial class RecordService
             {
                 return new ValueDeclaration(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null, null);
             }
-            if (!_child.GetAccount().CanManageAll() && !_child.GetAccount().CanEditRecords())
+            if (!_child.GetAccount().IsSuperUser() && !_child.GetAccount().CanEditRecords())
             {
                 return new ValueDeclaration(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null, null);
             }
@@ -699,7 +699,7 @@ internal sealed partial class RecordService
             {
                 return new ValueDeclaration(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null, null);
             }
-            if (!_child.GetAccount().CanManageAll() && !_child.GetAccount().CanEditRecords())
+            if (!_child.GetAccount().IsSuperUser() && !_child.GetAccount().CanEditRecords())
             {
                 return new ValueDeclaration(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null, null);
             }
@@ -949,7 +949,7 @@ internal sealed partial class RecordService
             {
                 return new FieldDescriptor(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167());
             }
-            if (!_child.GetAccount().CanManageAll() && !_child.GetAccount().CanEditRecords())
+            if (!_child.GetAccount().IsSuperUser() && !_child.GetAccount().CanEditRecords())
             {
                 return new FieldDescriptor(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
             }

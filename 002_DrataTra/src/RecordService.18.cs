@@ -41,31 +41,31 @@ internal sealed partial class RecordService
                         }
                         break;
                     case CatalogKind.MoneyMovement:
-                        if (!session.GetAccount().CanEditMoneyMovement() && !session.GetAccount().CanViewMoneyMovement())
+                        if (!session.GetAccount().CanEditPayments() && !session.GetAccount().CanViewPayments())
                         {
                             return new ParameterTable(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                         }
                         break;
                     case CatalogKind.Expenditure:
-                        if (!session.GetAccount().CanEditExpenditure() && !session.GetAccount().CanViewExpenditure())
+                        if (!session.GetAccount().CanEditExpenditures() && !session.GetAccount().CanViewExpenditure())
                         {
                             return new ParameterTable(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                         }
                         break;
                     case CatalogKind.BalanceChange:
-                        if (!session.GetAccount().CanEditBalanceChange() && !session.GetAccount().CanViewBalanceChange())
+                        if (!session.GetAccount().CanEditBudget() && !session.GetAccount().CanViewBalanceChange())
                         {
                             return new ParameterTable(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                         }
                         break;
                     case CatalogKind.CashAccrual:
-                        if (!session.GetAccount().CanEditCashAccrual() && !session.GetAccount().CanViewCashAccrual())
+                        if (!session.GetAccount().CanEditBudget() && !session.GetAccount().CanViewBalanceChange())
                         {
                             return new ParameterTable(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                         }
                         break;
                     case CatalogKind.CashMovement:
-                        if (!session.GetAccount().CanEditCashMovement() && !session.GetAccount().CanViewCashMovement())
+                        if (!session.GetAccount().CanEditPayments() && !session.GetAccount().CanViewPayments())
                         {
                             return new ParameterTable(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                         }
@@ -211,31 +211,31 @@ internal sealed partial class RecordService
                     }
                     break;
                 case CatalogKind.MoneyMovement:
-                    if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditMoneyMovement())
+                    if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditPayments())
                     {
                         return new TaggedValue(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                     }
                     break;
                 case CatalogKind.Expenditure:
-                    if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditExpenditure())
+                    if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditExpenditures())
                     {
                         return new TaggedValue(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                     }
                     break;
                 case CatalogKind.BalanceChange:
-                    if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditBalanceChange())
+                    if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditBudget())
                     {
                         return new TaggedValue(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                     }
                     break;
                 case CatalogKind.CashAccrual:
-                    if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditCashAccrual())
+                    if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditBudget())
                     {
                         return new TaggedValue(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                     }
                     break;
                 case CatalogKind.CashMovement:
-                    if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditCashMovement())
+                    if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditPayments())
                     {
                         return new TaggedValue(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                     }
@@ -663,8 +663,8 @@ internal sealed partial class RecordService
                 // Pre-check before the payment is loaded: the user needs Edit or EditAndReady on
                 // at least one side, expense or income. The exact side is checked again once the
                 // direction is known.
-                if (session.GetAccount().GetExpenseMode() != EditMode2.Edit && session.GetAccount().GetExpenseMode() != EditMode2.EditAndReady
-                    && session.GetAccount().GetIncomeMode() != EditMode2.Edit && session.GetAccount().GetIncomeMode() != EditMode2.EditAndReady)
+                if (session.GetAccount().GetExpenseRights() != EditMode2.Edit && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady
+                    && session.GetAccount().GetIncomeRights() != EditMode2.Edit && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                 {
                     return new SavedState(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                 }
@@ -714,7 +714,7 @@ internal sealed partial class RecordService
                 // direction-specific rights check is skipped and only the connection settings
                 // below are checked.
                 if (session != null && !session.GetAccount().IsAdministrator()
-                    && session.GetAccount().GetExpenseMode() != EditMode2.Edit && session.GetAccount().GetExpenseMode() != EditMode2.EditAndReady)
+                    && session.GetAccount().GetExpenseRights() != EditMode2.Edit && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                 {
                     return new SavedState(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                 }
@@ -730,7 +730,7 @@ internal sealed partial class RecordService
             else
             {
                 if (session != null && !session.GetAccount().IsAdministrator()
-                    && session.GetAccount().GetIncomeMode() != EditMode2.Edit && session.GetAccount().GetIncomeMode() != EditMode2.EditAndReady)
+                    && session.GetAccount().GetIncomeRights() != EditMode2.Edit && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                 {
                     return new SavedState(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                 }
@@ -885,7 +885,7 @@ internal sealed partial class RecordService
             {
                 return new CallResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (NameHolder)null);
             }
-            if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanListHistory())
+            if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanListReferences())
             {
                 return new CallResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (NameHolder)null);
             }

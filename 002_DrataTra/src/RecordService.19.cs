@@ -404,7 +404,7 @@ internal sealed partial class RecordService
             {
                 if( request.GetEnabled() )
                 {
-                    if( !session.GetAccount().CanEditEnabledEntries() )
+                    if( !session.GetAccount().CanEditEntries() )
                     {
                         return new ColumnTable( ResultCode.NoRightsForOperation,
                             LocalizedStrings.LocalizedString166() );
@@ -604,8 +604,8 @@ internal sealed partial class RecordService
             if( direction == FMAPayDirection.Expenditure )
             {
                 if( !( session.GetAccount().IsAdministrator()
-                    || ( session.GetAccount().GetExpenditureMode() == EditMode2.Edit )
-                    || ( session.GetAccount().GetExpenditureMode() == EditMode2.EditAndReady ) ) )
+                    || ( session.GetAccount().GetExpenseRights() == EditMode2.Edit )
+                    || ( session.GetAccount().GetExpenseRights() == EditMode2.EditAndReady ) ) )
                 {
                     return new RecordWithItems( ResultCode.NoRightsForOperation,
                         LocalizedStrings.LocalizedString166() );
@@ -614,8 +614,8 @@ internal sealed partial class RecordService
             else
             {
                 if( !( session.GetAccount().IsAdministrator()
-                    || ( session.GetAccount().GetIncomeMode() == EditMode2.Edit )
-                    || ( session.GetAccount().GetIncomeMode() == EditMode2.EditAndReady ) ) )
+                    || ( session.GetAccount().GetIncomeRights() == EditMode2.Edit )
+                    || ( session.GetAccount().GetIncomeRights() == EditMode2.EditAndReady ) ) )
                 {
                     return new RecordWithItems( ResultCode.NoRightsForOperation,
                         LocalizedStrings.LocalizedString166() );
@@ -875,7 +875,7 @@ internal sealed partial class RecordService
             {
                 if( request.GetFlagged() )
                 {
-                    if( !session.GetAccount().CanViewFlaggedLedger() )
+                    if( !session.GetAccount().CanViewPayments() )
                     {
                         return new TableDescriptor( ResultCode.NoRightsForOperation,
                             LocalizedStrings.LocalizedString166(),
@@ -884,7 +884,7 @@ internal sealed partial class RecordService
                 }
                 else
                 {
-                    if( !session.GetAccount().CanViewLedger() )
+                    if( !session.GetAccount().CanViewPayments() )
                     {
                         return new TableDescriptor( ResultCode.NoRightsForOperation,
                             LocalizedStrings.LocalizedString166(),
@@ -1103,7 +1103,7 @@ internal sealed partial class RecordService
                 case CatalogKind.PlaceOfBirths:
                     if( request.IsForEdit() )
                     {
-                        if( !session.GetAccount().CanEditPlaceOfBirths() )
+                        if( !session.GetAccount().CanEditProperties() )
                         {
                             return new TypedValue2( ResultCode.NoRightsForOperation,
                                 LocalizedStrings.LocalizedString166() );
@@ -1111,7 +1111,7 @@ internal sealed partial class RecordService
                     }
                     else
                     {
-                        if( !session.GetAccount().CanViewPlaceOfBirths() )
+                        if( !session.GetAccount().CanViewProperties() )
                         {
                             return new TypedValue2( ResultCode.NoRightsForOperation,
                                 LocalizedStrings.LocalizedString166() );
@@ -1218,7 +1218,7 @@ internal sealed partial class RecordService
         {
             return new TypedValue2( ResultCode.RecordBlocked,
                 string.Format( LocalizedStrings.LocalizedString132(),
-                owner.GetAccount().GetUserName() ) );
+                owner.GetAccount().GetLogin() ) );
         }
 
         return new TypedValue2( ResultCode.Success,
@@ -1274,7 +1274,7 @@ internal sealed partial class RecordService
                     null );
             }
 
-            if( !session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditAccounts() )
+            if( !session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditContractors() )
             {
                 return new TableTypeDefinition( ResultCode.NoRightsForOperation,
                     LocalizedStrings.LocalizedString166(),
@@ -1288,7 +1288,7 @@ internal sealed partial class RecordService
             {
                 return new TableTypeDefinition( ResultCode.RecordBlocked,
                     string.Format( LocalizedStrings.LocalizedString132(),
-                    owner.GetAccount().GetUserName() ),
+                    owner.GetAccount().GetLogin() ),
                     null );
             }
 
@@ -1394,7 +1394,7 @@ internal sealed partial class RecordService
                     LocalizedStrings.LocalizedString167() );
             }
 
-            if( !session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditAccounts() )
+            if( !session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditContractors() )
             {
                 return new ValueRecord( ResultCode.NoRightsForOperation,
                     LocalizedStrings.LocalizedString166() );

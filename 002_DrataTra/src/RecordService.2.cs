@@ -27,14 +27,14 @@ internal sealed partial class RecordService
                 return new CheckOutResult( ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null );
 
             // Only a distinct account, or one whose condition is Edit, may check a record out.
-            if( lockingRecord.GetAccount().GetIsDistinct() == false && lockingRecord.GetAccount().GetCondition() != ViewMode.Edit )
+            if( lockingRecord.GetAccount().IsAdministrator() == false && lockingRecord.GetAccount().GetCondition() != ViewMode.Edit )
                 return new CheckOutResult( ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null );
 
             // A null result means this session now holds the lock. Any other value is the session
             // that already holds it, and that session's filter is named in the message.
             UserSession blockedBy = AddOrGetSession( key, lockingRecord );
             if( blockedBy != null )
-                return new CheckOutResult( ResultCode.RecordBlocked, string.Format( LocalizedStrings.LocalizedString132(), blockedBy.GetAccount().GetFilter() ), null );
+                return new CheckOutResult( ResultCode.RecordBlocked, string.Format( LocalizedStrings.LocalizedString132(), blockedBy.GetAccount().GetLogin() ), null );
 
             // Set only after the lock is taken, so that every early return from here on releases
             // the lock in the finally block.
@@ -204,7 +204,7 @@ internal sealed partial class RecordService
     /// Builds the same full record as CheckOutRecord, but keyed by the limit of the history record
     /// and without taking any lock.
     /// </summary>
-    private SingleItemRecord ExportRecord( NamedRecord2 e )
+    public SingleItemRecord QueryUserInfo( NamedRecord2 e )
     {
         PayloadFault transactionResult = GetStore().StartTransaction( false );
         if( transactionResult.HasError() )
@@ -332,7 +332,7 @@ internal sealed partial class RecordService
 
             // Unlike checkout, an account may also check in the record whose id equals its own
             // limit, even without edit rights.
-            if( !lockingRecord.GetAccount().GetIsDistinct() && lockingRecord.GetAccount().GetCondition() != ViewMode.Edit && lockingRecord.GetAccount().GetLimit() != e.GetVersion() )
+            if( !lockingRecord.GetAccount().IsAdministrator() && lockingRecord.GetAccount().GetCondition() != ViewMode.Edit && lockingRecord.GetAccount().GetLimit() != e.GetVersion() )
                 return new BinaryPayloadEntry( ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null );
 
             // A caller that already holds the lock goes straight on. Otherwise the caller may only
@@ -343,7 +343,7 @@ internal sealed partial class RecordService
                 {
                     UserSession blockedBy = AddOrGetSession( key, lockingRecord );
                     if( blockedBy != null )
-                        return new BinaryPayloadEntry( ResultCode.RecordBlocked, string.Format( LocalizedStrings.LocalizedString132(), blockedBy.GetAccount().GetFilter() ), null );
+                        return new BinaryPayloadEntry( ResultCode.RecordBlocked, string.Format( LocalizedStrings.LocalizedString132(), blockedBy.GetAccount().GetLogin() ), null );
 
                     // Marks the lock as temporary. It is released in the finally block whether the
                     // check-in succeeds or fails.
@@ -452,7 +452,7 @@ internal sealed partial class RecordService
             if( lockingRecord == null )
                 return new TaggedPayload( ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null );
 
-            if( !lockingRecord.GetAccount().GetIsDistinct() && lockingRecord.GetAccount().GetCondition() != ViewMode.Edit )
+            if( !lockingRecord.GetAccount().IsAdministrator() && lockingRecord.GetAccount().GetCondition() != ViewMode.Edit )
                 return new TaggedPayload( ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null );
 
             // Saving requires that the caller already holds the record's lock from checkout. No
@@ -790,7 +790,7 @@ internal sealed partial class RecordService
             if( lockingRecord == null )
                 return new LinkRecord( ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null );
 
-            if( !lockingRecord.GetAccount().GetIsDistinct() && lockingRecord.GetAccount().GetCondition() != ViewMode.Edit )
+            if( !lockingRecord.GetAccount().IsAdministrator() && lockingRecord.GetAccount().GetCondition() != ViewMode.Edit )
                 return new LinkRecord( ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null );
 
             PayloadFault transactionResult = GetStore().StartTransaction( true );
@@ -972,14 +972,14 @@ internal sealed partial class RecordService
             if( lockingRecord == null )
                 return new DeleteResult( ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null );
 
-            if( lockingRecord.GetAccount().GetIsDistinct() == false && lockingRecord.GetAccount().GetCondition() != ViewMode.Edit )
+            if( lockingRecord.GetAccount().IsAdministrator() == false && lockingRecord.GetAccount().GetCondition() != ViewMode.Edit )
                 return new DeleteResult( ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null );
 
             // The lock is taken here and released in the finally block on every outcome, so no
             // lock is left for a record that no longer exists.
             UserSession blockedBy = AddOrGetSession( key, lockingRecord );
             if( blockedBy != null )
-                return new DeleteResult( ResultCode.RecordBlocked, string.Format( LocalizedStrings.LocalizedString132(), blockedBy.GetAccount().GetFilter() ), null );
+                return new DeleteResult( ResultCode.RecordBlocked, string.Format( LocalizedStrings.LocalizedString132(), blockedBy.GetAccount().GetLogin() ), null );
 
             PayloadFault transactionResult = GetStore().StartTransaction( false );
             if( transactionResult.HasError() )
@@ -1038,7 +1038,7 @@ internal sealed partial class RecordService
             if( lockingRecord == null )
                 return new TableRecord( ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null );
 
-            if( lockingRecord.GetAccount().GetIsDistinct() == false && lockingRecord.GetAccount().GetIsGrouped() == false )
+            if( lockingRecord.GetAccount().IsAdministrator() == false && lockingRecord.GetAccount().GetIsGrouped() == false )
                 return new TableRecord( ResultCode.Success, null, new GroupNode[] { } );
 
             PayloadFault transactionResult = GetStore().StartTransaction( false );

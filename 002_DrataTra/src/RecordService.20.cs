@@ -82,9 +82,9 @@ internal sealed partial class RecordService
                 IsReceipts = false;
 
                 // Проверка прав на редактирование расходов
-                if (!UserInfo.GetAccount().IsAdmin() &&
-                    UserInfo.GetAccount().GetExpenditureRight() != EditMode2.Edit &&
-                    UserInfo.GetAccount().GetExpenditureRight() != EditMode2.EditAndReady)
+                if (!UserInfo.GetAccount().IsAdministrator() &&
+                    UserInfo.GetAccount().GetExpenseRights() != EditMode2.Edit &&
+                    UserInfo.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                 {
                     return new ScalarCell(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                 }
@@ -94,9 +94,9 @@ internal sealed partial class RecordService
                 IsReceipts = true;
 
                 // Проверка прав на редактирование доходов
-                if (!UserInfo.GetAccount().IsAdmin() &&
-                    UserInfo.GetAccount().GetReceiptsRight() != EditMode2.Edit &&
-                    UserInfo.GetAccount().GetReceiptsRight() != EditMode2.EditAndReady)
+                if (!UserInfo.GetAccount().IsAdministrator() &&
+                    UserInfo.GetAccount().GetIncomeRights() != EditMode2.Edit &&
+                    UserInfo.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                 {
                     return new ScalarCell(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                 }
@@ -190,13 +190,13 @@ internal sealed partial class RecordService
             }
 
             // Проверка прав доступа
-            if (!UserInfo.GetAccount().IsAdmin() &&
-                UserInfo.GetAccount().GetReceiptsRight() != EditMode2.View &&
-                UserInfo.GetAccount().GetReceiptsRight() != EditMode2.Edit &&
-                UserInfo.GetAccount().GetReceiptsRight() != EditMode2.EditAndReady &&
-                UserInfo.GetAccount().GetExpenditureRight() != EditMode2.View &&
-                UserInfo.GetAccount().GetExpenditureRight() != EditMode2.Edit &&
-                UserInfo.GetAccount().GetExpenditureRight() != EditMode2.EditAndReady)
+            if (!UserInfo.GetAccount().IsAdministrator() &&
+                UserInfo.GetAccount().GetIncomeRights() != EditMode2.View &&
+                UserInfo.GetAccount().GetIncomeRights() != EditMode2.Edit &&
+                UserInfo.GetAccount().GetIncomeRights() != EditMode2.EditAndReady &&
+                UserInfo.GetAccount().GetExpenseRights() != EditMode2.View &&
+                UserInfo.GetAccount().GetExpenseRights() != EditMode2.Edit &&
+                UserInfo.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
             {
                 // Хотя-бы должно быть одно право на просмотр
                 return new EntryListResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -204,10 +204,10 @@ internal sealed partial class RecordService
 
             // A visibility flag is set for each direction the user may at least view. The admin
             // flag turns both on.
-            if (UserInfo.GetAccount().IsAdmin() ||
-                UserInfo.GetAccount().GetReceiptsRight() == EditMode2.View ||
-                UserInfo.GetAccount().GetReceiptsRight() == EditMode2.Edit ||
-                UserInfo.GetAccount().GetReceiptsRight() == EditMode2.EditAndReady)
+            if (UserInfo.GetAccount().IsAdministrator() ||
+                UserInfo.GetAccount().GetIncomeRights() == EditMode2.View ||
+                UserInfo.GetAccount().GetIncomeRights() == EditMode2.Edit ||
+                UserInfo.GetAccount().GetIncomeRights() == EditMode2.EditAndReady)
             {
                 IsReceiptsVisible = true;
             }
@@ -216,10 +216,10 @@ internal sealed partial class RecordService
                 IsReceiptsVisible = false;
             }
 
-            if (UserInfo.GetAccount().IsAdmin() ||
-                UserInfo.GetAccount().GetExpenditureRight() == EditMode2.View ||
-                UserInfo.GetAccount().GetExpenditureRight() == EditMode2.Edit ||
-                UserInfo.GetAccount().GetExpenditureRight() == EditMode2.EditAndReady)
+            if (UserInfo.GetAccount().IsAdministrator() ||
+                UserInfo.GetAccount().GetExpenseRights() == EditMode2.View ||
+                UserInfo.GetAccount().GetExpenseRights() == EditMode2.Edit ||
+                UserInfo.GetAccount().GetExpenseRights() == EditMode2.EditAndReady)
             {
                 IsExpenditureVisible = true;
             }
@@ -575,7 +575,7 @@ internal sealed partial class RecordService
 
             EditMode2 ReceiptsRight = EditMode2.None;
             EditMode2 ExpenditureRight = EditMode2.None;
-            if (UserInfo.GetAccount().IsAdmin())
+            if (UserInfo.GetAccount().IsAdministrator())
             {
                 // Если администратор, то он может все
                 ReceiptsRight = EditMode2.EditAndReady;
@@ -583,8 +583,8 @@ internal sealed partial class RecordService
             }
             else
             {
-                ReceiptsRight = UserInfo.GetAccount().GetReceiptsRight();
-                ExpenditureRight = UserInfo.GetAccount().GetExpenditureRight();
+                ReceiptsRight = UserInfo.GetAccount().GetIncomeRights();
+                ExpenditureRight = UserInfo.GetAccount().GetExpenseRights();
             }
 
             // The right needed is Edit or EditAndReady for the requested direction. View alone is
@@ -660,7 +660,7 @@ internal sealed partial class RecordService
                             UserSession Owner = AddOrGetSession(CurrentLock, UserInfo);
                             if (Owner != null)
                             {
-                                Rejected.Add(new ResolvedTarget(Item, string.Format(LocalizedStrings.LocalizedString135(), Owner.GetAccount().GetUserName())));
+                                Rejected.Add(new ResolvedTarget(Item, string.Format(LocalizedStrings.LocalizedString135(), Owner.GetAccount().GetLogin())));
                             }
                             // The lock is recorded right after it is taken, so the finally block
                             // can undo it if a later read fails.
@@ -808,7 +808,7 @@ internal sealed partial class RecordService
                 return new KeyedTextValue(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167());
             }
 
-            if (UserInfo.GetAccount().IsAdmin())
+            if (UserInfo.GetAccount().IsAdministrator())
             {
                 // Если администратор, то он может все
                 ReceiptsRight = EditMode2.EditAndReady;
@@ -816,8 +816,8 @@ internal sealed partial class RecordService
             }
             else
             {
-                ReceiptsRight = UserInfo.GetAccount().GetReceiptsRight();
-                ExpenditureRight = UserInfo.GetAccount().GetExpenditureRight();
+                ReceiptsRight = UserInfo.GetAccount().GetIncomeRights();
+                ExpenditureRight = UserInfo.GetAccount().GetExpenseRights();
             }
 
             // At least one direction must be editable before locking or reading. The exact
@@ -1066,13 +1066,13 @@ internal sealed partial class RecordService
         switch (kind)
         {
             case ActionKind.Plan:
-                return session.GetAccount().CanEditPlans();
+                return session.GetAccount().CanEditBudget();
             case ActionKind.Expenditure:
                 return session.GetAccount().CanEditExpenditures();
             case ActionKind.Refund:
                 return session.GetAccount().CanEditRefunds();
             case ActionKind.Transfer:
-                return session.GetAccount().CanEditTransfers();
+                return session.GetAccount().CanEditRefunds();
             case ActionKind.Receipt:
                 return session.GetAccount().CanEditReceipts();
             case ActionKind.Correction:

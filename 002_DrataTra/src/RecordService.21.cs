@@ -59,7 +59,7 @@ internal sealed partial class RecordService
 			RecordService.UserSession blockingSession = AddOrGetSession(handler, session);
 			if (blockingSession != null)
 			{
-				return new GenericReply(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), blockingSession.GetAccount().GetName()), null);
+				return new GenericReply(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), blockingSession.GetAccount().GetLogin()), null);
 			}
 
 			// If opening the scope fails here, the method returns before the try block, so the
@@ -95,7 +95,7 @@ internal sealed partial class RecordService
 							return new GenericReply(enabledRowError.GetCode(), enabledRowError.GetMessage(), null);
 						}
 
-						EditMode2 enabledRowRights = session.GetAccount().GetRowRights(enabledRow.GetRow());
+						EditMode2 enabledRowRights = session.GetAccount().GetDirectionRights(enabledRow.GetRow());
 						if (!(enabledRowRights == EditMode2.Edit) && enabledRowRights != EditMode2.EditAndReady)
 						{ 
 							return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -110,7 +110,7 @@ internal sealed partial class RecordService
 							return new GenericReply(rowError.GetCode(), rowError.GetMessage(), null);
 						}
 
-						EditMode2 rowRights = session.GetAccount().GetRowRights(row.GetRow());
+						EditMode2 rowRights = session.GetAccount().GetDirectionRights(row.GetRow());
 						if (!(rowRights == EditMode2.Edit) && rowRights != EditMode2.EditAndReady)
 						{ 
 							return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -134,7 +134,7 @@ internal sealed partial class RecordService
 						// rights: edit rights on either revenue or expenditure is enough.
 						if (recordId.HasValue)
 						{
-							EditMode2 recordRights = session.GetAccount().GetRecordRights(record.GetRecordId().Value);
+							EditMode2 recordRights = session.GetAccount().GetDirectionRights(record.GetRecordId().Value);
 							if (!(recordRights == EditMode2.Edit) && recordRights != EditMode2.EditAndReady)
 							{ 
 								return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -142,8 +142,8 @@ internal sealed partial class RecordService
 						}
 						else
 						{
-							EditMode2 revenueRights = session.GetAccount().GetRevenueRights();
-							EditMode2 expenditureRights = session.GetAccount().GetExpenditureRights();
+							EditMode2 revenueRights = session.GetAccount().GetIncomeRights();
+							EditMode2 expenditureRights = session.GetAccount().GetExpenseRights();
 							if (!(revenueRights == EditMode2.Edit) && revenueRights != EditMode2.EditAndReady && expenditureRights != EditMode2.Edit && expenditureRights != EditMode2.EditAndReady)
 							{ 
 								return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -164,7 +164,7 @@ internal sealed partial class RecordService
 						// direction that is neither expenditure nor revenue is always refused.
 						if (directionId.HasValue)
 						{
-							EditMode2 directionRights = session.GetAccount().GetRecordRights(direction.GetDirectionId().Value);
+							EditMode2 directionRights = session.GetAccount().GetDirectionRights(direction.GetDirectionId().Value);
 							if (!(directionRights == EditMode2.Edit) && directionRights != EditMode2.EditAndReady)
 							{ 
 								return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -172,7 +172,7 @@ internal sealed partial class RecordService
 						}
 						else if (direction.GetPayDirection() == FMAPayDirection.Expenditure)
 						{
-							EditMode2 expenditureRights = session.GetAccount().GetExpenditureRights();
+							EditMode2 expenditureRights = session.GetAccount().GetExpenseRights();
 							if (!(expenditureRights == EditMode2.Edit) && expenditureRights != EditMode2.EditAndReady)
 							{ 
 								return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -180,7 +180,7 @@ internal sealed partial class RecordService
 						}
 						else if (direction.GetPayDirection() == FMAPayDirection.Revenue)
 						{
-							EditMode2 revenueRights = session.GetAccount().GetRevenueRights();
+							EditMode2 revenueRights = session.GetAccount().GetIncomeRights();
 							if (!(revenueRights == EditMode2.Edit) && revenueRights != EditMode2.EditAndReady)
 							{ 
 								return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -1234,7 +1234,7 @@ internal sealed partial class RecordService
 
 		public bool MatchesLedger(RecordService.UserSession session)
 		{
-			return session.GetAccount().GetLedgerId() == this.ledger.GetIdentifier3();
+			return session.GetAccount().GetLimit() == this.ledger.GetIdentifier3();
 		}
 	}
 

@@ -37,7 +37,7 @@ internal sealed partial class RecordService
             UserSession lockingSession = AddOrGetSession(lockKey, session);
             if (lockingSession != null)
             {
-                return new StructRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (Item)null);
+                return new StructRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (Item)null);
             }
             // Set right after taking the lock. An exception in the load then still reaches the
             // release in finally.
@@ -248,7 +248,7 @@ internal sealed partial class RecordService
             UserSession lockingSession = AddOrGetSession(lockKey, session);
             if (lockingSession != null)
             {
-                return new ObjectNode(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (DeleteSuccess3)null);
+                return new ObjectNode(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (DeleteSuccess3)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
             if (openResult.IsError())
@@ -424,7 +424,7 @@ internal sealed partial class RecordService
             UserSession lockingSession = AddOrGetSession(lockKey, session);
             if (lockingSession != null)
             {
-                return new FetchResult(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (ReportFilter)null);
+                return new FetchResult(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (ReportFilter)null);
             }
             lockAdded = true;
             PayloadFault openResult = GetStore().OpenConnection(false);
@@ -613,7 +613,7 @@ internal sealed partial class RecordService
             UserSession lockingSession = AddOrGetSession(lockKey, session);
             if (lockingSession != null)
             {
-                return new ChoiceEntry(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (EmptyRecord2)null);
+                return new ChoiceEntry(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (EmptyRecord2)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
             if (openResult.IsError())
@@ -726,7 +726,7 @@ internal sealed partial class RecordService
             UserSession lockingSession = AddOrGetSession(lockKey, session);
             if (lockingSession != null)
             {
-                return new DetailedRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (ConfigMessage)null);
+                return new DetailedRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (ConfigMessage)null);
             }
             lockAdded = true;
             PayloadFault openResult = GetStore().OpenConnection(false);
@@ -918,7 +918,7 @@ internal sealed partial class RecordService
             UserSession lockingSession = AddOrGetSession(lockKey, session);
             if (lockingSession != null)
             {
-                return new DescriptorRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (EmptyPageItem)null);
+                return new DescriptorRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (EmptyPageItem)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
             if (openResult.IsError())
@@ -1099,7 +1099,7 @@ internal sealed partial class RecordService
             UserSession lockingSession = AddOrGetSession(lockKey, session);
             if (lockingSession != null)
             {
-                return new TemplateRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (ProfileRecord)null);
+                return new TemplateRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (ProfileRecord)null);
             }
             lockAdded = true;
             PayloadFault openResult = GetStore().OpenConnection(false);

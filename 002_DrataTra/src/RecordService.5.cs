@@ -28,7 +28,7 @@ internal sealed partial class RecordService {
                 return new ExtendedRecord4(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithAdminRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().IsSuperUser()) {
                 return new ExtendedRecord4(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -38,7 +38,7 @@ internal sealed partial class RecordService {
             UserSession busyTempContext = AddOrGetSession(lockKey, context);
             if (busyTempContext != null) {
                 return new ExtendedRecord4(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
+                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetLogin()), null);
             }
 
             // This is set only after the lock is ours, so a rejected request never releases a lock
@@ -108,7 +108,7 @@ internal sealed partial class RecordService {
                 return new PayloadRecord(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithAdminRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().IsSuperUser()) {
                 return new PayloadRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -162,7 +162,7 @@ internal sealed partial class RecordService {
                 return new AmountRecord2(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithAdminRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().IsSuperUser()) {
                 return new AmountRecord2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -212,7 +212,7 @@ internal sealed partial class RecordService {
                 return new CalibrationResponse(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithAdminRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().IsSuperUser()) {
                 return new CalibrationResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -225,7 +225,7 @@ internal sealed partial class RecordService {
             UserSession busyTempContext = AddOrGetSession(lockKey, context);
             if (busyTempContext != null) {
                 return new CalibrationResponse(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
+                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetLogin()), null);
             }
 
             var getActionsLoggerResult = GetStore().GetActionsLogger(false);
@@ -283,7 +283,7 @@ internal sealed partial class RecordService {
 
             // Accounts that are neither admin nor in a group with edit rights get a successful,
             // empty list rather than an error, so callers treat it as "nothing visible".
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new DataResponse2(ResultCode.Success, null, new TreeNode2[0]);
             }
 
@@ -334,14 +334,14 @@ internal sealed partial class RecordService {
                 return new AltValueRecord(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new AltValueRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
             UserSession busyTempContext = AddOrGetSession(lockKey, context);
             if (busyTempContext != null) {
                 return new AltValueRecord(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
+                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetLogin()), null);
             }
 
             // As in AddRecord, the lock is released only if a later step fails. On success it is
@@ -403,7 +403,7 @@ internal sealed partial class RecordService {
                 return new TemplateResponse(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new TemplateResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -474,7 +474,7 @@ internal sealed partial class RecordService {
                 return new ObjectRecord2(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new ObjectRecord2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -522,7 +522,7 @@ internal sealed partial class RecordService {
                 return new AttachmentLink(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new AttachmentLink(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -535,7 +535,7 @@ internal sealed partial class RecordService {
             UserSession busyTempContext = AddOrGetSession(lockKey, context);
             if (busyTempContext != null) {
                 return new AttachmentLink(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
+                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetLogin()), null);
             }
 
             var getActionsLoggerResult = GetStore().GetActionsLogger(false);
@@ -622,7 +622,7 @@ internal sealed partial class RecordService {
 
             // Without admin or edit rights, a filter pipeline is applied to the rows. A null
             // filter means rows are used unfiltered.
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights() && !forceNotCheckRights) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights() && !forceNotCheckRights) {
                 filter = new Pipeline<ReportRow, TreeNode2>(AlwaysTrueAmf, CloneAmfRecord, CloneAguRecord);
             }
 
@@ -657,14 +657,14 @@ internal sealed partial class RecordService {
                 return new SingleResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new SingleResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
             UserSession busyTempContext = AddOrGetSession(lockKey, context);
             if (busyTempContext != null) {
                 return new SingleResult(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
+                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetLogin()), null);
             }
 
             // The lock is released only if a later step fails, as in AddRecord.
@@ -728,7 +728,7 @@ internal sealed partial class RecordService {
                 return new AttachmentUpdateResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new AttachmentUpdateResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -778,7 +778,7 @@ internal sealed partial class RecordService {
                 return new ReferenceEntry2(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new ReferenceEntry2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -826,7 +826,7 @@ internal sealed partial class RecordService {
                 return new AttachmentDeleteResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new AttachmentDeleteResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -837,7 +837,7 @@ internal sealed partial class RecordService {
             UserSession busyTempContext = AddOrGetSession(lockKey, context);
             if (busyTempContext != null) {
                 return new AttachmentDeleteResult(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
+                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetLogin()), null);
             }
 
             var getActionsLoggerResult = GetStore().GetActionsLogger(false);
@@ -890,9 +890,9 @@ internal sealed partial class RecordService {
                 return new TreeNode5(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin())
+            if (!context.GetAccount().IsAdministrator())
             {
-                var fileDataAccess = context.GetAccount().GetFileDataAccessInfo(e.GetStart());
+                var fileDataAccess = context.GetAccount().GetDirectionRights(e.GetStart());
                 if (fileDataAccess == EditMode2.None)
                 {
                     return new TreeNode5(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -958,7 +958,7 @@ internal sealed partial class RecordService {
             EditMode2 dataAccess;
             // The rights check runs inside the try block because it needs the logger to look up
             // the document's file id first.
-            if (!context.GetAccount().IsAdmin())
+            if (!context.GetAccount().IsAdministrator())
             {
                 var getFileIdResult = GetStore().GetFileIdByDocument(e.GetVersion(), actionsLogger);
                 if (getFileIdResult.IsNotSuccessResultCode()) {
@@ -966,7 +966,7 @@ internal sealed partial class RecordService {
                     return new ContractorInfoResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
                 }
 
-                dataAccess = context.GetAccount().GetFileDataAccessInfo(getFileIdResult.GetRow());
+                dataAccess = context.GetAccount().GetDirectionRights(getFileIdResult.GetRow());
                 // Only Edit or EditAndReady access allows editing. Read-only access is refused.
                 if (dataAccess != EditMode2.Edit && dataAccess != EditMode2.EditAndReady)
                 {
@@ -979,7 +979,7 @@ internal sealed partial class RecordService {
             UserSession busyTempContext = AddOrGetSession(lockKey, context);
             if (busyTempContext != null) {
                 return new ContractorInfoResult(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
+                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetLogin()), null);
             }
 
             // From here a failing version read releases the lock again. On success it is kept.
@@ -1052,9 +1052,9 @@ internal sealed partial class RecordService {
                 return new EditApplyResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
 
-            if (!context.GetAccount().IsAdmin())
+            if (!context.GetAccount().IsAdministrator())
             {
-                dataAccess = context.GetAccount().GetFileDataAccessInfo(getFileIdResult.GetRow());
+                dataAccess = context.GetAccount().GetDirectionRights(getFileIdResult.GetRow());
                 if (dataAccess != EditMode2.Edit && dataAccess != EditMode2.EditAndReady)
                 {
                     return new EditApplyResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -1120,9 +1120,9 @@ internal sealed partial class RecordService {
                 return new CheckOutResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin())
+            if (!context.GetAccount().IsAdministrator())
             {
-                var dataAccess = context.GetAccount().GetFileDataAccessInfo(e.GetDocumentKindId());
+                var dataAccess = context.GetAccount().GetDirectionRights(e.GetDocumentKindId());
                 if (dataAccess != EditMode2.Edit && dataAccess != EditMode2.EditAndReady)
                 {
                     return new CheckOutResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);

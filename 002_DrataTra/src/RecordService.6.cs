@@ -49,7 +49,7 @@ internal sealed partial class RecordService
                 return new AttachmentRecord(error.GetCode(), error.GetMessage(), null);
             }
 
-            EditMode2 rights = session.GetAccount().GetRights(owner.GetRow());
+            EditMode2 rights = session.GetAccount().GetDirectionRights(owner.GetRow());
             if (rights != EditMode2.Edit && rights != EditMode2.EditAndReady)
             {
                 return new AttachmentRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -68,7 +68,7 @@ internal sealed partial class RecordService
             UserSession holder = AddOrGetSession(lockKey, session);
             if (holder != null)
             {
-                return new AttachmentRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetUserName()), null);
+                return new AttachmentRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetLogin()), null);
             }
 
             DestroyResult deleted = GetStore().DeleteThreshold(request, scope);
@@ -123,7 +123,7 @@ internal sealed partial class RecordService
 
             if (!session.GetAccount().IsAdministrator())
             {
-                EditMode2 rights = session.GetAccount().GetRights(request.GetLow());
+                EditMode2 rights = session.GetAccount().GetDirectionRights(request.GetLow());
                 if (rights == EditMode2.Denny)
                 {
                     return new TableSchema2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null, null);
@@ -213,7 +213,7 @@ internal sealed partial class RecordService
                     return new ConfigResponse2(error.GetCode(), error.GetMessage(), null);
                 }
 
-                EditMode2 rights = session.GetAccount().GetRights(owner.GetRow());
+                EditMode2 rights = session.GetAccount().GetDirectionRights(owner.GetRow());
                 if (rights != EditMode2.Edit && rights != EditMode2.EditAndReady)
                 {
                     return new ConfigResponse2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -223,7 +223,7 @@ internal sealed partial class RecordService
             UserSession holder = AddOrGetSession(lockKey, session);
             if (holder != null)
             {
-                return new ConfigResponse2(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetUserName()), null);
+                return new ConfigResponse2(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetLogin()), null);
             }
 
             // Set only after AddOrGetSession returned null, meaning this session now holds the
@@ -305,7 +305,7 @@ internal sealed partial class RecordService
                 return new ReferenceDefinition(error.GetCode(), error.GetMessage(), null);
             }
 
-            EditMode2 rights = session.GetAccount().GetRights(owner.GetRow());
+            EditMode2 rights = session.GetAccount().GetDirectionRights(owner.GetRow());
             if (rights != EditMode2.Edit && rights != EditMode2.EditAndReady)
             {
                 return new ReferenceDefinition(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -357,7 +357,7 @@ internal sealed partial class RecordService
 
             if (!session.GetAccount().IsAdministrator())
             {
-                EditMode2 rights = session.GetAccount().GetRights(request.GetMinimum());
+                EditMode2 rights = session.GetAccount().GetDirectionRights(request.GetMinimum());
                 if (rights != EditMode2.Edit && rights != EditMode2.EditAndReady)
                 {
                     return new RecordPacket(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -436,7 +436,7 @@ internal sealed partial class RecordService
                 return new OwnerRecord(error.GetCode(), error.GetMessage(), null);
             }
 
-            EditMode2 rights = session.GetAccount().GetRights(owner.GetRow());
+            EditMode2 rights = session.GetAccount().GetDirectionRights(owner.GetRow());
             if (rights != EditMode2.Edit && rights != EditMode2.EditAndReady)
             {
                 return new OwnerRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -450,7 +450,7 @@ internal sealed partial class RecordService
             UserSession holder = AddOrGetSession(lockKey, session);
             if (holder != null)
             {
-                return new OwnerRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetUserName()), null);
+                return new OwnerRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetLogin()), null);
             }
 
             // The flag is never cleared afterwards in this method, so the lock is released on
@@ -507,7 +507,7 @@ internal sealed partial class RecordService
             {
                 if (request.GetPriority().HasValue)
                 {
-                    EditMode2 rights = session.GetAccount().GetGroupRights(request.GetPriority().Value);
+                    EditMode2 rights = session.GetAccount().GetDirectionRights(request.GetPriority().Value);
                     if (rights == EditMode2.Denny)
                     {
                         return new DiagnosticReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -597,7 +597,7 @@ internal sealed partial class RecordService
                 // needs edit rights on either income or expense, and one of the two is enough.
                 if (owner.GetRecordId().HasValue)
                 {
-                    EditMode2 rights = session.GetAccount().GetGroupRights(owner.GetRecordId().Value);
+                    EditMode2 rights = session.GetAccount().GetDirectionRights(owner.GetRecordId().Value);
                     if (rights != EditMode2.Edit && rights != EditMode2.EditAndReady)
                     {
                         return new ValueRecord3(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -617,7 +617,7 @@ internal sealed partial class RecordService
             UserSession holder = AddOrGetSession(lockKey, session);
             if (holder != null)
             {
-                return new ValueRecord3(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetUserName()), null);
+                return new ValueRecord3(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetLogin()), null);
             }
 
             lockTaken = true;
@@ -706,7 +706,7 @@ internal sealed partial class RecordService
             if (owner.GetRecordId().HasValue)
             {
                 ownerId = owner.GetRecordId().Value;
-                EditMode2 rights = session.GetAccount().GetGroupRights(owner.GetRecordId().Value);
+                EditMode2 rights = session.GetAccount().GetDirectionRights(owner.GetRecordId().Value);
                 if (rights != EditMode2.Edit && rights != EditMode2.EditAndReady)
                 {
                     return new BindingEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -789,7 +789,7 @@ internal sealed partial class RecordService
             if (request.GetEndIndex().HasValue)
             {
                 ownerId = request.GetEndIndex().Value;
-                EditMode2 rights = session.GetAccount().GetGroupRights(request.GetEndIndex().Value);
+                EditMode2 rights = session.GetAccount().GetDirectionRights(request.GetEndIndex().Value);
                 if (rights != EditMode2.Edit && rights != EditMode2.EditAndReady)
                 {
                     return new ReferenceRecord3(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -878,7 +878,7 @@ internal sealed partial class RecordService
             if (owner.GetRecordId().HasValue)
             {
                 ownerId = owner.GetRecordId().Value;
-                EditMode2 rights = session.GetAccount().GetGroupRights(owner.GetRecordId().Value);
+                EditMode2 rights = session.GetAccount().GetDirectionRights(owner.GetRecordId().Value);
                 if (rights != EditMode2.Edit && rights != EditMode2.EditAndReady)
                 {
                     return new SourceNode(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -904,7 +904,7 @@ internal sealed partial class RecordService
             UserSession holder = AddOrGetSession(lockKey, session);
             if (holder != null)
             {
-                return new SourceNode(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetUserName()), null);
+                return new SourceNode(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetLogin()), null);
             }
 
             DeletedRecordException3 removed = GetStore().DeleteTemplateGroup(request, scope);
@@ -955,7 +955,7 @@ internal sealed partial class RecordService
             {
                 if (request.GetLimit().HasValue)
                 {
-                    EditMode2 rights = session.GetAccount().GetGroupRights(request.GetLimit().Value);
+                    EditMode2 rights = session.GetAccount().GetDirectionRights(request.GetLimit().Value);
                     if (rights == EditMode2.Denny)
                     {
                         return new TableDefinition5(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null, null);
@@ -1076,7 +1076,7 @@ internal sealed partial class RecordService
 
                 if (direction.GetDirectionId().HasValue)
                 {
-                    EditMode2 rights = session.GetAccount().GetGroupRights(direction.GetDirectionId().Value);
+                    EditMode2 rights = session.GetAccount().GetDirectionRights(direction.GetDirectionId().Value);
                     if (rights != EditMode2.Edit && rights != EditMode2.EditAndReady)
                     {
                         return new SessionResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -1107,7 +1107,7 @@ internal sealed partial class RecordService
             UserSession holder = AddOrGetSession(lockKey, session);
             if (holder != null)
             {
-                return new SessionResult(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetUserName()), null);
+                return new SessionResult(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetLogin()), null);
             }
 
             lockTaken = true;

@@ -238,7 +238,7 @@ internal sealed partial class RecordService
             // not remove a lock owned by someone else.
             if (lockOwner != null)
                 return new TextRefRecord(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetName()),
+                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetLogin()),
                     (PaysCsvImportData)null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
@@ -296,17 +296,17 @@ internal sealed partial class RecordService
         switch (kind)
         {
             case CatalogKind.Departments:
-                return authUserData.GetAccount().CanEditDepartments();
+                return authUserData.GetAccount().CanEditClients();
             case CatalogKind.Articles:
-                return authUserData.GetAccount().CanEditArticles();
+                return authUserData.GetAccount().CanEditProducts();
             case CatalogKind.Projects:
                 return authUserData.GetAccount().CanEditProjects();
             case CatalogKind.Contractors:
                 return authUserData.GetAccount().CanEditContractors();
             case CatalogKind.Accounts:
-                return authUserData.GetAccount().CanEditAccounts();
+                return authUserData.GetAccount().CanEditContractors();
             case CatalogKind.Currencies:
-                return authUserData.GetAccount().CanEditCurrencies();
+                return authUserData.GetAccount().CanEditProperties();
             default:
                 return false;
         }
@@ -413,7 +413,7 @@ internal sealed partial class RecordService
             // outlive this call.
             if (lockOwner != null)
                 return new RecordEntry(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetName()),
+                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetLogin()),
                     (QueryRequest2)null);
             return new RecordEntry(ResultCode.Success, null, dataResponse.GetErrorInfo());
         }
@@ -593,8 +593,8 @@ internal sealed partial class RecordService
                 return new OwnedLabelMessage(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (EmptyRequest4)null);
             //проверка прав
             if (!authUserData.GetAccount().IsAdministrator()
-                && authUserData.GetAccount().GetEditMode() != EditMode2.Edit
-                && authUserData.GetAccount().GetEditMode() != EditMode2.EditAndReady)
+                && authUserData.GetAccount().GetIncomeRights() != EditMode2.Edit
+                && authUserData.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                 return new OwnedLabelMessage(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (EmptyRequest4)null);
             if (HasSessions())
                 return new OwnedLabelMessage(ResultCode.RecordCanBeBusy, LocalizedStrings.LocalizedString133(), (EmptyRequest4)null);
@@ -602,7 +602,7 @@ internal sealed partial class RecordService
             var lockOwner = AddOrGetSession(lockKey, authUserData);
             if (lockOwner != null)
                 return new OwnedLabelMessage(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetName()),
+                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetLogin()),
                     (EmptyRequest4)null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
@@ -752,7 +752,7 @@ internal sealed partial class RecordService
             var lockOwner = AddOrGetSession(lockKey, authUserData);
             if (lockOwner != null)
                 return new DetailRecord4(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetName()),
+                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetLogin()),
                     (ColumnDefinition2)null);
             return new DetailRecord4(ResultCode.Success, null, dataResponse.GetCsvImportData());
         }
@@ -955,7 +955,7 @@ internal sealed partial class RecordService
             var lockOwner = AddOrGetSession(lockKey, authUserData);
             if (lockOwner != null)
                 return new InfoResponse(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetName()),
+                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetLogin()),
                     (ImportRecord)null);
             // начинаем транзакцию
             var transactionResponse = GetStore().AddRef(false);
@@ -1073,13 +1073,13 @@ internal sealed partial class RecordService
             if (authUserData == null)
                 return new ScalarRecord(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (ItemDescriptor)null);
             //проверка прав
-            if (!authUserData.GetAccount().IsAdministrator() && !authUserData.GetAccount().CanAppendEntries())
+            if (!authUserData.GetAccount().IsAdministrator() && !authUserData.GetAccount().CanEditEntries())
                 return new ScalarRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (ItemDescriptor)null);
             //блокировка
             var lockOwner = AddOrGetSession(lockKey, authUserData);
             if (lockOwner != null)
                 return new ScalarRecord(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetName()),
+                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetLogin()),
                     (ItemDescriptor)null);
             // From here on, any failure must free the lock in the finally block.
             lockTaken = true;

@@ -19,7 +19,7 @@ internal sealed partial class RecordService
             {
                 return new ResultValue(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (BasicRecord)null);
             }
-            if (!userSession.GetAccount().GetIsAdministrator() && !userSession.GetAccount().GetHasEditRights())
+            if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().GetHasEditRights())
             {
                 return new ResultValue(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (BasicRecord)null);
             }
@@ -83,7 +83,7 @@ internal sealed partial class RecordService
             {
                 return new GroupResponse(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (CompanyGroup)null);
             }
-            if (!userSession.GetAccount().GetIsAdministrator() && !userSession.GetAccount().GetHasEditRights())
+            if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().GetHasEditRights())
             {
                 return new GroupResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (CompanyGroup)null);
             }
@@ -130,7 +130,7 @@ internal sealed partial class RecordService
             {
                 return new ReferenceEntry(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (BaseMarker)null);
             }
-            if (!userSession.GetAccount().GetIsAdministrator() && !userSession.GetAccount().GetHasEditRights())
+            if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().GetHasEditRights())
             {
                 return new ReferenceEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (BaseMarker)null);
             }
@@ -247,7 +247,7 @@ internal sealed partial class RecordService
 
             if (!request.GetIsReadOnly())
             {
-                if (!userSession.GetAccount().GetIsAdministrator() && !userSession.GetAccount().GetHasEditRights())
+                if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().GetHasEditRights())
                 {
                     return new TemplateRecord2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (EntryData)null);
                 }
@@ -319,7 +319,7 @@ internal sealed partial class RecordService
             {
                 return new ItemValue(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (ItemTarget)null);
             }
-            if (!userSession.GetAccount().GetIsAdministrator() && !userSession.GetAccount().GetHasEditRights())
+            if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().GetHasEditRights())
             {
                 return new ItemValue(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (ItemTarget)null);
             }
@@ -369,7 +369,7 @@ internal sealed partial class RecordService
             {
                 return new TypedValueField(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (ContactInfo)null);
             }
-            if (!userSession.GetAccount().GetIsAdministrator() && !userSession.GetAccount().GetHasEditRights())
+            if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().GetHasEditRights())
             {
                 return new TypedValueField(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (ContactInfo)null);
             }
@@ -416,7 +416,7 @@ internal sealed partial class RecordService
             {
                 return new LabeledSourceRecord(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (BasicRecord2)null);
             }
-            if (!userSession.GetAccount().GetIsAdministrator() && !userSession.GetAccount().GetHasEditRights())
+            if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().GetHasEditRights())
             {
                 return new LabeledSourceRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (BasicRecord2)null);
             }
@@ -926,7 +926,7 @@ internal sealed partial class RecordService
             return failure;
         }
 
-        if (filter.session.GetAccount().GetIsAdministrator() || filter.session.GetAccount().GetHasFullAccess())
+        if (filter.session.GetAccount().IsAdministrator() || filter.session.GetAccount().IsSuperUser())
         {
             ExecutionResult defaultResult = new ExecutionResult();
             defaultResult.SetCode(filter.source.GetDefaultId());

@@ -158,7 +158,7 @@ internal sealed partial class RecordService
 						// another session already holds the object, so it is opened as report only
 				        getReport = true;
 				        // The caller gets the holder's report URL so it can show who is editing.
-				        reportUrl = owner.GetAccount().GetReportUrl();
+				        reportUrl = owner.GetAccount().GetLogin();
 			        }
 			    }
 			    else // the object was registered for this session, release it if processing fails
@@ -336,7 +336,7 @@ internal sealed partial class RecordService
 			else
 			{
 				// Rights are taken from the record's row, not from any index sent by the client.
-				permission = userSession.GetAccount().GetEditModeForRow(position.GetRow());
+				permission = userSession.GetAccount().GetDirectionRights(position.GetRow());
 			}
 			
 			if (permission == EditMode2.None)
@@ -386,7 +386,7 @@ internal sealed partial class RecordService
 			
 			// Non-administrators need a details view mode of View or Edit. Any other mode is
 			// refused before a connection is opened.
-			if (!userSession.GetAccount().IsAdministrator() && userSession.GetAccount().GetDetailsViewMode() != ViewMode.View && userSession.GetAccount().GetDetailsViewMode() != ViewMode.Edit)
+			if (!userSession.GetAccount().IsAdministrator() && userSession.GetAccount().GetViewMode() != ViewMode.View && userSession.GetAccount().GetViewMode() != ViewMode.Edit)
 			{
 				return CreateFailedModel(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
 			}
@@ -482,7 +482,7 @@ internal sealed partial class RecordService
 			}
 			
 			// Non-administrators need a list view mode of View or Edit.
-			if (!userSession.GetAccount().IsAdministrator() && userSession.GetAccount().GetListViewMode() != ViewMode.View && userSession.GetAccount().GetListViewMode() != ViewMode.Edit)
+			if (!userSession.GetAccount().IsAdministrator() && userSession.GetAccount().GetViewMode() != ViewMode.View && userSession.GetAccount().GetViewMode() != ViewMode.Edit)
 			{
 				return CreateFailedModel(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
 			}
@@ -578,7 +578,7 @@ internal sealed partial class RecordService
 			}
 			
 			// Non-administrators need the list-children right.
-			if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().CanListChildren())
+			if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().CanListReferences())
 			{
 				return CreateFailedModel(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
 			}
@@ -669,7 +669,7 @@ internal sealed partial class RecordService
 				return CreateFailedModel(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167());
 			}
 			
-			EditMode2 permission = userSession.GetAccount().GetEditModeForIndex(request.GetIndex());
+			EditMode2 permission = userSession.GetAccount().GetDirectionRights(request.GetIndex());
 			if (!userSession.GetAccount().IsAdministrator() && permission != EditMode2.View && permission != EditMode2.Edit && permission != EditMode2.EditAndReady)
 			{
 				return CreateFailedModel(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());

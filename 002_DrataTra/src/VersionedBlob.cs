@@ -97,205 +97,205 @@ internal sealed class VersionedBlob : ItemBase
         {
             writer.Write((byte)1);
             // The uhn bytes use the same -1-for-null length prefix as Data.
-            if (this.Options.uhn == null)
+            if (this.Options.ownerId == null)
             {
                 writer.Write(-1);
             }
             else
             {
-                writer.Write(this.Options.uhn.Length);
-                writer.Write(this.Options.uhn, 0, this.Options.uhn.Length);
+                writer.Write(this.Options.ownerId.Length);
+                writer.Write(this.Options.ownerId, 0, this.Options.ownerId.Length);
             }
-            writer.Write(this.Options.zgt);
+            writer.Write(this.Options.enabled);
             // Nullable strings get a presence byte before the string, because
             // BinaryWriter.Write(string) cannot encode null.
-            if (this.Options.zgu == null)
+            if (this.Options.alias == null)
             {
                 writer.Write((byte)0);
             }
             else
             {
                 writer.Write((byte)1);
-                writer.Write(this.Options.zgu);
+                writer.Write(this.Options.alias);
             }
-            writer.Write(this.Options.zgv);
-            if (this.Options.zgw == null)
+            writer.Write(this.Options.id);
+            if (this.Options.login == null)
             {
                 writer.Write((byte)0);
             }
             else
             {
                 writer.Write((byte)1);
-                writer.Write(this.Options.zgw);
+                writer.Write(this.Options.login);
             }
-            if (this.Options.zgx == null)
+            if (this.Options.fullName == null)
             {
                 writer.Write((byte)0);
             }
             else
             {
                 writer.Write((byte)1);
-                writer.Write(this.Options.zgx);
+                writer.Write(this.Options.fullName);
             }
-            writer.Write(this.Options.zgy);
-            writer.Write(this.Options.zgz);
-            writer.Write(this.Options.zha);
-            writer.Write(this.Options.zhb);
-            writer.Write(this.Options.zhc);
-            writer.Write(this.Options.zhd);
-            writer.Write(this.Options.zhe);
-            writer.Write(this.Options.zhf);
-            writer.Write(this.Options.zhg);
+            writer.Write(this.Options.administrator);
+            writer.Write(this.Options.grouped);
+            writer.Write(this.Options.superUser);
+            writer.Write(this.Options.viewReports);
+            writer.Write(this.Options.buildReports);
+            writer.Write(this.Options.operatorRights);
+            writer.Write(this.Options.editRights);
+            writer.Write(this.Options.editAll);
+            writer.Write(this.Options.listReferences);
             // Enum fields are written as Int32, so changing an enum's numeric values changes how
             // old streams read back.
-            writer.Write((int)this.Options.zhh);
-            writer.Write((bool)this.Options.zhi);
-            writer.Write((int)this.Options.zhj);
-            writer.Write((bool)this.Options.zhk);
-            writer.Write((int)this.Options.zhl);
-            writer.Write((int)this.Options.zhm);
-            writer.Write((int)this.Options.zhn);
+            writer.Write((int)this.Options.viewMode);
+            writer.Write((bool)this.Options.manageParameters);
+            writer.Write((int)this.Options.categoryMode);
+            writer.Write((bool)this.Options.editRecords);
+            writer.Write((int)this.Options.incomeRights);
+            writer.Write((int)this.Options.expenseRights);
+            writer.Write((int)this.Options.condition);
             // Each element of the arrays of objects carries its own presence byte, so null entries
             // survive the round trip. For example, two entries with the second null write 2, then
             // 1 and three ints, then 0.
-            if (this.Options.zho == null)
+            if (this.Options.slotRanges == null)
             {
                 writer.Write(-1);
             }
             else
             {
-                writer.Write(this.Options.zho.Length);
-                for (int i = 0; i < this.Options.zho.Length; i++)
+                writer.Write(this.Options.slotRanges.Length);
+                for (int i = 0; i < this.Options.slotRanges.Length; i++)
                 {
-                    if (this.Options.zho[i] == null)
+                    if (this.Options.slotRanges[i] == null)
                     {
                         writer.Write((byte)0);
                     }
                     else
                     {
                         writer.Write((byte)1);
-                        writer.Write((int)this.Options.zho[i].Index);
-                        writer.Write((int)this.Options.zho[i].Start);
-                        writer.Write((int)this.Options.zho[i].End);
+                        writer.Write((int)this.Options.slotRanges[i].Index);
+                        writer.Write((int)this.Options.slotRanges[i].Start);
+                        writer.Write((int)this.Options.slotRanges[i].End);
                     }
                 }
             }
-            writer.Write((int)this.Options.zhp);
-            if (this.Options.zhq == null)
+            writer.Write((int)this.Options.settingsMode);
+            if (this.Options.parts == null)
             {
                 writer.Write(-1);
             }
             else
             {
-                writer.Write(this.Options.zhq.Length);
-                for (int i = 0; i < this.Options.zhq.Length; i++)
+                writer.Write(this.Options.parts.Length);
+                for (int i = 0; i < this.Options.parts.Length; i++)
                 {
-                    if (this.Options.zhq[i] == null)
+                    if (this.Options.parts[i] == null)
                     {
                         writer.Write((byte)0);
                     }
                     else
                     {
                         writer.Write((byte)1);
-                        writer.Write(this.Options.zhq[i].zqu);
-                        writer.Write(this.Options.zhq[i].zqv);
+                        writer.Write(this.Options.parts[i].zqu);
+                        writer.Write(this.Options.parts[i].zqv);
                     }
                 }
             }
-            writer.Write(this.Options.zhr);
-            writer.Write(this.Options.zhs);
-            writer.Write(this.Options.zht);
-            writer.Write(this.Options.zhu);
-            writer.Write(this.Options.zhv);
-            writer.Write(this.Options.zhw);
-            writer.Write(this.Options.zhx);
-            writer.Write(this.Options.zhy);
-            writer.Write(this.Options.zhz);
-            writer.Write(this.Options.zia);
-            writer.Write(this.Options.zib);
-            writer.Write(this.Options.zic);
-            writer.Write(this.Options.zid);
-            writer.Write(this.Options.zie);
-            writer.Write(this.Options.zif);
-            writer.Write(this.Options.zig);
-            writer.Write(this.Options.zih);
-            writer.Write(this.Options.zii);
-            writer.Write(this.Options.zij);
-            writer.Write(this.Options.zik);
-            writer.Write(this.Options.zil);
-            writer.Write(this.Options.zim);
+            writer.Write(this.Options.editEntries);
+            writer.Write(this.Options.viewEntries);
+            writer.Write(this.Options.editGroups);
+            writer.Write(this.Options.editProducts);
+            writer.Write(this.Options.editContractors);
+            writer.Write(this.Options.editClients);
+            writer.Write(this.Options.viewClients);
+            writer.Write(this.Options.editProjects);
+            writer.Write(this.Options.viewProjects);
+            writer.Write(this.Options.editProperties);
+            writer.Write(this.Options.viewProperties);
+            writer.Write(this.Options.editTemplates);
+            writer.Write(this.Options.viewTemplates);
+            writer.Write(this.Options.editPayments);
+            writer.Write(this.Options.viewPayments);
+            writer.Write(this.Options.editBudget);
+            writer.Write(this.Options.viewBalanceChange);
+            writer.Write(this.Options.editExpenditures);
+            writer.Write(this.Options.viewExpenditure);
+            writer.Write(this.Options.editReceipts);
+            writer.Write(this.Options.editRefunds);
+            writer.Write(this.Options.editCorrections);
             // The int arrays use the same -1 length marker with no per-item flag, because their
             // elements cannot be null.
-            if (this.Options.zin == null)
+            if (this.Options.allowedGroupIds == null)
             {
                 writer.Write(-1);
             }
             else
             {
-                writer.Write(this.Options.zin.Length);
-                for (int i = 0; i < this.Options.zin.Length; i++)
+                writer.Write(this.Options.allowedGroupIds.Length);
+                for (int i = 0; i < this.Options.allowedGroupIds.Length; i++)
                 {
-                    writer.Write((int)this.Options.zin[i]);
+                    writer.Write((int)this.Options.allowedGroupIds[i]);
                 }
             }
-            if (this.Options.zio == null)
+            if (this.Options.allowedContractorIds == null)
             {
                 writer.Write(-1);
             }
             else
             {
-                writer.Write(this.Options.zio.Length);
-                for (int i = 0; i < this.Options.zio.Length; i++)
+                writer.Write(this.Options.allowedContractorIds.Length);
+                for (int i = 0; i < this.Options.allowedContractorIds.Length; i++)
                 {
-                    writer.Write((int)this.Options.zio[i]);
+                    writer.Write((int)this.Options.allowedContractorIds[i]);
                 }
             }
-            if (this.Options.zip == null)
+            if (this.Options.filterPrivilegesGroup == null)
             {
                 writer.Write(-1);
             }
             else
             {
-                writer.Write(this.Options.zip.Length);
-                for (int i = 0; i < this.Options.zip.Length; i++)
+                writer.Write(this.Options.filterPrivilegesGroup.Length);
+                for (int i = 0; i < this.Options.filterPrivilegesGroup.Length; i++)
                 {
-                    writer.Write((int)this.Options.zip[i]);
+                    writer.Write((int)this.Options.filterPrivilegesGroup[i]);
                 }
             }
-            if (this.Options.ziq == null)
+            if (this.Options.filterDistributionGroup == null)
             {
                 writer.Write(-1);
             }
             else
             {
-                writer.Write(this.Options.ziq.Length);
-                for (int i = 0; i < this.Options.ziq.Length; i++)
+                writer.Write(this.Options.filterDistributionGroup.Length);
+                for (int i = 0; i < this.Options.filterDistributionGroup.Length; i++)
                 {
-                    writer.Write((int)this.Options.ziq[i]);
+                    writer.Write((int)this.Options.filterDistributionGroup[i]);
                 }
             }
-            if (this.Options.zir == null)
+            if (this.Options.allowedIds == null)
             {
                 writer.Write(-1);
             }
             else
             {
-                writer.Write(this.Options.zir.Length);
-                for (int i = 0; i < this.Options.zir.Length; i++)
+                writer.Write(this.Options.allowedIds.Length);
+                for (int i = 0; i < this.Options.allowedIds.Length; i++)
                 {
-                    writer.Write((int)this.Options.zir[i]);
+                    writer.Write((int)this.Options.allowedIds[i]);
                 }
             }
-            if (this.Options.zis == null)
+            if (this.Options.accessibleIds == null)
             {
                 writer.Write(-1);
             }
             else
             {
-                writer.Write(this.Options.zis.Length);
-                for (int i = 0; i < this.Options.zis.Length; i++)
+                writer.Write(this.Options.accessibleIds.Length);
+                for (int i = 0; i < this.Options.accessibleIds.Length; i++)
                 {
-                    writer.Write((int)this.Options.zis[i]);
+                    writer.Write((int)this.Options.accessibleIds[i]);
                 }
             }
         }
@@ -368,203 +368,203 @@ internal sealed class VersionedBlob : ItemBase
             int _uhnLen = reader.ReadInt32();
             if (_uhnLen < 0)
             {
-                this.Options.uhn = null;
+                this.Options.ownerId = null;
             }
             else
             {
-                this.Options.uhn = new byte[_uhnLen];
+                this.Options.ownerId = new byte[_uhnLen];
 
-                this.Options.uhn = reader.ReadBytes(_uhnLen);
+                this.Options.ownerId = reader.ReadBytes(_uhnLen);
             }
-            this.Options.zgt = reader.ReadBoolean();
+            this.Options.enabled = reader.ReadBoolean();
             if (reader.ReadByte() == 0)
             {
-                this.Options.zgu = null;
+                this.Options.alias = null;
             }
             else
             {
-                this.Options.zgu = reader.ReadString();
+                this.Options.alias = reader.ReadString();
             }
-            this.Options.zgv = reader.ReadInt32();
+            this.Options.id = reader.ReadInt32();
             if (reader.ReadByte() == 0)
             {
-                this.Options.zgw = null;
+                this.Options.login = null;
             }
             else
             {
-                this.Options.zgw = reader.ReadString();
+                this.Options.login = reader.ReadString();
             }
             if (reader.ReadByte() == 0)
             {
-                this.Options.zgx = null;
+                this.Options.fullName = null;
             }
             else
             {
-                this.Options.zgx = reader.ReadString();
+                this.Options.fullName = reader.ReadString();
             }
-            this.Options.zgy = reader.ReadBoolean();
-            this.Options.zgz = reader.ReadBoolean();
-            this.Options.zha = reader.ReadBoolean();
-            this.Options.zhb = reader.ReadBoolean();
-            this.Options.zhc = reader.ReadBoolean();
-            this.Options.zhd = reader.ReadBoolean();
-            this.Options.zhe = reader.ReadBoolean();
-            this.Options.zhf = reader.ReadBoolean();
-            this.Options.zhg = reader.ReadBoolean();
+            this.Options.administrator = reader.ReadBoolean();
+            this.Options.grouped = reader.ReadBoolean();
+            this.Options.superUser = reader.ReadBoolean();
+            this.Options.viewReports = reader.ReadBoolean();
+            this.Options.buildReports = reader.ReadBoolean();
+            this.Options.operatorRights = reader.ReadBoolean();
+            this.Options.editRights = reader.ReadBoolean();
+            this.Options.editAll = reader.ReadBoolean();
+            this.Options.listReferences = reader.ReadBoolean();
             // Enum values are cast from Int32 without range checks, so unknown values pass through
             // unchanged.
-            this.Options.zhh = (ViewMode)reader.ReadInt32();
-            this.Options.zhi = reader.ReadBoolean();
-            this.Options.zhj = (ViewMode)reader.ReadInt32();
-            this.Options.zhk = reader.ReadBoolean();
-            this.Options.zhl = (EditMode2)reader.ReadInt32();
-            this.Options.zhm = (EditMode2)reader.ReadInt32();
-            this.Options.zhn = (ViewMode)reader.ReadInt32();
+            this.Options.viewMode = (ViewMode)reader.ReadInt32();
+            this.Options.manageParameters = reader.ReadBoolean();
+            this.Options.categoryMode = (ViewMode)reader.ReadInt32();
+            this.Options.editRecords = reader.ReadBoolean();
+            this.Options.incomeRights = (EditMode2)reader.ReadInt32();
+            this.Options.expenseRights = (EditMode2)reader.ReadInt32();
+            this.Options.condition = (ViewMode)reader.ReadInt32();
             int _zhoSize = reader.ReadInt32();
             if (_zhoSize < 0)
             {
-                this.Options.zho = null;
+                this.Options.slotRanges = null;
             }
             else
             {
-                this.Options.zho = new SlotRange[_zhoSize];
+                this.Options.slotRanges = new SlotRange[_zhoSize];
                 for (int i = 0; i < _zhoSize; i++)
                 {
                     if (reader.ReadByte() == 0)
                     {
-                        this.Options.zho[i] = null;
+                        this.Options.slotRanges[i] = null;
                     }
                     else
                     {
-                        this.Options.zho[i] = new SlotRange();
-                        this.Options.zho[i].Index = reader.ReadInt32();
-                        this.Options.zho[i].Start = (EditMode2)reader.ReadInt32();
-                        this.Options.zho[i].End = (EditMode2)reader.ReadInt32();
+                        this.Options.slotRanges[i] = new SlotRange();
+                        this.Options.slotRanges[i].Index = reader.ReadInt32();
+                        this.Options.slotRanges[i].Start = (EditMode2)reader.ReadInt32();
+                        this.Options.slotRanges[i].End = (EditMode2)reader.ReadInt32();
                     }
                 }
             }
-            this.Options.zhp = (ViewMode)reader.ReadInt32();
+            this.Options.settingsMode = (ViewMode)reader.ReadInt32();
             // This count belongs to the zhq array, despite the local variable's name.
             int _zhrSize = reader.ReadInt32();
             if (_zhrSize < 0)
             {
-                this.Options.zhq = null;
+                this.Options.parts = null;
             }
             else
             {
-                this.Options.zhq = new FlagRecord[_zhrSize];
+                this.Options.parts = new FlagRecord[_zhrSize];
                 for (int i = 0; i < _zhrSize; i++)
                 {
                     if (reader.ReadByte() == 0)
                     {
-                        this.Options.zhq[i] = null;
+                        this.Options.parts[i] = null;
                     }
                     else
                     {
-                        this.Options.zhq[i] = new FlagRecord();
-                        this.Options.zhq[i].zqu = reader.ReadInt32();
-                        this.Options.zhq[i].zqv = reader.ReadBoolean();
+                        this.Options.parts[i] = new FlagRecord();
+                        this.Options.parts[i].zqu = reader.ReadInt32();
+                        this.Options.parts[i].zqv = reader.ReadBoolean();
                     }
                 }
             }
-            this.Options.zhr = reader.ReadBoolean();
-            this.Options.zhs = reader.ReadBoolean();
-            this.Options.zht = reader.ReadBoolean();
-            this.Options.zhu = reader.ReadBoolean();
-            this.Options.zhv = reader.ReadBoolean();
-            this.Options.zhw = reader.ReadBoolean();
-            this.Options.zhx = reader.ReadBoolean();
-            this.Options.zhy = reader.ReadBoolean();
-            this.Options.zhz = reader.ReadBoolean();
-            this.Options.zia = reader.ReadBoolean();
-            this.Options.zib = reader.ReadBoolean();
-            this.Options.zic = reader.ReadBoolean();
-            this.Options.zid = reader.ReadBoolean();
-            this.Options.zie = reader.ReadBoolean();
-            this.Options.zif = reader.ReadBoolean();
-            this.Options.zig = reader.ReadBoolean();
-            this.Options.zih = reader.ReadBoolean();
-            this.Options.zii = reader.ReadBoolean();
-            this.Options.zij = reader.ReadBoolean();
-            this.Options.zik = reader.ReadBoolean();
-            this.Options.zil = reader.ReadBoolean();
-            this.Options.zim = reader.ReadBoolean();
+            this.Options.editEntries = reader.ReadBoolean();
+            this.Options.viewEntries = reader.ReadBoolean();
+            this.Options.editGroups = reader.ReadBoolean();
+            this.Options.editProducts = reader.ReadBoolean();
+            this.Options.editContractors = reader.ReadBoolean();
+            this.Options.editClients = reader.ReadBoolean();
+            this.Options.viewClients = reader.ReadBoolean();
+            this.Options.editProjects = reader.ReadBoolean();
+            this.Options.viewProjects = reader.ReadBoolean();
+            this.Options.editProperties = reader.ReadBoolean();
+            this.Options.viewProperties = reader.ReadBoolean();
+            this.Options.editTemplates = reader.ReadBoolean();
+            this.Options.viewTemplates = reader.ReadBoolean();
+            this.Options.editPayments = reader.ReadBoolean();
+            this.Options.viewPayments = reader.ReadBoolean();
+            this.Options.editBudget = reader.ReadBoolean();
+            this.Options.viewBalanceChange = reader.ReadBoolean();
+            this.Options.editExpenditures = reader.ReadBoolean();
+            this.Options.viewExpenditure = reader.ReadBoolean();
+            this.Options.editReceipts = reader.ReadBoolean();
+            this.Options.editRefunds = reader.ReadBoolean();
+            this.Options.editCorrections = reader.ReadBoolean();
             int _zinSize = reader.ReadInt32();
             if (_zinSize < 0)
             {
-                this.Options.zin = null;
+                this.Options.allowedGroupIds = null;
             }
             else
             {
-                this.Options.zin = new int[_zinSize];
+                this.Options.allowedGroupIds = new int[_zinSize];
                 for (int i = 0; i < _zinSize; i++)
                 {
-                    this.Options.zin[i] = reader.ReadInt32();
+                    this.Options.allowedGroupIds[i] = reader.ReadInt32();
                 }
             }
             int _zioSize = reader.ReadInt32();
             if (_zioSize < 0)
             {
-                this.Options.zio = null;
+                this.Options.allowedContractorIds = null;
             }
             else
             {
-                this.Options.zio = new int[_zioSize];
+                this.Options.allowedContractorIds = new int[_zioSize];
                 for (int i = 0; i < _zioSize; i++)
                 {
-                    this.Options.zio[i] = reader.ReadInt32();
+                    this.Options.allowedContractorIds[i] = reader.ReadInt32();
                 }
             }
             int _zipSize = reader.ReadInt32();
             if (_zipSize < 0)
             {
-                this.Options.zip = null;
+                this.Options.filterPrivilegesGroup = null;
             }
             else
             {
-                this.Options.zip = new int[_zipSize];
+                this.Options.filterPrivilegesGroup = new int[_zipSize];
                 for (int i = 0; i < _zipSize; i++)
                 {
-                    this.Options.zip[i] = reader.ReadInt32();
+                    this.Options.filterPrivilegesGroup[i] = reader.ReadInt32();
                 }
             }
             int _ziqSize = reader.ReadInt32();
             if (_ziqSize < 0)
             {
-                this.Options.ziq = null;
+                this.Options.filterDistributionGroup = null;
             }
             else
             {
-                this.Options.ziq = new int[_ziqSize];
+                this.Options.filterDistributionGroup = new int[_ziqSize];
                 for (int i = 0; i < _ziqSize; i++)
                 {
-                    this.Options.ziq[i] = reader.ReadInt32();
+                    this.Options.filterDistributionGroup[i] = reader.ReadInt32();
                 }
             }
             int _zirSize = reader.ReadInt32();
             if (_zirSize < 0)
             {
-                this.Options.zir = null;
+                this.Options.allowedIds = null;
             }
             else
             {
-                this.Options.zir = new int[_zirSize];
+                this.Options.allowedIds = new int[_zirSize];
                 for (int i = 0; i < _zirSize; i++)
                 {
-                    this.Options.zir[i] = reader.ReadInt32();
+                    this.Options.allowedIds[i] = reader.ReadInt32();
                 }
             }
             int _zisSize = reader.ReadInt32();
             if (_zisSize < 0)
             {
-                this.Options.zis = null;
+                this.Options.accessibleIds = null;
             }
             else
             {
-                this.Options.zis = new int[_zisSize];
+                this.Options.accessibleIds = new int[_zisSize];
                 for (int i = 0; i < _zisSize; i++)
                 {
-                    this.Options.zis[i] = reader.ReadInt32();
+                    this.Options.accessibleIds[i] = reader.ReadInt32();
                 }
             }
         }
