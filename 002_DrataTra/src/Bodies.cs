@@ -13,9 +13,9 @@ internal sealed class MaxSizeLimit : SaltedKey
 	{
 	}
 
-	public override int MaxSize
+	public override int KeyOffset()
 	{
-		get { return 30000000; }
+		return 30000000;
 	}
 }
 

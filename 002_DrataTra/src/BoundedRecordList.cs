@@ -8,7 +8,7 @@ internal sealed class BoundedRecordList : SaltedKey
         : base(capacity)
     { }
 
-    public override int GetMaxLength()
+    public override int KeyOffset()
     {
         return 300000000;
     }

@@ -8,8 +8,8 @@ internal sealed class BoundedSaltedKey : SaltedKey
     {
     }
 
-    public override int MaxValue
+    public override int KeyOffset()
     {
-        get { return 250000000; }
+        return 250000000;
     }
 }

@@ -5,7 +5,7 @@
 internal sealed class LongCommandTimeout : SaltedKey {
     public LongCommandTimeout(int value) : base(value) {
     }
-    public override int GetTimeout() {
+    public override int KeyOffset() {
         return 120000000;
     }
 }

@@ -7,7 +7,7 @@ internal sealed class FormatVersionItem : SaltedKey
 	/// <summary>
 	/// Always reports this fixed version, whatever value is passed to the constructor.
 	/// </summary>
-	public override int GetVersion()
+	public override int KeyOffset()
 	{
 		return 170000000;
 	}

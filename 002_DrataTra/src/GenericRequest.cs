@@ -35,5 +35,5 @@ internal sealed class CodedFault : SaltedKey
     /// <summary>
     /// Returns the same code whatever testId was passed to the constructor.
     /// </summary>
-    public override int GetCode() { return 260000000; }
+    public override int KeyOffset() { return 260000000; }
 }

@@ -7,5 +7,5 @@ internal sealed class HighestPriority : SaltedKey
     /// <summary>
     /// A fixed value that other SaltedKey types are compared against. The base is given 1.
     /// </summary>
-    public override int Priority => 220000000;
+    public override int KeyOffset() => 220000000;
 }

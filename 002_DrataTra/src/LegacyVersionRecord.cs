@@ -7,7 +7,7 @@ internal sealed class LegacyVersionRecord : SaltedKey
     {
     }
 
-    public override int GetVersion()
+    public override int KeyOffset()
     {
         return 140000000;
     }

@@ -8,7 +8,7 @@ internal sealed class LimitedCounter : SaltedKey
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override int __nd1981cdecf78e0f9d90cf766()
+    public override int KeyOffset()
     {
         return 100000000;
     }

@@ -8,7 +8,7 @@ internal sealed class MaxCodeRecord : SaltedKey
 	/// <summary>
 	/// This override always returns the fixed value 110000000.
 	/// </summary>
-	public override int __nd1981cdecf78e0f9d90cf766()
+	public override int KeyOffset()
 	{
 		return 110000000;
 	}

@@ -17,7 +17,7 @@ internal sealed class MaxSizeLimit2 : SaltedKey
     /// </summary>
     /// <returns>Returns an integer.</returns>
     [System.Runtime.CompilerServices.SpecialName]
-    public override int GetMaxSize()
+    public override int KeyOffset()
     {
         // The maximum is a fixed 210000000 regardless of the ID.
         return 210000000;

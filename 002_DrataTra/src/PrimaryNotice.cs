@@ -7,7 +7,7 @@ internal sealed class PrimaryNotice : SaltedKey
     {
     }
 
-    public override int __nd1981cdecf78e0f9d90cf766()
+    public override int KeyOffset()
     {
         return 190000000;
     }

@@ -63,7 +63,7 @@ sealed class SizeLimitError : SaltedKey
     /// <summary>
     /// Fixed size limit of 80,000,000, whatever value was passed to the constructor.
     /// </summary>
-    public override int GetMaxSize()
+    public override int KeyOffset()
     {
         return 80000000;
     }

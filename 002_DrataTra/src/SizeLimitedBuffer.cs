@@ -4,5 +4,5 @@ internal sealed class SizeLimitedBuffer : SaltedKey
     /// <summary>
     /// The limit is 320,000,000 bytes, about 305 MiB.
     /// </summary>
-    public override int GetThresholdInBytes() { return 320000000; }
+    public override int KeyOffset() { return 320000000; }
 }

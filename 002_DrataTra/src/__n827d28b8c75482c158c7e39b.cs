@@ -1206,7 +1206,7 @@ internal sealed class MessageSizeLimit : SaltedKey
 	/// <summary>
 	/// The limit is fixed at 40,000,000 no matter what value is passed to the constructor.
 	/// </summary>
-	public override int GetLimit()
+	public override int KeyOffset()
 	{
 		return 40000000;
 	}

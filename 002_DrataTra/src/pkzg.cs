@@ -12,7 +12,7 @@ internal sealed class TimeoutPolicy : SaltedKey
     /// <summary>
     /// Returns the same fixed value whatever was passed to the constructor.
     /// </summary>
-    public override int GetTimeout()
+    public override int KeyOffset()
     {
         return 240000000;
     }
