@@ -65,11 +65,11 @@ internal sealed class ContractorForm : CatalogPickerForm
     /// </summary>
     private void ApplyColumnPermissions()
     {
-        colINN.Visible = Permissions.CanViewInn();
-        colKPP.Visible = Permissions.CanViewKpp();
-        colBIK.Visible = Permissions.CanViewBik();
-        colSettlementAccount.Visible = Permissions.CanViewSettlementAccount();
-        colCorrespondentAccount.Visible = Permissions.CanViewCorrespondentAccount();
+        colINN.Visible = Permissions.ShowINN();
+        colKPP.Visible = Permissions.ShowKPP();
+        colBIK.Visible = Permissions.ShowBIK();
+        colSettlementAccount.Visible = Permissions.ShowSettlementAccount();
+        colCorrespondentAccount.Visible = Permissions.ShowCorrespondentAccount();
     }
 
     private void OnEntry(AuditEntry2 entry)

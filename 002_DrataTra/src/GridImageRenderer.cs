@@ -471,9 +471,9 @@ public sealed class GridImageRenderer
     {
         SizeF titleSize = canvas.MeasureString(title, font);
         SizeF subtitleSize = new SizeF(0f, 0f);
-        // Permissions.nts() is checked again when drawing. Both calls must agree, or the table
+        // Permissions.ShowServerPassword() is checked again when drawing. Both calls must agree, or the table
         // will overlap the text or leave a gap below it.
-        if (Permissions.nts())
+        if (Permissions.ShowServerPassword())
         {
             subtitleSize = canvas.MeasureString(subtitle, font);
         }
@@ -503,7 +503,7 @@ public sealed class GridImageRenderer
                 top += (int)titleSize.Height;
                 top += 2;
 
-                if (Permissions.nts())
+                if (Permissions.ShowServerPassword())
                 {
                     bmpCanvas.DrawString(subtitle, font, Brushes.Black, new PointF(0, top));
                     top += (int)subtitleSize.Height;

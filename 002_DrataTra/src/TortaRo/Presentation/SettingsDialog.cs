@@ -150,9 +150,9 @@ namespace TortaRo.Presentation
          else
             butSaveCopy.Enabled = false;
 
-         // Local component import needs an open database of either kind, a false dnj and the ntr
-         // permission.
-         if (AppContext.dno() != null && (AppContext.dno().zjp() || AppContext.dno().zke()) && !AppContext.dnj() && Permissions.ntr())
+         // Local component import needs an open database of either kind, a false dnj and the
+         // CanImportLocalComponents permission.
+         if (AppContext.dno() != null && (AppContext.dno().zjp() || AppContext.dno().zke()) && !AppContext.dnj() && Permissions.CanImportLocalComponents())
             butLocalComponentImport.Visible = true;
          else
             butLocalComponentImport.Visible = false;
@@ -189,7 +189,7 @@ namespace TortaRo.Presentation
 
          // Visibility is set between aligning and stacking, so stacking can place the rows
          // according to whether this box is shown.
-         txtPasswordForServerConnection.Visible = Permissions.nts();
+         txtPasswordForServerConnection.Visible = Permissions.ShowServerPassword();
 
          ControlLayout.StackControls(userBindings);
 
