@@ -1146,7 +1146,7 @@ sealed class QueryFacade
 
 	public ExchangeReply68 ResolveNl(ReportSnapshot request)
 	{
-		return this.GetService().GenerateReport(request, null);
+		return this.GetService().Execute(request, null);
 	}
 
 	public ValueDeclaration ResolveFs(RawChunkBlob request)

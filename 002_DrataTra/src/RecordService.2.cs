@@ -1025,7 +1025,7 @@ internal sealed partial class RecordService
     /// Lists budget columns as a tree. An account that is neither distinct nor grouped gets an
     /// empty list with Success, and the store is never queried.
     /// </summary>
-    private TableRecord ListAttachments( PayloadRecord5 e, ConnectionScope transaction )
+    public TableRecord ListAttachments( PayloadRecord5 e, ConnectionScope transaction )
     {
         bool createdTransaction = true;
         UserSession lockingRecord = null;

@@ -502,7 +502,7 @@ internal sealed partial class RecordService
                 ErrorInfo error = BuildErrorResult(records);
                 return new SchemaTable(error.GetCode(), error.GetMessage(), null, null);
             }
-            CategoryResult categories = GetStore().LoadCategories(new BaseMessage(request.GetRevision(), request.GetPayload()), scope);
+            CategoryResult categories = GetStore().FetchCategory(new BaseMessage(request.GetRevision(), request.GetPayload()), scope);
             if (categories.HasError())
             {
                 ErrorInfo error = BuildErrorResult(categories);
