@@ -984,4 +984,59 @@ internal sealed partial class RecordService
     }
 
     #endregion
+
+    #region reports
+    /// <summary>
+    /// Builds the stored report whose id the request carries, for the given periods and dates.
+    /// The checks are those of Execute; the definition is loaded on the same connection.
+    /// </summary>
+    public ExchangeReply68 GenerateReportById(PeriodSnapshot request, ConnectionScope scope)
+    {
+        if (!hasRights)
+        {
+            return new ExchangeReply68(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString177(), -1);
+        }
+        bool externalScope = true;
+        if (scope == null)
+        {
+            externalScope = false;
+            UserSession user = FindAuthorizedSession(request.GetRevision(), request.GetPayload());
+            if (user == null)
+            {
+                return new ExchangeReply68(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), -1);
+            }
+            if (!user.GetAccount().CanBuildReports())
+            {
+                return new ExchangeReply68(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), -1);
+            }
+            if (request.PeriodEntries() == null || request.DateEntries() == null)
+            {
+                return new ExchangeReply68(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076(), -1);
+            }
+            PayloadFault connection = GetStore().OpenConnection(false);
+            if (connection.HasError())
+            {
+                ErrorInfo info = BuildErrorResult(connection);
+                return new ExchangeReply68(info.GetCode(), info.GetMessage(), -1);
+            }
+            scope = connection.GetPayload();
+        }
+        try
+        {
+            ReportPackage report = CreateRecord(new AccessCheckRequest(request.GetRevision(), request.GetPayload(), request.Revision(), false, false), scope);
+            if (report.GetMode() != ResultCode.Success)
+            {
+                return new ExchangeReply68(report.GetMode(), report.GetDescription(), -1);
+            }
+            return BuildReport(request.GetRevision(), request.GetPayload(), request.PeriodEntries(), request.DateEntries(), report.GetSettings(), scope);
+        }
+        finally
+        {
+            if (!externalScope)
+            {
+                GetStore().CloseConnection(scope);
+            }
+        }
+    }
+    #endregion
 }
