@@ -65,8 +65,8 @@ internal sealed partial class RecordService
 			// If opening the scope fails here, the method returns before the try block, so the
 			// finally does not run. The record lock taken just above is therefore not removed on
 			// this path.
-			PayloadFault scopeResult = GetStore().OpenScope(false);
-			if (scopeResult.IsError())
+			PayloadFault scopeResult = GetStore().OpenConnection(false);
+			if (scopeResult.HasError())
 			{
 				RecordService.ErrorInfo scopeError = BuildErrorResult(scopeResult);
 				return new GenericReply(scopeError.GetCode(), scopeError.GetMessage(), null);
@@ -88,8 +88,8 @@ internal sealed partial class RecordService
 				{ 
 					if (request.IsEnabled())
 					{
-						RowPositionFault enabledRow = GetStore().LocateEnabledRow(request.GetNumber(), scope);
-						if (enabledRow.IsError())
+						RowPositionFault enabledRow = GetStore().LoadFlagRecord(request.GetNumber(), scope);
+						if (enabledRow.HasError())
 						{ 
 							RecordService.ErrorInfo enabledRowError = BuildErrorResult(enabledRow);
 							return new GenericReply(enabledRowError.GetCode(), enabledRowError.GetMessage(), null);
@@ -103,8 +103,8 @@ internal sealed partial class RecordService
 					}
 					else
 					{
-						RowPositionFault row = GetStore().LocateRow(request.GetNumber(), scope);
-						if (row.IsError())
+						RowPositionFault row = GetStore().LoadFlagRecordById(request.GetNumber(), scope);
+						if (row.HasError())
 						{ 
 							RecordService.ErrorInfo rowError = BuildErrorResult(row);
 							return new GenericReply(rowError.GetCode(), rowError.GetMessage(), null);
@@ -122,8 +122,8 @@ internal sealed partial class RecordService
 				{
 					if (request.IsEnabled())
 					{
-						TableException2 record = GetStore().LocateEnabledRecord(request.GetNumber(), scope);
-						if (record.IsError())
+						TableException2 record = GetStore().LoadNullableValue(request.GetNumber(), scope);
+						if (record.HasError())
 						{ 
 							RecordService.ErrorInfo recordError = BuildErrorResult(record);
 							return new GenericReply(recordError.GetCode(), recordError.GetMessage(), null);
@@ -152,8 +152,8 @@ internal sealed partial class RecordService
 					}
 					else
 					{
-						PayDirectionResult3 direction = GetStore().LocatePayDirection(request.GetNumber(), scope);
-						if (direction.IsError())
+						PayDirectionResult3 direction = GetStore().LoadCountAndLimit(request.GetNumber(), scope);
+						if (direction.HasError())
 						{
 							RecordService.ErrorInfo directionError = BuildErrorResult(direction);
 							return new GenericReply(directionError.GetCode(), directionError.GetMessage(), null);
@@ -199,8 +199,8 @@ internal sealed partial class RecordService
 					{
 						// Documents are checked against the right the store reports as required
 						// for that document, not against a fixed row or record right.
-						ErrorResponse document = GetStore().LocateEnabledDocument(new BinaryPayload(request.GetRevision(), request.GetPayload(), request.GetNumber()), scope);
-						if (document.IsError())
+						ErrorResponse document = GetStore().ReadSummary(new BinaryPayload(request.GetRevision(), request.GetPayload(), request.GetNumber()), scope);
+						if (document.HasError())
 						{ 
 							RecordService.ErrorInfo documentError = BuildErrorResult(document);
 							return new GenericReply(documentError.GetCode(), documentError.GetMessage(), null);
@@ -213,8 +213,8 @@ internal sealed partial class RecordService
 					}
 					else
 					{
-						CsvImportResponse import = GetStore().LocateImport(new BalanceRequest(request.GetRevision(), request.GetPayload(), request.GetNumber()), scope);
-						if (import.IsError())
+						CsvImportResponse import = GetStore().ReadCsvImport(new BalanceRequest(request.GetRevision(), request.GetPayload(), request.GetNumber()), scope);
+						if (import.HasError())
 						{ 
 							RecordService.ErrorInfo importError = BuildErrorResult(import);
 							return new GenericReply(importError.GetCode(), importError.GetMessage(), null);
@@ -230,8 +230,8 @@ internal sealed partial class RecordService
 
 			// The operation runs only after every check above has passed; any error from the store
 			// is mapped to a reply code and message.
-			ResultException result = GetStore().ExecuteRequest(request, scope);
-			if (result.IsError())
+			ResultException result = GetStore().DeleteRecord(request, scope);
+			if (result.HasError())
 			{
 				RecordService.ErrorInfo resultError = BuildErrorResult(result);
 				return new GenericReply(resultError.GetCode(), resultError.GetMessage(), null);
@@ -249,7 +249,7 @@ internal sealed partial class RecordService
 			if (!scopeProvided)
 			{
 				RemoveSessionMapping(handler, session);
-				GetStore().CloseScope(scope);
+				GetStore().CloseConnection(scope);
 			}
 		}
 	}

@@ -43,7 +43,7 @@ internal sealed partial class RecordService
             // release in finally.
             lockAdded = true;
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new StructRecord(error.GetCode(), error.GetMessage(), (Item)null);
@@ -52,8 +52,8 @@ internal sealed partial class RecordService
         }
         try
         {
-            GroupEditException result = GetStore().LoadAmountRecord(e, connection);
-            if (result.IsError())
+            GroupEditException result = GetStore().FetchItem(e, connection);
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new StructRecord(error.GetCode(), error.GetMessage(), (Item)null);
@@ -121,7 +121,7 @@ internal sealed partial class RecordService
                 return new ModifyResult(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (EmptyBody)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new ModifyResult(error.GetCode(), error.GetMessage(), (EmptyBody)null);
@@ -147,8 +147,8 @@ internal sealed partial class RecordService
                 {
                     return new ModifyResult(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), (EmptyBody)null);
                 }
-                result = GetStore().UpdateEntry(e, connection);
-                if (result.IsError())
+                result = GetStore().UpdateItem(e, connection);
+                if (result.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(result);
                     return new ModifyResult(error.GetCode(), error.GetMessage(), (EmptyBody)null);
@@ -189,7 +189,7 @@ internal sealed partial class RecordService
                 return new ConfigReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (PositionMessage)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new ConfigReply(error.GetCode(), error.GetMessage(), (PositionMessage)null);
@@ -198,8 +198,8 @@ internal sealed partial class RecordService
         }
         try
         {
-            DuplicateKeyException4 result = GetStore().InsertEntry(e, connection);
-            if (result.IsError())
+            DuplicateKeyException4 result = GetStore().ProcessFileRequest(e, connection);
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new ConfigReply(error.GetCode(), error.GetMessage(), (PositionMessage)null);
@@ -251,7 +251,7 @@ internal sealed partial class RecordService
                 return new ObjectNode(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (DeleteSuccess3)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new ObjectNode(error.GetCode(), error.GetMessage(), (DeleteSuccess3)null);
@@ -260,8 +260,8 @@ internal sealed partial class RecordService
         }
         try
         {
-            DeleteResult3 result = GetStore().DeleteEntry(e, connection);
-            if (result.IsError())
+            DeleteResult3 result = GetStore().DeleteBinaryRecord(e, connection);
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 // When the record is still referenced, the item and a note about the reference are
@@ -306,7 +306,7 @@ internal sealed partial class RecordService
         {
             transactionStarted = false;
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new TableDefinition4(error.GetCode(), error.GetMessage(), (Listing[])null, (GroupNode[])null);
@@ -315,14 +315,14 @@ internal sealed partial class RecordService
         }
         try
         {
-            ItemsResult3 entriesResult = GetStore().SelectEntries(e, connection);
-            if (entriesResult.IsError())
+            ItemsResult3 entriesResult = GetStore().FetchByteItems(e, connection);
+            if (entriesResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(entriesResult);
                 return new TableDefinition4(error.GetCode(), error.GetMessage(), (Listing[])null, (GroupNode[])null);
             }
-            ItemsResult2 groupsResult = GetStore().SelectEntryGroups(new PayloadRecord5(e.GetRevision(), e.GetPayload()), connection);
-            if (groupsResult.IsError())
+            ItemsResult2 groupsResult = GetStore().FetchItemList(new PayloadRecord5(e.GetRevision(), e.GetPayload()), connection);
+            if (groupsResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(groupsResult);
                 return new TableDefinition4(error.GetCode(), error.GetMessage(), (Listing[])null, (GroupNode[])null);
@@ -379,7 +379,7 @@ internal sealed partial class RecordService
                 return new TableDefinition4(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (Listing[])null, (GroupNode[])null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new TableDefinition4(error.GetCode(), error.GetMessage(), (Listing[])null, (GroupNode[])null);
@@ -428,7 +428,7 @@ internal sealed partial class RecordService
             }
             lockAdded = true;
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new FetchResult(error.GetCode(), error.GetMessage(), (ReportFilter)null);
@@ -437,8 +437,8 @@ internal sealed partial class RecordService
         }
         try
         {
-            DetailResult result = GetStore().SelectImport(e, connection);
-            if (result.IsError())
+            DetailResult result = GetStore().FetchBlobDetail(e, connection);
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new FetchResult(error.GetCode(), error.GetMessage(), (ReportFilter)null);
@@ -500,7 +500,7 @@ internal sealed partial class RecordService
                 return new ObjectResponse(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (ObjectRef)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new ObjectResponse(error.GetCode(), error.GetMessage(), (ObjectRef)null);
@@ -509,8 +509,8 @@ internal sealed partial class RecordService
         }
         try
         {
-            DuplicateKeyException2 result = GetStore().UpdateItem(e, connection);
-            if (result.IsError())
+            DuplicateKeyException2 result = GetStore().UpdateDetail(e, connection);
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 // On a duplicate key, the conflicting payload and its display name are returned,
@@ -554,7 +554,7 @@ internal sealed partial class RecordService
                 return new ReferenceResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (ApplyPayload)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new ReferenceResponse(error.GetCode(), error.GetMessage(), (ApplyPayload)null);
@@ -563,8 +563,8 @@ internal sealed partial class RecordService
         }
         try
         {
-            DuplicateKeyException result = GetStore().InsertItem(e, connection);
-            if (result.IsError())
+            DuplicateKeyException result = GetStore().InsertDetail(e, connection);
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 if (error.GetCode() == ResultCode.DuplicateUniqueKey)
@@ -616,7 +616,7 @@ internal sealed partial class RecordService
                 return new ChoiceEntry(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (EmptyRecord2)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new ChoiceEntry(error.GetCode(), error.GetMessage(), (EmptyRecord2)null);
@@ -625,8 +625,8 @@ internal sealed partial class RecordService
         }
         try
         {
-            DeletedReferenceException result = GetStore().DeleteItem(e, connection);
-            if (result.IsError())
+            DeletedReferenceException result = GetStore().DeleteDetail(e, connection);
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 if (error.GetCode() == ResultCode.DeletedRecordHaveReferenced)
@@ -672,7 +672,7 @@ internal sealed partial class RecordService
                 return new QueryTable(ResultCode.Success, (string)null, new CategoryNode[0]);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new QueryTable(error.GetCode(), error.GetMessage(), (CategoryNode[])null);
@@ -681,8 +681,8 @@ internal sealed partial class RecordService
         }
         try
         {
-            GroupViewException result = GetStore().SelectGroups(e, connection);
-            if (result.IsError())
+            GroupViewException result = GetStore().FetchOptionList(e, connection);
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new QueryTable(error.GetCode(), error.GetMessage(), (CategoryNode[])null);
@@ -730,7 +730,7 @@ internal sealed partial class RecordService
             }
             lockAdded = true;
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new DetailedRecord(error.GetCode(), error.GetMessage(), (ConfigMessage)null);
@@ -739,8 +739,8 @@ internal sealed partial class RecordService
         }
         try
         {
-            BudgetGroupResponse result = GetStore().SelectBatch(e, connection);
-            if (result.IsError())
+            BudgetGroupResponse result = GetStore().FetchBudgetGroup(e, connection);
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new DetailedRecord(error.GetCode(), error.GetMessage(), (ConfigMessage)null);
@@ -799,7 +799,7 @@ internal sealed partial class RecordService
                 return new GroupItem(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (DimensionGroup)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new GroupItem(error.GetCode(), error.GetMessage(), (DimensionGroup)null);
@@ -822,8 +822,8 @@ internal sealed partial class RecordService
                 {
                     return new GroupItem(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), (DimensionGroup)null);
                 }
-                result = GetStore().UpdateBatch(e, connection);
-                if (result.IsError())
+                result = GetStore().UpdateOption(e, connection);
+                if (result.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(result);
                     return new GroupItem(error.GetCode(), error.GetMessage(), (DimensionGroup)null);
@@ -863,7 +863,7 @@ internal sealed partial class RecordService
                 return new ReferenceRecord2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (OptionInsertedId)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new ReferenceRecord2(error.GetCode(), error.GetMessage(), (OptionInsertedId)null);
@@ -872,8 +872,8 @@ internal sealed partial class RecordService
         }
         try
         {
-            ErrorResult5 result = GetStore().InsertBatch(e, connection);
-            if (result.IsError())
+            ErrorResult5 result = GetStore().InsertOption(e, connection);
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new ReferenceRecord2(error.GetCode(), error.GetMessage(), (OptionInsertedId)null);
@@ -921,7 +921,7 @@ internal sealed partial class RecordService
                 return new DescriptorRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (EmptyPageItem)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new DescriptorRecord(error.GetCode(), error.GetMessage(), (EmptyPageItem)null);
@@ -930,8 +930,8 @@ internal sealed partial class RecordService
         }
         try
         {
-            ReferencedDeleteException result = GetStore().DeleteBatch(e, connection);
-            if (result.IsError())
+            ReferencedDeleteException result = GetStore().DeleteOption(e, connection);
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 if (error.GetCode() == ResultCode.DeletedRecordHaveReferenced)
@@ -972,7 +972,7 @@ internal sealed partial class RecordService
         {
             transactionStarted = false;
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new TableRecord2(error.GetCode(), error.GetMessage(), (PageRecord[])null, (CategoryNode[])null, (int[])null);
@@ -982,14 +982,14 @@ internal sealed partial class RecordService
         try
         {
             BbaIdFilter filter = new BbaIdFilter();
-            BudgetViewFault pagesResult = GetStore().SelectPages(e, connection);
-            if (pagesResult.IsError())
+            BudgetViewFault pagesResult = GetStore().FetchSummaryList(e, connection);
+            if (pagesResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(pagesResult);
                 return new TableRecord2(error.GetCode(), error.GetMessage(), (PageRecord[])null, (CategoryNode[])null, (int[])null);
             }
-            GroupViewException groupsResult = GetStore().SelectGroups(new BinaryBlob(e.GetRevision(), e.GetPayload()), connection);
-            if (groupsResult.IsError())
+            GroupViewException groupsResult = GetStore().FetchOptionList(new BinaryBlob(e.GetRevision(), e.GetPayload()), connection);
+            if (groupsResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(groupsResult);
                 return new TableRecord2(error.GetCode(), error.GetMessage(), (PageRecord[])null, (CategoryNode[])null, (int[])null);
@@ -1000,8 +1000,8 @@ internal sealed partial class RecordService
             Pipeline<PageRecord, CategoryNode> pipeline = null;
             if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditGroups() && !readOnlyAccess)
             {
-                ProductsException productsResult = GetStore().SelectProducts(new ChunkBlob(e.GetRevision(), e.GetPayload()), connection);
-                if (productsResult.IsError())
+                ProductsException productsResult = GetStore().FetchProducts(new ChunkBlob(e.GetRevision(), e.GetPayload()), connection);
+                if (productsResult.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(productsResult);
                     return new TableRecord2(error.GetCode(), error.GetMessage(), (PageRecord[])null, (CategoryNode[])null, (int[])null);
@@ -1054,7 +1054,7 @@ internal sealed partial class RecordService
                 return new TableRecord2(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (PageRecord[])null, (CategoryNode[])null, (int[])null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new TableRecord2(error.GetCode(), error.GetMessage(), (PageRecord[])null, (CategoryNode[])null, (int[])null);
@@ -1103,7 +1103,7 @@ internal sealed partial class RecordService
             }
             lockAdded = true;
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new TemplateRecord(error.GetCode(), error.GetMessage(), (ProfileRecord)null);
@@ -1112,8 +1112,8 @@ internal sealed partial class RecordService
         }
         try
         {
-            BudgetResponse result = GetStore().SelectTag(e, connection);
-            if (result.IsError())
+            BudgetResponse result = GetStore().GetItem(e, connection);
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new TemplateRecord(error.GetCode(), error.GetMessage(), (ProfileRecord)null);
@@ -1172,7 +1172,7 @@ internal sealed partial class RecordService
                 return new StatusResponse(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (DefaultBlob)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
-            if (openResult.IsError())
+            if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
                 return new StatusResponse(error.GetCode(), error.GetMessage(), (DefaultBlob)null);
@@ -1181,8 +1181,8 @@ internal sealed partial class RecordService
         }
         try
         {
-            ErrorResult4 result = GetStore().UpdateTag(e, connection);
-            if (result.IsError())
+            ErrorResult4 result = GetStore().UpdateItem(e, connection);
+            if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
                 return new StatusResponse(error.GetCode(), error.GetMessage(), (DefaultBlob)null);
