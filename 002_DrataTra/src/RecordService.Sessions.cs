@@ -7,16 +7,6 @@ using System.Security.Cryptography;
 internal sealed partial class RecordService
 {
     /// <summary>
-    /// Login state of a session: Idle from Login until CompleteLogin, In once the session keys are
-    /// set and the token is handed out.
-    /// </summary>
-    internal enum SessionState
-    {
-        Idle,
-        In
-    }
-
-    /// <summary>
     /// Length of each of the two session keys (encryption key, then signing key) that the client
     /// sends RSA-encrypted in CompleteLogin.
     /// </summary>
