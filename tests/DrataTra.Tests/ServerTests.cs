@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Reflection;
+using Xunit;
+
+namespace DrataTra.Tests
+{
+    /// <summary>
+    /// The server logic in process: ServiceFacade as NetworkFacade.Initialize sets it up, down to
+    /// RecordService's sessions, locks, login and broadcasts.
+    /// </summary>
+    public class ServerTests
+    {
+        private static ServiceFacade CreateFacade(string databaseFile)
+        {
+            DbHelper helper = new DbHelper();
+            helper.SetConnectionString("Data Source=" + databaseFile);
+            ServiceFacade facade = ServiceFacade.Create();
+            facade.ApplyOptions(helper, 5, TimeSpan.FromMinutes(1));
+            return facade;
+        }
+
+        private static RecordService GetService(ServiceFacade facade)
+        {
+            object query = typeof(ServiceFacade).GetField("queryFacade", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(facade);
+            return (RecordService)typeof(QueryFacade).GetField("service", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(query);
+        }
+
+        /// <summary>
+        /// Leaves a logged-in administrator session as Login and CompleteLogin leave it: registered
+        /// under the account id, with its session keys and token, state In.
+        /// </summary>
+        private static RecordService.UserSession RegisterSession(RecordService service, int id, string login, byte[] token)
+        {
+            Account account = new Account();
+            account.id = id;
+            account.login = login;
+            account.administrator = true;
+            RecordService.UserSession session = new RecordService.UserSession(account);
+            session.SetSendBuffer(new byte[64]);
+            session.SetReceiveBuffer(token);
+            session.SetAuthenticated(true);
+            session.SetState(RecordService.SessionState.In);
+            ConcurrentDictionary<int, RecordService.UserSession> sessions = (ConcurrentDictionary<int, RecordService.UserSession>)typeof(RecordService).GetField("sessionsById", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service);
+            sessions[id] = session;
+            return session;
+        }
+
+        [Fact]
+        public void RequestWithoutSessionGetsUserNotConnected()
+        {
+            ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
+
+            ScheduleState reply = facade.SendRequest22(new RawDataRecord(1, new byte[] { 1, 2, 3 }));
+
+            Assert.Equal(ResultCode.UserNotConnected, reply.GetMode());
+        }
+
+        [Fact]
+        public void LoginOnNewDatabaseReturnsTheDatabaseError()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf");
+            try
+            {
+                ServiceFacade facade = CreateFacade(file);
+
+                BinaryPayloadResponse reply = facade.ExchangeLogRequest(new KeyedBlobMessage(0, null, "user", new byte[20], false));
+
+                Assert.Equal(ResultCode.DBAccessError, reply.GetMode());
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void LockHeldByOneSessionBlocksAnotherUntilLogout()
+        {
+            ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
+            RecordService service = GetService(facade);
+            byte[] firstToken = new byte[] { 1, 1, 1 };
+            byte[] secondToken = new byte[] { 2, 2, 2 };
+            RecordService.UserSession first = RegisterSession(service, 11, "first", firstToken);
+            RecordService.UserSession second = RegisterSession(service, 12, "second", secondToken);
+
+            Assert.Null(service.AddOrGetSession(new BoundedSaltedKey(5), first));
+            DetailedEntry blocked = facade.SendStateRequest(new ConfigRequest(12, secondToken, 5));
+
+            Assert.Equal(ResultCode.RecordBlocked, blocked.GetMode());
+            Assert.True(service.ContainsSession(new BoundedSaltedKey(5), first));
+
+            ScalarResult logout = facade.SendRequest46(new ConfigRequest3(11, firstToken));
+
+            Assert.Equal(ResultCode.Success, logout.GetMode());
+            Assert.Null(service.AddOrGetSession(new BoundedSaltedKey(5), second));
+        }
+
+        [Fact]
+        public void BroadcastFromOneSessionReachesTheOthersUserData()
+        {
+            ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
+            RecordService service = GetService(facade);
+            byte[] firstToken = new byte[] { 1, 1, 1 };
+            byte[] secondToken = new byte[] { 2, 2, 2 };
+            RegisterSession(service, 11, "first", firstToken);
+            RegisterSession(service, 12, "second", secondToken);
+
+            service.BroadcastToSessions(new AuditEntry2(EventKind.Record, ActionKind2.Edit, false, 7), 11);
+            ScheduleState received = facade.SendRequest22(new RawDataRecord(12, secondToken));
+            ScheduleState own = facade.SendRequest22(new RawDataRecord(11, firstToken));
+
+            Assert.Equal(ResultCode.Success, received.GetMode());
+            Assert.Single(received.GetSchedule().GetSecondaryAuditEntries());
+            Assert.Empty(own.GetSchedule().GetSecondaryAuditEntries());
+        }
+    }
+}
