@@ -91,7 +91,7 @@ namespace DrataTra.Tests
             Assert.Equal(ResultCode.RecordBlocked, blocked.GetMode());
             Assert.True(service.ContainsSession(new BoundedSaltedKey(5), first));
 
-            ScalarResult logout = facade.SendRequest46(new ConfigRequest3(11, firstToken));
+            ScalarResult logout = facade.SendRequest46(new ConfigRequest3(11, firstToken, 0));
 
             Assert.Equal(ResultCode.Success, logout.GetMode());
             Assert.Null(service.AddOrGetSession(new BoundedSaltedKey(5), second));
