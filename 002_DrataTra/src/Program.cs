@@ -74,7 +74,7 @@ internal sealed partial class RecordService
                             return new ObjectRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                         }
                     }
-                    else if (sar.GetPayDirection() == FMAPayDirection.Receipt)
+                    else if (sar.GetPayDirection() == FMAPayDirection.Receipts)
                     {
                         EditMode2 tmp = container.GetAccount().GetIncomeRights();
                         if (tmp != EditMode2.Edit && tmp != EditMode2.EditAndReady)
@@ -154,7 +154,7 @@ internal sealed partial class RecordService
                         return new UpdateResult2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                     }
                 }
-                else if (PayDirectionConverter.ToPayDirection(e.GetIndex()) == FMAPayDirection.Receipt)
+                else if (PayDirectionConverter.ToPayDirection(e.GetIndex()) == FMAPayDirection.Receipts)
                 {
                     EditMode2 tmp = container.GetAccount().GetIncomeRights();
                     if (tmp != EditMode2.Edit && tmp != EditMode2.EditAndReady)
@@ -255,7 +255,7 @@ internal sealed partial class RecordService
                             return new ValueTextRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                         }
                     }
-                    else if (sr.GetPayDirection() == FMAPayDirection.Receipt)
+                    else if (sr.GetPayDirection() == FMAPayDirection.Receipts)
                     {
                         EditMode2 tmp = container.GetAccount().GetIncomeRights();
                         if (tmp != EditMode2.Edit && tmp != EditMode2.EditAndReady)

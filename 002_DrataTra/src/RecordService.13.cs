@@ -72,7 +72,7 @@ internal sealed partial class RecordService
 
             // Revenue documents are gated by income access and every other direction by expense
             // access. An operator passes either way, and so do Edit or EditAndReady.
-            if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Revenue)
+            if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Receipts)
             {
                 if (!session.GetAccount().IsOperator()
                     && session.GetAccount().GetIncomeRights() != EditMode2.Edit
@@ -470,10 +470,10 @@ internal sealed partial class RecordService
 
             // The key selector is created once and cached in the field for later calls.
             // ToDictionary throws if two products share a key.
-            if (rpc == null)
-                rpc = new Func<TableDefinition3, int>(GetAadcSecond);
+            if (definitionKeySelector == null)
+                definitionKeySelector = new Func<TableDefinition3, int>(GetAadcSecond);
 
-            System.Collections.Generic.Dictionary<int, TableDefinition3> definitionsById = definitions.ToDictionary(rpc);
+            System.Collections.Generic.Dictionary<int, TableDefinition3> definitionsById = definitions.ToDictionary(definitionKeySelector);
 
             foreach (LineItem item in request.GetItems())
             {
@@ -945,7 +945,7 @@ internal sealed partial class RecordService
                 }
                 else
                 {
-                    if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Revenue)
+                    if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Receipts)
                     {
                         if (!session.GetAccount().IsOperator()
                             && session.GetAccount().GetIncomeRights() != EditMode2.Edit
@@ -1100,7 +1100,7 @@ internal sealed partial class RecordService
             else
             {
                 isGrouped = false;
-                if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Revenue)
+                if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Receipts)
                 {
                     if (!session.GetAccount().IsOperator()
                         && session.GetAccount().GetIncomeRights() != EditMode2.Edit

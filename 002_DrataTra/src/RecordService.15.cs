@@ -470,8 +470,8 @@ internal sealed partial class RecordService {
         System.Int32[] itemKeys = definition.GetKeys();
         System.Boolean itemRights = ((session.GetAccount().IsAdministrator() == true) 
                     || (session.GetAccount().CanEditRecords() == true));
-        if ((forecastItemTransformMissing())) {
-        }
-        return null;
+        // The rest of the report assembly is not in this source, so the build ends here with an
+        // error result instead of a report.
+        return new ExchangeReply68(ResultCode.OperationNotImplemented, null, -1);
     }
 }

@@ -779,7 +779,7 @@ internal sealed partial class RecordService
             }
             // Only Income sets the flag. Any other direction is sent to the import as not income.
             bool isIncome = false;
-            if (direction == FMAPayDirection.Income)
+            if (direction == FMAPayDirection.Receipts)
             {
                 isIncome = true;
             }

@@ -21,7 +21,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+            session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
             if( session == null )
             {
                 return new SchemaDefinition2( ResultCode.UserNotConnected,
@@ -54,8 +54,8 @@ internal sealed partial class RecordService
             // The connection settings are reloaded on every request, so a change to the bridge
             // connection takes effect without restarting the session.
             RecordResult2 loaded = GetStore().LoadRecord(
-                new RawChunkBlob( request.GetUserId(),
-                    request.GetToken() ), scope );
+                new RawChunkBlob( request.GetRevision(),
+                    request.GetPayload() ), scope );
 
             if( loaded.HasError() )
             {
@@ -124,7 +124,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+            session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
             if( session == null )
             {
                 return new TableDescriptor2( ResultCode.UserNotConnected,
@@ -150,8 +150,8 @@ internal sealed partial class RecordService
         try
         {
             RecordResult2 loaded = GetStore().LoadRecord(
-                new RawChunkBlob( request.GetUserId(),
-                    request.GetToken() ), scope );
+                new RawChunkBlob( request.GetRevision(),
+                    request.GetPayload() ), scope );
 
             if( loaded.HasError() )
             {
@@ -214,7 +214,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+            session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
             if( session == null )
             {
                 return new ItemResult3( ResultCode.UserNotConnected,
@@ -240,8 +240,8 @@ internal sealed partial class RecordService
         try
         {
             RecordResult2 resultFromAddin = GetStore().LoadRecord(
-                new RawChunkBlob( request.GetUserId(),
-                    request.GetToken() ), scope );
+                new RawChunkBlob( request.GetRevision(),
+                    request.GetPayload() ), scope );
 
             if( resultFromAddin.HasError() )
             {
@@ -304,7 +304,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+            session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
             if( session == null )
             {
                 return new RuleSet( ResultCode.UserNotConnected,
@@ -330,8 +330,8 @@ internal sealed partial class RecordService
         try
         {
             RecordResult2 loaded = GetStore().LoadRecord(
-                new RawChunkBlob( request.GetUserId(),
-                    request.GetToken() ), scope );
+                new RawChunkBlob( request.GetRevision(),
+                    request.GetPayload() ), scope );
 
             if( loaded.HasError() )
             {
@@ -394,7 +394,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+            session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
             if( session == null )
             {
                 return new ColumnTable( ResultCode.UserNotConnected,
@@ -434,8 +434,8 @@ internal sealed partial class RecordService
         try
         {
             RecordResult2 loaded = GetStore().LoadRecord(
-                new RawChunkBlob( request.GetUserId(),
-                    request.GetToken() ), scope );
+                new RawChunkBlob( request.GetRevision(),
+                    request.GetPayload() ), scope );
 
             if( loaded.HasError() )
             {
@@ -1000,7 +1000,7 @@ internal sealed partial class RecordService
                 null );
         }
 
-        session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+        session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
         if( session == null )
         {
             return new EntryList( ResultCode.UserNotConnected,
@@ -1266,7 +1266,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+            session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
             if( session == null )
             {
                 return new TableTypeDefinition( ResultCode.UserNotConnected,

@@ -178,7 +178,7 @@ internal sealed partial class RecordService
 								return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
 							}
 						}
-						else if (direction.GetPayDirection() == FMAPayDirection.Revenue)
+						else if (direction.GetPayDirection() == FMAPayDirection.Receipts)
 						{
 							EditMode2 revenueRights = session.GetAccount().GetIncomeRights();
 							if (!(revenueRights == EditMode2.Edit) && revenueRights != EditMode2.EditAndReady)

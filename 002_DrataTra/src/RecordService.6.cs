@@ -124,7 +124,7 @@ internal sealed partial class RecordService
             if (!session.GetAccount().IsAdministrator())
             {
                 EditMode2 rights = session.GetAccount().GetDirectionRights(request.GetLow());
-                if (rights == EditMode2.Denny)
+                if (rights == EditMode2.None)
                 {
                     return new TableSchema2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null, null);
                 }
@@ -508,12 +508,12 @@ internal sealed partial class RecordService
                 if (request.GetPriority().HasValue)
                 {
                     EditMode2 rights = session.GetAccount().GetDirectionRights(request.GetPriority().Value);
-                    if (rights == EditMode2.Denny)
+                    if (rights == EditMode2.None)
                     {
                         return new DiagnosticReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                     }
                 }
-                else if (session.GetAccount().GetIncomeRights() == EditMode2.Denny && session.GetAccount().GetExpenseRights() == EditMode2.Denny)
+                else if (session.GetAccount().GetIncomeRights() == EditMode2.None && session.GetAccount().GetExpenseRights() == EditMode2.None)
                 {
                     return new DiagnosticReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }
@@ -956,7 +956,7 @@ internal sealed partial class RecordService
                 if (request.GetLimit().HasValue)
                 {
                     EditMode2 rights = session.GetAccount().GetDirectionRights(request.GetLimit().Value);
-                    if (rights == EditMode2.Denny)
+                    if (rights == EditMode2.None)
                     {
                         return new TableDefinition5(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null, null);
                     }
@@ -966,12 +966,12 @@ internal sealed partial class RecordService
                     // Without a limit, the pinned flag follows income rights and the flagged flag
                     // follows expense rights. For example, expense Denny and income Edit gives
                     // pinned true and flagged false, so only one part is exported.
-                    if (session.GetAccount().GetIncomeRights() != EditMode2.Denny)
+                    if (session.GetAccount().GetIncomeRights() != EditMode2.None)
                     {
                         request.SetIsPinned(true);
                     }
 
-                    if (session.GetAccount().GetExpenseRights() != EditMode2.Denny)
+                    if (session.GetAccount().GetExpenseRights() != EditMode2.None)
                     {
                         request.SetIsFlagged(true);
                     }
@@ -1090,7 +1090,7 @@ internal sealed partial class RecordService
                         return new SessionResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                     }
                 }
-                else if (direction.GetPayDirection() == FMAPayDirection.Income)
+                else if (direction.GetPayDirection() == FMAPayDirection.Receipts)
                 {
                     EditMode2 incomeRights = session.GetAccount().GetIncomeRights();
                     if (incomeRights != EditMode2.Edit && incomeRights != EditMode2.EditAndReady)

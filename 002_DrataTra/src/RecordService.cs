@@ -42,6 +42,26 @@ internal sealed partial class RecordService
     private string[] defaultNames = new string[] { ResourceStore.ResolveString(-415531371), ResourceStore.ResolveString(-415522779), SignatureVerifier.GetSignatureFileName() };
     private ReaderWriterLock dataLock = new ReaderWriterLock();
 
+    // Delegates over the static clone, key and filter helpers, created on first use and reused.
+    private static Func<Listing, Listing> CachedSelectKey;
+    private static Func<GroupNode, GroupNode> CachedSelectValue;
+    private static Func<TableDefinition3, int> CachedSelectItem;
+    private static Func<PageRecord, PageRecord> CachedSelectFilterKey;
+    private static Func<CategoryNode, CategoryNode> CachedSelectEntry;
+    private static Func<AccountChoice, bool> ItemFilter;
+    private static Func<AccountChoice, AccountChoice> ItemProjection;
+    private static Func<NavigationNode, NavigationNode> SecondaryProjection;
+    private static Func<TableDefinition3, int> itemKeySelector;
+    private static Func<TableDefinition3, int> definitionKeySelector;
+    private static Func<AmountRecord, int> planKeySelector;
+    private static Func<AmountRecord, decimal> planValueSelector;
+    private static Func<KeyValuePair<int, decimal>, PriceEntry> forecastTransform;
+    private static Func<Listing, Listing> factTransform;
+    private static Func<PageRecord, PageRecord> planTransform;
+    private static Func<TableDefinition3, TableDefinition3> predictionTransform;
+    private static Func<AccountChoice, AccountChoice> expenseTransform;
+    private static Func<ReportRow, ReportRow> yearTransform;
+
     private string GetLogFolder()
     {
         // Read-only mode writes to the shared log folder, presumably because the local folder may
