@@ -5,7 +5,7 @@
 internal sealed class LongCommandTimeout : SaltedKey {
     public LongCommandTimeout(int value) : base(value) {
     }
-    public override int GetTimeout() {
+    public override int KeyOffset() {
         return 120000000;
     }
 }
@@ -285,7 +285,7 @@ internal sealed class SegmentedPayload : BinaryPayload2 {
         writer.Write((int)Kind);
         writer.Write(EnabledFlag);
         writer.Write(ActiveFlag);
-        writer.Write(revision);
+        writer.Write(id);
         if (payload == null) {
             writer.Write(-1);
             return;
@@ -303,7 +303,7 @@ internal sealed class SegmentedPayload : BinaryPayload2 {
         Kind = (ActionKind)reader.ReadInt32();
         EnabledFlag = reader.ReadBoolean();
         ActiveFlag = reader.ReadBoolean();
-        revision = reader.ReadInt32();
+        id = reader.ReadInt32();
         int length = reader.ReadInt32();
         if (length < 0) {
             payload = null;
