@@ -71,7 +71,7 @@ interface IQueryGateway {
     PayloadRecord ExchangeLog ( LogRequest request ) ;
     AmountRecord2 ExchangeFirmware ( ExtendedRecord5 request ) ;
     CalibrationResponse ExchangeCalibration ( IndexedPayload2 request ) ;
-    DataResponse2 ExchangeBlob155 ( BinaryBlob2 request ) ;
+    DataResponse2 ExchangeBinaryBlob ( BinaryBlob2 request ) ;
     AltValueRecord ExchangeControl ( ControlRequest request ) ;
     KeyedTextEntry ExchangeControlStatus ( ControlRequest request ) ;
     TemplateResponse ExchangeScan ( TimedRecord request ) ;
@@ -80,17 +80,17 @@ interface IQueryGateway {
     ItemSource Exchange165 ( RecordListRequest request ) ;
     SingleResult Exchange166 ( RecordIdRequest request ) ;
     KeyedTextEntry Exchange167 ( RecordIdRequest request ) ;
-    ModifyResponse Exchange168 ( ModifyRequest request ) ;
+    ModifyResult Exchange168 ( ModifyRequest request ) ;
     ReferenceEntry2 Exchange169 ( AddRequest2 request ) ;
-    RemoveResponse Exchange170 ( RemoveRequest request ) ;
+    RemoveResult Exchange170 ( RemoveRequest request ) ;
     /// <summary>
     /// TreeNode5 here is a gateway type and is not the Windows Forms TreeNode.
     /// </summary>
     TreeNode5 Exchange171 ( RangeMessage request ) ;
     ContractorInfoResult Exchange172 ( VersionedBlobRecord request ) ;
     KeyedTextEntry Exchange173 ( VersionedBlobRecord request ) ;
-    LabelResponse Exchange174 ( NullableLabelRecord request ) ;
-    CreateResponse Exchange175 ( CreateRequest2 request ) ;
+    LabelResult Exchange174 ( NullableLabelRecord request ) ;
+    CreateResult Exchange175 ( CreateRequest2 request ) ;
     AttachmentRecord ExchangeStatus176 ( DestroyRequest request ) ;
     TableSchema2 ExchangeDevice177 ( FlaggedAmountRecord request ) ;
     ConfigResponse2 ExchangeChannel178 ( ChannelRequest request ) ;
@@ -99,7 +99,7 @@ interface IQueryGateway {
     RecordPacket ExchangePower181 ( ScheduledRecordPacket request ) ;
     OwnerRecord ExchangeNetwork182 ( IndexedBlob2 request ) ;
     DiagnosticReply ExchangeDiagnostic183 ( PriorityMessage request ) ;
-    ValueRecord3 ExchangeValue184 ( BinaryRecord2 request ) ;
+    ValueRecord3 ExchangeConfig184 ( BinaryRecord2 request ) ;
     KeyedTextEntry ExchangeConfigReply185 ( BinaryRecord2 request ) ;
     BindingEntry ExchangeBinding186 ( OptionalRecord request ) ;
     ReferenceRecord3 ExchangeCommand187 ( PackedRecord request ) ;
@@ -220,7 +220,7 @@ interface IQueryGateway {
     ScalarResult SendRequest46 ( ConfigRequest3 request ) ;
     BinaryPayloadEntry SendRequest47 ( BlobRecord4 request ) ;
     FallbackValueProvider CreateNotSupportedForB ( SerializedBlob request ) ;
-    ByteTripleItem SendBlobRequest ( BlobRecord request ) ;
+    ByteTripleItem SendRequestCode0 ( BlobRecord request ) ;
     DefaultProvider CreateNotSupportedForAzx ( NotSupportedRequestAzx request ) ;
     SaveResponse SendRequest49 ( StatusRecord2 request ) ;
     EntryCollection SendRequest50 ( OffsetRecord2 request ) ;

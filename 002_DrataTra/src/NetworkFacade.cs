@@ -241,7 +241,7 @@ internal sealed class NetworkFacade
     {
         return GetDriver().Exchange167(request);
     }
-    public ModifyReply Exchange168(ModifyRequest request)
+    public ModifyResult Exchange168(ModifyRequest request)
     {
         return GetDriver().Exchange168(request);
     }
@@ -249,7 +249,7 @@ internal sealed class NetworkFacade
     {
         return GetDriver().Exchange169(request);
     }
-    public RemoveReply Exchange170(RemoveRequest request)
+    public RemoveResult Exchange170(RemoveRequest request)
     {
         return GetDriver().Exchange170(request);
     }
@@ -269,7 +269,7 @@ internal sealed class NetworkFacade
     {
         return GetDriver().Exchange174(request);
     }
-    public CreateReply Exchange175(CreateRequest2 request)
+    public CreateResult Exchange175(CreateRequest2 request)
     {
         return GetDriver().Exchange175(request);
     }
@@ -755,9 +755,9 @@ internal sealed class NetworkFacade
         theDriver = ServiceFacade.Create();
         GetDriver().ApplyOptions(helper, count, timeout);
     }
-    public ByteTripleItem ExchangeBlob(BlobRecord request)
+    public ByteTripleItem SendRequestCode0(BlobRecord request)
     {
-        return GetDriver().ExchangeBlob(request);
+        return GetDriver().SendRequestCode0(request);
     }
     public KeyedTextEntry ExchangeCommand16(StatusRequest request)
     {
@@ -951,21 +951,21 @@ internal sealed class NetworkFacade
     {
         return GetDriver().SendRequest61(request);
     }
-    public ReportPackage SendRequest62(AccessCheckRequest request)
+    public ReportPackage SendAccessCheckRequest(AccessCheckRequest request)
     {
-        return GetDriver().SendRequest62(request);
+        return GetDriver().SendAccessCheckRequest(request);
     }
-    public ScalarNode SendRequest63(ReportLayoutRecord request)
+    public ScalarNode SendReportLayoutRequest(ReportLayoutRecord request)
     {
-        return GetDriver().SendRequest63(request);
+        return GetDriver().SendReportLayoutRequest(request);
     }
-    public ReportSegmentation SendRequest64(ListRequest3 request)
+    public ReportSegmentation SendSegmentationRequest(ListRequest3 request)
     {
-        return GetDriver().SendRequest64(request);
+        return GetDriver().SendSegmentationRequest(request);
     }
-    public ExchangeReply68 SendRequest65(PeriodSnapshot request)
+    public ExchangeReply68 SendPeriodSnapshotRequest(PeriodSnapshot request)
     {
-        return GetDriver().SendRequest65(request);
+        return GetDriver().SendPeriodSnapshotRequest(request);
     }
     public ReportRecord ExchangeCommand66(CommandRequest66 request)
     {

@@ -428,7 +428,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 			{
 				try
 				{
-					result = ModifyResult.Deserialize(binaryReader);
+					result = ModifyResult.Read(binaryReader);
 				}
 				catch (EndOfStreamException)
 				{
@@ -558,7 +558,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 			using (BinaryWriter binaryWriter = new BinaryWriter(memoryStream))
 			{
 				binaryWriter.Write(170u);
-				requestData.Serialize(binaryWriter);
+				requestData.Write(binaryWriter);
 				binaryWriter.Flush();
 				binaryWriter.Close();
 				memoryStream.Flush();

@@ -695,7 +695,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
     /// Operation 184. The reply is read with ValueRecord3.Read, and failures give ValueRecord3 in
     /// InvalidResponse mode.
     /// </summary>
-    public ValueRecord3 ExchangeValue184(BinaryRecord2 e)
+    public ValueRecord3 ExchangeConfig184(BinaryRecord2 e)
     {
         byte[] bytes = null;
         using (MemoryStream memory = new MemoryStream()) {

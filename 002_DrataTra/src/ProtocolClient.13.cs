@@ -1383,7 +1383,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 
 			try
 			{
-				result = ControlReply.Deserialize(responseReader);
+				result = ControlReply.Read(responseReader);
 			}
 			catch (System.IO.EndOfStreamException)
 			{

@@ -15,7 +15,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
 
     /// <summary>
     /// Sends request 33 with a DatedRecord and reads a ReferenceNode. A reply that is missing,
-    /// fails verification or cannot be parsed is returned as an InvalidResponse carrying wny. No
+    /// fails verification or cannot be parsed is returned as an InvalidResponse carrying errorSource. No
     /// exception is thrown for those cases.
     /// </summary>
     public ReferenceNode SendRequest33(DatedRecord message) {
@@ -47,20 +47,20 @@ internal sealed partial class ProtocolClient : IQueryGateway {
         byte[] reply = null;
         bool lockTaken = false;
         try {
-            // When woe is false there is no lock, no encryption, no zero prefix and no sequence
+            // When encryptionEnabled is false there is no lock, no encryption, no zero prefix and no sequence
             // check. The bare payload goes out and the reply is parsed as received.
-            if (woe) {
+            if (encryptionEnabled) {
                 // The lock is held from encrypting the request through checking the reply. This
-                // keeps the woc value used to sign a request paired with the reply that must
+                // keeps the sequenceNumber value used to sign a request paired with the reply that must
                 // answer it. Concurrent calls would otherwise sign with the same counter and
                 // reject each other's replies.
-                Monitor.Enter(wod, ref lockTaken);
+                Monitor.Enter(syncLock, ref lockTaken);
                 // Codes in the plain request list are sent unencrypted but still framed for the
                 // encrypted channel.
                 if (!GetPlainRequestCodes().Contains(33u)) {
-                    // The request is signed with the current woc, which is not changed here. It
+                    // The request is signed with the current sequenceNumber, which is not changed here. It
                     // only advances once a matching reply has been verified.
-                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetFlags(), woc);
+                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetRevision(), sequenceNumber);
                 } else {
                     // The "- 1 + 1" cancels out, so the array is four bytes longer than the
                     // payload. For example, a 10-byte payload becomes 14 bytes with the payload at
@@ -76,48 +76,48 @@ internal sealed partial class ProtocolClient : IQueryGateway {
                     payload = padded;
                 }
             }
-            // Transmit runs inside the lock when woe is set, so one call's request/reply round
+            // Transmit runs inside the lock when encryptionEnabled is set, so one call's request/reply round
             // trip is never interleaved with another's.
             reply = Transmit(payload, ConnectionOperation.Request);
             // A null reply returns from inside the try, so the finally block still releases the
-            // lock. woc stays unchanged, and the next request is signed with the same counter.
+            // lock. sequenceNumber stays unchanged, and the next request is signed with the same counter.
             if (reply == null) {
                 response = new ReferenceNode();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
                 ReferenceNode result = response;
                 return result;
             }
             // Request and reply plaintext are decided by separate lists. A request sent plain can
             // still expect an encrypted reply, and the reverse also holds.
-            if (woe && !GetPlainResponseCodes().Contains(33u)) {
+            if (encryptionEnabled && !GetPlainResponseCodes().Contains(33u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
                 // Three conditions reject a reply: it fails to decrypt or verify, it carries flags
-                // other than those of this request, or its counter is not exactly one past woc. If
-                // woc is 5, only a reply counted 6 is accepted. A replayed or skipped reply is
-                // refused, and woc is left unchanged.
-                if (block == null || block.GetFlags() != message.GetFlags() || block.GetLength() != woc + 1) {
+                // other than those of this request, or its counter is not exactly one past sequenceNumber. If
+                // sequenceNumber is 5, only a reply counted 6 is accepted. A replayed or skipped reply is
+                // refused, and sequenceNumber is left unchanged.
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new ReferenceNode();
-                    response.SetResultCode(ResultCode.InvalidResponse);
-                    response.SetMessage(wny);
+                    response.SetMode(ResultCode.InvalidResponse);
+                    response.SetDescription(errorSource);
                     ReferenceNode result = response;
                     return result;
                 }
-                // woc moves to the reply's counter, one past the value the request was signed
+                // sequenceNumber moves to the reply's counter, one past the value the request was signed
                 // with. The next request is signed with this new value.
-                woc = block.GetLength();
+                sequenceNumber = block.GetLength();
                 // From here on, reply holds the decrypted body rather than the received bytes.
                 reply = block.GetData();
             }
         }
         finally {
-            // lockTaken is false when woe is not set, or when Enter did not complete. In either
+            // lockTaken is false when encryptionEnabled is not set, or when Enter did not complete. In either
             // case Exit must not be called.
             if (lockTaken) {
-                Monitor.Exit(wod);
+                Monitor.Exit(syncLock);
             }
         }
-        // Parsing happens after the lock is released. reply is a local array, and woc has already
+        // Parsing happens after the lock is released. reply is a local array, and sequenceNumber has already
         // been updated, so a slow or failing parse does not block other requests.
         MemoryStream replyStream = new MemoryStream(reply);
         try {
@@ -129,13 +129,13 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             }
             catch (EndOfStreamException) {
                 response = new ReferenceNode();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
             catch (IOException) {
                 response = new ReferenceNode();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
         }
         finally {
@@ -172,12 +172,12 @@ internal sealed partial class ProtocolClient : IQueryGateway {
         byte[] reply = null;
         bool lockTaken = false;
         try {
-            if (woe) {
-                // The sign, transmit and verify steps must stay under one lock so woc pairs with
+            if (encryptionEnabled) {
+                // The sign, transmit and verify steps must stay under one lock so sequenceNumber pairs with
                 // this request's reply.
-                Monitor.Enter(wod, ref lockTaken);
+                Monitor.Enter(syncLock, ref lockTaken);
                 if (!GetPlainRequestCodes().Contains(34u)) {
-                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetFlags(), woc);
+                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetRevision(), sequenceNumber);
                 } else {
                     // The array is four bytes longer than the payload. It holds a zero prefix
                     // followed by the payload from offset 4.
@@ -193,29 +193,29 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             reply = Transmit(payload, ConnectionOperation.Request);
             if (reply == null) {
                 response = new TicketResult();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
                 TicketResult result = response;
                 return result;
             }
-            if (woe && !GetPlainResponseCodes().Contains(34u)) {
+            if (encryptionEnabled && !GetPlainResponseCodes().Contains(34u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
-                // The reply counter must be exactly woc + 1 and its flags must match the request.
-                // Otherwise woc stays unchanged.
-                if (block == null || block.GetFlags() != message.GetFlags() || block.GetLength() != woc + 1) {
+                // The reply counter must be exactly sequenceNumber + 1 and its flags must match the request.
+                // Otherwise sequenceNumber stays unchanged.
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new TicketResult();
-                    response.SetResultCode(ResultCode.InvalidResponse);
-                    response.SetMessage(wny);
+                    response.SetMode(ResultCode.InvalidResponse);
+                    response.SetDescription(errorSource);
                     TicketResult result = response;
                     return result;
                 }
-                woc = block.GetLength();
+                sequenceNumber = block.GetLength();
                 reply = block.GetData();
             }
         }
         finally {
             if (lockTaken) {
-                Monitor.Exit(wod);
+                Monitor.Exit(syncLock);
             }
         }
         // Parsed outside the lock, and only truncated or unreadable input becomes InvalidResponse.
@@ -227,13 +227,13 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             }
             catch (EndOfStreamException) {
                 response = new TicketResult();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
             catch (IOException) {
                 response = new TicketResult();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
         }
         finally {
@@ -269,12 +269,12 @@ internal sealed partial class ProtocolClient : IQueryGateway {
         byte[] reply = null;
         bool lockTaken = false;
         try {
-            if (woe) {
-                // Held until the reply is verified and woc advanced, so concurrent calls cannot
+            if (encryptionEnabled) {
+                // Held until the reply is verified and sequenceNumber advanced, so concurrent calls cannot
                 // share a counter value.
-                Monitor.Enter(wod, ref lockTaken);
+                Monitor.Enter(syncLock, ref lockTaken);
                 if (!GetPlainRequestCodes().Contains(35u)) {
-                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetFlags(), woc);
+                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetRevision(), sequenceNumber);
                 } else {
                     byte[] padded = new byte[payload.Length + 4 - 1 + 1];
                     payload.CopyTo(padded, 4);
@@ -288,29 +288,29 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             reply = Transmit(payload, ConnectionOperation.Request);
             if (reply == null) {
                 response = new LoginResponse();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
                 LoginResponse result = response;
                 return result;
             }
-            if (woe && !GetPlainResponseCodes().Contains(35u)) {
+            if (encryptionEnabled && !GetPlainResponseCodes().Contains(35u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
-                // A reply that fails verification, carries other flags or is not counted woc + 1
-                // is rejected without moving woc.
-                if (block == null || block.GetFlags() != message.GetFlags() || block.GetLength() != woc + 1) {
+                // A reply that fails verification, carries other flags or is not counted sequenceNumber + 1
+                // is rejected without moving sequenceNumber.
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new LoginResponse();
-                    response.SetResultCode(ResultCode.InvalidResponse);
-                    response.SetMessage(wny);
+                    response.SetMode(ResultCode.InvalidResponse);
+                    response.SetDescription(errorSource);
                     LoginResponse result = response;
                     return result;
                 }
-                woc = block.GetLength();
+                sequenceNumber = block.GetLength();
                 reply = block.GetData();
             }
         }
         finally {
             if (lockTaken) {
-                Monitor.Exit(wod);
+                Monitor.Exit(syncLock);
             }
         }
         // Parsing runs after the lock is released.
@@ -322,13 +322,13 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             }
             catch (EndOfStreamException) {
                 response = new LoginResponse();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
             catch (IOException) {
                 response = new LoginResponse();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
         }
         finally {
@@ -364,11 +364,11 @@ internal sealed partial class ProtocolClient : IQueryGateway {
         byte[] reply = null;
         bool lockTaken = false;
         try {
-            if (woe) {
-                // Serialises the whole round trip against woc.
-                Monitor.Enter(wod, ref lockTaken);
+            if (encryptionEnabled) {
+                // Serialises the whole round trip against sequenceNumber.
+                Monitor.Enter(syncLock, ref lockTaken);
                 if (!GetPlainRequestCodes().Contains(36u)) {
-                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetFlags(), woc);
+                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetRevision(), sequenceNumber);
                 } else {
                     byte[] padded = new byte[payload.Length + 4 - 1 + 1];
                     payload.CopyTo(padded, 4);
@@ -382,28 +382,28 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             reply = Transmit(payload, ConnectionOperation.Request);
             if (reply == null) {
                 response = new RecordSnapshot();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
                 RecordSnapshot result = response;
                 return result;
             }
-            if (woe && !GetPlainResponseCodes().Contains(36u)) {
+            if (encryptionEnabled && !GetPlainResponseCodes().Contains(36u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
-                // woc only advances past this check, and only by exactly one.
-                if (block == null || block.GetFlags() != message.GetFlags() || block.GetLength() != woc + 1) {
+                // sequenceNumber only advances past this check, and only by exactly one.
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new RecordSnapshot();
-                    response.SetResultCode(ResultCode.InvalidResponse);
-                    response.SetMessage(wny);
+                    response.SetMode(ResultCode.InvalidResponse);
+                    response.SetDescription(errorSource);
                     RecordSnapshot result = response;
                     return result;
                 }
-                woc = block.GetLength();
+                sequenceNumber = block.GetLength();
                 reply = block.GetData();
             }
         }
         finally {
             if (lockTaken) {
-                Monitor.Exit(wod);
+                Monitor.Exit(syncLock);
             }
         }
         MemoryStream replyStream = new MemoryStream(reply);
@@ -414,13 +414,13 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             }
             catch (EndOfStreamException) {
                 response = new RecordSnapshot();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
             catch (IOException) {
                 response = new RecordSnapshot();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
         }
         finally {
@@ -456,11 +456,11 @@ internal sealed partial class ProtocolClient : IQueryGateway {
         byte[] reply = null;
         bool lockTaken = false;
         try {
-            if (woe) {
-                // Serialises the whole round trip against woc.
-                Monitor.Enter(wod, ref lockTaken);
+            if (encryptionEnabled) {
+                // Serialises the whole round trip against sequenceNumber.
+                Monitor.Enter(syncLock, ref lockTaken);
                 if (!GetPlainRequestCodes().Contains(37u)) {
-                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetFlags(), woc);
+                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetRevision(), sequenceNumber);
                 } else {
                     byte[] padded = new byte[payload.Length + 4 - 1 + 1];
                     payload.CopyTo(padded, 4);
@@ -474,28 +474,28 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             reply = Transmit(payload, ConnectionOperation.Request);
             if (reply == null) {
                 response = new ScalarEntry();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
                 ScalarEntry result = response;
                 return result;
             }
-            if (woe && !GetPlainResponseCodes().Contains(37u)) {
+            if (encryptionEnabled && !GetPlainResponseCodes().Contains(37u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
-                // woc only advances past this check, and only by exactly one.
-                if (block == null || block.GetFlags() != message.GetFlags() || block.GetLength() != woc + 1) {
+                // sequenceNumber only advances past this check, and only by exactly one.
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new ScalarEntry();
-                    response.SetResultCode(ResultCode.InvalidResponse);
-                    response.SetMessage(wny);
+                    response.SetMode(ResultCode.InvalidResponse);
+                    response.SetDescription(errorSource);
                     ScalarEntry result = response;
                     return result;
                 }
-                woc = block.GetLength();
+                sequenceNumber = block.GetLength();
                 reply = block.GetData();
             }
         }
         finally {
             if (lockTaken) {
-                Monitor.Exit(wod);
+                Monitor.Exit(syncLock);
             }
         }
         MemoryStream replyStream = new MemoryStream(reply);
@@ -506,13 +506,13 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             }
             catch (EndOfStreamException) {
                 response = new ScalarEntry();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
             catch (IOException) {
                 response = new ScalarEntry();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
         }
         finally {
@@ -548,11 +548,11 @@ internal sealed partial class ProtocolClient : IQueryGateway {
         byte[] reply = null;
         bool lockTaken = false;
         try {
-            if (woe) {
-                // Serialises the whole round trip against woc.
-                Monitor.Enter(wod, ref lockTaken);
+            if (encryptionEnabled) {
+                // Serialises the whole round trip against sequenceNumber.
+                Monitor.Enter(syncLock, ref lockTaken);
                 if (!GetPlainRequestCodes().Contains(38u)) {
-                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetFlags(), woc);
+                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetRevision(), sequenceNumber);
                 } else {
                     byte[] padded = new byte[payload.Length + 4 - 1 + 1];
                     payload.CopyTo(padded, 4);
@@ -566,28 +566,28 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             reply = Transmit(payload, ConnectionOperation.Request);
             if (reply == null) {
                 response = new DataModel();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
                 DataModel result = response;
                 return result;
             }
-            if (woe && !GetPlainResponseCodes().Contains(38u)) {
+            if (encryptionEnabled && !GetPlainResponseCodes().Contains(38u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
-                // woc only advances past this check, and only by exactly one.
-                if (block == null || block.GetFlags() != message.GetFlags() || block.GetLength() != woc + 1) {
+                // sequenceNumber only advances past this check, and only by exactly one.
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new DataModel();
-                    response.SetResultCode(ResultCode.InvalidResponse);
-                    response.SetMessage(wny);
+                    response.SetMode(ResultCode.InvalidResponse);
+                    response.SetDescription(errorSource);
                     DataModel result = response;
                     return result;
                 }
-                woc = block.GetLength();
+                sequenceNumber = block.GetLength();
                 reply = block.GetData();
             }
         }
         finally {
             if (lockTaken) {
-                Monitor.Exit(wod);
+                Monitor.Exit(syncLock);
             }
         }
         MemoryStream replyStream = new MemoryStream(reply);
@@ -598,13 +598,13 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             }
             catch (EndOfStreamException) {
                 response = new DataModel();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
             catch (IOException) {
                 response = new DataModel();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
         }
         finally {
@@ -640,11 +640,11 @@ internal sealed partial class ProtocolClient : IQueryGateway {
         byte[] reply = null;
         bool lockTaken = false;
         try {
-            if (woe) {
-                // Serialises the whole round trip against woc.
-                Monitor.Enter(wod, ref lockTaken);
+            if (encryptionEnabled) {
+                // Serialises the whole round trip against sequenceNumber.
+                Monitor.Enter(syncLock, ref lockTaken);
                 if (!GetPlainRequestCodes().Contains(39u)) {
-                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetFlags(), woc);
+                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetRevision(), sequenceNumber);
                 } else {
                     byte[] padded = new byte[payload.Length + 4 - 1 + 1];
                     payload.CopyTo(padded, 4);
@@ -658,28 +658,28 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             reply = Transmit(payload, ConnectionOperation.Request);
             if (reply == null) {
                 response = new RecordSnapshot();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
                 RecordSnapshot result = response;
                 return result;
             }
-            if (woe && !GetPlainResponseCodes().Contains(39u)) {
+            if (encryptionEnabled && !GetPlainResponseCodes().Contains(39u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
-                // woc only advances past this check, and only by exactly one.
-                if (block == null || block.GetFlags() != message.GetFlags() || block.GetLength() != woc + 1) {
+                // sequenceNumber only advances past this check, and only by exactly one.
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new RecordSnapshot();
-                    response.SetResultCode(ResultCode.InvalidResponse);
-                    response.SetMessage(wny);
+                    response.SetMode(ResultCode.InvalidResponse);
+                    response.SetDescription(errorSource);
                     RecordSnapshot result = response;
                     return result;
                 }
-                woc = block.GetLength();
+                sequenceNumber = block.GetLength();
                 reply = block.GetData();
             }
         }
         finally {
             if (lockTaken) {
-                Monitor.Exit(wod);
+                Monitor.Exit(syncLock);
             }
         }
         MemoryStream replyStream = new MemoryStream(reply);
@@ -690,13 +690,13 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             }
             catch (EndOfStreamException) {
                 response = new RecordSnapshot();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
             catch (IOException) {
                 response = new RecordSnapshot();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
         }
         finally {
@@ -732,11 +732,11 @@ internal sealed partial class ProtocolClient : IQueryGateway {
         byte[] reply = null;
         bool lockTaken = false;
         try {
-            if (woe) {
-                // Serialises the whole round trip against woc.
-                Monitor.Enter(wod, ref lockTaken);
+            if (encryptionEnabled) {
+                // Serialises the whole round trip against sequenceNumber.
+                Monitor.Enter(syncLock, ref lockTaken);
                 if (!GetPlainRequestCodes().Contains(40u)) {
-                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetFlags(), woc);
+                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetRevision(), sequenceNumber);
                 } else {
                     byte[] padded = new byte[payload.Length + 4 - 1 + 1];
                     payload.CopyTo(padded, 4);
@@ -750,28 +750,28 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             reply = Transmit(payload, ConnectionOperation.Request);
             if (reply == null) {
                 response = new ListResponse();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
                 ListResponse result = response;
                 return result;
             }
-            if (woe && !GetPlainResponseCodes().Contains(40u)) {
+            if (encryptionEnabled && !GetPlainResponseCodes().Contains(40u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
-                // woc only advances past this check, and only by exactly one.
-                if (block == null || block.GetFlags() != message.GetFlags() || block.GetLength() != woc + 1) {
+                // sequenceNumber only advances past this check, and only by exactly one.
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new ListResponse();
-                    response.SetResultCode(ResultCode.InvalidResponse);
-                    response.SetMessage(wny);
+                    response.SetMode(ResultCode.InvalidResponse);
+                    response.SetDescription(errorSource);
                     ListResponse result = response;
                     return result;
                 }
-                woc = block.GetLength();
+                sequenceNumber = block.GetLength();
                 reply = block.GetData();
             }
         }
         finally {
             if (lockTaken) {
-                Monitor.Exit(wod);
+                Monitor.Exit(syncLock);
             }
         }
         MemoryStream replyStream = new MemoryStream(reply);
@@ -782,13 +782,13 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             }
             catch (EndOfStreamException) {
                 response = new ListResponse();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
             catch (IOException) {
                 response = new ListResponse();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
         }
         finally {
@@ -824,11 +824,11 @@ internal sealed partial class ProtocolClient : IQueryGateway {
         byte[] reply = null;
         bool lockTaken = false;
         try {
-            if (woe) {
-                // Serialises the whole round trip against woc.
-                Monitor.Enter(wod, ref lockTaken);
+            if (encryptionEnabled) {
+                // Serialises the whole round trip against sequenceNumber.
+                Monitor.Enter(syncLock, ref lockTaken);
                 if (!GetPlainRequestCodes().Contains(41u)) {
-                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetFlags(), woc);
+                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetRevision(), sequenceNumber);
                 } else {
                     byte[] padded = new byte[payload.Length + 4 - 1 + 1];
                     payload.CopyTo(padded, 4);
@@ -842,28 +842,28 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             reply = Transmit(payload, ConnectionOperation.Request);
             if (reply == null) {
                 response = new CheckOutResult();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
                 CheckOutResult result = response;
                 return result;
             }
-            if (woe && !GetPlainResponseCodes().Contains(41u)) {
+            if (encryptionEnabled && !GetPlainResponseCodes().Contains(41u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
-                // woc only advances past this check, and only by exactly one.
-                if (block == null || block.GetFlags() != message.GetFlags() || block.GetLength() != woc + 1) {
+                // sequenceNumber only advances past this check, and only by exactly one.
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new CheckOutResult();
-                    response.SetResultCode(ResultCode.InvalidResponse);
-                    response.SetMessage(wny);
+                    response.SetMode(ResultCode.InvalidResponse);
+                    response.SetDescription(errorSource);
                     CheckOutResult result = response;
                     return result;
                 }
-                woc = block.GetLength();
+                sequenceNumber = block.GetLength();
                 reply = block.GetData();
             }
         }
         finally {
             if (lockTaken) {
-                Monitor.Exit(wod);
+                Monitor.Exit(syncLock);
             }
         }
         MemoryStream replyStream = new MemoryStream(reply);
@@ -874,13 +874,13 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             }
             catch (EndOfStreamException) {
                 response = new CheckOutResult();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
             catch (IOException) {
                 response = new CheckOutResult();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
         }
         finally {
@@ -916,11 +916,11 @@ internal sealed partial class ProtocolClient : IQueryGateway {
         byte[] reply = null;
         bool lockTaken = false;
         try {
-            if (woe) {
-                // Serialises the whole round trip against woc.
-                Monitor.Enter(wod, ref lockTaken);
+            if (encryptionEnabled) {
+                // Serialises the whole round trip against sequenceNumber.
+                Monitor.Enter(syncLock, ref lockTaken);
                 if (!GetPlainRequestCodes().Contains(42u)) {
-                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetFlags(), woc);
+                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetRevision(), sequenceNumber);
                 } else {
                     byte[] padded = new byte[payload.Length + 4 - 1 + 1];
                     payload.CopyTo(padded, 4);
@@ -934,28 +934,28 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             reply = Transmit(payload, ConnectionOperation.Request);
             if (reply == null) {
                 response = new TaggedPayload();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
                 TaggedPayload result = response;
                 return result;
             }
-            if (woe && !GetPlainResponseCodes().Contains(42u)) {
+            if (encryptionEnabled && !GetPlainResponseCodes().Contains(42u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
-                // woc only advances past this check, and only by exactly one.
-                if (block == null || block.GetFlags() != message.GetFlags() || block.GetLength() != woc + 1) {
+                // sequenceNumber only advances past this check, and only by exactly one.
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new TaggedPayload();
-                    response.SetResultCode(ResultCode.InvalidResponse);
-                    response.SetMessage(wny);
+                    response.SetMode(ResultCode.InvalidResponse);
+                    response.SetDescription(errorSource);
                     TaggedPayload result = response;
                     return result;
                 }
-                woc = block.GetLength();
+                sequenceNumber = block.GetLength();
                 reply = block.GetData();
             }
         }
         finally {
             if (lockTaken) {
-                Monitor.Exit(wod);
+                Monitor.Exit(syncLock);
             }
         }
         MemoryStream replyStream = new MemoryStream(reply);
@@ -966,13 +966,13 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             }
             catch (EndOfStreamException) {
                 response = new TaggedPayload();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
             catch (IOException) {
                 response = new TaggedPayload();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
         }
         finally {
@@ -1008,11 +1008,11 @@ internal sealed partial class ProtocolClient : IQueryGateway {
         byte[] reply = null;
         bool lockTaken = false;
         try {
-            if (woe) {
-                // Serialises the whole round trip against woc.
-                Monitor.Enter(wod, ref lockTaken);
+            if (encryptionEnabled) {
+                // Serialises the whole round trip against sequenceNumber.
+                Monitor.Enter(syncLock, ref lockTaken);
                 if (!GetPlainRequestCodes().Contains(43u)) {
-                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetFlags(), woc);
+                    payload = AesPayloadCodec.EncryptAndSign(payload, GetSendKey(), GetReceiveKey(), message.GetRevision(), sequenceNumber);
                 } else {
                     byte[] padded = new byte[payload.Length + 4 - 1 + 1];
                     payload.CopyTo(padded, 4);
@@ -1026,28 +1026,28 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             reply = Transmit(payload, ConnectionOperation.Request);
             if (reply == null) {
                 response = new LinkRecord();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
                 LinkRecord result = response;
                 return result;
             }
-            if (woe && !GetPlainResponseCodes().Contains(43u)) {
+            if (encryptionEnabled && !GetPlainResponseCodes().Contains(43u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
-                // woc only advances past this check, and only by exactly one.
-                if (block == null || block.GetFlags() != message.GetFlags() || block.GetLength() != woc + 1) {
+                // sequenceNumber only advances past this check, and only by exactly one.
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new LinkRecord();
-                    response.SetResultCode(ResultCode.InvalidResponse);
-                    response.SetMessage(wny);
+                    response.SetMode(ResultCode.InvalidResponse);
+                    response.SetDescription(errorSource);
                     LinkRecord result = response;
                     return result;
                 }
-                woc = block.GetLength();
+                sequenceNumber = block.GetLength();
                 reply = block.GetData();
             }
         }
         finally {
             if (lockTaken) {
-                Monitor.Exit(wod);
+                Monitor.Exit(syncLock);
             }
         }
         MemoryStream replyStream = new MemoryStream(reply);
@@ -1058,13 +1058,13 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             }
             catch (EndOfStreamException) {
                 response = new LinkRecord();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
             catch (IOException) {
                 response = new LinkRecord();
-                response.SetResultCode(ResultCode.InvalidResponse);
-                response.SetMessage(wny);
+                response.SetMode(ResultCode.InvalidResponse);
+                response.SetDescription(errorSource);
             }
         }
         finally {

@@ -212,7 +212,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
         using (MemoryStream memoryStream = new MemoryStream(responseData)) {
             using (BinaryReader binaryReader = new BinaryReader(memoryStream)) {
                 try {
-                    ret = ModifyResult.Deserialize(binaryReader);
+                    ret = ModifyResult.Read(binaryReader);
                 } catch (EndOfStreamException) {
                     ret = new ModifyResult();
                     ret.SetMode (ResultCode.InvalidResponse);
@@ -440,7 +440,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
     /// <summary>
     /// Same pattern, with code 0x78 and an ObjectResponse reply.
     /// </summary>
-    public ObjectResponse BalanceAccount (ExtendedRecordPacket e) {
+    public ObjectResponse ExchangeCode120 (ExtendedRecordPacket e) {
         byte[] data = null;
         using (MemoryStream memoryStream = new MemoryStream()) {
             using (BinaryWriter binaryWriter = new BinaryWriter(memoryStream)) {

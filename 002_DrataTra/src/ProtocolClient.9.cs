@@ -585,11 +585,11 @@ internal sealed partial class ProtocolClient : IQueryGateway
         return response;
     }
     #endregion
-    #region DataResponse2 ExchangeBlob( BinaryBlob2 request )
+    #region DataResponse2 ExchangeBinaryBlob( BinaryBlob2 request )
     /// <summary>
     /// Same steps as ExchangeConfig, with operation code 0x9F and a DataResponse2 reply.
     /// </summary>
-    public DataResponse2 ExchangeBlob( BinaryBlob2 request )
+    public DataResponse2 ExchangeBinaryBlob( BinaryBlob2 request )
     {
         byte[] outRequest = null;
         using( MemoryStream ms = new MemoryStream() )

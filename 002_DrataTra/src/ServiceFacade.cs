@@ -5,7 +5,7 @@ using System.Windows.Forms;
 /// <summary>
 /// Implements IQueryGateway with no logic of its own. Every request method passes its argument
 /// straight to the QueryFacade and returns that result unchanged, so any validation, storage or
-/// error reporting happens there. The one exception is CreateNotSupportedForAje, which answers
+/// error reporting happens there. The one exception is SendRequestCode0, which answers
 /// without reaching the facade.
 /// </summary>
 sealed class ServiceFacade: IQueryGateway
@@ -321,7 +321,7 @@ sealed class ServiceFacade: IQueryGateway
         return this.GetQueryFacade().PrepareAhc(request);
     }
     
-    public ModifyReply Exchange168(ModifyRequest request)
+    public ModifyResult Exchange168(ModifyRequest request)
     {
         return this.GetQueryFacade().ResolveOz(request);
     }
@@ -331,7 +331,7 @@ sealed class ServiceFacade: IQueryGateway
         return this.GetQueryFacade().ResolveAhn(request);
     }
     
-    public RemoveReply Exchange170(RemoveRequest request)
+    public RemoveResult Exchange170(RemoveRequest request)
     {
         return this.GetQueryFacade().ResolveAit(request);
     }
@@ -351,12 +351,12 @@ sealed class ServiceFacade: IQueryGateway
         return this.GetQueryFacade().PrepareAna(request);
     }
     
-    public LabelRecordReply Exchange174(NullableLabelRecord request)
+    public LabelResult Exchange174(NullableLabelRecord request)
     {
         return this.GetQueryFacade().ResolveAvq(request);
     }
     
-    public CreateReply Exchange175(CreateRequest2 request)
+    public CreateResult Exchange175(CreateRequest2 request)
     {
         return this.GetQueryFacade().ResolveAkl(request);
     }
@@ -411,7 +411,7 @@ sealed class ServiceFacade: IQueryGateway
         return this.GetQueryFacade().PrepareCi(request);
     }
     
-    public BindingEntry ExchangeCommand186(OptionalRecord request)
+    public BindingEntry ExchangeBinding186(OptionalRecord request)
     {
         return this.GetQueryFacade().ResolveAcu(request);
     }
@@ -656,7 +656,7 @@ sealed class ServiceFacade: IQueryGateway
         return this.GetQueryFacade().ResolveNf(request);
     }
     
-    public GroupRefNode ExchangeGroupTransfer(TransferRequest2 request)
+    public GroupRefNode ExchangeTransferGroup(TransferRequest2 request)
     {
         return this.GetQueryFacade().ResolveDr(request);
     }
@@ -1017,7 +1017,7 @@ sealed class ServiceFacade: IQueryGateway
     /// always returns ResultCode.NotSupportedInLocalVersion, with null, false and 0 in the
     /// remaining fields, whatever the request holds; the request itself is not read.
     /// </summary>
-    public ByteTripleItem CreateNotSupportedForAje(BlobRecord request)
+    public ByteTripleItem SendRequestCode0(BlobRecord request)
     {
         return new ByteTripleItem(ResultCode.NotSupportedInLocalVersion, null, null, null, false, 0, null, false);
     }
@@ -1087,22 +1087,22 @@ sealed class ServiceFacade: IQueryGateway
         return this.GetQueryFacade().ResolveSs(request);
     }
     
-    public ReportPackage SendRequest62(AccessCheckRequest request)
+    public ReportPackage SendAccessCheckRequest(AccessCheckRequest request)
     {
         return this.GetQueryFacade().ResolveAoc(request);
     }
     
-    public ScalarNode SendRequest63(ReportLayoutRecord request)
+    public ScalarNode SendReportLayoutRequest(ReportLayoutRecord request)
     {
         return this.GetQueryFacade().ResolveXp(request);
     }
     
-    public ReportSegmentation SendRequest64(ListRequest3 request)
+    public ReportSegmentation SendSegmentationRequest(ListRequest3 request)
     {
         return this.GetQueryFacade().ResolveLh(request);
     }
     
-    public ExchangeReply68 SendRequest65(PeriodSnapshot request)
+    public ExchangeReply68 SendPeriodSnapshotRequest(PeriodSnapshot request)
     {
         return this.GetQueryFacade().ResolveBaf(request);
     }

@@ -486,7 +486,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 	/// <summary>
 	/// Same exchange pattern, with operation code 235.
 	/// </summary>
-	public GroupRefNode ExchangeDrToAif(TransferRequest2 request)
+	public GroupRefNode ExchangeTransferGroup(TransferRequest2 request)
 	{
 
 		byte[] requestBytes = null;
@@ -927,7 +927,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 	/// Codes listed here are sent unencrypted, behind the four-zero-byte prefix, even when
 	/// encryption is on.
 	/// </summary>
-	private static uint[] GetPlainRequestCodes()
+	private uint[] GetPlainRequestCodes()
 	{
 		return ExtendedOpcodes;
 	}
@@ -936,7 +936,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 	/// Codes listed here have replies read without decryption or sequence checks. This list is
 	/// separate from the request list, so one code can be plain in one direction only.
 	/// </summary>
-	private static uint[] GetPlainResponseCodes()
+	private uint[] GetPlainResponseCodes()
 	{
 		return CoreOpcodes;
 	}
