@@ -23,7 +23,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
                 // The request code goes first as a 4-byte little-endian uint, ahead of the request
                 // body.
                 binaryWriter.Write(209u);
-                ev.WriteTo(binaryWriter);
+                ev.Serialize(binaryWriter);
                 binaryWriter.Flush();
                 // Flushing and closing the writer pushes every buffered byte into the stream.
                 // MemoryStream.ToArray still works on a closed stream.

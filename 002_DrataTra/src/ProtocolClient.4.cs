@@ -22,7 +22,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
                 // The command code goes first as a four-byte little-endian uint, so 66 is written
                 // as the bytes 42 00 00 00, followed by the request body.
                 writer.Write(66u);
-                request.jvb(writer);
+                request.WriteTo(writer);
                 writer.Flush();
                 writer.Close();
                 ms.Flush();
@@ -311,7 +311,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
                 {
                     // Truncated or unreadable bodies are turned into an InvalidResponse result
                     // below.
-                    response = ExchangeReply68.spg(reader);
+                    response = ExchangeReply68.Deserialize(reader);
                 }
                 catch (EndOfStreamException)
                 {

@@ -826,7 +826,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 			using (BinaryWriter bw = new BinaryWriter(ms))
 			{
 				bw.Write((uint)238);
-				request.WriteTo(bw);
+				request.Serialize(bw);
 
 				bw.Flush();
 				bw.Close();
