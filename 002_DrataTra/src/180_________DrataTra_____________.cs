@@ -86,8 +86,8 @@ public sealed class ClientUpdateForm : Form
         // disk.
         TortaRo.Presentation.Properties.Settings.Default.CurrentClientVersion = 0;
         TortaRo.Presentation.Properties.Settings.Default.Save();
-        ResourceBundle Назарим_сведения_об_обновлениях = DelegateBridge.Execute(new ClientVersionRequest());
-        if ((Назарим_сведения_об_обновлениях.GetMode() != DatabaseErrorCode.NoError))
+        ResourceBundle Назарим_сведения_об_обновлениях = DelegateBridge.ConvertClientVersionRequestToResourceBundle(new ClientVersionRequest());
+        if ((Назарим_сведения_об_обновлениях.GetMode() != ResultCode.Success))
         {
             AppContext.ShowError(Назарим_сведения_об_обновлениях.GetDescription());
             this.Close();
@@ -213,14 +213,14 @@ public sealed class ClientUpdateForm : Form
 
                         // Each request carries the current offset, so the server returns the next
                         // chunk starting at that byte.
-                        DataResponse Получено_сообщение_от_клиента = to_Назарим_все_подготовленные_данные_для_работы.Client.ReadFileChunk(new FileChunkRequest(Для_каждого_файла_ToDop_Service.GetLabel(), Стартуем_смещение_в_файле_с_нуля));
+                        DataResponse Получено_сообщение_от_клиента = to_Назарим_все_подготовленные_данные_для_работы.Client.SendRequestCode2(new FileChunkRequest(Для_каждого_файла_ToDop_Service.GetLabel(), Стартуем_смещение_в_файле_с_нуля));
                         if (this.Фоновый_загрузчик_в_работе.CancellationPending)
                         {
                             Произошло_событие.Cancel = true;
                             return;
                         }
 
-                        if ((Получено_сообщение_от_клиента.GetMode() != DatabaseErrorCode.NoError))
+                        if ((Получено_сообщение_от_клиента.GetMode() != ResultCode.Success))
                         {
                             Произошло_событие.Result = Получено_сообщение_от_клиента.GetDescription();
                             return;

@@ -957,7 +957,7 @@ internal sealed class ResourceBundle : ItemBase {
 
                     // Offset is written with whatever width its type has. The reader uses
                     // ReadInt64, so the field must remain an Int64.
-                    writer.Write(Entries[entryIndex].Offset);
+                    writer.Write(Entries[entryIndex].Position);
                 }
             }
         }
@@ -1012,7 +1012,7 @@ internal sealed class ResourceBundle : ItemBase {
                         Entries[n].Label = reader.ReadString();
                     }
 
-                    Entries[n].Offset = reader.ReadInt64();
+                    Entries[n].Position = reader.ReadInt64();
                 }
             }
         }
