@@ -45,7 +45,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 		0u, 1u, 2u, 107u, 108u
 	};
 
-	private static readonly uint[] CoreOpcodes = new uint[4]
+	internal static readonly uint[] CoreOpcodes = new uint[4]
 	{
 		0u, 1u, 2u, 107u
 	};

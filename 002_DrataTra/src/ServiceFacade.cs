@@ -761,7 +761,7 @@ sealed class ServiceFacade: IQueryGateway
     /// the same moment, each can build its own QueryFacade, and one of them overwrites the other.
     /// Once the field is set, every later call reuses the same instance.
     /// </summary>
-    private QueryFacade GetQueryFacade()
+    internal QueryFacade GetQueryFacade()
     {
         if ((this.queryFacade == null))
         {
