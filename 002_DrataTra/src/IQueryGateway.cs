@@ -82,15 +82,15 @@ interface IQueryGateway {
     KeyedTextEntry Exchange167 ( RecordIdRequest request ) ;
     ModifyResult Exchange168 ( ModifyRequest request ) ;
     ReferenceEntry2 Exchange169 ( AddRequest2 request ) ;
-    RemoveResult Exchange170 ( RemoveRequest request ) ;
+    AttachmentDeleteResult Exchange170 ( RemoveRequest request ) ;
     /// <summary>
     /// TreeNode5 here is a gateway type and is not the Windows Forms TreeNode.
     /// </summary>
     TreeNode5 Exchange171 ( RangeMessage request ) ;
     ContractorInfoResult Exchange172 ( VersionedBlobRecord request ) ;
     KeyedTextEntry Exchange173 ( VersionedBlobRecord request ) ;
-    LabelResult Exchange174 ( NullableLabelRecord request ) ;
-    CreateResult Exchange175 ( CreateRequest2 request ) ;
+    EditApplyResult Exchange174 ( NullableLabelRecord request ) ;
+    CheckOutResult Exchange175 ( CreateRequest2 request ) ;
     AttachmentRecord ExchangeStatus176 ( DestroyRequest request ) ;
     TableSchema2 ExchangeDevice177 ( FlaggedAmountRecord request ) ;
     ConfigResponse2 ExchangeChannel178 ( ChannelRequest request ) ;

@@ -249,7 +249,7 @@ internal sealed class NetworkFacade
     {
         return GetDriver().Exchange169(request);
     }
-    public RemoveResult Exchange170(RemoveRequest request)
+    public AttachmentDeleteResult Exchange170(RemoveRequest request)
     {
         return GetDriver().Exchange170(request);
     }
@@ -265,11 +265,11 @@ internal sealed class NetworkFacade
     {
         return GetDriver().Exchange173(request);
     }
-    public LabelResult Exchange174(NullableLabelRecord request)
+    public EditApplyResult Exchange174(NullableLabelRecord request)
     {
         return GetDriver().Exchange174(request);
     }
-    public CreateResult Exchange175(CreateRequest2 request)
+    public CheckOutResult Exchange175(CreateRequest2 request)
     {
         return GetDriver().Exchange175(request);
     }

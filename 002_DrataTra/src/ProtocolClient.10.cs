@@ -548,9 +548,9 @@ internal sealed partial class ProtocolClient : IQueryGateway
 	}
 
 	/// <summary>
-	/// Sends request 170. The reply is read as a RemoveResult.
+	/// Sends request 170. The reply is read as a AttachmentDeleteResult.
 	/// </summary>
-	public RemoveResult Exchange170(RemoveRequest requestData)
+	public AttachmentDeleteResult Exchange170(RemoveRequest requestData)
 	{
 		byte[] stream = null;
 		using (MemoryStream memoryStream = new MemoryStream())
@@ -566,7 +566,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 			}
 		}
 
-		RemoveResult result = null;
+		AttachmentDeleteResult result = null;
 		byte[] response = null;
 		bool lockTaken = false;
 		try
@@ -593,7 +593,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 			response = this.Transmit(stream, ConnectionOperation.Normal);
 			if (response == null)
 			{
-				result = new RemoveResult();
+				result = new AttachmentDeleteResult();
 				result.SetMode(ResultCode.InvalidResponse);
 				result.SetDescription(this.errorSource);
 
@@ -604,7 +604,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 				DataBlock fileData = AesPayloadCodec.DecryptAndVerify(response, this.GetSendKey(), this.GetReceiveKey());
 				if (fileData == null || fileData.GetFlags() != requestData.GetRevision() || fileData.GetLength() != this.sequenceNumber + 1L)
 				{
-					result = new RemoveResult();
+					result = new AttachmentDeleteResult();
 					result.SetMode(ResultCode.InvalidResponse);
 					result.SetDescription(this.errorSource);
 
@@ -630,17 +630,17 @@ internal sealed partial class ProtocolClient : IQueryGateway
 			{
 				try
 				{
-					result = RemoveResult.Deserialize(binaryReader);
+					result = AttachmentDeleteResult.Deserialize(binaryReader);
 				}
 				catch (EndOfStreamException)
 				{
-					result = new RemoveResult();
+					result = new AttachmentDeleteResult();
 					result.SetMode(ResultCode.InvalidResponse);
 					result.SetDescription(this.errorSource);
 				}
 				catch (System.IO.IOException)
 				{
-					result = new RemoveResult();
+					result = new AttachmentDeleteResult();
 					result.SetMode(ResultCode.InvalidResponse);
 					result.SetDescription(this.errorSource);
 				}
@@ -978,7 +978,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 	/// <summary>
 	/// Sends request 174. The request body is written with WriteTo.
 	/// </summary>
-	public LabelResult Exchange174(NullableLabelRecord requestData)
+	public EditApplyResult Exchange174(NullableLabelRecord requestData)
 	{
 		#region <Write content.>
 
@@ -999,7 +999,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 
 		#endregion
 
-		LabelResult result = null;
+		EditApplyResult result = null;
 
 		byte[] response = null;
 		bool lockTaken = false;
@@ -1028,7 +1028,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 			response = this.Transmit(stream, ConnectionOperation.Normal);
 			if (response == null)
 			{
-				result = new LabelResult();
+				result = new EditApplyResult();
 				result.SetMode(ResultCode.InvalidResponse);
 				result.SetDescription(this.errorSource);
 
@@ -1039,7 +1039,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 				DataBlock fileData = AesPayloadCodec.DecryptAndVerify(response, this.GetSendKey(), this.GetReceiveKey());
 				if (fileData == null || fileData.GetFlags() != requestData.GetRevision() || fileData.GetLength() != this.sequenceNumber + 1L)
 				{
-					result = new LabelResult();
+					result = new EditApplyResult();
 					result.SetMode(ResultCode.InvalidResponse);
 					result.SetDescription(this.errorSource);
 
@@ -1063,17 +1063,17 @@ internal sealed partial class ProtocolClient : IQueryGateway
 			{
 				try
 				{
-					result = LabelResult.Deserialize(reader);
+					result = EditApplyResult.Deserialize(reader);
 				}
 				catch (EndOfStreamException)
 				{
-					result = new LabelResult();
+					result = new EditApplyResult();
 					result.SetMode(ResultCode.InvalidResponse);
 					result.SetDescription(this.errorSource);
 				}
 				catch (System.IO.IOException)
 				{
-					result = new LabelResult();
+					result = new EditApplyResult();
 					result.SetMode(ResultCode.InvalidResponse);
 					result.SetDescription(this.errorSource);
 				}
@@ -1084,9 +1084,9 @@ internal sealed partial class ProtocolClient : IQueryGateway
 	}
 
 	/// <summary>
-	/// Sends request 175. The reply is read as a CreateResult.
+	/// Sends request 175. The reply is read as a CheckOutResult.
 	/// </summary>
-	public CreateResult Exchange175(CreateRequest2 requestData)
+	public CheckOutResult Exchange175(CreateRequest2 requestData)
 	{
 		#region <Write content.>
 
@@ -1107,7 +1107,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 
 		#endregion
 
-		CreateResult result = null;
+		CheckOutResult result = null;
 
 		byte[] response = null;
 		bool lockTaken = false;
@@ -1136,7 +1136,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 			response = this.Transmit(stream, ConnectionOperation.Normal);
 			if (response == null)
 			{
-				result = new CreateResult();
+				result = new CheckOutResult();
 				result.SetMode(ResultCode.InvalidResponse);
 				result.SetDescription(this.errorSource);
 
@@ -1149,7 +1149,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 				// equality, not for a value greater than ours.
 				if (fileData == null || fileData.GetFlags() != requestData.GetRevision() || fileData.GetLength() != this.sequenceNumber + 1L)
 				{
-					result = new CreateResult();
+					result = new CheckOutResult();
 					result.SetMode(ResultCode.InvalidResponse);
 					result.SetDescription(this.errorSource);
 
@@ -1175,17 +1175,17 @@ internal sealed partial class ProtocolClient : IQueryGateway
 			{
 				try
 				{
-					result = CreateResult.Deserialize(reader);
+					result = CheckOutResult.Deserialize(reader);
 				}
 				catch (EndOfStreamException)
 				{
-					result = new CreateResult();
+					result = new CheckOutResult();
 					result.SetMode(ResultCode.InvalidResponse);
 					result.SetDescription(this.errorSource);
 				}
 				catch (System.IO.IOException)
 				{
-					result = new CreateResult();
+					result = new CheckOutResult();
 					result.SetMode(ResultCode.InvalidResponse);
 					result.SetDescription(this.errorSource);
 				}

@@ -270,9 +270,9 @@ internal sealed class ServerListener
             case 0u:
                 return Reply(BlobRecord.Read(reader), writer, (request, output) => queryFacade.PrepareAje(request).WriteTo(output));
             case 1u:
-                return Reply(ClientVersionRequest.Read(reader), writer, (request, output) => facade.SendRequestCode1(request).WriteTo(output));
+                return Reply(ClientVersionRequest.ReadFrom(reader), writer, (request, output) => facade.SendRequestCode1(request).WriteTo(output));
             case 2u:
-                return Reply(FileChunkRequest.Read(reader), writer, (request, output) => facade.SendRequestCode2(request).WriteTo(output));
+                return Reply(FileChunkRequest.ReadFrom(reader), writer, (request, output) => facade.SendRequestCode2(request).WriteTo(output));
             case 3u:
                 return Reply(IndexedRecord2.Read(reader), writer, (request, output) => facade.SendRequestCode3(request).WriteTo(output));
             case 4u:
@@ -284,11 +284,11 @@ internal sealed class ServerListener
             case 7u:
                 return Reply(SerializableEntry.ReadFrom(reader), writer, (request, output) => facade.SendRequestCode7(request).Serialize(output));
             case 8u:
-                return Reply(OutgoingRequest8.Read(reader), writer, (request, output) => facade.SendRequestCode8(request).WriteTo(output));
+                return Reply(OutgoingRequest8.ReadFrom(reader), writer, (request, output) => facade.SendRequestCode8(request).WriteTo(output));
             case 9u:
                 return Reply(SequencedMessage2.Deserialize(reader), writer, (request, output) => facade.SendRequestCode9(request).Serialize(output));
             case 10u:
-                return Reply(EntryListRequest.Read(reader), writer, (request, output) => facade.SendRequestCode10(request).Save(output));
+                return Reply(EntryListRequest.ReadFrom(reader), writer, (request, output) => facade.SendRequestCode10(request).Save(output));
             case 11u:
                 return Reply(DeleteRequest2.Read(reader), writer, (request, output) => facade.ExchangeCommand11(request).WriteTemplate(output));
             case 12u:
@@ -322,27 +322,27 @@ internal sealed class ServerListener
             case 26u:
                 return Reply(PrioritizedRecord.Deserialize(reader), writer, (request, output) => facade.SendRequest26(request).Save(output));
             case 27u:
-                return Reply(ConfigRequest4.Read(reader), writer, (request, output) => facade.SendRequest27(request).Save(output));
+                return Reply(ConfigRequest4.Deserialize(reader), writer, (request, output) => facade.SendRequest27(request).Save(output));
             case 28u:
-                return Reply(ConfigRequest4.Read(reader), writer, (request, output) => facade.SendRequest28(request).WriteTo(output));
+                return Reply(ConfigRequest4.Deserialize(reader), writer, (request, output) => facade.SendRequest28(request).WriteTo(output));
             case 29u:
                 return Reply(ScheduleRecord.Deserialize(reader), writer, (request, output) => facade.SendRequest29(request).Save(output));
             case 30u:
-                return Reply(RecordRequest.Read(reader), writer, (request, output) => facade.SendRequest30(request).Serialize(output));
+                return Reply(RecordRequest.Deserialize(reader), writer, (request, output) => facade.SendRequest30(request).Serialize(output));
             case 31u:
-                return Reply(RangeRecord3.Read(reader), writer, (request, output) => facade.SendRequest31(request).Serialize(output));
+                return Reply(RangeRecord3.Load(reader), writer, (request, output) => facade.SendRequest31(request).Serialize(output));
             case 32u:
-                return Reply(VersionedMessage.ReadFrom(reader), writer, (request, output) => facade.SendRequest32(request).WriteTo(output));
+                return Reply(VersionedMessage.ReadFrom(reader), writer, (request, output) => facade.SendRequest32(request).Save(output));
             case 33u:
                 return Reply(DatedRecord.Deserialize(reader), writer, (request, output) => facade.SendRequest33(request).Serialize(output));
             case 34u:
-                return Reply(DocumentRecord.Read(reader), writer, (request, output) => facade.SendRequest34(request).WriteTo(output));
+                return Reply(DocumentRecord.Load(reader), writer, (request, output) => facade.SendRequest34(request).WriteTo(output));
             case 35u:
-                return Reply(DeleteRequest.Read(reader), writer, (request, output) => facade.SendRequest35(request).WriteTo(output));
+                return Reply(DeleteRequest.ReadFrom(reader), writer, (request, output) => facade.SendRequest35(request).WriteTo(output));
             case 36u:
                 return Reply(PrioritizedRecord2.Read(reader), writer, (request, output) => facade.SendRequest36(request).WriteTo(output));
             case 37u:
-                return Reply(TableSnapshotRecord.Read(reader), writer, (request, output) => facade.SendRequest37(request).Save(output));
+                return Reply(TableSnapshotRecord.ReadFrom(reader), writer, (request, output) => facade.SendRequest37(request).Save(output));
             case 38u:
                 return Reply(PrioritizedRecord.Deserialize(reader), writer, (request, output) => facade.SendRequest38(request).Save(output));
             case 39u:
@@ -360,15 +360,15 @@ internal sealed class ServerListener
             case 45u:
                 return Reply(NamedRecord2.ReadFrom(reader), writer, (request, output) => facade.SendRequest45(request).WriteTo(output));
             case 46u:
-                return Reply(ConfigRequest3.Read(reader), writer, (request, output) => facade.SendRequest46(request).WriteTo(output));
+                return Reply(ConfigRequest3.ReadFrom(reader), writer, (request, output) => facade.SendRequest46(request).WriteTo(output));
             case 47u:
                 return Reply(BlobRecord4.Read(reader), writer, (request, output) => facade.SendRequest47(request).Write(output));
             case 48u:
-                return Reply(BalanceRequest.Read(reader), writer, (request, output) => facade.SendRequest48(request).Serialize(output));
+                return Reply(BalanceRequest.Deserialize(reader), writer, (request, output) => facade.SendRequest48(request).Serialize(output));
             case 49u:
                 return Reply(StatusRecord2.Deserialize(reader), writer, (request, output) => facade.SendRequest49(request).WriteTo(output));
             case 50u:
-                return Reply(OffsetRecord2.Read(reader), writer, (request, output) => facade.SendRequest50(request).WriteEntries(output));
+                return Reply(OffsetRecord2.ReadFrom(reader), writer, (request, output) => facade.SendRequest50(request).WriteEntries(output));
             case 51u:
                 return Reply(DateRecord.Read(reader), writer, (request, output) => facade.SendRequest51(request).Save(output));
             case 52u:
@@ -378,13 +378,13 @@ internal sealed class ServerListener
             case 54u:
                 return Reply(IndexedRecord.Load(reader), writer, (request, output) => facade.SendRequest54(request).Save(output));
             case 55u:
-                return Reply(ConfigRequest4.Read(reader), writer, (request, output) => facade.SendRequest55(request).WriteTo(output));
+                return Reply(ConfigRequest4.Deserialize(reader), writer, (request, output) => facade.SendRequest55(request).WriteTo(output));
             case 56u:
-                return Reply(BatchAltRequest.Read(reader), writer, (request, output) => facade.SendRequest56(request).Save(output));
+                return Reply(BatchAltRequest.ReadFrom(reader), writer, (request, output) => facade.SendRequest56(request).Save(output));
             case 57u:
                 return Reply(ExtendedDataRecord.FromReader(reader), writer, (request, output) => facade.SendRequest57(request).Save(output));
             case 58u:
-                return Reply(LookupRequest.Read(reader), writer, (request, output) => facade.SendRequest58(request).WriteTable(output));
+                return Reply(LookupRequest.ReadFrom(reader), writer, (request, output) => facade.SendRequest58(request).WriteTable(output));
             case 59u:
                 return Reply(DocumentPayload.Deserialize(reader), writer, (request, output) => facade.SendRequest59(request).Save(output));
             case 60u:
@@ -392,25 +392,25 @@ internal sealed class ServerListener
             case 61u:
                 return Reply(FileRequest2.Read(reader), writer, (request, output) => facade.SendRequest61(request).WriteTo(output));
             case 62u:
-                return Reply(AccessCheckRequest.Read(reader), writer, (request, output) => facade.SendAccessCheckRequest(request).Save(output));
+                return Reply(AccessCheckRequest.ReadFrom(reader), writer, (request, output) => facade.SendAccessCheckRequest(request).Save(output));
             case 63u:
                 return Reply(ReportLayoutRecord.ReadLayoutRecord(reader), writer, (request, output) => facade.SendReportLayoutRequest(request).Save(output));
             case 64u:
-                return Reply(ListRequest3.Read(reader), writer, (request, output) => facade.SendSegmentationRequest(request).Serialize(output));
+                return Reply(ListRequest3.ReadFrom(reader), writer, (request, output) => facade.SendSegmentationRequest(request).Serialize(output));
             case 65u:
-                return Reply(PeriodSnapshot.Read(reader), writer, (request, output) => facade.SendPeriodSnapshotRequest(request).WriteTo(output));
+                return Reply(PeriodSnapshot.Read(reader), writer, (request, output) => facade.SendPeriodSnapshotRequest(request).Serialize(output));
             case 66u:
-                return Reply(CommandRequest66.Read(reader), writer, (request, output) => facade.ExchangeCommand66(request).Serialize(output));
+                return Reply(CommandRequest66.ReadFrom(reader), writer, (request, output) => facade.ExchangeCommand66(request).Serialize(output));
             case 67u:
-                return Reply(FlaggedRecord2.Read(reader), writer, (request, output) => facade.ExchangeCommand67(request).WriteTo(output));
+                return Reply(FlaggedRecord2.Read(reader), writer, (request, output) => facade.ExchangeCommand67(request).Write(output));
             case 68u:
-                return Reply(ReportSnapshot.Load(reader), writer, (request, output) => facade.ExchangeCommand68(request).WriteTo(output));
+                return Reply(ReportSnapshot.Load(reader), writer, (request, output) => facade.ExchangeCommand68(request).Serialize(output));
             case 69u:
                 return Reply(RawChunkBlob.Load(reader), writer, (request, output) => facade.ExchangeCommand69(request).Save(output));
             case 70u:
                 return Reply(RawChunkBlob.Load(reader), writer, (request, output) => facade.ExchangeCommand70(request).Serialize(output));
             case 71u:
-                return Reply(SaveRecord.Read(reader), writer, (request, output) => facade.ExchangeCommand71(request).Serialize(output));
+                return Reply(SaveRecord.ReadFrom(reader), writer, (request, output) => facade.ExchangeCommand71(request).Serialize(output));
             case 72u:
                 return Reply(PayloadEnvelope.ReadFrom(reader), writer, (request, output) => facade.ExchangeCommand72(request).Serialize(output));
             case 73u:
@@ -420,11 +420,11 @@ internal sealed class ServerListener
             case 75u:
                 return Reply(BatchPayload.Read(reader), writer, (request, output) => facade.ExchangeCommand75(request).WriteTo(output));
             case 76u:
-                return Reply(ItemListRecord.Read(reader), writer, (request, output) => facade.ExchangeCommand76(request).Write(output));
+                return Reply(ItemListRecord.Deserialize(reader), writer, (request, output) => facade.ExchangeCommand76(request).Write(output));
             case 77u:
-                return Reply(LockRequest.Read(reader), writer, (request, output) => facade.ExchangeOpcode77(request).WriteTo(output));
+                return Reply(LockRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeOpcode77(request).WriteTo(output));
             case 78u:
-                return Reply(LockRequest.Read(reader), writer, (request, output) => facade.ExchangeOpcode78(request).WriteTo(output));
+                return Reply(LockRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeOpcode78(request).WriteTo(output));
             case 79u:
                 return Reply(PayloadRecord4.ReadFrom(reader), writer, (request, output) => facade.ExchangeOpcode79(request).Serialize(output));
             case 80u:
@@ -442,53 +442,53 @@ internal sealed class ServerListener
             case 86u:
                 return Reply(FlagPayload.Load(reader), writer, (request, output) => facade.ExchangeOpcode86(request).Save(output));
             case 87u:
-                return Reply(DataRequest.Read(reader), writer, (request, output) => facade.ExchangeOpcode87(request).WriteTo(output));
+                return Reply(DataRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeOpcode87(request).WriteTo(output));
             case 88u:
                 return Reply(KindRecord.ReadFrom(reader), writer, (request, output) => facade.ExchangeHandshake(request).WriteTo(output));
             case 89u:
                 return Reply(ItemRecord3.Read(reader), writer, (request, output) => facade.ExchangeStatus(request).Serialize(output));
             case 90u:
-                return Reply(ListRequest4.Read(reader), writer, (request, output) => facade.ExchangeList(request).Serialize(output));
+                return Reply(ListRequest4.ReadFrom(reader), writer, (request, output) => facade.ExchangeList(request).Serialize(output));
             case 91u:
-                return Reply(ListRequest4.Read(reader), writer, (request, output) => facade.ExchangeItem(request).Serialize(output));
+                return Reply(ListRequest4.ReadFrom(reader), writer, (request, output) => facade.ExchangeItem(request).Serialize(output));
             case 92u:
                 return Reply(PayloadRecord4.ReadFrom(reader), writer, (request, output) => facade.ExchangeToken(request).Serialize(output));
             case 93u:
-                return Reply(FlaggedBlobEntry.Deserialize(reader), writer, (request, output) => facade.ExchangeClose(request).WriteTo(output));
+                return Reply(FlaggedBlobEntry.Deserialize(reader), writer, (request, output) => facade.ExchangeClose(request).Serialize(output));
             case 94u:
-                return Reply(FlaggedRecord.Read(reader), writer, (request, output) => facade.ExchangeReset(request).Serialize(output));
+                return Reply(FlaggedRecord.Deserialize(reader), writer, (request, output) => facade.ExchangeReset(request).Serialize(output));
             case 95u:
-                return Reply(FlaggedItemsRecord.Read(reader), writer, (request, output) => facade.ExchangeSync(request).SaveTo(output));
+                return Reply(FlaggedItemsRecord.Deserialize(reader), writer, (request, output) => facade.ExchangeSync(request).SaveTo(output));
             case 96u:
                 return Reply(FlaggedRecord3.Deserialize(reader), writer, (request, output) => facade.ExchangePing(request).Save(output));
             case 97u:
                 return Reply(SizedMessage.ReadFrom(reader), writer, (request, output) => facade.ExchangeQuery(request).Serialize(output));
             case 98u:
-                return Reply(PayloadRecord6.Read(reader), writer, (request, output) => facade.ExchangeUpdate(request).Serialize(output));
+                return Reply(PayloadRecord6.Deserialize(reader), writer, (request, output) => facade.ExchangeUpdate(request).Serialize(output));
             case 99u:
                 return Reply(VersionedRecord.Deserialize(reader), writer, (request, output) => facade.ExchangeOutgoingRequest(request).WriteData(output));
             case 100u:
-                return Reply(BalanceRequest.Read(reader), writer, (request, output) => facade.ExchangeControlRequest(request).WriteTo(output));
+                return Reply(BalanceRequest.Deserialize(reader), writer, (request, output) => facade.ExchangeControlRequest(request).WriteTo(output));
             case 101u:
-                return Reply(ReportSnapshot.Load(reader), writer, (request, output) => facade.ExchangeProfileRequest(request).WriteTo(output));
+                return Reply(ReportSnapshot.Load(reader), writer, (request, output) => facade.ExchangeProfileRequest(request).Serialize(output));
             case 102u:
                 return Reply(SelectionRequest.Read(reader), writer, (request, output) => facade.ExchangeSyncRequest(request).Serialize(output));
             case 103u:
-                return Reply(CatalogRequest2.Read(reader), writer, (request, output) => facade.ExchangeCatalogRequest(request).Serialize(output));
+                return Reply(CatalogRequest2.Deserialize(reader), writer, (request, output) => facade.ExchangeCatalogRequest(request).Serialize(output));
             case 104u:
                 return Reply(SelectionRequestRecord.FromReader(reader), writer, (request, output) => facade.ExchangeConfigRequest(request).Serialize(output));
             case 105u:
-                return Reply(TransferRequest.Read(reader), writer, (request, output) => facade.ExchangeTransferRequest(request).Write(output));
+                return Reply(TransferRequest.Deserialize(reader), writer, (request, output) => facade.ExchangeTransferRequest(request).Write(output));
             case 106u:
                 return Reply(DetailedRecord2.Read(reader), writer, (request, output) => facade.ExchangeHeartbeatRequest(request).SaveTo(output));
             case 107u:
                 return Reply(KeyedBlobMessage.ReadFrom(reader), writer, (request, output) => facade.ExchangeLogRequest(request).Serialize(output));
             case 108u:
-                return Reply(AuthRequest.Read(reader), writer, (request, output) => facade.ExchangeAuthRequest(request).Serialize(output));
+                return Reply(AuthRequest.Deserialize(reader), writer, (request, output) => facade.ExchangeAuthRequest(request).Serialize(output));
             case 109u:
                 return Reply(PayloadRecord2.Deserialize(reader), writer, (request, output) => facade.ExchangeStatusRequest(request).WriteTo(output));
             case 110u:
-                return Reply(SegmentedPayload.ReadFrom(reader), writer, (request, output) => facade.ExchangeCode110(request).WriteTo(output));
+                return Reply(SegmentedPayload.ReadFrom(reader), writer, (request, output) => facade.ExchangeCode110(request).Serialize(output));
             case 111u:
                 return Reply(PayloadRecord5.DeserializePayload(reader), writer, (request, output) => facade.ExchangeCode111(request).WriteTo(output));
             case 112u:
@@ -496,15 +496,15 @@ internal sealed class ServerListener
             case 113u:
                 return Reply(AmountRecord3.ReadFrom(reader), writer, (request, output) => facade.ExchangeCode113(request).Serialize(output));
             case 114u:
-                return Reply(RecordEntry3.Read(reader), writer, (request, output) => facade.ExchangeCode114(request).Write(output));
+                return Reply(RecordEntry3.Load(reader), writer, (request, output) => facade.ExchangeCode114(request).Write(output));
             case 115u:
-                return Reply(FileRequest.Read(reader), writer, (request, output) => facade.ExchangeCode115(request).WriteTo(output));
+                return Reply(FileRequest.Deserialize(reader), writer, (request, output) => facade.ExchangeCode115(request).Serialize(output));
             case 116u:
                 return Reply(BinaryRecord.Deserialize(reader), writer, (request, output) => facade.ExchangeCode116(request).Serialize(output));
             case 117u:
                 return Reply(ByteArrayRecord.Deserialize(reader), writer, (request, output) => facade.ExchangeCode117(request).Write(output));
             case 118u:
-                return Reply(BlobRecord2.Read(reader), writer, (request, output) => facade.ExchangeCode118(request).WriteTo(output));
+                return Reply(BlobRecord2.Read(reader), writer, (request, output) => facade.ExchangeCode118(request).Serialize(output));
             case 119u:
                 return Reply(BlobRecord2.Read(reader), writer, (request, output) => facade.ExchangeCode119(request).Serialize(output));
             case 120u:
@@ -516,25 +516,25 @@ internal sealed class ServerListener
             case 123u:
                 return Reply(BinaryBlob.Read(reader), writer, (request, output) => facade.ExchangeConfig123(request).Write(output));
             case 124u:
-                return Reply(EntryQuery.Read(reader), writer, (request, output) => facade.ExchangeQuery124(request).WriteTo(output));
+                return Reply(EntryQuery.ReadFrom(reader), writer, (request, output) => facade.ExchangeQuery124(request).WriteTo(output));
             case 125u:
-                return Reply(EntryQuery.Read(reader), writer, (request, output) => facade.ExchangeFetch125(request).Serialize(output));
+                return Reply(EntryQuery.ReadFrom(reader), writer, (request, output) => facade.ExchangeFetch125(request).Serialize(output));
             case 126u:
                 return Reply(DetailedBlob.Read(reader), writer, (request, output) => facade.ExchangeUpdate126(request).Write(output));
             case 127u:
-                return Reply(InsertEntryRequest.Read(reader), writer, (request, output) => facade.ExchangeList127(request).Serialize(output));
+                return Reply(InsertEntryRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeList127(request).Serialize(output));
             case 128u:
                 return Reply(IndexedBlob3.ReadFrom(reader), writer, (request, output) => facade.ExchangeDelete128(request).Write(output));
             case 129u:
-                return Reply(BlobRecord5.ReadBlob(reader), writer, (request, output) => facade.ExchangeSync129(request).WriteTo(output));
+                return Reply(BlobRecord5.ReadBlob(reader), writer, (request, output) => facade.ExchangeSync129(request).Serialize(output));
             case 130u:
-                return Reply(IndexedBlobRecord.Read(reader), writer, (request, output) => facade.ExchangeCount130(request).WriteTo(output));
+                return Reply(IndexedBlobRecord.ReadFrom(reader), writer, (request, output) => facade.ExchangeCount130(request).WriteTo(output));
             case 131u:
-                return Reply(IndexedBlobRecord.Read(reader), writer, (request, output) => facade.ExchangeFetchAlt131(request).Serialize(output));
+                return Reply(IndexedBlobRecord.ReadFrom(reader), writer, (request, output) => facade.ExchangeFetchAlt131(request).Serialize(output));
             case 132u:
                 return Reply(SerializedRecord.Read(reader), writer, (request, output) => facade.ExchangeConfigure(request).WriteTo(output));
             case 133u:
-                return Reply(CatalogRequest.Read(reader), writer, (request, output) => facade.ExchangeCatalog(request).Write(output));
+                return Reply(CatalogRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeCatalog(request).Write(output));
             case 134u:
                 return Reply(TaggedBlob2.Deserialize(reader), writer, (request, output) => facade.ExchangeSession(request).Serialize(output));
             case 135u:
@@ -544,11 +544,11 @@ internal sealed class ServerListener
             case 137u:
                 return Reply(Chunk.Load(reader), writer, (request, output) => facade.ExchangeStatus(request).Serialize(output));
             case 138u:
-                return Reply(ProfileRequest.Read(reader), writer, (request, output) => facade.ExchangeProfile(request).Serialize(output));
+                return Reply(ProfileRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeProfile(request).Serialize(output));
             case 139u:
-                return Reply(AddRequest.Read(reader), writer, (request, output) => facade.ExchangeTelemetry(request).WriteTo(output));
+                return Reply(AddRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeTelemetry(request).WriteTo(output));
             case 140u:
-                return Reply(ChannelRequest2.Read(reader), writer, (request, output) => facade.ExchangeChannel(request).Write(output));
+                return Reply(ChannelRequest2.ReadFrom(reader), writer, (request, output) => facade.ExchangeChannel(request).Write(output));
             case 141u:
                 return Reply(ChunkBlob.Load(reader), writer, (request, output) => facade.ExchangeFirmware(request).WriteTo(output));
             case 142u:
@@ -568,11 +568,11 @@ internal sealed class ServerListener
             case 149u:
                 return Reply(BinaryBlobItem.ReadFrom(reader), writer, (request, output) => facade.ExchangeScan149(request).Serialize(output));
             case 150u:
-                return Reply(ReadRequest.Read(reader), writer, (request, output) => facade.ExchangeRead150(request).WriteState(output));
+                return Reply(ReadRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeRead150(request).WriteState(output));
             case 151u:
-                return Reply(IdentityInsertRequest.Read(reader), writer, (request, output) => facade.ExchangeWrite151(request).WriteTo(output));
+                return Reply(IdentityInsertRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeWrite151(request).WriteTo(output));
             case 152u:
-                return Reply(ListRequest.Read(reader), writer, (request, output) => facade.ExchangeList152(request).WriteTo(output));
+                return Reply(ListRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeList152(request).WriteTo(output));
             case 153u:
                 return Reply(ByteBlobRecord.ReadBlob(reader), writer, (request, output) => facade.ExchangeReset153(request).WriteView(output));
             case 154u:
@@ -580,7 +580,7 @@ internal sealed class ServerListener
             case 155u:
                 return Reply(IndexedChunkBlob.Load(reader), writer, (request, output) => facade.ExchangeStatus(request).Serialize(output));
             case 156u:
-                return Reply(LogRequest.Read(reader), writer, (request, output) => facade.ExchangeLog(request).Serialize(output));
+                return Reply(LogRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeLog(request).Serialize(output));
             case 157u:
                 return Reply(ExtendedRecord5.Read(reader), writer, (request, output) => facade.ExchangeFirmware(request).Serialize(output));
             case 158u:
@@ -588,57 +588,57 @@ internal sealed class ServerListener
             case 159u:
                 return Reply(BinaryBlob2.ReadBlob(reader), writer, (request, output) => facade.ExchangeBinaryBlob(request).WriteTo(output));
             case 160u:
-                return Reply(ControlRequest.Read(reader), writer, (request, output) => facade.ExchangeControl(request).WriteTo(output));
+                return Reply(ControlRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeControl(request).Write(output));
             case 161u:
-                return Reply(ControlRequest.Read(reader), writer, (request, output) => facade.ExchangeControlStatus(request).Serialize(output));
+                return Reply(ControlRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeControlStatus(request).Serialize(output));
             case 162u:
                 return Reply(TimedRecord.ReadFrom(reader), writer, (request, output) => facade.ExchangeScan(request).WriteTo(output));
             case 163u:
-                return Reply(InsertRequest.Read(reader), writer, (request, output) => facade.ExchangeTransfer(request).WriteRecord(output));
+                return Reply(InsertRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeTransfer(request).WriteRecord(output));
             case 164u:
                 return Reply(SavedRecord.ReadFrom(reader), writer, (request, output) => facade.ExchangeReset(request).WriteTo(output));
             case 165u:
-                return Reply(RecordListRequest.Read(reader), writer, (request, output) => facade.Exchange165(request).WriteTo(output));
+                return Reply(RecordListRequest.Deserialize(reader), writer, (request, output) => facade.Exchange165(request).Serialize(output));
             case 166u:
-                return Reply(RecordIdRequest.Read(reader), writer, (request, output) => facade.Exchange166(request).Serialize(output));
+                return Reply(RecordIdRequest.Deserialize(reader), writer, (request, output) => facade.Exchange166(request).Serialize(output));
             case 167u:
-                return Reply(RecordIdRequest.Read(reader), writer, (request, output) => facade.Exchange167(request).Serialize(output));
+                return Reply(RecordIdRequest.Deserialize(reader), writer, (request, output) => facade.Exchange167(request).Serialize(output));
             case 168u:
-                return Reply(ModifyRequest.Read(reader), writer, (request, output) => facade.Exchange168(request).Write(output));
+                return Reply(ModifyRequest.Deserialize(reader), writer, (request, output) => facade.Exchange168(request).Write(output));
             case 169u:
-                return Reply(AddRequest2.Read(reader), writer, (request, output) => facade.Exchange169(request).Serialize(output));
+                return Reply(AddRequest2.Deserialize(reader), writer, (request, output) => facade.Exchange169(request).Serialize(output));
             case 170u:
                 return Reply(RemoveRequest.Read(reader), writer, (request, output) => facade.Exchange170(request).WriteTo(output));
             case 171u:
-                return Reply(RangeMessage.Deserialize(reader), writer, (request, output) => facade.Exchange171(request).WriteTo(output));
+                return Reply(RangeMessage.Deserialize(reader), writer, (request, output) => facade.Exchange171(request).Save(output));
             case 172u:
                 return Reply(VersionedBlobRecord.Read(reader), writer, (request, output) => facade.Exchange172(request).Serialize(output));
             case 173u:
                 return Reply(VersionedBlobRecord.Read(reader), writer, (request, output) => facade.Exchange173(request).Serialize(output));
             case 174u:
-                return Reply(NullableLabelRecord.Read(reader), writer, (request, output) => facade.Exchange174(request).WriteTo(output));
+                return Reply(NullableLabelRecord.ReadFrom(reader), writer, (request, output) => facade.Exchange174(request).WriteTo(output));
             case 175u:
-                return Reply(CreateRequest2.Read(reader), writer, (request, output) => facade.Exchange175(request).WriteTo(output));
+                return Reply(CreateRequest2.Deserialize(reader), writer, (request, output) => facade.Exchange175(request).WriteTo(output));
             case 176u:
-                return Reply(DestroyRequest.Read(reader), writer, (request, output) => facade.ExchangeStatus176(request).WriteTo(output));
+                return Reply(DestroyRequest.Deserialize(reader), writer, (request, output) => facade.ExchangeStatus176(request).WriteTo(output));
             case 177u:
                 return Reply(FlaggedAmountRecord.ReadFrom(reader), writer, (request, output) => facade.ExchangeDevice177(request).Serialize(output));
             case 178u:
-                return Reply(ChannelRequest.Read(reader), writer, (request, output) => facade.ExchangeChannel178(request).Serialize(output));
+                return Reply(ChannelRequest.Deserialize(reader), writer, (request, output) => facade.ExchangeChannel178(request).Serialize(output));
             case 179u:
-                return Reply(ChannelRequest.Read(reader), writer, (request, output) => facade.ExchangeConfig179(request).Serialize(output));
+                return Reply(ChannelRequest.Deserialize(reader), writer, (request, output) => facade.ExchangeConfig179(request).Serialize(output));
             case 180u:
-                return Reply(AlertData.Read(reader), writer, (request, output) => facade.ExchangeAlert180(request).WriteTo(output));
+                return Reply(AlertData.Deserialize(reader), writer, (request, output) => facade.ExchangeAlert180(request).Serialize(output));
             case 181u:
                 return Reply(ScheduledRecordPacket.Deserialize(reader), writer, (request, output) => facade.ExchangePower181(request).Serialize(output));
             case 182u:
                 return Reply(IndexedBlob2.ReadIndexedBlob(reader), writer, (request, output) => facade.ExchangeNetwork182(request).WriteTo(output));
             case 183u:
-                return Reply(PriorityMessage.ReadFrom(reader), writer, (request, output) => facade.ExchangeDiagnostic183(request).WriteTo(output));
+                return Reply(PriorityMessage.ReadFrom(reader), writer, (request, output) => facade.ExchangeDiagnostic183(request).Serialize(output));
             case 184u:
-                return Reply(BinaryRecord2.Read(reader), writer, (request, output) => facade.ExchangeConfig184(request).WriteTo(output));
+                return Reply(BinaryRecord2.Deserialize(reader), writer, (request, output) => facade.ExchangeConfig184(request).Write(output));
             case 185u:
-                return Reply(BinaryRecord2.Read(reader), writer, (request, output) => facade.ExchangeConfigReply185(request).Serialize(output));
+                return Reply(BinaryRecord2.Deserialize(reader), writer, (request, output) => facade.ExchangeConfigReply185(request).Serialize(output));
             case 186u:
                 return Reply(OptionalRecord.Load(reader), writer, (request, output) => facade.ExchangeBinding186(request).Serialize(output));
             case 187u:
@@ -646,51 +646,51 @@ internal sealed class ServerListener
             case 188u:
                 return Reply(VersionedBlobRecord2.ReadBinary(reader), writer, (request, output) => facade.ExchangeCommand188(request).Serialize(output));
             case 189u:
-                return Reply(LimitedRecord.Deserialize(reader), writer, (request, output) => facade.ExchangeCommand189(request).WriteTo(output));
+                return Reply(LimitedRecord.Deserialize(reader), writer, (request, output) => facade.ExchangeCommand189(request).Serialize(output));
             case 190u:
-                return Reply(IndexedPayload.Load(reader), writer, (request, output) => facade.ExchangeCommand190(request).WriteTo(output));
+                return Reply(IndexedPayload.Load(reader), writer, (request, output) => facade.ExchangeCommand190(request).Serialize(output));
             case 191u:
                 return Reply(IndexedPayload.Load(reader), writer, (request, output) => facade.ExchangeCommand191(request).Serialize(output));
             case 192u:
-                return Reply(BatchKey.Read(reader), writer, (request, output) => facade.ExchangeCommand192(request).Serialize(output));
+                return Reply(BatchKey.ReadFrom(reader), writer, (request, output) => facade.ExchangeCommand192(request).Serialize(output));
             case 193u:
-                return Reply(DetailedRecord4.ReadFrom(reader), writer, (request, output) => facade.ExchangeCommand193(request).WriteTo(output));
+                return Reply(DetailedRecord4.ReadFrom(reader), writer, (request, output) => facade.ExchangeCommand193(request).Serialize(output));
             case 194u:
                 return Reply(VersionedChunk.Read(reader), writer, (request, output) => facade.ExchangeCommand194(request).Serialize(output));
             case 195u:
-                return Reply(SelectableRecord.Deserialize(reader), writer, (request, output) => facade.ExchangeCommand195(request).WriteTo(output));
+                return Reply(SelectableRecord.Deserialize(reader), writer, (request, output) => facade.ExchangeCommand195(request).Serialize(output));
             case 196u:
-                return Reply(OrdinalMessage.ReadFrom(reader), writer, (request, output) => facade.ExchangeCommand196(request).WriteTo(output));
+                return Reply(OrdinalMessage.ReadFrom(reader), writer, (request, output) => facade.ExchangeCommand196(request).Serialize(output));
             case 197u:
                 return Reply(OrdinalMessage.ReadFrom(reader), writer, (request, output) => facade.ExchangeCommand197(request).Serialize(output));
             case 198u:
                 return Reply(ModelPacket.Deserialize(reader), writer, (request, output) => facade.SendAckRequest(request).Write(output));
             case 199u:
-                return Reply(NamedBlobEntry.Deserialize(reader), writer, (request, output) => facade.SendQueryRequest(request).WriteTo(output));
+                return Reply(NamedBlobEntry.Deserialize(reader), writer, (request, output) => facade.SendQueryRequest(request).Serialize(output));
             case 200u:
-                return Reply(ListRequest2.Read(reader), writer, (request, output) => facade.SendListRequest(request).Serialize(output));
+                return Reply(ListRequest2.Deserialize(reader), writer, (request, output) => facade.SendListRequest(request).Serialize(output));
             case 201u:
-                return Reply(FlaggedRecord2.Read(reader), writer, (request, output) => facade.SendItemRequest(request).WriteTo(output));
+                return Reply(FlaggedRecord2.Read(reader), writer, (request, output) => facade.SendItemRequest(request).Write(output));
             case 202u:
                 return Reply(SequencedRecord.Deserialize(reader), writer, (request, output) => facade.SendRecordRequest(request).Serialize(output));
             case 203u:
                 return Reply(SequencedRecord.Deserialize(reader), writer, (request, output) => facade.SendRecordSummaryRequest(request).Serialize(output));
             case 204u:
-                return Reply(TransferRequest3.Read(reader), writer, (request, output) => facade.SendTransferRequest(request).WriteTo(output));
+                return Reply(TransferRequest3.Deserialize(reader), writer, (request, output) => facade.SendTransferRequest(request).WriteTo(output));
             case 205u:
-                return Reply(ConfigRequest2.Read(reader), writer, (request, output) => facade.SendConfigRequest(request).WriteTo(output));
+                return Reply(ConfigRequest2.Deserialize(reader), writer, (request, output) => facade.SendConfigRequest(request).WriteTo(output));
             case 206u:
-                return Reply(ChunkRecord.ReadFrom(reader), writer, (request, output) => facade.SendSyncRequest(request).WriteTo(output));
+                return Reply(ChunkRecord.ReadFrom(reader), writer, (request, output) => facade.SendSyncRequest(request).Save(output));
             case 207u:
                 return Reply(BaseMessage.ReadFrom(reader), writer, (request, output) => facade.SendControlRequest(request).Write(output));
             case 208u:
-                return Reply(ConfigRequest.Read(reader), writer, (request, output) => facade.SendStateRequest(request).WriteTo(output));
+                return Reply(ConfigRequest.Deserialize(reader), writer, (request, output) => facade.SendStateRequest(request).WriteTo(output));
             case 209u:
-                return Reply(ConfigRequest.Read(reader), writer, (request, output) => facade.SendRequest209(request).Serialize(output));
+                return Reply(ConfigRequest.Deserialize(reader), writer, (request, output) => facade.SendRequest209(request).Serialize(output));
             case 210u:
-                return Reply(ConditionalUpdateRequest.Read(reader), writer, (request, output) => facade.SendRequest210(request).WriteTo(output));
+                return Reply(ConditionalUpdateRequest.ReadFrom(reader), writer, (request, output) => facade.SendRequest210(request).WriteTo(output));
             case 211u:
-                return Reply(InsertKeyRequest.Read(reader), writer, (request, output) => facade.SendRequest211(request).WriteTo(output));
+                return Reply(InsertKeyRequest.ReadFrom(reader), writer, (request, output) => facade.SendRequest211(request).Write(output));
             case 212u:
                 return Reply(OffsetRecord.Deserialize(reader), writer, (request, output) => facade.SendRequest212(request).WriteTo(output));
             case 213u:
@@ -700,11 +700,11 @@ internal sealed class ServerListener
             case 215u:
                 return Reply(SequencedMessage.ReadFrom(reader), writer, (request, output) => facade.SendRequest215(request).Serialize(output));
             case 216u:
-                return Reply(StoredRecord.Deserialize(reader), writer, (request, output) => facade.SendRequest216(request).WriteTo(output));
+                return Reply(StoredRecord.Deserialize(reader), writer, (request, output) => facade.SendRequest216(request).Write(output));
             case 217u:
-                return Reply(LabelledRecord.Read(reader), writer, (request, output) => facade.SendRequest217(request).WriteTo(output));
+                return Reply(LabelledRecord.Read(reader), writer, (request, output) => facade.SendRequest217(request).Write(output));
             case 218u:
-                return Reply(SizedChunkBlob.Load(reader), writer, (request, output) => facade.SendRequest218(request).WriteTo(output));
+                return Reply(SizedChunkBlob.Load(reader), writer, (request, output) => facade.SendRequest218(request).Save(output));
             case 219u:
                 return Reply(ValueBlob.ReadBlob(reader), writer, (request, output) => facade.SendRequest219(request).Save(output));
             case 220u:
@@ -728,9 +728,9 @@ internal sealed class ServerListener
             case 229u:
                 return Reply(DetailedRecord3.Deserialize(reader), writer, (request, output) => facade.ExchangeOpcode229(request).WriteTo(output));
             case 230u:
-                return Reply(DiagnosticsCommand.Read(reader), writer, (request, output) => facade.ExchangeOpcode230(request).Write(output));
+                return Reply(DiagnosticsCommand.ReadFrom(reader), writer, (request, output) => facade.ExchangeOpcode230(request).Write(output));
             case 231u:
-                return Reply(OutboundRequest.Read(reader), writer, (request, output) => facade.ExchangeAho(request).Serialize(output));
+                return Reply(OutboundRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeAho(request).Serialize(output));
             case 232u:
                 return Reply(BinaryPayload.Load(reader), writer, (request, output) => facade.ExchangeAuhToAov(request).Write(output));
             case 233u:
@@ -738,13 +738,13 @@ internal sealed class ServerListener
             case 234u:
                 return Reply(IndexedRecord5.ReadFrom(reader), writer, (request, output) => facade.ExchangeNfToAqp(request).Write(output));
             case 235u:
-                return Reply(TransferRequest2.Read(reader), writer, (request, output) => facade.ExchangeTransferGroup(request).Serialize(output));
+                return Reply(TransferRequest2.ReadFrom(reader), writer, (request, output) => facade.ExchangeTransferGroup(request).Serialize(output));
             case 236u:
                 return Reply(CountedRecord.ReadFrom(reader), writer, (request, output) => facade.ExchangeAdyToAab(request).WriteTo(output));
             case 237u:
-                return Reply(LedgerRequest.Read(reader), writer, (request, output) => facade.ExchangeAylToCf(request).WriteTo(output));
+                return Reply(LedgerRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeAylToCf(request).Serialize(output));
             case 238u:
-                return Reply(BalanceRequest.Read(reader), writer, (request, output) => facade.ExchangeYtToGb(request).WriteTo(output));
+                return Reply(BalanceRequest.Deserialize(reader), writer, (request, output) => facade.ExchangeYtToGb(request).WriteTo(output));
             default:
                 throw new InvalidDataException();
         }

@@ -331,7 +331,7 @@ sealed class ServiceFacade: IQueryGateway
         return this.GetQueryFacade().ResolveAhn(request);
     }
     
-    public RemoveResult Exchange170(RemoveRequest request)
+    public AttachmentDeleteResult Exchange170(RemoveRequest request)
     {
         return this.GetQueryFacade().ResolveAit(request);
     }
@@ -351,12 +351,12 @@ sealed class ServiceFacade: IQueryGateway
         return this.GetQueryFacade().PrepareAna(request);
     }
     
-    public LabelResult Exchange174(NullableLabelRecord request)
+    public EditApplyResult Exchange174(NullableLabelRecord request)
     {
         return this.GetQueryFacade().ResolveAvq(request);
     }
     
-    public CreateResult Exchange175(CreateRequest2 request)
+    public CheckOutResult Exchange175(CreateRequest2 request)
     {
         return this.GetQueryFacade().ResolveAkl(request);
     }
