@@ -32,12 +32,12 @@ internal sealed class ProductsException : ResultBase
     public override object GetData()
     {
         return this.products;
-    }
+    } }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override object[] GetParameters()
     {
-        // Returns the same array as Content, so callers can change the stored products through it.
+        // Returns the same array as GetData, so callers can change the stored products through it.
         return this.products;
     }
 
@@ -46,7 +46,7 @@ internal sealed class ProductsException : ResultBase
     {
         // Reported as a table because the content is an array of rows.
         return ViewMode2.Table;
-    }
+    } }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override AccessPermission GetOperation()
