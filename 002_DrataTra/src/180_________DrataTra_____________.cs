@@ -137,7 +137,7 @@ public sealed class ClientUpdateForm : Form
 
     private void Нажата_кнопка_Отмена_(object Источник_события, EventArgs Произошло_событие)
     {
-        if ((AppContext.Confirm(UiText.ConfirmStopDownload()) != DialogResult.Yes))
+        if ((AppContext.AskYesNo(UiText.ConfirmStopDownload()) != DialogResult.Yes))
         {
             return;
         }

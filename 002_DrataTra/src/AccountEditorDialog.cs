@@ -100,14 +100,14 @@ internal sealed class AccountEditorDialog : DialogBase
 
 	private void _textPort_KeyDown(object sender, KeyEventArgs e)
 	{
-		_editingKey = AppContext.IsEditingKey(e);
+		_editingKey = AppContext.IsControlKey(e);
 	}
 
 	private void _textPort_KeyPress(object sender, KeyPressEventArgs e)
 	{
 		if (_editingKey)
 			return;
-		if (!AppContext.IsNumericChar(e.KeyChar) || e.KeyChar == '.' || e.KeyChar == ',')
+		if (!AppContext.IsDecimalChar(e.KeyChar) || e.KeyChar == '.' || e.KeyChar == ',')
 			e.Handled = true;
 	}
 
@@ -159,8 +159,8 @@ internal sealed class AccountEditorDialog : DialogBase
 		if (GetEditMode() == EditMode.Create)
 		{
 			TypedValueField result = DelegateBridge.CreateContact(new ContactRecord(
-				AppContext.GetSession().GetSessionId(),
-				AppContext.GetSession().GetUserId(),
+				AppContext.GetSession().GetId(),
+				AppContext.GetSession().GetToken(),
 				_textName.Text,
 				_folderPicker.GetSelectedId(),
 				_textNotes.Text,
@@ -185,8 +185,8 @@ internal sealed class AccountEditorDialog : DialogBase
 		if (GetEditMode() == EditMode.Edit)
 		{
 			ItemValue result = DelegateBridge.UpdateContact(new ExtendedRecord3(
-				AppContext.GetSession().GetSessionId(),
-				AppContext.GetSession().GetUserId(),
+				AppContext.GetSession().GetId(),
+				AppContext.GetSession().GetToken(),
 				_original.GetId(),
 				_textName.Text,
 				_folderPicker.GetSelectedId(),
@@ -271,8 +271,8 @@ internal sealed class AccountEditorDialog : DialogBase
 	public static bool ShowExisting(int id)
 	{
 		TemplateRecord2 result = DelegateBridge.GetContact(new DeleteRequest2(
-			AppContext.GetSession().GetSessionId(),
-			AppContext.GetSession().GetUserId(),
+			AppContext.GetSession().GetId(),
+			AppContext.GetSession().GetToken(),
 			id));
 		if (result.GetMode() != ResultCode.Success)
 		{
@@ -293,8 +293,8 @@ internal sealed class AccountEditorDialog : DialogBase
 		if (GetEditMode() == EditMode.Edit)
 		{
 			DelegateBridge.DeleteContact(new DeleteRequest2(
-				AppContext.GetSession().GetSessionId(),
-				AppContext.GetSession().GetUserId(),
+				AppContext.GetSession().GetId(),
+				AppContext.GetSession().GetToken(),
 				_original.GetId()));
 		}
 	}

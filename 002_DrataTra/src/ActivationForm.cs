@@ -207,7 +207,7 @@ public sealed class ActivationForm : Form
                 AppContext.ShowError(UiText.LicenseSaveError());
                 return false;
             }
-            AppContext.ShowMessage(UiText.LicenseActivated());
+            AppContext.ShowInfo(UiText.LicenseActivated());
             return true;
         }
         return false;

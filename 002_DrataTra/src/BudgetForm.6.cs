@@ -188,11 +188,11 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 		// Amount and To filter values are sent instead.
 		if (ActiveSelection3 == null)
 		{
-			request = new SchemaDefinition3(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionToken(), added.ToArray(), modified.ToArray(), deleted.ToArray(), Profile.GetNumber(), Period.GetNumber(), selectedYear, month, replaceExisting, reopen, IsAdHoc, null, null, null, null);
+			request = new SchemaDefinition3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), added.ToArray(), modified.ToArray(), deleted.ToArray(), Profile.GetNumber(), Period.GetNumber(), selectedYear, month, replaceExisting, reopen, IsAdHoc, null, null, null, null);
 		}
 		else
 		{
-			request = new SchemaDefinition3(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionToken(), added.ToArray(), modified.ToArray(), deleted.ToArray(), Profile.GetNumber(), Period.GetNumber(), 0, 0, false, false, IsAdHoc, new int?(ActiveSelection3.GetId()), FromBox.Text, AmountBox.GetSelectedId(), ToBox.Text);
+			request = new SchemaDefinition3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), added.ToArray(), modified.ToArray(), deleted.ToArray(), Profile.GetNumber(), Period.GetNumber(), 0, 0, false, false, IsAdHoc, new int?(ActiveSelection3.GetId()), FromBox.Text, AmountBox.GetSelectedId(), ToBox.Text);
 		}
 		
 		FlaggedTextRecord response = DelegateBridge.SadrataTra(request);
@@ -213,11 +213,11 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 				result = false;
 				if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().IsSupervisor())
 				{
-					if (AppContext.AskQuestion(UiText.UnlockBudgetQuestion()) == System.Windows.Forms.DialogResult.Yes)
+					if (AppContext.AskYesNo(UiText.UnlockBudgetQuestion()) == System.Windows.Forms.DialogResult.Yes)
 					{
 						// Year and month are narrowed to short and byte to match the unlock
 						// request.
-						SaveResponse unlockResponse = DelegateBridge.UnlockBudget(new StatusRecord2(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionToken(), (short) selectedYear, (byte) month, IsAdHoc, false));
+						SaveResponse unlockResponse = DelegateBridge.UnlockBudget(new StatusRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), (short) selectedYear, (byte) month, IsAdHoc, false));
 						if (unlockResponse.GetMode() != InternalStatusType.Success)
 						{
 							AppContext.ShowError(unlockResponse.GetDescription());
@@ -319,7 +319,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 	/// </summary>
 	private void TrackShortcutKey(object sender, System.Windows.Forms.KeyEventArgs args)
 	{
-		ShowDetails = AppContext.IsShortcutKey(args);
+		ShowDetails = AppContext.IsControlKey(args);
 	}
 	
 	/// <summary>
@@ -332,7 +332,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 			return;
 		}
 		
-		if (!AppContext.IsDigitKey(args.KeyChar))
+		if (!AppContext.IsDecimalChar(args.KeyChar))
 		{
 			args.Handled = true;
 		}
@@ -349,7 +349,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 			return;
 		}
 		
-		if (!AppContext.IsNumericKey(args.KeyChar, true))
+		if (!AppContext.IsAllowedChar(args.KeyChar, true))
 		{
 			args.Handled = true;
 		}
@@ -378,7 +378,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 			
 			if (args.ColumnIndex == EntryGrid.Columns[ResourceStore.ResolveString(-415531041)].Index)
 			{
-				if (AppContext.TryParseAmount(args.Value.ToString(), out parsed))
+				if (AppContext.TryParseNonNegative(args.Value.ToString(), out parsed))
 				{
 					args.Value = parsed;
 					args.ParsingApplied = true;
@@ -387,7 +387,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 			}
 			else
 			{
-				if (AppContext.TryParseNumber(args.Value.ToString(), out parsed))
+				if (AppContext.TryParseDecimal(args.Value.ToString(), out parsed))
 				{
 					args.Value = parsed;
 					args.ParsingApplied = true;
@@ -520,7 +520,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 		
 		if (isNew)
 		{
-			if (AppContext.AskQuestion(UiText.SaveNewBudgetQuestion()) != System.Windows.Forms.DialogResult.Yes)
+			if (AppContext.AskYesNo(UiText.SaveNewBudgetQuestion()) != System.Windows.Forms.DialogResult.Yes)
 			{
 				return;
 			}
@@ -538,7 +538,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 				return;
 			}
 			
-			if (AppContext.AskQuestion(UiText.SadrataTraQuestion()) != System.Windows.Forms.DialogResult.Yes)
+			if (AppContext.AskYesNo(UiText.SadrataTraQuestion()) != System.Windows.Forms.DialogResult.Yes)
 			{
 				return;
 			}
@@ -598,7 +598,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 				key.SetIsAdHoc(IsAdHoc);
 				OpenForms.Remove(key);
 				// Year and month are narrowed to short and byte for the release request.
-				DelegateBridge.ReleaseBudget(new IndexedRecord4(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionToken(), Profile.GetNumber(), Period.GetNumber(), (short) selectedYear, (byte) month, true, IsAdHoc, null));
+				DelegateBridge.ReleaseBudget(new IndexedRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), Profile.GetNumber(), Period.GetNumber(), (short) selectedYear, (byte) month, true, IsAdHoc, null));
 			}
 			else
 			{
@@ -608,7 +608,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 				key.SetIsAdHoc(IsAdHoc);
 				key.SetSelection(ActiveSelection3);
 				OpenEntryKeys.Remove(key);
-				DelegateBridge.ReleaseAdHoc(new ChannelRequest(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionToken(), ActiveSelection3.GetId()));
+				DelegateBridge.ReleaseAdHoc(new ChannelRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), ActiveSelection3.GetId()));
 			}
 		}
 		else if (viewMode == ViewMode.Breakdown)
@@ -656,15 +656,15 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 		// Removal works with new delegate instances because delegates compare equal when they have
 		// the same target and method. Without these calls, the closed form would stay referenced
 		// and would keep receiving filter events.
-		AppContext.RemoveYearMonthHandler(new ColumnLayoutHandler(ApplyYearMonthFilter));
-		AppContext.RemoveDateRangeHandler(new ScheduleHandler(ApplyDateRangeFilter));
-		AppContext.RemoveRowHandler(new ViewStateHandler(ApplyRowFilter));
-		AppContext.RemovePeriodHandler(new ItemHandler(ApplyPeriodFilter));
-		AppContext.RemoveDateHandler(new NodeAction(ApplyDateFilter));
-		AppContext.RemoveScheduleHandler(new ResultHandler(ApplyScheduleFilter));
-		AppContext.RemoveTransactionHandler(new MessageHandler(ApplyTransactionFilter));
-		AppContext.RemoveAccountHandler(new ItemAction2(ApplyAccountFilter));
-		AppContext.RemoveReadyHandler(new ValueChangedHandler2(OnReady));
+		AppContext.UnsubscribeColumnLayout(new ColumnLayoutHandler(ApplyYearMonthFilter));
+		AppContext.UnsubscribeSchedule(new ScheduleHandler(ApplyDateRangeFilter));
+		AppContext.UnsubscribeViewState(new ViewStateHandler(ApplyRowFilter));
+		AppContext.UnsubscribeItem(new ItemHandler(ApplyPeriodFilter));
+		AppContext.UnsubscribeNode(new NodeAction(ApplyDateFilter));
+		AppContext.UnsubscribeResult(new ResultHandler(ApplyScheduleFilter));
+		AppContext.UnsubscribeMessage(new MessageHandler(ApplyTransactionFilter));
+		AppContext.UnsubscribeItemAction(new ItemAction2(ApplyAccountFilter));
+		AppContext.RemoveValueChangedHandler(new ValueChangedHandler2(OnReady));
 	}
 	
 	/// <summary>
@@ -770,7 +770,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 			
 			if (args.ColumnIndex == EntryGrid.Columns[ResourceStore.ResolveString(-415531041)].Index)
 			{
-				if (!AppContext.TryParseAmount(text, out parsed))
+				if (!AppContext.TryParseNonNegative(text, out parsed))
 				{
 					args.Cancel = true;
 					AppContext.ShowError(UiText.InvalidAmount());
@@ -779,7 +779,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 			}
 			else
 			{
-				if (!AppContext.TryParseNumber(text, out parsed))
+				if (!AppContext.TryParseDecimal(text, out parsed))
 				{
 					args.Cancel = true;
 					AppContext.ShowError(UiText.InvalidNumber());
@@ -1019,7 +1019,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 	
 	private void PrintGrid(object sender, System.EventArgs args)
 	{
-		AppContext.PrintGridView(treeGrid, this.Text);
+		AppContext.PrintGrid(treeGrid, this.Text);
 	}
 	
 	/// <summary>

@@ -19,7 +19,7 @@ public sealed partial class BudgetForm
     {
         // Stamps the refresh time before dispatching, so the stamp is set even when no branch
         // below shows anything.
-        this.LastRefreshTicks = AppContext.dnl();
+        this.LastRefreshTicks = AppContext.GetDataVersion();
         switch (this.viewMode)
         {
             case ViewMode.Daily:
@@ -221,12 +221,12 @@ public sealed partial class BudgetForm
     {
         if (this.IsLoading)
         {
-            if (AppContext.dqr(UiText.grb()) != System.Windows.Forms.DialogResult.Yes)
+            if (AppContext.AskYesNo(UiText.grb()) != System.Windows.Forms.DialogResult.Yes)
                 return;
         }
         else
         {
-            if (AppContext.dqr(UiText.fwp()) != System.Windows.Forms.DialogResult.Yes)
+            if (AppContext.AskYesNo(UiText.fwp()) != System.Windows.Forms.DialogResult.Yes)
             {
                 return;
             }
@@ -234,12 +234,12 @@ public sealed partial class BudgetForm
 
         // The year and month are narrowed to short and byte for the request. The last flag is the
         // inverse of IsLoading, so the same call serves both confirmations above.
-        SaveResponse operation = DelegateBridge.inr(new StatusRecord2(AppContext.dno().zjm(), AppContext.dno().uho(), (short)this.selectedYear, (byte)this.month, this.IsAdHoc, !this.IsLoading));
+        SaveResponse operation = DelegateBridge.inr(new StatusRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), (short)this.selectedYear, (byte)this.month, this.IsAdHoc, !this.IsLoading));
         // A non-zero mode means the server refused; its message is shown and the view is not
         // refreshed.
         if (operation.GetMode() != 0)
         {
-            AppContext.dql(operation.GetDescription());
+            AppContext.ShowError(operation.GetDescription());
             return;
         }
         else if (operation.dum() && operation.dun() != null)
@@ -262,18 +262,18 @@ public sealed partial class BudgetForm
                 mode = string.Format(UiText.gnv(), this.title, this.selectedYear.ToString());
             }
 
-            AppContext.dqj(string.Format(UiText.ftz(), mode));
+            AppContext.ShowInfo(string.Format(UiText.ftz(), mode));
             return;
         }
         else
         {
             if (this.IsLoading)
             {
-                AppContext.dqj(UiText.guq());
+                AppContext.ShowInfo(UiText.guq());
             }
             else
             {
-                AppContext.dqj(UiText.gup());
+                AppContext.ShowInfo(UiText.gup());
             }
         }
 
@@ -349,10 +349,10 @@ public sealed partial class BudgetForm
         }
 
         var op =
-            DelegateBridge.iob(new LookupRequest(AppContext.dno().zjm(), AppContext.dno().uho(), detailRequest.fdq().GetId(), detailRequest.fdo()));
+            DelegateBridge.iob(new LookupRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), detailRequest.fdq().GetId(), detailRequest.fdo()));
         if (op.GetMode() != 0)
         {
-            AppContext.dql(op.GetDescription());
+            AppContext.ShowError(op.GetDescription());
             return;
         }
 
@@ -773,12 +773,12 @@ public sealed partial class BudgetForm
 
         // The shared store is read twice here and again in PasteEntries, so it must not change
         // between the calls.
-        if (AppContext.dng() == null) // Nada en el portapapeles?
+        if (AppContext.GetClipboard() == null) // Nada en el portapapeles?
         {
             return false;
         }
 
-        EntryResult[] newItems = AppContext.dng() as EntryResult[];
+        EntryResult[] newItems = AppContext.GetClipboard() as EntryResult[];
         if (newItems == null)
         {
             return false;
@@ -837,7 +837,7 @@ public sealed partial class BudgetForm
             return;
         }
 
-        AppContext.dnh(this.GetSelectedEntries());
+        AppContext.SetClipboard(this.GetSelectedEntries());
     }
 
     private void PasteEntries()
@@ -847,7 +847,7 @@ public sealed partial class BudgetForm
             return;
         }
 
-        EntryResult[] newItems = AppContext.dng() as EntryResult[];
+        EntryResult[] newItems = AppContext.GetClipboard() as EntryResult[];
         this.InsertPastedEntries(newItems);
     }
 
@@ -1043,10 +1043,10 @@ public sealed partial class BudgetForm
         // searching top-level columns first and then the nested tables.
         if (this.RowsByYear.ContainsKey(newItem.vzi()) == false)
         {
-            var schemaResponse = DelegateBridge.ikm(new BytePayload(AppContext.dno().zjm(), AppContext.dno().uho()));
+            var schemaResponse = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
             if (schemaResponse.GetMode() != 0)
             {
-                AppContext.dql(schemaResponse.GetDescription());
+                AppContext.ShowError(schemaResponse.GetDescription());
                 // This returns before MarkDirty and the recalculation, although the data row has
                 // already been added.
                 return;
@@ -1211,7 +1211,7 @@ public sealed partial class BudgetForm
             }
             catch (OverflowException)
             {
-                AppContext.dql(UiText.gaq());
+                AppContext.ShowError(UiText.gaq());
                 return;
             }
 
@@ -1331,7 +1331,7 @@ public sealed partial class BudgetForm
                     }
                     catch (OverflowException)
                     {
-                        AppContext.dql(UiText.gaq());
+                        AppContext.ShowError(UiText.gaq());
                         return;
                     }
 

@@ -136,7 +136,7 @@ public sealed partial class BudgetForm : Form
         foreach (var node in nodes)
         {
             message = node.Rollup(false, true);
-            if (message != null) { AppContext.dql(message); return; }
+            if (message != null) { AppContext.ShowError(message); return; }
         }
         var selected = ItemSelectionForm2.ShowItemPicker(UiText.hbc(), nodes.ToArray(), false, ImageResources.nvh(), true, false);
         if (selected == null) { return; }
@@ -159,7 +159,7 @@ public sealed partial class BudgetForm : Form
             }
             catch (OverflowException)
             {
-                AppContext.dql(UiText.gaq());
+                AppContext.ShowError(UiText.gaq());
                 return;
             }
             // Unpicked entries are folded into one extra slice so the pie still adds up to the
@@ -196,7 +196,7 @@ public sealed partial class BudgetForm : Form
         foreach (var node in nodes)
         {
             message = node.Rollup(false, true);
-            if (message != null) { AppContext.dql(message); return; }
+            if (message != null) { AppContext.ShowError(message); return; }
         }
         var selected = ItemSelectionForm2.ShowItemPicker(UiText.hbc(), nodes.ToArray(), false, ImageResources.nvh(), true, true);
         if (selected == null) { return; }
@@ -216,7 +216,7 @@ public sealed partial class BudgetForm : Form
             }
             catch (OverflowException)
             {
-                AppContext.dql(UiText.gaq());
+                AppContext.ShowError(UiText.gaq());
                 return;
             }
             if (remainder != (decimal)0)
@@ -260,7 +260,7 @@ public sealed partial class BudgetForm : Form
         foreach (var node in nodes)
         {
             message = node.Rollup(false, true);
-            if (message != null) { AppContext.dql(message); return; }
+            if (message != null) { AppContext.ShowError(message); return; }
         }
         var selected = ItemSelectionForm2.ShowItemPicker(UiText.hae(), nodes.ToArray(), false, ImageResources.nvh(), true, false);
         if (selected == null) { return; }
@@ -280,7 +280,7 @@ public sealed partial class BudgetForm : Form
             }
             catch (OverflowException)
             {
-                AppContext.dql(UiText.gaq());
+                AppContext.ShowError(UiText.gaq());
                 return;
             }
             if (remainder != (decimal)0)
@@ -325,7 +325,7 @@ public sealed partial class BudgetForm : Form
         foreach (var node in nodes)
         {
             message = node.Rollup(false, true);
-            if (message != null) { AppContext.dql(message); return; }
+            if (message != null) { AppContext.ShowError(message); return; }
         }
         var selected = ItemSelectionForm2.ShowItemPicker(UiText.hae(), nodes.ToArray(), false, ImageResources.nvh(), true, false);
         if (selected == null) { return; }
@@ -345,7 +345,7 @@ public sealed partial class BudgetForm : Form
             }
             catch (OverflowException)
             {
-                AppContext.dql(UiText.gaq());
+                AppContext.ShowError(UiText.gaq());
                 return;
             }
             if (remainder != (decimal)0)
@@ -375,13 +375,13 @@ public sealed partial class BudgetForm : Form
 
     private void ImportTransactions(object sender, EventArgs e)
     {
-        if (AppContext.dqr(UiText.gkc()) != System.Windows.Forms.DialogResult.Yes) { return; }
+        if (AppContext.AskYesNo(UiText.gkc()) != System.Windows.Forms.DialogResult.Yes) { return; }
         // The import runs only after the user answers Yes. A non-zero mode in the result means
         // failure, and its description is shown instead.
-        var result = DelegateBridge.imq(new IndexedRecord4(AppContext.dno().zjm(), AppContext.dno().uho(), Profile.GetNumber(), Period.GetNumber(), (short)selectedYear, (byte)0, true, true, null));
+        var result = DelegateBridge.imq(new IndexedRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), Profile.GetNumber(), Period.GetNumber(), (short)selectedYear, (byte)0, true, true, null));
         if (result.GetMode() != 0)
         {
-            AppContext.dql(result.GetDescription()); return;
+            AppContext.ShowError(result.GetDescription()); return;
         }
         foreach (ItemRecord2 record in result.GetColumns())
         {
@@ -548,7 +548,7 @@ public sealed partial class BudgetForm : Form
         OnGridSelectionChanged(this, EventArgs.Empty);
         // This confirmation is shown only when the picker returned a selection. A cancelled file
         // or picker returns earlier.
-        AppContext.dqj(UiText.gkf());
+        AppContext.ShowInfo(UiText.gkf());
     }
 
     private void FilterGrid(object sender, EventArgs e)

@@ -28,7 +28,7 @@ public sealed partial class BudgetForm : Form
     {
         // Returns false once LastRefreshTicks has reached the limit from AppContext, and true
         // below it; an equal value already counts as reached.
-        if (LastRefreshTicks >= AppContext.GetRefreshLimit())
+        if (LastRefreshTicks >= AppContext.GetDataVersion())
         {
             return false;
         }
@@ -610,14 +610,14 @@ public sealed partial class BudgetForm : Form
             string monthName = DateComboHelper.GetMonthName(newColId);
             // Ad hoc plans have month columns and other plans have day columns, so each asks for
             // confirmation with different wording.
-            if (AppContext.Ask(string.Format(UiText.ConfirmMoveMonth(), monthName, newAcc.GetName())) != DialogResult.Yes)
+            if (AppContext.AskYesNo(string.Format(UiText.ConfirmMoveMonth(), monthName, newAcc.GetName())) != DialogResult.Yes)
             {
                 return;
             }
         }
         else
         {
-            if (AppContext.Ask(string.Format(UiText.ConfirmMoveDay(), newColId.ToString(), newAcc.GetName())) != DialogResult.Yes)
+            if (AppContext.AskYesNo(string.Format(UiText.ConfirmMoveDay(), newColId.ToString(), newAcc.GetName())) != DialogResult.Yes)
             {
                 return;
             }
@@ -833,7 +833,7 @@ public sealed partial class BudgetForm : Form
         // This throws for a day the target month does not have. The values come from a calendar
         // pick here, so they are always valid dates.
         DateTime newDate = new DateTime(yearValue, monthValue, dayValue);
-        if (AppContext.Ask(string.Format(UiText.ConfirmMoveDate(), newDate.ToString(UiText.GetDateFormat()))) != DialogResult.Yes)
+        if (AppContext.AskYesNo(string.Format(UiText.ConfirmMoveDate(), newDate.ToString(UiText.GetDateFormat()))) != DialogResult.Yes)
         {
             return;
         }
@@ -853,13 +853,13 @@ public sealed partial class BudgetForm : Form
         // so that form's state stays consistent.
         if (w.isNew)
         {
-            AppContext.ShowMessage(UiText.GetTargetIsNewMessage());
+            AppContext.ShowInfo(UiText.GetTargetIsNewMessage());
             return;
         }
 
         if (w.CanSaveChanges())
         {
-            AppContext.ShowMessage(UiText.GetTargetHasChangesMessage());
+            AppContext.ShowInfo(UiText.GetTargetHasChangesMessage());
             return;
         }
 
@@ -1102,7 +1102,7 @@ public sealed partial class BudgetForm : Form
             {
                 if (p.GetIsExclusive())
                 {
-                    AppContext.ShowMessage(UiText.GetAlreadyOpenMessage());
+                    AppContext.ShowInfo(UiText.GetAlreadyOpenMessage());
                 }
 
                 if (h)
@@ -1116,7 +1116,7 @@ public sealed partial class BudgetForm : Form
         
         #endregion
 
-        sri = DelegateBridge.LoadBudget(new IndexedRecord4(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionId(), p.GetProfile().GetNumber(), p.GetPeriod().GetNumber(), (short)p.GetYear(), (byte)p.GetMonth(), p.GetIsExclusive(), p.GetIsAdHoc(), default(int?)));
+        sri = DelegateBridge.LoadBudget(new IndexedRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), p.GetProfile().GetNumber(), p.GetPeriod().GetNumber(), (short)p.GetYear(), (byte)p.GetMonth(), p.GetIsExclusive(), p.GetIsAdHoc(), default(int?)));
         // When loading fails, any form already open stays as it was and is returned; otherwise the
         // result is null.
         if (sri.GetMode() != ResultStatus.Success)
@@ -1188,7 +1188,7 @@ public sealed partial class BudgetForm : Form
         // even when the load succeeded.
         if (sri.GetTitle() != null)
         {
-            AppContext.ShowMessage(string.Format(UiText.GetWarningFormat(), sri.GetTitle()));
+            AppContext.ShowInfo(string.Format(UiText.GetWarningFormat(), sri.GetTitle()));
         }
 
         return chk;

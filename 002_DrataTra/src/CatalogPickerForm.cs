@@ -386,7 +386,7 @@ class CatalogPickerForm : Form
     {
         // The data counts as stale only when the global version has moved past the one recorded at
         // the last load.
-        if (lastVersion >= AppContext.dnl())
+        if (lastVersion >= AppContext.GetDataVersion())
         {
             return false;
         }
@@ -423,7 +423,7 @@ class CatalogPickerForm : Form
     {
         // Editing is allowed either by the global context check or by the subclass through
         // CanOpen.
-        return AppContext.dno().zjp() || CanOpen();
+        return AppContext.GetSession().IsAdministrator() || CanOpen();
     }
 
     /// <summary>
@@ -648,7 +648,7 @@ class CatalogPickerForm : Form
     {
         // The version is recorded before reloading, so IsDataStale reports false until the data
         // version advances again.
-        lastVersion = AppContext.dnl();
+        lastVersion = AppContext.GetDataVersion();
 
         // Selection, group flag, position and expanded ids are all captured before LoadItems
         // replaces the rows, because afterwards the old rows are gone.
@@ -829,7 +829,7 @@ class CatalogPickerForm : Form
         if (IsFilterSupported() && !IsLockedRow(row))
         {
             DialogResult r =
-                AppContext.dqq(
+                AppContext.AskWarning(
                 UiText.gay(),
                 UiText.gmi());
 
@@ -843,7 +843,7 @@ class CatalogPickerForm : Form
         else
         {
             DialogResult r =
-                AppContext.dqq(
+                AppContext.AskWarning(
                 UiText.gay(),
                 UiText.gaz());
 
@@ -1492,7 +1492,7 @@ class CatalogPickerForm : Form
 
         if (e.Control && e.KeyCode == Keys.P)
         {
-            AppContext.drc(Grid, this.Text);
+            AppContext.PrintGrid(Grid, this.Text);
         }
 
         if (e.Control && e.KeyCode == Keys.E)
@@ -1649,7 +1649,7 @@ class CatalogPickerForm : Form
                         {
                             if (t.GetParentRow() != target)
                             {
-                                if (AppContext.dqr(UiText.gyx()) == DialogResult.Yes)
+                                if (AppContext.AskYesNo(UiText.gyx()) == DialogResult.Yes)
                                 {
                                     // The dragged row is reselected, moved and removed only after
                                     // the user confirms and TryActivateItem succeeds.
@@ -2316,7 +2316,7 @@ class CatalogPickerForm : Form
     /// </summary>
     private void OnPrintMenuItemClick(object s, EventArgs e)
     {
-        AppContext.drb(Grid, this.Text);
+        AppContext.PrintGridPreview(Grid, this.Text);
     }
 
     /// <summary>
@@ -2366,12 +2366,12 @@ class CatalogPickerForm : Form
         exportButton.Visible = false;
 
         // The sync buttons stay hidden unless the context object exists and its check passes.
-        if (AppContext.dnq() == null)
+        if (AppContext.GetLicense() == null)
         {
             return;
         }
 
-        if (!AppContext.dnq().aair())
+        if (!AppContext.GetLicense().aair())
         {
             return;
         }
@@ -2575,11 +2575,11 @@ class CatalogPickerForm : Form
             return null;
         }
 
-        DetailRecord4 reply = DelegateBridge.ipr(new BalanceRequest(AppContext.dno().zjm(), AppContext.dno().uho(), entry.GetEntryId()));
+        DetailRecord4 reply = DelegateBridge.ipr(new BalanceRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), entry.GetEntryId()));
 
         if (reply.GetMode() != lq.Success)
         {
-            AppContext.dql(reply.GetDescription());
+            AppContext.ShowError(reply.GetDescription());
             return null;
         }
 
@@ -2720,7 +2720,7 @@ class CatalogPickerForm : Form
 
         if (encoding == null)
         {
-            AppContext.dql(UiText.haw());
+            AppContext.ShowError(UiText.haw());
             return;
         }
 
@@ -2784,7 +2784,7 @@ class CatalogPickerForm : Form
             catch (Exception ex)
             {
                 string message = FileHelpers.ToErrorMessage(ex);
-                AppContext.dql(message);
+                AppContext.ShowError(message);
                 return;
             }
 
@@ -2834,14 +2834,14 @@ class CatalogPickerForm : Form
 
         if (Grid.SelectedRows.Count <= 0)
         {
-            AppContext.dqj(UiText.hbi());
+            AppContext.ShowInfo(UiText.hbi());
 
             return;
         }
 
         if (Grid.SelectedRows.Count > 1)
         {
-            AppContext.dqj(UiText.hca());
+            AppContext.ShowInfo(UiText.hca());
 
             return;
         }
@@ -2853,12 +2853,12 @@ class CatalogPickerForm : Form
 
         if (group == null)
         {
-            AppContext.dqj(UiText.hbi());
+            AppContext.ShowInfo(UiText.hbi());
 
             return;
         }
 
-        if (AppContext.dqr(UiText.fzc()) != DialogResult.Yes)
+        if (AppContext.AskYesNo(UiText.fzc()) != DialogResult.Yes)
         {
             return;
         }
@@ -2996,7 +2996,7 @@ class CatalogPickerForm : Form
             // and only with a context present and editing allowed.
             if (mode == FormMode.TaskList || ShowsFilterInPicker())
             {
-                if (AppContext.dno() != null)
+                if (AppContext.GetSession() != null)
                 {
                     return CanEdit();
                 }
@@ -3036,11 +3036,11 @@ class CatalogPickerForm : Form
         // can be told apart.
         bool isGroup = CanDeleteRow(Grid.dvw());
 
-        GenericReply reply = DelegateBridge.iqb(new SegmentedPayload(AppContext.dno().zjm(), AppContext.dno().uho(), id.Value, GetExportFormat(), isGroup, hidden));
+        GenericReply reply = DelegateBridge.iqb(new SegmentedPayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), id.Value, GetExportFormat(), isGroup, hidden));
 
         if (reply.GetMode() != lq.Success)
         {
-            AppContext.dql(reply.GetDescription());
+            AppContext.ShowError(reply.GetDescription());
         }
 
         // The list reloads even after a failed reply, so it shows the server's current state.
@@ -3711,7 +3711,7 @@ class CatalogPickerForm : Form
         this.printSplitButton.Size = new System.Drawing.Size(78, 22);
         this.printSplitButton.Text = UiText.gvn();
         this.printSplitButton.ButtonClick += new System.EventHandler(
-                (s24, e28) => { AppContext.drc(Grid, this.Text); }
+                (s24, e28) => { AppContext.PrintGrid(Grid, this.Text); }
         );
         // 
         // printMenuItem

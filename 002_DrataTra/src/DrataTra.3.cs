@@ -657,7 +657,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       if (mode == CatalogPickerForm.FormMode.Display) {
          // Only the Display-mode instance subscribes. The FormClosed handler unsubscribes it and
          // clears the shared instance.
-         AppContext.AddEventHandler(new EntryAction(OnAppEvent));
+         AppContext.AddEntryHandler(new EntryAction(OnAppEvent));
       }
    }
    /// <summary>
@@ -701,7 +701,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
    /// the server message and leaves an empty grid with folders set to null.
    /// </summary>
    protected override bool LoadItems() {
-      HierarchyTable result = DelegateBridge.GetFolders(new BinaryPacket(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionKey()));
+      HierarchyTable result = DelegateBridge.GetFolders(new BinaryPacket(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
       if (result.GetMode() != ResultCode.Success) {
          AppContext.ShowError(result.GetDescription());
          folders = null;
@@ -740,7 +740,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       Folder folder = (Folder)node;
       // Asks the server to delete the folder. Success is judged only by the result mode, and the
       // message is shown on failure.
-      ReferenceEntry result = DelegateBridge.DeleteFolder(new SequencedMessage2(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionKey(), folder.GetId()));
+      ReferenceEntry result = DelegateBridge.DeleteFolder(new SequencedMessage2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), folder.GetId()));
       if (result.GetMode() != ResultCode.Success) {
          AppContext.ShowError(result.GetDescription());
          return false;
@@ -855,7 +855,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       this.FormClosed += new System.Windows.Forms.FormClosedEventHandler((object sender, System.Windows.Forms.FormClosedEventArgs args) => {
          if (GetMode() == CatalogPickerForm.FormMode.Display) {
             instance = null;
-            AppContext.RemoveEventHandler(new EntryAction(OnAppEvent));
+            AppContext.RemoveEntryHandler(new EntryAction(OnAppEvent));
          }
       }
       );

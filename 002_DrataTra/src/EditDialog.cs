@@ -97,8 +97,8 @@ internal sealed class EditDialog : DialogBase
         }
 
         if (GetEditMode() == EditMode.AddNew) {
-            SerializedValue response = DelegateBridge.CreateCatalog(new CatalogRequest(AppContext.Current().GetEnterpriseKey(),
-                AppContext.Current().GetEntityId(), captionTextBox.Text,
+            SerializedValue response = DelegateBridge.CreateCatalog(new CatalogRequest(AppContext.GetSession().GetId(),
+                AppContext.GetSession().GetToken(), captionTextBox.Text,
                 companyPanel.GetSelectedId(), notesTextBox.Text,
                 null));
             if (response.GetMode() != ResultCode.Success) {
@@ -110,8 +110,8 @@ internal sealed class EditDialog : DialogBase
             return true;
         }
         if (GetEditMode() == EditMode.Edit) {
-            StatusResponse response = DelegateBridge.SaveRecord(new SerializedRecord(AppContext.Current().GetEnterpriseKey(),
-                AppContext.Current().GetEntityId(), profile.GetCode(),
+            StatusResponse response = DelegateBridge.SaveRecord(new SerializedRecord(AppContext.GetSession().GetId(),
+                AppContext.GetSession().GetToken(), profile.GetCode(),
                 this.captionTextBox.Text,
                 companyPanel.GetSelectedId(), notesTextBox.Text,
                 false,
@@ -178,8 +178,8 @@ internal sealed class EditDialog : DialogBase
     }
 
     public static bool ShowById(int taxCID) {
-        TemplateRecord response = DelegateBridge.GetRecord(new IndexedBlobRecord(AppContext.Current().GetEnterpriseKey(),
-            AppContext.Current().GetEntityId(), taxCID));
+        TemplateRecord response = DelegateBridge.GetRecord(new IndexedBlobRecord(AppContext.GetSession().GetId(),
+            AppContext.GetSession().GetToken(), taxCID));
         if (response.GetMode() != ResultCode.Success) {
             AppContext.ShowError(response.GetDescription());
             return false;
@@ -198,8 +198,8 @@ internal sealed class EditDialog : DialogBase
 
     protected override void Delete() {
         if (GetEditMode() == EditMode.Edit) {
-            DelegateBridge.DeleteRecord(new IndexedBlobRecord(AppContext.Current().GetEnterpriseKey(),
-                AppContext.Current().GetEntityId(), profile.GetCode()));
+            DelegateBridge.DeleteRecord(new IndexedBlobRecord(AppContext.GetSession().GetId(),
+                AppContext.GetSession().GetToken(), profile.GetCode()));
         }
     }
 

@@ -228,7 +228,7 @@ public sealed class EntryEditDialog : Form
 
         // Marking the press handled drops the character, so only characters accepted by
         // IsNumberChar reach the box; pasted text bypasses this and is caught in Validating.
-        if (!AppContext.IsNumberChar(e.KeyChar)) e.Handled = true;
+        if (!AppContext.IsDecimalChar(e.KeyChar)) e.Handled = true;
     }
 
     /// <summary>
@@ -685,7 +685,7 @@ public sealed class EntryEditDialog : Form
         {
             // The category is required because CreateResult reads its id with .Value, which would
             // throw on an empty selection.
-            AppContext.ShowErrorAndFocus(_categoryPicker, UiText.GetCategoryRequiredMessage());
+            AppContext.ShowErrorAt(_categoryPicker, UiText.GetCategoryRequiredMessage());
             return false;
         }
 
@@ -693,7 +693,7 @@ public sealed class EntryEditDialog : Form
         decimal unitPrice = 0;
         if (!AppContext.TryParseDecimal(_unitPriceTextBox.Text, out unitPrice))
         {
-            AppContext.ShowErrorAndFocus(_unitPriceTextBox, UiText.GetInvalidNumberMessage());
+            AppContext.ShowErrorAt(_unitPriceTextBox, UiText.GetInvalidNumberMessage());
             return false;
         }
 
@@ -701,7 +701,7 @@ public sealed class EntryEditDialog : Form
         decimal quantity = 0;
         if (!AppContext.TryParseDecimal(_quantityTextBox.Text, out quantity))
         {
-            AppContext.ShowErrorAndFocus(_quantityTextBox, UiText.GetInvalidNumberMessage());
+            AppContext.ShowErrorAt(_quantityTextBox, UiText.GetInvalidNumberMessage());
             return false;
         }
 
@@ -721,7 +721,7 @@ public sealed class EntryEditDialog : Form
         // with .Value.
         if (!_payerPicker.GetSelectedId().HasValue)
         {
-            AppContext.ShowErrorAndFocus(_payerPicker, UiText.GetPayerRequiredMessage());
+            AppContext.ShowErrorAt(_payerPicker, UiText.GetPayerRequiredMessage());
             return false;
         }
         return true;

@@ -61,31 +61,31 @@ public sealed partial class EntryForm : Form
       this.selectedColumn.Visible = true;
       // Copy and paste rights need a connection, enabled settings, the feature allowed for this
       // pay direction, and either an administrator or the matching user right.
-      if (this.isConnected && AppContext.GetSettings() != null && AppContext.GetSettings().IsEnabled())
+      if (this.isConnected && AppContext.GetLicense() != null && AppContext.GetLicense().IsEnabled())
       {
         if (PayDirectionConverter.ToPayDirection(this.context.GetDirection()) == FMAPayDirection.Expenditure)
         {
-          if (AppContext.GetSettings().AllowsExpenseCopy())
+          if (AppContext.GetLicense().AllowsExpenseCopy())
           {
-            if (AppContext.GetUser().IsAdministrator() || AppContext.GetUser().CanCopyExpenses())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanCopyExpenses())
               this.filtered = true;
           }
-          if (AppContext.GetSettings().AllowsExpensePaste())
+          if (AppContext.GetLicense().AllowsExpensePaste())
           {
-            if (AppContext.GetUser().IsAdministrator() || AppContext.GetUser().CanPasteExpenses())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanPasteExpenses())
               this.canLoadQuery = true;
           }
         }
         else
         {
-          if (AppContext.GetSettings().AllowsIncomeCopy())
+          if (AppContext.GetLicense().AllowsIncomeCopy())
           {
-            if (AppContext.GetUser().IsAdministrator() || AppContext.GetUser().CanCopyIncome())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanCopyIncome())
               this.filtered = true;
           }
-          if (AppContext.GetSettings().AllowsIncomePaste())
+          if (AppContext.GetLicense().AllowsIncomePaste())
           {
-            if (AppContext.GetUser().IsAdministrator() || AppContext.GetUser().CanPasteIncome())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanPasteIncome())
               this.canLoadQuery = true;
           }
         }
@@ -222,7 +222,7 @@ public sealed partial class EntryForm : Form
       {
         if (VECode.IsActive())
           this.busy = true;
-        if (VECode.GetCode() == AppContext.GetUser().GetId() && VECode.IsLocked())
+        if (VECode.GetCode() == AppContext.GetSession().GetId() && VECode.IsLocked())
           this.canForceSave = true;
         if (VECode.IsLocked())
         {
@@ -418,7 +418,7 @@ public sealed partial class EntryForm : Form
     {
       // The extra page button needs an administrator, a non-zero access level, or a non-zero level
       // on the parent's owner.
-      if (AppContext.GetUser().IsAdministrator() || (int) AppContext.GetUser().GetAccessLevel() != 0 || (this.currentParent != null && (int) AppContext.GetUser().GetAccessLevelFor(this.currentParent.Owner.GetId()) != 0))
+      if (AppContext.GetSession().IsAdministrator() || (int) AppContext.GetSession().GetAccessLevel() != 0 || (this.currentParent != null && (int) AppContext.GetSession().GetAccessLevelFor(this.currentParent.Owner.GetId()) != 0))
         this.previousPageButton.Visible = true;
     }
     if (this.isLoading)
@@ -763,18 +763,18 @@ public sealed partial class EntryForm : Form
     // Global handlers are registered only on first load; an edit reload would add each one again.
     if (this.agreement == null && !VEEdite)
     {
-      AppContext.AddMonthMatchHandler(new ColumnLayoutHandler(this.ReloadIfMonthMatches));
-      AppContext.AddScheduleHandler(new ScheduleHandler(this.ReloadIfInPeriod));
-      AppContext.AddYearMonthHandler(new ViewStateHandler(this.OnYearMonthChanged));
+      AppContext.SubscribeColumnLayout(new ColumnLayoutHandler(this.ReloadIfMonthMatches));
+      AppContext.SubscribeSchedule(new ScheduleHandler(this.ReloadIfInPeriod));
+      AppContext.SubscribeViewState(new ViewStateHandler(this.OnYearMonthChanged));
       AppContext.AddTotalsHandler(new Callback(this.RefreshTotals));
     }
     if (!VEEdite)
     {
-      AppContext.AddBalanceHandler(new ItemHandler(this.OnBalanceChanged));
-      AppContext.AddDeferralHandler(new MessageHandler(this.OnDeferralChanged));
-      AppContext.AddAuditHandler(new NodeAction(this.OnPeriodChanged));
+      AppContext.SubscribeItem(new ItemHandler(this.OnBalanceChanged));
+      AppContext.SubscribeMessage(new MessageHandler(this.OnDeferralChanged));
+      AppContext.SubscribeNode(new NodeAction(this.OnPeriodChanged));
       AppContext.AddRefreshHandler(new RecordAction(this.OnRefreshRequested));
-      AppContext.AddMonthHandler(new ResultHandler(this.OnMonthChanged));
+      AppContext.SubscribeResult(new ResultHandler(this.OnMonthChanged));
       AppContext.AddItemHandler(new ItemAction(this.OnItemChanged));
       this.relayoutLabels();
     }

@@ -793,9 +793,9 @@ public sealed partial class EntryForm : Form
 
 		ScalarEntry result;
 		if (agreement == null) {
-			result = DelegateBridge.SaveEntries(new TableSnapshotRecord(AppContext.GetCurrentUser().GetUserId(), AppContext.GetCurrentUser().GetSessionToken(), added.ToArray(), modified.ToArray(), deleted.ToArray(), context.GetId(), closing, checkLock, nameBox.Text, datePicker.Value, focusSink.Text, forceSave));
+			result = DelegateBridge.SaveEntries(new TableSnapshotRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), added.ToArray(), modified.ToArray(), deleted.ToArray(), context.GetId(), closing, checkLock, nameBox.Text, datePicker.Value, focusSink.Text, forceSave));
 		} else {
-			result = DelegateBridge.SaveProjectEntries(new DocumentPayload(AppContext.GetCurrentUser().GetUserId(), AppContext.GetCurrentUser().GetSessionToken(), added.ToArray(), modified.ToArray(), deleted.ToArray(), agreement.GetFilter().GetId(), nameBox.Text, account.GetSelectedId(), focusSink.Text));
+			result = DelegateBridge.SaveProjectEntries(new DocumentPayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), added.ToArray(), modified.ToArray(), deleted.ToArray(), agreement.GetFilter().GetId(), nameBox.Text, account.GetSelectedId(), focusSink.Text));
 		}
 		if (result.GetMode() != 0) {
 			AppContext.ShowError(result.GetDescription());
@@ -869,7 +869,7 @@ public sealed partial class EntryForm : Form
 			}
 			int? parentId = currentParent != null ? currentParent.Context.GetId() : (int?)null;
 			EditMode2 projectMode = resolveEditMode(parentId, agreement.GetFilter().GetLevel());
-			RecordSnapshot projectSnapshot = DelegateBridge.LoadProjectEntries(new FlagRecord2(AppContext.GetCurrentUser().GetUserId(), AppContext.GetCurrentUser().GetSessionToken(), agreement.GetFilter().GetId(), showAll));
+			RecordSnapshot projectSnapshot = DelegateBridge.LoadProjectEntries(new FlagRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), agreement.GetFilter().GetId(), showAll));
 			if (projectSnapshot.GetMode() != 0) {
 				AppContext.ShowError(projectSnapshot.GetDescription());
 				Activate();
@@ -884,7 +884,7 @@ public sealed partial class EntryForm : Form
 			}
 			return;
 		}
-		RecordSnapshot snapshot = DelegateBridge.LoadEntries(new PrioritizedRecord2(AppContext.GetCurrentUser().GetUserId(), AppContext.GetCurrentUser().GetSessionToken(), context.GetId(), showAll, false));
+		RecordSnapshot snapshot = DelegateBridge.LoadEntries(new PrioritizedRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), context.GetId(), showAll, false));
 		if (snapshot.GetMode() != 0) {
 			AppContext.ShowError(snapshot.GetDescription());
 			Activate();
@@ -897,17 +897,17 @@ public sealed partial class EntryForm : Form
 		EditMode2 mode = EditMode2.None;
 		if (currentParent == null) {
 			if (PayDirectionConverter.ToPayDirection(snapshot.GetHeader().GetLevel()) == 0) {
-				mode = AppContext.GetCurrentUser().GetIncomeMode();
+				mode = AppContext.GetSession().GetIncomeMode();
 			} else {
-				mode = AppContext.GetCurrentUser().GetExpenseMode();
+				mode = AppContext.GetSession().GetExpenseMode();
 			}
-			if (AppContext.GetCurrentUser().IsAdministrator()) {
+			if (AppContext.GetSession().IsAdministrator()) {
 				mode = EditMode2.EditAndReady;
 			}
-		} else if (AppContext.GetCurrentUser().IsAdministrator()) {
+		} else if (AppContext.GetSession().IsAdministrator()) {
 			mode = EditMode2.EditAndReady;
 		} else {
-			SlotRange[] ranges = AppContext.GetCurrentUser().GetSlotRanges();
+			SlotRange[] ranges = AppContext.GetSession().GetSlotRanges();
 			foreach (SlotRange range in ranges) {
 				if (range.GetIndex() == currentParent.Context.GetId()) {
 					mode = range.GetEnd();

@@ -29,14 +29,14 @@ public sealed partial class EntryForm : Form
 			return;
 		DataGridViewColumn selectedColumn = entryGrid.Columns[entryGrid.SelectedCells[0].ColumnIndex];
 
-		// This column accepts only characters allowed by AppContext.IsCodeKey.
+		// This column accepts only characters allowed by AppContext.IsDecimalChar.
 		if (selectedColumn == entryGrid.Columns[ResourceStore.ResolveString(-415531041)])
 		{
 			e.Control.KeyDown += new KeyEventHandler(TrackEditorKeyState);
 			e.Control.KeyPress += new KeyPressEventHandler(FilterEditorKeyPress);
 		}
 		// These two columns accept only number characters; the true argument is passed on to
-		// AppContext.IsNumberKey.
+		// AppContext.IsAllowedChar.
 		if (selectedColumn == entryGrid.Columns[ResourceStore.ResolveString(-415531031)] || selectedColumn == entryGrid.Columns[ResourceStore.ResolveString(-415535447)])
 		{
 			e.Control.KeyDown += new KeyEventHandler(TrackEditorKeyState);
@@ -48,7 +48,7 @@ public sealed partial class EntryForm : Form
 	{
 		// Records on every key down whether it is a paste key. The KeyPress filters then let the
 		// pasted text through unchecked, and cell parsing and validation check it afterwards.
-		filterEnabled = AppContext.IsPasteKey(e);
+		filterEnabled = AppContext.IsControlKey(e);
 	}
 
 	private void FilterEditorKeyPress(object sender, KeyPressEventArgs e)
@@ -56,7 +56,7 @@ public sealed partial class EntryForm : Form
 		if (filterEnabled == true)
 			return;
 
-		if (AppContext.IsCodeKey(e.KeyChar) == false)
+		if (AppContext.IsDecimalChar(e.KeyChar) == false)
 			e.Handled = true;
 	}
 
@@ -65,7 +65,7 @@ public sealed partial class EntryForm : Form
 		if (filterEnabled == true)
 			return;
 
-		if (AppContext.IsNumberKey(e.KeyChar, true) == false)
+		if (AppContext.IsAllowedChar(e.KeyChar, true) == false)
 			e.Handled = true;
 	}
 
@@ -122,7 +122,7 @@ public sealed partial class EntryForm : Form
 
 		if (actualSelectedRow < 0)
 			return;
-		if (AppContext.Confirm(UiText.ConfirmDeleteRow()) != DialogResult.Yes)
+		if (AppContext.AskYesNo(UiText.ConfirmDeleteRow()) != DialogResult.Yes)
 			return;
 
 		entryGrid.Rows.RemoveAt(actualSelectedRow);
@@ -369,14 +369,14 @@ public sealed partial class EntryForm : Form
 				// The end column is parsed as an amount, the other two as plain numbers. If
 				// parsing fails, ParsingApplied stays false and the grid falls back to its default
 				// parsing.
-				if (AppContext.TryParseAmount(e.Value.ToString(), out parsedValue))
+				if (AppContext.TryParseNonNegative(e.Value.ToString(), out parsedValue))
 				{
 					e.Value = parsedValue;
 					e.ParsingApplied = true;
 					return;
 				}
 			}
-			else if (AppContext.TryParseNumber(e.Value.ToString(), out parsedValue))
+			else if (AppContext.TryParseDecimal(e.Value.ToString(), out parsedValue))
 			{
 				e.Value = parsedValue;
 				e.ParsingApplied = true;
@@ -386,12 +386,12 @@ public sealed partial class EntryForm : Form
 
 	private void ShowGridPreview(object sender, EventArgs e)
 	{
-		AppContext.ShowPrintPreview(entryGrid, this.Text);
+		AppContext.PrintGridPreview(entryGrid, this.Text);
 	}
 
 	private void ShowReportPreview(object sender, EventArgs e)
 	{
-		AppContext.ShowPrintPreview(detailGrid, this.Text);
+		AppContext.PrintGridPreview(detailGrid, this.Text);
 	}
 
 	private void OnGridKeyDown(object sender, KeyEventArgs e)
@@ -402,7 +402,7 @@ public sealed partial class EntryForm : Form
 		if (e.Control && e.KeyCode == Keys.F)
 			GridFinder.Show(detailGrid);
 		if (e.Control && e.KeyCode == Keys.P)
-			AppContext.Print(detailGrid, this.Text);
+			AppContext.PrintGrid(detailGrid, this.Text);
 		if (e.Control && e.KeyCode == Keys.X)
 			ClipboardHelper.Export(detailGrid, this.Text);
 		if (e.Control && e.KeyCode == Keys.S)
@@ -448,13 +448,13 @@ public sealed partial class EntryForm : Form
 			{
 				if (currentParent == null)
 				{
-					if (AppContext.Confirm(UiText.AgreementConfirmReload()) == DialogResult.Yes)
+					if (AppContext.AskYesNo(UiText.AgreementConfirmReload()) == DialogResult.Yes)
 					{
 						LoadSession(true, false);
 						return;
 					}
 				}
-				else if (AppContext.Confirm(UiText.AgreementConfirmReloadForParent()) == DialogResult.Yes)
+				else if (AppContext.AskYesNo(UiText.AgreementConfirmReloadForParent()) == DialogResult.Yes)
 					LoadSession(true, false);
 			}
 			return;
@@ -487,13 +487,13 @@ public sealed partial class EntryForm : Form
 		{
 			if (currentParent == null)
 			{
-				if (AppContext.Confirm(UiText.ConfirmReload()) == DialogResult.Yes)
+				if (AppContext.AskYesNo(UiText.ConfirmReload()) == DialogResult.Yes)
 				{
 					LoadSession(true, false);
 					return;
 				}
 			}
-			else if (AppContext.Confirm(UiText.ConfirmReloadForParent()) == DialogResult.Yes)
+			else if (AppContext.AskYesNo(UiText.ConfirmReloadForParent()) == DialogResult.Yes)
 				LoadSession(true, false);
 		}
 	}
@@ -622,7 +622,7 @@ public sealed partial class EntryForm : Form
 		if (selected == null)
 			return;
 
-		FileSegment segment = DelegateBridge.Fetch(new FileRequest2(AppContext.GetSession().GetUserName(), AppContext.GetSession().GetToken(), selected.GetId()));
+		FileSegment segment = DelegateBridge.Fetch(new FileRequest2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), selected.GetId()));
 		// A non-zero mode is treated as an error, and its description is shown.
 		if (segment.GetMode() != 0)
 		{
@@ -789,14 +789,14 @@ public sealed partial class EntryForm : Form
 			decimal parsedValue = 0m;
 			if (e.ColumnIndex == endColumn.Index)
 			{
-				if (!AppContext.TryParseAmount(text, out parsedValue))
+				if (!AppContext.TryParseNonNegative(text, out parsedValue))
 				{
 					e.Cancel = true;
 					AppContext.ShowError(UiText.InvalidNumber());
 					return;
 				}
 			}
-			else if (!AppContext.TryParseNumber(text, out parsedValue))
+			else if (!AppContext.TryParseDecimal(text, out parsedValue))
 			{
 				e.Cancel = true;
 				AppContext.ShowError(UiText.InvalidNumber());
@@ -814,7 +814,7 @@ public sealed partial class EntryForm : Form
 			return false;
 		}
 
-		if (hasChanges && AppContext.Confirm(UiText.ConfirmReloadChanges()) == DialogResult.Yes)
+		if (hasChanges && AppContext.AskYesNo(UiText.ConfirmReloadChanges()) == DialogResult.Yes)
 		{
 			OnReloadClick(this, EventArgs.Empty);
 			return false;
@@ -822,7 +822,7 @@ public sealed partial class EntryForm : Form
 
 		// The save prompt appears only when canClose() is true. Selecting saveButton first moves
 		// focus off the grid.
-		if (canClose() && AppContext.Confirm(UiText.ConfirmSaveChanges()) == DialogResult.Yes)
+		if (canClose() && AppContext.AskYesNo(UiText.ConfirmSaveChanges()) == DialogResult.Yes)
 		{
 			saveButton.Select();
 			if (SaveChanges(false, false))
@@ -864,7 +864,7 @@ public sealed partial class EntryForm : Form
 			return;
 		}
 
-		if (hasChanges && AppContext.Confirm(UiText.ConfirmReloadChanges()) == DialogResult.Yes)
+		if (hasChanges && AppContext.AskYesNo(UiText.ConfirmReloadChanges()) == DialogResult.Yes)
 		{
 			OnReloadClick(this, EventArgs.Empty);
 			return;
@@ -962,12 +962,12 @@ public sealed partial class EntryForm : Form
 
 	private void PrintPreview()
 	{
-		AppContext.Print(detailTree, UiText.PreviewTitle());
+		AppContext.PrintGrid(detailTree, UiText.PreviewTitle());
 	}
 
 	private void ShowPreview()
 	{
-		AppContext.ShowPrintPreview(detailTree, UiText.PreviewTitle());
+		AppContext.PrintGridPreview(detailTree, UiText.PreviewTitle());
 	}
 
 	private void OnPreviewZoomOutClick(object sender, EventArgs e)

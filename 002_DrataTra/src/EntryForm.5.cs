@@ -23,7 +23,7 @@ public sealed partial class EntryForm: Form
 		if (docType == null) return null;
 		
 		// Read the configuration
-		ExtendedRecord conf = DelegateBridge.LoadSettings(new VersionedRecord(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetToken(), docType.GetId()));
+		ExtendedRecord conf = DelegateBridge.LoadSettings(new VersionedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), docType.GetId()));
 		if (conf.GetMode() != ResultMode.Ok)
 		{
 			AppContext.ShowError(conf.GetDescription());
@@ -46,7 +46,7 @@ public sealed partial class EntryForm: Form
 		// import.
 		if (options.GetHeight() > 0)
 		{
-			NestedGraphRecord lookup = DelegateBridge.LoadLookup(new ChunkBlob(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetToken()));
+			NestedGraphRecord lookup = DelegateBridge.LoadLookup(new ChunkBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 			if (lookup.GetMode() != ResultMode.Ok)
 			{
 				AppContext.ShowError(lookup.GetDescription());
@@ -65,7 +65,7 @@ public sealed partial class EntryForm: Form
 		count = Math.Max(count, options.GetMinimum());
 		if (options.GetMinimum() > 0)
 		{
-			SchemaTable links = DelegateBridge.LoadLinks(new BytePayload(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetToken()));
+			SchemaTable links = DelegateBridge.LoadLinks(new BytePayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 			if (links.GetMode() != ResultMode.Ok)
 			{
 				AppContext.ShowError(links.GetDescription());
@@ -76,7 +76,7 @@ public sealed partial class EntryForm: Form
 		count = Math.Max(count, options.GetMaximum());
 		if (options.GetMaximum() > 0)
 		{
-			ViewSchema dates = DelegateBridge.LoadDates(new ByteBlobRecord(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetToken()));
+			ViewSchema dates = DelegateBridge.LoadDates(new ByteBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 			if (dates.GetMode() != ResultMode.Ok)
 			{
 				AppContext.ShowError(dates.GetDescription());
@@ -89,7 +89,7 @@ public sealed partial class EntryForm: Form
 		count = Math.Max(count, options.GetMode());
 		if (options.GetMode() > 0)
 		{
-			ItemSource amounts = DelegateBridge.LoadAmounts(new RecordListRequest(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetToken()));
+			ItemSource amounts = DelegateBridge.LoadAmounts(new RecordListRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 			if (amounts.GetMode() != ResultMode.Ok)
 			{
 				AppContext.ShowError(amounts.GetDescription());
@@ -215,10 +215,10 @@ public sealed partial class EntryForm: Form
 	/// <summary>Handles the &quot;import&quot; button being clicked.</summary>
 	private void OnImportClick(object sender, EventArgs e)
 	{
-		if (!isConnected) { AppContext.ShowInformation(UiText.DocumentNoSummary()); return; }
+		if (!isConnected) { AppContext.ShowInfo(UiText.DocumentNoSummary()); return; }
 		// With unsaved changes, answering Yes reloads the form instead of importing, and the
 		// import is not run.
-		if (hasChanges && AppContext.ShowConfirmation(UiText.DocumentImportOverlapping()) == DialogResult.Yes) { OnReloadClick(this, EventArgs.Empty); return; }
+		if (hasChanges && AppContext.AskYesNo(UiText.DocumentImportOverlapping()) == DialogResult.Yes) { OnReloadClick(this, EventArgs.Empty); return; }
 		
 		bool focus = false;
 		if (entryGrid.Focused)
@@ -301,7 +301,7 @@ public sealed partial class EntryForm: Form
 		ExtendedRecord2[] imports = PaymentAllocationForm.SelectEntries(context, profileName, profileId, list.ToArray(), null, null, null);
 		if (imports == null) return;
 		LoadRows(imports, false, keyboardFocus);
-		AppContext.ShowInformation(UiText.DocumentImportFine());
+		AppContext.ShowInfo(UiText.DocumentImportFine());
 	}
 	
 	/// <summary>Handles the &quot;export&quot; button being clicked.</summary>
@@ -325,7 +325,7 @@ public sealed partial class EntryForm: Form
 		if (docType == null) return;
 		
 		// Read the configuration
-		ExtendedRecord conf = DelegateBridge.LoadSettings(new VersionedRecord(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetToken(), docType.GetId()));
+		ExtendedRecord conf = DelegateBridge.LoadSettings(new VersionedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), docType.GetId()));
 		if (conf.GetMode() != ResultMode.Ok)
 		{
 			AppContext.ShowError(conf.GetDescription());
@@ -545,11 +545,11 @@ public sealed partial class EntryForm: Form
 		{
 			// With a parent selected, only that parent's plan is loaded. The year and month always
 			// fit in short and byte.
-			model = DelegateBridge.LoadParentData(new IndexedRecord(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetToken(), (short) d.Value.Year, (byte) d.Value.Month, currentParent.Context.GetId(), false));
+			model = DelegateBridge.LoadParentData(new IndexedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), (short) d.Value.Year, (byte) d.Value.Month, currentParent.Context.GetId(), false));
 		}
 		else
 		{
-			model = DelegateBridge.LoadData(new PrioritizedRecord(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetToken(), (short) d.Value.Year, (byte) d.Value.Month, false, false));
+			model = DelegateBridge.LoadData(new PrioritizedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), (short) d.Value.Year, (byte) d.Value.Month, false, false));
 		}
 		if (model.GetMode() != ResultMode.Ok) { AppContext.ShowError(model.GetDescription()); return; }
 		
@@ -620,7 +620,7 @@ public sealed partial class EntryForm: Form
 		// An empty result is reported and the allocation dialog is not opened.
 		if (list.Count == 0)
 		{
-			AppContext.ShowInformation(UiText.NoEntriesFound());
+			AppContext.ShowInfo(UiText.NoEntriesFound());
 			return;
 		}
 		SubmitEntries(list, focus);

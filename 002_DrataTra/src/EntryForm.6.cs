@@ -311,9 +311,9 @@ return;
 }
 }
 }
-AppContext.dql(UiText.ggn());
+AppContext.ShowError(UiText.ggn());
 }else{
-	AppContext.dql(UiText.gks());
+	AppContext.ShowError(UiText.gks());
 }
 args.Cancel=true;
 });
@@ -338,7 +338,7 @@ this.entryGrid.KeyDown+=new System.Windows.Forms.KeyEventHandler((object sender,
 	GridFinder.way(this.entryGrid);
 }else{
 	if(args.Control && args.KeyCode == System.Windows.Forms.Keys.P){
-	AppContext.drc(this.entryGrid,this.Text);
+	AppContext.PrintGrid(this.entryGrid,this.Text);
 }else{
 	if(args.Control && args.KeyCode == System.Windows.Forms.Keys.X){
 	ClipboardHelper.kkx(this.entryGrid,this.Text);
@@ -461,22 +461,22 @@ if(isLoading && !context.qgg()){
 }
 if(context.qgg()){
 	if(currentParent == null){
-	if(AppContext.dqr(UiText.fts()) != System.Windows.Forms.DialogResult.Yes){
+	if(AppContext.AskYesNo(UiText.fts()) != System.Windows.Forms.DialogResult.Yes){
 	return;
 }
 }else{
-	if(AppContext.dqr(UiText.ftt()) != System.Windows.Forms.DialogResult.Yes){
+	if(AppContext.AskYesNo(UiText.ftt()) != System.Windows.Forms.DialogResult.Yes){
 	return;
 }
 }
 saved=SaveChanges(false,true);
 }else{
 	if(currentParent == null){
-	if(AppContext.dqr(UiText.gzb()) != System.Windows.Forms.DialogResult.Yes){
+	if(AppContext.AskYesNo(UiText.gzb()) != System.Windows.Forms.DialogResult.Yes){
 	return;
 }
 }else{
-	if(AppContext.dqr(UiText.gzc()) != System.Windows.Forms.DialogResult.Yes){
+	if(AppContext.AskYesNo(UiText.gzc()) != System.Windows.Forms.DialogResult.Yes){
 	return;
 }
 }
@@ -679,7 +679,7 @@ this.printSplitButton.Name=ResourceStore.ResolveString(-415505873);
 this.printSplitButton.Size=new System.Drawing.Size(78,22);
 this.printSplitButton.Text=UiText.gvn();
 this.printSplitButton.ButtonClick+=new System.EventHandler((object sender,System.EventArgs args)=>{
-	AppContext.drc(this.detailGrid,this.Text);
+	AppContext.PrintGrid(this.detailGrid,this.Text);
 });
 this.printMenuItem.Name=ResourceStore.ResolveString(-415505871);
 this.printMenuItem.Size=new System.Drawing.Size(233,22);
@@ -911,7 +911,7 @@ this.exportSplitButton.Name=ResourceStore.ResolveString(-415503282);
 this.exportSplitButton.Size=new System.Drawing.Size(78,22);
 this.exportSplitButton.Text=UiText.gvn();
 this.exportSplitButton.ButtonClick+=new System.EventHandler((object sender,System.EventArgs args)=>{
-	AppContext.drc(this.entryGrid,this.Text);
+	AppContext.PrintGrid(this.entryGrid,this.Text);
 });
 this.exportMenuItem.Name=ResourceStore.ResolveString(-415503252);
 this.exportMenuItem.Size=new System.Drawing.Size(233,22);
@@ -1032,21 +1032,21 @@ this.FormClosing+=new System.Windows.Forms.FormClosingEventHandler(this.ConfirmC
 this.FormClosed+=new System.Windows.Forms.FormClosedEventHandler((object sender,System.Windows.Forms.FormClosedEventArgs args)=>{
 	if(agreement == null){
 	openDocuments.Remove(context.qgj());
-DelegateBridge.iml(new PrioritizedRecord2(AppContext.dno().zjm(),AppContext.dno().uho(),context.qgj(),true,false));
+DelegateBridge.iml(new PrioritizedRecord2(AppContext.GetSession().GetId(),AppContext.GetSession().GetToken(),context.qgj(),true,false));
 }else{
 	openSelections.Remove(agreement.adfm().twh());
-DelegateBridge.ijq(new IndexedPayload(AppContext.dno().zjm(),AppContext.dno().uho(),agreement.adfm().twh()));
+DelegateBridge.ijq(new IndexedPayload(AppContext.GetSession().GetId(),AppContext.GetSession().GetToken(),agreement.adfm().twh()));
 }
-AppContext.dnv(new ColumnLayoutHandler(ReloadIfMonthMatches));
-AppContext.dnx(new ScheduleHandler(ReloadIfInPeriod));
-AppContext.doh(new Callback(RefreshTotals));
-AppContext.dnz(new ViewStateHandler(OnYearMonthChanged));
-AppContext.dor(new ItemHandler(OnBalanceChanged));
-AppContext.dop(new MessageHandler(OnDeferralChanged));
-AppContext.dot(new NodeAction(OnPeriodChanged));
-AppContext.doz(new RecordAction(OnRefreshRequested));
-AppContext.dpb(new ResultHandler(OnMonthChanged));
-AppContext.dpd(new ItemAction(OnItemChanged));
+AppContext.UnsubscribeColumnLayout(new ColumnLayoutHandler(ReloadIfMonthMatches));
+AppContext.UnsubscribeSchedule(new ScheduleHandler(ReloadIfInPeriod));
+AppContext.RemoveTotalsHandler(new Callback(RefreshTotals));
+AppContext.UnsubscribeViewState(new ViewStateHandler(OnYearMonthChanged));
+AppContext.UnsubscribeItem(new ItemHandler(OnBalanceChanged));
+AppContext.UnsubscribeMessage(new MessageHandler(OnDeferralChanged));
+AppContext.UnsubscribeNode(new NodeAction(OnPeriodChanged));
+AppContext.RemoveRefreshHandler(new RecordAction(OnRefreshRequested));
+AppContext.UnsubscribeResult(new ResultHandler(OnMonthChanged));
+AppContext.RemoveItemHandler(new ItemAction(OnItemChanged));
 });
 this.Load+=new System.EventHandler((object sender,System.EventArgs args)=>{
 });

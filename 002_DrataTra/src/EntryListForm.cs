@@ -262,7 +262,7 @@ public sealed class EntryListForm : Form {
         }
 
         FlaggedItemsRecord input = new FlaggedItemsRecord(
-            AppContext.GetSession().GetOwnerId(), AppContext.GetSession().GetBudgetId(),
+            AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(),
             defs.ToArray(), this.mEnableAllocatable);
         ValueRecord result = DelegateBridge.SaveEntries(input);
         // On failure the form stays dirty and open, and the back end's description is shown.
@@ -276,7 +276,7 @@ public sealed class EntryListForm : Form {
         AppContext.ShowInfo(UiText.AccDefSuccess());
         // Saved definitions affect other lists, so a transaction list rebuild is requested after
         // every successful save.
-        AppContext.RequestTransactionListRebuild();
+        AppContext.NotifyDataChanged();
         return true;
     }
 
@@ -305,7 +305,7 @@ public sealed class EntryListForm : Form {
         if (canBeBack) {
             return;
         }
-        if (!AppContext.IsAllowedKey(e.KeyChar)) {
+        if (!AppContext.IsDecimalChar(e.KeyChar)) {
             e.Handled = true;
         }
     }
@@ -314,7 +314,7 @@ public sealed class EntryListForm : Form {
     /// Runs before KeyPress for the same key, deciding whether that key is filtered.
     /// </summary>
     private void budgetDefGrid_KeyDown(object sender, KeyEventArgs e) {
-        canBeBack = AppContext.IsNavigationKey(e);
+        canBeBack = AppContext.IsControlKey(e);
     }
 
     /// <summary>
@@ -524,7 +524,7 @@ public sealed class EntryListForm : Form {
     /// </summary>
     private void EntryListForm_FormClosed(object sender, FormClosedEventArgs e) {
         DelegateBridge.ReleaseEntries(new FlaggedRecord(
-            AppContext.GetSession().GetOwnerId(), AppContext.GetSession().GetBudgetId(),
+            AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(),
             this.mEnableAllocatable));
     }
 
@@ -532,7 +532,7 @@ public sealed class EntryListForm : Form {
     /// Loads the definitions first; on a failed load the error is shown and no form is created.
     /// </summary>
     public static void ShowEditor(bool enableAllocatable) {
-        TableTypeDefinition def = DelegateBridge.LoadEntries(new FlaggedBlobEntry(AppContext.GetSession().GetOwnerId(), AppContext.GetSession().GetBudgetId(), enableAllocatable));
+        TableTypeDefinition def = DelegateBridge.LoadEntries(new FlaggedBlobEntry(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), enableAllocatable));
         if (def.GetMode() != ResultCode.Success) {
             AppContext.ShowError(def.GetDescription());
             return;

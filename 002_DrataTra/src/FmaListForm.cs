@@ -19,7 +19,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		if(mode == FormMode.None) {
 			// Only the shared non-modal window listens for audit entries, so modal pickers never
 			// reload while a choice is open; the closed handler removes this listener again.
-			AppContext.AddAuditListener(new EntryAction(OnAuditEntry));
+			AppContext.AddEntryHandler(new EntryAction(OnAuditEntry));
 		}
 	}
 	private void OnAuditEntry(AuditEntry2 entry) {
@@ -87,7 +87,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	/// belong to no category.
 	/// </summary>
 	protected override bool LoadItems() {
-		NestedGraphRecord tree = DelegateBridge.LoadFmaTree(new ChunkBlob(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId()));
+		NestedGraphRecord tree = DelegateBridge.LoadFmaTree(new ChunkBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 		// On a failed load the cached records and the grid are both cleared, so no stale rows stay
 		// visible after the error.
 		if(tree.GetMode() != ResponseStatus.None) {
@@ -182,7 +182,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 			return false;
 		}
 		TableDefinition3 record = node as TableDefinition3;
-		ConfigResponse response = DelegateBridge.DeleteFma(new SerializedChunk(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), record.GetId()));
+		ConfigResponse response = DelegateBridge.DeleteFma(new SerializedChunk(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), record.GetId()));
 		if(response.GetMode() != ResponseStatus.None) {
 			AppContext.ShowError(response.GetDescription());
 			return false;
@@ -194,7 +194,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 			return false;
 		}
 		CategoryNode3 group = node as CategoryNode3;
-		ItemRecord response = DelegateBridge.DeleteFmaGroup(new ChannelRequest2(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), group.GetId()));
+		ItemRecord response = DelegateBridge.DeleteFmaGroup(new ChannelRequest2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetId()));
 		if(response.GetMode() != ResponseStatus.None) {
 			AppContext.ShowError(response.GetDescription());
 			return false;
@@ -316,7 +316,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 			instance = null;
 			// A new delegate over the same instance method compares equal to the one added in the
 			// constructor, so this removes that listener.
-			AppContext.RemoveAuditListener(new EntryAction(OnAuditEntry));
+			AppContext.RemoveEntryHandler(new EntryAction(OnAuditEntry));
 		}
 	}
 	protected override bool CanDeleteRow(TreeGridRow row) {
@@ -339,7 +339,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	protected override bool TryActivateItem(TreeGridRow row) {
 		if (row.Tag is CategoryNode3) {
 			CategoryNode3 group = row.Tag as CategoryNode3;
-			DetailResponse groupResponse = DelegateBridge.ActivateFmaGroup(new Chunk(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), group.GetId()));
+			DetailResponse groupResponse = DelegateBridge.ActivateFmaGroup(new Chunk(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetId()));
 			if (groupResponse.GetMode() != ResponseStatus.None) {
 				AppContext.ShowError(groupResponse.GetDescription());
 				return false;
@@ -347,7 +347,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 			return true;
 		} else if (row.Tag is TableDefinition3) {
 			TableDefinition3 record = row.Tag as TableDefinition3;
-			FieldSetResult recordResponse = DelegateBridge.ActivateFma(new NumberedRecord(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), record.GetId()));
+			FieldSetResult recordResponse = DelegateBridge.ActivateFma(new NumberedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), record.GetId()));
 			if (recordResponse.GetMode() != ResponseStatus.None) {
 				AppContext.ShowError(recordResponse.GetDescription());
 				return false;
@@ -364,13 +364,13 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	protected override void RemoveItem(TreeGridRow row) {
 		if (row.Tag is CategoryNode3) {
 			CategoryNode3 group = row.Tag as CategoryNode3;
-			KeyedTextEntry groupResponse = DelegateBridge.DeactivateFmaGroup(new Chunk(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), group.GetId()));
+			KeyedTextEntry groupResponse = DelegateBridge.DeactivateFmaGroup(new Chunk(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetId()));
 			if (groupResponse.GetMode() != ResponseStatus.None) {
 				AppContext.ShowError(groupResponse.GetDescription());
 			}
 		} else if (row.Tag is TableDefinition3) {
 			TableDefinition3 record = row.Tag as TableDefinition3;
-			KeyedTextEntry recordResponse = DelegateBridge.DeactivateFma(new NumberedRecord(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), record.GetId()));
+			KeyedTextEntry recordResponse = DelegateBridge.DeactivateFma(new NumberedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), record.GetId()));
 			if (recordResponse.GetMode() != ResponseStatus.None) {
 				AppContext.ShowError(recordResponse.GetDescription());
 			}
@@ -384,7 +384,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		CategoryNode3 targetGroup = targetRow.Tag as CategoryNode3;
 		if (row.Tag is CategoryNode3) {
 			CategoryNode3 group = row.Tag as CategoryNode3;
-			KeyEntry groupResponse = DelegateBridge.MoveFmaGroup(new ProfileRequest(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), group.GetId(), group.GetName(), targetGroup.GetId(), false, null));
+			KeyEntry groupResponse = DelegateBridge.MoveFmaGroup(new ProfileRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetId(), group.GetName(), targetGroup.GetId(), false, null));
 			if (groupResponse.GetMode() != ResponseStatus.None) {
 				AppContext.ShowError(groupResponse.GetDescription());
 			}
@@ -392,7 +392,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		} else if (row.Tag is TableDefinition3) {
 			TableDefinition3 record = row.Tag as TableDefinition3;
 			// An account is moved by resending every field unchanged except the parent category.
-			NamedRecord recordResponse = DelegateBridge.UpdateFma(new ExportRecord(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), record.GetId(), record.GetName(), targetGroup.GetId(), record.GetType(), record.GetWidth(), record.GetOrder(), record.GetLevel(), record.GetAlias(), false, null));
+			NamedRecord recordResponse = DelegateBridge.UpdateFma(new ExportRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), record.GetId(), record.GetName(), targetGroup.GetId(), record.GetType(), record.GetWidth(), record.GetOrder(), record.GetLevel(), record.GetAlias(), false, null));
 			if (recordResponse.GetMode() != ResponseStatus.None) {
 				AppContext.ShowError(recordResponse.GetDescription());
 			}
@@ -562,7 +562,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		ItemSelectionForm3.ShowSelection(CatalogKind.Fma, false);
 	}
 	protected override bool CanCreateItem() {
-		if(!AppContext.GetPermissions().CanCreate()) {
+		if(!AppContext.GetLicense().CanCreate()) {
 			return false;
 		}
 		// Split programs may always be created once the permission check passes, whatever the
@@ -574,7 +574,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		return AppContext.GetSession().AllowsCreate();
 	}
 	protected override bool CanCopyItem() {
-		if(!AppContext.GetPermissions().CanCopy()) {
+		if(!AppContext.GetLicense().CanCopy()) {
 			return false;
 		}
 		// Split programs may always be copied once the permission check passes, whatever the
@@ -594,7 +594,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	/// </summary>
 	protected override int GetItemSequence(ColumnSetBase columns, int? parentId) {
 		CategoryNode3 group = columns as CategoryNode3;
-		ObjectReferenceItem response = DelegateBridge.AddFmaGroup(new AddRequest(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), group.GetName(), parentId, null));
+		ObjectReferenceItem response = DelegateBridge.AddFmaGroup(new AddRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetName(), parentId, null));
 		if(response.GetMode() != ResponseStatus.None) {
 			AppContext.ShowError(response.GetDescription());
 			return -1;
@@ -607,7 +607,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	/// </summary>
 	protected override int CreateItemSequence(StatefulRecordBase item, int parentId) {
 		string text = new string('0', SystemDefaults.GetMaxEntries());
-		CallResult reservation = DelegateBridge.ReserveNumber(new LockRequest(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId()));
+		CallResult reservation = DelegateBridge.ReserveNumber(new LockRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 		if(reservation.GetMode() != ResponseStatus.None) {
 			AppContext.ShowError(reservation.GetDescription());
 			return -1;
@@ -615,7 +615,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		TableDefinition3 record = item as TableDefinition3;
 		// The reserved number replaces any number on the given item, so the server's number is
 		// always the one stored.
-		StatusQueryResponse response = DelegateBridge.AddFma(new FileRecord(AppContext.GetSession().GetSessionKey(), AppContext.GetSession().GetUserId(), record.GetName(), parentId, reservation.GetReservation().GetNumber(), record.GetWidth(), record.GetOrder(), record.GetLevel(), record.GetAlias(), null));
+		StatusQueryResponse response = DelegateBridge.AddFma(new FileRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), record.GetName(), parentId, reservation.GetReservation().GetNumber(), record.GetWidth(), record.GetOrder(), record.GetLevel(), record.GetAlias(), null));
 		if(response.GetMode() != ResponseStatus.None) {
 			AppContext.ShowError(response.GetDescription());
 			return -1;

@@ -55,7 +55,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         if (mode == CatalogPickerForm.FormMode.Normal)
         {
             // 更新イベントを登録
-            AppContext.dom(new EntryAction(OnEntryChanged));
+            AppContext.AddEntryHandler(new EntryAction(OnEntryChanged));
         }
     }
 
@@ -120,7 +120,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
     /// <returns></returns>
     protected override bool CanOpen()
     {
-        return AppContext.dno().zjs();
+        return AppContext.GetSession().zjs();
     }
 
     /// <summary>
@@ -131,13 +131,13 @@ internal sealed class FmaSearchForm : CatalogPickerForm
     {
         // The two context values passed here are the same pair used by the delete request below.
         QueryTable fmas = DelegateBridge.ConvertApaToAxc(
-            new BinaryBlob(AppContext.dno().zjm(), AppContext.dno().uho()));
+            new BinaryBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 
         // On failure the cached nodes and the grid are both cleared, so no rows from an earlier
         // load survive.
         if (fmas.GetMode() != DatabaseErrorCode.NoError)
         {
-            AppContext.dql(fmas.GetDescription());
+            AppContext.ShowError(fmas.GetDescription());
             maps = null;
             Grid.dvs().Clear();
             return false;
@@ -194,10 +194,10 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         CategoryNode fma = (CategoryNode)n;
         // The returned bool only reports the server result; the grid is not refreshed here.
         DescriptorRecord rst = DelegateBridge.ihf(
-            new IndexedBlob3(AppContext.dno().zjm(), AppContext.dno().uho(), fma.GetOrderIndex()));
+            new IndexedBlob3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), fma.GetOrderIndex()));
         if (rst.GetMode() != DatabaseErrorCode.NoError)
         {
-            AppContext.dql(rst.GetDescription());
+            AppContext.ShowError(rst.GetDescription());
             return false;
         }
         return true;
@@ -247,7 +247,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         window = new FmaSearchForm(CatalogPickerForm.FormMode.Normal);
 
         //この子ウインドウのオーナーを設定する
-        window.MdiParent = AppContext.dnn();
+        window.MdiParent = AppContext.GetMainWindow();
 
         // If the first load fails the window is disposed and the field reset, so the next call
         // starts fresh.
@@ -364,7 +364,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         if (GetMode() == CatalogPickerForm.FormMode.Normal)
         {
             window = null;
-            AppContext.don(new EntryAction(OnEntryChanged));
+            AppContext.RemoveEntryHandler(new EntryAction(OnEntryChanged));
         }
     }
 

@@ -451,9 +451,9 @@ public sealed class GridImageRenderer
 
                 object val = cell.GetFormattedValue();
                 string text = string.Empty;
-                // Bool values are turned into text by AppContext.drd instead of ToString.
+                // Bool values are turned into text by AppContext.BoolToText instead of ToString.
                 if (val is bool)
-                    text = AppContext.drd((bool)val);
+                    text = AppContext.BoolToText((bool)val);
                 else
                     text = val.ToString();
                 TextRenderer.DrawText(canvas, text, cell.GetFont(),

@@ -117,7 +117,7 @@ public sealed partial class ImportDialog : Form {
 		// A failed service read shows the error and yields null. Callers then skip key matching
 		// and lookups for that dictionary instead of failing.
 		if(result.GetMode() != ErrorResult.None) {
-			AppContext.ShowErrorMessage(result.GetDescription());
+			AppContext.ShowError(result.GetDescription());
 			return null;
 		}
 
@@ -131,42 +131,42 @@ public sealed partial class ImportDialog : Form {
 	//Создать таблицу-справочник ФРК
 	private Dictionary<string, LookupItem> CreateFRCDictionary() {
 		TableDefinition4 result = DelegateBridge.ConvertEgToKg(
-			new ByteArrayRecord(AppContext.Session.ID, AppContext.Session.UserUID));
+			new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 
 		return CreateTableDictionary(result, s => ((Listing)s).GetTitle());
 	}
 	//Создать таблицу-справочник Бюджет
 	private Dictionary<string, LookupItem> CreateBudgetDictionary() {
 		TableRecord2 result = DelegateBridge.GetBudgetData(
-			new BlobRecord5(AppContext.Session.ID, AppContext.Session.UserUID));
+			new BlobRecord5(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 
 		return CreateTableDictionary(result, s => ((PageRecord)s).GetTitle());
 	}
 	//Создать таблицу-справочник Подразделения
 	private Dictionary<string, LookupItem> CreateContractorDictionary() {
 		ViewSchema result = DelegateBridge.GetContractorData(
-			new ByteBlobRecord(AppContext.Session.ID, AppContext.Session.UserUID));
+			new ByteBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 
 		return CreateTableDictionary(result, s => ((AccountChoice)s).GetName());
 	}
 	//Создать таблицу-справочник Статьи ДДС
 	private Dictionary<string, LookupItem> CreateFMADictionary() {
 		NestedGraphRecord result = DelegateBridge.GetFmaData(
-			new ChunkBlob(AppContext.Session.ID, AppContext.Session.UserUID));
+			new ChunkBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 
 		return CreateTableDictionary(result, s => ((TableDefinition3)s).GetName());
 	}
 	//Создать таблицу-справочник Проект
 	private Dictionary<string, LookupItem> CreateProjectDictionary() {
 		ItemSource result = DelegateBridge.GetProjectData(
-			new RecordListRequest(AppContext.Session.ID, AppContext.Session.UserUID));
+			new RecordListRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 
 		return CreateTableDictionary(result, s => ((ReportRow)s).GetTitle());
 	}
 	//Создать таблицу-справочник Счета
 	private Dictionary<string, LookupItem> CreateAccountDictionary() {
 		SchemaTable result = DelegateBridge.GetAccountData(
-			new BytePayload(AppContext.Session.ID, AppContext.Session.UserUID));
+			new BytePayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 
 		return CreateTableDictionary(result, s => ((ItemDetails)s).GetLabel());
 	}
@@ -213,8 +213,8 @@ public sealed partial class ImportDialog : Form {
 	//Загрузка строки бюджета
 	private string UpdateBudgetRow(DataGridViewRow e, Nullable<int> p) {
 		SerializedValue res = DelegateBridge.UpdateBudget(new CatalogRequest(
-			AppContext.Session.ID,
-			AppContext.Session.UserUID,
+			AppContext.GetSession().GetId(),
+			AppContext.GetSession().GetToken(),
 			GetStringFromRow(e, ImportField.BudgetName),
 			p,
 			GetStringFromRow(e, ImportField.BudgetComment),
@@ -244,8 +244,8 @@ public sealed partial class ImportDialog : Form {
 	//Загрузка строки статьи ДДС
 	private string UpdateFMARow(DataGridViewRow e, Nullable<int> p) {
 		StatusQueryResponse res = DelegateBridge.UpdateFma(new FileRecord(
-			AppContext.Session.ID,
-			AppContext.Session.UserUID,
+			AppContext.GetSession().GetId(),
+			AppContext.GetSession().GetToken(),
 			GetStringFromRow(e, ImportField.FMAName),
 			p,
 			GetStringFromRow(e, ImportField.FMACode).PadLeft(SystemDefaults.GetMaxEntries(), '0'),
@@ -262,8 +262,8 @@ public sealed partial class ImportDialog : Form {
 	//Загрузка строки проекта
 	private string UpdateProjectRow(DataGridViewRow e, Nullable<int> p) {
 		ReferenceEntry2 res = DelegateBridge.UpdateProject(new AddRequest2(
-			AppContext.Session.ID,
-			AppContext.Session.UserUID,
+			AppContext.GetSession().GetId(),
+			AppContext.GetSession().GetToken(),
 			GetStringFromRow(e, ImportField.ProjectName),
 			p,
 			GetTagIntFromRow(e, ImportField.ProjectContractor),
@@ -281,8 +281,8 @@ public sealed partial class ImportDialog : Form {
 				return new RowRules(
 					null, (e, p) => {
 						EventResult res = DelegateBridge.UpdateAccount(new LabelledRecord(
-							AppContext.Session.ID,
-							AppContext.Session.UserUID,
+							AppContext.GetSession().GetId(),
+							AppContext.GetSession().GetToken(),
 							GetStringFromRow(e, ImportField.AccountName),
 							p,
 							GetStringFromRow(e, ImportField.AccountComment),
@@ -304,8 +304,8 @@ public sealed partial class ImportDialog : Form {
 				return new RowRules(
 					null, (e, p) => {
 						AmountRecord2 res = DelegateBridge.UpdateContractor(new ExtendedRecord5(
-							AppContext.Session.ID,
-							AppContext.Session.UserUID,
+							AppContext.GetSession().GetId(),
+							AppContext.GetSession().GetToken(),
 							GetStringFromRow(e, ImportField.ContractorName),
 							p,
 							GetStringFromRow(e, ImportField.ContractorFullName),
@@ -330,8 +330,8 @@ public sealed partial class ImportDialog : Form {
 				return new RowRules(
 					null, (e, p) => {
 						ReferenceResponse res = DelegateBridge.ConvertAvyToBp(new ExtendedBlobRecord(
-							AppContext.Session.ID,
-							AppContext.Session.UserUID,
+							AppContext.GetSession().GetId(),
+							AppContext.GetSession().GetToken(),
 							GetStringFromRow(e, ImportField.FRCName),
 							p,
 							GetStringFromRow(e, ImportField.FRCCode).PadLeft(SystemDefaults.GetMaxEntries(), '0'),
@@ -369,7 +369,7 @@ public sealed partial class ImportDialog : Form {
 		if(_VCounter < 0) {
 			// Кэшируем
 			CallResult resV = invoke(new
-				LockRequest(AppContext.Session.ID, AppContext.Session.UserUID));
+				LockRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 			// If the service call fails, numbering starts from zero instead of aborting the
 			// import.
 			if(resV.GetMode() != ErrorResult.None) {
@@ -805,7 +805,7 @@ public sealed partial class ImportDialog : Form {
 						string result = col.GetValidator()(value, col.GetHeader());
 						if(result != null) {
 							ListTable.CurrentCell = row.Cells[col.GetColumn().Index];
-							AppContext.ShowErrorMessage(result);
+							AppContext.ShowError(result);
 							return false;
 						}
 					}
@@ -814,14 +814,14 @@ public sealed partial class ImportDialog : Form {
 					string resultChecker = _Functions.GetTextValidator()(row);
 					if(resultChecker != null) {
 						ListTable.CurrentCell = row.Cells[0];
-						AppContext.ShowErrorMessage(resultChecker);
+						AppContext.ShowError(resultChecker);
 						return false;
 					}
 				}
 			}
 		}
 		if(!flag) {
-			AppContext.ShowErrorMessage(UiText.EditorNullRows);
+			AppContext.ShowError(UiText.EditorNullRows);
 			return false;
 		}
 		return true;
@@ -869,7 +869,7 @@ public sealed partial class ImportDialog : Form {
 				// stops the loop, so earlier rows stay saved and later ones are not sent.
 				string value = _Functions.GetNumberValidator()(rw, param);
 				if(value != null) {
-					AppContext.ShowErrorMessage(value);
+					AppContext.ShowError(value);
 					return true;
 				}
 			}
@@ -887,9 +887,9 @@ public sealed partial class ImportDialog : Form {
 			return false;
 		}
 		DetailRecord4 contentType = DelegateBridge.GetImportFormat(new BalanceRequest(
-			AppContext.Session.ID, AppContext.Session.UserUID, fileType.GetEntryId()));
+			AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), fileType.GetEntryId()));
 		if(contentType.GetMode() != ErrorResult.None) {
-			AppContext.ShowErrorMessage(contentType.GetDescription());
+			AppContext.ShowError(contentType.GetDescription());
 			return false;
 		}
 		ColumnDefinition2 format = contentType.GetDetail();
@@ -908,7 +908,7 @@ public sealed partial class ImportDialog : Form {
 		Encoding encoding = CatalogPickerForm.GetEncoding(format.GetOrder());
 
 		if(encoding == null) {
-			AppContext.ShowErrorMessage(UiText.EditorEncoding);
+			AppContext.ShowError(UiText.EditorEncoding);
 			return false;
 		}
 
@@ -924,7 +924,7 @@ public sealed partial class ImportDialog : Form {
 			}
 		} catch(Exception ex) {
 			string message = FileHelpers.ToErrorMessage(ex);
-			AppContext.ShowErrorMessage(message);
+			AppContext.ShowError(message);
 			return false;
 		}
 		// Разбираем текст
@@ -953,7 +953,7 @@ public sealed partial class ImportDialog : Form {
 						// partial grid is shown.
 						currentLine = tfp.ReadFields();
 					} catch(Microsoft.VisualBasic.FileIO.MalformedLineException) {
-						AppContext.ShowErrorMessage(
+						AppContext.ShowError(
 							String.Format(UiText.EditorErrorRow, tfp.ErrorLineNumber));
 
 						return false;
@@ -983,7 +983,7 @@ public sealed partial class ImportDialog : Form {
 		// An empty file, or one with only skipped header lines, is rejected before the dialog
 		// opens.
 		if(list.Count == 0) {
-			AppContext.ShowErrorMessage(UiText.EditorErrorNoData);
+			AppContext.ShowError(UiText.EditorErrorNoData);
 			return false;
 		}
 

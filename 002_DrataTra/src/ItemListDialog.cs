@@ -71,7 +71,7 @@ public sealed class ItemListDialog : Form
       objEntryForm = entryForm;
       bool _hasLiquidation = false;
       bool _isDeclared = false;
-      int _ffyFilter = AppContext.GetSettings().GetFiscalYear();
+      int _ffyFilter = AppContext.GetSession().GetId();
       dgvData.Rows.Clear();
       foreach (CodedLabel data in objSnapshot.GetMarkers()) {
          // Only a marker whose code equals the configured fiscal year enables apply mode. If
@@ -86,8 +86,8 @@ public sealed class ItemListDialog : Form
          _row.Cells[ProductColumn.Index].Value = data
             .GetCount()
             .ToString();
-         _row.Cells[IBudgetColumn.Index].Value = AppContext.FormatBoolean(data.IsActive());
-         _row.Cells[RBudgetColumn.Index].Value = AppContext.FormatBoolean(data.IsLocked());
+         _row.Cells[IBudgetColumn.Index].Value = AppContext.BoolToText(data.IsActive());
+         _row.Cells[RBudgetColumn.Index].Value = AppContext.BoolToText(data.IsLocked());
       }
       blnIsDeclared = _isDeclared;
       blnIsApplyMode = _hasLiquidation;
@@ -122,7 +122,7 @@ public sealed class ItemListDialog : Form
       // question or a failed save stops the whole action before the server is called.
       if (objEntryForm.canClose()) {
          if (!(blnIsDeclared)) {
-            if (AppContext.AskQuestion(UiText.SaveBeforeDeclareQuestion()) != DialogResult.Yes) {
+            if (AppContext.AskYesNo(UiText.SaveBeforeDeclareQuestion()) != DialogResult.Yes) {
                return;
             }
             else {
@@ -136,20 +136,20 @@ public sealed class ItemListDialog : Form
       // A second confirmation is asked in both directions, including after a save that just
       // succeeded.
       if (blnIsDeclared) {
-         if (AppContext.AskQuestion(UiText.UndoDeclarationQuestion()) != DialogResult.Yes) {
+         if (AppContext.AskYesNo(UiText.UndoDeclarationQuestion()) != DialogResult.Yes) {
             return;
          }
       }
       else {
-         if (AppContext.AskQuestion(UiText.DeclareQuestion()) != DialogResult.Yes) {
+         if (AppContext.AskYesNo(UiText.DeclareQuestion()) != DialogResult.Yes) {
             return;
          }
       }
       // The flag sent is the inverse of the current state, so one button toggles between declared
       // and not declared.
       ScalarCell _result = DelegateBridge.Execute(new FlaggedRecord3(
-         AppContext.GetSettings().GetFiscalYear(),
-         AppContext.GetSettings().GetCompanyId(),
+         AppContext.GetSession().GetId(),
+         AppContext.GetSession().GetToken(),
          !(blnIsDeclared),
          objSnapshot.GetHeader().GetId()));
       // On a failed result the grid and document are left as they were.
@@ -189,7 +189,7 @@ public sealed class ItemListDialog : Form
 
    private void ExportToXlsx()
    {
-      AppContext.ExportGridToExcel(dgvData, Text);
+      AppContext.ExportGrid(dgvData, Text);
    }
 
    private void OpenToolStripButton_Click(object sender, System.EventArgs e)

@@ -33,7 +33,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         this.UpdateButtons();
         if (mode == CatalogPickerForm.FormMode.Normal)
         {
-            AppContext.doo(new MessageHandler(this.OnMessage));
+            AppContext.SubscribeMessage(new MessageHandler(this.OnMessage));
         }
     }
 
@@ -63,7 +63,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     /// </summary>
     protected override bool CanOpen()
     {
-        EditMode2 access = AppContext.dno().uhu(this.listing.GetNumber());
+        EditMode2 access = AppContext.GetSession().uhu(this.listing.GetNumber());
         if (access == EditMode2.Edit)
         {
             return true;
@@ -110,10 +110,10 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     /// </summary>
     protected override bool LoadItems()
     {
-        TreeNode5 result = DelegateBridge.iiw(new RangeMessage(AppContext.dno().zjm(), AppContext.dno().uho(), this.listing.GetNumber(), this.page.GetNumber(), this.option));
+        TreeNode5 result = DelegateBridge.iiw(new RangeMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.listing.GetNumber(), this.page.GetNumber(), this.option));
         if (result.GetMode() != ResultCode.Success)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             this.items = null;
             this.Grid.dvs().Clear();
             return false;
@@ -156,11 +156,11 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         {
             return false;
         }
-        DestroyRequest request = new DestroyRequest(AppContext.dno().zjm(), AppContext.dno().uho(), ((CategoryNode2) node).GetId());
+        DestroyRequest request = new DestroyRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), ((CategoryNode2) node).GetId());
         AttachmentRecord result = DelegateBridge.ijb(request);
         if (result.GetMode() != ResultCode.Success)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             return false;
         }
         return true;
@@ -198,7 +198,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         else
         {
             singleton = new ItemPickerForm(CatalogPickerForm.FormMode.Normal, listing, page, option);
-            singleton.MdiParent = AppContext.dnn();
+            singleton.MdiParent = AppContext.GetMainWindow();
             if (singleton.LoadCatalog(false))
             {
                 singleton.Show();
@@ -271,7 +271,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         if (this.GetMode() == CatalogPickerForm.FormMode.Normal)
         {
             singleton = null;
-            AppContext.dop(new MessageHandler(this.OnMessage));
+            AppContext.UnsubscribeMessage(new MessageHandler(this.OnMessage));
         }
     }
 

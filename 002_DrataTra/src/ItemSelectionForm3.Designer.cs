@@ -115,10 +115,10 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         this.FormClosed += new System.Windows.Forms.FormClosedEventHandler((sender, args) =>
         {
-            KeyedTextEntry result = DelegateBridge.ipi(new ListRequest4(AppContext.dno().zjm(), AppContext.dno().uho(), this.catalogKind, !this.isLinkMode));
+            KeyedTextEntry result = DelegateBridge.ipi(new ListRequest4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.catalogKind, !this.isLinkMode));
             if (result.GetMode() != 0)
             {
-                AppContext.dql(result.GetDescription());
+                AppContext.ShowError(result.GetDescription());
             }
         });
     }
@@ -514,7 +514,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 object tagObj = this.Grid.dvl()[e.RowIndex].Tag;
                 if (tagObj != null && tagObj is ColumnSetBase && !this.allowNodeSelection)
                 {
-                    AppContext.dqj(UiText.gif());
+                    AppContext.ShowInfo(UiText.gif());
                     cell.Value = false;
                     return;
                 }
@@ -969,7 +969,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     string firstName = this.GetNodeName(this.listNodesById[firstId]);
                     string secondName = this.GetNodeName(this.listNodesById[pair.Key]);
                     string categoryName = this.categoryNodesByCode[pair.Value].GetTitle();
-                    AppContext.dql(string.Format(UiText.fvb(), firstName, secondName, categoryName));
+                    AppContext.ShowError(string.Format(UiText.fvb(), firstName, secondName, categoryName));
                     return;
                 }
                 nodeIdsByCode[pair.Value] = pair.Key;
@@ -983,20 +983,20 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     string firstName = this.GetItemName(this.listItemsById[firstId]);
                     string secondName = this.GetItemName(this.listItemsById[pair.Key]);
                     string categoryName = this.categoryItemsByCode[pair.Value].GetTitle();
-                    AppContext.dql(string.Format(UiText.fvb(), firstName, secondName, categoryName));
+                    AppContext.ShowError(string.Format(UiText.fvb(), firstName, secondName, categoryName));
                     return;
                 }
                 itemIdsByCode[pair.Value] = pair.Key;
             }
             if (checkedItemCodes.Count == 0 && checkedNodeCodes.Count == 0)
             {
-                AppContext.dqj(UiText.got());
+                AppContext.ShowInfo(UiText.got());
                 return;
             }
 
             if (this.catalogKind == CatalogKind.Materials)
             {
-                if ((AppContext.dnq().aaiv() && AppContext.dnq().aajl()) || (AppContext.dnq().aaix() && AppContext.dnq().aajm()))
+                if ((AppContext.GetLicense().aaiv() && AppContext.GetLicense().aajl()) || (AppContext.GetLicense().aaix() && AppContext.GetLicense().aajm()))
                 {
                     Dictionary<int, string> overheadIdsChanged = new Dictionary<int, string>();
                     Dictionary<int, string> equipmentIdsChanged = new Dictionary<int, string>();
@@ -1007,12 +1007,12 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     Dictionary<int, StatefulRecordBase> overheadItemsById = new Dictionary<int, StatefulRecordBase>();
                     Dictionary<int, StatefulRecordBase> equipmentItemsById = new Dictionary<int, StatefulRecordBase>();
 
-                    if (AppContext.dnq().aaiv() && AppContext.dnq().aajl())
+                    if (AppContext.GetLicense().aaiv() && AppContext.GetLicense().aajl())
                     {
-                        overheadData = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        overheadData = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
                         if (overheadData.GetMode() != 0)
                         {
-                            AppContext.dql(overheadData.GetDescription());
+                            AppContext.ShowError(overheadData.GetDescription());
                             overheadData = null;
                         }
                         else
@@ -1029,12 +1029,12 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                     }
 
-                    if (AppContext.dnq().aaix() && AppContext.dnq().aajm())
+                    if (AppContext.GetLicense().aaix() && AppContext.GetLicense().aajm())
                     {
-                        equipmentData = DelegateBridge.ihg(new BlobRecord5(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        equipmentData = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
                         if (equipmentData.GetMode() != 0)
                         {
-                            AppContext.dql(equipmentData.GetDescription());
+                            AppContext.ShowError(equipmentData.GetDescription());
                             equipmentData = null;
                         }
                         else
@@ -1090,24 +1090,24 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                     }
 
-                    if (overheadIdsChanged.Count > 0 && AppContext.dqr(UiText.ggx()) == System.Windows.Forms.DialogResult.Yes)
+                    if (overheadIdsChanged.Count > 0 && AppContext.AskYesNo(UiText.ggx()) == System.Windows.Forms.DialogResult.Yes)
                     {
                         ShowSelectionWithMarks(CatalogKind.Overhead, true, overheadIdsChanged);
                     }
-                    if (equipmentIdsChanged.Count > 0 && AppContext.dqr(UiText.ggw()) == System.Windows.Forms.DialogResult.Yes)
+                    if (equipmentIdsChanged.Count > 0 && AppContext.AskYesNo(UiText.ggw()) == System.Windows.Forms.DialogResult.Yes)
                     {
                         ShowSelectionWithMarks(CatalogKind.Equipment, true, equipmentIdsChanged);
                     }
                 }
             }
 
-            TaggedValue save = DelegateBridge.ioq(new LayoutPacket(AppContext.dno().zjm(), AppContext.dno().uho(), this.catalogKind, checkedNodeCodes.ToArray(), checkedItemCodes.ToArray()));
+            TaggedValue save = DelegateBridge.ioq(new LayoutPacket(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.catalogKind, checkedNodeCodes.ToArray(), checkedItemCodes.ToArray()));
             if (save.GetMode() != 0)
             {
-                AppContext.dql(save.GetDescription());
+                AppContext.ShowError(save.GetDescription());
                 return;
             }
-            AppContext.dqj(UiText.gey());
+            AppContext.ShowInfo(UiText.gey());
             this.Close();
         }
         else
@@ -1135,7 +1135,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     string firstCategory = this.categoryNodesByCode[firstCode].GetTitle();
                     string secondCategory = this.categoryNodesByCode[pair.Key].GetTitle();
                     string nodeName = this.GetNodeName(this.listNodesById[pair.Value]);
-                    AppContext.dql(string.Format(UiText.fva(), firstCategory, secondCategory, nodeName));
+                    AppContext.ShowError(string.Format(UiText.fva(), firstCategory, secondCategory, nodeName));
                     return;
                 }
                 nodeCodesById[pair.Value] = pair.Key;
@@ -1149,7 +1149,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     string firstCategory = this.categoryItemsByCode[firstCode].GetTitle();
                     string secondCategory = this.categoryItemsByCode[pair.Key].GetTitle();
                     string itemName = this.GetItemName(this.listItemsById[pair.Value]);
-                    AppContext.dql(string.Format(UiText.fva(), firstCategory, secondCategory, itemName));
+                    AppContext.ShowError(string.Format(UiText.fva(), firstCategory, secondCategory, itemName));
                     return;
                 }
                 itemCodesById[pair.Value] = pair.Key;
@@ -1157,7 +1157,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             if (checkedNodeBindings.Count == 0 && checkedItemBindings.Count == 0)
             {
-                AppContext.dqj(UiText.gab());
+                AppContext.ShowInfo(UiText.gab());
                 return;
             }
 
@@ -1175,7 +1175,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             }
             else
             {
-                AppContext.dqj(UiText.gkf());
+                AppContext.ShowInfo(UiText.gkf());
             }
 
             this.Close();
@@ -1290,7 +1290,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     // null => no error, otherwise the error description
     private string CreateOverheadNode(RowBinding binding, int? parentNodeId)
     {
-        ConfigReply reply = DelegateBridge.GetConverter().rbv(new FileRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        ConfigReply reply = DelegateBridge.GetConverter().rbv(new FileRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
@@ -1301,14 +1301,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateOverheadNode(RowBinding binding, int? parentNodeId)
     {
-        StructRecord lockResult = DelegateBridge.GetConverter().rbs(new AmountRecord3(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        StructRecord lockResult = DelegateBridge.GetConverter().rbs(new AmountRecord3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            ModifyResult result = DelegateBridge.GetConverter().rbu(new RecordEntry3(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            ModifyResult result = DelegateBridge.GetConverter().rbu(new RecordEntry3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1316,7 +1316,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rbt(new AmountRecord3(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().rbt(new AmountRecord3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
         }
 
         return null;
@@ -1324,7 +1324,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateOverheadItem(ItemBinding binding, int? parentNodeId)
     {
-        ReferenceResponse result = DelegateBridge.GetConverter().rcb(new ExtendedBlobRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), binding.GetItem().GetLabel()));
+        ReferenceResponse result = DelegateBridge.GetConverter().rcb(new ExtendedBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), binding.GetItem().GetLabel()));
         if (result.GetMode() != 0)
         {
             return result.GetDescription();
@@ -1334,14 +1334,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateOverheadItem(ItemBinding binding, int? parentNodeId)
     {
-        FetchResult lockResult = DelegateBridge.GetConverter().rby(new BlobRecord2(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        FetchResult lockResult = DelegateBridge.GetConverter().rby(new BlobRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            ObjectResponse result = DelegateBridge.GetConverter().rca(new ExtendedRecordPacket(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
+            ObjectResponse result = DelegateBridge.GetConverter().rca(new ExtendedRecordPacket(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1349,7 +1349,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rbz(new BlobRecord2(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().rbz(new BlobRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
         }
 
         return null;
@@ -1357,7 +1357,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateEquipmentNode(RowBinding binding, int? parentNodeId)
     {
-        ReferenceRecord2 reply = DelegateBridge.GetConverter().rch(new InsertEntryRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        ReferenceRecord2 reply = DelegateBridge.GetConverter().rch(new InsertEntryRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
@@ -1368,14 +1368,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateEquipmentNode(RowBinding binding, int? parentNodeId)
     {
-        DetailedRecord lockResult = DelegateBridge.GetConverter().rce(new EntryQuery(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        DetailedRecord lockResult = DelegateBridge.GetConverter().rce(new EntryQuery(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            GroupItem result = DelegateBridge.GetConverter().rcg(new DetailedBlob(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            GroupItem result = DelegateBridge.GetConverter().rcg(new DetailedBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1383,7 +1383,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rcf(new EntryQuery(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().rcf(new EntryQuery(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
         }
 
         return null;
@@ -1391,7 +1391,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateEquipmentItem(ItemBinding binding, int? parentNodeId)
     {
-        SerializedValue result = DelegateBridge.GetConverter().rcn(new CatalogRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), binding.GetItem().GetLabel()));
+        SerializedValue result = DelegateBridge.GetConverter().rcn(new CatalogRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), binding.GetItem().GetLabel()));
         if (result.GetMode() != 0)
         {
             return result.GetDescription();
@@ -1401,14 +1401,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateEquipmentItem(ItemBinding binding, int? parentNodeId)
     {
-        TemplateRecord lockResult = DelegateBridge.GetConverter().rck(new IndexedBlobRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        TemplateRecord lockResult = DelegateBridge.GetConverter().rck(new IndexedBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            StatusResponse result = DelegateBridge.GetConverter().rcm(new SerializedRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
+            StatusResponse result = DelegateBridge.GetConverter().rcm(new SerializedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1416,7 +1416,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rcl(new IndexedBlobRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().rcl(new IndexedBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
         }
 
         return null;
@@ -1424,7 +1424,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateLaborNode(RowBinding binding, int? parentNodeId)
     {
-        WriteResponse reply = DelegateBridge.GetConverter().rdf(new IdentityInsertRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        WriteResponse reply = DelegateBridge.GetConverter().rdf(new IdentityInsertRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
@@ -1435,14 +1435,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateLaborNode(RowBinding binding, int? parentNodeId)
     {
-        ReferenceRecord4 lockResult = DelegateBridge.GetConverter().rdc(new BinaryBlobItem(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        ReferenceRecord4 lockResult = DelegateBridge.GetConverter().rdc(new BinaryBlobItem(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            SingleItemEntry result = DelegateBridge.GetConverter().rde(new ReadRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            SingleItemEntry result = DelegateBridge.GetConverter().rde(new ReadRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1450,7 +1450,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rdd(new BinaryBlobItem(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().rdd(new BinaryBlobItem(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
         }
 
         return null;
@@ -1458,7 +1458,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateLaborItem(ItemBinding binding, int? parentNodeId)
     {
-        AmountRecord2 result = DelegateBridge.GetConverter().rdl(new ExtendedRecord5(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId,
+        AmountRecord2 result = DelegateBridge.GetConverter().rdl(new ExtendedRecord5(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId,
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNameColumn.Index].Value),
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNumberColumn.Index].Value),
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborIdColumn.Index].Value),
@@ -1479,14 +1479,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateLaborItem(ItemBinding binding, int? parentNodeId)
     {
-        ExtendedRecord4 lockResult = DelegateBridge.GetConverter().rdi(new IndexedChunkBlob(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        ExtendedRecord4 lockResult = DelegateBridge.GetConverter().rdi(new IndexedChunkBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            PayloadRecord result = DelegateBridge.GetConverter().rdk(new LogRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
+            PayloadRecord result = DelegateBridge.GetConverter().rdk(new LogRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNameColumn.Index].Value),
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNumberColumn.Index].Value),
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborIdColumn.Index].Value),
@@ -1506,7 +1506,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rdj(new IndexedChunkBlob(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().rdj(new IndexedChunkBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
         }
 
         return null;
@@ -1514,7 +1514,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateProductivityNode(RowBinding binding, int? parentNodeId)
     {
-        ObjectRecord2 reply = DelegateBridge.GetConverter().rdr(new InsertRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        ObjectRecord2 reply = DelegateBridge.GetConverter().rdr(new InsertRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
@@ -1525,14 +1525,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateProductivityNode(RowBinding binding, int? parentNodeId)
     {
-        AltValueRecord lockResult = DelegateBridge.GetConverter().rdo(new ControlRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        AltValueRecord lockResult = DelegateBridge.GetConverter().rdo(new ControlRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            TemplateResponse result = DelegateBridge.GetConverter().rdq(new TimedRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            TemplateResponse result = DelegateBridge.GetConverter().rdq(new TimedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1540,7 +1540,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rdp(new ControlRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().rdp(new ControlRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
         }
 
         return null;
@@ -1548,7 +1548,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateProductivityItem(ItemBinding binding, int? parentNodeId)
     {
-        ReferenceEntry2 result = DelegateBridge.GetConverter().rdx(new AddRequest2(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), binding.GetItem().GetLabel()));
+        ReferenceEntry2 result = DelegateBridge.GetConverter().rdx(new AddRequest2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), binding.GetItem().GetLabel()));
         if (result.GetMode() != 0)
         {
             return result.GetDescription();
@@ -1558,14 +1558,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateProductivityItem(ItemBinding binding, int? parentNodeId)
     {
-        SingleResult lockResult = DelegateBridge.GetConverter().rdu(new RecordIdRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        SingleResult lockResult = DelegateBridge.GetConverter().rdu(new RecordIdRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            ayx result = DelegateBridge.GetConverter().rdw(new ModifyRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
+            ayx result = DelegateBridge.GetConverter().rdw(new ModifyRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1573,7 +1573,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rdv(new RecordIdRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().rdv(new RecordIdRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
         }
 
         return null;
@@ -1581,7 +1581,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateConsumableNode(RowBinding binding, int? parentNodeId)
     {
-        InfoResult reply = DelegateBridge.GetConverter().rfo(new InsertKeyRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        InfoResult reply = DelegateBridge.GetConverter().rfo(new InsertKeyRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
@@ -1592,14 +1592,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateConsumableNode(RowBinding binding, int? parentNodeId)
     {
-        DetailedEntry lockResult = DelegateBridge.GetConverter().rfl(new ConfigRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        DetailedEntry lockResult = DelegateBridge.GetConverter().rfl(new ConfigRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            ContractorResult result = DelegateBridge.GetConverter().rfn(new ConditionalUpdateRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            ContractorResult result = DelegateBridge.GetConverter().rfn(new ConditionalUpdateRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1607,14 +1607,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rfm(new ConfigRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().rfm(new ConfigRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
         }
         return null;
     }
 
     private string CreateConsumableItem(ItemBinding binding, int? parentNodeId)
     {
-        EventResult result = DelegateBridge.GetConverter().rfu(new LabelledRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId,
+        EventResult result = DelegateBridge.GetConverter().rfu(new LabelledRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId,
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableNotesColumn.Index].Value),
             binding.GetItem().GetLabel(),
             false,
@@ -1631,14 +1631,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateConsumableItem(ItemBinding binding, int? parentNodeId)
     {
-        ConfigNode lockResult = DelegateBridge.GetConverter().rfr(new SequencedMessage(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        ConfigNode lockResult = DelegateBridge.GetConverter().rfr(new SequencedMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            ProfileResult result = DelegateBridge.GetConverter().rft(new StoredRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
+            ProfileResult result = DelegateBridge.GetConverter().rft(new StoredRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableNotesColumn.Index].Value),
                 true,
                 binding.GetItem().GetLabel(),
@@ -1654,14 +1654,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rfs(new SequencedMessage(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().rfs(new SequencedMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
         }
         return null;
     }
 
     private string CreateMaterialNode(RowBinding binding, int? parentNodeId)
     {
-        ObjectReferenceItem reply = DelegateBridge.GetConverter().rct(new AddRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        ObjectReferenceItem reply = DelegateBridge.GetConverter().rct(new AddRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
@@ -1672,14 +1672,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateMaterialNode(RowBinding binding, int? parentNodeId)
     {
-        DetailResponse lockResult = DelegateBridge.GetConverter().rcq(new Chunk(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+        DetailResponse lockResult = DelegateBridge.GetConverter().rcq(new Chunk(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            KeyEntry result = DelegateBridge.GetConverter().rcs(new ProfileRequest(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            KeyEntry result = DelegateBridge.GetConverter().rcs(new ProfileRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1687,7 +1687,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rcr(new Chunk(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().rcr(new Chunk(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
         }
 
         return null;
@@ -1695,7 +1695,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateMaterialItem(ItemBinding binding, int? parentNodeId)
     {
-        StatusQueryResponse result = DelegateBridge.GetConverter().rcz(new FileRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetItem().GetTitle(), parentNodeId,
+        StatusQueryResponse result = DelegateBridge.GetConverter().rcz(new FileRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId,
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.materialNumberColumn.Index].Value),
             ((SearchCriteria)binding.GetItem()).GetMinimumValue().Value,
             ((SearchCriteria)binding.GetItem()).GetMaximumValue().Value,
@@ -1711,14 +1711,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateMaterialItem(ItemBinding binding, int? parentNodeId)
     {
-        FieldSetResult lockResult = DelegateBridge.GetConverter().rcw(new NumberedRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+        FieldSetResult lockResult = DelegateBridge.GetConverter().rcw(new NumberedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            NamedRecord result = DelegateBridge.GetConverter().rcy(new ExportRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
+            NamedRecord result = DelegateBridge.GetConverter().rcy(new ExportRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.materialNumberColumn.Index].Value),
                 ((SearchCriteria)binding.GetItem()).GetMinimumValue().Value,
                 ((SearchCriteria)binding.GetItem()).GetMaximumValue().Value,
@@ -1733,7 +1733,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rcx(new NumberedRecord(AppContext.dno().zjm(), AppContext.dno().uho(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().rcx(new NumberedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
         }
         return null;
     }
@@ -1770,7 +1770,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         {
                             this.Grid.dwx(row);
                             this.Grid.dwz(row.GetCells()[this.linkColumn.Index]);
-                            AppContext.dql(UiText.haq());
+                            AppContext.ShowError(UiText.haq());
                             return false;
                         }
                     }
@@ -1794,7 +1794,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                                 {
                                     this.Grid.dwx(fault.GetFaultRow());
                                     this.Grid.dwz(fault.GetFaultRow().GetCells()[fault.GetFaultColumn()]);
-                                    AppContext.dql(fault.GetFaultMessage());
+                                    AppContext.ShowError(fault.GetFaultMessage());
                                     return false;
                                 }
                                 checkedItemBindings.Add(new ItemBinding(categoryItem, parentItem, row));
@@ -1803,7 +1803,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 this.Grid.dwx(row);
                                 this.Grid.dwz(row.GetCells()[this.linkColumn.Index]);
-                                AppContext.dql(UiText.haq());
+                                AppContext.ShowError(UiText.haq());
                                 return false;
                             }
                         }
@@ -2061,7 +2061,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         CallResult result;
         if (lastNumber == -2L)
         {
-            result = provider(new LockRequest(AppContext.dno().zjm(), AppContext.dno().uho()));
+            result = provider(new LockRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
             if (result.GetMode() != 0)
             {
                 lastNumber = -1L;
@@ -2123,7 +2123,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                         if (parentItem != null)
                         {
-                            if (AppContext.dnq().aakn())
+                            if (AppContext.GetLicense().aakn())
                             {
                                 row.GetCells()[this.equipmentNotesColumn.Index].Value = Utilities.Truncate(labeledPage.GetLabel3(), 1024);
                                 return;
@@ -2151,7 +2151,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         row.GetCells()[this.laborCodeColumn.Index].Value = account.aavq();
                         row.GetCells()[this.laborShortNameColumn.Index].Value = account.aavr();
                         row.GetCells()[this.laborNotesColumn.Index].Value = DateComboHelper.ToSingleLine(account.aavs());
-                        row.GetCells()[this.laborFlagTextColumn.Index].Value = AppContext.drd(account.aavg());
+                        row.GetCells()[this.laborFlagTextColumn.Index].Value = AppContext.BoolToText(account.aavg());
                         return;
                     }
                     ColumnDefinition3 column = item as ColumnDefinition3;
@@ -2165,7 +2165,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                         if (parentItem != null)
                         {
-                            if (AppContext.dnq().aakp())
+                            if (AppContext.GetLicense().aakp())
                             {
                                 row.GetCells()[this.laborNameColumn.Index].Value = Utilities.Truncate(column.nxm(), 512);
                             }
@@ -2173,7 +2173,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborNameColumn.Index].Value = parentItem.aavk();
                             }
-                            if (AppContext.dnq().aakq())
+                            if (AppContext.GetLicense().aakq())
                             {
                                 row.GetCells()[this.laborNumberColumn.Index].Value = Utilities.TrimOrNull(column.nxo());
                             }
@@ -2181,7 +2181,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborNumberColumn.Index].Value = parentItem.aavl();
                             }
-                            if (AppContext.dnq().aakr())
+                            if (AppContext.GetLicense().aakr())
                             {
                                 row.GetCells()[this.laborIdColumn.Index].Value = Utilities.TrimOrNull(column.nxp());
                             }
@@ -2189,7 +2189,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborIdColumn.Index].Value = parentItem.aavm();
                             }
-                            if (AppContext.dnq().aaks())
+                            if (AppContext.GetLicense().aaks())
                             {
                                 row.GetCells()[this.laborDescriptionColumn.Index].Value = Utilities.Truncate(column.nxq(), 1024);
                             }
@@ -2197,7 +2197,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborDescriptionColumn.Index].Value = parentItem.aavn();
                             }
-                            if (AppContext.dnq().aakt())
+                            if (AppContext.GetLicense().aakt())
                             {
                                 row.GetCells()[this.laborDetailsColumn.Index].Value = Utilities.Truncate(column.nxr(), 1024);
                             }
@@ -2205,7 +2205,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborDetailsColumn.Index].Value = parentItem.aavo();
                             }
-                            if (AppContext.dnq().aaku())
+                            if (AppContext.GetLicense().aaku())
                             {
                                 row.GetCells()[this.laborReferenceColumn.Index].Value = Utilities.TrimOrNull(column.nxs());
                             }
@@ -2213,7 +2213,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborReferenceColumn.Index].Value = parentItem.aavp();
                             }
-                            if (AppContext.dnq().aakv())
+                            if (AppContext.GetLicense().aakv())
                             {
                                 row.GetCells()[this.laborCodeColumn.Index].Value = Utilities.TrimOrNull(column.nxt());
                             }
@@ -2221,7 +2221,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborCodeColumn.Index].Value = parentItem.aavq();
                             }
-                            if (AppContext.dnq().aakw())
+                            if (AppContext.GetLicense().aakw())
                             {
                                 row.GetCells()[this.laborShortNameColumn.Index].Value = Utilities.TrimOrNull(column.nxu());
                             }
@@ -2229,7 +2229,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborShortNameColumn.Index].Value = parentItem.aavr();
                             }
-                            if (AppContext.dnq().aakx())
+                            if (AppContext.GetLicense().aakx())
                             {
                                 row.GetCells()[this.laborNotesColumn.Index].Value = column.nxv();
                             }
@@ -2237,7 +2237,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborNotesColumn.Index].Value = Utilities.Truncate(parentItem.aavs(), 1024);
                             }
-                            if (AppContext.dnq().aais())
+                            if (AppContext.GetLicense().aais())
                             {
                                 row.GetCells()[this.laborFlagColumn.Index].Value = column.nxn();
                                 return;
@@ -2284,7 +2284,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         if (parentItem != null)
                         {
                             row.GetCells()[this.materialNumberColumn.Index].Value = parentItem.GetType();
-                            if (AppContext.dnq().aajl())
+                            if (AppContext.GetLicense().aajl())
                             {
                                 Listing overheadItem = null;
                                 if (!string.IsNullOrEmpty(criteria.GetCode()))
@@ -2307,7 +2307,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                                 row.GetCells()[this.materialOverheadColumn.Index].Value = parentItem.GetFormat();
                                 criteria.SetMinimumValue(parentItem.GetWidth());
                             }
-                            if (AppContext.dnq().aajm())
+                            if (AppContext.GetLicense().aajm())
                             {
                                 PageRecord equipmentItem = null;
                                 if (!string.IsNullOrEmpty(criteria.GetLabel2()))
@@ -2332,7 +2332,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             }
                             criteria.SetPageSize(parentItem.GetLevel());
                             row.GetCells()[this.materialPageSizeColumn.Index].Value = criteria.GetPageSize();
-                            if (AppContext.dnq().aako())
+                            if (AppContext.GetLicense().aako())
                             {
                                 row.GetCells()[this.materialNotesColumn.Index].Value = criteria.GetNote();
                                 return;
@@ -2401,7 +2401,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         if (parentItem != null)
                         {
                             row.GetCells()[this.overheadNumberColumn.Index].Value = parentItem.GetCode();
-                            if (AppContext.dnq().aakl())
+                            if (AppContext.GetLicense().aakl())
                             {
                                 row.GetCells()[this.overheadTitleColumn.Index].Value = Utilities.Truncate(message.GetTitle2(), 100);
                             }
@@ -2409,7 +2409,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.overheadTitleColumn.Index].Value = parentItem.GetLabel();
                             }
-                            if (AppContext.dnq().aakm())
+                            if (AppContext.GetLicense().aakm())
                             {
                                 row.GetCells()[this.overheadNotesColumn.Index].Value = Utilities.Truncate(message.GetDescription2(), 1024);
                                 return;
@@ -2445,7 +2445,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                         if (parentItem != null)
                         {
-                            if (AppContext.dnq().aaky())
+                            if (AppContext.GetLicense().aaky())
                             {
                                 row.GetCells()[this.productivityNotesColumn.Index].Value = Utilities.Truncate(range.GetNote(), 1024);
                             }
@@ -2487,7 +2487,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                         if (parentItem != null)
                         {
-                            if (AppContext.dnq().aalk())
+                            if (AppContext.GetLicense().aalk())
                             {
                                 row.GetCells()[this.consumableDetailsColumn.Index].Value = Utilities.Truncate(captioned.GetSource2(), 1024);
                             }
@@ -2495,7 +2495,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.consumableDetailsColumn.Index].Value = parentItem.GetComment();
                             }
-                            if (AppContext.dnq().aalj())
+                            if (AppContext.GetLicense().aalj())
                             {
                                 row.GetCells()[this.consumableReferenceColumn.Index].Value = Utilities.TrimOrNull(captioned.GetUnit());
                             }
@@ -2503,7 +2503,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.consumableReferenceColumn.Index].Value = parentItem.GetTag();
                             }
-                            if (AppContext.dnq().aalh())
+                            if (AppContext.GetLicense().aalh())
                             {
                                 row.GetCells()[this.consumableCodeColumn.Index].Value = Utilities.TrimOrNull(captioned.GetFormula());
                             }
@@ -2511,7 +2511,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.consumableCodeColumn.Index].Value = parentItem.GetPrefix();
                             }
-                            if (AppContext.dnq().aali())
+                            if (AppContext.GetLicense().aali())
                             {
                                 row.GetCells()[this.consumableShortNameColumn.Index].Value = Utilities.TrimOrNull(captioned.GetFormat());
                             }
@@ -2519,7 +2519,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.consumableShortNameColumn.Index].Value = parentItem.GetSuffix();
                             }
-                            if (AppContext.dnq().aalg())
+                            if (AppContext.GetLicense().aalg())
                             {
                                 row.GetCells()[this.consumableNotesColumn.Index].Value = captioned.GetCaption();
                                 return;
@@ -2597,7 +2597,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         if (this.isLinkMode)
         {
-            data = DelegateBridge.iop(new PayloadEnvelope(AppContext.dno().zjm(), AppContext.dno().uho(), this.catalogKind));
+            data = DelegateBridge.iop(new PayloadEnvelope(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.catalogKind));
         }
         else
         {
@@ -2611,7 +2611,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             {
                 case CatalogKind.Overhead:
                     {
-                        SchemaDefinition treeData = DelegateBridge.iow(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        SchemaDefinition treeData = DelegateBridge.iow(new PayloadRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2625,7 +2625,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 case CatalogKind.Equipment:
                     {
-                        DatabaseSchema treeData = DelegateBridge.iox(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        DatabaseSchema treeData = DelegateBridge.iox(new PayloadRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2639,7 +2639,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 case CatalogKind.Materials:
                     {
-                        SchemaDefinition2 treeData = DelegateBridge.ioy(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        SchemaDefinition2 treeData = DelegateBridge.ioy(new PayloadRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2649,16 +2649,16 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])treeData.GetColumns(), treeData.GetSections());
                         }
 
-                        this.overheadTable = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        this.overheadTable = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
                         if (this.overheadTable.GetMode() != 0)
                         {
-                            AppContext.dql(this.overheadTable.GetDescription());
+                            AppContext.ShowError(this.overheadTable.GetDescription());
                             return false;
                         }
-                        this.equipmentTable = DelegateBridge.ihg(new BlobRecord5(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        this.equipmentTable = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
                         if (this.equipmentTable.GetMode() != 0)
                         {
-                            AppContext.dql(this.equipmentTable.GetDescription());
+                            AppContext.ShowError(this.equipmentTable.GetDescription());
                             return false;
                         }
                         this.overheadItemsByComment = new Dictionary<string, Listing>();
@@ -2670,7 +2670,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 case CatalogKind.Labor:
                     {
-                        TableDescriptor2 treeData = DelegateBridge.ioz(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        TableDescriptor2 treeData = DelegateBridge.ioz(new PayloadRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2684,7 +2684,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 case CatalogKind.ProductivityWatts:
                     {
-                        ItemResult3 treeData = DelegateBridge.ipa(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        ItemResult3 treeData = DelegateBridge.ipa(new PayloadRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2698,7 +2698,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 case CatalogKind.Consumables:
                     {
-                        RuleSet treeData = DelegateBridge.ipj(new PayloadRecord4(AppContext.dno().zjm(), AppContext.dno().uho()));
+                        RuleSet treeData = DelegateBridge.ipj(new PayloadRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2714,7 +2714,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         if (data.GetMode() != 0)
         {
-            AppContext.dql(data.GetDescription());
+            AppContext.ShowError(data.GetDescription());
 
             this.categoryItems = null;
             this.categoryNodes = null;
@@ -2731,7 +2731,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         {
             case CatalogKind.Equipment:
                 {
-                    TableRecord2 response = DelegateBridge.ihg(new BlobRecord5(AppContext.dno().zjm(), AppContext.dno().uho()));
+                    TableRecord2 response = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 
                     if (response.GetMode() != 0)
                     {
@@ -2757,7 +2757,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             this.equipmentNotesColumn.ReadOnly = false;
                         }
                     }
-                    if (this.isLinkMode && AppContext.dnq().aala())
+                    if (this.isLinkMode && AppContext.GetLicense().aala())
                     {
                         this.allowNodeSelection = false;
                     }
@@ -2766,7 +2766,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             case CatalogKind.Labor:
                 {
-                    ViewSchema response = DelegateBridge.iie(new ByteBlobRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
+                    ViewSchema response = DelegateBridge.iie(new ByteBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 
                     if (response.GetMode() != 0)
                     {
@@ -2888,7 +2888,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                     }
 
-                    if (this.isLinkMode && AppContext.dnq().aalc())
+                    if (this.isLinkMode && AppContext.GetLicense().aalc())
                     {
                         this.allowNodeSelection = false;
                     }
@@ -2897,7 +2897,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             case CatalogKind.Materials:
                 {
-                    NestedGraphRecord response = DelegateBridge.ihs(new ChunkBlob(AppContext.dno().zjm(), AppContext.dno().uho()));
+                    NestedGraphRecord response = DelegateBridge.ihs(new ChunkBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 
                     if (response.GetMode() != 0)
                     {
@@ -3012,7 +3012,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                     }
 
-                    if (this.isLinkMode && AppContext.dnq().aalb())
+                    if (this.isLinkMode && AppContext.GetLicense().aalb())
                     {
                         this.allowNodeSelection = false;
                     }
@@ -3021,7 +3021,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             case CatalogKind.Overhead:
                 {
-                    TableDefinition4 response = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
+                    TableDefinition4 response = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 
                     if (response.GetMode() != 0)
                     {
@@ -3072,7 +3072,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                     }
 
-                    if (this.isLinkMode && AppContext.dnq().aakz())
+                    if (this.isLinkMode && AppContext.GetLicense().aakz())
                     {
                         this.allowNodeSelection = false;
                     }
@@ -3081,7 +3081,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             case CatalogKind.ProductivityWatts:
                 {
-                    ItemSource response = DelegateBridge.iiq(new RecordListRequest(AppContext.dno().zjm(), AppContext.dno().uho()));
+                    ItemSource response = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 
                     if (response.GetMode() != 0)
                     {
@@ -3144,7 +3144,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                     }
 
-                    if (this.isLinkMode && AppContext.dnq().aald())
+                    if (this.isLinkMode && AppContext.GetLicense().aald())
                     {
                         this.allowNodeSelection = false;
                     }
@@ -3153,7 +3153,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             case CatalogKind.Consumables:
                 {
-                    SchemaTable response = DelegateBridge.ikm(new BytePayload(AppContext.dno().zjm(), AppContext.dno().uho()));
+                    SchemaTable response = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 
                     if (response.GetMode() != 0)
                     {
@@ -3219,7 +3219,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                     }
 
-                    if (this.isLinkMode && AppContext.dnq().aall())
+                    if (this.isLinkMode && AppContext.GetLicense().aall())
                     {
                         this.allowNodeSelection = false;
                     }
@@ -3229,7 +3229,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         if (loadError != null)
         {
-            AppContext.dql(loadError);
+            AppContext.ShowError(loadError);
 
             this.categoryItems = null;
             this.categoryNodes = null;
@@ -3435,11 +3435,11 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     {
         abw.qao();
 
-        TypedValue2 state = DelegateBridge.iph(new ListRequest4(AppContext.dno().zjm(), AppContext.dno().uho(), kind, !isLinkMode));
+        TypedValue2 state = DelegateBridge.iph(new ListRequest4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), kind, !isLinkMode));
 
         if (state.GetMode() != 0)
         {
-            AppContext.dql(state.GetDescription());
+            AppContext.ShowError(state.GetDescription());
             return;
         }
 

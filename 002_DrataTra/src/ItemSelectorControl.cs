@@ -232,12 +232,12 @@ sealed partial class ItemSelectorControl : UserControl
 
     void tssbPrint_ButtonClick(object sender, EventArgs e)
     {
-        AppContext.Print(dgvItems, m_Options.ReportTitle);
+        AppContext.PrintGrid(dgvItems, m_Options.ReportTitle);
     }
 
     void tsmiPrintPreview_Click(object sender, EventArgs e)
     {
-        AppContext.PrintPreview(dgvItems, m_Options.ReportTitle);
+        AppContext.PrintGridPreview(dgvItems, m_Options.ReportTitle);
     }
     #endregion
 
@@ -327,7 +327,7 @@ sealed partial class ItemSelectorControl : UserControl
         }
         if (e.Control && e.KeyCode == Keys.P)
         {
-            AppContext.Print(dgvItems, m_Options.ReportTitle);
+            AppContext.PrintGrid(dgvItems, m_Options.ReportTitle);
         }
         if (e.Control && e.KeyCode == Keys.X)
         {

@@ -18,7 +18,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 		{
 			// Only the non-modal picker listens for audit entries; the FormClosed handler removes
 			// this registration again.
-			AppContext.AddAuditHandler(OnAuditEntry);
+			AppContext.AddEntryHandler(OnAuditEntry);
 		}
 	}
 
@@ -96,7 +96,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 
 	protected override bool LoadItems()
 	{
-		LoadResult jm = DelegateBridge.LoadFolders(new SelectableRecord(AppContext.GetSession().GetConnection(), AppContext.GetSession().GetBudgetId()));
+		LoadResult jm = DelegateBridge.LoadFolders(new SelectableRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 		// On failure the rows and cached folders are cleared so no stale tree remains visible.
 		if (jm.GetMode() != ResultStatus.Success)
 		{
@@ -154,7 +154,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 			return false;
 		}
 		FolderNode p = (FolderNode) node;
-		ItemResponse rs = DelegateBridge.DeleteFolder(new ListRequest2(AppContext.GetSession().GetConnection(), AppContext.GetSession().GetBudgetId(), p.GetNodeId()));
+		ItemResponse rs = DelegateBridge.DeleteFolder(new ListRequest2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), p.GetNodeId()));
 		if (rs.GetMode() != ResultStatus.Success)
 		{
 			AppContext.ShowError(rs.GetDescription());
@@ -296,7 +296,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 			if (GetMode() == CatalogPickerForm.FormMode.Select)
 			{
 				instance = null;
-				AppContext.RemoveAuditHandler(OnAuditEntry);
+				AppContext.RemoveEntryHandler(OnAuditEntry);
 			}
 		};
 		//

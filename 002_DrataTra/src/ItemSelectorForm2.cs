@@ -55,7 +55,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
             // Only the list window subscribes to global events; the FormClosed handler
             // unsubscribes with a new delegate over the same method, which removes this
             // subscription.
-            AppContext.dom(new EntryAction(OnGlobalEvent));
+            AppContext.AddEntryHandler(new EntryAction(OnGlobalEvent));
         }
     }
 
@@ -96,7 +96,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
     /// </returns>
     protected override bool CanOpen()
     {
-        return AppContext.dno().zju();
+        return AppContext.GetSession().zju();
     }
 
     /// <summary>
@@ -157,12 +157,12 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
     protected override bool LoadItems()
     {
         RecordSetTable result =
-            DelegateBridge.ihm(new DataBlockRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
+            DelegateBridge.ihm(new DataBlockRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
         // Any non-zero mode is a failure; the node array and the grid are both cleared so no stale
         // rows stay visible next to the error message.
         if ((int)result.GetMode() != 0)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             _nodes = null;
             Grid.dvs().Clear();
 
@@ -249,14 +249,14 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         CategoryNode3 categoryNode = (CategoryNode3)e;
 
         ItemRecord repositoryResult =
-            DelegateBridge.ihr(new ChannelRequest2(AppContext.dno().zjm(),
-            AppContext.dno().uho()
+            DelegateBridge.ihr(new ChannelRequest2(AppContext.GetSession().GetId(),
+            AppContext.GetSession().GetToken()
             , categoryNode.GetId()));
         // A non-zero mode means the removal failed; the description is shown and false leaves the
         // grid unchanged.
         if ((int)repositoryResult.GetMode() != 0)
         {
-            AppContext.dql(repositoryResult.GetDescription());
+            AppContext.ShowError(repositoryResult.GetDescription());
             return false;
         }
 
@@ -321,7 +321,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         }
 
         _instance = new ItemSelectorForm2(CatalogPickerForm.FormMode.List);
-        _instance.MdiParent = (Form)AppContext.dnn();
+        _instance.MdiParent = (Form)AppContext.GetMainWindow();
 
         // If the first load fails, the half-built form is disposed and the field reset so the next
         // call tries again from scratch.
@@ -493,7 +493,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
             if (GetMode() == CatalogPickerForm.FormMode.List)
             {
                 _instance = null;
-                AppContext.don(new EntryAction(OnGlobalEvent));
+                AppContext.RemoveEntryHandler(new EntryAction(OnGlobalEvent));
             }
         };
         AutoScaleDimensions = new SizeF(6F, 13F);

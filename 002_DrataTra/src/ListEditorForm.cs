@@ -136,7 +136,7 @@ public sealed class ListEditorForm : Form
         if (item == null)
             return;
         // Nothing is removed unless the confirmation returns Yes.
-        if (AppContext.dqr(UiText.gax()) != DialogResult.Yes)
+        if (AppContext.AskYesNo(UiText.gax()) != DialogResult.Yes)
             return;
         // The row is removed before the list entry; both must go so grid and list stay in step.
         dataGrid.Rows.Remove(row);

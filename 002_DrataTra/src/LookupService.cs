@@ -55,7 +55,7 @@ internal sealed class LookupService : CatalogPickerForm
         if (mode == CatalogPickerForm.FormMode.Normal)
         {
             // 更新イベントを登録
-            AppContext.dom(new EntryAction(OnEntryChanged));
+            AppContext.AddEntryHandler(new EntryAction(OnEntryChanged));
         }
     }
 
@@ -119,7 +119,7 @@ internal sealed class LookupService : CatalogPickerForm
     /// <returns></returns>
     protected override bool CanOpen()
     {
-        return AppContext.dno().zjq();
+        return AppContext.GetSession().zjq();
     }
 
     /// <summary>
@@ -129,13 +129,13 @@ internal sealed class LookupService : CatalogPickerForm
     protected override bool LoadItems()
     {
         TableRecord result = DelegateBridge.ConvertQkToFe(
-            new PayloadRecord5(AppContext.dno().zjm(), AppContext.dno().uho()));
+            new PayloadRecord5(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 
         // On failure the cached nodes and the grid are both cleared, so no rows from an earlier
         // load survive.
         if (result.GetMode() != DatabaseErrorCode.NoError)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             maps = null;
             Grid.dvs().Clear();
             return false;
@@ -191,10 +191,10 @@ internal sealed class LookupService : CatalogPickerForm
         GroupNode map = (GroupNode)n;
         // The returned bool only reports the server result; the grid is not refreshed here.
         ObjectNode rst = DelegateBridge.ConvertAzcToAhv(
-            new BinaryRecord(AppContext.dno().zjm(), AppContext.dno().uho(), map.GetLevel()));
+            new BinaryRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), map.GetLevel()));
         if (rst.GetMode() != DatabaseErrorCode.NoError)
         {
-            AppContext.dql(rst.GetDescription());
+            AppContext.ShowError(rst.GetDescription());
             return false;
         }
         return true;
@@ -243,7 +243,7 @@ internal sealed class LookupService : CatalogPickerForm
         window = new LookupService(CatalogPickerForm.FormMode.Normal);
 
         //この子ウインドウのオーナーを設定する
-        window.MdiParent = AppContext.dnn();
+        window.MdiParent = AppContext.GetMainWindow();
 
         // If the first load fails the window is disposed and the field reset, so the next call
         // starts fresh.
@@ -346,7 +346,7 @@ internal sealed class LookupService : CatalogPickerForm
         if (GetMode() == CatalogPickerForm.FormMode.Normal)
         {
             window = null;
-            AppContext.don(new EntryAction(OnEntryChanged));
+            AppContext.RemoveEntryHandler(new EntryAction(OnEntryChanged));
         }
     }
 

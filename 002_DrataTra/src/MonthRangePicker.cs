@@ -25,7 +25,7 @@ public sealed class MonthRangePicker : global::System.Windows.Forms.UserControl,
         if (startPicker.SelectedYear() > endPicker.SelectedYear())
         {
             startPicker.Focus();
-            AppContext.dql(UiText.hdr());
+            AppContext.ShowError(UiText.hdr());
             return false;
         }
         else if (startPicker.SelectedYear() < endPicker.SelectedYear())
@@ -35,7 +35,7 @@ public sealed class MonthRangePicker : global::System.Windows.Forms.UserControl,
         else if (startPicker.SelectedMonth() > endPicker.SelectedMonth())
         {
             startPicker.Focus();
-            AppContext.dql(UiText.hdq());
+            AppContext.ShowError(UiText.hdq());
             return false;
         }
         return true;

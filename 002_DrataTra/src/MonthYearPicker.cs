@@ -482,8 +482,8 @@ internal sealed class PaymentEntryDialog : DialogBase
         // for the caller.
         if (GetEditMode() == EditMode.Add)
         {
-            int year = AppContext.GetSession().GetYear();
-            byte[] sessionToken = AppContext.GetSession().GetSessionToken();
+            int year = AppContext.GetSession().GetId();
+            byte[] sessionToken = AppContext.GetSession().GetToken();
 
             String number = this.numberTextBox.Text;
             DateTime date = this.datePicker.Value;
@@ -504,8 +504,8 @@ internal sealed class PaymentEntryDialog : DialogBase
 
         if (GetEditMode() == EditMode.Modify)
         {
-            int year = AppContext.GetSession().GetYear();
-            byte[] sessionToken = AppContext.GetSession().GetSessionToken();
+            int year = AppContext.GetSession().GetId();
+            byte[] sessionToken = AppContext.GetSession().GetToken();
 
             int documentId = this.document.GetId();
             String number = this.numberTextBox.Text;
@@ -535,7 +535,7 @@ internal sealed class PaymentEntryDialog : DialogBase
                     ownerNumber = new Nullable<int>(this.listing.GetNumber());
                 }
 
-                AppContext.UpdateLinkedDate(this.document.GetId(), this.datePicker.Value.Date, this.document.GetDate(), ownerNumber, false);
+                AppContext.NotifyEntriesSaved(this.document.GetId(), this.datePicker.Value.Date, this.document.GetDate(), ownerNumber, false);
             }
 
             return true;
@@ -558,7 +558,7 @@ internal sealed class PaymentEntryDialog : DialogBase
         paymentId = -1;
 
         // An id of -1 fetches only the list of directions, with no existing payment.
-        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), -1));
+        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), -1));
 
         if (group.GetMode() != OperationResult.Success)
         {
@@ -590,7 +590,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     {
         paymentId = -1;
 
-        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), -1));
+        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), -1));
 
         if (group.GetMode() != OperationResult.Success)
         {
@@ -619,7 +619,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     public static bool EditById(int documentId)
     {
         // Fetches both the header of this payment and the directions list in one call.
-        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), documentId));
+        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), documentId));
 
         if (group.GetMode() != OperationResult.Success)
         {
@@ -647,7 +647,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     {
         if (GetEditMode() == EditMode.Modify)
         {
-            DelegateBridge.DeletePayment(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), this.document.GetId()));
+            DelegateBridge.DeletePayment(new VersionedMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.document.GetId()));
         }
     }
 

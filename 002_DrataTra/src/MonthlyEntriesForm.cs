@@ -41,9 +41,9 @@ public sealed class MonthlyEntriesForm : Form
         // Required for Windows Form Designer support
         //
         InitializeComponent();
-        AppContext.doq(m_OnBudgetUpdated);
-        AppContext.dos(m_OnDatabaseChanged);
-        AppContext.dpa(m_OnForceBudgetSubmit);
+        AppContext.SubscribeItem(m_OnBudgetUpdated);
+        AppContext.SubscribeNode(m_OnDatabaseChanged);
+        AppContext.SubscribeResult(m_OnForceBudgetSubmit);
         m_fontColor = ForeColor;
     }
 
@@ -57,7 +57,7 @@ public sealed class MonthlyEntriesForm : Form
     /// </summary>
     private bool m_IsUserModified()
     {
-        if (m_databaseChangeId >= AppContext.dnl())
+        if (m_databaseChangeId >= AppContext.GetDataVersion())
         {
             return false;
         }
@@ -616,10 +616,10 @@ public sealed class MonthlyEntriesForm : Form
     // Returns true if we made the change
     public static bool ShowForPeriod(int fiscalYear, int budgetMonth, bool isMonthlyBudget, bool isExternalBudget, BudgetForm databaseAccessChecker, bool viewOnly, int[] buildTree)
     {
-        PricedLineItemsMessage error = DelegateBridge.imn(new TaggedBlock(AppContext.dno().zjm(), AppContext.dno().uho(), fiscalYear, budgetMonth, isExternalBudget, isMonthlyBudget, !databaseAccessChecker.CanEditNow()));
+        PricedLineItemsMessage error = DelegateBridge.imn(new TaggedBlock(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), fiscalYear, budgetMonth, isExternalBudget, isMonthlyBudget, !databaseAccessChecker.CanEditNow()));
         if (error.GetMode() != 0)
         {
-            AppContext.dql(error.GetDescription());
+            AppContext.ShowError(error.GetDescription());
             return false;
         }
 
@@ -627,13 +627,13 @@ public sealed class MonthlyEntriesForm : Form
         {
             if (error.GetReference() != null)
             {
-                AppContext.dqj(string.Format(UiText.gqw(), error.GetReference()));
+                AppContext.ShowInfo(string.Format(UiText.gqw(), error.GetReference()));
             }
         }
 
         if (error.IsActive())
         {
-            AppContext.dqj(UiText.gha());
+            AppContext.ShowInfo(UiText.gha());
         }
 
         // All fields must be set before m_fill_tree, which reads every one of them.
@@ -684,7 +684,7 @@ public sealed class MonthlyEntriesForm : Form
                 txt = string.Format(UiText.gyy(), string.Format(UiText.gnv(), DateComboHelper.GetMonthName(m_budgetMonth), m_fiscalYear.ToString()));
             }
 
-            if (AppContext.dqr(txt) != System.Windows.Forms.DialogResult.Yes)
+            if (AppContext.AskYesNo(txt) != System.Windows.Forms.DialogResult.Yes)
             {
                 return false;
             }
@@ -696,10 +696,10 @@ public sealed class MonthlyEntriesForm : Form
             buildList.Add(new AmountRecord(predicate.Key, predicate.Value));
         }
 
-        ErrorResult error = DelegateBridge.imw(new RecordRequest(AppContext.dno().zjm(), AppContext.dno().uho(), m_fiscalYear, m_budgetMonth, m_externalBudget, m_isMonthly, buildList.ToArray(), m_viewOnly && m_externalBudget));
+        ErrorResult error = DelegateBridge.imw(new RecordRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), m_fiscalYear, m_budgetMonth, m_externalBudget, m_isMonthly, buildList.ToArray(), m_viewOnly && m_externalBudget));
         if (error.GetMode() != 0)
         {
-            AppContext.dql(error.GetDescription());
+            AppContext.ShowError(error.GetDescription());
             return false;
         }
 
@@ -707,9 +707,9 @@ public sealed class MonthlyEntriesForm : Form
         // submit. m_resultOk becomes the return value of ShowForPeriod.
         m_resultOk = true;
         m_changed = false;
-        AppContext.dpm(m_fiscalYear, m_budgetMonth, m_isMonthly, m_externalBudget);
+        AppContext.NotifyViewState(m_fiscalYear, m_budgetMonth, m_isMonthly, m_externalBudget);
 
-        AppContext.dqj(UiText.fqi());
+        AppContext.ShowInfo(UiText.fqi());
 
         return true;
     }
@@ -734,7 +734,7 @@ public sealed class MonthlyEntriesForm : Form
     /// </summary>
     private void m_ResubmitBudget()
     {
-        m_databaseChangeId = AppContext.dnl();
+        m_databaseChangeId = AppContext.GetDataVersion();
         bool closed = m_balance.IsClosed();
         bool readOnly = false;
         if (!m_databaseAccessChecker.CanEditNow() || closed)
@@ -742,10 +742,10 @@ public sealed class MonthlyEntriesForm : Form
             readOnly = true;
         }
 
-        PricedLineItemsMessage error = DelegateBridge.imn(new TaggedBlock(AppContext.dno().zjm(), AppContext.dno().uho(), m_fiscalYear, m_budgetMonth, m_externalBudget, m_isMonthly, readOnly));
+        PricedLineItemsMessage error = DelegateBridge.imn(new TaggedBlock(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), m_fiscalYear, m_budgetMonth, m_externalBudget, m_isMonthly, readOnly));
         if (error.GetMode() != 0)
         {
-            AppContext.dql(error.GetDescription());
+            AppContext.ShowError(error.GetDescription());
             return;
         }
 
@@ -826,7 +826,7 @@ public sealed class MonthlyEntriesForm : Form
 
     private void m_Print()
     {
-        AppContext.drc(m_saveTree, Text);
+        AppContext.PrintGrid(m_saveTree, Text);
     }
 
     private void m_CopyToClipboard()
@@ -846,7 +846,7 @@ public sealed class MonthlyEntriesForm : Form
 
     private void m_PrintPreview()
     {
-        AppContext.drb(m_saveTree, Text);
+        AppContext.PrintGridPreview(m_saveTree, Text);
     }
 
     private void m_OnFindClicked(object sender, EventArgs e)
@@ -935,7 +935,7 @@ public sealed class MonthlyEntriesForm : Form
             e.Control.KeyDown += new KeyEventHandler(
                 delegate(Object o, KeyEventArgs kE)
                 {
-                    m_ignoreCharacterEditEvent = AppContext.dqy(kE);
+                    m_ignoreCharacterEditEvent = AppContext.IsControlKey(kE);
                 }
                 );
             e.Control.KeyPress += new KeyPressEventHandler(m_EditItemKeyDown);
@@ -972,7 +972,7 @@ public sealed class MonthlyEntriesForm : Form
         if (m_ignoreCharacterEditEvent == true)
             return;
 
-        if (!AppContext.dqx(e.KeyChar))
+        if (!AppContext.IsDecimalChar(e.KeyChar))
             e.Handled = true;
     }
 
@@ -991,7 +991,7 @@ public sealed class MonthlyEntriesForm : Form
                 return;
 
             decimal num = 0;
-            if (AppContext.dqz(e.Value.ToString(), out num))
+            if (AppContext.TryParseDecimal(e.Value.ToString(), out num))
             {
                 e.Value = num;
                 e.ParsingApplied = true;
@@ -1014,10 +1014,10 @@ public sealed class MonthlyEntriesForm : Form
 
             String _formatString = _formatObject.ToString();
             decimal _decimal = 0;
-            if (!AppContext.dqz(_formatString, out _decimal))
+            if (!AppContext.TryParseDecimal(_formatString, out _decimal))
             {
                 e.Cancel = true;
-                AppContext.dql(UiText.gks());
+                AppContext.ShowError(UiText.gks());
             }
         }
     }
@@ -1079,7 +1079,7 @@ public sealed class MonthlyEntriesForm : Form
         if (m_changed)
         {
 
-            DialogResult result = AppContext.dqt(UiText.ggz());
+            DialogResult result = AppContext.AskYesNoCancel(UiText.ggz());
             if (result == System.Windows.Forms.DialogResult.Cancel)
             {
                 e.Cancel = true;
@@ -1109,10 +1109,10 @@ public sealed class MonthlyEntriesForm : Form
     /// </summary>
     private void m_OnFormClosed(object sender, FormClosedEventArgs e)
     {
-        DelegateBridge.imi(new StatusRequest(AppContext.dno().zjm(), AppContext.dno().uho(), m_fiscalYear, m_budgetMonth, m_externalBudget, m_isMonthly));
-        AppContext.dor(m_OnBudgetUpdated);
-        AppContext.dot(m_OnDatabaseChanged);
-        AppContext.dpb(m_OnForceBudgetSubmit);
+        DelegateBridge.imi(new StatusRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), m_fiscalYear, m_budgetMonth, m_externalBudget, m_isMonthly));
+        AppContext.UnsubscribeItem(m_OnBudgetUpdated);
+        AppContext.UnsubscribeNode(m_OnDatabaseChanged);
+        AppContext.UnsubscribeResult(m_OnForceBudgetSubmit);
     }
 
     #region Destruction

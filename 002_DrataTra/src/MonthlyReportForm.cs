@@ -130,12 +130,12 @@ public sealed partial class MonthlyReportForm : Form
         ShowHiddenState();
         // Each handler registered here is removed in OnFormClosed. Removal works with a new
         // delegate because delegates compare equal by target and method.
-        AppContext.dnw(new ScheduleHandler(OnScheduleChanged));
-        AppContext.dnu(new ColumnLayoutHandler(OnColumnLayoutChanged));
-        AppContext.dny(new ViewStateHandler(OnViewStateChanged));
-        AppContext.doq(new ItemHandler(OnItemChanged));
-        AppContext.dos(new NodeAction(OnNodeAction));
-        AppContext.dpa(new ResultHandler(OnResultChanged));
+        AppContext.SubscribeSchedule(new ScheduleHandler(OnScheduleChanged));
+        AppContext.SubscribeColumnLayout(new ColumnLayoutHandler(OnColumnLayoutChanged));
+        AppContext.SubscribeViewState(new ViewStateHandler(OnViewStateChanged));
+        AppContext.SubscribeItem(new ItemHandler(OnItemChanged));
+        AppContext.SubscribeNode(new NodeAction(OnNodeAction));
+        AppContext.SubscribeResult(new ResultHandler(OnResultChanged));
         // The order of these images fixes the row image indexes used later: 0 for node rows, 2 for
         // item rows and 3 for the total row.
         rowImages.Images.Add(ImageResources.nvi());
@@ -144,7 +144,7 @@ public sealed partial class MonthlyReportForm : Form
         rowImages.Images.Add(ImageResources.nwa()); }
 
     private bool IsOutdated()
-    { if (loadedVersion >= AppContext.dnl()) { return false; }
+    { if (loadedVersion >= AppContext.GetDataVersion()) { return false; }
         return true; }
 
     private void OnResultChanged(ValidationRule rule)
@@ -215,13 +215,13 @@ public sealed partial class MonthlyReportForm : Form
     { statusButton.Image = ImageResources.nus();
         statusTextBox.Text = string.Format(format: UiText.gox(), arg0: createdOn.ToString(format: UiText.gad()));
         reportState = ReportState.hvh;
-        AppContext.dnn().qce(UiText.gow(), ToolTipIcon.Error, aqf.qaq); }
+        AppContext.GetMainWindow().qce(UiText.gow(), ToolTipIcon.Error, aqf.qaq); }
 
     private void ShowPublishedState(DateTime createdOn, string title)
     { statusButton.Image = ImageResources.nur();
         statusTextBox.Text = string.Format(format: UiText.gom(), arg0: title, arg1: createdOn.ToString(format: UiText.gad()));
         reportState = ReportState.hvj;
-        AppContext.dnn().qce(UiText.gon(), ToolTipIcon.Error, aqf.qaq); }
+        AppContext.GetMainWindow().qce(UiText.gon(), ToolTipIcon.Error, aqf.qaq); }
 
     private void ShowLockedState(DateTime createdOn)
     { statusButton.Image = ImageResources.nuu();
@@ -234,13 +234,13 @@ public sealed partial class MonthlyReportForm : Form
         reportState = ReportState.hvk; }
 
     private void RefreshReport()
-    { loadedVersion = AppContext.dnl();
+    { loadedVersion = AppContext.GetDataVersion();
         DateTime date = new DateTime(year: 2015, month: 11, day: 17);
         reportDate = date;
-        ReportRecord record = DelegateBridge.ioj(new CommandRequest66(AppContext.dno().zjm(), AppContext.dno().uho(), date, 4));
+        ReportRecord record = DelegateBridge.ioj(new CommandRequest66(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), date, 4));
         // On a failed load the message is shown and nothing on the form is touched, so the
         // previous report stays visible.
-        if (record.GetMode() != ou.hzd) { AppContext.dql(record.GetDescription()); return; }
+        if (record.GetMode() != ou.hzd) { AppContext.ShowError(record.GetDescription()); return; }
         dateLabel.Text = string.Format(format: UiText.hfm(), arg0: date.ToString(format: UiText.hei()));
         if (record.GetIsHidden()) { ShowHiddenState(); }
         else if (record.GetIsEnabled()) { ShowEnabledState(record.GetCreatedOn()); }
@@ -296,7 +296,7 @@ public sealed partial class MonthlyReportForm : Form
                 RowResult result = FillNode(nodeRow, node, record.GetTiers(), false, out first, out second, out third, out fourth);
                 // A failure inside any subtree stops the whole refresh after reporting the
                 // message.
-                if (result.ErrorMessage() != null) { AppContext.dql(result.ErrorMessage()); return; }
+                if (result.ErrorMessage() != null) { AppContext.ShowError(result.ErrorMessage()); return; }
                 firstTotal += first;
                 secondTotal += second;
                 thirdTotal += third;
@@ -336,7 +336,7 @@ public sealed partial class MonthlyReportForm : Form
             if (thirdTotal < 0) { totalRow.GetCells()[thirdAmountColumn.Index].Style.ForeColor = BudgetForm.ColorRed; }
             if (secondTotal < 0) { totalRow.GetCells()[secondAmountColumn.Index].Style.ForeColor = BudgetForm.ColorRed; }
             if (fourthTotal < 0) { totalRow.GetCells()[fourthAmountColumn.Index].Style.ForeColor = BudgetForm.ColorRed; } }
-        catch (OverflowException) { AppContext.dql(UiText.gaq()); return; }
+        catch (OverflowException) { AppContext.ShowError(UiText.gaq()); return; }
         balancesGrid.dwu();
         balancesGrid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
         Axis axisX = dailyChart.ChartAreas[0].AxisX;
@@ -404,7 +404,7 @@ public sealed partial class MonthlyReportForm : Form
         // 25 on a base of 200 gives 0.125.
         try { if (record.GetBaseAmount() != 0m) { firstRatio = record.GetDiscountAmount() / record.GetBaseAmount(); }
             if (record.GetTaxAmount() != 0m) { secondRatio = record.GetRoundingAmount() / record.GetTaxAmount(); } }
-        catch (OverflowException) { AppContext.dql(UiText.gaq()); return; }
+        catch (OverflowException) { AppContext.ShowError(UiText.gaq()); return; }
         DataPoint firstRatioPoint = new DataPoint(xValue: 0.5, yValue: (double)firstRatio);
         firstRatioPoint.ToolTip = firstRatio.ToString(format: UiText.gti());
         firstRatioPoint.IsValueShownAsLabel = true;
@@ -497,9 +497,9 @@ public sealed partial class MonthlyReportForm : Form
 
     private void CopyToClipboard() { ClipboardHelper.kkx(balancesGrid, string.Format(format: UiText.fqx(), arg0: reportDate.Date.ToString(format: UiText.gad()))); }
 
-    private void PrintGrid() { AppContext.drc(balancesGrid, string.Format(format: UiText.fqx(), arg0: reportDate.Date.ToString(format: UiText.gad()))); }
+    private void PrintGrid() { AppContext.PrintGrid(balancesGrid, string.Format(format: UiText.fqx(), arg0: reportDate.Date.ToString(format: UiText.gad()))); }
 
-    private void PreviewGrid() { AppContext.drb(balancesGrid, string.Format(format: UiText.fqx(), arg0: reportDate.Date.ToString(format: UiText.gad()))); }
+    private void PreviewGrid() { AppContext.PrintGridPreview(balancesGrid, string.Format(format: UiText.fqx(), arg0: reportDate.Date.ToString(format: UiText.gad()))); }
 
     /// <summary>
     /// Only one report window exists at a time. A second request refreshes and activates the
@@ -512,7 +512,7 @@ public sealed partial class MonthlyReportForm : Form
             return; }
         MonthlyReportForm form = new MonthlyReportForm();
         // MdiParent is set before Show, so the window opens inside the main window.
-        form.MdiParent = AppContext.dnn();
+        form.MdiParent = AppContext.GetMainWindow();
         form.RefreshReport();
         instance = form;
         form.Show(); }
@@ -542,12 +542,12 @@ public sealed partial class MonthlyReportForm : Form
 
     private void OnFormClosed(object sender, FormClosedEventArgs args)
     { instance = null;
-        AppContext.dnx(new ScheduleHandler(OnScheduleChanged));
-        AppContext.dnv(new ColumnLayoutHandler(OnColumnLayoutChanged));
-        AppContext.dnz(new ViewStateHandler(OnViewStateChanged));
-        AppContext.dor(new ItemHandler(OnItemChanged));
-        AppContext.dot(new NodeAction(OnNodeAction));
-        AppContext.dpb(new ResultHandler(OnResultChanged)); }
+        AppContext.UnsubscribeSchedule(new ScheduleHandler(OnScheduleChanged));
+        AppContext.UnsubscribeColumnLayout(new ColumnLayoutHandler(OnColumnLayoutChanged));
+        AppContext.UnsubscribeViewState(new ViewStateHandler(OnViewStateChanged));
+        AppContext.UnsubscribeItem(new ItemHandler(OnItemChanged));
+        AppContext.UnsubscribeNode(new NodeAction(OnNodeAction));
+        AppContext.UnsubscribeResult(new ResultHandler(OnResultChanged)); }
 
     private void OnRefreshTimerTick(object sender, EventArgs args) { RefreshReport(); }
 
@@ -575,13 +575,13 @@ public sealed partial class MonthlyReportForm : Form
         // after a successful save.
         try { dailyChart.SaveImage(fileName, ChartImageFormat.Png); } catch (Exception exception)
         { string message = FileHelpers.ToErrorMessage(exception);
-            AppContext.dql(message);
+            AppContext.ShowError(message);
             return; }
         FilePathDialog.ShowPath(fileName); }
 
-    private void OnDailyPrintClick(object sender, EventArgs args) { try { dailyChart.Printing.Print(true); } catch (InvalidPrinterException exception) { AppContext.dql(string.Format(format: UiText.glj(), arg0: exception.Message)); } }
+    private void OnDailyPrintClick(object sender, EventArgs args) { try { dailyChart.Printing.Print(true); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.glj(), arg0: exception.Message)); } }
 
-    private void OnDailyPrintPreviewClick(object sender, EventArgs args) { try { dailyChart.Printing.PrintPreview(); } catch (InvalidPrinterException exception) { AppContext.dql(string.Format(format: UiText.glj(), arg0: exception.Message)); } }
+    private void OnDailyPrintPreviewClick(object sender, EventArgs args) { try { dailyChart.Printing.PrintPreview(); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.glj(), arg0: exception.Message)); } }
 
     private void OnTotalsSaveImageClick(object sender, EventArgs args)
     { string fileName;
@@ -597,11 +597,11 @@ public sealed partial class MonthlyReportForm : Form
             fileName = dialog.FileName; }
         try { totalsChart.SaveImage(fileName, ChartImageFormat.Png); } catch (Exception exception)
         { string message = FileHelpers.ToErrorMessage(exception);
-            AppContext.dql(message);
+            AppContext.ShowError(message);
             return; }
         FilePathDialog.ShowPath(fileName); }
 
-    private void OnTotalsPrintClick(object sender, EventArgs args) { try { totalsChart.Printing.Print(true); } catch (InvalidPrinterException exception) { AppContext.dql(string.Format(format: UiText.glj(), arg0: exception.Message)); } }
+    private void OnTotalsPrintClick(object sender, EventArgs args) { try { totalsChart.Printing.Print(true); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.glj(), arg0: exception.Message)); } }
 
     protected override void Dispose(bool disposing)
     { if (disposing && components != null) { components.Dispose(); }
@@ -1055,7 +1055,7 @@ public sealed partial class MonthlyReportForm : Form
         totalsPrintPreviewMenuItem.Name = ResourceStore.ResolveString(-415512669);
         totalsPrintPreviewMenuItem.Size = new Size(width: 233, height: 22);
         totalsPrintPreviewMenuItem.Text = UiText.gvr();
-        totalsPrintPreviewMenuItem.Click += (sender, args) => { try { totalsChart.Printing.PrintPreview(); } catch (InvalidPrinterException exception) { AppContext.dql(string.Format(format: UiText.glj(), arg0: exception.Message)); } };
+        totalsPrintPreviewMenuItem.Click += (sender, args) => { try { totalsChart.Printing.PrintPreview(); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.glj(), arg0: exception.Message)); } };
         ratioGroupBox.Controls.Add(value: ratioPanel);
         ratioGroupBox.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 9.75f, style: FontStyle.Bold, unit: GraphicsUnit.Point, gdiCharSet: 204);
         ratioGroupBox.Location = new Point(x: 422, y: 451);
@@ -1110,7 +1110,7 @@ public sealed partial class MonthlyReportForm : Form
                 fileName = dialog.FileName; }
             try { ratioChart.SaveImage(fileName, ChartImageFormat.Png); } catch (Exception exception)
             { string message = FileHelpers.ToErrorMessage(exception);
-                AppContext.dql(message);
+                AppContext.ShowError(message);
                 return; }
             FilePathDialog.ShowPath(fileName); };
         ratioPrintSplitButton.DropDownItems.AddRange(new ToolStripItem[] { ratioPrintPreviewMenuItem });
@@ -1119,11 +1119,11 @@ public sealed partial class MonthlyReportForm : Form
         ratioPrintSplitButton.Name = ResourceStore.ResolveString(-415513027);
         ratioPrintSplitButton.Size = new Size(width: 78, height: 22);
         ratioPrintSplitButton.Text = UiText.gvn();
-        ratioPrintSplitButton.ButtonClick += (sender, args) => { try { ratioChart.Printing.Print(true); } catch (InvalidPrinterException exception) { AppContext.dql(string.Format(format: UiText.glj(), arg0: exception.Message)); } };
+        ratioPrintSplitButton.ButtonClick += (sender, args) => { try { ratioChart.Printing.Print(true); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.glj(), arg0: exception.Message)); } };
         ratioPrintPreviewMenuItem.Name = ResourceStore.ResolveString(-415512896);
         ratioPrintPreviewMenuItem.Size = new Size(width: 233, height: 22);
         ratioPrintPreviewMenuItem.Text = UiText.gvr();
-        ratioPrintPreviewMenuItem.Click += (sender, args) => { try { ratioChart.Printing.PrintPreview(); } catch (InvalidPrinterException exception) { AppContext.dql(string.Format(format: UiText.glj(), arg0: exception.Message)); } };
+        ratioPrintPreviewMenuItem.Click += (sender, args) => { try { ratioChart.Printing.PrintPreview(); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.glj(), arg0: exception.Message)); } };
         AutoScaleDimensions = new SizeF(width: 6f, height: 13f);
         AutoScaleMode = AutoScaleMode.Font;
         AutoScroll = true;

@@ -39,7 +39,7 @@ public sealed class NumberPickerDialog : Form
 	{
 		if ((int)comboYear.SelectedItem != 2015)
 		{
-			AppContext.ShowMessage(UiText.YearNotAvailableText());
+			AppContext.ShowInfo(UiText.YearNotAvailableText());
 			comboYear.SelectedItem = 2015;
 		}
 	}

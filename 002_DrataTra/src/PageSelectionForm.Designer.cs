@@ -83,7 +83,7 @@ public sealed class PageSelectionForm : Form
 		TableDocument document = DelegateBridge.ipu(request);
 		if (document.GetMode() != 0)
 		{
-			AppContext.dql(document.GetDescription());
+			AppContext.ShowError(document.GetDescription());
 			return null;
 		}
 		ResultsDialog.ShowResults(document);
@@ -142,16 +142,16 @@ public sealed class PageSelectionForm : Form
 		}
 		if (checkedRows.Count == 0)
 		{
-			AppContext.dqj(UiText.hbx());
+			AppContext.ShowInfo(UiText.hbx());
 			return;
 		}
-		int userId = AppContext.dno().zjm();
-		byte[] token = AppContext.dno().uho();
+		int userId = AppContext.GetSession().GetId();
+		byte[] token = AppContext.GetSession().GetToken();
 		int[] pageIds = document.GetColumns().Select((AppointmentRecord page) => page.GetId()).ToArray();
 		KeyedTextValue result = DelegateBridge.ipv(new SelectionRequestRecord(userId, token, pageIds, checkedRows.Select((PageRowTag tag) => new IndexPair(tag.GetPage().GetIdentifier(), tag.GetItem().GetCbaValue())).ToArray(), requestCount));
 		if (result.GetMode() != 0)
 		{
-			AppContext.dql(result.GetDescription());
+			AppContext.ShowError(result.GetDescription());
 			return;
 		}
 		selectedItems = checkedRows.Select((PageRowTag tag) => tag.GetItem()).ToArray();
@@ -163,8 +163,8 @@ public sealed class PageSelectionForm : Form
 	{
 		if (selectedItems == null)
 		{
-			int userId = AppContext.dno().zjm();
-			byte[] token = AppContext.dno().uho();
+			int userId = AppContext.GetSession().GetId();
+			byte[] token = AppContext.GetSession().GetToken();
 			AppointmentRecord[] pages = document.GetColumns();
 			int[] pageIds = pages.Select((AppointmentRecord page) => page.GetId()).ToArray();
 			DelegateBridge.ipt(new SelectionRequest(userId, token, pageIds));
@@ -181,12 +181,12 @@ public sealed class PageSelectionForm : Form
 
 	private void PrintGrid()
 	{
-		AppContext.drc(grid, Text);
+		AppContext.PrintGrid(grid, Text);
 	}
 
 	private void PrintGridWithOptions()
 	{
-		AppContext.drb(grid, Text);
+		AppContext.PrintGridPreview(grid, Text);
 	}
 
 	private void CopyGrid()

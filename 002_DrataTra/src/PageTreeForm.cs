@@ -22,7 +22,7 @@ sealed class PageTreeForm:CatalogPickerForm
         // same mode, keeping subscribe and unsubscribe paired.
         if (mode == CatalogPickerForm.FormMode.Window)
         {
-            AppContext.dom(new EntryAction(OnAuditEntry));
+            AppContext.AddEntryHandler(new EntryAction(OnAuditEntry));
         }
     }
     static PageTreeForm()
@@ -47,7 +47,7 @@ sealed class PageTreeForm:CatalogPickerForm
     }
     protected override bool CanOpen()
     {
-        return AppContext.dno().zkv();
+        return AppContext.GetSession().zkv();
     }
     private void AddChildRows(TreeGridRow parentRow,ReportNode parent)
     {
@@ -90,10 +90,10 @@ sealed class PageTreeForm:CatalogPickerForm
     }
     protected override bool LoadItems()
     {
-        ControlReply reply = DelegateBridge.ikg(new BaseMessage(AppContext.dno().zjm(), AppContext.dno().uho()));
+        ControlReply reply = DelegateBridge.ikg(new BaseMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
         if (reply.GetMode() != ReplyStatus.Success)
         {
-            AppContext.dql(reply.GetDescription());
+            AppContext.ShowError(reply.GetDescription());
             // On failure the cached items and grid are both cleared so no stale pages stay
             // selectable.
             items = null;
@@ -150,10 +150,10 @@ sealed class PageTreeForm:CatalogPickerForm
             return false;
         }
         ReportNode node = (ReportNode)item;
-        MemoLink reply = DelegateBridge.ikl(new OffsetRecord(AppContext.dno().zjm(),AppContext.dno().uho(), node.GetId()));
+        MemoLink reply = DelegateBridge.ikl(new OffsetRecord(AppContext.GetSession().GetId(),AppContext.GetSession().GetToken(), node.GetId()));
         if (reply.GetMode() != ReplyStatus.Success)
         {
-            AppContext.dql(reply.GetDescription());
+            AppContext.ShowError(reply.GetDescription());
             return false;
         }
         return true;
@@ -188,7 +188,7 @@ sealed class PageTreeForm:CatalogPickerForm
         else
         {
             instance = new PageTreeForm(CatalogPickerForm.FormMode.Window);
-            instance.MdiParent = AppContext.dnn();
+            instance.MdiParent = AppContext.GetMainWindow();
             // If the first load fails the new window is disposed and the slot cleared, so the next
             // call tries again.
             if(!instance.LoadCatalog(false))
@@ -285,7 +285,7 @@ sealed class PageTreeForm:CatalogPickerForm
             if (GetMode() == CatalogPickerForm.FormMode.Window)
             {
                 instance = null;
-                AppContext.don(new EntryAction(OnAuditEntry));
+                AppContext.RemoveEntryHandler(new EntryAction(OnAuditEntry));
             }
         });
         AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);

@@ -677,7 +677,7 @@ public sealed class PaymentAllocationForm : Form
             decimal parsed = 0m;
             // An unparsable amount cancels validation, which keeps focus in the cell until the
             // text is fixed or the edit is cancelled.
-            if (!AppContext.dra(text, out parsed))
+            if (!AppContext.TryParseDecimal(text, out parsed))
             {
                 e.Cancel = true;
                 grdVwClnRecords.Rows[e.RowIndex].Cells[e.ColumnIndex].ErrorText = UiText.gky();
@@ -705,10 +705,10 @@ public sealed class PaymentAllocationForm : Form
         // If either operand is empty or unparsable, the total is left unchanged rather than
         // cleared.
         if (priceValue == null) return;
-        if (!AppContext.dra(priceValue.ToString(), out price)) return;
+        if (!AppContext.TryParseDecimal(priceValue.ToString(), out price)) return;
         object quantityValue = row.Cells[clnQuantity.Index].Value;
         if (quantityValue == null) return;
-        if (!AppContext.dra(quantityValue.ToString(), out quantity)) return;
+        if (!AppContext.TryParseDecimal(quantityValue.ToString(), out quantity)) return;
         try
         {
             total = price * quantity;
@@ -734,7 +734,7 @@ public sealed class PaymentAllocationForm : Form
         decimal total = 0m;
         object totalValue = row.Cells[clnTotal.Index].Value;
         if (totalValue == null) return;
-        if (!AppContext.dra(totalValue.ToString(), out total)) return;
+        if (!AppContext.TryParseDecimal(totalValue.ToString(), out total)) return;
         // Quantity is always reset to 1, so an edited total discards the previous price and
         // quantity split. For example, price 5 × quantity 4 with the total changed to 30 becomes
         // price 30 × quantity 1.
@@ -780,7 +780,7 @@ public sealed class PaymentAllocationForm : Form
         // When KeyDown reports a control or navigation key, the following KeyPress character is
         // let through unchecked.
         if (KeyInputCell) return;
-        if (!AppContext.dqw(e.KeyChar))
+        if (!AppContext.IsDecimalChar(e.KeyChar))
         {
             e.Handled = true;
         }
@@ -790,7 +790,7 @@ public sealed class PaymentAllocationForm : Form
     {
         // KeyDown fires before KeyPress for the same key, so this flag decides how the next
         // character is treated.
-        KeyInputCell = AppContext.dqy(e);
+        KeyInputCell = AppContext.IsControlKey(e);
     }
 
     /// <summary>
@@ -844,7 +844,7 @@ public sealed class PaymentAllocationForm : Form
             tRow.Cells[clnReference.Index].Value = transferItem.GetReference();
             tRow.Cells[clnDetails.Index].Value = transferItem.GetStatus();
             // Price and quantity are stored as formatted strings here, while the new-line loaders
-            // store decimals. Readers of these cells parse them through AppContext.dra rather than
+            // store decimals. Readers of these cells parse them through AppContext.TryParseDecimal rather than
             // casting.
             tRow.Cells[clnPrice.Index].Value = transferItem.GetBalance().ToString(DateComboHelper.GetNumberFormat(true));
             tRow.Cells[clnQuantity.Index].Value = transferItem.GetAmount().ToString(DateComboHelper.GetNumberFormat(true));
@@ -886,10 +886,10 @@ public sealed class PaymentAllocationForm : Form
         // The sources are loaded before the form is created. Any server error is shown and ends
         // the call with false, so no dialog appears.
         abw.qao();
-        NestedGraphRecord IDSources = DelegateBridge.ihs(new ChunkBlob(AppContext.dno().zjm(), AppContext.dno().uho()));
+        NestedGraphRecord IDSources = DelegateBridge.ihs(new ChunkBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
         if (IDSources.GetMode() != MyError.Result.OK)
         {
-            AppContext.dql(IDSources.GetDescription());
+            AppContext.ShowError(IDSources.GetDescription());
             return false;
         }
 
@@ -898,10 +898,10 @@ public sealed class PaymentAllocationForm : Form
         bool expOrIncom = false;
         if (PayDirectionConverter.ToPayDirection(argTransfer.qgh()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
         else expOrIncom = true; // доход
-        TableDescriptor IDPayments = DelegateBridge.ipd(new FlagPayload(AppContext.dno().zjm(), AppContext.dno().uho(), expOrIncom));
+        TableDescriptor IDPayments = DelegateBridge.ipd(new FlagPayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), expOrIncom));
         if (IDPayments.GetMode() != MyError.Result.OK)
         {
-            AppContext.dql(IDPayments.GetDescription());
+            AppContext.ShowError(IDPayments.GetDescription());
             return false;
         }
 
@@ -1068,10 +1068,10 @@ public sealed class PaymentAllocationForm : Form
         bool expOrIncom = false;
         if (PayDirectionConverter.ToPayDirection(argTransfer.qgh()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
         else expOrIncom = true; // доход
-        ColumnTable sRes = DelegateBridge.ipb(new DatedBlob(AppContext.dno().zjm(), AppContext.dno().uho(), expOrIncom, pickedDate.Value));
+        ColumnTable sRes = DelegateBridge.ipb(new DatedBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), expOrIncom, pickedDate.Value));
         if (sRes.GetMode() != MyError.Result.OK)
         {
-            AppContext.dql(sRes.GetDescription());
+            AppContext.ShowError(sRes.GetDescription());
             return null;
         }
 
@@ -1088,38 +1088,38 @@ public sealed class PaymentAllocationForm : Form
         // return nothing for it.
         if (expOrIncom)// доход
         {
-            if (AppContext.dnq().aaiz() && AppContext.dnq().aakb())
+            if (AppContext.GetLicense().aaiz() && AppContext.GetLicense().aakb())
             {
                 useSources = true;
             }
-            if (AppContext.dnq().aait() && AppContext.dnq().aakd())
+            if (AppContext.GetLicense().aait() && AppContext.GetLicense().aakd())
             {
                 usePayments = true;
             }
-            if (AppContext.dnq().aajb() && AppContext.dnq().aakf())
+            if (AppContext.GetLicense().aajb() && AppContext.GetLicense().aakf())
             {
                 useObjects = true;
             }
-            if (AppContext.dnq().aale() && AppContext.dnq().aakj())
+            if (AppContext.GetLicense().aale() && AppContext.GetLicense().aakj())
             {
                 useProfits = true;
             }
         }
         else// расход
         {
-            if (AppContext.dnq().aaiz() && AppContext.dnq().aajr())
+            if (AppContext.GetLicense().aaiz() && AppContext.GetLicense().aajr())
             {
                 useSources = true;
             }
-            if (AppContext.dnq().aait() && AppContext.dnq().aajt())
+            if (AppContext.GetLicense().aait() && AppContext.GetLicense().aajt())
             {
                 usePayments = true;
             }
-            if (AppContext.dnq().aajb() && AppContext.dnq().aajv())
+            if (AppContext.GetLicense().aajb() && AppContext.GetLicense().aajv())
             {
                 useObjects = true;
             }
-            if (AppContext.dnq().aale() && AppContext.dnq().aakh())
+            if (AppContext.GetLicense().aale() && AppContext.GetLicense().aakh())
             {
                 useProfits = true;
             }
@@ -1127,37 +1127,37 @@ public sealed class PaymentAllocationForm : Form
         if (useSources)
         {
             // A failed catalog fetch aborts before the form is shown, and null is returned.
-            IDSources = DelegateBridge.ihs(new ChunkBlob(AppContext.dno().zjm(), AppContext.dno().uho()));
+            IDSources = DelegateBridge.ihs(new ChunkBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
             if (IDSources.GetMode() != MyError.Result.OK)
             {
-                AppContext.dql(IDSources.GetDescription());
+                AppContext.ShowError(IDSources.GetDescription());
                 return null;
             }
         }
         if (usePayments)
         {
-            IDPayments = DelegateBridge.iie(new ByteBlobRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
+            IDPayments = DelegateBridge.iie(new ByteBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
             if (IDPayments.GetMode() != MyError.Result.OK)
             {
-                AppContext.dql(IDPayments.GetDescription());
+                AppContext.ShowError(IDPayments.GetDescription());
                 return null;
             }
         }
         if (useObjects)
         {
-            IDObjects = DelegateBridge.iiq(new RecordListRequest(AppContext.dno().zjm(), AppContext.dno().uho()));
+            IDObjects = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
             if (IDObjects.GetMode() != MyError.Result.OK)
             {
-                AppContext.dql(IDObjects.GetDescription());
+                AppContext.ShowError(IDObjects.GetDescription());
                 return null;
             }
         }
         if (useProfits)
         {
-            IDProfits = DelegateBridge.ikm(new BytePayload(AppContext.dno().zjm(), AppContext.dno().uho()));
+            IDProfits = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
             if (IDProfits.GetMode() != MyError.Result.OK)
             {
-                AppContext.dql(IDProfits.GetDescription());
+                AppContext.ShowError(IDProfits.GetDescription());
                 return null;
             }
         }
@@ -1247,18 +1247,18 @@ public sealed class PaymentAllocationForm : Form
                 {
                     if (refSource != null)
                     {
-                        if (AppContext.dnq().aaiv() && AppContext.dnq().aajn() && (AppContext.dno().zjp() || AppContext.dno().zkh()))
+                        if (AppContext.GetLicense().aaiv() && AppContext.GetLicense().aajn() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkh()))
                         {
                             // The dictionaries are used as sets. Only the keys matter, so
                             // assigning null just records the ID, and repeated IDs from several
                             // rows collapse into one entry.
                             groupIds[refSource.GetWidth()] = null;
                         }
-                        if (AppContext.dnq().aaix() && AppContext.dnq().aajp() && (AppContext.dno().zjp() || AppContext.dno().zkj()))
+                        if (AppContext.GetLicense().aaix() && AppContext.GetLicense().aajp() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkj()))
                         {
                             pageIds[refSource.GetOrder()] = null;
                         }
-                        if (AppContext.dnq().aaiz() && AppContext.dnq().aajr() && (AppContext.dno().zjp() || AppContext.dno().zkl()))
+                        if (AppContext.GetLicense().aaiz() && AppContext.GetLicense().aajr() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkl()))
                         {
                             sourceIds[refSource.GetId()] = null;
                         }
@@ -1266,21 +1266,21 @@ public sealed class PaymentAllocationForm : Form
                     // Account and object IDs come from the transfer itself rather than from the
                     // cached source, so they are collected even when the source lookup found
                     // nothing.
-                    if (AppContext.dnq().aait() && AppContext.dnq().aajt() && (AppContext.dno().zjp() || AppContext.dno().zkn()))
+                    if (AppContext.GetLicense().aait() && AppContext.GetLicense().aajt() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkn()))
                     {
                         if (transfer.GetLimit().HasValue)
                         {
                             accountIds[transfer.GetLimit().Value] = null;
                         }
                     }
-                    if (AppContext.dnq().aajb() && AppContext.dnq().aajv() && (AppContext.dno().zjp() || AppContext.dno().zkp()))
+                    if (AppContext.GetLicense().aajb() && AppContext.GetLicense().aajv() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkp()))
                     {
                         if (transfer.GetGroupId().HasValue)
                         {
                             objectIds[transfer.GetGroupId().Value] = null;
                         }
                     }
-                    if (AppContext.dnq().aale() && AppContext.dnq().aakh() && (AppContext.dno().zjp() || AppContext.dno().zkw()))
+                    if (AppContext.GetLicense().aale() && AppContext.GetLicense().aakh() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkw()))
                     {
                         profitIds[transfer.GetCount()] = null;
                     }
@@ -1289,34 +1289,34 @@ public sealed class PaymentAllocationForm : Form
                 {
                     if (refSource != null)
                     {
-                        if (AppContext.dnq().aaiv() && AppContext.dnq().aajx() && (AppContext.dno().zjp() || AppContext.dno().zkh()))
+                        if (AppContext.GetLicense().aaiv() && AppContext.GetLicense().aajx() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkh()))
                         {
                             groupIds[refSource.GetWidth()] = null;
                         }
-                        if (AppContext.dnq().aaix() && AppContext.dnq().aajz() && (AppContext.dno().zjp() || AppContext.dno().zkj()))
+                        if (AppContext.GetLicense().aaix() && AppContext.GetLicense().aajz() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkj()))
                         {
                             pageIds[refSource.GetOrder()] = null;
                         }
-                        if (AppContext.dnq().aaiz() && AppContext.dnq().aakb() && (AppContext.dno().zjp() || AppContext.dno().zkl()))
+                        if (AppContext.GetLicense().aaiz() && AppContext.GetLicense().aakb() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkl()))
                         {
                             sourceIds[refSource.GetId()] = null;
                         }
                     }
-                    if (AppContext.dnq().aait() && AppContext.dnq().aakd() && (AppContext.dno().zjp() || AppContext.dno().zkn()))
+                    if (AppContext.GetLicense().aait() && AppContext.GetLicense().aakd() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkn()))
                     {
                         if (transfer.GetLimit().HasValue)
                         {
                             accountIds[transfer.GetLimit().Value] = null;
                         }
                     }
-                    if (AppContext.dnq().aajb() && AppContext.dnq().aakf() && (AppContext.dno().zjp() || AppContext.dno().zkp()))
+                    if (AppContext.GetLicense().aajb() && AppContext.GetLicense().aakf() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkp()))
                     {
                         if (transfer.GetGroupId().HasValue)
                         {
                             objectIds[transfer.GetGroupId().Value] = null;
                         }
                     }
-                    if (AppContext.dnq().aale() && AppContext.dnq().aakj() && (AppContext.dno().zjp() || AppContext.dno().zkw()))
+                    if (AppContext.GetLicense().aale() && AppContext.GetLicense().aakj() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkw()))
                     {
                         profitIds[transfer.GetCount()] = null;
                     }
@@ -1327,7 +1327,7 @@ public sealed class PaymentAllocationForm : Form
             // form stays open.
             if (schedule.Count == 0)
             {
-                AppContext.dqj(UiText.gri());
+                AppContext.ShowInfo(UiText.gri());
                 return;
             }
 
@@ -1347,7 +1347,7 @@ public sealed class PaymentAllocationForm : Form
                         missingSources[source.GetIdentifier()] = null;
                     }
                 }
-                if (missingSources.Count > 0 && AppContext.dqr(UiText.gem()) == DialogResult.Yes)
+                if (missingSources.Count > 0 && AppContext.AskYesNo(UiText.gem()) == DialogResult.Yes)
                 {
                     ItemSelectionForm3.ShowSelectionWithMarks(CatalogKind.Sources, true, missingSources);
                 }
@@ -1358,10 +1358,10 @@ public sealed class PaymentAllocationForm : Form
                 // Groups, pages, accounts, objects and categories are fetched fresh from the
                 // server only when at least one ID of that kind was collected. A failed fetch
                 // aborts the whole save before anything is written.
-                TableDefinition4 groups = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
+                TableDefinition4 groups = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
                 if (groups.GetMode() != MyError.Result.OK)
                 {
-                    AppContext.dql(groups.GetDescription());
+                    AppContext.ShowError(groups.GetDescription());
                     return;
                 }
                 Dictionary<int, StatefulRecordBase> groupIndex = rescanPackageSourceDataCache(groups.GetItems(), groups.GetColumns());
@@ -1376,7 +1376,7 @@ public sealed class PaymentAllocationForm : Form
                         missingGroups[item.GetIdentifier()] = null;
                     }
                 }
-                if (missingGroups.Count > 0 && AppContext.dqr(UiText.gen()) == DialogResult.Yes)
+                if (missingGroups.Count > 0 && AppContext.AskYesNo(UiText.gen()) == DialogResult.Yes)
                 {
                     ItemSelectionForm3.ShowSelectionWithMarks(CatalogKind.Groups, true, missingGroups);
                 }
@@ -1384,10 +1384,10 @@ public sealed class PaymentAllocationForm : Form
 
             if (pageIds.Count > 0)
             {
-                TableRecord2 pages = DelegateBridge.ihg(new BlobRecord5(AppContext.dno().zjm(), AppContext.dno().uho()));
+                TableRecord2 pages = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
                 if (pages.GetMode() != MyError.Result.OK)
                 {
-                    AppContext.dql(pages.GetDescription());
+                    AppContext.ShowError(pages.GetDescription());
                     return;
                 }
                 Dictionary<int, StatefulRecordBase> pageIndex = rescanPackageSourceDataCache(pages.GetItems(), pages.GetColumns());
@@ -1400,7 +1400,7 @@ public sealed class PaymentAllocationForm : Form
                         missingPages[item.GetIdentifier()] = null;
                     }
                 }
-                if (missingPages.Count > 0 && AppContext.dqr(UiText.gek()) == DialogResult.Yes)
+                if (missingPages.Count > 0 && AppContext.AskYesNo(UiText.gek()) == DialogResult.Yes)
                 {
                     ItemSelectionForm3.ShowSelectionWithMarks(CatalogKind.Pages, true, missingPages);
                 }
@@ -1408,10 +1408,10 @@ public sealed class PaymentAllocationForm : Form
 
             if (accountIds.Count > 0)
             {
-                ViewSchema accounts = DelegateBridge.iie(new ByteBlobRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
+                ViewSchema accounts = DelegateBridge.iie(new ByteBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
                 if (accounts.GetMode() != MyError.Result.OK)
                 {
-                    AppContext.dql(accounts.GetDescription());
+                    AppContext.ShowError(accounts.GetDescription());
                     return;
                 }
                 Dictionary<int, StatefulRecordBase> accountIndex = rescanPackageSourceDataCache(accounts.GetItems(), accounts.GetViewColumns());
@@ -1424,7 +1424,7 @@ public sealed class PaymentAllocationForm : Form
                         missingAccounts[item.GetIdentifier()] = null;
                     }
                 }
-                if (missingAccounts.Count > 0 && AppContext.dqr(UiText.gel()) == DialogResult.Yes)
+                if (missingAccounts.Count > 0 && AppContext.AskYesNo(UiText.gel()) == DialogResult.Yes)
                 {
                     ItemSelectionForm3.ShowSelectionWithMarks(CatalogKind.Accounts, true, missingAccounts);
                 }
@@ -1432,10 +1432,10 @@ public sealed class PaymentAllocationForm : Form
 
             if (objectIds.Count > 0)
             {
-                ItemSource objects = DelegateBridge.iiq(new RecordListRequest(AppContext.dno().zjm(), AppContext.dno().uho()));
+                ItemSource objects = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
                 if (objects.GetMode() != MyError.Result.OK)
                 {
-                    AppContext.dql(objects.GetDescription());
+                    AppContext.ShowError(objects.GetDescription());
                     return;
                 }
                 Dictionary<int, StatefulRecordBase> objectIndex = rescanPackageSourceDataCache(objects.GetItems(), objects.nwe());
@@ -1448,7 +1448,7 @@ public sealed class PaymentAllocationForm : Form
                         missingObjects[item.GetIdentifier()] = null;
                     }
                 }
-                if (missingObjects.Count > 0 && AppContext.dqr(UiText.geo()) == DialogResult.Yes)
+                if (missingObjects.Count > 0 && AppContext.AskYesNo(UiText.geo()) == DialogResult.Yes)
                 {
                     ItemSelectionForm3.ShowSelectionWithMarks(CatalogKind.Objects, true, missingObjects);
                 }
@@ -1456,10 +1456,10 @@ public sealed class PaymentAllocationForm : Form
 
             if (profitIds.Count > 0)
             {
-                SchemaTable profits = DelegateBridge.ikm(new BytePayload(AppContext.dno().zjm(), AppContext.dno().uho()));
+                SchemaTable profits = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
                 if (profits.GetMode() != MyError.Result.OK)
                 {
-                    AppContext.dql(profits.GetDescription());
+                    AppContext.ShowError(profits.GetDescription());
                     return;
                 }
                 Dictionary<int, StatefulRecordBase> profitIndex = rescanPackageSourceDataCache(profits.GetItems(), profits.GetColumns());
@@ -1472,7 +1472,7 @@ public sealed class PaymentAllocationForm : Form
                         missingProfits[item.GetIdentifier()] = null;
                     }
                 }
-                if (missingProfits.Count > 0 && AppContext.dqr(UiText.gej()) == DialogResult.Yes)
+                if (missingProfits.Count > 0 && AppContext.AskYesNo(UiText.gej()) == DialogResult.Yes)
                 {
                     ItemSelectionForm3.ShowSelectionWithMarks(CatalogKind.Profits, true, missingProfits);
                 }
@@ -1480,13 +1480,13 @@ public sealed class PaymentAllocationForm : Form
 
             // The save happens only after all the catalog checks. Only then is TransfersSaved set,
             // which is what TryEditSelection returns to its caller.
-            SavedState saveResult = DelegateBridge.iot(new ItemListRecord(AppContext.dno().zjm(), AppContext.dno().uho(), schedule.ToArray(), record_pb.qgj()));
+            SavedState saveResult = DelegateBridge.iot(new ItemListRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), schedule.ToArray(), record_pb.qgj()));
             if (saveResult.GetMode() != MyError.Result.OK)
             {
-                AppContext.dql(saveResult.GetDescription());
+                AppContext.ShowError(saveResult.GetDescription());
                 return;
             }
-            AppContext.dqj(UiText.grp());
+            AppContext.ShowInfo(UiText.grp());
             TransfersSaved = true;
             Close();
             return;
@@ -1516,21 +1516,21 @@ public sealed class PaymentAllocationForm : Form
             // and moves the current cell to that row's source cell.
             if (!product.GetMinQuantity().HasValue)
             {
-                AppContext.dql(UiText.hct());
+                AppContext.ShowError(UiText.hct());
                 grdVwClnRecords.CurrentCell = row.Cells[sourceColumn.Index];
                 return;
             }
             decimal price = 0m;
             decimal quantity = 0m;
-            if (!AppContext.dra(Utilities.ToStringOrEmpty(row.Cells[clnPrice.Index].Value), out price))
+            if (!AppContext.TryParseDecimal(Utilities.ToStringOrEmpty(row.Cells[clnPrice.Index].Value), out price))
             {
-                AppContext.dql(UiText.gks());
+                AppContext.ShowError(UiText.gks());
                 grdVwClnRecords.CurrentCell = row.Cells[clnPrice.Index];
                 return;
             }
-            if (!AppContext.dra(Utilities.ToStringOrEmpty(row.Cells[clnQuantity.Index].Value), out quantity))
+            if (!AppContext.TryParseDecimal(Utilities.ToStringOrEmpty(row.Cells[clnQuantity.Index].Value), out quantity))
             {
-                AppContext.dql(UiText.gks());
+                AppContext.ShowError(UiText.gks());
                 grdVwClnRecords.CurrentCell = row.Cells[clnQuantity.Index];
                 return;
             }
@@ -1542,7 +1542,7 @@ public sealed class PaymentAllocationForm : Form
             }
             catch (OverflowException)
             {
-                AppContext.dql(UiText.gaq());
+                AppContext.ShowError(UiText.gaq());
                 grdVwClnRecords.CurrentCell = row.Cells[clnTotal.Index];
                 return;
             }
@@ -1590,7 +1590,7 @@ public sealed class PaymentAllocationForm : Form
         {
             if (result.Count == 0)
             {
-                AppContext.dqj(UiText.grj());
+                AppContext.ShowInfo(UiText.grj());
                 return;
             }
         }
@@ -1598,13 +1598,13 @@ public sealed class PaymentAllocationForm : Form
         {
             if (entries.Count == 0)
             {
-                AppContext.dqj(UiText.grj());
+                AppContext.ShowInfo(UiText.grj());
                 return;
             }
-            RecordWithItems saved = DelegateBridge.ipc(new ListPacket(AppContext.dno().zjm(), AppContext.dno().uho(), record_pb.qgj(), entries.ToArray()));
+            RecordWithItems saved = DelegateBridge.ipc(new ListPacket(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), record_pb.qgj(), entries.ToArray()));
             if (saved.GetMode() != MyError.Result.OK)
             {
-                AppContext.dql(saved.GetDescription());
+                AppContext.ShowError(saved.GetDescription());
                 return;
             }
             // Only items whose returned number matches a sent row are turned into results.
@@ -1642,12 +1642,12 @@ public sealed class PaymentAllocationForm : Form
 
     private void btnExport_ButtonClick(object sender, EventArgs e)
     {
-        AppContext.drc(grdVwClnRecords, Text);
+        AppContext.PrintGrid(grdVwClnRecords, Text);
     }
 
     private void mnuExportAll_Click(object sender, EventArgs e)
     {
-        AppContext.drb(grdVwClnRecords, Text);
+        AppContext.PrintGridPreview(grdVwClnRecords, Text);
     }
 
     private void btnSelectAll_Click(object sender, EventArgs e)

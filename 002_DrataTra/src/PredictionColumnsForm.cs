@@ -155,7 +155,7 @@ public sealed class PredictionColumnsForm : System.Windows.Forms.Form {
   }
 
   public static PeriodSnapshot EditReportColumns(ProfileEntry profile) {
-    var segmentation = DelegateBridge.LoadReportSegmentation(new ListRequest3(AppContext.Current().GetUserName(), AppContext.Current().GetDatabaseName(), profile.GetIdentifier2()));
+    var segmentation = DelegateBridge.LoadReportSegmentation(new ListRequest3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), profile.GetIdentifier2()));
 
     if (segmentation.GetMode() != ResultCode.Success) {
       AppContext.ShowError(segmentation.GetDescription());
@@ -199,7 +199,7 @@ public sealed class PredictionColumnsForm : System.Windows.Forms.Form {
         }
     }
 
-    var snapshot = new PeriodSnapshot(AppContext.Current().GetUserName(), AppContext.Current().GetDatabaseName(), profile.GetIdentifier2(), periods, dates);
+    var snapshot = new PeriodSnapshot(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), profile.GetIdentifier2(), periods, dates);
     return snapshot;
   }
 
@@ -215,7 +215,7 @@ public sealed class PredictionColumnsForm : System.Windows.Forms.Form {
 
     if (entry == null) return true;
 
-    var allowed = AppContext.Current().CanAccessProfile(entry.GetIdentifier2());
+    var allowed = AppContext.GetSession().CanAccessProfile(entry.GetIdentifier2());
 
     if (allowed)
       return true;
@@ -249,7 +249,7 @@ public sealed class PredictionColumnsForm : System.Windows.Forms.Form {
 
     if (snapshot == null) return null;
 
-    return new ReportSnapshot(AppContext.Current().GetUserName(), AppContext.Current().GetDatabaseName(), snapshot.PeriodEntries(), report, snapshot.DateEntries());
+    return new ReportSnapshot(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), snapshot.PeriodEntries(), report, snapshot.DateEntries());
   }
 
   private void OnCancelClick(object sender, System.EventArgs args) {

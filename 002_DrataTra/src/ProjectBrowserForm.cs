@@ -29,7 +29,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         {
             // Only the Zoom window subscribes to audit entries. OnFormClosed unsubscribes the same
             // handler, so the subscribe and unsubscribe must stay paired by mode.
-            AppContext.dom(new EntryAction(this.OnAuditEntry));
+            AppContext.AddEntryHandler(new EntryAction(this.OnAuditEntry));
         }
     }
 
@@ -49,7 +49,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
 
     protected override bool CanOpen()
     {
-        return AppContext.dno().zjr();
+        return AppContext.GetSession().zjr();
     }
 
     /// <summary>
@@ -117,24 +117,24 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     {
         if (e != null)
         {
-            if (AppContext.dno() == null)
+            if (AppContext.GetSession() == null)
             {
                 return false;
             }
-            if (AppContext.dno().zjp() || AppContext.dno().zjv())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zjv())
             {
                 return true;
             }
             ReportRow report = e as ReportRow;
             if (report != null)
             {
-                if (AppContext.dno().zit() == null)
+                if (AppContext.GetSession().zit() == null)
                 {
                     return false;
                 }
                 // The allowed-id array is copied into a List on every call just to use Contains,
                 // so each check is linear in the list size.
-                if (new List<int>(AppContext.dno().zit()).Contains(report.GetIdentifier()))
+                if (new List<int>(AppContext.GetSession().zit()).Contains(report.GetIdentifier()))
                 {
                     return true;
                 }
@@ -149,10 +149,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     /// </summary>
     protected override bool LoadItems()
     {
-        ItemSource source = DelegateBridge.iiq(new RecordListRequest(AppContext.dno().zjm(), AppContext.dno().uho()));
+        ItemSource source = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
         if (source.GetMode() != ResultCode.NoError)
         {
-            AppContext.dql(source.GetDescription());
+            AppContext.ShowError(source.GetDescription());
             this.reportRows = null;
             Grid.dvs().Clear();
             return false;
@@ -233,10 +233,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             return false;
         }
         ReportRow report = (ReportRow) e;
-        aki result = DelegateBridge.iiv(new RemoveRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId()));
+        aki result = DelegateBridge.iiv(new RemoveRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), report.GetId()));
         if (result.GetMode() != ResultCode.NoError)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             return false;
         }
         return true;
@@ -249,10 +249,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             return false;
         }
         TreeNode2 node = (TreeNode2) e;
-        AttachmentLink result = DelegateBridge.iip(new SavedRecord(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetId()));
+        AttachmentLink result = DelegateBridge.iip(new SavedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), node.GetId()));
         if (result.GetMode() != ResultCode.NoError)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             return false;
         }
         return true;
@@ -319,7 +319,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         else
         {
             instance = new ProjectBrowserForm(FormMode.Zoom);
-            instance.MdiParent = AppContext.dnn();
+            instance.MdiParent = AppContext.GetMainWindow();
             if (!instance.LoadCatalog(false))
             {
                 instance.Dispose();
@@ -394,7 +394,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         if (this.GetMode() == FormMode.Zoom)
         {
             instance = null;
-            AppContext.don(new EntryAction(this.OnAuditEntry));
+            AppContext.RemoveEntryHandler(new EntryAction(this.OnAuditEntry));
         }
     }
 
@@ -427,10 +427,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         TreeNode2 node = e.Tag as TreeNode2;
         if (node != null)
         {
-            AltValueRecord nodeResult = DelegateBridge.iil(new ControlRequest(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetId()));
+            AltValueRecord nodeResult = DelegateBridge.iil(new ControlRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), node.GetId()));
             if (nodeResult.GetMode() != ResultCode.NoError)
             {
-                AppContext.dql(nodeResult.GetDescription());
+                AppContext.ShowError(nodeResult.GetDescription());
                 return false;
             }
             return true;
@@ -438,10 +438,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         ReportRow report = e.Tag as ReportRow;
         if (report != null)
         {
-            SingleResult reportResult = DelegateBridge.iir(new RecordIdRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId()));
+            SingleResult reportResult = DelegateBridge.iir(new RecordIdRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), report.GetId()));
             if (reportResult.GetMode() != ResultCode.NoError)
             {
-                AppContext.dql(reportResult.GetDescription());
+                AppContext.ShowError(reportResult.GetDescription());
                 return false;
             }
             return true;
@@ -454,10 +454,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         TreeNode2 node = e.Tag as TreeNode2;
         if (node != null)
         {
-            KeyedTextEntry nodeResult = DelegateBridge.iim(new ControlRequest(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetId()));
+            KeyedTextEntry nodeResult = DelegateBridge.iim(new ControlRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), node.GetId()));
             if (nodeResult.GetMode() != ResultCode.NoError)
             {
-                AppContext.dql(nodeResult.GetDescription());
+                AppContext.ShowError(nodeResult.GetDescription());
             }
         }
         else
@@ -465,10 +465,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             ReportRow report = e.Tag as ReportRow;
             if (report != null)
             {
-                KeyedTextEntry reportResult = DelegateBridge.iis(new RecordIdRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId()));
+                KeyedTextEntry reportResult = DelegateBridge.iis(new RecordIdRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), report.GetId()));
                 if (reportResult.GetMode() != ResultCode.NoError)
                 {
-                    AppContext.dql(reportResult.GetDescription());
+                    AppContext.ShowError(reportResult.GetDescription());
                 }
             }
         }
@@ -485,10 +485,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         TreeNode2 node = row.Tag as TreeNode2;
         if (node != null)
         {
-            TemplateResponse nodeResult = DelegateBridge.iin(new TimedRecord(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetId(), node.GetName(), new int?(targetNode.GetId()), false, null));
+            TemplateResponse nodeResult = DelegateBridge.iin(new TimedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), node.GetId(), node.GetName(), new int?(targetNode.GetId()), false, null));
             if (nodeResult.GetMode() != ResultCode.NoError)
             {
-                AppContext.dql(nodeResult.GetDescription());
+                AppContext.ShowError(nodeResult.GetDescription());
             }
             this.ReloadCatalog();
         }
@@ -499,10 +499,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             {
                 // Moving a project resends its title, sequence and path with the new parent id, so
                 // those values stay as they were.
-                ayx reportResult = DelegateBridge.iit(new ModifyRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId(), report.GetTitle(), new int?(targetNode.GetId()), report.GetSequence(), report.GetPath(), false, null));
+                ayx reportResult = DelegateBridge.iit(new ModifyRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), report.GetId(), report.GetTitle(), new int?(targetNode.GetId()), report.GetSequence(), report.GetPath(), false, null));
                 if (reportResult.GetMode() != ResultCode.NoError)
                 {
-                    AppContext.dql(reportResult.GetDescription());
+                    AppContext.ShowError(reportResult.GetDescription());
                 }
                 this.ReloadCatalog();
             }
@@ -663,15 +663,15 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     /// </summary>
     protected override bool CanCreateItem()
     {
-        if (!AppContext.dnq().aajb())
+        if (!AppContext.GetLicense().aajb())
         {
             return false;
         }
-        if (AppContext.dno().zjp())
+        if (AppContext.GetSession().IsAdministrator())
         {
             return true;
         }
-        if (AppContext.dno().zkp())
+        if (AppContext.GetSession().zkp())
         {
             return true;
         }
@@ -683,15 +683,15 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     /// </summary>
     protected override bool CanCopyItem()
     {
-        if (!AppContext.dnq().aajc())
+        if (!AppContext.GetLicense().aajc())
         {
             return false;
         }
-        if (AppContext.dno().zjp())
+        if (AppContext.GetSession().IsAdministrator())
         {
             return true;
         }
-        if (AppContext.dno().zkq())
+        if (AppContext.GetSession().zkq())
         {
             return true;
         }
@@ -710,10 +710,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     protected override int GetItemSequence(ColumnSetBase e, int? parentId)
     {
         TreeNode2 node = e as TreeNode2;
-        ObjectRecord2 result = DelegateBridge.iio(new InsertRequest(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetName(), parentId, null));
+        ObjectRecord2 result = DelegateBridge.iio(new InsertRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), node.GetName(), parentId, null));
         if (result.GetMode() != ResultCode.NoError)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             return -1;
         }
         return result.GetTarget().ddx();
@@ -726,10 +726,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     protected override int CreateItemSequence(StatefulRecordBase e, int parentId)
     {
         ReportRow report = e as ReportRow;
-        ReferenceEntry2 result = DelegateBridge.iiu(new AddRequest2(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetTitle(), new int?(parentId), report.GetSequence(), report.GetPath(), null));
+        ReferenceEntry2 result = DelegateBridge.iiu(new AddRequest2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), report.GetTitle(), new int?(parentId), report.GetSequence(), report.GetPath(), null));
         if (result.GetMode() != ResultCode.NoError)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             return -1;
         }
         return result.GetReference().xiw();

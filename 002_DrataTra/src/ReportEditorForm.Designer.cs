@@ -659,7 +659,7 @@ public sealed partial class ReportEditorForm
         this.periodPageSetupItem.Text = UiText.gvr();
         this.periodPageSetupItem.Click += new global::System.EventHandler((sender, args) =>
         {
-            AppContext.drb(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
+            AppContext.PrintGridPreview(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
         });
         // 
         // periodsMovePanel
@@ -810,7 +810,7 @@ public sealed partial class ReportEditorForm
 
             if (args.Control && args.KeyCode == global::System.Windows.Forms.Keys.P)
             {
-                AppContext.drc(columnsGrid, string.Format(UiText.fxa(), reportDefinition.GetTitle()));
+                AppContext.PrintGrid(columnsGrid, string.Format(UiText.fxa(), reportDefinition.GetTitle()));
             }
 
             if (args.Control && args.KeyCode == global::System.Windows.Forms.Keys.X)
@@ -915,7 +915,7 @@ public sealed partial class ReportEditorForm
         this.columnPrintButton.Text = UiText.gvn();
         this.columnPrintButton.ButtonClick += new global::System.EventHandler((sender, args) =>
         {
-            AppContext.drc(columnsGrid, string.Format(UiText.fxa(), reportDefinition.GetTitle()));
+            AppContext.PrintGrid(columnsGrid, string.Format(UiText.fxa(), reportDefinition.GetTitle()));
         });
         // 
         // columnPageSetupItem
@@ -2053,7 +2053,7 @@ public sealed partial class ReportEditorForm
 
             if (HasChanges() && !isSaved)
             {
-                global::System.Windows.Forms.DialogResult answer = AppContext.dqt(UiText.gxr());
+                global::System.Windows.Forms.DialogResult answer = AppContext.AskYesNoCancel(UiText.gxr());
                 if (answer == global::System.Windows.Forms.DialogResult.Cancel)
                 {
                     args.Cancel = true;
@@ -2078,13 +2078,13 @@ public sealed partial class ReportEditorForm
                 return;
             }
 
-            DelegateBridge.ikc(new SequencedRecord(AppContext.dno().zjm(), AppContext.dno().uho(), reportDefinition.GetKind()));
+            DelegateBridge.ikc(new SequencedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), reportDefinition.GetKind()));
         });
         this.Load += new global::System.EventHandler((sender, args) =>
         {
             if (returnDefinitionOnly)
             {
-                if (AppContext.dnj())
+                if (AppContext.IsHoldingMode())
                 {
                     tabControl.SelectedTab = periodsTab;
                     ActiveControl = periodsGrid;

@@ -35,7 +35,7 @@ public sealed partial class ReportEditorForm : Form
         }
         // The two branches show either the company tab or the six other dimension tabs. The
         // available libraries follow the same split.
-        if (AppContext.dnj())
+        if (AppContext.IsHoldingMode())
         {
             tabControl.TabPages.Remove(frcTab);
             tabControl.TabPages.Remove(budgetTab);
@@ -329,12 +329,12 @@ public sealed partial class ReportEditorForm : Form
 
     public static bool ShowNewReport(int reportId)
     {
-        ReportPackage package = DelegateBridge.iof(new AccessCheckRequest(AppContext.dno().zjm(), AppContext.dno().uho(), reportId, true, true));
+        ReportPackage package = DelegateBridge.iof(new AccessCheckRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), reportId, true, true));
         // A mode other than 0 in the reply means the report cannot be opened; its description is
         // shown and no dialog appears.
         if (package.GetMode() != 0)
         {
-            AppContext.dql(package.GetDescription());
+            AppContext.ShowError(package.GetDescription());
             return false;
         }
         using (ReportEditorForm form = new ReportEditorForm(package, false))
@@ -349,10 +349,10 @@ public sealed partial class ReportEditorForm : Form
 
     public static ReportDefinition ShowEditReport(int reportId)
     {
-        ReportPackage package = DelegateBridge.iof(new AccessCheckRequest(AppContext.dno().zjm(), AppContext.dno().uho(), reportId, false, true));
+        ReportPackage package = DelegateBridge.iof(new AccessCheckRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), reportId, false, true));
         if (package.GetMode() != 0)
         {
-            AppContext.dql(package.GetDescription());
+            AppContext.ShowError(package.GetDescription());
             return null;
         }
         // The form is created in definition-only mode, so the edited definition is returned to the
@@ -478,7 +478,7 @@ public sealed partial class ReportEditorForm : Form
         // A count of 1 means only the new-row placeholder exists, so there is no real period.
         if (periodsGrid.Rows.Count == 0 || periodsGrid.Rows.Count == 1)
         {
-            AppContext.dql(UiText.hht());
+            AppContext.ShowError(UiText.hht());
             tabControl.SelectedTab = periodsTab;
             return false;
         }
@@ -491,14 +491,14 @@ public sealed partial class ReportEditorForm : Form
             object name = row.Cells[periodNameColumn.Index].Value;
             if (name == null || string.IsNullOrEmpty(name.ToString()))
             {
-                AppContext.dql(UiText.hii());
+                AppContext.ShowError(UiText.hii());
                 tabControl.SelectedTab = periodsTab;
                 periodsGrid.CurrentCell = row.Cells[periodNameColumn.Index];
                 return false;
             }
             if (row.Cells[periodTypeColumn.Index].Value == null)
             {
-                AppContext.dql(UiText.hij());
+                AppContext.ShowError(UiText.hij());
                 tabControl.SelectedTab = periodsTab;
                 periodsGrid.CurrentCell = row.Cells[periodTypeColumn.Index];
                 return false;
@@ -508,7 +508,7 @@ public sealed partial class ReportEditorForm : Form
         // The same rule applies to columns: the placeholder row alone does not count.
         if (columnsGrid.Rows.Count == 0 || columnsGrid.Rows.Count == 1)
         {
-            AppContext.dql(UiText.hhs());
+            AppContext.ShowError(UiText.hhs());
             tabControl.SelectedTab = columnsTab;
             return false;
         }
@@ -527,7 +527,7 @@ public sealed partial class ReportEditorForm : Form
                 object lockedValue = row.Cells[columnLockedColumn.Index].Value;
                 if (lockedValue != null && (bool)lockedValue)
                 {
-                    AppContext.dql(UiText.fvr());
+                    AppContext.ShowError(UiText.fvr());
                     tabControl.SelectedTab = columnsTab;
                     columnsGrid.CurrentCell = row.Cells[columnLockedColumn.Index];
                     return false;
@@ -535,7 +535,7 @@ public sealed partial class ReportEditorForm : Form
                 object lockedClosedValue = row.Cells[columnLockedClosedColumn.Index].Value;
                 if (lockedClosedValue != null && (bool)lockedClosedValue)
                 {
-                    AppContext.dql(UiText.fvs());
+                    AppContext.ShowError(UiText.fvs());
                     tabControl.SelectedTab = columnsTab;
                     columnsGrid.CurrentCell = row.Cells[columnLockedClosedColumn.Index];
                     return false;
@@ -545,7 +545,7 @@ public sealed partial class ReportEditorForm : Form
             object title = row.Cells[columnTitleColumn.Index].Value;
             if (title == null || string.IsNullOrEmpty(title.ToString()))
             {
-                AppContext.dql(UiText.hia());
+                AppContext.ShowError(UiText.hia());
                 tabControl.SelectedTab = columnsTab;
                 columnsGrid.CurrentCell = row.Cells[columnTitleColumn.Index];
                 return false;
@@ -553,7 +553,7 @@ public sealed partial class ReportEditorForm : Form
             DataGridViewRow periodRow = row.Cells[columnPeriodColumn.Index].Value as DataGridViewRow;
             if (periodRow == null)
             {
-                AppContext.dql(UiText.hib());
+                AppContext.ShowError(UiText.hib());
                 tabControl.SelectedTab = columnsTab;
                 columnsGrid.CurrentCell = row.Cells[columnPeriodColumn.Index];
                 return false;
@@ -564,7 +564,7 @@ public sealed partial class ReportEditorForm : Form
             object typeValue = row.Cells[columnTypeColumn.Index].Value;
             if (typeValue == null)
             {
-                AppContext.dql(UiText.hic());
+                AppContext.ShowError(UiText.hic());
                 tabControl.SelectedTab = columnsTab;
                 columnsGrid.CurrentCell = row.Cells[columnTypeColumn.Index];
                 return false;
@@ -576,7 +576,7 @@ public sealed partial class ReportEditorForm : Form
                 TortaRo.Common.PeriodType periodType = (TortaRo.Common.PeriodType)periodRow.Cells[periodTypeColumn.Index].Value;
                 if (periodType == TortaRo.Common.PeriodType.Date || periodType == TortaRo.Common.PeriodType.DateRange)
                 {
-                    AppContext.dql(UiText.hho());
+                    AppContext.ShowError(UiText.hho());
                     tabControl.SelectedTab = columnsTab;
                     columnsGrid.CurrentCell = row.Cells[columnTypeColumn.Index];
                     return false;
@@ -585,7 +585,7 @@ public sealed partial class ReportEditorForm : Form
             object segmentationValue = row.Cells[columnSegmentationColumn.Index].Value;
             if (segmentationValue == null)
             {
-                AppContext.dql(UiText.hhv());
+                AppContext.ShowError(UiText.hhv());
                 tabControl.SelectedTab = columnsTab;
                 columnsGrid.CurrentCell = row.Cells[columnSegmentationColumn.Index];
                 return false;
@@ -604,7 +604,7 @@ public sealed partial class ReportEditorForm : Form
                 }
                 if (columnCount > 1)
                 {
-                    AppContext.dql(UiText.gis());
+                    AppContext.ShowError(UiText.gis());
                     tabControl.SelectedTab = columnsTab;
                     columnsGrid.CurrentCell = row.Cells[columnSegmentationColumn.Index];
                     return false;
@@ -616,7 +616,7 @@ public sealed partial class ReportEditorForm : Form
         {
             if (!row.IsNewRow && !usedPeriods.ContainsKey(row))
             {
-                AppContext.dql(UiText.hio());
+                AppContext.ShowError(UiText.hio());
                 tabControl.SelectedTab = periodsTab;
                 periodsGrid.CurrentCell = row.Cells[periodNameColumn.Index];
                 return false;
@@ -625,7 +625,7 @@ public sealed partial class ReportEditorForm : Form
 
         if (selectedLibrariesGrid.Rows.Count == 0)
         {
-            AppContext.dql(UiText.hih());
+            AppContext.ShowError(UiText.hih());
             tabControl.SelectedTab = librariesTab;
             return false;
         }
@@ -637,13 +637,13 @@ public sealed partial class ReportEditorForm : Form
         {
             if (holdingMode == SelectionMode.SelectInHolding)
             {
-                AppContext.dql(string.Format(UiText.fxx(), UiText.fvy(), UiText.fyf()));
+                AppContext.ShowError(string.Format(UiText.fxx(), UiText.fvy(), UiText.fyf()));
                 tabControl.SelectedTab = contractorTab;
                 return false;
             }
             if (holdingMode == SelectionMode.SelectNotInHolding)
             {
-                AppContext.dql(string.Format(UiText.fxx(), UiText.fvy(), UiText.fyh()));
+                AppContext.ShowError(string.Format(UiText.fxx(), UiText.fvy(), UiText.fyh()));
                 tabControl.SelectedTab = contractorTab;
                 return false;
             }
@@ -652,7 +652,7 @@ public sealed partial class ReportEditorForm : Form
         int companyPosition = GetLibraryPosition(ColumnKind.Company);
         if (companyPosition > 0)
         {
-            AppContext.dql(UiText.fxm());
+            AppContext.ShowError(UiText.fxm());
             tabControl.SelectedTab = librariesTab;
             return false;
         }
@@ -672,14 +672,14 @@ public sealed partial class ReportEditorForm : Form
             }
             if (columnCount > 1)
             {
-                AppContext.dql(UiText.gio());
+                AppContext.ShowError(UiText.gio());
                 tabControl.SelectedTab = columnsTab;
                 return false;
             }
             int accountPosition = GetLibraryPosition(ColumnKind.Acount);
             if (accountPosition < 0)
             {
-                AppContext.dql(UiText.gin());
+                AppContext.ShowError(UiText.gin());
                 tabControl.SelectedTab = librariesTab;
                 return false;
             }
@@ -688,51 +688,51 @@ public sealed partial class ReportEditorForm : Form
             {
                 if (accountPosition != 1)
                 {
-                    AppContext.dql(UiText.gkl());
+                    AppContext.ShowError(UiText.gkl());
                     tabControl.SelectedTab = librariesTab;
                     return false;
                 }
             }
             else if (accountPosition != 0)
             {
-                AppContext.dql(UiText.gkl());
+                AppContext.ShowError(UiText.gkl());
                 tabControl.SelectedTab = librariesTab;
                 return false;
             }
             SelectionMode2 secondaryLevel = (SelectionMode2)secondaryLevelComboBox.SelectedValue;
             if (primaryLevel != SelectionMode2.SelectAll || holdingMode != SelectionMode.SelectAll || secondaryLevel != SelectionMode2.SelectAll)
             {
-                AppContext.dql(UiText.gjk());
+                AppContext.ShowError(UiText.gjk());
                 tabControl.SelectedTab = optionsTab;
                 return false;
             }
             if (!frcCheckBox.Checked)
             {
-                AppContext.dql(UiText.gji());
+                AppContext.ShowError(UiText.gji());
                 tabControl.SelectedTab = frcTab;
                 return false;
             }
             if (!budgetCheckBox.Checked)
             {
-                AppContext.dql(UiText.gjf());
+                AppContext.ShowError(UiText.gjf());
                 tabControl.SelectedTab = budgetTab;
                 return false;
             }
             if (!fmaCheckBox.Checked)
             {
-                AppContext.dql(UiText.gjh());
+                AppContext.ShowError(UiText.gjh());
                 tabControl.SelectedTab = fmaTab;
                 return false;
             }
             if (!contractorCheckBox.Checked)
             {
-                AppContext.dql(UiText.gjg());
+                AppContext.ShowError(UiText.gjg());
                 tabControl.SelectedTab = contractorTab;
                 return false;
             }
             if (!projectCheckBox.Checked)
             {
-                AppContext.dql(UiText.gjj());
+                AppContext.ShowError(UiText.gjj());
                 tabControl.SelectedTab = projectTab;
                 return false;
             }
@@ -841,7 +841,7 @@ public sealed partial class ReportEditorForm : Form
             companySelection.SelectedFolderIds,
             companySelection.SelectedItemIds,
             companyOptions,
-            AppContext.dnj());
+            AppContext.IsHoldingMode());
     }
 
     private bool SaveDefinition()
@@ -853,16 +853,16 @@ public sealed partial class ReportEditorForm : Form
         {
             return false;
         }
-        ScalarNode result = DelegateBridge.iog(new ReportLayoutRecord(AppContext.dno().zjm(), AppContext.dno().uho(), definition));
+        ScalarNode result = DelegateBridge.iog(new ReportLayoutRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), definition));
         // A mode other than 0 in the server reply is treated as an error, and its description is
         // shown.
         if (result.GetMode() != 0)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             return false;
         }
-        AppContext.dpl(definition.GetKind());
-        AppContext.dqj(UiText.gyi());
+        AppContext.NotifyReportChanged(definition.GetKind());
+        AppContext.ShowInfo(UiText.gyi());
         return true;
     }
 
@@ -1014,11 +1014,11 @@ public sealed partial class ReportEditorForm : Form
             if (row.Cells[columnPeriodColumn.Index].Value == periodRow)
             {
                 object title = row.Cells[columnTitleColumn.Index].Value;
-                AppContext.dqj(string.Format(UiText.fue(), title != null ? title.ToString() : string.Empty));
+                AppContext.ShowInfo(string.Format(UiText.fue(), title != null ? title.ToString() : string.Empty));
                 return;
             }
         }
-        if (AppContext.dqr(UiText.gbb()) == DialogResult.Yes)
+        if (AppContext.AskYesNo(UiText.gbb()) == DialogResult.Yes)
         {
             periodsGrid.Rows.RemoveAt(periodRow.Index);
             MarkModified();
@@ -1032,7 +1032,7 @@ public sealed partial class ReportEditorForm : Form
 
     private void OnPeriodPrintClick(object sender, EventArgs args)
     {
-        AppContext.drc(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
+        AppContext.PrintGrid(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
     }
 
     private void OnPeriodsKeyDown(object sender, KeyEventArgs args)
@@ -1047,7 +1047,7 @@ public sealed partial class ReportEditorForm : Form
         }
         if (args.Control && args.KeyCode == Keys.P)
         {
-            AppContext.drc(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
+            AppContext.PrintGrid(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
         }
         if (args.Control && args.KeyCode == Keys.X)
         {
@@ -1130,7 +1130,7 @@ public sealed partial class ReportEditorForm : Form
         {
             return;
         }
-        if (AppContext.dqr(UiText.gba()) != DialogResult.Yes)
+        if (AppContext.AskYesNo(UiText.gba()) != DialogResult.Yes)
         {
             return;
         }
@@ -1140,7 +1140,7 @@ public sealed partial class ReportEditorForm : Form
 
     private void OnColumnPageSetupClick(object sender, EventArgs args)
     {
-        AppContext.drb(columnsGrid, string.Format(UiText.fxa(), reportDefinition.GetTitle()));
+        AppContext.PrintGridPreview(columnsGrid, string.Format(UiText.fxa(), reportDefinition.GetTitle()));
     }
 
     private void OnColumnsRowsAdded(object sender, DataGridViewRowsAddedEventArgs args)
@@ -1177,7 +1177,7 @@ public sealed partial class ReportEditorForm : Form
         availableLibrariesGrid.Rows[rowIndex].Tag = ColumnKind.Project;
         rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.fqz() });
         availableLibrariesGrid.Rows[rowIndex].Tag = ColumnKind.Acount;
-        if (AppContext.dnj())
+        if (AppContext.IsHoldingMode())
         {
             rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.fxk() });
             availableLibrariesGrid.Rows[rowIndex].Tag = ColumnKind.Company;

@@ -93,7 +93,7 @@ public sealed class ResultsDialog : Form
 
     private void PreviewGrid()
     {
-        AppContext.PreviewGrid(dgvResults, Text);
+        AppContext.PrintGridPreview(dgvResults, Text);
     }
 
     private void FindInGrid()

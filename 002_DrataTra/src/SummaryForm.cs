@@ -149,7 +149,7 @@ public sealed class SummaryForm : Form
             }
             catch (OverflowException)
             {
-                AppContext.dql(UiText.gaq());
+                AppContext.ShowError(UiText.gaq());
                 this.dgStat.Rows.Clear();
                 return;
             }
@@ -178,12 +178,12 @@ public sealed class SummaryForm : Form
 
     private void QuickPrint()
     {
-        AppContext.drc(this.dgStat, this.Text);
+        AppContext.PrintGrid(this.dgStat, this.Text);
     }
 
     private void PrintGrid()
     {
-        AppContext.drb(this.dgStat, this.Text);
+        AppContext.PrintGridPreview(this.dgStat, this.Text);
     }
 
     private void MoreButton_ButtonClick(object sender, EventArgs e)

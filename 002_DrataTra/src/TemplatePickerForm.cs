@@ -79,7 +79,7 @@ class TemplatePickerForm : CatalogPickerForm {
             // Only the non-modal window listens for master data events; selector dialogs never
             // subscribe, and the FormClosed handler unsubscribes only in Normal mode, so each
             // subscription is paired with exactly one removal.
-            AppContext.dom(new EntryAction(this.OnAuditEntry));
+            AppContext.AddEntryHandler(new EntryAction(this.OnAuditEntry));
         }
     }
 
@@ -98,7 +98,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // The instance is stored before LoadCatalog runs, so it is already set while the first
         // load is in progress.
         TemplatePickerForm.activeInstance = new TemplatePickerForm(CatalogPickerForm.FormMode.Normal);
-        TemplatePickerForm.activeInstance.MdiParent = AppContext.dnn();
+        TemplatePickerForm.activeInstance.MdiParent = AppContext.GetMainWindow();
 
         // If the first load fails, the form is disposed and the field cleared so the next call
         // starts fresh instead of bringing a dead window to front.
@@ -196,7 +196,7 @@ class TemplatePickerForm : CatalogPickerForm {
     /// Open permission
     /// </summary>
     protected override bool CanOpen() {
-        return AppContext.dno().zjq();
+        return AppContext.GetSession().zjq();
     }
 
     /// <summary>
@@ -264,9 +264,9 @@ class TemplatePickerForm : CatalogPickerForm {
     protected override bool LoadItems() {
         // Fetches the whole tree in one call; a nonzero mode is a server error whose text is shown
         // to the user.
-        TableDefinition4 table = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
+        TableDefinition4 table = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
         if (table.GetMode() != 0) {
-            AppContext.dql(table.GetDescription());
+            AppContext.ShowError(table.GetDescription());
             // On failure the cache and grid are both emptied, so no stale rows stay from a
             // previous load.
             this.templates = null;
@@ -359,9 +359,9 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // Deleting a template is a server call; a nonzero mode shows the error and reports no
         // deletion.
-        ChoiceEntry result = DelegateBridge.ConvertGgToAgl(new FlaggedPayload2(AppContext.dno().zjm(), AppContext.dno().uho(), listing.GetNumber()));
+        ChoiceEntry result = DelegateBridge.ConvertGgToAgl(new FlaggedPayload2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), listing.GetNumber()));
         if (result.GetMode() != 0) {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             return false;
         }
 
@@ -380,9 +380,9 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // Deleting a folder goes through the same result pattern, keyed by the folder's GetLevel
         // value.
-        ObjectNode result = DelegateBridge.ConvertAzcToAhv(new BinaryRecord(AppContext.dno().zjm(), AppContext.dno().uho(), group.GetLevel()));
+        ObjectNode result = DelegateBridge.ConvertAzcToAhv(new BinaryRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetLevel()));
         if (result.GetMode() != 0) {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             return false;
         }
 
@@ -473,9 +473,9 @@ class TemplatePickerForm : CatalogPickerForm {
         if (group != null) {
             // Folders and templates use separate server calls; a row holding neither returns false
             // without calling the server.
-            StructRecord groupResult = DelegateBridge.ConvertKsToCa(new AmountRecord3(AppContext.dno().zjm(), AppContext.dno().uho(), group.GetLevel()));
+            StructRecord groupResult = DelegateBridge.ConvertKsToCa(new AmountRecord3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetLevel()));
             if (groupResult.GetMode() != 0) {
-                AppContext.dql(groupResult.GetDescription());
+                AppContext.ShowError(groupResult.GetDescription());
                 return false;
             }
             return true;
@@ -483,9 +483,9 @@ class TemplatePickerForm : CatalogPickerForm {
 
         Listing listing = row.Tag as Listing;
         if (listing != null) {
-            FetchResult listingResult = DelegateBridge.ConvertAloToAyv(new BlobRecord2(AppContext.dno().zjm(), AppContext.dno().uho(), listing.GetNumber()));
+            FetchResult listingResult = DelegateBridge.ConvertAloToAyv(new BlobRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), listing.GetNumber()));
             if (listingResult.GetMode() != 0) {
-                AppContext.dql(listingResult.GetDescription());
+                AppContext.ShowError(listingResult.GetDescription());
                 return false;
             }
             return true;
@@ -501,10 +501,10 @@ class TemplatePickerForm : CatalogPickerForm {
         // succeeded.
         GroupNode group = row.Tag as GroupNode;
         if (group != null) {
-            KeyedTextEntry groupResult = DelegateBridge.ConvertKsToFi(new AmountRecord3(AppContext.dno().zjm(), AppContext.dno().uho(), group.GetLevel()));
+            KeyedTextEntry groupResult = DelegateBridge.ConvertKsToFi(new AmountRecord3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetLevel()));
 
             if (groupResult.GetMode() != 0) {
-                AppContext.dql(groupResult.GetDescription());
+                AppContext.ShowError(groupResult.GetDescription());
             }
 
             return;
@@ -512,9 +512,9 @@ class TemplatePickerForm : CatalogPickerForm {
 
         Listing listing = row.Tag as Listing;
         if (listing != null) {
-            KeyedTextEntry listingResult = DelegateBridge.ConvertAloToFi(new BlobRecord2(AppContext.dno().zjm(), AppContext.dno().uho(), listing.GetNumber()));
+            KeyedTextEntry listingResult = DelegateBridge.ConvertAloToFi(new BlobRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), listing.GetNumber()));
             if (listingResult.GetMode() != 0) {
-                AppContext.dql(listingResult.GetDescription());
+                AppContext.ShowError(listingResult.GetDescription());
             }
         }
     }
@@ -531,9 +531,9 @@ class TemplatePickerForm : CatalogPickerForm {
         if (group != null) {
             // A move resends the item's current fields with the new parent; the list reloads even
             // after an error so the tree matches the server again.
-            ModifyResult groupResult = DelegateBridge.ConvertTzToAir(new RecordEntry3(AppContext.dno().zjm(), AppContext.dno().uho(), group.GetLevel(), group.GetName(), targetGroup.GetLevel(), false, null));
+            ModifyResult groupResult = DelegateBridge.ConvertTzToAir(new RecordEntry3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetLevel(), group.GetName(), targetGroup.GetLevel(), false, null));
             if (groupResult.GetMode() != 0) {
-                AppContext.dql(groupResult.GetDescription());
+                AppContext.ShowError(groupResult.GetDescription());
             }
 
             this.ReloadCatalog();
@@ -543,9 +543,9 @@ class TemplatePickerForm : CatalogPickerForm {
 
         Listing listing = row.Tag as Listing;
         if (listing != null) {
-            ObjectResponse listingResult = DelegateBridge.ConvertVfToBq(new ExtendedRecordPacket(AppContext.dno().zjm(), AppContext.dno().uho(), listing.GetNumber(), listing.GetTitle(), targetGroup.GetLevel(), listing.GetCode(), listing.GetLabel(), listing.GetReference(), false, null));
+            ObjectResponse listingResult = DelegateBridge.ConvertVfToBq(new ExtendedRecordPacket(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), listing.GetNumber(), listing.GetTitle(), targetGroup.GetLevel(), listing.GetCode(), listing.GetLabel(), listing.GetReference(), false, null));
             if (listingResult.GetMode() != 0) {
-                AppContext.dql(listingResult.GetDescription());
+                AppContext.ShowError(listingResult.GetDescription());
             }
 
             this.ReloadCatalog();
@@ -789,7 +789,7 @@ class TemplatePickerForm : CatalogPickerForm {
             if (this.GetMode() == CatalogPickerForm.FormMode.Normal) {
                 TemplatePickerForm.activeInstance = null;
 
-                AppContext.don(new EntryAction(this.OnAuditEntry));
+                AppContext.RemoveEntryHandler(new EntryAction(this.OnAuditEntry));
             }
         });
 
@@ -856,15 +856,15 @@ class TemplatePickerForm : CatalogPickerForm {
     protected override bool CanCreateItem() {
         // This first check must pass; after it, either of the two flags from dno is enough to
         // allow creating.
-        if (!AppContext.dnq().aaiv()) {
+        if (!AppContext.GetLicense().aaiv()) {
             return false;
         }
 
-        if (AppContext.dno().zjp()) {
+        if (AppContext.GetSession().IsAdministrator()) {
             return true;
         }
 
-        if (AppContext.dno().zkh()) {
+        if (AppContext.GetSession().zkh()) {
             return true;
         }
 
@@ -886,20 +886,20 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // The permission source can be missing; that case denies editing before any per-template
         // check.
-        if (AppContext.dno() == null) {
+        if (AppContext.GetSession() == null) {
             return false;
         }
 
-        if (AppContext.dno().zjp()) {
+        if (AppContext.GetSession().IsAdministrator()) {
             return true;
         }
 
-        if (AppContext.dno().zjq()) {
+        if (AppContext.GetSession().zjq()) {
             return true;
         }
 
         // Per-template rights: with no entry for this template's number, editing is denied.
-        SlotRange range = (from slot in AppContext.dno().zjh()
+        SlotRange range = (from slot in AppContext.GetSession().zjh()
                            where slot.GetIndex() == listing.GetNumber()
                            select slot).FirstOrDefault();
         if (range == null) {
@@ -916,15 +916,15 @@ class TemplatePickerForm : CatalogPickerForm {
     /// </summary>
     protected override bool CanCopyItem() {
         // Copying has its own gate and second flag, separate from creating.
-        if (!AppContext.dnq().aaiw()) {
+        if (!AppContext.GetLicense().aaiw()) {
             return false;
         }
 
-        if (AppContext.dno().zjp()) {
+        if (AppContext.GetSession().IsAdministrator()) {
             return true;
         }
 
-        if (AppContext.dno().zki()) {
+        if (AppContext.GetSession().zki()) {
             return true;
         }
 
@@ -946,9 +946,9 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // Copies a folder by name under parentId; -1 is returned on failure so the caller can tell
         // it from a real id.
-        ConfigReply reply = DelegateBridge.ConvertAjxToAxt(new FileRequest(AppContext.dno().zjm(), AppContext.dno().uho(), group.GetName(), parentId, null));
+        ConfigReply reply = DelegateBridge.ConvertAjxToAxt(new FileRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetName(), parentId, null));
         if (reply.GetMode() != 0) {
-            AppContext.dql(reply.GetDescription());
+            AppContext.ShowError(reply.GetDescription());
             return -1;
         }
 
@@ -962,18 +962,18 @@ class TemplatePickerForm : CatalogPickerForm {
     protected override int CreateItemSequence(StatefulRecordBase record, int parentId) {
         // The first call fetches a value that is passed into the copy request below; if it fails
         // the copy is never sent.
-        CallResult lockResult = DelegateBridge.iou(new LockRequest(AppContext.dno().zjm(), AppContext.dno().uho()));
+        CallResult lockResult = DelegateBridge.iou(new LockRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
         if (lockResult.GetMode() != 0) {
-            AppContext.dql(lockResult.GetDescription());
+            AppContext.ShowError(lockResult.GetDescription());
             return -1;
         }
 
         // A record that is not a template makes listing null and fails at the dereference below.
         Listing listing = record as Listing;
 
-        ReferenceResponse response = DelegateBridge.ConvertAvyToBp(new ExtendedBlobRecord(AppContext.dno().zjm(), AppContext.dno().uho(), listing.GetTitle(), parentId, lockResult.cko().dkw(), listing.GetLabel(), listing.GetReference(), null));
+        ReferenceResponse response = DelegateBridge.ConvertAvyToBp(new ExtendedBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), listing.GetTitle(), parentId, lockResult.cko().dkw(), listing.GetLabel(), listing.GetReference(), null));
         if (response.GetMode() != 0) {
-            AppContext.dql(response.GetDescription());
+            AppContext.ShowError(response.GetDescription());
             return -1;
         }
 

@@ -75,7 +75,7 @@ internal sealed partial class TreeSelectionDialog : Form
             {
                 EditMode2 statementStatus;
 
-                if (AppContext.Current.IgnoreStatementStatuses)
+                if (AppContext.GetSession().IgnoreStatementStatuses)
                 {
                     // With statuses ignored, every statement is shown and tagged as EditAndReady,
                     // and the status dictionary is not consulted.
@@ -135,7 +135,7 @@ internal sealed partial class TreeSelectionDialog : Form
         }
 
         // Preenche o dicionário de status dos extratos para associar id/status com rapidez
-        foreach (SlotRange status in AppContext.Current.StatementStatuses)
+        foreach (SlotRange status in AppContext.GetSession().StatementStatuses)
         {
             // Fills the dictionary before the tree is built, since addChildNodes reads it; a
             // repeated index keeps the last status.
@@ -210,7 +210,7 @@ internal sealed partial class TreeSelectionDialog : Form
 
     public static SearchCriteria2 ShowAndPick()
     {
-        TableDefinition4 result = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.Current.UserId, AppContext.Current.Database));
+        TableDefinition4 result = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 
         // Any nonzero mode is treated as a failure: its description is shown and no dialog opens.
         if (result.GetMode() != 0)

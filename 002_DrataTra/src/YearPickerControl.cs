@@ -54,7 +54,7 @@ public sealed class YearPickerControl : UserControl, IPeriodProvider
 		// this handler again, which then passes.
 		if ((int)yearComboBox.SelectedItem != 2015)
 		{
-			AppContext.dqj(UiText.ftx());
+			AppContext.ShowInfo(UiText.ftx());
 			yearComboBox.SelectedItem = 2015;
 		}
 	}

@@ -140,7 +140,7 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
         // warning and is reset. The reset fires this handler again, which then passes.
         if ((int)(this.yearComboBox.SelectedItem) != 2015)
         {
-            AppContext.ShowInformation(UiText.ExportWarningSerie1());
+            AppContext.ShowInfo(UiText.ExportWarningSerie1());
             this.yearComboBox.SelectedItem = 2015;
             return;
         }
@@ -160,7 +160,7 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
         // refreshes.
         if (this.serieComboBox.SelectedIndex != 10)
         {
-            AppContext.ShowInformation(UiText.ExportWarningSerie2());
+            AppContext.ShowInfo(UiText.ExportWarningSerie2());
             this.serieComboBox.SelectedIndex = 10;
             return;
         }
@@ -186,7 +186,7 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
         this.selectedYear = (int)this.yearComboBox.SelectedItem;
         // Rows are matched against the note numbers the server returns for the current period,
         // scenario, series, year and mode.
-        TableResult4 ret_load_note = DelegateBridge.GetBudgetNotes(new ConfigRequest4(AppContext.GetSession().GetPeriodId(), AppContext.GetSession().GetScenarioId(), idserie, this.selectedYear, pproj));
+        TableResult4 ret_load_note = DelegateBridge.GetBudgetNotes(new ConfigRequest4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), idserie, this.selectedYear, pproj));
 
         // On a server error the icons keep their previous state.
         if (ret_load_note.GetMode() != DatabaseErrorCode.NoError)

@@ -136,9 +136,9 @@ namespace DrataTra {
 				return false;
 			}
 			if (lqr() == EditMode.Insert) {
-				ReferenceEntry2 added = DelegateBridge.iiu(new AddRequest2(AppContext.dno().zjm(), AppContext.dno().uho(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, null));
+				ReferenceEntry2 added = DelegateBridge.iiu(new AddRequest2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, null));
 				if (added.dct() != 0) {
-					AppContext.dql(added.dcv());
+					AppContext.ShowError(added.dcv());
 					return false;
 				}
 				resultId = added.GetReference().xiw();
@@ -146,9 +146,9 @@ namespace DrataTra {
 				return true;
 			}
 			if (lqr() == EditMode.Edit) {
-				UpdateResponse updated = DelegateBridge.iit(new ModifyRequest(AppContext.dno().zjm(), AppContext.dno().uho(), record.aayh(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, false, null));
+				UpdateResponse updated = DelegateBridge.iit(new ModifyRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), record.aayh(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, false, null));
 				if (updated.dct() != 0) {
-					AppContext.dql(updated.dcv());
+					AppContext.ShowError(updated.dcv());
 					return false;
 				}
 				resultId = record.aayh();
@@ -237,9 +237,9 @@ namespace DrataTra {
 		/// Loads the record first and stops without showing the dialog if the load fails.
 		/// </summary>
 		public static bool ShowById(int id) {
-			SingleResult result = DelegateBridge.iir(new RecordIdRequest(AppContext.dno().zjm(), AppContext.dno().uho(), id));
+			SingleResult result = DelegateBridge.iir(new RecordIdRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), id));
 			if (result.dct() != 0) {
-				AppContext.dql(result.dcv());
+				AppContext.ShowError(result.dcv());
 				return false;
 			}
 			EntryEditForm form = new EntryEditForm(result.GetValue(), EditMode.Edit);
@@ -258,7 +258,7 @@ namespace DrataTra {
 		/// </summary>
 		protected override void RemoveOnClose() {
 			if (lqr() == EditMode.Edit) {
-				DelegateBridge.iis(new RecordIdRequest(AppContext.dno().zjm(), AppContext.dno().uho(), record.aayh()));
+				DelegateBridge.iis(new RecordIdRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), record.aayh()));
 			}
 		}
 

@@ -23,7 +23,7 @@ namespace DrataTra {
 			UpdateDropState();
 			UpdateButtons();
 			if (mode == CatalogPickerForm.FormMode.List) {
-				AppContext.dom(new EntryAction(OnEntryChanged));
+				AppContext.AddEntryHandler(new EntryAction(OnEntryChanged));
 			}
 		}
 
@@ -42,7 +42,7 @@ namespace DrataTra {
 		}
 
 		protected override bool CanOpen() {
-			return AppContext.dno().zjv();
+			return AppContext.GetSession().zjv();
 		}
 
 		/// <summary>
@@ -77,9 +77,9 @@ namespace DrataTra {
 		/// On failure the grid is cleared and nodes set to null, so old rows never stay on screen.
 		/// </summary>
 		protected override bool LoadItems() {
-			RecordTable table = DelegateBridge.ihy(new PayloadRecord3(AppContext.dno().zjm(), AppContext.dno().uho()));
+			RecordTable table = DelegateBridge.ihy(new PayloadRecord3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
 			if (table.dct() != 0) {
-				AppContext.dql(table.dcv());
+				AppContext.ShowError(table.dcv());
 				nodes = null;
 				Grid.dvs().Clear();
 				return false;
@@ -121,9 +121,9 @@ namespace DrataTra {
 				return false;
 			}
 			NavigationNode node = (NavigationNode)item;
-			ValueEntry result = DelegateBridge.iid(new ListRequest(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetId()));
+			ValueEntry result = DelegateBridge.iid(new ListRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), node.GetId()));
 			if (result.dct() != 0) {
-				AppContext.dql(result.dcv());
+				AppContext.ShowError(result.dcv());
 				return false;
 			}
 			return true;
@@ -154,7 +154,7 @@ namespace DrataTra {
 				return;
 			}
 			instance = new ItemListForm(CatalogPickerForm.FormMode.List);
-			instance.MdiParent = AppContext.dnn();
+			instance.MdiParent = AppContext.GetMainWindow();
 			if (!instance.LoadCatalog(false)) {
 				instance.Dispose();
 				instance = null;
@@ -209,7 +209,7 @@ namespace DrataTra {
 		private void HandleFormClosed(object sender, FormClosedEventArgs e) {
 			if (GetMode() == CatalogPickerForm.FormMode.List) {
 				instance = null;
-				AppContext.don(new EntryAction(OnEntryChanged));
+				AppContext.RemoveEntryHandler(new EntryAction(OnEntryChanged));
 			}
 		}
 

@@ -110,7 +110,7 @@ namespace TortaRo.Presentation
       {
          InitializeComponent();
 
-         if (AppContext.dni())
+         if (AppContext.IsServerMode())
          {
             pnlFileDatabase.Visible = false;
             pnlServerDatabase.Visible = true;
@@ -125,7 +125,7 @@ namespace TortaRo.Presentation
          // and EditServerName skip the automatic reconnect.
          isNotAutoside = false;
 
-         if (AppContext.dni())
+         if (AppContext.IsServerMode())
             butCheckUpdates.Visible = false;
          else
             butCheckUpdates.Visible = true;
@@ -139,25 +139,25 @@ namespace TortaRo.Presentation
          // hidden.
          butCheckUpdates.Visible = false;
 
-         if (AppContext.dno() != null)
+         if (AppContext.GetSession() != null)
          {
-            txtDbName.Text = AppContext.dno().zjn();
-            txtAppVersion.Text = AppContext.dno().zjo();
+            txtDbName.Text = AppContext.GetSession().zjn();
+            txtAppVersion.Text = AppContext.GetSession().zjo();
          }
 
-         if (AppContext.dnn().pzu() != null)
+         if (AppContext.GetMainWindow().pzu() != null)
             butSaveCopy.Enabled = true;
          else
             butSaveCopy.Enabled = false;
 
          // Local component import needs an open database of either kind, a false dnj and the ntr
          // permission.
-         if (AppContext.dno() != null && (AppContext.dno().zjp() || AppContext.dno().zke()) && !AppContext.dnj() && Permissions.ntr())
+         if (AppContext.GetSession() != null && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zke()) && !AppContext.IsHoldingMode() && Permissions.ntr())
             butLocalComponentImport.Visible = true;
          else
             butLocalComponentImport.Visible = false;
 
-         if (AppContext.dno() != null && (AppContext.dno().zjp() || AppContext.dno().zky()) && !AppContext.dnj())
+         if (AppContext.GetSession() != null && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zky()) && !AppContext.IsHoldingMode())
          {
             butAdoImport.Visible = true;
             butReziseImport.Visible = true;
@@ -272,7 +272,7 @@ namespace TortaRo.Presentation
          // nothing is saved, and isDbChanged stays set so Apply remains enabled.
          if (!ushort.TryParse(txtServerPortForConnection.Text, out serverPort))
          {
-            AppContext.dqp(txtServerPortForConnection, UiText.glh());
+            AppContext.ShowErrorAt(txtServerPortForConnection, UiText.glh());
             return;
          }
 
@@ -286,9 +286,9 @@ namespace TortaRo.Presentation
             // With an open database the user is asked before reconnecting. With none open,
             // reconnection is automatic unless the dialog was opened through EditDatabasePath or
             // EditServerName.
-            if (AppContext.dno() != null)
+            if (AppContext.GetSession() != null)
             {
-               if (AppContext.dqr(UiText.fwf()) == DialogResult.Yes)
+               if (AppContext.AskYesNo(UiText.fwf()) == DialogResult.Yes)
                   reconnect = true;
             }
             else if (!isNotAutoside)
@@ -304,9 +304,9 @@ namespace TortaRo.Presentation
 
          if (oldServerName != txtServerNameForConnection.Text || oldServerPort != serverPort)
          {
-            if (AppContext.dno() != null)
+            if (AppContext.GetSession() != null)
             {
-               if (AppContext.dqr(UiText.fwg()) == DialogResult.Yes)
+               if (AppContext.AskYesNo(UiText.fwg()) == DialogResult.Yes)
                   reconnect = true;
             }
             else if (!isNotAutoside)
@@ -342,7 +342,7 @@ namespace TortaRo.Presentation
          // If reconnecting fails, the old path, server name and port are written back and saved
          // again, so the stored settings keep pointing at the connection that still works. All
          // other options saved above stay as entered.
-         if (reconnect && !AppContext.dnn().qab())
+         if (reconnect && !AppContext.GetMainWindow().qab())
          {
             txtDatabasePath.Text = oldDatabasePath;
             TortaRo.Presentation.Properties.Settings.Default.ServerName = oldServerName;
@@ -465,7 +465,7 @@ namespace TortaRo.Presentation
 
          txtDataFolder.Text = AppPaths.fec();
 
-         if (AppContext.dni())
+         if (AppContext.IsServerMode())
             butClientUpdate.Visible = true;
          else
             butClientUpdate.Visible = false;
@@ -490,7 +490,7 @@ namespace TortaRo.Presentation
       {
          // KeyDown records whether the key passes dqy. KeyPress then lets that character through
          // unfiltered.
-         AllowNumeric = AppContext.dqy(e);
+         AllowNumeric = AppContext.IsControlKey(e);
       }
       
       bool AllowNumeric;
@@ -501,19 +501,19 @@ namespace TortaRo.Presentation
 
          // Other characters must pass dqw, and the decimal separators '.' and ',' are always
          // rejected, since the port must be a whole number.
-         if (!AppContext.dqw(e.KeyChar) || e.KeyChar == '.' || e.KeyChar == ',')
+         if (!AppContext.IsDecimalChar(e.KeyChar) || e.KeyChar == '.' || e.KeyChar == ',')
             e.Handled = true;
       }
 
       private void butSaveCopy_Click(object sender, EventArgs e)
       {
          // Enabled in the constructor only when pzu is not null.
-         FileHelpers.SaveCopyAs(AppContext.dnn().pzu());
+         FileHelpers.SaveCopyAs(AppContext.GetMainWindow().pzu());
       }
             
       private void butCheckUpdates_Click(object sender, EventArgs e)
       {         
-         if (ActivationForm.TryLoadLicense() && AppContext.dqr(UiText.glt()) == DialogResult.Yes)
+         if (ActivationForm.TryLoadLicense() && AppContext.AskYesNo(UiText.glt()) == DialogResult.Yes)
          {
             Application.Restart();
          }
@@ -553,7 +553,7 @@ namespace TortaRo.Presentation
       {
          // pzv runs only when the update dialog returns true.
          if (ClientUpdateForm.ShowUpdateDialog())
-            AppContext.dnn().pzv();
+            AppContext.GetMainWindow().pzv();
       }
 
       private void butBrowseDatabase_Click(object sender, EventArgs e)
@@ -572,11 +572,11 @@ namespace TortaRo.Presentation
          string error = FileValidator.wwg(sfdDatabase.FileName, false);
          if (error != null)
          {
-            AppContext.dql(string.Format(UiText.fvu(), sfdDatabase.FileName, error));
+            AppContext.ShowError(string.Format(UiText.fvu(), sfdDatabase.FileName, error));
             return;
          }
 
-         if (AppContext.dqr(UiText.gam()) == DialogResult.Yes)
+         if (AppContext.AskYesNo(UiText.gam()) == DialogResult.Yes)
          {
             // Picking the current database file does not change the text, so the change is flagged
             // here to force a reconnect.
@@ -597,7 +597,7 @@ namespace TortaRo.Presentation
          // raises this handler once more with 2015 and stops.
          if ((int)cboYear.SelectedItem != 2015)
          {
-            AppContext.dqj(UiText.ftx());
+            AppContext.ShowInfo(UiText.ftx());
             cboYear.SelectedItem = 2015;
          }
       }
