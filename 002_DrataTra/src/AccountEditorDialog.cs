@@ -159,8 +159,8 @@ internal sealed class AccountEditorDialog : DialogBase
 		if (GetEditMode() == EditMode.Create)
 		{
 			TypedValueField result = DelegateBridge.CreateContact(new ContactRecord(
-				AppContext.GetSession().GetId(),
-				AppContext.GetSession().GetToken(),
+				AppContext.GetSession().GetLimit(),
+				AppContext.GetSession().GetOwnerId(),
 				_textName.Text,
 				_folderPicker.GetSelectedId(),
 				_textNotes.Text,
@@ -185,8 +185,8 @@ internal sealed class AccountEditorDialog : DialogBase
 		if (GetEditMode() == EditMode.Edit)
 		{
 			ItemValue result = DelegateBridge.UpdateContact(new ExtendedRecord3(
-				AppContext.GetSession().GetId(),
-				AppContext.GetSession().GetToken(),
+				AppContext.GetSession().GetLimit(),
+				AppContext.GetSession().GetOwnerId(),
 				_original.GetId(),
 				_textName.Text,
 				_folderPicker.GetSelectedId(),
@@ -271,8 +271,8 @@ internal sealed class AccountEditorDialog : DialogBase
 	public static bool ShowExisting(int id)
 	{
 		TemplateRecord2 result = DelegateBridge.GetContact(new DeleteRequest2(
-			AppContext.GetSession().GetId(),
-			AppContext.GetSession().GetToken(),
+			AppContext.GetSession().GetLimit(),
+			AppContext.GetSession().GetOwnerId(),
 			id));
 		if (result.GetMode() != ResultCode.Success)
 		{
@@ -293,8 +293,8 @@ internal sealed class AccountEditorDialog : DialogBase
 		if (GetEditMode() == EditMode.Edit)
 		{
 			DelegateBridge.DeleteContact(new DeleteRequest2(
-				AppContext.GetSession().GetId(),
-				AppContext.GetSession().GetToken(),
+				AppContext.GetSession().GetLimit(),
+				AppContext.GetSession().GetOwnerId(),
 				_original.GetId()));
 		}
 	}

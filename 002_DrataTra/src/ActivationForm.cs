@@ -110,56 +110,7 @@ public sealed class ActivationForm : Form
             AppContext.ShowError(UiText.LicenseReadError());
             return false;
         }
-        // The decryptor needs a 16-byte IV and a key of 16, 24 or 32 bytes, so any change must
-        // keep these ASCII lengths.
-        byte[] rgbIV = Encoding.ASCII.GetBytes("LICENSE_IV_PLACE");
-        byte[] rgbKey = Encoding.ASCII.GetBytes("LICENSE_KEY_PLACEHOLDER_32_BYTES");
-        RijndaelManaged managed = new RijndaelManaged();
-        string text = null;
-        try
-        {
-            using (MemoryStream stream = new MemoryStream(buffer))
-            using (CryptoStream inputStream = new CryptoStream(stream, managed.CreateDecryptor(rgbKey, rgbIV), CryptoStreamMode.Read))
-            using (StreamReader reader = new StreamReader(inputStream))
-            {
-                text = reader.ReadToEnd();
-            }
-        }
-        catch (CryptographicException)
-        {
-            AppContext.ShowError(UiText.InvalidLicenseFile());
-            return false;
-        }
-        ConfigDocument document = ConfigDocument.Parse(text);
-        string str2;
-        // The flag adds "true" to the signed text only when it is set; when false it adds nothing,
-        // so the signer must build the same string.
-        if (document.GetFlagged())
-        {
-            str2 = document.GetFlagged().ToString(CultureInfo.InvariantCulture).ToLower();
-        }
-        else
-        {
-            str2 = string.Empty;
-        }
-        // The signed data is UTF-16 text formed by joining the fields in this exact order, with no
-        // separators. Reordering the fields or changing the encoding would make every existing
-        // signature fail.
-        UnicodeEncoding encoding = new UnicodeEncoding();
-        byte[] bytes = encoding.GetBytes(document.GetTitle() + document.GetSubject() + document.GetOwner() + document.GetCount().ToString() + str2);
-        SHA1Managed managed2 = new SHA1Managed();
-        byte[] rgbHash = managed2.ComputeHash(bytes);
-        RSACryptoServiceProvider key = new RSACryptoServiceProvider();
-        key.FromXmlString(ResourceStore.ResolveString(-415531955));
-        RSAPKCS1SignatureDeformatter deformatter = new RSAPKCS1SignatureDeformatter(key);
-        deformatter.SetHashAlgorithm(ResourceStore.ResolveString(-415531849));
-        // The signature is checked over the SHA-1 hash; the hash algorithm name passed to the
-        // deformatter must match it.
-        if (!deformatter.VerifySignature(rgbHash, document.GetDataBytes()))
-        {
-            AppContext.ShowError(UiText.InvalidLicenseFile());
-        }
-        else if (document.GetCount() != 0)
+        if (VerifyLicense(buffer) == null)
         {
             AppContext.ShowError(UiText.InvalidLicenseFile());
         }
@@ -211,6 +162,83 @@ public sealed class ActivationForm : Form
             return true;
         }
         return false;
+    }
+
+    /// <summary>
+    /// Decrypts the bytes of a licence file, reads the document and checks its RSA signature and a
+    /// zero count. Returns the document, marked valid, or null when any of these steps fails.
+    /// </summary>
+    internal static ConfigDocument VerifyLicense(byte[] buffer)
+    {
+        // The decryptor needs a 16-byte IV and a key of 16, 24 or 32 bytes, so any change must
+        // keep these ASCII lengths.
+        byte[] rgbIV = Encoding.ASCII.GetBytes("LICENSE_IV_PLACE");
+        byte[] rgbKey = Encoding.ASCII.GetBytes("LICENSE_KEY_PLACEHOLDER_32_BYTES");
+        RijndaelManaged managed = new RijndaelManaged();
+        string text = null;
+        try
+        {
+            using (MemoryStream stream = new MemoryStream(buffer))
+            using (CryptoStream inputStream = new CryptoStream(stream, managed.CreateDecryptor(rgbKey, rgbIV), CryptoStreamMode.Read))
+            using (StreamReader reader = new StreamReader(inputStream))
+            {
+                text = reader.ReadToEnd();
+            }
+        }
+        catch (CryptographicException)
+        {
+            return null;
+        }
+        ConfigDocument document = ConfigDocument.Parse(text);
+        if (document == null || document.GetDataBytes() == null)
+        {
+            return null;
+        }
+        string str2;
+        // The flag adds "true" to the signed text only when it is set; when false it adds nothing,
+        // so the signer must build the same string.
+        if (document.GetFlagged())
+        {
+            str2 = document.GetFlagged().ToString(CultureInfo.InvariantCulture).ToLower();
+        }
+        else
+        {
+            str2 = string.Empty;
+        }
+        // The signed data is UTF-16 text formed by joining the fields in this exact order, with no
+        // separators. Reordering the fields or changing the encoding would make every existing
+        // signature fail.
+        UnicodeEncoding encoding = new UnicodeEncoding();
+        byte[] bytes = encoding.GetBytes(document.GetTitle() + document.GetSubject() + document.GetOwner() + document.GetCount().ToString() + str2);
+        SHA1Managed managed2 = new SHA1Managed();
+        byte[] rgbHash = managed2.ComputeHash(bytes);
+        RSACryptoServiceProvider key = new RSACryptoServiceProvider();
+        try
+        {
+            key.FromXmlString(ResourceStore.ResolveString(-415531955));
+        }
+        catch (CryptographicException)
+        {
+            return null;
+        }
+        catch (System.Security.XmlSyntaxException)
+        {
+            return null;
+        }
+        RSAPKCS1SignatureDeformatter deformatter = new RSAPKCS1SignatureDeformatter(key);
+        deformatter.SetHashAlgorithm(ResourceStore.ResolveString(-415531849));
+        // The signature is checked over the SHA-1 hash; the hash algorithm name passed to the
+        // deformatter must match it.
+        if (!deformatter.VerifySignature(rgbHash, document.GetDataBytes()))
+        {
+            return null;
+        }
+        if (document.GetCount() != 0)
+        {
+            return null;
+        }
+        document.Verified = true;
+        return document;
     }
 
     /// <summary>

@@ -148,8 +148,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 // The item id is narrowed to short and the version to byte. Values outside those
                 // ranges wrap silently rather than throwing.
                 collection = DelegateBridge.LoadDirtyRecord(new PrioritizedRecord(
-                        AppContext.GetSession().GetId(),
-                        AppContext.GetSession().GetToken(),
+                        AppContext.GetSession().GetLimit(),
+                        AppContext.GetSession().GetOwnerId(),
                         (short)row.GetItemId(),
                         (byte)row.GetVersion(),
                         true,
@@ -158,16 +158,16 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             else if (edit)
             {
                 collection = DelegateBridge.LoadDateRecord(new DateRecord(
-                        AppContext.GetSession().GetId(),
-                        AppContext.GetSession().GetToken(),
+                        AppContext.GetSession().GetLimit(),
+                        AppContext.GetSession().GetOwnerId(),
                         displayDate.GetPeriodDate(),
                         row.GetIsTemporary()));
             }
             else
             {
                 collection = DelegateBridge.LoadRecord(new PrioritizedRecord(
-                        AppContext.GetSession().GetId(),
-                        AppContext.GetSession().GetToken(),
+                        AppContext.GetSession().GetLimit(),
+                        AppContext.GetSession().GetOwnerId(),
                         (short)row.GetItemId(),
                         (byte)row.GetVersion(),
                         false,
@@ -209,8 +209,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         if (show)
         {
             collection = DelegateBridge.LoadDirtyRecord(new PrioritizedRecord(
-                    AppContext.GetSession().GetId(),
-                    AppContext.GetSession().GetToken(),
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     (short)row.GetItemId(),
                     (byte)row.GetVersion(),
                     true,
@@ -219,16 +219,16 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         else if (edit)
         {
             collection = DelegateBridge.LoadDateRecord(new DateRecord(
-                    AppContext.GetSession().GetId(),
-                    AppContext.GetSession().GetToken(),
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     displayDate.GetPeriodDate(),
                     row.GetIsTemporary()));
         }
         else
         {
             collection = DelegateBridge.LoadRecord(new PrioritizedRecord(
-                    AppContext.GetSession().GetId(),
-                    AppContext.GetSession().GetToken(),
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     (short)row.GetItemId(),
                     (byte)row.GetVersion(),
                     false,
@@ -419,8 +419,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         if (OpenKeysA.TryGetValue(batchKey, out _Form))
         {
             collection = DelegateBridge.LoadSchedule(new ScheduleRecord(
-                    AppContext.GetSession().GetId(),
-                    AppContext.GetSession().GetToken(),
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     (short)batchKey.GetYear(),
                     (byte)batchKey.GetMonth(),
                     batchKey.GetPage().GetNumber(),
@@ -443,8 +443,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             return;
         }
         collection = DelegateBridge.LoadSchedule(new ScheduleRecord(
-                AppContext.GetSession().GetId(),
-                AppContext.GetSession().GetToken(),
+                AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(),
                 (short)batchKey.GetYear(),
                 (byte)batchKey.GetMonth(),
                 batchKey.GetPage().GetNumber(),
@@ -491,8 +491,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         if (OpenKeysB.TryGetValue(ledgerKey, out _Form))
         {
             collection = DelegateBridge.LoadIndexed(new IndexedRecord(
-                    AppContext.GetSession().GetId(),
-                    AppContext.GetSession().GetToken(),
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     (short)ledgerKey.GetPartition(),
                     (byte)ledgerKey.GetRevision(),
                     ledgerKey.GetKey().GetNumber(),
@@ -515,8 +515,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             return;
         }
         collection = DelegateBridge.LoadIndexed(new IndexedRecord(
-                AppContext.GetSession().GetId(),
-                AppContext.GetSession().GetToken(),
+                AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(),
                 (short)ledgerKey.GetPartition(),
                 (byte)ledgerKey.GetRevision(),
                 ledgerKey.GetKey().GetNumber(),
@@ -563,8 +563,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         if (OpenKeysC.TryGetValue(batchKey, out openedForm))
         {
             response = DelegateBridge.LoadBatchAlt(new BatchAltRequest(
-                    AppContext.GetSession().GetId(),
-                    AppContext.GetSession().GetToken(),
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     (short)batchKey.GetYear(),
                     (byte)batchKey.GetMonth(),
                     batchKey.GetPage().GetNumber(),
@@ -587,8 +587,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             return;
         }
         response = DelegateBridge.LoadBatchAlt(new BatchAltRequest(
-                AppContext.GetSession().GetId(),
-                AppContext.GetSession().GetToken(),
+                AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(),
                 (short)batchKey.GetYear(),
                 (byte)batchKey.GetMonth(),
                 batchKey.GetPage().GetNumber(),
@@ -634,8 +634,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         if (OpenKeysD.TryGetValue(ledgerKey, out _Form))
         {
             collection = DelegateBridge.LoadExtended(new ExtendedDataRecord(
-                    AppContext.GetSession().GetId(),
-                    AppContext.GetSession().GetToken(),
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     (short)ledgerKey.GetPartition(),
                     (byte)ledgerKey.GetRevision(),
                     ledgerKey.GetKey().GetNumber(),
@@ -658,8 +658,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             return;
         }
         collection = DelegateBridge.LoadExtended(new ExtendedDataRecord(
-                AppContext.GetSession().GetId(),
-                AppContext.GetSession().GetToken(),
+                AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(),
                 (short)ledgerKey.GetPartition(),
                 (byte)ledgerKey.GetRevision(),
                 ledgerKey.GetKey().GetNumber(),
@@ -728,8 +728,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 return openedWindow;
             }
             response = DelegateBridge.LoadDetail(new IndexedRecord4(
-                    AppContext.GetSession().GetId(),
-                    AppContext.GetSession().GetToken(),
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     filter.GetListing().GetNumber(),
                     filter.GetPage().GetNumber(),
                     0,
@@ -770,8 +770,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             return openedWindow;
         }
         response = DelegateBridge.LoadDetail(new IndexedRecord4(
-                AppContext.GetSession().GetId(),
-                AppContext.GetSession().GetToken(),
+                AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(),
                 filter.GetListing().GetNumber(),
                 filter.GetPage().GetNumber(),
                 0,

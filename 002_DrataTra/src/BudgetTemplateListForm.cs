@@ -140,7 +140,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     {
         // On failure the cached templates are set to null and the grid is emptied, so no stale
         // rows stay on screen.
-        TableRecord2 table = DelegateBridge.GetTemplateTable(new BlobRecord5(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+        TableRecord2 table = DelegateBridge.GetTemplateTable(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (table.GetMode() != DatabaseErrorCode.NoError)
         {
             AppContext.ShowError(table.GetDescription());
@@ -232,7 +232,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         }
 
         PageRecord template = (PageRecord)item;
-        ParameterEntry result = DelegateBridge.DeleteTemplate(new TaggedBlob2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), template.GetNumber()));
+        ParameterEntry result = DelegateBridge.DeleteTemplate(new TaggedBlob2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber()));
         if (result.GetMode() != DatabaseErrorCode.NoError)
         {
             AppContext.ShowError(result.GetDescription());
@@ -250,7 +250,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         }
 
         CategoryNode group = (CategoryNode)(object)item;
-        DescriptorRecord result = DelegateBridge.DeleteGroup(new IndexedBlob3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetOrderIndex()));
+        DescriptorRecord result = DelegateBridge.DeleteGroup(new IndexedBlob3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex()));
         if (result.GetMode() != DatabaseErrorCode.NoError)
         {
             AppContext.ShowError(result.GetDescription());
@@ -433,7 +433,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         CategoryNode group = row.Tag as CategoryNode;
         if (group != null)
         {
-            DetailedRecord groupResult = DelegateBridge.ConvertDtToAdz(new EntryQuery(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetOrderIndex()));
+            DetailedRecord groupResult = DelegateBridge.ConvertDtToAdz(new EntryQuery(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex()));
             if (groupResult.GetMode() != DatabaseErrorCode.NoError)
             {
                 AppContext.ShowError(groupResult.GetDescription());
@@ -446,7 +446,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         PageRecord template = row.Tag as PageRecord;
         if (template != null)
         {
-            TemplateRecord templateResult = DelegateBridge.ActivateTemplate(new IndexedBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), template.GetNumber()));
+            TemplateRecord templateResult = DelegateBridge.ActivateTemplate(new IndexedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber()));
             if (templateResult.GetMode() != DatabaseErrorCode.NoError)
             {
                 AppContext.ShowError(templateResult.GetDescription());
@@ -464,7 +464,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         CategoryNode group = row.Tag as CategoryNode;
         if (group != null)
         {
-            KeyedTextEntry groupResult = DelegateBridge.ConvertDtToFi(new EntryQuery(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetOrderIndex()));
+            KeyedTextEntry groupResult = DelegateBridge.ConvertDtToFi(new EntryQuery(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex()));
             if (groupResult.GetMode() != DatabaseErrorCode.NoError)
             {
                 AppContext.ShowError(groupResult.GetDescription());
@@ -476,7 +476,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         PageRecord template = row.Tag as PageRecord;
         if (template != null)
         {
-            KeyedTextEntry templateResult = DelegateBridge.DeactivateTemplate(new IndexedBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), template.GetNumber()));
+            KeyedTextEntry templateResult = DelegateBridge.DeactivateTemplate(new IndexedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber()));
             if (templateResult.GetMode() != DatabaseErrorCode.NoError)
             {
                 AppContext.ShowError(templateResult.GetDescription());
@@ -492,7 +492,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         {
             // Moving keeps the group's label and only changes its parent to the target group;
             // targetRow is expected to carry a group.
-            GroupItem groupResult = DelegateBridge.UpdateGroup(new DetailedBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetOrderIndex(), group.GetLabel(), targetGroup.GetOrderIndex(), false, null));
+            GroupItem groupResult = DelegateBridge.UpdateGroup(new DetailedBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex(), group.GetLabel(), targetGroup.GetOrderIndex(), false, null));
             if (groupResult.GetMode() != DatabaseErrorCode.NoError)
             {
                 AppContext.ShowError(groupResult.GetDescription());
@@ -506,7 +506,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         PageRecord template = row.Tag as PageRecord;
         if (template != null)
         {
-            StatusResponse templateResult = DelegateBridge.UpdateTemplate(new SerializedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), template.GetNumber(), template.GetTitle(), targetGroup.GetOrderIndex(), template.GetSummary(), false, null));
+            StatusResponse templateResult = DelegateBridge.UpdateTemplate(new SerializedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber(), template.GetTitle(), targetGroup.GetOrderIndex(), template.GetSummary(), false, null));
             if (templateResult.GetMode() != DatabaseErrorCode.NoError)
             {
                 AppContext.ShowError(templateResult.GetDescription());
@@ -736,7 +736,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     protected override int GetItemSequence(ColumnSetBase item, int? parentId)
     {
         CategoryNode group = (object)item as CategoryNode;
-        ReferenceRecord2 result = DelegateBridge.InsertGroup(new InsertEntryRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetLabel(), parentId, null));
+        ReferenceRecord2 result = DelegateBridge.InsertGroup(new InsertEntryRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLabel(), parentId, null));
         if (result.GetMode() != DatabaseErrorCode.NoError)
         {
             AppContext.ShowError(result.GetDescription());
@@ -750,7 +750,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     protected override int CreateItemSequence(StatefulRecordBase item, int parentId)
     {
         PageRecord template = (object)item as PageRecord;
-        SerializedValue result = DelegateBridge.InsertTemplate(new CatalogRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), template.GetTitle(), parentId, template.GetSummary(), null));
+        SerializedValue result = DelegateBridge.InsertTemplate(new CatalogRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetTitle(), parentId, template.GetSummary(), null));
         if (result.GetMode() != DatabaseErrorCode.NoError)
         {
             AppContext.ShowError(result.GetDescription());

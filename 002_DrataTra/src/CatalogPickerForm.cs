@@ -2575,7 +2575,7 @@ class CatalogPickerForm : Form
             return null;
         }
 
-        DetailRecord4 reply = DelegateBridge.ipr(new BalanceRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), entry.GetEntryId()));
+        DetailRecord4 reply = DelegateBridge.ipr(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), entry.GetEntryId()));
 
         if (reply.GetMode() != lq.Success)
         {
@@ -3036,7 +3036,7 @@ class CatalogPickerForm : Form
         // can be told apart.
         bool isGroup = CanDeleteRow(Grid.dvw());
 
-        GenericReply reply = DelegateBridge.iqb(new SegmentedPayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), id.Value, GetExportFormat(), isGroup, hidden));
+        GenericReply reply = DelegateBridge.iqb(new SegmentedPayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), id.Value, GetExportFormat(), isGroup, hidden));
 
         if (reply.GetMode() != lq.Success)
         {

@@ -3,7 +3,7 @@
 /// </summary>
 public sealed class LoginForm : System.Windows.Forms.Form
 {
-private FileAttachment loginInfo;
+private LoginInfo loginInfo;
 private System.ComponentModel.IContainer components;
 private System.Windows.Forms.Label userLabel;
 private System.Windows.Forms.Label passwordLabel;
@@ -42,7 +42,7 @@ this.ResumeLayout(true);
 
 private void OkButtonClick(object sender, System.EventArgs e)
 {
-loginInfo = new FileAttachment();
+loginInfo = new LoginInfo();
 loginInfo.UserName = userTextBox.Text;
 loginInfo.Password = passwordTextBox.Text;
 System.Security.Cryptography.SHA1Managed sha = new System.Security.Cryptography.SHA1Managed();
@@ -61,7 +61,7 @@ Close();
 /// null, if password entering was canceled by user. Otherwise, the structure
 /// with query result
 /// </returns>
-public static FileAttachment ShowLogin()
+public static LoginInfo ShowLogin()
 {
 using (LoginForm form = new LoginForm())
 {

@@ -310,7 +310,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		// gives, for example "00000" for a value of 5. It is used whenever the service call
 		// returns a nonzero mode.
 		string			defaultCode	=	new string	(	'0',	SystemDefaults	.	GetMaxEntries	(	)	);
-		CallResult		result	=	DelegateBridge	.	iou			(	new LockRequest	(	AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()	)	);
+		CallResult		result	=	DelegateBridge	.	iou			(	new LockRequest	(	AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()	)	);
 		if	(	(int)result.GetMode	(	)	!=	0	)
 		{
 			return	defaultCode;
@@ -405,7 +405,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		// saves nothing and returns false.
 		if	(	lqr	(	)	==	EditMode	.	Add	)
 		{
-			ReferenceResponse	insertResult	=	DelegateBridge	.	ConvertAvyToBp			(	new ExtendedBlobRecord	(	AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()	, descriptionTextBox.Text	,parentPicker	.	GetSelectedId	(	),codeTextBox.Text	,	captionTextBox.Text	,	notesTextBox.Text	,	null	)	);
+			ReferenceResponse	insertResult	=	DelegateBridge	.	ConvertAvyToBp			(	new ExtendedBlobRecord	(	AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()	, descriptionTextBox.Text	,parentPicker	.	GetSelectedId	(	),codeTextBox.Text	,	captionTextBox.Text	,	notesTextBox.Text	,	null	)	);
 			// A nonzero mode means the service call failed; the message is shown and false keeps
 			// the dialog open without touching createdId.
 			if	(	(int)insertResult.GetMode	(	)	!=	0	)
@@ -420,7 +420,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		}
 		if	(	lqr	(	)	==	EditMode	.	Edit	)
 		{
-			ObjectResponse		updateResult	=	DelegateBridge	.	ConvertVfToBq			(	new ExtendedRecordPacket	(	AppContext.GetSession().GetId(),AppContext.GetSession().GetToken()	,filter.GetPriority(		),	descriptionTextBox.Text	,parentPicker	.	GetSelectedId	(	),codeTextBox.Text	,	captionTextBox.Text	,	notesTextBox.Text	,false	,	null)	);
+			ObjectResponse		updateResult	=	DelegateBridge	.	ConvertVfToBq			(	new ExtendedRecordPacket	(	AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId()	,filter.GetPriority(		),	descriptionTextBox.Text	,parentPicker	.	GetSelectedId	(	),codeTextBox.Text	,	captionTextBox.Text	,	notesTextBox.Text	,false	,	null)	);
 			if	(	(int)updateResult	.	GetMode	(	)	!=	0	)
 			{
 				AppContext	.	ShowError	(	updateResult.GetDescription	(	)	);
@@ -515,7 +515,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 	/// </summary>
 	public static bool EditItemById	(	int			id	)
 	{
-		FetchResult			result	=	DelegateBridge	.	ConvertAloToAyv			(	new BlobRecord2	(	AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()	, id	)	);
+		FetchResult			result	=	DelegateBridge	.	ConvertAloToAyv			(	new BlobRecord2	(	AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()	, id	)	);
 		if	(	(int)result.GetMode	(	)	!=	0	)
 		{
 			AppContext	.	ShowError	(	result.GetDescription	(	)	);
@@ -546,7 +546,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		// remove.
 		if	(	lqr	(	)	==	EditMode	.	Edit	)
 		{
-				DelegateBridge	.	ConvertAloToFi			(	new BlobRecord2	(	AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()	, filter.GetPriority(	)	)	);
+				DelegateBridge	.	ConvertAloToFi			(	new BlobRecord2	(	AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()	, filter.GetPriority(	)	)	);
 		}
 	}
 	protected override void Dispose	(	bool					disposing	)

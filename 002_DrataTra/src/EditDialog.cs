@@ -97,8 +97,8 @@ internal sealed class EditDialog : DialogBase
         }
 
         if (GetEditMode() == EditMode.AddNew) {
-            SerializedValue response = DelegateBridge.CreateCatalog(new CatalogRequest(AppContext.GetSession().GetId(),
-                AppContext.GetSession().GetToken(), captionTextBox.Text,
+            SerializedValue response = DelegateBridge.CreateCatalog(new CatalogRequest(AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(), captionTextBox.Text,
                 companyPanel.GetSelectedId(), notesTextBox.Text,
                 null));
             if (response.GetMode() != ResultCode.Success) {
@@ -110,8 +110,8 @@ internal sealed class EditDialog : DialogBase
             return true;
         }
         if (GetEditMode() == EditMode.Edit) {
-            StatusResponse response = DelegateBridge.SaveRecord(new SerializedRecord(AppContext.GetSession().GetId(),
-                AppContext.GetSession().GetToken(), profile.GetCode(),
+            StatusResponse response = DelegateBridge.SaveRecord(new SerializedRecord(AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(), profile.GetCode(),
                 this.captionTextBox.Text,
                 companyPanel.GetSelectedId(), notesTextBox.Text,
                 false,
@@ -178,8 +178,8 @@ internal sealed class EditDialog : DialogBase
     }
 
     public static bool ShowById(int taxCID) {
-        TemplateRecord response = DelegateBridge.GetRecord(new IndexedBlobRecord(AppContext.GetSession().GetId(),
-            AppContext.GetSession().GetToken(), taxCID));
+        TemplateRecord response = DelegateBridge.GetRecord(new IndexedBlobRecord(AppContext.GetSession().GetLimit(),
+            AppContext.GetSession().GetOwnerId(), taxCID));
         if (response.GetMode() != ResultCode.Success) {
             AppContext.ShowError(response.GetDescription());
             return false;
@@ -198,8 +198,8 @@ internal sealed class EditDialog : DialogBase
 
     protected override void Delete() {
         if (GetEditMode() == EditMode.Edit) {
-            DelegateBridge.DeleteRecord(new IndexedBlobRecord(AppContext.GetSession().GetId(),
-                AppContext.GetSession().GetToken(), profile.GetCode()));
+            DelegateBridge.DeleteRecord(new IndexedBlobRecord(AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(), profile.GetCode()));
         }
     }
 

@@ -245,8 +245,8 @@ internal sealed class EditEntryForm : DialogBase
 	{
 		ComplexResult res = DelegateBridge.GetFmaGroupById(
 			new SequencedRecord(
-				AppContext.GetSession().GetId(),
-				AppContext.GetSession().GetToken(),
+				AppContext.GetSession().GetLimit(),
+				AppContext.GetSession().GetOwnerId(),
 				nFMAGroupId));
 		if (res.GetMode() != DatabaseErrorCode.NoError)
 		{
@@ -282,7 +282,7 @@ internal sealed class EditEntryForm : DialogBase
 
 		if (GetEditMode() == EditMode.Add)
 		{
-			TargetedMessage res = DelegateBridge.AddFmaGroup(new ConfigRequest2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), txtName.Text,
+			TargetedMessage res = DelegateBridge.AddFmaGroup(new ConfigRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), txtName.Text,
 				txtAccountantId.GetSelectedId(), txtDescription.Text, m_nContactId));
 			if (res.GetMode() != DatabaseErrorCode.NoError)
 			{
@@ -295,7 +295,7 @@ internal sealed class EditEntryForm : DialogBase
 		}
 		else if (GetEditMode() == EditMode.Update)
 		{
-			StatusResult res = DelegateBridge.UpdateFmaGroup(new TransferRequest3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(),
+			StatusResult res = DelegateBridge.UpdateFmaGroup(new TransferRequest3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(),
 				m_FmaGroup.GetGroupId(), txtName.Text, txtAccountantId.GetSelectedId(), txtDescription.Text));
 			if (res.GetMode() != DatabaseErrorCode.NoError)
 			{
@@ -316,7 +316,7 @@ internal sealed class EditEntryForm : DialogBase
 	{
 		if (GetEditMode() == EditMode.Update)
 		{
-			DelegateBridge.UnlockFmaGroupById(new SequencedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), m_FmaGroup.GetGroupId()));
+			DelegateBridge.UnlockFmaGroupById(new SequencedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), m_FmaGroup.GetGroupId()));
 		}
 	}
 

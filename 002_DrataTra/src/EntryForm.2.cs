@@ -222,7 +222,7 @@ public sealed partial class EntryForm : Form
       {
         if (VECode.IsActive())
           this.busy = true;
-        if (VECode.GetCode() == AppContext.GetSession().GetId() && VECode.IsLocked())
+        if (VECode.GetCode() == AppContext.GetSession().GetLimit() && VECode.IsLocked())
           this.canForceSave = true;
         if (VECode.IsLocked())
         {

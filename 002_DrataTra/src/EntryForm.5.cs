@@ -23,7 +23,7 @@ public sealed partial class EntryForm: Form
 		if (docType == null) return null;
 		
 		// Read the configuration
-		ExtendedRecord conf = DelegateBridge.LoadSettings(new VersionedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), docType.GetId()));
+		ExtendedRecord conf = DelegateBridge.LoadSettings(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), docType.GetId()));
 		if (conf.GetMode() != ResultMode.Ok)
 		{
 			AppContext.ShowError(conf.GetDescription());
@@ -46,7 +46,7 @@ public sealed partial class EntryForm: Form
 		// import.
 		if (options.GetHeight() > 0)
 		{
-			NestedGraphRecord lookup = DelegateBridge.LoadLookup(new ChunkBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+			NestedGraphRecord lookup = DelegateBridge.LoadLookup(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 			if (lookup.GetMode() != ResultMode.Ok)
 			{
 				AppContext.ShowError(lookup.GetDescription());
@@ -65,7 +65,7 @@ public sealed partial class EntryForm: Form
 		count = Math.Max(count, options.GetMinimum());
 		if (options.GetMinimum() > 0)
 		{
-			SchemaTable links = DelegateBridge.LoadLinks(new BytePayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+			SchemaTable links = DelegateBridge.LoadLinks(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 			if (links.GetMode() != ResultMode.Ok)
 			{
 				AppContext.ShowError(links.GetDescription());
@@ -76,7 +76,7 @@ public sealed partial class EntryForm: Form
 		count = Math.Max(count, options.GetMaximum());
 		if (options.GetMaximum() > 0)
 		{
-			ViewSchema dates = DelegateBridge.LoadDates(new ByteBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+			ViewSchema dates = DelegateBridge.LoadDates(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 			if (dates.GetMode() != ResultMode.Ok)
 			{
 				AppContext.ShowError(dates.GetDescription());
@@ -89,7 +89,7 @@ public sealed partial class EntryForm: Form
 		count = Math.Max(count, options.GetMode());
 		if (options.GetMode() > 0)
 		{
-			ItemSource amounts = DelegateBridge.LoadAmounts(new RecordListRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+			ItemSource amounts = DelegateBridge.LoadAmounts(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 			if (amounts.GetMode() != ResultMode.Ok)
 			{
 				AppContext.ShowError(amounts.GetDescription());
@@ -325,7 +325,7 @@ public sealed partial class EntryForm: Form
 		if (docType == null) return;
 		
 		// Read the configuration
-		ExtendedRecord conf = DelegateBridge.LoadSettings(new VersionedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), docType.GetId()));
+		ExtendedRecord conf = DelegateBridge.LoadSettings(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), docType.GetId()));
 		if (conf.GetMode() != ResultMode.Ok)
 		{
 			AppContext.ShowError(conf.GetDescription());
@@ -545,11 +545,11 @@ public sealed partial class EntryForm: Form
 		{
 			// With a parent selected, only that parent's plan is loaded. The year and month always
 			// fit in short and byte.
-			model = DelegateBridge.LoadParentData(new IndexedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), (short) d.Value.Year, (byte) d.Value.Month, currentParent.Context.GetId(), false));
+			model = DelegateBridge.LoadParentData(new IndexedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short) d.Value.Year, (byte) d.Value.Month, currentParent.Context.GetId(), false));
 		}
 		else
 		{
-			model = DelegateBridge.LoadData(new PrioritizedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), (short) d.Value.Year, (byte) d.Value.Month, false, false));
+			model = DelegateBridge.LoadData(new PrioritizedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short) d.Value.Year, (byte) d.Value.Month, false, false));
 		}
 		if (model.GetMode() != ResultMode.Ok) { AppContext.ShowError(model.GetDescription()); return; }
 		

@@ -262,7 +262,7 @@ public sealed class EntryListForm : Form {
         }
 
         FlaggedItemsRecord input = new FlaggedItemsRecord(
-            AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(),
+            AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(),
             defs.ToArray(), this.mEnableAllocatable);
         ValueRecord result = DelegateBridge.SaveEntries(input);
         // On failure the form stays dirty and open, and the back end's description is shown.
@@ -524,7 +524,7 @@ public sealed class EntryListForm : Form {
     /// </summary>
     private void EntryListForm_FormClosed(object sender, FormClosedEventArgs e) {
         DelegateBridge.ReleaseEntries(new FlaggedRecord(
-            AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(),
+            AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(),
             this.mEnableAllocatable));
     }
 
@@ -532,7 +532,7 @@ public sealed class EntryListForm : Form {
     /// Loads the definitions first; on a failed load the error is shown and no form is created.
     /// </summary>
     public static void ShowEditor(bool enableAllocatable) {
-        TableTypeDefinition def = DelegateBridge.LoadEntries(new FlaggedBlobEntry(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), enableAllocatable));
+        TableTypeDefinition def = DelegateBridge.LoadEntries(new FlaggedBlobEntry(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), enableAllocatable));
         if (def.GetMode() != ResultCode.Success) {
             AppContext.ShowError(def.GetDescription());
             return;

@@ -131,7 +131,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
     {
         // The two context values passed here are the same pair used by the delete request below.
         QueryTable fmas = DelegateBridge.ConvertApaToAxc(
-            new BinaryBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+            new BinaryBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
         // On failure the cached nodes and the grid are both cleared, so no rows from an earlier
         // load survive.
@@ -194,7 +194,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         CategoryNode fma = (CategoryNode)n;
         // The returned bool only reports the server result; the grid is not refreshed here.
         DescriptorRecord rst = DelegateBridge.ihf(
-            new IndexedBlob3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), fma.GetOrderIndex()));
+            new IndexedBlob3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), fma.GetOrderIndex()));
         if (rst.GetMode() != DatabaseErrorCode.NoError)
         {
             AppContext.ShowError(rst.GetDescription());

@@ -131,42 +131,42 @@ public sealed partial class ImportDialog : Form {
 	//Создать таблицу-справочник ФРК
 	private Dictionary<string, LookupItem> CreateFRCDictionary() {
 		TableDefinition4 result = DelegateBridge.ConvertEgToKg(
-			new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+			new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
 		return CreateTableDictionary(result, s => ((Listing)s).GetTitle());
 	}
 	//Создать таблицу-справочник Бюджет
 	private Dictionary<string, LookupItem> CreateBudgetDictionary() {
 		TableRecord2 result = DelegateBridge.GetBudgetData(
-			new BlobRecord5(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+			new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
 		return CreateTableDictionary(result, s => ((PageRecord)s).GetTitle());
 	}
 	//Создать таблицу-справочник Подразделения
 	private Dictionary<string, LookupItem> CreateContractorDictionary() {
 		ViewSchema result = DelegateBridge.GetContractorData(
-			new ByteBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+			new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
 		return CreateTableDictionary(result, s => ((AccountChoice)s).GetName());
 	}
 	//Создать таблицу-справочник Статьи ДДС
 	private Dictionary<string, LookupItem> CreateFMADictionary() {
 		NestedGraphRecord result = DelegateBridge.GetFmaData(
-			new ChunkBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+			new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
 		return CreateTableDictionary(result, s => ((TableDefinition3)s).GetName());
 	}
 	//Создать таблицу-справочник Проект
 	private Dictionary<string, LookupItem> CreateProjectDictionary() {
 		ItemSource result = DelegateBridge.GetProjectData(
-			new RecordListRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+			new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
 		return CreateTableDictionary(result, s => ((ReportRow)s).GetTitle());
 	}
 	//Создать таблицу-справочник Счета
 	private Dictionary<string, LookupItem> CreateAccountDictionary() {
 		SchemaTable result = DelegateBridge.GetAccountData(
-			new BytePayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+			new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
 		return CreateTableDictionary(result, s => ((ItemDetails)s).GetLabel());
 	}
@@ -213,8 +213,8 @@ public sealed partial class ImportDialog : Form {
 	//Загрузка строки бюджета
 	private string UpdateBudgetRow(DataGridViewRow e, Nullable<int> p) {
 		SerializedValue res = DelegateBridge.UpdateBudget(new CatalogRequest(
-			AppContext.GetSession().GetId(),
-			AppContext.GetSession().GetToken(),
+			AppContext.GetSession().GetLimit(),
+			AppContext.GetSession().GetOwnerId(),
 			GetStringFromRow(e, ImportField.BudgetName),
 			p,
 			GetStringFromRow(e, ImportField.BudgetComment),
@@ -244,8 +244,8 @@ public sealed partial class ImportDialog : Form {
 	//Загрузка строки статьи ДДС
 	private string UpdateFMARow(DataGridViewRow e, Nullable<int> p) {
 		StatusQueryResponse res = DelegateBridge.UpdateFma(new FileRecord(
-			AppContext.GetSession().GetId(),
-			AppContext.GetSession().GetToken(),
+			AppContext.GetSession().GetLimit(),
+			AppContext.GetSession().GetOwnerId(),
 			GetStringFromRow(e, ImportField.FMAName),
 			p,
 			GetStringFromRow(e, ImportField.FMACode).PadLeft(SystemDefaults.GetMaxEntries(), '0'),
@@ -262,8 +262,8 @@ public sealed partial class ImportDialog : Form {
 	//Загрузка строки проекта
 	private string UpdateProjectRow(DataGridViewRow e, Nullable<int> p) {
 		ReferenceEntry2 res = DelegateBridge.UpdateProject(new AddRequest2(
-			AppContext.GetSession().GetId(),
-			AppContext.GetSession().GetToken(),
+			AppContext.GetSession().GetLimit(),
+			AppContext.GetSession().GetOwnerId(),
 			GetStringFromRow(e, ImportField.ProjectName),
 			p,
 			GetTagIntFromRow(e, ImportField.ProjectContractor),
@@ -281,8 +281,8 @@ public sealed partial class ImportDialog : Form {
 				return new RowRules(
 					null, (e, p) => {
 						EventResult res = DelegateBridge.UpdateAccount(new LabelledRecord(
-							AppContext.GetSession().GetId(),
-							AppContext.GetSession().GetToken(),
+							AppContext.GetSession().GetLimit(),
+							AppContext.GetSession().GetOwnerId(),
 							GetStringFromRow(e, ImportField.AccountName),
 							p,
 							GetStringFromRow(e, ImportField.AccountComment),
@@ -304,8 +304,8 @@ public sealed partial class ImportDialog : Form {
 				return new RowRules(
 					null, (e, p) => {
 						AmountRecord2 res = DelegateBridge.UpdateContractor(new ExtendedRecord5(
-							AppContext.GetSession().GetId(),
-							AppContext.GetSession().GetToken(),
+							AppContext.GetSession().GetLimit(),
+							AppContext.GetSession().GetOwnerId(),
 							GetStringFromRow(e, ImportField.ContractorName),
 							p,
 							GetStringFromRow(e, ImportField.ContractorFullName),
@@ -330,8 +330,8 @@ public sealed partial class ImportDialog : Form {
 				return new RowRules(
 					null, (e, p) => {
 						ReferenceResponse res = DelegateBridge.ConvertAvyToBp(new ExtendedBlobRecord(
-							AppContext.GetSession().GetId(),
-							AppContext.GetSession().GetToken(),
+							AppContext.GetSession().GetLimit(),
+							AppContext.GetSession().GetOwnerId(),
 							GetStringFromRow(e, ImportField.FRCName),
 							p,
 							GetStringFromRow(e, ImportField.FRCCode).PadLeft(SystemDefaults.GetMaxEntries(), '0'),
@@ -369,7 +369,7 @@ public sealed partial class ImportDialog : Form {
 		if(_VCounter < 0) {
 			// Кэшируем
 			CallResult resV = invoke(new
-				LockRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+				LockRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 			// If the service call fails, numbering starts from zero instead of aborting the
 			// import.
 			if(resV.GetMode() != ErrorResult.None) {
@@ -887,7 +887,7 @@ public sealed partial class ImportDialog : Form {
 			return false;
 		}
 		DetailRecord4 contentType = DelegateBridge.GetImportFormat(new BalanceRequest(
-			AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), fileType.GetEntryId()));
+			AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), fileType.GetEntryId()));
 		if(contentType.GetMode() != ErrorResult.None) {
 			AppContext.ShowError(contentType.GetDescription());
 			return false;

@@ -71,7 +71,7 @@ public sealed class ItemListDialog : Form
       objEntryForm = entryForm;
       bool _hasLiquidation = false;
       bool _isDeclared = false;
-      int _ffyFilter = AppContext.GetSession().GetId();
+      int _ffyFilter = AppContext.GetSession().GetLimit();
       dgvData.Rows.Clear();
       foreach (CodedLabel data in objSnapshot.GetMarkers()) {
          // Only a marker whose code equals the configured fiscal year enables apply mode. If
@@ -148,8 +148,8 @@ public sealed class ItemListDialog : Form
       // The flag sent is the inverse of the current state, so one button toggles between declared
       // and not declared.
       ScalarCell _result = DelegateBridge.Execute(new FlaggedRecord3(
-         AppContext.GetSession().GetId(),
-         AppContext.GetSession().GetToken(),
+         AppContext.GetSession().GetLimit(),
+         AppContext.GetSession().GetOwnerId(),
          !(blnIsDeclared),
          objSnapshot.GetHeader().GetId()));
       // On a failed result the grid and document are left as they were.

@@ -110,7 +110,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     /// </summary>
     protected override bool LoadItems()
     {
-        TreeNode5 result = DelegateBridge.iiw(new RangeMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.listing.GetNumber(), this.page.GetNumber(), this.option));
+        TreeNode5 result = DelegateBridge.iiw(new RangeMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.listing.GetNumber(), this.page.GetNumber(), this.option));
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
@@ -156,7 +156,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         {
             return false;
         }
-        DestroyRequest request = new DestroyRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), ((CategoryNode2) node).GetId());
+        DestroyRequest request = new DestroyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), ((CategoryNode2) node).GetId());
         AttachmentRecord result = DelegateBridge.ijb(request);
         if (result.GetMode() != ResultCode.Success)
         {

@@ -115,7 +115,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         this.FormClosed += new System.Windows.Forms.FormClosedEventHandler((sender, args) =>
         {
-            KeyedTextEntry result = DelegateBridge.ipi(new ListRequest4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.catalogKind, !this.isLinkMode));
+            KeyedTextEntry result = DelegateBridge.ipi(new ListRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.catalogKind, !this.isLinkMode));
             if (result.GetMode() != 0)
             {
                 AppContext.ShowError(result.GetDescription());
@@ -1009,7 +1009,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                     if (AppContext.GetLicense().aaiv() && AppContext.GetLicense().aajl())
                     {
-                        overheadData = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                        overheadData = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (overheadData.GetMode() != 0)
                         {
                             AppContext.ShowError(overheadData.GetDescription());
@@ -1031,7 +1031,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                     if (AppContext.GetLicense().aaix() && AppContext.GetLicense().aajm())
                     {
-                        equipmentData = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                        equipmentData = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (equipmentData.GetMode() != 0)
                         {
                             AppContext.ShowError(equipmentData.GetDescription());
@@ -1101,7 +1101,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 }
             }
 
-            TaggedValue save = DelegateBridge.ioq(new LayoutPacket(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.catalogKind, checkedNodeCodes.ToArray(), checkedItemCodes.ToArray()));
+            TaggedValue save = DelegateBridge.ioq(new LayoutPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.catalogKind, checkedNodeCodes.ToArray(), checkedItemCodes.ToArray()));
             if (save.GetMode() != 0)
             {
                 AppContext.ShowError(save.GetDescription());
@@ -1290,7 +1290,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     // null => no error, otherwise the error description
     private string CreateOverheadNode(RowBinding binding, int? parentNodeId)
     {
-        ConfigReply reply = DelegateBridge.GetConverter().rbv(new FileRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        ConfigReply reply = DelegateBridge.GetConverter().rbv(new FileRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
@@ -1301,14 +1301,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateOverheadNode(RowBinding binding, int? parentNodeId)
     {
-        StructRecord lockResult = DelegateBridge.GetConverter().rbs(new AmountRecord3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
+        StructRecord lockResult = DelegateBridge.GetConverter().rbs(new AmountRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            ModifyResult result = DelegateBridge.GetConverter().rbu(new RecordEntry3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            ModifyResult result = DelegateBridge.GetConverter().rbu(new RecordEntry3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1316,7 +1316,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rbt(new AmountRecord3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().rbt(new AmountRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         }
 
         return null;
@@ -1324,7 +1324,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateOverheadItem(ItemBinding binding, int? parentNodeId)
     {
-        ReferenceResponse result = DelegateBridge.GetConverter().rcb(new ExtendedBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), binding.GetItem().GetLabel()));
+        ReferenceResponse result = DelegateBridge.GetConverter().rcb(new ExtendedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), binding.GetItem().GetLabel()));
         if (result.GetMode() != 0)
         {
             return result.GetDescription();
@@ -1334,14 +1334,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateOverheadItem(ItemBinding binding, int? parentNodeId)
     {
-        FetchResult lockResult = DelegateBridge.GetConverter().rby(new BlobRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
+        FetchResult lockResult = DelegateBridge.GetConverter().rby(new BlobRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            ObjectResponse result = DelegateBridge.GetConverter().rca(new ExtendedRecordPacket(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
+            ObjectResponse result = DelegateBridge.GetConverter().rca(new ExtendedRecordPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1349,7 +1349,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rbz(new BlobRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().rbz(new BlobRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         }
 
         return null;
@@ -1357,7 +1357,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateEquipmentNode(RowBinding binding, int? parentNodeId)
     {
-        ReferenceRecord2 reply = DelegateBridge.GetConverter().rch(new InsertEntryRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        ReferenceRecord2 reply = DelegateBridge.GetConverter().rch(new InsertEntryRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
@@ -1368,14 +1368,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateEquipmentNode(RowBinding binding, int? parentNodeId)
     {
-        DetailedRecord lockResult = DelegateBridge.GetConverter().rce(new EntryQuery(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
+        DetailedRecord lockResult = DelegateBridge.GetConverter().rce(new EntryQuery(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            GroupItem result = DelegateBridge.GetConverter().rcg(new DetailedBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            GroupItem result = DelegateBridge.GetConverter().rcg(new DetailedBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1383,7 +1383,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rcf(new EntryQuery(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().rcf(new EntryQuery(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         }
 
         return null;
@@ -1391,7 +1391,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateEquipmentItem(ItemBinding binding, int? parentNodeId)
     {
-        SerializedValue result = DelegateBridge.GetConverter().rcn(new CatalogRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), binding.GetItem().GetLabel()));
+        SerializedValue result = DelegateBridge.GetConverter().rcn(new CatalogRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), binding.GetItem().GetLabel()));
         if (result.GetMode() != 0)
         {
             return result.GetDescription();
@@ -1401,14 +1401,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateEquipmentItem(ItemBinding binding, int? parentNodeId)
     {
-        TemplateRecord lockResult = DelegateBridge.GetConverter().rck(new IndexedBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
+        TemplateRecord lockResult = DelegateBridge.GetConverter().rck(new IndexedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            StatusResponse result = DelegateBridge.GetConverter().rcm(new SerializedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
+            StatusResponse result = DelegateBridge.GetConverter().rcm(new SerializedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1416,7 +1416,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rcl(new IndexedBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().rcl(new IndexedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         }
 
         return null;
@@ -1424,7 +1424,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateLaborNode(RowBinding binding, int? parentNodeId)
     {
-        WriteResponse reply = DelegateBridge.GetConverter().rdf(new IdentityInsertRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        WriteResponse reply = DelegateBridge.GetConverter().rdf(new IdentityInsertRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
@@ -1435,14 +1435,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateLaborNode(RowBinding binding, int? parentNodeId)
     {
-        ReferenceRecord4 lockResult = DelegateBridge.GetConverter().rdc(new BinaryBlobItem(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
+        ReferenceRecord4 lockResult = DelegateBridge.GetConverter().rdc(new BinaryBlobItem(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            SingleItemEntry result = DelegateBridge.GetConverter().rde(new ReadRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            SingleItemEntry result = DelegateBridge.GetConverter().rde(new ReadRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1450,7 +1450,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rdd(new BinaryBlobItem(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().rdd(new BinaryBlobItem(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         }
 
         return null;
@@ -1458,7 +1458,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateLaborItem(ItemBinding binding, int? parentNodeId)
     {
-        AmountRecord2 result = DelegateBridge.GetConverter().rdl(new ExtendedRecord5(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId,
+        AmountRecord2 result = DelegateBridge.GetConverter().rdl(new ExtendedRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId,
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNameColumn.Index].Value),
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNumberColumn.Index].Value),
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborIdColumn.Index].Value),
@@ -1479,14 +1479,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateLaborItem(ItemBinding binding, int? parentNodeId)
     {
-        ExtendedRecord4 lockResult = DelegateBridge.GetConverter().rdi(new IndexedChunkBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
+        ExtendedRecord4 lockResult = DelegateBridge.GetConverter().rdi(new IndexedChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            PayloadRecord result = DelegateBridge.GetConverter().rdk(new LogRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
+            PayloadRecord result = DelegateBridge.GetConverter().rdk(new LogRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNameColumn.Index].Value),
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNumberColumn.Index].Value),
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborIdColumn.Index].Value),
@@ -1506,7 +1506,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rdj(new IndexedChunkBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().rdj(new IndexedChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         }
 
         return null;
@@ -1514,7 +1514,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateProductivityNode(RowBinding binding, int? parentNodeId)
     {
-        ObjectRecord2 reply = DelegateBridge.GetConverter().rdr(new InsertRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        ObjectRecord2 reply = DelegateBridge.GetConverter().rdr(new InsertRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
@@ -1525,14 +1525,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateProductivityNode(RowBinding binding, int? parentNodeId)
     {
-        AltValueRecord lockResult = DelegateBridge.GetConverter().rdo(new ControlRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
+        AltValueRecord lockResult = DelegateBridge.GetConverter().rdo(new ControlRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            TemplateResponse result = DelegateBridge.GetConverter().rdq(new TimedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            TemplateResponse result = DelegateBridge.GetConverter().rdq(new TimedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1540,7 +1540,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rdp(new ControlRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().rdp(new ControlRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         }
 
         return null;
@@ -1548,7 +1548,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateProductivityItem(ItemBinding binding, int? parentNodeId)
     {
-        ReferenceEntry2 result = DelegateBridge.GetConverter().rdx(new AddRequest2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), binding.GetItem().GetLabel()));
+        ReferenceEntry2 result = DelegateBridge.GetConverter().rdx(new AddRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), binding.GetItem().GetLabel()));
         if (result.GetMode() != 0)
         {
             return result.GetDescription();
@@ -1558,14 +1558,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateProductivityItem(ItemBinding binding, int? parentNodeId)
     {
-        SingleResult lockResult = DelegateBridge.GetConverter().rdu(new RecordIdRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
+        SingleResult lockResult = DelegateBridge.GetConverter().rdu(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            ayx result = DelegateBridge.GetConverter().rdw(new ModifyRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
+            ayx result = DelegateBridge.GetConverter().rdw(new ModifyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1573,7 +1573,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rdv(new RecordIdRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().rdv(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         }
 
         return null;
@@ -1581,7 +1581,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateConsumableNode(RowBinding binding, int? parentNodeId)
     {
-        InfoResult reply = DelegateBridge.GetConverter().rfo(new InsertKeyRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        InfoResult reply = DelegateBridge.GetConverter().rfo(new InsertKeyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
@@ -1592,14 +1592,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateConsumableNode(RowBinding binding, int? parentNodeId)
     {
-        DetailedEntry lockResult = DelegateBridge.GetConverter().rfl(new ConfigRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
+        DetailedEntry lockResult = DelegateBridge.GetConverter().rfl(new ConfigRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            ContractorResult result = DelegateBridge.GetConverter().rfn(new ConditionalUpdateRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            ContractorResult result = DelegateBridge.GetConverter().rfn(new ConditionalUpdateRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1607,14 +1607,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rfm(new ConfigRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().rfm(new ConfigRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         }
         return null;
     }
 
     private string CreateConsumableItem(ItemBinding binding, int? parentNodeId)
     {
-        EventResult result = DelegateBridge.GetConverter().rfu(new LabelledRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId,
+        EventResult result = DelegateBridge.GetConverter().rfu(new LabelledRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId,
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableNotesColumn.Index].Value),
             binding.GetItem().GetLabel(),
             false,
@@ -1631,14 +1631,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateConsumableItem(ItemBinding binding, int? parentNodeId)
     {
-        ConfigNode lockResult = DelegateBridge.GetConverter().rfr(new SequencedMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
+        ConfigNode lockResult = DelegateBridge.GetConverter().rfr(new SequencedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            ProfileResult result = DelegateBridge.GetConverter().rft(new StoredRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
+            ProfileResult result = DelegateBridge.GetConverter().rft(new StoredRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableNotesColumn.Index].Value),
                 true,
                 binding.GetItem().GetLabel(),
@@ -1654,14 +1654,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rfs(new SequencedMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().rfs(new SequencedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         }
         return null;
     }
 
     private string CreateMaterialNode(RowBinding binding, int? parentNodeId)
     {
-        ObjectReferenceItem reply = DelegateBridge.GetConverter().rct(new AddRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        ObjectReferenceItem reply = DelegateBridge.GetConverter().rct(new AddRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
@@ -1672,14 +1672,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateMaterialNode(RowBinding binding, int? parentNodeId)
     {
-        DetailResponse lockResult = DelegateBridge.GetConverter().rcq(new Chunk(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
+        DetailResponse lockResult = DelegateBridge.GetConverter().rcq(new Chunk(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            KeyEntry result = DelegateBridge.GetConverter().rcs(new ProfileRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            KeyEntry result = DelegateBridge.GetConverter().rcs(new ProfileRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1687,7 +1687,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rcr(new Chunk(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().rcr(new Chunk(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         }
 
         return null;
@@ -1695,7 +1695,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateMaterialItem(ItemBinding binding, int? parentNodeId)
     {
-        StatusQueryResponse result = DelegateBridge.GetConverter().rcz(new FileRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetItem().GetTitle(), parentNodeId,
+        StatusQueryResponse result = DelegateBridge.GetConverter().rcz(new FileRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId,
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.materialNumberColumn.Index].Value),
             ((SearchCriteria)binding.GetItem()).GetMinimumValue().Value,
             ((SearchCriteria)binding.GetItem()).GetMaximumValue().Value,
@@ -1711,14 +1711,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateMaterialItem(ItemBinding binding, int? parentNodeId)
     {
-        FieldSetResult lockResult = DelegateBridge.GetConverter().rcw(new NumberedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
+        FieldSetResult lockResult = DelegateBridge.GetConverter().rcw(new NumberedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            NamedRecord result = DelegateBridge.GetConverter().rcy(new ExportRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
+            NamedRecord result = DelegateBridge.GetConverter().rcy(new ExportRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.materialNumberColumn.Index].Value),
                 ((SearchCriteria)binding.GetItem()).GetMinimumValue().Value,
                 ((SearchCriteria)binding.GetItem()).GetMaximumValue().Value,
@@ -1733,7 +1733,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rcx(new NumberedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().rcx(new NumberedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         }
         return null;
     }
@@ -2061,7 +2061,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         CallResult result;
         if (lastNumber == -2L)
         {
-            result = provider(new LockRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+            result = provider(new LockRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if (result.GetMode() != 0)
             {
                 lastNumber = -1L;
@@ -2597,7 +2597,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         if (this.isLinkMode)
         {
-            data = DelegateBridge.iop(new PayloadEnvelope(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.catalogKind));
+            data = DelegateBridge.iop(new PayloadEnvelope(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.catalogKind));
         }
         else
         {
@@ -2611,7 +2611,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             {
                 case CatalogKind.Overhead:
                     {
-                        SchemaDefinition treeData = DelegateBridge.iow(new PayloadRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                        SchemaDefinition treeData = DelegateBridge.iow(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2625,7 +2625,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 case CatalogKind.Equipment:
                     {
-                        DatabaseSchema treeData = DelegateBridge.iox(new PayloadRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                        DatabaseSchema treeData = DelegateBridge.iox(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2639,7 +2639,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 case CatalogKind.Materials:
                     {
-                        SchemaDefinition2 treeData = DelegateBridge.ioy(new PayloadRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                        SchemaDefinition2 treeData = DelegateBridge.ioy(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2649,13 +2649,13 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])treeData.GetColumns(), treeData.GetSections());
                         }
 
-                        this.overheadTable = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                        this.overheadTable = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (this.overheadTable.GetMode() != 0)
                         {
                             AppContext.ShowError(this.overheadTable.GetDescription());
                             return false;
                         }
-                        this.equipmentTable = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                        this.equipmentTable = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (this.equipmentTable.GetMode() != 0)
                         {
                             AppContext.ShowError(this.equipmentTable.GetDescription());
@@ -2670,7 +2670,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 case CatalogKind.Labor:
                     {
-                        TableDescriptor2 treeData = DelegateBridge.ioz(new PayloadRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                        TableDescriptor2 treeData = DelegateBridge.ioz(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2684,7 +2684,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 case CatalogKind.ProductivityWatts:
                     {
-                        ItemResult3 treeData = DelegateBridge.ipa(new PayloadRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                        ItemResult3 treeData = DelegateBridge.ipa(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2698,7 +2698,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 case CatalogKind.Consumables:
                     {
-                        RuleSet treeData = DelegateBridge.ipj(new PayloadRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                        RuleSet treeData = DelegateBridge.ipj(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2731,7 +2731,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         {
             case CatalogKind.Equipment:
                 {
-                    TableRecord2 response = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                    TableRecord2 response = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
                     if (response.GetMode() != 0)
                     {
@@ -2766,7 +2766,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             case CatalogKind.Labor:
                 {
-                    ViewSchema response = DelegateBridge.iie(new ByteBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                    ViewSchema response = DelegateBridge.iie(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
                     if (response.GetMode() != 0)
                     {
@@ -2897,7 +2897,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             case CatalogKind.Materials:
                 {
-                    NestedGraphRecord response = DelegateBridge.ihs(new ChunkBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                    NestedGraphRecord response = DelegateBridge.ihs(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
                     if (response.GetMode() != 0)
                     {
@@ -3021,7 +3021,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             case CatalogKind.Overhead:
                 {
-                    TableDefinition4 response = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                    TableDefinition4 response = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
                     if (response.GetMode() != 0)
                     {
@@ -3081,7 +3081,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             case CatalogKind.ProductivityWatts:
                 {
-                    ItemSource response = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                    ItemSource response = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
                     if (response.GetMode() != 0)
                     {
@@ -3153,7 +3153,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             case CatalogKind.Consumables:
                 {
-                    SchemaTable response = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                    SchemaTable response = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
                     if (response.GetMode() != 0)
                     {
@@ -3435,7 +3435,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     {
         abw.qao();
 
-        TypedValue2 state = DelegateBridge.iph(new ListRequest4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), kind, !isLinkMode));
+        TypedValue2 state = DelegateBridge.iph(new ListRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), kind, !isLinkMode));
 
         if (state.GetMode() != 0)
         {

@@ -129,7 +129,7 @@ internal sealed class LookupService : CatalogPickerForm
     protected override bool LoadItems()
     {
         TableRecord result = DelegateBridge.ConvertQkToFe(
-            new PayloadRecord5(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+            new PayloadRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
         // On failure the cached nodes and the grid are both cleared, so no rows from an earlier
         // load survive.
@@ -191,7 +191,7 @@ internal sealed class LookupService : CatalogPickerForm
         GroupNode map = (GroupNode)n;
         // The returned bool only reports the server result; the grid is not refreshed here.
         ObjectNode rst = DelegateBridge.ConvertAzcToAhv(
-            new BinaryRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), map.GetLevel()));
+            new BinaryRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), map.GetLevel()));
         if (rst.GetMode() != DatabaseErrorCode.NoError)
         {
             AppContext.ShowError(rst.GetDescription());

@@ -482,8 +482,8 @@ internal sealed class PaymentEntryDialog : DialogBase
         // for the caller.
         if (GetEditMode() == EditMode.Add)
         {
-            int year = AppContext.GetSession().GetId();
-            byte[] sessionToken = AppContext.GetSession().GetToken();
+            int year = AppContext.GetSession().GetLimit();
+            byte[] sessionToken = AppContext.GetSession().GetOwnerId();
 
             String number = this.numberTextBox.Text;
             DateTime date = this.datePicker.Value;
@@ -504,8 +504,8 @@ internal sealed class PaymentEntryDialog : DialogBase
 
         if (GetEditMode() == EditMode.Modify)
         {
-            int year = AppContext.GetSession().GetId();
-            byte[] sessionToken = AppContext.GetSession().GetToken();
+            int year = AppContext.GetSession().GetLimit();
+            byte[] sessionToken = AppContext.GetSession().GetOwnerId();
 
             int documentId = this.document.GetId();
             String number = this.numberTextBox.Text;
@@ -558,7 +558,7 @@ internal sealed class PaymentEntryDialog : DialogBase
         paymentId = -1;
 
         // An id of -1 fetches only the list of directions, with no existing payment.
-        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), -1));
+        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), -1));
 
         if (group.GetMode() != OperationResult.Success)
         {
@@ -590,7 +590,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     {
         paymentId = -1;
 
-        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), -1));
+        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), -1));
 
         if (group.GetMode() != OperationResult.Success)
         {
@@ -619,7 +619,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     public static bool EditById(int documentId)
     {
         // Fetches both the header of this payment and the directions list in one call.
-        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), documentId));
+        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), documentId));
 
         if (group.GetMode() != OperationResult.Success)
         {
@@ -647,7 +647,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     {
         if (GetEditMode() == EditMode.Modify)
         {
-            DelegateBridge.DeletePayment(new VersionedMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.document.GetId()));
+            DelegateBridge.DeletePayment(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.document.GetId()));
         }
     }
 

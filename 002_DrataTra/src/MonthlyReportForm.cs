@@ -215,13 +215,13 @@ public sealed partial class MonthlyReportForm : Form
     { statusButton.Image = ImageResources.nus();
         statusTextBox.Text = string.Format(format: UiText.gox(), arg0: createdOn.ToString(format: UiText.gad()));
         reportState = ReportState.hvh;
-        AppContext.GetMainWindow().qce(UiText.gow(), ToolTipIcon.Error, aqf.qaq); }
+        AppContext.GetMainWindow().qce(UiText.gow(), ToolTipIcon.Error, BalloonKind.MonthlyReport); }
 
     private void ShowPublishedState(DateTime createdOn, string title)
     { statusButton.Image = ImageResources.nur();
         statusTextBox.Text = string.Format(format: UiText.gom(), arg0: title, arg1: createdOn.ToString(format: UiText.gad()));
         reportState = ReportState.hvj;
-        AppContext.GetMainWindow().qce(UiText.gon(), ToolTipIcon.Error, aqf.qaq); }
+        AppContext.GetMainWindow().qce(UiText.gon(), ToolTipIcon.Error, BalloonKind.MonthlyReport); }
 
     private void ShowLockedState(DateTime createdOn)
     { statusButton.Image = ImageResources.nuu();
@@ -237,7 +237,7 @@ public sealed partial class MonthlyReportForm : Form
     { loadedVersion = AppContext.GetDataVersion();
         DateTime date = new DateTime(year: 2015, month: 11, day: 17);
         reportDate = date;
-        ReportRecord record = DelegateBridge.ioj(new CommandRequest66(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), date, 4));
+        ReportRecord record = DelegateBridge.ioj(new CommandRequest66(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), date, 4));
         // On a failed load the message is shown and nothing on the form is touched, so the
         // previous report stays visible.
         if (record.GetMode() != ou.hzd) { AppContext.ShowError(record.GetDescription()); return; }

@@ -145,8 +145,8 @@ public sealed class PageSelectionForm : Form
 			AppContext.ShowInfo(UiText.hbx());
 			return;
 		}
-		int userId = AppContext.GetSession().GetId();
-		byte[] token = AppContext.GetSession().GetToken();
+		int userId = AppContext.GetSession().GetLimit();
+		byte[] token = AppContext.GetSession().GetOwnerId();
 		int[] pageIds = document.GetColumns().Select((AppointmentRecord page) => page.GetId()).ToArray();
 		KeyedTextValue result = DelegateBridge.ipv(new SelectionRequestRecord(userId, token, pageIds, checkedRows.Select((PageRowTag tag) => new IndexPair(tag.GetPage().GetIdentifier(), tag.GetItem().GetCbaValue())).ToArray(), requestCount));
 		if (result.GetMode() != 0)
@@ -163,8 +163,8 @@ public sealed class PageSelectionForm : Form
 	{
 		if (selectedItems == null)
 		{
-			int userId = AppContext.GetSession().GetId();
-			byte[] token = AppContext.GetSession().GetToken();
+			int userId = AppContext.GetSession().GetLimit();
+			byte[] token = AppContext.GetSession().GetOwnerId();
 			AppointmentRecord[] pages = document.GetColumns();
 			int[] pageIds = pages.Select((AppointmentRecord page) => page.GetId()).ToArray();
 			DelegateBridge.ipt(new SelectionRequest(userId, token, pageIds));

@@ -90,7 +90,7 @@ sealed class PageTreeForm:CatalogPickerForm
     }
     protected override bool LoadItems()
     {
-        ControlReply reply = DelegateBridge.ikg(new BaseMessage(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+        ControlReply reply = DelegateBridge.ikg(new BaseMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (reply.GetMode() != ReplyStatus.Success)
         {
             AppContext.ShowError(reply.GetDescription());
@@ -150,7 +150,7 @@ sealed class PageTreeForm:CatalogPickerForm
             return false;
         }
         ReportNode node = (ReportNode)item;
-        MemoLink reply = DelegateBridge.ikl(new OffsetRecord(AppContext.GetSession().GetId(),AppContext.GetSession().GetToken(), node.GetId()));
+        MemoLink reply = DelegateBridge.ikl(new OffsetRecord(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(), node.GetId()));
         if (reply.GetMode() != ReplyStatus.Success)
         {
             AppContext.ShowError(reply.GetDescription());

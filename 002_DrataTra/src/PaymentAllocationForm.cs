@@ -886,7 +886,7 @@ public sealed class PaymentAllocationForm : Form
         // The sources are loaded before the form is created. Any server error is shown and ends
         // the call with false, so no dialog appears.
         abw.qao();
-        NestedGraphRecord IDSources = DelegateBridge.ihs(new ChunkBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+        NestedGraphRecord IDSources = DelegateBridge.ihs(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (IDSources.GetMode() != MyError.Result.OK)
         {
             AppContext.ShowError(IDSources.GetDescription());
@@ -898,7 +898,7 @@ public sealed class PaymentAllocationForm : Form
         bool expOrIncom = false;
         if (PayDirectionConverter.ToPayDirection(argTransfer.qgh()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
         else expOrIncom = true; // доход
-        TableDescriptor IDPayments = DelegateBridge.ipd(new FlagPayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), expOrIncom));
+        TableDescriptor IDPayments = DelegateBridge.ipd(new FlagPayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), expOrIncom));
         if (IDPayments.GetMode() != MyError.Result.OK)
         {
             AppContext.ShowError(IDPayments.GetDescription());
@@ -1068,7 +1068,7 @@ public sealed class PaymentAllocationForm : Form
         bool expOrIncom = false;
         if (PayDirectionConverter.ToPayDirection(argTransfer.qgh()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
         else expOrIncom = true; // доход
-        ColumnTable sRes = DelegateBridge.ipb(new DatedBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), expOrIncom, pickedDate.Value));
+        ColumnTable sRes = DelegateBridge.ipb(new DatedBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), expOrIncom, pickedDate.Value));
         if (sRes.GetMode() != MyError.Result.OK)
         {
             AppContext.ShowError(sRes.GetDescription());
@@ -1127,7 +1127,7 @@ public sealed class PaymentAllocationForm : Form
         if (useSources)
         {
             // A failed catalog fetch aborts before the form is shown, and null is returned.
-            IDSources = DelegateBridge.ihs(new ChunkBlob(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+            IDSources = DelegateBridge.ihs(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if (IDSources.GetMode() != MyError.Result.OK)
             {
                 AppContext.ShowError(IDSources.GetDescription());
@@ -1136,7 +1136,7 @@ public sealed class PaymentAllocationForm : Form
         }
         if (usePayments)
         {
-            IDPayments = DelegateBridge.iie(new ByteBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+            IDPayments = DelegateBridge.iie(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if (IDPayments.GetMode() != MyError.Result.OK)
             {
                 AppContext.ShowError(IDPayments.GetDescription());
@@ -1145,7 +1145,7 @@ public sealed class PaymentAllocationForm : Form
         }
         if (useObjects)
         {
-            IDObjects = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+            IDObjects = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if (IDObjects.GetMode() != MyError.Result.OK)
             {
                 AppContext.ShowError(IDObjects.GetDescription());
@@ -1154,7 +1154,7 @@ public sealed class PaymentAllocationForm : Form
         }
         if (useProfits)
         {
-            IDProfits = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+            IDProfits = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if (IDProfits.GetMode() != MyError.Result.OK)
             {
                 AppContext.ShowError(IDProfits.GetDescription());
@@ -1358,7 +1358,7 @@ public sealed class PaymentAllocationForm : Form
                 // Groups, pages, accounts, objects and categories are fetched fresh from the
                 // server only when at least one ID of that kind was collected. A failed fetch
                 // aborts the whole save before anything is written.
-                TableDefinition4 groups = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                TableDefinition4 groups = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                 if (groups.GetMode() != MyError.Result.OK)
                 {
                     AppContext.ShowError(groups.GetDescription());
@@ -1384,7 +1384,7 @@ public sealed class PaymentAllocationForm : Form
 
             if (pageIds.Count > 0)
             {
-                TableRecord2 pages = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                TableRecord2 pages = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                 if (pages.GetMode() != MyError.Result.OK)
                 {
                     AppContext.ShowError(pages.GetDescription());
@@ -1408,7 +1408,7 @@ public sealed class PaymentAllocationForm : Form
 
             if (accountIds.Count > 0)
             {
-                ViewSchema accounts = DelegateBridge.iie(new ByteBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                ViewSchema accounts = DelegateBridge.iie(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                 if (accounts.GetMode() != MyError.Result.OK)
                 {
                     AppContext.ShowError(accounts.GetDescription());
@@ -1432,7 +1432,7 @@ public sealed class PaymentAllocationForm : Form
 
             if (objectIds.Count > 0)
             {
-                ItemSource objects = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                ItemSource objects = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                 if (objects.GetMode() != MyError.Result.OK)
                 {
                     AppContext.ShowError(objects.GetDescription());
@@ -1456,7 +1456,7 @@ public sealed class PaymentAllocationForm : Form
 
             if (profitIds.Count > 0)
             {
-                SchemaTable profits = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+                SchemaTable profits = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                 if (profits.GetMode() != MyError.Result.OK)
                 {
                     AppContext.ShowError(profits.GetDescription());
@@ -1480,7 +1480,7 @@ public sealed class PaymentAllocationForm : Form
 
             // The save happens only after all the catalog checks. Only then is TransfersSaved set,
             // which is what TryEditSelection returns to its caller.
-            SavedState saveResult = DelegateBridge.iot(new ItemListRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), schedule.ToArray(), record_pb.qgj()));
+            SavedState saveResult = DelegateBridge.iot(new ItemListRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), schedule.ToArray(), record_pb.qgj()));
             if (saveResult.GetMode() != MyError.Result.OK)
             {
                 AppContext.ShowError(saveResult.GetDescription());
@@ -1601,7 +1601,7 @@ public sealed class PaymentAllocationForm : Form
                 AppContext.ShowInfo(UiText.grj());
                 return;
             }
-            RecordWithItems saved = DelegateBridge.ipc(new ListPacket(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), record_pb.qgj(), entries.ToArray()));
+            RecordWithItems saved = DelegateBridge.ipc(new ListPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record_pb.qgj(), entries.ToArray()));
             if (saved.GetMode() != MyError.Result.OK)
             {
                 AppContext.ShowError(saved.GetDescription());

@@ -155,7 +155,7 @@ public sealed class PredictionColumnsForm : System.Windows.Forms.Form {
   }
 
   public static PeriodSnapshot EditReportColumns(ProfileEntry profile) {
-    var segmentation = DelegateBridge.LoadReportSegmentation(new ListRequest3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), profile.GetIdentifier2()));
+    var segmentation = DelegateBridge.LoadReportSegmentation(new ListRequest3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), profile.GetIdentifier2()));
 
     if (segmentation.GetMode() != ResultCode.Success) {
       AppContext.ShowError(segmentation.GetDescription());
@@ -199,7 +199,7 @@ public sealed class PredictionColumnsForm : System.Windows.Forms.Form {
         }
     }
 
-    var snapshot = new PeriodSnapshot(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), profile.GetIdentifier2(), periods, dates);
+    var snapshot = new PeriodSnapshot(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), profile.GetIdentifier2(), periods, dates);
     return snapshot;
   }
 
@@ -249,7 +249,7 @@ public sealed class PredictionColumnsForm : System.Windows.Forms.Form {
 
     if (snapshot == null) return null;
 
-    return new ReportSnapshot(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), snapshot.PeriodEntries(), report, snapshot.DateEntries());
+    return new ReportSnapshot(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), snapshot.PeriodEntries(), report, snapshot.DateEntries());
   }
 
   private void OnCancelClick(object sender, System.EventArgs args) {

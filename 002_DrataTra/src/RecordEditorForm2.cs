@@ -782,7 +782,7 @@ public sealed class RecordEditorForm2 : Form
                 {
                     // The address, BIK, bank and account texts are trimmed before sending, but the
                     // name, comment and chart code are sent as typed.
-                    RefItem created = DelegateBridge.CreateDetailRecord(new DetailedRecord3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, (int)this.udLevel.Value, (int)this.udAccType.Value, (int)this.udPosition.Value, (int)this.udFinSrc.Value, (int)this.udINN.Value, (int)this.udKPP.Value, (int)this.udExpLimit.Value, (int)this.udRecLimit.Value, (int)this.udRate.Value, (int)this.udPeriod.Value, (int)this.udControl.Value, this.tbGRBSCode.Text, (int)this.udFinSrcDetail.Value, this.cbIsMemberOfHolding.Checked));
+                    RefItem created = DelegateBridge.CreateDetailRecord(new DetailedRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, (int)this.udLevel.Value, (int)this.udAccType.Value, (int)this.udPosition.Value, (int)this.udFinSrc.Value, (int)this.udINN.Value, (int)this.udKPP.Value, (int)this.udExpLimit.Value, (int)this.udRecLimit.Value, (int)this.udRate.Value, (int)this.udPeriod.Value, (int)this.udControl.Value, this.tbGRBSCode.Text, (int)this.udFinSrcDetail.Value, this.cbIsMemberOfHolding.Checked));
                     if (created.GetMode() != OperationResultTypes.Success)
                     {
                         AppContext.ShowError(created.GetDescription());
@@ -792,7 +792,7 @@ public sealed class RecordEditorForm2 : Form
                 }
                 else
                 {
-                    RecordLink link = DelegateBridge.CreateColumnDefinition(new DetailedRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, this.tbGRBSCode.Text, this.catalogKind, this.getProperty()));
+                    RecordLink link = DelegateBridge.CreateColumnDefinition(new DetailedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, this.tbGRBSCode.Text, this.catalogKind, this.getProperty()));
                     if (link.GetMode() != OperationResultTypes.Success)
                     {
                         AppContext.ShowError(link.GetDescription());
@@ -805,7 +805,7 @@ public sealed class RecordEditorForm2 : Form
             case EditMode.EditDocument:
                 if (this.catalogKind == CatalogKind.License)
                 {
-                    HolderNode updated = DelegateBridge.UpdateDetailRecord(new ExtendedPayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.editedRecord.GetLevel(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, (int)this.udLevel.Value, (int)this.udAccType.Value, (int)this.udPosition.Value, (int)this.udFinSrc.Value, (int)this.udINN.Value, (int)this.udKPP.Value, (int)this.udExpLimit.Value, (int)this.udRecLimit.Value, (int)this.udRate.Value, (int)this.udPeriod.Value, (int)this.udControl.Value, this.tbGRBSCode.Text, (int)this.udFinSrcDetail.Value, this.cbIsMemberOfHolding.Checked));
+                    HolderNode updated = DelegateBridge.UpdateDetailRecord(new ExtendedPayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedRecord.GetLevel(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, (int)this.udLevel.Value, (int)this.udAccType.Value, (int)this.udPosition.Value, (int)this.udFinSrc.Value, (int)this.udINN.Value, (int)this.udKPP.Value, (int)this.udExpLimit.Value, (int)this.udRecLimit.Value, (int)this.udRate.Value, (int)this.udPeriod.Value, (int)this.udControl.Value, this.tbGRBSCode.Text, (int)this.udFinSrcDetail.Value, this.cbIsMemberOfHolding.Checked));
                     if (updated.GetMode() != OperationResultTypes.Success)
                     {
                         AppContext.ShowError(updated.GetDescription());
@@ -817,7 +817,7 @@ public sealed class RecordEditorForm2 : Form
                 }
                 else
                 {
-                    SegmentItem segment = DelegateBridge.UpdateColumnDefinition(new TransferRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.editedDefinition.GetLength(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, this.tbGRBSCode.Text, this.getProperty()));
+                    SegmentItem segment = DelegateBridge.UpdateColumnDefinition(new TransferRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedDefinition.GetLength(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, this.tbGRBSCode.Text, this.getProperty()));
                     if (segment.GetMode() != OperationResultTypes.Success)
                     {
                         AppContext.ShowError(segment.GetDescription());
@@ -971,7 +971,7 @@ public sealed class RecordEditorForm2 : Form
     public static bool PromptCreateFromRequest(ValidatedValue data, out int new_id)
     {
         new_id = -1;
-        ExtendedRecord loaded = DelegateBridge.LoadDetailRecord(new VersionedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), data.GetId()));
+        ExtendedRecord loaded = DelegateBridge.LoadDetailRecord(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), data.GetId()));
         if (loaded.GetMode() != OperationResultTypes.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
@@ -1000,7 +1000,7 @@ public sealed class RecordEditorForm2 : Form
     public static bool PromptCreateFromContract(RecordEntry2 data, out int new_id)
     {
         new_id = -1;
-        DetailRecord4 loaded = DelegateBridge.LoadColumnDefinition(new BalanceRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), data.GetEntryId()));
+        DetailRecord4 loaded = DelegateBridge.LoadColumnDefinition(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), data.GetEntryId()));
         if (loaded.GetMode() != OperationResultTypes.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
@@ -1050,7 +1050,7 @@ public sealed class RecordEditorForm2 : Form
     /// <returns>Результат</returns>
     public static bool PromptEdit(int documentId)
     {
-        ExtendedRecord loaded = DelegateBridge.OpenDetailRecord(new VersionedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), documentId));
+        ExtendedRecord loaded = DelegateBridge.OpenDetailRecord(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), documentId));
         if (loaded.GetMode() != OperationResultTypes.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
@@ -1077,7 +1077,7 @@ public sealed class RecordEditorForm2 : Form
     /// <returns>Результат</returns>
     public static bool PromptEditOfKind(int documentId, CatalogKind kind)
     {
-        DetailRecord4 loaded = DelegateBridge.OpenColumnDefinition(new BalanceRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), documentId));
+        DetailRecord4 loaded = DelegateBridge.OpenColumnDefinition(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), documentId));
         if (loaded.GetMode() != OperationResultTypes.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
@@ -1685,10 +1685,10 @@ public sealed class RecordEditorForm2 : Form
                 return;
             if (this.catalogKind == CatalogKind.License)
             {
-                DelegateBridge.ReleaseDetailRecord(new VersionedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.editedRecord.GetLevel()));
+                DelegateBridge.ReleaseDetailRecord(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedRecord.GetLevel()));
                 return;
             }
-            DelegateBridge.ReleaseColumnDefinition(new BalanceRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), this.editedDefinition.GetLength()));
+            DelegateBridge.ReleaseColumnDefinition(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedDefinition.GetLength()));
         });
         this.Load += (EventHandler)((sender, e) =>
         {

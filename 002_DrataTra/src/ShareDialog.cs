@@ -686,7 +686,7 @@ public sealed class ShareDialog : Form
 	/// </summary>
 	private void LoadReportSelector()
 	{
-		var result = DelegateBridge.LoadReportTree(new BytePayload(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+		var result = DelegateBridge.LoadReportTree(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		// A nonzero mode from the service means failure. The same convention is used for every
 		// service result in this file.
 		if (result.GetMode() != 0)
@@ -721,7 +721,7 @@ public sealed class ShareDialog : Form
 	/// </summary>
 	private void LoadRowSelector()
 	{
-		var result = DelegateBridge.LoadRowTree(new RecordListRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+		var result = DelegateBridge.LoadRowTree(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (result.GetMode() != 0)
 		{
 			AppContext.ShowError(result.GetDescription());
@@ -749,7 +749,7 @@ public sealed class ShareDialog : Form
 	/// </summary>
 	private void LoadAccountSelector()
 	{
-		var result = DelegateBridge.LoadAccountTree(new ByteBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+		var result = DelegateBridge.LoadAccountTree(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (result.GetMode() != 0)
 		{
 			AppContext.ShowError(result.GetDescription());
@@ -1066,8 +1066,8 @@ public sealed class ShareDialog : Form
 		{
 			var document = new PageDocument
 			(
-				AppContext.GetSession().GetId(),
-				AppContext.GetSession().GetToken(),
+				AppContext.GetSession().GetLimit(),
+				AppContext.GetSession().GetOwnerId(),
 				nameTextBox.Text,
 				descriptionTextBox.Text,
 				passwordBox.GetPasswordHash(),
@@ -1138,8 +1138,8 @@ public sealed class ShareDialog : Form
 		{
 			var data = new CatalogItemData
 			(
-				AppContext.GetSession().GetId(),
-				AppContext.GetSession().GetToken(),
+				AppContext.GetSession().GetLimit(),
+				AppContext.GetSession().GetOwnerId(),
 				entry.GetLimit(),
 				nameTextBox.Text,
 				descriptionTextBox.Text,
@@ -1207,7 +1207,7 @@ public sealed class ShareDialog : Form
 			// When the signed-in user has edited their own entry, the new rights take effect only
 			// after logging in again, so a relogin is offered. Declining still counts as a
 			// successful save.
-			if (entry.GetLimit() == AppContext.GetSession().GetId())
+			if (entry.GetLimit() == AppContext.GetSession().GetLimit())
 			{
 				if (AppContext.AskYesNo(UiText.ReloginQuestion()) != DialogResult.Yes) { return true; }
 				AppContext.GetSession().Relogin();
@@ -1231,14 +1231,14 @@ public sealed class ShareDialog : Form
 	{
 		createdId = -1;
 
-		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (listings.GetMode() != 0)
 		{
 			AppContext.ShowError(listings.GetDescription());
 			return false;
 		}
 
-		var profiles = DelegateBridge.LoadProfileTree(new FlaggedRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+		var profiles = DelegateBridge.LoadProfileTree(new FlaggedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (profiles.GetMode() != 0)
 		{
 			AppContext.ShowError(profiles.GetDescription());
@@ -1269,14 +1269,14 @@ public sealed class ShareDialog : Form
 	{
 		createdId = -1;
 
-		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (listings.GetMode() != 0)
 		{
 			AppContext.ShowError(listings.GetDescription());
 			return false;
 		}
 
-		var profiles = DelegateBridge.LoadProfileTree(new FlaggedRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+		var profiles = DelegateBridge.LoadProfileTree(new FlaggedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (profiles.GetMode() != 0)
 		{
 			AppContext.ShowError(profiles.GetDescription());
@@ -1304,21 +1304,21 @@ public sealed class ShareDialog : Form
 		int entryId
 	)
 	{
-		var checkOut = DelegateBridge.CheckOutEntry(new CounterRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), entryId));
+		var checkOut = DelegateBridge.CheckOutEntry(new CounterRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), entryId));
 		if (checkOut.GetMode() != 0)
 		{
 			AppContext.ShowError(checkOut.GetDescription());
 			return false;
 		}
 
-		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (listings.GetMode() != 0)
 		{
 			AppContext.ShowError(listings.GetDescription());
 			return false;
 		}
 
-		var profiles = DelegateBridge.LoadProfileTree(new FlaggedRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+		var profiles = DelegateBridge.LoadProfileTree(new FlaggedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (profiles.GetMode() != 0)
 		{
 			AppContext.ShowError(profiles.GetDescription());
@@ -1433,14 +1433,14 @@ public sealed class ShareDialog : Form
 		// A null result means the user cancelled the password dialog.
 		if (passwordData == null) { return; }
 
-		var result = DelegateBridge.SavePasswordData(new BlobRecord4(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), entry.GetLimit(), passwordData));
+		var result = DelegateBridge.SavePasswordData(new BlobRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), entry.GetLimit(), passwordData));
 		if (result.GetMode() != 0)
 		{
 			AppContext.ShowError(result.GetDescription());
 			return;
 		}
 
-		if (entry.GetLimit() == AppContext.GetSession().GetId())
+		if (entry.GetLimit() == AppContext.GetSession().GetLimit())
 		{
 			AppContext.GetSession().SetPasswordData(passwordData);
 		}
@@ -1519,7 +1519,7 @@ public sealed class ShareDialog : Form
 		{
 			if (entry != null)
 			{
-				DelegateBridge.ReleaseEntry(new CounterRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), entry.GetLimit()));
+				DelegateBridge.ReleaseEntry(new CounterRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), entry.GetLimit()));
 			}
 		}
 	}

@@ -264,7 +264,7 @@ class TemplatePickerForm : CatalogPickerForm {
     protected override bool LoadItems() {
         // Fetches the whole tree in one call; a nonzero mode is a server error whose text is shown
         // to the user.
-        TableDefinition4 table = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+        TableDefinition4 table = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (table.GetMode() != 0) {
             AppContext.ShowError(table.GetDescription());
             // On failure the cache and grid are both emptied, so no stale rows stay from a
@@ -359,7 +359,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // Deleting a template is a server call; a nonzero mode shows the error and reports no
         // deletion.
-        ChoiceEntry result = DelegateBridge.ConvertGgToAgl(new FlaggedPayload2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), listing.GetNumber()));
+        ChoiceEntry result = DelegateBridge.ConvertGgToAgl(new FlaggedPayload2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber()));
         if (result.GetMode() != 0) {
             AppContext.ShowError(result.GetDescription());
             return false;
@@ -380,7 +380,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // Deleting a folder goes through the same result pattern, keyed by the folder's GetLevel
         // value.
-        ObjectNode result = DelegateBridge.ConvertAzcToAhv(new BinaryRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetLevel()));
+        ObjectNode result = DelegateBridge.ConvertAzcToAhv(new BinaryRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel()));
         if (result.GetMode() != 0) {
             AppContext.ShowError(result.GetDescription());
             return false;
@@ -473,7 +473,7 @@ class TemplatePickerForm : CatalogPickerForm {
         if (group != null) {
             // Folders and templates use separate server calls; a row holding neither returns false
             // without calling the server.
-            StructRecord groupResult = DelegateBridge.ConvertKsToCa(new AmountRecord3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetLevel()));
+            StructRecord groupResult = DelegateBridge.ConvertKsToCa(new AmountRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel()));
             if (groupResult.GetMode() != 0) {
                 AppContext.ShowError(groupResult.GetDescription());
                 return false;
@@ -483,7 +483,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         Listing listing = row.Tag as Listing;
         if (listing != null) {
-            FetchResult listingResult = DelegateBridge.ConvertAloToAyv(new BlobRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), listing.GetNumber()));
+            FetchResult listingResult = DelegateBridge.ConvertAloToAyv(new BlobRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber()));
             if (listingResult.GetMode() != 0) {
                 AppContext.ShowError(listingResult.GetDescription());
                 return false;
@@ -501,7 +501,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // succeeded.
         GroupNode group = row.Tag as GroupNode;
         if (group != null) {
-            KeyedTextEntry groupResult = DelegateBridge.ConvertKsToFi(new AmountRecord3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetLevel()));
+            KeyedTextEntry groupResult = DelegateBridge.ConvertKsToFi(new AmountRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel()));
 
             if (groupResult.GetMode() != 0) {
                 AppContext.ShowError(groupResult.GetDescription());
@@ -512,7 +512,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         Listing listing = row.Tag as Listing;
         if (listing != null) {
-            KeyedTextEntry listingResult = DelegateBridge.ConvertAloToFi(new BlobRecord2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), listing.GetNumber()));
+            KeyedTextEntry listingResult = DelegateBridge.ConvertAloToFi(new BlobRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber()));
             if (listingResult.GetMode() != 0) {
                 AppContext.ShowError(listingResult.GetDescription());
             }
@@ -531,7 +531,7 @@ class TemplatePickerForm : CatalogPickerForm {
         if (group != null) {
             // A move resends the item's current fields with the new parent; the list reloads even
             // after an error so the tree matches the server again.
-            ModifyResult groupResult = DelegateBridge.ConvertTzToAir(new RecordEntry3(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetLevel(), group.GetName(), targetGroup.GetLevel(), false, null));
+            ModifyResult groupResult = DelegateBridge.ConvertTzToAir(new RecordEntry3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel(), group.GetName(), targetGroup.GetLevel(), false, null));
             if (groupResult.GetMode() != 0) {
                 AppContext.ShowError(groupResult.GetDescription());
             }
@@ -543,7 +543,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         Listing listing = row.Tag as Listing;
         if (listing != null) {
-            ObjectResponse listingResult = DelegateBridge.ConvertVfToBq(new ExtendedRecordPacket(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), listing.GetNumber(), listing.GetTitle(), targetGroup.GetLevel(), listing.GetCode(), listing.GetLabel(), listing.GetReference(), false, null));
+            ObjectResponse listingResult = DelegateBridge.ConvertVfToBq(new ExtendedRecordPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber(), listing.GetTitle(), targetGroup.GetLevel(), listing.GetCode(), listing.GetLabel(), listing.GetReference(), false, null));
             if (listingResult.GetMode() != 0) {
                 AppContext.ShowError(listingResult.GetDescription());
             }
@@ -946,7 +946,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // Copies a folder by name under parentId; -1 is returned on failure so the caller can tell
         // it from a real id.
-        ConfigReply reply = DelegateBridge.ConvertAjxToAxt(new FileRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), group.GetName(), parentId, null));
+        ConfigReply reply = DelegateBridge.ConvertAjxToAxt(new FileRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetName(), parentId, null));
         if (reply.GetMode() != 0) {
             AppContext.ShowError(reply.GetDescription());
             return -1;
@@ -962,7 +962,7 @@ class TemplatePickerForm : CatalogPickerForm {
     protected override int CreateItemSequence(StatefulRecordBase record, int parentId) {
         // The first call fetches a value that is passed into the copy request below; if it fails
         // the copy is never sent.
-        CallResult lockResult = DelegateBridge.iou(new LockRequest(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+        CallResult lockResult = DelegateBridge.iou(new LockRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (lockResult.GetMode() != 0) {
             AppContext.ShowError(lockResult.GetDescription());
             return -1;
@@ -971,7 +971,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // A record that is not a template makes listing null and fails at the dereference below.
         Listing listing = record as Listing;
 
-        ReferenceResponse response = DelegateBridge.ConvertAvyToBp(new ExtendedBlobRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), listing.GetTitle(), parentId, lockResult.cko().dkw(), listing.GetLabel(), listing.GetReference(), null));
+        ReferenceResponse response = DelegateBridge.ConvertAvyToBp(new ExtendedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetTitle(), parentId, lockResult.cko().dkw(), listing.GetLabel(), listing.GetReference(), null));
         if (response.GetMode() != 0) {
             AppContext.ShowError(response.GetDescription());
             return -1;

@@ -72,7 +72,7 @@ internal sealed class UiCategoryFundPlanBudgetAwarenessEditOptionsForm : Catalog
     /// </summary>
     protected override bool LoadItems()
     {
-        ParameterTable getResult = DelegateBridge.GetParameterTable(new PayloadEnvelope(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), status));
+        ParameterTable getResult = DelegateBridge.GetParameterTable(new PayloadEnvelope(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), status));
         if (getResult.GetMode() != ResultCode.NoError)
         {
             AppContext.ShowError(getResult.GetDescription());

@@ -524,7 +524,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
     /// previous budget is never left on screen.
     /// </summary>
     protected override bool LoadItems() {
-        DataResponse2 response = DelegateBridge.LoadNodes(new BinaryBlob2(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken()));
+        DataResponse2 response = DelegateBridge.LoadNodes(new BinaryBlob2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if ((response.GetMode() != ResultCode.NoError)) {
             AppContext.ShowError(response.GetDescription());
             this.nodes = null;
@@ -572,7 +572,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
             return false;
         }
         TreeNode2 node = ((TreeNode2)(item));
-        AttachmentLink result = DelegateBridge.DeleteNode(new SavedRecord(AppContext.GetSession().GetId(), AppContext.GetSession().GetToken(), node.GetId()));
+        AttachmentLink result = DelegateBridge.DeleteNode(new SavedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
         if ((result.GetMode() != ResultCode.NoError)) {
             AppContext.ShowError(result.GetDescription());
             return false;
