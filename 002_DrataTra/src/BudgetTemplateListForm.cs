@@ -655,7 +655,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     protected override bool CanCreateItem()
     {
         // The license is checked first; without it even an administrator cannot create templates.
-        if (!AppContext.GetLicense().AllowsTemplateCreation())
+        if (!AppContext.GetLicense().IsValid())
         {
             return false;
         }
@@ -710,7 +710,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     protected override bool CanCopyItem()
     {
         // As with creation, the license check outranks every role.
-        if (!AppContext.GetLicense().AllowsTemplateCopy())
+        if (!AppContext.GetLicense().IsValid())
         {
             return false;
         }

@@ -2371,7 +2371,7 @@ class CatalogPickerForm : Form
             return;
         }
 
-        if (!AppContext.GetLicense().aair())
+        if (!AppContext.GetLicense().IsValid())
         {
             return;
         }

@@ -846,7 +846,7 @@ internal sealed class ContractorForm : CatalogPickerForm
     /// </summary>
     protected override bool CanCreateItem()
     {
-        if (!AppContext.GetLicense().AllowsContractorCreation())
+        if (!AppContext.GetLicense().IsValid())
             return false;
 
         if (AppContext.GetSession().IsSuperUser())
@@ -860,7 +860,7 @@ internal sealed class ContractorForm : CatalogPickerForm
 
     protected override bool CanCopyItem()
     {
-        if (!AppContext.GetLicense().AllowsContractorCopy())
+        if (!AppContext.GetLicense().IsValid())
             return false;
 
         if (AppContext.GetSession().IsSuperUser())

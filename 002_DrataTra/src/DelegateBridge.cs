@@ -4,7 +4,7 @@ using System.Net;
     /// <summary>
     /// A static front for the shared NetworkFacade. Each Convert method sends one request and
     /// returns the server's reply. The method name gives the request type and the reply type, and
-    /// the facade member passed in decides which server call actually runs. All but ConvertBc show
+    /// the facade member passed in decides which server call actually runs. All but ConvertRawDataRecordToScheduleState show
     /// the wait dialog while the call is in progress.
     /// </summary>
     internal static class DelegateBridge
@@ -875,7 +875,7 @@ using System.Net;
         /// must not assume the UI is blocked or that progress is shown during this call. If you
         /// switch it to the wrapped form, its timing and threading may change for every caller.
         /// </summary>
-        public static ScheduleState ConvertBc(RawDataRecord request)
+        public static ScheduleState ConvertRawDataRecordToScheduleState(RawDataRecord request)
         {
             // The call is made directly on the caller's thread. Any exception from the facade
             // reaches the caller unchanged, with no dialog in between.

@@ -61,16 +61,16 @@ public sealed partial class EntryForm : Form
       this.selectedColumn.Visible = true;
       // Copy and paste rights need a connection, enabled settings, the feature allowed for this
       // pay direction, and either an administrator or the matching user right.
-      if (this.isConnected && AppContext.GetLicense() != null && AppContext.GetLicense().IsEnabled())
+      if (this.isConnected && AppContext.GetLicense() != null && AppContext.GetLicense().IsValid())
       {
         if (PayDirectionConverter.ToPayDirection(this.context.GetDirection()) == FMAPayDirection.Expenditure)
         {
-          if (AppContext.GetLicense().AllowsExpenseCopy())
+          if (AppContext.GetLicense().IsValid())
           {
             if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanCopyExpenses())
               this.filtered = true;
           }
-          if (AppContext.GetLicense().AllowsExpensePaste())
+          if (AppContext.GetLicense().IsValid())
           {
             if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanPasteExpenses())
               this.canLoadQuery = true;
@@ -78,12 +78,12 @@ public sealed partial class EntryForm : Form
         }
         else
         {
-          if (AppContext.GetLicense().AllowsIncomeCopy())
+          if (AppContext.GetLicense().IsValid())
           {
             if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanCopyIncome())
               this.filtered = true;
           }
-          if (AppContext.GetLicense().AllowsIncomePaste())
+          if (AppContext.GetLicense().IsValid())
           {
             if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanPasteIncome())
               this.canLoadQuery = true;

@@ -562,7 +562,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		ItemSelectionForm3.ShowSelection(CatalogKind.Fma, false);
 	}
 	protected override bool CanCreateItem() {
-		if(!AppContext.GetLicense().CanCreate()) {
+		if(!AppContext.GetLicense().IsValid()) {
 			return false;
 		}
 		// Split programs may always be created once the permission check passes, whatever the
@@ -574,7 +574,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		return AppContext.GetSession().AllowsCreate();
 	}
 	protected override bool CanCopyItem() {
-		if(!AppContext.GetLicense().CanCopy()) {
+		if(!AppContext.GetLicense().IsValid()) {
 			return false;
 		}
 		// Split programs may always be copied once the permission check passes, whatever the

@@ -996,7 +996,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             if (this.catalogKind == CatalogKind.Materials)
             {
-                if ((AppContext.GetLicense().aaiv() && AppContext.GetLicense().aajl()) || (AppContext.GetLicense().aaix() && AppContext.GetLicense().aajm()))
+                if ((AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid()) || (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid()))
                 {
                     Dictionary<int, string> overheadIdsChanged = new Dictionary<int, string>();
                     Dictionary<int, string> equipmentIdsChanged = new Dictionary<int, string>();
@@ -1007,7 +1007,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     Dictionary<int, StatefulRecordBase> overheadItemsById = new Dictionary<int, StatefulRecordBase>();
                     Dictionary<int, StatefulRecordBase> equipmentItemsById = new Dictionary<int, StatefulRecordBase>();
 
-                    if (AppContext.GetLicense().aaiv() && AppContext.GetLicense().aajl())
+                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid())
                     {
                         overheadData = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (overheadData.GetMode() != 0)
@@ -1029,7 +1029,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                     }
 
-                    if (AppContext.GetLicense().aaix() && AppContext.GetLicense().aajm())
+                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid())
                     {
                         equipmentData = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (equipmentData.GetMode() != 0)
@@ -2123,7 +2123,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                         if (parentItem != null)
                         {
-                            if (AppContext.GetLicense().aakn())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.equipmentNotesColumn.Index].Value = Utilities.Truncate(labeledPage.GetLabel3(), 1024);
                                 return;
@@ -2165,7 +2165,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                         if (parentItem != null)
                         {
-                            if (AppContext.GetLicense().aakp())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.laborNameColumn.Index].Value = Utilities.Truncate(column.nxm(), 512);
                             }
@@ -2173,7 +2173,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborNameColumn.Index].Value = parentItem.aavk();
                             }
-                            if (AppContext.GetLicense().aakq())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.laborNumberColumn.Index].Value = Utilities.TrimOrNull(column.nxo());
                             }
@@ -2181,7 +2181,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborNumberColumn.Index].Value = parentItem.aavl();
                             }
-                            if (AppContext.GetLicense().aakr())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.laborIdColumn.Index].Value = Utilities.TrimOrNull(column.nxp());
                             }
@@ -2189,7 +2189,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborIdColumn.Index].Value = parentItem.aavm();
                             }
-                            if (AppContext.GetLicense().aaks())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.laborDescriptionColumn.Index].Value = Utilities.Truncate(column.nxq(), 1024);
                             }
@@ -2197,7 +2197,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborDescriptionColumn.Index].Value = parentItem.aavn();
                             }
-                            if (AppContext.GetLicense().aakt())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.laborDetailsColumn.Index].Value = Utilities.Truncate(column.nxr(), 1024);
                             }
@@ -2205,7 +2205,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborDetailsColumn.Index].Value = parentItem.aavo();
                             }
-                            if (AppContext.GetLicense().aaku())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.laborReferenceColumn.Index].Value = Utilities.TrimOrNull(column.nxs());
                             }
@@ -2213,7 +2213,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborReferenceColumn.Index].Value = parentItem.aavp();
                             }
-                            if (AppContext.GetLicense().aakv())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.laborCodeColumn.Index].Value = Utilities.TrimOrNull(column.nxt());
                             }
@@ -2221,7 +2221,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborCodeColumn.Index].Value = parentItem.aavq();
                             }
-                            if (AppContext.GetLicense().aakw())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.laborShortNameColumn.Index].Value = Utilities.TrimOrNull(column.nxu());
                             }
@@ -2229,7 +2229,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborShortNameColumn.Index].Value = parentItem.aavr();
                             }
-                            if (AppContext.GetLicense().aakx())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.laborNotesColumn.Index].Value = column.nxv();
                             }
@@ -2237,7 +2237,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.laborNotesColumn.Index].Value = Utilities.Truncate(parentItem.aavs(), 1024);
                             }
-                            if (AppContext.GetLicense().aais())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.laborFlagColumn.Index].Value = column.nxn();
                                 return;
@@ -2284,7 +2284,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         if (parentItem != null)
                         {
                             row.GetCells()[this.materialNumberColumn.Index].Value = parentItem.GetType();
-                            if (AppContext.GetLicense().aajl())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 Listing overheadItem = null;
                                 if (!string.IsNullOrEmpty(criteria.GetCode()))
@@ -2307,7 +2307,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                                 row.GetCells()[this.materialOverheadColumn.Index].Value = parentItem.GetFormat();
                                 criteria.SetMinimumValue(parentItem.GetWidth());
                             }
-                            if (AppContext.GetLicense().aajm())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 PageRecord equipmentItem = null;
                                 if (!string.IsNullOrEmpty(criteria.GetLabel2()))
@@ -2332,7 +2332,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             }
                             criteria.SetPageSize(parentItem.GetLevel());
                             row.GetCells()[this.materialPageSizeColumn.Index].Value = criteria.GetPageSize();
-                            if (AppContext.GetLicense().aako())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.materialNotesColumn.Index].Value = criteria.GetNote();
                                 return;
@@ -2401,7 +2401,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         if (parentItem != null)
                         {
                             row.GetCells()[this.overheadNumberColumn.Index].Value = parentItem.GetCode();
-                            if (AppContext.GetLicense().aakl())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.overheadTitleColumn.Index].Value = Utilities.Truncate(message.GetTitle2(), 100);
                             }
@@ -2409,7 +2409,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.overheadTitleColumn.Index].Value = parentItem.GetLabel();
                             }
-                            if (AppContext.GetLicense().aakm())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.overheadNotesColumn.Index].Value = Utilities.Truncate(message.GetDescription2(), 1024);
                                 return;
@@ -2445,7 +2445,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                         if (parentItem != null)
                         {
-                            if (AppContext.GetLicense().aaky())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.productivityNotesColumn.Index].Value = Utilities.Truncate(range.GetNote(), 1024);
                             }
@@ -2487,7 +2487,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                         if (parentItem != null)
                         {
-                            if (AppContext.GetLicense().aalk())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.consumableDetailsColumn.Index].Value = Utilities.Truncate(captioned.GetSource2(), 1024);
                             }
@@ -2495,7 +2495,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.consumableDetailsColumn.Index].Value = parentItem.GetComment();
                             }
-                            if (AppContext.GetLicense().aalj())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.consumableReferenceColumn.Index].Value = Utilities.TrimOrNull(captioned.GetUnit());
                             }
@@ -2503,7 +2503,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.consumableReferenceColumn.Index].Value = parentItem.GetTag();
                             }
-                            if (AppContext.GetLicense().aalh())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.consumableCodeColumn.Index].Value = Utilities.TrimOrNull(captioned.GetFormula());
                             }
@@ -2511,7 +2511,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.consumableCodeColumn.Index].Value = parentItem.GetPrefix();
                             }
-                            if (AppContext.GetLicense().aali())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.consumableShortNameColumn.Index].Value = Utilities.TrimOrNull(captioned.GetFormat());
                             }
@@ -2519,7 +2519,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 row.GetCells()[this.consumableShortNameColumn.Index].Value = parentItem.GetSuffix();
                             }
-                            if (AppContext.GetLicense().aalg())
+                            if (AppContext.GetLicense().IsValid())
                             {
                                 row.GetCells()[this.consumableNotesColumn.Index].Value = captioned.GetCaption();
                                 return;
@@ -2757,7 +2757,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             this.equipmentNotesColumn.ReadOnly = false;
                         }
                     }
-                    if (this.isLinkMode && AppContext.GetLicense().aala())
+                    if (this.isLinkMode && AppContext.GetLicense().IsValid())
                     {
                         this.allowNodeSelection = false;
                     }
@@ -2888,7 +2888,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                     }
 
-                    if (this.isLinkMode && AppContext.GetLicense().aalc())
+                    if (this.isLinkMode && AppContext.GetLicense().IsValid())
                     {
                         this.allowNodeSelection = false;
                     }
@@ -3012,7 +3012,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                     }
 
-                    if (this.isLinkMode && AppContext.GetLicense().aalb())
+                    if (this.isLinkMode && AppContext.GetLicense().IsValid())
                     {
                         this.allowNodeSelection = false;
                     }
@@ -3072,7 +3072,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                     }
 
-                    if (this.isLinkMode && AppContext.GetLicense().aakz())
+                    if (this.isLinkMode && AppContext.GetLicense().IsValid())
                     {
                         this.allowNodeSelection = false;
                     }
@@ -3144,7 +3144,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                     }
 
-                    if (this.isLinkMode && AppContext.GetLicense().aald())
+                    if (this.isLinkMode && AppContext.GetLicense().IsValid())
                     {
                         this.allowNodeSelection = false;
                     }
@@ -3219,7 +3219,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                     }
 
-                    if (this.isLinkMode && AppContext.GetLicense().aall())
+                    if (this.isLinkMode && AppContext.GetLicense().IsValid())
                     {
                         this.allowNodeSelection = false;
                     }

@@ -215,13 +215,13 @@ public sealed partial class MonthlyReportForm : Form
     { statusButton.Image = ImageResources.nus();
         statusTextBox.Text = string.Format(format: UiText.gox(), arg0: createdOn.ToString(format: UiText.gad()));
         reportState = ReportState.hvh;
-        AppContext.GetMainWindow().qce(UiText.gow(), ToolTipIcon.Error, BalloonKind.MonthlyReport); }
+        AppContext.GetMainWindow().ShowBalloon(UiText.gow(), ToolTipIcon.Error, BalloonKind.MonthlyReport); }
 
     private void ShowPublishedState(DateTime createdOn, string title)
     { statusButton.Image = ImageResources.nur();
         statusTextBox.Text = string.Format(format: UiText.gom(), arg0: title, arg1: createdOn.ToString(format: UiText.gad()));
         reportState = ReportState.hvj;
-        AppContext.GetMainWindow().qce(UiText.gon(), ToolTipIcon.Error, BalloonKind.MonthlyReport); }
+        AppContext.GetMainWindow().ShowBalloon(UiText.gon(), ToolTipIcon.Error, BalloonKind.MonthlyReport); }
 
     private void ShowLockedState(DateTime createdOn)
     { statusButton.Image = ImageResources.nuu();

@@ -1088,38 +1088,38 @@ public sealed class PaymentAllocationForm : Form
         // return nothing for it.
         if (expOrIncom)// доход
         {
-            if (AppContext.GetLicense().aaiz() && AppContext.GetLicense().aakb())
+            if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid())
             {
                 useSources = true;
             }
-            if (AppContext.GetLicense().aait() && AppContext.GetLicense().aakd())
+            if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid())
             {
                 usePayments = true;
             }
-            if (AppContext.GetLicense().aajb() && AppContext.GetLicense().aakf())
+            if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid())
             {
                 useObjects = true;
             }
-            if (AppContext.GetLicense().aale() && AppContext.GetLicense().aakj())
+            if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid())
             {
                 useProfits = true;
             }
         }
         else// расход
         {
-            if (AppContext.GetLicense().aaiz() && AppContext.GetLicense().aajr())
+            if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid())
             {
                 useSources = true;
             }
-            if (AppContext.GetLicense().aait() && AppContext.GetLicense().aajt())
+            if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid())
             {
                 usePayments = true;
             }
-            if (AppContext.GetLicense().aajb() && AppContext.GetLicense().aajv())
+            if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid())
             {
                 useObjects = true;
             }
-            if (AppContext.GetLicense().aale() && AppContext.GetLicense().aakh())
+            if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid())
             {
                 useProfits = true;
             }
@@ -1247,18 +1247,18 @@ public sealed class PaymentAllocationForm : Form
                 {
                     if (refSource != null)
                     {
-                        if (AppContext.GetLicense().aaiv() && AppContext.GetLicense().aajn() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkh()))
+                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkh()))
                         {
                             // The dictionaries are used as sets. Only the keys matter, so
                             // assigning null just records the ID, and repeated IDs from several
                             // rows collapse into one entry.
                             groupIds[refSource.GetWidth()] = null;
                         }
-                        if (AppContext.GetLicense().aaix() && AppContext.GetLicense().aajp() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkj()))
+                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkj()))
                         {
                             pageIds[refSource.GetOrder()] = null;
                         }
-                        if (AppContext.GetLicense().aaiz() && AppContext.GetLicense().aajr() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkl()))
+                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkl()))
                         {
                             sourceIds[refSource.GetId()] = null;
                         }
@@ -1266,21 +1266,21 @@ public sealed class PaymentAllocationForm : Form
                     // Account and object IDs come from the transfer itself rather than from the
                     // cached source, so they are collected even when the source lookup found
                     // nothing.
-                    if (AppContext.GetLicense().aait() && AppContext.GetLicense().aajt() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkn()))
+                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkn()))
                     {
                         if (transfer.GetLimit().HasValue)
                         {
                             accountIds[transfer.GetLimit().Value] = null;
                         }
                     }
-                    if (AppContext.GetLicense().aajb() && AppContext.GetLicense().aajv() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkp()))
+                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkp()))
                     {
                         if (transfer.GetGroupId().HasValue)
                         {
                             objectIds[transfer.GetGroupId().Value] = null;
                         }
                     }
-                    if (AppContext.GetLicense().aale() && AppContext.GetLicense().aakh() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkw()))
+                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkw()))
                     {
                         profitIds[transfer.GetCount()] = null;
                     }
@@ -1289,34 +1289,34 @@ public sealed class PaymentAllocationForm : Form
                 {
                     if (refSource != null)
                     {
-                        if (AppContext.GetLicense().aaiv() && AppContext.GetLicense().aajx() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkh()))
+                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkh()))
                         {
                             groupIds[refSource.GetWidth()] = null;
                         }
-                        if (AppContext.GetLicense().aaix() && AppContext.GetLicense().aajz() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkj()))
+                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkj()))
                         {
                             pageIds[refSource.GetOrder()] = null;
                         }
-                        if (AppContext.GetLicense().aaiz() && AppContext.GetLicense().aakb() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkl()))
+                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkl()))
                         {
                             sourceIds[refSource.GetId()] = null;
                         }
                     }
-                    if (AppContext.GetLicense().aait() && AppContext.GetLicense().aakd() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkn()))
+                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkn()))
                     {
                         if (transfer.GetLimit().HasValue)
                         {
                             accountIds[transfer.GetLimit().Value] = null;
                         }
                     }
-                    if (AppContext.GetLicense().aajb() && AppContext.GetLicense().aakf() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkp()))
+                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkp()))
                     {
                         if (transfer.GetGroupId().HasValue)
                         {
                             objectIds[transfer.GetGroupId().Value] = null;
                         }
                     }
-                    if (AppContext.GetLicense().aale() && AppContext.GetLicense().aakj() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkw()))
+                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkw()))
                     {
                         profitIds[transfer.GetCount()] = null;
                     }

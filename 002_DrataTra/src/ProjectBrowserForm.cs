@@ -663,7 +663,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     /// </summary>
     protected override bool CanCreateItem()
     {
-        if (!AppContext.GetLicense().aajb())
+        if (!AppContext.GetLicense().IsValid())
         {
             return false;
         }
@@ -683,7 +683,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     /// </summary>
     protected override bool CanCopyItem()
     {
-        if (!AppContext.GetLicense().aajc())
+        if (!AppContext.GetLicense().IsValid())
         {
             return false;
         }

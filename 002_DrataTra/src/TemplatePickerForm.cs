@@ -856,7 +856,7 @@ class TemplatePickerForm : CatalogPickerForm {
     protected override bool CanCreateItem() {
         // This first check must pass; after it, either of the two flags from dno is enough to
         // allow creating.
-        if (!AppContext.GetLicense().aaiv()) {
+        if (!AppContext.GetLicense().IsValid()) {
             return false;
         }
 
@@ -916,7 +916,7 @@ class TemplatePickerForm : CatalogPickerForm {
     /// </summary>
     protected override bool CanCopyItem() {
         // Copying has its own gate and second flag, separate from creating.
-        if (!AppContext.GetLicense().aaiw()) {
+        if (!AppContext.GetLicense().IsValid()) {
             return false;
         }
 

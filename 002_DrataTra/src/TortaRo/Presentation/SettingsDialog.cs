@@ -145,7 +145,7 @@ namespace TortaRo.Presentation
             txtAppVersion.Text = AppContext.GetSession().zjo();
          }
 
-         if (AppContext.GetMainWindow().pzu() != null)
+         if (AppContext.GetMainWindow().GetDatabasePath() != null)
             butSaveCopy.Enabled = true;
          else
             butSaveCopy.Enabled = false;
@@ -342,7 +342,7 @@ namespace TortaRo.Presentation
          // If reconnecting fails, the old path, server name and port are written back and saved
          // again, so the stored settings keep pointing at the connection that still works. All
          // other options saved above stay as entered.
-         if (reconnect && !AppContext.GetMainWindow().qab())
+         if (reconnect && !AppContext.GetMainWindow().Reconnect())
          {
             txtDatabasePath.Text = oldDatabasePath;
             TortaRo.Presentation.Properties.Settings.Default.ServerName = oldServerName;
@@ -508,7 +508,7 @@ namespace TortaRo.Presentation
       private void butSaveCopy_Click(object sender, EventArgs e)
       {
          // Enabled in the constructor only when pzu is not null.
-         FileHelpers.SaveCopyAs(AppContext.GetMainWindow().pzu());
+         FileHelpers.SaveCopyAs(AppContext.GetMainWindow().GetDatabasePath());
       }
             
       private void butCheckUpdates_Click(object sender, EventArgs e)
@@ -531,7 +531,7 @@ namespace TortaRo.Presentation
 
       private void butLocalComponentImport_Click(object sender, EventArgs e)
       {
-         Maintenance.eug();
+         Maintenance.ImportLocalComponents();
       }
 
       private void butAdoImport_Click(object sender, EventArgs e)
@@ -553,7 +553,7 @@ namespace TortaRo.Presentation
       {
          // pzv runs only when the update dialog returns true.
          if (ClientUpdateForm.ShowUpdateDialog())
-            AppContext.GetMainWindow().pzv();
+            AppContext.GetMainWindow().CloseForUpdate();
       }
 
       private void butBrowseDatabase_Click(object sender, EventArgs e)
@@ -569,7 +569,7 @@ namespace TortaRo.Presentation
 
          // A non-null result is an error message, shown with the chosen file name, and the path is
          // left as it was.
-         string error = FileValidator.wwg(sfdDatabase.FileName, false);
+         string error = FileValidator.CheckDatabaseFile(sfdDatabase.FileName, false);
          if (error != null)
          {
             AppContext.ShowError(string.Format(UiText.fvu(), sfdDatabase.FileName, error));
