@@ -604,7 +604,7 @@ internal static class AppContext
     {
         using (SaveFileDialog dialog = new SaveFileDialog())
         {
-            dialog.Filter = MessageResources3.mmCsvFile();
+            dialog.Filter = MessageResources3.GetMessage25();
             dialog.FileName = title;
             if (dialog.ShowDialog() != DialogResult.OK)
             {

@@ -1,7 +1,7 @@
 /// <summary>
 /// Which window a main-window balloon message comes from.
 /// </summary>
-internal enum BalloonKind
+public enum BalloonKind
 {
     MonthlyReport
 }
