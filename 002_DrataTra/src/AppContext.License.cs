@@ -11,14 +11,6 @@ internal static partial class AppContext
     private static ConfigDocument license;
 
     /// <summary>
-    /// The licence file stored by ActivationForm, in the data folder.
-    /// </summary>
-    public static string GetLicenseFilePath()
-    {
-        return Path.Combine(AppPaths.GetDataFolder(), "license.dat");
-    }
-
-    /// <summary>
     /// The licence, verified again from the stored file (once per change of the file). Without a
     /// file that verifies, the document returned is not valid and what it gates stays off.
     /// </summary>

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
@@ -48,6 +49,9 @@ internal static partial class AppContext
 
     #region Messages and questions
 
+    /// <summary>
+    /// Shows an error message.
+    /// </summary>
     public static void ShowError(string message)
     {
         FileHelpers.ShowErrorDialog(message);
@@ -62,21 +66,33 @@ internal static partial class AppContext
         control.Focus();
     }
 
+    /// <summary>
+    /// Shows an information message.
+    /// </summary>
     public static void ShowInfo(string message)
     {
         FileHelpers.ShowInfoDialog(message);
     }
 
+    /// <summary>
+    /// Shows a warning message.
+    /// </summary>
     public static void ShowWarning(string message)
     {
         MessageBox.Show(message, Messages.GetMessage19(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
     }
 
+    /// <summary>
+    /// Asks a Yes/No question.
+    /// </summary>
     public static DialogResult AskYesNo(string question)
     {
         return FileHelpers.AskYesNoDialog(question);
     }
 
+    /// <summary>
+    /// Asks a Yes/No/Cancel question.
+    /// </summary>
     public static DialogResult AskYesNoCancel(string question)
     {
         return FileHelpers.AskYesNoCancelDialog(question);
@@ -90,6 +106,9 @@ internal static partial class AppContext
         return MessageBox.Show(question, title, MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
     }
 
+    /// <summary>
+    /// The Yes or No text for a flag, as shown in grids and printouts.
+    /// </summary>
     public static string BoolToText(bool value)
     {
         return value ? UiText.YesText() : UiText.NoText();
@@ -106,6 +125,9 @@ internal static partial class AppContext
         return serverMode;
     }
 
+    /// <summary>
+    /// Set at start-up from the settings.
+    /// </summary>
     public static void SetServerMode(bool value)
     {
         serverMode = value;
@@ -127,6 +149,9 @@ internal static partial class AppContext
         savePassword = value;
     }
 
+    /// <summary>
+    /// The login dialog's choice whether to save the password.
+    /// </summary>
     public static bool GetSavePassword()
     {
         return savePassword;
@@ -174,6 +199,16 @@ internal static partial class AppContext
 
     #endregion
 
+    #region Licence file
+    /// <summary>
+    /// The licence file stored by ActivationForm, in the data folder.
+    /// </summary>
+    public static string GetLicenseFilePath()
+    {
+        return Path.Combine(AppPaths.GetDataFolder(), "license.dat");
+    }
+    #endregion
+
     #region Data version
     /// <summary>
     /// The data version: views remember it when they load and are stale once it has moved on.
@@ -196,26 +231,41 @@ internal static partial class AppContext
 
     #region Input filters and parsers
 
+    /// <summary>
+    /// Digits, '.', backspace and space: the characters a number box lets through.
+    /// </summary>
     public static bool IsDecimalChar(char c)
     {
         return config.IsDecimalChar(c);
     }
 
+    /// <summary>
+    /// As IsDecimalChar, with '-' too when sign is true.
+    /// </summary>
     public static bool IsAllowedChar(char c, bool sign)
     {
         return config.IsAllowedChar(c, sign);
     }
 
+    /// <summary>
+    /// True for a Ctrl shortcut (paste, copy ...), whose character the number filters let through.
+    /// </summary>
     public static bool IsControlKey(KeyEventArgs e)
     {
         return config.IsControlKey(e);
     }
 
+    /// <summary>
+    /// Parses a number typed in a box; surrounding spaces are ignored.
+    /// </summary>
     public static bool TryParseDecimal(string s, out decimal value)
     {
         return config.TryParseDecimal(s, out value);
     }
 
+    /// <summary>
+    /// As TryParseDecimal, but false for a negative amount.
+    /// </summary>
     public static bool TryParseNonNegative(string s, out decimal value)
     {
         return config.TryParseNonNegative(s, out value);

@@ -710,7 +710,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         }
         else
         {
-            varFactRightLevel = AppContext.GetSession().GetAccessLevel(filter.GetListing().GetNumber());
+            varFactRightLevel = AppContext.GetSession().GetDirectionRights(filter.GetListing().GetNumber());
         }
         DataModel response = null;
         BudgetForm openedWindow = null;

@@ -1079,7 +1079,7 @@ public sealed partial class BudgetForm : Form
         }
         else
         {
-            foreach (SlotRange item in AppContext.GetSession().GetAccessRights())
+            foreach (SlotRange item in AppContext.GetSession().GetSlotRanges())
             {
                 if (item.GetIndex() == p.GetProfile().GetNumber())
                 {

@@ -897,9 +897,9 @@ public sealed partial class EntryForm : Form
 		EditMode2 mode = EditMode2.None;
 		if (currentParent == null) {
 			if (PayDirectionConverter.ToPayDirection(snapshot.GetHeader().GetLevel()) == 0) {
-				mode = AppContext.GetSession().GetIncomeMode();
+				mode = AppContext.GetSession().GetIncomeRights();
 			} else {
-				mode = AppContext.GetSession().GetExpenseMode();
+				mode = AppContext.GetSession().GetExpenseRights();
 			}
 			if (AppContext.GetSession().IsAdministrator()) {
 				mode = EditMode2.EditAndReady;

@@ -536,11 +536,11 @@ public sealed partial class EntryForm : Form
 		{
 			if (PayDirectionConverter.ToPayDirection(direction) == TortaRo.Common.FMAPayDirection.Credit)
 			{
-				mode = AppContext.GetSession().GetInflowMode();
+				mode = AppContext.GetSession().GetIncomeRights();
 			}
 			else
 			{
-				mode = AppContext.GetSession().GetOutflowMode();
+				mode = AppContext.GetSession().GetExpenseRights();
 			}
 			if (AppContext.GetSession().IsSuperUser())
 			{
@@ -553,7 +553,7 @@ public sealed partial class EntryForm : Form
 		}
 		else
 		{
-			mode = AppContext.GetSession().GetGroupMode(groupId.Value);
+			mode = AppContext.GetSession().GetDirectionRights(groupId.Value);
 		}
 		return mode;
 	}

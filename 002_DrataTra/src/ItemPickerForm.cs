@@ -63,7 +63,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     /// </summary>
     protected override bool CanOpen()
     {
-        EditMode2 access = AppContext.GetSession().uhu(this.listing.GetNumber());
+        EditMode2 access = AppContext.GetSession().GetDirectionRights(this.listing.GetNumber());
         if (access == EditMode2.Edit)
         {
             return true;

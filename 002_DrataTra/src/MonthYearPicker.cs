@@ -323,9 +323,9 @@ internal sealed class PaymentEntryDialog : DialogBase
 
         if (!AppContext.GetSession().HasFullAccess())
         {
-            if (AppContext.GetSession().GetIncomeMode() == EditMode2.Edit || AppContext.GetSession().GetIncomeMode() == EditMode2.EditAndReady)
+            if (AppContext.GetSession().GetIncomeRights() == EditMode2.Edit || AppContext.GetSession().GetIncomeRights() == EditMode2.EditAndReady)
             {
-                if (AppContext.GetSession().GetExpenditureMode() == EditMode2.None || AppContext.GetSession().GetExpenditureMode() == EditMode2.View)
+                if (AppContext.GetSession().GetExpenseRights() == EditMode2.None || AppContext.GetSession().GetExpenseRights() == EditMode2.View)
                 {
                     // This stays -1 when no direction in the list maps to the wanted type.
                     int index = -1;
@@ -350,9 +350,9 @@ internal sealed class PaymentEntryDialog : DialogBase
         // sets the combo.
         if (!AppContext.GetSession().HasFullAccess())
         {
-            if (AppContext.GetSession().GetExpenditureMode() == EditMode2.Edit || AppContext.GetSession().GetExpenditureMode() == EditMode2.EditAndReady)
+            if (AppContext.GetSession().GetExpenseRights() == EditMode2.Edit || AppContext.GetSession().GetExpenseRights() == EditMode2.EditAndReady)
             {
-                if (AppContext.GetSession().GetIncomeMode() == EditMode2.None || AppContext.GetSession().GetIncomeMode() == EditMode2.View)
+                if (AppContext.GetSession().GetIncomeRights() == EditMode2.None || AppContext.GetSession().GetIncomeRights() == EditMode2.View)
                 {
                     int index = -1;
                     int currentIndex = 0;

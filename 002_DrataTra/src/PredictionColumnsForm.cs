@@ -215,7 +215,7 @@ public sealed class PredictionColumnsForm : System.Windows.Forms.Form {
 
     if (entry == null) return true;
 
-    var allowed = AppContext.GetSession().CanAccessProfile(entry.GetIdentifier2());
+    var allowed = AppContext.GetSession().CanAccess(entry.GetIdentifier2());
 
     if (allowed)
       return true;

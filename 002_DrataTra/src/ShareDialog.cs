@@ -1210,7 +1210,7 @@ public sealed class ShareDialog : Form
 			if (entry.GetLimit() == AppContext.GetSession().GetLimit())
 			{
 				if (AppContext.AskYesNo(UiText.ReloginQuestion()) != DialogResult.Yes) { return true; }
-				AppContext.GetSession().Relogin();
+				AppContext.GetMainWindow().Reconnect();
 			}
 
 			return true;

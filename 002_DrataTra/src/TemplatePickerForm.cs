@@ -899,7 +899,7 @@ class TemplatePickerForm : CatalogPickerForm {
         }
 
         // Per-template rights: with no entry for this template's number, editing is denied.
-        SlotRange range = (from slot in AppContext.GetSession().zjh()
+        SlotRange range = (from slot in AppContext.GetSession().GetSlotRanges()
                            where slot.GetIndex() == listing.GetNumber()
                            select slot).FirstOrDefault();
         if (range == null) {
