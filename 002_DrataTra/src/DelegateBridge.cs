@@ -337,9 +337,9 @@ using System.Net;
         /// This reply type is used under its short name exactly as the facade declares it. The type
         /// parameter here must match that declaration.
         /// </summary>
-        public static ayx ConvertModifyRequestToResult(ModifyRequest request)
+        public static ModifyResult ConvertModifyRequestToResult(ModifyRequest request)
         {
-            return BusyForm.CallWithWaitDialog<ModifyRequest, ayx>(new Projection<ModifyRequest, ayx>(DelegateBridge.facade.Exchange168), request);
+            return BusyForm.CallWithWaitDialog<ModifyRequest, ModifyResult>(new Projection<ModifyRequest, ModifyResult>(DelegateBridge.facade.Exchange168), request);
         }
 
         public static ReferenceEntry2 ConvertAddRequest2ToReferenceEntry2(AddRequest2 request)
@@ -350,9 +350,9 @@ using System.Net;
         /// <summary>
         /// This reply type is used under its short name exactly as the facade declares it.
         /// </summary>
-        public static aki ConvertRemoveRequestToResult(RemoveRequest request)
+        public static AttachmentDeleteResult ConvertRemoveRequestToResult(RemoveRequest request)
         {
-            return BusyForm.CallWithWaitDialog<RemoveRequest, aki>(new Projection<RemoveRequest, aki>(DelegateBridge.facade.Exchange170), request);
+            return BusyForm.CallWithWaitDialog<RemoveRequest, AttachmentDeleteResult>(new Projection<RemoveRequest, AttachmentDeleteResult>(DelegateBridge.facade.Exchange170), request);
         }
 
         public static TreeNode5 ConvertRangeMessageToTreeNode5(RangeMessage request)
@@ -373,17 +373,17 @@ using System.Net;
         /// <summary>
         /// This reply type is used under its short name exactly as the facade declares it.
         /// </summary>
-        public static ayu ConvertNullableLabelRecordToResult(NullableLabelRecord request)
+        public static EditApplyResult ConvertNullableLabelRecordToResult(NullableLabelRecord request)
         {
-            return BusyForm.CallWithWaitDialog<NullableLabelRecord, ayu>(new Projection<NullableLabelRecord, ayu>(DelegateBridge.facade.Exchange174), request);
+            return BusyForm.CallWithWaitDialog<NullableLabelRecord, EditApplyResult>(new Projection<NullableLabelRecord, EditApplyResult>(DelegateBridge.facade.Exchange174), request);
         }
 
         /// <summary>
         /// This reply type is used under its short name exactly as the facade declares it.
         /// </summary>
-        public static axw ConvertCreateRequest2ToResult(CreateRequest2 request)
+        public static CheckOutResult ConvertCreateRequest2ToResult(CreateRequest2 request)
         {
-            return BusyForm.CallWithWaitDialog<CreateRequest2, axw>(new Projection<CreateRequest2, axw>(DelegateBridge.facade.Exchange175), request);
+            return BusyForm.CallWithWaitDialog<CreateRequest2, CheckOutResult>(new Projection<CreateRequest2, CheckOutResult>(DelegateBridge.facade.Exchange175), request);
         }
 
         public static AttachmentRecord ConvertDestroyRequestToAttachmentRecord(DestroyRequest request)

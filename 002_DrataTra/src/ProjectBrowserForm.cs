@@ -233,7 +233,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             return false;
         }
         ReportRow report = (ReportRow) e;
-        aki result = DelegateBridge.iiv(new RemoveRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId()));
+        AttachmentDeleteResult result = DelegateBridge.iiv(new RemoveRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId()));
         if (result.GetMode() != ResultCode.NoError)
         {
             AppContext.ShowError(result.GetDescription());
@@ -499,7 +499,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             {
                 // Moving a project resends its title, sequence and path with the new parent id, so
                 // those values stay as they were.
-                ayx reportResult = DelegateBridge.iit(new ModifyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId(), report.GetTitle(), new int?(targetNode.GetId()), report.GetSequence(), report.GetPath(), false, null));
+                ModifyResult reportResult = DelegateBridge.iit(new ModifyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId(), report.GetTitle(), new int?(targetNode.GetId()), report.GetSequence(), report.GetPath(), false, null));
                 if (reportResult.GetMode() != ResultCode.NoError)
                 {
                     AppContext.ShowError(reportResult.GetDescription());
