@@ -4,8 +4,8 @@ using System.Net;
     /// <summary>
     /// A static front for the shared NetworkFacade. Each Convert method sends one request and
     /// returns the server's reply. The method name gives the request type and the reply type, and
-    /// the facade member passed in decides which server call actually runs. All but ConvertRawDataRecordToScheduleState show
-    /// the wait dialog while the call is in progress.
+    /// the facade member passed in decides which server call actually runs. All but
+    /// ConvertRawDataRecordToScheduleState show the wait dialog while the call is in progress.
     /// </summary>
     internal static class DelegateBridge
     {
