@@ -111,7 +111,7 @@ public partial class MainForm
             return;
         }
         AppContext.SetSession(null);
-        DelegateBridge.ConvertConfigRequest3ToScalarResult(new ConfigRequest3(session.GetLimit(), session.GetOwnerId()));
+        DelegateBridge.ConvertConfigRequest3ToScalarResult(new ConfigRequest3(session.GetLimit(), session.GetOwnerId(), session.GetLimit()));
     }
 
     /// <summary>
