@@ -420,11 +420,7 @@ public sealed partial class BudgetForm : Form
             }
 
         }
-        AppContext.AddValueChangedHandler(
-            new ValueChangedHandler2((sender, e) =>
-            {
-                this.UpdatePasteState();
-            }));
+        AppContext.AddValueChangedHandler(new ValueChangedHandler2(OnReady));
     }
 
     private void OnReady(object sender, object e)
