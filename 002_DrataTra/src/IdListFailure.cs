@@ -16,7 +16,7 @@ internal sealed class IdListFailure : ResultBase
     public IdListFailure(DatabaseErrorCode code, System.Exception exception)
     : base(code, exception)
     {
-        // With no IDs, GetResult and GetIds return null.
+        // With no IDs, GetData and GetIds return null.
         this.ids = null;
     }
 
@@ -59,7 +59,7 @@ internal sealed class IdListFailure : ResultBase
     [System.Runtime.CompilerServices.SpecialName]
     public override object GetData()
     {
-        // GetResult returns the same array as GetIds.
+        // GetData returns the same array as GetIds.
         return this.ids;
     }
 
@@ -84,7 +84,7 @@ internal sealed class IdListFailure : ResultBase
         // Table cardinality, unlike the single-object results, because the result is a list of
         // IDs.
         return ViewMode2.Table;
-    }
+    } }
 
     /// <summary>
     /// Returns the request kind.

@@ -66,7 +66,7 @@ internal sealed class LookupService : CatalogPickerForm
     private void OnEntryChanged(AuditEntry2 entry)
     {
         // Events of other kinds, or arriving while in dialog mode, are ignored.
-        if (GetMode() == CatalogPickerForm.FormMode.Normal && entry.hoc() == EventKind.GroupChanged)
+        if (GetMode() == CatalogPickerForm.FormMode.Normal && entry.GetKind() == EventKind.GroupChanged)
         {
             // Skips the server round trip when the shown list is still current.
             if (!IsDataStale())
@@ -133,7 +133,7 @@ internal sealed class LookupService : CatalogPickerForm
 
         // On failure the cached nodes and the grid are both cleared, so no rows from an earlier
         // load survive.
-        if (result.GetMode() != DatabaseErrorCode.NoError)
+        if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
             maps = null;
@@ -192,7 +192,7 @@ internal sealed class LookupService : CatalogPickerForm
         // The returned bool only reports the server result; the grid is not refreshed here.
         ObjectNode rst = DelegateBridge.ConvertAzcToAhv(
             new BinaryRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), map.GetLevel()));
-        if (rst.GetMode() != DatabaseErrorCode.NoError)
+        if (rst.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(rst.GetDescription());
             return false;

@@ -887,7 +887,7 @@ public sealed class PaymentAllocationForm : Form
         // the call with false, so no dialog appears.
         abw.qao();
         NestedGraphRecord IDSources = DelegateBridge.ihs(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-        if (IDSources.GetMode() != MyError.Result.OK)
+        if (IDSources.GetMode() != ResultCode.Success.OK)
         {
             AppContext.ShowError(IDSources.GetDescription());
             return false;
@@ -899,7 +899,7 @@ public sealed class PaymentAllocationForm : Form
         if (PayDirectionConverter.ToPayDirection(argTransfer.qgh()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
         else expOrIncom = true; // доход
         TableDescriptor IDPayments = DelegateBridge.ipd(new FlagPayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), expOrIncom));
-        if (IDPayments.GetMode() != MyError.Result.OK)
+        if (IDPayments.GetMode() != ResultCode.Success.OK)
         {
             AppContext.ShowError(IDPayments.GetDescription());
             return false;
@@ -1069,7 +1069,7 @@ public sealed class PaymentAllocationForm : Form
         if (PayDirectionConverter.ToPayDirection(argTransfer.qgh()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
         else expOrIncom = true; // доход
         ColumnTable sRes = DelegateBridge.ipb(new DatedBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), expOrIncom, pickedDate.Value));
-        if (sRes.GetMode() != MyError.Result.OK)
+        if (sRes.GetMode() != ResultCode.Success.OK)
         {
             AppContext.ShowError(sRes.GetDescription());
             return null;
@@ -1128,7 +1128,7 @@ public sealed class PaymentAllocationForm : Form
         {
             // A failed catalog fetch aborts before the form is shown, and null is returned.
             IDSources = DelegateBridge.ihs(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-            if (IDSources.GetMode() != MyError.Result.OK)
+            if (IDSources.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.ShowError(IDSources.GetDescription());
                 return null;
@@ -1137,7 +1137,7 @@ public sealed class PaymentAllocationForm : Form
         if (usePayments)
         {
             IDPayments = DelegateBridge.iie(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-            if (IDPayments.GetMode() != MyError.Result.OK)
+            if (IDPayments.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.ShowError(IDPayments.GetDescription());
                 return null;
@@ -1146,7 +1146,7 @@ public sealed class PaymentAllocationForm : Form
         if (useObjects)
         {
             IDObjects = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-            if (IDObjects.GetMode() != MyError.Result.OK)
+            if (IDObjects.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.ShowError(IDObjects.GetDescription());
                 return null;
@@ -1155,7 +1155,7 @@ public sealed class PaymentAllocationForm : Form
         if (useProfits)
         {
             IDProfits = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-            if (IDProfits.GetMode() != MyError.Result.OK)
+            if (IDProfits.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.ShowError(IDProfits.GetDescription());
                 return null;
@@ -1359,7 +1359,7 @@ public sealed class PaymentAllocationForm : Form
                 // server only when at least one ID of that kind was collected. A failed fetch
                 // aborts the whole save before anything is written.
                 TableDefinition4 groups = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                if (groups.GetMode() != MyError.Result.OK)
+                if (groups.GetMode() != ResultCode.Success.OK)
                 {
                     AppContext.ShowError(groups.GetDescription());
                     return;
@@ -1385,7 +1385,7 @@ public sealed class PaymentAllocationForm : Form
             if (pageIds.Count > 0)
             {
                 TableRecord2 pages = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                if (pages.GetMode() != MyError.Result.OK)
+                if (pages.GetMode() != ResultCode.Success.OK)
                 {
                     AppContext.ShowError(pages.GetDescription());
                     return;
@@ -1409,7 +1409,7 @@ public sealed class PaymentAllocationForm : Form
             if (accountIds.Count > 0)
             {
                 ViewSchema accounts = DelegateBridge.iie(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                if (accounts.GetMode() != MyError.Result.OK)
+                if (accounts.GetMode() != ResultCode.Success.OK)
                 {
                     AppContext.ShowError(accounts.GetDescription());
                     return;
@@ -1433,7 +1433,7 @@ public sealed class PaymentAllocationForm : Form
             if (objectIds.Count > 0)
             {
                 ItemSource objects = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                if (objects.GetMode() != MyError.Result.OK)
+                if (objects.GetMode() != ResultCode.Success.OK)
                 {
                     AppContext.ShowError(objects.GetDescription());
                     return;
@@ -1457,7 +1457,7 @@ public sealed class PaymentAllocationForm : Form
             if (profitIds.Count > 0)
             {
                 SchemaTable profits = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                if (profits.GetMode() != MyError.Result.OK)
+                if (profits.GetMode() != ResultCode.Success.OK)
                 {
                     AppContext.ShowError(profits.GetDescription());
                     return;
@@ -1481,7 +1481,7 @@ public sealed class PaymentAllocationForm : Form
             // The save happens only after all the catalog checks. Only then is TransfersSaved set,
             // which is what TryEditSelection returns to its caller.
             SavedState saveResult = DelegateBridge.iot(new ItemListRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), schedule.ToArray(), record_pb.qgj()));
-            if (saveResult.GetMode() != MyError.Result.OK)
+            if (saveResult.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.ShowError(saveResult.GetDescription());
                 return;
@@ -1602,7 +1602,7 @@ public sealed class PaymentAllocationForm : Form
                 return;
             }
             RecordWithItems saved = DelegateBridge.ipc(new ListPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record_pb.qgj(), entries.ToArray()));
-            if (saved.GetMode() != MyError.Result.OK)
+            if (saved.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.ShowError(saved.GetDescription());
                 return;
