@@ -323,9 +323,9 @@ internal sealed class PaymentEntryDialog : DialogBase
 
         if (!AppContext.GetSession().HasFullAccess())
         {
-            if (AppContext.GetSession().GetIncomeMode() == EditMode2.Edit || AppContext.GetSession().GetIncomeMode() == EditMode2.EditAndReady)
+            if (AppContext.GetSession().GetIncomeRights() == EditMode2.Edit || AppContext.GetSession().GetIncomeRights() == EditMode2.EditAndReady)
             {
-                if (AppContext.GetSession().GetExpenditureMode() == EditMode2.None || AppContext.GetSession().GetExpenditureMode() == EditMode2.View)
+                if (AppContext.GetSession().GetExpenseRights() == EditMode2.None || AppContext.GetSession().GetExpenseRights() == EditMode2.View)
                 {
                     // This stays -1 when no direction in the list maps to the wanted type.
                     int index = -1;
@@ -350,9 +350,9 @@ internal sealed class PaymentEntryDialog : DialogBase
         // sets the combo.
         if (!AppContext.GetSession().HasFullAccess())
         {
-            if (AppContext.GetSession().GetExpenditureMode() == EditMode2.Edit || AppContext.GetSession().GetExpenditureMode() == EditMode2.EditAndReady)
+            if (AppContext.GetSession().GetExpenseRights() == EditMode2.Edit || AppContext.GetSession().GetExpenseRights() == EditMode2.EditAndReady)
             {
-                if (AppContext.GetSession().GetIncomeMode() == EditMode2.None || AppContext.GetSession().GetIncomeMode() == EditMode2.View)
+                if (AppContext.GetSession().GetIncomeRights() == EditMode2.None || AppContext.GetSession().GetIncomeRights() == EditMode2.View)
                 {
                     int index = -1;
                     int currentIndex = 0;
@@ -482,8 +482,8 @@ internal sealed class PaymentEntryDialog : DialogBase
         // for the caller.
         if (GetEditMode() == EditMode.Create)
         {
-            int year = AppContext.GetSession().GetYear();
-            byte[] sessionToken = AppContext.GetSession().GetSessionToken();
+            int year = AppContext.GetSession().GetLimit();
+            byte[] sessionToken = AppContext.GetSession().GetOwnerId();
 
             String number = this.numberTextBox.Text;
             DateTime date = this.datePicker.Value;
@@ -504,8 +504,8 @@ internal sealed class PaymentEntryDialog : DialogBase
 
         if (GetEditMode() == EditMode.Edit)
         {
-            int year = AppContext.GetSession().GetYear();
-            byte[] sessionToken = AppContext.GetSession().GetSessionToken();
+            int year = AppContext.GetSession().GetLimit();
+            byte[] sessionToken = AppContext.GetSession().GetOwnerId();
 
             int documentId = this.document.GetId();
             String number = this.numberTextBox.Text;
@@ -535,7 +535,7 @@ internal sealed class PaymentEntryDialog : DialogBase
                     ownerNumber = new Nullable<int>(this.listing.GetNumber());
                 }
 
-                AppContext.UpdateLinkedDate(this.document.GetId(), this.datePicker.Value.Date, this.document.GetDate(), ownerNumber, false);
+                AppContext.NotifyEntriesSaved(this.document.GetId(), this.datePicker.Value.Date, this.document.GetDate(), ownerNumber, false);
             }
 
             return true;
@@ -558,7 +558,7 @@ internal sealed class PaymentEntryDialog : DialogBase
         paymentId = -1;
 
         // An id of -1 fetches only the list of directions, with no existing payment.
-        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), -1));
+        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), -1));
 
         if (group.GetMode() != ResultCode.Success)
         {
@@ -590,7 +590,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     {
         paymentId = -1;
 
-        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), -1));
+        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), -1));
 
         if (group.GetMode() != ResultCode.Success)
         {
@@ -619,7 +619,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     public static bool EditById(int documentId)
     {
         // Fetches both the header of this payment and the directions list in one call.
-        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), documentId));
+        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), documentId));
 
         if (group.GetMode() != ResultCode.Success)
         {
@@ -647,7 +647,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     {
         if (GetEditMode() == EditMode.Edit)
         {
-            DelegateBridge.DeletePayment(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), this.document.GetId()));
+            DelegateBridge.DeletePayment(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.document.GetId()));
         }
     }
 
