@@ -19,8 +19,8 @@ public sealed partial class BudgetForm : Form
 		treeGrid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
 		// The header sort handlers are detached for the whole rebuild and attached again at the
 		// end, so building rows and columns does not fire sorting part way through.
-		treeGrid.RemoveValueChangedHandler(new ValueChangedHandler(OnHeaderSortAsc));
-		treeGrid.RemoveChangeHandler(new ChangeHandler(OnHeaderSortNone));
+		treeGrid.RemoveExpandedHandler(new ValueChangedHandler(OnHeaderSortAsc));
+		treeGrid.RemoveCollapsedHandler(new ChangeHandler(OnHeaderSortNone));
 
 		ExtraButtonTwo.Visible = false;
 		if (ActiveSelection3 == null)
@@ -942,7 +942,7 @@ public sealed partial class BudgetForm : Form
 
 		// The layout is updated before items are booked, so cell lookups by row and column index
 		// match the final row order.
-		treeGrid.UpdateLayout();
+		treeGrid.ExpandAll();
 
 		foreach (ItemRecord2 item in CurrentResult.GetItems())
 		{
@@ -1134,8 +1134,8 @@ public sealed partial class BudgetForm : Form
 			}
 		}
 
-		treeGrid.AddValueChangedHandler(new ValueChangedHandler(OnHeaderSortAsc));
-		treeGrid.AddChangeHandler(new ChangeHandler(OnHeaderSortNone));
+		treeGrid.AddExpandedHandler(new ValueChangedHandler(OnHeaderSortAsc));
+		treeGrid.AddCollapsedHandler(new ChangeHandler(OnHeaderSortNone));
 
 		// Columns are sized only after every value has been written. Auto sizing was switched off
 		// at the start of the rebuild.

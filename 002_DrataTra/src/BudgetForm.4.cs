@@ -673,7 +673,7 @@ public sealed partial class BudgetForm : Form
 				row.SetImageIndex(0);
 				RowsByMonth[group.GetIdentifier()] = row;
 				InitializeRowValues(row);
-				treeGrid.RegisterRow(row);
+				treeGrid.ExpandRow(row);
 			}
 			if (FooterRow != null)
 			{
@@ -687,7 +687,7 @@ public sealed partial class BudgetForm : Form
 					footerRow.SetImageIndex(0);
 					RowsByGroup[group.GetIdentifier()] = footerRow;
 					InitializeRowValues(footerRow);
-					treeGrid.RegisterRow(footerRow);
+					treeGrid.ExpandRow(footerRow);
 				}
 			}
 		}
@@ -703,7 +703,7 @@ public sealed partial class BudgetForm : Form
 				row.SetImageIndex(0);
 				RowsByMonth[group.GetIdentifier()] = row;
 				InitializeRowValues(row);
-				treeGrid.RegisterRow(row);
+				treeGrid.ExpandRow(row);
 			}
 			if (FooterRow != null)
 			{
@@ -717,7 +717,7 @@ public sealed partial class BudgetForm : Form
 					footerRow.SetImageIndex(0);
 					RowsByGroup[group.GetIdentifier()] = footerRow;
 					InitializeRowValues(footerRow);
-					treeGrid.RegisterRow(footerRow);
+					treeGrid.ExpandRow(footerRow);
 				}
 			}
 		}

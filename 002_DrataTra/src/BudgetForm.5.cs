@@ -25,7 +25,7 @@ public sealed partial class BudgetForm : Form
 
 		EntryTable.Clear();
 		DataGridViewCell cell = treeGrid.SelectedCells[0];
-		DataGridViewRow row = treeGrid.GetRowList()[cell.RowIndex];
+		DataGridViewRow row = treeGrid.GetRows()[cell.RowIndex];
 		TreeGridRow treeRow = (TreeGridRow)row;
 		DataGridViewColumn column = treeGrid.Columns[cell.ColumnIndex];
 		object columnTag = column.Tag;
@@ -793,7 +793,7 @@ public sealed partial class BudgetForm : Form
 			shownCell = tableRow.GetCells()[columnIndex];
 			// The amounts come from the entry grid only when this table's cell is the one being
 			// shown there, so unsaved edits count; otherwise the stored table is used.
-			if (shownCell != treeGrid.GetDetailCell())
+			if (shownCell != treeGrid.GetCurrentCell())
 				shownCell = null;
 		}
 

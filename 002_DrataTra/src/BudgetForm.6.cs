@@ -708,7 +708,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 			return;
 		}
 		
-		object rowTag = treeGrid.GetAllRows()[args.RowIndex].Tag;
+		object rowTag = treeGrid.GetRows()[args.RowIndex].Tag;
 		if (rowTag == null) {return;}
 		
 		TableDefinition3 table = rowTag as TableDefinition3;
@@ -914,7 +914,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 				return;
 			}
 			
-			TableDefinition3 targetTable = treeGrid.GetAllRows()[hit.RowIndex].Tag as TableDefinition3;
+			TableDefinition3 targetTable = treeGrid.GetRows()[hit.RowIndex].Tag as TableDefinition3;
 			if (targetTable == null)
 			{
 				return;

@@ -175,18 +175,18 @@ public sealed partial class BudgetForm
     /// </summary>
     private void PreserveCellAndResize(object sender, EventArgs e)
     {
-        DataGridViewCell dataGridCurrentCell = this.treeGrid.dwy();
+        DataGridViewCell dataGridCurrentCell = this.treeGrid.GetCurrentCell();
         this.IsSortEnabled = false;
-        this.treeGrid.dwu();
+        this.treeGrid.ExpandAll();
         this.treeGrid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
         this.IsSortEnabled = true;
-        this.treeGrid.dwz(dataGridCurrentCell);
+        this.treeGrid.SetCurrentCell(dataGridCurrentCell);
     }
 
     private void ResizeRowsAndColumns(object sender, EventArgs e)
     {
         this.IsSortEnabled = false;
-        this.treeGrid.dwr();
+        this.treeGrid.CollapseAll();
         this.treeGrid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
         this.IsSortEnabled = true;
     }
@@ -591,12 +591,12 @@ public sealed partial class BudgetForm
             return false;
         }
 
-        if (this.treeGrid.dwy() == null)
+        if (this.treeGrid.GetCurrentCell() == null)
         {
             return false;
         }
 
-        DataGridViewRow row = this.treeGrid.dwy().OwningRow;
+        DataGridViewRow row = this.treeGrid.GetCurrentCell().OwningRow;
         if (row == null)
         {
             return false;
@@ -619,7 +619,7 @@ public sealed partial class BudgetForm
             return false;
         }
 
-        DataGridViewColumn column = this.treeGrid.dwy().OwningColumn;
+        DataGridViewColumn column = this.treeGrid.GetCurrentCell().OwningColumn;
         if (column == null)
         {
             return false;
@@ -872,8 +872,8 @@ public sealed partial class BudgetForm
             return;
         }
 
-        TableDefinition3 tableDefinition = this.treeGrid.dwy().OwningRow.Tag as TableDefinition3;
-        int codeChapter = (int)this.treeGrid.dwy().OwningColumn.Tag;
+        TableDefinition3 tableDefinition = this.treeGrid.GetCurrentCell().OwningRow.Tag as TableDefinition3;
+        int codeChapter = (int)this.treeGrid.GetCurrentCell().OwningColumn.Tag;
         bool hasFocus = false;
         // Focus is moved away first, probably so the grid ends any edit before rows are added; it
         // is returned afterwards.
@@ -961,12 +961,12 @@ public sealed partial class BudgetForm
             return;
         }
 
-        if (this.treeGrid.dwy() == null)
+        if (this.treeGrid.GetCurrentCell() == null)
         {
             return;
         }
 
-        DataGridViewRow row = this.treeGrid.dwy().OwningRow;
+        DataGridViewRow row = this.treeGrid.GetCurrentCell().OwningRow;
         if (row == null)
         {
             return;
@@ -989,7 +989,7 @@ public sealed partial class BudgetForm
             return;
         }
 
-        DataGridViewColumn column = this.treeGrid.dwy().OwningColumn;
+        DataGridViewColumn column = this.treeGrid.GetCurrentCell().OwningColumn;
         if (column == null)
         {
             return;
@@ -1204,7 +1204,7 @@ public sealed partial class BudgetForm
             // Summing can overflow decimal; one message is shown and no chart opens at all.
             try
             {
-                foreach (TreeGridRow node in this.treeGrid.dvs())
+                foreach (TreeGridRow node in this.treeGrid.GetRootRows())
                 {
                     this.AccumulateTotals(node, column.Index, ref paySum, ref collectSum);
                 }

@@ -129,7 +129,7 @@ public sealed partial class BudgetForm : Form
     private void PostEntries(object sender, EventArgs e)
     {
         var nodes = new List<Node>();
-        CollectNodes(treeGrid.dvs(), (TreeGridRow row) => { return CreateNode(row, true, false); }, nodes);
+        CollectNodes(treeGrid.GetRootRows(), (TreeGridRow row) => { return CreateNode(row, true, false); }, nodes);
         string message = null;
         // The first rollup that returns a message stops the whole action. Nodes after it are not
         // rolled up.
@@ -191,7 +191,7 @@ public sealed partial class BudgetForm : Form
     private void PostAlternateEntries(object sender, EventArgs e)
     {
         var nodes = new List<Node>();
-        CollectNodes(treeGrid.dvs(), CreateExpenditureNode, nodes);
+        CollectNodes(treeGrid.GetRootRows(), CreateExpenditureNode, nodes);
         string message = null;
         foreach (var node in nodes)
         {

@@ -463,14 +463,14 @@ public sealed partial class BudgetForm : Form
             return;
         }
 
-        if (treeGrid.GetSelectedCell() == null)
+        if (treeGrid.GetCurrentCell() == null)
         {
             return;
         }
 
         #region get old month
         
-        object oldDayTag = treeGrid.GetSelectedCell().OwningColumn.Tag;
+        object oldDayTag = treeGrid.GetCurrentCell().OwningColumn.Tag;
         if (oldDayTag == null)
         {
             return;
@@ -492,7 +492,7 @@ public sealed partial class BudgetForm : Form
             return;
         }
 
-        object accRowTagObj = treeGrid.GetSelectedCell().OwningRow.Tag;
+        object accRowTagObj = treeGrid.GetCurrentCell().OwningRow.Tag;
         if (accRowTagObj == null)
         {
             return;
@@ -547,17 +547,17 @@ public sealed partial class BudgetForm : Form
 
         this.AccountPopup.Close();
 
-        if (treeGrid.GetSelectedCell() == null)
+        if (treeGrid.GetCurrentCell() == null)
         {
             return;
         }
 
-        if (treeGrid.GetSelectedCell().OwningRow.Tag == null)
+        if (treeGrid.GetCurrentCell().OwningRow.Tag == null)
         {
             return;
         }
 
-        TableDefinition3 accRowTag = treeGrid.GetSelectedCell().OwningRow.Tag as TableDefinition3;
+        TableDefinition3 accRowTag = treeGrid.GetCurrentCell().OwningRow.Tag as TableDefinition3;
         if (accRowTag == null)
         {
             return;
@@ -570,17 +570,17 @@ public sealed partial class BudgetForm : Form
             return;
         }
 
-        if (treeGrid.GetSelectedCell().OwningColumn.Tag == null)
+        if (treeGrid.GetCurrentCell().OwningColumn.Tag == null)
         {
             return;
         }
 
-        if (!(treeGrid.GetSelectedCell().OwningColumn.Tag is int))
+        if (!(treeGrid.GetCurrentCell().OwningColumn.Tag is int))
         {
             return;
         }
 
-        int oldId = (int)treeGrid.GetSelectedCell().OwningColumn.Tag;
+        int oldId = (int)treeGrid.GetCurrentCell().OwningColumn.Tag;
 
         // The column is kept and only the account changes.
         this.MoveRow(accRowTag, oldId, rowIndex, selectedNode, oldId);
@@ -744,12 +744,12 @@ public sealed partial class BudgetForm : Form
             return;
         }
 
-        if (treeGrid.GetSelectedCell() == null)
+        if (treeGrid.GetCurrentCell() == null)
         {
             return;
         }
 
-        object cellDayTag = treeGrid.GetSelectedCell().OwningColumn.Tag;
+        object cellDayTag = treeGrid.GetCurrentCell().OwningColumn.Tag;
         if (cellDayTag == null)
         {
             return;
@@ -783,7 +783,7 @@ public sealed partial class BudgetForm : Form
 
         #endregion
 
-        object accRowTagObj = treeGrid.GetSelectedCell().OwningRow.Tag;
+        object accRowTagObj = treeGrid.GetCurrentCell().OwningRow.Tag;
         if (accRowTagObj == null)
         {
             return;

@@ -145,7 +145,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         {
             AppContext.ShowError(table.GetDescription());
             this.budgetTemplates = null;
-            Grid.GetRows().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
 
@@ -154,7 +154,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         // managers.
         this.hostBudgetIds = table.GetIndexes();
 
-        Grid.GetRows().Clear();
+        Grid.GetRootRows().Clear();
 
         foreach (CategoryNode group in table.GetRows())
         {
@@ -165,7 +165,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
 
             if (!IsFilterSupported() || IsFilterChecked() || !group.GetIsHidden())
             {
-                TreeGridRow row = Grid.GetRows().AddTextRow(group.GetLabel());
+                TreeGridRow row = Grid.GetRootRows().AddTextRow(group.GetLabel());
                 row.Tag = group;
                 row.SetImageIndex(0);
                 row.SetMarked(true);
@@ -187,7 +187,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
             {
                 if (!IsFilterSupported() || IsFilterChecked() || !template.GetIsHidden())
                 {
-                    TreeGridRow row = Grid.GetRows().AddValuesRow(new object[] { template.GetTitle(), DateComboHelper.ToSingleLine(template.GetSummary()) });
+                    TreeGridRow row = Grid.GetRootRows().AddValuesRow(new object[] { template.GetTitle(), DateComboHelper.ToSingleLine(template.GetSummary()) });
                     row.Tag = template;
                     row.SetImageIndex(2);
 
@@ -266,10 +266,10 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         // does, so a group row never confirms a normal pick.
         if (PreserveSelection)
         {
-            return Grid.GetSelectedRow().Tag is StatefulRecordBase;
+            return Grid.GetCurrentRow().Tag is StatefulRecordBase;
         }
 
-        return Grid.GetSelectedRow().Tag is PageRecord;
+        return Grid.GetCurrentRow().Tag is PageRecord;
     }
 
     protected override bool TryGetSelectedId(out int id)
@@ -373,9 +373,9 @@ internal class BudgetTemplateListForm : CatalogPickerForm
 
             if (dr == DialogResult.OK)
             {
-                if (aBudgetTemplates.Grid.GetSelectedRow() != null)
+                if (aBudgetTemplates.Grid.GetCurrentRow() != null)
                 {
-                    return (PageRecord)aBudgetTemplates.Grid.GetSelectedRow().Tag;
+                    return (PageRecord)aBudgetTemplates.Grid.GetCurrentRow().Tag;
                 }
             }
             else if (dr == DialogResult.Ignore)
@@ -597,7 +597,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         ((ISupportInitialize)Grid).BeginInit();
         this.SuspendLayout();
         Grid.Columns.AddRange(new DataGridViewColumn[] { nameColumn, commentColumn });
-        Grid.SetTreeMode(true);
+        Grid.SetShowLines(true);
         nameColumn.SetImage(null);
         nameColumn.HeaderText = UiText.GetNameHeader();
         nameColumn.Name = ResourceStore.ResolveString(-415593758);

@@ -347,11 +347,11 @@ class CatalogPickerForm : Form
         // expand and collapse handlers assign.
         IconList.Images.Add(ImageResources.nvi());
         IconList.Images.Add(ImageResources.nvk());
-        Grid.dwg(new ValueChangedHandler(OnNodeExpanded));
+        Grid.AddExpandedHandler(new ValueChangedHandler(OnNodeExpanded));
         // This handler mirrors OnNodeExpanded but sets image 0 instead of 1, so groups switch
         // between two icons; it does nothing while resizing is suspended or when groups and items
         // are not distinguished.
-        Grid.dwk(new ChangeHandler(
+        Grid.AddCollapsedHandler(new ChangeHandler(
             (sender, e2) =>
         {
             if (!resizeEnabled)
@@ -612,7 +612,7 @@ class CatalogPickerForm : Form
 
                 if (id.HasValue && a.ContainsKey(id.Value))
                 {
-                    Grid.dws(row);
+                    Grid.ExpandRow(row);
                 }
 
                 ExpandRowsById(row.GetChildRows(), a);
@@ -625,11 +625,11 @@ class CatalogPickerForm : Form
         // Resizing is suspended while many rows are expanded, so the per-node handler does not
         // auto-size columns once per row.
         resizeEnabled = false;
-        Grid.dwp();
+        Grid.BeginUpdate();
         ExpandRowsById(e, a);
         // The suspension ends before the flag is reset, so any expansion events raised at that
         // point still see resizing disabled.
-        Grid.dwq(null);
+        Grid.SetFocusRow(null);
         resizeEnabled = true;
     }
 
@@ -656,7 +656,7 @@ class CatalogPickerForm : Form
 
         bool wasGroup = false;
 
-        if (AllowsFilter() && CanDeleteRow(Grid.dvw()))
+        if (AllowsFilter() && CanDeleteRow(Grid.GetCurrentRow()))
         {
             wasGroup = true;
         }
@@ -667,7 +667,7 @@ class CatalogPickerForm : Form
 
         // Expanded rows are remembered by id, not by row object, since the reload creates new row
         // objects.
-        CollectExpandedIds(Grid.dvs(), expandedIds);
+        CollectExpandedIds(Grid.GetRootRows(), expandedIds);
 
         bool result = LoadItems();
 
@@ -678,7 +678,7 @@ class CatalogPickerForm : Form
             return false;
         }
 
-        RestoreExpandedRows(Grid.dvs(), expandedIds);
+        RestoreExpandedRows(Grid.GetRootRows(), expandedIds);
 
         // Selection is restored only when asked. If the old id is no longer found, the row one
         // above the old index is selected, and SelectRowAt clamps that index into range.
@@ -737,18 +737,18 @@ class CatalogPickerForm : Form
             return;
         }
 
-        if (Grid.dvw() == null)
+        if (Grid.GetCurrentRow() == null)
         {
             return;
         }
 
-        NodeBase item = (NodeBase)Grid.dvw().Tag;
+        NodeBase item = (NodeBase)Grid.GetCurrentRow().Tag;
 
         // Group rows open through IsValidCode and item rows through CanSelect, and the list
         // reloads after a successful edit.
         if (AllowsFilter())
         {
-            if (CanDeleteRow(Grid.dvw()))
+            if (CanDeleteRow(Grid.GetCurrentRow()))
             {
                 if (IsValidCode(item))
                 {
@@ -817,7 +817,7 @@ class CatalogPickerForm : Form
             return;
         }
 
-        TreeGridRow row = Grid.dvw();
+        TreeGridRow row = Grid.GetCurrentRow();
 
         if (row == null)
         {
@@ -973,19 +973,19 @@ class CatalogPickerForm : Form
             return;
         }
 
-        if (Grid.dvw() == null)
+        if (Grid.GetCurrentRow() == null)
         {
             return;
         }
 
         // Inserting into a group requires the selected row to be a group, so the cast to
         // ColumnSetBase below does not fail.
-        if (!CanDeleteRow(Grid.dvw()))
+        if (!CanDeleteRow(Grid.GetCurrentRow()))
         {
             return;
         }
 
-        ColumnSetBase group = (ColumnSetBase)Grid.dvw().Tag;
+        ColumnSetBase group = (ColumnSetBase)Grid.GetCurrentRow().Tag;
 
         int newId;
 
@@ -1020,14 +1020,14 @@ class CatalogPickerForm : Form
             return;
         }
 
-        if (Grid.dvw() == null)
+        if (Grid.GetCurrentRow() == null)
         {
             return;
         }
 
         int newId;
 
-        NodeBase item = (NodeBase)Grid.dvw().Tag;
+        NodeBase item = (NodeBase)Grid.GetCurrentRow().Tag;
 
         if (TryGetId(item, out newId))
         {
@@ -1099,32 +1099,32 @@ class CatalogPickerForm : Form
         // A null id, like an id that is not found, clears the current cell and returns false.
         if (!e.HasValue)
         {
-            Grid.dwz(null);
+            Grid.SetCurrentCell(null);
             return false;
         }
 
         List<TreeGridRow> path = new List<TreeGridRow>();
 
-        TreeGridRow found = FindRowPath(e.Value, Grid.dvs(), path, a);
+        TreeGridRow found = FindRowPath(e.Value, Grid.GetRootRows(), path, a);
 
         if (found == null)
         {
-            Grid.dwz(null);
+            Grid.SetCurrentCell(null);
             return false;
         }
 
         // Every ancestor on the path is expanded so the found row is visible before it becomes the
         // current cell.
-        Grid.dwp();
+        Grid.BeginUpdate();
 
         foreach (TreeGridRow ancestor in path)
         {
-            Grid.dws(ancestor);
+            Grid.ExpandRow(ancestor);
         }
 
-        Grid.dwq(null);
+        Grid.SetFocusRow(null);
 
-        Grid.dwz(found.GetCells()[0]);
+        Grid.SetCurrentCell(found.GetCells()[0]);
 
         return true;
     }
@@ -1134,12 +1134,12 @@ class CatalogPickerForm : Form
     /// </summary>
     protected int? GetSelectedId()
     {
-        if (Grid.dvw() == null)
+        if (Grid.GetCurrentRow() == null)
         {
             return null;
         }
 
-        return GetRowId(Grid.dvw());
+        return GetRowId(Grid.GetCurrentRow());
     }
 
     /// <summary>
@@ -1147,12 +1147,12 @@ class CatalogPickerForm : Form
     /// </summary>
     protected int? GetSelectedPosition()
     {
-        if (Grid.dvw() == null)
+        if (Grid.GetCurrentRow() == null)
         {
             return null;
         }
 
-        return Grid.dvw().GetRowIndex();
+        return Grid.GetCurrentRow().GetRowIndex();
     }
 
     /// <summary>
@@ -1195,7 +1195,7 @@ class CatalogPickerForm : Form
     {
         // An empty grid leaves the selection unchanged; otherwise the index is clamped to 0
         // through Count - 1.
-        if (Grid.dvl().Count <= 0)
+        if (Grid.GetRows().Count <= 0)
         {
             return;
         }
@@ -1205,12 +1205,12 @@ class CatalogPickerForm : Form
             i = 0;
         }
 
-        if (i >= Grid.dvl().Count)
+        if (i >= Grid.GetRows().Count)
         {
-            i = Grid.dvl().Count - 1;
+            i = Grid.GetRows().Count - 1;
         }
 
-        Grid.dwz(Grid.dvl()[i].Cells[0]);
+        Grid.SetCurrentCell(Grid.GetRows()[i].Cells[0]);
     }
 
     /// <summary>
@@ -1288,7 +1288,7 @@ class CatalogPickerForm : Form
 
             OnRowSelected(false);
         }
-        else if (CanDeleteRow(Grid.dvw()))
+        else if (CanDeleteRow(Grid.GetCurrentRow()))
         {
             InsertChildMenuItem.Enabled = true;
             InsertSiblingMenuItem.Enabled = true;
@@ -1320,9 +1320,9 @@ class CatalogPickerForm : Form
 
         // Showing the selected row is enabled only for a hidden row while the filter toggle is
         // checked.
-        if (CanShowFilterToggle() && IsFilterChecked() && Grid.dvw() != null)
+        if (CanShowFilterToggle() && IsFilterChecked() && Grid.GetCurrentRow() != null)
         {
-            ShowSelectedMenuItem.Enabled = IsLockedRow(Grid.dvw());
+            ShowSelectedMenuItem.Enabled = IsLockedRow(Grid.GetCurrentRow());
         }
     }
 
@@ -1381,7 +1381,7 @@ class CatalogPickerForm : Form
     /// </summary>
     private void SelectParentRow()
     {
-        TreeGridRow row = Grid.dvw();
+        TreeGridRow row = Grid.GetCurrentRow();
 
         if (row == null)
         {
@@ -1398,7 +1398,7 @@ class CatalogPickerForm : Form
         {
             if (row.GetParentRow() != null && row.GetParentRow().GetParentRow() != null)
             {
-                Grid.dwz(row.GetParentRow().GetCells()[0]);
+                Grid.SetCurrentCell(row.GetParentRow().GetCells()[0]);
             }
         }
     }
@@ -1408,7 +1408,7 @@ class CatalogPickerForm : Form
     /// </summary>
     private void SelectChildRow()
     {
-        TreeGridRow row = Grid.dvw();
+        TreeGridRow row = Grid.GetCurrentRow();
 
         if (row == null)
         {
@@ -1425,7 +1425,7 @@ class CatalogPickerForm : Form
         {
             if (row.GetChildRows().Count > 0)
             {
-                Grid.dwz(row.GetChildRows()[0].GetCells()[0]);
+                Grid.SetCurrentCell(row.GetChildRows()[0].GetCells()[0]);
             }
         }
     }
@@ -1629,7 +1629,7 @@ class CatalogPickerForm : Form
         // A drop counts only on a data cell; headers and empty space are ignored.
         if (hit.Type == DataGridViewHitTestType.Cell && hit.ColumnIndex >= 0 && hit.RowIndex >= 0)
         {
-            TreeGridRow target = (TreeGridRow)Grid.dvl()[hit.RowIndex];
+            TreeGridRow target = (TreeGridRow)Grid.GetRows()[hit.RowIndex];
 
             object m = e.Data.GetData(typeof(TreeGridRow));
 
@@ -1655,7 +1655,7 @@ class CatalogPickerForm : Form
                                     // the user confirms and TryActivateItem succeeds.
                                     if (TryActivateItem(t))
                                     {
-                                        Grid.dwz(t.GetCells()[0]);
+                                        Grid.SetCurrentCell(t.GetCells()[0]);
 
                                         MoveRow(t, target);
 
@@ -1685,7 +1685,7 @@ class CatalogPickerForm : Form
     protected void ExpandAllRows()
     {
         resizeEnabled = false;
-        Grid.dwu();
+        Grid.ExpandAll();
         resizeEnabled = true;
         Grid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
     }
@@ -1693,7 +1693,7 @@ class CatalogPickerForm : Form
     protected void CollapseAllRows()
     {
         resizeEnabled = false;
-        Grid.dwr();
+        Grid.CollapseAll();
         resizeEnabled = true;
         Grid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
     }
@@ -1925,7 +1925,7 @@ class CatalogPickerForm : Form
 
         List<TreeGridRow> order = new List<TreeGridRow>();
 
-        SortRowsRecursive(e.dvg(), a.Index, asc, order, st);
+        SortRowsRecursive(e.GetRootRow(), a.Index, asc, order, st);
 
         // The grid is sorted by each row's position in the pre-order list built above, so a parent
         // always precedes its children and siblings keep the order the insertion sort gave them.
@@ -2290,7 +2290,7 @@ class CatalogPickerForm : Form
     /// </summary>
     protected IEnumerable<TreeGridRow> EnumerateRootRows()
     {
-        foreach (TreeGridRow root in Grid.dvs())
+        foreach (TreeGridRow root in Grid.GetRootRows())
         {
             yield return root;
 
@@ -2416,13 +2416,13 @@ class CatalogPickerForm : Form
     {
         // Each call adds another copy of the placeholder icon to the image list, and the new image
         // index is used for this row.
-        int imageIndex = Grid.dvz().Images.Add(ImageResources.num(), Color.Transparent);
+        int imageIndex = Grid.GetImageList().Images.Add(ImageResources.num(), Color.Transparent);
 
         int position = 0;
 
         TreeGridRow row = new TreeGridRow(Grid);
 
-        Grid.dvs().Insert(position, row);
+        Grid.GetRootRows().Insert(position, row);
 
         row.GetCells()[e].Value = EmptyCatalogItem.GetEmptyCaption();
 
@@ -2436,13 +2436,13 @@ class CatalogPickerForm : Form
     /// </summary>
     protected void InsertDefaultRow(int e)
     {
-        int imageIndex = Grid.dvz().Images.Add(ImageResources.num(), Color.Transparent);
+        int imageIndex = Grid.GetImageList().Images.Add(ImageResources.num(), Color.Transparent);
 
         int position = 0;
 
         TreeGridRow row = new TreeGridRow(Grid);
 
-        Grid.dvs().Insert(position, row);
+        Grid.GetRootRows().Insert(position, row);
 
         row.GetCells()[e].Value = EmptyCatalogGroup.GetEmptyCaption();
 
@@ -2491,9 +2491,9 @@ class CatalogPickerForm : Form
 
             if (result == DialogResult.OK)
             {
-                if (form.Grid.dvw() != null)
+                if (form.Grid.GetCurrentRow() != null)
                 {
-                    return form.Grid.dvw().Tag;
+                    return form.Grid.GetCurrentRow().Tag;
                 }
             }
             else if (result == DialogResult.Ignore)
@@ -2757,7 +2757,7 @@ class CatalogPickerForm : Form
 
             // Children are written before their parent, and group rows are never written, only the
             // items under them.
-            foreach (TreeGridRow row in Grid.dvs())
+            foreach (TreeGridRow row in Grid.GetRootRows())
             {
                 if (row.GetChildRows() != null && row.GetChildRows().Count > 0)
                 {
@@ -3020,12 +3020,12 @@ class CatalogPickerForm : Form
 
     private void SetRowHidden(bool hidden)
     {
-        if (Grid.dvw() == null)
+        if (Grid.GetCurrentRow() == null)
         {
             return;
         }
 
-        int? id = GetRowId(Grid.dvw());
+        int? id = GetRowId(Grid.GetCurrentRow());
 
         if (!id.HasValue)
         {
@@ -3034,7 +3034,7 @@ class CatalogPickerForm : Form
 
         // Whether the row is a group is sent with its id, so a group and an item that share an id
         // can be told apart.
-        bool isGroup = CanDeleteRow(Grid.dvw());
+        bool isGroup = CanDeleteRow(Grid.GetCurrentRow());
 
         GenericReply reply = DelegateBridge.iqb(new SegmentedPayload(AppContext.dno().zjm(), AppContext.dno().uho(), id.Value, GetExportFormat(), isGroup, hidden));
 
@@ -3203,14 +3203,14 @@ class CatalogPickerForm : Form
         this.Grid.ContextMenuStrip = this.GridContextMenu;
         this.Grid.Dock = System.Windows.Forms.DockStyle.Fill;
         this.Grid.EditMode = System.Windows.Forms.DataGridViewEditMode.EditProgrammatically;
-        this.Grid.dwa(this.IconList);
+        this.Grid.SetImageList(this.IconList);
         this.Grid.Location = new System.Drawing.Point(0, 0);
         this.Grid.MultiSelect = false;
         this.Grid.Name = ResourceStore.ResolveString(-415514316);
         this.Grid.ReadOnly = true;
         this.Grid.RowHeadersVisible = false;
         this.Grid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
-        this.Grid.dvy(false);
+        this.Grid.SetShowLines(false);
         this.Grid.Size = new System.Drawing.Size(951, 270);
         this.Grid.TabIndex = 0;
         this.Grid.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(
@@ -3252,7 +3252,7 @@ class CatalogPickerForm : Form
 
             if (hit.Type == DataGridViewHitTestType.Cell && hit.ColumnIndex >= 0 && hit.RowIndex >= 0)
             {
-                TreeGridRow target = (TreeGridRow)Grid.dvl()[hit.RowIndex];
+                TreeGridRow target = (TreeGridRow)Grid.GetRows()[hit.RowIndex];
 
                 object m = e10.Data.GetData(typeof(TreeGridRow));
 
@@ -3316,7 +3316,7 @@ class CatalogPickerForm : Form
 
             if (hit.Type != DataGridViewHitTestType.Cell)
             {
-                Grid.dwz(null);
+                Grid.SetCurrentCell(null);
                 return;
             }
 
@@ -3350,7 +3350,7 @@ class CatalogPickerForm : Form
 
                 if (hit.Type == DataGridViewHitTestType.Cell && hit.ColumnIndex >= 0 && hit.RowIndex >= 0)
                 {
-                    TreeGridRow row = (TreeGridRow)Grid.dvl()[hit.RowIndex];
+                    TreeGridRow row = (TreeGridRow)Grid.GetRows()[hit.RowIndex];
 
                     Grid.DoDragDrop(row, DragDropEffects.All);
                 }

@@ -125,9 +125,7 @@ internal sealed class ContractorForm : CatalogPickerForm
             colComment
         });
 
-        // Called after AddRange so it applies to all eleven columns; each column then sets
-        // SortMode back to Programmatic below.
-        Grid.DisableAllColumnSortModes(true);
+        Grid.SetShowLines(true);
 
         colName.SetImage(null);
         colName.HeaderText = UiText.Name();

@@ -689,7 +689,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
          if (excludedId.HasValue && excludedId.Value == child.GetId()) {
             continue;
          }
-         TreeGridRow row = parentRow.GetChildRows().AddRow(child.GetName());
+         TreeGridRow row = parentRow.GetChildRows().AddTextRow(child.GetName());
          row.SetImageIndex(0);
          row.Tag = child;
          AddChildRows(row, child);
@@ -716,7 +716,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
          if (excludedId.HasValue && excludedId.Value == folder.GetId()) {
             continue;
          }
-         TreeGridRow row = Grid.GetRootRows().AddRow(folder.GetName());
+         TreeGridRow row = Grid.GetRootRows().AddTextRow(folder.GetName());
          row.Tag = folder;
          row.SetImageIndex(0);
          AddChildRows(row, folder);
@@ -805,8 +805,8 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
          } else {
             form.SelectRowById(selectedId, false);
             System.Windows.Forms.DialogResult dialogResult = form.ShowDialog();
-            if (dialogResult == System.Windows.Forms.DialogResult.OK && form.Grid.GetSelectedRow() != null) {
-               result = (Folder)form.Grid.GetSelectedRow().Tag;
+            if (dialogResult == System.Windows.Forms.DialogResult.OK && form.Grid.GetCurrentRow() != null) {
+               result = (Folder)form.Grid.GetCurrentRow().Tag;
             } else if (dialogResult == System.Windows.Forms.DialogResult.Ignore) {
                result = null;
             } else {
@@ -845,7 +845,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       System.Windows.Forms.DataGridViewColumn[] newColumns = new System.Windows.Forms.DataGridViewColumn[1];
       newColumns[0] = nameColumn;
       columns.AddRange(newColumns);
-      Grid.SetTreeLines(true);
+      Grid.SetShowLines(true);
       nameColumn.SetImage(null);
       nameColumn.HeaderText = UiText.NameHeader();
       nameColumn.Name = ResourceStore.ResolveString(-415591288);

@@ -113,7 +113,7 @@ public sealed partial class EntryForm : Form
         ModulesModule = this.captureSelectionState();
       this.nodeRows.Clear();
       this.categoryRows.Clear();
-      this.detailTree.GetRows().Clear();
+      this.detailTree.GetRootRows().Clear();
       if (!VEEdite)
       {
         // Tree columns are added only on first load; adding them again on an edit reload would
@@ -179,7 +179,7 @@ public sealed partial class EntryForm : Form
       {
         if (!VEMission.GetIsHidden())
         {
-          TreeGridRow VELigneProgramme = this.detailTree.GetRows().AddTextRow(VEMission.GetName());
+          TreeGridRow VELigneProgramme = this.detailTree.GetRootRows().AddTextRow(VEMission.GetName());
           VELigneProgramme.SetImageIndex(0);
           VELigneProgramme.Tag = VEMission;
           VELigneProgramme.SetMarked(false);
@@ -195,7 +195,7 @@ public sealed partial class EntryForm : Form
       {
         if (!VEAction.GetIsHidden())
         {
-          TreeGridRow datagridviewrow = this.detailTree.GetRows().AddTextRow(VEAction.GetLabel());
+          TreeGridRow datagridviewrow = this.detailTree.GetRootRows().AddTextRow(VEAction.GetLabel());
           datagridviewrow.Tag = VEAction;
           datagridviewrow.SetImageIndex(2);
           datagridviewrow.ReadOnly = true;
@@ -205,7 +205,7 @@ public sealed partial class EntryForm : Form
           this.extraItemsById[VEAction.GetNumber()] = new CachedCode(VEAction);
         }
       }
-      this.detailTree.RefreshLayout();
+      this.detailTree.ExpandAll();
       // Selection is restored only after the layout refresh so the rebuilt rows exist.
       if (VEEdite)
         this.restoreSelection(ModulesModule);
@@ -562,7 +562,7 @@ public sealed partial class EntryForm : Form
       foreach (RangeKey VEPlage in this.document.GetRanges())
         this.ruleSet.Add(VEPlage.GetMaximum(), VEPlage.GetMinimum());
     }
-    this.detailGrid.GetRows().Clear();
+    this.detailGrid.GetRootRows().Clear();
     this.itemsByCode.Clear();
     this.detailItemsById.Clear();
     // A full collection runs after clearing the detail maps and rows, before they are rebuilt.
@@ -573,7 +573,7 @@ public sealed partial class EntryForm : Form
         this.buildGroupRows(VENature);
       foreach (TableDefinition3 VETiers in this.document.GetDefinitions())
       {
-        TreeGridRow VELigne = this.detailGrid.GetRows().AddValuesRow(new object[2]
+        TreeGridRow VELigne = this.detailGrid.GetRootRows().AddValuesRow(new object[2]
         {
           VETiers.GetName(),
           VETiers.GetType()
@@ -754,7 +754,7 @@ public sealed partial class EntryForm : Form
     // The handler is attached again only after binding, matching the detach at the start.
     this.entryGrid.CellValueChanged += new DataGridViewCellEventHandler(this.HandleCellChange);
     if (this.agreement == null)
-      this.detailGrid.RefreshLayout();
+      this.detailGrid.ExpandAll();
     // isLoaded is set before RecalculateTotals, which may depend on it.
     this.isLoaded = true;
     this.RecalculateTotals();

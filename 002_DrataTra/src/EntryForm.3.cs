@@ -487,7 +487,7 @@ public sealed partial class EntryForm : Form
 			return row;
 		}
 		if (node.GetParent() == null) {
-			row = detailTree.GetRootRows().AddRow(node.GetName());
+			row = detailTree.GetRootRows().AddTextRow(node.GetName());
 			row.SetImageIndex(0);
 			row.Tag = node;
 			row.SetMarked(false);
@@ -495,7 +495,7 @@ public sealed partial class EntryForm : Form
 			nodeRows[node.GetIdentifier()] = row;
 		} else {
 			TreeGridRow parentRow = EnsureNodeRow(node.GetParent());
-			row = parentRow.GetChildRows().AddRow(node.GetName());
+			row = parentRow.GetChildRows().AddTextRow(node.GetName());
 			row.SetImageIndex(0);
 			row.Tag = node;
 			row.SetMarked(false);

@@ -580,7 +580,7 @@ detailColumnArray[5]=this.detailNoteColumn;
 detailColumns.AddRange(detailColumnArray);
 this.detailGrid.Dock=System.Windows.Forms.DockStyle.Fill;
 this.detailGrid.EditMode=System.Windows.Forms.DataGridViewEditMode.EditProgrammatically;
-this.detailGrid.dwa(null);
+this.detailGrid.SetImageList(null);
 this.detailGrid.Location=new System.Drawing.Point(0,25);
 this.detailGrid.Name=ResourceStore.ResolveString(-415505653);
 this.detailGrid.RowHeadersVisible=false;
@@ -728,19 +728,19 @@ this.detailTree.AllowUserToAddRows=false;
 this.detailTree.AllowUserToDeleteRows=false;
 this.detailTree.Dock=System.Windows.Forms.DockStyle.Fill;
 this.detailTree.EditMode=System.Windows.Forms.DataGridViewEditMode.EditProgrammatically;
-this.detailTree.dwa(this.iconList);
+this.detailTree.SetImageList(this.iconList);
 this.detailTree.Location=new System.Drawing.Point(0,25);
 this.detailTree.Name=ResourceStore.ResolveString(-415536283);
 this.detailTree.ReadOnly=true;
 this.detailTree.RowHeadersVisible=false;
 this.detailTree.Size=new System.Drawing.Size(574,216);
 this.detailTree.TabIndex=1;
-this.detailTree.dwg(new ValueChangedHandler(this.OnTabSelected));
-this.detailTree.dwk(new ChangeHandler((object sender,GridEventArgs args)=>{
-	if(!(args.hqa().Tag is ReportNode)){
+this.detailTree.AddExpandedHandler(new ValueChangedHandler(this.OnTabSelected));
+this.detailTree.AddCollapsedHandler(new ChangeHandler((object sender,GridEventArgs args)=>{
+	if(!(args.GetItem().Tag is ReportNode)){
 	return;
 }
-args.hqa().kwp(0);
+args.GetItem().SetImageIndex(0);
 }));
 this.detailTree.ColumnHeaderMouseClick+=new System.Windows.Forms.DataGridViewCellMouseEventHandler((object sender,System.Windows.Forms.DataGridViewCellMouseEventArgs args)=>{
 	if(args.ColumnIndex < 0){

@@ -856,7 +856,7 @@ public sealed partial class EntryForm : Form
 		}
 		foreach (TableDefinition3 rule in part.GetItems())
 		{
-			TreeGridRow row = detailGrid.GetRows().AddValuesRow(new object[] { rule.GetName(), rule.GetType() });
+			TreeGridRow row = detailGrid.GetRootRows().AddValuesRow(new object[] { rule.GetName(), rule.GetType() });
 			row.Tag = rule;
 			// Items present in ruleSet for their width and order show the marked image.
 			if (ruleSet.Contains(rule.GetWidth(), rule.GetOrder()))
@@ -914,7 +914,7 @@ public sealed partial class EntryForm : Form
 	{
 		LoadState state = default(LoadState);
 		state.ExpandedKeys = new Dictionary<int, string>();
-		foreach (TreeGridRow row in detailTree.GetRows())
+		foreach (TreeGridRow row in detailTree.GetRootRows())
 		{
 			collectExpandedKeys(row, state.ExpandedKeys);
 		}
@@ -1053,7 +1053,7 @@ public sealed partial class EntryForm : Form
 		}
 		detailTree.SetCurrentCell(row.GetCells()[columnIndex]);
 		detailTree.ExpandAll();
-		foreach (TreeGridRow rootRow in detailTree.GetRows())
+		foreach (TreeGridRow rootRow in detailTree.GetRootRows())
 		{
 			restoreExpandedRows(rootRow, state.ExpandedKeys);
 		}

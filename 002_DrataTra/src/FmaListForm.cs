@@ -93,17 +93,17 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		if(tree.GetMode() != ResponseStatus.None) {
 			AppContext.ShowError(tree.GetDescription());
 			records = null;
-			Grid.GetRows().Clear();
+			Grid.GetRootRows().Clear();
 			return false;
 		}
 		records = tree.GetChildren();
-		Grid.GetRows().Clear();
+		Grid.GetRootRows().Clear();
 		foreach(CategoryNode3 group in tree.GetLinks()) {
 			if(excludedGroupId != null && excludedGroupId == group.GetId()) {
 				continue;
 			}
 			if(!IsFilterSupported() || IsFilterChecked() || !group.GetIsHidden()) {
-				TreeGridRow groupRow = Grid.GetRows().AddTextRow(group.GetName());
+				TreeGridRow groupRow = Grid.GetRootRows().AddTextRow(group.GetName());
 				groupRow.Tag = group;
 				groupRow.SetImageIndex(0);
 				groupRow.SetMarked(true);
@@ -118,7 +118,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		foreach(TableDefinition3 record in tree.GetChildren()) {
 			if(PassesItemFilter(record)) {
 				if(!IsFilterSupported() || IsFilterChecked() || !record.GetIsHidden()) {
-					TreeGridRow recordRow = Grid.GetRows().AddValuesRow(new object[] {
+					TreeGridRow recordRow = Grid.GetRootRows().AddValuesRow(new object[] {
 							record.GetName(), record.GetType(), record.GetFormat(), record.GetPrefix(),
 							record.GetSuffix(), DateComboHelper.ToSingleLine(record.GetAlias())
 						});
@@ -481,7 +481,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		        colFrc,
 		        colBudget,
 		        colDirection});
-		Grid.SetHierarchical(true);
+		Grid.SetShowLines(true);
 		// 
 		// col_100_Num
 		// 

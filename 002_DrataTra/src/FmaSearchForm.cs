@@ -95,7 +95,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
             // also drops its whole subtree.
             if (!IsFilterSupported() || IsFilterChecked() || !n.GetIsHidden())
             {
-                TreeGridRow row = parent.GetChildRows().kax(n.GetLabel());
+                TreeGridRow row = parent.GetChildRows().AddTextRow(n.GetLabel());
                 row.SetImageIndex(0);
                 row.Tag = n;
 
@@ -139,13 +139,13 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         {
             AppContext.dql(fmas.GetDescription());
             maps = null;
-            Grid.dvs().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
         maps = fmas.GetRows();
 
         // Rows are rebuilt from scratch on every load, so repeated reloads never duplicate rows.
-        Grid.dvs().Clear();
+        Grid.GetRootRows().Clear();
         foreach (CategoryNode fma in maps)
         {
             // The excluded ID is checked at top level and at every child level, so its subtree is
@@ -154,7 +154,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
 
             if (!IsFilterSupported() || IsFilterChecked() || !fma.GetIsHidden())
             {
-                TreeGridRow row = Grid.dvs().kax(fma.GetLabel());
+                TreeGridRow row = Grid.GetRootRows().AddTextRow(fma.GetLabel());
                 row.Tag = fma;
                 row.SetImageIndex(0);
 
@@ -303,9 +303,9 @@ internal sealed class FmaSearchForm : CatalogPickerForm
             DialogResult rst = form.ShowDialog();
             if (rst == DialogResult.OK)
             {
-                if (form.Grid.dvw() != null)
+                if (form.Grid.GetCurrentRow() != null)
                 {
-                    return (CategoryNode)(form.Grid.dvw().Tag);
+                    return (CategoryNode)(form.Grid.GetCurrentRow().Tag);
                 }
             }
             else if (rst == DialogResult.Ignore)
@@ -397,7 +397,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         // 
         this.Grid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
         this.ColumnSubject});
-        this.Grid.dvy(true);
+        this.Grid.SetShowLines(true);
         // 
         // ColumnSubject
         // 

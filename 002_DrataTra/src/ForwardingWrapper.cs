@@ -1,3 +1,5 @@
+using DrataTra;
+
 /// <summary>
 /// Adds no members of its own, so it behaves exactly as NodeHolder does for the row passed in.
 /// </summary>

@@ -100,11 +100,11 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             if ((int)result.GetMode() != 0) {
                 AppContext.ShowError(result.GetDescription());
                 this.columnDefinitions = null;
-                Grid.GetRows().Clear();
+                Grid.GetRootRows().Clear();
                 return false;
             }
             this.columnDefinitions = result.GetColumnDefinitions();
-            Grid.GetRows().Clear();
+            Grid.GetRootRows().Clear();
             foreach (Folder folder in result.GetIndexDefinitions()) {
                 System.Nullable<int> excluded;
                 int folderId;
@@ -115,7 +115,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
                         continue;
                     }
                 }
-                TreeGridRow row = Grid.GetRows().AddTextRow(folder.GetName());
+                TreeGridRow row = Grid.GetRootRows().AddTextRow(folder.GetName());
                 row.Tag = (object)folder;
                 row.SetImageIndex(0);
                 row.SetMarked(true);
@@ -125,7 +125,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             // folder trees.
             foreach (ColumnDefinition column in result.GetColumnDefinitions()) {
                 if (this.PassesItemFilter(column)) {
-                    DataRowCollection rows = Grid.GetRows();
+                    DataRowCollection rows = Grid.GetRootRows();
                     object[] values = new object[2];
                     values[0] = column.GetName();
                     values[1] = DateComboHelper.ToSingleLine(column.GetDescription());
@@ -425,7 +425,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             this.Grid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
                         this.nameColumn,
                         this.descriptionColumn});
-            this.Grid.SetTreeMode(true);
+            this.Grid.SetShowLines(true);
             this.nameColumn.SetImage(null);
             this.nameColumn.HeaderText = UiText.NameHeader();
             this.nameColumn.Name = ResourceStore.ResolveString(-415591238);

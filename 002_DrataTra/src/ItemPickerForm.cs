@@ -92,7 +92,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
                 // nodes get the strike font.
                 if (!this.IsFilterSupported() || this.IsFilterChecked() || !child.GetIsHidden())
                 {
-                    TreeGridRow data = parentRow.GetChildRows().kax(child.GetName());
+                    TreeGridRow data = parentRow.GetChildRows().AddTextRow(child.GetName());
                     data.SetImageIndex(0);
                     data.Tag = child;
                     if (this.IsFilterSupported() && child.GetIsHidden())
@@ -115,11 +115,11 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         {
             AppContext.dql(result.GetDescription());
             this.items = null;
-            this.Grid.dvs().Clear();
+            this.Grid.GetRootRows().Clear();
             return false;
         }
         this.items = result.GetNodes();
-        this.Grid.dvs().Clear();
+        this.Grid.GetRootRows().Clear();
         foreach (CategoryNode2 item in this.items)
         {
             if (this.excludedId.HasValue && (item.GetId() == this.excludedId))
@@ -128,7 +128,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
             }
             if (!this.IsFilterSupported() || this.IsFilterChecked() || !item.GetIsHidden())
             {
-                TreeGridRow data = this.Grid.dvs().kax(item.GetName());
+                TreeGridRow data = this.Grid.GetRootRows().AddTextRow(item.GetName());
                 data.Tag = item;
                 data.SetImageIndex(0);
                 if (this.IsFilterSupported() && item.GetIsHidden())
@@ -237,9 +237,9 @@ internal sealed class ItemPickerForm : CatalogPickerForm
                 if (result == DialogResult.OK)
                 {
                     // OK with no current row falls through to the not-accepted result.
-                    if (form.Grid.dvw() != null)
+                    if (form.Grid.GetCurrentRow() != null)
                     {
-                        return (CategoryNode2) form.Grid.dvw().Tag;
+                        return (CategoryNode2) form.Grid.GetCurrentRow().Tag;
                     }
                 }
                 else if (result == DialogResult.Ignore)
@@ -308,7 +308,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         ((ISupportInitialize) this.Grid).BeginInit();
         this.SuspendLayout();
         this.Grid.Columns.AddRange(new DataGridViewColumn[] { this.nameColumn });
-        this.Grid.dvy(true);
+        this.Grid.SetShowLines(true);
         this.nameColumn.SetImage(null);
         this.nameColumn.HeaderText = UiText.gie();
         this.nameColumn.Name = "";

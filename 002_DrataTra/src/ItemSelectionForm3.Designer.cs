@@ -431,7 +431,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     {
         this.Grid.EndEdit();
 
-        foreach (TreeGridRow row in this.Grid.dvs())
+        foreach (TreeGridRow row in this.Grid.GetRootRows())
         {
             SetRowChecked(row, true);
         }
@@ -441,7 +441,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     {
         this.Grid.EndEdit();
 
-        foreach (TreeGridRow row in this.Grid.dvs())
+        foreach (TreeGridRow row in this.Grid.GetRootRows())
         {
             SetRowChecked(row, false);
         }
@@ -489,7 +489,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             return;
         }
 
-        System.Windows.Forms.DataGridViewCheckBoxCell cell = (System.Windows.Forms.DataGridViewCheckBoxCell)this.Grid.dvl()[index].Cells[this.selectColumn.Index];
+        System.Windows.Forms.DataGridViewCheckBoxCell cell = (System.Windows.Forms.DataGridViewCheckBoxCell)this.Grid.GetRows()[index].Cells[this.selectColumn.Index];
 
         bool isChecked = (bool)cell.Value;
 
@@ -507,11 +507,11 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         if (e.ColumnIndex == this.selectColumn.Index)
         {
-            System.Windows.Forms.DataGridViewCheckBoxCell cell = (System.Windows.Forms.DataGridViewCheckBoxCell)this.Grid.dvl()[e.RowIndex].Cells[this.selectColumn.Index];
+            System.Windows.Forms.DataGridViewCheckBoxCell cell = (System.Windows.Forms.DataGridViewCheckBoxCell)this.Grid.GetRows()[e.RowIndex].Cells[this.selectColumn.Index];
 
             if (this.isLinkMode)
             {
-                object tagObj = this.Grid.dvl()[e.RowIndex].Tag;
+                object tagObj = this.Grid.GetRows()[e.RowIndex].Tag;
                 if (tagObj != null && tagObj is ColumnSetBase && !this.allowNodeSelection)
                 {
                     AppContext.dqj(UiText.gif());
@@ -529,7 +529,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         if (e.ColumnIndex == this.linkColumn.Index)
         {
             bool accepted = false;
-            object rowObj = this.Grid.dvl()[e.RowIndex].Tag;
+            object rowObj = this.Grid.GetRows()[e.RowIndex].Tag;
             if (rowObj != null)
             {
                 if (this.isLinkMode)
@@ -550,13 +550,13 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             if (category == null)
                             {
                                 this.SetNodeCode(node, null);
-                                this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = string.Empty;
+                                this.Grid.GetRows()[e.RowIndex].Cells[this.linkColumn.Index].Value = string.Empty;
                             }
                             else
                             {
                                 this.listNodesByCode[category.GetDescription()] = node;
                                 this.SetNodeCode(node, category.GetDescription());
-                                this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = category.GetTitle();
+                                this.Grid.GetRows()[e.RowIndex].Cells[this.linkColumn.Index].Value = category.GetTitle();
                             }
                         }
                     }
@@ -579,13 +579,13 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                                 if (category == null)
                                 {
                                     this.SetItemCode(item, null);
-                                    this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = string.Empty;
+                                    this.Grid.GetRows()[e.RowIndex].Cells[this.linkColumn.Index].Value = string.Empty;
                                 }
                                 else
                                 {
                                     this.listItemsByCode[category.GetLabel()] = item;
                                     this.SetItemCode(item, category.GetLabel());
-                                    this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = category.GetTitle();
+                                    this.Grid.GetRows()[e.RowIndex].Cells[this.linkColumn.Index].Value = category.GetTitle();
                                 }
                             }
                         }
@@ -627,13 +627,13 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             }
                             if (newNode == null)
                             {
-                                this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = string.Empty;
+                                this.Grid.GetRows()[e.RowIndex].Cells[this.linkColumn.Index].Value = string.Empty;
                             }
                             else
                             {
                                 this.listNodesByCode[categoryNode.GetDescription()] = newNode;
                                 this.SetNodeCode(newNode, categoryNode.GetDescription());
-                                this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = GetNodeName(newNode);
+                                this.Grid.GetRows()[e.RowIndex].Cells[this.linkColumn.Index].Value = GetNodeName(newNode);
                             }
                         }
                     }
@@ -673,19 +673,19 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                                 }
                                 if (newItem == null)
                                 {
-                                    this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = string.Empty;
+                                    this.Grid.GetRows()[e.RowIndex].Cells[this.linkColumn.Index].Value = string.Empty;
                                 }
                                 else
                                 {
                                     this.listItemsByCode[categoryItem.GetLabel()] = newItem;
                                     this.SetItemCode(newItem, categoryItem.GetLabel());
-                                    this.Grid.dvl()[e.RowIndex].Cells[this.linkColumn.Index].Value = GetItemName(newItem);
+                                    this.Grid.GetRows()[e.RowIndex].Cells[this.linkColumn.Index].Value = GetItemName(newItem);
                                     if (newItem != null)
                                     {
                                         OptionRecord parentCategory = GetParentCategoryItem(newItem);
                                         if (parentCategory != null)
                                         {
-                                            FillItemCells(parentCategory, (TreeGridRow)this.Grid.dvl()[e.RowIndex]);
+                                            FillItemCells(parentCategory, (TreeGridRow)this.Grid.GetRows()[e.RowIndex]);
                                         }
                                     }
                                 }
@@ -701,7 +701,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             if (this.catalogKind == CatalogKind.ProductivityWatts && e.ColumnIndex == this.productivityRankColumn.Index)
             {
                 int? selectedId = null;
-                TreeGridRow row = this.Grid.dvl()[e.RowIndex] as TreeGridRow;
+                TreeGridRow row = this.Grid.GetRows()[e.RowIndex] as TreeGridRow;
                 if (row == null) return;
                 object rowObj = row.Tag;
                 if (rowObj == null) return;
@@ -730,7 +730,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 if (e.ColumnIndex == this.materialOverheadColumn.Index)
                 {
                     int? selectedId = null;
-                    TreeGridRow row = this.Grid.dvl()[e.RowIndex] as TreeGridRow;
+                    TreeGridRow row = this.Grid.GetRows()[e.RowIndex] as TreeGridRow;
                     if (row == null) return;
                     object rowObj = row.Tag;
                     if (rowObj == null) return;
@@ -761,7 +761,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 if (e.ColumnIndex == this.materialEquipmentColumn.Index)
                 {
                     int? selectedId = null;
-                    TreeGridRow row = this.Grid.dvl()[e.RowIndex] as TreeGridRow;
+                    TreeGridRow row = this.Grid.GetRows()[e.RowIndex] as TreeGridRow;
                     if (row == null) return;
                     object rowObj = row.Tag;
                     if (rowObj == null) return;
@@ -896,7 +896,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             Dictionary<int, string> checkedItemIds = new Dictionary<int, string>(this.listItemCodesById);
             Dictionary<int, string> checkedNodeIds = new Dictionary<int, string>(this.listNodeCodesById);
 
-            foreach (TreeGridRow row in this.Grid.dvs())
+            foreach (TreeGridRow row in this.Grid.GetRootRows())
             {
                 object checkValue = row.GetCells()[this.selectColumn.Index].Value;
                 if (checkValue != null && (bool)checkValue)
@@ -1118,7 +1118,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             Dictionary<string, int> checkedNodeIdsByCode = new Dictionary<string, int>(this.listNodeIdsByCode);
             Dictionary<string, int> checkedItemIdsByCode = new Dictionary<string, int>(this.listItemIdsByCode);
 
-            foreach (TreeGridRow row in this.Grid.dvs())
+            foreach (TreeGridRow row in this.Grid.GetRootRows())
             {
                 if (!this.CollectCheckedBindings(row, checkedNodeBindings, checkedItemBindings, checkedNodeIdsByCode, checkedItemIdsByCode))
                 {
@@ -1768,8 +1768,8 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                         else
                         {
-                            this.Grid.dwx(row);
-                            this.Grid.dwz(row.GetCells()[this.linkColumn.Index]);
+                            this.Grid.ExpandToRow(row);
+                            this.Grid.SetCurrentCell(row.GetCells()[this.linkColumn.Index]);
                             AppContext.dql(UiText.haq());
                             return false;
                         }
@@ -1792,8 +1792,8 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                                 ValidationFault fault = ValidateRow(row);
                                 if (fault != null)
                                 {
-                                    this.Grid.dwx(fault.GetFaultRow());
-                                    this.Grid.dwz(fault.GetFaultRow().GetCells()[fault.GetFaultColumn()]);
+                                    this.Grid.ExpandToRow(fault.GetFaultRow());
+                                    this.Grid.SetCurrentCell(fault.GetFaultRow().GetCells()[fault.GetFaultColumn()]);
                                     AppContext.dql(fault.GetFaultMessage());
                                     return false;
                                 }
@@ -1801,8 +1801,8 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             }
                             else
                             {
-                                this.Grid.dwx(row);
-                                this.Grid.dwz(row.GetCells()[this.linkColumn.Index]);
+                                this.Grid.ExpandToRow(row);
+                                this.Grid.SetCurrentCell(row.GetCells()[this.linkColumn.Index]);
                                 AppContext.dql(UiText.haq());
                                 return false;
                             }
@@ -2720,7 +2720,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             this.categoryNodes = null;
             this.listNodes = null;
             this.listItems = null;
-            this.Grid.dvs().Clear();
+            this.Grid.GetRootRows().Clear();
 
             return false;
         }
@@ -3235,7 +3235,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             this.categoryNodes = null;
             this.listNodes = null;
             this.listItems = null;
-            this.Grid.dvs().Clear();
+            this.Grid.GetRootRows().Clear();
 
             return false;
         }
@@ -3275,7 +3275,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             IndexListNode(node);
         }
 
-        this.Grid.dvs().Clear();
+        this.Grid.GetRootRows().Clear();
 
         ColumnSetBase[] rootNodes = null;
         StatefulRecordBase[] rootItems = null;
@@ -3300,7 +3300,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 string linkCaption = this.GetLinkCaption(node);
 
-                DataRowCollection rows = this.Grid.dvs();
+                DataRowCollection rows = this.Grid.GetRootRows();
                 object[] values = new object[3];
                 values[0] = Utilities.Truncate(GetDisplayName(node), 100);
                 values[1] = linkCaption;
@@ -3328,7 +3328,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 string linkCaption = this.GetLinkCaption(item);
 
-                DataRowCollection rows = this.Grid.dvs();
+                DataRowCollection rows = this.Grid.GetRootRows();
                 object[] values = new object[3];
                 values[0] = Utilities.Truncate(GetDisplayName(item), 100);
                 values[1] = linkCaption;
@@ -3420,7 +3420,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             return;
         }
         UncheckAll();
-        foreach (TreeGridRow row in this.Grid.dvs())
+        foreach (TreeGridRow row in this.Grid.GetRootRows())
         {
             CheckMatchingRows(row, marks);
         }
@@ -3523,7 +3523,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         this.linkColumn,
         this.selectColumn});
 
-        this.Grid.dvy(true);
+        this.Grid.SetShowLines(true);
 
         this.nameColumn.SetImage(null);
         this.nameColumn.HeaderText = ResourceStore.ResolveString(-415590118);

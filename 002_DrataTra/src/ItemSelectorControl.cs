@@ -88,13 +88,13 @@ sealed partial class ItemSelectorControl : UserControl
         }
 
         // Rows must be cleared before adding, otherwise a second load would show the tree twice.
-        dgvItems.GetRows().Clear();
+        dgvItems.GetRootRows().Clear();
 
         foreach (ColumnSetBase a_Folder in m_Options.Folders)
         {
             if (!Utilities.IsTreeRow(a_Folder))
             {
-                TreeGridRow a_Row = dgvItems.GetRows().Add(m_Options.FolderTextSelector(a_Folder));
+                TreeGridRow a_Row = dgvItems.GetRootRows().AddTextRow(m_Options.FolderTextSelector(a_Folder));
                 a_Row.SetImageIndex(0);
                 a_Row.Tag = a_Folder;
                 a_Row.SetMarked(false);
@@ -111,7 +111,7 @@ sealed partial class ItemSelectorControl : UserControl
         {
             if (!Utilities.IsTreeRow(a_Item))
             {
-                TreeGridRow a_Row = dgvItems.GetRows().Add(m_Options.ItemTextSelector(a_Item));
+                TreeGridRow a_Row = dgvItems.GetRootRows().AddTextRow(m_Options.ItemTextSelector(a_Item));
                 a_Row.Tag = a_Item;
                 a_Row.SetImageIndex(2);
                 m_ItemRows[a_Item.GetIdentifier()] = a_Row;
@@ -128,12 +128,12 @@ sealed partial class ItemSelectorControl : UserControl
         dgvItems.Columns[0].Width = dgvItems.Columns[0].GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
         dgvItems.Columns[1].Width = dgvItems.Columns[1].Width + 5;
 
-        dgvItems.AddRowCollapsedHandler(new ChangeHandler(dgvItems_RowCollapsed));
-        dgvItems.AddRowExpandedHandler(new ValueChangedHandler(dgvItems_RowExpanded));
+        dgvItems.AddCollapsedHandler(new ChangeHandler(dgvItems_RowCollapsed));
+        dgvItems.AddExpandedHandler(new ValueChangedHandler(dgvItems_RowExpanded));
 
         // Only top-level rows are visited here; the formatting method recurses, so descendants of
         // a ticked folder are shaded too.
-        foreach (TreeGridRow a_Row in dgvItems.GetRows())
+        foreach (TreeGridRow a_Row in dgvItems.GetRootRows())
         {
             dgvItems_CellFormattingChecked(false, a_Row);
         }
@@ -193,7 +193,7 @@ sealed partial class ItemSelectorControl : UserControl
         {
             a_Row.GetCells()[dgvcChecked.Index].Value = false;
         }
-        foreach (TreeGridRow a_Row in dgvItems.GetRows())
+        foreach (TreeGridRow a_Row in dgvItems.GetRootRows())
         {
             dgvItems_CellFormattingChecked(false, a_Row);
         }
@@ -293,14 +293,14 @@ sealed partial class ItemSelectorControl : UserControl
         }
 
         bool a_Value = false;
-        if (dgvItems.GetRowList()[e.RowIndex].Cells[dgvcChecked.Index].Value != null)
+        if (dgvItems.GetRows()[e.RowIndex].Cells[dgvcChecked.Index].Value != null)
         {
-            a_Value = (bool)dgvItems.GetRowList()[e.RowIndex].Cells[dgvcChecked.Index].Value;
+            a_Value = (bool)dgvItems.GetRows()[e.RowIndex].Cells[dgvcChecked.Index].Value;
         }
         a_Value = !a_Value;
-        dgvItems.GetRowList()[e.RowIndex].Cells[dgvcChecked.Index].Value = a_Value;
+        dgvItems.GetRows()[e.RowIndex].Cells[dgvcChecked.Index].Value = a_Value;
 
-        TreeGridRow a_Row = dgvItems.GetRowList()[e.RowIndex] as TreeGridRow;
+        TreeGridRow a_Row = dgvItems.GetRows()[e.RowIndex] as TreeGridRow;
         // Shading is computed from the row's own tick or any ticked ancestor, then pushed down to
         // its descendants; siblings and ancestors are not reshaded, so unticking leaves an
         // ancestor's shading unchanged.
@@ -388,7 +388,7 @@ sealed partial class ItemSelectorControl : UserControl
         {
             if (!Utilities.IsTreeRow(a_Folder))
             {
-                TreeGridRow a_Row = p0.GetChildRows().Add(m_Options.FolderTextSelector(a_Folder));
+                TreeGridRow a_Row = p0.GetChildRows().AddTextRow(m_Options.FolderTextSelector(a_Folder));
                 a_Row.SetImageIndex(0);
                 a_Row.Tag = a_Folder;
                 a_Row.SetMarked(false);
@@ -402,7 +402,7 @@ sealed partial class ItemSelectorControl : UserControl
         {
             if (!Utilities.IsTreeRow(a_Item))
             {
-                TreeGridRow a_Row = p0.GetChildRows().Add(m_Options.ItemTextSelector(a_Item));
+                TreeGridRow a_Row = p0.GetChildRows().AddTextRow(m_Options.ItemTextSelector(a_Item));
                 a_Row.Tag = a_Item;
                 a_Row.SetImageIndex(2);
                 m_ItemRows[a_Item.GetIdentifier()] = a_Row;

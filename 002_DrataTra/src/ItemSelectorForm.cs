@@ -82,7 +82,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 			{
 				continue;
 			}
-			TreeGridRow obj = parentRow.GetChildRows().AddRow(l.GetNodeName());
+			TreeGridRow obj = parentRow.GetChildRows().AddTextRow(l.GetNodeName());
 			obj.SetImageIndex(0);
 			obj.Tag = l;
 			if (IsFilterSupported() && l.GetIsHidden())
@@ -102,11 +102,11 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 		{
 			AppContext.ShowError(jm.GetDescription());
 			folders = null;
-			Grid.GetRows().Clear();
+			Grid.GetRootRows().Clear();
 			return false;
 		}
 		folders = jm.GetFolders();
-		Grid.GetRows().Clear();
+		Grid.GetRootRows().Clear();
 		FolderNode[] tmpL;
 		tmpL = folders;
 		for (int i = 0; i < tmpL.Length; i++)
@@ -125,7 +125,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 			{
 				continue;
 			}
-			TreeGridRow obj = Grid.GetRows().AddRow(l.GetNodeName());
+			TreeGridRow obj = Grid.GetRootRows().AddTextRow(l.GetNodeName());
 			obj.Tag = l;
 			obj.SetImageIndex(0);
 			if (IsFilterSupported() && l.GetIsHidden())
@@ -281,7 +281,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 		//Grid
 		//
 		this.Grid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[]{this.nameColumn});
-		this.Grid.SetShowTreeLines(true);
+		this.Grid.SetShowLines(true);
 		//
 		//nameColumn
 		//

@@ -135,7 +135,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
                 continue;
             }
 
-            TreeGridRow dataGridViewRow = row.GetChildRows().kax(a.GetName());
+            TreeGridRow dataGridViewRow = row.GetChildRows().AddTextRow(a.GetName());
             dataGridViewRow.SetImageIndex(0);
             dataGridViewRow.Tag = a;
             if (IsFilterSupported() && a.GetIsHidden())
@@ -164,7 +164,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         {
             AppContext.dql(result.GetDescription());
             _nodes = null;
-            Grid.dvs().Clear();
+            Grid.GetRootRows().Clear();
 
             return false;
         }
@@ -173,7 +173,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
 
         // Clearing before refilling lets the same method serve both the first load and each
         // reload.
-        Grid.dvs().Clear();
+        Grid.GetRootRows().Clear();
         foreach (var data in _nodes)
         {
             if (_excludedId.HasValue)
@@ -193,7 +193,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
             }
 
             TreeGridRow row =
-                Grid.dvs().kax(data.GetName());
+                Grid.GetRootRows().AddTextRow(data.GetName());
             row.Tag = data;
             row.SetImageIndex(0);
             if (IsFilterSupported() && data.GetIsHidden())
@@ -403,11 +403,11 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
 
             af.SelectRowById(indexToEdit, false);
             DialogResult r = af.ShowDialog();
-            if (r == DialogResult.OK && af.Grid.dvw() != null)
+            if (r == DialogResult.OK && af.Grid.GetCurrentRow() != null)
             {
                 // The chosen category is the Tag of the current grid row; OK with no current row
                 // falls through to the not-canceled null return.
-                return (CategoryNode3)af.Grid.dvw().Tag;
+                return (CategoryNode3)af.Grid.GetCurrentRow().Tag;
             }
 
             // Ignore returns null with caneceled still true; every other result except OK with a
@@ -481,7 +481,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         ((ISupportInitialize)Grid).BeginInit();
         SuspendLayout();
         Grid.Columns.AddRange(new DataGridViewColumn[] { _nameColumn });
-        Grid.dvy(true);
+        Grid.SetShowLines(true);
         _nameColumn.SetImage(null);
         _nameColumn.HeaderText = UiText.gie();
         _nameColumn.Name = ResourceStore.ResolveString(-415591703);

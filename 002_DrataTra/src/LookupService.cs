@@ -95,7 +95,7 @@ internal sealed class LookupService : CatalogPickerForm
             // also drops its whole subtree.
             if (!IsFilterSupported() || IsFilterChecked() || !n.GetIsHidden())
             {
-                TreeGridRow row = parent.GetChildRows().kax(n.GetName());
+                TreeGridRow row = parent.GetChildRows().AddTextRow(n.GetName());
                 row.SetImageIndex(0);
                 row.Tag = n;
 
@@ -137,14 +137,14 @@ internal sealed class LookupService : CatalogPickerForm
         {
             AppContext.dql(result.GetDescription());
             maps = null;
-            Grid.dvs().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
 
         this.maps = result.GetItems();
 
         // Rows are rebuilt from scratch on every load, so repeated reloads never duplicate rows.
-        Grid.dvs().Clear();
+        Grid.GetRootRows().Clear();
         foreach (GroupNode map in this.maps)
         {
             // The excluded ID is compared against GetLevel at top level and at every child level.
@@ -152,7 +152,7 @@ internal sealed class LookupService : CatalogPickerForm
 
             if (!IsFilterSupported() || IsFilterChecked() || !map.GetIsHidden())
             {
-                TreeGridRow row = Grid.dvs().kax(map.GetName());
+                TreeGridRow row = Grid.GetRootRows().AddTextRow(map.GetName());
                 row.Tag = map;
                 row.SetImageIndex(0);
 
@@ -299,9 +299,9 @@ internal sealed class LookupService : CatalogPickerForm
             DialogResult rst = form.ShowDialog();
             if (rst == DialogResult.OK)
             {
-                if (form.Grid.dvw() != null)
+                if (form.Grid.GetCurrentRow() != null)
                 {
-                    return (GroupNode)(form.Grid.dvw().Tag);
+                    return (GroupNode)(form.Grid.GetCurrentRow().Tag);
                 }
             }
             else if (rst == DialogResult.Ignore)
@@ -393,7 +393,7 @@ internal sealed class LookupService : CatalogPickerForm
         // 
         this.Grid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
         this.ColumnSubject});
-        this.Grid.dvy(true);
+        this.Grid.SetShowLines(true);
         // 
         // ColumnSubject
         // 

@@ -423,12 +423,12 @@ public sealed class MonthlyEntriesForm : Form
         // Build out the root node
         m_childRowMap.Clear();
         m_parentRowMap.Clear();
-        m_saveTree.dvs().Clear();
+        m_saveTree.GetRootRows().Clear();
         foreach (ReportNode node in m_balance.GetItems())
         {
             if (node.GetIsHidden() == true)
                 continue;
-            TreeGridRow nodeRow = m_saveTree.dvs().AddTextRow(node.GetName());
+            TreeGridRow nodeRow = m_saveTree.GetRootRows().AddTextRow(node.GetName());
 
             nodeRow.SetImageIndex(0); // Budget Item
             nodeRow.Tag = node;
@@ -464,7 +464,7 @@ public sealed class MonthlyEntriesForm : Form
                 m_actual[template.GetNumber()] = childValue;
             }
 
-            TreeGridRow item = m_saveTree.dvs().AddValuesRow(new object[] { 
+            TreeGridRow item = m_saveTree.GetRootRows().AddValuesRow(new object[] { 
                     template.GetLabel(), 
                     parentValue, 
                     childValue});
@@ -499,9 +499,9 @@ public sealed class MonthlyEntriesForm : Form
 
         // The grid is expanded before the summary row is appended, so the summary stays the last
         // row.
-        m_saveTree.dwu();
+        m_saveTree.ExpandAll();
 
-        m_summaryRow = m_saveTree.dvs().AddValuesRow(new object[] { 
+        m_summaryRow = m_saveTree.GetRootRows().AddValuesRow(new object[] { 
             UiText.heu(),
             (decimal)0,
             (decimal)0});
@@ -537,7 +537,7 @@ public sealed class MonthlyEntriesForm : Form
         decimal ratioApplied = 0;
         try
         {
-            foreach (TreeGridRow item in m_saveTree.dvs())
+            foreach (TreeGridRow item in m_saveTree.GetRootRows())
             {
                 if ((object)item != (object)m_summaryRow)
                 {
@@ -572,7 +572,7 @@ public sealed class MonthlyEntriesForm : Form
     /// </summary>
     private void m_RecomputeColumns(TreeGridRow row, bool recursiveCall)
     {
-        if (row == null || (object)row == (object)m_saveTree.dvg())
+        if (row == null || (object)row == (object)m_saveTree.GetRootRow())
         {
             if (recursiveCall)
             {
@@ -754,9 +754,9 @@ public sealed class MonthlyEntriesForm : Form
         // Rows are rebuilt, so the current cell is remembered by key and found again in the new
         // maps. Key -1 stands for the summary row, which has no tag.
         SelectedRowKey selected = null;
-        if (m_saveTree.dwy() != null && m_saveTree.dwy().ColumnIndex >= 0 && m_saveTree.dwy().RowIndex >= 0)
+        if (m_saveTree.GetCurrentCell() != null && m_saveTree.GetCurrentCell().ColumnIndex >= 0 && m_saveTree.GetCurrentCell().RowIndex >= 0)
         {
-            ReportNode curNode = m_saveTree.dwy().OwningRow.Tag as ReportNode;
+            ReportNode curNode = m_saveTree.GetCurrentCell().OwningRow.Tag as ReportNode;
             if (curNode != null)
             {
                 selected = new SelectedRowKey();
@@ -765,14 +765,14 @@ public sealed class MonthlyEntriesForm : Form
             }
             else
             {
-                ItemDetails adj = m_saveTree.dwy().OwningRow.Tag as ItemDetails;
+                ItemDetails adj = m_saveTree.GetCurrentCell().OwningRow.Tag as ItemDetails;
                 if (adj != null)
                 {
                     selected = new SelectedRowKey();
                     selected.IsGroupRow = false;
                     selected.RowKey = adj.GetIdentifier();
                 }
-                else if ((object)m_saveTree.dwy().OwningRow == (object)m_summaryRow)
+                else if ((object)m_saveTree.GetCurrentCell().OwningRow == (object)m_summaryRow)
                 {
                     selected = new SelectedRowKey();
                     selected.IsGroupRow = false;
@@ -807,7 +807,7 @@ public sealed class MonthlyEntriesForm : Form
             if (newRow != null)
             {
                 // Nothing is selected if the row no longer exists or is hidden after the reload.
-                m_saveTree.dwz(newRow.GetCells()[0]);
+                m_saveTree.SetCurrentCell(newRow.GetCells()[0]);
             }
         }
     }
@@ -836,12 +836,12 @@ public sealed class MonthlyEntriesForm : Form
 
     private void m_ExpandAll()
     {
-        m_saveTree.dwu();
+        m_saveTree.ExpandAll();
     }
 
     private void m_CollapseAll()
     {
-        m_saveTree.dwr();
+        m_saveTree.CollapseAll();
     }
 
     private void m_PrintPreview()
@@ -914,9 +914,9 @@ public sealed class MonthlyEntriesForm : Form
         // The programmatic sort also moves the summary row, so it is taken out and appended again
         // to keep it last. Its cached index is cleared first so the grid does not treat it as
         // still placed.
-        m_saveTree.dvs().Remove(m_summaryRow);
+        m_saveTree.GetRootRows().Remove(m_summaryRow);
         m_summaryRow.SetCachedIndex(-1);
-        m_saveTree.dvs().Add(m_summaryRow);
+        m_saveTree.GetRootRows().Add(m_summaryRow);
     }
     #endregion
     #endregion
@@ -942,7 +942,7 @@ public sealed class MonthlyEntriesForm : Form
             m_editHandlersAttached = true;
         }
 
-        Object tag = m_saveTree.dwy().OwningRow.Tag;
+        Object tag = m_saveTree.GetCurrentCell().OwningRow.Tag;
         if (tag == null)
         {
             ((TextBox)e.Control).ReadOnly = true;
@@ -951,7 +951,7 @@ public sealed class MonthlyEntriesForm : Form
         else
         {
             ItemDetails item = tag as ItemDetails;
-            if (item != null && m_saveTree.dwy().ColumnIndex == m_roundedColumn.Index)
+            if (item != null && m_saveTree.GetCurrentCell().ColumnIndex == m_roundedColumn.Index)
             {
                 ((TextBox)e.Control).ReadOnly = false;
                 return;
@@ -1005,7 +1005,7 @@ public sealed class MonthlyEntriesForm : Form
     {
         if (e.ColumnIndex == m_roundedColumn.Index)
         {
-            DataGridViewCell cell = m_saveTree.dvl()[e.RowIndex].Cells[e.ColumnIndex];
+            DataGridViewCell cell = m_saveTree.GetRows()[e.RowIndex].Cells[e.ColumnIndex];
             Object _formatObject = cell.EditedFormattedValue;
             if (_formatObject == null)
             {
@@ -1034,7 +1034,7 @@ public sealed class MonthlyEntriesForm : Form
         if (e.ColumnIndex != m_roundedColumn.Index)
             return;
 
-        DataGridViewRow row = m_saveTree.dvl()[e.RowIndex];
+        DataGridViewRow row = m_saveTree.GetRows()[e.RowIndex];
 
         Object tag = row.Tag;
         if (tag == null)
@@ -1249,7 +1249,7 @@ public sealed class MonthlyEntriesForm : Form
             this.m_roundedColumn});
         this.m_saveTree.Dock = DockStyle.Fill;
         this.m_saveTree.EditMode = DataGridViewEditMode.EditProgrammatically;
-        this.m_saveTree.dwa(this.m_imageList);
+        this.m_saveTree.SetImageList(this.m_imageList);
         this.m_saveTree.Location = new Point(0, 25);
         this.m_saveTree.Name = ResourceStore.ResolveString(-415536283);
         this.m_saveTree.RowHeadersVisible = false;

@@ -264,7 +264,7 @@ public sealed partial class MonthlyReportForm : Form
         pastDaysOutChart.zww(UiText.gtr(), record.GetAdjustments(), rangeStart, rangeEnd, false);
         // The grid is cleared before the loop. An overflow or node error below returns part way
         // through, leaving a partly filled grid with no total row.
-        balancesGrid.dvs().Clear();
+        balancesGrid.GetRootRows().Clear();
         firstAmountColumn.DefaultCellStyle.Format = DateComboHelper.GetNumberFormat(false);
         secondAmountColumn.DefaultCellStyle.Format = DateComboHelper.GetNumberFormat(false);
         thirdAmountColumn.DefaultCellStyle.Format = DateComboHelper.GetNumberFormat(false);
@@ -283,7 +283,7 @@ public sealed partial class MonthlyReportForm : Form
             decimal thirdTotal = 0m;
             decimal fourthTotal = 0m;
             foreach (ReportNode node in record.GetNodes())
-            { TreeGridRow nodeRow = balancesGrid.dvs().AddTextRow(node.GetName());
+            { TreeGridRow nodeRow = balancesGrid.GetRootRows().AddTextRow(node.GetName());
                 nodeRow.Tag = node;
                 nodeRow.SetImageIndex(0);
                 nodeRow.SetMarked(false);
@@ -317,7 +317,7 @@ public sealed partial class MonthlyReportForm : Form
                 // A hidden item is still shown, and counted, when any of its amounts is non-zero.
                 // A hidden item with all zeros is left out of both the grid and the totals.
                 if (!item.GetIsHidden() || itemFirst != 0 || itemSecond != 0 || itemThird != 0 || itemFourth != 0)
-                { TreeGridRow itemRow = balancesGrid.dvs().AddValuesRow(new object[] { item.GetLabel(), itemFirst, itemSecond, itemThird, itemFourth });
+                { TreeGridRow itemRow = balancesGrid.GetRootRows().AddValuesRow(new object[] { item.GetLabel(), itemFirst, itemSecond, itemThird, itemFourth });
                     itemRow.Tag = item;
                     itemRow.SetImageIndex(2);
                     if (itemFirst < 0) { itemRow.GetCells()[firstAmountColumn.Index].Style.ForeColor = BudgetForm.ColorRed; }
@@ -330,14 +330,14 @@ public sealed partial class MonthlyReportForm : Form
                     fourthTotal += itemFourth; } }
             // The total row is kept in a field so the header click handler can move it back to the
             // end after sorting.
-            totalRow = balancesGrid.dvs().AddValuesRow(new object[] { UiText.heu(), firstTotal, secondTotal, thirdTotal, fourthTotal });
+            totalRow = balancesGrid.GetRootRows().AddValuesRow(new object[] { UiText.heu(), firstTotal, secondTotal, thirdTotal, fourthTotal });
             totalRow.SetImageIndex(3);
             if (firstTotal < 0) { totalRow.GetCells()[firstAmountColumn.Index].Style.ForeColor = BudgetForm.ColorRed; }
             if (thirdTotal < 0) { totalRow.GetCells()[thirdAmountColumn.Index].Style.ForeColor = BudgetForm.ColorRed; }
             if (secondTotal < 0) { totalRow.GetCells()[secondAmountColumn.Index].Style.ForeColor = BudgetForm.ColorRed; }
             if (fourthTotal < 0) { totalRow.GetCells()[fourthAmountColumn.Index].Style.ForeColor = BudgetForm.ColorRed; } }
         catch (OverflowException) { AppContext.dql(UiText.gaq()); return; }
-        balancesGrid.dwu();
+        balancesGrid.ExpandAll();
         balancesGrid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
         Axis axisX = dailyChart.ChartAreas[0].AxisX;
         axisX.Title = string.Format(format: UiText.gac(), arg0: DateComboHelper.GetMonthName(reportDate.Month), arg1: reportDate.Year.ToString());
@@ -489,9 +489,9 @@ public sealed partial class MonthlyReportForm : Form
             return overflow; }
         return new RowResult(errorMessage: null, hasChanges: hasContent); }
 
-    private void ExpandAll() { balancesGrid.dwu(); }
+    private void ExpandAll() { balancesGrid.ExpandAll(); }
 
-    private void CollapseAll() { balancesGrid.dwr(); }
+    private void CollapseAll() { balancesGrid.CollapseAll(); }
 
     private void FindInGrid() { GridFinder.way(balancesGrid); }
 
@@ -839,7 +839,7 @@ public sealed partial class MonthlyReportForm : Form
         balancesGrid.Columns.AddRange(new DataGridViewColumn[] { nameColumn, firstAmountColumn, secondAmountColumn, thirdAmountColumn, fourthAmountColumn });
         balancesGrid.Dock = DockStyle.Fill;
         balancesGrid.EditMode = DataGridViewEditMode.EditProgrammatically;
-        balancesGrid.dwa(rowImages);
+        balancesGrid.SetImageList(rowImages);
         balancesGrid.Location = new Point(x: 0, y: 25);
         balancesGrid.Name = ResourceStore.ResolveString(-415513530);
         balancesGrid.ReadOnly = true;
@@ -851,9 +851,9 @@ public sealed partial class MonthlyReportForm : Form
             DataGridViewColumn column = balancesGrid.Columns[args.ColumnIndex];
             CatalogPickerForm.SortGridByColumn(balancesGrid, column);
             if (totalRow != null)
-            { balancesGrid.dvs().Remove(totalRow);
+            { balancesGrid.GetRootRows().Remove(totalRow);
                 totalRow.SetCachedIndex(-1);
-                balancesGrid.dvs().Add(totalRow); }
+                balancesGrid.GetRootRows().Add(totalRow); }
         };
         balancesGrid.KeyDown += (sender, args) =>
         { if (args.Control && args.KeyCode == Keys.F) { FindInGrid(); }

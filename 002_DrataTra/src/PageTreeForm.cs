@@ -73,7 +73,7 @@ sealed class PageTreeForm:CatalogPickerForm
             }
             if(!IsFilterSupported()||IsFilterChecked()||!child.GetIsHidden())
             {
-                TreeGridRow row = parentRow.GetChildRows().kax(child.GetName());
+                TreeGridRow row = parentRow.GetChildRows().AddTextRow(child.GetName());
                 row.SetImageIndex(0);
                 row.Tag = child;
                 // Hidden pages stay listed when the filter is off or checked, but are struck
@@ -97,12 +97,12 @@ sealed class PageTreeForm:CatalogPickerForm
             // On failure the cached items and grid are both cleared so no stale pages stay
             // selectable.
             items = null;
-            Grid.dvs().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
         // Top-level pages follow the same exclusion and hidden-page rules as their children.
         items = reply.tvu();
-        Grid.dvs().Clear();
+        Grid.GetRootRows().Clear();
         foreach(ReportNode node in items)
         {
             if (excludedId != null)
@@ -119,7 +119,7 @@ sealed class PageTreeForm:CatalogPickerForm
             }
             if (!IsFilterSupported() || IsFilterChecked() || !node.GetIsHidden())
             {
-                TreeGridRow row = Grid.dvs().kax(node.GetName());
+                TreeGridRow row = Grid.GetRootRows().AddTextRow(node.GetName());
                 row.Tag = node;
                 row.SetImageIndex(0);
                 if (IsFilterSupported()&&node.GetIsHidden())
@@ -224,9 +224,9 @@ sealed class PageTreeForm:CatalogPickerForm
             DialogResult result = form.ShowDialog();
             if (result == DialogResult.OK)
             {
-                if (form.Grid.dvw() != null)
+                if (form.Grid.GetCurrentRow() != null)
                 {
-                    return (ReportNode)form.Grid.dvw().Tag;
+                    return (ReportNode)form.Grid.GetCurrentRow().Tag;
                 }
             }
             else if (result == DialogResult.Ignore)
@@ -273,7 +273,7 @@ sealed class PageTreeForm:CatalogPickerForm
         SuspendLayout();
         Grid.Columns.AddRange(new DataGridViewColumn[] {
         nameColumn});
-        Grid.dvy(true);
+        Grid.SetShowLines(true);
         nameColumn.SetImage(null);
         nameColumn.HeaderText = UiText.gie();
         nameColumn.Name = "cYFbKsvxH";

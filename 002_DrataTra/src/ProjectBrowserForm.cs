@@ -154,11 +154,11 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         {
             AppContext.dql(source.GetDescription());
             this.reportRows = null;
-            Grid.dvs().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
         this.reportRows = source.nwe();
-        Grid.dvs().Clear();
+        Grid.GetRootRows().Clear();
         foreach (TreeNode2 node in source.nwf())
         {
             if (this.excludedId.HasValue)
@@ -172,7 +172,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             }
             if (!(this.IsFilterSupported() && (!this.IsFilterChecked() && node.GetIsHidden())))
             {
-                TreeGridRow row = Grid.dvs().AddTextRow(node.GetName());
+                TreeGridRow row = Grid.GetRootRows().AddTextRow(node.GetName());
                 row.Tag = node;
                 row.SetImageIndex(0);
                 row.SetMarked(true);
@@ -191,7 +191,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             {
                 if (!(this.IsFilterSupported() && (!this.IsFilterChecked() && report.GetIsHidden())))
                 {
-                    TreeGridRow reportRow = Grid.dvs().AddValuesRow(new object[] { report.GetTitle(), report.GetCaption(), DateComboHelper.ToSingleLine(report.GetPath()) });
+                    TreeGridRow reportRow = Grid.GetRootRows().AddValuesRow(new object[] { report.GetTitle(), report.GetCaption(), DateComboHelper.ToSingleLine(report.GetPath()) });
                     reportRow.Tag = report;
                     reportRow.SetImageIndex(2);
                     if (this.IsFilterSupported() && report.GetIsHidden())
@@ -266,9 +266,9 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     {
         if (PreserveSelection)
         {
-            return Grid.dvw().Tag is StatefulRecordBase;
+            return Grid.GetCurrentRow().Tag is StatefulRecordBase;
         }
-        return Grid.dvw().Tag is ReportRow;
+        return Grid.GetCurrentRow().Tag is ReportRow;
     }
 
     protected override bool TryGetSelectedId(out int id)
@@ -359,9 +359,9 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             if (result == DialogResult.OK)
             {
                 // OK with no current row falls through and reports found = false.
-                if (form.Grid.dvw() != null)
+                if (form.Grid.GetCurrentRow() != null)
                 {
-                    return (ReportRow) form.Grid.dvw().Tag;
+                    return (ReportRow) form.Grid.GetCurrentRow().Tag;
                 }
             }
             else
@@ -603,7 +603,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         ((ISupportInitialize) Grid).BeginInit();
         this.SuspendLayout();
         Grid.Columns.AddRange(new DataGridViewColumn[] { this.nameColumn, this.contractorColumn, this.commentColumn });
-        Grid.dvy(true);
+        Grid.SetShowLines(true);
         this.nameColumn.SetImage(null);
         this.nameColumn.HeaderText = UiText.gwd();
         this.nameColumn.Name = ResourceStore.ResolveString(-415539141);

@@ -115,11 +115,11 @@ internal sealed class SegmentListForm : CatalogPickerForm
         {
             AppContext.ShowError(objListResponse.GetDescription());
             loadedItems = null;
-            Grid.GetRows().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
         loadedItems = objListResponse.GetItems();
-        Grid.GetRows().Clear();
+        Grid.GetRootRows().Clear();
         // The type column is hidden only when the user is not an administrator and the view mode
         // is neither Edit nor View.
         if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().GetViewMode() == ViewMode.Edit || AppContext.GetSession().GetViewMode() == ViewMode.View)
@@ -136,7 +136,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
             // Items rejected by ItemFilter are skipped; loadedItems still keeps them.
             if (!PassesItemFilter(thisAccountGroup)) continue;
 
-            DataRowCollection objRows = Grid.GetRows();
+            DataRowCollection objRows = Grid.GetRootRows();
             object[] objValues = new object[3];
             objValues[0] = thisAccountGroup.GetTitle();
             objValues[1] = thisAccountGroup.GetCaption();
@@ -323,7 +323,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
         this.colMainName,
         this.colMainType}
      );
-        this.Grid.SetShowTree(false);
+        this.Grid.SetShowLines(false);
         // 
         // colMainCode
         // 

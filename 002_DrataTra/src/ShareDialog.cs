@@ -364,7 +364,7 @@ public sealed class ShareDialog : Form
 		{
 			if (child.GetIsHidden()) { continue; }
 
-			var childRow = parentRow.GetChildRows().AddRow(child.GetName());
+			var childRow = parentRow.GetChildRows().AddTextRow(child.GetName());
 			// Image indexes come from the order in LoadListings: 0 is a closed folder, 1 an open
 			// folder, 2 a listing.
 			childRow.SetImageIndex(0);
@@ -380,7 +380,7 @@ public sealed class ShareDialog : Form
 
 			// If a listing number appears twice, the later row replaces the earlier one in the
 			// map. The earlier row stays in the grid but is never read or saved.
-			listingRows[listing.GetNumber()] = parentRow.GetChildRows().AddRow(listing.GetTitle());
+			listingRows[listing.GetNumber()] = parentRow.GetChildRows().AddTextRow(listing.GetTitle());
 			listingRows[listing.GetNumber()].Tag = listing;
 			listingRows[listing.GetNumber()].SetImageIndex(2);
 		}
@@ -401,7 +401,7 @@ public sealed class ShareDialog : Form
 		{
 			if (child.GetIsHidden()) { continue; }
 
-			var childRow = parentRow.GetChildRows().AddRow(child.GetNodeName());
+			var childRow = parentRow.GetChildRows().AddTextRow(child.GetNodeName());
 			childRow.SetImageIndex(0);
 			childRow.Tag = child;
 			childRow.SetMarked(true);
@@ -413,7 +413,7 @@ public sealed class ShareDialog : Form
 		{
 			if (profile.GetIsHidden()) { continue; }
 
-			profileRows[profile.GetIdentifier2()] = parentRow.GetChildRows().AddRow(profile.GetName());
+			profileRows[profile.GetIdentifier2()] = parentRow.GetChildRows().AddTextRow(profile.GetName());
 			profileRows[profile.GetIdentifier2()].Tag = profile;
 			profileRows[profile.GetIdentifier2()].SetImageIndex(2);
 		}
@@ -444,7 +444,7 @@ public sealed class ShareDialog : Form
 		{
 			if (group.GetIsHidden()) { continue; }
 
-			var groupRow = listingsGrid.GetRootRows().AddRow(group.GetName());
+			var groupRow = listingsGrid.GetRootRows().AddTextRow(group.GetName());
 			groupRow.Tag = group;
 			groupRow.SetImageIndex(0);
 			groupRow.SetMarked(true);
@@ -456,7 +456,7 @@ public sealed class ShareDialog : Form
 		{
 			if (listing.GetIsHidden()) { continue; }
 
-			listingRows[listing.GetNumber()] = listingsGrid.GetRootRows().AddRow(listing.GetTitle());
+			listingRows[listing.GetNumber()] = listingsGrid.GetRootRows().AddTextRow(listing.GetTitle());
 			listingRows[listing.GetNumber()].Tag = listing;
 			listingRows[listing.GetNumber()].SetImageIndex(2);
 		}
@@ -545,7 +545,7 @@ public sealed class ShareDialog : Form
 		{
 			if (folder.GetIsHidden()) { continue; }
 
-			var folderRow = profilesGrid.GetRootRows().AddRow(folder.GetNodeName());
+			var folderRow = profilesGrid.GetRootRows().AddTextRow(folder.GetNodeName());
 			folderRow.Tag = folder;
 			folderRow.SetImageIndex(0);
 			folderRow.SetMarked(true);
@@ -557,7 +557,7 @@ public sealed class ShareDialog : Form
 		{
 			if (profile.GetIsHidden()) { continue; }
 
-			profileRows[profile.GetIdentifier2()] = profilesGrid.GetRootRows().AddRow(profile.GetName());
+			profileRows[profile.GetIdentifier2()] = profilesGrid.GetRootRows().AddTextRow(profile.GetName());
 			profileRows[profile.GetIdentifier2()].Tag = profile;
 			profileRows[profile.GetIdentifier2()].SetImageIndex(2);
 		}

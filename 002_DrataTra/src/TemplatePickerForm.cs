@@ -148,8 +148,8 @@ class TemplatePickerForm : CatalogPickerForm {
 
             // OK with no current row falls through and ends as a failure with a null result.
             if (result == DialogResult.OK) {
-                if (form.Grid.dvw() != null) {
-                    return (Listing)form.Grid.dvw().Tag;
+                if (form.Grid.GetCurrentRow() != null) {
+                    return (Listing)form.Grid.GetCurrentRow().Tag;
                 }
             } else if (result == DialogResult.Ignore) {
                 // Ignore means a deliberate empty choice: null is returned but success stays true,
@@ -270,11 +270,11 @@ class TemplatePickerForm : CatalogPickerForm {
             // On failure the cache and grid are both emptied, so no stale rows stay from a
             // previous load.
             this.templates = null;
-            base.Grid.dvs().Clear();
+            base.Grid.GetRootRows().Clear();
             return false;
         }
         this.templates = table.GetColumns();
-        base.Grid.dvs().Clear();
+        base.Grid.GetRootRows().Clear();
 
         // Top-level folders come first, followed by templates that belong to no folder.
         foreach (GroupNode group in table.GetNodes()) {
@@ -288,7 +288,7 @@ class TemplatePickerForm : CatalogPickerForm {
             }
 
             if (!base.IsFilterSupported() || base.IsFilterChecked() || !group.GetIsHidden()) {
-                TreeGridRow row = base.Grid.dvs().AddTextRow(group.GetName());
+                TreeGridRow row = base.Grid.GetRootRows().AddTextRow(group.GetName());
                 row.Tag = group;
                 row.SetImageIndex(0);
                 row.SetMarked(true);
@@ -305,7 +305,7 @@ class TemplatePickerForm : CatalogPickerForm {
         foreach (Listing listing in table.GetColumns()) {
             if (base.PassesItemFilter(listing)) {
                 if (!base.IsFilterSupported() || base.IsFilterChecked() || !listing.GetIsHidden()) {
-                    TreeGridRow row = base.Grid.dvs().AddValuesRow(new object[] { listing.GetTitle(), listing.GetCode(), listing.GetLabel(), DateComboHelper.ToSingleLine(listing.GetReference()) });
+                    TreeGridRow row = base.Grid.GetRootRows().AddValuesRow(new object[] { listing.GetTitle(), listing.GetCode(), listing.GetLabel(), DateComboHelper.ToSingleLine(listing.GetReference()) });
                     row.Tag = listing;
                     row.SetImageIndex(2);
 
@@ -396,9 +396,9 @@ class TemplatePickerForm : CatalogPickerForm {
         // In PreserveSelection mode any record type counts as selectable; otherwise only a
         // template does, so folders cannot be chosen.
         if (this.PreserveSelection) {
-            return base.Grid.dvw().Tag is StatefulRecordBase;
+            return base.Grid.GetCurrentRow().Tag is StatefulRecordBase;
         } else {
-            return base.Grid.dvw().Tag is Listing;
+            return base.Grid.GetCurrentRow().Tag is Listing;
         }
     }
 
@@ -697,7 +697,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // Grid::AllowUserToResizeRows
 
-        this.Grid.dvy(true);
+        this.Grid.SetShowLines(true);
 
         // nameColumn::DefaultCellStyle
 

@@ -167,7 +167,7 @@ internal sealed class TreeGridRow : System.Windows.Forms.DataGridViewRow
     {
         if (Table != null)
         {
-            return Table.dvz();
+            return Table.GetImageList();
         }
         return null;
     }
@@ -369,13 +369,13 @@ internal sealed class TreeGridRow : System.Windows.Forms.DataGridViewRow
     }
     public bool IsRowDeletable()
     {
-        return Table.__na19df9210a5136272c368e21(this);
+        return Table.CollapseRow(this);
     }
     public bool AddToTable()
     {
         if (Table != null)
         {
-            return Table.__nd5fddb1b75ee2550e22dc7b6(this);
+            return Table.ExpandRow(this);
         }
         IsBound = true;
         return true;
@@ -394,7 +394,7 @@ internal sealed class TreeGridRow : System.Windows.Forms.DataGridViewRow
         if (Expanded || IsBuffered)
         {
             if (IsBound)
-                Table.__n276cfc3ff8dc80935439d9b2(child);
+                Table.ShowRow(child);
         }
 
         return true;
@@ -420,7 +420,7 @@ internal sealed class TreeGridRow : System.Windows.Forms.DataGridViewRow
         {
             // Unlike InsertChild, an already expanded child is not passed to the grid.
             if (IsBound && !child.Expanded)
-                Table.__n276cfc3ff8dc80935439d9b2(child);
+                Table.ShowRow(child);
         }
 
         return true;
@@ -443,7 +443,7 @@ internal sealed class TreeGridRow : System.Windows.Forms.DataGridViewRow
         if (IsBuffered || Expanded)
         {
             if (IsBound)
-                Table.__n8371eb9e2228e2dc7bde7dfd(child);
+                Table.HideRow(child);
         }
         child.Table = null;
         child.ParentRow = null;

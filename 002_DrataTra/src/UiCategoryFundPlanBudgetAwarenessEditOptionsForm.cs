@@ -78,13 +78,13 @@ internal sealed class UiCategoryFundPlanBudgetAwarenessEditOptionsForm : Catalog
             AppContext.ShowError(getResult.GetDescription());
             NodeChilds = null;
             TreeViewNodes = null;
-            Grid.GetRows().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
 
         NodeChilds = getResult.GetParameters();
         TreeViewNodes = getResult.GetMethods();
-        Grid.GetRows().Clear();
+        Grid.GetRootRows().Clear();
         // The synthetic root row carries id -1 and a tag of the selectable type for the current
         // mode, so picking it counts as a selection.
         if (showAllRows)
@@ -92,12 +92,12 @@ internal sealed class UiCategoryFundPlanBudgetAwarenessEditOptionsForm : Catalog
             TreeGridRow rootRow = null;
             if (isRevenue)
             {
-                rootRow = Grid.GetRows().AddTextRow(UiText.GetRevenueCategoryText());
+                rootRow = Grid.GetRootRows().AddTextRow(UiText.GetRevenueCategoryText());
                 rootRow.Tag = new TreeNode4(-1, null, UiText.GetRevenueCategoryText(), String.Empty, null);
             }
             else
             {
-                rootRow = Grid.GetRows().AddTextRow(UiText.GetExpenseCategoryText());
+                rootRow = Grid.GetRootRows().AddTextRow(UiText.GetExpenseCategoryText());
                 rootRow.Tag = new OptionRecord(-1, UiText.GetExpenseCategoryText(), null, String.Empty, null);
             }
             rootRow.SetImageIndex(3);
@@ -107,7 +107,7 @@ internal sealed class UiCategoryFundPlanBudgetAwarenessEditOptionsForm : Catalog
         // not beneath it.
         foreach (TreeNode4 t in getResult.GetMethods())
         {
-            TreeGridRow node = Grid.GetRows().AddTextRow(t.GetTitle());
+            TreeGridRow node = Grid.GetRootRows().AddTextRow(t.GetTitle());
             node.Tag = t;
             node.SetImageIndex(0);
             node.SetMarked(true);
@@ -119,7 +119,7 @@ internal sealed class UiCategoryFundPlanBudgetAwarenessEditOptionsForm : Catalog
         {
             foreach (OptionRecord cat in getResult.GetParameters())
             {
-                TreeGridRow r = Grid.GetRows().AddTextRow(cat.GetTitle());
+                TreeGridRow r = Grid.GetRootRows().AddTextRow(cat.GetTitle());
                 r.Tag = cat;
                 r.SetImageIndex(2);
             }
@@ -242,7 +242,7 @@ internal sealed class UiCategoryFundPlanBudgetAwarenessEditOptionsForm : Catalog
         }
 
         List<TreeGridRow> path = new List<TreeGridRow>();
-        TreeGridRow selectedRow = FindRowByCode(code, Grid.GetRows(), path);
+        TreeGridRow selectedRow = FindRowByCode(code, Grid.GetRootRows(), path);
         if (selectedRow == null)
         {
             Grid.SetCurrentCell(null);
@@ -358,7 +358,7 @@ internal sealed class UiCategoryFundPlanBudgetAwarenessEditOptionsForm : Catalog
         //dataGrid
         //
         Grid.Columns.AddRange(new DataGridViewColumn[] { TreeNodeGridColumn });
-        Grid.SetAllowResizeRows(true);
+        Grid.SetShowLines(true);
         // 
         // Tree Node Column
         // 

@@ -508,7 +508,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
             if (((this.IsFilterSupported() == false) 
                         || ((this.IsFilterChecked() == true) 
                         || (child.GetIsHidden() == false)))) {
-                TreeGridRow row = parentRow.GetChildRows().AddRow(child.GetName());
+                TreeGridRow row = parentRow.GetChildRows().AddTextRow(child.GetName());
                 row.SetImageIndex(0);
                 row.Tag = child;
                 if ((this.IsFilterSupported() && (child.GetIsHidden() == true))) {
@@ -528,11 +528,11 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
         if ((response.GetMode() != ResultCode.NoError)) {
             AppContext.ShowError(response.GetDescription());
             this.nodes = null;
-            this.Grid.GetRows().Clear();
+            this.Grid.GetRootRows().Clear();
             return false;
         }
         this.nodes = response.GetNodes();
-        this.Grid.GetRows().Clear();
+        this.Grid.GetRootRows().Clear();
         // The top level applies the same exclusion and hidden rules as AddChildRows, so the two
         // loops must change together.
         foreach (TreeNode2 node in this.nodes) {
@@ -547,7 +547,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
             if (((this.IsFilterSupported() == false) 
                         || ((this.IsFilterChecked() == true) 
                         || (node.GetIsHidden() == false)))) {
-                TreeGridRow row = this.Grid.GetRows().AddRow(node.GetName());
+                TreeGridRow row = this.Grid.GetRootRows().AddTextRow(node.GetName());
                 row.Tag = node;
                 row.SetImageIndex(0);
                 if ((this.IsFilterSupported() && (node.GetIsHidden() == true))) {
@@ -692,7 +692,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
         System.Windows.Forms.DataGridViewColumn[] newColumns = new System.Windows.Forms.DataGridViewColumn[1];
         newColumns[0] = this.nameColumn;
         columns.AddRange(newColumns);
-        this.Grid.SetTreeMode(true);
+        this.Grid.SetShowLines(true);
         this.nameColumn.SetImage(null);
         this.nameColumn.HeaderText = UiText.GetNameHeader();
         this.nameColumn.Name = ResourceStore.ResolveString(-415539191);

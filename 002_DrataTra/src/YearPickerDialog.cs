@@ -218,7 +218,7 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
             }
         }
 
-        this.Grid.RefreshVerticalLabel();
+        this.Grid.ExpandAll();
     }
 
     protected override bool CanOpen() { return false; }
@@ -255,10 +255,10 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
             DialogResult result = exportdlg.ShowDialog();
             if (result == DialogResult.OK)
             {
-                if (exportdlg.Grid.GetSelectedRecord() != null)
+                if (exportdlg.Grid.GetCurrentRow() != null)
                 {
                     BatchKey2 res = new BatchKey2();
-                    res.SetHeader((PageRecord)exportdlg.Grid.GetSelectedRecord().Tag);
+                    res.SetHeader((PageRecord)exportdlg.Grid.GetCurrentRow().Tag);
 
                     // In note mode this value is read here but replaced by 0 at 243.
                     int idserie = DateComboHelper.GetSelectedMonth(exportdlg.serieComboBox, false);

@@ -62,7 +62,7 @@ namespace DrataTra {
 					}
 				}
 				if (!IsFilterSupported() || IsFilterChecked() || !child.GetIsHidden()) {
-					TreeGridRow row = parentRow.GetChildRows().kax(child.GetTitle());
+					TreeGridRow row = parentRow.GetChildRows().AddTextRow(child.GetTitle());
 					row.SetImageIndex(0);
 					row.Tag = child;
 					if (IsFilterSupported() && child.GetIsHidden()) {
@@ -81,11 +81,11 @@ namespace DrataTra {
 			if (table.dct() != 0) {
 				AppContext.dql(table.dcv());
 				nodes = null;
-				Grid.dvs().Clear();
+				Grid.GetRootRows().Clear();
 				return false;
 			}
 			nodes = table.GetRows();
-			Grid.dvs().Clear();
+			Grid.GetRootRows().Clear();
 			foreach (NavigationNode node in nodes) {
 				if (excludedId.HasValue) {
 					int? excluded = excludedId;
@@ -95,7 +95,7 @@ namespace DrataTra {
 					}
 				}
 				if (!IsFilterSupported() || IsFilterChecked() || !node.GetIsHidden()) {
-					TreeGridRow row = Grid.dvs().kax(node.GetTitle());
+					TreeGridRow row = Grid.GetRootRows().AddTextRow(node.GetTitle());
 					row.Tag = node;
 					row.SetImageIndex(0);
 					if (IsFilterSupported() && node.GetIsHidden()) {
@@ -183,8 +183,8 @@ namespace DrataTra {
 				}
 				form.SelectRowById(selectedId, false);
 				DialogResult result = form.ShowDialog();
-				if (result == DialogResult.OK && form.Grid.dvw() != null) {
-					return (NavigationNode)form.Grid.dvw().Tag;
+				if (result == DialogResult.OK && form.Grid.GetCurrentRow() != null) {
+					return (NavigationNode)form.Grid.GetCurrentRow().Tag;
 				}
 				if (result == DialogResult.Ignore) {
 					return null;
@@ -237,7 +237,7 @@ namespace DrataTra {
 			((System.ComponentModel.ISupportInitialize)Grid).BeginInit();
 			SuspendLayout();
 			Grid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { nameColumn });
-			Grid.dvy(true);
+			Grid.SetShowLines(true);
 			nameColumn.SetImage(null);
 			nameColumn.HeaderText = UiText.gie();
 			nameColumn.Name = ResourceStore.ResolveString(-415590778);
