@@ -54,7 +54,7 @@ public sealed partial class BudgetForm : Form
 			AutoSizeTextColumn nameColumn = new AutoSizeTextColumn();
 			nameColumn.Name = ResourceStore.ResolveString(-415535486);
 			nameColumn.HeaderText = UiText.NameHeader();
-			nameColumn.SetMaxLines(20);
+			nameColumn.SetButtonWidth(20);
 			EntryGrid.Columns.Insert(nameIndex, nameColumn);
 			nameColumn.SortMode = DataGridViewColumnSortMode.Automatic;
 			nameColumn.ReadOnly = true;
@@ -62,7 +62,7 @@ public sealed partial class BudgetForm : Form
 			AutoSizeTextColumn kindColumn = new AutoSizeTextColumn();
 			kindColumn.Name = ResourceStore.ResolveString(-415544803);
 			kindColumn.HeaderText = UiText.KindHeader();
-			kindColumn.SetMaxLines(20);
+			kindColumn.SetButtonWidth(20);
 			EntryGrid.Columns.Insert(kindIndex, kindColumn);
 			kindColumn.SortMode = DataGridViewColumnSortMode.Automatic;
 			kindColumn.ReadOnly = true;
@@ -70,7 +70,7 @@ public sealed partial class BudgetForm : Form
 			AutoSizeTextColumn keyColumn = new AutoSizeTextColumn();
 			keyColumn.Name = ResourceStore.ResolveString(-415544791);
 			keyColumn.HeaderText = UiText.KeyHeader();
-			keyColumn.SetMaxLines(20);
+			keyColumn.SetButtonWidth(20);
 			EntryGrid.Columns.Insert(keyIndex, keyColumn);
 			keyColumn.SortMode = DataGridViewColumnSortMode.Automatic;
 			keyColumn.ReadOnly = true;

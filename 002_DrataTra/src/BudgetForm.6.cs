@@ -847,8 +847,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 			selected = monthEnd;
 		}
 		
-		CalendarPicker.GetMonthCalendar().SelectionStart = selected;
-		CalendarPicker.GetMonthCalendar().SelectionEnd = selected;
+		CalendarPicker.GetCalendar().SelectionStart = selected;
+		CalendarPicker.GetCalendar().SelectionEnd = selected;
 		// Each popup opens 2 pixels below the button it belongs to, in screen coordinates.
 		DatePopup.Show(SideToolbar.PointToScreen(new System.Drawing.Point(deleteButton.Bounds.X, deleteButton.Bounds.Y + deleteButton.Bounds.Height + 2)));
 	}
@@ -1014,7 +1014,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 	
 	private void ExportGrid(object sender, System.EventArgs args)
 	{
-		ClipboardHelper.ExportGrid(treeGrid, this.Text);
+		ClipboardHelper.CopyToFile(treeGrid, this.Text);
 	}
 	
 	private void PrintGrid(object sender, System.EventArgs args)

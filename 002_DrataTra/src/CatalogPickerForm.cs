@@ -1749,7 +1749,7 @@ class CatalogPickerForm : Form
     /// </summary>
     protected void PrintGrid()
     {
-        GridFinder.way(Grid);
+        GridFinder.Show(Grid);
     }
 
     protected virtual void OnRowDoubleClick(TreeGridRow e)
@@ -2308,7 +2308,7 @@ class CatalogPickerForm : Form
     /// </summary>
     private void OnCopyClick(object s, EventArgs e)
     {
-        ClipboardHelper.kkx(Grid, this.Text);
+        ClipboardHelper.CopyGrid(Grid, this.Text);
     }
 
     /// <summary>

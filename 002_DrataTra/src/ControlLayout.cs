@@ -12,35 +12,35 @@ internal static class ControlLayout
     public static int StackControls(ControlBinding[] value)
     {
         // Sorting by Top makes each gap measure against the bottom of the control above it.
-        value = value.OrderBy(a => a.hnu().Top).ToArray();
+        value = value.OrderBy(a => a.GetControl().Top).ToArray();
 
         int legend = 0;
         int bottom = 0;
 
         foreach (ControlBinding v in value)
         {
-            if (v.hnu().Visible)
+            if (v.GetControl().Visible)
             {
-                bottom = v.hnu().Top + v.hnu().Height;
-                if (v.hns() != null)
-                    bottom = Math.Max(v.hns().Top + v.hns().Height, bottom);
+                bottom = v.GetControl().Top + v.GetControl().Height;
+                if (v.GetLabel() != null)
+                    bottom = Math.Max(v.GetLabel().Top + v.GetLabel().Height, bottom);
 
-                if (v.hns() != null)
-                    v.hns().Top -= legend;
-                v.hnu().Top -= legend;
+                if (v.GetLabel() != null)
+                    v.GetLabel().Top -= legend;
+                v.GetControl().Top -= legend;
             }
             else
             {
-                if (v.hns() != null)
+                if (v.GetLabel() != null)
                 {
-                    v.hns().Visible = false;
+                    v.GetLabel().Visible = false;
                 }
 
                 // The gap is the hidden row's bottom minus the last row's bottom. For example,
                 // with bottom at 50 and a hidden row ending at 80, later rows move up by 30.
-                int newBottom = v.hnu().Top + v.hnu().Height;
-                if (v.hns() != null)
-                    newBottom = Math.Max(v.hns().Top + v.hns().Height, newBottom);
+                int newBottom = v.GetControl().Top + v.GetControl().Height;
+                if (v.GetLabel() != null)
+                    newBottom = Math.Max(v.GetLabel().Top + v.GetLabel().Height, newBottom);
 
                 legend += (newBottom - bottom);
                 bottom = newBottom;
@@ -107,8 +107,8 @@ internal static class ControlLayout
             });
 
             ControlBinding binding = new ControlBinding();
-            binding.hnt(refer);
-            binding.hnv(i);
+            binding.SetLabel(refer);
+            binding.SetControl(i);
             ret.Add(binding);
         }
 
@@ -128,18 +128,18 @@ internal static class ControlLayout
         int label = 0, copy = 0;
         foreach (ControlBinding v in value)
         {
-            if (v.hns() != null && v.hns().Width > label)
-                label = v.hns().Width;
-            if (v.hnu().Right > copy)
-                copy = v.hnu().Right;
+            if (v.GetLabel() != null && v.GetLabel().Width > label)
+                label = v.GetLabel().Width;
+            if (v.GetControl().Right > copy)
+                copy = v.GetControl().Right;
         }
 
         foreach (ControlBinding v in value)
         {
-            if (v.hns() != null)
-                v.hns().Left = 10 + label - v.hns().Width;
-            v.hnu().Left = label + 10;
-            v.hnu().Width = copy - v.hnu().Left;
+            if (v.GetLabel() != null)
+                v.GetLabel().Left = 10 + label - v.GetLabel().Width;
+            v.GetControl().Left = label + 10;
+            v.GetControl().Width = copy - v.GetControl().Left;
         }
     }
     /// <summary>

@@ -334,7 +334,7 @@ public sealed partial class EntryForm : Form
 			isModifyFocus = true;
 		}
 
-		ClipboardHelper.Export(entryGrid, this.Text);
+		ClipboardHelper.CopyGrid(entryGrid, this.Text);
 
 		if (isModifyFocus)
 			entryGrid.Focus();
@@ -404,7 +404,7 @@ public sealed partial class EntryForm : Form
 		if (e.Control && e.KeyCode == Keys.P)
 			AppContext.Print(detailGrid, this.Text);
 		if (e.Control && e.KeyCode == Keys.X)
-			ClipboardHelper.Export(detailGrid, this.Text);
+			ClipboardHelper.CopyGrid(detailGrid, this.Text);
 		if (e.Control && e.KeyCode == Keys.S)
 			OnDetailExportClick(sender, e);
 	}
@@ -957,7 +957,7 @@ public sealed partial class EntryForm : Form
 
 	private void CutPreview()
 	{
-		ClipboardHelper.Export(detailTree, UiText.PreviewTitle());
+		ClipboardHelper.CopyGrid(detailTree, UiText.PreviewTitle());
 	}
 
 	private void PrintPreview()

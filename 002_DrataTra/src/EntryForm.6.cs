@@ -335,13 +335,13 @@ this.entryGrid.KeyDown+=new System.Windows.Forms.KeyEventHandler((object sender,
 	OnAddClick(sender,args);
 }else{
 	if(args.Control && args.KeyCode == System.Windows.Forms.Keys.F){
-	GridFinder.way(this.entryGrid);
+	GridFinder.Show(this.entryGrid);
 }else{
 	if(args.Control && args.KeyCode == System.Windows.Forms.Keys.P){
 	AppContext.drc(this.entryGrid,this.Text);
 }else{
 	if(args.Control && args.KeyCode == System.Windows.Forms.Keys.X){
-	ClipboardHelper.kkx(this.entryGrid,this.Text);
+	ClipboardHelper.CopyGrid(this.entryGrid,this.Text);
 }else{
 	if(args.Control && args.KeyCode == System.Windows.Forms.Keys.S){
 	OnGridExportClick(sender,args);
@@ -354,26 +354,26 @@ this.selectedColumn.Name=ResourceStore.ResolveString(-415556898);
 this.idColumn.HeaderText=ResourceStore.ResolveString(-415504619);
 this.idColumn.Name=ResourceStore.ResolveString(-415504619);
 this.idColumn.Visible=false;
-this.exportColumns.yla(10);
+this.exportColumns.SetButtonWidth(10);
 this.exportColumns.HeaderText=UiText.fsn();
 this.exportColumns.Name=ResourceStore.ResolveString(-415539227);
 this.unitPriceColumn.HeaderText=ResourceStore.ResolveString(-415542928);
 this.unitPriceColumn.Name=ResourceStore.ResolveString(-415542928);
 this.unitPriceColumn.Visible=false;
-this.volumeColumn.yla(10);
+this.volumeColumn.SetButtonWidth(10);
 this.volumeColumn.HeaderText=UiText.fyd();
 this.volumeColumn.Name=ResourceStore.ResolveString(-415535486);
 this.codeColumn.HeaderText=ResourceStore.ResolveString(-415504815);
 this.codeColumn.Name=ResourceStore.ResolveString(-415504815);
 this.codeColumn.Visible=false;
-this.weightColumn.yla(10);
+this.weightColumn.SetButtonWidth(10);
 this.weightColumn.HeaderText=UiText.fqb();
 this.weightColumn.Name=ResourceStore.ResolveString(-415544803);
 this.weightColumn.ReadOnly=true;
 this.weightTotalColumn.HeaderText=ResourceStore.ResolveString(-415543015);
 this.weightTotalColumn.Name=ResourceStore.ResolveString(-415543015);
 this.weightTotalColumn.Visible=false;
-this.lotColumn.yla(10);
+this.lotColumn.SetButtonWidth(10);
 this.lotColumn.HeaderText=UiText.gwb();
 this.lotColumn.Name=ResourceStore.ResolveString(-415544791);
 this.lotNumberColumn.HeaderText=UiText.goj();
@@ -657,7 +657,7 @@ this.addRowButton.Name=ResourceStore.ResolveString(-415505848);
 this.addRowButton.Size=new System.Drawing.Size(62,22);
 this.addRowButton.Text=UiText.gzw();
 this.addRowButton.Click+=new System.EventHandler((object sender,System.EventArgs args)=>{
-	GridFinder.way(this.detailGrid);
+	GridFinder.Show(this.detailGrid);
 });
 this.secondSeparator.Name=ResourceStore.ResolveString(-415505816);
 this.secondSeparator.Size=new System.Drawing.Size(6,25);
@@ -667,7 +667,7 @@ this.editRowButton.Name=ResourceStore.ResolveString(-415505806);
 this.editRowButton.Size=new System.Drawing.Size(110,22);
 this.editRowButton.Text=UiText.gfa();
 this.editRowButton.Click+=new System.EventHandler((object sender,System.EventArgs args)=>{
-	ClipboardHelper.kky(this.detailGrid,this.Text,true);
+	ClipboardHelper.CopyGrid(this.detailGrid,this.Text,true);
 });
 System.Windows.Forms.ToolStripItemCollection printItems=this.printSplitButton.DropDownItems;
 System.Windows.Forms.ToolStripItem[] printItemArray=new System.Windows.Forms.ToolStripItem[1];
@@ -990,13 +990,13 @@ this.statusColumn.Visible=false;
 this.noteColumn.HeaderText=ResourceStore.ResolveString(-415504619);
 this.noteColumn.Name=ResourceStore.ResolveString(-415532784);
 this.noteColumn.Visible=false;
-this.priceColumn.yla(10);
+this.priceColumn.SetButtonWidth(10);
 this.priceColumn.HeaderText=UiText.fsn();
 this.priceColumn.Name=ResourceStore.ResolveString(-415542357);
 this.totalColumn.HeaderText=ResourceStore.ResolveString(-415542928);
 this.totalColumn.Name=ResourceStore.ResolveString(-415532751);
 this.totalColumn.Visible=false;
-this.taxColumn.yla(10);
+this.taxColumn.SetButtonWidth(10);
 this.taxColumn.HeaderText=UiText.fyd();
 this.taxColumn.Name=ResourceStore.ResolveString(-415503183);
 this.taxAmountColumn.HeaderText=UiText.goj();

@@ -63,7 +63,7 @@ public sealed partial class ImportDialog : Form {
 	}
 	//Поиск по таблице
 	private void ShowFinder() {
-		GridFinder.Find(ListTable);
+		GridFinder.Show(ListTable);
 	}
 	//Копирование выделенных заголовком ячеек в файл
 	private void CopyToFile() {

@@ -174,7 +174,7 @@ public sealed class ItemListDialog : Form
 
    private void FindInGrid()
    {
-      GridFinder.Open(dgvData);
+      GridFinder.Show(dgvData);
    }
 
    private void CopyGrid()

@@ -2933,7 +2933,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             this.materialOverheadColumn.HeaderText = UiText.ghq();
                             this.materialOverheadColumn.Name = ResourceStore.ResolveString(-415588818);
                             this.materialOverheadColumn.ReadOnly = true;
-                            this.materialOverheadColumn.yla(20);
+                            this.materialOverheadColumn.SetButtonWidth(20);
                         }
 
                         if (this.isLinkMode)
@@ -2949,7 +2949,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             this.materialEquipmentColumn.HeaderText = UiText.fth();
                             this.materialEquipmentColumn.Name = ResourceStore.ResolveString(-415588801);
                             this.materialEquipmentColumn.ReadOnly = true;
-                            this.materialEquipmentColumn.yla(20);
+                            this.materialEquipmentColumn.SetButtonWidth(20);
                         }
 
                         if (this.isLinkMode)
@@ -3098,7 +3098,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         if (!this.isLinkMode)
                         {
                             this.productivityRankColumn = new AutoSizeTextColumn();
-                            this.productivityRankColumn.yla(20);
+                            this.productivityRankColumn.SetButtonWidth(20);
                             this.productivityRankColumn.HeaderText = UiText.fyd();
                             this.productivityRankColumn.Name = ResourceStore.ResolveString(-415588629);
                             this.productivityRankColumn.ReadOnly = true;
@@ -3536,7 +3536,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         this.linkColumn.Name = ResourceStore.ResolveString(-415589897);
         this.linkColumn.ReadOnly = true;
         this.linkColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
-        this.linkColumn.yla(22);
+        this.linkColumn.SetButtonWidth(22);
         this.linkColumn.Width = this.linkColumn.GetPreferredWidth(System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
 
         this.selectColumn.HeaderText = ResourceStore.ResolveString(-415589989);

@@ -222,12 +222,12 @@ sealed partial class ItemSelectorControl : UserControl
 
     void tsbFind_Click(object sender, EventArgs e)
     {
-        GridFinder.Find(dgvItems);
+        GridFinder.Show(dgvItems);
     }
 
     void tsbCopy_Click(object sender, EventArgs e)
     {
-        ClipboardHelper.Copy(dgvItems, m_Options.ReportTitle);
+        ClipboardHelper.CopyGrid(dgvItems, m_Options.ReportTitle);
     }
 
     void tssbPrint_ButtonClick(object sender, EventArgs e)
@@ -323,7 +323,7 @@ sealed partial class ItemSelectorControl : UserControl
     {
         if (e.Control && e.KeyCode == Keys.F)
         {
-            GridFinder.Find(dgvItems);
+            GridFinder.Show(dgvItems);
         }
         if (e.Control && e.KeyCode == Keys.P)
         {
@@ -331,7 +331,7 @@ sealed partial class ItemSelectorControl : UserControl
         }
         if (e.Control && e.KeyCode == Keys.X)
         {
-            ClipboardHelper.Copy(dgvItems, m_Options.ReportTitle);
+            ClipboardHelper.CopyGrid(dgvItems, m_Options.ReportTitle);
         }
         // These shortcuts do not clear the resize flag, so each toggled row resizes the columns on
         // its own.

@@ -821,7 +821,7 @@ public sealed class MonthlyEntriesForm : Form
     #region Clipboard Copy/Print/Find
     private void m_Find()
     {
-        GridFinder.way(m_saveTree);
+        GridFinder.Show(m_saveTree);
     }
 
     private void m_Print()
@@ -831,7 +831,7 @@ public sealed class MonthlyEntriesForm : Form
 
     private void m_CopyToClipboard()
     {
-        ClipboardHelper.kkx(m_saveTree, Text);
+        ClipboardHelper.CopyGrid(m_saveTree, Text);
     }
 
     private void m_ExpandAll()

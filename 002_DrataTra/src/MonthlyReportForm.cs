@@ -493,9 +493,9 @@ public sealed partial class MonthlyReportForm : Form
 
     private void CollapseAll() { balancesGrid.CollapseAll(); }
 
-    private void FindInGrid() { GridFinder.way(balancesGrid); }
+    private void FindInGrid() { GridFinder.Show(balancesGrid); }
 
-    private void CopyToClipboard() { ClipboardHelper.kkx(balancesGrid, string.Format(format: UiText.fqx(), arg0: reportDate.Date.ToString(format: UiText.gad()))); }
+    private void CopyToClipboard() { ClipboardHelper.CopyGrid(balancesGrid, string.Format(format: UiText.fqx(), arg0: reportDate.Date.ToString(format: UiText.gad()))); }
 
     private void PrintGrid() { AppContext.drc(balancesGrid, string.Format(format: UiText.fqx(), arg0: reportDate.Date.ToString(format: UiText.gad()))); }
 

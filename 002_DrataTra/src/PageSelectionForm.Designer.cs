@@ -191,12 +191,12 @@ public sealed class PageSelectionForm : Form
 
 	private void CopyGrid()
 	{
-		ClipboardHelper.kkx(grid, Text);
+		ClipboardHelper.CopyGrid(grid, Text);
 	}
 
 	private void FindInGrid()
 	{
-		GridFinder.way(grid);
+		GridFinder.Show(grid);
 	}
 
 	protected override void Dispose(bool disposing)

@@ -477,7 +477,7 @@ public sealed class PaymentAllocationForm : Form
         sourceColumn.HeaderText = UiText.fsn();
         sourceColumn.Name = ResourceStore.ResolveString(-415539227);
         sourceColumn.ReadOnly = true;
-        sourceColumn.yla(20);
+        sourceColumn.SetButtonWidth(20);
         grdVwClnRecords.Columns.Insert(clnSource.Index, sourceColumn);
         clnSource.Visible = false;
 
@@ -497,7 +497,7 @@ public sealed class PaymentAllocationForm : Form
         paymentColumn.HeaderText = UiText.fyd();
         paymentColumn.Name = ResourceStore.ResolveString(-415535486);
         paymentColumn.ReadOnly = true;
-        paymentColumn.yla(20);
+        paymentColumn.SetButtonWidth(20);
         grdVwClnRecords.Columns.Insert(clnAccount.Index, paymentColumn);
         clnAccount.Visible = false;
 
@@ -505,7 +505,7 @@ public sealed class PaymentAllocationForm : Form
         objectColumn.HeaderText = UiText.gwb();
         objectColumn.Name = ResourceStore.ResolveString(-415544791);
         objectColumn.ReadOnly = true;
-        objectColumn.yla(20);
+        objectColumn.SetButtonWidth(20);
         grdVwClnRecords.Columns.Insert(clnObject.Index, objectColumn);
         clnObject.Visible = false;
 
@@ -513,7 +513,7 @@ public sealed class PaymentAllocationForm : Form
         profitColumn.HeaderText = UiText.fqb();
         profitColumn.Name = ResourceStore.ResolveString(-415556611);
         profitColumn.ReadOnly = true;
-        profitColumn.yla(20);
+        profitColumn.SetButtonWidth(20);
         grdVwClnRecords.Columns.Insert(clnProfit.Index, profitColumn);
         clnProfit.Visible = false;
 
@@ -1632,12 +1632,12 @@ public sealed class PaymentAllocationForm : Form
 
     private void btnFind_Click(object sender, EventArgs e)
     {
-        GridFinder.way(grdVwClnRecords);
+        GridFinder.Show(grdVwClnRecords);
     }
 
     private void btnCopy_Click(object sender, EventArgs e)
     {
-        ClipboardHelper.kkx(grdVwClnRecords, Text);
+        ClipboardHelper.CopyGrid(grdVwClnRecords, Text);
     }
 
     private void btnExport_ButtonClick(object sender, EventArgs e)

@@ -629,7 +629,7 @@ public sealed partial class ReportEditorForm
         this.periodFindButton.Text = UiText.gzw();
         this.periodFindButton.Click += new global::System.EventHandler((sender, args) =>
         {
-            GridFinder.way(periodsGrid);
+            GridFinder.Show(periodsGrid);
         });
         // 
         // periodPreviewButton
@@ -805,7 +805,7 @@ public sealed partial class ReportEditorForm
 
             if (args.Control && args.KeyCode == global::System.Windows.Forms.Keys.F)
             {
-                GridFinder.way(columnsGrid);
+                GridFinder.Show(columnsGrid);
             }
 
             if (args.Control && args.KeyCode == global::System.Windows.Forms.Keys.P)
@@ -815,7 +815,7 @@ public sealed partial class ReportEditorForm
 
             if (args.Control && args.KeyCode == global::System.Windows.Forms.Keys.X)
             {
-                ClipboardHelper.kkx(columnsGrid, string.Format(UiText.fxa(), reportDefinition.GetTitle()));
+                ClipboardHelper.CopyGrid(columnsGrid, string.Format(UiText.fxa(), reportDefinition.GetTitle()));
             }
         });
         // 
@@ -889,7 +889,7 @@ public sealed partial class ReportEditorForm
         this.columnFindButton.Text = UiText.gzw();
         this.columnFindButton.Click += new global::System.EventHandler((sender, args) =>
         {
-            GridFinder.way(columnsGrid);
+            GridFinder.Show(columnsGrid);
         });
         // 
         // columnPreviewButton
@@ -901,7 +901,7 @@ public sealed partial class ReportEditorForm
         this.columnPreviewButton.Text = UiText.gfa();
         this.columnPreviewButton.Click += new global::System.EventHandler((sender, args) =>
         {
-            ClipboardHelper.kkx(columnsGrid, string.Format(UiText.fxa(), reportDefinition.GetTitle()));
+            ClipboardHelper.CopyGrid(columnsGrid, string.Format(UiText.fxa(), reportDefinition.GetTitle()));
         });
         // 
         // columnPrintButton

@@ -194,16 +194,16 @@ public sealed partial class ReportEditorForm : Form
         this.SuspendLayout();
         ControlBinding[] bindings = new ControlBinding[3];
         ControlBinding titleBinding = new ControlBinding();
-        titleBinding.hnt(titleLabel);
-        titleBinding.hnv(titleTextBox);
+        titleBinding.SetLabel(titleLabel);
+        titleBinding.SetControl(titleTextBox);
         bindings[0] = titleBinding;
         ControlBinding folderBinding = new ControlBinding();
-        folderBinding.hnt(folderLabel);
-        folderBinding.hnv(folderPicker);
+        folderBinding.SetLabel(folderLabel);
+        folderBinding.SetControl(folderPicker);
         bindings[1] = folderBinding;
         ControlBinding descriptionBinding = new ControlBinding();
-        descriptionBinding.hnt(descriptionLabel);
-        descriptionBinding.hnv(descriptionTextBox);
+        descriptionBinding.SetLabel(descriptionLabel);
+        descriptionBinding.SetControl(descriptionTextBox);
         bindings[2] = descriptionBinding;
         ControlLayout.AlignLabels(bindings);
         this.ResumeLayout(true);
@@ -1027,7 +1027,7 @@ public sealed partial class ReportEditorForm : Form
 
     private void OnPeriodPreviewClick(object sender, EventArgs args)
     {
-        ClipboardHelper.kkx(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
+        ClipboardHelper.CopyGrid(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
     }
 
     private void OnPeriodPrintClick(object sender, EventArgs args)
@@ -1043,7 +1043,7 @@ public sealed partial class ReportEditorForm : Form
         }
         if (args.Control && args.KeyCode == Keys.F)
         {
-            GridFinder.way(periodsGrid);
+            GridFinder.Show(periodsGrid);
         }
         if (args.Control && args.KeyCode == Keys.P)
         {
@@ -1051,7 +1051,7 @@ public sealed partial class ReportEditorForm : Form
         }
         if (args.Control && args.KeyCode == Keys.X)
         {
-            ClipboardHelper.kkx(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
+            ClipboardHelper.CopyGrid(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
         }
     }
 

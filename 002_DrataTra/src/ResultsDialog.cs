@@ -98,7 +98,7 @@ public sealed class ResultsDialog : Form
 
     private void FindInGrid()
     {
-        GridFinder.Find(dgvResults);
+        GridFinder.Show(dgvResults);
     }
 
     private void OnBtnCopyClick(object sender, EventArgs e)

@@ -168,12 +168,12 @@ public sealed class SummaryForm : Form
 
     private void FindInGrid()
     {
-        GridFinder.way(this.dgStat);
+        GridFinder.Show(this.dgStat);
     }
 
     private void ExportGrid()
     {
-        ClipboardHelper.kkx(this.dgStat, this.Text);
+        ClipboardHelper.CopyGrid(this.dgStat, this.Text);
     }
 
     private void QuickPrint()

@@ -411,8 +411,10 @@ internal class UiText {
     public static string OverflowError() { return "OverflowError"; }
     public static string OverflowMessage() { return "OverflowMessage"; }
     public static string PasswordChanged() { return "PasswordChanged"; }
+    public static string PasswordConfirmLabel() { return "PasswordConfirmLabel"; }
     public static string PasswordGroup() { return "PasswordGroup"; }
     public static string PasswordLabel() { return "PasswordLabel"; }
+    public static string PasswordMismatch() { return "PasswordMismatch"; }
     public static string PaymentTitle() { return "PaymentTitle"; }
     public static string PaymentTitleForListing() { return "PaymentTitleForListing"; }
     public static string PeriodAxisTitleFormat() { return "PeriodAxisTitleFormat"; }

@@ -209,8 +209,8 @@ namespace TortaRo.Presentation
       static ControlBinding Bind(Label label, TextBox textBox)
       {
          ControlBinding binding = new ControlBinding();
-         binding.hnt(label);
-         binding.hnv(textBox);
+         binding.SetLabel(label);
+         binding.SetControl(textBox);
          return binding;
       }
 
