@@ -36,8 +36,8 @@ internal sealed class AccountEditorDialog : DialogBase
 		this._InitializeComponent();
 		_textPassword.PasswordChar = '●';
 
-		TextTitle = UiText.AccountTitle();
-		this.Text = TextTitle;
+		TitleText = UiText.AccountTitle();
+		this.Text = TitleText;
 		_checkEnabled.Checked = true;
 
 		Load += new System.EventHandler(_Load);
@@ -62,8 +62,8 @@ internal sealed class AccountEditorDialog : DialogBase
 		this._InitializeComponent();
 		_textPassword.PasswordChar = '●';
 
-		TextTitle = UiText.AccountTitle();
-		this.Text = TextTitle;
+		TitleText = UiText.AccountTitle();
+		this.Text = TitleText;
 
 		Load += new System.EventHandler(_Load);
 		_textName.Text = template.GetName();
@@ -72,7 +72,7 @@ internal sealed class AccountEditorDialog : DialogBase
 		_textNotes.Text = template.GetNotes();
 	}
 
-	protected override bool Dirty()
+	protected override bool HasChanges()
 	{
 		if (_textName.Text != _original.GetName())
 			return true;
@@ -113,7 +113,7 @@ internal sealed class AccountEditorDialog : DialogBase
 
 	private bool _NameValidate()
 	{
-		return Check(_textName, UiText.NameLabel());
+		return ValidateRequired(_textName, UiText.NameLabel());
 	}
 
 	private bool _AddressValidate()
@@ -123,7 +123,7 @@ internal sealed class AccountEditorDialog : DialogBase
 
 	private bool _PortValidate()
 	{
-		return CheckNumber(_textPort, UiText.PortLabel());
+		return ValidateNumber(_textPort, UiText.PortLabel());
 	}
 
 	private bool _UserNameValidate()
@@ -133,15 +133,15 @@ internal sealed class AccountEditorDialog : DialogBase
 
 	private bool _Validate()
 	{
-		if (!ValidateInputs())
+		if (!BeginValidation())
 			return false;
 		_NameValidate();
 		_AddressValidate();
 		_UserNameValidate();
 		_PortValidate();
-		if (!ValidateRules())
+		if (!EndValidation())
 			return false;
-		return !DirtyError();
+		return !HasErrors();
 	}
 
 	protected override bool SaveChanges()
@@ -178,7 +178,7 @@ internal sealed class AccountEditorDialog : DialogBase
 				return false;
 			}
 			_savedId = result.GetTarget().GetId();
-			Saved = false;
+			DataModified = false;
 			return true;
 		}
 
@@ -206,7 +206,7 @@ internal sealed class AccountEditorDialog : DialogBase
 				return false;
 			}
 			_savedId = _original.GetId();
-			Saved = false;
+			DataModified = false;
 			return true;
 		}
 
@@ -333,9 +333,9 @@ internal sealed class AccountEditorDialog : DialogBase
 		this._checkEnabled = new System.Windows.Forms.CheckBox();
 		this.SuspendLayout();
 		// 
-		// table
+		// layoutTable
 		// 
-		this.table.ColumnStyles[0].Width = 200F;
+		this.layoutTable.ColumnStyles[0].Width = 200F;
 		// 
 		// _labelName
 		// 
@@ -501,13 +501,13 @@ internal sealed class AccountEditorDialog : DialogBase
 		this.labelPanel.Controls.Add(this._labelNotes);
 		this.inputPanel.Controls.Add(this._textNotes);
 		this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-		buttonConfirm.TabIndex = 8;
-		buttonCancel.TabIndex = 9;
+		okButton.TabIndex = 8;
+		cancelButton.TabIndex = 9;
 		this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 		this.ClientSize = new System.Drawing.Size(450, 325);
 		this.Name = ResourceStore.ResolveString(-415591400);
 		this.Text = ResourceStore.ResolveString(-415591400);
-		InputLayout();
+		ArrangeRows();
 		RegisterInput(this._textName);
 		RegisterInput(this._textName);
 		RegisterInput(this._textAddress);

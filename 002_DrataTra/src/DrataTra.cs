@@ -258,14 +258,14 @@ internal sealed	class	EditItemDialog								:	DialogBase
 	{
 		
 		this.filter	=	filter;
-		lqs	(	mode	);
+		SetEditMode	(	mode	);
 		InitializeComponent	(	);
-		lqa	=	UiText	.	gce	(	);
-		Text=	lqa;
+		TitleText	=	UiText	.	gce	(	);
+		Text=	TitleText;
 		OnComponentsInitialized	(	);
 		Load+=		new EventHandler(	FormLoaded	);
 		// Fields are filled only after InitializeComponent has created the controls.
-		if	(	lqr	(	)	==	EditMode	.	Edit	)
+		if	(	GetEditMode	(	)	==	EditMode	.	Edit	)
 		{
 			descriptionTextBox	.	Text	=	this.filter	.	GetDescription	(	);
 			parentPicker	.	SetSelectedId	(	this.filter	.	GetLimit	(	)	);
@@ -289,10 +289,10 @@ internal sealed	class	EditItemDialog								:	DialogBase
 	{
 		
 		filter	=	null;
-		lqs	(	EditMode	.	Add	);
+		SetEditMode	(	EditMode	.	Add	);
 		InitializeComponent	(	);
-		lqa	=	UiText	.	gce	(	);
-		Text=	lqa;
+		TitleText	=	UiText	.	gce	(	);
+		Text=	TitleText;
 		OnComponentsInitialized	(	);
 		Load+=		new EventHandler(	FormLoaded	);
 		descriptionTextBox	.	Text	=	listing	.	GetTitle	(	);
@@ -356,7 +356,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 	}
 	private bool ValidateDescription	(	)
 	{
-		return lrb	(	descriptionTextBox, UiText	.	ghh			(	)	);
+		return ValidateRequired	(	descriptionTextBox, UiText	.	ghh			(	)	);
 	}
 	private bool ValidateParent	(	)
 	{
@@ -364,7 +364,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 	}
 	private bool ValidateCode	(	)
 	{
-		return	lrc	(	codeTextBox, UiText	.	fwr			(	)	);
+		return	ValidateNumber	(	codeTextBox, UiText	.	fwr			(	)	);
 	}
 	private bool ValidateCaption	(	)
 	{
@@ -376,25 +376,25 @@ internal sealed	class	EditItemDialog								:	DialogBase
 	}
 	private bool ValidateAll	(	)
 	{
-		// The lrl check runs first and stops validation before any field is marked.
-		if	(	lrl	(	)	==	false	)
+		// The BeginValidation check runs first and stops validation before any field is marked.
+		if	(	BeginValidation	(	)	==	false	)
 		{
 			return false;
 		}
 		// Every validator runs even after one fails, so all invalid fields are flagged at once
-		// rather than only the first; the combined outcome is read afterwards through lrm and lqu.
+		// rather than only the first; the combined outcome is read afterwards through EndValidation and HasErrors.
 		ValidateDescription	(	);
 		ValidateParent	(	);
 		ValidateCode	(	);
 		ValidateCaption	(	);
 		ValidateNotes	(	);
-		if	(	!lrm	(	)	)
+		if	(	!EndValidation	(	)	)
 		{
 			return	false;
 		}
-		return	!lqu	(	);
+		return	!HasErrors	(	);
 	}
-	protected override bool TrySave	(	)
+	protected override bool SaveChanges	(	)
 	{
 		if	(	!ValidateAll	(	)	)
 		{
@@ -403,7 +403,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		// Add inserts a new record and takes its id from the service reply; Edit updates the
 		// record identified by filter.GetPriority and reports that same id back. Any other mode
 		// saves nothing and returns false.
-		if	(	lqr	(	)	==	EditMode	.	Add	)
+		if	(	GetEditMode	(	)	==	EditMode	.	Add	)
 		{
 			ReferenceResponse	insertResult	=	DelegateBridge	.	ConvertAvyToBp			(	new ExtendedBlobRecord	(	AppContext	.	dno	(	).zjm	(	), AppContext	.	dno	(	).uho	(	)	, descriptionTextBox.Text	,parentPicker	.	GetSelectedId	(	),codeTextBox.Text	,	captionTextBox.Text	,	notesTextBox.Text	,	null	)	);
 			// A nonzero mode means the service call failed; the message is shown and false keeps
@@ -414,11 +414,11 @@ internal sealed	class	EditItemDialog								:	DialogBase
 				return	false;
 			}
 			createdId	=	insertResult.GetReference	(	).tbf	(	)	;
-			// lqc is cleared only after a successful save.
-			lqc	=	false;
+			// DataModified is cleared only after a successful save.
+			DataModified	=	false;
 			return	true;
 		}
-		if	(	lqr	(	)	==	EditMode	.	Edit	)
+		if	(	GetEditMode	(	)	==	EditMode	.	Edit	)
 		{
 			ObjectResponse		updateResult	=	DelegateBridge	.	ConvertVfToBq			(	new ExtendedRecordPacket	(	AppContext	.	dno	(	).zjm	(	),AppContext	.	dno	(	).uho	(	)	,filter.GetPriority(		),	descriptionTextBox.Text	,parentPicker	.	GetSelectedId	(	),codeTextBox.Text	,	captionTextBox.Text	,	notesTextBox.Text	,false	,	null)	);
 			if	(	(int)updateResult	.	GetMode	(	)	!=	0	)
@@ -427,7 +427,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 				return	false;
 			}
 			createdId	=	filter	.	GetPriority			(	);
-			lqc	=	false;
+			DataModified	=	false;
 			return	true;
 		}
 		return	false;
@@ -468,7 +468,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 			{
 				if	(	dialog	.	ShowDialog	(	)	==	DialogResult.OK	)
 				{
-					// createdId is set by TrySave, so it holds the new id only after a successful
+					// createdId is set by SaveChanges, so it holds the new id only after a successful
 					// save.
 					id	=	dialog.createdId;
 					return	true;
@@ -544,7 +544,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 	{
 		// Deletion only applies to an existing record; in Add mode there is nothing stored to
 		// remove.
-		if	(	lqr	(	)	==	EditMode	.	Edit	)
+		if	(	GetEditMode	(	)	==	EditMode	.	Edit	)
 		{
 				DelegateBridge	.	ConvertAloToFi			(	new BlobRecord2	(	AppContext	.	dno	(	).zjm	(	), AppContext	.	dno	(	).uho	(	)	, filter.GetPriority(	)	)	);
 		}
@@ -570,7 +570,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		notesLabel								=	new Label		(	);
 		notesTextBox								=	new TextBox		(	);
 		SuspendLayout					(	);
-		lqh	.	ColumnStyles[0].Width		=	122;
+		layoutTable	.	ColumnStyles[0].Width		=	122;
 		descriptionLabel	.	AutoSize					=	true					;
 		descriptionLabel	.	Name						=	ResourceStore.ResolveString		(	-415591759		)			;
 		descriptionLabel	.	Text						=	UiText	.	ghh			(	)		+		ResourceStore.ResolveString		(	-415594195		)		;
@@ -581,7 +581,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		descriptionTextBox	.	Name						=	ResourceStore.ResolveString		(	-415589031		)			;
 		descriptionTextBox	.	Size						=	new System	.	Drawing	.	Size	(	84	,	20	)				;
 		descriptionTextBox	.	TabIndex					=	0						;
-		descriptionTextBox	.	TextChanged					+=		new EventHandler	(	lrp					);
+		descriptionTextBox	.	TextChanged					+=		new EventHandler	(	OnInputChanged					);
 		descriptionTextBox	.	MaxLength					=	100;
 		parentLabel	.	AutoSize					=	true					;
 		parentLabel	.	Name						=	ResourceStore.ResolveString		(	-415589018		)			;
@@ -593,7 +593,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		parentPicker	.	Name						=	ResourceStore.ResolveString		(	-415589114		)			;
 		parentPicker	.	Size						=	new System	.	Drawing	.	Size	(	84	,	20	)				;
 		parentPicker	.	TabIndex					=	1						;
-		parentPicker.AddValueChanged	(	new EventHandler	(	lrp	)	)	;
+		parentPicker.AddValueChanged	(	new EventHandler	(	OnInputChanged	)	)	;
 		parentPicker.AddBrowseRequested	(	new EventHandler	(	ParentBrowseRequested	)	)	;
 		codeLabel	.	AutoSize					=	true					;
 		codeLabel	.	Name						=	ResourceStore.ResolveString		(	-415589077		)			;
@@ -605,7 +605,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		codeTextBox	.	Name						=	ResourceStore.ResolveString		(	-415589069		)			;
 		codeTextBox	.	Size						=	new System	.	Drawing	.	Size	(	84	,	20	)				;
 		codeTextBox	.	TabIndex					=	2						;
-		codeTextBox	.	TextChanged					+=		new EventHandler	(	lrp					);
+		codeTextBox	.	TextChanged					+=		new EventHandler	(	OnInputChanged					);
 		// Up to 10 characters are allowed; the mask and the prompt char '0' decide what may be
 		// typed.
 		codeTextBox	.	MaxLength					=	10;
@@ -625,7 +625,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		captionTextBox	.	Name						=	ResourceStore.ResolveString		(	-415588880		)			;
 		captionTextBox	.	Size						=	new System	.	Drawing	.	Size	(	84	,	20	)				;
 		captionTextBox	.	TabIndex					=	3						;
-		captionTextBox	.	TextChanged					+=		new EventHandler	(	lrp					);
+		captionTextBox	.	TextChanged					+=		new EventHandler	(	OnInputChanged					);
 		captionTextBox	.	MaxLength					=	100;
 		notesLabel	.	AutoSize					=	true					;
 		notesLabel	.	Name						=	ResourceStore.ResolveString		(	-415594104		)			;
@@ -637,32 +637,32 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		notesTextBox	.	Name						=	ResourceStore.ResolveString		(	-415594085		)			;
 		notesTextBox	.	Size						=	new System	.	Drawing	.	Size	(	84	,	45	)				;
 		notesTextBox	.	TabIndex					=	4						;
-		notesTextBox	.	TextChanged					+=		new EventHandler	(	lrp					);
+		notesTextBox	.	TextChanged					+=		new EventHandler	(	OnInputChanged					);
 		notesTextBox	.	MaxLength					=	1024;
 		notesTextBox	.	Multiline					=	true;
-		lqi	.	Controls.Add			(	descriptionLabel										);
-		lqj	.	Controls.Add			(	descriptionTextBox										);
-		lqi	.	Controls.Add			(	parentLabel										);
-		lqj	.	Controls.Add			(	parentPicker										);
-		lqi	.	Controls.Add			(	codeLabel										);
-		lqj	.	Controls.Add			(	codeTextBox										);
-		lqi	.	Controls.Add			(	captionLabel										);
-		lqj	.	Controls.Add			(	captionTextBox										);
-		lqi	.	Controls.Add			(	notesLabel										);
-		lqj	.	Controls.Add			(	notesTextBox										);
+		labelPanel	.	Controls.Add			(	descriptionLabel										);
+		inputPanel	.	Controls.Add			(	descriptionTextBox										);
+		labelPanel	.	Controls.Add			(	parentLabel										);
+		inputPanel	.	Controls.Add			(	parentPicker										);
+		labelPanel	.	Controls.Add			(	codeLabel										);
+		inputPanel	.	Controls.Add			(	codeTextBox										);
+		labelPanel	.	Controls.Add			(	captionLabel										);
+		inputPanel	.	Controls.Add			(	captionTextBox										);
+		labelPanel	.	Controls.Add			(	notesLabel										);
+		inputPanel	.	Controls.Add			(	notesTextBox										);
 		AutoScaleDimensions			=	new System.Drawing.SizeF			(	6	,	13	)			;
-		lql							.	TabIndex							=	4;
-		lqk							.	TabIndex							=	5;
+		okButton							.	TabIndex							=	4;
+		cancelButton							.	TabIndex							=	5;
 		AutoScaleMode				=	AutoScaleMode		.	Font		;
 		ClientSize					=	new Size	(	450	,	235			)	;
 		Name						=	ResourceStore	.	ResolveString			(	-415588947						)			;
 		Text						=	ResourceStore	.	ResolveString			(	-415588947						)			;
-		lrw						(	)	;
-		lrv						(	descriptionTextBox	);
-		lrv						(	parentPicker	);
-		lrv						(	codeTextBox	);
-		lrv						(	captionTextBox	);
-		lrv						(	notesTextBox	);
+		ArrangeRows						(	)	;
+		RegisterInput						(	descriptionTextBox	);
+		RegisterInput						(	parentPicker	);
+		RegisterInput						(	codeTextBox	);
+		RegisterInput						(	captionTextBox	);
+		RegisterInput						(	notesTextBox	);
 		ResumeLayout				(	false	)	;
 	}
 	private void OnComponentsInitialized (){}

@@ -20,8 +20,8 @@ internal sealed class EditDialog : DialogBase
         SetEditMode(mode);
         InitializeComponent();
 
-        titleText = UiText.FormTitle();
-        this.Text = titleText;
+        TitleText = UiText.FormTitle();
+        this.Text = TitleText;
 
 		Load += (sender, e) => { this.ActiveControl = captionTextBox; };
 
@@ -39,8 +39,8 @@ internal sealed class EditDialog : DialogBase
         SetEditMode(EditMode.AddNew);
         InitializeComponent();
 
-        titleText = UiText.FormTitle();
-        this.Text = titleText;
+        TitleText = UiText.FormTitle();
+        this.Text = TitleText;
 
 		Load += (sender, e) => { this.ActiveControl = captionTextBox; };
 
@@ -51,7 +51,7 @@ internal sealed class EditDialog : DialogBase
 	}
 
 
-	protected override bool DetectModification( )
+	protected override bool HasChanges( )
 	{
         if (captionTextBox.Text != profile.GetDescription()) {
             return true;
@@ -66,7 +66,7 @@ internal sealed class EditDialog : DialogBase
 	}
 
     bool VerifyCaption() {
-        return VerifyNonEmptyTextField(captionTextBox, UiText.Caption());
+        return ValidateRequired(captionTextBox, UiText.Caption());
     }
 
     bool VerifyNotes() {
@@ -78,20 +78,20 @@ internal sealed class EditDialog : DialogBase
     }
 
     bool VerifyForSave() {
-        if (!EntryFormIsEnabled()) {
+        if (!BeginValidation()) {
             return false;
         }
         VerifyCaption();
         VerifyNotes();
         VerifyCompany();
 
-        if (!VerifyTextFields()) {
+        if (!EndValidation()) {
             return false;
         }
         return !HasErrors();
     }
 
-    protected override bool Save() {
+    protected override bool SaveChanges() {
         if (!VerifyForSave()) {
             return false;
         }
@@ -196,7 +196,7 @@ internal sealed class EditDialog : DialogBase
         return false;
     }
 
-    protected override void Delete() {
+    protected override void DeleteRecord() {
         if (GetEditMode() == EditMode.Edit) {
             DelegateBridge.DeleteRecord(new IndexedBlobRecord(AppContext.Current().GetEnterpriseKey(),
                 AppContext.Current().GetEntityId(), profile.GetCode()));
@@ -222,9 +222,9 @@ internal sealed class EditDialog : DialogBase
         notesTextBox = new System.Windows.Forms.TextBox();
         SuspendLayout();
         // 
-        // tableLayoutPanel
+        // layoutTable
         // 
-        tableLayoutPanel.ColumnStyles[0].Width = 87F;
+        layoutTable.ColumnStyles[0].Width = 87F;
         // 
         // captionLabel
         // 
@@ -241,7 +241,7 @@ internal sealed class EditDialog : DialogBase
         captionTextBox.Name = "captionTextBox";
         captionTextBox.Size = new System.Drawing.Size( 137, 20 );
         captionTextBox.TabIndex = 0;
-        captionTextBox.TextChanged += OnTextChanged;
+        captionTextBox.TextChanged += OnInputChanged;
         captionTextBox.MaxLength = 100;
         // 
         // companyLabel
@@ -259,7 +259,7 @@ internal sealed class EditDialog : DialogBase
         companyPanel.Name = "companyPanel";
         companyPanel.Size = new System.Drawing.Size( 137, 20 );
         companyPanel.TabIndex = 1;
-        companyPanel.AddValueChanged(OnTextChanged);
+        companyPanel.AddValueChanged(OnInputChanged);
         companyPanel.AddBrowseRequested(CompanySelectHandler);
         // 
         // notesLabel
@@ -277,34 +277,34 @@ internal sealed class EditDialog : DialogBase
         notesTextBox.Name = "notesTextBox";
         notesTextBox.Size = new System.Drawing.Size( 137, 45 );
         notesTextBox.TabIndex = 2;
-        notesTextBox.TextChanged += OnTextChanged;
+        notesTextBox.TextChanged += OnInputChanged;
         notesTextBox.MaxLength = 1024;
         notesTextBox.Multiline = true;
         // 
-        // tableLayoutPanelLeft / tableLayoutPanelRight
+        // labelPanel / inputPanel
         // 
-        tableLayoutPanelLeft.Controls.Add( captionLabel );
-        tableLayoutPanelRight.Controls.Add( captionTextBox );
-        tableLayoutPanelLeft.Controls.Add( companyLabel );
-        tableLayoutPanelRight.Controls.Add( companyPanel );
-        tableLayoutPanelLeft.Controls.Add( notesLabel );
-        tableLayoutPanelRight.Controls.Add( notesTextBox );
+        labelPanel.Controls.Add( captionLabel );
+        inputPanel.Controls.Add( captionTextBox );
+        labelPanel.Controls.Add( companyLabel );
+        inputPanel.Controls.Add( companyPanel );
+        labelPanel.Controls.Add( notesLabel );
+        inputPanel.Controls.Add( notesTextBox );
 
         // 
         // AccountEntryForm
         // 
         AutoScaleDimensions = new System.Drawing.SizeF( 6F, 13F );
-        basePanel.TabIndex = 2;
-        tableLayoutPanelBottom.TabIndex = 3;
+        okButton.TabIndex = 2;
+        cancelButton.TabIndex = 3;
         AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         ClientSize = new System.Drawing.Size( 450, 175 );
         Name = "AccountEntryForm";
         Text = "AccountEntryForm";
 
-        InitializeTableLayoutPanelSettings();
-        InitializeFormFonts( captionTextBox );
-        InitializeFormFonts( companyPanel );
-        InitializeFormFonts( notesTextBox );
+        ArrangeRows();
+        RegisterInput( captionTextBox );
+        RegisterInput( companyPanel );
+        RegisterInput( notesTextBox );
         ResumeLayout( false );
     }
     private System.Windows.Forms.Label captionLabel;

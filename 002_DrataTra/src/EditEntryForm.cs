@@ -87,7 +87,7 @@ internal sealed class EditEntryForm : DialogBase
 	/// Compares the current fields with the loaded group, so m_FmaGroup must not be null when this
 	/// runs.
 	/// </summary>
-	protected override bool IsDataModified()
+	protected override bool HasChanges()
 	{
 		if (this.txtName.Text != m_FmaGroup.GetGroupName())
 			return true;
@@ -132,12 +132,12 @@ internal sealed class EditEntryForm : DialogBase
 	}
 
 	/// <summary>
-	/// The CheckForRequest/CheckForResponse pair brackets the checks; only HasError decides the
+	/// The BeginValidation/EndValidation pair brackets the checks; only HasErrors decides the
 	/// result, not the check return values.
 	/// </summary>
 	private bool ValidateDataAndServer()
 	{
-		if (!CheckForRequest()) return false;
+		if (!BeginValidation()) return false;
 
 		//do general validatyion
 		ValidateData();
@@ -146,8 +146,8 @@ internal sealed class EditEntryForm : DialogBase
 		CheckDuplicateGroupName();
 
 		//back to exit
-		if (!CheckForResponse()) return false;
-		if (HasError()) return false;
+		if (!EndValidation()) return false;
+		if (HasErrors()) return false;
 		return true;
 	}
 
@@ -273,10 +273,10 @@ internal sealed class EditEntryForm : DialogBase
 	#region Override Methods
 
 	/// <summary>
-	/// Add stores the id returned by the service; Update keeps the existing id. CheckFieldChanges
+	/// Add stores the id returned by the service; Update keeps the existing id. DataModified
 	/// is cleared after a save so the saved values are not flagged as unsaved changes.
 	/// </summary>
-	protected override bool TrySave()
+	protected override bool SaveChanges()
 	{
 		if (!ValidateDataAndServer()) return false;
 
@@ -290,7 +290,7 @@ internal sealed class EditEntryForm : DialogBase
 				return false;
 			}
 			m_nFMAGroupId = res.GetTarget().GetId();
-			CheckFieldChanges = false;
+			DataModified = false;
 			return true;
 		}
 		else if (GetEditMode() == EditMode.Update)
@@ -303,7 +303,7 @@ internal sealed class EditEntryForm : DialogBase
 				return false;
 			}
 			m_nFMAGroupId = m_FmaGroup.GetGroupId();
-			CheckFieldChanges = false;
+			DataModified = false;
 			return true;
 		}
 		return false;
@@ -312,7 +312,7 @@ internal sealed class EditEntryForm : DialogBase
 	/// <summary>
 	/// Only an updated group is unlocked; Add mode has no server-side group to release.
 	/// </summary>
-	protected override void DeleteEntry()
+	protected override void DeleteRecord()
 	{
 		if (GetEditMode() == EditMode.Update)
 		{
@@ -347,7 +347,7 @@ internal sealed class EditEntryForm : DialogBase
 		// 
 		// Dialogs base class
 		// 
-		this.ButtonsLayout.ColumnStyles[0].Width = 107F;
+		this.layoutTable.ColumnStyles[0].Width = 107F;
 
 		// 
 		// lblName
@@ -366,7 +366,7 @@ internal sealed class EditEntryForm : DialogBase
 		this.txtName.Name = "txtName";
 		this.txtName.Size = new System.Drawing.Size(84, 20);
 		this.txtName.TabIndex = 0;
-		this.txtName.TextChanged += new System.EventHandler(this.OnControlValueChanged);
+		this.txtName.TextChanged += new System.EventHandler(this.OnInputChanged);
 		this.txtName.MaxLength = 100;
 		// 
 		// lblAccountant
@@ -385,7 +385,7 @@ internal sealed class EditEntryForm : DialogBase
 		this.txtAccountantId.Name = "txtAccountantId";
 		this.txtAccountantId.Size = new System.Drawing.Size(84, 20);
 		this.txtAccountantId.TabIndex = 1;
-		this.txtAccountantId.AddValueChanged(new System.EventHandler(this.OnControlValueChanged));
+		this.txtAccountantId.AddValueChanged(new System.EventHandler(this.OnInputChanged));
 		this.txtAccountantId.AddBrowseRequested(new System.EventHandler(this.txtAccountantId_ValidSelection));
 		// 
 		// lblDescription
@@ -404,33 +404,33 @@ internal sealed class EditEntryForm : DialogBase
 		this.txtDescription.Name = "txtDescription";
 		this.txtDescription.Size = new System.Drawing.Size(84, 45);
 		this.txtDescription.TabIndex = 3;
-		this.txtDescription.TextChanged += new System.EventHandler(this.OnControlValueChanged);
+		this.txtDescription.TextChanged += new System.EventHandler(this.OnInputChanged);
 		this.txtDescription.MaxLength = 1024;
 		this.txtDescription.Multiline = true;
 		// 
 		// Dialogs base class
 		// 
 
-		this.ContentPanel.Controls.Add(this.lblName);
-		this.TextPanel.Controls.Add(this.txtName);
-		this.ContentPanel.Controls.Add(this.lblAccountant);
-		this.TextPanel.Controls.Add(this.txtAccountantId);
-		this.ContentPanel.Controls.Add(this.lblDescription);
-		this.TextPanel.Controls.Add(this.txtDescription);
+		this.labelPanel.Controls.Add(this.lblName);
+		this.inputPanel.Controls.Add(this.txtName);
+		this.labelPanel.Controls.Add(this.lblAccountant);
+		this.inputPanel.Controls.Add(this.txtAccountantId);
+		this.labelPanel.Controls.Add(this.lblDescription);
+		this.inputPanel.Controls.Add(this.txtDescription);
 		// 
 		// EditEntryForm
 		// 
 		this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-		this.ButtonsPanel.TabIndex = 4;
-		this.MainPanel.TabIndex = 5;
+		this.okButton.TabIndex = 4;
+		this.cancelButton.TabIndex = 5;
 		this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 		this.ClientSize = new System.Drawing.Size(450, 175);
 		this.Name = "FMAGroupForm";
 		this.Text = "FMAGroupForm";
-		DataBind();
-		ToolTipProvider(this.txtName);
-		ToolTipProvider(this.txtAccountantId);
-		ToolTipProvider(this.txtDescription);
+		ArrangeRows();
+		RegisterInput(this.txtName);
+		RegisterInput(this.txtAccountantId);
+		RegisterInput(this.txtDescription);
 		
 		this.ResumeLayout(false);
 	}

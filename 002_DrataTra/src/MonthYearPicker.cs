@@ -256,8 +256,8 @@ internal sealed class PaymentEntryDialog : DialogBase
         // InitializeComponent must run before any control field is touched.
         InitializeComponent();
 
-        caption = UiText.PaymentTitle();
-        this.Text = caption;
+        TitleText = UiText.PaymentTitle();
+        this.Text = TitleText;
         // The date defaults to 30 Nov 2015. OnDialogLoad later limits the picker to November 2015.
         this.datePicker.Value = new DateTime(2015, 11, 30);
 
@@ -297,8 +297,8 @@ internal sealed class PaymentEntryDialog : DialogBase
 
         InitializeComponent();
 
-        caption = UiText.PaymentTitle();
-        this.Text = caption;
+        TitleText = UiText.PaymentTitle();
+        this.Text = TitleText;
         this.datePicker.Value = DateTime.Now.Date;
 
         this.Load += new EventHandler(this.OnDialogLoad);
@@ -381,14 +381,14 @@ internal sealed class PaymentEntryDialog : DialogBase
     {
         if (this.listing == null)
         {
-            caption = UiText.PaymentTitle();
-            this.Text = caption;
+            TitleText = UiText.PaymentTitle();
+            this.Text = TitleText;
         }
         else
         {
             this.listingNumber = new Nullable<int>(this.listing.GetNumber());
-            caption = String.Format(UiText.PaymentTitleForListing(), this.listing.GetTitle());
-            this.Text = caption;
+            TitleText = String.Format(UiText.PaymentTitleForListing(), this.listing.GetTitle());
+            this.Text = TitleText;
         }
 
         // A default direction is applied only to new payments made outside a listing.
@@ -441,7 +441,7 @@ internal sealed class PaymentEntryDialog : DialogBase
 
     private bool ValidateDirection()
     {
-        return RequireSelection(this.directionComboBox, UiText.DirectionLabel());
+        return ValidateRequired(this.directionComboBox, UiText.DirectionLabel());
     }
 
     private bool ValidateNotes()
@@ -498,7 +498,7 @@ internal sealed class PaymentEntryDialog : DialogBase
             }
 
             this.savedId = result.GetTicket().GetId();
-            this.hasPendingChanges = false;
+            this.DataModified = false;
             return true;
         }
 
@@ -522,7 +522,7 @@ internal sealed class PaymentEntryDialog : DialogBase
             }
 
             this.savedId = this.document.GetId();
-            this.hasPendingChanges = false;
+            this.DataModified = false;
 
             // Linked records are updated only when the day actually changed. They receive both the
             // new and the old date, plus the listing number when there is a listing.
@@ -682,7 +682,7 @@ internal sealed class PaymentEntryDialog : DialogBase
         numberTextBox.Name = ResourceStore.ResolveString(-415589558);
         numberTextBox.Size = new Size(117, 20);
         numberTextBox.TabIndex = 0;
-        numberTextBox.TextChanged += new EventHandler(OnValueChanged);
+        numberTextBox.TextChanged += new EventHandler(OnInputChanged);
         numberTextBox.MaxLength = 100;
         dateLabel.AutoSize = true;
         dateLabel.Name = ResourceStore.ResolveString(-415589525);
@@ -694,13 +694,13 @@ internal sealed class PaymentEntryDialog : DialogBase
         datePicker.Name = ResourceStore.ResolveString(-415589625);
         datePicker.Size = new Size(117, 20);
         datePicker.TabIndex = 1;
-        datePicker.ValueChanged += new EventHandler(OnValueChanged);
+        datePicker.ValueChanged += new EventHandler(OnInputChanged);
         directionComboBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
         directionComboBox.Location = new Point(5, 70);
         directionComboBox.Name = ResourceStore.ResolveString(-415589577);
         directionComboBox.Size = new Size(117, 20);
         directionComboBox.TabIndex = 2;
-        directionComboBox.SelectedIndexChanged += new EventHandler(OnValueChanged);
+        directionComboBox.SelectedIndexChanged += new EventHandler(OnInputChanged);
         directionComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
         directionComboBox.ValueMember = ResourceStore.ResolveString(-415591841);
         directionComboBox.DisplayMember = ResourceStore.ResolveString(-415591833);
@@ -719,25 +719,25 @@ internal sealed class PaymentEntryDialog : DialogBase
         notesTextBox.Name = ResourceStore.ResolveString(-415589493);
         notesTextBox.Size = new Size(117, 45);
         notesTextBox.TabIndex = 3;
-        notesTextBox.TextChanged += new EventHandler(OnValueChanged);
+        notesTextBox.TextChanged += new EventHandler(OnInputChanged);
         notesTextBox.MaxLength = 1024;
         notesTextBox.Multiline = true;
-        labelsPanel.Controls.Add(numberLabel);
-        controlsPanel.Controls.Add(numberTextBox);
-        labelsPanel.Controls.Add(dateLabel);
-        controlsPanel.Controls.Add(datePicker);
-        labelsPanel.Controls.Add(directionLabel);
-        controlsPanel.Controls.Add(directionComboBox);
-        labelsPanel.Controls.Add(notesLabel);
-        controlsPanel.Controls.Add(notesTextBox);
+        labelPanel.Controls.Add(numberLabel);
+        inputPanel.Controls.Add(numberTextBox);
+        labelPanel.Controls.Add(dateLabel);
+        inputPanel.Controls.Add(datePicker);
+        labelPanel.Controls.Add(directionLabel);
+        inputPanel.Controls.Add(directionComboBox);
+        labelPanel.Controls.Add(notesLabel);
+        inputPanel.Controls.Add(notesTextBox);
         this.AutoScaleDimensions = new SizeF(6f, 13f);
-        acceptButton.TabIndex = 4;
+        okButton.TabIndex = 4;
         cancelButton.TabIndex = 5;
         this.AutoScaleMode = AutoScaleMode.Font;
         this.ClientSize = new Size(450, 205);
         this.Name = ResourceStore.ResolveString(-415589465);
         this.Text = ResourceStore.ResolveString(-415589465);
-        ApplyLayout();
+        ArrangeRows();
         RegisterInput(numberTextBox);
         RegisterInput(datePicker);
         RegisterInput(directionComboBox);

@@ -23,13 +23,13 @@ internal sealed class RecordEditForm: DialogBase {
       this.scopeFlag = scopeFlag;
       this.record = record;
       // Mode is set before InitializeComponent so the base dialog knows it during control setup.
-      SetMode(mode);
+      SetEditMode(mode);
       this.InitializeComponent();
-      Caption = string.Format(UiText.GetEditTitleFormat(), listing.GetTitle(), page.GetTitle());
-      this.Text = Caption;
+      TitleText = string.Format(UiText.GetEditTitleFormat(), listing.GetTitle(), page.GetTitle());
+      this.Text = TitleText;
       this.UpdateControls();
       this.Load += new EventHandler(this.OnFormLoad);
-      if (GetMode() == EditMode.Edit) {
+      if (GetEditMode() == EditMode.Edit) {
          nameTextBox.Text = this.record.GetNote();
          categoryPicker.SetSelectedId(this.record.GetLimit());
          categoryPicker.SetText(this.record.GetTag());
@@ -42,10 +42,10 @@ internal sealed class RecordEditForm: DialogBase {
       this.page = page;
       this.scopeFlag = scopeFlag;
       this.record = null;
-      SetMode(EditMode.Add);
+      SetEditMode(EditMode.Add);
       this.InitializeComponent();
-      Caption = string.Format(UiText.GetEditTitleFormat(), listing.GetTitle(), page.GetTitle());
-      this.Text = Caption;
+      TitleText = string.Format(UiText.GetEditTitleFormat(), listing.GetTitle(), page.GetTitle());
+      this.Text = TitleText;
       this.UpdateControls();
       this.Load += new EventHandler(this.OnFormLoad);
       // Fields are filled from the lookup entry, with its tag going into the description box.
@@ -104,14 +104,14 @@ internal sealed class RecordEditForm: DialogBase {
       if (!EndValidation()) {
          return false;
       }
-      return !HasValidationErrors();
+      return !HasErrors();
    }
 
-   protected override bool TrySave() {
+   protected override bool SaveChanges() {
       if (!ValidateInput()) {
          return false;
       }
-      if (GetMode() == EditMode.Add) {
+      if (GetEditMode() == EditMode.Add) {
          RecordPacket response;
          // Add sends listing and page numbers plus scopeFlag; the new id comes back in the
          // response detail.
@@ -120,13 +120,13 @@ internal sealed class RecordEditForm: DialogBase {
             AppContext.ShowError(response.GetDescription());
             return false;
          }
-         // Clearing IsModified after success keeps the close path from treating saved input as
+         // Clearing DataModified after success keeps the close path from treating saved input as
          // unsaved.
          savedId = response.GetDetail().GetId();
-         IsModified = false;
+         DataModified = false;
          return true;
       }
-      if (GetMode() == EditMode.Edit) {
+      if (GetEditMode() == EditMode.Edit) {
          ReferenceDefinition result;
          result = DelegateBridge.UpdateRecord(new AlertData(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionToken(), record.GetRank(), nameTextBox.Text, categoryPicker.GetSelectedId(), descriptionTextBox.Text));
          if (result.GetMode() != ResponseStatus.Success) {
@@ -135,7 +135,7 @@ internal sealed class RecordEditForm: DialogBase {
          }
          // Edit keeps the record's existing rank as the returned id.
          savedId = record.GetRank();
-         IsModified = false;
+         DataModified = false;
          return true;
       }
       return false;
@@ -169,7 +169,7 @@ internal sealed class RecordEditForm: DialogBase {
             form.categoryPicker.SetText(category.GetName());
          }
          if (form.ShowDialog() == DialogResult.OK) {
-            // savedId stays -1 unless TrySave succeeded.
+            // savedId stays -1 unless SaveChanges succeeded.
             id = form.savedId;
             return true;
          }
@@ -211,7 +211,7 @@ internal sealed class RecordEditForm: DialogBase {
    }
 
    protected override void DeleteRecord() {
-      if (GetMode() == EditMode.Edit) {
+      if (GetEditMode() == EditMode.Edit) {
          // Deletion is only sent in Edit mode, where a stored rank exists.
          DelegateBridge.DeleteRecord(new ChannelRequest(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionToken(), record.GetRank()));
       }

@@ -460,6 +460,7 @@ internal class UiText {
     public static string ReportsInfo() { return "ReportsInfo"; }
     public static string ReportsSelectorTitle() { return "ReportsSelectorTitle"; }
     public static string ReportsTab() { return "ReportsTab"; }
+    public static string RequiredFieldFormat() { return "RequiredFieldFormat"; }
     public static string ResponsiblePersonCaption() { return "ResponsiblePersonCaption"; }
     public static string ResponsiblePersonLabel() { return "ResponsiblePersonLabel"; }
     public static string Restriction1() { return "Restriction1"; }

@@ -26,13 +26,13 @@ namespace DrataTra {
 		/// </summary>
 		private EntryEditForm(ConfigRecord record, EditMode mode) {
 			this.record = record;
-			lqs(mode);
+			SetEditMode(mode);
 			InitializeComponent();
-			lqa = UiText.gck();
-			Text = lqa;
+			TitleText = UiText.gck();
+			Text = TitleText;
 			InitializeExtras();
 			base.Load += new EventHandler(HandleLoad);
-			if (lqr() == EditMode.Edit) {
+			if (GetEditMode() == EditMode.Edit) {
 				nameTextBox.Text = this.record.aayi();
 				groupPicker.SetSelectedId(this.record.aayj());
 				groupPicker.SetText(this.record.aayk());
@@ -48,10 +48,10 @@ namespace DrataTra {
 		/// </summary>
 		private EntryEditForm(ReportRow row) {
 			record = null;
-			lqs(EditMode.Insert);
+			SetEditMode(EditMode.Insert);
 			InitializeComponent();
-			lqa = UiText.gck();
-			Text = lqa;
+			TitleText = UiText.gck();
+			Text = TitleText;
 			InitializeExtras();
 			base.Load += new EventHandler(HandleLoad);
 			nameTextBox.Text = row.GetTitle();
@@ -66,7 +66,7 @@ namespace DrataTra {
 		/// Reports unsaved edits by comparing against the loaded record. Nullable ids differ when
 		/// their values or presence differ, so null versus 0 counts as a change.
 		/// </summary>
-		protected override bool __nfe3536904e6dc84afede2478() {
+		protected override bool HasChanges() {
 			if (nameTextBox.Text != record.aayi()) {
 				return true;
 			}
@@ -91,11 +91,11 @@ namespace DrataTra {
 		}
 
 		/// <summary>
-		/// The result is not used by ValidateAll; the outcome is read back later through lrm and
-		/// lqu.
+		/// The result is not used by ValidateAll; the outcome is read back later through EndValidation and
+		/// HasErrors.
 		/// </summary>
 		private bool ValidateName() {
-			return lrb(nameTextBox, UiText.gwd());
+			return ValidateRequired(nameTextBox, UiText.gwd());
 		}
 
 		private bool ValidateGroup() {
@@ -114,45 +114,45 @@ namespace DrataTra {
 		/// Every validator runs even after one fails, so all field errors are marked together.
 		/// </summary>
 		private bool ValidateAll() {
-			if (!lrl()) {
+			if (!BeginValidation()) {
 				return false;
 			}
 			ValidateName();
 			ValidateGroup();
 			ValidateContractor();
 			ValidateNotes();
-			if (!lrm()) {
+			if (!EndValidation()) {
 				return false;
 			}
-			return !lqu();
+			return !HasErrors();
 		}
 
 		/// <summary>
-		/// On success stores the new or edited id for the caller and clears lqc. Any nonzero status
+		/// On success stores the new or edited id for the caller and clears DataModified. Any nonzero status
 		/// is shown and keeps the dialog open.
 		/// </summary>
 		protected override bool SaveChanges() {
 			if (!ValidateAll()) {
 				return false;
 			}
-			if (lqr() == EditMode.Insert) {
+			if (GetEditMode() == EditMode.Insert) {
 				ReferenceEntry2 added = DelegateBridge.iiu(new AddRequest2(AppContext.dno().zjm(), AppContext.dno().uho(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, null));
 				if (added.dct() != 0) {
 					AppContext.dql(added.dcv());
 					return false;
 				}
 				resultId = added.GetReference().xiw();
-				lqc = false;
+				DataModified = false;
 				return true;
 			}
-			if (lqr() == EditMode.Edit) {
+			if (GetEditMode() == EditMode.Edit) {
 				UpdateResponse updated = DelegateBridge.iit(new ModifyRequest(AppContext.dno().zjm(), AppContext.dno().uho(), record.aayh(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, false, null));
 				if (updated.dct() != 0) {
 					AppContext.dql(updated.dcv());
 					return false;
 				}
 				resultId = record.aayh();
-				lqc = false;
+				DataModified = false;
 				return true;
 			}
 			// Neither Insert nor Edit mode, so nothing is saved.
@@ -256,8 +256,8 @@ namespace DrataTra {
 		/// <summary>
 		/// Only Edit mode has a stored record to send an id-based request for on close.
 		/// </summary>
-		protected override void RemoveOnClose() {
-			if (lqr() == EditMode.Edit) {
+		protected override void DeleteRecord() {
+			if (GetEditMode() == EditMode.Edit) {
 				DelegateBridge.iis(new RecordIdRequest(AppContext.dno().zjm(), AppContext.dno().uho(), record.aayh()));
 			}
 		}
@@ -279,7 +279,7 @@ namespace DrataTra {
 			notesLabel = new Label();
 			notesTextBox = new TextBox();
 			SuspendLayout();
-			lqh.ColumnStyles[0].Width = 115f;
+			layoutTable.ColumnStyles[0].Width = 115f;
 			nameLabel.AutoSize = true;
 			nameLabel.Name = ResourceStore.ResolveString(-415537487);
 			nameLabel.Text = UiText.gwd() + ResourceStore.ResolveString(-415594195);
@@ -290,7 +290,7 @@ namespace DrataTra {
 			nameTextBox.Name = ResourceStore.ResolveString(-415538859);
 			nameTextBox.Size = new Size(84, 20);
 			nameTextBox.TabIndex = 0;
-			nameTextBox.TextChanged += new EventHandler(lrp);
+			nameTextBox.TextChanged += new EventHandler(OnInputChanged);
 			nameTextBox.MaxLength = 100;
 			groupLabel.AutoSize = true;
 			groupLabel.Name = ResourceStore.ResolveString(-415538818);
@@ -302,7 +302,7 @@ namespace DrataTra {
 			groupPicker.Name = ResourceStore.ResolveString(-415538918);
 			groupPicker.Size = new Size(84, 20);
 			groupPicker.TabIndex = 1;
-			groupPicker.AddValueChanged(new EventHandler(lrp));
+			groupPicker.AddValueChanged(new EventHandler(OnInputChanged));
 			groupPicker.AddBrowseRequested(new EventHandler(OnGroupBrowse));
 			contractorLabel.AutoSize = true;
 			contractorLabel.Name = ResourceStore.ResolveString(-415538818);
@@ -314,7 +314,7 @@ namespace DrataTra {
 			contractorPicker.Name = ResourceStore.ResolveString(-415538885);
 			contractorPicker.Size = new Size(84, 20);
 			contractorPicker.TabIndex = 1;
-			contractorPicker.AddValueChanged(new EventHandler(lrp));
+			contractorPicker.AddValueChanged(new EventHandler(OnInputChanged));
 			contractorPicker.AddBrowseRequested(new EventHandler(OnContractorBrowse));
 			notesLabel.AutoSize = true;
 			notesLabel.Name = ResourceStore.ResolveString(-415538722);
@@ -326,29 +326,29 @@ namespace DrataTra {
 			notesTextBox.Name = ResourceStore.ResolveString(-415538720);
 			notesTextBox.Size = new Size(84, 45);
 			notesTextBox.TabIndex = 3;
-			notesTextBox.TextChanged += new EventHandler(lrp);
+			notesTextBox.TextChanged += new EventHandler(OnInputChanged);
 			notesTextBox.MaxLength = 1024;
 			notesTextBox.Multiline = true;
-			lqi.Controls.Add(nameLabel);
-			lqj.Controls.Add(nameTextBox);
-			lqi.Controls.Add(groupLabel);
-			lqj.Controls.Add(groupPicker);
-			lqi.Controls.Add(contractorLabel);
-			lqj.Controls.Add(contractorPicker);
-			lqi.Controls.Add(notesLabel);
-			lqj.Controls.Add(notesTextBox);
+			labelPanel.Controls.Add(nameLabel);
+			inputPanel.Controls.Add(nameTextBox);
+			labelPanel.Controls.Add(groupLabel);
+			inputPanel.Controls.Add(groupPicker);
+			labelPanel.Controls.Add(contractorLabel);
+			inputPanel.Controls.Add(contractorPicker);
+			labelPanel.Controls.Add(notesLabel);
+			inputPanel.Controls.Add(notesTextBox);
 			AutoScaleDimensions = new SizeF(6f, 13f);
-			lql.TabIndex = 4;
-			lqk.TabIndex = 5;
+			okButton.TabIndex = 4;
+			cancelButton.TabIndex = 5;
 			AutoScaleMode = AutoScaleMode.Font;
 			ClientSize = new Size(450, 205);
 			Name = ResourceStore.ResolveString(-415538791);
 			Text = ResourceStore.ResolveString(-415538791);
-			lrw();
-			lrv(nameTextBox);
-			lrv(groupPicker);
-			lrv(contractorPicker);
-			lrv(notesTextBox);
+			ArrangeRows();
+			RegisterInput(nameTextBox);
+			RegisterInput(groupPicker);
+			RegisterInput(contractorPicker);
+			RegisterInput(notesTextBox);
 			ResumeLayout(false);
 		}
 
