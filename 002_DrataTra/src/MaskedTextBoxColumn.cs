@@ -123,7 +123,7 @@ public sealed class MaskedTextBoxColumn : DataGridViewColumn
 			resetOnPrompt = value;
 			MaskedTextBoxCell cellTemplate;
 			cellTemplate = (MaskedTextBoxCell)CellTemplate;
-			cellTemplate.SetResetOnPrompt(ToTriState(value));
+			cellTemplate.SetCutCopyState(ToTriState(value));
 
 			// Set the flag on all the existing cells in the column.
 			if (DataGridView != null && DataGridView.Rows != null)
@@ -135,7 +135,7 @@ public sealed class MaskedTextBoxColumn : DataGridViewColumn
 					if (dataGridViewCell is MaskedTextBoxCell)
 					{
 						var tb = (MaskedTextBoxCell)dataGridViewCell;
-						tb.SetResetOnPrompt(ToTriState(value));
+						tb.SetCutCopyState(ToTriState(value));
 					}
 				}
 			}
@@ -153,7 +153,7 @@ public sealed class MaskedTextBoxColumn : DataGridViewColumn
 			resetOnSpace = value;
 			MaskedTextBoxCell cellTemplate;
 			cellTemplate = (MaskedTextBoxCell)CellTemplate;
-			cellTemplate.SetResetOnSpace(ToTriState(value));
+			cellTemplate.SetTextMaskState(ToTriState(value));
 
 			// Set the flag on all the existing cells in the column.
 			if (DataGridView != null && DataGridView.Rows != null)
@@ -165,7 +165,7 @@ public sealed class MaskedTextBoxColumn : DataGridViewColumn
 					if (dataGridViewCell is MaskedTextBoxCell)
 					{
 						var tb = (MaskedTextBoxCell)dataGridViewCell;
-						tb.SetResetOnSpace(ToTriState(value));
+						tb.SetTextMaskState(ToTriState(value));
 					}
 				}
 			}
@@ -183,7 +183,7 @@ public sealed class MaskedTextBoxColumn : DataGridViewColumn
 			valueType = value;
 			MaskedTextBoxCell cellTemplate;
 			cellTemplate = (MaskedTextBoxCell)CellTemplate;
-			cellTemplate.SetValueType(value);
+			cellTemplate.SetValidatingType(value);
 
 			// Set the type on all the existing cells in the column.
 			if (DataGridView != null && DataGridView.Rows != null)
@@ -195,7 +195,7 @@ public sealed class MaskedTextBoxColumn : DataGridViewColumn
 					if (dataGridViewCell is MaskedTextBoxCell)
 					{
 						var tb = (MaskedTextBoxCell)dataGridViewCell;
-						tb.SetValueType(value);
+						tb.SetValidatingType(value);
 					}
 				}
 			}
