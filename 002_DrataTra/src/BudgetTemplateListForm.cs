@@ -41,7 +41,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
 
         // Only the free-standing catalog listens for budget state changes; picker dialogs are
         // short-lived and never subscribe, so they need no unsubscription.
-        if (mode == FormMode.NotSelected)
+        if (mode == FormMode.TaskList)
         {
             AppContext.AddEventHandler(new EntryAction(this.FillOnBudgetStateChanged));
         }
@@ -54,7 +54,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     {
         // Only a Closed event on the free-standing catalog reloads it, and only when its data is
         // stale, so other events cause no reload.
-        if (GetMode() == FormMode.NotSelected && e.GetEventKind() == EventKind.Closed)
+        if (GetMode() == FormMode.TaskList && e.GetEventKind() == EventKind.Closed)
         {
             if (!IsDataStale())
             {
@@ -322,7 +322,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
             return;
         }
 
-        instance = new BudgetTemplateListForm(FormMode.NotSelected);
+        instance = new BudgetTemplateListForm(FormMode.TaskList);
         instance.MdiParent = AppContext.GetMainForm();
         // If the first load fails the window is disposed and the static reference cleared, so the
         // next call starts afresh.
@@ -354,7 +354,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         // failed load, cancel, or OK with no selected row set it to false.
         isConfirmed = true;
 
-        BudgetTemplateListForm aBudgetTemplates = new BudgetTemplateListForm(FormMode.SelectByUser);
+        BudgetTemplateListForm aBudgetTemplates = new BudgetTemplateListForm(FormMode.TaskPicker);
 
         try
         {
@@ -611,7 +611,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         commentColumn.Width = commentColumn.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
         FormClosed += (sender, e) =>
         {
-            if (GetMode() == FormMode.NotSelected)
+            if (GetMode() == FormMode.TaskList)
             {
                 instance = null;
                 AppContext.RemoveEventHandler(new EntryAction(this.FillOnBudgetStateChanged));

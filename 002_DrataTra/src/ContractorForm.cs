@@ -50,7 +50,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         this.Text = UiText.ContractorsTitle();
         UpdateDropState();
         LoadImage();
-        if (mode == FormMode.Normal)
+        if (mode == FormMode.TaskList)
         {
             // Only the Normal-mode window listens for change entries. OnFormClosed removes the
             // handler under the same mode check.
@@ -76,7 +76,7 @@ internal sealed class ContractorForm : CatalogPickerForm
     {
         // A ContractorsChanged entry reloads only when IsDataStale reports the loaded tree as out
         // of date, so entries that bring no new data skip the server round trip.
-        if (GetMode() == FormMode.Normal && entry.GetKind() == EventKind.ContractorsChanged)
+        if (GetMode() == FormMode.TaskList && entry.GetKind() == EventKind.ContractorsChanged)
         {
             if (!IsDataStale())
                 return;
@@ -542,7 +542,7 @@ internal sealed class ContractorForm : CatalogPickerForm
             return;
         }
 
-        instance = new ContractorForm(FormMode.Normal);
+        instance = new ContractorForm(FormMode.TaskList);
         instance.MdiParent = AppContext.GetMainForm();
         if (!instance.LoadCatalog(false))
         {
@@ -566,7 +566,7 @@ internal sealed class ContractorForm : CatalogPickerForm
     public static AccountChoice ShowItemPicker(int? selectedId, int? skippedId, out bool ok, ItemPredicate filter)
     {
         ok = true;
-        using (ContractorForm form = new ContractorForm(FormMode.Select))
+        using (ContractorForm form = new ContractorForm(FormMode.TaskPicker))
         {
             form.IDToBeSkipped = skippedId;
             form.ItemFilter = filter;
@@ -608,7 +608,7 @@ internal sealed class ContractorForm : CatalogPickerForm
 
     private void OnFormClosed(object sender, FormClosedEventArgs e)
     {
-        if (GetMode() == FormMode.Normal)
+        if (GetMode() == FormMode.TaskList)
         {
             instance = null;
             // Removal uses a new delegate; delegate equality matches the same target and method,

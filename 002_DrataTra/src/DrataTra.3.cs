@@ -654,7 +654,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       this.Text = UiText.FoldersTitle();
       UpdateDropState();
       UpdateButtons();
-      if (mode == CatalogPickerForm.FormMode.Display) {
+      if (mode == CatalogPickerForm.FormMode.TaskList) {
          // Only the Display-mode instance subscribes. The FormClosed handler unsubscribes it and
          // clears the shared instance.
          AppContext.AddEventHandler(new EntryAction(OnAppEvent));
@@ -665,7 +665,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
    /// the shown data as out of date.
    /// </summary>
    private void OnAppEvent(AuditEntry2 entry) {
-      if (GetMode() == CatalogPickerForm.FormMode.Display && entry.GetKind() == EventKind.System) {
+      if (GetMode() == CatalogPickerForm.FormMode.TaskList && entry.GetKind() == EventKind.System) {
          if (!IsDataStale()) {
             return;
          }
@@ -771,7 +771,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
          instance.BringToFront();
          return;
       }
-      instance = new ItemSelectionForm(CatalogPickerForm.FormMode.Display);
+      instance = new ItemSelectionForm(CatalogPickerForm.FormMode.TaskList);
       instance.MdiParent = AppContext.GetMainForm();
       // If the first load fails, the half-built form is disposed and instance is reset, so the
       // next call starts fresh.
@@ -792,7 +792,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
    /// </summary>
    public static Folder SelectItemWithOwner(System.Nullable<int> selectedId, System.Nullable<int> excludedId, out bool confirmed, ItemPredicate filter) {
       confirmed = true;
-      ItemSelectionForm form = new ItemSelectionForm(CatalogPickerForm.FormMode.Select);
+      ItemSelectionForm form = new ItemSelectionForm(CatalogPickerForm.FormMode.TaskPicker);
       Folder result;
       try {
          // These must be set before LoadCatalog, because LoadItems reads excludedId while building
@@ -853,7 +853,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       nameColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
       nameColumn.Width = nameColumn.GetPreferredWidth(System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
       this.FormClosed += new System.Windows.Forms.FormClosedEventHandler((object sender, System.Windows.Forms.FormClosedEventArgs args) => {
-         if (GetMode() == CatalogPickerForm.FormMode.Display) {
+         if (GetMode() == CatalogPickerForm.FormMode.TaskList) {
             instance = null;
             AppContext.RemoveEventHandler(new EntryAction(OnAppEvent));
          }

@@ -16,7 +16,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		this.Text = UiText.GetFmaListTitle();
 		UpdateDropState();
 		InitializeIcons();
-		if(mode == FormMode.None) {
+		if(mode == FormMode.TaskList) {
 			// Only the shared non-modal window listens for audit entries, so modal pickers never
 			// reload while a choice is open; the closed handler removes this listener again.
 			AppContext.AddAuditListener(new EntryAction(OnAuditEntry));
@@ -25,7 +25,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	private void OnAuditEntry(AuditEntry2 entry) {
 		// Reacts only to FMA audit entries, and reloads only when the data is marked stale, so
 		// repeated entries do not cause repeated reloads.
-		if(GetMode() == FormMode.None && entry.GetKind() == EventKind.FMA) {
+		if(GetMode() == FormMode.TaskList && entry.GetKind() == EventKind.FMA) {
 			if(!IsDataStale()) {
 				return;
 			}
@@ -244,7 +244,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 			instance.ReloadCatalog();
 			instance.BringToFront();
 		} else {
-			instance = new FmaListForm(FormMode.None);
+			instance = new FmaListForm(FormMode.TaskList);
 			instance.MdiParent = AppContext.GetMainForm();
 			// If the first load fails, the new form is disposed and the field cleared, so the next
 			// call tries again with a fresh window.
@@ -269,7 +269,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	/// </summary>
 	public static TableDefinition3 ShowRecordDialogWithFilter(int? selectedId, int? excludedId, out bool succeeded, ItemPredicate filter) {
 		succeeded = true;
-		FmaListForm form = new FmaListForm(FormMode.StandardModal);
+		FmaListForm form = new FmaListForm(FormMode.TaskPicker);
 		TableDefinition3 result = null;
 		try {
 			// The exclusion and filter have to be set before LoadCatalog, since the rows are built
@@ -312,7 +312,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		return CatalogPickerForm.PickItem(formFactory, selectedId, out succeeded);
 	}
 	private void FmaListForm_FormClosed(object sender, FormClosedEventArgs e) {
-		if (GetMode() == FormMode.None) {
+		if (GetMode() == FormMode.TaskList) {
 			instance = null;
 			// A new delegate over the same instance method compares equal to the one added in the
 			// constructor, so this removes that listener.

@@ -52,7 +52,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
 
         // Only the standalone window listens for change events; dialog instances are short-lived
         // and never register.
-        if (mode == CatalogPickerForm.FormMode.Normal)
+        if (mode == CatalogPickerForm.FormMode.TaskList)
         {
             // 更新イベントを登録
             AppContext.dom(new EntryAction(OnEntryChanged));
@@ -66,7 +66,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
     private void OnEntryChanged(AuditEntry2 entry)
     {
         // Events of other kinds, or arriving while in dialog mode, are ignored.
-        if (GetMode() == CatalogPickerForm.FormMode.Normal && entry.hoc() == EventKind.CategoryChanged)
+        if (GetMode() == CatalogPickerForm.FormMode.TaskList && entry.hoc() == EventKind.CategoryChanged)
         {
             // Skips the server round trip when the shown list is still current.
             if (!IsDataStale())
@@ -244,7 +244,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
             return;
         }
         // The static field is set before loading so the closed handler can clear it again.
-        window = new FmaSearchForm(CatalogPickerForm.FormMode.Normal);
+        window = new FmaSearchForm(CatalogPickerForm.FormMode.TaskList);
 
         //この子ウインドウのオーナーを設定する
         window.MdiParent = AppContext.dnn();
@@ -286,7 +286,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         // returns null as an accepted empty choice.
         accepted = true;
 
-        FmaSearchForm form = new FmaSearchForm(CatalogPickerForm.FormMode.Dialog);
+        FmaSearchForm form = new FmaSearchForm(CatalogPickerForm.FormMode.TaskPicker);
         try
         {
             form.exceptFmaId = exceptFmaId;
@@ -361,7 +361,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
     {
         // Only the standalone instance clears the shared window field and unregisters, matching
         // the registration in the constructor.
-        if (GetMode() == CatalogPickerForm.FormMode.Normal)
+        if (GetMode() == CatalogPickerForm.FormMode.TaskList)
         {
             window = null;
             AppContext.don(new EntryAction(OnEntryChanged));

@@ -26,7 +26,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             this.Text = UiText.BrowserTitle();
             this.UpdateDropState();
             this.InitializeIcons();
-            if (mode == CatalogPickerForm.FormMode.Browse) {
+            if (mode == CatalogPickerForm.FormMode.TaskList) {
                 AppContext.AddEntryHandler(new EntryAction(this.OnEntryLogged));
             }
         }
@@ -39,7 +39,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
         /// catalog-change entry.
         /// </summary>
         private void OnEntryLogged(AuditEntry2 entry) {
-            if (this.GetMode() == CatalogPickerForm.FormMode.Browse && entry.GetKind() == EventKind.CatalogChanged) {
+            if (this.GetMode() == CatalogPickerForm.FormMode.TaskList && entry.GetKind() == EventKind.CatalogChanged) {
                 if (!this.IsDataStale()) {
                     return;
                 }
@@ -229,7 +229,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
                 ItemBrowserForm.instance.BringToFront();
                 return;
             }
-            ItemBrowserForm.instance = new ItemBrowserForm(CatalogPickerForm.FormMode.Browse);
+            ItemBrowserForm.instance = new ItemBrowserForm(CatalogPickerForm.FormMode.TaskList);
             ItemBrowserForm.instance.MdiParent = (System.Windows.Forms.Form)AppContext.GetMainForm();
             if (!ItemBrowserForm.instance.LoadCatalog(false)) {
                 ItemBrowserForm.instance.Dispose();
@@ -253,7 +253,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
         /// </summary>
         public static ColumnDefinition SelectItem(System.Nullable<int> selectedId, System.Nullable<int> excludedFolderId, out bool accepted, ItemPredicate filter) {
             accepted = true;
-            ItemBrowserForm form = new ItemBrowserForm(CatalogPickerForm.FormMode.Select);
+            ItemBrowserForm form = new ItemBrowserForm(CatalogPickerForm.FormMode.TaskPicker);
             try {
                 form.excludedFolderId = excludedFolderId;
                 form.ItemFilter = filter;
@@ -294,7 +294,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
         /// method.
         /// </summary>
         private void OnFormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e) {
-            if (this.GetMode() == CatalogPickerForm.FormMode.Browse) {
+            if (this.GetMode() == CatalogPickerForm.FormMode.TaskList) {
                 ItemBrowserForm.instance = null;
                 AppContext.RemoveEntryHandler(new EntryAction(this.OnEntryLogged));
             }

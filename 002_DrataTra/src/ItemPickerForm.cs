@@ -31,7 +31,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         this.Text = string.Format(UiText.ftb(), this.listing.GetTitle(), this.page.GetNumber());
         this.UpdateDropState();
         this.UpdateButtons();
-        if (mode == CatalogPickerForm.FormMode.Normal)
+        if (mode == CatalogPickerForm.FormMode.TaskList)
         {
             AppContext.doo(new MessageHandler(this.OnMessage));
         }
@@ -42,7 +42,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     /// </summary>
     private void OnMessage(FlagItem message)
     {
-        if (this.GetMode() == CatalogPickerForm.FormMode.Normal)
+        if (this.GetMode() == CatalogPickerForm.FormMode.TaskList)
         {
             if (message.hoc() == EventKind.Changed)
             {
@@ -197,7 +197,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         }
         else
         {
-            singleton = new ItemPickerForm(CatalogPickerForm.FormMode.Normal, listing, page, option);
+            singleton = new ItemPickerForm(CatalogPickerForm.FormMode.TaskList, listing, page, option);
             singleton.MdiParent = AppContext.dnn();
             if (singleton.LoadCatalog(false))
             {
@@ -225,7 +225,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     public static CategoryNode2 SelectWithFilter(int? selectedId, int? excludedId, out bool accepted, ItemPredicate filter, Listing listing, PageRecord page, bool option)
     {
         accepted = true;
-        ItemPickerForm form = new ItemPickerForm(CatalogPickerForm.FormMode.Dialog, listing, page, option);
+        ItemPickerForm form = new ItemPickerForm(CatalogPickerForm.FormMode.TaskPicker, listing, page, option);
         try
         {
             form.excludedId = excludedId;
@@ -268,7 +268,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     /// </summary>
     private void OnFormClosed(object sender, FormClosedEventArgs args)
     {
-        if (this.GetMode() == CatalogPickerForm.FormMode.Normal)
+        if (this.GetMode() == CatalogPickerForm.FormMode.TaskList)
         {
             singleton = null;
             AppContext.dop(new MessageHandler(this.OnMessage));

@@ -3443,7 +3443,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             return;
         }
 
-        ItemSelectionForm3 form = new ItemSelectionForm3(CatalogPickerForm.FormMode.Normal);
+        ItemSelectionForm3 form = new ItemSelectionForm3(CatalogPickerForm.FormMode.TaskList);
         form.isLinkMode = isLinkMode;
         form.catalogKind = kind;
         if (!form.LoadCatalog(false))

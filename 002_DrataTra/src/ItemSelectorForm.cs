@@ -14,7 +14,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 		this.Text = UiText.GetFoldersTitle();
 		UpdateDropState();
 		UpdateButtons();
-		if (mode == CatalogPickerForm.FormMode.Select)
+		if (mode == CatalogPickerForm.FormMode.TaskList)
 		{
 			// Only the non-modal picker listens for audit entries; the FormClosed handler removes
 			// this registration again.
@@ -24,7 +24,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 
 	private void  OnAuditEntry(AuditEntry2 entry)
 	{
-		if (GetMode() == CatalogPickerForm.FormMode.Select)
+		if (GetMode() == CatalogPickerForm.FormMode.TaskList)
 		{
 			if (entry.GetKind() == EventKind.FoldersChanged)
 			{
@@ -192,7 +192,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 			instance.BringToFront();
 			return ;
 		}
-		instance = new ItemSelectorForm(CatalogPickerForm.FormMode.Select);
+		instance = new ItemSelectorForm(CatalogPickerForm.FormMode.TaskList);
 		instance.MdiParent = AppContext.GetMainForm();
 		if (!instance.LoadCatalog(false))
 		{
@@ -215,7 +215,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 	public static FolderNode SelectItemWithFilter(System.Nullable<int> selectedId, System.Nullable<int> excludeId, out bool cancelled, ItemPredicate filter)
 	{
 		cancelled = true;
-		ItemSelectorForm frm = new ItemSelectorForm(CatalogPickerForm.FormMode.SelectMessage);
+		ItemSelectorForm frm = new ItemSelectorForm(CatalogPickerForm.FormMode.TaskPicker);
 		try
 		{
 			frm.excludedId = excludeId;
@@ -293,7 +293,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 		this.nameColumn.Width = this.nameColumn.GetPreferredWidth(System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
 		this.FormClosed += delegate(object sender, System.Windows.Forms.FormClosedEventArgs args)
 		{
-			if (GetMode() == CatalogPickerForm.FormMode.Select)
+			if (GetMode() == CatalogPickerForm.FormMode.TaskList)
 			{
 				instance = null;
 				AppContext.RemoveAuditHandler(OnAuditEntry);

@@ -50,7 +50,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         UpdateDropState();
         UpdateButtonVisibility();
 
-        if (mode == CatalogPickerForm.FormMode.List)
+        if (mode == CatalogPickerForm.FormMode.TaskList)
         {
             // Only the list window subscribes to global events; the FormClosed handler
             // unsubscribes with a new delegate over the same method, which removes this
@@ -67,7 +67,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
     /// </param>
     private void OnGlobalEvent(AuditEntry2 pe)
     {
-        if (GetMode() != CatalogPickerForm.FormMode.List)
+        if (GetMode() != CatalogPickerForm.FormMode.TaskList)
         {
             return;
         }
@@ -320,7 +320,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
             return;
         }
 
-        _instance = new ItemSelectorForm2(CatalogPickerForm.FormMode.List);
+        _instance = new ItemSelectorForm2(CatalogPickerForm.FormMode.TaskList);
         _instance.MdiParent = (Form)AppContext.dnn();
 
         // If the first load fails, the half-built form is disposed and the field reset so the next
@@ -385,7 +385,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         caneceled = true;
 
         ItemSelectorForm2 af =
-            new ItemSelectorForm2(CatalogPickerForm.FormMode.Selector);
+            new ItemSelectorForm2(CatalogPickerForm.FormMode.TaskPicker);
         try
         {
             // The exclusion and filter must be set before LoadCatalog, because the tree is built
@@ -490,7 +490,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         _nameColumn.Width = _nameColumn.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
         FormClosed += (sender, args) =>
         {
-            if (GetMode() == CatalogPickerForm.FormMode.List)
+            if (GetMode() == CatalogPickerForm.FormMode.TaskList)
             {
                 _instance = null;
                 AppContext.don(new EntryAction(OnGlobalEvent));

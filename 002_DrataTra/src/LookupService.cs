@@ -52,7 +52,7 @@ internal sealed class LookupService : CatalogPickerForm
 
         // Only the standalone window listens for change events; dialog instances are short-lived
         // and never register.
-        if (mode == CatalogPickerForm.FormMode.Normal)
+        if (mode == CatalogPickerForm.FormMode.TaskList)
         {
             // 更新イベントを登録
             AppContext.dom(new EntryAction(OnEntryChanged));
@@ -66,7 +66,7 @@ internal sealed class LookupService : CatalogPickerForm
     private void OnEntryChanged(AuditEntry2 entry)
     {
         // Events of other kinds, or arriving while in dialog mode, are ignored.
-        if (GetMode() == CatalogPickerForm.FormMode.Normal && entry.hoc() == EventKind.GroupChanged)
+        if (GetMode() == CatalogPickerForm.FormMode.TaskList && entry.hoc() == EventKind.GroupChanged)
         {
             // Skips the server round trip when the shown list is still current.
             if (!IsDataStale())
@@ -240,7 +240,7 @@ internal sealed class LookupService : CatalogPickerForm
             window.BringToFront();
             return;
         }
-        window = new LookupService(CatalogPickerForm.FormMode.Normal);
+        window = new LookupService(CatalogPickerForm.FormMode.TaskList);
 
         //この子ウインドウのオーナーを設定する
         window.MdiParent = AppContext.dnn();
@@ -282,7 +282,7 @@ internal sealed class LookupService : CatalogPickerForm
         // returns null as an accepted empty choice.
         accepted = true;
 
-        LookupService form = new LookupService(CatalogPickerForm.FormMode.Dialog);
+        LookupService form = new LookupService(CatalogPickerForm.FormMode.TaskPicker);
         try
         {
             form.exceptMapId = exceptMapId;
@@ -343,7 +343,7 @@ internal sealed class LookupService : CatalogPickerForm
     {
         // Only the standalone instance clears the shared window field and unregisters, matching
         // the registration in the constructor.
-        if (GetMode() == CatalogPickerForm.FormMode.Normal)
+        if (GetMode() == CatalogPickerForm.FormMode.TaskList)
         {
             window = null;
             AppContext.don(new EntryAction(OnEntryChanged));

@@ -20,7 +20,7 @@ sealed class PageTreeForm:CatalogPickerForm
 
         // Only the child window listens for audit entries; the closing handler unsubscribes in the
         // same mode, keeping subscribe and unsubscribe paired.
-        if (mode == CatalogPickerForm.FormMode.Window)
+        if (mode == CatalogPickerForm.FormMode.TaskList)
         {
             AppContext.dom(new EntryAction(OnAuditEntry));
         }
@@ -31,7 +31,7 @@ sealed class PageTreeForm:CatalogPickerForm
 
     private void OnAuditEntry(AuditEntry2 entry)
     {
-        if(GetMode()==CatalogPickerForm.FormMode.Window)
+        if(GetMode()==CatalogPickerForm.FormMode.TaskList)
         {
             if (entry.hoc() == ReplyStatus.Success)
             {
@@ -187,7 +187,7 @@ sealed class PageTreeForm:CatalogPickerForm
         }
         else
         {
-            instance = new PageTreeForm(CatalogPickerForm.FormMode.Window);
+            instance = new PageTreeForm(CatalogPickerForm.FormMode.TaskList);
             instance.MdiParent = AppContext.dnn();
             // If the first load fails the new window is disposed and the slot cleared, so the next
             // call tries again.
@@ -210,7 +210,7 @@ sealed class PageTreeForm:CatalogPickerForm
         // Success is true for OK with a selected row and for Ignore; a failed load, cancel, or OK
         // with no current row returns null with success false.
         success = true;
-        using (PageTreeForm form = new PageTreeForm(CatalogPickerForm.FormMode.Dialog))
+        using (PageTreeForm form = new PageTreeForm(CatalogPickerForm.FormMode.TaskPicker))
         {
             form.excludedId = excluded;
             form.ItemFilter = filter;
@@ -282,7 +282,7 @@ sealed class PageTreeForm:CatalogPickerForm
         nameColumn.Width = nameColumn.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
         FormClosed += new FormClosedEventHandler((sender, args) =>
         {
-            if (GetMode() == CatalogPickerForm.FormMode.Window)
+            if (GetMode() == CatalogPickerForm.FormMode.TaskList)
             {
                 instance = null;
                 AppContext.don(new EntryAction(OnAuditEntry));

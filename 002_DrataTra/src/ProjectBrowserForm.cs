@@ -25,7 +25,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         this.Text = UiText.gwg();
         this.UpdateDropState();
         this.InitializeIcons();
-        if (mode == FormMode.Zoom)
+        if (mode == FormMode.TaskList)
         {
             // Only the Zoom window subscribes to audit entries. OnFormClosed unsubscribes the same
             // handler, so the subscribe and unsubscribe must stay paired by mode.
@@ -37,7 +37,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     {
         // A document update only triggers a reload when the catalog reports its data as stale,
         // which avoids rebuilding the grid on every event.
-        if ((this.GetMode() == FormMode.Zoom) && (entry.hoc() == EventKind.DocumentUpdated))
+        if ((this.GetMode() == FormMode.TaskList) && (entry.hoc() == EventKind.DocumentUpdated))
         {
             if (!this.IsDataStale())
             {
@@ -318,7 +318,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         }
         else
         {
-            instance = new ProjectBrowserForm(FormMode.Zoom);
+            instance = new ProjectBrowserForm(FormMode.TaskList);
             instance.MdiParent = AppContext.dnn();
             if (!instance.LoadCatalog(false))
             {
@@ -345,7 +345,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     public static ReportRow SelectItemWithFilter(int? selectedId, int? excludedId, out bool found, ItemPredicate filter)
     {
         found = true;
-        using (ProjectBrowserForm form = new ProjectBrowserForm(FormMode.Dialog))
+        using (ProjectBrowserForm form = new ProjectBrowserForm(FormMode.TaskPicker))
         {
             form.excludedId = excludedId;
             form.ItemFilter = filter;
@@ -391,7 +391,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     /// </summary>
     private void OnFormClosed(object sender, FormClosedEventArgs e)
     {
-        if (this.GetMode() == FormMode.Zoom)
+        if (this.GetMode() == FormMode.TaskList)
         {
             instance = null;
             AppContext.don(new EntryAction(this.OnAuditEntry));

@@ -48,7 +48,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
         
         // Only the console window listens for audit entries; FormClosed unsubscribes under the
         // same condition.
-        if (enumLoadType == FormMode.Console)
+        if (enumLoadType == FormMode.TaskList)
         {
             AppContext.Subscribe(new EntryAction(OaDispatch));
         }
@@ -89,7 +89,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
     private void OaDispatch(AuditEntry2 je)
     {
         // The handler reloads only for account-group entries, and only when the data is stale.
-        if(GetMode() != FormMode.Console) return;
+        if(GetMode() != FormMode.TaskList) return;
         if(je.GetKind() != EventKind.AccountGroup) return;
         if(!IsDataStale()) return;
 
@@ -204,7 +204,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
             return;
         }
 
-        openInstance = new SegmentListForm(FormMode.Console);
+        openInstance = new SegmentListForm(FormMode.TaskList);
         // The form is set as an MDI child of the main window before its data is loaded.
         openInstance.MdiParent = AppContext.GetMainForm();
         //再加载这个界面的数据
@@ -227,7 +227,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
         // returns a result other than OK or Ignore. A failed load, Ignore, and a returned
         // selection all clear it.
         bHasSomeError = true;
-        using (SegmentListForm _objModalForm = new SegmentListForm(FormMode.Modal))
+        using (SegmentListForm _objModalForm = new SegmentListForm(FormMode.TaskPicker))
         {
             _objModalForm.subjectId = SubjectID;
             _objModalForm.ItemFilter = sFieldDeleteList;
@@ -354,7 +354,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
         // 
         FormClosed += (delegate(object sender, FormClosedEventArgs e)
         {
-            if (GetMode() == FormMode.Console)
+            if (GetMode() == FormMode.TaskList)
             {
                 openInstance = null;
                 AppContext.Unsubscribe(OaDispatch);

@@ -75,7 +75,7 @@ class TemplatePickerForm : CatalogPickerForm {
         this.InitializeView();
 
         // Register master data handler
-        if (mode == CatalogPickerForm.FormMode.Normal) {
+        if (mode == CatalogPickerForm.FormMode.TaskList) {
             // Only the non-modal window listens for master data events; selector dialogs never
             // subscribe, and the FormClosed handler unsubscribes only in Normal mode, so each
             // subscription is paired with exactly one removal.
@@ -97,7 +97,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // The instance is stored before LoadCatalog runs, so it is already set while the first
         // load is in progress.
-        TemplatePickerForm.activeInstance = new TemplatePickerForm(CatalogPickerForm.FormMode.Normal);
+        TemplatePickerForm.activeInstance = new TemplatePickerForm(CatalogPickerForm.FormMode.TaskList);
         TemplatePickerForm.activeInstance.MdiParent = AppContext.dnn();
 
         // If the first load fails, the form is disposed and the field cleared so the next call
@@ -127,7 +127,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // success starts true so that Cancel-like results that fall through still end as false
         // below, while Ignore returns null with success still true.
         success = true;
-        TemplatePickerForm form = new TemplatePickerForm(CatalogPickerForm.FormMode.Selector);
+        TemplatePickerForm form = new TemplatePickerForm(CatalogPickerForm.FormMode.TaskPicker);
 
         try {
             form.excludedGroup = excludedGroup;
@@ -181,7 +181,7 @@ class TemplatePickerForm : CatalogPickerForm {
     /// </summary>
     private void OnAuditEntry(AuditEntry2 entry) {
         // Only master data events matter, and only for the shared window.
-        if (base.GetMode() == CatalogPickerForm.FormMode.Normal &&
+        if (base.GetMode() == CatalogPickerForm.FormMode.TaskList &&
             entry.hoc() == EventKind.MasterData) {
 
             // Skips the reload when the base class reports the loaded data as still current, so
@@ -786,7 +786,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // TemplatePickerForm::FormClosed
 
         this.FormClosed += new System.Windows.Forms.FormClosedEventHandler((object sender, System.Windows.Forms.FormClosedEventArgs args) => {
-            if (this.GetMode() == CatalogPickerForm.FormMode.Normal) {
+            if (this.GetMode() == CatalogPickerForm.FormMode.TaskList) {
                 TemplatePickerForm.activeInstance = null;
 
                 AppContext.don(new EntryAction(this.OnAuditEntry));

@@ -265,7 +265,7 @@ internal sealed class UiCategoryFundPlanBudgetAwarenessEditOptionsForm : Catalog
     public static KeyedItem ShowPicker(string code, bool isRevenue, CatalogKind kind, bool unused, out bool initOk)
     {
         initOk = true;
-        UiCategoryFundPlanBudgetAwarenessEditOptionsForm form = new UiCategoryFundPlanBudgetAwarenessEditOptionsForm(FormMode.Select);
+        UiCategoryFundPlanBudgetAwarenessEditOptionsForm form = new UiCategoryFundPlanBudgetAwarenessEditOptionsForm(FormMode.TaskPicker);
         try
         {
             form.isRevenue = isRevenue;

@@ -461,7 +461,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
         this.Text = UiText.GetSubAccountsTitle();
         this.UpdateDropState();
         this.UpdateButtons();
-        if ((mode == CatalogPickerForm.FormMode.for_view_only)) {
+        if ((mode == CatalogPickerForm.FormMode.TaskList)) {
             AppContext.AddEntryHandler(new EntryAction(this.OnEntry));
         }
     }
@@ -474,7 +474,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
     /// catalog is skipped, which avoids rebuilding the tree on every update.
     /// </summary>
     private void OnEntry(AuditEntry2 entry) {
-        if (((this.GetMode() == CatalogPickerForm.FormMode.for_view_only) 
+        if (((this.GetMode() == CatalogPickerForm.FormMode.TaskList) 
                     && (entry.GetKind() == EventKind.BudgetDataUpdated))) {
             if ((this.IsDataStale() == false)) {
                 return;
@@ -605,7 +605,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
             SelectionGridForm.instance.BringToFront();
             return;
         }
-        SelectionGridForm.instance = new SelectionGridForm(CatalogPickerForm.FormMode.for_view_only);
+        SelectionGridForm.instance = new SelectionGridForm(CatalogPickerForm.FormMode.TaskList);
         SelectionGridForm.instance.MdiParent = AppContext.GetMainForm();
         if ((SelectionGridForm.instance.LoadCatalog(false) == false)) {
             SelectionGridForm.instance.Dispose();
@@ -626,7 +626,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
     /// </summary>
     public static TreeNode2 SelectWith(System.Nullable<int> selectedId, System.Nullable<int> excludedId, out bool found, ItemPredicate filter) {
         found = true;
-        SelectionGridForm form = new SelectionGridForm(CatalogPickerForm.FormMode.for_selection);
+        SelectionGridForm form = new SelectionGridForm(CatalogPickerForm.FormMode.TaskPicker);
         try {
             form.excludedId = excludedId;
             form.ItemFilter = filter;
@@ -700,7 +700,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
         this.nameColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
         this.nameColumn.Width = (this.nameColumn.GetPreferredWidth(System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells, false) + 5);
         this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(((object sender, System.Windows.Forms.FormClosedEventArgs args) => {
-                    if ((this.GetMode() == CatalogPickerForm.FormMode.for_view_only)) {
+                    if ((this.GetMode() == CatalogPickerForm.FormMode.TaskList)) {
                         SelectionGridForm.instance = null;
                         AppContext.RemoveEntryHandler(new EntryAction(this.OnEntry));
                     }

@@ -19,7 +19,7 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
     private bool isNoteMode = false;                                                       // true si en mode note, false si en mode projet
     private System.ComponentModel.IContainer components = null;
 
-    public YearPickerDialog(bool pNote) : base(CatalogPickerForm.FormMode.CreateNew)
+    public YearPickerDialog(bool pNote) : base(CatalogPickerForm.FormMode.TaskPicker)
     {
         isNoteMode = pNote;
 

@@ -22,7 +22,7 @@ namespace DrataTra {
 			Text = UiText.fyo();
 			UpdateDropState();
 			UpdateButtons();
-			if (mode == CatalogPickerForm.FormMode.List) {
+			if (mode == CatalogPickerForm.FormMode.TaskList) {
 				AppContext.dom(new EntryAction(OnEntryChanged));
 			}
 		}
@@ -31,7 +31,7 @@ namespace DrataTra {
 		/// Reloads only on FMA updates, and only when the data is stale.
 		/// </summary>
 		private void OnEntryChanged(AuditEntry2 entry) {
-			if (GetMode() == CatalogPickerForm.FormMode.List) {
+			if (GetMode() == CatalogPickerForm.FormMode.TaskList) {
 				if (entry.hoc() == EventKind.FMAUpdate) {
 					if (!IsDataStale()) {
 						return;
@@ -153,7 +153,7 @@ namespace DrataTra {
 				instance.BringToFront();
 				return;
 			}
-			instance = new ItemListForm(CatalogPickerForm.FormMode.List);
+			instance = new ItemListForm(CatalogPickerForm.FormMode.TaskList);
 			instance.MdiParent = AppContext.dnn();
 			if (!instance.LoadCatalog(false)) {
 				instance.Dispose();
@@ -173,7 +173,7 @@ namespace DrataTra {
 		/// </summary>
 		public static NavigationNode SelectItemWithFilter(int? selectedId, int? excludeId, out bool selected, ItemPredicate filter) {
 			selected = true;
-			ItemListForm form = new ItemListForm(CatalogPickerForm.FormMode.Select);
+			ItemListForm form = new ItemListForm(CatalogPickerForm.FormMode.TaskPicker);
 			try {
 				form.excludedId = excludeId;
 				form.ItemFilter = filter;
@@ -207,7 +207,7 @@ namespace DrataTra {
 		}
 
 		private void HandleFormClosed(object sender, FormClosedEventArgs e) {
-			if (GetMode() == CatalogPickerForm.FormMode.List) {
+			if (GetMode() == CatalogPickerForm.FormMode.TaskList) {
 				instance = null;
 				AppContext.don(new EntryAction(OnEntryChanged));
 			}
