@@ -484,7 +484,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         }
     }
 
-    protected override void MoveItem(TreeGridRow row, TreeGridRow targetRow)
+    protected override void MoveRow(TreeGridRow row, TreeGridRow targetRow)
     {
         CategoryNode targetGroup = targetRow.Tag as CategoryNode;
         CategoryNode group = row.Tag as CategoryNode;
@@ -570,7 +570,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         return columns;
     }
 
-    protected override bool SupportsExport()
+    protected override bool SupportsHiding()
     {
         return true;
     }

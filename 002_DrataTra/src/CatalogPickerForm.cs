@@ -1983,7 +1983,7 @@ class CatalogPickerForm : Form
         {
             return null;
         }
-        public sealed override void __nd151bdfc273757adad0d8538(int ? e)
+        public sealed override void SetMaxRows(int ? e)
         {
         }
 

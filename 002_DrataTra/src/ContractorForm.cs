@@ -707,7 +707,7 @@ internal sealed class ContractorForm : CatalogPickerForm
     /// new_node must be a group row: new_parent.GetId() is dereferenced with no null check. Every
     /// field of the moved entry is resent unchanged apart from the parent.
     /// </summary>
-    protected override void MoveItem(TreeGridRow node, TreeGridRow new_node)
+    protected override void MoveRow(TreeGridRow node, TreeGridRow new_node)
     {
         NavigationNode new_parent = new_node.Tag as NavigationNode;
         NavigationNode node_letter = node.Tag as NavigationNode;
@@ -813,7 +813,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         };
     }
 
-    protected override bool SupportsExport()
+    protected override bool SupportsHiding()
     {
         return true;
     }

@@ -731,7 +731,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       // Rows are tagged with Folder objects in LoadItems, so the node is expected to be a Folder
       // and the cast throws for any other type.
       Folder folder = (Folder)node;
-      return FolderRules.CanSelectFolder(folder.GetId());
+      return FolderRules.ShowExisting(folder.GetId());
    }
    protected override bool TryRemove(NodeBase node) {
       if (node == null) {
@@ -751,7 +751,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       // id is assigned before the call because out parameters must be definitely assigned on every
       // path.
       id = -1;
-      return FolderRules.TryGetDefaultFolderId(out id);
+      return FolderRules.ShowNew(out id);
    }
    protected override bool TryGetId(NodeBase node, out int id) {
       id = -1;
@@ -759,7 +759,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
          return false;
       }
       Folder folder = (Folder)node;
-      return FolderRules.TryGetFolderId(folder, out id);
+      return FolderRules.ShowCreate(folder, out id);
    }
    /// <summary>
    /// Keeps a single Display window. A second call reloads and raises the existing one instead of

@@ -453,7 +453,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	}
 	;
 	}
-	protected override bool AllowsExport() {
+	protected override bool SupportsHiding() {
 		return true;
 	}
 	protected override ActionKind GetExportFormat() {

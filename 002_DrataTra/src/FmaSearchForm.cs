@@ -180,7 +180,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         // throws.
         if (n == null) return false;
         CategoryNode fma = (CategoryNode)n;
-        return EntryRules.znl(fma.GetOrderIndex());
+        return EntryRules.ShowById(fma.GetOrderIndex());
     }
 
     /// <summary>
@@ -212,7 +212,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
     {
         // The out value is assigned before the call, so it holds -1 if the call throws.
         id = -1;
-        return EntryRules.znk(out id);
+        return EntryRules.ShowNew(out id);
     }
 
     /// <summary>
@@ -226,7 +226,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         id = -1;
         if (n == null) return false;
         CategoryNode fma = (CategoryNode)n;
-        return EntryRules.zni(fma, out id);
+        return EntryRules.ShowEdit(fma, out id);
     }
     #endregion
 
@@ -342,7 +342,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         return true;
     }
 
-    protected override bool __ndaf83f8ef404b6a9ff7ca0ad()
+    protected override bool SupportsHiding()
     {
         return true;
     }

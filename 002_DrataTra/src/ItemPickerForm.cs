@@ -147,7 +147,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         {
             return false;
         }
-        return aod.wnr(((CategoryNode2) node).GetId(), this.listing, this.page, this.option);
+        return RecordEditForm.ShowEditDialogById(((CategoryNode2) node).GetId(), this.listing, this.page, this.option);
     }
 
     protected override bool TryRemove(NodeBase node)
@@ -172,7 +172,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     protected override bool TryGetSelectedId(out int id)
     {
         id = -1;
-        return aod.wnq(out id, this.listing, this.page, this.option);
+        return RecordEditForm.ShowAddDialog(out id, this.listing, this.page, this.option);
     }
 
     protected override bool TryGetId(NodeBase node, out int id)
@@ -182,7 +182,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         {
             return false;
         }
-        return aod.wno((CategoryNode2) node, out id, this.listing, this.page, this.option);
+        return RecordEditForm.ShowEditDialog((CategoryNode2) node, out id, this.listing, this.page, this.option);
     }
 
     /// <summary>
@@ -280,7 +280,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         return true;
     }
 
-    protected override bool __ndaf83f8ef404b6a9ff7ca0ad()
+    protected override bool SupportsHiding()
     {
         return true;
     }

@@ -3395,7 +3395,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         return false;
     }
 
-    protected override bool __ne72ef0bb03340d905be58079()
+    protected override bool CanSelectGroups()
     {
         return false;
     }
@@ -3485,7 +3485,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     {
     }
 
-    protected override void __nb432d1ceae23d5f1feb8cdb5(TreeGridRow row, TreeGridRow nextVisible)
+    protected override void MoveRow(TreeGridRow row, TreeGridRow nextVisible)
     {
     }
 

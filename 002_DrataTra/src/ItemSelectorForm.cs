@@ -253,7 +253,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 		return true;
 	}
 
-	protected override bool CanExport()
+	protected override bool SupportsHiding()
 	{
 		return true;
 	}

@@ -227,7 +227,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         // here.
         CategoryNode3 categoryNode = (CategoryNode3)e;
 
-        return GroupRules.aaai(categoryNode.GetId());
+        return GroupRules.IsValidCode(categoryNode.GetId());
     }
 
     /// <summary>
@@ -277,7 +277,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         // The out value is set before the call so it is defined even if the call returns early;
         // the call overwrites it anyway.
         level = -1;
-        return GroupRules.aaah(out level);
+        return GroupRules.TryGetNextId(out level);
     }
 
     /// <summary>
@@ -302,7 +302,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
 
         CategoryNode3 categoryNode = (CategoryNode3)e;
         return
-            GroupRules.aaaf(categoryNode, out level);
+            GroupRules.TryGetRowId(categoryNode, out level);
     }
 
     /// <summary>
@@ -456,7 +456,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         return true;
     }
 
-    protected override bool AllowsRefresh()
+    protected override bool SupportsHiding()
     {
         return true;
     }

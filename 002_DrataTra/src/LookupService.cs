@@ -355,7 +355,7 @@ internal sealed class LookupService : CatalogPickerForm
         return true;
     }
 
-    protected override bool __ndaf83f8ef404b6a9ff7ca0ad()
+    protected override bool SupportsHiding()
     {
         return true;
     }

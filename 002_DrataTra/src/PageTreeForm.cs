@@ -250,7 +250,7 @@ sealed class PageTreeForm:CatalogPickerForm
     {
         return true;
     }
-    protected override bool IsDialogAllowed()
+    protected override bool SupportsHiding()
     {
         return true;
     }

@@ -223,7 +223,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             return false;
         }
         TreeNode2 node = (TreeNode2) e;
-        return hh.dma(node.GetId());
+        return SelectionRules.CanSelectId(node.GetId());
     }
 
     protected override bool TryRemove(NodeBase e)
@@ -280,7 +280,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     protected override bool TryGetNextId(out int id)
     {
         id = -1;
-        return hh.dlz(out id);
+        return SelectionRules.TryGetDefaultId(out id);
     }
 
     protected override bool TryGetId(NodeBase e, out int id)
@@ -302,7 +302,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             return false;
         }
         TreeNode2 node = (TreeNode2) e;
-        return hh.dlx(node, out id);
+        return SelectionRules.TryGetNodeId(node, out id);
     }
 
     /// <summary>
@@ -479,7 +479,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     /// catalog is reloaded even when the service reports an error, so the grid always reflects the
     /// server state.
     /// </summary>
-    protected override void MoveItem(TreeGridRow row, TreeGridRow targetRow)
+    protected override void MoveRow(TreeGridRow row, TreeGridRow targetRow)
     {
         TreeNode2 targetNode = targetRow.Tag as TreeNode2;
         TreeNode2 node = row.Tag as TreeNode2;
@@ -519,7 +519,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         TreeNode2 node = e.Tag as TreeNode2;
         if (node != null)
         {
-            if (hh.dly(node, out id))
+            if (SelectionRules.TryEditNode(node, out id))
             {
                 this.LoadCatalog(false);
                 this.SelectRowById(new int?(id), true);
@@ -576,7 +576,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         return columns;
     }
 
-    protected override bool AllowsExport()
+    protected override bool SupportsHiding()
     {
         return true;
     }

@@ -522,7 +522,7 @@ class TemplatePickerForm : CatalogPickerForm {
     /// <summary>
     /// Moves a folder or a payment register template into another folder
     /// </summary>
-    protected override void __nb432d1ceae23d5f1feb8cdb5(TreeGridRow row, TreeGridRow targetRow) {
+    protected override void MoveRow(TreeGridRow row, TreeGridRow targetRow) {
         // The target row is expected to hold a folder; targetGroup is dereferenced without a null
         // check.
         GroupNode targetGroup = targetRow.Tag as GroupNode;
@@ -639,7 +639,7 @@ class TemplatePickerForm : CatalogPickerForm {
     /// <summary>
     /// Dataset for CSV export
     /// </summary>
-    protected override bool __ndaf83f8ef404b6a9ff7ca0ad() {
+    protected override bool SupportsHiding() {
         return true;
     }
 

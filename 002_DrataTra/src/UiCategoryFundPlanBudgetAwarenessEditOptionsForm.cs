@@ -183,7 +183,7 @@ internal sealed class UiCategoryFundPlanBudgetAwarenessEditOptionsForm : Catalog
         return false;
     }
 
-    protected override bool IsRevenueMode()
+    protected override bool CanSelectGroups()
     {
         return isRevenue;
     }
@@ -327,7 +327,7 @@ internal sealed class UiCategoryFundPlanBudgetAwarenessEditOptionsForm : Catalog
     {
     }
 
-    protected override void OnRowMoved(TreeGridRow row, TreeGridRow target)
+    protected override void MoveRow(TreeGridRow row, TreeGridRow target)
     {
     }
 

@@ -217,7 +217,7 @@ namespace DrataTra {
 			return true;
 		}
 
-		protected override bool __ndaf83f8ef404b6a9ff7ca0ad() {
+		protected override bool SupportsHiding() {
 			return true;
 		}
 
