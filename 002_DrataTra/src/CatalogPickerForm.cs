@@ -2567,7 +2567,7 @@ class CatalogPickerForm : Form
     private ColumnDefinition2 LoadExportFormat()
     {               
         bool selected;
-        RecordEntry2 entry = ye.nta(null, null, out selected, GetDefaultMode());
+        RecordEntry2 entry = ImportFormatForm.SelectFormat(null, null, out selected, GetDefaultMode());
         // A cancelled choice or a missing entry aborts the export silently; a failed server reply
         // shows its message before aborting.
         if (!selected || entry == null)
@@ -2575,9 +2575,9 @@ class CatalogPickerForm : Form
             return null;
         }
 
-        DetailRecord4 reply = DelegateBridge.ipr(new BalanceRequest(AppContext.dno().zjm(), AppContext.dno().uho(), entry.GetEntryId()));
+        DetailRecord4 reply = DelegateBridge.ConvertBalanceRequestToDetailRecord4(new BalanceRequest(AppContext.dno().zjm(), AppContext.dno().uho(), entry.GetEntryId()));
 
-        if (reply.GetMode() != lq.Success)
+        if (reply.GetMode() != ResultCode.Success)
         {
             AppContext.dql(reply.GetDescription());
             return null;
@@ -3036,9 +3036,9 @@ class CatalogPickerForm : Form
         // can be told apart.
         bool isGroup = CanDeleteRow(Grid.GetCurrentRow());
 
-        GenericReply reply = DelegateBridge.iqb(new SegmentedPayload(AppContext.dno().zjm(), AppContext.dno().uho(), id.Value, GetExportFormat(), isGroup, hidden));
+        GenericReply reply = DelegateBridge.ConvertSegmentedPayloadToGenericReply(new SegmentedPayload(AppContext.dno().zjm(), AppContext.dno().uho(), id.Value, GetExportFormat(), isGroup, hidden));
 
-        if (reply.GetMode() != lq.Success)
+        if (reply.GetMode() != ResultCode.Success)
         {
             AppContext.dql(reply.GetDescription());
         }
