@@ -403,13 +403,12 @@ internal class RecordGrid : DataGridView
     }
 
     /// <summary>
-    /// A column added to the tree grid is not sortable, since the grid's own sorting would mix the
-    /// levels; forms set a column's SortMode after adding it and sort through
-    /// CatalogPickerForm.SortGridByColumn.
+    /// The grid never sorts by itself, since that would mix the levels: an added column sorts only
+    /// programmatically, through CatalogPickerForm.SortGridByColumn, which sets its glyph.
     /// </summary>
     protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
     {
-        e.Column.SortMode = DataGridViewColumnSortMode.NotSortable;
+        e.Column.SortMode = DataGridViewColumnSortMode.Programmatic;
         base.OnColumnAdded(e);
     }
 }
