@@ -791,7 +791,7 @@ public sealed class ItemSelectionForm2 : Form
         }
 
         this.Колонка_с_услугами_для_сортировки.DefaultCellStyle.Format = DateComboHelper.GetNumberFormat(false);
-        this.Таблица_с_услугами_и_группами.GetRows().Clear();
+        this.Таблица_с_услугами_и_группами.GetRootRows().Clear();
         this.Таблица_с_услугами_и_группами.SetImageList(new ImageList());
         this.Таблица_с_услугами_и_группами.GetImageList().Images.Add(ImageResources.FolderIcon());
         this.Таблица_с_услугами_и_группами.GetImageList().Images.Add(ImageResources.FolderOpenIcon());
@@ -799,7 +799,7 @@ public sealed class ItemSelectionForm2 : Form
 
         foreach (Node Для_каждой_группы_перебор_услуг_ in this.Услуги_из_групп)
         {
-            DataRowCollection Заполняем_дерево_с_услугами_и_группами_услуг_ = this.Таблица_с_услугами_и_группами.GetRows();
+            DataRowCollection Заполняем_дерево_с_услугами_и_группами_услуг_ = this.Таблица_с_услугами_и_группами.GetRootRows();
             object[] Наносим_необходимые_данные_в_источник_событий_С_услугами = new object[3]
                                                                                 {
                                                                                     Для_каждой_группы_перебор_услуг_.GetName(),
@@ -869,7 +869,7 @@ public sealed class ItemSelectionForm2 : Form
 
     private void каждая_строчка_и_услуга_в_дереве(ItemSelectionForm2.RowItemAction Обработчик_события_С_услугами)
     {
-        foreach (TreeGridRow Перебор_доступных_услуг_ in this.Таблица_с_услугами_и_группами.GetRows())
+        foreach (TreeGridRow Перебор_доступных_услуг_ in this.Таблица_с_услугами_и_группами.GetRootRows())
         {
             Обработчик_события_С_услугами.Invoke(Перебор_доступных_услуг_, (Node)Перебор_доступных_услуг_.Tag);
             каждая_строчка_и_услуга_для_каждой_группы(Перебор_доступных_услуг_, Обработчик_события_С_услугами);
@@ -883,7 +883,7 @@ public sealed class ItemSelectionForm2 : Form
     /// </summary>
     private void Нажата_кнопка_ОК(object Источник_события, EventArgs Произошло_событие)
     {
-        List<Node> Заводим_новую_коллекцию_и_сюда_вносим_каждую_отмеченную_услугу_ = new List<Node>(this.Таблица_с_услугами_и_группами.GetRows().Count);
+        List<Node> Заводим_новую_коллекцию_и_сюда_вносим_каждую_отмеченную_услугу_ = new List<Node>(this.Таблица_с_услугами_и_группами.GetRootRows().Count);
         каждая_строчка_и_услуга_в_дереве((Строка_с_услугой, Услуга_в_строке) =>
         {
             object Значение_отметки = Строка_с_услугой.GetCells()[this.Колонка_с_услугами_для_выбора.Index].Value;
@@ -970,7 +970,7 @@ public sealed class ItemSelectionForm2 : Form
             return;
         }
 
-        TreeGridRow Вытянули_строки_с_услугами_и_всеми_их_вложенными_услугами_ = (TreeGridRow)(object)this.Таблица_с_услугами_и_группами.GetGridRows()[Аргументы_для_события_.RowIndex];
+        TreeGridRow Вытянули_строки_с_услугами_и_всеми_их_вложенными_услугами_ = (TreeGridRow)(object)this.Таблица_с_услугами_и_группами.GetRows()[Аргументы_для_события_.RowIndex];
         DataGridViewCell Двухмерная_информационная_ячейка_с_услугами_с_определённой_строки = Вытянули_строки_с_услугами_и_всеми_их_вложенными_услугами_.GetCells()[this.Колонка_с_услугами_для_выбора.Index];
         bool Переключили_отметку_в_услуге_ = (bool)Двухмерная_информационная_ячейка_с_услугами_с_определённой_строки.Value;
         Переключили_отметку_в_услуге_ = !Переключили_отметку_в_услуге_;
