@@ -41,7 +41,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
 
         // Only the free-standing catalog listens for budget state changes; picker dialogs are
         // short-lived and never subscribe, so they need no unsubscription.
-        if (mode == FormMode.NotSelected)
+        if (mode == FormMode.TaskList)
         {
             AppContext.AddEntryHandler(new EntryAction(this.FillOnBudgetStateChanged));
         }
@@ -54,7 +54,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     {
         // Only a Closed event on the free-standing catalog reloads it, and only when its data is
         // stale, so other events cause no reload.
-        if (GetMode() == FormMode.NotSelected && e.GetKind() == EventKind.Closed)
+        if (GetMode() == FormMode.TaskList && e.GetKind() == EventKind.Closed)
         {
             if (!IsDataStale())
             {
@@ -145,7 +145,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         {
             AppContext.ShowError(table.GetDescription());
             this.budgetTemplates = null;
-            Grid.GetRows().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
 
@@ -154,7 +154,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         // managers.
         this.hostBudgetIds = table.GetIndexes();
 
-        Grid.GetRows().Clear();
+        Grid.GetRootRows().Clear();
 
         foreach (CategoryNode group in table.GetRows())
         {
@@ -165,7 +165,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
 
             if (!IsFilterSupported() || IsFilterChecked() || !group.GetIsHidden())
             {
-                TreeGridRow row = Grid.GetRows().AddTextRow(group.GetLabel());
+                TreeGridRow row = Grid.GetRootRows().AddTextRow(group.GetLabel());
                 row.Tag = group;
                 row.SetImageIndex(0);
                 row.SetMarked(true);
@@ -187,7 +187,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
             {
                 if (!IsFilterSupported() || IsFilterChecked() || !template.GetIsHidden())
                 {
-                    TreeGridRow row = Grid.GetRows().AddValuesRow(new object[] { template.GetTitle(), DateComboHelper.ToSingleLine(template.GetSummary()) });
+                    TreeGridRow row = Grid.GetRootRows().AddValuesRow(new object[] { template.GetTitle(), DateComboHelper.ToSingleLine(template.GetSummary()) });
                     row.Tag = template;
                     row.SetImageIndex(2);
 
@@ -266,10 +266,10 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         // does, so a group row never confirms a normal pick.
         if (PreserveSelection)
         {
-            return Grid.GetSelectedRow().Tag is StatefulRecordBase;
+            return Grid.GetCurrentRow().Tag is StatefulRecordBase;
         }
 
-        return Grid.GetSelectedRow().Tag is PageRecord;
+        return Grid.GetCurrentRow().Tag is PageRecord;
     }
 
     protected override bool TryGetSelectedId(out int id)
@@ -322,7 +322,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
             return;
         }
 
-        instance = new BudgetTemplateListForm(FormMode.NotSelected);
+        instance = new BudgetTemplateListForm(FormMode.TaskList);
         instance.MdiParent = AppContext.GetMainForm();
         // If the first load fails the window is disposed and the static reference cleared, so the
         // next call starts afresh.
@@ -354,7 +354,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         // failed load, cancel, or OK with no selected row set it to false.
         isConfirmed = true;
 
-        BudgetTemplateListForm aBudgetTemplates = new BudgetTemplateListForm(FormMode.SelectByUser);
+        BudgetTemplateListForm aBudgetTemplates = new BudgetTemplateListForm(FormMode.TaskPicker);
 
         try
         {
@@ -373,9 +373,9 @@ internal class BudgetTemplateListForm : CatalogPickerForm
 
             if (dr == DialogResult.OK)
             {
-                if (aBudgetTemplates.Grid.GetSelectedRow() != null)
+                if (aBudgetTemplates.Grid.GetCurrentRow() != null)
                 {
-                    return (PageRecord)aBudgetTemplates.Grid.GetSelectedRow().Tag;
+                    return (PageRecord)aBudgetTemplates.Grid.GetCurrentRow().Tag;
                 }
             }
             else if (dr == DialogResult.Ignore)
@@ -484,7 +484,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         }
     }
 
-    protected override void MoveItem(TreeGridRow row, TreeGridRow targetRow)
+    protected override void MoveRow(TreeGridRow row, TreeGridRow targetRow)
     {
         CategoryNode targetGroup = targetRow.Tag as CategoryNode;
         CategoryNode group = row.Tag as CategoryNode;
@@ -570,7 +570,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         return columns;
     }
 
-    protected override bool SupportsExport()
+    protected override bool SupportsHiding()
     {
         return true;
     }
@@ -597,7 +597,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         ((ISupportInitialize)Grid).BeginInit();
         this.SuspendLayout();
         Grid.Columns.AddRange(new DataGridViewColumn[] { nameColumn, commentColumn });
-        Grid.SetTreeMode(true);
+        Grid.SetShowLines(true);
         nameColumn.SetImage(null);
         nameColumn.HeaderText = UiText.GetNameHeader();
         nameColumn.Name = ResourceStore.ResolveString(-415593758);
@@ -611,7 +611,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         commentColumn.Width = commentColumn.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
         FormClosed += (sender, e) =>
         {
-            if (GetMode() == FormMode.NotSelected)
+            if (GetMode() == FormMode.TaskList)
             {
                 instance = null;
                 AppContext.RemoveEntryHandler(new EntryAction(this.FillOnBudgetStateChanged));

@@ -50,7 +50,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         this.Text = UiText.ContractorsTitle();
         UpdateDropState();
         LoadImage();
-        if (mode == FormMode.Normal)
+        if (mode == FormMode.TaskList)
         {
             // Only the Normal-mode window listens for change entries. OnFormClosed removes the
             // handler under the same mode check.
@@ -76,7 +76,7 @@ internal sealed class ContractorForm : CatalogPickerForm
     {
         // A ContractorsChanged entry reloads only when IsDataStale reports the loaded tree as out
         // of date, so entries that bring no new data skip the server round trip.
-        if (GetMode() == FormMode.Normal && entry.GetKind() == EventKind.ContractorsChanged)
+        if (GetMode() == FormMode.TaskList && entry.GetKind() == EventKind.ContractorsChanged)
         {
             if (!IsDataStale())
                 return;
@@ -125,9 +125,7 @@ internal sealed class ContractorForm : CatalogPickerForm
             colComment
         });
 
-        // Called after AddRange so it applies to all eleven columns; each column then sets
-        // SortMode back to Programmatic below.
-        Grid.DisableAllColumnSortModes(true);
+        Grid.SetShowLines(true);
 
         colName.SetImage(null);
         colName.HeaderText = UiText.Name();
@@ -544,7 +542,7 @@ internal sealed class ContractorForm : CatalogPickerForm
             return;
         }
 
-        instance = new ContractorForm(FormMode.Normal);
+        instance = new ContractorForm(FormMode.TaskList);
         instance.MdiParent = AppContext.GetMainForm();
         if (!instance.LoadCatalog(false))
         {
@@ -568,7 +566,7 @@ internal sealed class ContractorForm : CatalogPickerForm
     public static AccountChoice ShowItemPicker(int? selectedId, int? skippedId, out bool ok, ItemPredicate filter)
     {
         ok = true;
-        using (ContractorForm form = new ContractorForm(FormMode.Select))
+        using (ContractorForm form = new ContractorForm(FormMode.TaskPicker))
         {
             form.IDToBeSkipped = skippedId;
             form.ItemFilter = filter;
@@ -610,7 +608,7 @@ internal sealed class ContractorForm : CatalogPickerForm
 
     private void OnFormClosed(object sender, FormClosedEventArgs e)
     {
-        if (GetMode() == FormMode.Normal)
+        if (GetMode() == FormMode.TaskList)
         {
             instance = null;
             // Removal uses a new delegate; delegate equality matches the same target and method,
@@ -709,7 +707,7 @@ internal sealed class ContractorForm : CatalogPickerForm
     /// new_node must be a group row: new_parent.GetId() is dereferenced with no null check. Every
     /// field of the moved entry is resent unchanged apart from the parent.
     /// </summary>
-    protected override void MoveItem(TreeGridRow node, TreeGridRow new_node)
+    protected override void MoveRow(TreeGridRow node, TreeGridRow new_node)
     {
         NavigationNode new_parent = new_node.Tag as NavigationNode;
         NavigationNode node_letter = node.Tag as NavigationNode;
@@ -815,7 +813,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         };
     }
 
-    protected override bool SupportsExport()
+    protected override bool SupportsHiding()
     {
         return true;
     }

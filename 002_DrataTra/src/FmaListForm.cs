@@ -16,7 +16,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		this.Text = UiText.GetFmaListTitle();
 		UpdateDropState();
 		InitializeIcons();
-		if(mode == FormMode.None) {
+		if(mode == FormMode.TaskList) {
 			// Only the shared non-modal window listens for audit entries, so modal pickers never
 			// reload while a choice is open; the closed handler removes this listener again.
 			AppContext.AddEntryHandler(new EntryAction(OnAuditEntry));
@@ -25,7 +25,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	private void OnAuditEntry(AuditEntry2 entry) {
 		// Reacts only to FMA audit entries, and reloads only when the data is marked stale, so
 		// repeated entries do not cause repeated reloads.
-		if(GetMode() == FormMode.None && entry.GetKind() == EventKind.FMA) {
+		if(GetMode() == FormMode.TaskList && entry.GetKind() == EventKind.FMA) {
 			if(!IsDataStale()) {
 				return;
 			}
@@ -93,17 +93,17 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		if(tree.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(tree.GetDescription());
 			records = null;
-			Grid.GetRows().Clear();
+			Grid.GetRootRows().Clear();
 			return false;
 		}
 		records = tree.GetChildren();
-		Grid.GetRows().Clear();
+		Grid.GetRootRows().Clear();
 		foreach(CategoryNode3 group in tree.GetLinks()) {
 			if(excludedGroupId != null && excludedGroupId == group.GetId()) {
 				continue;
 			}
 			if(!IsFilterSupported() || IsFilterChecked() || !group.GetIsHidden()) {
-				TreeGridRow groupRow = Grid.GetRows().AddTextRow(group.GetName());
+				TreeGridRow groupRow = Grid.GetRootRows().AddTextRow(group.GetName());
 				groupRow.Tag = group;
 				groupRow.SetImageIndex(0);
 				groupRow.SetMarked(true);
@@ -118,7 +118,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		foreach(TableDefinition3 record in tree.GetChildren()) {
 			if(PassesItemFilter(record)) {
 				if(!IsFilterSupported() || IsFilterChecked() || !record.GetIsHidden()) {
-					TreeGridRow recordRow = Grid.GetRows().AddValuesRow(new object[] {
+					TreeGridRow recordRow = Grid.GetRootRows().AddValuesRow(new object[] {
 							record.GetName(), record.GetType(), record.GetFormat(), record.GetPrefix(),
 							record.GetSuffix(), DateComboHelper.ToSingleLine(record.GetAlias())
 						});
@@ -244,7 +244,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 			instance.ReloadCatalog();
 			instance.BringToFront();
 		} else {
-			instance = new FmaListForm(FormMode.None);
+			instance = new FmaListForm(FormMode.TaskList);
 			instance.MdiParent = AppContext.GetMainForm();
 			// If the first load fails, the new form is disposed and the field cleared, so the next
 			// call tries again with a fresh window.
@@ -269,7 +269,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	/// </summary>
 	public static TableDefinition3 ShowRecordDialogWithFilter(int? selectedId, int? excludedId, out bool succeeded, ItemPredicate filter) {
 		succeeded = true;
-		FmaListForm form = new FmaListForm(FormMode.StandardModal);
+		FmaListForm form = new FmaListForm(FormMode.TaskPicker);
 		TableDefinition3 result = null;
 		try {
 			// The exclusion and filter have to be set before LoadCatalog, since the rows are built
@@ -312,7 +312,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		return CatalogPickerForm.PickItem(formFactory, selectedId, out succeeded);
 	}
 	private void FmaListForm_FormClosed(object sender, FormClosedEventArgs e) {
-		if (GetMode() == FormMode.None) {
+		if (GetMode() == FormMode.TaskList) {
 			instance = null;
 			// A new delegate over the same instance method compares equal to the one added in the
 			// constructor, so this removes that listener.
@@ -453,7 +453,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	}
 	;
 	}
-	protected override bool AllowsExport() {
+	protected override bool SupportsHiding() {
 		return true;
 	}
 	protected override ActionKind GetExportFormat() {
@@ -481,7 +481,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		        colFrc,
 		        colBudget,
 		        colDirection});
-		Grid.SetHierarchical(true);
+		Grid.SetShowLines(true);
 		// 
 		// col_100_Num
 		// 

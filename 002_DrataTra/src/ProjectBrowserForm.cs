@@ -25,7 +25,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         this.Text = UiText.gwg();
         this.UpdateDropState();
         this.InitializeIcons();
-        if (mode == FormMode.Zoom)
+        if (mode == FormMode.TaskList)
         {
             // Only the Zoom window subscribes to audit entries. OnFormClosed unsubscribes the same
             // handler, so the subscribe and unsubscribe must stay paired by mode.
@@ -37,7 +37,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     {
         // A document update only triggers a reload when the catalog reports its data as stale,
         // which avoids rebuilding the grid on every event.
-        if ((this.GetMode() == FormMode.Zoom) && (entry.GetKind() == EventKind.DocumentUpdated))
+        if ((this.GetMode() == FormMode.TaskList) && (entry.GetKind() == EventKind.DocumentUpdated))
         {
             if (!this.IsDataStale())
             {
@@ -154,11 +154,11 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         {
             AppContext.ShowError(source.GetDescription());
             this.reportRows = null;
-            Grid.dvs().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
         this.reportRows = source.nwe();
-        Grid.dvs().Clear();
+        Grid.GetRootRows().Clear();
         foreach (TreeNode2 node in source.nwf())
         {
             if (this.excludedId.HasValue)
@@ -172,7 +172,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             }
             if (!(this.IsFilterSupported() && (!this.IsFilterChecked() && node.GetIsHidden())))
             {
-                TreeGridRow row = Grid.dvs().AddTextRow(node.GetName());
+                TreeGridRow row = Grid.GetRootRows().AddTextRow(node.GetName());
                 row.Tag = node;
                 row.SetImageIndex(0);
                 row.SetMarked(true);
@@ -191,7 +191,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             {
                 if (!(this.IsFilterSupported() && (!this.IsFilterChecked() && report.GetIsHidden())))
                 {
-                    TreeGridRow reportRow = Grid.dvs().AddValuesRow(new object[] { report.GetTitle(), report.GetCaption(), DateComboHelper.ToSingleLine(report.GetPath()) });
+                    TreeGridRow reportRow = Grid.GetRootRows().AddValuesRow(new object[] { report.GetTitle(), report.GetCaption(), DateComboHelper.ToSingleLine(report.GetPath()) });
                     reportRow.Tag = report;
                     reportRow.SetImageIndex(2);
                     if (this.IsFilterSupported() && report.GetIsHidden())
@@ -223,7 +223,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             return false;
         }
         TreeNode2 node = (TreeNode2) e;
-        return hh.dma(node.GetId());
+        return SelectionRules.CanSelectId(node.GetId());
     }
 
     protected override bool TryRemove(NodeBase e)
@@ -266,9 +266,9 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     {
         if (PreserveSelection)
         {
-            return Grid.dvw().Tag is StatefulRecordBase;
+            return Grid.GetCurrentRow().Tag is StatefulRecordBase;
         }
-        return Grid.dvw().Tag is ReportRow;
+        return Grid.GetCurrentRow().Tag is ReportRow;
     }
 
     protected override bool TryGetSelectedId(out int id)
@@ -280,7 +280,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     protected override bool TryGetNextId(out int id)
     {
         id = -1;
-        return hh.dlz(out id);
+        return SelectionRules.TryGetDefaultId(out id);
     }
 
     protected override bool TryGetId(NodeBase e, out int id)
@@ -302,7 +302,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             return false;
         }
         TreeNode2 node = (TreeNode2) e;
-        return hh.dlx(node, out id);
+        return SelectionRules.TryGetNodeId(node, out id);
     }
 
     /// <summary>
@@ -318,7 +318,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         }
         else
         {
-            instance = new ProjectBrowserForm(FormMode.Zoom);
+            instance = new ProjectBrowserForm(FormMode.TaskList);
             instance.MdiParent = AppContext.GetMainWindow();
             if (!instance.LoadCatalog(false))
             {
@@ -345,7 +345,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     public static ReportRow SelectItemWithFilter(int? selectedId, int? excludedId, out bool found, ItemPredicate filter)
     {
         found = true;
-        using (ProjectBrowserForm form = new ProjectBrowserForm(FormMode.Dialog))
+        using (ProjectBrowserForm form = new ProjectBrowserForm(FormMode.TaskPicker))
         {
             form.excludedId = excludedId;
             form.ItemFilter = filter;
@@ -359,9 +359,9 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             if (result == DialogResult.OK)
             {
                 // OK with no current row falls through and reports found = false.
-                if (form.Grid.dvw() != null)
+                if (form.Grid.GetCurrentRow() != null)
                 {
-                    return (ReportRow) form.Grid.dvw().Tag;
+                    return (ReportRow) form.Grid.GetCurrentRow().Tag;
                 }
             }
             else
@@ -391,7 +391,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     /// </summary>
     private void OnFormClosed(object sender, FormClosedEventArgs e)
     {
-        if (this.GetMode() == FormMode.Zoom)
+        if (this.GetMode() == FormMode.TaskList)
         {
             instance = null;
             AppContext.RemoveEntryHandler(new EntryAction(this.OnAuditEntry));
@@ -479,7 +479,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     /// catalog is reloaded even when the service reports an error, so the grid always reflects the
     /// server state.
     /// </summary>
-    protected override void MoveItem(TreeGridRow row, TreeGridRow targetRow)
+    protected override void MoveRow(TreeGridRow row, TreeGridRow targetRow)
     {
         TreeNode2 targetNode = targetRow.Tag as TreeNode2;
         TreeNode2 node = row.Tag as TreeNode2;
@@ -519,7 +519,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         TreeNode2 node = e.Tag as TreeNode2;
         if (node != null)
         {
-            if (hh.dly(node, out id))
+            if (SelectionRules.TryEditNode(node, out id))
             {
                 this.LoadCatalog(false);
                 this.SelectRowById(new int?(id), true);
@@ -576,7 +576,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         return columns;
     }
 
-    protected override bool AllowsExport()
+    protected override bool SupportsHiding()
     {
         return true;
     }
@@ -603,7 +603,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         ((ISupportInitialize) Grid).BeginInit();
         this.SuspendLayout();
         Grid.Columns.AddRange(new DataGridViewColumn[] { this.nameColumn, this.contractorColumn, this.commentColumn });
-        Grid.dvy(true);
+        Grid.SetShowLines(true);
         this.nameColumn.SetImage(null);
         this.nameColumn.HeaderText = UiText.gwd();
         this.nameColumn.Name = ResourceStore.ResolveString(-415539141);

@@ -48,7 +48,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
         
         // Only the console window listens for audit entries; FormClosed unsubscribes under the
         // same condition.
-        if (enumLoadType == FormMode.Console)
+        if (enumLoadType == FormMode.TaskList)
         {
             AppContext.AddEntryHandler(new EntryAction(OaDispatch));
         }
@@ -89,7 +89,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
     private void OaDispatch(AuditEntry2 je)
     {
         // The handler reloads only for account-group entries, and only when the data is stale.
-        if(GetMode() != FormMode.Console) return;
+        if(GetMode() != FormMode.TaskList) return;
         if(je.GetKind() != EventKind.AccountGroup) return;
         if(!IsDataStale()) return;
 
@@ -115,11 +115,11 @@ internal sealed class SegmentListForm : CatalogPickerForm
         {
             AppContext.ShowError(objListResponse.GetDescription());
             loadedItems = null;
-            Grid.GetRows().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
         loadedItems = objListResponse.GetItems();
-        Grid.GetRows().Clear();
+        Grid.GetRootRows().Clear();
         // The type column is hidden only when the user is not an administrator and the view mode
         // is neither Edit nor View.
         if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().GetViewMode() == ViewMode.Edit || AppContext.GetSession().GetViewMode() == ViewMode.View)
@@ -136,7 +136,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
             // Items rejected by ItemFilter are skipped; loadedItems still keeps them.
             if (!PassesItemFilter(thisAccountGroup)) continue;
 
-            DataRowCollection objRows = Grid.GetRows();
+            DataRowCollection objRows = Grid.GetRootRows();
             object[] objValues = new object[3];
             objValues[0] = thisAccountGroup.GetTitle();
             objValues[1] = thisAccountGroup.GetCaption();
@@ -204,7 +204,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
             return;
         }
 
-        openInstance = new SegmentListForm(FormMode.Console);
+        openInstance = new SegmentListForm(FormMode.TaskList);
         // The form is set as an MDI child of the main window before its data is loaded.
         openInstance.MdiParent = AppContext.GetMainForm();
         //再加载这个界面的数据
@@ -227,7 +227,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
         // returns a result other than OK or Ignore. A failed load, Ignore, and a returned
         // selection all clear it.
         bHasSomeError = true;
-        using (SegmentListForm _objModalForm = new SegmentListForm(FormMode.Modal))
+        using (SegmentListForm _objModalForm = new SegmentListForm(FormMode.TaskPicker))
         {
             _objModalForm.subjectId = SubjectID;
             _objModalForm.ItemFilter = sFieldDeleteList;
@@ -323,7 +323,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
         this.colMainName,
         this.colMainType}
      );
-        this.Grid.SetShowTree(false);
+        this.Grid.SetShowLines(false);
         // 
         // colMainCode
         // 
@@ -354,7 +354,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
         // 
         FormClosed += (delegate(object sender, FormClosedEventArgs e)
         {
-            if (GetMode() == FormMode.Console)
+            if (GetMode() == FormMode.TaskList)
             {
                 openInstance = null;
                 AppContext.RemoveEntryHandler(OaDispatch);

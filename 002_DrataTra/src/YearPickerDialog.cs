@@ -19,7 +19,7 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
     private bool isNoteMode = false;                                                       // true si en mode note, false si en mode projet
     private System.ComponentModel.IContainer components = null;
 
-    public YearPickerDialog(bool pNote) : base(CatalogPickerForm.FormMode.CreateNew)
+    public YearPickerDialog(bool pNote) : base(CatalogPickerForm.FormMode.TaskPicker)
     {
         isNoteMode = pNote;
 
@@ -218,7 +218,7 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
             }
         }
 
-        this.Grid.RefreshVerticalLabel();
+        this.Grid.ExpandAll();
     }
 
     protected override bool CanOpen() { return false; }
@@ -255,10 +255,10 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
             DialogResult result = exportdlg.ShowDialog();
             if (result == DialogResult.OK)
             {
-                if (exportdlg.Grid.GetSelectedRecord() != null)
+                if (exportdlg.Grid.GetCurrentRow() != null)
                 {
                     BatchKey2 res = new BatchKey2();
-                    res.SetHeader((PageRecord)exportdlg.Grid.GetSelectedRecord().Tag);
+                    res.SetHeader((PageRecord)exportdlg.Grid.GetCurrentRow().Tag);
 
                     // In note mode this value is read here but replaced by 0 at 243.
                     int idserie = DateComboHelper.GetSelectedMonth(exportdlg.serieComboBox, false);
