@@ -50,7 +50,7 @@ internal sealed class PayloadEnvelope	:	BinaryPayload2
 	public void 	WriteTo	(	BinaryWriter writer	)
 	{
 		writer.Write	(	(int)kind					);
-		writer.Write	(	adrv						);
+		writer.Write	(	revision						);
 		if	(	payload	==	null	)
 		{
 			writer.Write	(-1							);
@@ -79,7 +79,7 @@ internal sealed class PayloadEnvelope	:	BinaryPayload2
 		// The kind is cast without range checking, so a stored value outside 0..6 comes back as an
 		// undefined CatalogKind; IsKindValid can be used to test it.
 		kind	=	(CatalogKind)reader.ReadInt32	(	);
-		adrv=	reader.ReadInt32	(	);
+		revision=	reader.ReadInt32	(	);
 		int length	=	reader.ReadInt32	(	);
 		// A negative length marks a null payload, matching the -1 that WriteTo writes; an empty
 		// array round-trips as length 0 and stays distinct from null.
@@ -146,11 +146,11 @@ internal sealed class ItemsServiceException			:	ResultBase
 	//
 	//	Overridden methods.
 	//
-	public override object	GetPayload	(	)
+	public override object	GetData	(	)
 	{
 		return items;
 	}
-	public override object[]	PayloadArray	(	)
+	public override object[]	GetParameters	(	)
 	{
 		return items;
 	}
@@ -158,11 +158,11 @@ internal sealed class ItemsServiceException			:	ResultBase
 	{
 		return	ViewMode2	.	Table;	
 	}
-	public override AccessPermission	Request	(	)
+	public override AccessPermission	GetOperation	(	)
 	{
 		return AccessPermission	.	PaymentRegisterTemplateView;	
 	}
-	public override PermissionTarget	Operation	(	)
+	public override PermissionTarget	GetChangeScope	(	)
 	{
 		return PermissionTarget	.	PaymentRegisterTemplateView;	
 	}
@@ -207,11 +207,11 @@ internal sealed	class	UniqueKeyViolationException							:	ResultBase, IDisplayab
 	//
 	//	Overridden methods.
 	//
-	public override object GetPayload	(	)
+	public override object GetData	(	)
 	{
 		return entity;
 	}
-	public override object[] PayloadArray	(	)
+	public override object[] GetParameters	(	)
 	{
 		return null;
 	}
@@ -219,17 +219,17 @@ internal sealed	class	UniqueKeyViolationException							:	ResultBase, IDisplayab
 	{
 		return	ViewMode2.Single;	
 	}
-	public override AccessPermission Request	(	)
+	public override AccessPermission GetOperation	(	)
 	{
 		return AccessPermission.FMARequestInsert;	
 	}
-	public override PermissionTarget Operation	(	)
+	public override PermissionTarget GetChangeScope	(	)
 	{
 		return PermissionTarget.FMAAdd;	
 	}
-	public override bool IsDuplicateKeyError	(	)
+	public override bool IsExpectedError	(	)
 	{
-		return (	DatabaseErrorCode.DuplicateUniqueKeyExpectedError	==	jtz	(	)	);
+		return (	DatabaseErrorCode.DuplicateUniqueKeyExpectedError	==	GetErrorCode	(	)	);
 	}
 }
 internal sealed	class	EditItemDialog								:	DialogBase

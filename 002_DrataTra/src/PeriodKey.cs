@@ -236,7 +236,7 @@ internal sealed class ByteArrayRecord : BinaryPayload2 {// Methods
   /// null.
   /// </summary>
   public void Serialize(System.IO.BinaryWriter writer) {
-    writer.Write(id);
+    writer.Write(revision);
 
     if (payload == null) {
       writer.Write(-1);
@@ -254,7 +254,7 @@ internal sealed class ByteArrayRecord : BinaryPayload2 {// Methods
   }
 
   private void Read(System.IO.BinaryReader reader) {
-    id = reader.ReadInt32();
+    revision = reader.ReadInt32();
     var length = reader.ReadInt32();
 
     // Any negative length is read back as a null payload.
@@ -298,12 +298,12 @@ internal sealed class CompanyGroupSaveException : ResultBase {// Fields
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object GetResult() {
+  public override object GetData() {
     return _payload;
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object[] GetArguments() {
+  public override object[] GetParameters() {
     return null;
   }
 
@@ -313,17 +313,17 @@ internal sealed class CompanyGroupSaveException : ResultBase {// Fields
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override AccessPermission GetSaveAction() {
+  public override AccessPermission GetOperation() {
     return AccessPermission.CompanyGroupSave;
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override PermissionTarget GetEditAction() {
+  public override PermissionTarget GetChangeScope() {
     return PermissionTarget.CompanyGroupEdit;
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override bool IsDuplicateKeyError() {
+  public override bool IsExpectedError() {
     // Only the duplicate unique key code counts as a duplicate; other error codes return false.
     return GetErrorCode() == DatabaseErrorCode.DuplicateUniqueKeyExpectedError;
   }
@@ -337,7 +337,7 @@ internal sealed class FmaSaveException : ResultBase {// Methods
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override AccessPermission GetSaveAction() {
+  public override AccessPermission GetOperation() {
     return AccessPermission.FMASave;
   }
 
@@ -347,12 +347,12 @@ internal sealed class FmaSaveException : ResultBase {// Methods
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override PermissionTarget GetEditAction() {
+  public override PermissionTarget GetChangeScope() {
     return PermissionTarget.FMAEdit;
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override object GetResult() {
+  public override object GetData() {
     return null;
   }
 }// End of Class FmaSaveException
@@ -430,7 +430,7 @@ internal sealed class IndexedRecord4 : BinaryPayload2 {// Fields
     else
       writer.Write((byte) 0);
 
-    writer.Write(id);
+    writer.Write(revision);
 
     if (payload == null) {
       writer.Write(-1);
@@ -460,7 +460,7 @@ internal sealed class IndexedRecord4 : BinaryPayload2 {// Fields
     else
       ParentId = null;
 
-    id = reader.ReadInt32();
+    revision = reader.ReadInt32();
     var length = reader.ReadInt32();
 
     if (length < 0)

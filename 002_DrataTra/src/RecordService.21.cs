@@ -59,14 +59,14 @@ internal sealed partial class RecordService
 			RecordService.UserSession blockingSession = AddOrGetSession(handler, session);
 			if (blockingSession != null)
 			{
-				return new GenericReply(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), blockingSession.GetAccount().GetName()), null);
+				return new GenericReply(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), blockingSession.GetAccount().GetLogin()), null);
 			}
 
 			// If opening the scope fails here, the method returns before the try block, so the
 			// finally does not run. The record lock taken just above is therefore not removed on
 			// this path.
-			PayloadFault scopeResult = GetStore().OpenScope(false);
-			if (scopeResult.IsError())
+			PayloadFault scopeResult = GetStore().OpenConnection(false);
+			if (scopeResult.HasError())
 			{
 				RecordService.ErrorInfo scopeError = BuildErrorResult(scopeResult);
 				return new GenericReply(scopeError.GetCode(), scopeError.GetMessage(), null);
@@ -88,14 +88,14 @@ internal sealed partial class RecordService
 				{ 
 					if (request.IsEnabled())
 					{
-						RowPositionFault enabledRow = GetStore().LocateEnabledRow(request.GetNumber(), scope);
-						if (enabledRow.IsError())
+						RowPositionFault enabledRow = GetStore().LoadFlagRecord(request.GetNumber(), scope);
+						if (enabledRow.HasError())
 						{ 
 							RecordService.ErrorInfo enabledRowError = BuildErrorResult(enabledRow);
 							return new GenericReply(enabledRowError.GetCode(), enabledRowError.GetMessage(), null);
 						}
 
-						EditMode2 enabledRowRights = session.GetAccount().GetRowRights(enabledRow.GetRow());
+						EditMode2 enabledRowRights = session.GetAccount().GetDirectionRights(enabledRow.GetRow());
 						if (!(enabledRowRights == EditMode2.Edit) && enabledRowRights != EditMode2.EditAndReady)
 						{ 
 							return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -103,14 +103,14 @@ internal sealed partial class RecordService
 					}
 					else
 					{
-						RowPositionFault row = GetStore().LocateRow(request.GetNumber(), scope);
-						if (row.IsError())
+						RowPositionFault row = GetStore().LoadFlagRecordById(request.GetNumber(), scope);
+						if (row.HasError())
 						{ 
 							RecordService.ErrorInfo rowError = BuildErrorResult(row);
 							return new GenericReply(rowError.GetCode(), rowError.GetMessage(), null);
 						}
 
-						EditMode2 rowRights = session.GetAccount().GetRowRights(row.GetRow());
+						EditMode2 rowRights = session.GetAccount().GetDirectionRights(row.GetRow());
 						if (!(rowRights == EditMode2.Edit) && rowRights != EditMode2.EditAndReady)
 						{ 
 							return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -122,8 +122,8 @@ internal sealed partial class RecordService
 				{
 					if (request.IsEnabled())
 					{
-						TableException2 record = GetStore().LocateEnabledRecord(request.GetNumber(), scope);
-						if (record.IsError())
+						TableException2 record = GetStore().LoadNullableValue(request.GetNumber(), scope);
+						if (record.HasError())
 						{ 
 							RecordService.ErrorInfo recordError = BuildErrorResult(record);
 							return new GenericReply(recordError.GetCode(), recordError.GetMessage(), null);
@@ -134,7 +134,7 @@ internal sealed partial class RecordService
 						// rights: edit rights on either revenue or expenditure is enough.
 						if (recordId.HasValue)
 						{
-							EditMode2 recordRights = session.GetAccount().GetRecordRights(record.GetRecordId().Value);
+							EditMode2 recordRights = session.GetAccount().GetDirectionRights(record.GetRecordId().Value);
 							if (!(recordRights == EditMode2.Edit) && recordRights != EditMode2.EditAndReady)
 							{ 
 								return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -142,8 +142,8 @@ internal sealed partial class RecordService
 						}
 						else
 						{
-							EditMode2 revenueRights = session.GetAccount().GetRevenueRights();
-							EditMode2 expenditureRights = session.GetAccount().GetExpenditureRights();
+							EditMode2 revenueRights = session.GetAccount().GetIncomeRights();
+							EditMode2 expenditureRights = session.GetAccount().GetExpenseRights();
 							if (!(revenueRights == EditMode2.Edit) && revenueRights != EditMode2.EditAndReady && expenditureRights != EditMode2.Edit && expenditureRights != EditMode2.EditAndReady)
 							{ 
 								return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -152,8 +152,8 @@ internal sealed partial class RecordService
 					}
 					else
 					{
-						PayDirectionResult3 direction = GetStore().LocatePayDirection(request.GetNumber(), scope);
-						if (direction.IsError())
+						PayDirectionResult3 direction = GetStore().LoadCountAndLimit(request.GetNumber(), scope);
+						if (direction.HasError())
 						{
 							RecordService.ErrorInfo directionError = BuildErrorResult(direction);
 							return new GenericReply(directionError.GetCode(), directionError.GetMessage(), null);
@@ -164,7 +164,7 @@ internal sealed partial class RecordService
 						// direction that is neither expenditure nor revenue is always refused.
 						if (directionId.HasValue)
 						{
-							EditMode2 directionRights = session.GetAccount().GetRecordRights(direction.GetDirectionId().Value);
+							EditMode2 directionRights = session.GetAccount().GetDirectionRights(direction.GetDirectionId().Value);
 							if (!(directionRights == EditMode2.Edit) && directionRights != EditMode2.EditAndReady)
 							{ 
 								return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -172,15 +172,15 @@ internal sealed partial class RecordService
 						}
 						else if (direction.GetPayDirection() == FMAPayDirection.Expenditure)
 						{
-							EditMode2 expenditureRights = session.GetAccount().GetExpenditureRights();
+							EditMode2 expenditureRights = session.GetAccount().GetExpenseRights();
 							if (!(expenditureRights == EditMode2.Edit) && expenditureRights != EditMode2.EditAndReady)
 							{ 
 								return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
 							}
 						}
-						else if (direction.GetPayDirection() == FMAPayDirection.Revenue)
+						else if (direction.GetPayDirection() == FMAPayDirection.Receipts)
 						{
-							EditMode2 revenueRights = session.GetAccount().GetRevenueRights();
+							EditMode2 revenueRights = session.GetAccount().GetIncomeRights();
 							if (!(revenueRights == EditMode2.Edit) && revenueRights != EditMode2.EditAndReady)
 							{ 
 								return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -199,8 +199,8 @@ internal sealed partial class RecordService
 					{
 						// Documents are checked against the right the store reports as required
 						// for that document, not against a fixed row or record right.
-						ErrorResponse document = GetStore().LocateEnabledDocument(new BinaryPayload(request.GetRevision(), request.GetPayload(), request.GetNumber()), scope);
-						if (document.IsError())
+						ErrorResponse document = GetStore().ReadSummary(new BinaryPayload(request.GetRevision(), request.GetPayload(), request.GetNumber()), scope);
+						if (document.HasError())
 						{ 
 							RecordService.ErrorInfo documentError = BuildErrorResult(document);
 							return new GenericReply(documentError.GetCode(), documentError.GetMessage(), null);
@@ -213,8 +213,8 @@ internal sealed partial class RecordService
 					}
 					else
 					{
-						CsvImportResponse import = GetStore().LocateImport(new BalanceRequest(request.GetRevision(), request.GetPayload(), request.GetNumber()), scope);
-						if (import.IsError())
+						CsvImportResponse import = GetStore().ReadCsvImport(new BalanceRequest(request.GetRevision(), request.GetPayload(), request.GetNumber()), scope);
+						if (import.HasError())
 						{ 
 							RecordService.ErrorInfo importError = BuildErrorResult(import);
 							return new GenericReply(importError.GetCode(), importError.GetMessage(), null);
@@ -230,8 +230,8 @@ internal sealed partial class RecordService
 
 			// The operation runs only after every check above has passed; any error from the store
 			// is mapped to a reply code and message.
-			ResultException result = GetStore().ExecuteRequest(request, scope);
-			if (result.IsError())
+			ResultException result = GetStore().DeleteRecord(request, scope);
+			if (result.HasError())
 			{
 				RecordService.ErrorInfo resultError = BuildErrorResult(result);
 				return new GenericReply(resultError.GetCode(), resultError.GetMessage(), null);
@@ -249,7 +249,7 @@ internal sealed partial class RecordService
 			if (!scopeProvided)
 			{
 				RemoveSessionMapping(handler, session);
-				GetStore().CloseScope(scope);
+				GetStore().CloseConnection(scope);
 			}
 		}
 	}
@@ -1234,7 +1234,7 @@ internal sealed partial class RecordService
 
 		public bool MatchesLedger(RecordService.UserSession session)
 		{
-			return session.GetAccount().GetLedgerId() == this.ledger.GetIdentifier3();
+			return session.GetAccount().GetLimit() == this.ledger.GetIdentifier3();
 		}
 	}
 

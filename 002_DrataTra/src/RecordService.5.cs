@@ -28,7 +28,7 @@ internal sealed partial class RecordService {
                 return new ExtendedRecord4(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithAdminRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().IsSuperUser()) {
                 return new ExtendedRecord4(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -38,13 +38,13 @@ internal sealed partial class RecordService {
             UserSession busyTempContext = AddOrGetSession(lockKey, context);
             if (busyTempContext != null) {
                 return new ExtendedRecord4(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
+                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetLogin()), null);
             }
 
             // This is set only after the lock is ours, so a rejected request never releases a lock
             // that belongs to another session.
             needLogAction = true;
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ExtendedRecord4(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -54,7 +54,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var openRegResult = GetStore().OpenRegistration(e, actionsLogger);
+            var openRegResult = GetStore().SelectEntityDetail(e, actionsLogger);
             if (openRegResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(openRegResult);
                 return new ExtendedRecord4(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -72,7 +72,7 @@ internal sealed partial class RecordService {
                 if (needLogAction) {
                     RemoveSessionMapping(lockKey, context);
                 }
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -108,7 +108,7 @@ internal sealed partial class RecordService {
                 return new PayloadRecord(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithAdminRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().IsSuperUser()) {
                 return new PayloadRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -118,7 +118,7 @@ internal sealed partial class RecordService {
                 return new PayloadRecord(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new PayloadRecord(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -128,7 +128,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getFileContainerResult = GetStore().GetFileContainer(e, actionsLogger);
+            var getFileContainerResult = GetStore().UpdateEntityDetail(e, actionsLogger);
             if (getFileContainerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getFileContainerResult);
                 return new PayloadRecord(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -142,7 +142,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -162,11 +162,11 @@ internal sealed partial class RecordService {
                 return new AmountRecord2(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithAdminRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().IsSuperUser()) {
                 return new AmountRecord2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new AmountRecord2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -176,7 +176,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getBinaryDataResult = GetStore().GetBinaryData(e, actionsLogger);
+            var getBinaryDataResult = GetStore().InsertEntityDetail(e, actionsLogger);
             if (getBinaryDataResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getBinaryDataResult);
                 return new AmountRecord2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -190,7 +190,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -212,7 +212,7 @@ internal sealed partial class RecordService {
                 return new CalibrationResponse(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithAdminRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().IsSuperUser()) {
                 return new CalibrationResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -225,10 +225,10 @@ internal sealed partial class RecordService {
             UserSession busyTempContext = AddOrGetSession(lockKey, context);
             if (busyTempContext != null) {
                 return new CalibrationResponse(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
+                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetLogin()), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new CalibrationResponse(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -240,7 +240,7 @@ internal sealed partial class RecordService {
         try {
             // The lock taken above is always released in the finally block, whether the delete
             // succeeds or fails, because a deleted record has nothing left to edit.
-            var deleteResult = GetStore().Delete(e, actionsLogger);
+            var deleteResult = GetStore().RemoveEntityDetail(e, actionsLogger);
             if (deleteResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(deleteResult);
                 // When other records still reference this one, the referencing record and note are
@@ -260,7 +260,7 @@ internal sealed partial class RecordService {
         finally {
             if (!isHotUser) {
                 RemoveSessionMapping(lockKey, context);
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -283,11 +283,11 @@ internal sealed partial class RecordService {
 
             // Accounts that are neither admin nor in a group with edit rights get a successful,
             // empty list rather than an error, so callers treat it as "nothing visible".
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new DataResponse2(ResultCode.Success, null, new TreeNode2[0]);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new DataResponse2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -297,7 +297,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getAsocRecordsPropResult = GetStore().GetAsocRecordsProp(e, actionsLogger);
+            var getAsocRecordsPropResult = GetStore().SelectEntryList(e, actionsLogger);
             if (getAsocRecordsPropResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getAsocRecordsPropResult);
                 return new DataResponse2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -311,7 +311,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -334,20 +334,20 @@ internal sealed partial class RecordService {
                 return new AltValueRecord(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new AltValueRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
             UserSession busyTempContext = AddOrGetSession(lockKey, context);
             if (busyTempContext != null) {
                 return new AltValueRecord(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
+                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetLogin()), null);
             }
 
             // As in AddRecord, the lock is released only if a later step fails. On success it is
             // held until RemoveRelation.
             needLogAction = true;
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new AltValueRecord(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -357,7 +357,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getAsocRecordFondResult = GetStore().GetAsocRecordFond(e, actionsLogger);
+            var getAsocRecordFondResult = GetStore().SelectEntry(e, actionsLogger);
             if (getAsocRecordFondResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getAsocRecordFondResult);
                 return new AltValueRecord(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -371,7 +371,7 @@ internal sealed partial class RecordService {
                 if (needLogAction) {
                     RemoveSessionMapping(lockKey, context);
                 }
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -403,7 +403,7 @@ internal sealed partial class RecordService {
                 return new TemplateResponse(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new TemplateResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -411,7 +411,7 @@ internal sealed partial class RecordService {
                 return new TemplateResponse(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new TemplateResponse(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -438,7 +438,7 @@ internal sealed partial class RecordService {
                 if (!IsAllowedParent(result.GetRecords(), e.GetVersion(), e.GetId())) {
                     return new TemplateResponse(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), null);
                 }
-                resultAddNewType = GetStore().AddNewType(e, actionsLogger);
+                resultAddNewType = GetStore().UpdateProjectGroup(e, actionsLogger);
                 if (resultAddNewType.IsNotSuccessResultCode()) {
                     var exceptionInfo = BuildErrorResult(resultAddNewType);
                     return new TemplateResponse(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -453,7 +453,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -474,11 +474,11 @@ internal sealed partial class RecordService {
                 return new ObjectRecord2(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new ObjectRecord2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ObjectRecord2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -488,7 +488,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getTypeResult = GetStore().GetNewType(e, actionsLogger);
+            var getTypeResult = GetStore().InsertRecord(e, actionsLogger);
             if (getTypeResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getTypeResult);
                 return new ObjectRecord2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -500,7 +500,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -522,7 +522,7 @@ internal sealed partial class RecordService {
                 return new AttachmentLink(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new AttachmentLink(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -535,10 +535,10 @@ internal sealed partial class RecordService {
             UserSession busyTempContext = AddOrGetSession(lockKey, context);
             if (busyTempContext != null) {
                 return new AttachmentLink(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
+                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetLogin()), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new AttachmentLink(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -548,7 +548,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var deleteResult = GetStore().DeleteNewType(e, actionsLogger);
+            var deleteResult = GetStore().DeleteRecord(e, actionsLogger);
             if (deleteResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(deleteResult);
                 // When something still references the relation, the group and its name are
@@ -567,7 +567,7 @@ internal sealed partial class RecordService {
         finally {
             if (!isHotUser) {
                 RemoveSessionMapping(lockKey, context);
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -590,7 +590,7 @@ internal sealed partial class RecordService {
 
             // No rights check happens before the store reads. Rights are only used afterwards to
             // decide filtering.
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ItemSource(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null, null);
@@ -600,13 +600,13 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getRelationTypesResult = GetStore().GetRelationTypes(e, actionsLogger);
+            var getRelationTypesResult = GetStore().SelectRecordList(e, actionsLogger);
             if (getRelationTypesResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getRelationTypesResult);
                 return new ItemSource(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null, null);
             }
 
-            var getAsocRecordsPropResult = GetStore().GetAsocRecordsProp(new BinaryBlob2(e.GetRevision(), e.GetPayload()), actionsLogger);
+            var getAsocRecordsPropResult = GetStore().SelectEntryList(new BinaryBlob2(e.GetRevision(), e.GetPayload()), actionsLogger);
             if (getAsocRecordsPropResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getAsocRecordsPropResult);
                 return new ItemSource(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null, null);
@@ -622,7 +622,7 @@ internal sealed partial class RecordService {
 
             // Without admin or edit rights, a filter pipeline is applied to the rows. A null
             // filter means rows are used unfiltered.
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights() && !forceNotCheckRights) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights() && !forceNotCheckRights) {
                 filter = new Pipeline<ReportRow, TreeNode2>(AlwaysTrueAmf, CloneAmfRecord, CloneAguRecord);
             }
 
@@ -634,7 +634,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -657,19 +657,19 @@ internal sealed partial class RecordService {
                 return new SingleResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new SingleResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
             UserSession busyTempContext = AddOrGetSession(lockKey, context);
             if (busyTempContext != null) {
                 return new SingleResult(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
+                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetLogin()), null);
             }
 
             // The lock is released only if a later step fails, as in AddRecord.
             needLogAction = true;
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new SingleResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -679,7 +679,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getAsocReferencedInfoResult = GetStore().GetAsocReferencedInfo(e, actionsLogger);
+            var getAsocReferencedInfoResult = GetStore().SelectRecord(e, actionsLogger);
             if (getAsocReferencedInfoResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getAsocReferencedInfoResult);
                 return new SingleResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -693,7 +693,7 @@ internal sealed partial class RecordService {
                 if (needLogAction) {
                     RemoveSessionMapping(lockKey, context);
                 }
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -728,7 +728,7 @@ internal sealed partial class RecordService {
                 return new AttachmentUpdateResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new AttachmentUpdateResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -736,7 +736,7 @@ internal sealed partial class RecordService {
                 return new AttachmentUpdateResult(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new AttachmentUpdateResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -746,7 +746,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var result = GetStore().SaveNewAsocRecordKind(e, actionsLogger);
+            var result = GetStore().ModifyRecord(e, actionsLogger);
             if (result.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(result);
                 return new AttachmentUpdateResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -758,7 +758,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -778,11 +778,11 @@ internal sealed partial class RecordService {
                 return new ReferenceEntry2(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new ReferenceEntry2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ReferenceEntry2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -792,7 +792,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var result = GetStore().GetNewKindAsocRecord(e, actionsLogger);
+            var result = GetStore().AddRecord(e, actionsLogger);
             if (result.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(result);
                 return new ReferenceEntry2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -804,7 +804,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -826,7 +826,7 @@ internal sealed partial class RecordService {
                 return new AttachmentDeleteResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin() && !context.GetAccount().IsInGroupWithEditRights()) {
+            if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights()) {
                 return new AttachmentDeleteResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
@@ -837,10 +837,10 @@ internal sealed partial class RecordService {
             UserSession busyTempContext = AddOrGetSession(lockKey, context);
             if (busyTempContext != null) {
                 return new AttachmentDeleteResult(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
+                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetLogin()), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new AttachmentDeleteResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -850,7 +850,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var deleteResult = GetStore().DeleteAsocRecordKind(e, actionsLogger);
+            var deleteResult = GetStore().RemoveRecord(e, actionsLogger);
             if (deleteResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(deleteResult);
                 // When the kind is still referenced, the value and record name are returned so the
@@ -869,7 +869,7 @@ internal sealed partial class RecordService {
         finally {
             if (!isHotUser) {
                 RemoveSessionMapping(lockKey, context);
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -890,16 +890,16 @@ internal sealed partial class RecordService {
                 return new TreeNode5(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin())
+            if (!context.GetAccount().IsAdministrator())
             {
-                var fileDataAccess = context.GetAccount().GetFileDataAccessInfo(e.GetStart());
+                var fileDataAccess = context.GetAccount().GetDirectionRights(e.GetStart());
                 if (fileDataAccess == EditMode2.None)
                 {
                     return new TreeNode5(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new TreeNode5(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -909,7 +909,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getKindDocumentExtendResult = GetStore().GetKindDocumentExtend(e, actionsLogger);
+            var getKindDocumentExtendResult = GetStore().SearchRecords(e, actionsLogger);
             if (getKindDocumentExtendResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getKindDocumentExtendResult);
                 return new TreeNode5(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -922,7 +922,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -945,7 +945,7 @@ internal sealed partial class RecordService {
                 return new ContractorInfoResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ContractorInfoResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -958,15 +958,15 @@ internal sealed partial class RecordService {
             EditMode2 dataAccess;
             // The rights check runs inside the try block because it needs the logger to look up
             // the document's file id first.
-            if (!context.GetAccount().IsAdmin())
+            if (!context.GetAccount().IsAdministrator())
             {
-                var getFileIdResult = GetStore().GetFileIdByDocument(e.GetVersion(), actionsLogger);
+                var getFileIdResult = GetStore().LoadFlagRecord(e.GetVersion(), actionsLogger);
                 if (getFileIdResult.IsNotSuccessResultCode()) {
                     var exceptionInfo = BuildErrorResult(getFileIdResult);
                     return new ContractorInfoResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
                 }
 
-                dataAccess = context.GetAccount().GetFileDataAccessInfo(getFileIdResult.GetRow());
+                dataAccess = context.GetAccount().GetDirectionRights(getFileIdResult.GetRow());
                 // Only Edit or EditAndReady access allows editing. Read-only access is refused.
                 if (dataAccess != EditMode2.Edit && dataAccess != EditMode2.EditAndReady)
                 {
@@ -979,12 +979,12 @@ internal sealed partial class RecordService {
             UserSession busyTempContext = AddOrGetSession(lockKey, context);
             if (busyTempContext != null) {
                 return new ContractorInfoResult(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetName()), null);
+                    string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetLogin()), null);
             }
 
             // From here a failing version read releases the lock again. On success it is kept.
             needLogAction = true;
-            var getVersionResult = GetStore().GetVersion(e, actionsLogger);
+            var getVersionResult = GetStore().EditBudgetTemplateGroup(e, actionsLogger);
             if (getVersionResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getVersionResult);
                 return new ContractorInfoResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -998,7 +998,7 @@ internal sealed partial class RecordService {
                 if (needLogAction) {
                     RemoveSessionMapping(lockKey, context);
                 }
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -1033,7 +1033,7 @@ internal sealed partial class RecordService {
                 return new EditApplyResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new EditApplyResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -1046,15 +1046,15 @@ internal sealed partial class RecordService {
             EditMode2 dataAccess;
             // The file id is needed both for the rights check and for building the dependency tree
             // below, so it is fetched even for admins.
-            var getFileIdResult = GetStore().GetFileIdByDocument(e.GetIndex(), actionsLogger);
+            var getFileIdResult = GetStore().LoadFlagRecord(e.GetIndex(), actionsLogger);
             if (getFileIdResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getFileIdResult);
                 return new EditApplyResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
 
-            if (!context.GetAccount().IsAdmin())
+            if (!context.GetAccount().IsAdministrator())
             {
-                dataAccess = context.GetAccount().GetFileDataAccessInfo(getFileIdResult.GetRow());
+                dataAccess = context.GetAccount().GetDirectionRights(getFileIdResult.GetRow());
                 if (dataAccess != EditMode2.Edit && dataAccess != EditMode2.EditAndReady)
                 {
                     return new EditApplyResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -1084,7 +1084,7 @@ internal sealed partial class RecordService {
                     return new EditApplyResult(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), null);
                 }
 
-                saveChangedResult = GetStore().SaveChangedAsocRecordKind(e, actionsLogger);
+                saveChangedResult = GetStore().ChangeRecord(e, actionsLogger);
                 if (saveChangedResult.IsNotSuccessResultCode()) {
                     var exceptionInfo = BuildErrorResult(saveChangedResult);
                     return new EditApplyResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -1099,7 +1099,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }
@@ -1120,16 +1120,16 @@ internal sealed partial class RecordService {
                 return new CheckOutResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null);
             }
 
-            if (!context.GetAccount().IsAdmin())
+            if (!context.GetAccount().IsAdministrator())
             {
-                var dataAccess = context.GetAccount().GetFileDataAccessInfo(e.GetDocumentKindId());
+                var dataAccess = context.GetAccount().GetDirectionRights(e.GetDocumentKindId());
                 if (dataAccess != EditMode2.Edit && dataAccess != EditMode2.EditAndReady)
                 {
                     return new CheckOutResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }
             }
 
-            var getActionsLoggerResult = GetStore().GetActionsLogger(false);
+            var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new CheckOutResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -1139,7 +1139,7 @@ internal sealed partial class RecordService {
         }
 
         try {
-            var getKindNewDocumentResult = GetStore().GetKindNewDocument(e, actionsLogger);
+            var getKindNewDocumentResult = GetStore().CreateRecord(e, actionsLogger);
             if (getKindNewDocumentResult.IsNotSuccessResultCode()) {
                 var exceptionInfo = BuildErrorResult(getKindNewDocumentResult);
                 return new CheckOutResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
@@ -1153,7 +1153,7 @@ internal sealed partial class RecordService {
         }
         finally {
             if (!isHotUser) {
-                GetStore().UnlockActionsLogger(actionsLogger);
+                GetStore().CloseConnection(actionsLogger);
             }
         }
     }

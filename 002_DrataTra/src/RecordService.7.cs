@@ -69,8 +69,8 @@ internal sealed partial class RecordService
             if (!ContainsSession(new SizeLimit(request.GetId()), authUserData))
                 return new HolderNode(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (Holder)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            var transactionResponse = GetStore().OpenConnection(false);
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new HolderNode(error.GetCode(), error.GetMessage(), (Holder)null);
@@ -83,8 +83,8 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().SaveRecord(request, innerData);
-            if (dataResponse.IsError())
+            var dataResponse = GetStore().UpdateDetailedEntry(request, innerData);
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new HolderNode(error.GetCode(),
@@ -106,7 +106,7 @@ internal sealed partial class RecordService
             // The reference is released only when this method took it, so a caller's shared
             // transaction survives nested calls.
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -172,8 +172,8 @@ internal sealed partial class RecordService
             if (!CanAccessRecord(authUserData.GetAccount(), true))
                 return new RefItem(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (RefTarget)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            var transactionResponse = GetStore().OpenConnection(false);
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new RefItem(error.GetCode(), error.GetMessage(), (RefTarget)null);
@@ -184,8 +184,8 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().CreateRecord(request, innerData);
-            if (dataResponse.IsError())
+            var dataResponse = GetStore().InsertDetailedEntry(request, innerData);
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new RefItem(error.GetCode(), error.GetMessage(), (RefTarget)null);
@@ -199,7 +199,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -238,11 +238,11 @@ internal sealed partial class RecordService
             // not remove a lock owned by someone else.
             if (lockOwner != null)
                 return new TextRefRecord(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetName()),
+                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetLogin()),
                     (PaysCsvImportData)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            var transactionResponse = GetStore().OpenConnection(false);
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new TextRefRecord(error.GetCode(), error.GetMessage(), (PaysCsvImportData)null);
@@ -254,7 +254,7 @@ internal sealed partial class RecordService
         {
             //обработка
             var dataResponse = GetStore().DeleteRecord(request, innerData);
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 // Only DeletedRecordHaveReferenced carries the referencing data back to the
@@ -276,7 +276,7 @@ internal sealed partial class RecordService
             if (!haveOpenTransaction)
             {
                 RemoveSessionMapping(lockKey, authUserData);
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
             }
         }
     }
@@ -296,17 +296,17 @@ internal sealed partial class RecordService
         switch (kind)
         {
             case CatalogKind.Departments:
-                return authUserData.GetAccount().CanEditDepartments();
+                return authUserData.GetAccount().CanEditClients();
             case CatalogKind.Articles:
-                return authUserData.GetAccount().CanEditArticles();
+                return authUserData.GetAccount().CanEditProducts();
             case CatalogKind.Projects:
                 return authUserData.GetAccount().CanEditProjects();
             case CatalogKind.Contractors:
                 return authUserData.GetAccount().CanEditContractors();
             case CatalogKind.Accounts:
-                return authUserData.GetAccount().CanEditAccounts();
+                return authUserData.GetAccount().CanEditContractors();
             case CatalogKind.Currencies:
-                return authUserData.GetAccount().CanEditCurrencies();
+                return authUserData.GetAccount().CanEditProperties();
             default:
                 return false;
         }
@@ -332,8 +332,8 @@ internal sealed partial class RecordService
             if (authUserData == null)
                 return new TableResult(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (CacheNode[])null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            var transactionResponse = GetStore().OpenConnection(false);
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new TableResult(error.GetCode(), error.GetMessage(), (CacheNode[])null);
@@ -344,8 +344,8 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().ListRecordItems(request, innerData);
-            if (dataResponse.IsError())
+            var dataResponse = GetStore().ReadSummaryList(request, innerData);
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new TableResult(error.GetCode(), error.GetMessage(), (CacheNode[])null);
@@ -359,7 +359,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -383,8 +383,8 @@ internal sealed partial class RecordService
             if (authUserData == null)
                 return new RecordEntry(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (QueryRequest2)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            var transactionResponse = GetStore().OpenConnection(false);
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new RecordEntry(error.GetCode(), error.GetMessage(), (QueryRequest2)null);
@@ -395,10 +395,10 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().FetchRecord(request, innerData);
+            var dataResponse = GetStore().ReadSummary(request, innerData);
             // Rights can only be checked after the fetch, because the catalog kind comes from the
             // fetched data and not from the request.
-            if (dataResponse.IsError())
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new RecordEntry(error.GetCode(), error.GetMessage(), (QueryRequest2)null);
@@ -413,14 +413,14 @@ internal sealed partial class RecordService
             // outlive this call.
             if (lockOwner != null)
                 return new RecordEntry(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetName()),
+                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetLogin()),
                     (QueryRequest2)null);
             return new RecordEntry(ResultCode.Success, null, dataResponse.GetErrorInfo());
         }
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
 
@@ -459,8 +459,8 @@ internal sealed partial class RecordService
             if (!ContainsSession(new ItemLockKey(request.GetIndex()), authUserData))
                 return new SerializedDetailRecord(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (SpacerItem)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            var transactionResponse = GetStore().OpenConnection(false);
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new SerializedDetailRecord(error.GetCode(), error.GetMessage(), (SpacerItem)null);
@@ -471,9 +471,9 @@ internal sealed partial class RecordService
         try
         {
             // The record is loaded first only to learn its catalog kind for the rights check.
-            var recordResponse = GetStore().FetchRecord(
+            var recordResponse = GetStore().ReadSummary(
                 new BinaryPayload(request.GetRevision(), request.GetPayload(), request.GetIndex()), innerData);
-            if (recordResponse.IsError())
+            if (recordResponse.HasError())
             {
                 var error = BuildErrorResult(recordResponse);
                 return new SerializedDetailRecord(error.GetCode(), error.GetMessage(), (SpacerItem)null);
@@ -499,10 +499,10 @@ internal sealed partial class RecordService
                 if (!IsAllowedParent(itemsResponse.GetItems(), request.GetLimit(), request.GetIndex()))
                     return new SerializedDetailRecord(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), (SpacerItem)null);
                 //обработка
-                dataResponse = GetStore().UpdateRecord(request, innerData);
+                dataResponse = GetStore().UpdateSummary(request, innerData);
                 // A return inside the lock block still passes through the finally block, so the
                 // reference is released on this path as well.
-                if (dataResponse.IsError())
+                if (dataResponse.HasError())
                 {
                     var error = BuildErrorResult(dataResponse);
                     return new SerializedDetailRecord(error.GetCode(), error.GetMessage(), (SpacerItem)null);
@@ -516,7 +516,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -542,8 +542,8 @@ internal sealed partial class RecordService
             if (!HasRequiredRight(authUserData, request.GetCatalogKind()))
                 return new GroupRefNode(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (IdRequest)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            var transactionResponse = GetStore().OpenConnection(false);
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new GroupRefNode(error.GetCode(), error.GetMessage(), (IdRequest)null);
@@ -554,8 +554,8 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().LoadRecordDetails(request, innerData);
-            if (dataResponse.IsError())
+            var dataResponse = GetStore().InsertLinkedEntry(request, innerData);
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new GroupRefNode(error.GetCode(), error.GetMessage(), (IdRequest)null);
@@ -568,7 +568,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -593,8 +593,8 @@ internal sealed partial class RecordService
                 return new OwnedLabelMessage(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (EmptyRequest4)null);
             //проверка прав
             if (!authUserData.GetAccount().IsAdministrator()
-                && authUserData.GetAccount().GetEditMode() != EditMode2.Edit
-                && authUserData.GetAccount().GetEditMode() != EditMode2.EditAndReady)
+                && authUserData.GetAccount().GetIncomeRights() != EditMode2.Edit
+                && authUserData.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                 return new OwnedLabelMessage(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (EmptyRequest4)null);
             if (HasSessions())
                 return new OwnedLabelMessage(ResultCode.RecordCanBeBusy, LocalizedStrings.LocalizedString133(), (EmptyRequest4)null);
@@ -602,11 +602,11 @@ internal sealed partial class RecordService
             var lockOwner = AddOrGetSession(lockKey, authUserData);
             if (lockOwner != null)
                 return new OwnedLabelMessage(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetName()),
+                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetLogin()),
                     (EmptyRequest4)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            var transactionResponse = GetStore().OpenConnection(false);
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new OwnedLabelMessage(error.GetCode(), error.GetMessage(), (EmptyRequest4)null);
@@ -618,16 +618,16 @@ internal sealed partial class RecordService
         {
             // The item is fetched first so that a missing item fails with the store's error before
             // any removal is attempted.
-            var recordResponse = GetStore().FetchRecord(
+            var recordResponse = GetStore().ReadSummary(
                 new BinaryPayload(request.GetRevision(), request.GetPayload(), request.GetNumber()), innerData);
-            if (recordResponse.IsError())
+            if (recordResponse.HasError())
             {
                 var error = BuildErrorResult(recordResponse);
                 return new OwnedLabelMessage(error.GetCode(), error.GetMessage(), (EmptyRequest4)null);
             }
             //обработка
-            var dataResponse = GetStore().RemoveRecord(request, innerData);
-            if (dataResponse.IsError())
+            var dataResponse = GetStore().DeleteLinkedEntry(request, innerData);
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 // Only on DeletedRecordHaveReferenced does the reply carry the referencing record
@@ -646,7 +646,7 @@ internal sealed partial class RecordService
             if (!haveOpenTransaction)
             {
                 RemoveSessionMapping(lockKey, authUserData);
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
             }
         }
     }
@@ -670,8 +670,8 @@ internal sealed partial class RecordService
             if (authUserData == null)
                 return new CompositeTypeDefinition(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (RecordEntry2[])null, (CacheNode[])null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            var transactionResponse = GetStore().OpenConnection(false);
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new CompositeTypeDefinition(error.GetCode(), error.GetMessage(), (RecordEntry2[])null, (CacheNode[])null);
@@ -682,15 +682,15 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().LoadRecordWithItems(request, innerData);
-            if (dataResponse.IsError())
+            var dataResponse = GetStore().ReadLinkedList(request, innerData);
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new CompositeTypeDefinition(error.GetCode(), error.GetMessage(), (RecordEntry2[])null, (CacheNode[])null);
             }
-            var groupsResponse = GetStore().ListRecordItems(
+            var groupsResponse = GetStore().ReadSummaryList(
                 new OutboundRequest(request.GetRevision(), request.GetPayload(), request.GetCatalogKind()), innerData);
-            if (groupsResponse.IsError())
+            if (groupsResponse.HasError())
             {
                 var error = BuildErrorResult(groupsResponse);
                 return new CompositeTypeDefinition(error.GetCode(), error.GetMessage(), (RecordEntry2[])null, (CacheNode[])null);
@@ -703,7 +703,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -727,8 +727,8 @@ internal sealed partial class RecordService
             if (authUserData == null)
                 return new DetailRecord4(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (ColumnDefinition2)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            var transactionResponse = GetStore().OpenConnection(false);
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new DetailRecord4(error.GetCode(), error.GetMessage(), (ColumnDefinition2)null);
@@ -739,8 +739,8 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().FetchRecordSummary(request, innerData);
-            if (dataResponse.IsError())
+            var dataResponse = GetStore().ReadCsvImport(request, innerData);
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new DetailRecord4(error.GetCode(), error.GetMessage(), (ColumnDefinition2)null);
@@ -752,14 +752,14 @@ internal sealed partial class RecordService
             var lockOwner = AddOrGetSession(lockKey, authUserData);
             if (lockOwner != null)
                 return new DetailRecord4(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetName()),
+                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetLogin()),
                     (ColumnDefinition2)null);
             return new DetailRecord4(ResultCode.Success, null, dataResponse.GetCsvImportData());
         }
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
 
@@ -814,8 +814,8 @@ internal sealed partial class RecordService
             if (!ContainsSession(new BoundedRecordList(request.GetId()), authUserData))
                 return new SegmentItem(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (EmptyContext)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            var transactionResponse = GetStore().OpenConnection(false);
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new SegmentItem(error.GetCode(), error.GetMessage(), (EmptyContext)null);
@@ -827,9 +827,9 @@ internal sealed partial class RecordService
         {
             // The summary is reread inside the transaction only to find the catalog kind for the
             // rights check.
-            var summaryResponse = GetStore().FetchRecordSummary(
+            var summaryResponse = GetStore().ReadCsvImport(
                 new BalanceRequest(request.GetRevision(), request.GetPayload(), request.GetId()), innerData);
-            if (summaryResponse.IsError())
+            if (summaryResponse.HasError())
             {
                 var error = BuildErrorResult(summaryResponse);
                 return new SegmentItem(error.GetCode(), error.GetMessage(), (EmptyContext)null);
@@ -838,8 +838,8 @@ internal sealed partial class RecordService
             if (!HasRequiredRight(authUserData, summaryResponse.GetCsvImportData().GetDescriptor()))
                 return new SegmentItem(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (EmptyContext)null);
             //обработка
-            var dataResponse = GetStore().UpdateRecordField(request, innerData);
-            if (dataResponse.IsError())
+            var dataResponse = GetStore().UpdateCsvImport(request, innerData);
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new SegmentItem(error.GetCode(), error.GetMessage(), (EmptyContext)null);
@@ -852,7 +852,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -899,8 +899,8 @@ internal sealed partial class RecordService
             if (!HasRequiredRight(authUserData, request.GetStatus()))
                 return new RecordLink(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (IdValue)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            var transactionResponse = GetStore().OpenConnection(false);
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new RecordLink(error.GetCode(), error.GetMessage(), (IdValue)null);
@@ -911,8 +911,8 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().SetRecordAttribute(request, innerData);
-            if (dataResponse.IsError())
+            var dataResponse = GetStore().InsertCsvImport(request, innerData);
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new RecordLink(error.GetCode(), error.GetMessage(), (IdValue)null);
@@ -925,7 +925,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -955,11 +955,11 @@ internal sealed partial class RecordService
             var lockOwner = AddOrGetSession(lockKey, authUserData);
             if (lockOwner != null)
                 return new InfoResponse(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetName()),
+                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetLogin()),
                     (ImportRecord)null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            var transactionResponse = GetStore().OpenConnection(false);
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new InfoResponse(error.GetCode(), error.GetMessage(), (ImportRecord)null);
@@ -969,9 +969,9 @@ internal sealed partial class RecordService
 
         try
         {
-            var summaryResponse = GetStore().FetchRecordSummary(
+            var summaryResponse = GetStore().ReadCsvImport(
                 new BalanceRequest(request.GetRevision(), request.GetPayload(), request.GetIndex()), innerData);
-            if (summaryResponse.IsError())
+            if (summaryResponse.HasError())
             {
                 var error = BuildErrorResult(summaryResponse);
                 return new InfoResponse(error.GetCode(), error.GetMessage(), (ImportRecord)null);
@@ -980,8 +980,8 @@ internal sealed partial class RecordService
             if (!HasRequiredRight(authUserData, summaryResponse.GetCsvImportData().GetDescriptor()))
                 return new InfoResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (ImportRecord)null);
             //обработка
-            var dataResponse = GetStore().DeleteRecordItem(request, innerData);
-            if (dataResponse.IsError())
+            var dataResponse = GetStore().DeleteCsvImport(request, innerData);
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 if (error.GetCode() == ResultCode.DeletedRecordHaveReferenced)
@@ -998,7 +998,7 @@ internal sealed partial class RecordService
             if (!haveOpenTransaction)
             {
                 RemoveSessionMapping(lockKey, authUserData);
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
             }
         }
     }
@@ -1021,8 +1021,8 @@ internal sealed partial class RecordService
             if (authUserData == null)
                 return new HierarchyTable(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (Folder[])null);
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            var transactionResponse = GetStore().OpenConnection(false);
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new HierarchyTable(error.GetCode(), error.GetMessage(), (Folder[])null);
@@ -1033,8 +1033,8 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().ListLinkedRecords(request, innerData);
-            if (dataResponse.IsError())
+            var dataResponse = GetStore().ReadCompanyGroupList(request, innerData);
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new HierarchyTable(error.GetCode(), error.GetMessage(), (Folder[])null);
@@ -1046,7 +1046,7 @@ internal sealed partial class RecordService
         finally
         {
             if (!haveOpenTransaction)
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
         }
     }
     #endregion
@@ -1073,19 +1073,19 @@ internal sealed partial class RecordService
             if (authUserData == null)
                 return new ScalarRecord(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (ItemDescriptor)null);
             //проверка прав
-            if (!authUserData.GetAccount().IsAdministrator() && !authUserData.GetAccount().CanAppendEntries())
+            if (!authUserData.GetAccount().IsAdministrator() && !authUserData.GetAccount().CanEditEntries())
                 return new ScalarRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (ItemDescriptor)null);
             //блокировка
             var lockOwner = AddOrGetSession(lockKey, authUserData);
             if (lockOwner != null)
                 return new ScalarRecord(ResultCode.RecordBlocked,
-                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetName()),
+                    string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetLogin()),
                     (ItemDescriptor)null);
             // From here on, any failure must free the lock in the finally block.
             lockTaken = true;
             // начинаем транзакцию
-            var transactionResponse = GetStore().AddRef(false);
-            if (transactionResponse.IsError())
+            var transactionResponse = GetStore().OpenConnection(false);
+            if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
                 return new ScalarRecord(error.GetCode(), error.GetMessage(), (ItemDescriptor)null);
@@ -1096,8 +1096,8 @@ internal sealed partial class RecordService
         try
         {
             //обработка
-            var dataResponse = GetStore().AppendRecordEntry(request, innerData);
-            if (dataResponse.IsError())
+            var dataResponse = GetStore().ReadCompanyGroup(request, innerData);
+            if (dataResponse.HasError())
             {
                 var error = BuildErrorResult(dataResponse);
                 return new ScalarRecord(error.GetCode(), error.GetMessage(), (ItemDescriptor)null);
@@ -1113,7 +1113,7 @@ internal sealed partial class RecordService
             {
                 if (lockTaken)
                     RemoveSessionMapping(lockKey, authUserData);
-                GetStore().ReleaseRef(innerData);
+                GetStore().CloseConnection(innerData);
             }
         }
     }

@@ -12,7 +12,7 @@ internal sealed class TimeoutPolicy : SaltedKey
     /// <summary>
     /// Returns the same fixed value whatever was passed to the constructor.
     /// </summary>
-    public override int GetTimeout()
+    public override int KeyOffset()
     {
         return 240000000;
     }
@@ -89,7 +89,7 @@ internal sealed class SourceException : ResultBase
         return length;
     }
 
-    public override AccessPermission GetAction()
+    public override AccessPermission GetOperation()
     {
         return AccessPermission.Iternal;
     }
@@ -99,7 +99,7 @@ internal sealed class SourceException : ResultBase
         return ViewMode2.Single;
     }
 
-    public override PermissionTarget GetMode()
+    public override PermissionTarget GetChangeScope()
     {
         return PermissionTarget.Internal;
     }
