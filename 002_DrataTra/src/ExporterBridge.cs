@@ -142,7 +142,7 @@ internal sealed class ExporterBridge
                     header = ms.ToArray();
                 }
             TaskObject to = new TaskObject(TaskKinds.GetBeginSaldo, header, payload, null);
-            NamedBytes reply = ExporterBridge.implementation.vjh(to, scope);
+            NamedBytes reply = ExporterBridge.implementation.ExecuteTask(to, scope);
 
             // из 1С
             if (reply.GetLabel() != null)
@@ -228,7 +228,7 @@ internal sealed class ExporterBridge
                     extra = ms.ToArray();
                 }
             TaskObject to = new TaskObject(TaskKinds.GetDocs, header, payload, extra);
-            NamedBytes reply = ExporterBridge.implementation.vjh(to, scope);
+            NamedBytes reply = ExporterBridge.implementation.ExecuteTask(to, scope);
 
             // из 1С
             if (reply.GetLabel() != null)
@@ -282,7 +282,7 @@ internal sealed class ExporterBridge
                     header = ms.ToArray();
                 }
             TaskObject to = new TaskObject(TaskKinds.GetKindsAndCurrencies, header, payload, null);
-            NamedBytes reply = ExporterBridge.implementation.vjh(to, null);
+            NamedBytes reply = ExporterBridge.implementation.ExecuteTask(to, null);
 
             // из 1С
             if (reply.GetLabel() != null)
@@ -347,7 +347,7 @@ internal sealed class ExporterBridge
                 return new SchemaDefinition(ResultCode.OneCConnectionError, what);
 
             TaskObject to = new TaskObject(TaskKinds.GetPairing, header, payload, null);
-            NamedBytes reply = ExporterBridge.implementation.vjh(to, scope);
+            NamedBytes reply = ExporterBridge.implementation.ExecuteTask(to, scope);
 
             // из 1С
             if (reply.GetLabel() != null)
@@ -381,7 +381,7 @@ internal sealed class ExporterBridge
                 return new DatabaseSchema(ResultCode.OneCConnectionError, what);
 
             TaskObject to = new TaskObject(TaskKinds.GetPairing, header, payload, null);
-            NamedBytes reply = ExporterBridge.implementation.vjh(to, scope);
+            NamedBytes reply = ExporterBridge.implementation.ExecuteTask(to, scope);
 
             // из 1С
             if (reply.GetLabel() != null)
@@ -415,7 +415,7 @@ internal sealed class ExporterBridge
                 return new SchemaDefinition2(ResultCode.OneCConnectionError, what);
 
             TaskObject to = new TaskObject(TaskKinds.GetPairing, header, payload, null);
-            NamedBytes reply = ExporterBridge.implementation.vjh(to, scope);
+            NamedBytes reply = ExporterBridge.implementation.ExecuteTask(to, scope);
 
             // из 1С
             if (reply.GetLabel() != null)
@@ -449,7 +449,7 @@ internal sealed class ExporterBridge
                 return new TableDescriptor2(ResultCode.OneCConnectionError, what);
 
             TaskObject to = new TaskObject(TaskKinds.GetPairing, header, payload, null);
-            NamedBytes reply = ExporterBridge.implementation.vjh(to, scope);
+            NamedBytes reply = ExporterBridge.implementation.ExecuteTask(to, scope);
 
             // из 1С
             if (reply.GetLabel() != null)
@@ -483,7 +483,7 @@ internal sealed class ExporterBridge
                 return new ItemResult3(ResultCode.OneCConnectionError, what);
 
             TaskObject to = new TaskObject(TaskKinds.GetPairing, header, payload, null);
-            NamedBytes reply = ExporterBridge.implementation.vjh(to, scope);
+            NamedBytes reply = ExporterBridge.implementation.ExecuteTask(to, scope);
 
             // из 1С
             if (reply.GetLabel() != null)
@@ -517,7 +517,7 @@ internal sealed class ExporterBridge
                 return new RuleSet(ResultCode.OneCConnectionError, what);
 
             TaskObject to = new TaskObject(TaskKinds.GetPairing, header, payload, null);
-            NamedBytes reply = ExporterBridge.implementation.vjh(to, scope);
+            NamedBytes reply = ExporterBridge.implementation.ExecuteTask(to, scope);
 
             // из 1С
             if (reply.GetLabel() != null)
@@ -571,7 +571,7 @@ internal sealed class ExporterBridge
                     header = ms.ToArray();
                 }
             TaskObject to = new TaskObject(TaskKinds.GetPaymentOrders, header, payload, null);
-            NamedBytes reply = ExporterBridge.implementation.vjh(to, scope);
+            NamedBytes reply = ExporterBridge.implementation.ExecuteTask(to, scope);
 
             // из 1С
             if (reply.GetLabel() != null)
@@ -615,7 +615,7 @@ internal sealed class ExporterBridge
                     payload = ms.ToArray();
                 }
             TaskObject to = new TaskObject(TaskKinds.GetCurrencyDeposits, null, payload, null);
-            NamedBytes reply = ExporterBridge.implementation.vjh(to, null);
+            NamedBytes reply = ExporterBridge.implementation.ExecuteTask(to, null);
 
             // из 1С
             if (reply.GetLabel() != null)
@@ -659,7 +659,7 @@ internal sealed class ExporterBridge
                     payload = ms.ToArray();
                 }
             TaskObject to = new TaskObject(TaskKinds.GetMetrics, null, payload, null);
-            NamedBytes reply = ExporterBridge.implementation.vjh(to, null);
+            NamedBytes reply = ExporterBridge.implementation.ExecuteTask(to, null);
 
             // из 1С
             if (reply.GetLabel() != null)
@@ -695,7 +695,7 @@ internal sealed class ExporterBridge
             if (!ExporterBridge.initialized)
                 return new NameNode(ResultCode.OneCConnectionError, LocalizedStrings.LocalizedString113(), null);
             string userName = WindowsIdentity.GetCurrent().Name;
-            ExporterBridge.implementation.vjg(string.Format(LocalizedStrings.LocalizedString145(), userName));
+            ExporterBridge.implementation.LogMessage(string.Format(LocalizedStrings.LocalizedString145(), userName));
             byte[] payload;
             using (MemoryStream ms = new MemoryStream())
                 using(BinaryWriter bw = new BinaryWriter(ms))
@@ -705,7 +705,7 @@ internal sealed class ExporterBridge
                     payload = ms.ToArray();
                 }
             TaskObject to = new TaskObject(TaskKinds.CheckReload1C, null, payload, null);
-            NamedBytes reply = ExporterBridge.implementation.vjh(to, null);
+            NamedBytes reply = ExporterBridge.implementation.ExecuteTask(to, null);
 
             // из 1С
             if (reply.GetLabel() != null)
