@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class CacheNode
+public sealed class CacheNode
 {
     internal int id;
     internal string code;

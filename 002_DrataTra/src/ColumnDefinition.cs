@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class ColumnDefinition
+public sealed class ColumnDefinition
 {
     internal int id;
     internal string name;

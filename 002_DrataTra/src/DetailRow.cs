@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class DetailRow
+public sealed class DetailRow
 {
     internal bool value0;
     internal string date;

@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class Folder
+public sealed class Folder
 {
     internal int id;
     internal string name;
