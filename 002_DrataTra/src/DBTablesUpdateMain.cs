@@ -237,7 +237,7 @@ internal sealed class ItemsResult5 : ResultBase {
     }
     public override object GetData() {
         return items;
-    } }
+    }
 }
 internal sealed class SegmentedPayload : BinaryPayload2 {
     internal int Number;

@@ -39,7 +39,7 @@ internal sealed class DeletedRecordException2 : ResultBase
     public override object GetData()
     {
         return this.record;
-    } }
+    }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override object[] GetParameters()
@@ -56,7 +56,7 @@ internal sealed class DeletedRecordException2 : ResultBase
     public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
-    } }
+    }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override AccessPermission GetOperation()

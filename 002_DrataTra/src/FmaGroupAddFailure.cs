@@ -82,7 +82,7 @@ internal sealed class FmaGroupAddFailure : ResultBase
     public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
-    } }
+    }
 
     /// <summary>
     /// Returns the request kind.

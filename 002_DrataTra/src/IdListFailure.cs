@@ -84,7 +84,7 @@ internal sealed class IdListFailure : ResultBase
         // Table cardinality, unlike the single-object results, because the result is a list of
         // IDs.
         return ViewMode2.Table;
-    } }
+    }
 
     /// <summary>
     /// Returns the request kind.

@@ -32,7 +32,7 @@ internal sealed class ProductsException : ResultBase
     public override object GetData()
     {
         return this.products;
-    } }
+    }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override object[] GetParameters()
@@ -46,7 +46,7 @@ internal sealed class ProductsException : ResultBase
     {
         // Reported as a table because the content is an array of rows.
         return ViewMode2.Table;
-    } }
+    }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override AccessPermission GetOperation()

@@ -83,7 +83,7 @@ internal sealed class ReportEditFailure : ResultBase
     {
         // Single cardinality: the result is one report.
         return ViewMode2.Single;
-    } }
+    }
 
     /// <summary>
     /// Returns the request kind.

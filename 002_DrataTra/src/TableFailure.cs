@@ -85,7 +85,7 @@ internal sealed class TableFailure : ResultBase
     {
         // Single cardinality: the result is one table record, not a list.
         return ViewMode2.Single;
-    } }
+    }
 
     /// <summary>
     /// Returns the request kind.
