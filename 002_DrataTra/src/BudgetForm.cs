@@ -28,7 +28,7 @@ public sealed partial class BudgetForm : Form
     {
         // Returns false once LastRefreshTicks has reached the limit from AppContext, and true
         // below it; an equal value already counts as reached.
-        if (LastRefreshTicks >= AppContext.GetRefreshLimit())
+        if (LastRefreshTicks >= AppContext.GetDataVersion())
         {
             return false;
         }
@@ -420,11 +420,7 @@ public sealed partial class BudgetForm : Form
             }
 
         }
-        AppContext.AddValueChangedHandler(
-            new ValueChangedHandler2((sender, e) =>
-            {
-                this.UpdatePasteState();
-            }));
+        AppContext.AddValueChangedHandler(new ValueChangedHandler2(OnReady));
     }
 
     private void OnReady(object sender, object e)
@@ -463,14 +459,14 @@ public sealed partial class BudgetForm : Form
             return;
         }
 
-        if (treeGrid.GetSelectedCell() == null)
+        if (treeGrid.GetCurrentCell() == null)
         {
             return;
         }
 
         #region get old month
         
-        object oldDayTag = treeGrid.GetSelectedCell().OwningColumn.Tag;
+        object oldDayTag = treeGrid.GetCurrentCell().OwningColumn.Tag;
         if (oldDayTag == null)
         {
             return;
@@ -492,7 +488,7 @@ public sealed partial class BudgetForm : Form
             return;
         }
 
-        object accRowTagObj = treeGrid.GetSelectedCell().OwningRow.Tag;
+        object accRowTagObj = treeGrid.GetCurrentCell().OwningRow.Tag;
         if (accRowTagObj == null)
         {
             return;
@@ -547,17 +543,17 @@ public sealed partial class BudgetForm : Form
 
         this.AccountPopup.Close();
 
-        if (treeGrid.GetSelectedCell() == null)
+        if (treeGrid.GetCurrentCell() == null)
         {
             return;
         }
 
-        if (treeGrid.GetSelectedCell().OwningRow.Tag == null)
+        if (treeGrid.GetCurrentCell().OwningRow.Tag == null)
         {
             return;
         }
 
-        TableDefinition3 accRowTag = treeGrid.GetSelectedCell().OwningRow.Tag as TableDefinition3;
+        TableDefinition3 accRowTag = treeGrid.GetCurrentCell().OwningRow.Tag as TableDefinition3;
         if (accRowTag == null)
         {
             return;
@@ -570,17 +566,17 @@ public sealed partial class BudgetForm : Form
             return;
         }
 
-        if (treeGrid.GetSelectedCell().OwningColumn.Tag == null)
+        if (treeGrid.GetCurrentCell().OwningColumn.Tag == null)
         {
             return;
         }
 
-        if (!(treeGrid.GetSelectedCell().OwningColumn.Tag is int))
+        if (!(treeGrid.GetCurrentCell().OwningColumn.Tag is int))
         {
             return;
         }
 
-        int oldId = (int)treeGrid.GetSelectedCell().OwningColumn.Tag;
+        int oldId = (int)treeGrid.GetCurrentCell().OwningColumn.Tag;
 
         // The column is kept and only the account changes.
         this.MoveRow(accRowTag, oldId, rowIndex, selectedNode, oldId);
@@ -610,14 +606,14 @@ public sealed partial class BudgetForm : Form
             string monthName = DateComboHelper.GetMonthName(newColId);
             // Ad hoc plans have month columns and other plans have day columns, so each asks for
             // confirmation with different wording.
-            if (AppContext.Ask(string.Format(UiText.ConfirmMoveMonth(), monthName, newAcc.GetName())) != DialogResult.Yes)
+            if (AppContext.AskYesNo(string.Format(UiText.ConfirmMoveMonth(), monthName, newAcc.GetName())) != DialogResult.Yes)
             {
                 return;
             }
         }
         else
         {
-            if (AppContext.Ask(string.Format(UiText.ConfirmMoveDay(), newColId.ToString(), newAcc.GetName())) != DialogResult.Yes)
+            if (AppContext.AskYesNo(string.Format(UiText.ConfirmMoveDay(), newColId.ToString(), newAcc.GetName())) != DialogResult.Yes)
             {
                 return;
             }
@@ -744,12 +740,12 @@ public sealed partial class BudgetForm : Form
             return;
         }
 
-        if (treeGrid.GetSelectedCell() == null)
+        if (treeGrid.GetCurrentCell() == null)
         {
             return;
         }
 
-        object cellDayTag = treeGrid.GetSelectedCell().OwningColumn.Tag;
+        object cellDayTag = treeGrid.GetCurrentCell().OwningColumn.Tag;
         if (cellDayTag == null)
         {
             return;
@@ -783,7 +779,7 @@ public sealed partial class BudgetForm : Form
 
         #endregion
 
-        object accRowTagObj = treeGrid.GetSelectedCell().OwningRow.Tag;
+        object accRowTagObj = treeGrid.GetCurrentCell().OwningRow.Tag;
         if (accRowTagObj == null)
         {
             return;
@@ -833,7 +829,7 @@ public sealed partial class BudgetForm : Form
         // This throws for a day the target month does not have. The values come from a calendar
         // pick here, so they are always valid dates.
         DateTime newDate = new DateTime(yearValue, monthValue, dayValue);
-        if (AppContext.Ask(string.Format(UiText.ConfirmMoveDate(), newDate.ToString(UiText.GetDateFormat()))) != DialogResult.Yes)
+        if (AppContext.AskYesNo(string.Format(UiText.ConfirmMoveDate(), newDate.ToString(UiText.GetDateFormat()))) != DialogResult.Yes)
         {
             return;
         }
@@ -853,13 +849,13 @@ public sealed partial class BudgetForm : Form
         // so that form's state stays consistent.
         if (w.isNew)
         {
-            AppContext.ShowMessage(UiText.GetTargetIsNewMessage());
+            AppContext.ShowInfo(UiText.GetTargetIsNewMessage());
             return;
         }
 
         if (w.CanSaveChanges())
         {
-            AppContext.ShowMessage(UiText.GetTargetHasChangesMessage());
+            AppContext.ShowInfo(UiText.GetTargetHasChangesMessage());
             return;
         }
 
@@ -1079,7 +1075,7 @@ public sealed partial class BudgetForm : Form
         }
         else
         {
-            foreach (SlotRange item in AppContext.GetSession().GetAccessRights())
+            foreach (SlotRange item in AppContext.GetSession().GetSlotRanges())
             {
                 if (item.GetIndex() == p.GetProfile().GetNumber())
                 {
@@ -1102,7 +1098,7 @@ public sealed partial class BudgetForm : Form
             {
                 if (p.GetIsExclusive())
                 {
-                    AppContext.ShowMessage(UiText.GetAlreadyOpenMessage());
+                    AppContext.ShowInfo(UiText.GetAlreadyOpenMessage());
                 }
 
                 if (h)
@@ -1116,7 +1112,7 @@ public sealed partial class BudgetForm : Form
         
         #endregion
 
-        sri = DelegateBridge.LoadBudget(new IndexedRecord4(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionId(), p.GetProfile().GetNumber(), p.GetPeriod().GetNumber(), (short)p.GetYear(), (byte)p.GetMonth(), p.GetIsExclusive(), p.GetIsAdHoc(), default(int?)));
+        sri = DelegateBridge.LoadBudget(new IndexedRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), p.GetProfile().GetNumber(), p.GetPeriod().GetNumber(), (short)p.GetYear(), (byte)p.GetMonth(), p.GetIsExclusive(), p.GetIsAdHoc(), default(int?)));
         // When loading fails, any form already open stays as it was and is returned; otherwise the
         // result is null.
         if (sri.GetMode() != ResultCode.Success)
@@ -1188,7 +1184,7 @@ public sealed partial class BudgetForm : Form
         // even when the load succeeded.
         if (sri.GetTitle() != null)
         {
-            AppContext.ShowMessage(string.Format(UiText.GetWarningFormat(), sri.GetTitle()));
+            AppContext.ShowInfo(string.Format(UiText.GetWarningFormat(), sri.GetTitle()));
         }
 
         return chk;

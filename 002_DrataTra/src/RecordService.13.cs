@@ -54,7 +54,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            RecordResult3 documentResult = GetStore().LoadDocument(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetFlags()), connection);
+            RecordResult3 documentResult = GetStore().ReadVersioned(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetFlags()), connection);
 
             if (documentResult.HasError())
             {
@@ -72,11 +72,11 @@ internal sealed partial class RecordService
 
             // Revenue documents are gated by income access and every other direction by expense
             // access. An operator passes either way, and so do Edit or EditAndReady.
-            if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Revenue)
+            if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Receipts)
             {
                 if (!session.GetAccount().IsOperator()
-                    && session.GetAccount().GetIncomeAccess() != EditMode2.Edit
-                    && session.GetAccount().GetIncomeAccess() != EditMode2.EditAndReady)
+                    && session.GetAccount().GetIncomeRights() != EditMode2.Edit
+                    && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                 {
                     return new ResourceState(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }
@@ -84,8 +84,8 @@ internal sealed partial class RecordService
             else
             {
                 if (!session.GetAccount().IsOperator()
-                    && session.GetAccount().GetExpenseAccess() != EditMode2.Edit
-                    && session.GetAccount().GetExpenseAccess() != EditMode2.EditAndReady)
+                    && session.GetAccount().GetExpenseRights() != EditMode2.Edit
+                    && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                 {
                     return new ResourceState(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }
@@ -214,7 +214,7 @@ internal sealed partial class RecordService
 
         try
         {
-            RecordResult3 documentResult = GetStore().LoadDocument(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetPriority()), connection);
+            RecordResult3 documentResult = GetStore().ReadVersioned(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetPriority()), connection);
 
             if (documentResult.HasError())
             {
@@ -240,7 +240,7 @@ internal sealed partial class RecordService
                 }
                 else
                 {
-                    foreach (SlotRange range in session.GetAccount().GetGroupAccess())
+                    foreach (SlotRange range in session.GetAccount().GetSlotRanges())
                     {
                         if (range.GetIndex() == documentResult.GetDocument().GetGroupId().Value)
                         {
@@ -283,7 +283,7 @@ internal sealed partial class RecordService
                                     UserSession lockOwner = AddOrGetSession(periodKey, session);
                                     if (lockOwner != null)
                                     {
-                                        return new ScalarEntry(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockOwner.GetAccount().GetUserName()));
+                                        return new ScalarEntry(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockOwner.GetAccount().GetLogin()));
                                     }
                                 }
                             }
@@ -305,8 +305,8 @@ internal sealed partial class RecordService
 
                     if (
                         (!session.GetAccount().IsOperator()
-                        && session.GetAccount().GetExpenseAccess() != EditMode2.Edit
-                        && session.GetAccount().GetExpenseAccess() != EditMode2.EditAndReady)
+                        && session.GetAccount().GetExpenseRights() != EditMode2.Edit
+                        && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                         )
                     {
                         return new ScalarEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
@@ -315,7 +315,7 @@ internal sealed partial class RecordService
                     if (request.GetIsLocked())
                     {
                         if (!session.GetAccount().IsOperator()
-                            && session.GetAccount().GetExpenseAccess() != EditMode2.EditAndReady)
+                            && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                         {
                             return new ScalarEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                         }
@@ -325,7 +325,7 @@ internal sealed partial class RecordService
                     // holds only for operators or EditAndReady, so users with plain Edit save
                     // unselected lines.
                     if (session.GetAccount().IsOperator()
-                        || session.GetAccount().GetExpenseAccess() == EditMode2.EditAndReady)
+                        || session.GetAccount().GetExpenseRights() == EditMode2.EditAndReady)
                     {
                         isReady = true;
                     }
@@ -336,8 +336,8 @@ internal sealed partial class RecordService
                     if
                         (
                         !session.GetAccount().IsOperator()
-                        && session.GetAccount().GetIncomeAccess() != EditMode2.Edit
-                        && session.GetAccount().GetIncomeAccess() != EditMode2.EditAndReady
+                        && session.GetAccount().GetIncomeRights() != EditMode2.Edit
+                        && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady
                         )
                     {
                         return new ScalarEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
@@ -346,14 +346,14 @@ internal sealed partial class RecordService
                     if (request.GetIsLocked())
                     {
                         if (!session.GetAccount().IsOperator()
-                            && session.GetAccount().GetIncomeAccess() != EditMode2.EditAndReady)
+                            && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                         {
                             return new ScalarEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                         }
                     }
 
                     if (session.GetAccount().IsOperator()
-                        || session.GetAccount().GetIncomeAccess() == EditMode2.EditAndReady)
+                        || session.GetAccount().GetIncomeRights() == EditMode2.EditAndReady)
                     {
                         isReady = true;
                     }
@@ -449,11 +449,11 @@ internal sealed partial class RecordService
             {
                 // Grouped documents check lines against the group's products and ungrouped ones
                 // against the full product list.
-                products = GetStore().ListGroupProducts(new IndexedRecord(request.GetRevision(), request.GetPayload(), 0, 0, documentResult.GetDocument().GetGroupId().Value, false), connection);
+                products = GetStore().LoadItemsByLink(new IndexedRecord(request.GetRevision(), request.GetPayload(), 0, 0, documentResult.GetDocument().GetGroupId().Value, false), connection);
             }
             else
             {
-                products = GetStore().ListProducts(new ChunkBlob(request.GetRevision(), request.GetPayload()), connection);
+                products = GetStore().FetchProducts(new ChunkBlob(request.GetRevision(), request.GetPayload()), connection);
             }
 
             // A line index is allowed only if the account may use that product and the product's
@@ -470,10 +470,10 @@ internal sealed partial class RecordService
 
             // The key selector is created once and cached in the field for later calls.
             // ToDictionary throws if two products share a key.
-            if (rpc == null)
-                rpc = new Func<TableDefinition3, int>(GetAadcSecond);
+            if (definitionKeySelector == null)
+                definitionKeySelector = new Func<TableDefinition3, int>(GetAadcSecond);
 
-            System.Collections.Generic.Dictionary<int, TableDefinition3> definitionsById = definitions.ToDictionary(rpc);
+            System.Collections.Generic.Dictionary<int, TableDefinition3> definitionsById = definitions.ToDictionary(definitionKeySelector);
 
             foreach (LineItem item in request.GetItems())
             {
@@ -700,12 +700,12 @@ internal sealed partial class RecordService
             if (request.GetLimit() == null)
             {
                 if (!session.GetAccount().IsOperator()
-                    && session.GetAccount().GetIncomeAccess() != EditMode2.View
-                    && session.GetAccount().GetIncomeAccess() != EditMode2.Edit
-                    && session.GetAccount().GetIncomeAccess() != EditMode2.EditAndReady
-                    && session.GetAccount().GetExpenseAccess() != EditMode2.View
-                    && session.GetAccount().GetExpenseAccess() != EditMode2.Edit
-                    && session.GetAccount().GetExpenseAccess() != EditMode2.EditAndReady)
+                    && session.GetAccount().GetIncomeRights() != EditMode2.View
+                    && session.GetAccount().GetIncomeRights() != EditMode2.Edit
+                    && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady
+                    && session.GetAccount().GetExpenseRights() != EditMode2.View
+                    && session.GetAccount().GetExpenseRights() != EditMode2.Edit
+                    && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                 {
                     return new EntryListResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }
@@ -720,18 +720,18 @@ internal sealed partial class RecordService
                     }
                     if (request.GetVisible()
                         && !session.GetAccount().IsOperator()
-                        && session.GetAccount().GetIncomeAccess() != EditMode2.View
-                        && session.GetAccount().GetIncomeAccess() != EditMode2.Edit
-                        && session.GetAccount().GetIncomeAccess() != EditMode2.EditAndReady)
+                        && session.GetAccount().GetIncomeRights() != EditMode2.View
+                        && session.GetAccount().GetIncomeRights() != EditMode2.Edit
+                        && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                     {
                         return new EntryListResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                     }
 
                     if (request.GetEnabled()
                         && !session.GetAccount().IsOperator()
-                        && session.GetAccount().GetExpenseAccess() != EditMode2.View
-                        && session.GetAccount().GetExpenseAccess() != EditMode2.Edit
-                        && session.GetAccount().GetExpenseAccess() != EditMode2.EditAndReady)
+                        && session.GetAccount().GetExpenseRights() != EditMode2.View
+                        && session.GetAccount().GetExpenseRights() != EditMode2.Edit
+                        && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                     {
                         return new EntryListResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                     }
@@ -744,7 +744,7 @@ internal sealed partial class RecordService
                     UserSession lockOwner = AddOrGetSession(periodKey, session);
                     if (lockOwner != null)
                     {
-                        return new EntryListResponse(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockOwner.GetAccount().GetUserName()), null);
+                        return new EntryListResponse(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockOwner.GetAccount().GetLogin()), null);
                     }
                 }
                 else
@@ -754,9 +754,9 @@ internal sealed partial class RecordService
                     request.SetEnabled(false);
                     request.SetVisible(false);
                     if (session.GetAccount().IsOperator()
-                        || session.GetAccount().GetIncomeAccess() == EditMode2.View
-                        || session.GetAccount().GetIncomeAccess() == EditMode2.Edit
-                        || session.GetAccount().GetIncomeAccess() == EditMode2.EditAndReady)
+                        || session.GetAccount().GetIncomeRights() == EditMode2.View
+                        || session.GetAccount().GetIncomeRights() == EditMode2.Edit
+                        || session.GetAccount().GetIncomeRights() == EditMode2.EditAndReady)
                     {
                         request.SetVisible(true);
                     }
@@ -766,9 +766,9 @@ internal sealed partial class RecordService
                     }
 
                     if (session.GetAccount().IsOperator()
-                        || session.GetAccount().GetExpenseAccess() == EditMode2.View
-                        || session.GetAccount().GetExpenseAccess() == EditMode2.Edit
-                        || session.GetAccount().GetExpenseAccess() == EditMode2.EditAndReady)
+                        || session.GetAccount().GetExpenseRights() == EditMode2.View
+                        || session.GetAccount().GetExpenseRights() == EditMode2.Edit
+                        || session.GetAccount().GetExpenseRights() == EditMode2.EditAndReady)
                     {
                         request.SetEnabled(true);
                     }
@@ -795,7 +795,7 @@ internal sealed partial class RecordService
                 }
                 else
                 {
-                    foreach (SlotRange range in session.GetAccount().GetGroupAccess())
+                    foreach (SlotRange range in session.GetAccount().GetSlotRanges())
                     {
                         if (range.GetIndex() == request.GetLimit().Value)
                         {
@@ -908,7 +908,7 @@ internal sealed partial class RecordService
             if (request.GetVersion() >= 0)
             {
                 // Получить опердокумент, если request.GetVersion() >= 0.
-                documentResult = GetStore().LoadDocument(request, connection);
+                documentResult = GetStore().ReadVersioned(request, connection);
 
                 if (documentResult.HasError())
                 {
@@ -928,7 +928,7 @@ internal sealed partial class RecordService
                     }
                     else
                     {
-                        foreach (SlotRange range in session.GetAccount().GetGroupAccess())
+                        foreach (SlotRange range in session.GetAccount().GetSlotRanges())
                         {
                             if (range.GetIndex() == documentResult.GetDocument().GetGroupId().Value)
                             {
@@ -945,11 +945,11 @@ internal sealed partial class RecordService
                 }
                 else
                 {
-                    if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Revenue)
+                    if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Receipts)
                     {
                         if (!session.GetAccount().IsOperator()
-                            && session.GetAccount().GetIncomeAccess() != EditMode2.Edit
-                            && session.GetAccount().GetIncomeAccess() != EditMode2.EditAndReady)
+                            && session.GetAccount().GetIncomeRights() != EditMode2.Edit
+                            && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                         {
                             return new GroupNode2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null, null);
                         }
@@ -957,8 +957,8 @@ internal sealed partial class RecordService
                     else
                     {
                         if (!session.GetAccount().IsOperator()
-                            && session.GetAccount().GetExpenseAccess() != EditMode2.Edit
-                            && session.GetAccount().GetExpenseAccess() != EditMode2.EditAndReady)
+                            && session.GetAccount().GetExpenseRights() != EditMode2.Edit
+                            && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                         {
                             return new GroupNode2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null, null);
                         }
@@ -972,7 +972,7 @@ internal sealed partial class RecordService
 
                 if (lockOwner != null)
                 {
-                    return new GroupNode2(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockOwner.GetAccount().GetUserName()), null, null);
+                    return new GroupNode2(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockOwner.GetAccount().GetLogin()), null, null);
                 }
 
                 isLocked = true;
@@ -1059,7 +1059,7 @@ internal sealed partial class RecordService
         try
         {
 
-            RecordResult3 documentResult = GetStore().LoadDocument(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetRevision3()), connection);
+            RecordResult3 documentResult = GetStore().ReadVersioned(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetRevision3()), connection);
 
             if (documentResult.HasError())
             {
@@ -1082,7 +1082,7 @@ internal sealed partial class RecordService
                 }
                 else
                 {
-                    foreach (SlotRange range in session.GetAccount().GetGroupAccess())
+                    foreach (SlotRange range in session.GetAccount().GetSlotRanges())
                     {
                         if (range.GetIndex() == documentResult.GetDocument().GetGroupId().Value)
                         {
@@ -1100,11 +1100,11 @@ internal sealed partial class RecordService
             else
             {
                 isGrouped = false;
-                if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Revenue)
+                if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Receipts)
                 {
                     if (!session.GetAccount().IsOperator()
-                        && session.GetAccount().GetIncomeAccess() != EditMode2.Edit
-                        && session.GetAccount().GetIncomeAccess() != EditMode2.EditAndReady)
+                        && session.GetAccount().GetIncomeRights() != EditMode2.Edit
+                        && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                     {
                         return new ReferenceNode(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                     }
@@ -1112,8 +1112,8 @@ internal sealed partial class RecordService
                 else
                 {
                     if (!session.GetAccount().IsOperator()
-                        && session.GetAccount().GetExpenseAccess() != EditMode2.Edit
-                        && session.GetAccount().GetExpenseAccess() != EditMode2.EditAndReady)
+                        && session.GetAccount().GetExpenseRights() != EditMode2.Edit
+                        && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                     {
                         return new ReferenceNode(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                     }

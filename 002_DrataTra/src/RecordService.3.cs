@@ -37,7 +37,7 @@ internal sealed partial class RecordService
             UserSession lockingSession = AddOrGetSession(lockKey, session);
             if (lockingSession != null)
             {
-                return new StructRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (Item)null);
+                return new StructRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (Item)null);
             }
             // Set right after taking the lock. An exception in the load then still reaches the
             // release in finally.
@@ -52,7 +52,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            GroupEditException result = GetStore().LoadAmountRecord(e, connection);
+            GroupEditException result = GetStore().FetchItem(e, connection);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -147,7 +147,7 @@ internal sealed partial class RecordService
                 {
                     return new ModifyResult(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), (EmptyBody)null);
                 }
-                result = GetStore().UpdateEntry(e, connection);
+                result = GetStore().UpdateItem(e, connection);
                 if (result.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(result);
@@ -198,7 +198,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            DuplicateKeyException4 result = GetStore().InsertEntry(e, connection);
+            DuplicateKeyException4 result = GetStore().ProcessFileRequest(e, connection);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -248,7 +248,7 @@ internal sealed partial class RecordService
             UserSession lockingSession = AddOrGetSession(lockKey, session);
             if (lockingSession != null)
             {
-                return new ObjectNode(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (DeleteSuccess3)null);
+                return new ObjectNode(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (DeleteSuccess3)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
             if (openResult.HasError())
@@ -260,7 +260,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            DeleteResult3 result = GetStore().DeleteEntry(e, connection);
+            DeleteResult3 result = GetStore().DeleteBinaryRecord(e, connection);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -315,13 +315,13 @@ internal sealed partial class RecordService
         }
         try
         {
-            ItemsResult3 entriesResult = GetStore().SelectEntries(e, connection);
+            ItemsResult3 entriesResult = GetStore().FetchByteItems(e, connection);
             if (entriesResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(entriesResult);
                 return new TableDefinition4(error.GetCode(), error.GetMessage(), (Listing[])null, (GroupNode[])null);
             }
-            ItemsResult2 groupsResult = GetStore().SelectEntryGroups(new PayloadRecord5(e.GetRevision(), e.GetPayload()), connection);
+            ItemsResult2 groupsResult = GetStore().FetchItemList(new PayloadRecord5(e.GetRevision(), e.GetPayload()), connection);
             if (groupsResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(groupsResult);
@@ -424,7 +424,7 @@ internal sealed partial class RecordService
             UserSession lockingSession = AddOrGetSession(lockKey, session);
             if (lockingSession != null)
             {
-                return new FetchResult(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (ReportFilter)null);
+                return new FetchResult(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (ReportFilter)null);
             }
             lockAdded = true;
             PayloadFault openResult = GetStore().OpenConnection(false);
@@ -437,7 +437,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            DetailResult result = GetStore().SelectImport(e, connection);
+            DetailResult result = GetStore().FetchBlobDetail(e, connection);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -509,7 +509,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            DuplicateKeyException2 result = GetStore().UpdateItem(e, connection);
+            DuplicateKeyException2 result = GetStore().UpdateDetail(e, connection);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -563,7 +563,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            DuplicateKeyException result = GetStore().InsertItem(e, connection);
+            DuplicateKeyException result = GetStore().InsertDetail(e, connection);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -613,7 +613,7 @@ internal sealed partial class RecordService
             UserSession lockingSession = AddOrGetSession(lockKey, session);
             if (lockingSession != null)
             {
-                return new ChoiceEntry(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (EmptyRecord2)null);
+                return new ChoiceEntry(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (EmptyRecord2)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
             if (openResult.HasError())
@@ -625,7 +625,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            DeletedReferenceException result = GetStore().DeleteItem(e, connection);
+            DeletedReferenceException result = GetStore().DeleteDetail(e, connection);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -681,7 +681,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            GroupViewException result = GetStore().SelectGroups(e, connection);
+            GroupViewException result = GetStore().FetchOptionList(e, connection);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -726,7 +726,7 @@ internal sealed partial class RecordService
             UserSession lockingSession = AddOrGetSession(lockKey, session);
             if (lockingSession != null)
             {
-                return new DetailedRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (ConfigMessage)null);
+                return new DetailedRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (ConfigMessage)null);
             }
             lockAdded = true;
             PayloadFault openResult = GetStore().OpenConnection(false);
@@ -739,7 +739,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            BudgetGroupResponse result = GetStore().SelectBatch(e, connection);
+            BudgetGroupResponse result = GetStore().FetchBudgetGroup(e, connection);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -822,7 +822,7 @@ internal sealed partial class RecordService
                 {
                     return new GroupItem(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), (DimensionGroup)null);
                 }
-                result = GetStore().UpdateBatch(e, connection);
+                result = GetStore().UpdateOption(e, connection);
                 if (result.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(result);
@@ -872,7 +872,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            ErrorResult5 result = GetStore().InsertBatch(e, connection);
+            ErrorResult5 result = GetStore().InsertOption(e, connection);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -918,7 +918,7 @@ internal sealed partial class RecordService
             UserSession lockingSession = AddOrGetSession(lockKey, session);
             if (lockingSession != null)
             {
-                return new DescriptorRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (EmptyPageItem)null);
+                return new DescriptorRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (EmptyPageItem)null);
             }
             PayloadFault openResult = GetStore().OpenConnection(false);
             if (openResult.HasError())
@@ -930,7 +930,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            ReferencedDeleteException result = GetStore().DeleteBatch(e, connection);
+            ReferencedDeleteException result = GetStore().DeleteOption(e, connection);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -982,13 +982,13 @@ internal sealed partial class RecordService
         try
         {
             BbaIdFilter filter = new BbaIdFilter();
-            BudgetViewFault pagesResult = GetStore().SelectPages(e, connection);
+            BudgetViewFault pagesResult = GetStore().FetchSummaryList(e, connection);
             if (pagesResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(pagesResult);
                 return new TableRecord2(error.GetCode(), error.GetMessage(), (PageRecord[])null, (CategoryNode[])null, (int[])null);
             }
-            GroupViewException groupsResult = GetStore().SelectGroups(new BinaryBlob(e.GetRevision(), e.GetPayload()), connection);
+            GroupViewException groupsResult = GetStore().FetchOptionList(new BinaryBlob(e.GetRevision(), e.GetPayload()), connection);
             if (groupsResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(groupsResult);
@@ -1000,7 +1000,7 @@ internal sealed partial class RecordService
             Pipeline<PageRecord, CategoryNode> pipeline = null;
             if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanEditGroups() && !readOnlyAccess)
             {
-                ProductsException productsResult = GetStore().SelectProducts(new ChunkBlob(e.GetRevision(), e.GetPayload()), connection);
+                ProductsException productsResult = GetStore().FetchProducts(new ChunkBlob(e.GetRevision(), e.GetPayload()), connection);
                 if (productsResult.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(productsResult);
@@ -1099,7 +1099,7 @@ internal sealed partial class RecordService
             UserSession lockingSession = AddOrGetSession(lockKey, session);
             if (lockingSession != null)
             {
-                return new TemplateRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetUserName()), (ProfileRecord)null);
+                return new TemplateRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), lockingSession.GetAccount().GetLogin()), (ProfileRecord)null);
             }
             lockAdded = true;
             PayloadFault openResult = GetStore().OpenConnection(false);
@@ -1112,7 +1112,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            BudgetResponse result = GetStore().SelectTag(e, connection);
+            BudgetResponse result = GetStore().GetItem(e, connection);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -1181,7 +1181,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            ErrorResult4 result = GetStore().UpdateTag(e, connection);
+            ErrorResult4 result = GetStore().UpdateItem(e, connection);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);

@@ -48,9 +48,9 @@ internal sealed class SegmentListForm : CatalogPickerForm
         
         // Only the console window listens for audit entries; FormClosed unsubscribes under the
         // same condition.
-        if (enumLoadType == FormMode.Console)
+        if (enumLoadType == FormMode.TaskList)
         {
-            AppContext.Subscribe(new EntryAction(OaDispatch));
+            AppContext.AddEntryHandler(new EntryAction(OaDispatch));
         }
     }
     /// <summary>
@@ -71,9 +71,9 @@ internal sealed class SegmentListForm : CatalogPickerForm
         ExportOptions AccountGroup = (ExportOptions)tagItem;
 
         String strQuestion = String.Format(UiText.RefreshConfirmFormat(), AccountGroup.GetTitle());
-        if (AppContext.Ask(strQuestion) != DialogResult.Yes) { return; }
+        if (AppContext.AskYesNo(strQuestion) != DialogResult.Yes) { return; }
 
-        ScalarResult wjAccountGroupApplyResult = DelegateBridge.ApplyConfig(new ConfigRequest3(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionKey(), AccountGroup.GetIdentifier3()));
+        ScalarResult wjAccountGroupApplyResult = DelegateBridge.ApplyConfig(new ConfigRequest3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), AccountGroup.GetIdentifier3()));
         if (wjAccountGroupApplyResult.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(wjAccountGroupApplyResult.GetDescription());
@@ -89,7 +89,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
     private void OaDispatch(AuditEntry2 je)
     {
         // The handler reloads only for account-group entries, and only when the data is stale.
-        if(GetMode() != FormMode.Console) return;
+        if(GetMode() != FormMode.TaskList) return;
         if(je.GetKind() != EventKind.AccountGroup) return;
         if(!IsDataStale()) return;
 
@@ -110,16 +110,16 @@ internal sealed class SegmentListForm : CatalogPickerForm
     protected override bool LoadItems()
     {
         // On failure the cached items and grid rows are both cleared, so no stale rows remain.
-        ListResponse objListResponse = DelegateBridge.GetList(new PlainDataRecord(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionKey()));
+        ListResponse objListResponse = DelegateBridge.GetList(new PlainDataRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (objListResponse.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(objListResponse.GetDescription());
             loadedItems = null;
-            Grid.GetRows().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
         loadedItems = objListResponse.GetItems();
-        Grid.GetRows().Clear();
+        Grid.GetRootRows().Clear();
         // The type column is hidden only when the user is not an administrator and the view mode
         // is neither Edit nor View.
         if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().GetViewMode() == ViewMode.Edit || AppContext.GetSession().GetViewMode() == ViewMode.View)
@@ -136,7 +136,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
             // Items rejected by ItemFilter are skipped; loadedItems still keeps them.
             if (!PassesItemFilter(thisAccountGroup)) continue;
 
-            DataRowCollection objRows = Grid.GetRows();
+            DataRowCollection objRows = Grid.GetRootRows();
             object[] objValues = new object[3];
             objValues[0] = thisAccountGroup.GetTitle();
             objValues[1] = thisAccountGroup.GetCaption();
@@ -165,7 +165,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
         // the row is kept.
         ExportOptions thisAccountGroup = (ExportOptions)objSource;
         //将要删除的账户组
-        DeleteResult thisAccountGroupDelete = DelegateBridge.Delete(new CodePacket(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetSessionKey(), thisAccountGroup.GetIdentifier3()));
+        DeleteResult thisAccountGroupDelete = DelegateBridge.Delete(new CodePacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), thisAccountGroup.GetIdentifier3()));
         if (thisAccountGroupDelete.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(thisAccountGroupDelete.GetDescription());
@@ -204,7 +204,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
             return;
         }
 
-        openInstance = new SegmentListForm(FormMode.Console);
+        openInstance = new SegmentListForm(FormMode.TaskList);
         // The form is set as an MDI child of the main window before its data is loaded.
         openInstance.MdiParent = AppContext.GetMainForm();
         //再加载这个界面的数据
@@ -227,7 +227,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
         // returns a result other than OK or Ignore. A failed load, Ignore, and a returned
         // selection all clear it.
         bHasSomeError = true;
-        using (SegmentListForm _objModalForm = new SegmentListForm(FormMode.Modal))
+        using (SegmentListForm _objModalForm = new SegmentListForm(FormMode.TaskPicker))
         {
             _objModalForm.subjectId = SubjectID;
             _objModalForm.ItemFilter = sFieldDeleteList;
@@ -323,7 +323,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
         this.colMainName,
         this.colMainType}
      );
-        this.Grid.SetShowTree(false);
+        this.Grid.SetShowLines(false);
         // 
         // colMainCode
         // 
@@ -354,10 +354,10 @@ internal sealed class SegmentListForm : CatalogPickerForm
         // 
         FormClosed += (delegate(object sender, FormClosedEventArgs e)
         {
-            if (GetMode() == FormMode.Console)
+            if (GetMode() == FormMode.TaskList)
             {
                 openInstance = null;
-                AppContext.Unsubscribe(OaDispatch);
+                AppContext.RemoveEntryHandler(OaDispatch);
             }
 
         });
