@@ -158,7 +158,7 @@ internal sealed class AccountEditorDialog : DialogBase
 
 		if (GetEditMode() == EditMode.Create)
 		{
-			TypedValueField result = DelegateBridge.CreateContact(new ContactRecord(
+			TypedValueField result = DelegateBridge.ConvertContactRecordToTypedValueField(new ContactRecord(
 				AppContext.GetSession().GetLimit(),
 				AppContext.GetSession().GetOwnerId(),
 				_textName.Text,
@@ -184,7 +184,7 @@ internal sealed class AccountEditorDialog : DialogBase
 
 		if (GetEditMode() == EditMode.Edit)
 		{
-			ItemValue result = DelegateBridge.UpdateContact(new ExtendedRecord3(
+			ItemValue result = DelegateBridge.ConvertExtendedRecord3ToItemValue(new ExtendedRecord3(
 				AppContext.GetSession().GetLimit(),
 				AppContext.GetSession().GetOwnerId(),
 				_original.GetId(),
@@ -270,7 +270,7 @@ internal sealed class AccountEditorDialog : DialogBase
 
 	public static bool ShowExisting(int id)
 	{
-		TemplateRecord2 result = DelegateBridge.GetContact(new DeleteRequest2(
+		TemplateRecord2 result = DelegateBridge.ConvertDeleteRequest2ToTemplateRecord2(new DeleteRequest2(
 			AppContext.GetSession().GetLimit(),
 			AppContext.GetSession().GetOwnerId(),
 			id));
@@ -292,7 +292,7 @@ internal sealed class AccountEditorDialog : DialogBase
 	{
 		if (GetEditMode() == EditMode.Edit)
 		{
-			DelegateBridge.DeleteContact(new DeleteRequest2(
+			DelegateBridge.ConvertDeleteRequest2ToKeyedTextEntry(new DeleteRequest2(
 				AppContext.GetSession().GetLimit(),
 				AppContext.GetSession().GetOwnerId(),
 				_original.GetId()));

@@ -157,7 +157,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             }
             else if (edit)
             {
-                collection = DelegateBridge.LoadDateRecord(new DateRecord(
+                collection = DelegateBridge.ConvertDateRecordToDataModel(new DateRecord(
                         AppContext.GetSession().GetLimit(),
                         AppContext.GetSession().GetOwnerId(),
                         displayDate.GetPeriodDate(),
@@ -218,7 +218,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         }
         else if (edit)
         {
-            collection = DelegateBridge.LoadDateRecord(new DateRecord(
+            collection = DelegateBridge.ConvertDateRecordToDataModel(new DateRecord(
                     AppContext.GetSession().GetLimit(),
                     AppContext.GetSession().GetOwnerId(),
                     displayDate.GetPeriodDate(),
@@ -418,7 +418,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         DataModel collection = null;
         if (OpenKeysA.TryGetValue(batchKey, out _Form))
         {
-            collection = DelegateBridge.LoadSchedule(new ScheduleRecord(
+            collection = DelegateBridge.ConvertScheduleRecordToDataModel(new ScheduleRecord(
                     AppContext.GetSession().GetLimit(),
                     AppContext.GetSession().GetOwnerId(),
                     (short)batchKey.GetYear(),
@@ -442,7 +442,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 _Form.Activate();
             return;
         }
-        collection = DelegateBridge.LoadSchedule(new ScheduleRecord(
+        collection = DelegateBridge.ConvertScheduleRecordToDataModel(new ScheduleRecord(
                 AppContext.GetSession().GetLimit(),
                 AppContext.GetSession().GetOwnerId(),
                 (short)batchKey.GetYear(),
@@ -490,7 +490,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         DataModel collection = null;
         if (OpenKeysB.TryGetValue(ledgerKey, out _Form))
         {
-            collection = DelegateBridge.LoadIndexed(new IndexedRecord(
+            collection = DelegateBridge.ConvertIndexedRecordToDataModel(new IndexedRecord(
                     AppContext.GetSession().GetLimit(),
                     AppContext.GetSession().GetOwnerId(),
                     (short)ledgerKey.GetPartition(),
@@ -514,7 +514,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 _Form.Activate();
             return;
         }
-        collection = DelegateBridge.LoadIndexed(new IndexedRecord(
+        collection = DelegateBridge.ConvertIndexedRecordToDataModel(new IndexedRecord(
                 AppContext.GetSession().GetLimit(),
                 AppContext.GetSession().GetOwnerId(),
                 (short)ledgerKey.GetPartition(),
@@ -562,7 +562,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         DataModel response = null;
         if (OpenKeysC.TryGetValue(batchKey, out openedForm))
         {
-            response = DelegateBridge.LoadBatchAlt(new BatchAltRequest(
+            response = DelegateBridge.ConvertBatchAltRequestToDataModel(new BatchAltRequest(
                     AppContext.GetSession().GetLimit(),
                     AppContext.GetSession().GetOwnerId(),
                     (short)batchKey.GetYear(),
@@ -586,7 +586,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 openedForm.Activate();
             return;
         }
-        response = DelegateBridge.LoadBatchAlt(new BatchAltRequest(
+        response = DelegateBridge.ConvertBatchAltRequestToDataModel(new BatchAltRequest(
                 AppContext.GetSession().GetLimit(),
                 AppContext.GetSession().GetOwnerId(),
                 (short)batchKey.GetYear(),
@@ -633,7 +633,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         DataModel collection = null;
         if (OpenKeysD.TryGetValue(ledgerKey, out _Form))
         {
-            collection = DelegateBridge.LoadExtended(new ExtendedDataRecord(
+            collection = DelegateBridge.ConvertExtendedDataRecordToDataModel(new ExtendedDataRecord(
                     AppContext.GetSession().GetLimit(),
                     AppContext.GetSession().GetOwnerId(),
                     (short)ledgerKey.GetPartition(),
@@ -657,7 +657,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 _Form.Activate();
             return;
         }
-        collection = DelegateBridge.LoadExtended(new ExtendedDataRecord(
+        collection = DelegateBridge.ConvertExtendedDataRecordToDataModel(new ExtendedDataRecord(
                 AppContext.GetSession().GetLimit(),
                 AppContext.GetSession().GetOwnerId(),
                 (short)ledgerKey.GetPartition(),
@@ -727,7 +727,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                     openedWindow.Activate();
                 return openedWindow;
             }
-            response = DelegateBridge.LoadDetail(new IndexedRecord4(
+            response = DelegateBridge.ConvertIndexedRecord4ToDataModel(new IndexedRecord4(
                     AppContext.GetSession().GetLimit(),
                     AppContext.GetSession().GetOwnerId(),
                     filter.GetListing().GetNumber(),
@@ -769,7 +769,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             }
             return openedWindow;
         }
-        response = DelegateBridge.LoadDetail(new IndexedRecord4(
+        response = DelegateBridge.ConvertIndexedRecord4ToDataModel(new IndexedRecord4(
                 AppContext.GetSession().GetLimit(),
                 AppContext.GetSession().GetOwnerId(),
                 filter.GetListing().GetNumber(),

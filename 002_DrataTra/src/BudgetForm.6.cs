@@ -195,7 +195,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 			request = new SchemaDefinition3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), added.ToArray(), modified.ToArray(), deleted.ToArray(), Profile.GetNumber(), Period.GetNumber(), 0, 0, false, false, IsAdHoc, new int?(ActiveSelection3.GetId()), FromBox.Text, AmountBox.GetSelectedId(), ToBox.Text);
 		}
 		
-		FlaggedTextRecord response = DelegateBridge.SadrataTra(request);
+		FlaggedTextRecord response = DelegateBridge.ConvertSchemaDefinition3ToFlaggedTextRecord(request);
 		
 		bool result;
 		
@@ -217,7 +217,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 					{
 						// Year and month are narrowed to short and byte to match the unlock
 						// request.
-						SaveResponse unlockResponse = DelegateBridge.UnlockBudget(new StatusRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short) selectedYear, (byte) month, IsAdHoc, false));
+						SaveResponse unlockResponse = DelegateBridge.ConvertStatusRecord2ToSaveResponse(new StatusRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short) selectedYear, (byte) month, IsAdHoc, false));
 						if (unlockResponse.GetMode() != ResultCode.Success)
 						{
 							AppContext.ShowError(unlockResponse.GetDescription());
@@ -598,7 +598,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 				key.SetIsAdHoc(IsAdHoc);
 				OpenForms.Remove(key);
 				// Year and month are narrowed to short and byte for the release request.
-				DelegateBridge.ReleaseBudget(new IndexedRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), Profile.GetNumber(), Period.GetNumber(), (short) selectedYear, (byte) month, true, IsAdHoc, null));
+				DelegateBridge.ConvertIndexedRecord4ToKeyedTextEntry(new IndexedRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), Profile.GetNumber(), Period.GetNumber(), (short) selectedYear, (byte) month, true, IsAdHoc, null));
 			}
 			else
 			{
@@ -608,7 +608,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 				key.SetIsAdHoc(IsAdHoc);
 				key.SetSelection(ActiveSelection3);
 				OpenEntryKeys.Remove(key);
-				DelegateBridge.ReleaseAdHoc(new ChannelRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), ActiveSelection3.GetId()));
+				DelegateBridge.ConvertChannelRequestToKeyedTextEntry(new ChannelRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), ActiveSelection3.GetId()));
 			}
 		}
 		else if (viewMode == ViewMode.Breakdown)

@@ -234,7 +234,7 @@ public sealed partial class BudgetForm
 
         // The year and month are narrowed to short and byte for the request. The last flag is the
         // inverse of IsLoading, so the same call serves both confirmations above.
-        SaveResponse operation = DelegateBridge.inr(new StatusRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short)this.selectedYear, (byte)this.month, this.IsAdHoc, !this.IsLoading));
+        SaveResponse operation = DelegateBridge.ConvertStatusRecord2ToSaveResponse(new StatusRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short)this.selectedYear, (byte)this.month, this.IsAdHoc, !this.IsLoading));
         // A non-zero mode means the server refused; its message is shown and the view is not
         // refreshed.
         if (operation.GetMode() != 0)
@@ -349,7 +349,7 @@ public sealed partial class BudgetForm
         }
 
         var op =
-            DelegateBridge.iob(new LookupRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), detailRequest.fdq().GetId(), detailRequest.fdo()));
+            DelegateBridge.ConvertLookupRequestToDetailTable(new LookupRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), detailRequest.fdq().GetId(), detailRequest.fdo()));
         if (op.GetMode() != 0)
         {
             AppContext.ShowError(op.GetDescription());
@@ -1043,7 +1043,7 @@ public sealed partial class BudgetForm
         // searching top-level columns first and then the nested tables.
         if (this.RowsByYear.ContainsKey(newItem.vzi()) == false)
         {
-            var schemaResponse = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+            var schemaResponse = DelegateBridge.ConvertBytePayloadToSchemaTable(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if (schemaResponse.GetMode() != 0)
             {
                 AppContext.ShowError(schemaResponse.GetDescription());

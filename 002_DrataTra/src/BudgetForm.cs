@@ -1112,7 +1112,7 @@ public sealed partial class BudgetForm : Form
         
         #endregion
 
-        sri = DelegateBridge.LoadBudget(new IndexedRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), p.GetProfile().GetNumber(), p.GetPeriod().GetNumber(), (short)p.GetYear(), (byte)p.GetMonth(), p.GetIsExclusive(), p.GetIsAdHoc(), default(int?)));
+        sri = DelegateBridge.ConvertIndexedRecord4ToDataModel(new IndexedRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), p.GetProfile().GetNumber(), p.GetPeriod().GetNumber(), (short)p.GetYear(), (byte)p.GetMonth(), p.GetIsExclusive(), p.GetIsAdHoc(), default(int?)));
         // When loading fails, any form already open stays as it was and is returned; otherwise the
         // result is null.
         if (sri.GetMode() != ResultCode.Success)

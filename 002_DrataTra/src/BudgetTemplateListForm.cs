@@ -140,7 +140,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     {
         // On failure the cached templates are set to null and the grid is emptied, so no stale
         // rows stay on screen.
-        TableRecord2 table = DelegateBridge.GetTemplateTable(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+        TableRecord2 table = DelegateBridge.ConvertBlobRecord5ToTableRecord2(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (table.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(table.GetDescription());
@@ -232,7 +232,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         }
 
         PageRecord template = (PageRecord)item;
-        ParameterEntry result = DelegateBridge.DeleteTemplate(new TaggedBlob2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber()));
+        ParameterEntry result = DelegateBridge.ConvertTaggedBlob2ToParameterEntry(new TaggedBlob2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber()));
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
@@ -250,7 +250,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         }
 
         CategoryNode group = (CategoryNode)(object)item;
-        DescriptorRecord result = DelegateBridge.DeleteGroup(new IndexedBlob3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex()));
+        DescriptorRecord result = DelegateBridge.ConvertIndexedBlob3ToDescriptorRecord(new IndexedBlob3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex()));
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
@@ -446,7 +446,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         PageRecord template = row.Tag as PageRecord;
         if (template != null)
         {
-            TemplateRecord templateResult = DelegateBridge.ActivateTemplate(new IndexedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber()));
+            TemplateRecord templateResult = DelegateBridge.ConvertIndexedBlobRecordToTemplateRecord(new IndexedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber()));
             if (templateResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(templateResult.GetDescription());
@@ -476,7 +476,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         PageRecord template = row.Tag as PageRecord;
         if (template != null)
         {
-            KeyedTextEntry templateResult = DelegateBridge.DeactivateTemplate(new IndexedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber()));
+            KeyedTextEntry templateResult = DelegateBridge.ConvertIndexedBlobRecordToKeyedTextEntry(new IndexedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber()));
             if (templateResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(templateResult.GetDescription());
@@ -492,7 +492,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         {
             // Moving keeps the group's label and only changes its parent to the target group;
             // targetRow is expected to carry a group.
-            GroupItem groupResult = DelegateBridge.UpdateGroup(new DetailedBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex(), group.GetLabel(), targetGroup.GetOrderIndex(), false, null));
+            GroupItem groupResult = DelegateBridge.ConvertDetailedBlobToGroupItem(new DetailedBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex(), group.GetLabel(), targetGroup.GetOrderIndex(), false, null));
             if (groupResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(groupResult.GetDescription());
@@ -506,7 +506,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         PageRecord template = row.Tag as PageRecord;
         if (template != null)
         {
-            StatusResponse templateResult = DelegateBridge.UpdateTemplate(new SerializedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber(), template.GetTitle(), targetGroup.GetOrderIndex(), template.GetSummary(), false, null));
+            StatusResponse templateResult = DelegateBridge.ConvertSerializedRecordToStatusResponse(new SerializedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber(), template.GetTitle(), targetGroup.GetOrderIndex(), template.GetSummary(), false, null));
             if (templateResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(templateResult.GetDescription());
@@ -736,7 +736,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     protected override int GetItemSequence(ColumnSetBase item, int? parentId)
     {
         CategoryNode group = (object)item as CategoryNode;
-        ReferenceRecord2 result = DelegateBridge.InsertGroup(new InsertEntryRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLabel(), parentId, null));
+        ReferenceRecord2 result = DelegateBridge.ConvertInsertEntryRequestToReferenceRecord2(new InsertEntryRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLabel(), parentId, null));
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
@@ -750,7 +750,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     protected override int CreateItemSequence(StatefulRecordBase item, int parentId)
     {
         PageRecord template = (object)item as PageRecord;
-        SerializedValue result = DelegateBridge.InsertTemplate(new CatalogRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetTitle(), parentId, template.GetSummary(), null));
+        SerializedValue result = DelegateBridge.ConvertCatalogRequestToSerializedValue(new CatalogRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetTitle(), parentId, template.GetSummary(), null));
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());

@@ -359,7 +359,7 @@ internal sealed class ContractorForm : CatalogPickerForm
     {
         // On failure, contractors is set to null and the grid is emptied, so no stale rows stay
         // after a failed reload.
-        ViewSchema data_result = DelegateBridge.GetContractorTree(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+        ViewSchema data_result = DelegateBridge.ConvertByteBlobRecordToViewSchema(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (data_result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(data_result.GetDescription());
@@ -459,7 +459,7 @@ internal sealed class ContractorForm : CatalogPickerForm
             return false;
 
         AccountChoice c = (AccountChoice)node;
-        CalibrationResponse task = DelegateBridge.DeleteContractor(new IndexedPayload2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), c.GetId()));
+        CalibrationResponse task = DelegateBridge.ConvertIndexedPayload2ToCalibrationResponse(new IndexedPayload2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), c.GetId()));
         if (task.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(task.GetDescription());
@@ -474,7 +474,7 @@ internal sealed class ContractorForm : CatalogPickerForm
             return false;
 
         NavigationNode group = (NavigationNode)node;
-        ValueEntry task = DelegateBridge.DeleteContractorGroup(new ListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetId()));
+        ValueEntry task = DelegateBridge.ConvertListRequestToValueEntry(new ListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetId()));
         if (task.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(task.GetDescription());
@@ -643,7 +643,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         NavigationNode parent = node.Tag as NavigationNode;
         if (parent != null)
         {
-            ReferenceRecord4 task = DelegateBridge.ShowContractorGroup(new BinaryBlobItem(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), parent.GetId()));
+            ReferenceRecord4 task = DelegateBridge.ConvertBinaryBlobItemToReferenceRecord4(new BinaryBlobItem(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), parent.GetId()));
             if (task.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(task.GetDescription());
@@ -658,7 +658,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         AccountChoice c = node.Tag as AccountChoice;
         if (c != null)
         {
-            ExtendedRecord4 data_result = DelegateBridge.ShowContractor(new IndexedChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), c.GetId()));
+            ExtendedRecord4 data_result = DelegateBridge.ConvertIndexedChunkBlobToExtendedRecord4(new IndexedChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), c.GetId()));
             if (data_result.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(data_result.GetDescription());
@@ -682,7 +682,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         NavigationNode l = node.Tag as NavigationNode;
         if (l != null)
         {
-            KeyedTextEntry task = DelegateBridge.HideContractorGroup(new BinaryBlobItem(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), l.GetId()));
+            KeyedTextEntry task = DelegateBridge.ConvertBinaryBlobItemToKeyedTextEntry(new BinaryBlobItem(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), l.GetId()));
             if (task.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(task.GetDescription());
@@ -695,7 +695,7 @@ internal sealed class ContractorForm : CatalogPickerForm
 
         if (c != null)
         {
-            KeyedTextEntry task = DelegateBridge.HideContractor(new IndexedChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), c.GetId()));
+            KeyedTextEntry task = DelegateBridge.ConvertIndexedChunkBlobToKeyedTextEntry(new IndexedChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), c.GetId()));
             if (task.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(task.GetDescription());
@@ -714,7 +714,7 @@ internal sealed class ContractorForm : CatalogPickerForm
 
         if (node_letter != null)
         {
-            SingleItemEntry task = DelegateBridge.UpdateContractorGroup(new ReadRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node_letter.GetId(), node_letter.GetTitle(), new_parent.GetId(), false, null));
+            SingleItemEntry task = DelegateBridge.ConvertReadRequestToSingleItemEntry(new ReadRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node_letter.GetId(), node_letter.GetTitle(), new_parent.GetId(), false, null));
             if (task.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(task.GetDescription());
@@ -730,7 +730,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         AccountChoice c = node.Tag as AccountChoice;
         if (c != null)
         {
-            PayloadRecord task = DelegateBridge.UpdateContractor(new LogRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), c.GetId(), c.GetName(), new_parent.GetId(), c.GetFullName(), c.GetInn(), c.GetKpp(), c.GetAddress(), c.GetBank(), c.GetBik(), c.GetSettlementAccount(), c.GetCorrespondentAccount(), c.GetComment(), false, null, c.GetInHolding()));
+            PayloadRecord task = DelegateBridge.ConvertLogRequestToPayloadRecord(new LogRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), c.GetId(), c.GetName(), new_parent.GetId(), c.GetFullName(), c.GetInn(), c.GetKpp(), c.GetAddress(), c.GetBank(), c.GetBik(), c.GetSettlementAccount(), c.GetCorrespondentAccount(), c.GetComment(), false, null, c.GetInHolding()));
             if (task.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(task.GetDescription());
@@ -882,7 +882,7 @@ internal sealed class ContractorForm : CatalogPickerForm
     protected override int GetItemSequence(ColumnSetBase node, int? parentCode)
     {
         NavigationNode group = node as NavigationNode;
-        WriteResponse task = DelegateBridge.InsertContractorGroup(new IdentityInsertRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetTitle(), parentCode, null));
+        WriteResponse task = DelegateBridge.ConvertIdentityInsertRequestToWriteResponse(new IdentityInsertRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetTitle(), parentCode, null));
         if (task.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(task.GetDescription());
@@ -898,7 +898,7 @@ internal sealed class ContractorForm : CatalogPickerForm
     protected override int CreateItemSequence(StatefulRecordBase record, int parentCode)
     {
         AccountChoice c = record as AccountChoice;
-        AmountRecord2 task = DelegateBridge.InsertContractor(new ExtendedRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), c.GetName(), parentCode, c.GetFullName(), c.GetInn(), c.GetKpp(), c.GetAddress(), c.GetBank(), c.GetBik(), c.GetSettlementAccount(), c.GetCorrespondentAccount(), c.GetComment(), null, c.GetInHolding()));
+        AmountRecord2 task = DelegateBridge.ConvertExtendedRecord5ToAmountRecord2(new ExtendedRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), c.GetName(), parentCode, c.GetFullName(), c.GetInn(), c.GetKpp(), c.GetAddress(), c.GetBank(), c.GetBik(), c.GetSettlementAccount(), c.GetCorrespondentAccount(), c.GetComment(), null, c.GetInHolding()));
         if (task.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(task.GetDescription());

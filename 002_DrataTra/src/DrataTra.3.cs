@@ -701,7 +701,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
    /// the server message and leaves an empty grid with folders set to null.
    /// </summary>
    protected override bool LoadItems() {
-      HierarchyTable result = DelegateBridge.GetFolders(new BinaryPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+      HierarchyTable result = DelegateBridge.ConvertBinaryPacketToHierarchyTable(new BinaryPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
       if (result.GetMode() != ResultCode.Success) {
          AppContext.ShowError(result.GetDescription());
          folders = null;
@@ -740,7 +740,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       Folder folder = (Folder)node;
       // Asks the server to delete the folder. Success is judged only by the result mode, and the
       // message is shown on failure.
-      ReferenceEntry result = DelegateBridge.DeleteFolder(new SequencedMessage2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
+      ReferenceEntry result = DelegateBridge.ConvertSequencedMessage2ToReferenceEntry(new SequencedMessage2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
       if (result.GetMode() != ResultCode.Success) {
          AppContext.ShowError(result.GetDescription());
          return false;

@@ -97,7 +97,7 @@ internal sealed class EditDialog : DialogBase
         }
 
         if (GetEditMode() == EditMode.Create) {
-            SerializedValue response = DelegateBridge.CreateCatalog(new CatalogRequest(AppContext.GetSession().GetLimit(),
+            SerializedValue response = DelegateBridge.ConvertCatalogRequestToSerializedValue(new CatalogRequest(AppContext.GetSession().GetLimit(),
                 AppContext.GetSession().GetOwnerId(), captionTextBox.Text,
                 companyPanel.GetSelectedId(), notesTextBox.Text,
                 null));
@@ -110,7 +110,7 @@ internal sealed class EditDialog : DialogBase
             return true;
         }
         if (GetEditMode() == EditMode.Edit) {
-            StatusResponse response = DelegateBridge.SaveRecord(new SerializedRecord(AppContext.GetSession().GetLimit(),
+            StatusResponse response = DelegateBridge.ConvertSerializedRecordToStatusResponse(new SerializedRecord(AppContext.GetSession().GetLimit(),
                 AppContext.GetSession().GetOwnerId(), profile.GetCode(),
                 this.captionTextBox.Text,
                 companyPanel.GetSelectedId(), notesTextBox.Text,
@@ -178,7 +178,7 @@ internal sealed class EditDialog : DialogBase
     }
 
     public static bool ShowById(int taxCID) {
-        TemplateRecord response = DelegateBridge.GetRecord(new IndexedBlobRecord(AppContext.GetSession().GetLimit(),
+        TemplateRecord response = DelegateBridge.ConvertIndexedBlobRecordToTemplateRecord(new IndexedBlobRecord(AppContext.GetSession().GetLimit(),
             AppContext.GetSession().GetOwnerId(), taxCID));
         if (response.GetMode() != ResultCode.Success) {
             AppContext.ShowError(response.GetDescription());
@@ -198,7 +198,7 @@ internal sealed class EditDialog : DialogBase
 
     protected override void DeleteRecord() {
         if (GetEditMode() == EditMode.Edit) {
-            DelegateBridge.DeleteRecord(new IndexedBlobRecord(AppContext.GetSession().GetLimit(),
+            DelegateBridge.ConvertIndexedBlobRecordToKeyedTextEntry(new IndexedBlobRecord(AppContext.GetSession().GetLimit(),
                 AppContext.GetSession().GetOwnerId(), profile.GetCode()));
         }
     }

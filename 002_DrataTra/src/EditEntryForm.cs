@@ -243,7 +243,7 @@ internal sealed class EditEntryForm : DialogBase
 	/// </summary>
 	public static bool ShowEditById(int nFMAGroupId)
 	{
-		ComplexResult res = DelegateBridge.GetFmaGroupById(
+		ComplexResult res = DelegateBridge.ConvertSequencedRecordToComplexResult(
 			new SequencedRecord(
 				AppContext.GetSession().GetLimit(),
 				AppContext.GetSession().GetOwnerId(),
@@ -282,7 +282,7 @@ internal sealed class EditEntryForm : DialogBase
 
 		if (GetEditMode() == EditMode.Create)
 		{
-			TargetedMessage res = DelegateBridge.AddFmaGroup(new ConfigRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), txtName.Text,
+			TargetedMessage res = DelegateBridge.ConvertConfigRequest2ToTargetedMessage(new ConfigRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), txtName.Text,
 				txtAccountantId.GetSelectedId(), txtDescription.Text, m_nContactId));
 			if (res.GetMode() != ResultCode.Success)
 			{
@@ -295,7 +295,7 @@ internal sealed class EditEntryForm : DialogBase
 		}
 		else if (GetEditMode() == EditMode.Edit)
 		{
-			StatusResult res = DelegateBridge.UpdateFmaGroup(new TransferRequest3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(),
+			StatusResult res = DelegateBridge.ConvertTransferRequest3ToStatusResult(new TransferRequest3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(),
 				m_FmaGroup.GetGroupId(), txtName.Text, txtAccountantId.GetSelectedId(), txtDescription.Text));
 			if (res.GetMode() != ResultCode.Success)
 			{
@@ -316,7 +316,7 @@ internal sealed class EditEntryForm : DialogBase
 	{
 		if (GetEditMode() == EditMode.Edit)
 		{
-			DelegateBridge.UnlockFmaGroupById(new SequencedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), m_FmaGroup.GetGroupId()));
+			DelegateBridge.ConvertSequencedRecordToKeyedTextEntry(new SequencedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), m_FmaGroup.GetGroupId()));
 		}
 	}
 

@@ -793,9 +793,9 @@ public sealed partial class EntryForm : Form
 
 		ScalarEntry result;
 		if (agreement == null) {
-			result = DelegateBridge.SaveEntries(new TableSnapshotRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), added.ToArray(), modified.ToArray(), deleted.ToArray(), context.GetId(), closing, checkLock, nameBox.Text, datePicker.Value, focusSink.Text, forceSave));
+			result = DelegateBridge.ConvertTableSnapshotRecordToScalarEntry(new TableSnapshotRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), added.ToArray(), modified.ToArray(), deleted.ToArray(), context.GetId(), closing, checkLock, nameBox.Text, datePicker.Value, focusSink.Text, forceSave));
 		} else {
-			result = DelegateBridge.SaveProjectEntries(new DocumentPayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), added.ToArray(), modified.ToArray(), deleted.ToArray(), agreement.GetFilter().GetId(), nameBox.Text, account.GetSelectedId(), focusSink.Text));
+			result = DelegateBridge.ConvertDocumentPayloadToScalarEntry(new DocumentPayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), added.ToArray(), modified.ToArray(), deleted.ToArray(), agreement.GetFilter().GetId(), nameBox.Text, account.GetSelectedId(), focusSink.Text));
 		}
 		if (result.GetMode() != 0) {
 			AppContext.ShowError(result.GetDescription());
@@ -869,7 +869,7 @@ public sealed partial class EntryForm : Form
 			}
 			int? parentId = currentParent != null ? currentParent.Context.GetId() : (int?)null;
 			EditMode2 projectMode = resolveEditMode(parentId, agreement.GetFilter().GetLevel());
-			RecordSnapshot projectSnapshot = DelegateBridge.LoadProjectEntries(new FlagRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), agreement.GetFilter().GetId(), showAll));
+			RecordSnapshot projectSnapshot = DelegateBridge.ConvertFlagRecord2ToRecordSnapshot(new FlagRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), agreement.GetFilter().GetId(), showAll));
 			if (projectSnapshot.GetMode() != 0) {
 				AppContext.ShowError(projectSnapshot.GetDescription());
 				Activate();
@@ -884,7 +884,7 @@ public sealed partial class EntryForm : Form
 			}
 			return;
 		}
-		RecordSnapshot snapshot = DelegateBridge.LoadEntries(new PrioritizedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), context.GetId(), showAll, false));
+		RecordSnapshot snapshot = DelegateBridge.ConvertPrioritizedRecord2ToRecordSnapshot(new PrioritizedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), context.GetId(), showAll, false));
 		if (snapshot.GetMode() != 0) {
 			AppContext.ShowError(snapshot.GetDescription());
 			Activate();

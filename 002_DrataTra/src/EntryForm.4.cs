@@ -622,7 +622,7 @@ public sealed partial class EntryForm : Form
 		if (selected == null)
 			return;
 
-		FileSegment segment = DelegateBridge.Fetch(new FileRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), selected.GetId()));
+		FileSegment segment = DelegateBridge.ConvertFileRequest2ToFileSegment(new FileRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), selected.GetId()));
 		// A non-zero mode is treated as an error, and its description is shown.
 		if (segment.GetMode() != 0)
 		{

@@ -46,7 +46,7 @@ public sealed partial class EntryForm: Form
 		// import.
 		if (options.GetHeight() > 0)
 		{
-			NestedGraphRecord lookup = DelegateBridge.LoadLookup(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+			NestedGraphRecord lookup = DelegateBridge.ConvertChunkBlobToNestedGraphRecord(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 			if (lookup.GetMode() != ResultCode.Success)
 			{
 				AppContext.ShowError(lookup.GetDescription());
@@ -65,7 +65,7 @@ public sealed partial class EntryForm: Form
 		count = Math.Max(count, options.GetMinimum());
 		if (options.GetMinimum() > 0)
 		{
-			SchemaTable links = DelegateBridge.LoadLinks(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+			SchemaTable links = DelegateBridge.ConvertBytePayloadToSchemaTable(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 			if (links.GetMode() != ResultCode.Success)
 			{
 				AppContext.ShowError(links.GetDescription());
@@ -76,7 +76,7 @@ public sealed partial class EntryForm: Form
 		count = Math.Max(count, options.GetMaximum());
 		if (options.GetMaximum() > 0)
 		{
-			ViewSchema dates = DelegateBridge.LoadDates(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+			ViewSchema dates = DelegateBridge.ConvertByteBlobRecordToViewSchema(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 			if (dates.GetMode() != ResultCode.Success)
 			{
 				AppContext.ShowError(dates.GetDescription());
@@ -89,7 +89,7 @@ public sealed partial class EntryForm: Form
 		count = Math.Max(count, options.GetMode());
 		if (options.GetMode() > 0)
 		{
-			ItemSource amounts = DelegateBridge.LoadAmounts(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+			ItemSource amounts = DelegateBridge.ConvertRecordListRequestToItemSource(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 			if (amounts.GetMode() != ResultCode.Success)
 			{
 				AppContext.ShowError(amounts.GetDescription());
@@ -545,7 +545,7 @@ public sealed partial class EntryForm: Form
 		{
 			// With a parent selected, only that parent's plan is loaded. The year and month always
 			// fit in short and byte.
-			model = DelegateBridge.LoadParentData(new IndexedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short) d.Value.Year, (byte) d.Value.Month, currentParent.Context.GetId(), false));
+			model = DelegateBridge.ConvertIndexedRecordToDataModel(new IndexedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short) d.Value.Year, (byte) d.Value.Month, currentParent.Context.GetId(), false));
 		}
 		else
 		{

@@ -1032,10 +1032,10 @@ this.FormClosing+=new System.Windows.Forms.FormClosingEventHandler(this.ConfirmC
 this.FormClosed+=new System.Windows.Forms.FormClosedEventHandler((object sender,System.Windows.Forms.FormClosedEventArgs args)=>{
 	if(agreement == null){
 	openDocuments.Remove(context.qgj());
-DelegateBridge.iml(new PrioritizedRecord2(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(),context.qgj(),true,false));
+DelegateBridge.ConvertPrioritizedRecord2ToKeyedTextEntry(new PrioritizedRecord2(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(),context.qgj(),true,false));
 }else{
 	openSelections.Remove(agreement.adfm().twh());
-DelegateBridge.ijq(new IndexedPayload(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(),agreement.adfm().twh()));
+DelegateBridge.ConvertIndexedPayloadToKeyedTextEntry(new IndexedPayload(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(),agreement.adfm().twh()));
 }
 AppContext.UnsubscribeColumnLayout(new ColumnLayoutHandler(ReloadIfMonthMatches));
 AppContext.UnsubscribeSchedule(new ScheduleHandler(ReloadIfInPeriod));

@@ -592,7 +592,7 @@ public sealed partial class EntryForm : Form
 				return;
 			}
 			// A failed reopen still activates the existing window and leaves its state unchanged.
-			snapshot = DelegateBridge.OpenDocument(new PrioritizedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId(), request.IsEnabled(), false));
+			snapshot = DelegateBridge.ConvertPrioritizedRecord2ToRecordSnapshot(new PrioritizedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId(), request.IsEnabled(), false));
 			if (snapshot.GetMode() != 0)
 			{
 				AppContext.ShowError(snapshot.GetDescription());
@@ -694,7 +694,7 @@ public sealed partial class EntryForm : Form
 				form.Activate();
 				return form;
 			}
-			snapshot = DelegateBridge.OpenSelection(new FlagRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), holder.GetFilter().GetId(), holder.IsEnabled()));
+			snapshot = DelegateBridge.ConvertFlagRecord2ToRecordSnapshot(new FlagRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), holder.GetFilter().GetId(), holder.IsEnabled()));
 			if (snapshot.GetMode() != 0)
 			{
 				AppContext.ShowError(snapshot.GetDescription());
@@ -728,7 +728,7 @@ public sealed partial class EntryForm : Form
 			form.Activate();
 			return form;
 		}
-		snapshot = DelegateBridge.OpenSelection(new FlagRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), holder.GetFilter().GetId(), holder.IsEnabled()));
+		snapshot = DelegateBridge.ConvertFlagRecord2ToRecordSnapshot(new FlagRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), holder.GetFilter().GetId(), holder.IsEnabled()));
 		if (snapshot.GetMode() != 0)
 		{
 			AppContext.ShowError(snapshot.GetDescription());

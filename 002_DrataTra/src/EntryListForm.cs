@@ -264,7 +264,7 @@ public sealed class EntryListForm : Form {
         FlaggedItemsRecord input = new FlaggedItemsRecord(
             AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(),
             defs.ToArray(), this.mEnableAllocatable);
-        ValueRecord result = DelegateBridge.SaveEntries(input);
+        ValueRecord result = DelegateBridge.ConvertFlaggedItemsRecordToValueRecord(input);
         // On failure the form stays dirty and open, and the back end's description is shown.
         if (result.GetMode() != ResultCode.Success) {
             AppContext.ShowError(result.GetDescription());
@@ -523,7 +523,7 @@ public sealed class EntryListForm : Form {
     /// same owner, budget and flag.
     /// </summary>
     private void EntryListForm_FormClosed(object sender, FormClosedEventArgs e) {
-        DelegateBridge.ReleaseEntries(new FlaggedRecord(
+        DelegateBridge.ConvertFlaggedRecordToKeyedTextEntry(new FlaggedRecord(
             AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(),
             this.mEnableAllocatable));
     }
@@ -532,7 +532,7 @@ public sealed class EntryListForm : Form {
     /// Loads the definitions first; on a failed load the error is shown and no form is created.
     /// </summary>
     public static void ShowEditor(bool enableAllocatable) {
-        TableTypeDefinition def = DelegateBridge.LoadEntries(new FlaggedBlobEntry(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), enableAllocatable));
+        TableTypeDefinition def = DelegateBridge.ConvertFlaggedBlobEntryToTableTypeDefinition(new FlaggedBlobEntry(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), enableAllocatable));
         if (def.GetMode() != ResultCode.Success) {
             AppContext.ShowError(def.GetDescription());
             return;

@@ -87,7 +87,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	/// belong to no category.
 	/// </summary>
 	protected override bool LoadItems() {
-		NestedGraphRecord tree = DelegateBridge.LoadFmaTree(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+		NestedGraphRecord tree = DelegateBridge.ConvertChunkBlobToNestedGraphRecord(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		// On a failed load the cached records and the grid are both cleared, so no stale rows stay
 		// visible after the error.
 		if(tree.GetMode() != ResultCode.Success) {
@@ -182,7 +182,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 			return false;
 		}
 		TableDefinition3 record = node as TableDefinition3;
-		ConfigResponse response = DelegateBridge.DeleteFma(new SerializedChunk(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId()));
+		ConfigResponse response = DelegateBridge.ConvertSerializedChunkToConfigResponse(new SerializedChunk(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId()));
 		if(response.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(response.GetDescription());
 			return false;
@@ -194,7 +194,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 			return false;
 		}
 		CategoryNode3 group = node as CategoryNode3;
-		ItemRecord response = DelegateBridge.DeleteFmaGroup(new ChannelRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetId()));
+		ItemRecord response = DelegateBridge.ConvertChannelRequest2ToItemRecord(new ChannelRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetId()));
 		if(response.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(response.GetDescription());
 			return false;
@@ -339,7 +339,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	protected override bool TryActivateItem(TreeGridRow row) {
 		if (row.Tag is CategoryNode3) {
 			CategoryNode3 group = row.Tag as CategoryNode3;
-			DetailResponse groupResponse = DelegateBridge.ActivateFmaGroup(new Chunk(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetId()));
+			DetailResponse groupResponse = DelegateBridge.ConvertChunkToDetailResponse(new Chunk(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetId()));
 			if (groupResponse.GetMode() != ResultCode.Success) {
 				AppContext.ShowError(groupResponse.GetDescription());
 				return false;
@@ -347,7 +347,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 			return true;
 		} else if (row.Tag is TableDefinition3) {
 			TableDefinition3 record = row.Tag as TableDefinition3;
-			FieldSetResult recordResponse = DelegateBridge.ActivateFma(new NumberedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId()));
+			FieldSetResult recordResponse = DelegateBridge.ConvertNumberedRecordToFieldSetResult(new NumberedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId()));
 			if (recordResponse.GetMode() != ResultCode.Success) {
 				AppContext.ShowError(recordResponse.GetDescription());
 				return false;
@@ -364,13 +364,13 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	protected override void RemoveItem(TreeGridRow row) {
 		if (row.Tag is CategoryNode3) {
 			CategoryNode3 group = row.Tag as CategoryNode3;
-			KeyedTextEntry groupResponse = DelegateBridge.DeactivateFmaGroup(new Chunk(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetId()));
+			KeyedTextEntry groupResponse = DelegateBridge.ConvertChunkToKeyedTextEntry(new Chunk(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetId()));
 			if (groupResponse.GetMode() != ResultCode.Success) {
 				AppContext.ShowError(groupResponse.GetDescription());
 			}
 		} else if (row.Tag is TableDefinition3) {
 			TableDefinition3 record = row.Tag as TableDefinition3;
-			KeyedTextEntry recordResponse = DelegateBridge.DeactivateFma(new NumberedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId()));
+			KeyedTextEntry recordResponse = DelegateBridge.ConvertNumberedRecordToKeyedTextEntry(new NumberedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId()));
 			if (recordResponse.GetMode() != ResultCode.Success) {
 				AppContext.ShowError(recordResponse.GetDescription());
 			}
@@ -384,7 +384,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		CategoryNode3 targetGroup = targetRow.Tag as CategoryNode3;
 		if (row.Tag is CategoryNode3) {
 			CategoryNode3 group = row.Tag as CategoryNode3;
-			KeyEntry groupResponse = DelegateBridge.MoveFmaGroup(new ProfileRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetId(), group.GetName(), targetGroup.GetId(), false, null));
+			KeyEntry groupResponse = DelegateBridge.ConvertProfileRequestToKeyEntry(new ProfileRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetId(), group.GetName(), targetGroup.GetId(), false, null));
 			if (groupResponse.GetMode() != ResultCode.Success) {
 				AppContext.ShowError(groupResponse.GetDescription());
 			}
@@ -392,7 +392,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		} else if (row.Tag is TableDefinition3) {
 			TableDefinition3 record = row.Tag as TableDefinition3;
 			// An account is moved by resending every field unchanged except the parent category.
-			NamedRecord recordResponse = DelegateBridge.UpdateFma(new ExportRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId(), record.GetName(), targetGroup.GetId(), record.GetType(), record.GetWidth(), record.GetOrder(), record.GetLevel(), record.GetAlias(), false, null));
+			NamedRecord recordResponse = DelegateBridge.ConvertExportRecordToNamedRecord(new ExportRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId(), record.GetName(), targetGroup.GetId(), record.GetType(), record.GetWidth(), record.GetOrder(), record.GetLevel(), record.GetAlias(), false, null));
 			if (recordResponse.GetMode() != ResultCode.Success) {
 				AppContext.ShowError(recordResponse.GetDescription());
 			}
@@ -594,7 +594,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	/// </summary>
 	protected override int GetItemSequence(ColumnSetBase columns, int? parentId) {
 		CategoryNode3 group = columns as CategoryNode3;
-		ObjectReferenceItem response = DelegateBridge.AddFmaGroup(new AddRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetName(), parentId, null));
+		ObjectReferenceItem response = DelegateBridge.ConvertAddRequestToObjectReferenceItem(new AddRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetName(), parentId, null));
 		if(response.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(response.GetDescription());
 			return -1;
@@ -615,7 +615,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		TableDefinition3 record = item as TableDefinition3;
 		// The reserved number replaces any number on the given item, so the server's number is
 		// always the one stored.
-		StatusQueryResponse response = DelegateBridge.AddFma(new FileRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetName(), parentId, reservation.GetReservation().GetNumber(), record.GetWidth(), record.GetOrder(), record.GetLevel(), record.GetAlias(), null));
+		StatusQueryResponse response = DelegateBridge.ConvertFileRecordToStatusQueryResponse(new FileRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetName(), parentId, reservation.GetReservation().GetNumber(), record.GetWidth(), record.GetOrder(), record.GetLevel(), record.GetAlias(), null));
 		if(response.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(response.GetDescription());
 			return -1;

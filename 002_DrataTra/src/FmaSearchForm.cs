@@ -193,7 +193,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         if (n == null) return false;
         CategoryNode fma = (CategoryNode)n;
         // The returned bool only reports the server result; the grid is not refreshed here.
-        DescriptorRecord rst = DelegateBridge.ihf(
+        DescriptorRecord rst = DelegateBridge.ConvertIndexedBlob3ToDescriptorRecord(
             new IndexedBlob3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), fma.GetOrderIndex()));
         if (rst.GetMode() != ResultCode.Success)
         {

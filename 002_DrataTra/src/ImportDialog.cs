@@ -137,35 +137,35 @@ public sealed partial class ImportDialog : Form {
 	}
 	//Создать таблицу-справочник Бюджет
 	private Dictionary<string, LookupItem> CreateBudgetDictionary() {
-		TableRecord2 result = DelegateBridge.GetBudgetData(
+		TableRecord2 result = DelegateBridge.ConvertBlobRecord5ToTableRecord2(
 			new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
 		return CreateTableDictionary(result, s => ((PageRecord)s).GetTitle());
 	}
 	//Создать таблицу-справочник Подразделения
 	private Dictionary<string, LookupItem> CreateContractorDictionary() {
-		ViewSchema result = DelegateBridge.GetContractorData(
+		ViewSchema result = DelegateBridge.ConvertByteBlobRecordToViewSchema(
 			new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
 		return CreateTableDictionary(result, s => ((AccountChoice)s).GetName());
 	}
 	//Создать таблицу-справочник Статьи ДДС
 	private Dictionary<string, LookupItem> CreateFMADictionary() {
-		NestedGraphRecord result = DelegateBridge.GetFmaData(
+		NestedGraphRecord result = DelegateBridge.ConvertChunkBlobToNestedGraphRecord(
 			new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
 		return CreateTableDictionary(result, s => ((TableDefinition3)s).GetName());
 	}
 	//Создать таблицу-справочник Проект
 	private Dictionary<string, LookupItem> CreateProjectDictionary() {
-		ItemSource result = DelegateBridge.GetProjectData(
+		ItemSource result = DelegateBridge.ConvertRecordListRequestToItemSource(
 			new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
 		return CreateTableDictionary(result, s => ((ReportRow)s).GetTitle());
 	}
 	//Создать таблицу-справочник Счета
 	private Dictionary<string, LookupItem> CreateAccountDictionary() {
-		SchemaTable result = DelegateBridge.GetAccountData(
+		SchemaTable result = DelegateBridge.ConvertBytePayloadToSchemaTable(
 			new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
 		return CreateTableDictionary(result, s => ((ItemDetails)s).GetLabel());
@@ -212,7 +212,7 @@ public sealed partial class ImportDialog : Form {
 	}
 	//Загрузка строки бюджета
 	private string UpdateBudgetRow(DataGridViewRow e, Nullable<int> p) {
-		SerializedValue res = DelegateBridge.UpdateBudget(new CatalogRequest(
+		SerializedValue res = DelegateBridge.ConvertCatalogRequestToSerializedValue(new CatalogRequest(
 			AppContext.GetSession().GetLimit(),
 			AppContext.GetSession().GetOwnerId(),
 			GetStringFromRow(e, ImportField.BudgetName),
@@ -243,7 +243,7 @@ public sealed partial class ImportDialog : Form {
 	}
 	//Загрузка строки статьи ДДС
 	private string UpdateFMARow(DataGridViewRow e, Nullable<int> p) {
-		StatusQueryResponse res = DelegateBridge.UpdateFma(new FileRecord(
+		StatusQueryResponse res = DelegateBridge.ConvertFileRecordToStatusQueryResponse(new FileRecord(
 			AppContext.GetSession().GetLimit(),
 			AppContext.GetSession().GetOwnerId(),
 			GetStringFromRow(e, ImportField.FMAName),
@@ -261,7 +261,7 @@ public sealed partial class ImportDialog : Form {
 	}
 	//Загрузка строки проекта
 	private string UpdateProjectRow(DataGridViewRow e, Nullable<int> p) {
-		ReferenceEntry2 res = DelegateBridge.UpdateProject(new AddRequest2(
+		ReferenceEntry2 res = DelegateBridge.ConvertAddRequest2ToReferenceEntry2(new AddRequest2(
 			AppContext.GetSession().GetLimit(),
 			AppContext.GetSession().GetOwnerId(),
 			GetStringFromRow(e, ImportField.ProjectName),
@@ -280,7 +280,7 @@ public sealed partial class ImportDialog : Form {
 			case CatalogKind.AccountBank:
 				return new RowRules(
 					null, (e, p) => {
-						EventResult res = DelegateBridge.UpdateAccount(new LabelledRecord(
+						EventResult res = DelegateBridge.ConvertLabelledRecordToEventResult(new LabelledRecord(
 							AppContext.GetSession().GetLimit(),
 							AppContext.GetSession().GetOwnerId(),
 							GetStringFromRow(e, ImportField.AccountName),
@@ -303,7 +303,7 @@ public sealed partial class ImportDialog : Form {
 			case CatalogKind.Contractor:
 				return new RowRules(
 					null, (e, p) => {
-						AmountRecord2 res = DelegateBridge.UpdateContractor(new ExtendedRecord5(
+						AmountRecord2 res = DelegateBridge.ConvertExtendedRecord5ToAmountRecord2(new ExtendedRecord5(
 							AppContext.GetSession().GetLimit(),
 							AppContext.GetSession().GetOwnerId(),
 							GetStringFromRow(e, ImportField.ContractorName),

@@ -96,7 +96,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
         /// cleared, so stale rows never stay visible.
         /// </summary>
         protected override bool LoadItems() {
-            TableDefinition2 result = DelegateBridge.GetCatalog(new EntryListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+            TableDefinition2 result = DelegateBridge.ConvertEntryListRequestToTableDefinition2(new EntryListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if ((int)result.GetMode() != 0) {
                 AppContext.ShowError(result.GetDescription());
                 this.columnDefinitions = null;
@@ -158,7 +158,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
                 return false;
             }
             ColumnDefinition column = (ColumnDefinition)(object)node;
-            LabeledSourceRecord result = DelegateBridge.RemoveColumnDefinition(new CountedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), column.GetId()));
+            LabeledSourceRecord result = DelegateBridge.ConvertCountedRecord2ToLabeledSourceRecord(new CountedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), column.GetId()));
             if ((int)result.GetMode() != 0) {
                 AppContext.ShowError(result.GetDescription());
                 return false;
@@ -171,7 +171,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
                 return false;
             }
             Folder folder = (Folder)(object)node;
-            ReferenceEntry result = DelegateBridge.CheckFolderDeletable(new SequencedMessage2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
+            ReferenceEntry result = DelegateBridge.ConvertSequencedMessage2ToReferenceEntry(new SequencedMessage2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
             if ((int)result.GetMode() != 0) {
                 AppContext.ShowError(result.GetDescription());
                 return false;
@@ -321,7 +321,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             Folder folder = row.Tag as Folder;
             ScalarRecord folderResult;
             if (folder != null) {
-                folderResult = DelegateBridge.LockFolder(new CountRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
+                folderResult = DelegateBridge.ConvertCountRecord2ToScalarRecord(new CountRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
                 if ((int)folderResult.GetMode() != 0) {
                     AppContext.ShowError(folderResult.GetDescription());
                     return false;
@@ -330,7 +330,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             }
             ColumnDefinition column = row.Tag as ColumnDefinition;
             if (column != null) {
-                TemplateRecord2 columnResult = DelegateBridge.LockColumn(new DeleteRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), column.GetId()));
+                TemplateRecord2 columnResult = DelegateBridge.ConvertDeleteRequest2ToTemplateRecord2(new DeleteRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), column.GetId()));
                 if ((int)columnResult.GetMode() != 0) {
                     AppContext.ShowError(columnResult.GetDescription());
                     return false;
@@ -344,7 +344,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             Folder folder = row.Tag as Folder;
             KeyedTextEntry folderResult;
             if (folder != null) {
-                folderResult = DelegateBridge.DeleteFolder(new CountRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
+                folderResult = DelegateBridge.ConvertCountRecord2ToKeyedTextEntry(new CountRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
                 if ((int)folderResult.GetMode() != 0) {
                     AppContext.ShowError(folderResult.GetDescription());
                 }
@@ -352,7 +352,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             }
             ColumnDefinition column = row.Tag as ColumnDefinition;
             if (column != null) {
-                KeyedTextEntry columnResult = DelegateBridge.DeleteColumn(new DeleteRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), column.GetId()));
+                KeyedTextEntry columnResult = DelegateBridge.ConvertDeleteRequest2ToKeyedTextEntry(new DeleteRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), column.GetId()));
                 if ((int)columnResult.GetMode() != 0) {
                     AppContext.ShowError(columnResult.GetDescription());
                 }
@@ -371,7 +371,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             if (folder != null) {
                 // targetRow.Tag must be a Folder here; a drop onto a column row would dereference
                 // null.
-                result = DelegateBridge.UpdateFolder(new SerializableEntry(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId(), folder.GetName(), new System.Nullable<int>(targetFolder.GetId()), false, (string)null));
+                result = DelegateBridge.ConvertSerializableEntryToResultValue(new SerializableEntry(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId(), folder.GetName(), new System.Nullable<int>(targetFolder.GetId()), false, (string)null));
                 if ((int)result.GetMode() != 0) {
                     AppContext.ShowError(result.GetDescription());
                 }

@@ -147,7 +147,7 @@ public sealed class ItemListDialog : Form
       }
       // The flag sent is the inverse of the current state, so one button toggles between declared
       // and not declared.
-      ScalarCell _result = DelegateBridge.Execute(new FlaggedRecord3(
+      ScalarCell _result = DelegateBridge.ConvertFlaggedRecord3ToScalarCell(new FlaggedRecord3(
          AppContext.GetSession().GetLimit(),
          AppContext.GetSession().GetOwnerId(),
          !(blnIsDeclared),

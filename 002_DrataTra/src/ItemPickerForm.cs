@@ -110,7 +110,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     /// </summary>
     protected override bool LoadItems()
     {
-        TreeNode5 result = DelegateBridge.iiw(new RangeMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.listing.GetNumber(), this.page.GetNumber(), this.option));
+        TreeNode5 result = DelegateBridge.ConvertRangeMessageToTreeNode5(new RangeMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.listing.GetNumber(), this.page.GetNumber(), this.option));
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
@@ -157,7 +157,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
             return false;
         }
         DestroyRequest request = new DestroyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), ((CategoryNode2) node).GetId());
-        AttachmentRecord result = DelegateBridge.ijb(request);
+        AttachmentRecord result = DelegateBridge.ConvertDestroyRequestToAttachmentRecord(request);
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());

@@ -115,7 +115,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         this.FormClosed += new System.Windows.Forms.FormClosedEventHandler((sender, args) =>
         {
-            KeyedTextEntry result = DelegateBridge.ipi(new ListRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.catalogKind, !this.isLinkMode));
+            KeyedTextEntry result = DelegateBridge.ConvertListRequest4ToKeyedTextEntry(new ListRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.catalogKind, !this.isLinkMode));
             if (result.GetMode() != 0)
             {
                 AppContext.ShowError(result.GetDescription());
@@ -1031,7 +1031,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                     if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid())
                     {
-                        equipmentData = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                        equipmentData = DelegateBridge.ConvertBlobRecord5ToTableRecord2(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (equipmentData.GetMode() != 0)
                         {
                             AppContext.ShowError(equipmentData.GetDescription());
@@ -1101,7 +1101,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 }
             }
 
-            TaggedValue save = DelegateBridge.ioq(new LayoutPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.catalogKind, checkedNodeCodes.ToArray(), checkedItemCodes.ToArray()));
+            TaggedValue save = DelegateBridge.ConvertLayoutPacketToTaggedValue(new LayoutPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.catalogKind, checkedNodeCodes.ToArray(), checkedItemCodes.ToArray()));
             if (save.GetMode() != 0)
             {
                 AppContext.ShowError(save.GetDescription());
@@ -2597,7 +2597,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         if (this.isLinkMode)
         {
-            data = DelegateBridge.iop(new PayloadEnvelope(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.catalogKind));
+            data = DelegateBridge.ConvertPayloadEnvelopeToParameterTable(new PayloadEnvelope(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.catalogKind));
         }
         else
         {
@@ -2611,7 +2611,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             {
                 case CatalogKind.PaymentRegisterTemplate:
                     {
-                        SchemaDefinition treeData = DelegateBridge.iow(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                        SchemaDefinition treeData = DelegateBridge.ConvertPayloadRecord4ToSchemaDefinition(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2625,7 +2625,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 case CatalogKind.BudgetTemplates:
                     {
-                        DatabaseSchema treeData = DelegateBridge.iox(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                        DatabaseSchema treeData = DelegateBridge.ConvertPayloadRecord4ToDatabaseSchema(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2639,7 +2639,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 case CatalogKind.Fma:
                     {
-                        SchemaDefinition2 treeData = DelegateBridge.ioy(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                        SchemaDefinition2 treeData = DelegateBridge.ConvertPayloadRecord4ToSchemaDefinition2(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2655,7 +2655,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             AppContext.ShowError(this.overheadTable.GetDescription());
                             return false;
                         }
-                        this.equipmentTable = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                        this.equipmentTable = DelegateBridge.ConvertBlobRecord5ToTableRecord2(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (this.equipmentTable.GetMode() != 0)
                         {
                             AppContext.ShowError(this.equipmentTable.GetDescription());
@@ -2670,7 +2670,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 case CatalogKind.Contractors:
                     {
-                        TableDescriptor2 treeData = DelegateBridge.ioz(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                        TableDescriptor2 treeData = DelegateBridge.ConvertPayloadRecord4ToTableDescriptor2(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2684,7 +2684,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 case CatalogKind.Projects:
                     {
-                        ItemResult3 treeData = DelegateBridge.ipa(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                        ItemResult3 treeData = DelegateBridge.ConvertPayloadRecord4ToItemResult3(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2698,7 +2698,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                 case CatalogKind.Pages:
                     {
-                        RuleSet treeData = DelegateBridge.ipj(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                        RuleSet treeData = DelegateBridge.ConvertPayloadRecord4ToRuleSet(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (treeData.GetMode() != 0)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
@@ -2731,7 +2731,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         {
             case CatalogKind.BudgetTemplates:
                 {
-                    TableRecord2 response = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                    TableRecord2 response = DelegateBridge.ConvertBlobRecord5ToTableRecord2(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
                     if (response.GetMode() != 0)
                     {
@@ -2766,7 +2766,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             case CatalogKind.Contractors:
                 {
-                    ViewSchema response = DelegateBridge.iie(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                    ViewSchema response = DelegateBridge.ConvertByteBlobRecordToViewSchema(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
                     if (response.GetMode() != 0)
                     {
@@ -2897,7 +2897,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             case CatalogKind.Fma:
                 {
-                    NestedGraphRecord response = DelegateBridge.ihs(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                    NestedGraphRecord response = DelegateBridge.ConvertChunkBlobToNestedGraphRecord(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
                     if (response.GetMode() != 0)
                     {
@@ -3081,7 +3081,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             case CatalogKind.Projects:
                 {
-                    ItemSource response = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                    ItemSource response = DelegateBridge.ConvertRecordListRequestToItemSource(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
                     if (response.GetMode() != 0)
                     {
@@ -3153,7 +3153,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             case CatalogKind.Pages:
                 {
-                    SchemaTable response = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                    SchemaTable response = DelegateBridge.ConvertBytePayloadToSchemaTable(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
                     if (response.GetMode() != 0)
                     {
@@ -3435,7 +3435,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     {
         abw.qao();
 
-        TypedValue2 state = DelegateBridge.iph(new ListRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), kind, !isLinkMode));
+        TypedValue2 state = DelegateBridge.ConvertListRequest4ToTypedValue2(new ListRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), kind, !isLinkMode));
 
         if (state.GetMode() != 0)
         {

@@ -96,7 +96,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 
 	protected override bool LoadItems()
 	{
-		LoadResult jm = DelegateBridge.LoadFolders(new SelectableRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+		LoadResult jm = DelegateBridge.ConvertSelectableRecordToLoadResult(new SelectableRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		// On failure the rows and cached folders are cleared so no stale tree remains visible.
 		if (jm.GetMode() != ResultCode.Success)
 		{
@@ -154,7 +154,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 			return false;
 		}
 		FolderNode p = (FolderNode) node;
-		ItemResponse rs = DelegateBridge.DeleteFolder(new ListRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), p.GetNodeId()));
+		ItemResponse rs = DelegateBridge.ConvertListRequest2ToItemResponse(new ListRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), p.GetNodeId()));
 		if (rs.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(rs.GetDescription());

@@ -157,7 +157,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
     protected override bool LoadItems()
     {
         RecordSetTable result =
-            DelegateBridge.ihm(new DataBlockRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+            DelegateBridge.ConvertDataBlockRecordToRecordSetTable(new DataBlockRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         // Any non-zero mode is a failure; the node array and the grid are both cleared so no stale
         // rows stay visible next to the error message.
         if ((int)result.GetMode() != 0)
@@ -249,7 +249,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         CategoryNode3 categoryNode = (CategoryNode3)e;
 
         ItemRecord repositoryResult =
-            DelegateBridge.ihr(new ChannelRequest2(AppContext.GetSession().GetLimit(),
+            DelegateBridge.ConvertChannelRequest2ToItemRecord(new ChannelRequest2(AppContext.GetSession().GetLimit(),
             AppContext.GetSession().GetOwnerId()
             , categoryNode.GetId()));
         // A non-zero mode means the removal failed; the description is shown and false leaves the

@@ -489,7 +489,7 @@ internal sealed class PaymentEntryDialog : DialogBase
             DateTime date = this.datePicker.Value;
 
             // The date is truncated to midnight so any time of day from the picker is not stored.
-            TicketResult result = DelegateBridge.AddPayment(new DocumentRecord(year, sessionToken, number, date.Date, (int)this.directionComboBox.SelectedValue, this.notesTextBox.Text, this.listingNumber));
+            TicketResult result = DelegateBridge.ConvertDocumentRecordToTicketResult(new DocumentRecord(year, sessionToken, number, date.Date, (int)this.directionComboBox.SelectedValue, this.notesTextBox.Text, this.listingNumber));
 
             if (result.GetMode() != ResultCode.Success)
             {
@@ -513,7 +513,7 @@ internal sealed class PaymentEntryDialog : DialogBase
 
             // The update carries number, date and notes only. The direction is fixed once the
             // payment exists.
-            ReferenceNode result = DelegateBridge.UpdatePayment(new DatedRecord(year, sessionToken, documentId, number, date.Date, this.notesTextBox.Text));
+            ReferenceNode result = DelegateBridge.ConvertDatedRecordToReferenceNode(new DatedRecord(year, sessionToken, documentId, number, date.Date, this.notesTextBox.Text));
 
             if (result.GetMode() != ResultCode.Success)
             {
@@ -558,7 +558,7 @@ internal sealed class PaymentEntryDialog : DialogBase
         paymentId = -1;
 
         // An id of -1 fetches only the list of directions, with no existing payment.
-        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), -1));
+        GroupNode2 group = DelegateBridge.ConvertVersionedMessageToGroupNode2(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), -1));
 
         if (group.GetMode() != ResultCode.Success)
         {
@@ -590,7 +590,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     {
         paymentId = -1;
 
-        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), -1));
+        GroupNode2 group = DelegateBridge.ConvertVersionedMessageToGroupNode2(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), -1));
 
         if (group.GetMode() != ResultCode.Success)
         {
@@ -619,7 +619,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     public static bool EditById(int documentId)
     {
         // Fetches both the header of this payment and the directions list in one call.
-        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), documentId));
+        GroupNode2 group = DelegateBridge.ConvertVersionedMessageToGroupNode2(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), documentId));
 
         if (group.GetMode() != ResultCode.Success)
         {
@@ -647,7 +647,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     {
         if (GetEditMode() == EditMode.Edit)
         {
-            DelegateBridge.DeletePayment(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.document.GetId()));
+            DelegateBridge.ConvertVersionedMessageToKeyedTextEntry(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.document.GetId()));
         }
     }
 

@@ -616,7 +616,7 @@ public sealed class MonthlyEntriesForm : Form
     // Returns true if we made the change
     public static bool ShowForPeriod(int fiscalYear, int budgetMonth, bool isMonthlyBudget, bool isExternalBudget, BudgetForm databaseAccessChecker, bool viewOnly, int[] buildTree)
     {
-        PricedLineItemsMessage error = DelegateBridge.imn(new TaggedBlock(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), fiscalYear, budgetMonth, isExternalBudget, isMonthlyBudget, !databaseAccessChecker.CanEditNow()));
+        PricedLineItemsMessage error = DelegateBridge.ConvertTaggedBlockToPricedLineItemsMessage(new TaggedBlock(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), fiscalYear, budgetMonth, isExternalBudget, isMonthlyBudget, !databaseAccessChecker.CanEditNow()));
         if (error.GetMode() != 0)
         {
             AppContext.ShowError(error.GetDescription());
@@ -696,7 +696,7 @@ public sealed class MonthlyEntriesForm : Form
             buildList.Add(new AmountRecord(predicate.Key, predicate.Value));
         }
 
-        ErrorResult error = DelegateBridge.imw(new RecordRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), m_fiscalYear, m_budgetMonth, m_externalBudget, m_isMonthly, buildList.ToArray(), m_viewOnly && m_externalBudget));
+        ErrorResult error = DelegateBridge.ConvertRecordRequestToErrorResult(new RecordRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), m_fiscalYear, m_budgetMonth, m_externalBudget, m_isMonthly, buildList.ToArray(), m_viewOnly && m_externalBudget));
         if (error.GetMode() != 0)
         {
             AppContext.ShowError(error.GetDescription());
@@ -742,7 +742,7 @@ public sealed class MonthlyEntriesForm : Form
             readOnly = true;
         }
 
-        PricedLineItemsMessage error = DelegateBridge.imn(new TaggedBlock(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), m_fiscalYear, m_budgetMonth, m_externalBudget, m_isMonthly, readOnly));
+        PricedLineItemsMessage error = DelegateBridge.ConvertTaggedBlockToPricedLineItemsMessage(new TaggedBlock(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), m_fiscalYear, m_budgetMonth, m_externalBudget, m_isMonthly, readOnly));
         if (error.GetMode() != 0)
         {
             AppContext.ShowError(error.GetDescription());
@@ -1109,7 +1109,7 @@ public sealed class MonthlyEntriesForm : Form
     /// </summary>
     private void m_OnFormClosed(object sender, FormClosedEventArgs e)
     {
-        DelegateBridge.imi(new StatusRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), m_fiscalYear, m_budgetMonth, m_externalBudget, m_isMonthly));
+        DelegateBridge.ConvertStatusRequestToKeyedTextEntry(new StatusRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), m_fiscalYear, m_budgetMonth, m_externalBudget, m_isMonthly));
         AppContext.UnsubscribeItem(m_OnBudgetUpdated);
         AppContext.UnsubscribeNode(m_OnDatabaseChanged);
         AppContext.UnsubscribeResult(m_OnForceBudgetSubmit);

@@ -237,7 +237,7 @@ public sealed partial class MonthlyReportForm : Form
     { loadedVersion = AppContext.GetDataVersion();
         DateTime date = new DateTime(year: 2015, month: 11, day: 17);
         reportDate = date;
-        ReportRecord record = DelegateBridge.ioj(new CommandRequest66(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), date, 4));
+        ReportRecord record = DelegateBridge.ConvertCommandRequest66ToReportRecord(new CommandRequest66(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), date, 4));
         // On a failed load the message is shown and nothing on the form is touched, so the
         // previous report stays visible.
         if (record.GetMode() != ou.hzd) { AppContext.ShowError(record.GetDescription()); return; }

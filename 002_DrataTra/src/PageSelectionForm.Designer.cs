@@ -80,7 +80,7 @@ public sealed class PageSelectionForm : Form
 		{
 			return null;
 		}
-		TableDocument document = DelegateBridge.ipu(request);
+		TableDocument document = DelegateBridge.ConvertCatalogRequest2ToTableDocument(request);
 		if (document.GetMode() != 0)
 		{
 			AppContext.ShowError(document.GetDescription());
@@ -148,7 +148,7 @@ public sealed class PageSelectionForm : Form
 		int userId = AppContext.GetSession().GetLimit();
 		byte[] token = AppContext.GetSession().GetOwnerId();
 		int[] pageIds = document.GetColumns().Select((AppointmentRecord page) => page.GetId()).ToArray();
-		KeyedTextValue result = DelegateBridge.ipv(new SelectionRequestRecord(userId, token, pageIds, checkedRows.Select((PageRowTag tag) => new IndexPair(tag.GetPage().GetIdentifier(), tag.GetItem().GetCbaValue())).ToArray(), requestCount));
+		KeyedTextValue result = DelegateBridge.ConvertSelectionRequestRecordToKeyedTextValue(new SelectionRequestRecord(userId, token, pageIds, checkedRows.Select((PageRowTag tag) => new IndexPair(tag.GetPage().GetIdentifier(), tag.GetItem().GetCbaValue())).ToArray(), requestCount));
 		if (result.GetMode() != 0)
 		{
 			AppContext.ShowError(result.GetDescription());
@@ -167,7 +167,7 @@ public sealed class PageSelectionForm : Form
 			byte[] token = AppContext.GetSession().GetOwnerId();
 			AppointmentRecord[] pages = document.GetColumns();
 			int[] pageIds = pages.Select((AppointmentRecord page) => page.GetId()).ToArray();
-			DelegateBridge.ipt(new SelectionRequest(userId, token, pageIds));
+			DelegateBridge.ConvertSelectionRequestToKeyedTextEntry(new SelectionRequest(userId, token, pageIds));
 		}
 	}
 

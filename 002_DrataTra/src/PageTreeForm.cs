@@ -90,7 +90,7 @@ sealed class PageTreeForm:CatalogPickerForm
     }
     protected override bool LoadItems()
     {
-        ControlReply reply = DelegateBridge.ikg(new BaseMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+        ControlReply reply = DelegateBridge.ConvertBaseMessageToControlReply(new BaseMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (reply.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(reply.GetDescription());
@@ -150,7 +150,7 @@ sealed class PageTreeForm:CatalogPickerForm
             return false;
         }
         ReportNode node = (ReportNode)item;
-        MemoLink reply = DelegateBridge.ikl(new OffsetRecord(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(), node.GetId()));
+        MemoLink reply = DelegateBridge.ConvertOffsetRecordToMemoLink(new OffsetRecord(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(), node.GetId()));
         if (reply.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(reply.GetDescription());

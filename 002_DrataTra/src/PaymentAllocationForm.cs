@@ -886,7 +886,7 @@ public sealed class PaymentAllocationForm : Form
         // The sources are loaded before the form is created. Any server error is shown and ends
         // the call with false, so no dialog appears.
         abw.qao();
-        NestedGraphRecord IDSources = DelegateBridge.ihs(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+        NestedGraphRecord IDSources = DelegateBridge.ConvertChunkBlobToNestedGraphRecord(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (IDSources.GetMode() != ResultCode.Success.OK)
         {
             AppContext.ShowError(IDSources.GetDescription());
@@ -898,7 +898,7 @@ public sealed class PaymentAllocationForm : Form
         bool expOrIncom = false;
         if (PayDirectionConverter.ToPayDirection(argTransfer.qgh()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
         else expOrIncom = true; // доход
-        TableDescriptor IDPayments = DelegateBridge.ipd(new FlagPayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), expOrIncom));
+        TableDescriptor IDPayments = DelegateBridge.ConvertFlagPayloadToTableDescriptor(new FlagPayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), expOrIncom));
         if (IDPayments.GetMode() != ResultCode.Success.OK)
         {
             AppContext.ShowError(IDPayments.GetDescription());
@@ -1068,7 +1068,7 @@ public sealed class PaymentAllocationForm : Form
         bool expOrIncom = false;
         if (PayDirectionConverter.ToPayDirection(argTransfer.qgh()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
         else expOrIncom = true; // доход
-        ColumnTable sRes = DelegateBridge.ipb(new DatedBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), expOrIncom, pickedDate.Value));
+        ColumnTable sRes = DelegateBridge.ConvertDatedBlobToColumnTable(new DatedBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), expOrIncom, pickedDate.Value));
         if (sRes.GetMode() != ResultCode.Success.OK)
         {
             AppContext.ShowError(sRes.GetDescription());
@@ -1127,7 +1127,7 @@ public sealed class PaymentAllocationForm : Form
         if (useSources)
         {
             // A failed catalog fetch aborts before the form is shown, and null is returned.
-            IDSources = DelegateBridge.ihs(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+            IDSources = DelegateBridge.ConvertChunkBlobToNestedGraphRecord(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if (IDSources.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.ShowError(IDSources.GetDescription());
@@ -1136,7 +1136,7 @@ public sealed class PaymentAllocationForm : Form
         }
         if (usePayments)
         {
-            IDPayments = DelegateBridge.iie(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+            IDPayments = DelegateBridge.ConvertByteBlobRecordToViewSchema(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if (IDPayments.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.ShowError(IDPayments.GetDescription());
@@ -1145,7 +1145,7 @@ public sealed class PaymentAllocationForm : Form
         }
         if (useObjects)
         {
-            IDObjects = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+            IDObjects = DelegateBridge.ConvertRecordListRequestToItemSource(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if (IDObjects.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.ShowError(IDObjects.GetDescription());
@@ -1154,7 +1154,7 @@ public sealed class PaymentAllocationForm : Form
         }
         if (useProfits)
         {
-            IDProfits = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+            IDProfits = DelegateBridge.ConvertBytePayloadToSchemaTable(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if (IDProfits.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.ShowError(IDProfits.GetDescription());
@@ -1384,7 +1384,7 @@ public sealed class PaymentAllocationForm : Form
 
             if (pageIds.Count > 0)
             {
-                TableRecord2 pages = DelegateBridge.ihg(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                TableRecord2 pages = DelegateBridge.ConvertBlobRecord5ToTableRecord2(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                 if (pages.GetMode() != ResultCode.Success.OK)
                 {
                     AppContext.ShowError(pages.GetDescription());
@@ -1408,7 +1408,7 @@ public sealed class PaymentAllocationForm : Form
 
             if (accountIds.Count > 0)
             {
-                ViewSchema accounts = DelegateBridge.iie(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                ViewSchema accounts = DelegateBridge.ConvertByteBlobRecordToViewSchema(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                 if (accounts.GetMode() != ResultCode.Success.OK)
                 {
                     AppContext.ShowError(accounts.GetDescription());
@@ -1432,7 +1432,7 @@ public sealed class PaymentAllocationForm : Form
 
             if (objectIds.Count > 0)
             {
-                ItemSource objects = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                ItemSource objects = DelegateBridge.ConvertRecordListRequestToItemSource(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                 if (objects.GetMode() != ResultCode.Success.OK)
                 {
                     AppContext.ShowError(objects.GetDescription());
@@ -1456,7 +1456,7 @@ public sealed class PaymentAllocationForm : Form
 
             if (profitIds.Count > 0)
             {
-                SchemaTable profits = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                SchemaTable profits = DelegateBridge.ConvertBytePayloadToSchemaTable(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                 if (profits.GetMode() != ResultCode.Success.OK)
                 {
                     AppContext.ShowError(profits.GetDescription());
@@ -1480,7 +1480,7 @@ public sealed class PaymentAllocationForm : Form
 
             // The save happens only after all the catalog checks. Only then is TransfersSaved set,
             // which is what TryEditSelection returns to its caller.
-            SavedState saveResult = DelegateBridge.iot(new ItemListRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), schedule.ToArray(), record_pb.qgj()));
+            SavedState saveResult = DelegateBridge.ConvertItemListRecordToSavedState(new ItemListRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), schedule.ToArray(), record_pb.qgj()));
             if (saveResult.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.ShowError(saveResult.GetDescription());
@@ -1601,7 +1601,7 @@ public sealed class PaymentAllocationForm : Form
                 AppContext.ShowInfo(UiText.grj());
                 return;
             }
-            RecordWithItems saved = DelegateBridge.ipc(new ListPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record_pb.qgj(), entries.ToArray()));
+            RecordWithItems saved = DelegateBridge.ConvertListPacketToRecordWithItems(new ListPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record_pb.qgj(), entries.ToArray()));
             if (saved.GetMode() != ResultCode.Success.OK)
             {
                 AppContext.ShowError(saved.GetDescription());

@@ -155,7 +155,7 @@ public sealed class PredictionColumnsForm : System.Windows.Forms.Form {
   }
 
   public static PeriodSnapshot EditReportColumns(ProfileEntry profile) {
-    var segmentation = DelegateBridge.LoadReportSegmentation(new ListRequest3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), profile.GetIdentifier2()));
+    var segmentation = DelegateBridge.ConvertListRequest3ToReportSegmentation(new ListRequest3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), profile.GetIdentifier2()));
 
     if (segmentation.GetMode() != ResultCode.Success) {
       AppContext.ShowError(segmentation.GetDescription());

@@ -149,7 +149,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     /// </summary>
     protected override bool LoadItems()
     {
-        ItemSource source = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+        ItemSource source = DelegateBridge.ConvertRecordListRequestToItemSource(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (source.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(source.GetDescription());
@@ -233,7 +233,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             return false;
         }
         ReportRow report = (ReportRow) e;
-        AttachmentDeleteResult result = DelegateBridge.iiv(new RemoveRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId()));
+        AttachmentDeleteResult result = DelegateBridge.ConvertRemoveRequestToResult(new RemoveRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId()));
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
@@ -249,7 +249,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             return false;
         }
         TreeNode2 node = (TreeNode2) e;
-        AttachmentLink result = DelegateBridge.iip(new SavedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
+        AttachmentLink result = DelegateBridge.ConvertSavedRecordToAttachmentLink(new SavedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
@@ -427,7 +427,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         TreeNode2 node = e.Tag as TreeNode2;
         if (node != null)
         {
-            AltValueRecord nodeResult = DelegateBridge.iil(new ControlRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
+            AltValueRecord nodeResult = DelegateBridge.ConvertControlRequestToAltValueRecord(new ControlRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
             if (nodeResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(nodeResult.GetDescription());
@@ -438,7 +438,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         ReportRow report = e.Tag as ReportRow;
         if (report != null)
         {
-            SingleResult reportResult = DelegateBridge.iir(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId()));
+            SingleResult reportResult = DelegateBridge.ConvertRecordIdRequestToSingleResult(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId()));
             if (reportResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(reportResult.GetDescription());
@@ -454,7 +454,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         TreeNode2 node = e.Tag as TreeNode2;
         if (node != null)
         {
-            KeyedTextEntry nodeResult = DelegateBridge.iim(new ControlRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
+            KeyedTextEntry nodeResult = DelegateBridge.ConvertControlRequestToKeyedTextEntry(new ControlRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
             if (nodeResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(nodeResult.GetDescription());
@@ -465,7 +465,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             ReportRow report = e.Tag as ReportRow;
             if (report != null)
             {
-                KeyedTextEntry reportResult = DelegateBridge.iis(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId()));
+                KeyedTextEntry reportResult = DelegateBridge.ConvertRecordIdRequestToKeyedTextEntry(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId()));
                 if (reportResult.GetMode() != ResultCode.Success)
                 {
                     AppContext.ShowError(reportResult.GetDescription());
@@ -485,7 +485,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         TreeNode2 node = row.Tag as TreeNode2;
         if (node != null)
         {
-            TemplateResponse nodeResult = DelegateBridge.iin(new TimedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId(), node.GetName(), new int?(targetNode.GetId()), false, null));
+            TemplateResponse nodeResult = DelegateBridge.ConvertTimedRecordToTemplateResponse(new TimedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId(), node.GetName(), new int?(targetNode.GetId()), false, null));
             if (nodeResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(nodeResult.GetDescription());
@@ -499,7 +499,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             {
                 // Moving a project resends its title, sequence and path with the new parent id, so
                 // those values stay as they were.
-                ModifyResult reportResult = DelegateBridge.iit(new ModifyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId(), report.GetTitle(), new int?(targetNode.GetId()), report.GetSequence(), report.GetPath(), false, null));
+                ModifyResult reportResult = DelegateBridge.ConvertModifyRequestToResult(new ModifyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId(), report.GetTitle(), new int?(targetNode.GetId()), report.GetSequence(), report.GetPath(), false, null));
                 if (reportResult.GetMode() != ResultCode.Success)
                 {
                     AppContext.ShowError(reportResult.GetDescription());
@@ -710,7 +710,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     protected override int GetItemSequence(ColumnSetBase e, int? parentId)
     {
         TreeNode2 node = e as TreeNode2;
-        ObjectRecord2 result = DelegateBridge.iio(new InsertRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetName(), parentId, null));
+        ObjectRecord2 result = DelegateBridge.ConvertInsertRequestToObjectRecord2(new InsertRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetName(), parentId, null));
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
@@ -726,7 +726,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     protected override int CreateItemSequence(StatefulRecordBase e, int parentId)
     {
         ReportRow report = e as ReportRow;
-        ReferenceEntry2 result = DelegateBridge.iiu(new AddRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetTitle(), new int?(parentId), report.GetSequence(), report.GetPath(), null));
+        ReferenceEntry2 result = DelegateBridge.ConvertAddRequest2ToReferenceEntry2(new AddRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetTitle(), new int?(parentId), report.GetSequence(), report.GetPath(), null));
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());

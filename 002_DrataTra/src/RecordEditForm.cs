@@ -115,7 +115,7 @@ internal sealed class RecordEditForm: DialogBase {
          RecordPacket response;
          // Add sends listing and page numbers plus scopeFlag; the new id comes back in the
          // response detail.
-         response = DelegateBridge.CreateRecord(new ScheduledRecordPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), nameTextBox.Text, categoryPicker.GetSelectedId(), descriptionTextBox.Text, listing.GetNumber(), page.GetNumber(), this.scopeFlag));
+         response = DelegateBridge.ConvertScheduledRecordPacketToRecordPacket(new ScheduledRecordPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), nameTextBox.Text, categoryPicker.GetSelectedId(), descriptionTextBox.Text, listing.GetNumber(), page.GetNumber(), this.scopeFlag));
          if (response.GetMode() != ResultCode.Success) {
             AppContext.ShowError(response.GetDescription());
             return false;
@@ -128,7 +128,7 @@ internal sealed class RecordEditForm: DialogBase {
       }
       if (GetEditMode() == EditMode.Edit) {
          ReferenceDefinition result;
-         result = DelegateBridge.UpdateRecord(new AlertData(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetRank(), nameTextBox.Text, categoryPicker.GetSelectedId(), descriptionTextBox.Text));
+         result = DelegateBridge.ConvertAlertDataToReferenceDefinition(new AlertData(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetRank(), nameTextBox.Text, categoryPicker.GetSelectedId(), descriptionTextBox.Text));
          if (result.GetMode() != ResultCode.Success) {
             AppContext.ShowError(result.GetDescription());
             return false;
@@ -196,7 +196,7 @@ internal sealed class RecordEditForm: DialogBase {
    public static bool ShowEditDialogById(int id, Listing listing, PageRecord page, bool scopeFlag) {
       ConfigResponse2 response;
       // The record is fetched first; on failure the error is shown and no dialog opens.
-      response = DelegateBridge.GetRecord(new ChannelRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), id));
+      response = DelegateBridge.ConvertChannelRequestToConfigResponse2(new ChannelRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), id));
       if (response.GetMode() != ResultCode.Success) {
          AppContext.ShowError(response.GetDescription());
          return false;
@@ -213,7 +213,7 @@ internal sealed class RecordEditForm: DialogBase {
    protected override void DeleteRecord() {
       if (GetEditMode() == EditMode.Edit) {
          // Deletion is only sent in Edit mode, where a stored rank exists.
-         DelegateBridge.DeleteRecord(new ChannelRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetRank()));
+         DelegateBridge.ConvertChannelRequestToKeyedTextEntry(new ChannelRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetRank()));
       }
    }
 

@@ -782,7 +782,7 @@ public sealed class RecordEditorForm2 : Form
                 {
                     // The address, BIK, bank and account texts are trimmed before sending, but the
                     // name, comment and chart code are sent as typed.
-                    RefItem created = DelegateBridge.CreateDetailRecord(new DetailedRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, (int)this.udLevel.Value, (int)this.udAccType.Value, (int)this.udPosition.Value, (int)this.udFinSrc.Value, (int)this.udINN.Value, (int)this.udKPP.Value, (int)this.udExpLimit.Value, (int)this.udRecLimit.Value, (int)this.udRate.Value, (int)this.udPeriod.Value, (int)this.udControl.Value, this.tbGRBSCode.Text, (int)this.udFinSrcDetail.Value, this.cbIsMemberOfHolding.Checked));
+                    RefItem created = DelegateBridge.ConvertDetailedRecord3ToRefItem(new DetailedRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, (int)this.udLevel.Value, (int)this.udAccType.Value, (int)this.udPosition.Value, (int)this.udFinSrc.Value, (int)this.udINN.Value, (int)this.udKPP.Value, (int)this.udExpLimit.Value, (int)this.udRecLimit.Value, (int)this.udRate.Value, (int)this.udPeriod.Value, (int)this.udControl.Value, this.tbGRBSCode.Text, (int)this.udFinSrcDetail.Value, this.cbIsMemberOfHolding.Checked));
                     if (created.GetMode() != ResultCode.Success)
                     {
                         AppContext.ShowError(created.GetDescription());
@@ -792,7 +792,7 @@ public sealed class RecordEditorForm2 : Form
                 }
                 else
                 {
-                    RecordLink link = DelegateBridge.CreateColumnDefinition(new DetailedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, this.tbGRBSCode.Text, this.catalogKind, this.getProperty()));
+                    RecordLink link = DelegateBridge.ConvertDetailedRecord2ToRecordLink(new DetailedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, this.tbGRBSCode.Text, this.catalogKind, this.getProperty()));
                     if (link.GetMode() != ResultCode.Success)
                     {
                         AppContext.ShowError(link.GetDescription());
@@ -805,7 +805,7 @@ public sealed class RecordEditorForm2 : Form
             case EditMode.Edit:
                 if (this.catalogKind == CatalogKind.License)
                 {
-                    HolderNode updated = DelegateBridge.UpdateDetailRecord(new ExtendedPayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedRecord.GetLevel(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, (int)this.udLevel.Value, (int)this.udAccType.Value, (int)this.udPosition.Value, (int)this.udFinSrc.Value, (int)this.udINN.Value, (int)this.udKPP.Value, (int)this.udExpLimit.Value, (int)this.udRecLimit.Value, (int)this.udRate.Value, (int)this.udPeriod.Value, (int)this.udControl.Value, this.tbGRBSCode.Text, (int)this.udFinSrcDetail.Value, this.cbIsMemberOfHolding.Checked));
+                    HolderNode updated = DelegateBridge.ConvertExtendedPayloadToHolderNode(new ExtendedPayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedRecord.GetLevel(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, (int)this.udLevel.Value, (int)this.udAccType.Value, (int)this.udPosition.Value, (int)this.udFinSrc.Value, (int)this.udINN.Value, (int)this.udKPP.Value, (int)this.udExpLimit.Value, (int)this.udRecLimit.Value, (int)this.udRate.Value, (int)this.udPeriod.Value, (int)this.udControl.Value, this.tbGRBSCode.Text, (int)this.udFinSrcDetail.Value, this.cbIsMemberOfHolding.Checked));
                     if (updated.GetMode() != ResultCode.Success)
                     {
                         AppContext.ShowError(updated.GetDescription());
@@ -817,7 +817,7 @@ public sealed class RecordEditorForm2 : Form
                 }
                 else
                 {
-                    SegmentItem segment = DelegateBridge.UpdateColumnDefinition(new TransferRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedDefinition.GetLength(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, this.tbGRBSCode.Text, this.getProperty()));
+                    SegmentItem segment = DelegateBridge.ConvertTransferRequestToSegmentItem(new TransferRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedDefinition.GetLength(), this.tbName.Text, this.catalogSelectControl.GetSelectedId(), this.tbComment.Text, (int)this.udInnerCode.Value, this.tbAddress.Text.Trim(), this.tbBankBIK.Text.Trim(), this.tbBank.Text.Trim(), this.tbSettlementAcc.Text.Trim(), (CodePage)this.cbFileEncoding.SelectedValue, this.tbGRBSCode.Text, this.getProperty()));
                     if (segment.GetMode() != ResultCode.Success)
                     {
                         AppContext.ShowError(segment.GetDescription());

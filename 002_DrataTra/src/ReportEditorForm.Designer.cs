@@ -2078,7 +2078,7 @@ public sealed partial class ReportEditorForm
                 return;
             }
 
-            DelegateBridge.ikc(new SequencedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), reportDefinition.GetKind()));
+            DelegateBridge.ConvertSequencedRecordToKeyedTextEntry(new SequencedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), reportDefinition.GetKind()));
         });
         this.Load += new global::System.EventHandler((sender, args) =>
         {

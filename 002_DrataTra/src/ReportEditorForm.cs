@@ -329,7 +329,7 @@ public sealed partial class ReportEditorForm : Form
 
     public static bool ShowNewReport(int reportId)
     {
-        ReportPackage package = DelegateBridge.iof(new AccessCheckRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), reportId, true, true));
+        ReportPackage package = DelegateBridge.ConvertAccessCheckRequestToReportPackage(new AccessCheckRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), reportId, true, true));
         // A mode other than 0 in the reply means the report cannot be opened; its description is
         // shown and no dialog appears.
         if (package.GetMode() != 0)
@@ -349,7 +349,7 @@ public sealed partial class ReportEditorForm : Form
 
     public static ReportDefinition ShowEditReport(int reportId)
     {
-        ReportPackage package = DelegateBridge.iof(new AccessCheckRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), reportId, false, true));
+        ReportPackage package = DelegateBridge.ConvertAccessCheckRequestToReportPackage(new AccessCheckRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), reportId, false, true));
         if (package.GetMode() != 0)
         {
             AppContext.ShowError(package.GetDescription());
@@ -853,7 +853,7 @@ public sealed partial class ReportEditorForm : Form
         {
             return false;
         }
-        ScalarNode result = DelegateBridge.iog(new ReportLayoutRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), definition));
+        ScalarNode result = DelegateBridge.ConvertReportLayoutRecordToScalarNode(new ReportLayoutRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), definition));
         // A mode other than 0 in the server reply is treated as an error, and its description is
         // shown.
         if (result.GetMode() != 0)

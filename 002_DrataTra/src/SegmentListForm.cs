@@ -73,7 +73,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
         String strQuestion = String.Format(UiText.RefreshConfirmFormat(), AccountGroup.GetTitle());
         if (AppContext.AskYesNo(strQuestion) != DialogResult.Yes) { return; }
 
-        ScalarResult wjAccountGroupApplyResult = DelegateBridge.ApplyConfig(new ConfigRequest3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), AccountGroup.GetIdentifier3()));
+        ScalarResult wjAccountGroupApplyResult = DelegateBridge.ConvertConfigRequest3ToScalarResult(new ConfigRequest3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), AccountGroup.GetIdentifier3()));
         if (wjAccountGroupApplyResult.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(wjAccountGroupApplyResult.GetDescription());
@@ -110,7 +110,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
     protected override bool LoadItems()
     {
         // On failure the cached items and grid rows are both cleared, so no stale rows remain.
-        ListResponse objListResponse = DelegateBridge.GetList(new PlainDataRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+        ListResponse objListResponse = DelegateBridge.ConvertPlainDataRecordToListResponse(new PlainDataRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (objListResponse.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(objListResponse.GetDescription());
@@ -165,7 +165,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
         // the row is kept.
         ExportOptions thisAccountGroup = (ExportOptions)objSource;
         //将要删除的账户组
-        DeleteResult thisAccountGroupDelete = DelegateBridge.Delete(new CodePacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), thisAccountGroup.GetIdentifier3()));
+        DeleteResult thisAccountGroupDelete = DelegateBridge.ConvertCodePacketToDeleteResult(new CodePacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), thisAccountGroup.GetIdentifier3()));
         if (thisAccountGroupDelete.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(thisAccountGroupDelete.GetDescription());

@@ -686,7 +686,7 @@ public sealed class ShareDialog : Form
 	/// </summary>
 	private void LoadReportSelector()
 	{
-		var result = DelegateBridge.LoadReportTree(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+		var result = DelegateBridge.ConvertBytePayloadToSchemaTable(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		// A nonzero mode from the service means failure. The same convention is used for every
 		// service result in this file.
 		if (result.GetMode() != 0)
@@ -721,7 +721,7 @@ public sealed class ShareDialog : Form
 	/// </summary>
 	private void LoadRowSelector()
 	{
-		var result = DelegateBridge.LoadRowTree(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+		var result = DelegateBridge.ConvertRecordListRequestToItemSource(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (result.GetMode() != 0)
 		{
 			AppContext.ShowError(result.GetDescription());
@@ -749,7 +749,7 @@ public sealed class ShareDialog : Form
 	/// </summary>
 	private void LoadAccountSelector()
 	{
-		var result = DelegateBridge.LoadAccountTree(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+		var result = DelegateBridge.ConvertByteBlobRecordToViewSchema(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (result.GetMode() != 0)
 		{
 			AppContext.ShowError(result.GetDescription());
@@ -1433,7 +1433,7 @@ public sealed class ShareDialog : Form
 		// A null result means the user cancelled the password dialog.
 		if (passwordData == null) { return; }
 
-		var result = DelegateBridge.SavePasswordData(new BlobRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), entry.GetLimit(), passwordData));
+		var result = DelegateBridge.ConvertBlobRecord4ToBinaryPayloadEntry(new BlobRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), entry.GetLimit(), passwordData));
 		if (result.GetMode() != 0)
 		{
 			AppContext.ShowError(result.GetDescription());
@@ -1519,7 +1519,7 @@ public sealed class ShareDialog : Form
 		{
 			if (entry != null)
 			{
-				DelegateBridge.ReleaseEntry(new CounterRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), entry.GetLimit()));
+				DelegateBridge.ConvertCounterRecordToKeyedTextEntry(new CounterRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), entry.GetLimit()));
 			}
 		}
 	}

@@ -72,7 +72,7 @@ internal sealed class UiCategoryFundPlanBudgetAwarenessEditOptionsForm : Catalog
     /// </summary>
     protected override bool LoadItems()
     {
-        ParameterTable getResult = DelegateBridge.GetParameterTable(new PayloadEnvelope(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), status));
+        ParameterTable getResult = DelegateBridge.ConvertPayloadEnvelopeToParameterTable(new PayloadEnvelope(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), status));
         if (getResult.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(getResult.GetDescription());

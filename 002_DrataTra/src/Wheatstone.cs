@@ -524,7 +524,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
     /// previous budget is never left on screen.
     /// </summary>
     protected override bool LoadItems() {
-        DataResponse2 response = DelegateBridge.LoadNodes(new BinaryBlob2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+        DataResponse2 response = DelegateBridge.ConvertBinaryBlob2ToDataResponse2(new BinaryBlob2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if ((response.GetMode() != ResultCode.Success)) {
             AppContext.ShowError(response.GetDescription());
             this.nodes = null;
@@ -572,7 +572,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
             return false;
         }
         TreeNode2 node = ((TreeNode2)(item));
-        AttachmentLink result = DelegateBridge.DeleteNode(new SavedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
+        AttachmentLink result = DelegateBridge.ConvertSavedRecordToAttachmentLink(new SavedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
         if ((result.GetMode() != ResultCode.Success)) {
             AppContext.ShowError(result.GetDescription());
             return false;

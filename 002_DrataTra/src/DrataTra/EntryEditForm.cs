@@ -136,7 +136,7 @@ namespace DrataTra {
 				return false;
 			}
 			if (GetEditMode() == EditMode.Insert) {
-				ReferenceEntry2 added = DelegateBridge.iiu(new AddRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, null));
+				ReferenceEntry2 added = DelegateBridge.ConvertAddRequest2ToReferenceEntry2(new AddRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, null));
 				if (added.dct() != 0) {
 					AppContext.ShowError(added.dcv());
 					return false;
@@ -146,7 +146,7 @@ namespace DrataTra {
 				return true;
 			}
 			if (GetEditMode() == EditMode.Edit) {
-				UpdateResponse updated = DelegateBridge.iit(new ModifyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.aayh(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, false, null));
+				UpdateResponse updated = DelegateBridge.ConvertModifyRequestToResult(new ModifyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.aayh(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, false, null));
 				if (updated.dct() != 0) {
 					AppContext.ShowError(updated.dcv());
 					return false;
@@ -237,7 +237,7 @@ namespace DrataTra {
 		/// Loads the record first and stops without showing the dialog if the load fails.
 		/// </summary>
 		public static bool ShowById(int id) {
-			SingleResult result = DelegateBridge.iir(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), id));
+			SingleResult result = DelegateBridge.ConvertRecordIdRequestToSingleResult(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), id));
 			if (result.dct() != 0) {
 				AppContext.ShowError(result.dcv());
 				return false;
@@ -258,7 +258,7 @@ namespace DrataTra {
 		/// </summary>
 		protected override void DeleteRecord() {
 			if (GetEditMode() == EditMode.Edit) {
-				DelegateBridge.iis(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.aayh()));
+				DelegateBridge.ConvertRecordIdRequestToKeyedTextEntry(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.aayh()));
 			}
 		}
 

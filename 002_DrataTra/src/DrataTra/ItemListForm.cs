@@ -77,7 +77,7 @@ namespace DrataTra {
 		/// On failure the grid is cleared and nodes set to null, so old rows never stay on screen.
 		/// </summary>
 		protected override bool LoadItems() {
-			RecordTable table = DelegateBridge.ihy(new PayloadRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+			RecordTable table = DelegateBridge.ConvertPayloadRecord3ToRecordTable(new PayloadRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 			if (table.dct() != 0) {
 				AppContext.ShowError(table.dcv());
 				nodes = null;
@@ -121,7 +121,7 @@ namespace DrataTra {
 				return false;
 			}
 			NavigationNode node = (NavigationNode)item;
-			ValueEntry result = DelegateBridge.iid(new ListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
+			ValueEntry result = DelegateBridge.ConvertListRequestToValueEntry(new ListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
 			if (result.dct() != 0) {
 				AppContext.ShowError(result.dcv());
 				return false;
