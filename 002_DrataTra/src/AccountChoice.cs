@@ -336,4 +336,172 @@ internal sealed class AccountChoice
     {
         return this.comment;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.id);
+        BinaryFieldIO.WriteString(writer, this.name);
+        BinaryFieldIO.WriteNullableInt(writer, this.aavfValue);
+        BinaryFieldIO.WriteString(writer, this.aavtValue);
+        BinaryFieldIO.WriteString(writer, this.aavhValue);
+        BinaryFieldIO.WriteString(writer, this.aavsValue);
+        BinaryFieldIO.WriteString(writer, this.fullName);
+        BinaryFieldIO.WriteString(writer, this.inn);
+        BinaryFieldIO.WriteString(writer, this.kpp);
+        BinaryFieldIO.WriteString(writer, this.address);
+        BinaryFieldIO.WriteString(writer, this.bank);
+        BinaryFieldIO.WriteString(writer, this.bik);
+        BinaryFieldIO.WriteString(writer, this.settlementAccount);
+        BinaryFieldIO.WriteString(writer, this.correspondentAccount);
+        writer.Write(this.isHidden);
+        writer.Write(this.inHolding);
+        writer.Write(this.aavkValue);
+        writer.Write(this.aavlValue);
+        writer.Write(this.aavmValue);
+        writer.Write(this.aavnValue);
+        writer.Write(this.aavoValue);
+        writer.Write(this.aavpValue);
+        writer.Write(this.aavqValue);
+        writer.Write(this.aavrValue);
+        writer.Write(this.aavgValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.identifier);
+        writer.Write(this.number);
+        BinaryFieldIO.WriteString(writer, this.comment);
+        // this.aauo cannot be written: no writer for NavigationNode
+        writer.Write(this.aaup);
+        BinaryFieldIO.WriteString(writer, this.aauq);
+        BinaryFieldIO.WriteNullableInt(writer, this.aaur);
+        BinaryFieldIO.WriteString(writer, this.aaus);
+        BinaryFieldIO.WriteString(writer, this.aaut);
+        BinaryFieldIO.WriteString(writer, this.aauu);
+        BinaryFieldIO.WriteString(writer, this.aauv);
+        BinaryFieldIO.WriteString(writer, this.aauw);
+        BinaryFieldIO.WriteString(writer, this.aaux);
+        BinaryFieldIO.WriteString(writer, this.aauy);
+        BinaryFieldIO.WriteString(writer, this.aauz);
+        BinaryFieldIO.WriteString(writer, this.aava);
+        BinaryFieldIO.WriteString(writer, this.aavb);
+        BinaryFieldIO.WriteString(writer, this.aavc);
+        writer.Write(this.aavd);
+        writer.Write(this.aave);
+        // this.Data cannot be written: no writer for NavigationNode
+        writer.Write(this.Id);
+        BinaryFieldIO.WriteString(writer, this.Label);
+        writer.Write(this.Limit);
+        BinaryFieldIO.WriteString(writer, this.Note);
+        BinaryFieldIO.WriteString(writer, this.Tag);
+        BinaryFieldIO.WriteString(writer, this.Text1);
+        BinaryFieldIO.WriteString(writer, this.Text2);
+        BinaryFieldIO.WriteString(writer, this.Text3);
+        BinaryFieldIO.WriteString(writer, this.Text4);
+        BinaryFieldIO.WriteString(writer, this.Text5);
+        BinaryFieldIO.WriteString(writer, this.Text6);
+        BinaryFieldIO.WriteString(writer, this.Text7);
+        BinaryFieldIO.WriteString(writer, this.Text8);
+        BinaryFieldIO.WriteString(writer, this.Text9);
+        writer.Write(this.IsFlagged);
+        writer.Write(this.IsEnabled);
+        // this.Owner cannot be written: no writer for NavigationNode
+        BinaryFieldIO.WriteString(writer, this.Title);
+        BinaryFieldIO.WriteNullableInt(writer, this.ParentId);
+        BinaryFieldIO.WriteString(writer, this.Code);
+        BinaryFieldIO.WriteString(writer, this.Name);
+        BinaryFieldIO.WriteString(writer, this.Description);
+        BinaryFieldIO.WriteString(writer, this.Category);
+        BinaryFieldIO.WriteString(writer, this.GroupName);
+        BinaryFieldIO.WriteString(writer, this.Unit);
+        BinaryFieldIO.WriteString(writer, this.Reference);
+        BinaryFieldIO.WriteString(writer, this.Remark);
+        BinaryFieldIO.WriteString(writer, this.Extra);
+        writer.Write(this.IsDefault);
+        writer.Write(this.IsHidden);
+    }
+
+    /// <summary>
+    /// Reads a AccountChoice written by WriteTo.
+    /// </summary>
+    public static AccountChoice ReadFrom(BinaryReader reader)
+    {
+        AccountChoice result = new AccountChoice();
+        result.id = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
+        result.aavfValue = BinaryFieldIO.ReadNullableInt(reader);
+        result.aavtValue = BinaryFieldIO.ReadString(reader);
+        result.aavhValue = BinaryFieldIO.ReadString(reader);
+        result.aavsValue = BinaryFieldIO.ReadString(reader);
+        result.fullName = BinaryFieldIO.ReadString(reader);
+        result.inn = BinaryFieldIO.ReadString(reader);
+        result.kpp = BinaryFieldIO.ReadString(reader);
+        result.address = BinaryFieldIO.ReadString(reader);
+        result.bank = BinaryFieldIO.ReadString(reader);
+        result.bik = BinaryFieldIO.ReadString(reader);
+        result.settlementAccount = BinaryFieldIO.ReadString(reader);
+        result.correspondentAccount = BinaryFieldIO.ReadString(reader);
+        result.isHidden = reader.ReadBoolean();
+        result.inHolding = reader.ReadBoolean();
+        result.aavkValue = reader.ReadInt32();
+        result.aavlValue = reader.ReadInt32();
+        result.aavmValue = reader.ReadInt32();
+        result.aavnValue = reader.ReadInt32();
+        result.aavoValue = reader.ReadInt32();
+        result.aavpValue = reader.ReadInt32();
+        result.aavqValue = reader.ReadInt32();
+        result.aavrValue = reader.ReadInt32();
+        result.aavgValue = reader.ReadInt32();
+        result.identifier = BinaryFieldIO.ReadNullableInt(reader);
+        result.number = reader.ReadInt32();
+        result.comment = BinaryFieldIO.ReadString(reader);
+        // result.aauo cannot be read: no reader for NavigationNode
+        result.aaup = reader.ReadInt32();
+        result.aauq = BinaryFieldIO.ReadString(reader);
+        result.aaur = BinaryFieldIO.ReadNullableInt(reader);
+        result.aaus = BinaryFieldIO.ReadString(reader);
+        result.aaut = BinaryFieldIO.ReadString(reader);
+        result.aauu = BinaryFieldIO.ReadString(reader);
+        result.aauv = BinaryFieldIO.ReadString(reader);
+        result.aauw = BinaryFieldIO.ReadString(reader);
+        result.aaux = BinaryFieldIO.ReadString(reader);
+        result.aauy = BinaryFieldIO.ReadString(reader);
+        result.aauz = BinaryFieldIO.ReadString(reader);
+        result.aava = BinaryFieldIO.ReadString(reader);
+        result.aavb = BinaryFieldIO.ReadString(reader);
+        result.aavc = BinaryFieldIO.ReadString(reader);
+        result.aavd = reader.ReadBoolean();
+        result.aave = reader.ReadBoolean();
+        // result.Data cannot be read: no reader for NavigationNode
+        result.Id = reader.ReadInt32();
+        result.Label = BinaryFieldIO.ReadString(reader);
+        result.Limit = reader.ReadInt32();
+        result.Note = BinaryFieldIO.ReadString(reader);
+        result.Tag = BinaryFieldIO.ReadString(reader);
+        result.Text1 = BinaryFieldIO.ReadString(reader);
+        result.Text2 = BinaryFieldIO.ReadString(reader);
+        result.Text3 = BinaryFieldIO.ReadString(reader);
+        result.Text4 = BinaryFieldIO.ReadString(reader);
+        result.Text5 = BinaryFieldIO.ReadString(reader);
+        result.Text6 = BinaryFieldIO.ReadString(reader);
+        result.Text7 = BinaryFieldIO.ReadString(reader);
+        result.Text8 = BinaryFieldIO.ReadString(reader);
+        result.Text9 = BinaryFieldIO.ReadString(reader);
+        result.IsFlagged = reader.ReadBoolean();
+        result.IsEnabled = reader.ReadBoolean();
+        // result.Owner cannot be read: no reader for NavigationNode
+        result.Title = BinaryFieldIO.ReadString(reader);
+        result.ParentId = BinaryFieldIO.ReadNullableInt(reader);
+        result.Code = BinaryFieldIO.ReadString(reader);
+        result.Name = BinaryFieldIO.ReadString(reader);
+        result.Description = BinaryFieldIO.ReadString(reader);
+        result.Category = BinaryFieldIO.ReadString(reader);
+        result.GroupName = BinaryFieldIO.ReadString(reader);
+        result.Unit = BinaryFieldIO.ReadString(reader);
+        result.Reference = BinaryFieldIO.ReadString(reader);
+        result.Remark = BinaryFieldIO.ReadString(reader);
+        result.Extra = BinaryFieldIO.ReadString(reader);
+        result.IsDefault = reader.ReadBoolean();
+        result.IsHidden = reader.ReadBoolean();
+        return result;
+    }
 }

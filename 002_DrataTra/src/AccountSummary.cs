@@ -107,4 +107,48 @@ internal sealed class AccountSummary
     {
         this.monthIncome = value;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.qhhValue);
+        writer.Write(this.qhiValue);
+        writer.Write(this.qhkValue);
+        writer.Write(this.qhmValue);
+        writer.Write(this.qhoValue);
+        writer.Write(this.todayUsed);
+        writer.Write(this.todayIncome);
+        writer.Write(this.monthUsed);
+        writer.Write(this.monthIncome);
+        writer.Write(this.Number);
+        writer.Write(this.OpeningAmount);
+        writer.Write(this.DebitAmount);
+        writer.Write(this.CreditAmount);
+        writer.Write(this.ClosingAmount);
+    }
+
+    /// <summary>
+    /// Reads a AccountSummary written by WriteTo.
+    /// </summary>
+    public static AccountSummary ReadFrom(BinaryReader reader)
+    {
+        AccountSummary result = new AccountSummary();
+        result.qhhValue = reader.ReadInt32();
+        result.qhiValue = reader.ReadDecimal();
+        result.qhkValue = reader.ReadDecimal();
+        result.qhmValue = reader.ReadDecimal();
+        result.qhoValue = reader.ReadDecimal();
+        result.todayUsed = reader.ReadDecimal();
+        result.todayIncome = reader.ReadDecimal();
+        result.monthUsed = reader.ReadDecimal();
+        result.monthIncome = reader.ReadDecimal();
+        result.Number = reader.ReadInt32();
+        result.OpeningAmount = reader.ReadDecimal();
+        result.DebitAmount = reader.ReadDecimal();
+        result.CreditAmount = reader.ReadDecimal();
+        result.ClosingAmount = reader.ReadDecimal();
+        return result;
+    }
 }

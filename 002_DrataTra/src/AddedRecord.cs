@@ -161,4 +161,86 @@ internal sealed class AddedRecord
     {
         return this.flags;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.rowid);
+        writer.Write(this.columnid.ToBinary());
+        BinaryFieldIO.WriteNullableInt(writer, this.resolvestring);
+        writer.Write(this.amount);
+        writer.Write(this.balance);
+        BinaryFieldIO.WriteString(writer, this.tostring);
+        BinaryFieldIO.WriteString(writer, this.tostring2);
+        BinaryFieldIO.WriteString(writer, this.tostring3);
+        writer.Write(this.isPosted);
+        BinaryFieldIO.WriteNullableInt(writer, this.id);
+        BinaryFieldIO.WriteNullableInt(writer, this.resolvestring2);
+        writer.Write(this.resolvestring3);
+        writer.Write(this.parentId);
+        writer.Write(this.date);
+        writer.Write(this.groupId);
+        writer.Write(this.memo);
+        writer.Write(this.category);
+        writer.Write(this.status);
+        writer.Write(this.referenceId);
+        writer.Write(this.secondaryId);
+        writer.Write(this.flags);
+        writer.Write(this.aavx);
+        writer.Write(this.aavy.ToBinary());
+        writer.Write(this.aavz);
+        writer.Write(this.aawa);
+        writer.Write(this.aawb);
+        BinaryFieldIO.WriteString(writer, this.aawc);
+        BinaryFieldIO.WriteString(writer, this.aawd);
+        BinaryFieldIO.WriteString(writer, this.aawe);
+        writer.Write(this.aawf);
+        writer.Write(this.aawg);
+        writer.Write(this.aawh);
+        writer.Write(this.aawi);
+    }
+
+    /// <summary>
+    /// Reads a AddedRecord written by WriteTo.
+    /// </summary>
+    public static AddedRecord ReadFrom(BinaryReader reader)
+    {
+        AddedRecord result = new AddedRecord();
+        result.rowid = reader.ReadInt32();
+        result.columnid = System.DateTime.FromBinary(reader.ReadInt64());
+        result.resolvestring = BinaryFieldIO.ReadNullableInt(reader);
+        result.amount = reader.ReadDecimal();
+        result.balance = reader.ReadDecimal();
+        result.tostring = BinaryFieldIO.ReadString(reader);
+        result.tostring2 = BinaryFieldIO.ReadString(reader);
+        result.tostring3 = BinaryFieldIO.ReadString(reader);
+        result.isPosted = reader.ReadBoolean();
+        result.id = BinaryFieldIO.ReadNullableInt(reader);
+        result.resolvestring2 = BinaryFieldIO.ReadNullableInt(reader);
+        result.resolvestring3 = reader.ReadInt32();
+        result.parentId = reader.ReadInt32();
+        result.date = reader.ReadInt32();
+        result.groupId = reader.ReadInt32();
+        result.memo = reader.ReadInt32();
+        result.category = reader.ReadInt32();
+        result.status = reader.ReadInt32();
+        result.referenceId = reader.ReadInt32();
+        result.secondaryId = reader.ReadInt32();
+        result.flags = reader.ReadInt32();
+        result.aavx = reader.ReadInt32();
+        result.aavy = System.DateTime.FromBinary(reader.ReadInt64());
+        result.aavz = reader.ReadInt32();
+        result.aawa = reader.ReadDecimal();
+        result.aawb = reader.ReadDecimal();
+        result.aawc = BinaryFieldIO.ReadString(reader);
+        result.aawd = BinaryFieldIO.ReadString(reader);
+        result.aawe = BinaryFieldIO.ReadString(reader);
+        result.aawf = reader.ReadBoolean();
+        result.aawg = reader.ReadInt32();
+        result.aawh = reader.ReadInt32();
+        result.aawi = reader.ReadInt32();
+        return result;
+    }
 }

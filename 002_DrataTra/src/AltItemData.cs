@@ -32,4 +32,32 @@ internal sealed class AltItemData
         this.number = number;
         this.descriptionValue = descriptionValue;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.value0);
+        writer.Write(this.value1);
+        writer.Write(this.id);
+        BinaryFieldIO.WriteString(writer, this.name);
+        BinaryFieldIO.WriteNullableInt(writer, this.number);
+        BinaryFieldIO.WriteString(writer, this.descriptionValue);
+    }
+
+    /// <summary>
+    /// Reads a AltItemData written by WriteTo.
+    /// </summary>
+    public static AltItemData ReadFrom(BinaryReader reader)
+    {
+        AltItemData result = new AltItemData();
+        result.value0 = reader.ReadBoolean();
+        result.value1 = reader.ReadInt32();
+        result.id = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
+        result.number = BinaryFieldIO.ReadNullableInt(reader);
+        result.descriptionValue = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
 }

@@ -40,4 +40,26 @@ internal sealed class ApplyPayload
     {
         return this.tbfValue;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.position);
+        writer.Write(this.tbfValue);
+        writer.Write(this.Value);
+    }
+
+    /// <summary>
+    /// Reads a ApplyPayload written by WriteTo.
+    /// </summary>
+    public static ApplyPayload ReadFrom(BinaryReader reader)
+    {
+        ApplyPayload result = new ApplyPayload();
+        result.position = reader.ReadInt32();
+        result.tbfValue = reader.ReadInt32();
+        result.Value = reader.ReadInt32();
+        return result;
+    }
 }

@@ -60,4 +60,60 @@ internal sealed class BudgetRecord
         this.int_value = int_value;
         this.param_version_num = param_version_num;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.attribute_id);
+        writer.Write(this.property_id);
+        writer.Write(this.attribute_adate.ToBinary());
+        BinaryFieldIO.WriteNullableInt(writer, this.object_id);
+        BinaryFieldIO.WriteString(writer, this.object_number);
+        writer.Write(this.amount);
+        writer.Write(this.icvalue);
+        BinaryFieldIO.WriteString(writer, this.note);
+        BinaryFieldIO.WriteString(writer, this.cnote);
+        BinaryFieldIO.WriteString(writer, this.param_modification_time);
+        BinaryFieldIO.WriteNullableInt(writer, this.variant_unit_id);
+        BinaryFieldIO.WriteString(writer, this.editor_id);
+        BinaryFieldIO.WriteString(writer, this.unit_name);
+        writer.Write(this.owner_type_id);
+        writer.Write(this.content_type_id);
+        BinaryFieldIO.WriteString(writer, this.owner_number);
+        BinaryFieldIO.WriteString(writer, this.apply_result);
+        writer.Write(this.change_mode);
+        writer.Write(this.int_value);
+        BinaryFieldIO.WriteString(writer, this.param_version_num);
+    }
+
+    /// <summary>
+    /// Reads a BudgetRecord written by WriteTo.
+    /// </summary>
+    public static BudgetRecord ReadFrom(BinaryReader reader)
+    {
+        BudgetRecord result = new BudgetRecord();
+        result.attribute_id = reader.ReadInt32();
+        result.property_id = reader.ReadInt32();
+        result.attribute_adate = System.DateTime.FromBinary(reader.ReadInt64());
+        result.object_id = BinaryFieldIO.ReadNullableInt(reader);
+        result.object_number = BinaryFieldIO.ReadString(reader);
+        result.amount = reader.ReadDecimal();
+        result.icvalue = reader.ReadDecimal();
+        result.note = BinaryFieldIO.ReadString(reader);
+        result.cnote = BinaryFieldIO.ReadString(reader);
+        result.param_modification_time = BinaryFieldIO.ReadString(reader);
+        result.variant_unit_id = BinaryFieldIO.ReadNullableInt(reader);
+        result.editor_id = BinaryFieldIO.ReadString(reader);
+        result.unit_name = BinaryFieldIO.ReadString(reader);
+        result.owner_type_id = reader.ReadInt32();
+        result.content_type_id = reader.ReadInt32();
+        result.owner_number = BinaryFieldIO.ReadString(reader);
+        result.apply_result = BinaryFieldIO.ReadString(reader);
+        result.change_mode = reader.ReadInt32();
+        result.int_value = reader.ReadInt32();
+        result.param_version_num = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
 }

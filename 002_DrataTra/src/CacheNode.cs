@@ -54,4 +54,86 @@ internal sealed class CacheNode
     {
         return this.code;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.id);
+        BinaryFieldIO.WriteString(writer, this.code);
+        BinaryFieldIO.WriteNullableInt(writer, this.parentid);
+        BinaryFieldIO.WriteString(writer, this.descriptionValue);
+        writer.Write(this.active);
+        writer.Write(this.ConGroup != null);
+        if (this.ConGroup != null)
+        {
+            this.ConGroup.WriteTo(writer);
+        }
+        if (this.SubGroups == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.SubGroups.Length);
+            foreach (CacheNode item8 in this.SubGroups)
+            {
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    item8.WriteTo(writer);
+                }
+            }
+        }
+        if (this.Contractors == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.Contractors.Length);
+            foreach (RecordEntry2 item8 in this.Contractors)
+            {
+                // item8 cannot be written: no writer for RecordEntry2
+            }
+        }
+        writer.Write(this.CreateDate);
+        BinaryFieldIO.WriteString(writer, this.CreateUser);
+        BinaryFieldIO.WriteNullableInt(writer, this.ChangeDate);
+        BinaryFieldIO.WriteString(writer, this.ChangeUser);
+        writer.Write(this.IsActive);
+    }
+
+    /// <summary>
+    /// Reads a CacheNode written by WriteTo.
+    /// </summary>
+    public static CacheNode ReadFrom(BinaryReader reader)
+    {
+        CacheNode result = new CacheNode();
+        result.id = reader.ReadInt32();
+        result.code = BinaryFieldIO.ReadString(reader);
+        result.parentid = BinaryFieldIO.ReadNullableInt(reader);
+        result.descriptionValue = BinaryFieldIO.ReadString(reader);
+        result.active = reader.ReadBoolean();
+        result.ConGroup = reader.ReadBoolean() ? CacheNode.ReadFrom(reader) : null;
+        int count1 = reader.ReadInt32();
+        result.SubGroups = count1 < 0 ? null : new CacheNode[count1];
+        for (int i1 = 0; i1 < count1; i1++)
+        {
+            result.SubGroups[i1] = reader.ReadBoolean() ? CacheNode.ReadFrom(reader) : null;
+        }
+        int count2 = reader.ReadInt32();
+        result.Contractors = count2 < 0 ? null : new RecordEntry2[count2];
+        for (int i2 = 0; i2 < count2; i2++)
+        {
+            // result.Contractors[i2] cannot be read: no reader for RecordEntry2
+        }
+        result.CreateDate = reader.ReadInt32();
+        result.CreateUser = BinaryFieldIO.ReadString(reader);
+        result.ChangeDate = BinaryFieldIO.ReadNullableInt(reader);
+        result.ChangeUser = BinaryFieldIO.ReadString(reader);
+        result.IsActive = reader.ReadBoolean();
+        return result;
+    }
 }

@@ -101,4 +101,86 @@ internal sealed class ColumnDefinition
     {
         return this.aaugValue;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.id);
+        BinaryFieldIO.WriteString(writer, this.name);
+        BinaryFieldIO.WriteNullableInt(writer, this.folderId);
+        BinaryFieldIO.WriteString(writer, this.folderName);
+        BinaryFieldIO.WriteString(writer, this.notes);
+        BinaryFieldIO.WriteString(writer, this.comment);
+        writer.Write(this.aaugValue);
+        writer.Write(this.Owner != null);
+        if (this.Owner != null)
+        {
+            this.Owner.WriteTo(writer);
+        }
+        writer.Write(this.Ordinal);
+        BinaryFieldIO.WriteString(writer, this.Name);
+        writer.Write(this.Size);
+        BinaryFieldIO.WriteString(writer, this.DataType);
+        BinaryFieldIO.WriteString(writer, this.DefaultValue);
+        BinaryFieldIO.WriteString(writer, this.Caption);
+        writer.Write(this.source != null);
+        if (this.source != null)
+        {
+            this.source.WriteTo(writer);
+        }
+        writer.Write(this.id2);
+        BinaryFieldIO.WriteString(writer, this.name2);
+        BinaryFieldIO.WriteNullableInt(writer, this.parentId);
+        BinaryFieldIO.WriteString(writer, this.caption);
+        BinaryFieldIO.WriteString(writer, this.format);
+        BinaryFieldIO.WriteString(writer, this.note);
+        writer.Write(this.Folder != null);
+        if (this.Folder != null)
+        {
+            this.Folder.WriteTo(writer);
+        }
+        writer.Write(this.Id);
+        BinaryFieldIO.WriteString(writer, this.Title);
+        BinaryFieldIO.WriteNullableInt(writer, this.ParentId);
+        BinaryFieldIO.WriteString(writer, this.Format);
+        BinaryFieldIO.WriteString(writer, this.Note);
+    }
+
+    /// <summary>
+    /// Reads a ColumnDefinition written by WriteTo.
+    /// </summary>
+    public static ColumnDefinition ReadFrom(BinaryReader reader)
+    {
+        ColumnDefinition result = new ColumnDefinition();
+        result.id = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
+        result.folderId = BinaryFieldIO.ReadNullableInt(reader);
+        result.folderName = BinaryFieldIO.ReadString(reader);
+        result.notes = BinaryFieldIO.ReadString(reader);
+        result.comment = BinaryFieldIO.ReadString(reader);
+        result.aaugValue = reader.ReadInt32();
+        result.Owner = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
+        result.Ordinal = reader.ReadInt32();
+        result.Name = BinaryFieldIO.ReadString(reader);
+        result.Size = reader.ReadInt32();
+        result.DataType = BinaryFieldIO.ReadString(reader);
+        result.DefaultValue = BinaryFieldIO.ReadString(reader);
+        result.Caption = BinaryFieldIO.ReadString(reader);
+        result.source = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
+        result.id2 = reader.ReadInt32();
+        result.name2 = BinaryFieldIO.ReadString(reader);
+        result.parentId = BinaryFieldIO.ReadNullableInt(reader);
+        result.caption = BinaryFieldIO.ReadString(reader);
+        result.format = BinaryFieldIO.ReadString(reader);
+        result.note = BinaryFieldIO.ReadString(reader);
+        result.Folder = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
+        result.Id = reader.ReadInt32();
+        result.Title = BinaryFieldIO.ReadString(reader);
+        result.ParentId = BinaryFieldIO.ReadNullableInt(reader);
+        result.Format = BinaryFieldIO.ReadString(reader);
+        result.Note = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
 }

@@ -189,4 +189,118 @@ internal sealed class ColumnDefinition2
     {
         return this.requiredRight;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.value0);
+        BinaryFieldIO.WriteString(writer, this.pattern);
+        writer.Write(this.scale);
+        BinaryFieldIO.WriteString(writer, this.format);
+        BinaryFieldIO.WriteNullableInt(writer, this.precision);
+        BinaryFieldIO.WriteString(writer, this.prefix);
+        BinaryFieldIO.WriteString(writer, this.caption);
+        writer.Write(this.length);
+        BinaryFieldIO.WriteString(writer, this.suffix);
+        BinaryFieldIO.WriteString(writer, this.label);
+        BinaryFieldIO.WriteString(writer, this.alias);
+        BinaryFieldIO.WriteString(writer, this.comment);
+        writer.Write((int)this.order);
+        BinaryFieldIO.WriteString(writer, this.source);
+        writer.Write((int)this.descriptor);
+        if (this.indexes == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.indexes.Length);
+            foreach (KindValue item8 in this.indexes)
+            {
+                // item8 cannot be written: no writer for KindValue
+            }
+        }
+        writer.Write((int)this.requiredRight);
+        writer.Write(this.IsRequired);
+        BinaryFieldIO.WriteString(writer, this.Name);
+        writer.Write(this.Length);
+        BinaryFieldIO.WriteString(writer, this.Caption);
+        BinaryFieldIO.WriteNullableInt(writer, this.Precision);
+        BinaryFieldIO.WriteString(writer, this.Comment);
+        BinaryFieldIO.WriteString(writer, this.Alias);
+        writer.Write((int)this.buf);
+        if (this.Indexes == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.Indexes.Length);
+            foreach (KindValue item8 in this.Indexes)
+            {
+                // item8 cannot be written: no writer for KindValue
+            }
+        }
+        writer.Write(this.Scale);
+        BinaryFieldIO.WriteString(writer, this.Prefix);
+        BinaryFieldIO.WriteString(writer, this.Suffix);
+        BinaryFieldIO.WriteString(writer, this.Format);
+        BinaryFieldIO.WriteString(writer, this.Pattern);
+        writer.Write((int)this.Order);
+        BinaryFieldIO.WriteString(writer, this.Label);
+    }
+
+    /// <summary>
+    /// Reads a ColumnDefinition2 written by WriteTo.
+    /// </summary>
+    public static ColumnDefinition2 ReadFrom(BinaryReader reader)
+    {
+        ColumnDefinition2 result = new ColumnDefinition2();
+        result.value0 = reader.ReadBoolean();
+        result.pattern = BinaryFieldIO.ReadString(reader);
+        result.scale = reader.ReadInt32();
+        result.format = BinaryFieldIO.ReadString(reader);
+        result.precision = BinaryFieldIO.ReadNullableInt(reader);
+        result.prefix = BinaryFieldIO.ReadString(reader);
+        result.caption = BinaryFieldIO.ReadString(reader);
+        result.length = reader.ReadInt32();
+        result.suffix = BinaryFieldIO.ReadString(reader);
+        result.label = BinaryFieldIO.ReadString(reader);
+        result.alias = BinaryFieldIO.ReadString(reader);
+        result.comment = BinaryFieldIO.ReadString(reader);
+        result.order = (CodePage)reader.ReadInt32();
+        result.source = BinaryFieldIO.ReadString(reader);
+        result.descriptor = (CatalogKind)reader.ReadInt32();
+        int count3 = reader.ReadInt32();
+        result.indexes = count3 < 0 ? null : new KindValue[count3];
+        for (int i3 = 0; i3 < count3; i3++)
+        {
+            // result.indexes[i3] cannot be read: no reader for KindValue
+        }
+        result.requiredRight = (CatalogKind)reader.ReadInt32();
+        result.IsRequired = reader.ReadBoolean();
+        result.Name = BinaryFieldIO.ReadString(reader);
+        result.Length = reader.ReadInt32();
+        result.Caption = BinaryFieldIO.ReadString(reader);
+        result.Precision = BinaryFieldIO.ReadNullableInt(reader);
+        result.Comment = BinaryFieldIO.ReadString(reader);
+        result.Alias = BinaryFieldIO.ReadString(reader);
+        result.buf = (CatalogKind)reader.ReadInt32();
+        int count4 = reader.ReadInt32();
+        result.Indexes = count4 < 0 ? null : new KindValue[count4];
+        for (int i4 = 0; i4 < count4; i4++)
+        {
+            // result.Indexes[i4] cannot be read: no reader for KindValue
+        }
+        result.Scale = reader.ReadInt32();
+        result.Prefix = BinaryFieldIO.ReadString(reader);
+        result.Suffix = BinaryFieldIO.ReadString(reader);
+        result.Format = BinaryFieldIO.ReadString(reader);
+        result.Pattern = BinaryFieldIO.ReadString(reader);
+        result.Order = (CodePage)reader.ReadInt32();
+        result.Label = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
 }

@@ -119,4 +119,72 @@ internal sealed class ColumnDefinition3
     {
         return this.nxnValue;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        BinaryFieldIO.WriteString(writer, this.nxmValue);
+        BinaryFieldIO.WriteString(writer, this.nxoValue);
+        BinaryFieldIO.WriteString(writer, this.nxpValue);
+        BinaryFieldIO.WriteString(writer, this.nxqValue);
+        BinaryFieldIO.WriteString(writer, this.nxrValue);
+        BinaryFieldIO.WriteString(writer, this.nxsValue);
+        BinaryFieldIO.WriteString(writer, this.nxtValue);
+        BinaryFieldIO.WriteString(writer, this.nxuValue);
+        BinaryFieldIO.WriteString(writer, this.nxvValue);
+        writer.Write(this.nxnValue);
+        BinaryFieldIO.WriteString(writer, this.Text1);
+        BinaryFieldIO.WriteString(writer, this.Text2);
+        BinaryFieldIO.WriteString(writer, this.Text3);
+        BinaryFieldIO.WriteString(writer, this.Text4);
+        BinaryFieldIO.WriteString(writer, this.Text5);
+        BinaryFieldIO.WriteString(writer, this.Text6);
+        BinaryFieldIO.WriteString(writer, this.Text7);
+        BinaryFieldIO.WriteString(writer, this.Text8);
+        BinaryFieldIO.WriteString(writer, this.Text9);
+        writer.Write(this.Flag);
+        // this.Owner cannot be written: no writer for TreeNode4
+        writer.Write(this.Id);
+        BinaryFieldIO.WriteString(writer, this.Title);
+        BinaryFieldIO.WriteNullableInt(writer, this.Threshold);
+        BinaryFieldIO.WriteString(writer, this.Label);
+        BinaryFieldIO.WriteString(writer, this.Description);
+    }
+
+    /// <summary>
+    /// Reads a ColumnDefinition3 written by WriteTo.
+    /// </summary>
+    public static ColumnDefinition3 ReadFrom(BinaryReader reader)
+    {
+        ColumnDefinition3 result = new ColumnDefinition3();
+        result.nxmValue = BinaryFieldIO.ReadString(reader);
+        result.nxoValue = BinaryFieldIO.ReadString(reader);
+        result.nxpValue = BinaryFieldIO.ReadString(reader);
+        result.nxqValue = BinaryFieldIO.ReadString(reader);
+        result.nxrValue = BinaryFieldIO.ReadString(reader);
+        result.nxsValue = BinaryFieldIO.ReadString(reader);
+        result.nxtValue = BinaryFieldIO.ReadString(reader);
+        result.nxuValue = BinaryFieldIO.ReadString(reader);
+        result.nxvValue = BinaryFieldIO.ReadString(reader);
+        result.nxnValue = reader.ReadInt32();
+        result.Text1 = BinaryFieldIO.ReadString(reader);
+        result.Text2 = BinaryFieldIO.ReadString(reader);
+        result.Text3 = BinaryFieldIO.ReadString(reader);
+        result.Text4 = BinaryFieldIO.ReadString(reader);
+        result.Text5 = BinaryFieldIO.ReadString(reader);
+        result.Text6 = BinaryFieldIO.ReadString(reader);
+        result.Text7 = BinaryFieldIO.ReadString(reader);
+        result.Text8 = BinaryFieldIO.ReadString(reader);
+        result.Text9 = BinaryFieldIO.ReadString(reader);
+        result.Flag = reader.ReadBoolean();
+        // result.Owner cannot be read: no reader for TreeNode4
+        result.Id = reader.ReadInt32();
+        result.Title = BinaryFieldIO.ReadString(reader);
+        result.Threshold = BinaryFieldIO.ReadNullableInt(reader);
+        result.Label = BinaryFieldIO.ReadString(reader);
+        result.Description = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
 }

@@ -135,4 +135,68 @@ internal sealed class ColumnInfo
     {
         return this.title;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.itemid);
+        BinaryFieldIO.WriteString(writer, this.name);
+        writer.Write(this.order);
+        writer.Write(this.kind);
+        writer.Write((int)this.periodType);
+        writer.Write(this.periodTypeValue);
+        writer.Write(this.id);
+        // this.uijValue cannot be written: no writer for object
+        // this.uinValue cannot be written: no writer for object
+        writer.Write(this.uiiValue);
+        writer.Write(this.editorKind);
+        BinaryFieldIO.WriteString(writer, this.title);
+        writer.Write(this.Kind);
+        BinaryFieldIO.WriteString(writer, this.SQL);
+        writer.Write(this.CodeFieldIdx);
+        writer.Write(this.Id);
+        BinaryFieldIO.WriteString(writer, this.Name);
+        writer.Write(this.Width);
+        writer.Write(this.FieldId);
+        BinaryFieldIO.WriteString(writer, this.Value);
+        writer.Write(this.Type);
+        writer.Write(this.iPayDirectionID);
+        BinaryFieldIO.WriteString(writer, this.strPayDirectionCode);
+        writer.Write(this.iAllMoney);
+    }
+
+    /// <summary>
+    /// Reads a ColumnInfo written by WriteTo.
+    /// </summary>
+    public static ColumnInfo ReadFrom(BinaryReader reader)
+    {
+        ColumnInfo result = new ColumnInfo();
+        result.itemid = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
+        result.order = reader.ReadInt32();
+        result.kind = reader.ReadInt32();
+        result.periodType = (TortaRo.Common.PeriodType)reader.ReadInt32();
+        result.periodTypeValue = reader.ReadInt32();
+        result.id = reader.ReadInt32();
+        // result.uijValue cannot be read: no reader for object
+        // result.uinValue cannot be read: no reader for object
+        result.uiiValue = reader.ReadInt32();
+        result.editorKind = reader.ReadInt32();
+        result.title = BinaryFieldIO.ReadString(reader);
+        result.Kind = reader.ReadInt32();
+        result.SQL = BinaryFieldIO.ReadString(reader);
+        result.CodeFieldIdx = reader.ReadInt32();
+        result.Id = reader.ReadInt32();
+        result.Name = BinaryFieldIO.ReadString(reader);
+        result.Width = reader.ReadInt32();
+        result.FieldId = reader.ReadInt32();
+        result.Value = BinaryFieldIO.ReadString(reader);
+        result.Type = reader.ReadInt32();
+        result.iPayDirectionID = reader.ReadInt32();
+        result.strPayDirectionCode = BinaryFieldIO.ReadString(reader);
+        result.iAllMoney = reader.ReadInt32();
+        return result;
+    }
 }

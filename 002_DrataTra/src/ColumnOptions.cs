@@ -140,4 +140,62 @@ internal sealed class ColumnOptions
     {
         return this.zrbValue;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.flag);
+        writer.Write(this.valueValue);
+        writer.Write(this.option);
+        writer.Write(this.id);
+        writer.Write(this.isAllSelected);
+        writer.Write(this.rootId);
+        writer.Write(this.firstValue);
+        writer.Write(this.secondValue);
+        writer.Write(this.thirdValue);
+        writer.Write(this.zrcValue);
+        writer.Write(this.zrdValue);
+        writer.Write(this.zrbValue);
+        writer.Write(this.BoolComputed);
+        writer.Write(this.NameYear);
+        writer.Write(this.NameComputed);
+        writer.Write(this.IsVisible);
+        writer.Write(this.Width);
+        writer.Write(this.IsBold);
+        writer.Write(this.IsEnabled);
+        writer.Write(this.Value);
+        writer.Write(this.IsLocked);
+    }
+
+    /// <summary>
+    /// Reads a ColumnOptions written by WriteTo.
+    /// </summary>
+    public static ColumnOptions ReadFrom(BinaryReader reader)
+    {
+        ColumnOptions result = new ColumnOptions();
+        result.flag = reader.ReadBoolean();
+        result.valueValue = reader.ReadInt32();
+        result.option = reader.ReadBoolean();
+        result.id = reader.ReadInt32();
+        result.isAllSelected = reader.ReadBoolean();
+        result.rootId = reader.ReadInt32();
+        result.firstValue = reader.ReadInt32();
+        result.secondValue = reader.ReadInt32();
+        result.thirdValue = reader.ReadInt32();
+        result.zrcValue = reader.ReadInt32();
+        result.zrdValue = reader.ReadBoolean();
+        result.zrbValue = reader.ReadBoolean();
+        result.BoolComputed = reader.ReadBoolean();
+        result.NameYear = reader.ReadInt32();
+        result.NameComputed = reader.ReadBoolean();
+        result.IsVisible = reader.ReadBoolean();
+        result.Width = reader.ReadInt32();
+        result.IsBold = reader.ReadBoolean();
+        result.IsEnabled = reader.ReadBoolean();
+        result.Value = reader.ReadInt32();
+        result.IsLocked = reader.ReadBoolean();
+        return result;
+    }
 }

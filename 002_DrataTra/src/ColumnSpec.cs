@@ -38,4 +38,44 @@ internal sealed class ColumnSpec
         this.intsortorder = intsortorder;
         this.strdescription = strdescription;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.value0);
+        writer.Write(this.value1);
+        writer.Write(this.intid);
+        BinaryFieldIO.WriteString(writer, this.strname);
+        BinaryFieldIO.WriteNullableInt(writer, this.intsortorder);
+        BinaryFieldIO.WriteString(writer, this.strdescription);
+        writer.Write(this.Nullable);
+        BinaryFieldIO.WriteString(writer, this.Name);
+        writer.Write(this.Ordinal);
+        BinaryFieldIO.WriteString(writer, this.Type);
+        writer.Write(this.DefaultValue);
+        BinaryFieldIO.WriteString(writer, this.Description);
+    }
+
+    /// <summary>
+    /// Reads a ColumnSpec written by WriteTo.
+    /// </summary>
+    public static ColumnSpec ReadFrom(BinaryReader reader)
+    {
+        ColumnSpec result = new ColumnSpec();
+        result.value0 = reader.ReadBoolean();
+        result.value1 = reader.ReadInt32();
+        result.intid = reader.ReadInt32();
+        result.strname = BinaryFieldIO.ReadString(reader);
+        result.intsortorder = BinaryFieldIO.ReadNullableInt(reader);
+        result.strdescription = BinaryFieldIO.ReadString(reader);
+        result.Nullable = reader.ReadBoolean();
+        result.Name = BinaryFieldIO.ReadString(reader);
+        result.Ordinal = reader.ReadInt32();
+        result.Type = BinaryFieldIO.ReadString(reader);
+        result.DefaultValue = reader.ReadInt32();
+        result.Description = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
 }

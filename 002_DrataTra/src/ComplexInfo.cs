@@ -73,4 +73,48 @@ internal sealed class ComplexInfo
     {
         return this.accountantName;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.value0);
+        writer.Write(this.value1);
+        writer.Write(this.groupId);
+        BinaryFieldIO.WriteString(writer, this.groupName);
+        BinaryFieldIO.WriteNullableInt(writer, this.accountantId);
+        BinaryFieldIO.WriteString(writer, this.accountantName);
+        BinaryFieldIO.WriteString(writer, this.strnote);
+        writer.Write(this.IsDefault);
+        BinaryFieldIO.WriteString(writer, this.Code);
+        writer.Write(this.Position);
+        BinaryFieldIO.WriteString(writer, this.Label);
+        writer.Write(this.ParentId);
+        BinaryFieldIO.WriteString(writer, this.Note);
+        BinaryFieldIO.WriteString(writer, this.Remark);
+    }
+
+    /// <summary>
+    /// Reads a ComplexInfo written by WriteTo.
+    /// </summary>
+    public static ComplexInfo ReadFrom(BinaryReader reader)
+    {
+        ComplexInfo result = new ComplexInfo();
+        result.value0 = reader.ReadBoolean();
+        result.value1 = reader.ReadInt32();
+        result.groupId = reader.ReadInt32();
+        result.groupName = BinaryFieldIO.ReadString(reader);
+        result.accountantId = BinaryFieldIO.ReadNullableInt(reader);
+        result.accountantName = BinaryFieldIO.ReadString(reader);
+        result.strnote = BinaryFieldIO.ReadString(reader);
+        result.IsDefault = reader.ReadBoolean();
+        result.Code = BinaryFieldIO.ReadString(reader);
+        result.Position = reader.ReadInt32();
+        result.Label = BinaryFieldIO.ReadString(reader);
+        result.ParentId = reader.ReadInt32();
+        result.Note = BinaryFieldIO.ReadString(reader);
+        result.Remark = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
 }

@@ -61,7 +61,11 @@ internal sealed class CompositeTypeDefinition : ItemBase
             writer.Write(this.cachenode.Length);
             foreach (CacheNode item8 in this.cachenode)
             {
-                // item8 cannot be written: no writer for CacheNode
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    item8.WriteTo(writer);
+                }
             }
         }
         writer.Write((int)this.Mode2);
@@ -74,17 +78,17 @@ internal sealed class CompositeTypeDefinition : ItemBase
     public static CompositeTypeDefinition Deserialize(BinaryReader reader)
     {
         CompositeTypeDefinition result = new CompositeTypeDefinition();
-        int count1 = reader.ReadInt32();
-        result.recordentry2 = count1 < 0 ? null : new RecordEntry2[count1];
-        for (int i1 = 0; i1 < count1; i1++)
+        int count5 = reader.ReadInt32();
+        result.recordentry2 = count5 < 0 ? null : new RecordEntry2[count5];
+        for (int i5 = 0; i5 < count5; i5++)
         {
-            // result.recordentry2[i1] cannot be read: no reader for RecordEntry2
+            // result.recordentry2[i5] cannot be read: no reader for RecordEntry2
         }
-        int count2 = reader.ReadInt32();
-        result.cachenode = count2 < 0 ? null : new CacheNode[count2];
-        for (int i2 = 0; i2 < count2; i2++)
+        int count6 = reader.ReadInt32();
+        result.cachenode = count6 < 0 ? null : new CacheNode[count6];
+        for (int i6 = 0; i6 < count6; i6++)
         {
-            // result.cachenode[i2] cannot be read: no reader for CacheNode
+            result.cachenode[i6] = reader.ReadBoolean() ? CacheNode.ReadFrom(reader) : null;
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -112,4 +112,58 @@ internal sealed class ConfigRecord
     {
         return this.aaynValue;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.value0);
+        writer.Write(this.value1);
+        writer.Write(this.aayhValue);
+        BinaryFieldIO.WriteString(writer, this.title);
+        BinaryFieldIO.WriteNullableInt(writer, this.aayjValue);
+        BinaryFieldIO.WriteString(writer, this.aayiValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.aaylValue);
+        BinaryFieldIO.WriteString(writer, this.aaykValue);
+        BinaryFieldIO.WriteString(writer, this.aaymValue);
+        BinaryFieldIO.WriteString(writer, this.aaynValue);
+        writer.Write(this.ConGroup);
+        BinaryFieldIO.WriteString(writer, this.Description);
+        writer.Write(this.CreateDate);
+        BinaryFieldIO.WriteString(writer, this.CreateUser);
+        writer.Write(this.ChangeDate);
+        BinaryFieldIO.WriteString(writer, this.ChangeUser);
+        writer.Write(this.DateEffective);
+        BinaryFieldIO.WriteString(writer, this.DateExpires);
+        BinaryFieldIO.WriteString(writer, this.Comments);
+    }
+
+    /// <summary>
+    /// Reads a ConfigRecord written by WriteTo.
+    /// </summary>
+    public static ConfigRecord ReadFrom(BinaryReader reader)
+    {
+        ConfigRecord result = new ConfigRecord();
+        result.value0 = reader.ReadBoolean();
+        result.value1 = reader.ReadInt32();
+        result.aayhValue = reader.ReadInt32();
+        result.title = BinaryFieldIO.ReadString(reader);
+        result.aayjValue = BinaryFieldIO.ReadNullableInt(reader);
+        result.aayiValue = BinaryFieldIO.ReadString(reader);
+        result.aaylValue = BinaryFieldIO.ReadNullableInt(reader);
+        result.aaykValue = BinaryFieldIO.ReadString(reader);
+        result.aaymValue = BinaryFieldIO.ReadString(reader);
+        result.aaynValue = BinaryFieldIO.ReadString(reader);
+        result.ConGroup = reader.ReadBoolean();
+        result.Description = BinaryFieldIO.ReadString(reader);
+        result.CreateDate = reader.ReadInt32();
+        result.CreateUser = BinaryFieldIO.ReadString(reader);
+        result.ChangeDate = reader.ReadInt32();
+        result.ChangeUser = BinaryFieldIO.ReadString(reader);
+        result.DateEffective = reader.ReadInt32();
+        result.DateExpires = BinaryFieldIO.ReadString(reader);
+        result.Comments = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
 }

@@ -22,4 +22,22 @@ internal sealed class ConnectionCheckRequest
     {
         return this.connectionString;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.connectionString);
+    }
+
+    /// <summary>
+    /// Reads a ConnectionCheckRequest written by WriteTo.
+    /// </summary>
+    public static ConnectionCheckRequest ReadFrom(BinaryReader reader)
+    {
+        ConnectionCheckRequest result = new ConnectionCheckRequest();
+        result.connectionString = reader.ReadInt32();
+        return result;
+    }
 }

@@ -13,4 +13,20 @@ internal sealed class Contact
     public Contact()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a Contact written by WriteTo.
+    /// </summary>
+    public static Contact ReadFrom(BinaryReader reader)
+    {
+        Contact result = new Contact();
+        return result;
+    }
 }

@@ -13,4 +13,20 @@ internal sealed class ContactInfo
     public ContactInfo()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a ContactInfo written by WriteTo.
+    /// </summary>
+    public static ContactInfo ReadFrom(BinaryReader reader)
+    {
+        ContactInfo result = new ContactInfo();
+        return result;
+    }
 }

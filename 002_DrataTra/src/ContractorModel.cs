@@ -13,4 +13,20 @@ internal sealed class ContractorModel
     public ContractorModel()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a ContractorModel written by WriteTo.
+    /// </summary>
+    public static ContractorModel ReadFrom(BinaryReader reader)
+    {
+        ContractorModel result = new ContractorModel();
+        return result;
+    }
 }

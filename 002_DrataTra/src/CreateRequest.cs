@@ -22,4 +22,22 @@ internal sealed class CreateRequest
     {
         return this.label;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        BinaryFieldIO.WriteString(writer, this.label);
+    }
+
+    /// <summary>
+    /// Reads a CreateRequest written by WriteTo.
+    /// </summary>
+    public static CreateRequest ReadFrom(BinaryReader reader)
+    {
+        CreateRequest result = new CreateRequest();
+        result.label = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
 }

@@ -30,4 +30,22 @@ internal sealed class CreatedReport
     {
         return this.id;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.id);
+    }
+
+    /// <summary>
+    /// Reads a CreatedReport written by WriteTo.
+    /// </summary>
+    public static CreatedReport ReadFrom(BinaryReader reader)
+    {
+        CreatedReport result = new CreatedReport();
+        result.id = reader.ReadInt32();
+        return result;
+    }
 }

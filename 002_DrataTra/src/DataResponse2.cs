@@ -89,17 +89,17 @@ internal sealed class DataResponse2 : ItemBase
     public static DataResponse2 ReadFrom(BinaryReader reader)
     {
         DataResponse2 result = new DataResponse2();
-        int count3 = reader.ReadInt32();
-        result.nodes = count3 < 0 ? null : new TreeNode2[count3];
-        for (int i3 = 0; i3 < count3; i3++)
+        int count7 = reader.ReadInt32();
+        result.nodes = count7 < 0 ? null : new TreeNode2[count7];
+        for (int i7 = 0; i7 < count7; i7++)
         {
-            // result.nodes[i3] cannot be read: no reader for TreeNode2
+            // result.nodes[i7] cannot be read: no reader for TreeNode2
         }
-        int count4 = reader.ReadInt32();
-        result.records = count4 < 0 ? null : new TreeItem[count4];
-        for (int i4 = 0; i4 < count4; i4++)
+        int count8 = reader.ReadInt32();
+        result.records = count8 < 0 ? null : new TreeItem[count8];
+        for (int i8 = 0; i8 < count8; i8++)
         {
-            // result.records[i4] cannot be read: no reader for TreeItem
+            // result.records[i8] cannot be read: no reader for TreeItem
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

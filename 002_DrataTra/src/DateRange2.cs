@@ -100,4 +100,46 @@ internal sealed class DateRange2
     {
         return this.to;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.start.ToBinary());
+        writer.Write(this.end.ToBinary());
+        writer.Write((int)this.periodType);
+        writer.Write((int)this.hosValue);
+        writer.Write(this.hoqValue.ToBinary());
+        writer.Write(this.horValue.ToBinary());
+        writer.Write(this.from.ToBinary());
+        writer.Write(this.to.ToBinary());
+        writer.Write(this.Start.ToBinary());
+        writer.Write(this.End.ToBinary());
+        writer.Write((int)this.Period);
+        writer.Write(this.Date1.ToBinary());
+        writer.Write(this.Date2.ToBinary());
+    }
+
+    /// <summary>
+    /// Reads a DateRange2 written by WriteTo.
+    /// </summary>
+    public static DateRange2 ReadFrom(BinaryReader reader)
+    {
+        DateRange2 result = new DateRange2();
+        result.start = System.DateTime.FromBinary(reader.ReadInt64());
+        result.end = System.DateTime.FromBinary(reader.ReadInt64());
+        result.periodType = (TortaRo.Common.PeriodType)reader.ReadInt32();
+        result.hosValue = (TortaRo.Common.PeriodType)reader.ReadInt32();
+        result.hoqValue = System.DateTime.FromBinary(reader.ReadInt64());
+        result.horValue = System.DateTime.FromBinary(reader.ReadInt64());
+        result.from = System.DateTime.FromBinary(reader.ReadInt64());
+        result.to = System.DateTime.FromBinary(reader.ReadInt64());
+        result.Start = System.DateTime.FromBinary(reader.ReadInt64());
+        result.End = System.DateTime.FromBinary(reader.ReadInt64());
+        result.Period = (TortaRo.Common.PeriodType)reader.ReadInt32();
+        result.Date1 = System.DateTime.FromBinary(reader.ReadInt64());
+        result.Date2 = System.DateTime.FromBinary(reader.ReadInt64());
+        return result;
+    }
 }

@@ -13,4 +13,20 @@ internal sealed class DeleteSuccess
     public DeleteSuccess()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a DeleteSuccess written by WriteTo.
+    /// </summary>
+    public static DeleteSuccess ReadFrom(BinaryReader reader)
+    {
+        DeleteSuccess result = new DeleteSuccess();
+        return result;
+    }
 }

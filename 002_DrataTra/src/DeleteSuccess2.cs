@@ -13,4 +13,20 @@ internal sealed class DeleteSuccess2
     public DeleteSuccess2()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a DeleteSuccess2 written by WriteTo.
+    /// </summary>
+    public static DeleteSuccess2 ReadFrom(BinaryReader reader)
+    {
+        DeleteSuccess2 result = new DeleteSuccess2();
+        return result;
+    }
 }

@@ -13,4 +13,20 @@ internal sealed class DeleteSuccessResult
     public DeleteSuccessResult()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a DeleteSuccessResult written by WriteTo.
+    /// </summary>
+    public static DeleteSuccessResult ReadFrom(BinaryReader reader)
+    {
+        DeleteSuccessResult result = new DeleteSuccessResult();
+        return result;
+    }
 }

@@ -38,4 +38,44 @@ internal sealed class DetailBlock
         this.parentid = parentid;
         this.descriptionValue = descriptionValue;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.value0);
+        BinaryFieldIO.WriteString(writer, this.value1);
+        writer.Write(this.id);
+        BinaryFieldIO.WriteString(writer, this.name);
+        BinaryFieldIO.WriteNullableInt(writer, this.parentid);
+        BinaryFieldIO.WriteString(writer, this.descriptionValue);
+        writer.Write(this.Flag);
+        BinaryFieldIO.WriteString(writer, this.Name);
+        writer.Write(this.Number);
+        BinaryFieldIO.WriteString(writer, this.Caption);
+        writer.Write(this.OptionalId);
+        BinaryFieldIO.WriteString(writer, this.Remark);
+    }
+
+    /// <summary>
+    /// Reads a DetailBlock written by WriteTo.
+    /// </summary>
+    public static DetailBlock ReadFrom(BinaryReader reader)
+    {
+        DetailBlock result = new DetailBlock();
+        result.value0 = reader.ReadBoolean();
+        result.value1 = BinaryFieldIO.ReadString(reader);
+        result.id = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
+        result.parentid = BinaryFieldIO.ReadNullableInt(reader);
+        result.descriptionValue = BinaryFieldIO.ReadString(reader);
+        result.Flag = reader.ReadBoolean();
+        result.Name = BinaryFieldIO.ReadString(reader);
+        result.Number = reader.ReadInt32();
+        result.Caption = BinaryFieldIO.ReadString(reader);
+        result.OptionalId = reader.ReadInt32();
+        result.Remark = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
 }

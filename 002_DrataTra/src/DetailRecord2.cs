@@ -40,4 +40,26 @@ internal sealed class DetailRecord2
     {
         return this.ownerId;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.id);
+        writer.Write(this.ownerId);
+        writer.Write(this.clp);
+    }
+
+    /// <summary>
+    /// Reads a DetailRecord2 written by WriteTo.
+    /// </summary>
+    public static DetailRecord2 ReadFrom(BinaryReader reader)
+    {
+        DetailRecord2 result = new DetailRecord2();
+        result.id = reader.ReadInt32();
+        result.ownerId = reader.ReadInt32();
+        result.clp = reader.ReadInt32();
+        return result;
+    }
 }

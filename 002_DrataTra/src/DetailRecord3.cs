@@ -38,4 +38,44 @@ internal sealed class DetailRecord3
         this.parentid = parentid;
         this.descriptionValue = descriptionValue;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.value0);
+        writer.Write(this.value1);
+        writer.Write(this.id);
+        BinaryFieldIO.WriteString(writer, this.name);
+        BinaryFieldIO.WriteNullableInt(writer, this.parentid);
+        BinaryFieldIO.WriteString(writer, this.descriptionValue);
+        writer.Write(this.Enabled);
+        BinaryFieldIO.WriteString(writer, this.Caption);
+        writer.Write(this.Rank);
+        BinaryFieldIO.WriteString(writer, this.Note);
+        BinaryFieldIO.WriteNullableInt(writer, this.Limit);
+        BinaryFieldIO.WriteString(writer, this.Tag);
+    }
+
+    /// <summary>
+    /// Reads a DetailRecord3 written by WriteTo.
+    /// </summary>
+    public static DetailRecord3 ReadFrom(BinaryReader reader)
+    {
+        DetailRecord3 result = new DetailRecord3();
+        result.value0 = reader.ReadBoolean();
+        result.value1 = reader.ReadInt32();
+        result.id = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
+        result.parentid = BinaryFieldIO.ReadNullableInt(reader);
+        result.descriptionValue = BinaryFieldIO.ReadString(reader);
+        result.Enabled = reader.ReadBoolean();
+        result.Caption = BinaryFieldIO.ReadString(reader);
+        result.Rank = reader.ReadInt32();
+        result.Note = BinaryFieldIO.ReadString(reader);
+        result.Limit = BinaryFieldIO.ReadNullableInt(reader);
+        result.Tag = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
 }

@@ -138,4 +138,62 @@ internal sealed class DetailRow
     {
         return this.budget;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.value0);
+        BinaryFieldIO.WriteString(writer, this.date);
+        writer.Write(this.id);
+        BinaryFieldIO.WriteString(writer, this.name);
+        BinaryFieldIO.WriteNullableInt(writer, this.accountId);
+        BinaryFieldIO.WriteString(writer, this.state);
+        writer.Write(this.direction);
+        BinaryFieldIO.WriteString(writer, this.level);
+        BinaryFieldIO.WriteString(writer, this.note);
+        writer.Write(this.startDate);
+        BinaryFieldIO.WriteString(writer, this.endDate);
+        BinaryFieldIO.WriteString(writer, this.budget);
+        writer.Write(this.IsEnabled);
+        BinaryFieldIO.WriteString(writer, this.Name);
+        writer.Write(this.Number);
+        BinaryFieldIO.WriteString(writer, this.Caption);
+        writer.Write(this.ParentNumber);
+        BinaryFieldIO.WriteString(writer, this.Format);
+        writer.Write(this.Position);
+        BinaryFieldIO.WriteString(writer, this.Prefix);
+        BinaryFieldIO.WriteString(writer, this.Suffix);
+    }
+
+    /// <summary>
+    /// Reads a DetailRow written by WriteTo.
+    /// </summary>
+    public static DetailRow ReadFrom(BinaryReader reader)
+    {
+        DetailRow result = new DetailRow();
+        result.value0 = reader.ReadBoolean();
+        result.date = BinaryFieldIO.ReadString(reader);
+        result.id = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
+        result.accountId = BinaryFieldIO.ReadNullableInt(reader);
+        result.state = BinaryFieldIO.ReadString(reader);
+        result.direction = reader.ReadInt32();
+        result.level = BinaryFieldIO.ReadString(reader);
+        result.note = BinaryFieldIO.ReadString(reader);
+        result.startDate = reader.ReadInt32();
+        result.endDate = BinaryFieldIO.ReadString(reader);
+        result.budget = BinaryFieldIO.ReadString(reader);
+        result.IsEnabled = reader.ReadBoolean();
+        result.Name = BinaryFieldIO.ReadString(reader);
+        result.Number = reader.ReadInt32();
+        result.Caption = BinaryFieldIO.ReadString(reader);
+        result.ParentNumber = reader.ReadInt32();
+        result.Format = BinaryFieldIO.ReadString(reader);
+        result.Position = reader.ReadInt32();
+        result.Prefix = BinaryFieldIO.ReadString(reader);
+        result.Suffix = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
 }

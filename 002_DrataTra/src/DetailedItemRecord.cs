@@ -70,4 +70,76 @@ internal sealed class DetailedItemRecord
     {
         return this.name;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.value0);
+        writer.Write(this.value1);
+        writer.Write(this.id);
+        BinaryFieldIO.WriteString(writer, this.label);
+        BinaryFieldIO.WriteNullableInt(writer, this.groupid);
+        BinaryFieldIO.WriteString(writer, this.descriptionValue);
+        writer.Write(this.width);
+        writer.Write(this.height);
+        writer.Write(this.depth);
+        BinaryFieldIO.WriteString(writer, this.groupname);
+        BinaryFieldIO.WriteString(writer, this.code);
+        BinaryFieldIO.WriteString(writer, this.name);
+        BinaryFieldIO.WriteString(writer, this.direction);
+        BinaryFieldIO.WriteString(writer, this.body);
+        writer.Write(this.isActive);
+        BinaryFieldIO.WriteString(writer, this.name2);
+        writer.Write(this.id2);
+        BinaryFieldIO.WriteString(writer, this.code2);
+        BinaryFieldIO.WriteNullableInt(writer, this.parentId);
+        BinaryFieldIO.WriteString(writer, this.type);
+        writer.Write(this.width2);
+        writer.Write(this.order);
+        writer.Write(this.level);
+        BinaryFieldIO.WriteString(writer, this.caption);
+        BinaryFieldIO.WriteString(writer, this.format);
+        BinaryFieldIO.WriteString(writer, this.prefix);
+        BinaryFieldIO.WriteString(writer, this.suffix);
+        BinaryFieldIO.WriteString(writer, this.expression);
+    }
+
+    /// <summary>
+    /// Reads a DetailedItemRecord written by WriteTo.
+    /// </summary>
+    public static DetailedItemRecord ReadFrom(BinaryReader reader)
+    {
+        DetailedItemRecord result = new DetailedItemRecord();
+        result.value0 = reader.ReadBoolean();
+        result.value1 = reader.ReadInt32();
+        result.id = reader.ReadInt32();
+        result.label = BinaryFieldIO.ReadString(reader);
+        result.groupid = BinaryFieldIO.ReadNullableInt(reader);
+        result.descriptionValue = BinaryFieldIO.ReadString(reader);
+        result.width = reader.ReadInt32();
+        result.height = reader.ReadInt32();
+        result.depth = reader.ReadInt32();
+        result.groupname = BinaryFieldIO.ReadString(reader);
+        result.code = BinaryFieldIO.ReadString(reader);
+        result.name = BinaryFieldIO.ReadString(reader);
+        result.direction = BinaryFieldIO.ReadString(reader);
+        result.body = BinaryFieldIO.ReadString(reader);
+        result.isActive = reader.ReadBoolean();
+        result.name2 = BinaryFieldIO.ReadString(reader);
+        result.id2 = reader.ReadInt32();
+        result.code2 = BinaryFieldIO.ReadString(reader);
+        result.parentId = BinaryFieldIO.ReadNullableInt(reader);
+        result.type = BinaryFieldIO.ReadString(reader);
+        result.width2 = reader.ReadInt32();
+        result.order = reader.ReadInt32();
+        result.level = reader.ReadInt32();
+        result.caption = BinaryFieldIO.ReadString(reader);
+        result.format = BinaryFieldIO.ReadString(reader);
+        result.prefix = BinaryFieldIO.ReadString(reader);
+        result.suffix = BinaryFieldIO.ReadString(reader);
+        result.expression = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
 }

@@ -68,11 +68,11 @@ internal sealed class DiagnosticReply : ItemBase
     public static DiagnosticReply Deserialize(BinaryReader reader)
     {
         DiagnosticReply result = new DiagnosticReply();
-        int count5 = reader.ReadInt32();
-        result.nodes = count5 < 0 ? null : new TreeNode3[count5];
-        for (int i5 = 0; i5 < count5; i5++)
+        int count9 = reader.ReadInt32();
+        result.nodes = count9 < 0 ? null : new TreeNode3[count9];
+        for (int i9 = 0; i9 < count9; i9++)
         {
-            // result.nodes[i5] cannot be read: no reader for TreeNode3
+            // result.nodes[i9] cannot be read: no reader for TreeNode3
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

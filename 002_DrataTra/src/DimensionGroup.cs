@@ -13,4 +13,20 @@ internal sealed class DimensionGroup
     public DimensionGroup()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a DimensionGroup written by WriteTo.
+    /// </summary>
+    public static DimensionGroup ReadFrom(BinaryReader reader)
+    {
+        DimensionGroup result = new DimensionGroup();
+        return result;
+    }
 }

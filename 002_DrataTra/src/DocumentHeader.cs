@@ -373,4 +373,118 @@ internal sealed class DocumentHeader
     {
         return this.categoryId;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.isLocked);
+        BinaryFieldIO.WriteString(writer, this.name);
+        writer.Write(this.qgjValue);
+        BinaryFieldIO.WriteString(writer, this.qgkValue);
+        writer.Write(this.date.ToBinary());
+        writer.Write(this.qggValue);
+        writer.Write(this.qghValue);
+        BinaryFieldIO.WriteString(writer, this.qgnValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.parentId);
+        BinaryFieldIO.WriteNullableInt(writer, this.ownerId);
+        writer.Write(this.level);
+        writer.Write(this.number);
+        writer.Write(this.qglValue.HasValue);
+        if (this.qglValue.HasValue)
+        {
+            writer.Write(this.qglValue.Value.ToBinary());
+        }
+        writer.Write(this.direction);
+        writer.Write(this.recordId.ToBinary());
+        writer.Write(this.directionId);
+        writer.Write(this.isClosed);
+        BinaryFieldIO.WriteString(writer, this.payDirectionCode);
+        writer.Write(this.period.ToBinary());
+        writer.Write(this.isClosed2);
+        BinaryFieldIO.WriteString(writer, this.note);
+        writer.Write(this.id);
+        writer.Write(this.kind);
+        writer.Write(this.isReady);
+        writer.Write(this.isGroup);
+        writer.Write(this.createdDate.ToBinary());
+        writer.Write(this.version);
+        writer.Write(this.qgoValue);
+        writer.Write(this.qgpValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.groupId);
+        writer.Write(this.payDirection);
+        BinaryFieldIO.WriteNullableInt(writer, this.linkedId);
+        BinaryFieldIO.WriteString(writer, this.title);
+        writer.Write(this.docNumber);
+        writer.Write(this.reference.ToBinary());
+        BinaryFieldIO.WriteString(writer, this.notes);
+        writer.Write(this.categoryId);
+        writer.Write(this.IsDefault);
+        BinaryFieldIO.WriteString(writer, this.Name);
+        writer.Write(this.Number);
+        BinaryFieldIO.WriteString(writer, this.Description);
+        writer.Write(this.Date.ToBinary());
+        writer.Write(this.IsClosedValue);
+        writer.Write(this.Version);
+        BinaryFieldIO.WriteString(writer, this.Note);
+        writer.Write(this.FirstNumber);
+        writer.Write(this.LastNumber);
+    }
+
+    /// <summary>
+    /// Reads a DocumentHeader written by WriteTo.
+    /// </summary>
+    public static DocumentHeader ReadFrom(BinaryReader reader)
+    {
+        DocumentHeader result = new DocumentHeader();
+        result.isLocked = reader.ReadBoolean();
+        result.name = BinaryFieldIO.ReadString(reader);
+        result.qgjValue = reader.ReadInt32();
+        result.qgkValue = BinaryFieldIO.ReadString(reader);
+        result.date = System.DateTime.FromBinary(reader.ReadInt64());
+        result.qggValue = reader.ReadBoolean();
+        result.qghValue = reader.ReadInt32();
+        result.qgnValue = BinaryFieldIO.ReadString(reader);
+        result.parentId = BinaryFieldIO.ReadNullableInt(reader);
+        result.ownerId = BinaryFieldIO.ReadNullableInt(reader);
+        result.level = reader.ReadInt32();
+        result.number = reader.ReadInt32();
+        result.qglValue = reader.ReadBoolean() ? System.DateTime.FromBinary(reader.ReadInt64()) : (System.DateTime?)null;
+        result.direction = reader.ReadInt32();
+        result.recordId = System.DateTime.FromBinary(reader.ReadInt64());
+        result.directionId = reader.ReadInt32();
+        result.isClosed = reader.ReadBoolean();
+        result.payDirectionCode = BinaryFieldIO.ReadString(reader);
+        result.period = System.DateTime.FromBinary(reader.ReadInt64());
+        result.isClosed2 = reader.ReadBoolean();
+        result.note = BinaryFieldIO.ReadString(reader);
+        result.id = reader.ReadInt32();
+        result.kind = reader.ReadInt32();
+        result.isReady = reader.ReadBoolean();
+        result.isGroup = reader.ReadBoolean();
+        result.createdDate = System.DateTime.FromBinary(reader.ReadInt64());
+        result.version = reader.ReadInt32();
+        result.qgoValue = reader.ReadInt32();
+        result.qgpValue = reader.ReadInt32();
+        result.groupId = BinaryFieldIO.ReadNullableInt(reader);
+        result.payDirection = reader.ReadInt32();
+        result.linkedId = BinaryFieldIO.ReadNullableInt(reader);
+        result.title = BinaryFieldIO.ReadString(reader);
+        result.docNumber = reader.ReadInt32();
+        result.reference = System.DateTime.FromBinary(reader.ReadInt64());
+        result.notes = BinaryFieldIO.ReadString(reader);
+        result.categoryId = reader.ReadInt32();
+        result.IsDefault = reader.ReadBoolean();
+        result.Name = BinaryFieldIO.ReadString(reader);
+        result.Number = reader.ReadInt32();
+        result.Description = BinaryFieldIO.ReadString(reader);
+        result.Date = System.DateTime.FromBinary(reader.ReadInt64());
+        result.IsClosedValue = reader.ReadBoolean();
+        result.Version = reader.ReadInt32();
+        result.Note = BinaryFieldIO.ReadString(reader);
+        result.FirstNumber = reader.ReadInt32();
+        result.LastNumber = reader.ReadInt32();
+        return result;
+    }
 }

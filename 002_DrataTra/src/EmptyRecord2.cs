@@ -13,4 +13,20 @@ internal sealed class EmptyRecord2
     public EmptyRecord2()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a EmptyRecord2 written by WriteTo.
+    /// </summary>
+    public static EmptyRecord2 ReadFrom(BinaryReader reader)
+    {
+        EmptyRecord2 result = new EmptyRecord2();
+        return result;
+    }
 }

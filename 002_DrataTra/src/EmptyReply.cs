@@ -13,4 +13,20 @@ internal sealed class EmptyReply
     public EmptyReply()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a EmptyReply written by WriteTo.
+    /// </summary>
+    public static EmptyReply ReadFrom(BinaryReader reader)
+    {
+        EmptyReply result = new EmptyReply();
+        return result;
+    }
 }

@@ -13,4 +13,20 @@ internal sealed class EmptyRequest2
     public EmptyRequest2()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a EmptyRequest2 written by WriteTo.
+    /// </summary>
+    public static EmptyRequest2 ReadFrom(BinaryReader reader)
+    {
+        EmptyRequest2 result = new EmptyRequest2();
+        return result;
+    }
 }

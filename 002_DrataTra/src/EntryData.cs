@@ -137,4 +137,70 @@ internal sealed class EntryData
     {
         return this.port;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.enabled);
+        BinaryFieldIO.WriteString(writer, this.address);
+        writer.Write(this.id);
+        BinaryFieldIO.WriteString(writer, this.name);
+        BinaryFieldIO.WriteNullableInt(writer, this.folderId);
+        BinaryFieldIO.WriteString(writer, this.folderName);
+        BinaryFieldIO.WriteString(writer, this.userName);
+        BinaryFieldIO.WriteString(writer, this.notes);
+        writer.Write(this.sequence);
+        BinaryFieldIO.WriteString(writer, this.reference);
+        BinaryFieldIO.WriteBytes(writer, this.byteValue);
+        writer.Write(this.isMarked);
+        writer.Write(this.port);
+        writer.Write(this.IsActive);
+        BinaryFieldIO.WriteString(writer, this.Name);
+        writer.Write(this.Number);
+        BinaryFieldIO.WriteString(writer, this.Code);
+        writer.Write(this.ParentId);
+        BinaryFieldIO.WriteString(writer, this.Caption);
+        BinaryFieldIO.WriteString(writer, this.Note);
+        BinaryFieldIO.WriteString(writer, this.Comment);
+        writer.Write(this.Kind);
+        BinaryFieldIO.WriteString(writer, this.GroupsData);
+        BinaryFieldIO.WriteBytes(writer, this.Data);
+        writer.Write(this.IsTemplate);
+    }
+
+    /// <summary>
+    /// Reads a EntryData written by WriteTo.
+    /// </summary>
+    public static EntryData ReadFrom(BinaryReader reader)
+    {
+        EntryData result = new EntryData();
+        result.enabled = reader.ReadBoolean();
+        result.address = BinaryFieldIO.ReadString(reader);
+        result.id = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
+        result.folderId = BinaryFieldIO.ReadNullableInt(reader);
+        result.folderName = BinaryFieldIO.ReadString(reader);
+        result.userName = BinaryFieldIO.ReadString(reader);
+        result.notes = BinaryFieldIO.ReadString(reader);
+        result.sequence = reader.ReadInt32();
+        result.reference = BinaryFieldIO.ReadString(reader);
+        result.byteValue = BinaryFieldIO.ReadBytes(reader);
+        result.isMarked = reader.ReadBoolean();
+        result.port = reader.ReadInt32();
+        result.IsActive = reader.ReadBoolean();
+        result.Name = BinaryFieldIO.ReadString(reader);
+        result.Number = reader.ReadInt32();
+        result.Code = BinaryFieldIO.ReadString(reader);
+        result.ParentId = reader.ReadInt32();
+        result.Caption = BinaryFieldIO.ReadString(reader);
+        result.Note = BinaryFieldIO.ReadString(reader);
+        result.Comment = BinaryFieldIO.ReadString(reader);
+        result.Kind = reader.ReadInt32();
+        result.GroupsData = BinaryFieldIO.ReadString(reader);
+        result.Data = BinaryFieldIO.ReadBytes(reader);
+        result.IsTemplate = reader.ReadBoolean();
+        return result;
+    }
 }

@@ -22,4 +22,22 @@ internal sealed class FaultDetail
     {
         this.intresult = intresult;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.intresult);
+    }
+
+    /// <summary>
+    /// Reads a FaultDetail written by WriteTo.
+    /// </summary>
+    public static FaultDetail ReadFrom(BinaryReader reader)
+    {
+        FaultDetail result = new FaultDetail();
+        result.intresult = reader.ReadInt32();
+        return result;
+    }
 }

@@ -93,17 +93,17 @@ internal sealed class FileSegment : ItemBase
     {
         FileSegment result = new FileSegment();
         result.entries = reader.ReadInt32();
-        int count6 = reader.ReadInt32();
-        result.definitions = count6 < 0 ? null : new TableDefinition3[count6];
-        for (int i6 = 0; i6 < count6; i6++)
+        int count10 = reader.ReadInt32();
+        result.definitions = count10 < 0 ? null : new TableDefinition3[count10];
+        for (int i10 = 0; i10 < count10; i10++)
         {
-            // result.definitions[i6] cannot be read: no reader for TableDefinition3
+            // result.definitions[i10] cannot be read: no reader for TableDefinition3
         }
-        int count7 = reader.ReadInt32();
-        result.records = count7 < 0 ? null : new ExtendedRecord2[count7];
-        for (int i7 = 0; i7 < count7; i7++)
+        int count11 = reader.ReadInt32();
+        result.records = count11 < 0 ? null : new ExtendedRecord2[count11];
+        for (int i11 = 0; i11 < count11; i11++)
         {
-            // result.records[i7] cannot be read: no reader for ExtendedRecord2
+            // result.records[i11] cannot be read: no reader for ExtendedRecord2
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -53,4 +53,34 @@ internal sealed class FlagRecord
     {
         return this.flag;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.id);
+        writer.Write(this.valueValue);
+        writer.Write(this.flag);
+        writer.Write(this.FieldID);
+        writer.Write(this.Checked);
+        writer.Write(this.Value);
+        writer.Write(this.IsSet);
+    }
+
+    /// <summary>
+    /// Reads a FlagRecord written by WriteTo.
+    /// </summary>
+    public static FlagRecord ReadFrom(BinaryReader reader)
+    {
+        FlagRecord result = new FlagRecord();
+        result.id = reader.ReadInt32();
+        result.valueValue = reader.ReadBoolean();
+        result.flag = reader.ReadInt32();
+        result.FieldID = reader.ReadInt32();
+        result.Checked = reader.ReadBoolean();
+        result.Value = reader.ReadInt32();
+        result.IsSet = reader.ReadBoolean();
+        return result;
+    }
 }

@@ -103,11 +103,11 @@ internal sealed class FlaggedItemsRecord : BinaryPayload2
     public static FlaggedItemsRecord Deserialize(BinaryReader reader)
     {
         FlaggedItemsRecord result = new FlaggedItemsRecord();
-        int count8 = reader.ReadInt32();
-        result.items = count8 < 0 ? null : new StatusRecord[count8];
-        for (int i8 = 0; i8 < count8; i8++)
+        int count12 = reader.ReadInt32();
+        result.items = count12 < 0 ? null : new StatusRecord[count12];
+        for (int i12 = 0; i12 < count12; i12++)
         {
-            result.items[i8] = reader.ReadBoolean() ? StatusRecord.ReadFrom(reader) : null;
+            result.items[i12] = reader.ReadBoolean() ? StatusRecord.ReadFrom(reader) : null;
         }
         result.isEnabled = reader.ReadBoolean();
         result.userId = reader.ReadInt32();

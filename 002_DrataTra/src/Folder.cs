@@ -102,4 +102,246 @@ internal sealed class Folder
     {
         return this.subfolders;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.id);
+        BinaryFieldIO.WriteString(writer, this.name);
+        BinaryFieldIO.WriteNullableInt(writer, this.parentid);
+        BinaryFieldIO.WriteString(writer, this.path);
+        BinaryFieldIO.WriteString(writer, this.comment);
+        if (this.subFolders == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.subFolders.Length);
+            foreach (Folder item8 in this.subFolders)
+            {
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    item8.WriteTo(writer);
+                }
+            }
+        }
+        if (this.columns == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.columns.Length);
+            foreach (ColumnDefinition item8 in this.columns)
+            {
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    item8.WriteTo(writer);
+                }
+            }
+        }
+        writer.Write(this.ukfValue);
+        if (this.subfolders == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.subfolders.Length);
+            foreach (Folder item8 in this.subfolders)
+            {
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    item8.WriteTo(writer);
+                }
+            }
+        }
+        writer.Write(this.Parent != null);
+        if (this.Parent != null)
+        {
+            this.Parent.WriteTo(writer);
+        }
+        if (this.SubFolders == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.SubFolders.Length);
+            foreach (Folder item8 in this.SubFolders)
+            {
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    item8.WriteTo(writer);
+                }
+            }
+        }
+        if (this.Columns == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.Columns.Length);
+            foreach (ColumnDefinition item8 in this.Columns)
+            {
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    item8.WriteTo(writer);
+                }
+            }
+        }
+        writer.Write(this.Ordinal);
+        BinaryFieldIO.WriteString(writer, this.Name);
+        writer.Write(this.Size);
+        BinaryFieldIO.WriteString(writer, this.DataType);
+        BinaryFieldIO.WriteString(writer, this.Caption);
+        writer.Write(this.parent != null);
+        if (this.parent != null)
+        {
+            this.parent.WriteTo(writer);
+        }
+        if (this.children == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.children.Length);
+            foreach (Folder item8 in this.children)
+            {
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    item8.WriteTo(writer);
+                }
+            }
+        }
+        if (this.columns2 == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.columns2.Length);
+            foreach (ColumnDefinition item8 in this.columns2)
+            {
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    item8.WriteTo(writer);
+                }
+            }
+        }
+        writer.Write(this.orderIndex);
+        BinaryFieldIO.WriteString(writer, this.label);
+        BinaryFieldIO.WriteNullableInt(writer, this.parentId);
+        BinaryFieldIO.WriteString(writer, this.code);
+        BinaryFieldIO.WriteString(writer, this.note);
+        if (this.Children == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(this.Children.Length);
+            foreach (Folder item8 in this.Children)
+            {
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    item8.WriteTo(writer);
+                }
+            }
+        }
+        writer.Write(this.Id);
+        BinaryFieldIO.WriteNullableInt(writer, this.SortOrder);
+        BinaryFieldIO.WriteString(writer, this.Note);
+    }
+
+    /// <summary>
+    /// Reads a Folder written by WriteTo.
+    /// </summary>
+    public static Folder ReadFrom(BinaryReader reader)
+    {
+        Folder result = new Folder();
+        result.id = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
+        result.parentid = BinaryFieldIO.ReadNullableInt(reader);
+        result.path = BinaryFieldIO.ReadString(reader);
+        result.comment = BinaryFieldIO.ReadString(reader);
+        int count13 = reader.ReadInt32();
+        result.subFolders = count13 < 0 ? null : new Folder[count13];
+        for (int i13 = 0; i13 < count13; i13++)
+        {
+            result.subFolders[i13] = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
+        }
+        int count14 = reader.ReadInt32();
+        result.columns = count14 < 0 ? null : new ColumnDefinition[count14];
+        for (int i14 = 0; i14 < count14; i14++)
+        {
+            result.columns[i14] = reader.ReadBoolean() ? ColumnDefinition.ReadFrom(reader) : null;
+        }
+        result.ukfValue = reader.ReadInt32();
+        int count15 = reader.ReadInt32();
+        result.subfolders = count15 < 0 ? null : new Folder[count15];
+        for (int i15 = 0; i15 < count15; i15++)
+        {
+            result.subfolders[i15] = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
+        }
+        result.Parent = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
+        int count16 = reader.ReadInt32();
+        result.SubFolders = count16 < 0 ? null : new Folder[count16];
+        for (int i16 = 0; i16 < count16; i16++)
+        {
+            result.SubFolders[i16] = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
+        }
+        int count17 = reader.ReadInt32();
+        result.Columns = count17 < 0 ? null : new ColumnDefinition[count17];
+        for (int i17 = 0; i17 < count17; i17++)
+        {
+            result.Columns[i17] = reader.ReadBoolean() ? ColumnDefinition.ReadFrom(reader) : null;
+        }
+        result.Ordinal = reader.ReadInt32();
+        result.Name = BinaryFieldIO.ReadString(reader);
+        result.Size = reader.ReadInt32();
+        result.DataType = BinaryFieldIO.ReadString(reader);
+        result.Caption = BinaryFieldIO.ReadString(reader);
+        result.parent = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
+        int count18 = reader.ReadInt32();
+        result.children = count18 < 0 ? null : new Folder[count18];
+        for (int i18 = 0; i18 < count18; i18++)
+        {
+            result.children[i18] = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
+        }
+        int count19 = reader.ReadInt32();
+        result.columns2 = count19 < 0 ? null : new ColumnDefinition[count19];
+        for (int i19 = 0; i19 < count19; i19++)
+        {
+            result.columns2[i19] = reader.ReadBoolean() ? ColumnDefinition.ReadFrom(reader) : null;
+        }
+        result.orderIndex = reader.ReadInt32();
+        result.label = BinaryFieldIO.ReadString(reader);
+        result.parentId = BinaryFieldIO.ReadNullableInt(reader);
+        result.code = BinaryFieldIO.ReadString(reader);
+        result.note = BinaryFieldIO.ReadString(reader);
+        int count20 = reader.ReadInt32();
+        result.Children = count20 < 0 ? null : new Folder[count20];
+        for (int i20 = 0; i20 < count20; i20++)
+        {
+            result.Children[i20] = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
+        }
+        result.Id = reader.ReadInt32();
+        result.SortOrder = BinaryFieldIO.ReadNullableInt(reader);
+        result.Note = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
 }

@@ -57,7 +57,11 @@ internal sealed class GroupNode2 : ItemBase
     /// </summary>
     public void Save(BinaryWriter writer)
     {
-        // this.document cannot be written: no writer for DocumentHeader
+        writer.Write(this.document != null);
+        if (this.document != null)
+        {
+            this.document.WriteTo(writer);
+        }
         if (this.items == null)
         {
             writer.Write(-1);
@@ -81,12 +85,12 @@ internal sealed class GroupNode2 : ItemBase
     public static GroupNode2 Load(BinaryReader reader)
     {
         GroupNode2 result = new GroupNode2();
-        // result.document cannot be read: no reader for DocumentHeader
-        int count9 = reader.ReadInt32();
-        result.items = count9 < 0 ? null : new PayDirection[count9];
-        for (int i9 = 0; i9 < count9; i9++)
+        result.document = reader.ReadBoolean() ? DocumentHeader.ReadFrom(reader) : null;
+        int count21 = reader.ReadInt32();
+        result.items = count21 < 0 ? null : new PayDirection[count21];
+        for (int i21 = 0; i21 < count21; i21++)
         {
-            // result.items[i9] cannot be read: no reader for PayDirection
+            // result.items[i21] cannot be read: no reader for PayDirection
         }
         result.header = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();

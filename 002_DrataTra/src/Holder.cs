@@ -13,4 +13,20 @@ internal sealed class Holder
     public Holder()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a Holder written by WriteTo.
+    /// </summary>
+    public static Holder ReadFrom(BinaryReader reader)
+    {
+        Holder result = new Holder();
+        return result;
+    }
 }

@@ -38,7 +38,11 @@ internal sealed class HolderNode : ItemBase
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        // this.holder cannot be written: no writer for Holder
+        writer.Write(this.holder != null);
+        if (this.holder != null)
+        {
+            this.holder.WriteTo(writer);
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +53,7 @@ internal sealed class HolderNode : ItemBase
     public static HolderNode ReadFrom(BinaryReader reader)
     {
         HolderNode result = new HolderNode();
-        // result.holder cannot be read: no reader for Holder
+        result.holder = reader.ReadBoolean() ? Holder.ReadFrom(reader) : null;
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

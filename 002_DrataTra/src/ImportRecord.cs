@@ -13,4 +13,20 @@ internal sealed class ImportRecord
     public ImportRecord()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a ImportRecord written by WriteTo.
+    /// </summary>
+    public static ImportRecord ReadFrom(BinaryReader reader)
+    {
+        ImportRecord result = new ImportRecord();
+        return result;
+    }
 }

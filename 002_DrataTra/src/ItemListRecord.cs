@@ -69,11 +69,11 @@ internal sealed class ItemListRecord : BinaryPayload2
     public static ItemListRecord Deserialize(BinaryReader reader)
     {
         ItemListRecord result = new ItemListRecord();
-        int count10 = reader.ReadInt32();
-        result.items = count10 < 0 ? null : new ScheduleEntry[count10];
-        for (int i10 = 0; i10 < count10; i10++)
+        int count22 = reader.ReadInt32();
+        result.items = count22 < 0 ? null : new ScheduleEntry[count22];
+        for (int i22 = 0; i22 < count22; i22++)
         {
-            // result.items[i10] cannot be read: no reader for ScheduleEntry
+            // result.items[i22] cannot be read: no reader for ScheduleEntry
         }
         result.revision8 = reader.ReadInt32();
         result.revision = reader.ReadInt32();

@@ -13,4 +13,20 @@ internal sealed class ItemReference
     public ItemReference()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a ItemReference written by WriteTo.
+    /// </summary>
+    public static ItemReference ReadFrom(BinaryReader reader)
+    {
+        ItemReference result = new ItemReference();
+        return result;
+    }
 }

@@ -191,42 +191,42 @@ internal sealed class ItemResult3 : ItemBase
     public static ItemResult3 ReadFrom(BinaryReader reader)
     {
         ItemResult3 result = new ItemResult3();
-        int count11 = reader.ReadInt32();
-        result.items = count11 < 0 ? null : new RangeRecord[count11];
-        for (int i11 = 0; i11 < count11; i11++)
+        int count23 = reader.ReadInt32();
+        result.items = count23 < 0 ? null : new RangeRecord[count23];
+        for (int i23 = 0; i23 < count23; i23++)
         {
-            // result.items[i11] cannot be read: no reader for RangeRecord
+            // result.items[i23] cannot be read: no reader for RangeRecord
         }
-        int count12 = reader.ReadInt32();
-        result.totals = count12 < 0 ? null : new TreeNode4[count12];
-        for (int i12 = 0; i12 < count12; i12++)
+        int count24 = reader.ReadInt32();
+        result.totals = count24 < 0 ? null : new TreeNode4[count24];
+        for (int i24 = 0; i24 < count24; i24++)
         {
-            // result.totals[i12] cannot be read: no reader for TreeNode4
+            // result.totals[i24] cannot be read: no reader for TreeNode4
         }
         result.resultCode = (ResultCode)reader.ReadInt32();
-        int count13 = reader.ReadInt32();
-        result.dtkValue = count13 < 0 ? null : new OptionRecord[count13];
-        for (int i13 = 0; i13 < count13; i13++)
+        int count25 = reader.ReadInt32();
+        result.dtkValue = count25 < 0 ? null : new OptionRecord[count25];
+        for (int i25 = 0; i25 < count25; i25++)
         {
-            // result.dtkValue[i13] cannot be read: no reader for OptionRecord
+            // result.dtkValue[i25] cannot be read: no reader for OptionRecord
         }
-        int count14 = reader.ReadInt32();
-        result.dtlValue = count14 < 0 ? null : new TreeNode4[count14];
-        for (int i14 = 0; i14 < count14; i14++)
+        int count26 = reader.ReadInt32();
+        result.dtlValue = count26 < 0 ? null : new TreeNode4[count26];
+        for (int i26 = 0; i26 < count26; i26++)
         {
-            // result.dtlValue[i14] cannot be read: no reader for TreeNode4
+            // result.dtlValue[i26] cannot be read: no reader for TreeNode4
         }
-        int count15 = reader.ReadInt32();
-        result.nodes = count15 < 0 ? null : new TreeNode4[count15];
-        for (int i15 = 0; i15 < count15; i15++)
+        int count27 = reader.ReadInt32();
+        result.nodes = count27 < 0 ? null : new TreeNode4[count27];
+        for (int i27 = 0; i27 < count27; i27++)
         {
-            // result.nodes[i15] cannot be read: no reader for TreeNode4
+            // result.nodes[i27] cannot be read: no reader for TreeNode4
         }
-        int count16 = reader.ReadInt32();
-        result.ranges = count16 < 0 ? null : new RangeRecord[count16];
-        for (int i16 = 0; i16 < count16; i16++)
+        int count28 = reader.ReadInt32();
+        result.ranges = count28 < 0 ? null : new RangeRecord[count28];
+        for (int i28 = 0; i28 < count28; i28++)
         {
-            // result.ranges[i16] cannot be read: no reader for RangeRecord
+            // result.ranges[i28] cannot be read: no reader for RangeRecord
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -174,41 +174,41 @@ internal sealed class ItemSource : ItemBase
     public static ItemSource Deserialize(BinaryReader reader)
     {
         ItemSource result = new ItemSource();
-        int count17 = reader.ReadInt32();
-        result.items = count17 < 0 ? null : new ReportRow[count17];
-        for (int i17 = 0; i17 < count17; i17++)
+        int count29 = reader.ReadInt32();
+        result.items = count29 < 0 ? null : new ReportRow[count29];
+        for (int i29 = 0; i29 < count29; i29++)
         {
-            // result.items[i17] cannot be read: no reader for ReportRow
+            // result.items[i29] cannot be read: no reader for ReportRow
         }
-        int count18 = reader.ReadInt32();
-        result.links = count18 < 0 ? null : new TreeNode2[count18];
-        for (int i18 = 0; i18 < count18; i18++)
+        int count30 = reader.ReadInt32();
+        result.links = count30 < 0 ? null : new TreeNode2[count30];
+        for (int i30 = 0; i30 < count30; i30++)
         {
-            // result.links[i18] cannot be read: no reader for TreeNode2
+            // result.links[i30] cannot be read: no reader for TreeNode2
         }
-        int count19 = reader.ReadInt32();
-        result.rows = count19 < 0 ? null : new ReportRow[count19];
-        for (int i19 = 0; i19 < count19; i19++)
+        int count31 = reader.ReadInt32();
+        result.rows = count31 < 0 ? null : new ReportRow[count31];
+        for (int i31 = 0; i31 < count31; i31++)
         {
-            // result.rows[i19] cannot be read: no reader for ReportRow
+            // result.rows[i31] cannot be read: no reader for ReportRow
         }
-        int count20 = reader.ReadInt32();
-        result.treeNodes = count20 < 0 ? null : new TreeNode2[count20];
-        for (int i20 = 0; i20 < count20; i20++)
+        int count32 = reader.ReadInt32();
+        result.treeNodes = count32 < 0 ? null : new TreeNode2[count32];
+        for (int i32 = 0; i32 < count32; i32++)
         {
-            // result.treeNodes[i20] cannot be read: no reader for TreeNode2
+            // result.treeNodes[i32] cannot be read: no reader for TreeNode2
         }
-        int count21 = reader.ReadInt32();
-        result.nwfValue = count21 < 0 ? null : new TreeNode2[count21];
-        for (int i21 = 0; i21 < count21; i21++)
+        int count33 = reader.ReadInt32();
+        result.nwfValue = count33 < 0 ? null : new TreeNode2[count33];
+        for (int i33 = 0; i33 < count33; i33++)
         {
-            // result.nwfValue[i21] cannot be read: no reader for TreeNode2
+            // result.nwfValue[i33] cannot be read: no reader for TreeNode2
         }
-        int count22 = reader.ReadInt32();
-        result.nweValue = count22 < 0 ? null : new StatefulRecordBase[count22];
-        for (int i22 = 0; i22 < count22; i22++)
+        int count34 = reader.ReadInt32();
+        result.nweValue = count34 < 0 ? null : new StatefulRecordBase[count34];
+        for (int i34 = 0; i34 < count34; i34++)
         {
-            // result.nweValue[i22] cannot be read: no reader for StatefulRecordBase
+            // result.nweValue[i34] cannot be read: no reader for StatefulRecordBase
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -28,4 +28,28 @@ internal sealed class ItemSummary
         this.id = id;
         this.name = name;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.value0);
+        writer.Write(this.value1);
+        writer.Write(this.id);
+        BinaryFieldIO.WriteString(writer, this.name);
+    }
+
+    /// <summary>
+    /// Reads a ItemSummary written by WriteTo.
+    /// </summary>
+    public static ItemSummary ReadFrom(BinaryReader reader)
+    {
+        ItemSummary result = new ItemSummary();
+        result.value0 = reader.ReadBoolean();
+        result.value1 = reader.ReadInt32();
+        result.id = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
 }

@@ -13,4 +13,20 @@ internal sealed class ItemTarget
     public ItemTarget()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a ItemTarget written by WriteTo.
+    /// </summary>
+    public static ItemTarget ReadFrom(BinaryReader reader)
+    {
+        ItemTarget result = new ItemTarget();
+        return result;
+    }
 }

@@ -60,11 +60,11 @@ internal sealed class ListResponse : ItemBase
     public static ListResponse ReadFrom(BinaryReader reader)
     {
         ListResponse result = new ListResponse();
-        int count23 = reader.ReadInt32();
-        result.items = count23 < 0 ? null : new ExportOptions[count23];
-        for (int i23 = 0; i23 < count23; i23++)
+        int count35 = reader.ReadInt32();
+        result.items = count35 < 0 ? null : new ExportOptions[count35];
+        for (int i35 = 0; i35 < count35; i35++)
         {
-            // result.items[i23] cannot be read: no reader for ExportOptions
+            // result.items[i35] cannot be read: no reader for ExportOptions
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

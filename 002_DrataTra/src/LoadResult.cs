@@ -89,17 +89,17 @@ internal sealed class LoadResult : ItemBase
     public static LoadResult Deserialize(BinaryReader reader)
     {
         LoadResult result = new LoadResult();
-        int count24 = reader.ReadInt32();
-        result.folders = count24 < 0 ? null : new FolderNode[count24];
-        for (int i24 = 0; i24 < count24; i24++)
+        int count36 = reader.ReadInt32();
+        result.folders = count36 < 0 ? null : new FolderNode[count36];
+        for (int i36 = 0; i36 < count36; i36++)
         {
-            // result.folders[i24] cannot be read: no reader for FolderNode
+            // result.folders[i36] cannot be read: no reader for FolderNode
         }
-        int count25 = reader.ReadInt32();
-        result.nodes = count25 < 0 ? null : new TreeItem[count25];
-        for (int i25 = 0; i25 < count25; i25++)
+        int count37 = reader.ReadInt32();
+        result.nodes = count37 < 0 ? null : new TreeItem[count37];
+        for (int i37 = 0; i37 < count37; i37++)
         {
-            // result.nodes[i25] cannot be read: no reader for TreeItem
+            // result.nodes[i37] cannot be read: no reader for TreeItem
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

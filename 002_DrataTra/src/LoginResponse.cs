@@ -48,7 +48,11 @@ internal sealed class LoginResponse : ItemBase
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        // this.record cannot be written: no writer for DeleteSuccessResult
+        writer.Write(this.record != null);
+        if (this.record != null)
+        {
+            this.record.WriteTo(writer);
+        }
         BinaryFieldIO.WriteString(writer, this.message);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
@@ -60,7 +64,7 @@ internal sealed class LoginResponse : ItemBase
     public static LoginResponse ReadFrom(BinaryReader reader)
     {
         LoginResponse result = new LoginResponse();
-        // result.record cannot be read: no reader for DeleteSuccessResult
+        result.record = reader.ReadBoolean() ? DeleteSuccessResult.ReadFrom(reader) : null;
         result.message = BinaryFieldIO.ReadString(reader);
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -13,4 +13,20 @@ internal sealed class MarkerItem
     public MarkerItem()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a MarkerItem written by WriteTo.
+    /// </summary>
+    public static MarkerItem ReadFrom(BinaryReader reader)
+    {
+        MarkerItem result = new MarkerItem();
+        return result;
+    }
 }

@@ -153,35 +153,35 @@ public sealed class NestedGraphRecord : NamedProvider
     public static NestedGraphRecord ReadFrom(BinaryReader reader)
     {
         NestedGraphRecord result = new NestedGraphRecord();
-        int count26 = reader.ReadInt32();
-        result.children = count26 < 0 ? null : new TableDefinition3[count26];
-        for (int i26 = 0; i26 < count26; i26++)
+        int count38 = reader.ReadInt32();
+        result.children = count38 < 0 ? null : new TableDefinition3[count38];
+        for (int i38 = 0; i38 < count38; i38++)
         {
-            // result.children[i26] cannot be read: no reader for TableDefinition3
+            // result.children[i38] cannot be read: no reader for TableDefinition3
         }
-        int count27 = reader.ReadInt32();
-        result.links = count27 < 0 ? null : new CategoryNode3[count27];
-        for (int i27 = 0; i27 < count27; i27++)
+        int count39 = reader.ReadInt32();
+        result.links = count39 < 0 ? null : new CategoryNode3[count39];
+        for (int i39 = 0; i39 < count39; i39++)
         {
-            // result.links[i27] cannot be read: no reader for CategoryNode3
+            // result.links[i39] cannot be read: no reader for CategoryNode3
         }
-        int count28 = reader.ReadInt32();
-        result.tables = count28 < 0 ? null : new TableDefinition3[count28];
-        for (int i28 = 0; i28 < count28; i28++)
+        int count40 = reader.ReadInt32();
+        result.tables = count40 < 0 ? null : new TableDefinition3[count40];
+        for (int i40 = 0; i40 < count40; i40++)
         {
-            // result.tables[i28] cannot be read: no reader for TableDefinition3
+            // result.tables[i40] cannot be read: no reader for TableDefinition3
         }
-        int count29 = reader.ReadInt32();
-        result.categoryNodes = count29 < 0 ? null : new CategoryNode3[count29];
-        for (int i29 = 0; i29 < count29; i29++)
+        int count41 = reader.ReadInt32();
+        result.categoryNodes = count41 < 0 ? null : new CategoryNode3[count41];
+        for (int i41 = 0; i41 < count41; i41++)
         {
-            // result.categoryNodes[i29] cannot be read: no reader for CategoryNode3
+            // result.categoryNodes[i41] cannot be read: no reader for CategoryNode3
         }
-        int count30 = reader.ReadInt32();
-        result.items = count30 < 0 ? null : new ColumnSetBase[count30];
-        for (int i30 = 0; i30 < count30; i30++)
+        int count42 = reader.ReadInt32();
+        result.items = count42 < 0 ? null : new ColumnSetBase[count42];
+        for (int i42 = 0; i42 < count42; i42++)
         {
-            // result.items[i30] cannot be read: no reader for ColumnSetBase
+            // result.items[i42] cannot be read: no reader for ColumnSetBase
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -13,4 +13,20 @@ internal sealed class ObjectRef
     public ObjectRef()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a ObjectRef written by WriteTo.
+    /// </summary>
+    public static ObjectRef ReadFrom(BinaryReader reader)
+    {
+        ObjectRef result = new ObjectRef();
+        return result;
+    }
 }

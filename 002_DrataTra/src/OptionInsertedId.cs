@@ -40,4 +40,26 @@ internal sealed class OptionInsertedId
     {
         return this.lxpValue;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.id);
+        writer.Write(this.lxpValue);
+        writer.Write(this.Id);
+    }
+
+    /// <summary>
+    /// Reads a OptionInsertedId written by WriteTo.
+    /// </summary>
+    public static OptionInsertedId ReadFrom(BinaryReader reader)
+    {
+        OptionInsertedId result = new OptionInsertedId();
+        result.id = reader.ReadInt32();
+        result.lxpValue = reader.ReadInt32();
+        result.Id = reader.ReadInt32();
+        return result;
+    }
 }

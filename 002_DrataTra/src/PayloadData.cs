@@ -13,4 +13,20 @@ internal sealed class PayloadData
     public PayloadData()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a PayloadData written by WriteTo.
+    /// </summary>
+    public static PayloadData ReadFrom(BinaryReader reader)
+    {
+        PayloadData result = new PayloadData();
+        return result;
+    }
 }

@@ -13,4 +13,20 @@ internal sealed class PaysCsvImportData
     public PaysCsvImportData()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a PaysCsvImportData written by WriteTo.
+    /// </summary>
+    public static PaysCsvImportData ReadFrom(BinaryReader reader)
+    {
+        PaysCsvImportData result = new PaysCsvImportData();
+        return result;
+    }
 }

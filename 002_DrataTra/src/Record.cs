@@ -13,4 +13,20 @@ internal sealed class Record
     public Record()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a Record written by WriteTo.
+    /// </summary>
+    public static Record ReadFrom(BinaryReader reader)
+    {
+        Record result = new Record();
+        return result;
+    }
 }

@@ -117,11 +117,11 @@ internal sealed class RecordRequest : BinaryPayload2
         result.month = reader.ReadInt32();
         result.isCategoryFilter = reader.ReadBoolean();
         result.isAlsoOther = reader.ReadBoolean();
-        int count31 = reader.ReadInt32();
-        result.amounts = count31 < 0 ? null : new AmountRecord[count31];
-        for (int i31 = 0; i31 < count31; i31++)
+        int count43 = reader.ReadInt32();
+        result.amounts = count43 < 0 ? null : new AmountRecord[count43];
+        for (int i43 = 0; i43 < count43; i43++)
         {
-            // result.amounts[i31] cannot be read: no reader for AmountRecord
+            // result.amounts[i43] cannot be read: no reader for AmountRecord
         }
         result.isYearly = reader.ReadBoolean();
         result.revision = reader.ReadInt32();

@@ -31,4 +31,24 @@ internal sealed class RefTarget
     {
         return this.id;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.id);
+        writer.Write(this.coo);
+    }
+
+    /// <summary>
+    /// Reads a RefTarget written by WriteTo.
+    /// </summary>
+    public static RefTarget ReadFrom(BinaryReader reader)
+    {
+        RefTarget result = new RefTarget();
+        result.id = reader.ReadInt32();
+        result.coo = reader.ReadInt32();
+        return result;
+    }
 }

@@ -22,4 +22,22 @@ internal sealed class RowIndex
     {
         this.intresult = intresult;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.intresult);
+    }
+
+    /// <summary>
+    /// Reads a RowIndex written by WriteTo.
+    /// </summary>
+    public static RowIndex ReadFrom(BinaryReader reader)
+    {
+        RowIndex result = new RowIndex();
+        result.intresult = reader.ReadInt32();
+        return result;
+    }
 }

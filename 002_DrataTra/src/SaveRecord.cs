@@ -47,7 +47,11 @@ internal sealed class SaveRecord : BinaryPayload2
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        // this.connectioninfo cannot be written: no writer for ConnectionInfo
+        writer.Write(this.connectioninfo != null);
+        if (this.connectioninfo != null)
+        {
+            this.connectioninfo.WriteTo(writer);
+        }
         if (this.slots == null)
         {
             writer.Write(-1);
@@ -71,12 +75,12 @@ internal sealed class SaveRecord : BinaryPayload2
     public static SaveRecord ReadFrom(BinaryReader reader)
     {
         SaveRecord result = new SaveRecord();
-        // result.connectioninfo cannot be read: no reader for ConnectionInfo
-        int count32 = reader.ReadInt32();
-        result.slots = count32 < 0 ? null : new ReportOptions2[count32];
-        for (int i32 = 0; i32 < count32; i32++)
+        result.connectioninfo = reader.ReadBoolean() ? ConnectionInfo.ReadFrom(reader) : null;
+        int count44 = reader.ReadInt32();
+        result.slots = count44 < 0 ? null : new ReportOptions2[count44];
+        for (int i44 = 0; i44 < count44; i44++)
         {
-            // result.slots[i32] cannot be read: no reader for ReportOptions2
+            // result.slots[i44] cannot be read: no reader for ReportOptions2
         }
         result.profile = reader.ReadInt32();
         result.revision = reader.ReadInt32();

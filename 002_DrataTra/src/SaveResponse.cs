@@ -92,11 +92,11 @@ internal sealed class SaveResponse : ItemBase
     {
         SaveResponse result = new SaveResponse();
         result.dumValue = reader.ReadBoolean();
-        int count33 = reader.ReadInt32();
-        result.keys = count33 < 0 ? null : new ItemKey[count33];
-        for (int i33 = 0; i33 < count33; i33++)
+        int count45 = reader.ReadInt32();
+        result.keys = count45 < 0 ? null : new ItemKey[count45];
+        for (int i45 = 0; i45 < count45; i45++)
         {
-            // result.keys[i33] cannot be read: no reader for ItemKey
+            // result.keys[i45] cannot be read: no reader for ItemKey
         }
         result.value2 = reader.ReadInt32();
         result.dunValue = reader.ReadInt32();

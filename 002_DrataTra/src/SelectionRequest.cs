@@ -58,11 +58,11 @@ internal sealed class SelectionRequest : BinaryPayload2
     public static SelectionRequest Deserialize(BinaryReader reader)
     {
         SelectionRequest result = new SelectionRequest();
-        int count34 = reader.ReadInt32();
-        result.ids = count34 < 0 ? null : new int[count34];
-        for (int i34 = 0; i34 < count34; i34++)
+        int count46 = reader.ReadInt32();
+        result.ids = count46 < 0 ? null : new int[count46];
+        for (int i46 = 0; i46 < count46; i46++)
         {
-            result.ids[i34] = reader.ReadInt32();
+            result.ids[i46] = reader.ReadInt32();
         }
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

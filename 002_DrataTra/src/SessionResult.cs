@@ -38,7 +38,11 @@ internal sealed class SessionResult : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        // this.request cannot be written: no writer for DetailRow
+        writer.Write(this.request != null);
+        if (this.request != null)
+        {
+            this.request.WriteTo(writer);
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +53,7 @@ internal sealed class SessionResult : ItemBase
     public static SessionResult Deserialize(BinaryReader reader)
     {
         SessionResult result = new SessionResult();
-        // result.request cannot be read: no reader for DetailRow
+        result.request = reader.ReadBoolean() ? DetailRow.ReadFrom(reader) : null;
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

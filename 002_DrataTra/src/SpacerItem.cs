@@ -13,4 +13,20 @@ internal sealed class SpacerItem
     public SpacerItem()
     {
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+    }
+
+    /// <summary>
+    /// Reads a SpacerItem written by WriteTo.
+    /// </summary>
+    public static SpacerItem ReadFrom(BinaryReader reader)
+    {
+        SpacerItem result = new SpacerItem();
+        return result;
+    }
 }

@@ -94,17 +94,17 @@ internal sealed class TableDefinition : ItemBase
     public static TableDefinition Read(BinaryReader reader)
     {
         TableDefinition result = new TableDefinition();
-        int count35 = reader.ReadInt32();
-        result.secondarray = count35 < 0 ? null : new ProfileEntry[count35];
-        for (int i35 = 0; i35 < count35; i35++)
+        int count47 = reader.ReadInt32();
+        result.secondarray = count47 < 0 ? null : new ProfileEntry[count47];
+        for (int i47 = 0; i47 < count47; i47++)
         {
-            // result.secondarray[i35] cannot be read: no reader for ProfileEntry
+            // result.secondarray[i47] cannot be read: no reader for ProfileEntry
         }
-        int count36 = reader.ReadInt32();
-        result.firstarray = count36 < 0 ? null : new FolderNode[count36];
-        for (int i36 = 0; i36 < count36; i36++)
+        int count48 = reader.ReadInt32();
+        result.firstarray = count48 < 0 ? null : new FolderNode[count48];
+        for (int i48 = 0; i48 < count48; i48++)
         {
-            // result.firstarray[i36] cannot be read: no reader for FolderNode
+            // result.firstarray[i48] cannot be read: no reader for FolderNode
         }
         result.tables = reader.ReadInt32();
         result.columns = reader.ReadInt32();

@@ -74,17 +74,17 @@ internal sealed class TableDefinition5 : ItemBase
     public static TableDefinition5 Deserialize(BinaryReader reader)
     {
         TableDefinition5 result = new TableDefinition5();
-        int count37 = reader.ReadInt32();
-        result.secondarray = count37 < 0 ? null : new ErrorDetail[count37];
-        for (int i37 = 0; i37 < count37; i37++)
+        int count49 = reader.ReadInt32();
+        result.secondarray = count49 < 0 ? null : new ErrorDetail[count49];
+        for (int i49 = 0; i49 < count49; i49++)
         {
-            // result.secondarray[i37] cannot be read: no reader for ErrorDetail
+            // result.secondarray[i49] cannot be read: no reader for ErrorDetail
         }
-        int count38 = reader.ReadInt32();
-        result.firstarray = count38 < 0 ? null : new TreeNode3[count38];
-        for (int i38 = 0; i38 < count38; i38++)
+        int count50 = reader.ReadInt32();
+        result.firstarray = count50 < 0 ? null : new TreeNode3[count50];
+        for (int i50 = 0; i50 < count50; i50++)
         {
-            // result.firstarray[i38] cannot be read: no reader for TreeNode3
+            // result.firstarray[i50] cannot be read: no reader for TreeNode3
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

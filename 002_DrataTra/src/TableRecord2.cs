@@ -175,41 +175,41 @@ internal sealed class TableRecord2 : NamedProvider
     public static TableRecord2 Deserialize(BinaryReader reader)
     {
         TableRecord2 result = new TableRecord2();
-        int count39 = reader.ReadInt32();
-        result.columns = count39 < 0 ? null : new PageRecord[count39];
-        for (int i39 = 0; i39 < count39; i39++)
+        int count51 = reader.ReadInt32();
+        result.columns = count51 < 0 ? null : new PageRecord[count51];
+        for (int i51 = 0; i51 < count51; i51++)
         {
-            // result.columns[i39] cannot be read: no reader for PageRecord
+            // result.columns[i51] cannot be read: no reader for PageRecord
         }
-        int count40 = reader.ReadInt32();
-        result.rows = count40 < 0 ? null : new CategoryNode[count40];
-        for (int i40 = 0; i40 < count40; i40++)
+        int count52 = reader.ReadInt32();
+        result.rows = count52 < 0 ? null : new CategoryNode[count52];
+        for (int i52 = 0; i52 < count52; i52++)
         {
-            // result.rows[i40] cannot be read: no reader for CategoryNode
+            // result.rows[i52] cannot be read: no reader for CategoryNode
         }
-        int count41 = reader.ReadInt32();
-        result.indexes = count41 < 0 ? null : new int[count41];
-        for (int i41 = 0; i41 < count41; i41++)
+        int count53 = reader.ReadInt32();
+        result.indexes = count53 < 0 ? null : new int[count53];
+        for (int i53 = 0; i53 < count53; i53++)
         {
-            result.indexes[i41] = reader.ReadInt32();
+            result.indexes[i53] = reader.ReadInt32();
         }
-        int count42 = reader.ReadInt32();
-        result.pages = count42 < 0 ? null : new PageRecord[count42];
-        for (int i42 = 0; i42 < count42; i42++)
+        int count54 = reader.ReadInt32();
+        result.pages = count54 < 0 ? null : new PageRecord[count54];
+        for (int i54 = 0; i54 < count54; i54++)
         {
-            // result.pages[i42] cannot be read: no reader for PageRecord
+            // result.pages[i54] cannot be read: no reader for PageRecord
         }
-        int count43 = reader.ReadInt32();
-        result.categories = count43 < 0 ? null : new CategoryNode[count43];
-        for (int i43 = 0; i43 < count43; i43++)
+        int count55 = reader.ReadInt32();
+        result.categories = count55 < 0 ? null : new CategoryNode[count55];
+        for (int i55 = 0; i55 < count55; i55++)
         {
-            // result.categories[i43] cannot be read: no reader for CategoryNode
+            // result.categories[i55] cannot be read: no reader for CategoryNode
         }
-        int count44 = reader.ReadInt32();
-        result.items = count44 < 0 ? null : new ColumnSetBase[count44];
-        for (int i44 = 0; i44 < count44; i44++)
+        int count56 = reader.ReadInt32();
+        result.items = count56 < 0 ? null : new ColumnSetBase[count56];
+        for (int i56 = 0; i56 < count56; i56++)
         {
-            // result.items[i44] cannot be read: no reader for ColumnSetBase
+            // result.items[i56] cannot be read: no reader for ColumnSetBase
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -179,23 +179,23 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
     public static TableSnapshotRecord ReadFrom(BinaryReader reader)
     {
         TableSnapshotRecord result = new TableSnapshotRecord();
-        int count45 = reader.ReadInt32();
-        result.items = count45 < 0 ? null : new LineItem[count45];
-        for (int i45 = 0; i45 < count45; i45++)
+        int count57 = reader.ReadInt32();
+        result.items = count57 < 0 ? null : new LineItem[count57];
+        for (int i57 = 0; i57 < count57; i57++)
         {
-            // result.items[i45] cannot be read: no reader for LineItem
+            // result.items[i57] cannot be read: no reader for LineItem
         }
-        int count46 = reader.ReadInt32();
-        result.details = count46 < 0 ? null : new DrataTra.PaymentDetails[count46];
-        for (int i46 = 0; i46 < count46; i46++)
+        int count58 = reader.ReadInt32();
+        result.details = count58 < 0 ? null : new DrataTra.PaymentDetails[count58];
+        for (int i58 = 0; i58 < count58; i58++)
         {
-            // result.details[i46] cannot be read: no reader for DrataTra.PaymentDetails
+            // result.details[i58] cannot be read: no reader for DrataTra.PaymentDetails
         }
-        int count47 = reader.ReadInt32();
-        result.tags = count47 < 0 ? null : new DeleteRequest3[count47];
-        for (int i47 = 0; i47 < count47; i47++)
+        int count59 = reader.ReadInt32();
+        result.tags = count59 < 0 ? null : new DeleteRequest3[count59];
+        for (int i59 = 0; i59 < count59; i59++)
         {
-            // result.tags[i47] cannot be read: no reader for DeleteRequest3
+            // result.tags[i59] cannot be read: no reader for DeleteRequest3
         }
         result.priority = reader.ReadInt32();
         result.isActive = reader.ReadBoolean();

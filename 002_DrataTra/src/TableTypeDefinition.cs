@@ -72,11 +72,11 @@ internal sealed class TableTypeDefinition : ItemBase
     public static TableTypeDefinition Deserialize(BinaryReader reader)
     {
         TableTypeDefinition result = new TableTypeDefinition();
-        int count48 = reader.ReadInt32();
-        result.fields = count48 < 0 ? null : new StatusRecord[count48];
-        for (int i48 = 0; i48 < count48; i48++)
+        int count60 = reader.ReadInt32();
+        result.fields = count60 < 0 ? null : new StatusRecord[count60];
+        for (int i60 = 0; i60 < count60; i60++)
         {
-            result.fields[i48] = reader.ReadBoolean() ? StatusRecord.ReadFrom(reader) : null;
+            result.fields[i60] = reader.ReadBoolean() ? StatusRecord.ReadFrom(reader) : null;
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

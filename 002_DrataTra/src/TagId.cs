@@ -30,4 +30,22 @@ internal sealed class TagId
     {
         return this.id;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.id);
+    }
+
+    /// <summary>
+    /// Reads a TagId written by WriteTo.
+    /// </summary>
+    public static TagId ReadFrom(BinaryReader reader)
+    {
+        TagId result = new TagId();
+        result.id = reader.ReadInt32();
+        return result;
+    }
 }

@@ -48,7 +48,11 @@ internal sealed class TargetNode : ItemBase
     /// </summary>
     public void Save(BinaryWriter writer)
     {
-        // this.payloadValue cannot be written: no writer for DeleteSuccess2
+        writer.Write(this.payloadValue != null);
+        if (this.payloadValue != null)
+        {
+            this.payloadValue.WriteTo(writer);
+        }
         BinaryFieldIO.WriteString(writer, this.referencedname);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
@@ -60,7 +64,7 @@ internal sealed class TargetNode : ItemBase
     public static TargetNode Load(BinaryReader reader)
     {
         TargetNode result = new TargetNode();
-        // result.payloadValue cannot be read: no reader for DeleteSuccess2
+        result.payloadValue = reader.ReadBoolean() ? DeleteSuccess2.ReadFrom(reader) : null;
         result.referencedname = BinaryFieldIO.ReadString(reader);
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -242,11 +242,11 @@ internal sealed class TransferRequest : BinaryPayload2
         result.name = BinaryFieldIO.ReadString(reader);
         result.kind = (CodePage)reader.ReadInt32();
         result.shortName = BinaryFieldIO.ReadString(reader);
-        int count49 = reader.ReadInt32();
-        result.items = count49 < 0 ? null : new KindValue[count49];
-        for (int i49 = 0; i49 < count49; i49++)
+        int count61 = reader.ReadInt32();
+        result.items = count61 < 0 ? null : new KindValue[count61];
+        for (int i61 = 0; i61 < count61; i61++)
         {
-            // result.items[i49] cannot be read: no reader for KindValue
+            // result.items[i61] cannot be read: no reader for KindValue
         }
         result.title = BinaryFieldIO.ReadString(reader);
         result.descriptionValue = reader.ReadInt32();

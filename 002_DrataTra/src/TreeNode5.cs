@@ -68,11 +68,11 @@ internal sealed class TreeNode5 : ItemBase
     public static TreeNode5 Load(BinaryReader reader)
     {
         TreeNode5 result = new TreeNode5();
-        int count50 = reader.ReadInt32();
-        result.nodes = count50 < 0 ? null : new CategoryNode2[count50];
-        for (int i50 = 0; i50 < count50; i50++)
+        int count62 = reader.ReadInt32();
+        result.nodes = count62 < 0 ? null : new CategoryNode2[count62];
+        for (int i62 = 0; i62 < count62; i62++)
         {
-            // result.nodes[i50] cannot be read: no reader for CategoryNode2
+            // result.nodes[i62] cannot be read: no reader for CategoryNode2
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -31,4 +31,24 @@ internal sealed class ValueHolder
     {
         return this.valueValue;
     }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.count);
+        writer.Write(this.valueValue);
+    }
+
+    /// <summary>
+    /// Reads a ValueHolder written by WriteTo.
+    /// </summary>
+    public static ValueHolder ReadFrom(BinaryReader reader)
+    {
+        ValueHolder result = new ValueHolder();
+        result.count = reader.ReadInt32();
+        result.valueValue = reader.ReadInt32();
+        return result;
+    }
 }
