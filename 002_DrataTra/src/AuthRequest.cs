@@ -15,6 +15,14 @@ internal sealed class AuthRequest : BinaryPayload2
     }
 
     /// <summary>
+    /// Creates the second login step: the session id from the Login reply as revision and the
+    /// client's two session keys, encrypted with the public key from that reply, as payload.
+    /// </summary>
+    public AuthRequest(int sessionId, byte[] encryptedKeys) : base(sessionId, encryptedKeys)
+    {
+    }
+
+    /// <summary>
     /// Writes the fields, then the revision and the payload; Deserialize reads them back in this order.
     /// </summary>
     public void Serialize(BinaryWriter writer)

@@ -19,8 +19,8 @@ public sealed partial class BudgetForm : Form
 		treeGrid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
 		// The header sort handlers are detached for the whole rebuild and attached again at the
 		// end, so building rows and columns does not fire sorting part way through.
-		treeGrid.RemoveValueChangedHandler(new ValueChangedHandler(OnHeaderSortAsc));
-		treeGrid.RemoveChangeHandler(new ChangeHandler(OnHeaderSortNone));
+		treeGrid.RemoveExpandedHandler(new ValueChangedHandler(OnHeaderSortAsc));
+		treeGrid.RemoveCollapsedHandler(new ChangeHandler(OnHeaderSortNone));
 
 		ExtraButtonTwo.Visible = false;
 		if (ActiveSelection3 == null)
@@ -54,7 +54,7 @@ public sealed partial class BudgetForm : Form
 			AutoSizeTextColumn nameColumn = new AutoSizeTextColumn();
 			nameColumn.Name = ResourceStore.ResolveString(-415535486);
 			nameColumn.HeaderText = UiText.NameHeader();
-			nameColumn.SetMaxLines(20);
+			nameColumn.SetButtonWidth(20);
 			EntryGrid.Columns.Insert(nameIndex, nameColumn);
 			nameColumn.SortMode = DataGridViewColumnSortMode.Automatic;
 			nameColumn.ReadOnly = true;
@@ -62,7 +62,7 @@ public sealed partial class BudgetForm : Form
 			AutoSizeTextColumn kindColumn = new AutoSizeTextColumn();
 			kindColumn.Name = ResourceStore.ResolveString(-415544803);
 			kindColumn.HeaderText = UiText.KindHeader();
-			kindColumn.SetMaxLines(20);
+			kindColumn.SetButtonWidth(20);
 			EntryGrid.Columns.Insert(kindIndex, kindColumn);
 			kindColumn.SortMode = DataGridViewColumnSortMode.Automatic;
 			kindColumn.ReadOnly = true;
@@ -70,7 +70,7 @@ public sealed partial class BudgetForm : Form
 			AutoSizeTextColumn keyColumn = new AutoSizeTextColumn();
 			keyColumn.Name = ResourceStore.ResolveString(-415544791);
 			keyColumn.HeaderText = UiText.KeyHeader();
-			keyColumn.SetMaxLines(20);
+			keyColumn.SetButtonWidth(20);
 			EntryGrid.Columns.Insert(keyIndex, keyColumn);
 			keyColumn.SortMode = DataGridViewColumnSortMode.Automatic;
 			keyColumn.ReadOnly = true;
@@ -942,7 +942,7 @@ public sealed partial class BudgetForm : Form
 
 		// The layout is updated before items are booked, so cell lookups by row and column index
 		// match the final row order.
-		treeGrid.UpdateLayout();
+		treeGrid.ExpandAll();
 
 		foreach (ItemRecord2 item in CurrentResult.GetItems())
 		{
@@ -1134,8 +1134,8 @@ public sealed partial class BudgetForm : Form
 			}
 		}
 
-		treeGrid.AddValueChangedHandler(new ValueChangedHandler(OnHeaderSortAsc));
-		treeGrid.AddChangeHandler(new ChangeHandler(OnHeaderSortNone));
+		treeGrid.AddExpandedHandler(new ValueChangedHandler(OnHeaderSortAsc));
+		treeGrid.AddCollapsedHandler(new ChangeHandler(OnHeaderSortNone));
 
 		// Columns are sized only after every value has been written. Auto sizing was switched off
 		// at the start of the rebuild.

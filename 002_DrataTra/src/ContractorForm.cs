@@ -50,7 +50,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         this.Text = UiText.ContractorsTitle();
         UpdateDropState();
         LoadImage();
-        if (mode == FormMode.Normal)
+        if (mode == FormMode.TaskList)
         {
             // Only the Normal-mode window listens for change entries. OnFormClosed removes the
             // handler under the same mode check.
@@ -65,18 +65,18 @@ internal sealed class ContractorForm : CatalogPickerForm
     /// </summary>
     private void ApplyColumnPermissions()
     {
-        colINN.Visible = Permissions.CanViewInn();
-        colKPP.Visible = Permissions.CanViewKpp();
-        colBIK.Visible = Permissions.CanViewBik();
-        colSettlementAccount.Visible = Permissions.CanViewSettlementAccount();
-        colCorrespondentAccount.Visible = Permissions.CanViewCorrespondentAccount();
+        colINN.Visible = Permissions.ShowINN();
+        colKPP.Visible = Permissions.ShowKPP();
+        colBIK.Visible = Permissions.ShowBIK();
+        colSettlementAccount.Visible = Permissions.ShowSettlementAccount();
+        colCorrespondentAccount.Visible = Permissions.ShowCorrespondentAccount();
     }
 
     private void OnEntry(AuditEntry2 entry)
     {
         // A ContractorsChanged entry reloads only when IsDataStale reports the loaded tree as out
         // of date, so entries that bring no new data skip the server round trip.
-        if (GetMode() == FormMode.Normal && entry.GetKind() == EventKind.ContractorsChanged)
+        if (GetMode() == FormMode.TaskList && entry.GetKind() == EventKind.ContractorsChanged)
         {
             if (!IsDataStale())
                 return;
@@ -125,9 +125,7 @@ internal sealed class ContractorForm : CatalogPickerForm
             colComment
         });
 
-        // Called after AddRange so it applies to all eleven columns; each column then sets
-        // SortMode back to Programmatic below.
-        Grid.DisableAllColumnSortModes(true);
+        Grid.SetShowLines(true);
 
         colName.SetImage(null);
         colName.HeaderText = UiText.Name();
@@ -254,7 +252,7 @@ internal sealed class ContractorForm : CatalogPickerForm
 
     protected override bool CanOpen()
     {
-        return AppContext.GetCurrentUser().IsAdministrator();
+        return AppContext.GetSession().IsAdministrator();
     }
 
     /// <summary>
@@ -337,20 +335,20 @@ internal sealed class ContractorForm : CatalogPickerForm
         if (node == null)
             return false;
 
-        if (AppContext.GetCurrentUser() == null)
+        if (AppContext.GetSession() == null)
             return false;
 
-        if (AppContext.GetCurrentUser().IsSuperUser() || AppContext.GetCurrentUser().IsAdministrator())
+        if (AppContext.GetSession().IsSuperUser() || AppContext.GetSession().IsAdministrator())
             return true;
 
         AccountChoice c = node as AccountChoice;
         if (c == null)
             return false;
 
-        if (AppContext.GetCurrentUser().GetAllowedContractorIds() == null)
+        if (AppContext.GetSession().GetAllowedContractorIds() == null)
             return false;
 
-        if (AppContext.GetCurrentUser().GetAllowedContractorIds().Contains(c.GetIdentifier()))
+        if (AppContext.GetSession().GetAllowedContractorIds().Contains(c.GetIdentifier()))
             return true;
 
         return false;
@@ -361,7 +359,7 @@ internal sealed class ContractorForm : CatalogPickerForm
     {
         // On failure, contractors is set to null and the grid is emptied, so no stale rows stay
         // after a failed reload.
-        ViewSchema data_result = DelegateBridge.GetContractorTree(new ByteBlobRecord(AppContext.GetCurrentUser().GetLogin(), AppContext.GetCurrentUser().GetSessionKey()));
+        ViewSchema data_result = DelegateBridge.GetContractorTree(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (data_result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(data_result.GetDescription());
@@ -461,7 +459,7 @@ internal sealed class ContractorForm : CatalogPickerForm
             return false;
 
         AccountChoice c = (AccountChoice)node;
-        CalibrationResponse task = DelegateBridge.DeleteContractor(new IndexedPayload2(AppContext.GetCurrentUser().GetLogin(), AppContext.GetCurrentUser().GetSessionKey(), c.GetId()));
+        CalibrationResponse task = DelegateBridge.DeleteContractor(new IndexedPayload2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), c.GetId()));
         if (task.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(task.GetDescription());
@@ -476,7 +474,7 @@ internal sealed class ContractorForm : CatalogPickerForm
             return false;
 
         NavigationNode group = (NavigationNode)node;
-        ValueEntry task = DelegateBridge.DeleteContractorGroup(new ListRequest(AppContext.GetCurrentUser().GetLogin(), AppContext.GetCurrentUser().GetSessionKey(), group.GetId()));
+        ValueEntry task = DelegateBridge.DeleteContractorGroup(new ListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetId()));
         if (task.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(task.GetDescription());
@@ -544,7 +542,7 @@ internal sealed class ContractorForm : CatalogPickerForm
             return;
         }
 
-        instance = new ContractorForm(FormMode.Normal);
+        instance = new ContractorForm(FormMode.TaskList);
         instance.MdiParent = AppContext.GetMainForm();
         if (!instance.LoadCatalog(false))
         {
@@ -568,7 +566,7 @@ internal sealed class ContractorForm : CatalogPickerForm
     public static AccountChoice ShowItemPicker(int? selectedId, int? skippedId, out bool ok, ItemPredicate filter)
     {
         ok = true;
-        using (ContractorForm form = new ContractorForm(FormMode.Select))
+        using (ContractorForm form = new ContractorForm(FormMode.TaskPicker))
         {
             form.IDToBeSkipped = skippedId;
             form.ItemFilter = filter;
@@ -610,7 +608,7 @@ internal sealed class ContractorForm : CatalogPickerForm
 
     private void OnFormClosed(object sender, FormClosedEventArgs e)
     {
-        if (GetMode() == FormMode.Normal)
+        if (GetMode() == FormMode.TaskList)
         {
             instance = null;
             // Removal uses a new delegate; delegate equality matches the same target and method,
@@ -645,7 +643,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         NavigationNode parent = node.Tag as NavigationNode;
         if (parent != null)
         {
-            ReferenceRecord4 task = DelegateBridge.ShowContractorGroup(new BinaryBlobItem(AppContext.GetCurrentUser().GetLogin(), AppContext.GetCurrentUser().GetSessionKey(), parent.GetId()));
+            ReferenceRecord4 task = DelegateBridge.ShowContractorGroup(new BinaryBlobItem(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), parent.GetId()));
             if (task.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(task.GetDescription());
@@ -660,7 +658,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         AccountChoice c = node.Tag as AccountChoice;
         if (c != null)
         {
-            ExtendedRecord4 data_result = DelegateBridge.ShowContractor(new IndexedChunkBlob(AppContext.GetCurrentUser().GetLogin(), AppContext.GetCurrentUser().GetSessionKey(), c.GetId()));
+            ExtendedRecord4 data_result = DelegateBridge.ShowContractor(new IndexedChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), c.GetId()));
             if (data_result.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(data_result.GetDescription());
@@ -684,7 +682,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         NavigationNode l = node.Tag as NavigationNode;
         if (l != null)
         {
-            KeyedTextEntry task = DelegateBridge.HideContractorGroup(new BinaryBlobItem(AppContext.GetCurrentUser().GetLogin(), AppContext.GetCurrentUser().GetSessionKey(), l.GetId()));
+            KeyedTextEntry task = DelegateBridge.HideContractorGroup(new BinaryBlobItem(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), l.GetId()));
             if (task.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(task.GetDescription());
@@ -697,7 +695,7 @@ internal sealed class ContractorForm : CatalogPickerForm
 
         if (c != null)
         {
-            KeyedTextEntry task = DelegateBridge.HideContractor(new IndexedChunkBlob(AppContext.GetCurrentUser().GetLogin(), AppContext.GetCurrentUser().GetSessionKey(), c.GetId()));
+            KeyedTextEntry task = DelegateBridge.HideContractor(new IndexedChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), c.GetId()));
             if (task.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(task.GetDescription());
@@ -709,14 +707,14 @@ internal sealed class ContractorForm : CatalogPickerForm
     /// new_node must be a group row: new_parent.GetId() is dereferenced with no null check. Every
     /// field of the moved entry is resent unchanged apart from the parent.
     /// </summary>
-    protected override void MoveItem(TreeGridRow node, TreeGridRow new_node)
+    protected override void MoveRow(TreeGridRow node, TreeGridRow new_node)
     {
         NavigationNode new_parent = new_node.Tag as NavigationNode;
         NavigationNode node_letter = node.Tag as NavigationNode;
 
         if (node_letter != null)
         {
-            SingleItemEntry task = DelegateBridge.UpdateContractorGroup(new ReadRequest(AppContext.GetCurrentUser().GetLogin(), AppContext.GetCurrentUser().GetSessionKey(), node_letter.GetId(), node_letter.GetTitle(), new_parent.GetId(), false, null));
+            SingleItemEntry task = DelegateBridge.UpdateContractorGroup(new ReadRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node_letter.GetId(), node_letter.GetTitle(), new_parent.GetId(), false, null));
             if (task.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(task.GetDescription());
@@ -732,7 +730,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         AccountChoice c = node.Tag as AccountChoice;
         if (c != null)
         {
-            PayloadRecord task = DelegateBridge.UpdateContractor(new LogRequest(AppContext.GetCurrentUser().GetLogin(), AppContext.GetCurrentUser().GetSessionKey(), c.GetId(), c.GetName(), new_parent.GetId(), c.GetFullName(), c.GetInn(), c.GetKpp(), c.GetAddress(), c.GetBank(), c.GetBik(), c.GetSettlementAccount(), c.GetCorrespondentAccount(), c.GetComment(), false, null, c.GetInHolding()));
+            PayloadRecord task = DelegateBridge.UpdateContractor(new LogRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), c.GetId(), c.GetName(), new_parent.GetId(), c.GetFullName(), c.GetInn(), c.GetKpp(), c.GetAddress(), c.GetBank(), c.GetBik(), c.GetSettlementAccount(), c.GetCorrespondentAccount(), c.GetComment(), false, null, c.GetInHolding()));
             if (task.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(task.GetDescription());
@@ -815,7 +813,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         };
     }
 
-    protected override bool SupportsExport()
+    protected override bool SupportsHiding()
     {
         return true;
     }
@@ -846,13 +844,13 @@ internal sealed class ContractorForm : CatalogPickerForm
     /// </summary>
     protected override bool CanCreateItem()
     {
-        if (!AppContext.GetLicense().AllowsContractorCreation())
+        if (!AppContext.GetLicense().IsValid())
             return false;
 
-        if (AppContext.GetCurrentUser().IsSuperUser())
+        if (AppContext.GetSession().IsSuperUser())
             return true;
 
-        if (AppContext.GetCurrentUser().CanCreateContractors())
+        if (AppContext.GetSession().CanCreateContractors())
             return true;
 
         return false;
@@ -860,13 +858,13 @@ internal sealed class ContractorForm : CatalogPickerForm
 
     protected override bool CanCopyItem()
     {
-        if (!AppContext.GetLicense().AllowsContractorCopy())
+        if (!AppContext.GetLicense().IsValid())
             return false;
 
-        if (AppContext.GetCurrentUser().IsSuperUser())
+        if (AppContext.GetSession().IsSuperUser())
             return true;
 
-        if (AppContext.GetCurrentUser().CanCopyContractors())
+        if (AppContext.GetSession().CanCopyContractors())
             return true;
 
         return false;
@@ -884,7 +882,7 @@ internal sealed class ContractorForm : CatalogPickerForm
     protected override int GetItemSequence(ColumnSetBase node, int? parentCode)
     {
         NavigationNode group = node as NavigationNode;
-        WriteResponse task = DelegateBridge.InsertContractorGroup(new IdentityInsertRequest(AppContext.GetCurrentUser().GetLogin(), AppContext.GetCurrentUser().GetSessionKey(), group.GetTitle(), parentCode, null));
+        WriteResponse task = DelegateBridge.InsertContractorGroup(new IdentityInsertRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetTitle(), parentCode, null));
         if (task.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(task.GetDescription());
@@ -900,7 +898,7 @@ internal sealed class ContractorForm : CatalogPickerForm
     protected override int CreateItemSequence(StatefulRecordBase record, int parentCode)
     {
         AccountChoice c = record as AccountChoice;
-        AmountRecord2 task = DelegateBridge.InsertContractor(new ExtendedRecord5(AppContext.GetCurrentUser().GetLogin(), AppContext.GetCurrentUser().GetSessionKey(), c.GetName(), parentCode, c.GetFullName(), c.GetInn(), c.GetKpp(), c.GetAddress(), c.GetBank(), c.GetBik(), c.GetSettlementAccount(), c.GetCorrespondentAccount(), c.GetComment(), null, c.GetInHolding()));
+        AmountRecord2 task = DelegateBridge.InsertContractor(new ExtendedRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), c.GetName(), parentCode, c.GetFullName(), c.GetInn(), c.GetKpp(), c.GetAddress(), c.GetBank(), c.GetBik(), c.GetSettlementAccount(), c.GetCorrespondentAccount(), c.GetComment(), null, c.GetInHolding()));
         if (task.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(task.GetDescription());

@@ -12,7 +12,7 @@ internal sealed class DeletedRecordException2 : ResultBase
     }
 
     /// <summary>
-    /// This form fixes the error code to DeletedRecordHaveReferenced, so IsConflict is true for it.
+    /// This form fixes the error code to DeletedRecordHaveReferenced, so IsExpectedError is true for it.
     /// </summary>
     public DeletedRecordException2(string message, System.Exception exception) : base(DatabaseErrorCode.DeletedRecordHaveReferenced, exception)
     {
@@ -39,7 +39,7 @@ internal sealed class DeletedRecordException2 : ResultBase
     public override object GetData()
     {
         return this.record;
-    } }
+    }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override object[] GetParameters()
@@ -56,7 +56,7 @@ internal sealed class DeletedRecordException2 : ResultBase
     public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
-    } }
+    }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override AccessPermission GetOperation()

@@ -957,7 +957,7 @@ internal sealed class ResourceBundle : ItemBase {
 
                     // Offset is written with whatever width its type has. The reader uses
                     // ReadInt64, so the field must remain an Int64.
-                    writer.Write(Entries[entryIndex].Offset);
+                    writer.Write(Entries[entryIndex].Position);
                 }
             }
         }
@@ -1012,7 +1012,7 @@ internal sealed class ResourceBundle : ItemBase {
                         Entries[n].Label = reader.ReadString();
                     }
 
-                    Entries[n].Offset = reader.ReadInt64();
+                    Entries[n].Position = reader.ReadInt64();
                 }
             }
         }
@@ -1049,7 +1049,7 @@ internal sealed class ConnectionError : ResultBase {
 
 
     /// <summary>
-    /// The connection is kept as passed, and Result returns this same instance.
+    /// The connection is kept as passed, and GetData returns this same instance.
     /// </summary>
     public ConnectionError(System.Data.Common.DbConnection connection) : base(DatabaseErrorCode.NoError, null) {
         this.connection = connection;

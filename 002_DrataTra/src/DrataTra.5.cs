@@ -3,7 +3,7 @@
 /// </summary>
 public sealed class LoginForm : System.Windows.Forms.Form
 {
-private FileAttachment loginInfo;
+private LoginInfo loginInfo;
 private System.ComponentModel.IContainer components;
 private System.Windows.Forms.Label userLabel;
 private System.Windows.Forms.Label passwordLabel;
@@ -42,7 +42,7 @@ this.ResumeLayout(true);
 
 private void OkButtonClick(object sender, System.EventArgs e)
 {
-loginInfo = new FileAttachment();
+loginInfo = new LoginInfo();
 loginInfo.UserName = userTextBox.Text;
 loginInfo.Password = passwordTextBox.Text;
 System.Security.Cryptography.SHA1Managed sha = new System.Security.Cryptography.SHA1Managed();
@@ -61,7 +61,7 @@ Close();
 /// null, if password entering was canceled by user. Otherwise, the structure
 /// with query result
 /// </returns>
-public static FileAttachment ShowLogin()
+public static LoginInfo ShowLogin()
 {
 using (LoginForm form = new LoginForm())
 {
@@ -205,12 +205,12 @@ return errorCode;
 public override object GetData()
 {
 return errorCode;
-} // GetPayload
+} // GetData
 
 public override object[] GetParameters()
 {
 return null;
-} // GetPayloadItems
+} // GetParameters
 
 public override ViewMode2 GetViewMode()
 {
@@ -220,12 +220,12 @@ return ViewMode2.Single;
 public override AccessPermission GetOperation()
 {
 return AccessPermission.ReportRequestInsert;
-} // GetRequestType
+} // GetOperation
 
 public override PermissionTarget GetChangeScope()
 {
 return PermissionTarget.ReportAdd;
-} // GetActionType
+} // GetChangeScope
 } // ErrorCodeException
 
 /// <summary>
@@ -1300,12 +1300,12 @@ return columns;
 public override object GetData()
 {
 return columns;
-} // GetPayload
+} // GetData
 
 public override object[] GetParameters()
 {
 return columns;
-} // GetPayloadItems
+} // GetParameters
 
 public override ViewMode2 GetViewMode()
 {
@@ -1315,12 +1315,12 @@ return ViewMode2.Table;
 public override AccessPermission GetOperation()
 {
 return AccessPermission.BudgetTemplateGroupView;
-} // GetRequestType
+} // GetOperation
 
 public override PermissionTarget GetChangeScope()
 {
 return PermissionTarget.BudgetTemplateGroupView;
-} // GetActionType
+} // GetChangeScope
 } // TemplateGroupException
 
 internal sealed class AmountTable

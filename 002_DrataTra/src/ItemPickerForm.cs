@@ -31,9 +31,9 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         this.Text = string.Format(UiText.ftb(), this.listing.GetTitle(), this.page.GetNumber());
         this.UpdateDropState();
         this.UpdateButtons();
-        if (mode == CatalogPickerForm.FormMode.Normal)
+        if (mode == CatalogPickerForm.FormMode.TaskList)
         {
-            AppContext.doo(new MessageHandler(this.OnMessage));
+            AppContext.SubscribeMessage(new MessageHandler(this.OnMessage));
         }
     }
 
@@ -42,7 +42,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     /// </summary>
     private void OnMessage(FlagItem message)
     {
-        if (this.GetMode() == CatalogPickerForm.FormMode.Normal)
+        if (this.GetMode() == CatalogPickerForm.FormMode.TaskList)
         {
             if (message.GetKind() == EventKind.Changed)
             {
@@ -63,7 +63,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     /// </summary>
     protected override bool CanOpen()
     {
-        EditMode2 access = AppContext.dno().uhu(this.listing.GetNumber());
+        EditMode2 access = AppContext.GetSession().GetDirectionRights(this.listing.GetNumber());
         if (access == EditMode2.Edit)
         {
             return true;
@@ -92,7 +92,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
                 // nodes get the strike font.
                 if (!this.IsFilterSupported() || this.IsFilterChecked() || !child.GetIsHidden())
                 {
-                    TreeGridRow data = parentRow.GetChildRows().kax(child.GetName());
+                    TreeGridRow data = parentRow.GetChildRows().AddTextRow(child.GetName());
                     data.SetImageIndex(0);
                     data.Tag = child;
                     if (this.IsFilterSupported() && child.GetIsHidden())
@@ -110,16 +110,16 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     /// </summary>
     protected override bool LoadItems()
     {
-        TreeNode5 result = DelegateBridge.iiw(new RangeMessage(AppContext.dno().zjm(), AppContext.dno().uho(), this.listing.GetNumber(), this.page.GetNumber(), this.option));
+        TreeNode5 result = DelegateBridge.iiw(new RangeMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.listing.GetNumber(), this.page.GetNumber(), this.option));
         if (result.GetMode() != ResultCode.Success)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             this.items = null;
-            this.Grid.dvs().Clear();
+            this.Grid.GetRootRows().Clear();
             return false;
         }
         this.items = result.GetNodes();
-        this.Grid.dvs().Clear();
+        this.Grid.GetRootRows().Clear();
         foreach (CategoryNode2 item in this.items)
         {
             if (this.excludedId.HasValue && (item.GetId() == this.excludedId))
@@ -128,7 +128,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
             }
             if (!this.IsFilterSupported() || this.IsFilterChecked() || !item.GetIsHidden())
             {
-                TreeGridRow data = this.Grid.dvs().kax(item.GetName());
+                TreeGridRow data = this.Grid.GetRootRows().AddTextRow(item.GetName());
                 data.Tag = item;
                 data.SetImageIndex(0);
                 if (this.IsFilterSupported() && item.GetIsHidden())
@@ -147,7 +147,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         {
             return false;
         }
-        return aod.wnr(((CategoryNode2) node).GetId(), this.listing, this.page, this.option);
+        return RecordEditForm.ShowEditDialogById(((CategoryNode2) node).GetId(), this.listing, this.page, this.option);
     }
 
     protected override bool TryRemove(NodeBase node)
@@ -156,11 +156,11 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         {
             return false;
         }
-        DestroyRequest request = new DestroyRequest(AppContext.dno().zjm(), AppContext.dno().uho(), ((CategoryNode2) node).GetId());
+        DestroyRequest request = new DestroyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), ((CategoryNode2) node).GetId());
         AttachmentRecord result = DelegateBridge.ijb(request);
         if (result.GetMode() != ResultCode.Success)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             return false;
         }
         return true;
@@ -172,7 +172,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     protected override bool TryGetSelectedId(out int id)
     {
         id = -1;
-        return aod.wnq(out id, this.listing, this.page, this.option);
+        return RecordEditForm.ShowAddDialog(out id, this.listing, this.page, this.option);
     }
 
     protected override bool TryGetId(NodeBase node, out int id)
@@ -182,7 +182,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         {
             return false;
         }
-        return aod.wno((CategoryNode2) node, out id, this.listing, this.page, this.option);
+        return RecordEditForm.ShowEditDialog((CategoryNode2) node, out id, this.listing, this.page, this.option);
     }
 
     /// <summary>
@@ -197,8 +197,8 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         }
         else
         {
-            singleton = new ItemPickerForm(CatalogPickerForm.FormMode.Normal, listing, page, option);
-            singleton.MdiParent = AppContext.dnn();
+            singleton = new ItemPickerForm(CatalogPickerForm.FormMode.TaskList, listing, page, option);
+            singleton.MdiParent = AppContext.GetMainWindow();
             if (singleton.LoadCatalog(false))
             {
                 singleton.Show();
@@ -225,7 +225,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     public static CategoryNode2 SelectWithFilter(int? selectedId, int? excludedId, out bool accepted, ItemPredicate filter, Listing listing, PageRecord page, bool option)
     {
         accepted = true;
-        ItemPickerForm form = new ItemPickerForm(CatalogPickerForm.FormMode.Dialog, listing, page, option);
+        ItemPickerForm form = new ItemPickerForm(CatalogPickerForm.FormMode.TaskPicker, listing, page, option);
         try
         {
             form.excludedId = excludedId;
@@ -237,9 +237,9 @@ internal sealed class ItemPickerForm : CatalogPickerForm
                 if (result == DialogResult.OK)
                 {
                     // OK with no current row falls through to the not-accepted result.
-                    if (form.Grid.dvw() != null)
+                    if (form.Grid.GetCurrentRow() != null)
                     {
-                        return (CategoryNode2) form.Grid.dvw().Tag;
+                        return (CategoryNode2) form.Grid.GetCurrentRow().Tag;
                     }
                 }
                 else if (result == DialogResult.Ignore)
@@ -268,10 +268,10 @@ internal sealed class ItemPickerForm : CatalogPickerForm
     /// </summary>
     private void OnFormClosed(object sender, FormClosedEventArgs args)
     {
-        if (this.GetMode() == CatalogPickerForm.FormMode.Normal)
+        if (this.GetMode() == CatalogPickerForm.FormMode.TaskList)
         {
             singleton = null;
-            AppContext.dop(new MessageHandler(this.OnMessage));
+            AppContext.UnsubscribeMessage(new MessageHandler(this.OnMessage));
         }
     }
 
@@ -280,7 +280,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         return true;
     }
 
-    protected override bool __ndaf83f8ef404b6a9ff7ca0ad()
+    protected override bool SupportsHiding()
     {
         return true;
     }
@@ -308,7 +308,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         ((ISupportInitialize) this.Grid).BeginInit();
         this.SuspendLayout();
         this.Grid.Columns.AddRange(new DataGridViewColumn[] { this.nameColumn });
-        this.Grid.dvy(true);
+        this.Grid.SetShowLines(true);
         this.nameColumn.SetImage(null);
         this.nameColumn.HeaderText = UiText.gie();
         this.nameColumn.Name = "";

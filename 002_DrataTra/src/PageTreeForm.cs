@@ -20,9 +20,9 @@ sealed class PageTreeForm:CatalogPickerForm
 
         // Only the child window listens for audit entries; the closing handler unsubscribes in the
         // same mode, keeping subscribe and unsubscribe paired.
-        if (mode == CatalogPickerForm.FormMode.Window)
+        if (mode == CatalogPickerForm.FormMode.TaskList)
         {
-            AppContext.dom(new EntryAction(OnAuditEntry));
+            AppContext.AddEntryHandler(new EntryAction(OnAuditEntry));
         }
     }
     static PageTreeForm()
@@ -31,7 +31,7 @@ sealed class PageTreeForm:CatalogPickerForm
 
     private void OnAuditEntry(AuditEntry2 entry)
     {
-        if(GetMode()==CatalogPickerForm.FormMode.Window)
+        if(GetMode()==CatalogPickerForm.FormMode.TaskList)
         {
             if (entry.hoc() == ReplyStatus.Success)
             {
@@ -47,7 +47,7 @@ sealed class PageTreeForm:CatalogPickerForm
     }
     protected override bool CanOpen()
     {
-        return AppContext.dno().zkv();
+        return AppContext.GetSession().zkv();
     }
     private void AddChildRows(TreeGridRow parentRow,ReportNode parent)
     {
@@ -73,7 +73,7 @@ sealed class PageTreeForm:CatalogPickerForm
             }
             if(!IsFilterSupported()||IsFilterChecked()||!child.GetIsHidden())
             {
-                TreeGridRow row = parentRow.GetChildRows().kax(child.GetName());
+                TreeGridRow row = parentRow.GetChildRows().AddTextRow(child.GetName());
                 row.SetImageIndex(0);
                 row.Tag = child;
                 // Hidden pages stay listed when the filter is off or checked, but are struck
@@ -90,19 +90,19 @@ sealed class PageTreeForm:CatalogPickerForm
     }
     protected override bool LoadItems()
     {
-        ControlReply reply = DelegateBridge.ikg(new BaseMessage(AppContext.dno().zjm(), AppContext.dno().uho()));
+        ControlReply reply = DelegateBridge.ikg(new BaseMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (reply.GetMode() != ResultCode.Success)
         {
-            AppContext.dql(reply.GetDescription());
+            AppContext.ShowError(reply.GetDescription());
             // On failure the cached items and grid are both cleared so no stale pages stay
             // selectable.
             items = null;
-            Grid.dvs().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
         // Top-level pages follow the same exclusion and hidden-page rules as their children.
         items = reply.tvu();
-        Grid.dvs().Clear();
+        Grid.GetRootRows().Clear();
         foreach(ReportNode node in items)
         {
             if (excludedId != null)
@@ -119,7 +119,7 @@ sealed class PageTreeForm:CatalogPickerForm
             }
             if (!IsFilterSupported() || IsFilterChecked() || !node.GetIsHidden())
             {
-                TreeGridRow row = Grid.dvs().kax(node.GetName());
+                TreeGridRow row = Grid.GetRootRows().AddTextRow(node.GetName());
                 row.Tag = node;
                 row.SetImageIndex(0);
                 if (IsFilterSupported()&&node.GetIsHidden())
@@ -150,10 +150,10 @@ sealed class PageTreeForm:CatalogPickerForm
             return false;
         }
         ReportNode node = (ReportNode)item;
-        MemoLink reply = DelegateBridge.ikl(new OffsetRecord(AppContext.dno().zjm(),AppContext.dno().uho(), node.GetId()));
+        MemoLink reply = DelegateBridge.ikl(new OffsetRecord(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(), node.GetId()));
         if (reply.GetMode() != ResultCode.Success)
         {
-            AppContext.dql(reply.GetDescription());
+            AppContext.ShowError(reply.GetDescription());
             return false;
         }
         return true;
@@ -187,8 +187,8 @@ sealed class PageTreeForm:CatalogPickerForm
         }
         else
         {
-            instance = new PageTreeForm(CatalogPickerForm.FormMode.Window);
-            instance.MdiParent = AppContext.dnn();
+            instance = new PageTreeForm(CatalogPickerForm.FormMode.TaskList);
+            instance.MdiParent = AppContext.GetMainWindow();
             // If the first load fails the new window is disposed and the slot cleared, so the next
             // call tries again.
             if(!instance.LoadCatalog(false))
@@ -210,7 +210,7 @@ sealed class PageTreeForm:CatalogPickerForm
         // Success is true for OK with a selected row and for Ignore; a failed load, cancel, or OK
         // with no current row returns null with success false.
         success = true;
-        using (PageTreeForm form = new PageTreeForm(CatalogPickerForm.FormMode.Dialog))
+        using (PageTreeForm form = new PageTreeForm(CatalogPickerForm.FormMode.TaskPicker))
         {
             form.excludedId = excluded;
             form.ItemFilter = filter;
@@ -224,9 +224,9 @@ sealed class PageTreeForm:CatalogPickerForm
             DialogResult result = form.ShowDialog();
             if (result == DialogResult.OK)
             {
-                if (form.Grid.dvw() != null)
+                if (form.Grid.GetCurrentRow() != null)
                 {
-                    return (ReportNode)form.Grid.dvw().Tag;
+                    return (ReportNode)form.Grid.GetCurrentRow().Tag;
                 }
             }
             else if (result == DialogResult.Ignore)
@@ -250,7 +250,7 @@ sealed class PageTreeForm:CatalogPickerForm
     {
         return true;
     }
-    protected override bool IsDialogAllowed()
+    protected override bool SupportsHiding()
     {
         return true;
     }
@@ -273,7 +273,7 @@ sealed class PageTreeForm:CatalogPickerForm
         SuspendLayout();
         Grid.Columns.AddRange(new DataGridViewColumn[] {
         nameColumn});
-        Grid.dvy(true);
+        Grid.SetShowLines(true);
         nameColumn.SetImage(null);
         nameColumn.HeaderText = UiText.gie();
         nameColumn.Name = "cYFbKsvxH";
@@ -282,10 +282,10 @@ sealed class PageTreeForm:CatalogPickerForm
         nameColumn.Width = nameColumn.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
         FormClosed += new FormClosedEventHandler((sender, args) =>
         {
-            if (GetMode() == CatalogPickerForm.FormMode.Window)
+            if (GetMode() == CatalogPickerForm.FormMode.TaskList)
             {
                 instance = null;
-                AppContext.don(new EntryAction(OnAuditEntry));
+                AppContext.RemoveEntryHandler(new EntryAction(OnAuditEntry));
             }
         });
         AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);

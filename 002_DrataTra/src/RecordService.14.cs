@@ -46,15 +46,15 @@ internal sealed partial class RecordService
 					return result;
 				}
 			}
-			else if (PayDirectionConverter.ToPayDirection(record.GetVersion()) == PayDirection.Electricity)
+			else if (PayDirectionConverter.ToPayDirection(record.GetVersion()) == TortaRo.Common.FMAPayDirection.Receipts)
 			{
-				if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetElectricityRights() != EditMode2.Edit && session.GetAccount().GetElectricityRights() != EditMode2.EditAndReady)
+				if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetIncomeRights() != EditMode2.Edit && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
 				{
 					TicketResult result = new TicketResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
 					return result;
 				}
 			}
-			else if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetOtherRights() != EditMode2.Edit && session.GetAccount().GetOtherRights() != EditMode2.EditAndReady)
+			else if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetExpenseRights() != EditMode2.Edit && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
 			{
 				TicketResult result = new TicketResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
 				return result;
@@ -146,7 +146,7 @@ internal sealed partial class RecordService
 			RecordService.UserSession blockingSession = this.AddOrGetSession(lockKey, session);
 			if (blockingSession != null)
 			{
-				LoginResponse result = new LoginResponse(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), blockingSession.GetAccount().GetUserName()), null);
+				LoginResponse result = new LoginResponse(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), blockingSession.GetAccount().GetLogin()), null);
 				return result;
 			}
 			// Set only after the lock is owned, so that the finally block never removes another
@@ -166,7 +166,7 @@ internal sealed partial class RecordService
 		{
 			// Rights are checked against the stored record, not the request, because the parent id
 			// and version come from the fetched item.
-			RecordResult3 found = this.GetStore().FetchRecord(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetRecordId()), scope);
+			RecordResult3 found = this.GetStore().ReadVersioned(new VersionedMessage(request.GetRevision(), request.GetPayload(), request.GetRecordId()), scope);
 			if (found.HasError())
 			{
 				RecordService.ErrorInfo fetchError = this.BuildErrorResult(found);
@@ -235,9 +235,9 @@ internal sealed partial class RecordService
 						}
 					}
 				}
-				else if (PayDirectionConverter.ToPayDirection(found.GetDocument().GetVersion()) == PayDirection.Electricity)
+				else if (PayDirectionConverter.ToPayDirection(found.GetDocument().GetVersion()) == TortaRo.Common.FMAPayDirection.Receipts)
 				{
-					if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetElectricityRights() != EditMode2.Edit && session.GetAccount().GetElectricityRights() != EditMode2.EditAndReady)
+					if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetIncomeRights() != EditMode2.Edit && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
 					{
 						result2 = new LoginResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
 					}
@@ -272,7 +272,7 @@ internal sealed partial class RecordService
 						}
 					}
 				}
-				else if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetOtherRights() != EditMode2.Edit && session.GetAccount().GetOtherRights() != EditMode2.EditAndReady)
+				else if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetExpenseRights() != EditMode2.Edit && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
 				{
 					result2 = new LoginResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
 				}
@@ -336,7 +336,7 @@ internal sealed partial class RecordService
 				return result;
 			}
 			// Administrators may load any list; other users need access to this list id.
-			if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanAccessList(request.GetListId()))
+			if (!session.GetAccount().IsAdministrator() && !session.GetAccount().CanAccess(request.GetListId()))
 			{
 				ReportSegmentation result = new ReportSegmentation(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null, null);
 				return result;
@@ -353,7 +353,7 @@ internal sealed partial class RecordService
 		ReportSegmentation result2;
 		try
 		{
-			TableQueryFailure records = this.GetStore().LoadRecords(request.GetListId(), scope);
+			TableQueryFailure records = this.GetStore().GetItemList(request.GetListId(), scope);
 			if (records.HasError())
 			{
 				RecordService.ErrorInfo recordsError = this.BuildErrorResult(records);
@@ -363,7 +363,7 @@ internal sealed partial class RecordService
 			{
 				// Both queries run on the same scope. A failure in either one returns no data at
 				// all, never a partial result.
-				ChildRecords children = this.GetStore().LoadChildRecords(request.GetListId(), scope);
+				ChildRecords children = this.GetStore().GetSegmentList(request.GetListId(), scope);
 				if (children.HasError())
 				{
 					RecordService.ErrorInfo childrenError = this.BuildErrorResult(children);

@@ -19,7 +19,7 @@ internal sealed partial class RecordService
             {
                 return new ResultValue(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (BasicRecord)null);
             }
-            if (!userSession.GetAccount().GetIsAdministrator() && !userSession.GetAccount().GetHasEditRights())
+            if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().GetHasEditRights())
             {
                 return new ResultValue(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (BasicRecord)null);
             }
@@ -52,7 +52,7 @@ internal sealed partial class RecordService
                     return new ResultValue(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), (BasicRecord)null);
                 }
 
-                saveResult = GetStore().SaveDocument(request, scope);
+                saveResult = GetStore().SaveCompanyGroup(request, scope);
                 if (saveResult.HasError())
                 {
                     ErrorInfo error = BuildErrorResult(saveResult);
@@ -83,7 +83,7 @@ internal sealed partial class RecordService
             {
                 return new GroupResponse(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (CompanyGroup)null);
             }
-            if (!userSession.GetAccount().GetIsAdministrator() && !userSession.GetAccount().GetHasEditRights())
+            if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().GetHasEditRights())
             {
                 return new GroupResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (CompanyGroup)null);
             }
@@ -99,7 +99,7 @@ internal sealed partial class RecordService
 
         try
         {
-            CompanyGroupException readResult = GetStore().GetRecord(request, scope);
+            CompanyGroupException readResult = GetStore().InsertCompanyGroup(request, scope);
             if (readResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(readResult);
@@ -130,7 +130,7 @@ internal sealed partial class RecordService
             {
                 return new ReferenceEntry(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (BaseMarker)null);
             }
-            if (!userSession.GetAccount().GetIsAdministrator() && !userSession.GetAccount().GetHasEditRights())
+            if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().GetHasEditRights())
             {
                 return new ReferenceEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (BaseMarker)null);
             }
@@ -156,7 +156,7 @@ internal sealed partial class RecordService
 
         try
         {
-            CompanyGroupDeleteFault deleteResult = GetStore().DeleteDocument(request, scope);
+            CompanyGroupDeleteFault deleteResult = GetStore().DeleteCompanyGroup(request, scope);
             if (deleteResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(deleteResult);
@@ -205,14 +205,14 @@ internal sealed partial class RecordService
 
         try
         {
-            TableResult5 entries = GetStore().GetEntryPairs(request, scope);
+            TableResult5 entries = GetStore().ReadCompanyList(request, scope);
             if (entries.HasError())
             {
                 ErrorInfo error = BuildErrorResult(entries);
                 return new TableDefinition2(error.GetCode(), error.GetMessage(), (ColumnDefinition[])null, (Folder[])null);
             }
 
-            GroupViewError groups = GetStore().ListGroups(new BinaryPacket(request.GetRevision(), request.GetPayload()), scope);
+            GroupViewError groups = GetStore().ReadCompanyGroupList(new BinaryPacket(request.GetRevision(), request.GetPayload()), scope);
             if (groups.HasError())
             {
                 ErrorInfo error = BuildErrorResult(groups);
@@ -247,7 +247,7 @@ internal sealed partial class RecordService
 
             if (!request.GetIsReadOnly())
             {
-                if (!userSession.GetAccount().GetIsAdministrator() && !userSession.GetAccount().GetHasEditRights())
+                if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().GetHasEditRights())
                 {
                     return new TemplateRecord2(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (EntryData)null);
                 }
@@ -271,7 +271,7 @@ internal sealed partial class RecordService
 
         try
         {
-            EditException checkOutResult = GetStore().CheckOutRecord(request, scope);
+            EditException checkOutResult = GetStore().ReadCompany(request, scope);
             if (checkOutResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(checkOutResult);
@@ -319,7 +319,7 @@ internal sealed partial class RecordService
             {
                 return new ItemValue(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (ItemTarget)null);
             }
-            if (!userSession.GetAccount().GetIsAdministrator() && !userSession.GetAccount().GetHasEditRights())
+            if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().GetHasEditRights())
             {
                 return new ItemValue(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (ItemTarget)null);
             }
@@ -339,7 +339,7 @@ internal sealed partial class RecordService
 
         try
         {
-            EntityErrorResult updateResult = GetStore().ApplyUpdate(request, scope);
+            EntityErrorResult updateResult = GetStore().SaveCompany(request, scope);
             if (updateResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(updateResult);
@@ -369,7 +369,7 @@ internal sealed partial class RecordService
             {
                 return new TypedValueField(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (ContactInfo)null);
             }
-            if (!userSession.GetAccount().GetIsAdministrator() && !userSession.GetAccount().GetHasEditRights())
+            if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().GetHasEditRights())
             {
                 return new TypedValueField(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (ContactInfo)null);
             }
@@ -385,7 +385,7 @@ internal sealed partial class RecordService
 
         try
         {
-            CreateResult detailsResult = GetStore().GetDetails(request, scope);
+            CreateResult detailsResult = GetStore().InsertCompany(request, scope);
             if (detailsResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(detailsResult);
@@ -416,7 +416,7 @@ internal sealed partial class RecordService
             {
                 return new LabeledSourceRecord(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (BasicRecord2)null);
             }
-            if (!userSession.GetAccount().GetIsAdministrator() && !userSession.GetAccount().GetHasEditRights())
+            if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().GetHasEditRights())
             {
                 return new LabeledSourceRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (BasicRecord2)null);
             }
@@ -442,7 +442,7 @@ internal sealed partial class RecordService
 
         try
         {
-            DeleteBlockedException purgeResult = GetStore().PurgeDocument(request, scope);
+            DeleteBlockedException purgeResult = GetStore().DeleteCompany(request, scope);
             if (purgeResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(purgeResult);
@@ -471,7 +471,7 @@ internal sealed partial class RecordService
         dataFilePath = dataFile;
         session = RecordRepository.Create(database);
         settingsHolder = database;
-        rnd = timeout;
+        this.timeout = timeout;
         attemptCount = attempts;
         isReadOnly = readOnly;
         forceRefresh = refresh;
@@ -497,7 +497,7 @@ internal sealed partial class RecordService
 
     public ExtendedResult GetStatus(ConnectionCheckRequest request)
     {
-        SourceException status = GetStore().GetStatus(request);
+        SourceException status = GetStore().CheckConnection(request);
         if (status.HasError())
         {
             ErrorInfo error = BuildErrorResult(status);
@@ -519,7 +519,7 @@ internal sealed partial class RecordService
 
     public FallbackValueProvider ChangePassword(SerializedBlob request)
     {
-        SourceException changeResult = GetStore().ChangePassword(request);
+        SourceException changeResult = GetStore().CheckSource(request);
         if (changeResult.HasError())
         {
             ErrorInfo error = BuildErrorResult(changeResult);
@@ -796,7 +796,7 @@ internal sealed partial class RecordService
 
         try
         {
-            ErrorWithCodesException ids = GetStore().FindSummaryIds(request, scope);
+            ErrorWithCodesException ids = GetStore().FindCodes(request, scope);
             if (ids.HasError())
             {
                 ErrorInfo error = BuildErrorResult(ids);
@@ -926,7 +926,7 @@ internal sealed partial class RecordService
             return failure;
         }
 
-        if (filter.session.GetAccount().GetIsAdministrator() || filter.session.GetAccount().GetHasFullAccess())
+        if (filter.session.GetAccount().IsAdministrator() || filter.session.GetAccount().IsSuperUser())
         {
             ExecutionResult defaultResult = new ExecutionResult();
             defaultResult.SetCode(filter.source.GetDefaultId());

@@ -219,7 +219,7 @@ public sealed class ShareDialog : Form
 
 		// In single-user mode the per-listing access and restriction tabs are taken off the
 		// dialog. Their controls keep their loaded values, and those values are still saved.
-		if (AppContext.IsSingleUserMode())
+		if (!AppContext.IsServerMode())
 		{
 			tabControl.TabPages.Remove(listingsTab);
 			tabControl.TabPages.Remove(restrictionsTab);
@@ -364,7 +364,7 @@ public sealed class ShareDialog : Form
 		{
 			if (child.GetIsHidden()) { continue; }
 
-			var childRow = parentRow.GetChildRows().AddRow(child.GetName());
+			var childRow = parentRow.GetChildRows().AddTextRow(child.GetName());
 			// Image indexes come from the order in LoadListings: 0 is a closed folder, 1 an open
 			// folder, 2 a listing.
 			childRow.SetImageIndex(0);
@@ -380,7 +380,7 @@ public sealed class ShareDialog : Form
 
 			// If a listing number appears twice, the later row replaces the earlier one in the
 			// map. The earlier row stays in the grid but is never read or saved.
-			listingRows[listing.GetNumber()] = parentRow.GetChildRows().AddRow(listing.GetTitle());
+			listingRows[listing.GetNumber()] = parentRow.GetChildRows().AddTextRow(listing.GetTitle());
 			listingRows[listing.GetNumber()].Tag = listing;
 			listingRows[listing.GetNumber()].SetImageIndex(2);
 		}
@@ -401,7 +401,7 @@ public sealed class ShareDialog : Form
 		{
 			if (child.GetIsHidden()) { continue; }
 
-			var childRow = parentRow.GetChildRows().AddRow(child.GetNodeName());
+			var childRow = parentRow.GetChildRows().AddTextRow(child.GetNodeName());
 			childRow.SetImageIndex(0);
 			childRow.Tag = child;
 			childRow.SetMarked(true);
@@ -413,7 +413,7 @@ public sealed class ShareDialog : Form
 		{
 			if (profile.GetIsHidden()) { continue; }
 
-			profileRows[profile.GetIdentifier2()] = parentRow.GetChildRows().AddRow(profile.GetName());
+			profileRows[profile.GetIdentifier2()] = parentRow.GetChildRows().AddTextRow(profile.GetName());
 			profileRows[profile.GetIdentifier2()].Tag = profile;
 			profileRows[profile.GetIdentifier2()].SetImageIndex(2);
 		}
@@ -444,7 +444,7 @@ public sealed class ShareDialog : Form
 		{
 			if (group.GetIsHidden()) { continue; }
 
-			var groupRow = listingsGrid.GetRootRows().AddRow(group.GetName());
+			var groupRow = listingsGrid.GetRootRows().AddTextRow(group.GetName());
 			groupRow.Tag = group;
 			groupRow.SetImageIndex(0);
 			groupRow.SetMarked(true);
@@ -456,7 +456,7 @@ public sealed class ShareDialog : Form
 		{
 			if (listing.GetIsHidden()) { continue; }
 
-			listingRows[listing.GetNumber()] = listingsGrid.GetRootRows().AddRow(listing.GetTitle());
+			listingRows[listing.GetNumber()] = listingsGrid.GetRootRows().AddTextRow(listing.GetTitle());
 			listingRows[listing.GetNumber()].Tag = listing;
 			listingRows[listing.GetNumber()].SetImageIndex(2);
 		}
@@ -545,7 +545,7 @@ public sealed class ShareDialog : Form
 		{
 			if (folder.GetIsHidden()) { continue; }
 
-			var folderRow = profilesGrid.GetRootRows().AddRow(folder.GetNodeName());
+			var folderRow = profilesGrid.GetRootRows().AddTextRow(folder.GetNodeName());
 			folderRow.Tag = folder;
 			folderRow.SetImageIndex(0);
 			folderRow.SetMarked(true);
@@ -557,7 +557,7 @@ public sealed class ShareDialog : Form
 		{
 			if (profile.GetIsHidden()) { continue; }
 
-			profileRows[profile.GetIdentifier2()] = profilesGrid.GetRootRows().AddRow(profile.GetName());
+			profileRows[profile.GetIdentifier2()] = profilesGrid.GetRootRows().AddTextRow(profile.GetName());
 			profileRows[profile.GetIdentifier2()].Tag = profile;
 			profileRows[profile.GetIdentifier2()].SetImageIndex(2);
 		}
@@ -686,7 +686,7 @@ public sealed class ShareDialog : Form
 	/// </summary>
 	private void LoadReportSelector()
 	{
-		var result = DelegateBridge.LoadReportTree(new BytePayload(AppContext.GetCurrentUser().GetLimit(), AppContext.GetCurrentUser().GetToken()));
+		var result = DelegateBridge.LoadReportTree(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		// A nonzero mode from the service means failure. The same convention is used for every
 		// service result in this file.
 		if (result.GetMode() != 0)
@@ -721,7 +721,7 @@ public sealed class ShareDialog : Form
 	/// </summary>
 	private void LoadRowSelector()
 	{
-		var result = DelegateBridge.LoadRowTree(new RecordListRequest(AppContext.GetCurrentUser().GetLimit(), AppContext.GetCurrentUser().GetToken()));
+		var result = DelegateBridge.LoadRowTree(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (result.GetMode() != 0)
 		{
 			AppContext.ShowError(result.GetDescription());
@@ -749,7 +749,7 @@ public sealed class ShareDialog : Form
 	/// </summary>
 	private void LoadAccountSelector()
 	{
-		var result = DelegateBridge.LoadAccountTree(new ByteBlobRecord(AppContext.GetCurrentUser().GetLimit(), AppContext.GetCurrentUser().GetToken()));
+		var result = DelegateBridge.LoadAccountTree(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (result.GetMode() != 0)
 		{
 			AppContext.ShowError(result.GetDescription());
@@ -1005,7 +1005,7 @@ public sealed class ShareDialog : Form
 		{
 			errorProvider.SetError(nameTextBox, UiText.NameRequired());
 
-			AppContext.ShowHint(nameTextBox, UiText.NameRequired());
+			AppContext.ShowErrorAt(nameTextBox, UiText.NameRequired());
 
 			return false;
 		}
@@ -1066,8 +1066,8 @@ public sealed class ShareDialog : Form
 		{
 			var document = new PageDocument
 			(
-				AppContext.GetCurrentUser().GetLimit(),
-				AppContext.GetCurrentUser().GetToken(),
+				AppContext.GetSession().GetLimit(),
+				AppContext.GetSession().GetOwnerId(),
 				nameTextBox.Text,
 				descriptionTextBox.Text,
 				passwordBox.GetPasswordHash(),
@@ -1138,8 +1138,8 @@ public sealed class ShareDialog : Form
 		{
 			var data = new CatalogItemData
 			(
-				AppContext.GetCurrentUser().GetLimit(),
-				AppContext.GetCurrentUser().GetToken(),
+				AppContext.GetSession().GetLimit(),
+				AppContext.GetSession().GetOwnerId(),
 				entry.GetLimit(),
 				nameTextBox.Text,
 				descriptionTextBox.Text,
@@ -1207,10 +1207,10 @@ public sealed class ShareDialog : Form
 			// When the signed-in user has edited their own entry, the new rights take effect only
 			// after logging in again, so a relogin is offered. Declining still counts as a
 			// successful save.
-			if (entry.GetLimit() == AppContext.GetCurrentUser().GetLimit())
+			if (entry.GetLimit() == AppContext.GetSession().GetLimit())
 			{
 				if (AppContext.AskYesNo(UiText.ReloginQuestion()) != DialogResult.Yes) { return true; }
-				AppContext.GetSession().Relogin();
+				AppContext.GetMainWindow().Reconnect();
 			}
 
 			return true;
@@ -1231,14 +1231,14 @@ public sealed class ShareDialog : Form
 	{
 		createdId = -1;
 
-		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetCurrentUser().GetLimit(), AppContext.GetCurrentUser().GetToken()));
+		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (listings.GetMode() != 0)
 		{
 			AppContext.ShowError(listings.GetDescription());
 			return false;
 		}
 
-		var profiles = DelegateBridge.LoadProfileTree(new FlaggedRecord2(AppContext.GetCurrentUser().GetLimit(), AppContext.GetCurrentUser().GetToken()));
+		var profiles = DelegateBridge.LoadProfileTree(new FlaggedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (profiles.GetMode() != 0)
 		{
 			AppContext.ShowError(profiles.GetDescription());
@@ -1269,14 +1269,14 @@ public sealed class ShareDialog : Form
 	{
 		createdId = -1;
 
-		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetCurrentUser().GetLimit(), AppContext.GetCurrentUser().GetToken()));
+		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (listings.GetMode() != 0)
 		{
 			AppContext.ShowError(listings.GetDescription());
 			return false;
 		}
 
-		var profiles = DelegateBridge.LoadProfileTree(new FlaggedRecord2(AppContext.GetCurrentUser().GetLimit(), AppContext.GetCurrentUser().GetToken()));
+		var profiles = DelegateBridge.LoadProfileTree(new FlaggedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (profiles.GetMode() != 0)
 		{
 			AppContext.ShowError(profiles.GetDescription());
@@ -1304,21 +1304,21 @@ public sealed class ShareDialog : Form
 		int entryId
 	)
 	{
-		var checkOut = DelegateBridge.CheckOutEntry(new CounterRecord(AppContext.GetCurrentUser().GetLimit(), AppContext.GetCurrentUser().GetToken(), entryId));
+		var checkOut = DelegateBridge.CheckOutEntry(new CounterRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), entryId));
 		if (checkOut.GetMode() != 0)
 		{
 			AppContext.ShowError(checkOut.GetDescription());
 			return false;
 		}
 
-		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetCurrentUser().GetLimit(), AppContext.GetCurrentUser().GetToken()));
+		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (listings.GetMode() != 0)
 		{
 			AppContext.ShowError(listings.GetDescription());
 			return false;
 		}
 
-		var profiles = DelegateBridge.LoadProfileTree(new FlaggedRecord2(AppContext.GetCurrentUser().GetLimit(), AppContext.GetCurrentUser().GetToken()));
+		var profiles = DelegateBridge.LoadProfileTree(new FlaggedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (profiles.GetMode() != 0)
 		{
 			AppContext.ShowError(profiles.GetDescription());
@@ -1433,16 +1433,16 @@ public sealed class ShareDialog : Form
 		// A null result means the user cancelled the password dialog.
 		if (passwordData == null) { return; }
 
-		var result = DelegateBridge.SavePasswordData(new BlobRecord4(AppContext.GetCurrentUser().GetLimit(), AppContext.GetCurrentUser().GetToken(), entry.GetLimit(), passwordData));
+		var result = DelegateBridge.SavePasswordData(new BlobRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), entry.GetLimit(), passwordData));
 		if (result.GetMode() != 0)
 		{
 			AppContext.ShowError(result.GetDescription());
 			return;
 		}
 
-		if (entry.GetLimit() == AppContext.GetCurrentUser().GetLimit())
+		if (entry.GetLimit() == AppContext.GetSession().GetLimit())
 		{
-			AppContext.GetCurrentUser().SetPasswordData(passwordData);
+			AppContext.GetSession().SetPasswordData(passwordData);
 		}
 
 		AppContext.ShowInfo(UiText.PasswordChanged());
@@ -1519,7 +1519,7 @@ public sealed class ShareDialog : Form
 		{
 			if (entry != null)
 			{
-				DelegateBridge.ReleaseEntry(new CounterRecord(AppContext.GetCurrentUser().GetLimit(), AppContext.GetCurrentUser().GetToken(), entry.GetLimit()));
+				DelegateBridge.ReleaseEntry(new CounterRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), entry.GetLimit()));
 			}
 		}
 	}
