@@ -20,8 +20,8 @@ internal sealed class AccountChoice
     internal string bik;
     internal string settlementAccount;
     internal string correspondentAccount;
+    internal bool aavgValue;
     internal bool isHidden;
-    internal bool inHolding;
     internal int aavkValue;
     internal int aavlValue;
     internal int aavmValue;
@@ -30,9 +30,9 @@ internal sealed class AccountChoice
     internal int aavpValue;
     internal int aavqValue;
     internal int aavrValue;
-    internal int aavgValue;
     internal int? identifier;
     internal int number;
+    internal bool inHolding;
     internal string comment;
     internal NavigationNode aauo;
     internal int aaup;
@@ -93,7 +93,7 @@ internal sealed class AccountChoice
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public AccountChoice(int id, string name, int? aavfValue, string aavtValue, string aavhValue, string aavsValue, string fullName, string inn, string kpp, string address, string bank, string bik, string settlementAccount, string correspondentAccount, bool isHidden, bool inHolding)
+    public AccountChoice(int id, string name, int? aavfValue, string aavtValue, string aavhValue, string aavsValue, string fullName, string inn, string kpp, string address, string bank, string bik, string settlementAccount, string correspondentAccount, bool aavgValue, bool isHidden)
     {
         this.id = id;
         this.name = name;
@@ -109,8 +109,8 @@ internal sealed class AccountChoice
         this.bik = bik;
         this.settlementAccount = settlementAccount;
         this.correspondentAccount = correspondentAccount;
+        this.aavgValue = aavgValue;
         this.isHidden = isHidden;
-        this.inHolding = inHolding;
     }
 
     /// <summary>
@@ -226,19 +226,19 @@ internal sealed class AccountChoice
     }
 
     /// <summary>
+    /// Returns the aavg value.
+    /// </summary>
+    public bool aavg()
+    {
+        return this.aavgValue;
+    }
+
+    /// <summary>
     /// Returns the is hidden.
     /// </summary>
     public bool GetIsHidden()
     {
         return this.isHidden;
-    }
-
-    /// <summary>
-    /// Returns the in holding.
-    /// </summary>
-    public bool GetInHolding()
-    {
-        return this.inHolding;
     }
 
     /// <summary>
@@ -306,14 +306,6 @@ internal sealed class AccountChoice
     }
 
     /// <summary>
-    /// Returns the aavg value.
-    /// </summary>
-    public int aavg()
-    {
-        return this.aavgValue;
-    }
-
-    /// <summary>
     /// Returns the identifier.
     /// </summary>
     public int? GetIdentifier()
@@ -327,6 +319,14 @@ internal sealed class AccountChoice
     public int GetNumber()
     {
         return this.number;
+    }
+
+    /// <summary>
+    /// Returns the in holding.
+    /// </summary>
+    public bool GetInHolding()
+    {
+        return this.inHolding;
     }
 
     /// <summary>
@@ -356,8 +356,8 @@ internal sealed class AccountChoice
         BinaryFieldIO.WriteString(writer, this.bik);
         BinaryFieldIO.WriteString(writer, this.settlementAccount);
         BinaryFieldIO.WriteString(writer, this.correspondentAccount);
+        writer.Write(this.aavgValue);
         writer.Write(this.isHidden);
-        writer.Write(this.inHolding);
         writer.Write(this.aavkValue);
         writer.Write(this.aavlValue);
         writer.Write(this.aavmValue);
@@ -366,9 +366,9 @@ internal sealed class AccountChoice
         writer.Write(this.aavpValue);
         writer.Write(this.aavqValue);
         writer.Write(this.aavrValue);
-        writer.Write(this.aavgValue);
         BinaryFieldIO.WriteNullableInt(writer, this.identifier);
         writer.Write(this.number);
+        writer.Write(this.inHolding);
         BinaryFieldIO.WriteString(writer, this.comment);
         // this.aauo cannot be written: no writer for NavigationNode
         writer.Write(this.aaup);
@@ -440,8 +440,8 @@ internal sealed class AccountChoice
         result.bik = BinaryFieldIO.ReadString(reader);
         result.settlementAccount = BinaryFieldIO.ReadString(reader);
         result.correspondentAccount = BinaryFieldIO.ReadString(reader);
+        result.aavgValue = reader.ReadBoolean();
         result.isHidden = reader.ReadBoolean();
-        result.inHolding = reader.ReadBoolean();
         result.aavkValue = reader.ReadInt32();
         result.aavlValue = reader.ReadInt32();
         result.aavmValue = reader.ReadInt32();
@@ -450,9 +450,9 @@ internal sealed class AccountChoice
         result.aavpValue = reader.ReadInt32();
         result.aavqValue = reader.ReadInt32();
         result.aavrValue = reader.ReadInt32();
-        result.aavgValue = reader.ReadInt32();
         result.identifier = BinaryFieldIO.ReadNullableInt(reader);
         result.number = reader.ReadInt32();
+        result.inHolding = reader.ReadBoolean();
         result.comment = BinaryFieldIO.ReadString(reader);
         // result.aauo cannot be read: no reader for NavigationNode
         result.aaup = reader.ReadInt32();

@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class AltValueRecord : ItemBase
 {
-    internal string context;
+    internal AltItemData context;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -18,7 +18,7 @@ internal sealed class AltValueRecord : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public AltValueRecord(ResultCode mode, string description, string context) : base(mode, description)
+    public AltValueRecord(ResultCode mode, string description, AltItemData context) : base(mode, description)
     {
         this.context = context;
     }
@@ -38,7 +38,11 @@ internal sealed class AltValueRecord : ItemBase
     /// </summary>
     public void Write(BinaryWriter writer)
     {
-        BinaryFieldIO.WriteString(writer, this.context);
+        writer.Write(this.context != null);
+        if (this.context != null)
+        {
+            this.context.WriteTo(writer);
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +53,7 @@ internal sealed class AltValueRecord : ItemBase
     public static AltValueRecord Read(BinaryReader reader)
     {
         AltValueRecord result = new AltValueRecord();
-        result.context = BinaryFieldIO.ReadString(reader);
+        result.context = reader.ReadBoolean() ? AltItemData.ReadFrom(reader) : null;
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class AttachmentDeleteResult : ItemBase
 {
-    internal int valueValue;
+    internal QueryRequest valueValue;
     internal string recordname;
 
     /// <summary>
@@ -19,7 +19,7 @@ internal sealed class AttachmentDeleteResult : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public AttachmentDeleteResult(ResultCode mode, string description, int valueValue) : base(mode, description)
+    public AttachmentDeleteResult(ResultCode mode, string description, QueryRequest valueValue) : base(mode, description)
     {
         this.valueValue = valueValue;
     }
@@ -27,7 +27,7 @@ internal sealed class AttachmentDeleteResult : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public AttachmentDeleteResult(ResultCode mode, string description, int valueValue, string recordname) : base(mode, description)
+    public AttachmentDeleteResult(ResultCode mode, string description, QueryRequest valueValue, string recordname) : base(mode, description)
     {
         this.valueValue = valueValue;
         this.recordname = recordname;
@@ -48,7 +48,7 @@ internal sealed class AttachmentDeleteResult : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        writer.Write(this.valueValue);
+        // this.valueValue cannot be written: no writer for QueryRequest
         BinaryFieldIO.WriteString(writer, this.recordname);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
@@ -60,7 +60,7 @@ internal sealed class AttachmentDeleteResult : ItemBase
     public static AttachmentDeleteResult Deserialize(BinaryReader reader)
     {
         AttachmentDeleteResult result = new AttachmentDeleteResult();
-        result.valueValue = reader.ReadInt32();
+        // result.valueValue cannot be read: no reader for QueryRequest
         result.recordname = BinaryFieldIO.ReadString(reader);
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

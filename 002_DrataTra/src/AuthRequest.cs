@@ -15,10 +15,9 @@ internal sealed class AuthRequest : BinaryPayload2
     }
 
     /// <summary>
-    /// Creates the second login step: the session id from the Login reply as revision and the
-    /// client's two session keys, encrypted with the public key from that reply, as payload.
+    /// Creates the request from its values.
     /// </summary>
-    public AuthRequest(int sessionId, byte[] encryptedKeys) : base(sessionId, encryptedKeys)
+    public AuthRequest(int revision, byte[] payload) : base(revision, payload)
     {
     }
 

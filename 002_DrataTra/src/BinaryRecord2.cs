@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class BinaryRecord2 : BinaryPayload2
 {
-    internal string code;
+    internal int code;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -18,7 +18,7 @@ internal sealed class BinaryRecord2 : BinaryPayload2
     /// <summary>
     /// Returns the code.
     /// </summary>
-    public string GetCode()
+    public int GetCode()
     {
         return this.code;
     }
@@ -28,7 +28,7 @@ internal sealed class BinaryRecord2 : BinaryPayload2
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        BinaryFieldIO.WriteString(writer, this.code);
+        writer.Write(this.code);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -39,7 +39,7 @@ internal sealed class BinaryRecord2 : BinaryPayload2
     public static BinaryRecord2 Deserialize(BinaryReader reader)
     {
         BinaryRecord2 result = new BinaryRecord2();
-        result.code = BinaryFieldIO.ReadString(reader);
+        result.code = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class CalibrationResponse : ItemBase
 {
-    internal int contractorrecord;
+    internal PlaceholderItem contractorrecord;
     internal string contractornote;
 
     /// <summary>
@@ -19,7 +19,7 @@ internal sealed class CalibrationResponse : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public CalibrationResponse(ResultCode mode, string description, int contractorrecord) : base(mode, description)
+    public CalibrationResponse(ResultCode mode, string description, PlaceholderItem contractorrecord) : base(mode, description)
     {
         this.contractorrecord = contractorrecord;
     }
@@ -27,7 +27,7 @@ internal sealed class CalibrationResponse : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public CalibrationResponse(ResultCode mode, string description, int contractorrecord, string contractornote) : base(mode, description)
+    public CalibrationResponse(ResultCode mode, string description, PlaceholderItem contractorrecord, string contractornote) : base(mode, description)
     {
         this.contractorrecord = contractorrecord;
         this.contractornote = contractornote;
@@ -48,7 +48,7 @@ internal sealed class CalibrationResponse : ItemBase
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.contractorrecord);
+        // this.contractorrecord cannot be written: no writer for PlaceholderItem
         BinaryFieldIO.WriteString(writer, this.contractornote);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
@@ -60,7 +60,7 @@ internal sealed class CalibrationResponse : ItemBase
     public static CalibrationResponse ReadFrom(BinaryReader reader)
     {
         CalibrationResponse result = new CalibrationResponse();
-        result.contractorrecord = reader.ReadInt32();
+        // result.contractorrecord cannot be read: no reader for PlaceholderItem
         result.contractornote = BinaryFieldIO.ReadString(reader);
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class CheckOutResult : ItemBase
 {
-    internal QueryOptions document;
+    internal IndexedValue document;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -18,7 +18,7 @@ internal sealed class CheckOutResult : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public CheckOutResult(ResultCode mode, string description, QueryOptions document) : base(mode, description)
+    public CheckOutResult(ResultCode mode, string description, IndexedValue document) : base(mode, description)
     {
         this.document = document;
     }
@@ -38,7 +38,7 @@ internal sealed class CheckOutResult : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        // this.document cannot be written: no writer for QueryOptions
+        // this.document cannot be written: no writer for IndexedValue
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +49,7 @@ internal sealed class CheckOutResult : ItemBase
     public static CheckOutResult Deserialize(BinaryReader reader)
     {
         CheckOutResult result = new CheckOutResult();
-        // result.document cannot be read: no reader for QueryOptions
+        // result.document cannot be read: no reader for IndexedValue
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -6,10 +6,9 @@ using System.IO;
 /// </summary>
 internal sealed class ColumnInfo
 {
-    internal int itemid;
+    internal int kind;
     internal string name;
     internal int order;
-    internal int kind;
     internal TortaRo.Common.PeriodType periodType;
     internal int periodTypeValue;
     internal int id;
@@ -41,11 +40,19 @@ internal sealed class ColumnInfo
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ColumnInfo(int itemid, string name, int order)
+    public ColumnInfo(int kind, string name, int order)
     {
-        this.itemid = itemid;
+        this.kind = kind;
         this.name = name;
         this.order = order;
+    }
+
+    /// <summary>
+    /// Returns the kind.
+    /// </summary>
+    public int GetKind()
+    {
+        return this.kind;
     }
 
     /// <summary>
@@ -62,14 +69,6 @@ internal sealed class ColumnInfo
     public int GetOrder()
     {
         return this.order;
-    }
-
-    /// <summary>
-    /// Returns the kind.
-    /// </summary>
-    public int GetKind()
-    {
-        return this.kind;
     }
 
     /// <summary>
@@ -141,10 +140,9 @@ internal sealed class ColumnInfo
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.itemid);
+        writer.Write(this.kind);
         BinaryFieldIO.WriteString(writer, this.name);
         writer.Write(this.order);
-        writer.Write(this.kind);
         writer.Write((int)this.periodType);
         writer.Write(this.periodTypeValue);
         writer.Write(this.id);
@@ -173,10 +171,9 @@ internal sealed class ColumnInfo
     public static ColumnInfo ReadFrom(BinaryReader reader)
     {
         ColumnInfo result = new ColumnInfo();
-        result.itemid = reader.ReadInt32();
+        result.kind = reader.ReadInt32();
         result.name = BinaryFieldIO.ReadString(reader);
         result.order = reader.ReadInt32();
-        result.kind = reader.ReadInt32();
         result.periodType = (TortaRo.Common.PeriodType)reader.ReadInt32();
         result.periodTypeValue = reader.ReadInt32();
         result.id = reader.ReadInt32();

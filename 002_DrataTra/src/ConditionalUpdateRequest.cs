@@ -6,12 +6,11 @@ using System.IO;
 /// </summary>
 internal sealed class ConditionalUpdateRequest : BinaryPayload2
 {
-    internal int identifier;
+    internal int id;
     internal string title;
     internal int? parentnodeid;
     internal bool isActive;
     internal string descriptionValue;
-    internal int id;
     internal string name;
     internal int sortOrder;
     internal string label;
@@ -26,21 +25,13 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public ConditionalUpdateRequest(int revision, byte[] payload, int identifier, string title, int? parentnodeid, bool isActive, string descriptionValue) : base(revision, payload)
+    public ConditionalUpdateRequest(int revision, byte[] payload, int id, string title, int? parentnodeid, bool isActive, string descriptionValue) : base(revision, payload)
     {
-        this.identifier = identifier;
+        this.id = id;
         this.title = title;
         this.parentnodeid = parentnodeid;
         this.isActive = isActive;
         this.descriptionValue = descriptionValue;
-    }
-
-    /// <summary>
-    /// Returns the is active.
-    /// </summary>
-    public bool GetIsActive()
-    {
-        return this.isActive;
     }
 
     /// <summary>
@@ -49,6 +40,14 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
     public int GetId()
     {
         return this.id;
+    }
+
+    /// <summary>
+    /// Returns the is active.
+    /// </summary>
+    public bool GetIsActive()
+    {
+        return this.isActive;
     }
 
     /// <summary>
@@ -80,12 +79,11 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.identifier);
+        writer.Write(this.id);
         BinaryFieldIO.WriteString(writer, this.title);
         BinaryFieldIO.WriteNullableInt(writer, this.parentnodeid);
         writer.Write(this.isActive);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        writer.Write(this.id);
         BinaryFieldIO.WriteString(writer, this.name);
         writer.Write(this.sortOrder);
         BinaryFieldIO.WriteString(writer, this.label);
@@ -99,12 +97,11 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
     public static ConditionalUpdateRequest ReadFrom(BinaryReader reader)
     {
         ConditionalUpdateRequest result = new ConditionalUpdateRequest();
-        result.identifier = reader.ReadInt32();
+        result.id = reader.ReadInt32();
         result.title = BinaryFieldIO.ReadString(reader);
         result.parentnodeid = BinaryFieldIO.ReadNullableInt(reader);
         result.isActive = reader.ReadBoolean();
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.id = reader.ReadInt32();
         result.name = BinaryFieldIO.ReadString(reader);
         result.sortOrder = reader.ReadInt32();
         result.label = BinaryFieldIO.ReadString(reader);

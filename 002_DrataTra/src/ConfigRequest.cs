@@ -6,7 +6,6 @@ using System.IO;
 /// </summary>
 internal sealed class ConfigRequest : BinaryPayload2
 {
-    internal int identifier;
     internal int id;
 
     /// <summary>
@@ -19,9 +18,9 @@ internal sealed class ConfigRequest : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public ConfigRequest(int revision, byte[] payload, int identifier) : base(revision, payload)
+    public ConfigRequest(int revision, byte[] payload, int id) : base(revision, payload)
     {
-        this.identifier = identifier;
+        this.id = id;
     }
 
     /// <summary>
@@ -37,7 +36,6 @@ internal sealed class ConfigRequest : BinaryPayload2
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        writer.Write(this.identifier);
         writer.Write(this.id);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -49,7 +47,6 @@ internal sealed class ConfigRequest : BinaryPayload2
     public static ConfigRequest Deserialize(BinaryReader reader)
     {
         ConfigRequest result = new ConfigRequest();
-        result.identifier = reader.ReadInt32();
         result.id = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class ConfigRequest3 : BinaryPayload2
 {
-    internal int identifier3;
+    internal int limit;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -18,9 +18,9 @@ internal sealed class ConfigRequest3 : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public ConfigRequest3(int revision, byte[] payload, int identifier3) : base(revision, payload)
+    public ConfigRequest3(int revision, byte[] payload, int limit) : base(revision, payload)
     {
-        this.identifier3 = identifier3;
+        this.limit = limit;
     }
 
     /// <summary>
@@ -28,7 +28,7 @@ internal sealed class ConfigRequest3 : BinaryPayload2
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.identifier3);
+        writer.Write(this.limit);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -39,7 +39,7 @@ internal sealed class ConfigRequest3 : BinaryPayload2
     public static ConfigRequest3 ReadFrom(BinaryReader reader)
     {
         ConfigRequest3 result = new ConfigRequest3();
-        result.identifier3 = reader.ReadInt32();
+        result.limit = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

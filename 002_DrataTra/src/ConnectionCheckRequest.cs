@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class ConnectionCheckRequest
 {
-    internal int connectionString;
+    internal string connectionString;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -16,9 +16,17 @@ internal sealed class ConnectionCheckRequest
     }
 
     /// <summary>
+    /// Creates the record from its values.
+    /// </summary>
+    public ConnectionCheckRequest(string connectionString)
+    {
+        this.connectionString = connectionString;
+    }
+
+    /// <summary>
     /// Returns the connection string.
     /// </summary>
-    public int GetConnectionString()
+    public string GetConnectionString()
     {
         return this.connectionString;
     }
@@ -28,7 +36,7 @@ internal sealed class ConnectionCheckRequest
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.connectionString);
+        BinaryFieldIO.WriteString(writer, this.connectionString);
     }
 
     /// <summary>
@@ -37,7 +45,7 @@ internal sealed class ConnectionCheckRequest
     public static ConnectionCheckRequest ReadFrom(BinaryReader reader)
     {
         ConnectionCheckRequest result = new ConnectionCheckRequest();
-        result.connectionString = reader.ReadInt32();
+        result.connectionString = BinaryFieldIO.ReadString(reader);
         return result;
     }
 }

@@ -6,12 +6,21 @@ using System.IO;
 /// </summary>
 internal sealed class ContentNode : ItemBase
 {
+    internal PlainRecord record;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
     /// </summary>
     public ContentNode()
     {
+    }
+
+    /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public ContentNode(ResultCode mode, string description, PlainRecord record) : base(mode, description)
+    {
+        this.record = record;
     }
 
     public override ViewMode2 Cardinality
@@ -21,7 +30,7 @@ internal sealed class ContentNode : ItemBase
 
     public override object Content
     {
-        get { return null; }
+        get { return this.record; }
     }
 
     /// <summary>
@@ -29,6 +38,7 @@ internal sealed class ContentNode : ItemBase
     /// </summary>
     public void Save(BinaryWriter writer)
     {
+        // this.record cannot be written: no writer for PlainRecord
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -39,6 +49,7 @@ internal sealed class ContentNode : ItemBase
     public static ContentNode Load(BinaryReader reader)
     {
         ContentNode result = new ContentNode();
+        // result.record cannot be read: no reader for PlainRecord
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class ControlRequest : BinaryPayload2
 {
     internal int id;
-    internal string typeName;
+    internal int typeName;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -35,7 +35,7 @@ internal sealed class ControlRequest : BinaryPayload2
     /// <summary>
     /// Returns the type name.
     /// </summary>
-    public string GetTypeName()
+    public int GetTypeName()
     {
         return this.typeName;
     }
@@ -46,7 +46,7 @@ internal sealed class ControlRequest : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.id);
-        BinaryFieldIO.WriteString(writer, this.typeName);
+        writer.Write(this.typeName);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -58,7 +58,7 @@ internal sealed class ControlRequest : BinaryPayload2
     {
         ControlRequest result = new ControlRequest();
         result.id = reader.ReadInt32();
-        result.typeName = BinaryFieldIO.ReadString(reader);
+        result.typeName = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -5,7 +5,7 @@ using System;
 /// </summary>
 internal sealed class CreateResult2 : ResultBase
 {
-    private IndexedValue payloadValue;
+    private IndexedValue document;
 
     public CreateResult2(DatabaseErrorCode code, Exception error) : base(code, error)
     {
@@ -14,14 +14,19 @@ internal sealed class CreateResult2 : ResultBase
     /// <summary>
     /// Creates a successful result holding the data read.
     /// </summary>
-    public CreateResult2(IndexedValue payloadValue) : base(DatabaseErrorCode.NoError, null)
+    public CreateResult2(IndexedValue document) : base(DatabaseErrorCode.NoError, null)
     {
-        this.payloadValue = payloadValue;
+        this.document = document;
+    }
+
+    public IndexedValue GetDocument()
+    {
+        return this.document;
     }
 
     public override object GetData()
     {
-        return this.payloadValue;
+        return this.document;
     }
 
     public override ViewMode2 GetViewMode()

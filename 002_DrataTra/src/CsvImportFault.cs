@@ -5,7 +5,7 @@ using System;
 /// </summary>
 internal sealed class CsvImportFault : ResultBase
 {
-    private IdRequest payloadValue;
+    private IdRequest request;
 
     public CsvImportFault(DatabaseErrorCode code, Exception error) : base(code, error)
     {
@@ -14,14 +14,19 @@ internal sealed class CsvImportFault : ResultBase
     /// <summary>
     /// Creates a successful result holding the data read.
     /// </summary>
-    public CsvImportFault(IdRequest payloadValue) : base(DatabaseErrorCode.NoError, null)
+    public CsvImportFault(IdRequest request) : base(DatabaseErrorCode.NoError, null)
     {
-        this.payloadValue = payloadValue;
+        this.request = request;
+    }
+
+    public IdRequest GetRequest()
+    {
+        return this.request;
     }
 
     public override object GetData()
     {
-        return this.payloadValue;
+        return this.request;
     }
 
     public override ViewMode2 GetViewMode()

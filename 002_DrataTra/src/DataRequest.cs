@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class DataRequest : BinaryPayload2
 {
     internal int userId;
-    internal int token;
+    internal byte[] token;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -27,7 +27,7 @@ internal sealed class DataRequest : BinaryPayload2
     /// <summary>
     /// Returns the token.
     /// </summary>
-    public int GetToken()
+    public byte[] GetToken()
     {
         return this.token;
     }
@@ -38,7 +38,7 @@ internal sealed class DataRequest : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.userId);
-        writer.Write(this.token);
+        BinaryFieldIO.WriteBytes(writer, this.token);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -50,7 +50,7 @@ internal sealed class DataRequest : BinaryPayload2
     {
         DataRequest result = new DataRequest();
         result.userId = reader.ReadInt32();
-        result.token = reader.ReadInt32();
+        result.token = BinaryFieldIO.ReadBytes(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -5,7 +5,7 @@ using System;
 /// </summary>
 internal sealed class DeleteWithReferencesResult : ResultBase
 {
-    private PlainRecord payloadValue;
+    private PlainRecord record;
     private string message;
 
     public DeleteWithReferencesResult(DatabaseErrorCode code, Exception error) : base(code, error)
@@ -23,14 +23,19 @@ internal sealed class DeleteWithReferencesResult : ResultBase
     /// <summary>
     /// Creates a successful result holding the data read.
     /// </summary>
-    public DeleteWithReferencesResult(PlainRecord payloadValue) : base(DatabaseErrorCode.NoError, null)
+    public DeleteWithReferencesResult(PlainRecord record) : base(DatabaseErrorCode.NoError, null)
     {
-        this.payloadValue = payloadValue;
+        this.record = record;
+    }
+
+    public PlainRecord GetRecord()
+    {
+        return this.record;
     }
 
     public override object GetData()
     {
-        return this.payloadValue;
+        return this.record;
     }
 
     public override ViewMode2 GetViewMode()

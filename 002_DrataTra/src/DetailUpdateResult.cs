@@ -5,7 +5,7 @@ using System;
 /// </summary>
 internal sealed class DetailUpdateResult : ResultBase
 {
-    private Holder payloadValue;
+    private Holder holder;
 
     public DetailUpdateResult(DatabaseErrorCode code, Exception error) : base(code, error)
     {
@@ -14,14 +14,19 @@ internal sealed class DetailUpdateResult : ResultBase
     /// <summary>
     /// Creates a successful result holding the data read.
     /// </summary>
-    public DetailUpdateResult(Holder payloadValue) : base(DatabaseErrorCode.NoError, null)
+    public DetailUpdateResult(Holder holder) : base(DatabaseErrorCode.NoError, null)
     {
-        this.payloadValue = payloadValue;
+        this.holder = holder;
+    }
+
+    public Holder GetHolder()
+    {
+        return this.holder;
     }
 
     public override object GetData()
     {
-        return this.payloadValue;
+        return this.holder;
     }
 
     public override ViewMode2 GetViewMode()

@@ -28,7 +28,7 @@ internal sealed class DocumentHeader
     internal bool isClosed2;
     internal string note;
     internal int id;
-    internal int kind;
+    internal System.DateTime kind;
     internal bool isReady;
     internal bool isGroup;
     internal System.DateTime createdDate;
@@ -257,7 +257,7 @@ internal sealed class DocumentHeader
     /// <summary>
     /// Returns the kind.
     /// </summary>
-    public int GetKind()
+    public System.DateTime GetKind()
     {
         return this.kind;
     }
@@ -405,7 +405,7 @@ internal sealed class DocumentHeader
         writer.Write(this.isClosed2);
         BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.id);
-        writer.Write(this.kind);
+        writer.Write(this.kind.ToBinary());
         writer.Write(this.isReady);
         writer.Write(this.isGroup);
         writer.Write(this.createdDate.ToBinary());
@@ -460,7 +460,7 @@ internal sealed class DocumentHeader
         result.isClosed2 = reader.ReadBoolean();
         result.note = BinaryFieldIO.ReadString(reader);
         result.id = reader.ReadInt32();
-        result.kind = reader.ReadInt32();
+        result.kind = System.DateTime.FromBinary(reader.ReadInt64());
         result.isReady = reader.ReadBoolean();
         result.isGroup = reader.ReadBoolean();
         result.createdDate = System.DateTime.FromBinary(reader.ReadInt64());

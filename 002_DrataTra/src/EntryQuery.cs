@@ -6,7 +6,6 @@ using System.IO;
 /// </summary>
 internal sealed class EntryQuery : BinaryPayload2
 {
-    internal int orderindex;
     internal int key;
     internal int id;
 
@@ -20,9 +19,9 @@ internal sealed class EntryQuery : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public EntryQuery(int revision, byte[] payload, int orderindex) : base(revision, payload)
+    public EntryQuery(int revision, byte[] payload, int key) : base(revision, payload)
     {
-        this.orderindex = orderindex;
+        this.key = key;
     }
 
     /// <summary>
@@ -46,7 +45,6 @@ internal sealed class EntryQuery : BinaryPayload2
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.orderindex);
         writer.Write(this.key);
         writer.Write(this.id);
         writer.Write(this.revision);
@@ -59,7 +57,6 @@ internal sealed class EntryQuery : BinaryPayload2
     public static EntryQuery ReadFrom(BinaryReader reader)
     {
         EntryQuery result = new EntryQuery();
-        result.orderindex = reader.ReadInt32();
         result.key = reader.ReadInt32();
         result.id = reader.ReadInt32();
         result.revision = reader.ReadInt32();

@@ -6,12 +6,21 @@ using System.IO;
 /// </summary>
 internal sealed class EventResult : ItemBase
 {
+    internal FaultDetail detail;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
     /// </summary>
     public EventResult()
     {
+    }
+
+    /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public EventResult(ResultCode mode, string description, FaultDetail detail) : base(mode, description)
+    {
+        this.detail = detail;
     }
 
     public override ViewMode2 Cardinality
@@ -21,7 +30,7 @@ internal sealed class EventResult : ItemBase
 
     public override object Content
     {
-        get { return null; }
+        get { return this.detail; }
     }
 
     /// <summary>
@@ -29,6 +38,11 @@ internal sealed class EventResult : ItemBase
     /// </summary>
     public void Write(BinaryWriter writer)
     {
+        writer.Write(this.detail != null);
+        if (this.detail != null)
+        {
+            this.detail.WriteTo(writer);
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -39,6 +53,7 @@ internal sealed class EventResult : ItemBase
     public static EventResult Read(BinaryReader reader)
     {
         EventResult result = new EventResult();
+        result.detail = reader.ReadBoolean() ? FaultDetail.ReadFrom(reader) : null;
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class FaultDetail
 {
-    internal int intresult;
+    internal int id;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -18,9 +18,17 @@ internal sealed class FaultDetail
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public FaultDetail(int intresult)
+    public FaultDetail(int id)
     {
-        this.intresult = intresult;
+        this.id = id;
+    }
+
+    /// <summary>
+    /// Returns the id.
+    /// </summary>
+    public int GetId()
+    {
+        return this.id;
     }
 
     /// <summary>
@@ -28,7 +36,7 @@ internal sealed class FaultDetail
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.intresult);
+        writer.Write(this.id);
     }
 
     /// <summary>
@@ -37,7 +45,7 @@ internal sealed class FaultDetail
     public static FaultDetail ReadFrom(BinaryReader reader)
     {
         FaultDetail result = new FaultDetail();
-        result.intresult = reader.ReadInt32();
+        result.id = reader.ReadInt32();
         return result;
     }
 }

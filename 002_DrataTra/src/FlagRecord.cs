@@ -13,6 +13,8 @@ internal sealed class FlagRecord
     internal bool Checked;
     internal int Value;
     internal bool IsSet;
+    internal int zqu;
+    internal bool zqv;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -66,6 +68,8 @@ internal sealed class FlagRecord
         writer.Write(this.Checked);
         writer.Write(this.Value);
         writer.Write(this.IsSet);
+        writer.Write(this.zqu);
+        writer.Write(this.zqv);
     }
 
     /// <summary>
@@ -81,6 +85,8 @@ internal sealed class FlagRecord
         result.Checked = reader.ReadBoolean();
         result.Value = reader.ReadInt32();
         result.IsSet = reader.ReadBoolean();
+        result.zqu = reader.ReadInt32();
+        result.zqv = reader.ReadBoolean();
         return result;
     }
 }

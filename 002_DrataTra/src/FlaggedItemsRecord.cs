@@ -9,7 +9,7 @@ internal sealed class FlaggedItemsRecord : BinaryPayload2
     internal StatusRecord[] items;
     internal bool isEnabled;
     internal int userId;
-    internal int token;
+    internal byte[] token;
     internal int flagCode;
 
     /// <summary>
@@ -55,7 +55,7 @@ internal sealed class FlaggedItemsRecord : BinaryPayload2
     /// <summary>
     /// Returns the token.
     /// </summary>
-    public int GetToken()
+    public byte[] GetToken()
     {
         return this.token;
     }
@@ -91,7 +91,7 @@ internal sealed class FlaggedItemsRecord : BinaryPayload2
         }
         writer.Write(this.isEnabled);
         writer.Write(this.userId);
-        writer.Write(this.token);
+        BinaryFieldIO.WriteBytes(writer, this.token);
         writer.Write(this.flagCode);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -111,7 +111,7 @@ internal sealed class FlaggedItemsRecord : BinaryPayload2
         }
         result.isEnabled = reader.ReadBoolean();
         result.userId = reader.ReadInt32();
-        result.token = reader.ReadInt32();
+        result.token = BinaryFieldIO.ReadBytes(reader);
         result.flagCode = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

@@ -8,7 +8,7 @@ internal sealed class FlaggedRecord : BinaryPayload2
 {
     internal bool menableallocatable;
     internal int userId;
-    internal int token;
+    internal byte[] token;
     internal int flagCode;
 
     /// <summary>
@@ -37,7 +37,7 @@ internal sealed class FlaggedRecord : BinaryPayload2
     /// <summary>
     /// Returns the token.
     /// </summary>
-    public int GetToken()
+    public byte[] GetToken()
     {
         return this.token;
     }
@@ -57,7 +57,7 @@ internal sealed class FlaggedRecord : BinaryPayload2
     {
         writer.Write(this.menableallocatable);
         writer.Write(this.userId);
-        writer.Write(this.token);
+        BinaryFieldIO.WriteBytes(writer, this.token);
         writer.Write(this.flagCode);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -71,7 +71,7 @@ internal sealed class FlaggedRecord : BinaryPayload2
         FlaggedRecord result = new FlaggedRecord();
         result.menableallocatable = reader.ReadBoolean();
         result.userId = reader.ReadInt32();
-        result.token = reader.ReadInt32();
+        result.token = BinaryFieldIO.ReadBytes(reader);
         result.flagCode = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

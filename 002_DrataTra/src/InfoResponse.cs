@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class InfoResponse : ItemBase
 {
-    internal int erroritem;
+    internal ImportRecord erroritem;
     internal string errortext;
 
     /// <summary>
@@ -19,7 +19,7 @@ internal sealed class InfoResponse : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public InfoResponse(ResultCode mode, string description, int erroritem) : base(mode, description)
+    public InfoResponse(ResultCode mode, string description, ImportRecord erroritem) : base(mode, description)
     {
         this.erroritem = erroritem;
     }
@@ -27,7 +27,7 @@ internal sealed class InfoResponse : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public InfoResponse(ResultCode mode, string description, int erroritem, string errortext) : base(mode, description)
+    public InfoResponse(ResultCode mode, string description, ImportRecord erroritem, string errortext) : base(mode, description)
     {
         this.erroritem = erroritem;
         this.errortext = errortext;
@@ -48,7 +48,11 @@ internal sealed class InfoResponse : ItemBase
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.erroritem);
+        writer.Write(this.erroritem != null);
+        if (this.erroritem != null)
+        {
+            this.erroritem.WriteTo(writer);
+        }
         BinaryFieldIO.WriteString(writer, this.errortext);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
@@ -60,7 +64,7 @@ internal sealed class InfoResponse : ItemBase
     public static InfoResponse ReadFrom(BinaryReader reader)
     {
         InfoResponse result = new InfoResponse();
-        result.erroritem = reader.ReadInt32();
+        result.erroritem = reader.ReadBoolean() ? ImportRecord.ReadFrom(reader) : null;
         result.errortext = BinaryFieldIO.ReadString(reader);
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -6,6 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class InfoResult : ItemBase
 {
+    internal RowIndex payloadValue;
     internal int cnyValue;
 
     /// <summary>
@@ -13,6 +14,14 @@ internal sealed class InfoResult : ItemBase
     /// </summary>
     public InfoResult()
     {
+    }
+
+    /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public InfoResult(ResultCode mode, string description, RowIndex payloadValue) : base(mode, description)
+    {
+        this.payloadValue = payloadValue;
     }
 
     /// <summary>
@@ -30,7 +39,7 @@ internal sealed class InfoResult : ItemBase
 
     public override object Content
     {
-        get { return this.cnyValue; }
+        get { return this.payloadValue; }
     }
 
     /// <summary>
@@ -38,6 +47,11 @@ internal sealed class InfoResult : ItemBase
     /// </summary>
     public void Write(BinaryWriter writer)
     {
+        writer.Write(this.payloadValue != null);
+        if (this.payloadValue != null)
+        {
+            this.payloadValue.WriteTo(writer);
+        }
         writer.Write(this.cnyValue);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
@@ -49,6 +63,7 @@ internal sealed class InfoResult : ItemBase
     public static InfoResult Read(BinaryReader reader)
     {
         InfoResult result = new InfoResult();
+        result.payloadValue = reader.ReadBoolean() ? RowIndex.ReadFrom(reader) : null;
         result.cnyValue = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

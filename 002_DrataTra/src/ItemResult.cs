@@ -5,7 +5,7 @@ using System;
 /// </summary>
 internal sealed class ItemResult : ResultBase
 {
-    private ColumnSpec payloadValue;
+    private ColumnSpec item;
 
     public ItemResult(DatabaseErrorCode code, Exception error) : base(code, error)
     {
@@ -14,14 +14,19 @@ internal sealed class ItemResult : ResultBase
     /// <summary>
     /// Creates a successful result holding the data read.
     /// </summary>
-    public ItemResult(ColumnSpec payloadValue) : base(DatabaseErrorCode.NoError, null)
+    public ItemResult(ColumnSpec item) : base(DatabaseErrorCode.NoError, null)
     {
-        this.payloadValue = payloadValue;
+        this.item = item;
+    }
+
+    public ColumnSpec GetItem()
+    {
+        return this.item;
     }
 
     public override object GetData()
     {
-        return this.payloadValue;
+        return this.item;
     }
 
     public override ViewMode2 GetViewMode()

@@ -6,7 +6,6 @@ using System.IO;
 /// </summary>
 internal sealed class ListRequest3 : BinaryPayload2
 {
-    internal int identifier2;
     internal int listId;
 
     /// <summary>
@@ -19,9 +18,9 @@ internal sealed class ListRequest3 : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public ListRequest3(int revision, byte[] payload, int identifier2) : base(revision, payload)
+    public ListRequest3(int revision, byte[] payload, int listId) : base(revision, payload)
     {
-        this.identifier2 = identifier2;
+        this.listId = listId;
     }
 
     /// <summary>
@@ -37,7 +36,6 @@ internal sealed class ListRequest3 : BinaryPayload2
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.identifier2);
         writer.Write(this.listId);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -49,7 +47,6 @@ internal sealed class ListRequest3 : BinaryPayload2
     public static ListRequest3 ReadFrom(BinaryReader reader)
     {
         ListRequest3 result = new ListRequest3();
-        result.identifier2 = reader.ReadInt32();
         result.listId = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

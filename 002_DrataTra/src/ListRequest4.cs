@@ -9,7 +9,7 @@ internal sealed class ListRequest4 : BinaryPayload2
     internal CatalogKind catalogKind;
     internal bool isForEdit;
     internal int userId;
-    internal int token;
+    internal byte[] token;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -54,7 +54,7 @@ internal sealed class ListRequest4 : BinaryPayload2
     /// <summary>
     /// Returns the token.
     /// </summary>
-    public int GetToken()
+    public byte[] GetToken()
     {
         return this.token;
     }
@@ -67,7 +67,7 @@ internal sealed class ListRequest4 : BinaryPayload2
         writer.Write((int)this.catalogKind);
         writer.Write(this.isForEdit);
         writer.Write(this.userId);
-        writer.Write(this.token);
+        BinaryFieldIO.WriteBytes(writer, this.token);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -81,7 +81,7 @@ internal sealed class ListRequest4 : BinaryPayload2
         result.catalogKind = (CatalogKind)reader.ReadInt32();
         result.isForEdit = reader.ReadBoolean();
         result.userId = reader.ReadInt32();
-        result.token = reader.ReadInt32();
+        result.token = BinaryFieldIO.ReadBytes(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

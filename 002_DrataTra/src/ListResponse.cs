@@ -16,6 +16,14 @@ internal sealed class ListResponse : ItemBase
     }
 
     /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public ListResponse(ResultCode mode, string description, ExportOptions[] items) : base(mode, description)
+    {
+        this.items = items;
+    }
+
+    /// <summary>
     /// Returns the items.
     /// </summary>
     public ExportOptions[] GetItems()

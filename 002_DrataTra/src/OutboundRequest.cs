@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class OutboundRequest : BinaryPayload2
 {
-    internal int kind;
+    internal CatalogKind kind;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -18,7 +18,7 @@ internal sealed class OutboundRequest : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public OutboundRequest(int revision, byte[] payload, int kind) : base(revision, payload)
+    public OutboundRequest(int revision, byte[] payload, CatalogKind kind) : base(revision, payload)
     {
         this.kind = kind;
     }
@@ -26,7 +26,7 @@ internal sealed class OutboundRequest : BinaryPayload2
     /// <summary>
     /// Returns the kind.
     /// </summary>
-    public int GetKind()
+    public CatalogKind GetKind()
     {
         return this.kind;
     }
@@ -36,7 +36,7 @@ internal sealed class OutboundRequest : BinaryPayload2
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.kind);
+        writer.Write((int)this.kind);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -47,7 +47,7 @@ internal sealed class OutboundRequest : BinaryPayload2
     public static OutboundRequest ReadFrom(BinaryReader reader)
     {
         OutboundRequest result = new OutboundRequest();
-        result.kind = reader.ReadInt32();
+        result.kind = (CatalogKind)reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -6,12 +6,21 @@ using System.IO;
 /// </summary>
 internal sealed class ProfileResult : ItemBase
 {
+    internal EmptyRecord4 account;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
     /// </summary>
     public ProfileResult()
     {
+    }
+
+    /// <summary>
+    /// Creates the reply from its values.
+    /// </summary>
+    public ProfileResult(ResultCode mode, string description, EmptyRecord4 account) : base(mode, description)
+    {
+        this.account = account;
     }
 
     public override ViewMode2 Cardinality
@@ -21,7 +30,7 @@ internal sealed class ProfileResult : ItemBase
 
     public override object Content
     {
-        get { return null; }
+        get { return this.account; }
     }
 
     /// <summary>
@@ -29,6 +38,7 @@ internal sealed class ProfileResult : ItemBase
     /// </summary>
     public void Write(BinaryWriter writer)
     {
+        // this.account cannot be written: no writer for EmptyRecord4
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -39,6 +49,7 @@ internal sealed class ProfileResult : ItemBase
     public static ProfileResult Read(BinaryReader reader)
     {
         ProfileResult result = new ProfileResult();
+        // result.account cannot be read: no reader for EmptyRecord4
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class RowIndex
 {
-    internal int intresult;
+    internal int rowIndex;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -18,9 +18,17 @@ internal sealed class RowIndex
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public RowIndex(int intresult)
+    public RowIndex(int rowIndex)
     {
-        this.intresult = intresult;
+        this.rowIndex = rowIndex;
+    }
+
+    /// <summary>
+    /// Returns the row index.
+    /// </summary>
+    public int GetRowIndex()
+    {
+        return this.rowIndex;
     }
 
     /// <summary>
@@ -28,7 +36,7 @@ internal sealed class RowIndex
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.intresult);
+        writer.Write(this.rowIndex);
     }
 
     /// <summary>
@@ -37,7 +45,7 @@ internal sealed class RowIndex
     public static RowIndex ReadFrom(BinaryReader reader)
     {
         RowIndex result = new RowIndex();
-        result.intresult = reader.ReadInt32();
+        result.rowIndex = reader.ReadInt32();
         return result;
     }
 }

@@ -350,7 +350,7 @@ internal sealed class ServerListener
             case 40u:
                 return Reply(PlainDataRecord.FromReader(reader), writer, (request, output) => facade.SendRequest40(request).WriteTo(output));
             case 41u:
-                return Reply(CounterRecord.Deserialize(reader), writer, (request, output) => facade.SendRequest41(request).WriteTo(output));
+                return Reply(CounterRecord.Deserialize(reader), writer, (request, output) => facade.SendRequest41(request).Serialize(output));
             case 42u:
                 return Reply(CatalogItemData.ReadFrom(reader), writer, (request, output) => facade.SendRequest42(request).WriteTo(output));
             case 43u:
@@ -472,7 +472,7 @@ internal sealed class ServerListener
             case 101u:
                 return Reply(ReportSnapshot.Load(reader), writer, (request, output) => facade.ExchangeProfileRequest(request).Serialize(output));
             case 102u:
-                return Reply(SelectionRequest.Read(reader), writer, (request, output) => facade.ExchangeSyncRequest(request).Serialize(output));
+                return Reply(SelectionRequest.Deserialize(reader), writer, (request, output) => facade.ExchangeSyncRequest(request).Serialize(output));
             case 103u:
                 return Reply(CatalogRequest2.Deserialize(reader), writer, (request, output) => facade.ExchangeCatalogRequest(request).Serialize(output));
             case 104u:
@@ -608,7 +608,7 @@ internal sealed class ServerListener
             case 169u:
                 return Reply(AddRequest2.Deserialize(reader), writer, (request, output) => facade.Exchange169(request).Serialize(output));
             case 170u:
-                return Reply(RemoveRequest.Read(reader), writer, (request, output) => facade.Exchange170(request).WriteTo(output));
+                return Reply(RemoveRequest.Read(reader), writer, (request, output) => facade.Exchange170(request).Serialize(output));
             case 171u:
                 return Reply(RangeMessage.Deserialize(reader), writer, (request, output) => facade.Exchange171(request).Save(output));
             case 172u:
@@ -616,9 +616,9 @@ internal sealed class ServerListener
             case 173u:
                 return Reply(VersionedBlobRecord.Read(reader), writer, (request, output) => facade.Exchange173(request).Serialize(output));
             case 174u:
-                return Reply(NullableLabelRecord.ReadFrom(reader), writer, (request, output) => facade.Exchange174(request).WriteTo(output));
+                return Reply(NullableLabelRecord.ReadFrom(reader), writer, (request, output) => facade.Exchange174(request).Serialize(output));
             case 175u:
-                return Reply(CreateRequest2.Deserialize(reader), writer, (request, output) => facade.Exchange175(request).WriteTo(output));
+                return Reply(CreateRequest2.Deserialize(reader), writer, (request, output) => facade.Exchange175(request).Serialize(output));
             case 176u:
                 return Reply(DestroyRequest.Deserialize(reader), writer, (request, output) => facade.ExchangeStatus176(request).WriteTo(output));
             case 177u:

@@ -25,6 +25,14 @@ internal sealed class SingleItemRecord : ItemBase
         this.payloadValue = payloadValue;
     }
 
+    /// <summary>
+    /// Returns the record.
+    /// </summary>
+    public Account GetRecord()
+    {
+        return this.record;
+    }
+
     public override ViewMode2 Cardinality
     {
         get { return ViewMode2.Single; }

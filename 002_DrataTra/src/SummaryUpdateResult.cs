@@ -5,7 +5,7 @@ using System;
 /// </summary>
 internal sealed class SummaryUpdateResult : ResultBase
 {
-    private SpacerItem payloadValue;
+    private SpacerItem item;
 
     public SummaryUpdateResult(DatabaseErrorCode code, Exception error) : base(code, error)
     {
@@ -14,14 +14,19 @@ internal sealed class SummaryUpdateResult : ResultBase
     /// <summary>
     /// Creates a successful result holding the data read.
     /// </summary>
-    public SummaryUpdateResult(SpacerItem payloadValue) : base(DatabaseErrorCode.NoError, null)
+    public SummaryUpdateResult(SpacerItem item) : base(DatabaseErrorCode.NoError, null)
     {
-        this.payloadValue = payloadValue;
+        this.item = item;
+    }
+
+    public SpacerItem GetItem()
+    {
+        return this.item;
     }
 
     public override object GetData()
     {
-        return this.payloadValue;
+        return this.item;
     }
 
     public override ViewMode2 GetViewMode()

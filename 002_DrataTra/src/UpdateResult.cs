@@ -5,7 +5,7 @@ using System;
 /// </summary>
 internal sealed class UpdateResult : ResultBase
 {
-    private EmptyContext payloadValue;
+    private EmptyContext context;
 
     public UpdateResult(DatabaseErrorCode code, Exception error) : base(code, error)
     {
@@ -14,14 +14,19 @@ internal sealed class UpdateResult : ResultBase
     /// <summary>
     /// Creates a successful result holding the data read.
     /// </summary>
-    public UpdateResult(EmptyContext payloadValue) : base(DatabaseErrorCode.NoError, null)
+    public UpdateResult(EmptyContext context) : base(DatabaseErrorCode.NoError, null)
     {
-        this.payloadValue = payloadValue;
+        this.context = context;
+    }
+
+    public EmptyContext GetContext()
+    {
+        return this.context;
     }
 
     public override object GetData()
     {
-        return this.payloadValue;
+        return this.context;
     }
 
     public override ViewMode2 GetViewMode()
