@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class RowIndex
 {
-    internal int intresult;
+    internal int rowIndex;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -18,8 +18,34 @@ internal sealed class RowIndex
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public RowIndex(int intresult)
+    public RowIndex(int rowIndex)
     {
-        this.intresult = intresult;
+        this.rowIndex = rowIndex;
+    }
+
+    /// <summary>
+    /// Returns the row index.
+    /// </summary>
+    public int GetRowIndex()
+    {
+        return this.rowIndex;
+    }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.rowIndex);
+    }
+
+    /// <summary>
+    /// Reads a RowIndex written by WriteTo.
+    /// </summary>
+    public static RowIndex ReadFrom(BinaryReader reader)
+    {
+        RowIndex result = new RowIndex();
+        result.rowIndex = reader.ReadInt32();
+        return result;
     }
 }
