@@ -3,13 +3,13 @@ using TortaRo.Common;
 
 internal sealed class TypedValueField : ItemBase
 {
-    internal Memo target;
+    internal CreatedReport target;
 
     public TypedValueField()
     {
     }
 
-    public TypedValueField(ResultCode type, string text, Memo memo) : base(type, text)
+    public TypedValueField(ResultCode type, string text, CreatedReport memo) : base(type, text)
     {
         target = memo;
     }
@@ -18,14 +18,14 @@ internal sealed class TypedValueField : ItemBase
 
     public override object Content => target;
 
-    public Memo GetTarget()
+    public CreatedReport GetTarget()
     {
         return target;
     }
 
     /// <summary>
     /// Each nullable part is preceded by a flag byte, 0 for null and 1 for present. Only the
-    /// target's Id is stored, not the whole Memo.
+    /// target's Id is stored, not the whole CreatedReport.
     /// </summary>
     public void WriteTo(BinaryWriter bw)
     {
@@ -36,7 +36,7 @@ internal sealed class TypedValueField : ItemBase
         else
         {
             bw.Write((byte) 1);
-            bw.Write(target.Id);
+            bw.Write(target.GetId());
         }
         // Stored as an int, so the ResultCode values must stay stable for saved records to load
         // correctly.
@@ -59,7 +59,7 @@ internal sealed class TypedValueField : ItemBase
     }
 
     /// <summary>
-    /// Reads the fields in the same order WriteTo writes them. The Memo rebuilt here has only its
+    /// Reads the fields in the same order WriteTo writes them. The CreatedReport rebuilt here has only its
     /// Id set.
     /// </summary>
     private void deserializeSelf(BinaryReader br)
@@ -70,8 +70,8 @@ internal sealed class TypedValueField : ItemBase
         }
         else
         {
-            target = new Memo();
-            target.Id = br.ReadInt32();
+            target = new CreatedReport();
+            target.id = br.ReadInt32();
         }
         Mode2 = (ResultCode) br.ReadInt32();
         if (br.ReadByte() == 0)
