@@ -15,6 +15,13 @@ internal sealed class AuthRequest : BinaryPayload2
     }
 
     /// <summary>
+    /// Creates the request from its values.
+    /// </summary>
+    public AuthRequest(int revision, byte[] payload) : base(revision, payload)
+    {
+    }
+
+    /// <summary>
     /// Writes the fields, then the revision and the payload; Deserialize reads them back in this order.
     /// </summary>
     public void Serialize(BinaryWriter writer)

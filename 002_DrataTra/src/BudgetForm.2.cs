@@ -148,8 +148,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 // The item id is narrowed to short and the version to byte. Values outside those
                 // ranges wrap silently rather than throwing.
                 collection = DelegateBridge.LoadDirtyRecord(new PrioritizedRecord(
-                        AppContext.GetSession().GetDatabaseId(),
-                        AppContext.GetSession().GetUserId(),
+                        AppContext.GetSession().GetLimit(),
+                        AppContext.GetSession().GetOwnerId(),
                         (short)row.GetItemId(),
                         (byte)row.GetVersion(),
                         true,
@@ -157,17 +157,17 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             }
             else if (edit)
             {
-                collection = DelegateBridge.LoadDateRecord(new DateRecord(
-                        AppContext.GetSession().GetDatabaseId(),
-                        AppContext.GetSession().GetUserId(),
+                collection = DelegateBridge.ConvertDateRecordToDataModel(new DateRecord(
+                        AppContext.GetSession().GetLimit(),
+                        AppContext.GetSession().GetOwnerId(),
                         displayDate.GetPeriodDate(),
                         row.GetIsTemporary()));
             }
             else
             {
                 collection = DelegateBridge.LoadRecord(new PrioritizedRecord(
-                        AppContext.GetSession().GetDatabaseId(),
-                        AppContext.GetSession().GetUserId(),
+                        AppContext.GetSession().GetLimit(),
+                        AppContext.GetSession().GetOwnerId(),
                         (short)row.GetItemId(),
                         (byte)row.GetVersion(),
                         false,
@@ -209,8 +209,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         if (show)
         {
             collection = DelegateBridge.LoadDirtyRecord(new PrioritizedRecord(
-                    AppContext.GetSession().GetDatabaseId(),
-                    AppContext.GetSession().GetUserId(),
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     (short)row.GetItemId(),
                     (byte)row.GetVersion(),
                     true,
@@ -218,17 +218,17 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         }
         else if (edit)
         {
-            collection = DelegateBridge.LoadDateRecord(new DateRecord(
-                    AppContext.GetSession().GetDatabaseId(),
-                    AppContext.GetSession().GetUserId(),
+            collection = DelegateBridge.ConvertDateRecordToDataModel(new DateRecord(
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     displayDate.GetPeriodDate(),
                     row.GetIsTemporary()));
         }
         else
         {
             collection = DelegateBridge.LoadRecord(new PrioritizedRecord(
-                    AppContext.GetSession().GetDatabaseId(),
-                    AppContext.GetSession().GetUserId(),
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     (short)row.GetItemId(),
                     (byte)row.GetVersion(),
                     false,
@@ -418,9 +418,9 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         DataModel collection = null;
         if (OpenKeysA.TryGetValue(batchKey, out _Form))
         {
-            collection = DelegateBridge.LoadSchedule(new ScheduleRecord(
-                    AppContext.GetSession().GetDatabaseId(),
-                    AppContext.GetSession().GetUserId(),
+            collection = DelegateBridge.ConvertScheduleRecordToDataModel(new ScheduleRecord(
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     (short)batchKey.GetYear(),
                     (byte)batchKey.GetMonth(),
                     batchKey.GetPage().GetNumber(),
@@ -442,9 +442,9 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 _Form.Activate();
             return;
         }
-        collection = DelegateBridge.LoadSchedule(new ScheduleRecord(
-                AppContext.GetSession().GetDatabaseId(),
-                AppContext.GetSession().GetUserId(),
+        collection = DelegateBridge.ConvertScheduleRecordToDataModel(new ScheduleRecord(
+                AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(),
                 (short)batchKey.GetYear(),
                 (byte)batchKey.GetMonth(),
                 batchKey.GetPage().GetNumber(),
@@ -490,9 +490,9 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         DataModel collection = null;
         if (OpenKeysB.TryGetValue(ledgerKey, out _Form))
         {
-            collection = DelegateBridge.LoadIndexed(new IndexedRecord(
-                    AppContext.GetSession().GetDatabaseId(),
-                    AppContext.GetSession().GetUserId(),
+            collection = DelegateBridge.ConvertIndexedRecordToDataModel(new IndexedRecord(
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     (short)ledgerKey.GetPartition(),
                     (byte)ledgerKey.GetRevision(),
                     ledgerKey.GetKey().GetNumber(),
@@ -514,9 +514,9 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 _Form.Activate();
             return;
         }
-        collection = DelegateBridge.LoadIndexed(new IndexedRecord(
-                AppContext.GetSession().GetDatabaseId(),
-                AppContext.GetSession().GetUserId(),
+        collection = DelegateBridge.ConvertIndexedRecordToDataModel(new IndexedRecord(
+                AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(),
                 (short)ledgerKey.GetPartition(),
                 (byte)ledgerKey.GetRevision(),
                 ledgerKey.GetKey().GetNumber(),
@@ -562,9 +562,9 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         DataModel response = null;
         if (OpenKeysC.TryGetValue(batchKey, out openedForm))
         {
-            response = DelegateBridge.LoadBatchAlt(new BatchAltRequest(
-                    AppContext.GetSession().GetDatabaseId(),
-                    AppContext.GetSession().GetUserId(),
+            response = DelegateBridge.ConvertBatchAltRequestToDataModel(new BatchAltRequest(
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     (short)batchKey.GetYear(),
                     (byte)batchKey.GetMonth(),
                     batchKey.GetPage().GetNumber(),
@@ -586,9 +586,9 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 openedForm.Activate();
             return;
         }
-        response = DelegateBridge.LoadBatchAlt(new BatchAltRequest(
-                AppContext.GetSession().GetDatabaseId(),
-                AppContext.GetSession().GetUserId(),
+        response = DelegateBridge.ConvertBatchAltRequestToDataModel(new BatchAltRequest(
+                AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(),
                 (short)batchKey.GetYear(),
                 (byte)batchKey.GetMonth(),
                 batchKey.GetPage().GetNumber(),
@@ -633,9 +633,9 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         DataModel collection = null;
         if (OpenKeysD.TryGetValue(ledgerKey, out _Form))
         {
-            collection = DelegateBridge.LoadExtended(new ExtendedDataRecord(
-                    AppContext.GetSession().GetDatabaseId(),
-                    AppContext.GetSession().GetUserId(),
+            collection = DelegateBridge.ConvertExtendedDataRecordToDataModel(new ExtendedDataRecord(
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     (short)ledgerKey.GetPartition(),
                     (byte)ledgerKey.GetRevision(),
                     ledgerKey.GetKey().GetNumber(),
@@ -657,9 +657,9 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 _Form.Activate();
             return;
         }
-        collection = DelegateBridge.LoadExtended(new ExtendedDataRecord(
-                AppContext.GetSession().GetDatabaseId(),
-                AppContext.GetSession().GetUserId(),
+        collection = DelegateBridge.ConvertExtendedDataRecordToDataModel(new ExtendedDataRecord(
+                AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(),
                 (short)ledgerKey.GetPartition(),
                 (byte)ledgerKey.GetRevision(),
                 ledgerKey.GetKey().GetNumber(),
@@ -710,7 +710,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         }
         else
         {
-            varFactRightLevel = AppContext.GetSession().GetAccessLevel(filter.GetListing().GetNumber());
+            varFactRightLevel = AppContext.GetSession().GetDirectionRights(filter.GetListing().GetNumber());
         }
         DataModel response = null;
         BudgetForm openedWindow = null;
@@ -727,9 +727,9 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                     openedWindow.Activate();
                 return openedWindow;
             }
-            response = DelegateBridge.LoadDetail(new IndexedRecord4(
-                    AppContext.GetSession().GetDatabaseId(),
-                    AppContext.GetSession().GetUserId(),
+            response = DelegateBridge.ConvertIndexedRecord4ToDataModel(new IndexedRecord4(
+                    AppContext.GetSession().GetLimit(),
+                    AppContext.GetSession().GetOwnerId(),
                     filter.GetListing().GetNumber(),
                     filter.GetPage().GetNumber(),
                     0,
@@ -769,9 +769,9 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             }
             return openedWindow;
         }
-        response = DelegateBridge.LoadDetail(new IndexedRecord4(
-                AppContext.GetSession().GetDatabaseId(),
-                AppContext.GetSession().GetUserId(),
+        response = DelegateBridge.ConvertIndexedRecord4ToDataModel(new IndexedRecord4(
+                AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(),
                 filter.GetListing().GetNumber(),
                 filter.GetPage().GetNumber(),
                 0,

@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class ConnectionCheckRequest
 {
-    internal int connectionString;
+    internal string connectionString;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -16,10 +16,36 @@ internal sealed class ConnectionCheckRequest
     }
 
     /// <summary>
+    /// Creates the record from its values.
+    /// </summary>
+    public ConnectionCheckRequest(string connectionString)
+    {
+        this.connectionString = connectionString;
+    }
+
+    /// <summary>
     /// Returns the connection string.
     /// </summary>
-    public int GetConnectionString()
+    public string GetConnectionString()
     {
         return this.connectionString;
+    }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        BinaryFieldIO.WriteString(writer, this.connectionString);
+    }
+
+    /// <summary>
+    /// Reads a ConnectionCheckRequest written by WriteTo.
+    /// </summary>
+    public static ConnectionCheckRequest ReadFrom(BinaryReader reader)
+    {
+        ConnectionCheckRequest result = new ConnectionCheckRequest();
+        result.connectionString = BinaryFieldIO.ReadString(reader);
+        return result;
     }
 }

@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class FaultDetail
 {
-    internal int intresult;
+    internal int id;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -18,8 +18,34 @@ internal sealed class FaultDetail
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public FaultDetail(int intresult)
+    public FaultDetail(int id)
     {
-        this.intresult = intresult;
+        this.id = id;
+    }
+
+    /// <summary>
+    /// Returns the id.
+    /// </summary>
+    public int GetId()
+    {
+        return this.id;
+    }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.id);
+    }
+
+    /// <summary>
+    /// Reads a FaultDetail written by WriteTo.
+    /// </summary>
+    public static FaultDetail ReadFrom(BinaryReader reader)
+    {
+        FaultDetail result = new FaultDetail();
+        result.id = reader.ReadInt32();
+        return result;
     }
 }

@@ -52,10 +52,10 @@ internal sealed class FmaSearchForm : CatalogPickerForm
 
         // Only the standalone window listens for change events; dialog instances are short-lived
         // and never register.
-        if (mode == CatalogPickerForm.FormMode.Normal)
+        if (mode == CatalogPickerForm.FormMode.TaskList)
         {
             // 更新イベントを登録
-            AppContext.dom(new EntryAction(OnEntryChanged));
+            AppContext.AddEntryHandler(new EntryAction(OnEntryChanged));
         }
     }
 
@@ -66,7 +66,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
     private void OnEntryChanged(AuditEntry2 entry)
     {
         // Events of other kinds, or arriving while in dialog mode, are ignored.
-        if (GetMode() == CatalogPickerForm.FormMode.Normal && entry.GetKind() == EventKind.CategoryChanged)
+        if (GetMode() == CatalogPickerForm.FormMode.TaskList && entry.GetKind() == EventKind.CategoryChanged)
         {
             // Skips the server round trip when the shown list is still current.
             if (!IsDataStale())
@@ -95,7 +95,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
             // also drops its whole subtree.
             if (!IsFilterSupported() || IsFilterChecked() || !n.GetIsHidden())
             {
-                TreeGridRow row = parent.GetChildRows().kax(n.GetLabel());
+                TreeGridRow row = parent.GetChildRows().AddTextRow(n.GetLabel());
                 row.SetImageIndex(0);
                 row.Tag = n;
 
@@ -120,7 +120,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
     /// <returns></returns>
     protected override bool CanOpen()
     {
-        return AppContext.dno().zjs();
+        return AppContext.GetSession().zjs();
     }
 
     /// <summary>
@@ -131,21 +131,21 @@ internal sealed class FmaSearchForm : CatalogPickerForm
     {
         // The two context values passed here are the same pair used by the delete request below.
         QueryTable fmas = DelegateBridge.ConvertApaToAxc(
-            new BinaryBlob(AppContext.dno().zjm(), AppContext.dno().uho()));
+            new BinaryBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
         // On failure the cached nodes and the grid are both cleared, so no rows from an earlier
         // load survive.
         if (fmas.GetMode() != ResultCode.Success)
         {
-            AppContext.dql(fmas.GetDescription());
+            AppContext.ShowError(fmas.GetDescription());
             maps = null;
-            Grid.dvs().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
         maps = fmas.GetRows();
 
         // Rows are rebuilt from scratch on every load, so repeated reloads never duplicate rows.
-        Grid.dvs().Clear();
+        Grid.GetRootRows().Clear();
         foreach (CategoryNode fma in maps)
         {
             // The excluded ID is checked at top level and at every child level, so its subtree is
@@ -154,7 +154,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
 
             if (!IsFilterSupported() || IsFilterChecked() || !fma.GetIsHidden())
             {
-                TreeGridRow row = Grid.dvs().kax(fma.GetLabel());
+                TreeGridRow row = Grid.GetRootRows().AddTextRow(fma.GetLabel());
                 row.Tag = fma;
                 row.SetImageIndex(0);
 
@@ -180,7 +180,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         // throws.
         if (n == null) return false;
         CategoryNode fma = (CategoryNode)n;
-        return EntryRules.znl(fma.GetOrderIndex());
+        return EntryRules.ShowById(fma.GetOrderIndex());
     }
 
     /// <summary>
@@ -193,11 +193,11 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         if (n == null) return false;
         CategoryNode fma = (CategoryNode)n;
         // The returned bool only reports the server result; the grid is not refreshed here.
-        DescriptorRecord rst = DelegateBridge.ihf(
-            new IndexedBlob3(AppContext.dno().zjm(), AppContext.dno().uho(), fma.GetOrderIndex()));
+        DescriptorRecord rst = DelegateBridge.ConvertIndexedBlob3ToDescriptorRecord(
+            new IndexedBlob3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), fma.GetOrderIndex()));
         if (rst.GetMode() != ResultCode.Success)
         {
-            AppContext.dql(rst.GetDescription());
+            AppContext.ShowError(rst.GetDescription());
             return false;
         }
         return true;
@@ -212,7 +212,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
     {
         // The out value is assigned before the call, so it holds -1 if the call throws.
         id = -1;
-        return EntryRules.znk(out id);
+        return EntryRules.ShowNew(out id);
     }
 
     /// <summary>
@@ -226,7 +226,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         id = -1;
         if (n == null) return false;
         CategoryNode fma = (CategoryNode)n;
-        return EntryRules.zni(fma, out id);
+        return EntryRules.ShowEdit(fma, out id);
     }
     #endregion
 
@@ -244,10 +244,10 @@ internal sealed class FmaSearchForm : CatalogPickerForm
             return;
         }
         // The static field is set before loading so the closed handler can clear it again.
-        window = new FmaSearchForm(CatalogPickerForm.FormMode.Normal);
+        window = new FmaSearchForm(CatalogPickerForm.FormMode.TaskList);
 
         //この子ウインドウのオーナーを設定する
-        window.MdiParent = AppContext.dnn();
+        window.MdiParent = AppContext.GetMainWindow();
 
         // If the first load fails the window is disposed and the field reset, so the next call
         // starts fresh.
@@ -286,7 +286,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         // returns null as an accepted empty choice.
         accepted = true;
 
-        FmaSearchForm form = new FmaSearchForm(CatalogPickerForm.FormMode.Dialog);
+        FmaSearchForm form = new FmaSearchForm(CatalogPickerForm.FormMode.TaskPicker);
         try
         {
             form.exceptFmaId = exceptFmaId;
@@ -303,9 +303,9 @@ internal sealed class FmaSearchForm : CatalogPickerForm
             DialogResult rst = form.ShowDialog();
             if (rst == DialogResult.OK)
             {
-                if (form.Grid.dvw() != null)
+                if (form.Grid.GetCurrentRow() != null)
                 {
-                    return (CategoryNode)(form.Grid.dvw().Tag);
+                    return (CategoryNode)(form.Grid.GetCurrentRow().Tag);
                 }
             }
             else if (rst == DialogResult.Ignore)
@@ -342,7 +342,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         return true;
     }
 
-    protected override bool __ndaf83f8ef404b6a9ff7ca0ad()
+    protected override bool SupportsHiding()
     {
         return true;
     }
@@ -361,10 +361,10 @@ internal sealed class FmaSearchForm : CatalogPickerForm
     {
         // Only the standalone instance clears the shared window field and unregisters, matching
         // the registration in the constructor.
-        if (GetMode() == CatalogPickerForm.FormMode.Normal)
+        if (GetMode() == CatalogPickerForm.FormMode.TaskList)
         {
             window = null;
-            AppContext.don(new EntryAction(OnEntryChanged));
+            AppContext.RemoveEntryHandler(new EntryAction(OnEntryChanged));
         }
     }
 
@@ -397,7 +397,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         // 
         this.Grid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
         this.ColumnSubject});
-        this.Grid.dvy(true);
+        this.Grid.SetShowLines(true);
         // 
         // ColumnSubject
         // 

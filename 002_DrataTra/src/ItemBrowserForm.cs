@@ -26,7 +26,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             this.Text = UiText.BrowserTitle();
             this.UpdateDropState();
             this.InitializeIcons();
-            if (mode == CatalogPickerForm.FormMode.Browse) {
+            if (mode == CatalogPickerForm.FormMode.TaskList) {
                 AppContext.AddEntryHandler(new EntryAction(this.OnEntryLogged));
             }
         }
@@ -39,7 +39,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
         /// catalog-change entry.
         /// </summary>
         private void OnEntryLogged(AuditEntry2 entry) {
-            if (this.GetMode() == CatalogPickerForm.FormMode.Browse && entry.GetKind() == EventKind.CatalogChanged) {
+            if (this.GetMode() == CatalogPickerForm.FormMode.TaskList && entry.GetKind() == EventKind.CatalogChanged) {
                 if (!this.IsDataStale()) {
                     return;
                 }
@@ -96,15 +96,15 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
         /// cleared, so stale rows never stay visible.
         /// </summary>
         protected override bool LoadItems() {
-            TableDefinition2 result = DelegateBridge.GetCatalog(new EntryListRequest(AppContext.GetSession().GetDatabaseId(), AppContext.GetSession().GetUserId()));
+            TableDefinition2 result = DelegateBridge.ConvertEntryListRequestToTableDefinition2(new EntryListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if ((int)result.GetMode() != 0) {
                 AppContext.ShowError(result.GetDescription());
                 this.columnDefinitions = null;
-                Grid.GetRows().Clear();
+                Grid.GetRootRows().Clear();
                 return false;
             }
             this.columnDefinitions = result.GetColumnDefinitions();
-            Grid.GetRows().Clear();
+            Grid.GetRootRows().Clear();
             foreach (Folder folder in result.GetIndexDefinitions()) {
                 System.Nullable<int> excluded;
                 int folderId;
@@ -115,7 +115,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
                         continue;
                     }
                 }
-                TreeGridRow row = Grid.GetRows().AddTextRow(folder.GetName());
+                TreeGridRow row = Grid.GetRootRows().AddTextRow(folder.GetName());
                 row.Tag = (object)folder;
                 row.SetImageIndex(0);
                 row.SetMarked(true);
@@ -125,7 +125,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             // folder trees.
             foreach (ColumnDefinition column in result.GetColumnDefinitions()) {
                 if (this.PassesItemFilter(column)) {
-                    DataRowCollection rows = Grid.GetRows();
+                    DataRowCollection rows = Grid.GetRootRows();
                     object[] values = new object[2];
                     values[0] = column.GetName();
                     values[1] = DateComboHelper.ToSingleLine(column.GetDescription());
@@ -158,7 +158,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
                 return false;
             }
             ColumnDefinition column = (ColumnDefinition)(object)node;
-            LabeledSourceRecord result = DelegateBridge.RemoveColumnDefinition(new CountedRecord2(AppContext.GetSession().GetDatabaseId(), AppContext.GetSession().GetUserId(), column.GetId()));
+            LabeledSourceRecord result = DelegateBridge.ConvertCountedRecord2ToLabeledSourceRecord(new CountedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), column.GetId()));
             if ((int)result.GetMode() != 0) {
                 AppContext.ShowError(result.GetDescription());
                 return false;
@@ -171,7 +171,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
                 return false;
             }
             Folder folder = (Folder)(object)node;
-            ReferenceEntry result = DelegateBridge.CheckFolderDeletable(new SequencedMessage2(AppContext.GetSession().GetDatabaseId(), AppContext.GetSession().GetUserId(), folder.GetId()));
+            ReferenceEntry result = DelegateBridge.ConvertSequencedMessage2ToReferenceEntry(new SequencedMessage2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
             if ((int)result.GetMode() != 0) {
                 AppContext.ShowError(result.GetDescription());
                 return false;
@@ -229,7 +229,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
                 ItemBrowserForm.instance.BringToFront();
                 return;
             }
-            ItemBrowserForm.instance = new ItemBrowserForm(CatalogPickerForm.FormMode.Browse);
+            ItemBrowserForm.instance = new ItemBrowserForm(CatalogPickerForm.FormMode.TaskList);
             ItemBrowserForm.instance.MdiParent = (System.Windows.Forms.Form)AppContext.GetMainForm();
             if (!ItemBrowserForm.instance.LoadCatalog(false)) {
                 ItemBrowserForm.instance.Dispose();
@@ -253,7 +253,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
         /// </summary>
         public static ColumnDefinition SelectItem(System.Nullable<int> selectedId, System.Nullable<int> excludedFolderId, out bool accepted, ItemPredicate filter) {
             accepted = true;
-            ItemBrowserForm form = new ItemBrowserForm(CatalogPickerForm.FormMode.Select);
+            ItemBrowserForm form = new ItemBrowserForm(CatalogPickerForm.FormMode.TaskPicker);
             try {
                 form.excludedFolderId = excludedFolderId;
                 form.ItemFilter = filter;
@@ -294,7 +294,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
         /// method.
         /// </summary>
         private void OnFormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e) {
-            if (this.GetMode() == CatalogPickerForm.FormMode.Browse) {
+            if (this.GetMode() == CatalogPickerForm.FormMode.TaskList) {
                 ItemBrowserForm.instance = null;
                 AppContext.RemoveEntryHandler(new EntryAction(this.OnEntryLogged));
             }
@@ -321,7 +321,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             Folder folder = row.Tag as Folder;
             ScalarRecord folderResult;
             if (folder != null) {
-                folderResult = DelegateBridge.LockFolder(new CountRecord2(AppContext.GetSession().GetDatabaseId(), AppContext.GetSession().GetUserId(), folder.GetId()));
+                folderResult = DelegateBridge.ConvertCountRecord2ToScalarRecord(new CountRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
                 if ((int)folderResult.GetMode() != 0) {
                     AppContext.ShowError(folderResult.GetDescription());
                     return false;
@@ -330,7 +330,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             }
             ColumnDefinition column = row.Tag as ColumnDefinition;
             if (column != null) {
-                TemplateRecord2 columnResult = DelegateBridge.LockColumn(new DeleteRequest2(AppContext.GetSession().GetDatabaseId(), AppContext.GetSession().GetUserId(), column.GetId()));
+                TemplateRecord2 columnResult = DelegateBridge.ConvertDeleteRequest2ToTemplateRecord2(new DeleteRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), column.GetId()));
                 if ((int)columnResult.GetMode() != 0) {
                     AppContext.ShowError(columnResult.GetDescription());
                     return false;
@@ -344,7 +344,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             Folder folder = row.Tag as Folder;
             KeyedTextEntry folderResult;
             if (folder != null) {
-                folderResult = DelegateBridge.DeleteFolder(new CountRecord2(AppContext.GetSession().GetDatabaseId(), AppContext.GetSession().GetUserId(), folder.GetId()));
+                folderResult = DelegateBridge.ConvertCountRecord2ToKeyedTextEntry(new CountRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
                 if ((int)folderResult.GetMode() != 0) {
                     AppContext.ShowError(folderResult.GetDescription());
                 }
@@ -352,7 +352,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             }
             ColumnDefinition column = row.Tag as ColumnDefinition;
             if (column != null) {
-                KeyedTextEntry columnResult = DelegateBridge.DeleteColumn(new DeleteRequest2(AppContext.GetSession().GetDatabaseId(), AppContext.GetSession().GetUserId(), column.GetId()));
+                KeyedTextEntry columnResult = DelegateBridge.ConvertDeleteRequest2ToKeyedTextEntry(new DeleteRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), column.GetId()));
                 if ((int)columnResult.GetMode() != 0) {
                     AppContext.ShowError(columnResult.GetDescription());
                 }
@@ -371,7 +371,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             if (folder != null) {
                 // targetRow.Tag must be a Folder here; a drop onto a column row would dereference
                 // null.
-                result = DelegateBridge.UpdateFolder(new SerializableEntry(AppContext.GetSession().GetDatabaseId(), AppContext.GetSession().GetUserId(), folder.GetId(), folder.GetName(), new System.Nullable<int>(targetFolder.GetId()), false, (string)null));
+                result = DelegateBridge.ConvertSerializableEntryToResultValue(new SerializableEntry(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId(), folder.GetName(), new System.Nullable<int>(targetFolder.GetId()), false, (string)null));
                 if ((int)result.GetMode() != 0) {
                     AppContext.ShowError(result.GetDescription());
                 }
@@ -380,7 +380,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             }
             ColumnDefinition column = sourceRow.Tag as ColumnDefinition;
             if (column != null) {
-                AppContext.ShowMessage(UiText.MoveNotAllowed());
+                AppContext.ShowInfo(UiText.MoveNotAllowed());
             }
         }
 
@@ -425,7 +425,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             this.Grid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
                         this.nameColumn,
                         this.descriptionColumn});
-            this.Grid.SetTreeMode(true);
+            this.Grid.SetShowLines(true);
             this.nameColumn.SetImage(null);
             this.nameColumn.HeaderText = UiText.NameHeader();
             this.nameColumn.Name = ResourceStore.ResolveString(-415591238);

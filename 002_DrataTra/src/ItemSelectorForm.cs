@@ -14,17 +14,17 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 		this.Text = UiText.GetFoldersTitle();
 		UpdateDropState();
 		UpdateButtons();
-		if (mode == CatalogPickerForm.FormMode.Select)
+		if (mode == CatalogPickerForm.FormMode.TaskList)
 		{
 			// Only the non-modal picker listens for audit entries; the FormClosed handler removes
 			// this registration again.
-			AppContext.AddAuditHandler(OnAuditEntry);
+			AppContext.AddEntryHandler(OnAuditEntry);
 		}
 	}
 
 	private void  OnAuditEntry(AuditEntry2 entry)
 	{
-		if (GetMode() == CatalogPickerForm.FormMode.Select)
+		if (GetMode() == CatalogPickerForm.FormMode.TaskList)
 		{
 			if (entry.GetKind() == EventKind.FoldersChanged)
 			{
@@ -82,7 +82,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 			{
 				continue;
 			}
-			TreeGridRow obj = parentRow.GetChildRows().AddRow(l.GetNodeName());
+			TreeGridRow obj = parentRow.GetChildRows().AddTextRow(l.GetNodeName());
 			obj.SetImageIndex(0);
 			obj.Tag = l;
 			if (IsFilterSupported() && l.GetIsHidden())
@@ -96,17 +96,17 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 
 	protected override bool LoadItems()
 	{
-		LoadResult jm = DelegateBridge.LoadFolders(new SelectableRecord(AppContext.GetSession().GetConnection(), AppContext.GetSession().GetBudgetId()));
+		LoadResult jm = DelegateBridge.ConvertSelectableRecordToLoadResult(new SelectableRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		// On failure the rows and cached folders are cleared so no stale tree remains visible.
 		if (jm.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(jm.GetDescription());
 			folders = null;
-			Grid.GetRows().Clear();
+			Grid.GetRootRows().Clear();
 			return false;
 		}
 		folders = jm.GetFolders();
-		Grid.GetRows().Clear();
+		Grid.GetRootRows().Clear();
 		FolderNode[] tmpL;
 		tmpL = folders;
 		for (int i = 0; i < tmpL.Length; i++)
@@ -125,7 +125,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 			{
 				continue;
 			}
-			TreeGridRow obj = Grid.GetRows().AddRow(l.GetNodeName());
+			TreeGridRow obj = Grid.GetRootRows().AddTextRow(l.GetNodeName());
 			obj.Tag = l;
 			obj.SetImageIndex(0);
 			if (IsFilterSupported() && l.GetIsHidden())
@@ -154,7 +154,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 			return false;
 		}
 		FolderNode p = (FolderNode) node;
-		ItemResponse rs = DelegateBridge.DeleteFolder(new ListRequest2(AppContext.GetSession().GetConnection(), AppContext.GetSession().GetBudgetId(), p.GetNodeId()));
+		ItemResponse rs = DelegateBridge.ConvertListRequest2ToItemResponse(new ListRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), p.GetNodeId()));
 		if (rs.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(rs.GetDescription());
@@ -192,7 +192,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 			instance.BringToFront();
 			return ;
 		}
-		instance = new ItemSelectorForm(CatalogPickerForm.FormMode.Select);
+		instance = new ItemSelectorForm(CatalogPickerForm.FormMode.TaskList);
 		instance.MdiParent = AppContext.GetMainForm();
 		if (!instance.LoadCatalog(false))
 		{
@@ -215,7 +215,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 	public static FolderNode SelectItemWithFilter(System.Nullable<int> selectedId, System.Nullable<int> excludeId, out bool cancelled, ItemPredicate filter)
 	{
 		cancelled = true;
-		ItemSelectorForm frm = new ItemSelectorForm(CatalogPickerForm.FormMode.SelectMessage);
+		ItemSelectorForm frm = new ItemSelectorForm(CatalogPickerForm.FormMode.TaskPicker);
 		try
 		{
 			frm.excludedId = excludeId;
@@ -253,7 +253,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 		return true;
 	}
 
-	protected override bool CanExport()
+	protected override bool SupportsHiding()
 	{
 		return true;
 	}
@@ -281,7 +281,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 		//Grid
 		//
 		this.Grid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[]{this.nameColumn});
-		this.Grid.SetShowTreeLines(true);
+		this.Grid.SetShowLines(true);
 		//
 		//nameColumn
 		//
@@ -293,10 +293,10 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 		this.nameColumn.Width = this.nameColumn.GetPreferredWidth(System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
 		this.FormClosed += delegate(object sender, System.Windows.Forms.FormClosedEventArgs args)
 		{
-			if (GetMode() == CatalogPickerForm.FormMode.Select)
+			if (GetMode() == CatalogPickerForm.FormMode.TaskList)
 			{
 				instance = null;
-				AppContext.RemoveAuditHandler(OnAuditEntry);
+				AppContext.RemoveEntryHandler(OnAuditEntry);
 			}
 		};
 		//

@@ -50,12 +50,12 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         UpdateDropState();
         UpdateButtonVisibility();
 
-        if (mode == CatalogPickerForm.FormMode.List)
+        if (mode == CatalogPickerForm.FormMode.TaskList)
         {
             // Only the list window subscribes to global events; the FormClosed handler
             // unsubscribes with a new delegate over the same method, which removes this
             // subscription.
-            AppContext.dom(new EntryAction(OnGlobalEvent));
+            AppContext.AddEntryHandler(new EntryAction(OnGlobalEvent));
         }
     }
 
@@ -67,7 +67,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
     /// </param>
     private void OnGlobalEvent(AuditEntry2 pe)
     {
-        if (GetMode() != CatalogPickerForm.FormMode.List)
+        if (GetMode() != CatalogPickerForm.FormMode.TaskList)
         {
             return;
         }
@@ -96,7 +96,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
     /// </returns>
     protected override bool CanOpen()
     {
-        return AppContext.dno().zju();
+        return AppContext.GetSession().zju();
     }
 
     /// <summary>
@@ -135,7 +135,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
                 continue;
             }
 
-            TreeGridRow dataGridViewRow = row.GetChildRows().kax(a.GetName());
+            TreeGridRow dataGridViewRow = row.GetChildRows().AddTextRow(a.GetName());
             dataGridViewRow.SetImageIndex(0);
             dataGridViewRow.Tag = a;
             if (IsFilterSupported() && a.GetIsHidden())
@@ -157,14 +157,14 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
     protected override bool LoadItems()
     {
         RecordSetTable result =
-            DelegateBridge.ihm(new DataBlockRecord(AppContext.dno().zjm(), AppContext.dno().uho()));
+            DelegateBridge.ConvertDataBlockRecordToRecordSetTable(new DataBlockRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         // Any non-zero mode is a failure; the node array and the grid are both cleared so no stale
         // rows stay visible next to the error message.
         if ((int)result.GetMode() != 0)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             _nodes = null;
-            Grid.dvs().Clear();
+            Grid.GetRootRows().Clear();
 
             return false;
         }
@@ -173,7 +173,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
 
         // Clearing before refilling lets the same method serve both the first load and each
         // reload.
-        Grid.dvs().Clear();
+        Grid.GetRootRows().Clear();
         foreach (var data in _nodes)
         {
             if (_excludedId.HasValue)
@@ -193,7 +193,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
             }
 
             TreeGridRow row =
-                Grid.dvs().kax(data.GetName());
+                Grid.GetRootRows().AddTextRow(data.GetName());
             row.Tag = data;
             row.SetImageIndex(0);
             if (IsFilterSupported() && data.GetIsHidden())
@@ -227,7 +227,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         // here.
         CategoryNode3 categoryNode = (CategoryNode3)e;
 
-        return GroupRules.aaai(categoryNode.GetId());
+        return GroupRules.IsValidCode(categoryNode.GetId());
     }
 
     /// <summary>
@@ -249,14 +249,14 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         CategoryNode3 categoryNode = (CategoryNode3)e;
 
         ItemRecord repositoryResult =
-            DelegateBridge.ihr(new ChannelRequest2(AppContext.dno().zjm(),
-            AppContext.dno().uho()
+            DelegateBridge.ConvertChannelRequest2ToItemRecord(new ChannelRequest2(AppContext.GetSession().GetLimit(),
+            AppContext.GetSession().GetOwnerId()
             , categoryNode.GetId()));
         // A non-zero mode means the removal failed; the description is shown and false leaves the
         // grid unchanged.
         if ((int)repositoryResult.GetMode() != 0)
         {
-            AppContext.dql(repositoryResult.GetDescription());
+            AppContext.ShowError(repositoryResult.GetDescription());
             return false;
         }
 
@@ -277,7 +277,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         // The out value is set before the call so it is defined even if the call returns early;
         // the call overwrites it anyway.
         level = -1;
-        return GroupRules.aaah(out level);
+        return GroupRules.TryGetNextId(out level);
     }
 
     /// <summary>
@@ -302,7 +302,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
 
         CategoryNode3 categoryNode = (CategoryNode3)e;
         return
-            GroupRules.aaaf(categoryNode, out level);
+            GroupRules.TryGetRowId(categoryNode, out level);
     }
 
     /// <summary>
@@ -320,8 +320,8 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
             return;
         }
 
-        _instance = new ItemSelectorForm2(CatalogPickerForm.FormMode.List);
-        _instance.MdiParent = (Form)AppContext.dnn();
+        _instance = new ItemSelectorForm2(CatalogPickerForm.FormMode.TaskList);
+        _instance.MdiParent = (Form)AppContext.GetMainWindow();
 
         // If the first load fails, the half-built form is disposed and the field reset so the next
         // call tries again from scratch.
@@ -385,7 +385,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         caneceled = true;
 
         ItemSelectorForm2 af =
-            new ItemSelectorForm2(CatalogPickerForm.FormMode.Selector);
+            new ItemSelectorForm2(CatalogPickerForm.FormMode.TaskPicker);
         try
         {
             // The exclusion and filter must be set before LoadCatalog, because the tree is built
@@ -403,11 +403,11 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
 
             af.SelectRowById(indexToEdit, false);
             DialogResult r = af.ShowDialog();
-            if (r == DialogResult.OK && af.Grid.dvw() != null)
+            if (r == DialogResult.OK && af.Grid.GetCurrentRow() != null)
             {
                 // The chosen category is the Tag of the current grid row; OK with no current row
                 // falls through to the not-canceled null return.
-                return (CategoryNode3)af.Grid.dvw().Tag;
+                return (CategoryNode3)af.Grid.GetCurrentRow().Tag;
             }
 
             // Ignore returns null with caneceled still true; every other result except OK with a
@@ -456,7 +456,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         return true;
     }
 
-    protected override bool AllowsRefresh()
+    protected override bool SupportsHiding()
     {
         return true;
     }
@@ -481,7 +481,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         ((ISupportInitialize)Grid).BeginInit();
         SuspendLayout();
         Grid.Columns.AddRange(new DataGridViewColumn[] { _nameColumn });
-        Grid.dvy(true);
+        Grid.SetShowLines(true);
         _nameColumn.SetImage(null);
         _nameColumn.HeaderText = UiText.gie();
         _nameColumn.Name = ResourceStore.ResolveString(-415591703);
@@ -490,10 +490,10 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         _nameColumn.Width = _nameColumn.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
         FormClosed += (sender, args) =>
         {
-            if (GetMode() == CatalogPickerForm.FormMode.List)
+            if (GetMode() == CatalogPickerForm.FormMode.TaskList)
             {
                 _instance = null;
-                AppContext.don(new EntryAction(OnGlobalEvent));
+                AppContext.RemoveEntryHandler(new EntryAction(OnGlobalEvent));
             }
         };
         AutoScaleDimensions = new SizeF(6F, 13F);

@@ -52,10 +52,10 @@ internal sealed class LookupService : CatalogPickerForm
 
         // Only the standalone window listens for change events; dialog instances are short-lived
         // and never register.
-        if (mode == CatalogPickerForm.FormMode.Normal)
+        if (mode == CatalogPickerForm.FormMode.TaskList)
         {
             // 更新イベントを登録
-            AppContext.dom(new EntryAction(OnEntryChanged));
+            AppContext.AddEntryHandler(new EntryAction(OnEntryChanged));
         }
     }
 
@@ -66,7 +66,7 @@ internal sealed class LookupService : CatalogPickerForm
     private void OnEntryChanged(AuditEntry2 entry)
     {
         // Events of other kinds, or arriving while in dialog mode, are ignored.
-        if (GetMode() == CatalogPickerForm.FormMode.Normal && entry.GetKind() == EventKind.GroupChanged)
+        if (GetMode() == CatalogPickerForm.FormMode.TaskList && entry.GetKind() == EventKind.GroupChanged)
         {
             // Skips the server round trip when the shown list is still current.
             if (!IsDataStale())
@@ -95,7 +95,7 @@ internal sealed class LookupService : CatalogPickerForm
             // also drops its whole subtree.
             if (!IsFilterSupported() || IsFilterChecked() || !n.GetIsHidden())
             {
-                TreeGridRow row = parent.GetChildRows().kax(n.GetName());
+                TreeGridRow row = parent.GetChildRows().AddTextRow(n.GetName());
                 row.SetImageIndex(0);
                 row.Tag = n;
 
@@ -119,7 +119,7 @@ internal sealed class LookupService : CatalogPickerForm
     /// <returns></returns>
     protected override bool CanOpen()
     {
-        return AppContext.dno().zjq();
+        return AppContext.GetSession().zjq();
     }
 
     /// <summary>
@@ -129,22 +129,22 @@ internal sealed class LookupService : CatalogPickerForm
     protected override bool LoadItems()
     {
         TableRecord result = DelegateBridge.ConvertQkToFe(
-            new PayloadRecord5(AppContext.dno().zjm(), AppContext.dno().uho()));
+            new PayloadRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
         // On failure the cached nodes and the grid are both cleared, so no rows from an earlier
         // load survive.
         if (result.GetMode() != ResultCode.Success)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             maps = null;
-            Grid.dvs().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
 
         this.maps = result.GetItems();
 
         // Rows are rebuilt from scratch on every load, so repeated reloads never duplicate rows.
-        Grid.dvs().Clear();
+        Grid.GetRootRows().Clear();
         foreach (GroupNode map in this.maps)
         {
             // The excluded ID is compared against GetLevel at top level and at every child level.
@@ -152,7 +152,7 @@ internal sealed class LookupService : CatalogPickerForm
 
             if (!IsFilterSupported() || IsFilterChecked() || !map.GetIsHidden())
             {
-                TreeGridRow row = Grid.dvs().kax(map.GetName());
+                TreeGridRow row = Grid.GetRootRows().AddTextRow(map.GetName());
                 row.Tag = map;
                 row.SetImageIndex(0);
 
@@ -191,10 +191,10 @@ internal sealed class LookupService : CatalogPickerForm
         GroupNode map = (GroupNode)n;
         // The returned bool only reports the server result; the grid is not refreshed here.
         ObjectNode rst = DelegateBridge.ConvertAzcToAhv(
-            new BinaryRecord(AppContext.dno().zjm(), AppContext.dno().uho(), map.GetLevel()));
+            new BinaryRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), map.GetLevel()));
         if (rst.GetMode() != ResultCode.Success)
         {
-            AppContext.dql(rst.GetDescription());
+            AppContext.ShowError(rst.GetDescription());
             return false;
         }
         return true;
@@ -240,10 +240,10 @@ internal sealed class LookupService : CatalogPickerForm
             window.BringToFront();
             return;
         }
-        window = new LookupService(CatalogPickerForm.FormMode.Normal);
+        window = new LookupService(CatalogPickerForm.FormMode.TaskList);
 
         //この子ウインドウのオーナーを設定する
-        window.MdiParent = AppContext.dnn();
+        window.MdiParent = AppContext.GetMainWindow();
 
         // If the first load fails the window is disposed and the field reset, so the next call
         // starts fresh.
@@ -282,7 +282,7 @@ internal sealed class LookupService : CatalogPickerForm
         // returns null as an accepted empty choice.
         accepted = true;
 
-        LookupService form = new LookupService(CatalogPickerForm.FormMode.Dialog);
+        LookupService form = new LookupService(CatalogPickerForm.FormMode.TaskPicker);
         try
         {
             form.exceptMapId = exceptMapId;
@@ -299,9 +299,9 @@ internal sealed class LookupService : CatalogPickerForm
             DialogResult rst = form.ShowDialog();
             if (rst == DialogResult.OK)
             {
-                if (form.Grid.dvw() != null)
+                if (form.Grid.GetCurrentRow() != null)
                 {
-                    return (GroupNode)(form.Grid.dvw().Tag);
+                    return (GroupNode)(form.Grid.GetCurrentRow().Tag);
                 }
             }
             else if (rst == DialogResult.Ignore)
@@ -343,10 +343,10 @@ internal sealed class LookupService : CatalogPickerForm
     {
         // Only the standalone instance clears the shared window field and unregisters, matching
         // the registration in the constructor.
-        if (GetMode() == CatalogPickerForm.FormMode.Normal)
+        if (GetMode() == CatalogPickerForm.FormMode.TaskList)
         {
             window = null;
-            AppContext.don(new EntryAction(OnEntryChanged));
+            AppContext.RemoveEntryHandler(new EntryAction(OnEntryChanged));
         }
     }
 
@@ -355,7 +355,7 @@ internal sealed class LookupService : CatalogPickerForm
         return true;
     }
 
-    protected override bool __ndaf83f8ef404b6a9ff7ca0ad()
+    protected override bool SupportsHiding()
     {
         return true;
     }
@@ -393,7 +393,7 @@ internal sealed class LookupService : CatalogPickerForm
         // 
         this.Grid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
         this.ColumnSubject});
-        this.Grid.dvy(true);
+        this.Grid.SetShowLines(true);
         // 
         // ColumnSubject
         // 

@@ -256,8 +256,8 @@ internal sealed class PaymentEntryDialog : DialogBase
         // InitializeComponent must run before any control field is touched.
         InitializeComponent();
 
-        caption = UiText.PaymentTitle();
-        this.Text = caption;
+        TitleText = UiText.PaymentTitle();
+        this.Text = TitleText;
         // The date defaults to 30 Nov 2015. OnDialogLoad later limits the picker to November 2015.
         this.datePicker.Value = new DateTime(2015, 11, 30);
 
@@ -297,8 +297,8 @@ internal sealed class PaymentEntryDialog : DialogBase
 
         InitializeComponent();
 
-        caption = UiText.PaymentTitle();
-        this.Text = caption;
+        TitleText = UiText.PaymentTitle();
+        this.Text = TitleText;
         this.datePicker.Value = DateTime.Now.Date;
 
         this.Load += new EventHandler(this.OnDialogLoad);
@@ -323,9 +323,9 @@ internal sealed class PaymentEntryDialog : DialogBase
 
         if (!AppContext.GetSession().HasFullAccess())
         {
-            if (AppContext.GetSession().GetIncomeMode() == EditMode2.Edit || AppContext.GetSession().GetIncomeMode() == EditMode2.EditAndReady)
+            if (AppContext.GetSession().GetIncomeRights() == EditMode2.Edit || AppContext.GetSession().GetIncomeRights() == EditMode2.EditAndReady)
             {
-                if (AppContext.GetSession().GetExpenditureMode() == EditMode2.None || AppContext.GetSession().GetExpenditureMode() == EditMode2.View)
+                if (AppContext.GetSession().GetExpenseRights() == EditMode2.None || AppContext.GetSession().GetExpenseRights() == EditMode2.View)
                 {
                     // This stays -1 when no direction in the list maps to the wanted type.
                     int index = -1;
@@ -350,9 +350,9 @@ internal sealed class PaymentEntryDialog : DialogBase
         // sets the combo.
         if (!AppContext.GetSession().HasFullAccess())
         {
-            if (AppContext.GetSession().GetExpenditureMode() == EditMode2.Edit || AppContext.GetSession().GetExpenditureMode() == EditMode2.EditAndReady)
+            if (AppContext.GetSession().GetExpenseRights() == EditMode2.Edit || AppContext.GetSession().GetExpenseRights() == EditMode2.EditAndReady)
             {
-                if (AppContext.GetSession().GetIncomeMode() == EditMode2.None || AppContext.GetSession().GetIncomeMode() == EditMode2.View)
+                if (AppContext.GetSession().GetIncomeRights() == EditMode2.None || AppContext.GetSession().GetIncomeRights() == EditMode2.View)
                 {
                     int index = -1;
                     int currentIndex = 0;
@@ -381,14 +381,14 @@ internal sealed class PaymentEntryDialog : DialogBase
     {
         if (this.listing == null)
         {
-            caption = UiText.PaymentTitle();
-            this.Text = caption;
+            TitleText = UiText.PaymentTitle();
+            this.Text = TitleText;
         }
         else
         {
             this.listingNumber = new Nullable<int>(this.listing.GetNumber());
-            caption = String.Format(UiText.PaymentTitleForListing(), this.listing.GetTitle());
-            this.Text = caption;
+            TitleText = String.Format(UiText.PaymentTitleForListing(), this.listing.GetTitle());
+            this.Text = TitleText;
         }
 
         // A default direction is applied only to new payments made outside a listing.
@@ -441,7 +441,7 @@ internal sealed class PaymentEntryDialog : DialogBase
 
     private bool ValidateDirection()
     {
-        return RequireSelection(this.directionComboBox, UiText.DirectionLabel());
+        return ValidateRequired(this.directionComboBox, UiText.DirectionLabel());
     }
 
     private bool ValidateNotes()
@@ -482,14 +482,14 @@ internal sealed class PaymentEntryDialog : DialogBase
         // for the caller.
         if (GetEditMode() == EditMode.Create)
         {
-            int year = AppContext.GetSession().GetYear();
-            byte[] sessionToken = AppContext.GetSession().GetSessionToken();
+            int year = AppContext.GetSession().GetLimit();
+            byte[] sessionToken = AppContext.GetSession().GetOwnerId();
 
             String number = this.numberTextBox.Text;
             DateTime date = this.datePicker.Value;
 
             // The date is truncated to midnight so any time of day from the picker is not stored.
-            TicketResult result = DelegateBridge.AddPayment(new DocumentRecord(year, sessionToken, number, date.Date, (int)this.directionComboBox.SelectedValue, this.notesTextBox.Text, this.listingNumber));
+            TicketResult result = DelegateBridge.ConvertDocumentRecordToTicketResult(new DocumentRecord(year, sessionToken, number, date.Date, (int)this.directionComboBox.SelectedValue, this.notesTextBox.Text, this.listingNumber));
 
             if (result.GetMode() != ResultCode.Success)
             {
@@ -498,14 +498,14 @@ internal sealed class PaymentEntryDialog : DialogBase
             }
 
             this.savedId = result.GetTicket().GetId();
-            this.hasPendingChanges = false;
+            this.DataModified = false;
             return true;
         }
 
         if (GetEditMode() == EditMode.Edit)
         {
-            int year = AppContext.GetSession().GetYear();
-            byte[] sessionToken = AppContext.GetSession().GetSessionToken();
+            int year = AppContext.GetSession().GetLimit();
+            byte[] sessionToken = AppContext.GetSession().GetOwnerId();
 
             int documentId = this.document.GetId();
             String number = this.numberTextBox.Text;
@@ -513,7 +513,7 @@ internal sealed class PaymentEntryDialog : DialogBase
 
             // The update carries number, date and notes only. The direction is fixed once the
             // payment exists.
-            ReferenceNode result = DelegateBridge.UpdatePayment(new DatedRecord(year, sessionToken, documentId, number, date.Date, this.notesTextBox.Text));
+            ReferenceNode result = DelegateBridge.ConvertDatedRecordToReferenceNode(new DatedRecord(year, sessionToken, documentId, number, date.Date, this.notesTextBox.Text));
 
             if (result.GetMode() != ResultCode.Success)
             {
@@ -522,7 +522,7 @@ internal sealed class PaymentEntryDialog : DialogBase
             }
 
             this.savedId = this.document.GetId();
-            this.hasPendingChanges = false;
+            this.DataModified = false;
 
             // Linked records are updated only when the day actually changed. They receive both the
             // new and the old date, plus the listing number when there is a listing.
@@ -535,7 +535,7 @@ internal sealed class PaymentEntryDialog : DialogBase
                     ownerNumber = new Nullable<int>(this.listing.GetNumber());
                 }
 
-                AppContext.UpdateLinkedDate(this.document.GetId(), this.datePicker.Value.Date, this.document.GetDate(), ownerNumber, false);
+                AppContext.NotifyEntriesSaved(this.document.GetId(), this.datePicker.Value.Date, this.document.GetDate(), ownerNumber, false);
             }
 
             return true;
@@ -558,7 +558,7 @@ internal sealed class PaymentEntryDialog : DialogBase
         paymentId = -1;
 
         // An id of -1 fetches only the list of directions, with no existing payment.
-        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), -1));
+        GroupNode2 group = DelegateBridge.ConvertVersionedMessageToGroupNode2(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), -1));
 
         if (group.GetMode() != ResultCode.Success)
         {
@@ -590,7 +590,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     {
         paymentId = -1;
 
-        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), -1));
+        GroupNode2 group = DelegateBridge.ConvertVersionedMessageToGroupNode2(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), -1));
 
         if (group.GetMode() != ResultCode.Success)
         {
@@ -619,7 +619,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     public static bool EditById(int documentId)
     {
         // Fetches both the header of this payment and the directions list in one call.
-        GroupNode2 group = DelegateBridge.GetPayments(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), documentId));
+        GroupNode2 group = DelegateBridge.ConvertVersionedMessageToGroupNode2(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), documentId));
 
         if (group.GetMode() != ResultCode.Success)
         {
@@ -647,7 +647,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     {
         if (GetEditMode() == EditMode.Edit)
         {
-            DelegateBridge.DeletePayment(new VersionedMessage(AppContext.GetSession().GetYear(), AppContext.GetSession().GetSessionToken(), this.document.GetId()));
+            DelegateBridge.ConvertVersionedMessageToKeyedTextEntry(new VersionedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.document.GetId()));
         }
     }
 
@@ -682,7 +682,7 @@ internal sealed class PaymentEntryDialog : DialogBase
         numberTextBox.Name = ResourceStore.ResolveString(-415589558);
         numberTextBox.Size = new Size(117, 20);
         numberTextBox.TabIndex = 0;
-        numberTextBox.TextChanged += new EventHandler(OnValueChanged);
+        numberTextBox.TextChanged += new EventHandler(OnInputChanged);
         numberTextBox.MaxLength = 100;
         dateLabel.AutoSize = true;
         dateLabel.Name = ResourceStore.ResolveString(-415589525);
@@ -694,13 +694,13 @@ internal sealed class PaymentEntryDialog : DialogBase
         datePicker.Name = ResourceStore.ResolveString(-415589625);
         datePicker.Size = new Size(117, 20);
         datePicker.TabIndex = 1;
-        datePicker.ValueChanged += new EventHandler(OnValueChanged);
+        datePicker.ValueChanged += new EventHandler(OnInputChanged);
         directionComboBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
         directionComboBox.Location = new Point(5, 70);
         directionComboBox.Name = ResourceStore.ResolveString(-415589577);
         directionComboBox.Size = new Size(117, 20);
         directionComboBox.TabIndex = 2;
-        directionComboBox.SelectedIndexChanged += new EventHandler(OnValueChanged);
+        directionComboBox.SelectedIndexChanged += new EventHandler(OnInputChanged);
         directionComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
         directionComboBox.ValueMember = ResourceStore.ResolveString(-415591841);
         directionComboBox.DisplayMember = ResourceStore.ResolveString(-415591833);
@@ -719,25 +719,25 @@ internal sealed class PaymentEntryDialog : DialogBase
         notesTextBox.Name = ResourceStore.ResolveString(-415589493);
         notesTextBox.Size = new Size(117, 45);
         notesTextBox.TabIndex = 3;
-        notesTextBox.TextChanged += new EventHandler(OnValueChanged);
+        notesTextBox.TextChanged += new EventHandler(OnInputChanged);
         notesTextBox.MaxLength = 1024;
         notesTextBox.Multiline = true;
-        labelsPanel.Controls.Add(numberLabel);
-        controlsPanel.Controls.Add(numberTextBox);
-        labelsPanel.Controls.Add(dateLabel);
-        controlsPanel.Controls.Add(datePicker);
-        labelsPanel.Controls.Add(directionLabel);
-        controlsPanel.Controls.Add(directionComboBox);
-        labelsPanel.Controls.Add(notesLabel);
-        controlsPanel.Controls.Add(notesTextBox);
+        labelPanel.Controls.Add(numberLabel);
+        inputPanel.Controls.Add(numberTextBox);
+        labelPanel.Controls.Add(dateLabel);
+        inputPanel.Controls.Add(datePicker);
+        labelPanel.Controls.Add(directionLabel);
+        inputPanel.Controls.Add(directionComboBox);
+        labelPanel.Controls.Add(notesLabel);
+        inputPanel.Controls.Add(notesTextBox);
         this.AutoScaleDimensions = new SizeF(6f, 13f);
-        acceptButton.TabIndex = 4;
+        okButton.TabIndex = 4;
         cancelButton.TabIndex = 5;
         this.AutoScaleMode = AutoScaleMode.Font;
         this.ClientSize = new Size(450, 205);
         this.Name = ResourceStore.ResolveString(-415589465);
         this.Text = ResourceStore.ResolveString(-415589465);
-        ApplyLayout();
+        ArrangeRows();
         RegisterInput(numberTextBox);
         RegisterInput(datePicker);
         RegisterInput(directionComboBox);

@@ -93,12 +93,12 @@ public sealed class ResultsDialog : Form
 
     private void PreviewGrid()
     {
-        AppContext.PreviewGrid(dgvResults, Text);
+        AppContext.PrintGridPreview(dgvResults, Text);
     }
 
     private void FindInGrid()
     {
-        GridFinder.Find(dgvResults);
+        GridFinder.Show(dgvResults);
     }
 
     private void OnBtnCopyClick(object sender, EventArgs e)

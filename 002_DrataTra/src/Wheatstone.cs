@@ -461,7 +461,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
         this.Text = UiText.GetSubAccountsTitle();
         this.UpdateDropState();
         this.UpdateButtons();
-        if ((mode == CatalogPickerForm.FormMode.for_view_only)) {
+        if ((mode == CatalogPickerForm.FormMode.TaskList)) {
             AppContext.AddEntryHandler(new EntryAction(this.OnEntry));
         }
     }
@@ -474,7 +474,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
     /// catalog is skipped, which avoids rebuilding the tree on every update.
     /// </summary>
     private void OnEntry(AuditEntry2 entry) {
-        if (((this.GetMode() == CatalogPickerForm.FormMode.for_view_only) 
+        if (((this.GetMode() == CatalogPickerForm.FormMode.TaskList) 
                     && (entry.GetKind() == EventKind.BudgetDataUpdated))) {
             if ((this.IsDataStale() == false)) {
                 return;
@@ -508,7 +508,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
             if (((this.IsFilterSupported() == false) 
                         || ((this.IsFilterChecked() == true) 
                         || (child.GetIsHidden() == false)))) {
-                TreeGridRow row = parentRow.GetChildRows().AddRow(child.GetName());
+                TreeGridRow row = parentRow.GetChildRows().AddTextRow(child.GetName());
                 row.SetImageIndex(0);
                 row.Tag = child;
                 if ((this.IsFilterSupported() && (child.GetIsHidden() == true))) {
@@ -524,15 +524,15 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
     /// previous budget is never left on screen.
     /// </summary>
     protected override bool LoadItems() {
-        DataResponse2 response = DelegateBridge.LoadNodes(new BinaryBlob2(AppContext.GetSession().GetConnection(), AppContext.GetSession().GetBudgetId()));
+        DataResponse2 response = DelegateBridge.ConvertBinaryBlob2ToDataResponse2(new BinaryBlob2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if ((response.GetMode() != ResultCode.Success)) {
             AppContext.ShowError(response.GetDescription());
             this.nodes = null;
-            this.Grid.GetRows().Clear();
+            this.Grid.GetRootRows().Clear();
             return false;
         }
         this.nodes = response.GetNodes();
-        this.Grid.GetRows().Clear();
+        this.Grid.GetRootRows().Clear();
         // The top level applies the same exclusion and hidden rules as AddChildRows, so the two
         // loops must change together.
         foreach (TreeNode2 node in this.nodes) {
@@ -547,7 +547,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
             if (((this.IsFilterSupported() == false) 
                         || ((this.IsFilterChecked() == true) 
                         || (node.GetIsHidden() == false)))) {
-                TreeGridRow row = this.Grid.GetRows().AddRow(node.GetName());
+                TreeGridRow row = this.Grid.GetRootRows().AddTextRow(node.GetName());
                 row.Tag = node;
                 row.SetImageIndex(0);
                 if ((this.IsFilterSupported() && (node.GetIsHidden() == true))) {
@@ -572,7 +572,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
             return false;
         }
         TreeNode2 node = ((TreeNode2)(item));
-        AttachmentLink result = DelegateBridge.DeleteNode(new SavedRecord(AppContext.GetSession().GetConnection(), AppContext.GetSession().GetBudgetId(), node.GetId()));
+        AttachmentLink result = DelegateBridge.ConvertSavedRecordToAttachmentLink(new SavedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
         if ((result.GetMode() != ResultCode.Success)) {
             AppContext.ShowError(result.GetDescription());
             return false;
@@ -605,7 +605,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
             SelectionGridForm.instance.BringToFront();
             return;
         }
-        SelectionGridForm.instance = new SelectionGridForm(CatalogPickerForm.FormMode.for_view_only);
+        SelectionGridForm.instance = new SelectionGridForm(CatalogPickerForm.FormMode.TaskList);
         SelectionGridForm.instance.MdiParent = AppContext.GetMainForm();
         if ((SelectionGridForm.instance.LoadCatalog(false) == false)) {
             SelectionGridForm.instance.Dispose();
@@ -626,7 +626,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
     /// </summary>
     public static TreeNode2 SelectWith(System.Nullable<int> selectedId, System.Nullable<int> excludedId, out bool found, ItemPredicate filter) {
         found = true;
-        SelectionGridForm form = new SelectionGridForm(CatalogPickerForm.FormMode.for_selection);
+        SelectionGridForm form = new SelectionGridForm(CatalogPickerForm.FormMode.TaskPicker);
         try {
             form.excludedId = excludedId;
             form.ItemFilter = filter;
@@ -668,7 +668,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    protected override bool IsTreeView() {
+    protected override bool IsTreeMode() {
         return true;
     }
     
@@ -692,7 +692,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
         System.Windows.Forms.DataGridViewColumn[] newColumns = new System.Windows.Forms.DataGridViewColumn[1];
         newColumns[0] = this.nameColumn;
         columns.AddRange(newColumns);
-        this.Grid.SetTreeMode(true);
+        this.Grid.SetShowLines(true);
         this.nameColumn.SetImage(null);
         this.nameColumn.HeaderText = UiText.GetNameHeader();
         this.nameColumn.Name = ResourceStore.ResolveString(-415539191);
@@ -700,7 +700,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
         this.nameColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
         this.nameColumn.Width = (this.nameColumn.GetPreferredWidth(System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells, false) + 5);
         this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(((object sender, System.Windows.Forms.FormClosedEventArgs args) => {
-                    if ((this.GetMode() == CatalogPickerForm.FormMode.for_view_only)) {
+                    if ((this.GetMode() == CatalogPickerForm.FormMode.TaskList)) {
                         SelectionGridForm.instance = null;
                         AppContext.RemoveEntryHandler(new EntryAction(this.OnEntry));
                     }

@@ -19,7 +19,7 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
     private bool isNoteMode = false;                                                       // true si en mode note, false si en mode projet
     private System.ComponentModel.IContainer components = null;
 
-    public YearPickerDialog(bool pNote) : base(CatalogPickerForm.FormMode.CreateNew)
+    public YearPickerDialog(bool pNote) : base(CatalogPickerForm.FormMode.TaskPicker)
     {
         isNoteMode = pNote;
 
@@ -140,7 +140,7 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
         // warning and is reset. The reset fires this handler again, which then passes.
         if ((int)(this.yearComboBox.SelectedItem) != 2015)
         {
-            AppContext.ShowInformation(UiText.ExportWarningSerie1());
+            AppContext.ShowInfo(UiText.ExportWarningSerie1());
             this.yearComboBox.SelectedItem = 2015;
             return;
         }
@@ -160,7 +160,7 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
         // refreshes.
         if (this.serieComboBox.SelectedIndex != 10)
         {
-            AppContext.ShowInformation(UiText.ExportWarningSerie2());
+            AppContext.ShowInfo(UiText.ExportWarningSerie2());
             this.serieComboBox.SelectedIndex = 10;
             return;
         }
@@ -186,7 +186,7 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
         this.selectedYear = (int)this.yearComboBox.SelectedItem;
         // Rows are matched against the note numbers the server returns for the current period,
         // scenario, series, year and mode.
-        TableResult4 ret_load_note = DelegateBridge.GetBudgetNotes(new ConfigRequest4(AppContext.GetSession().GetPeriodId(), AppContext.GetSession().GetScenarioId(), idserie, this.selectedYear, pproj));
+        TableResult4 ret_load_note = DelegateBridge.GetBudgetNotes(new ConfigRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), idserie, this.selectedYear, pproj));
 
         // On a server error the icons keep their previous state.
         if (ret_load_note.GetMode() != ResultCode.Success)
@@ -218,7 +218,7 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
             }
         }
 
-        this.Grid.RefreshVerticalLabel();
+        this.Grid.ExpandAll();
     }
 
     protected override bool CanOpen() { return false; }
@@ -255,10 +255,10 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
             DialogResult result = exportdlg.ShowDialog();
             if (result == DialogResult.OK)
             {
-                if (exportdlg.Grid.GetSelectedRecord() != null)
+                if (exportdlg.Grid.GetCurrentRow() != null)
                 {
                     BatchKey2 res = new BatchKey2();
-                    res.SetHeader((PageRecord)exportdlg.Grid.GetSelectedRecord().Tag);
+                    res.SetHeader((PageRecord)exportdlg.Grid.GetCurrentRow().Tag);
 
                     // In note mode this value is read here but replaced by 0 at 243.
                     int idserie = DateComboHelper.GetSelectedMonth(exportdlg.serieComboBox, false);

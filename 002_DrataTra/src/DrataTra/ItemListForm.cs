@@ -22,8 +22,8 @@ namespace DrataTra {
 			Text = UiText.fyo();
 			UpdateDropState();
 			UpdateButtons();
-			if (mode == CatalogPickerForm.FormMode.List) {
-				AppContext.dom(new EntryAction(OnEntryChanged));
+			if (mode == CatalogPickerForm.FormMode.TaskList) {
+				AppContext.AddEntryHandler(new EntryAction(OnEntryChanged));
 			}
 		}
 
@@ -31,7 +31,7 @@ namespace DrataTra {
 		/// Reloads only on FMA updates, and only when the data is stale.
 		/// </summary>
 		private void OnEntryChanged(AuditEntry2 entry) {
-			if (GetMode() == CatalogPickerForm.FormMode.List) {
+			if (GetMode() == CatalogPickerForm.FormMode.TaskList) {
 				if (entry.GetKind() == EventKind.FMAUpdate) {
 					if (!IsDataStale()) {
 						return;
@@ -42,7 +42,7 @@ namespace DrataTra {
 		}
 
 		protected override bool CanOpen() {
-			return AppContext.dno().zjv();
+			return AppContext.GetSession().zjv();
 		}
 
 		/// <summary>
@@ -62,7 +62,7 @@ namespace DrataTra {
 					}
 				}
 				if (!IsFilterSupported() || IsFilterChecked() || !child.GetIsHidden()) {
-					TreeGridRow row = parentRow.GetChildRows().kax(child.GetTitle());
+					TreeGridRow row = parentRow.GetChildRows().AddTextRow(child.GetTitle());
 					row.SetImageIndex(0);
 					row.Tag = child;
 					if (IsFilterSupported() && child.GetIsHidden()) {
@@ -77,15 +77,15 @@ namespace DrataTra {
 		/// On failure the grid is cleared and nodes set to null, so old rows never stay on screen.
 		/// </summary>
 		protected override bool LoadItems() {
-			RecordTable table = DelegateBridge.ihy(new PayloadRecord3(AppContext.dno().zjm(), AppContext.dno().uho()));
+			RecordTable table = DelegateBridge.ConvertPayloadRecord3ToRecordTable(new PayloadRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 			if (table.dct() != 0) {
-				AppContext.dql(table.dcv());
+				AppContext.ShowError(table.dcv());
 				nodes = null;
-				Grid.dvs().Clear();
+				Grid.GetRootRows().Clear();
 				return false;
 			}
 			nodes = table.GetRows();
-			Grid.dvs().Clear();
+			Grid.GetRootRows().Clear();
 			foreach (NavigationNode node in nodes) {
 				if (excludedId.HasValue) {
 					int? excluded = excludedId;
@@ -95,7 +95,7 @@ namespace DrataTra {
 					}
 				}
 				if (!IsFilterSupported() || IsFilterChecked() || !node.GetIsHidden()) {
-					TreeGridRow row = Grid.dvs().kax(node.GetTitle());
+					TreeGridRow row = Grid.GetRootRows().AddTextRow(node.GetTitle());
 					row.Tag = node;
 					row.SetImageIndex(0);
 					if (IsFilterSupported() && node.GetIsHidden()) {
@@ -121,9 +121,9 @@ namespace DrataTra {
 				return false;
 			}
 			NavigationNode node = (NavigationNode)item;
-			ValueEntry result = DelegateBridge.iid(new ListRequest(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetId()));
+			ValueEntry result = DelegateBridge.ConvertListRequestToValueEntry(new ListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
 			if (result.dct() != 0) {
-				AppContext.dql(result.dcv());
+				AppContext.ShowError(result.dcv());
 				return false;
 			}
 			return true;
@@ -153,8 +153,8 @@ namespace DrataTra {
 				instance.BringToFront();
 				return;
 			}
-			instance = new ItemListForm(CatalogPickerForm.FormMode.List);
-			instance.MdiParent = AppContext.dnn();
+			instance = new ItemListForm(CatalogPickerForm.FormMode.TaskList);
+			instance.MdiParent = AppContext.GetMainWindow();
 			if (!instance.LoadCatalog(false)) {
 				instance.Dispose();
 				instance = null;
@@ -173,7 +173,7 @@ namespace DrataTra {
 		/// </summary>
 		public static NavigationNode SelectItemWithFilter(int? selectedId, int? excludeId, out bool selected, ItemPredicate filter) {
 			selected = true;
-			ItemListForm form = new ItemListForm(CatalogPickerForm.FormMode.Select);
+			ItemListForm form = new ItemListForm(CatalogPickerForm.FormMode.TaskPicker);
 			try {
 				form.excludedId = excludeId;
 				form.ItemFilter = filter;
@@ -183,8 +183,8 @@ namespace DrataTra {
 				}
 				form.SelectRowById(selectedId, false);
 				DialogResult result = form.ShowDialog();
-				if (result == DialogResult.OK && form.Grid.dvw() != null) {
-					return (NavigationNode)form.Grid.dvw().Tag;
+				if (result == DialogResult.OK && form.Grid.GetCurrentRow() != null) {
+					return (NavigationNode)form.Grid.GetCurrentRow().Tag;
 				}
 				if (result == DialogResult.Ignore) {
 					return null;
@@ -207,9 +207,9 @@ namespace DrataTra {
 		}
 
 		private void HandleFormClosed(object sender, FormClosedEventArgs e) {
-			if (GetMode() == CatalogPickerForm.FormMode.List) {
+			if (GetMode() == CatalogPickerForm.FormMode.TaskList) {
 				instance = null;
-				AppContext.don(new EntryAction(OnEntryChanged));
+				AppContext.RemoveEntryHandler(new EntryAction(OnEntryChanged));
 			}
 		}
 
@@ -217,7 +217,7 @@ namespace DrataTra {
 			return true;
 		}
 
-		protected override bool __ndaf83f8ef404b6a9ff7ca0ad() {
+		protected override bool SupportsHiding() {
 			return true;
 		}
 
@@ -237,7 +237,7 @@ namespace DrataTra {
 			((System.ComponentModel.ISupportInitialize)Grid).BeginInit();
 			SuspendLayout();
 			Grid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { nameColumn });
-			Grid.dvy(true);
+			Grid.SetShowLines(true);
 			nameColumn.SetImage(null);
 			nameColumn.HeaderText = UiText.gie();
 			nameColumn.Name = ResourceStore.ResolveString(-415590778);
