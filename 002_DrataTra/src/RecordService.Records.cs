@@ -553,7 +553,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            PayGroupListResult result = GetStore().ReadRecordList(request, scope);
+            NodeListResult result = GetStore().ReadRecordList(request, scope);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -729,7 +729,7 @@ internal sealed partial class RecordService
         }
         try
         {
-            PayGroupInsertResult result = GetStore().InsertEntryWithId(request, scope);
+            InsertIdResult result = GetStore().InsertEntryWithId(request, scope);
             if (result.HasError())
             {
                 ErrorInfo error = BuildErrorResult(result);
@@ -841,7 +841,7 @@ internal sealed partial class RecordService
                 ErrorInfo error = BuildErrorResult(result);
                 return new TableSchema(error.GetCode(), error.GetMessage(), null, null);
             }
-            PayGroupListResult groups = GetStore().ReadRecordList(new ValueBlob(request.GetRevision(), request.GetPayload()), scope);
+            NodeListResult groups = GetStore().ReadRecordList(new ValueBlob(request.GetRevision(), request.GetPayload()), scope);
             if (groups.HasError())
             {
                 ErrorInfo error = BuildErrorResult(groups);
