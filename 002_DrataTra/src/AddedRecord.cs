@@ -6,39 +6,18 @@ using System.IO;
 /// </summary>
 internal sealed class AddedRecord
 {
-    internal int rowid;
-    internal System.DateTime columnid;
-    internal int? resolvestring;
+    internal int rowId;
+    internal System.DateTime date;
+    internal int? groupId;
     internal decimal amount;
     internal decimal balance;
-    internal string tostring;
-    internal string tostring2;
-    internal string tostring3;
+    internal string memo;
+    internal string category;
+    internal string status;
     internal bool isPosted;
-    internal int? id;
-    internal int? resolvestring2;
-    internal int resolvestring3;
-    internal int parentId;
-    internal int date;
-    internal int groupId;
-    internal int memo;
-    internal int category;
-    internal int status;
-    internal int referenceId;
-    internal int secondaryId;
+    internal int? referenceId;
+    internal int? secondaryId;
     internal int flags;
-    internal int aavx;
-    internal System.DateTime aavy;
-    internal int aavz;
-    internal decimal aawa;
-    internal decimal aawb;
-    internal string aawc;
-    internal string aawd;
-    internal string aawe;
-    internal bool aawf;
-    internal int aawg;
-    internal int aawh;
-    internal int aawi;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -50,20 +29,44 @@ internal sealed class AddedRecord
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public AddedRecord(int rowid, System.DateTime columnid, int? resolvestring, decimal amount, decimal balance, string tostring, string tostring2, string tostring3, bool isPosted, int? id, int? resolvestring2, int resolvestring3)
+    public AddedRecord(int rowId, System.DateTime date, int? groupId, decimal amount, decimal balance, string memo, string category, string status, bool isPosted, int? referenceId, int? secondaryId, int flags)
     {
-        this.rowid = rowid;
-        this.columnid = columnid;
-        this.resolvestring = resolvestring;
+        this.rowId = rowId;
+        this.date = date;
+        this.groupId = groupId;
         this.amount = amount;
         this.balance = balance;
-        this.tostring = tostring;
-        this.tostring2 = tostring2;
-        this.tostring3 = tostring3;
+        this.memo = memo;
+        this.category = category;
+        this.status = status;
         this.isPosted = isPosted;
-        this.id = id;
-        this.resolvestring2 = resolvestring2;
-        this.resolvestring3 = resolvestring3;
+        this.referenceId = referenceId;
+        this.secondaryId = secondaryId;
+        this.flags = flags;
+    }
+
+    /// <summary>
+    /// Returns the row id.
+    /// </summary>
+    public int GetParentId()
+    {
+        return this.rowId;
+    }
+
+    /// <summary>
+    /// Returns the date.
+    /// </summary>
+    public System.DateTime GetDate()
+    {
+        return this.date;
+    }
+
+    /// <summary>
+    /// Returns the group id, or null.
+    /// </summary>
+    public int? GetGroupId()
+    {
+        return this.groupId;
     }
 
     /// <summary>
@@ -83,41 +86,9 @@ internal sealed class AddedRecord
     }
 
     /// <summary>
-    /// Returns the is posted.
-    /// </summary>
-    public bool GetIsPosted()
-    {
-        return this.isPosted;
-    }
-
-    /// <summary>
-    /// Returns the parent id.
-    /// </summary>
-    public int GetParentId()
-    {
-        return this.parentId;
-    }
-
-    /// <summary>
-    /// Returns the date.
-    /// </summary>
-    public int GetDate()
-    {
-        return this.date;
-    }
-
-    /// <summary>
-    /// Returns the group id.
-    /// </summary>
-    public int GetGroupId()
-    {
-        return this.groupId;
-    }
-
-    /// <summary>
     /// Returns the memo.
     /// </summary>
-    public int GetMemo()
+    public string GetMemo()
     {
         return this.memo;
     }
@@ -125,7 +96,7 @@ internal sealed class AddedRecord
     /// <summary>
     /// Returns the category.
     /// </summary>
-    public int GetCategory()
+    public string GetCategory()
     {
         return this.category;
     }
@@ -133,23 +104,31 @@ internal sealed class AddedRecord
     /// <summary>
     /// Returns the status.
     /// </summary>
-    public int GetStatus()
+    public string GetStatus()
     {
         return this.status;
     }
 
     /// <summary>
-    /// Returns the reference id.
+    /// Returns the posted flag.
     /// </summary>
-    public int GetReferenceId()
+    public bool GetIsPosted()
+    {
+        return this.isPosted;
+    }
+
+    /// <summary>
+    /// Returns the document id, or null.
+    /// </summary>
+    public int? GetReferenceId()
     {
         return this.referenceId;
     }
 
     /// <summary>
-    /// Returns the secondary id.
+    /// Returns the secondary id, or null.
     /// </summary>
-    public int GetSecondaryId()
+    public int? GetSecondaryId()
     {
         return this.secondaryId;
     }
@@ -167,39 +146,18 @@ internal sealed class AddedRecord
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.rowid);
-        writer.Write(this.columnid.ToBinary());
-        BinaryFieldIO.WriteNullableInt(writer, this.resolvestring);
+        writer.Write(this.rowId);
+        writer.Write(this.date.ToBinary());
+        BinaryFieldIO.WriteNullableInt(writer, this.groupId);
         writer.Write(this.amount);
         writer.Write(this.balance);
-        BinaryFieldIO.WriteString(writer, this.tostring);
-        BinaryFieldIO.WriteString(writer, this.tostring2);
-        BinaryFieldIO.WriteString(writer, this.tostring3);
+        BinaryFieldIO.WriteString(writer, this.memo);
+        BinaryFieldIO.WriteString(writer, this.category);
+        BinaryFieldIO.WriteString(writer, this.status);
         writer.Write(this.isPosted);
-        BinaryFieldIO.WriteNullableInt(writer, this.id);
-        BinaryFieldIO.WriteNullableInt(writer, this.resolvestring2);
-        writer.Write(this.resolvestring3);
-        writer.Write(this.parentId);
-        writer.Write(this.date);
-        writer.Write(this.groupId);
-        writer.Write(this.memo);
-        writer.Write(this.category);
-        writer.Write(this.status);
-        writer.Write(this.referenceId);
-        writer.Write(this.secondaryId);
+        BinaryFieldIO.WriteNullableInt(writer, this.referenceId);
+        BinaryFieldIO.WriteNullableInt(writer, this.secondaryId);
         writer.Write(this.flags);
-        writer.Write(this.aavx);
-        writer.Write(this.aavy.ToBinary());
-        writer.Write(this.aavz);
-        writer.Write(this.aawa);
-        writer.Write(this.aawb);
-        BinaryFieldIO.WriteString(writer, this.aawc);
-        BinaryFieldIO.WriteString(writer, this.aawd);
-        BinaryFieldIO.WriteString(writer, this.aawe);
-        writer.Write(this.aawf);
-        writer.Write(this.aawg);
-        writer.Write(this.aawh);
-        writer.Write(this.aawi);
     }
 
     /// <summary>
@@ -208,39 +166,18 @@ internal sealed class AddedRecord
     public static AddedRecord ReadFrom(BinaryReader reader)
     {
         AddedRecord result = new AddedRecord();
-        result.rowid = reader.ReadInt32();
-        result.columnid = System.DateTime.FromBinary(reader.ReadInt64());
-        result.resolvestring = BinaryFieldIO.ReadNullableInt(reader);
+        result.rowId = reader.ReadInt32();
+        result.date = System.DateTime.FromBinary(reader.ReadInt64());
+        result.groupId = BinaryFieldIO.ReadNullableInt(reader);
         result.amount = reader.ReadDecimal();
         result.balance = reader.ReadDecimal();
-        result.tostring = BinaryFieldIO.ReadString(reader);
-        result.tostring2 = BinaryFieldIO.ReadString(reader);
-        result.tostring3 = BinaryFieldIO.ReadString(reader);
+        result.memo = BinaryFieldIO.ReadString(reader);
+        result.category = BinaryFieldIO.ReadString(reader);
+        result.status = BinaryFieldIO.ReadString(reader);
         result.isPosted = reader.ReadBoolean();
-        result.id = BinaryFieldIO.ReadNullableInt(reader);
-        result.resolvestring2 = BinaryFieldIO.ReadNullableInt(reader);
-        result.resolvestring3 = reader.ReadInt32();
-        result.parentId = reader.ReadInt32();
-        result.date = reader.ReadInt32();
-        result.groupId = reader.ReadInt32();
-        result.memo = reader.ReadInt32();
-        result.category = reader.ReadInt32();
-        result.status = reader.ReadInt32();
-        result.referenceId = reader.ReadInt32();
-        result.secondaryId = reader.ReadInt32();
+        result.referenceId = BinaryFieldIO.ReadNullableInt(reader);
+        result.secondaryId = BinaryFieldIO.ReadNullableInt(reader);
         result.flags = reader.ReadInt32();
-        result.aavx = reader.ReadInt32();
-        result.aavy = System.DateTime.FromBinary(reader.ReadInt64());
-        result.aavz = reader.ReadInt32();
-        result.aawa = reader.ReadDecimal();
-        result.aawb = reader.ReadDecimal();
-        result.aawc = BinaryFieldIO.ReadString(reader);
-        result.aawd = BinaryFieldIO.ReadString(reader);
-        result.aawe = BinaryFieldIO.ReadString(reader);
-        result.aawf = reader.ReadBoolean();
-        result.aawg = reader.ReadInt32();
-        result.aawh = reader.ReadInt32();
-        result.aawi = reader.ReadInt32();
         return result;
     }
 }

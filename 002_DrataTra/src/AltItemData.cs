@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class AltItemData
 {
     internal bool value0;
-    internal int value1;
+    internal string value1;
     internal int id;
     internal string name;
     internal int? number;
@@ -23,7 +23,7 @@ internal sealed class AltItemData
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public AltItemData(bool value0, int value1, int id, string name, int? number, string descriptionValue)
+    public AltItemData(bool value0, string value1, int id, string name, int? number, string descriptionValue)
     {
         this.value0 = value0;
         this.value1 = value1;
@@ -39,7 +39,7 @@ internal sealed class AltItemData
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.value0);
-        writer.Write(this.value1);
+        BinaryFieldIO.WriteString(writer, this.value1);
         writer.Write(this.id);
         BinaryFieldIO.WriteString(writer, this.name);
         BinaryFieldIO.WriteNullableInt(writer, this.number);
@@ -53,7 +53,7 @@ internal sealed class AltItemData
     {
         AltItemData result = new AltItemData();
         result.value0 = reader.ReadBoolean();
-        result.value1 = reader.ReadInt32();
+        result.value1 = BinaryFieldIO.ReadString(reader);
         result.id = reader.ReadInt32();
         result.name = BinaryFieldIO.ReadString(reader);
         result.number = BinaryFieldIO.ReadNullableInt(reader);

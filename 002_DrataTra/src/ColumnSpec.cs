@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class ColumnSpec
 {
     internal bool value0;
-    internal int value1;
+    internal string value1;
     internal int intid;
     internal string strname;
     internal int? intsortorder;
@@ -29,7 +29,7 @@ internal sealed class ColumnSpec
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ColumnSpec(bool value0, int value1, int intid, string strname, int? intsortorder, string strdescription)
+    public ColumnSpec(bool value0, string value1, int intid, string strname, int? intsortorder, string strdescription)
     {
         this.value0 = value0;
         this.value1 = value1;
@@ -45,7 +45,7 @@ internal sealed class ColumnSpec
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.value0);
-        writer.Write(this.value1);
+        BinaryFieldIO.WriteString(writer, this.value1);
         writer.Write(this.intid);
         BinaryFieldIO.WriteString(writer, this.strname);
         BinaryFieldIO.WriteNullableInt(writer, this.intsortorder);
@@ -65,7 +65,7 @@ internal sealed class ColumnSpec
     {
         ColumnSpec result = new ColumnSpec();
         result.value0 = reader.ReadBoolean();
-        result.value1 = reader.ReadInt32();
+        result.value1 = BinaryFieldIO.ReadString(reader);
         result.intid = reader.ReadInt32();
         result.strname = BinaryFieldIO.ReadString(reader);
         result.intsortorder = BinaryFieldIO.ReadNullableInt(reader);

@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class ComplexInfo
 {
     internal bool value0;
-    internal int value1;
+    internal string value1;
     internal int groupId;
     internal string groupName;
     internal int? accountantId;
@@ -31,7 +31,7 @@ internal sealed class ComplexInfo
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ComplexInfo(bool value0, int value1, int groupId, string groupName, int? accountantId, string accountantName, string strnote)
+    public ComplexInfo(bool value0, string value1, int groupId, string groupName, int? accountantId, string accountantName, string strnote)
     {
         this.value0 = value0;
         this.value1 = value1;
@@ -80,7 +80,7 @@ internal sealed class ComplexInfo
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.value0);
-        writer.Write(this.value1);
+        BinaryFieldIO.WriteString(writer, this.value1);
         writer.Write(this.groupId);
         BinaryFieldIO.WriteString(writer, this.groupName);
         BinaryFieldIO.WriteNullableInt(writer, this.accountantId);
@@ -102,7 +102,7 @@ internal sealed class ComplexInfo
     {
         ComplexInfo result = new ComplexInfo();
         result.value0 = reader.ReadBoolean();
-        result.value1 = reader.ReadInt32();
+        result.value1 = BinaryFieldIO.ReadString(reader);
         result.groupId = reader.ReadInt32();
         result.groupName = BinaryFieldIO.ReadString(reader);
         result.accountantId = BinaryFieldIO.ReadNullableInt(reader);

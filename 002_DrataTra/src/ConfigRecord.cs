@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class ConfigRecord
 {
     internal bool value0;
-    internal int value1;
+    internal string value1;
     internal int aayhValue;
     internal string title;
     internal int? aayjValue;
@@ -36,7 +36,7 @@ internal sealed class ConfigRecord
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ConfigRecord(bool value0, int value1, int aayhValue, string title, int? aayjValue, string aayiValue, int? aaylValue, string aaykValue, string aaymValue)
+    public ConfigRecord(bool value0, string value1, int aayhValue, string title, int? aayjValue, string aayiValue, int? aaylValue, string aaykValue, string aaymValue)
     {
         this.value0 = value0;
         this.value1 = value1;
@@ -119,7 +119,7 @@ internal sealed class ConfigRecord
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.value0);
-        writer.Write(this.value1);
+        BinaryFieldIO.WriteString(writer, this.value1);
         writer.Write(this.aayhValue);
         BinaryFieldIO.WriteString(writer, this.title);
         BinaryFieldIO.WriteNullableInt(writer, this.aayjValue);
@@ -146,7 +146,7 @@ internal sealed class ConfigRecord
     {
         ConfigRecord result = new ConfigRecord();
         result.value0 = reader.ReadBoolean();
-        result.value1 = reader.ReadInt32();
+        result.value1 = BinaryFieldIO.ReadString(reader);
         result.aayhValue = reader.ReadInt32();
         result.title = BinaryFieldIO.ReadString(reader);
         result.aayjValue = BinaryFieldIO.ReadNullableInt(reader);

@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class DetailRecord3
 {
     internal bool value0;
-    internal int value1;
+    internal string value1;
     internal int id;
     internal string name;
     internal int? parentid;
@@ -29,7 +29,7 @@ internal sealed class DetailRecord3
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public DetailRecord3(bool value0, int value1, int id, string name, int? parentid, string descriptionValue)
+    public DetailRecord3(bool value0, string value1, int id, string name, int? parentid, string descriptionValue)
     {
         this.value0 = value0;
         this.value1 = value1;
@@ -45,7 +45,7 @@ internal sealed class DetailRecord3
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.value0);
-        writer.Write(this.value1);
+        BinaryFieldIO.WriteString(writer, this.value1);
         writer.Write(this.id);
         BinaryFieldIO.WriteString(writer, this.name);
         BinaryFieldIO.WriteNullableInt(writer, this.parentid);
@@ -65,7 +65,7 @@ internal sealed class DetailRecord3
     {
         DetailRecord3 result = new DetailRecord3();
         result.value0 = reader.ReadBoolean();
-        result.value1 = reader.ReadInt32();
+        result.value1 = BinaryFieldIO.ReadString(reader);
         result.id = reader.ReadInt32();
         result.name = BinaryFieldIO.ReadString(reader);
         result.parentid = BinaryFieldIO.ReadNullableInt(reader);

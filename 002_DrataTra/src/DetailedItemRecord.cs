@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class DetailedItemRecord
 {
     internal bool value0;
-    internal int value1;
+    internal string value1;
     internal int id;
     internal string label;
     internal int? groupid;
@@ -45,7 +45,7 @@ internal sealed class DetailedItemRecord
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public DetailedItemRecord(bool value0, int value1, int id, string label, int? groupid, string descriptionValue, int width, int height, int depth, string groupname, string code, string name, string direction, string body)
+    public DetailedItemRecord(bool value0, string value1, int id, string label, int? groupid, string descriptionValue, int width, int height, int depth, string groupname, string code, string name, string direction, string body)
     {
         this.value0 = value0;
         this.value1 = value1;
@@ -77,7 +77,7 @@ internal sealed class DetailedItemRecord
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.value0);
-        writer.Write(this.value1);
+        BinaryFieldIO.WriteString(writer, this.value1);
         writer.Write(this.id);
         BinaryFieldIO.WriteString(writer, this.label);
         BinaryFieldIO.WriteNullableInt(writer, this.groupid);
@@ -113,7 +113,7 @@ internal sealed class DetailedItemRecord
     {
         DetailedItemRecord result = new DetailedItemRecord();
         result.value0 = reader.ReadBoolean();
-        result.value1 = reader.ReadInt32();
+        result.value1 = BinaryFieldIO.ReadString(reader);
         result.id = reader.ReadInt32();
         result.label = BinaryFieldIO.ReadString(reader);
         result.groupid = BinaryFieldIO.ReadNullableInt(reader);

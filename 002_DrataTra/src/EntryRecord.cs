@@ -23,8 +23,8 @@ internal sealed class EntryRecord : BinaryPayload2
     internal int ttwValue;
     internal int tucValue;
     internal int tudValue;
-    internal int criteriaId;
-    internal int configId;
+    internal int? criteriaId;
+    internal int? configId;
     internal int key;
     internal int ttvValue;
     internal int ckuValue;
@@ -171,7 +171,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Returns the criteria id.
     /// </summary>
-    public int GetCriteriaId()
+    public int? GetCriteriaId()
     {
         return this.criteriaId;
     }
@@ -179,7 +179,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Returns the config id.
     /// </summary>
-    public int GetConfigId()
+    public int? GetConfigId()
     {
         return this.configId;
     }
@@ -230,8 +230,8 @@ internal sealed class EntryRecord : BinaryPayload2
         writer.Write(this.ttwValue);
         writer.Write(this.tucValue);
         writer.Write(this.tudValue);
-        writer.Write(this.criteriaId);
-        writer.Write(this.configId);
+        BinaryFieldIO.WriteNullableInt(writer, this.criteriaId);
+        BinaryFieldIO.WriteNullableInt(writer, this.configId);
         writer.Write(this.key);
         writer.Write(this.ttvValue);
         writer.Write(this.ckuValue);
@@ -277,8 +277,8 @@ internal sealed class EntryRecord : BinaryPayload2
         result.ttwValue = reader.ReadInt32();
         result.tucValue = reader.ReadInt32();
         result.tudValue = reader.ReadInt32();
-        result.criteriaId = reader.ReadInt32();
-        result.configId = reader.ReadInt32();
+        result.criteriaId = BinaryFieldIO.ReadNullableInt(reader);
+        result.configId = BinaryFieldIO.ReadNullableInt(reader);
         result.key = reader.ReadInt32();
         result.ttvValue = reader.ReadInt32();
         result.ckuValue = reader.ReadInt32();

@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class ItemSummary
 {
     internal bool value0;
-    internal int value1;
+    internal string value1;
     internal int id;
     internal string name;
 
@@ -21,7 +21,7 @@ internal sealed class ItemSummary
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ItemSummary(bool value0, int value1, int id, string name)
+    public ItemSummary(bool value0, string value1, int id, string name)
     {
         this.value0 = value0;
         this.value1 = value1;
@@ -35,7 +35,7 @@ internal sealed class ItemSummary
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.value0);
-        writer.Write(this.value1);
+        BinaryFieldIO.WriteString(writer, this.value1);
         writer.Write(this.id);
         BinaryFieldIO.WriteString(writer, this.name);
     }
@@ -47,7 +47,7 @@ internal sealed class ItemSummary
     {
         ItemSummary result = new ItemSummary();
         result.value0 = reader.ReadBoolean();
-        result.value1 = reader.ReadInt32();
+        result.value1 = BinaryFieldIO.ReadString(reader);
         result.id = reader.ReadInt32();
         result.name = BinaryFieldIO.ReadString(reader);
         return result;

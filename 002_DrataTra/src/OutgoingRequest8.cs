@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class OutgoingRequest8 : BinaryPayload2
 {
     internal string name;
-    internal string optionalCode;
+    internal int? optionalCode;
     internal string comment;
 
     /// <summary>
@@ -28,7 +28,7 @@ internal sealed class OutgoingRequest8 : BinaryPayload2
     /// <summary>
     /// Returns the optional code.
     /// </summary>
-    public string GetOptionalCode()
+    public int? GetOptionalCode()
     {
         return this.optionalCode;
     }
@@ -47,7 +47,7 @@ internal sealed class OutgoingRequest8 : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         BinaryFieldIO.WriteString(writer, this.name);
-        BinaryFieldIO.WriteString(writer, this.optionalCode);
+        BinaryFieldIO.WriteNullableInt(writer, this.optionalCode);
         BinaryFieldIO.WriteString(writer, this.comment);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -60,7 +60,7 @@ internal sealed class OutgoingRequest8 : BinaryPayload2
     {
         OutgoingRequest8 result = new OutgoingRequest8();
         result.name = BinaryFieldIO.ReadString(reader);
-        result.optionalCode = BinaryFieldIO.ReadString(reader);
+        result.optionalCode = BinaryFieldIO.ReadNullableInt(reader);
         result.comment = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

@@ -440,7 +440,7 @@ internal sealed partial class RecordRepository : IReportingService {
         return null;
     }
     /// <summary>
-    /// Each stored blob is split into two parts by RecordLocks.Unpack and written back under its
+    /// Each stored blob is split into two parts by RecordLocks.Split and written back under its
     /// own id. The first failure stops the import, and rows already written stay written.
     /// </summary>
     private InternalError ImportBlobs(System.Data.Common.DbConnection connection) {
@@ -450,7 +450,7 @@ internal sealed partial class RecordRepository : IReportingService {
             return rows.Error();
         }
         foreach (IdBlobRow row in rows.Rows()) {
-            LockRelease parts = RecordLocks.Unpack(row.GetData());
+            LockRelease parts = RecordLocks.Split(row.GetData());
             InternalError error = InsertBlob(connection, parts.GetFirstPart(), parts.GetSecondPart(), row.GetId());
             if (error != null) {
                 return error;

@@ -166,7 +166,7 @@ internal sealed partial class RecordRepository : IReportingService
             database.AddParameter(command, ResourceStore.ResolveString(-415748123), request.GetTitle());
             // A missing code is sent as DBNull.Value because a null parameter value is not stored
             // as SQL NULL.
-            database.AddParameter(command, ResourceStore.ResolveString(-415751922), request.GetCode().HasValue ? (object)request.GetCode() : DBNull.Value);
+            database.AddParameter(command, ResourceStore.ResolveString(-415751922), request.GetSelectedId().HasValue ? (object)request.GetSelectedId() : DBNull.Value);
             object description;
             if (request.GetDescription() == null)
             {

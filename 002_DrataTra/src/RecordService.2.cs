@@ -419,10 +419,10 @@ internal sealed partial class RecordService
         if( string.IsNullOrEmpty( e.GetTitle() ) )
             return new TaggedPayload( ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076(), null );
 
-        if( ExportOptions.IsValidLayout(e.GetTargetLayout()) == false )
+        if( ExportOptions.IsValidLayout(e.GetScope()) == false )
             return new TaggedPayload(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076(), null);
 
-        if (ExportOptions.IsValidLayout(e.GetSourceLayout()) == false)
+        if (ExportOptions.IsValidLayout(e.GetMode()) == false)
             return new TaggedPayload(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076(), null);
 
         if( ExportOptions.IsValidMode(e.GetType())== false )
@@ -434,13 +434,13 @@ internal sealed partial class RecordService
         if(e.GetItems() == null )
             return new TaggedPayload(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076(), null);
 
-        if( ExportOptions.IsValidMode(e.GetViewMode())== false )
+        if( ExportOptions.IsValidMode(e.GetStatus())== false )
             return new TaggedPayload(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076(), null);
 
-        if( ExportOptions.IsValidMode(e.GetEditMode()) == false )
+        if( ExportOptions.IsValidMode(e.GetCategory()) == false )
             return new TaggedPayload(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076(), null);
 
-        if( ExportOptions.IsValidMode(e.GetStatusMode())== false )
+        if( ExportOptions.IsValidMode(e.GetKind())== false )
             return new TaggedPayload(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076(), null);
 
         if( transaction == null )
@@ -552,9 +552,9 @@ internal sealed partial class RecordService
 
             // Null value lists are skipped, so no rows are written for those groups. An empty list
             // has the same effect.
-            if( e.GetWeights() != null )
+            if( e.GetOrderA() != null )
             {
-                foreach( int period in e.GetWeights() )
+                foreach( int period in e.GetOrderA() )
                 {
                     ret = GetStore().AddByCode( e.GetVersion(), period, transaction );
                     if( ret.HasError() )
@@ -565,9 +565,9 @@ internal sealed partial class RecordService
                 }
             }
 
-            if( e.GetWidths() != null )
+            if( e.GetOrderC() != null )
             {
-                foreach( int drill in e.GetWidths() )
+                foreach( int drill in e.GetOrderC() )
                 {
                     ret = GetStore().AddByTitle( e.GetVersion(), drill, transaction );
                     if( ret.HasError() )
@@ -578,9 +578,9 @@ internal sealed partial class RecordService
                 }
             }
 
-            if( e.GetOffsets() != null )
+            if( e.GetOrderB() != null )
             {
-                foreach( int options in e.GetOffsets() )
+                foreach( int options in e.GetOrderB() )
                 {
                     ret = GetStore().AddByOwner( e.GetVersion(), options, transaction );
                     if( ret.HasError() )
@@ -591,9 +591,9 @@ internal sealed partial class RecordService
                 }
             }
 
-            if( e.GetHeights() != null )
+            if( e.GetOrderD() != null )
             {
-                foreach( int scope in e.GetHeights() )
+                foreach( int scope in e.GetOrderD() )
                 {
                     ret = GetStore().AddByType( e.GetVersion(), scope, transaction );
                     if( ret.HasError() )
@@ -604,9 +604,9 @@ internal sealed partial class RecordService
                 }
             }
 
-            if( e.GetRows() != null )
+            if( e.GetOrderF() != null )
             {
-                foreach( int verbs in e.GetRows() )
+                foreach( int verbs in e.GetOrderF() )
                 {
                     ret = GetStore().AddByGroup( e.GetVersion(), verbs, transaction );
                     if( ret.HasError() )
@@ -617,9 +617,9 @@ internal sealed partial class RecordService
                 }
             }
 
-            if( e.GetColumns() != null )
+            if( e.GetOrderE() != null )
             {
-                foreach( int verbKeywords in e.GetColumns() )
+                foreach( int verbKeywords in e.GetOrderE() )
                 {
                     ret = GetStore().AddByName( e.GetVersion(), verbKeywords, transaction );
                     if( ret.HasError() )
@@ -656,58 +656,58 @@ internal sealed partial class RecordService
                         e.GetVersion(),
                         e.GetTitle(),
                         e.GetDescription(),
-                        e.GetSetting01(),
-                        e.GetSetting02(),
-                        e.GetSetting03(),
-                        e.GetSetting05(),
-                        e.GetSetting06(),
-                        e.GetSetting07(),
-                        e.GetStatusMode(),
-                        e.GetSetting08(),
-                        e.GetEditMode(),
-                        e.GetSetting09(),
-                        e.GetSourceLayout(),
-                        e.GetViewMode(),
-                        e.GetTargetLayout(),
-                        e.GetSetting11(),
-                        e.GetSetting12(),
-                        e.GetSetting10(),
+                        e.GetIsActive(),
+                        e.GetIsVisible(),
+                        e.GetIsLocked(),
+                        e.GetIsRequired(),
+                        e.GetIsMultiline(),
+                        e.GetIsSearchable(),
+                        e.GetKind(),
+                        e.GetIsHidden(),
+                        e.GetCategory(),
+                        e.GetIsSealed(),
+                        e.GetMode(),
+                        e.GetStatus(),
+                        e.GetScope(),
+                        e.GetIsReadOnly(),
+                        e.GetIsEnabled(),
+                        e.GetIsShared(),
                         dirty.GetAccount().GetOwnerId(),
                         e.GetType(),
-                        e.GetSetting04(),
-                        e.GetSetting13(),
-                        e.GetSetting14(),
-                        e.GetSetting15(),
-                        e.GetSetting16(),
-                        e.GetSetting17(),
-                        e.GetSetting18(),
-                        e.GetSetting19(),
-                        e.GetSetting20(),
-                        e.GetSetting21(),
-                        e.GetSetting22(),
-                        e.GetSetting23(),
-                        e.GetSetting24(),
-                        e.GetSetting25(),
-                        e.GetSetting26(),
-                        e.GetSetting27(),
-                        e.GetSetting28(),
-                        e.GetSetting29(),
-                        e.GetSetting30(),
-                        e.GetSetting31(),
-                        e.GetSetting32(),
-                        e.GetSetting33()
+                        e.GetOption01(),
+                        e.GetIsExported(),
+                        e.GetOption02(),
+                        e.GetOption03(),
+                        e.GetOption04(),
+                        e.GetOption05(),
+                        e.GetOption06(),
+                        e.GetOption07(),
+                        e.GetOption08(),
+                        e.GetOption09(),
+                        e.GetOption10(),
+                        e.GetOption11(),
+                        e.GetOption12(),
+                        e.GetOption13(),
+                        e.GetOption14(),
+                        e.GetOption15(),
+                        e.GetOption16(),
+                        e.GetOption17(),
+                        e.GetOption18(),
+                        e.GetOption19(),
+                        e.GetOption20(),
+                        e.GetOption21()
                         );
                     meas.SetItems( e.GetItems() );
                     meas.SetParts( e.GetRules() );
                     // Null lists become empty arrays, so cached sessions never hold null lists.
                     // The mapping matches CheckOutRecord: weights to Indexes, offsets to Offsets,
                     // widths to Lengths, heights to Weights, columns to Ranks and rows to Keys.
-                    meas.SetIndexes(e.GetWeights() == null ? new int[0] : e.GetWeights() );
-                    meas.SetOffsets(e.GetOffsets() == null ? new int[0] : e.GetOffsets() );
-                    meas.SetLengths(e.GetWidths() == null ? new int[0] : e.GetWidths() );
-                    meas.SetWeights(e.GetHeights() == null ? new int[0] : e.GetHeights() );
-                    meas.SetRanks(e.GetColumns() == null ? new int[0] : e.GetColumns() );
-                    meas.SetKeys(e.GetRows() == null ? new int[0] : e.GetRows() );
+                    meas.SetIndexes(e.GetOrderA() == null ? new int[0] : e.GetOrderA() );
+                    meas.SetOffsets(e.GetOrderB() == null ? new int[0] : e.GetOrderB() );
+                    meas.SetLengths(e.GetOrderC() == null ? new int[0] : e.GetOrderC() );
+                    meas.SetWeights(e.GetOrderD() == null ? new int[0] : e.GetOrderD() );
+                    meas.SetRanks(e.GetOrderE() == null ? new int[0] : e.GetOrderE() );
+                    meas.SetKeys(e.GetOrderF() == null ? new int[0] : e.GetOrderF() );
                     UserSession newDirty = new UserSession( meas );
                     // Buffers, key pair, state, authentication flag and sequence are carried over,
                     // so the live connection keeps working after the swap. The creation time is

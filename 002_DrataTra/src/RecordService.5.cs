@@ -45,7 +45,7 @@ internal sealed partial class RecordService {
             // that belongs to another session.
             needLogAction = true;
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ExtendedRecord4(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -55,7 +55,7 @@ internal sealed partial class RecordService {
 
         try {
             var openRegResult = GetStore().SelectEntityDetail(e, actionsLogger);
-            if (openRegResult.IsNotSuccessResultCode()) {
+            if (openRegResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(openRegResult);
                 return new ExtendedRecord4(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -119,7 +119,7 @@ internal sealed partial class RecordService {
             }
 
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new PayloadRecord(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -129,7 +129,7 @@ internal sealed partial class RecordService {
 
         try {
             var getFileContainerResult = GetStore().UpdateEntityDetail(e, actionsLogger);
-            if (getFileContainerResult.IsNotSuccessResultCode()) {
+            if (getFileContainerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getFileContainerResult);
                 return new PayloadRecord(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -167,7 +167,7 @@ internal sealed partial class RecordService {
             }
 
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new AmountRecord2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -177,7 +177,7 @@ internal sealed partial class RecordService {
 
         try {
             var getBinaryDataResult = GetStore().InsertEntityDetail(e, actionsLogger);
-            if (getBinaryDataResult.IsNotSuccessResultCode()) {
+            if (getBinaryDataResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getBinaryDataResult);
                 return new AmountRecord2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -229,7 +229,7 @@ internal sealed partial class RecordService {
             }
 
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new CalibrationResponse(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -241,7 +241,7 @@ internal sealed partial class RecordService {
             // The lock taken above is always released in the finally block, whether the delete
             // succeeds or fails, because a deleted record has nothing left to edit.
             var deleteResult = GetStore().RemoveEntityDetail(e, actionsLogger);
-            if (deleteResult.IsNotSuccessResultCode()) {
+            if (deleteResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(deleteResult);
                 // When other records still reference this one, the referencing record and note are
                 // returned so the client can show what blocks the delete. Other failures carry no
@@ -288,7 +288,7 @@ internal sealed partial class RecordService {
             }
 
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new DataResponse2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -298,7 +298,7 @@ internal sealed partial class RecordService {
 
         try {
             var getAsocRecordsPropResult = GetStore().SelectEntryList(e, actionsLogger);
-            if (getAsocRecordsPropResult.IsNotSuccessResultCode()) {
+            if (getAsocRecordsPropResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getAsocRecordsPropResult);
                 return new DataResponse2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -348,7 +348,7 @@ internal sealed partial class RecordService {
             // held until RemoveRelation.
             needLogAction = true;
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new AltValueRecord(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -358,7 +358,7 @@ internal sealed partial class RecordService {
 
         try {
             var getAsocRecordFondResult = GetStore().SelectEntry(e, actionsLogger);
-            if (getAsocRecordFondResult.IsNotSuccessResultCode()) {
+            if (getAsocRecordFondResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getAsocRecordFondResult);
                 return new AltValueRecord(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -412,7 +412,7 @@ internal sealed partial class RecordService {
             }
 
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new TemplateResponse(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -439,7 +439,7 @@ internal sealed partial class RecordService {
                     return new TemplateResponse(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), null);
                 }
                 resultAddNewType = GetStore().UpdateProjectGroup(e, actionsLogger);
-                if (resultAddNewType.IsNotSuccessResultCode()) {
+                if (resultAddNewType.HasError()) {
                     var exceptionInfo = BuildErrorResult(resultAddNewType);
                     return new TemplateResponse(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
                 }
@@ -479,7 +479,7 @@ internal sealed partial class RecordService {
             }
 
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ObjectRecord2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -489,7 +489,7 @@ internal sealed partial class RecordService {
 
         try {
             var getTypeResult = GetStore().InsertRecord(e, actionsLogger);
-            if (getTypeResult.IsNotSuccessResultCode()) {
+            if (getTypeResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getTypeResult);
                 return new ObjectRecord2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -539,7 +539,7 @@ internal sealed partial class RecordService {
             }
 
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new AttachmentLink(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -549,7 +549,7 @@ internal sealed partial class RecordService {
 
         try {
             var deleteResult = GetStore().DeleteRecord(e, actionsLogger);
-            if (deleteResult.IsNotSuccessResultCode()) {
+            if (deleteResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(deleteResult);
                 // When something still references the relation, the group and its name are
                 // returned so the client can show the conflict.
@@ -591,7 +591,7 @@ internal sealed partial class RecordService {
             // No rights check happens before the store reads. Rights are only used afterwards to
             // decide filtering.
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ItemSource(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null, null);
             }
@@ -601,13 +601,13 @@ internal sealed partial class RecordService {
 
         try {
             var getRelationTypesResult = GetStore().SelectRecordList(e, actionsLogger);
-            if (getRelationTypesResult.IsNotSuccessResultCode()) {
+            if (getRelationTypesResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getRelationTypesResult);
                 return new ItemSource(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null, null);
             }
 
             var getAsocRecordsPropResult = GetStore().SelectEntryList(new BinaryBlob2(e.GetRevision(), e.GetPayload()), actionsLogger);
-            if (getAsocRecordsPropResult.IsNotSuccessResultCode()) {
+            if (getAsocRecordsPropResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getAsocRecordsPropResult);
                 return new ItemSource(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null, null);
             }
@@ -628,7 +628,7 @@ internal sealed partial class RecordService {
 
             // The privileges group and distribution group of the account narrow the groups that
             // are built. The first and second arrays are returned in swapped positions.
-            var validRelations = BuildGroups<TreeNode2, ReportRow>(getAsocRecordsPropResult.GetErrors(), getRelationTypesResult.GetRelationTypes(), filter,
+            var validRelations = BuildGroups<TreeNode2, ReportRow>(getAsocRecordsPropResult.GetErrors(), getRelationTypesResult.GetRecords(), filter,
                 context.GetAccount().GetFilterPrivilegesGroup(), context.GetAccount().GetFilterDistributionGroup());
             return new ItemSource(ResultCode.Success, null, validRelations.GetSecondArray(), validRelations.GetFirstArray());
         }
@@ -670,7 +670,7 @@ internal sealed partial class RecordService {
             // The lock is released only if a later step fails, as in AddRecord.
             needLogAction = true;
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new SingleResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -680,7 +680,7 @@ internal sealed partial class RecordService {
 
         try {
             var getAsocReferencedInfoResult = GetStore().SelectRecord(e, actionsLogger);
-            if (getAsocReferencedInfoResult.IsNotSuccessResultCode()) {
+            if (getAsocReferencedInfoResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getAsocReferencedInfoResult);
                 return new SingleResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -737,7 +737,7 @@ internal sealed partial class RecordService {
             }
 
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ModifyResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -747,7 +747,7 @@ internal sealed partial class RecordService {
 
         try {
             var result = GetStore().ModifyRecord(e, actionsLogger);
-            if (result.IsNotSuccessResultCode()) {
+            if (result.HasError()) {
                 var exceptionInfo = BuildErrorResult(result);
                 return new ModifyResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -783,7 +783,7 @@ internal sealed partial class RecordService {
             }
 
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ReferenceEntry2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -793,7 +793,7 @@ internal sealed partial class RecordService {
 
         try {
             var result = GetStore().AddRecord(e, actionsLogger);
-            if (result.IsNotSuccessResultCode()) {
+            if (result.HasError()) {
                 var exceptionInfo = BuildErrorResult(result);
                 return new ReferenceEntry2(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -818,7 +818,7 @@ internal sealed partial class RecordService {
         bool isHotUser = true;
 
         UserSession context = null;
-        LegacyVersionRecord lockKey = new LegacyVersionRecord(e.GetKindName());
+        LegacyVersionRecord lockKey = new LegacyVersionRecord(e.GetTargetId());
 
         if (actionsLogger == null) {
             isHotUser = false;
@@ -841,7 +841,7 @@ internal sealed partial class RecordService {
             }
 
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new AttachmentDeleteResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -851,7 +851,7 @@ internal sealed partial class RecordService {
 
         try {
             var deleteResult = GetStore().RemoveRecord(e, actionsLogger);
-            if (deleteResult.IsNotSuccessResultCode()) {
+            if (deleteResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(deleteResult);
                 // When the kind is still referenced, the value and record name are returned so the
                 // client can show what blocks the delete.
@@ -863,7 +863,7 @@ internal sealed partial class RecordService {
             }
 
             BroadcastToSessions(new AuditEntry2(EventKind.AsocRecord, ActionKind2.Delete,
-                false, e.GetKindName()), e.GetRevision());
+                false, e.GetTargetId()), e.GetRevision());
             return new AttachmentDeleteResult(ResultCode.Success, null, deleteResult.GetValue());
         }
         finally {
@@ -900,7 +900,7 @@ internal sealed partial class RecordService {
             }
 
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new TreeNode5(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -910,7 +910,7 @@ internal sealed partial class RecordService {
 
         try {
             var getKindDocumentExtendResult = GetStore().SearchRecords(e, actionsLogger);
-            if (getKindDocumentExtendResult.IsNotSuccessResultCode()) {
+            if (getKindDocumentExtendResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getKindDocumentExtendResult);
                 return new TreeNode5(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -946,7 +946,7 @@ internal sealed partial class RecordService {
             }
 
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ContractorInfoResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -961,7 +961,7 @@ internal sealed partial class RecordService {
             if (!context.GetAccount().IsAdministrator())
             {
                 var getFileIdResult = GetStore().LoadFlagRecord(e.GetVersion(), actionsLogger);
-                if (getFileIdResult.IsNotSuccessResultCode()) {
+                if (getFileIdResult.HasError()) {
                     var exceptionInfo = BuildErrorResult(getFileIdResult);
                     return new ContractorInfoResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
                 }
@@ -985,7 +985,7 @@ internal sealed partial class RecordService {
             // From here a failing version read releases the lock again. On success it is kept.
             needLogAction = true;
             var getVersionResult = GetStore().EditBudgetTemplateGroup(e, actionsLogger);
-            if (getVersionResult.IsNotSuccessResultCode()) {
+            if (getVersionResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getVersionResult);
                 return new ContractorInfoResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -1034,7 +1034,7 @@ internal sealed partial class RecordService {
             }
 
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new EditApplyResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -1047,7 +1047,7 @@ internal sealed partial class RecordService {
             // The file id is needed both for the rights check and for building the dependency tree
             // below, so it is fetched even for admins.
             var getFileIdResult = GetStore().LoadFlagRecord(e.GetIndex(), actionsLogger);
-            if (getFileIdResult.IsNotSuccessResultCode()) {
+            if (getFileIdResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getFileIdResult);
                 return new EditApplyResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -1085,7 +1085,7 @@ internal sealed partial class RecordService {
                 }
 
                 saveChangedResult = GetStore().ChangeRecord(e, actionsLogger);
-                if (saveChangedResult.IsNotSuccessResultCode()) {
+                if (saveChangedResult.HasError()) {
                     var exceptionInfo = BuildErrorResult(saveChangedResult);
                     return new EditApplyResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
                 }
@@ -1130,7 +1130,7 @@ internal sealed partial class RecordService {
             }
 
             var getActionsLoggerResult = GetStore().OpenConnection(false);
-            if (getActionsLoggerResult.IsNotSuccessResultCode()) {
+            if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new CheckOutResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
@@ -1140,7 +1140,7 @@ internal sealed partial class RecordService {
 
         try {
             var getKindNewDocumentResult = GetStore().CreateRecord(e, actionsLogger);
-            if (getKindNewDocumentResult.IsNotSuccessResultCode()) {
+            if (getKindNewDocumentResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getKindNewDocumentResult);
                 return new CheckOutResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }

@@ -193,7 +193,7 @@ internal sealed partial class RecordService
         {
             return new BinaryPayloadResponse(user.GetMode(), user.GetDescription(), null, null, 0, null, null);
         }
-        if (!BytesEqual2(user.GetPayload(), request.GetBlob()))
+        if (!BytesEqual2(user.GetPayload(), RecordLocks.Hash(user.GetRecord().GetOwnerId(), request.GetBlob())))
         {
             return new BinaryPayloadResponse(ResultCode.NoUserOrPassword, null, null, null, 0, null, null);
         }

@@ -8,7 +8,6 @@ internal sealed class SaveRecord : BinaryPayload2
 {
     internal ConnectionInfo connectioninfo;
     internal ReportOptions2[] slots;
-    internal int profile;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -37,9 +36,9 @@ internal sealed class SaveRecord : BinaryPayload2
     /// <summary>
     /// Returns the profile.
     /// </summary>
-    public int GetProfile()
+    public ConnectionInfo GetProfile()
     {
-        return this.profile;
+        return this.connectioninfo;
     }
 
     /// <summary>
@@ -64,7 +63,6 @@ internal sealed class SaveRecord : BinaryPayload2
                 // item8 cannot be written: no writer for ReportOptions2
             }
         }
-        writer.Write(this.profile);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -82,7 +80,6 @@ internal sealed class SaveRecord : BinaryPayload2
         {
             // result.slots[i44] cannot be read: no reader for ReportOptions2
         }
-        result.profile = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

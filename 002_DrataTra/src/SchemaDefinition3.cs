@@ -163,75 +163,75 @@ internal sealed class SchemaDefinition3 : BinaryPayload2
                     writer.Write((byte)1);
                     // Each AddedRecord field is written in declaration order. Optional fields and
                     // strings get a 1 or 0 presence byte first.
-                    writer.Write(this.Items[i].aavx);
+                    writer.Write(this.Items[i].rowId);
                     // A date is stored as year, month and day Int32 values, so the time of day and
                     // the Kind are dropped. For example, 2010-03-05 14:00 reads back as 2010-03-05
                     // 00:00.
-                    writer.Write(this.Items[i].aavy.Year);
-                    writer.Write(this.Items[i].aavy.Month);
-                    writer.Write(this.Items[i].aavy.Day);
+                    writer.Write(this.Items[i].date.Year);
+                    writer.Write(this.Items[i].date.Month);
+                    writer.Write(this.Items[i].date.Day);
                     // A nullable int is written as a flag byte followed by the value only when
                     // present. For example, 7 is written as 01 then 07 00 00 00, and null as a
                     // single 00.
-                    if (this.Items[i].aavz.HasValue)
+                    if (this.Items[i].groupId.HasValue)
                     {
                         writer.Write((byte)1);
-                        writer.Write(this.Items[i].aavz.Value);
+                        writer.Write(this.Items[i].groupId.Value);
                     }
                     else
                     {
                         writer.Write((byte)0);
                     }
-                    writer.Write(this.Items[i].aawa);
-                    writer.Write(this.Items[i].aawb);
-                    if (this.Items[i].aawc == null)
-                    {
-                        writer.Write((byte)0);
-                    }
-                    else
-                    {
-                        writer.Write((byte)1);
-                        writer.Write(this.Items[i].aawc);
-                    }
-                    if (this.Items[i].aawd == null)
+                    writer.Write(this.Items[i].amount);
+                    writer.Write(this.Items[i].balance);
+                    if (this.Items[i].memo == null)
                     {
                         writer.Write((byte)0);
                     }
                     else
                     {
                         writer.Write((byte)1);
-                        writer.Write(this.Items[i].aawd);
+                        writer.Write(this.Items[i].memo);
                     }
-                    if (this.Items[i].aawe == null)
+                    if (this.Items[i].category == null)
                     {
                         writer.Write((byte)0);
                     }
                     else
                     {
                         writer.Write((byte)1);
-                        writer.Write(this.Items[i].aawe);
+                        writer.Write(this.Items[i].category);
+                    }
+                    if (this.Items[i].status == null)
+                    {
+                        writer.Write((byte)0);
+                    }
+                    else
+                    {
+                        writer.Write((byte)1);
+                        writer.Write(this.Items[i].status);
                     }
                     // BinaryWriter writes a boolean as one byte.
-                    writer.Write(this.Items[i].aawf);
-                    if (this.Items[i].aawg.HasValue)
+                    writer.Write(this.Items[i].isPosted);
+                    if (this.Items[i].referenceId.HasValue)
                     {
                         writer.Write((byte)1);
-                        writer.Write(this.Items[i].aawg.Value);
+                        writer.Write(this.Items[i].referenceId.Value);
                     }
                     else
                     {
                         writer.Write((byte)0);
                     }
-                    if (this.Items[i].aawh.HasValue)
+                    if (this.Items[i].secondaryId.HasValue)
                     {
                         writer.Write((byte)1);
-                        writer.Write(this.Items[i].aawh.Value);
+                        writer.Write(this.Items[i].secondaryId.Value);
                     }
                     else
                     {
                         writer.Write((byte)0);
                     }
-                    writer.Write(this.Items[i].aawi);
+                    writer.Write(this.Items[i].flags);
                 }
             }
         }
@@ -429,7 +429,7 @@ internal sealed class SchemaDefinition3 : BinaryPayload2
                 else
                 {
                     this.Items[i] = new AddedRecord();
-                    this.Items[i].aavx = reader.ReadInt32();
+                    this.Items[i].rowId = reader.ReadInt32();
                     int year = reader.ReadInt32();
                     int month = reader.ReadInt32();
                     int day = reader.ReadInt32();
@@ -437,7 +437,7 @@ internal sealed class SchemaDefinition3 : BinaryPayload2
                     // IOException. Callers then see corrupt input as a stream error.
                     try
                     {
-                        this.Items[i].aavy = new DateTime(year, month, day);
+                        this.Items[i].date = new DateTime(year, month, day);
                     }
                     catch (ArgumentOutOfRangeException)
                     {
@@ -447,56 +447,56 @@ internal sealed class SchemaDefinition3 : BinaryPayload2
                     // null.
                     if (reader.ReadByte() != 0)
                     {
-                        this.Items[i].aavz = reader.ReadInt32();
+                        this.Items[i].groupId = reader.ReadInt32();
                     }
                     else
                     {
-                        this.Items[i].aavz = default(int?);
+                        this.Items[i].groupId = default(int?);
                     }
-                    this.Items[i].aawa = reader.ReadDecimal();
-                    this.Items[i].aawb = reader.ReadDecimal();
+                    this.Items[i].amount = reader.ReadDecimal();
+                    this.Items[i].balance = reader.ReadDecimal();
                     if (reader.ReadByte() == 0)
                     {
-                        this.Items[i].aawc = null;
+                        this.Items[i].memo = null;
                     }
                     else
                     {
-                        this.Items[i].aawc = reader.ReadString();
-                    }
-                    if (reader.ReadByte() == 0)
-                    {
-                        this.Items[i].aawd = null;
-                    }
-                    else
-                    {
-                        this.Items[i].aawd = reader.ReadString();
+                        this.Items[i].memo = reader.ReadString();
                     }
                     if (reader.ReadByte() == 0)
                     {
-                        this.Items[i].aawe = null;
+                        this.Items[i].category = null;
                     }
                     else
                     {
-                        this.Items[i].aawe = reader.ReadString();
+                        this.Items[i].category = reader.ReadString();
                     }
-                    this.Items[i].aawf = reader.ReadBoolean();
+                    if (reader.ReadByte() == 0)
+                    {
+                        this.Items[i].status = null;
+                    }
+                    else
+                    {
+                        this.Items[i].status = reader.ReadString();
+                    }
+                    this.Items[i].isPosted = reader.ReadBoolean();
                     if (reader.ReadByte() != 0)
                     {
-                        this.Items[i].aawg = reader.ReadInt32();
+                        this.Items[i].referenceId = reader.ReadInt32();
                     }
                     else
                     {
-                        this.Items[i].aawg = default(int?);
+                        this.Items[i].referenceId = default(int?);
                     }
                     if (reader.ReadByte() != 0)
                     {
-                        this.Items[i].aawh = reader.ReadInt32();
+                        this.Items[i].secondaryId = reader.ReadInt32();
                     }
                     else
                     {
-                        this.Items[i].aawh = default(int?);
+                        this.Items[i].secondaryId = default(int?);
                     }
-                    this.Items[i].aawi = reader.ReadInt32();
+                    this.Items[i].flags = reader.ReadInt32();
                 }
             }
         }

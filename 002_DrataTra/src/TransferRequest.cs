@@ -68,6 +68,14 @@ internal sealed class TransferRequest : BinaryPayload2
     }
 
     /// <summary>
+    /// Returns the selected catalog id, or null when none is selected.
+    /// </summary>
+    public int? GetSelectedId()
+    {
+        return this.selectedid;
+    }
+
+    /// <summary>
     /// Returns the reference.
     /// </summary>
     public string GetReference()
