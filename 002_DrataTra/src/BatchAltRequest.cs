@@ -9,11 +9,7 @@ internal sealed class BatchAltRequest : BinaryPayload2
     internal short year;
     internal byte month;
     internal int number;
-    internal int isadhoc;
-    internal int priority;
-    internal int level;
-    internal bool isLocked;
-    internal int? parentId;
+    internal bool isadhoc;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -25,7 +21,7 @@ internal sealed class BatchAltRequest : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public BatchAltRequest(int revision, byte[] payload, short year, byte month, int number, int isadhoc) : base(revision, payload)
+    public BatchAltRequest(int revision, byte[] payload, short year, byte month, int number, bool isadhoc) : base(revision, payload)
     {
         this.year = year;
         this.month = month;
@@ -34,35 +30,35 @@ internal sealed class BatchAltRequest : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the priority.
+    /// Returns the year.
     /// </summary>
-    public int GetPriority()
+    public short GetPriority()
     {
-        return this.priority;
+        return this.year;
     }
 
     /// <summary>
-    /// Returns the level.
+    /// Returns the month.
     /// </summary>
-    public int GetLevel()
+    public byte GetLevel()
     {
-        return this.level;
+        return this.month;
     }
 
     /// <summary>
-    /// Returns the is locked.
+    /// Returns whether the batch is ad hoc.
     /// </summary>
     public bool GetIsLocked()
     {
-        return this.isLocked;
+        return this.isadhoc;
     }
 
     /// <summary>
-    /// Returns the parent id.
+    /// Returns the page number.
     /// </summary>
-    public int? GetParentId()
+    public int GetParentId()
     {
-        return this.parentId;
+        return this.number;
     }
 
     /// <summary>
@@ -74,10 +70,6 @@ internal sealed class BatchAltRequest : BinaryPayload2
         writer.Write(this.month);
         writer.Write(this.number);
         writer.Write(this.isadhoc);
-        writer.Write(this.priority);
-        writer.Write(this.level);
-        writer.Write(this.isLocked);
-        BinaryFieldIO.WriteNullableInt(writer, this.parentId);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -91,11 +83,7 @@ internal sealed class BatchAltRequest : BinaryPayload2
         result.year = reader.ReadInt16();
         result.month = reader.ReadByte();
         result.number = reader.ReadInt32();
-        result.isadhoc = reader.ReadInt32();
-        result.priority = reader.ReadInt32();
-        result.level = reader.ReadInt32();
-        result.isLocked = reader.ReadBoolean();
-        result.parentId = BinaryFieldIO.ReadNullableInt(reader);
+        result.isadhoc = reader.ReadBoolean();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -743,6 +743,190 @@ internal sealed class ConnectionInfo
     }
 
     /// <summary>
+    /// Returns the whether the mail is sent.
+    /// </summary>
+    public bool GetSendEnabled()
+    {
+        return this.reader77;
+    }
+
+    /// <summary>
+    /// Returns the whether the alternative address is used.
+    /// </summary>
+    public bool GetUseAlternative()
+    {
+        return this.reader78;
+    }
+
+    /// <summary>
+    /// Returns the mail mode.
+    /// </summary>
+    public int GetMode()
+    {
+        return this.pageCount;
+    }
+
+    /// <summary>
+    /// Returns the primary address.
+    /// </summary>
+    public string GetAddress()
+    {
+        return this.reader74;
+    }
+
+    /// <summary>
+    /// Returns the alternative address.
+    /// </summary>
+    public string GetAlternativeAddress()
+    {
+        return this.reader75;
+    }
+
+    /// <summary>
+    /// Returns the whether the first text block is on.
+    /// </summary>
+    public bool GetFirstEnabled()
+    {
+        return this.reader90;
+    }
+
+    /// <summary>
+    /// Returns the title of the first text block.
+    /// </summary>
+    public string GetFirstTitle()
+    {
+        return this.reader79;
+    }
+
+    /// <summary>
+    /// Returns the text of the first text block.
+    /// </summary>
+    public string GetFirstText()
+    {
+        return this.reader80;
+    }
+
+    /// <summary>
+    /// Returns the whether the second text block is on.
+    /// </summary>
+    public bool GetSecondEnabled()
+    {
+        return this.reader91;
+    }
+
+    /// <summary>
+    /// Returns the title of the second text block.
+    /// </summary>
+    public string GetSecondTitle()
+    {
+        return this.reader83;
+    }
+
+    /// <summary>
+    /// Returns the text of the second text block.
+    /// </summary>
+    public string GetSecondText()
+    {
+        return this.reader84;
+    }
+
+    /// <summary>
+    /// Returns the whether the third text block is on.
+    /// </summary>
+    public bool GetThirdEnabled()
+    {
+        return this.reader92;
+    }
+
+    /// <summary>
+    /// Returns the title of the third text block.
+    /// </summary>
+    public string GetThirdTitle()
+    {
+        return this.reader85;
+    }
+
+    /// <summary>
+    /// Returns the text of the third text block.
+    /// </summary>
+    public string GetThirdText()
+    {
+        return this.reader86;
+    }
+
+    /// <summary>
+    /// Returns the whether the fourth text block is on.
+    /// </summary>
+    public bool GetFourthEnabled()
+    {
+        return this.reader95;
+    }
+
+    /// <summary>
+    /// Returns the title of the fourth text block.
+    /// </summary>
+    public string GetFourthTitle()
+    {
+        return this.reader87;
+    }
+
+    /// <summary>
+    /// Returns the text of the fourth text block.
+    /// </summary>
+    public string GetFourthText()
+    {
+        return this.reader88;
+    }
+
+    /// <summary>
+    /// Returns the whether the fifth text block is on.
+    /// </summary>
+    public bool GetFifthEnabled()
+    {
+        return this.reader96;
+    }
+
+    /// <summary>
+    /// Returns the title of the fifth text block.
+    /// </summary>
+    public string GetFifthTitle()
+    {
+        return this.reader89;
+    }
+
+    /// <summary>
+    /// Returns the text of the fifth text block.
+    /// </summary>
+    public string GetFifthText()
+    {
+        return this.reader93;
+    }
+
+    /// <summary>
+    /// Returns the whether the sixth text block is on.
+    /// </summary>
+    public bool GetSixthEnabled()
+    {
+        return this.reader97;
+    }
+
+    /// <summary>
+    /// Returns the title of the sixth text block.
+    /// </summary>
+    public string GetSixthTitle()
+    {
+        return this.reader94;
+    }
+
+    /// <summary>
+    /// Returns the text of the sixth text block.
+    /// </summary>
+    public string GetSixthText()
+    {
+        return this.reader76;
+    }
+
+    /// <summary>
     /// Writes the fields; ReadFrom reads them back in this order.
     /// </summary>
     public void WriteTo(BinaryWriter writer)

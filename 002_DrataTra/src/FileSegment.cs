@@ -6,7 +6,6 @@ using System.IO;
 /// </summary>
 internal sealed class FileSegment : ItemBase
 {
-    internal int entries;
     internal TableDefinition3[] definitions;
     internal ExtendedRecord2[] records;
 
@@ -20,9 +19,9 @@ internal sealed class FileSegment : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public FileSegment(ResultCode mode, string description, int entries, TableDefinition3[] definitions) : base(mode, description)
+    public FileSegment(ResultCode mode, string description, ExtendedRecord2[] records, TableDefinition3[] definitions) : base(mode, description)
     {
-        this.entries = entries;
+        this.records = records;
         this.definitions = definitions;
     }
 
@@ -49,7 +48,7 @@ internal sealed class FileSegment : ItemBase
 
     public override object Content
     {
-        get { return this.entries; }
+        get { return this.records; }
     }
 
     /// <summary>
@@ -57,7 +56,6 @@ internal sealed class FileSegment : ItemBase
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.entries);
         if (this.definitions == null)
         {
             writer.Write(-1);
@@ -92,7 +90,6 @@ internal sealed class FileSegment : ItemBase
     public static FileSegment ReadFrom(BinaryReader reader)
     {
         FileSegment result = new FileSegment();
-        result.entries = reader.ReadInt32();
         int count10 = reader.ReadInt32();
         result.definitions = count10 < 0 ? null : new TableDefinition3[count10];
         for (int i10 = 0; i10 < count10; i10++)

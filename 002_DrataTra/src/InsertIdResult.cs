@@ -19,6 +19,14 @@ internal sealed class InsertIdResult : ResultBase
         this.payloadValue = payloadValue;
     }
 
+    /// <summary>
+    /// Returns the inserted item with its new id.
+    /// </summary>
+    public DrataTra.ItemSelection GetItem()
+    {
+        return this.payloadValue;
+    }
+
     public override object GetData()
     {
         return this.payloadValue;

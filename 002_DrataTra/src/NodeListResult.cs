@@ -19,6 +19,14 @@ internal sealed class NodeListResult : ResultBase
         this.payloadValue = payloadValue;
     }
 
+    /// <summary>
+    /// Returns the nodes read.
+    /// </summary>
+    public HierarchyNode[] GetNodes()
+    {
+        return this.payloadValue;
+    }
+
     public override object GetData()
     {
         return this.payloadValue;

@@ -586,8 +586,8 @@ internal sealed partial class RecordService
                 return new QueryReply(se.GetCode(), se.GetMessage(), null);
             }
             // The broadcast id comes from the stored tag, not from the request.
-            BroadcastToSessions(new AuditEntry2(EventKind.ReportManagement, ActionKind2.Edit, true, efdr.GetTag().GetId()), e.GetRevision());
-            return new QueryReply(ResultCode.Success, null, efdr.GetTag());
+            BroadcastToSessions(new AuditEntry2(EventKind.ReportManagement, ActionKind2.Edit, true, efdr.GetOwner().GetId()), e.GetRevision());
+            return new QueryReply(ResultCode.Success, null, efdr.GetOwner());
         }
         finally
         {

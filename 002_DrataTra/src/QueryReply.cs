@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class QueryReply : ItemBase
 {
-    internal int tag;
+    internal TagId tag;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -18,7 +18,7 @@ internal sealed class QueryReply : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public QueryReply(ResultCode mode, string description, int tag) : base(mode, description)
+    public QueryReply(ResultCode mode, string description, TagId tag) : base(mode, description)
     {
         this.tag = tag;
     }
@@ -38,7 +38,11 @@ internal sealed class QueryReply : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        writer.Write(this.tag);
+        writer.Write(this.tag != null);
+        if (this.tag != null)
+        {
+            this.tag.WriteTo(writer);
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +53,7 @@ internal sealed class QueryReply : ItemBase
     public static QueryReply Deserialize(BinaryReader reader)
     {
         QueryReply result = new QueryReply();
-        result.tag = reader.ReadInt32();
+        result.tag = reader.ReadBoolean() ? TagId.ReadFrom(reader) : null;
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

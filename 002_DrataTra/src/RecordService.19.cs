@@ -532,7 +532,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+            session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
             if( session == null )
             {
                 return new RecordWithItems( ResultCode.UserNotConnected,
@@ -568,8 +568,8 @@ internal sealed partial class RecordService
         try
         {
             RecordResult3 loaded = GetStore().ReadVersioned(
-                new VersionedMessage( request.GetUserId(),
-                    request.GetToken(),
+                new VersionedMessage( request.GetRevision(),
+                    request.GetPayload(),
                     request.GetRevision5() ),
                 scope );
 
@@ -626,8 +626,8 @@ internal sealed partial class RecordService
             System.Collections.Generic.Dictionary<int, string> allowedItems = new System.Collections.Generic.Dictionary<int, string>();
 
             ProductsException projectParameters = GetStore().FetchProducts(
-                new ChunkBlob( request.GetUserId(),
-                    request.GetToken() ),
+                new ChunkBlob( request.GetRevision(),
+                    request.GetPayload() ),
                 scope );
 
             // Only products the account may see are considered, and of those only the ones whose
@@ -703,8 +703,8 @@ internal sealed partial class RecordService
                         out criteria ) )
                     {
                         ContractorEditFault criteriaData = GetStore().SelectEntityDetail(
-                            new IndexedChunkBlob( request.GetUserId(),
-                                request.GetToken(),
+                            new IndexedChunkBlob( request.GetRevision(),
+                                request.GetPayload(),
                                 criteriaId.Value ),
                             scope );
 
@@ -732,8 +732,8 @@ internal sealed partial class RecordService
                         out config ) )
                     {
                         ProjectRequestException configData = GetStore().SelectRecord(
-                            new RecordIdRequest( request.GetUserId(),
-                                request.GetToken(),
+                            new RecordIdRequest( request.GetRevision(),
+                                request.GetPayload(),
                                 configId.Value ),
                             scope );
 
@@ -759,8 +759,8 @@ internal sealed partial class RecordService
                     out options ) )
                 {
                     AccountEditFault optionsData = GetStore().SelectDetailed(
-                        new SequencedMessage( request.GetUserId(),
-                            request.GetToken(),
+                        new SequencedMessage( request.GetRevision(),
+                            request.GetPayload(),
                             ent.GetConnectionId() ),
                         scope );
 
@@ -783,8 +783,8 @@ internal sealed partial class RecordService
                     out kindData ) )
                 {
                     TableFailure entryKindData = GetStore().GetItemDetail(
-                        new NumberedRecord( request.GetUserId(),
-                            request.GetToken(),
+                        new NumberedRecord( request.GetRevision(),
+                            request.GetPayload(),
                             ent.GetItemId() ),
                         scope );
 
@@ -829,7 +829,7 @@ internal sealed partial class RecordService
                 false,
                 false,
                 loaded.GetDocument().GetRecordId() ),
-                request.GetUserId() );
+                request.GetRevision() );
 
             return new RecordWithItems( ResultCode.Success,
                 null,
@@ -863,7 +863,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+            session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
             if( session == null )
             {
                 return new TableDescriptor( ResultCode.UserNotConnected,
@@ -968,7 +968,7 @@ internal sealed partial class RecordService
     {
         UserSession session = null;
 
-        session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+        session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
         if( session == null )
         {
             return new IntArrayRecord( ResultCode.UserNotConnected,
@@ -1022,7 +1022,7 @@ internal sealed partial class RecordService
     {
         UserSession session = null;
 
-        session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+        session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
         if( session == null )
         {
             return new NameNode( ResultCode.UserNotConnected,
@@ -1068,7 +1068,7 @@ internal sealed partial class RecordService
                 LocalizedStrings.LocalizedString076() );
         }
 
-        session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+        session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
         if( session == null )
         {
             return new TypedValue2( ResultCode.UserNotConnected,
@@ -1237,7 +1237,7 @@ internal sealed partial class RecordService
                 LocalizedStrings.LocalizedString076() );
         }
 
-        UserSession session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+        UserSession session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
         if( session == null )
         {
             return new KeyedTextEntry( ResultCode.UserNotConnected,
@@ -1352,7 +1352,7 @@ internal sealed partial class RecordService
     /// </summary>
     public KeyedTextEntry RemoveRights( FlaggedRecord request )
     {
-        UserSession session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+        UserSession session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
         if( session == null )
         {
             return new KeyedTextEntry( ResultCode.UserNotConnected,
@@ -1387,7 +1387,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+            session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
             if( session == null )
             {
                 return new ValueRecord( ResultCode.UserNotConnected,
@@ -1474,7 +1474,7 @@ internal sealed partial class RecordService
             // Broadcast only after the commit succeeds, carrying the enabled flag whose set
             // changed. The requesting user id is passed so that the other sessions are told.
             BroadcastToSessions( new EnabledOption( request.GetIsEnabled() ),
-                request.GetUserId() );
+                request.GetRevision() );
 
             return new ValueRecord( ResultCode.Success,
                 null );

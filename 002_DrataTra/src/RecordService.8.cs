@@ -929,8 +929,8 @@ internal sealed partial class RecordService
         if (filter.session.GetAccount().IsAdministrator() || filter.session.GetAccount().IsSuperUser())
         {
             ExecutionResult defaultResult = new ExecutionResult();
-            defaultResult.SetCode(filter.source.GetDefaultId());
-            defaultResult.SetReason(filter.source.GetDefaultName());
+            defaultResult.SetCode(filter.source.GetCode());
+            defaultResult.SetReason(filter.source.GetMessage());
             defaultResult.SetStatus(ResultCode.Success);
             defaultResult.SetDetail(null);
             return defaultResult;
@@ -956,8 +956,8 @@ internal sealed partial class RecordService
         if (candidates.Any(filter.MatchesSource))
         {
             ExecutionResult sourceResult = new ExecutionResult();
-            sourceResult.SetCode(filter.source.GetDefaultId());
-            sourceResult.SetReason(filter.source.GetDefaultName());
+            sourceResult.SetCode(filter.source.GetCode());
+            sourceResult.SetReason(filter.source.GetMessage());
             sourceResult.SetStatus(ResultCode.Success);
             sourceResult.SetDetail(null);
             return sourceResult;

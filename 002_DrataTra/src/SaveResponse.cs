@@ -8,8 +8,7 @@ internal sealed class SaveResponse : ItemBase
 {
     internal bool dumValue;
     internal ItemKey[] keys;
-    internal int value2;
-    internal int dunValue;
+    internal string value2;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -21,7 +20,7 @@ internal sealed class SaveResponse : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public SaveResponse(bool dumValue, ItemKey[] keys, int value2)
+    public SaveResponse(bool dumValue, ItemKey[] keys, string value2)
     {
         this.dumValue = dumValue;
         this.keys = keys;
@@ -44,11 +43,11 @@ internal sealed class SaveResponse : ItemBase
     }
 
     /// <summary>
-    /// Returns the dun value.
+    /// Returns the keys of the records that block the change.
     /// </summary>
-    public int dun()
+    public ItemKey[] dun()
     {
-        return this.dunValue;
+        return this.keys;
     }
 
     public override ViewMode2 Cardinality
@@ -79,8 +78,7 @@ internal sealed class SaveResponse : ItemBase
                 // item8 cannot be written: no writer for ItemKey
             }
         }
-        writer.Write(this.value2);
-        writer.Write(this.dunValue);
+        BinaryFieldIO.WriteString(writer, this.value2);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -98,8 +96,7 @@ internal sealed class SaveResponse : ItemBase
         {
             // result.keys[i45] cannot be read: no reader for ItemKey
         }
-        result.value2 = reader.ReadInt32();
-        result.dunValue = reader.ReadInt32();
+        result.value2 = BinaryFieldIO.ReadString(reader);
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;
