@@ -19,6 +19,15 @@ internal sealed class DeleteResult2 : ResultBase
         this.payloadValue = payloadValue;
     }
 
+    /// <summary>
+    /// Returns the name of the record that still references the deleted one. This delete reports
+    /// no name, so it is null.
+    /// </summary>
+    public string GetReferencedName()
+    {
+        return null;
+    }
+
     public DeleteSuccess2 GetPayload()
     {
         return this.payloadValue;

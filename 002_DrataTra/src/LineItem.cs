@@ -1,118 +1,78 @@
 /// <summary>
-/// Line item record. Ids default to -1, and parentId defaults to null.
+/// Line item of a document, as DocumentPayload writes it: document, item and account ids, the two
+/// amounts, three texts, the active flag, the group and linked ids, the selected flag and the kind.
 /// </summary>
 internal class LineItem
 {
-    internal decimal amount;
-    internal decimal plannedAmount;
-    internal string code;
-    internal string name;
-    internal string note;
-    internal bool isActive;
-    /// <summary>
-    /// Set by callers through SetChanged. No constructor sets it.
-    /// </summary>
-    internal bool isChanged;
-    internal int sortOrder;
-    /// <summary>
-    /// Nullable ids may hold -1 or null, so callers should handle both.
-    /// </summary>
-    internal int? id = -1;
-    internal int accountId = -1;
-    internal int? categoryId = -1;
-    internal int? groupId = -1;
-    /// <summary>
-    /// Null means no parent, unlike the -1 default on the other ids.
-    /// </summary>
-    internal int? parentId = null;
+    /// <summary>Id of the document the line belongs to.</summary>
+    public int? GroupId;
+    /// <summary>Id of the item (table) the line books.</summary>
+    public int LineId;
+    /// <summary>Id of the account, or null.</summary>
+    public int? AccountId;
+    public decimal Amount;
+    public decimal Balance;
+    public string Code;
+    public string Title;
+    public string Description;
+    public bool IsActive;
+    /// <summary>Id of the line's group, or null.</summary>
+    public int? Sequence;
+    /// <summary>Id of the stored line this one is linked to; null for a new line.</summary>
+    public int? Offset;
+    /// <summary>Set by the service from the document state before the line is stored.</summary>
+    public bool IsSelected;
+    public int Kind;
 
     public LineItem()
     {
     }
 
-    public LineItem(int? id, int accountId, int? categoryId, decimal amount, decimal plannedAmount, string code, string name, string note, bool isActive, int? groupId, int? parentId, int sortOrder)
+    public LineItem(int? groupId, int lineId, int? accountId, decimal amount, decimal balance, string code, string title, string description, bool isActive, int? sequence, int? offset, int kind)
     {
-        this.id = id;
-        this.accountId = accountId;
-        this.categoryId = categoryId;
-        this.amount = amount;
-        this.plannedAmount = plannedAmount;
-        this.code = code;
-        this.name = name;
-        this.note = note;
-        this.isActive = isActive;
-        this.groupId = groupId;
-        this.parentId = parentId;
-        this.sortOrder = sortOrder;
+        this.GroupId = groupId;
+        this.LineId = lineId;
+        this.AccountId = accountId;
+        this.Amount = amount;
+        this.Balance = balance;
+        this.Code = code;
+        this.Title = title;
+        this.Description = description;
+        this.IsActive = isActive;
+        this.Sequence = sequence;
+        this.Offset = offset;
+        this.Kind = kind;
     }
 
-    public bool IsChanged()
+    /// <summary>
+    /// Returns the id of the stored line this one is linked to; null for a new line.
+    /// </summary>
+    public int? GetLinkedId()
     {
-        return isChanged;
+        return Offset;
     }
 
-    public void SetChanged(bool value)
+    /// <summary>
+    /// Returns the id of the document the line belongs to.
+    /// </summary>
+    public int? GetLevel()
     {
-        isChanged = value;
+        return GroupId;
     }
 
-    public int? GetParentId()
+    /// <summary>
+    /// Returns the id of the item (table) the line books.
+    /// </summary>
+    public int GetTableId()
     {
-        return parentId;
+        return LineId;
     }
 
-    public int GetSortOrder()
+    /// <summary>
+    /// Sets whether the line is stored as ready.
+    /// </summary>
+    public void SetIsSelected(bool value)
     {
-        return sortOrder;
-    }
-
-    public int GetAccountId()
-    {
-        return accountId;
-    }
-
-    public int? GetId()
-    {
-        return id;
-    }
-
-    public int? GetCategoryId()
-    {
-        return categoryId;
-    }
-
-    public decimal GetAmount()
-    {
-        return amount;
-    }
-
-    public decimal GetPlannedAmount()
-    {
-        return plannedAmount;
-    }
-
-    public string GetCode()
-    {
-        return code;
-    }
-
-    public string GetName()
-    {
-        return name;
-    }
-
-    public string GetNote()
-    {
-        return note;
-    }
-
-    public bool IsActive()
-    {
-        return isActive;
-    }
-
-    public int? GetGroupId()
-    {
-        return groupId;
+        IsSelected = value;
     }
 }

@@ -8,7 +8,7 @@ internal sealed class OffsetRecord2 : BinaryPayload2
 {
     internal int level;
     internal int offset;
-    internal int enabled;
+    internal bool enabled;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -36,7 +36,7 @@ internal sealed class OffsetRecord2 : BinaryPayload2
     /// <summary>
     /// Returns the enabled.
     /// </summary>
-    public int GetEnabled()
+    public bool GetEnabled()
     {
         return this.enabled;
     }
@@ -61,7 +61,7 @@ internal sealed class OffsetRecord2 : BinaryPayload2
         OffsetRecord2 result = new OffsetRecord2();
         result.level = reader.ReadInt32();
         result.offset = reader.ReadInt32();
-        result.enabled = reader.ReadInt32();
+        result.enabled = reader.ReadBoolean();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -16,7 +16,7 @@ internal sealed partial class RecordRepository : IReportingService
 	{
 		string commandText = ResourceStore.ResolveString(-415696451);
 		string priceBookName = string.Empty;
-		if (activityData.ttq())
+		if (activityData.IsSelected)
 		{
 			priceBookName = ResourceStore.ResolveString(-415696735);
 		}
@@ -25,28 +25,28 @@ internal sealed partial class RecordRepository : IReportingService
 			priceBookName = ResourceStore.ResolveString(-415696719);
 		}
 		// The format placeholder in the insert text takes one of two resolved fragments, chosen by
-		// ttq(). The parameter list below must agree with that choice, because only the ttq()
+		// IsSelected. The parameter list below must agree with that choice, because only the IsSelected
 		// branch binds an extra value.
 		commandText = string.Format(commandText, priceBookName);
 		using (DbCommand command = database.CreateCommand(contextSession, commandText))
 		{
-			database.AddParameter(command, ResourceStore.ResolveString(-415696060), activityData.ttv().HasValue ? (object)activityData.ttv().Value : DBNull.Value);
-			database.AddParameter(command, ResourceStore.ResolveString(-415526521), activityData.ttu());
-			database.AddParameter(command, ResourceStore.ResolveString(-415523858), activityData.ttw().HasValue ? (object)activityData.ttw().Value : DBNull.Value);
-			database.AddParameter(command, ResourceStore.ResolveString(-415732474), activityData.tud().HasValue ? (object)activityData.tud().Value : DBNull.Value);
-			database.AddParameter(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(activityData.ttx()));
-			database.AddParameter(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(activityData.tty()));
-			database.AddParameter(command, ResourceStore.ResolveString(-415529530), activityData.ttz());
-			database.AddParameter(command, ResourceStore.ResolveString(-415702706), activityData.tua());
-			database.AddParameter(command, ResourceStore.ResolveString(-415702718), activityData.tub());
-			database.AddParameter(command, ResourceStore.ResolveString(-415697093), activityData.tts().HasValue ? (object)activityData.tts().Value : DBNull.Value);
-			database.AddParameter(command, ResourceStore.ResolveString(-415741209), activityData.ttt());
-			// This parameter is bound only when ttq() is true, the same condition that picked the
+			database.AddParameter(command, ResourceStore.ResolveString(-415696060), activityData.GroupId.HasValue ? (object)activityData.GroupId.Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415526521), activityData.LineId);
+			database.AddParameter(command, ResourceStore.ResolveString(-415523858), activityData.AccountId.HasValue ? (object)activityData.AccountId.Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415732474), activityData.Offset.HasValue ? (object)activityData.Offset.Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(activityData.Amount));
+			database.AddParameter(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(activityData.Balance));
+			database.AddParameter(command, ResourceStore.ResolveString(-415529530), activityData.Code);
+			database.AddParameter(command, ResourceStore.ResolveString(-415702706), activityData.Title);
+			database.AddParameter(command, ResourceStore.ResolveString(-415702718), activityData.Description);
+			database.AddParameter(command, ResourceStore.ResolveString(-415697093), activityData.Sequence.HasValue ? (object)activityData.Sequence.Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415741209), activityData.Kind);
+			// This parameter is bound only when IsSelected is true, the same condition that picked the
 			// fragment at the top. Binding it on the other path would leave a parameter that the
 			// chosen command text may not reference.
-			if (activityData.ttq())
+			if (activityData.IsSelected)
 			{
-				database.AddParameter(command, ResourceStore.ResolveString(-415696047), activityData.tuc());
+				database.AddParameter(command, ResourceStore.ResolveString(-415696047), activityData.IsActive);
 			}
 			try
 			{

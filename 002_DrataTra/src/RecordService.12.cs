@@ -238,7 +238,7 @@ internal sealed partial class RecordService
                     readOnly = true;
                 }
             }
-            else if (PayDirectionConverter.ToPayDirection(header.GetPayDirectionCode()) == FMAPayDirection.Expenditure)
+            else if (PayDirectionConverter.ToPayDirection(header.GetPayDirection()) == FMAPayDirection.Expenditure)
             {
                 isIncome = false;
                 if (expenditureRights != EditMode2.View && expenditureRights != EditMode2.Edit && expenditureRights != EditMode2.EditAndReady)
@@ -585,7 +585,7 @@ internal sealed partial class RecordService
                 }
                 // Both the stored level and the level sent with the line must equal the document
                 // level, so a line cannot be moved in from or out to another document.
-                if (existing.GetLevel() != document.GetLevel() || line.GetOffset() != document.GetLevel())
+                if (existing.GetParentId() != document.GetLevel() || line.GetOffset() != document.GetLevel())
                 {
                     return new ScalarEntry(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
                 }
@@ -619,7 +619,7 @@ internal sealed partial class RecordService
                 {
                     return new ScalarEntry(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
                 }
-                if (existing.GetLevel() != document.GetLevel())
+                if (existing.GetParentId() != document.GetLevel())
                 {
                     return new ScalarEntry(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
                 }

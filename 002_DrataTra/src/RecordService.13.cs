@@ -485,7 +485,7 @@ internal sealed partial class RecordService
                 {
                     item.SetIsSelected(false);
                 }
-                System.Nullable<int> value = item.GetId();
+                System.Nullable<int> value = item.GetLinkedId();
 
                 // New items must not carry an id yet. The store assigns one when the item is
                 // inserted.
@@ -494,7 +494,7 @@ internal sealed partial class RecordService
                     return new ScalarEntry(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
                 }
 
-                value = item.GetParentId();
+                value = item.GetLevel();
 
                 // The parent id must be present and equal the document's priority. This rejects
                 // both a null and a mismatch.
@@ -505,11 +505,11 @@ internal sealed partial class RecordService
 
                 // An index that is not allowed gets a named message when the product is known, and
                 // a generic one when it is not.
-                if (!allowedIndexes.ContainsKey(item.GetIndex()))
+                if (!allowedIndexes.ContainsKey(item.GetTableId()))
                 {
                     TableDefinition3 missingDefinition = null;
 
-                    definitionsById.TryGetValue(item.GetIndex(), out missingDefinition);
+                    definitionsById.TryGetValue(item.GetTableId(), out missingDefinition);
 
                     if (missingDefinition == null)
                     {
@@ -992,10 +992,10 @@ internal sealed partial class RecordService
 
             if (documentResult != null)
             {
-                return new GroupNode2(ResultCode.Success, null, documentResult.GetDocument(), itemsResult.GetItems());
+                return new GroupNode2(ResultCode.Success, null, documentResult.GetDocument(), itemsResult.GetPayDirections());
             }
 
-            return new GroupNode2(ResultCode.Success, null, null, itemsResult.GetItems());
+            return new GroupNode2(ResultCode.Success, null, null, itemsResult.GetPayDirections());
         }
         finally
         {

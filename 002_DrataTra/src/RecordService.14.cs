@@ -467,7 +467,7 @@ internal sealed partial class RecordService
 			else
 			{
 				item.SetSource(null);
-				item.SetSourceId(default(int?));
+				item.SetMaxRows(default(int?));
 				objects.Add((ObjType)((object)item));
 			}
 		}
@@ -542,7 +542,7 @@ internal sealed partial class RecordService
 			else
 			{
 				item.SetSource(null);
-				item.SetSourceId(default(int?));
+				item.SetMaxRows(default(int?));
 				objectList.Add(item);
 			}
 		}

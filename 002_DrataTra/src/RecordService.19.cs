@@ -89,7 +89,7 @@ internal sealed partial class RecordService
                 scope );
 
             // A failing bridge result goes back unchanged, keeping its own code and message.
-            if( result.GetResultCode() != ResultCode.Success )
+            if( result.GetMode() != ResultCode.Success )
             {
                 return result;
             }
@@ -181,7 +181,7 @@ internal sealed partial class RecordService
                 parameters,
                 scope );
 
-            if( result.GetResultCode() != ResultCode.Success )
+            if( result.GetMode() != ResultCode.Success )
             {
                 return result;
             }
@@ -271,7 +271,7 @@ internal sealed partial class RecordService
                 parameters,
                 scope );
 
-            if( result.GetResultCode() != ResultCode.Success )
+            if( result.GetMode() != ResultCode.Success )
             {
                 return result;
             }
@@ -361,7 +361,7 @@ internal sealed partial class RecordService
                 parameters,
                 scope );
 
-            if( result.GetResultCode() != ResultCode.Success )
+            if( result.GetMode() != ResultCode.Success )
             {
                 return result;
             }
@@ -823,7 +823,7 @@ internal sealed partial class RecordService
             committed = true;
             // The requesting user id is passed so that the change is broadcast to the other
             // sessions.
-            BroadcastToSessions( new AuditEntry( loaded.GetDocument().GetOwnerId(),
+            BroadcastToSessions( new AuditEntry( loaded.GetDocument().GetOwnerId().GetValueOrDefault(),
                 loaded.GetDocument().GetRecordId(),
                 false,
                 false,

@@ -206,7 +206,7 @@ internal sealed partial class RecordService
 							return new GenericReply(documentError.GetCode(), documentError.GetMessage(), null);
 						}
 
-						if (!(HasRequiredRight(session, document.GetErrorInfo().GetRequiredRight())))
+						if (!(HasRequiredRight(session, document.GetErrorInfo().GetCriteria())))
 						{ 
 							return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
 						}
@@ -954,18 +954,6 @@ internal sealed partial class RecordService
 		private void SetTracker(ProtocolClient value)
 		{
 			tracker = value;
-		}
-	}
-
-	private sealed class RecordRouter
-	{
-		public RecordService.ContextBundle bundle;
-
-		public EntryData entry;
-
-		public RecordService.QueryResult Route()
-		{
-			return bundle.owner.SendRequest(entry, this.bundle.lines, this.bundle.rows, this.bundle.options);
 		}
 	}
 
