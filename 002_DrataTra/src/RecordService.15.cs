@@ -143,7 +143,7 @@ internal sealed partial class RecordService {
         // When everything is selected the array stays null and is passed on as null to the record
         // queries.
         if ((definition.GetDefaultRule().IsAllSelected() == false)) {
-            clearedListingIds = GetIdsToClear(sections.payload.GetListings(), sections.payload.GetGroupNodes(), definition.GetOffsets(), definition.GetIndexes());
+            clearedListingIds = GetIdsToClear(sections.payload.GetColumns(), sections.payload.GetNodes(), definition.GetOffsets(), definition.GetIndexes());
         }
         if ((definition.GetActiveRule().IsAllSelected() == false)) {
             clearedPageIds = GetIdsToClear(sections.details.GetPages(), sections.details.GetCategories(), definition.GetWidths(), definition.GetLengths());
@@ -152,13 +152,13 @@ internal sealed partial class RecordService {
             clearedTableIds = GetIdsToClear(sections.history.GetTables(), sections.history.GetCategoryNodes(), definition.GetFlags(), definition.GetHeights());
         }
         if ((definition.GetOverrideRule().IsAllSelected() == false)) {
-            clearedAccountIds = GetIdsToClear(sections.entries.GetAccountChoices(), sections.entries.GetNavigationNodes(), definition.GetOrders(), definition.GetMarks());
+            clearedAccountIds = GetIdsToClear(sections.entries.GetViewColumns(), sections.entries.GetViewRelations(), definition.GetOrders(), definition.GetMarks());
         }
         if ((definition.GetExtraRule().IsAllSelected() == false)) {
             clearedRowIds = GetIdsToClear(sections.errors.GetRows(), sections.errors.GetTreeNodes(), definition.GetCounts(), definition.GetSizes());
         }
         if ((definition.GetOwnerRule().IsAllSelected() == false)) {
-            clearedItemIds = GetIdsToClear(sections.profile.GetItemDetails(), sections.profile.GetReportNodes(), definition.GetGroups(), definition.GetKeys());
+            clearedItemIds = GetIdsToClear(sections.profile.GetColumns(), sections.profile.GetTables(), definition.GetGroups(), definition.GetKeys());
         }
         Dictionary<System.Int32, ColumnInfo> blocksById = new Dictionary<System.Int32, ColumnInfo>();
         ColumnInfo[] blocks = definition.GetBlocks();
@@ -401,8 +401,8 @@ internal sealed partial class RecordService {
             return new ExchangeReply68(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), -1);
         }
         RecordService.ImportBatch allSections = this.LoadSections(userId, token, scope, false);
-        GroupNode[] listingGroups = sections.payload.GetGroupNodes();
-        Listing[] listingItems = sections.payload.GetListings();
+        GroupNode[] listingGroups = sections.payload.GetNodes();
+        Listing[] listingItems = sections.payload.GetColumns();
         System.Boolean listingsAll = definition.GetDefaultRule().IsAllSelected();
         System.Int32[] listingOffsets = definition.GetOffsets();
         System.Int32[] listingIndexes = definition.GetIndexes();
@@ -418,7 +418,7 @@ internal sealed partial class RecordService {
         // copy objects, the rule's root id, and the full unfiltered section for resolving groups.
         // The array pairs used here match the pairs used earlier when the ids to clear were worked
         // out.
-        RecordService.Collector<Listing, GroupNode> listings = this.SplitGroupsAndObjects<Listing, GroupNode>(listingGroups, listingItems, listingsAll, listingOffsets, listingIndexes, listingRights, factTransform, definition.GetDefaultRule().GetRootId(), allSections.payload.GetGroupNodes(), allSections.payload.GetListings());
+        RecordService.Collector<Listing, GroupNode> listings = SplitGroupsAndObjects<Listing, GroupNode>(listingGroups, listingItems, listingsAll, listingOffsets, listingIndexes, listingRights, factTransform, definition.GetDefaultRule().GetRootId(), allSections.payload.GetNodes(), allSections.payload.GetColumns());
         CategoryNode[] pageCategories = sections.details.GetCategories();
         PageRecord[] pageItems = sections.details.GetPages();
         System.Boolean pagesAll = definition.GetActiveRule().IsAllSelected();
@@ -429,7 +429,7 @@ internal sealed partial class RecordService {
         if ((planTransform == null)) {
             planTransform = new System.Func<PageRecord, PageRecord>(CloneBbaRecordAlt);
         }
-        RecordService.Collector<PageRecord, CategoryNode> pages = this.SplitGroupsAndObjects<PageRecord, CategoryNode>(pageCategories, pageItems, pagesAll, pageWidths, pageLengths, pageRights, planTransform, definition.GetActiveRule().GetRootId(), allSections.details.GetCategories(), allSections.details.GetPages());
+        RecordService.Collector<PageRecord, CategoryNode> pages = SplitGroupsAndObjects<PageRecord, CategoryNode>(pageCategories, pageItems, pagesAll, pageWidths, pageLengths, pageRights, planTransform, definition.GetActiveRule().GetRootId(), allSections.details.GetCategories(), allSections.details.GetPages());
         CategoryNode3[] tableCategories = sections.history.GetCategoryNodes();
         TableDefinition3[] tableItems = sections.history.GetTables();
         System.Boolean tablesAll = definition.GetFallbackRule().IsAllSelected();
@@ -440,9 +440,9 @@ internal sealed partial class RecordService {
         if ((predictionTransform == null)) {
             predictionTransform = new System.Func<TableDefinition3, TableDefinition3>(CloneAwzRecordAlt);
         }
-        RecordService.Collector<TableDefinition3, CategoryNode3> tables = this.SplitGroupsAndObjects<TableDefinition3, CategoryNode3>(tableCategories, tableItems, tablesAll, tableFlags, tableHeights, tableRights, predictionTransform, definition.GetFallbackRule().GetRootId(), allSections.history.GetCategoryNodes(), allSections.history.GetTables());
-        NavigationNode[] accountNodes = sections.entries.GetNavigationNodes();
-        AccountChoice[] accountItems = sections.entries.GetAccountChoices();
+        RecordService.Collector<TableDefinition3, CategoryNode3> tables = SplitGroupsAndObjects<TableDefinition3, CategoryNode3>(tableCategories, tableItems, tablesAll, tableFlags, tableHeights, tableRights, predictionTransform, definition.GetFallbackRule().GetRootId(), allSections.history.GetCategoryNodes(), allSections.history.GetTables());
+        NavigationNode[] accountNodes = sections.entries.GetViewRelations();
+        AccountChoice[] accountItems = sections.entries.GetViewColumns();
         System.Boolean accountsAll = definition.GetOverrideRule().IsAllSelected();
         System.Int32[] accountOrders = definition.GetOrders();
         System.Int32[] accountMarks = definition.GetMarks();
@@ -451,7 +451,7 @@ internal sealed partial class RecordService {
         if ((expenseTransform == null)) {
             expenseTransform = new System.Func<AccountChoice, AccountChoice>(CloneAysRecordAlt);
         }
-        RecordService.Collector<AccountChoice, NavigationNode> accounts = this.SplitGroupsAndObjects<AccountChoice, NavigationNode>(accountNodes, accountItems, accountsAll, accountOrders, accountMarks, accountRights, expenseTransform, definition.GetOverrideRule().GetRootId(), allSections.entries.GetNavigationNodes(), allSections.entries.GetAccountChoices());
+        RecordService.Collector<AccountChoice, NavigationNode> accounts = SplitGroupsAndObjects<AccountChoice, NavigationNode>(accountNodes, accountItems, accountsAll, accountOrders, accountMarks, accountRights, expenseTransform, definition.GetOverrideRule().GetRootId(), allSections.entries.GetViewRelations(), allSections.entries.GetViewColumns());
         TreeNode2[] rowNodes = sections.errors.GetTreeNodes();
         ReportRow[] rowItems = sections.errors.GetRows();
         System.Boolean rowsAll = definition.GetExtraRule().IsAllSelected();
@@ -462,9 +462,9 @@ internal sealed partial class RecordService {
         if ((yearTransform == null)) {
             yearTransform = new System.Func<ReportRow, ReportRow>(CloneAmfRecordAlt);
         }
-        RecordService.Collector<ReportRow, TreeNode2> rows = this.SplitGroupsAndObjects<ReportRow, TreeNode2>(rowNodes, rowItems, rowsAll, rowCounts, rowSizes, rowRights, yearTransform, definition.GetExtraRule().GetRootId(), allSections.errors.GetTreeNodes(), allSections.errors.GetRows());
-        ReportNode[] itemNodes = sections.profile.GetReportNodes();
-        ItemDetails[] itemDetails = sections.profile.GetItemDetails();
+        RecordService.Collector<ReportRow, TreeNode2> rows = SplitGroupsAndObjects<ReportRow, TreeNode2>(rowNodes, rowItems, rowsAll, rowCounts, rowSizes, rowRights, yearTransform, definition.GetExtraRule().GetRootId(), allSections.errors.GetTreeNodes(), allSections.errors.GetRows());
+        ReportNode[] itemNodes = sections.profile.GetTables();
+        ItemDetails[] itemDetails = sections.profile.GetColumns();
         System.Boolean itemsAll = definition.GetOwnerRule().IsAllSelected();
         System.Int32[] itemGroups = definition.GetGroups();
         System.Int32[] itemKeys = definition.GetKeys();

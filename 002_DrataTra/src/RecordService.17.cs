@@ -436,7 +436,7 @@ internal sealed partial class RecordService
                         ErrorInfo _err = BuildErrorResult(_fetchCatRes);
                         return new ReportRecord(_err.GetCode(), _err.GetMessage());
                     }
-                    _ret = new ReportRecord(ResultCode.Success, null, false, false, true, false, false, _decCorrDate, _overQuotaCorrId, _fetchCatRes.GetPayload().GetName());
+                    _ret = new ReportRecord(ResultCode.Success, null, false, false, true, false, false, _decCorrDate, _overQuotaCorrId, _fetchCatRes.GetPayload().GetUser());
                 }
                 if (_ret == null)
                 {
@@ -473,7 +473,7 @@ internal sealed partial class RecordService
                         ErrorInfo _err = BuildErrorResult(_expCorrPlanMDM);
                         return new ReportRecord(_err.GetCode(), _err.GetMessage());
                     }
-                    _expCorrPlan.AddRange(_expCorrPlanMDM.GetEntries());
+                    _expCorrPlan.AddRange(_expCorrPlanMDM.GetSummaries());
                 }
                 else
                 {
@@ -484,7 +484,7 @@ internal sealed partial class RecordService
                         ErrorInfo _err = BuildErrorResult(_expCorrPlanMiMDM);
                         return new ReportRecord(_err.GetCode(), _err.GetMessage());
                     }
-                    _expCorrPlan.AddRange(_expCorrPlanMiMDM.GetEntries());
+                    _expCorrPlan.AddRange(_expCorrPlanMiMDM.GetSummaries());
                     DateTime _beginningOfMaxBoundMonth = new DateTime(_graphMaxDate.Year, _graphMaxDate.Month, 1);
                     EntryListResult _expCorrPlanMaMDM = GetStore().FetchMonthlyTotals(_beginningOfMaxBoundMonth, _graphMaxDate, uo);
                     if (_expCorrPlanMaMDM.HasError())
@@ -492,13 +492,13 @@ internal sealed partial class RecordService
                         ErrorInfo _err = BuildErrorResult(_expCorrPlanMaMDM);
                         return new ReportRecord(_err.GetCode(), _err.GetMessage());
                     }
-                    _expCorrPlan.AddRange(_expCorrPlanMaMDM.GetEntries());
+                    _expCorrPlan.AddRange(_expCorrPlanMaMDM.GetSummaries());
                 }
                 try
                 {
                     // Entries are marked approved unless their direction is expenditure. Their
                     // balance is set to amount times fee.
-                    foreach (RecordSummary _plan in _graphSales.GetEntries())
+                    foreach (RecordSummary _plan in _graphSales.GetSummaries())
                     {
                         FMAPayDirection _direction = PayDirectionConverter.ToPayDirection(_plan.GetQuantity());
                         if (_direction == FMAPayDirection.Expenditure)
@@ -535,7 +535,7 @@ internal sealed partial class RecordService
                     _ret = new ReportRecord(ResultCode.Success, null, false, false, false, false, false, DateTime.MinValue, -1, null);
                 }
                 // The history entries are set after the loops above have changed them in place.
-                _ret.SetAdjustments(_graphSales.GetEntries());
+                _ret.SetAdjustments(_graphSales.GetSummaries());
                 _ret.SetTransactions(_expCorrPlan.ToArray());
                 // Tier order follows the dictionary's enumeration, not the account list order.
                 _ret.SetTiers(new AccountSummary[_stateres.Count]);
