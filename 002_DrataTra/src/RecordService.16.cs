@@ -334,7 +334,7 @@ internal sealed partial class RecordService {
 
                 // A segmented column is allowed only when it is the single entry of the layout.
                 // With two entries, any segmentation other than None is rejected.
-                if (reportColumn.GetSegmentation() != ReportColumnSegmentationType.NoSegmentation && request.GetLayout().GetEntries().Length != 1)
+                if (reportColumn.GetSegmentation() != TortaRo.Common.ReportColumnSegmentationType.NoSegmentation && request.GetLayout().GetEntries().Length != 1)
                     return new ScalarNode(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
 
                 RecordService.ItemBinding binding = bindings[reportColumn.GetOrder()];
