@@ -117,7 +117,7 @@ internal sealed class ExporterBridge
         {
             if (!ExporterBridge.initialized)
             {
-                if (!save.GetProfile().upy())
+                if (!save.GetProfile().IsConnected())
                     return new ParameterTable(ResultCode.OneCConnectionError, LocalizedStrings.LocalizedString101());
                 string error = InitializeChannel();
                 if (error != null)
@@ -171,7 +171,7 @@ internal sealed class ExporterBridge
         {
             if (!ExporterBridge.initialized)
             {
-                if (!save.GetProfile().upy())
+                if (!save.GetProfile().IsConnected())
                     return new TaggedValue(ResultCode.OneCConnectionError, LocalizedStrings.LocalizedString101());
                 string error = InitializeChannel();
                 if (error != null)
@@ -257,7 +257,7 @@ internal sealed class ExporterBridge
         {
             if (!ExporterBridge.initialized)
             {
-                if (!save.GetProfile().upy())
+                if (!save.GetProfile().IsConnected())
                     return new SavedState(ResultCode.OneCConnectionError, LocalizedStrings.LocalizedString101());
                 string error = InitializeChannel();
                 if (error != null)
@@ -313,7 +313,7 @@ internal sealed class ExporterBridge
             header = null;
             if (!ExporterBridge.initialized)
             {
-                if (!save.GetProfile().upy())
+                if (!save.GetProfile().IsConnected())
                     return LocalizedStrings.LocalizedString101();
                 string error = InitializeChannel();
                 if (error != null)
@@ -546,7 +546,7 @@ internal sealed class ExporterBridge
         {
             if (!ExporterBridge.initialized)
             {
-                if (!save.GetProfile().upy())
+                if (!save.GetProfile().IsConnected())
                     return new ColumnTable(ResultCode.OneCConnectionError, LocalizedStrings.LocalizedString101());
                 string error = InitializeChannel();
                 if (error != null)
