@@ -36,8 +36,8 @@ internal sealed class AccountEditorDialog : DialogBase
 		this._InitializeComponent();
 		_textPassword.PasswordChar = '●';
 
-		TextTitle = UiText.AccountTitle();
-		this.Text = TextTitle;
+		TitleText = UiText.AccountTitle();
+		this.Text = TitleText;
 		_checkEnabled.Checked = true;
 
 		Load += new System.EventHandler(_Load);
@@ -62,8 +62,8 @@ internal sealed class AccountEditorDialog : DialogBase
 		this._InitializeComponent();
 		_textPassword.PasswordChar = '●';
 
-		TextTitle = UiText.AccountTitle();
-		this.Text = TextTitle;
+		TitleText = UiText.AccountTitle();
+		this.Text = TitleText;
 
 		Load += new System.EventHandler(_Load);
 		_textName.Text = template.GetName();
@@ -72,7 +72,7 @@ internal sealed class AccountEditorDialog : DialogBase
 		_textNotes.Text = template.GetNotes();
 	}
 
-	protected override bool Dirty()
+	protected override bool HasChanges()
 	{
 		if (_textName.Text != _original.GetName())
 			return true;
@@ -100,20 +100,20 @@ internal sealed class AccountEditorDialog : DialogBase
 
 	private void _textPort_KeyDown(object sender, KeyEventArgs e)
 	{
-		_editingKey = AppContext.IsEditingKey(e);
+		_editingKey = AppContext.IsControlKey(e);
 	}
 
 	private void _textPort_KeyPress(object sender, KeyPressEventArgs e)
 	{
 		if (_editingKey)
 			return;
-		if (!AppContext.IsNumericChar(e.KeyChar) || e.KeyChar == '.' || e.KeyChar == ',')
+		if (!AppContext.IsDecimalChar(e.KeyChar) || e.KeyChar == '.' || e.KeyChar == ',')
 			e.Handled = true;
 	}
 
 	private bool _NameValidate()
 	{
-		return Check(_textName, UiText.NameLabel());
+		return ValidateRequired(_textName, UiText.NameLabel());
 	}
 
 	private bool _AddressValidate()
@@ -123,7 +123,7 @@ internal sealed class AccountEditorDialog : DialogBase
 
 	private bool _PortValidate()
 	{
-		return CheckNumber(_textPort, UiText.PortLabel());
+		return ValidateNumber(_textPort, UiText.PortLabel());
 	}
 
 	private bool _UserNameValidate()
@@ -133,15 +133,15 @@ internal sealed class AccountEditorDialog : DialogBase
 
 	private bool _Validate()
 	{
-		if (!ValidateInputs())
+		if (!BeginValidation())
 			return false;
 		_NameValidate();
 		_AddressValidate();
 		_UserNameValidate();
 		_PortValidate();
-		if (!ValidateRules())
+		if (!EndValidation())
 			return false;
-		return !DirtyError();
+		return !HasErrors();
 	}
 
 	protected override bool SaveChanges()
@@ -159,8 +159,8 @@ internal sealed class AccountEditorDialog : DialogBase
 		if (GetEditMode() == EditMode.Create)
 		{
 			TypedValueField result = DelegateBridge.CreateContact(new ContactRecord(
-				AppContext.GetSession().GetSessionId(),
-				AppContext.GetSession().GetUserId(),
+				AppContext.GetSession().GetLimit(),
+				AppContext.GetSession().GetOwnerId(),
 				_textName.Text,
 				_folderPicker.GetSelectedId(),
 				_textNotes.Text,
@@ -178,15 +178,15 @@ internal sealed class AccountEditorDialog : DialogBase
 				return false;
 			}
 			_savedId = result.GetTarget().GetId();
-			Saved = false;
+			DataModified = false;
 			return true;
 		}
 
 		if (GetEditMode() == EditMode.Edit)
 		{
 			ItemValue result = DelegateBridge.UpdateContact(new ExtendedRecord3(
-				AppContext.GetSession().GetSessionId(),
-				AppContext.GetSession().GetUserId(),
+				AppContext.GetSession().GetLimit(),
+				AppContext.GetSession().GetOwnerId(),
 				_original.GetId(),
 				_textName.Text,
 				_folderPicker.GetSelectedId(),
@@ -206,7 +206,7 @@ internal sealed class AccountEditorDialog : DialogBase
 				return false;
 			}
 			_savedId = _original.GetId();
-			Saved = false;
+			DataModified = false;
 			return true;
 		}
 
@@ -271,8 +271,8 @@ internal sealed class AccountEditorDialog : DialogBase
 	public static bool ShowExisting(int id)
 	{
 		TemplateRecord2 result = DelegateBridge.GetContact(new DeleteRequest2(
-			AppContext.GetSession().GetSessionId(),
-			AppContext.GetSession().GetUserId(),
+			AppContext.GetSession().GetLimit(),
+			AppContext.GetSession().GetOwnerId(),
 			id));
 		if (result.GetMode() != ResultCode.Success)
 		{
@@ -293,8 +293,8 @@ internal sealed class AccountEditorDialog : DialogBase
 		if (GetEditMode() == EditMode.Edit)
 		{
 			DelegateBridge.DeleteContact(new DeleteRequest2(
-				AppContext.GetSession().GetSessionId(),
-				AppContext.GetSession().GetUserId(),
+				AppContext.GetSession().GetLimit(),
+				AppContext.GetSession().GetOwnerId(),
 				_original.GetId()));
 		}
 	}
@@ -333,9 +333,9 @@ internal sealed class AccountEditorDialog : DialogBase
 		this._checkEnabled = new System.Windows.Forms.CheckBox();
 		this.SuspendLayout();
 		// 
-		// table
+		// layoutTable
 		// 
-		this.table.ColumnStyles[0].Width = 200F;
+		this.layoutTable.ColumnStyles[0].Width = 200F;
 		// 
 		// _labelName
 		// 
@@ -501,13 +501,13 @@ internal sealed class AccountEditorDialog : DialogBase
 		this.labelPanel.Controls.Add(this._labelNotes);
 		this.inputPanel.Controls.Add(this._textNotes);
 		this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-		buttonConfirm.TabIndex = 8;
-		buttonCancel.TabIndex = 9;
+		okButton.TabIndex = 8;
+		cancelButton.TabIndex = 9;
 		this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 		this.ClientSize = new System.Drawing.Size(450, 325);
 		this.Name = ResourceStore.ResolveString(-415591400);
 		this.Text = ResourceStore.ResolveString(-415591400);
-		InputLayout();
+		ArrangeRows();
 		RegisterInput(this._textName);
 		RegisterInput(this._textName);
 		RegisterInput(this._textAddress);

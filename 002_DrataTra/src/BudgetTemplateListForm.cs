@@ -41,9 +41,9 @@ internal class BudgetTemplateListForm : CatalogPickerForm
 
         // Only the free-standing catalog listens for budget state changes; picker dialogs are
         // short-lived and never subscribe, so they need no unsubscription.
-        if (mode == FormMode.NotSelected)
+        if (mode == FormMode.TaskList)
         {
-            AppContext.AddEventHandler(new EntryAction(this.FillOnBudgetStateChanged));
+            AppContext.AddEntryHandler(new EntryAction(this.FillOnBudgetStateChanged));
         }
     }
 
@@ -54,7 +54,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     {
         // Only a Closed event on the free-standing catalog reloads it, and only when its data is
         // stale, so other events cause no reload.
-        if (GetMode() == FormMode.NotSelected && e.GetKind() == EventKind.Closed)
+        if (GetMode() == FormMode.TaskList && e.GetKind() == EventKind.Closed)
         {
             if (!IsDataStale())
             {
@@ -140,12 +140,12 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     {
         // On failure the cached templates are set to null and the grid is emptied, so no stale
         // rows stay on screen.
-        TableRecord2 table = DelegateBridge.GetTemplateTable(new BlobRecord5(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties()));
+        TableRecord2 table = DelegateBridge.GetTemplateTable(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (table.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(table.GetDescription());
             this.budgetTemplates = null;
-            Grid.GetRows().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
 
@@ -154,7 +154,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         // managers.
         this.hostBudgetIds = table.GetIndexes();
 
-        Grid.GetRows().Clear();
+        Grid.GetRootRows().Clear();
 
         foreach (CategoryNode group in table.GetRows())
         {
@@ -165,7 +165,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
 
             if (!IsFilterSupported() || IsFilterChecked() || !group.GetIsHidden())
             {
-                TreeGridRow row = Grid.GetRows().AddTextRow(group.GetLabel());
+                TreeGridRow row = Grid.GetRootRows().AddTextRow(group.GetLabel());
                 row.Tag = group;
                 row.SetImageIndex(0);
                 row.SetMarked(true);
@@ -187,7 +187,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
             {
                 if (!IsFilterSupported() || IsFilterChecked() || !template.GetIsHidden())
                 {
-                    TreeGridRow row = Grid.GetRows().AddValuesRow(new object[] { template.GetTitle(), DateComboHelper.ToSingleLine(template.GetSummary()) });
+                    TreeGridRow row = Grid.GetRootRows().AddValuesRow(new object[] { template.GetTitle(), DateComboHelper.ToSingleLine(template.GetSummary()) });
                     row.Tag = template;
                     row.SetImageIndex(2);
 
@@ -232,7 +232,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         }
 
         PageRecord template = (PageRecord)item;
-        ParameterEntry result = DelegateBridge.DeleteTemplate(new TaggedBlob2(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), template.GetNumber()));
+        ParameterEntry result = DelegateBridge.DeleteTemplate(new TaggedBlob2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber()));
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
@@ -250,7 +250,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         }
 
         CategoryNode group = (CategoryNode)(object)item;
-        DescriptorRecord result = DelegateBridge.DeleteGroup(new IndexedBlob3(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), group.GetOrderIndex()));
+        DescriptorRecord result = DelegateBridge.DeleteGroup(new IndexedBlob3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex()));
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
@@ -266,10 +266,10 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         // does, so a group row never confirms a normal pick.
         if (PreserveSelection)
         {
-            return Grid.GetSelectedRow().Tag is StatefulRecordBase;
+            return Grid.GetCurrentRow().Tag is StatefulRecordBase;
         }
 
-        return Grid.GetSelectedRow().Tag is PageRecord;
+        return Grid.GetCurrentRow().Tag is PageRecord;
     }
 
     protected override bool TryGetSelectedId(out int id)
@@ -322,7 +322,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
             return;
         }
 
-        instance = new BudgetTemplateListForm(FormMode.NotSelected);
+        instance = new BudgetTemplateListForm(FormMode.TaskList);
         instance.MdiParent = AppContext.GetMainForm();
         // If the first load fails the window is disposed and the static reference cleared, so the
         // next call starts afresh.
@@ -354,7 +354,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         // failed load, cancel, or OK with no selected row set it to false.
         isConfirmed = true;
 
-        BudgetTemplateListForm aBudgetTemplates = new BudgetTemplateListForm(FormMode.SelectByUser);
+        BudgetTemplateListForm aBudgetTemplates = new BudgetTemplateListForm(FormMode.TaskPicker);
 
         try
         {
@@ -373,9 +373,9 @@ internal class BudgetTemplateListForm : CatalogPickerForm
 
             if (dr == DialogResult.OK)
             {
-                if (aBudgetTemplates.Grid.GetSelectedRow() != null)
+                if (aBudgetTemplates.Grid.GetCurrentRow() != null)
                 {
-                    return (PageRecord)aBudgetTemplates.Grid.GetSelectedRow().Tag;
+                    return (PageRecord)aBudgetTemplates.Grid.GetCurrentRow().Tag;
                 }
             }
             else if (dr == DialogResult.Ignore)
@@ -433,7 +433,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         CategoryNode group = row.Tag as CategoryNode;
         if (group != null)
         {
-            DetailedRecord groupResult = DelegateBridge.ConvertDtToAdz(new EntryQuery(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), group.GetOrderIndex()));
+            DetailedRecord groupResult = DelegateBridge.ConvertDtToAdz(new EntryQuery(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex()));
             if (groupResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(groupResult.GetDescription());
@@ -446,7 +446,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         PageRecord template = row.Tag as PageRecord;
         if (template != null)
         {
-            TemplateRecord templateResult = DelegateBridge.ActivateTemplate(new IndexedBlobRecord(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), template.GetNumber()));
+            TemplateRecord templateResult = DelegateBridge.ActivateTemplate(new IndexedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber()));
             if (templateResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(templateResult.GetDescription());
@@ -464,7 +464,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         CategoryNode group = row.Tag as CategoryNode;
         if (group != null)
         {
-            KeyedTextEntry groupResult = DelegateBridge.ConvertDtToFi(new EntryQuery(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), group.GetOrderIndex()));
+            KeyedTextEntry groupResult = DelegateBridge.ConvertDtToFi(new EntryQuery(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex()));
             if (groupResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(groupResult.GetDescription());
@@ -476,7 +476,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         PageRecord template = row.Tag as PageRecord;
         if (template != null)
         {
-            KeyedTextEntry templateResult = DelegateBridge.DeactivateTemplate(new IndexedBlobRecord(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), template.GetNumber()));
+            KeyedTextEntry templateResult = DelegateBridge.DeactivateTemplate(new IndexedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber()));
             if (templateResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(templateResult.GetDescription());
@@ -484,7 +484,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         }
     }
 
-    protected override void MoveItem(TreeGridRow row, TreeGridRow targetRow)
+    protected override void MoveRow(TreeGridRow row, TreeGridRow targetRow)
     {
         CategoryNode targetGroup = targetRow.Tag as CategoryNode;
         CategoryNode group = row.Tag as CategoryNode;
@@ -492,7 +492,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         {
             // Moving keeps the group's label and only changes its parent to the target group;
             // targetRow is expected to carry a group.
-            GroupItem groupResult = DelegateBridge.UpdateGroup(new DetailedBlob(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), group.GetOrderIndex(), group.GetLabel(), targetGroup.GetOrderIndex(), false, null));
+            GroupItem groupResult = DelegateBridge.UpdateGroup(new DetailedBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex(), group.GetLabel(), targetGroup.GetOrderIndex(), false, null));
             if (groupResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(groupResult.GetDescription());
@@ -506,7 +506,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         PageRecord template = row.Tag as PageRecord;
         if (template != null)
         {
-            StatusResponse templateResult = DelegateBridge.UpdateTemplate(new SerializedRecord(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), template.GetNumber(), template.GetTitle(), targetGroup.GetOrderIndex(), template.GetSummary(), false, null));
+            StatusResponse templateResult = DelegateBridge.UpdateTemplate(new SerializedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetNumber(), template.GetTitle(), targetGroup.GetOrderIndex(), template.GetSummary(), false, null));
             if (templateResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(templateResult.GetDescription());
@@ -570,7 +570,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         return columns;
     }
 
-    protected override bool SupportsExport()
+    protected override bool SupportsHiding()
     {
         return true;
     }
@@ -597,7 +597,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         ((ISupportInitialize)Grid).BeginInit();
         this.SuspendLayout();
         Grid.Columns.AddRange(new DataGridViewColumn[] { nameColumn, commentColumn });
-        Grid.SetTreeMode(true);
+        Grid.SetShowLines(true);
         nameColumn.SetImage(null);
         nameColumn.HeaderText = UiText.GetNameHeader();
         nameColumn.Name = ResourceStore.ResolveString(-415593758);
@@ -611,10 +611,10 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         commentColumn.Width = commentColumn.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
         FormClosed += (sender, e) =>
         {
-            if (GetMode() == FormMode.NotSelected)
+            if (GetMode() == FormMode.TaskList)
             {
                 instance = null;
-                AppContext.RemoveEventHandler(new EntryAction(this.FillOnBudgetStateChanged));
+                AppContext.RemoveEntryHandler(new EntryAction(this.FillOnBudgetStateChanged));
             }
         };
         this.AutoScaleDimensions = new SizeF(6f, 13f);
@@ -655,7 +655,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     protected override bool CanCreateItem()
     {
         // The license is checked first; without it even an administrator cannot create templates.
-        if (!AppContext.GetLicense().AllowsTemplateCreation())
+        if (!AppContext.GetLicense().IsValid())
         {
             return false;
         }
@@ -710,7 +710,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     protected override bool CanCopyItem()
     {
         // As with creation, the license check outranks every role.
-        if (!AppContext.GetLicense().AllowsTemplateCopy())
+        if (!AppContext.GetLicense().IsValid())
         {
             return false;
         }
@@ -736,7 +736,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     protected override int GetItemSequence(ColumnSetBase item, int? parentId)
     {
         CategoryNode group = (object)item as CategoryNode;
-        ReferenceRecord2 result = DelegateBridge.InsertGroup(new InsertEntryRequest(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), group.GetLabel(), parentId, null));
+        ReferenceRecord2 result = DelegateBridge.InsertGroup(new InsertEntryRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLabel(), parentId, null));
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
@@ -750,7 +750,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     protected override int CreateItemSequence(StatefulRecordBase item, int parentId)
     {
         PageRecord template = (object)item as PageRecord;
-        SerializedValue result = DelegateBridge.InsertTemplate(new CatalogRequest(AppContext.GetSession().GetCulture(), AppContext.GetSession().GetConnectionProperties(), template.GetTitle(), parentId, template.GetSummary(), null));
+        SerializedValue result = DelegateBridge.InsertTemplate(new CatalogRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), template.GetTitle(), parentId, template.GetSummary(), null));
         if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());

@@ -61,31 +61,31 @@ public sealed partial class EntryForm : Form
       this.selectedColumn.Visible = true;
       // Copy and paste rights need a connection, enabled settings, the feature allowed for this
       // pay direction, and either an administrator or the matching user right.
-      if (this.isConnected && AppContext.GetSettings() != null && AppContext.GetSettings().IsEnabled())
+      if (this.isConnected && AppContext.GetLicense() != null && AppContext.GetLicense().IsValid())
       {
         if (PayDirectionConverter.ToPayDirection(this.context.GetDirection()) == FMAPayDirection.Expenditure)
         {
-          if (AppContext.GetSettings().AllowsExpenseCopy())
+          if (AppContext.GetLicense().IsValid())
           {
-            if (AppContext.GetUser().IsAdministrator() || AppContext.GetUser().CanCopyExpenses())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanCopyExpenses())
               this.filtered = true;
           }
-          if (AppContext.GetSettings().AllowsExpensePaste())
+          if (AppContext.GetLicense().IsValid())
           {
-            if (AppContext.GetUser().IsAdministrator() || AppContext.GetUser().CanPasteExpenses())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanPasteExpenses())
               this.canLoadQuery = true;
           }
         }
         else
         {
-          if (AppContext.GetSettings().AllowsIncomeCopy())
+          if (AppContext.GetLicense().IsValid())
           {
-            if (AppContext.GetUser().IsAdministrator() || AppContext.GetUser().CanCopyIncome())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanCopyIncome())
               this.filtered = true;
           }
-          if (AppContext.GetSettings().AllowsIncomePaste())
+          if (AppContext.GetLicense().IsValid())
           {
-            if (AppContext.GetUser().IsAdministrator() || AppContext.GetUser().CanPasteIncome())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanPasteIncome())
               this.canLoadQuery = true;
           }
         }
@@ -113,7 +113,7 @@ public sealed partial class EntryForm : Form
         ModulesModule = this.captureSelectionState();
       this.nodeRows.Clear();
       this.categoryRows.Clear();
-      this.detailTree.GetRows().Clear();
+      this.detailTree.GetRootRows().Clear();
       if (!VEEdite)
       {
         // Tree columns are added only on first load; adding them again on an edit reload would
@@ -179,7 +179,7 @@ public sealed partial class EntryForm : Form
       {
         if (!VEMission.GetIsHidden())
         {
-          TreeGridRow VELigneProgramme = this.detailTree.GetRows().AddTextRow(VEMission.GetName());
+          TreeGridRow VELigneProgramme = this.detailTree.GetRootRows().AddTextRow(VEMission.GetName());
           VELigneProgramme.SetImageIndex(0);
           VELigneProgramme.Tag = VEMission;
           VELigneProgramme.SetMarked(false);
@@ -195,7 +195,7 @@ public sealed partial class EntryForm : Form
       {
         if (!VEAction.GetIsHidden())
         {
-          TreeGridRow datagridviewrow = this.detailTree.GetRows().AddTextRow(VEAction.GetLabel());
+          TreeGridRow datagridviewrow = this.detailTree.GetRootRows().AddTextRow(VEAction.GetLabel());
           datagridviewrow.Tag = VEAction;
           datagridviewrow.SetImageIndex(2);
           datagridviewrow.ReadOnly = true;
@@ -205,7 +205,7 @@ public sealed partial class EntryForm : Form
           this.extraItemsById[VEAction.GetNumber()] = new CachedCode(VEAction);
         }
       }
-      this.detailTree.RefreshLayout();
+      this.detailTree.ExpandAll();
       // Selection is restored only after the layout refresh so the rebuilt rows exist.
       if (VEEdite)
         this.restoreSelection(ModulesModule);
@@ -222,7 +222,7 @@ public sealed partial class EntryForm : Form
       {
         if (VECode.IsActive())
           this.busy = true;
-        if (VECode.GetCode() == AppContext.GetUser().GetId() && VECode.IsLocked())
+        if (VECode.GetCode() == AppContext.GetSession().GetLimit() && VECode.IsLocked())
           this.canForceSave = true;
         if (VECode.IsLocked())
         {
@@ -418,7 +418,7 @@ public sealed partial class EntryForm : Form
     {
       // The extra page button needs an administrator, a non-zero access level, or a non-zero level
       // on the parent's owner.
-      if (AppContext.GetUser().IsAdministrator() || (int) AppContext.GetUser().GetAccessLevel() != 0 || (this.currentParent != null && (int) AppContext.GetUser().GetAccessLevelFor(this.currentParent.Owner.GetId()) != 0))
+      if (AppContext.GetSession().IsAdministrator() || (int) AppContext.GetSession().GetAccessLevel() != 0 || (this.currentParent != null && (int) AppContext.GetSession().GetAccessLevelFor(this.currentParent.Owner.GetId()) != 0))
         this.previousPageButton.Visible = true;
     }
     if (this.isLoading)
@@ -562,7 +562,7 @@ public sealed partial class EntryForm : Form
       foreach (RangeKey VEPlage in this.document.GetRanges())
         this.ruleSet.Add(VEPlage.GetMaximum(), VEPlage.GetMinimum());
     }
-    this.detailGrid.GetRows().Clear();
+    this.detailGrid.GetRootRows().Clear();
     this.itemsByCode.Clear();
     this.detailItemsById.Clear();
     // A full collection runs after clearing the detail maps and rows, before they are rebuilt.
@@ -573,7 +573,7 @@ public sealed partial class EntryForm : Form
         this.buildGroupRows(VENature);
       foreach (TableDefinition3 VETiers in this.document.GetDefinitions())
       {
-        TreeGridRow VELigne = this.detailGrid.GetRows().AddValuesRow(new object[2]
+        TreeGridRow VELigne = this.detailGrid.GetRootRows().AddValuesRow(new object[2]
         {
           VETiers.GetName(),
           VETiers.GetType()
@@ -754,7 +754,7 @@ public sealed partial class EntryForm : Form
     // The handler is attached again only after binding, matching the detach at the start.
     this.entryGrid.CellValueChanged += new DataGridViewCellEventHandler(this.HandleCellChange);
     if (this.agreement == null)
-      this.detailGrid.RefreshLayout();
+      this.detailGrid.ExpandAll();
     // isLoaded is set before RecalculateTotals, which may depend on it.
     this.isLoaded = true;
     this.RecalculateTotals();
@@ -763,18 +763,18 @@ public sealed partial class EntryForm : Form
     // Global handlers are registered only on first load; an edit reload would add each one again.
     if (this.agreement == null && !VEEdite)
     {
-      AppContext.AddMonthMatchHandler(new ColumnLayoutHandler(this.ReloadIfMonthMatches));
-      AppContext.AddScheduleHandler(new ScheduleHandler(this.ReloadIfInPeriod));
-      AppContext.AddYearMonthHandler(new ViewStateHandler(this.OnYearMonthChanged));
+      AppContext.SubscribeColumnLayout(new ColumnLayoutHandler(this.ReloadIfMonthMatches));
+      AppContext.SubscribeSchedule(new ScheduleHandler(this.ReloadIfInPeriod));
+      AppContext.SubscribeViewState(new ViewStateHandler(this.OnYearMonthChanged));
       AppContext.AddTotalsHandler(new Callback(this.RefreshTotals));
     }
     if (!VEEdite)
     {
-      AppContext.AddBalanceHandler(new ItemHandler(this.OnBalanceChanged));
-      AppContext.AddDeferralHandler(new MessageHandler(this.OnDeferralChanged));
-      AppContext.AddAuditHandler(new NodeAction(this.OnPeriodChanged));
+      AppContext.SubscribeItem(new ItemHandler(this.OnBalanceChanged));
+      AppContext.SubscribeMessage(new MessageHandler(this.OnDeferralChanged));
+      AppContext.SubscribeNode(new NodeAction(this.OnPeriodChanged));
       AppContext.AddRefreshHandler(new RecordAction(this.OnRefreshRequested));
-      AppContext.AddMonthHandler(new ResultHandler(this.OnMonthChanged));
+      AppContext.SubscribeResult(new ResultHandler(this.OnMonthChanged));
       AppContext.AddItemHandler(new ItemAction(this.OnItemChanged));
       this.relayoutLabels();
     }

@@ -311,9 +311,9 @@ return;
 }
 }
 }
-AppContext.dql(UiText.ggn());
+AppContext.ShowError(UiText.ggn());
 }else{
-	AppContext.dql(UiText.gks());
+	AppContext.ShowError(UiText.gks());
 }
 args.Cancel=true;
 });
@@ -335,13 +335,13 @@ this.entryGrid.KeyDown+=new System.Windows.Forms.KeyEventHandler((object sender,
 	OnAddClick(sender,args);
 }else{
 	if(args.Control && args.KeyCode == System.Windows.Forms.Keys.F){
-	GridFinder.way(this.entryGrid);
+	GridFinder.Show(this.entryGrid);
 }else{
 	if(args.Control && args.KeyCode == System.Windows.Forms.Keys.P){
-	AppContext.drc(this.entryGrid,this.Text);
+	AppContext.PrintGrid(this.entryGrid,this.Text);
 }else{
 	if(args.Control && args.KeyCode == System.Windows.Forms.Keys.X){
-	ClipboardHelper.kkx(this.entryGrid,this.Text);
+	ClipboardHelper.CopyGrid(this.entryGrid,this.Text);
 }else{
 	if(args.Control && args.KeyCode == System.Windows.Forms.Keys.S){
 	OnGridExportClick(sender,args);
@@ -354,26 +354,26 @@ this.selectedColumn.Name=ResourceStore.ResolveString(-415556898);
 this.idColumn.HeaderText=ResourceStore.ResolveString(-415504619);
 this.idColumn.Name=ResourceStore.ResolveString(-415504619);
 this.idColumn.Visible=false;
-this.exportColumns.yla(10);
+this.exportColumns.SetButtonWidth(10);
 this.exportColumns.HeaderText=UiText.fsn();
 this.exportColumns.Name=ResourceStore.ResolveString(-415539227);
 this.unitPriceColumn.HeaderText=ResourceStore.ResolveString(-415542928);
 this.unitPriceColumn.Name=ResourceStore.ResolveString(-415542928);
 this.unitPriceColumn.Visible=false;
-this.volumeColumn.yla(10);
+this.volumeColumn.SetButtonWidth(10);
 this.volumeColumn.HeaderText=UiText.fyd();
 this.volumeColumn.Name=ResourceStore.ResolveString(-415535486);
 this.codeColumn.HeaderText=ResourceStore.ResolveString(-415504815);
 this.codeColumn.Name=ResourceStore.ResolveString(-415504815);
 this.codeColumn.Visible=false;
-this.weightColumn.yla(10);
+this.weightColumn.SetButtonWidth(10);
 this.weightColumn.HeaderText=UiText.fqb();
 this.weightColumn.Name=ResourceStore.ResolveString(-415544803);
 this.weightColumn.ReadOnly=true;
 this.weightTotalColumn.HeaderText=ResourceStore.ResolveString(-415543015);
 this.weightTotalColumn.Name=ResourceStore.ResolveString(-415543015);
 this.weightTotalColumn.Visible=false;
-this.lotColumn.yla(10);
+this.lotColumn.SetButtonWidth(10);
 this.lotColumn.HeaderText=UiText.gwb();
 this.lotColumn.Name=ResourceStore.ResolveString(-415544791);
 this.lotNumberColumn.HeaderText=UiText.goj();
@@ -461,22 +461,22 @@ if(isLoading && !context.qgg()){
 }
 if(context.qgg()){
 	if(currentParent == null){
-	if(AppContext.dqr(UiText.fts()) != System.Windows.Forms.DialogResult.Yes){
+	if(AppContext.AskYesNo(UiText.fts()) != System.Windows.Forms.DialogResult.Yes){
 	return;
 }
 }else{
-	if(AppContext.dqr(UiText.ftt()) != System.Windows.Forms.DialogResult.Yes){
+	if(AppContext.AskYesNo(UiText.ftt()) != System.Windows.Forms.DialogResult.Yes){
 	return;
 }
 }
 saved=SaveChanges(false,true);
 }else{
 	if(currentParent == null){
-	if(AppContext.dqr(UiText.gzb()) != System.Windows.Forms.DialogResult.Yes){
+	if(AppContext.AskYesNo(UiText.gzb()) != System.Windows.Forms.DialogResult.Yes){
 	return;
 }
 }else{
-	if(AppContext.dqr(UiText.gzc()) != System.Windows.Forms.DialogResult.Yes){
+	if(AppContext.AskYesNo(UiText.gzc()) != System.Windows.Forms.DialogResult.Yes){
 	return;
 }
 }
@@ -580,7 +580,7 @@ detailColumnArray[5]=this.detailNoteColumn;
 detailColumns.AddRange(detailColumnArray);
 this.detailGrid.Dock=System.Windows.Forms.DockStyle.Fill;
 this.detailGrid.EditMode=System.Windows.Forms.DataGridViewEditMode.EditProgrammatically;
-this.detailGrid.dwa(null);
+this.detailGrid.SetImageList(null);
 this.detailGrid.Location=new System.Drawing.Point(0,25);
 this.detailGrid.Name=ResourceStore.ResolveString(-415505653);
 this.detailGrid.RowHeadersVisible=false;
@@ -657,7 +657,7 @@ this.addRowButton.Name=ResourceStore.ResolveString(-415505848);
 this.addRowButton.Size=new System.Drawing.Size(62,22);
 this.addRowButton.Text=UiText.gzw();
 this.addRowButton.Click+=new System.EventHandler((object sender,System.EventArgs args)=>{
-	GridFinder.way(this.detailGrid);
+	GridFinder.Show(this.detailGrid);
 });
 this.secondSeparator.Name=ResourceStore.ResolveString(-415505816);
 this.secondSeparator.Size=new System.Drawing.Size(6,25);
@@ -667,7 +667,7 @@ this.editRowButton.Name=ResourceStore.ResolveString(-415505806);
 this.editRowButton.Size=new System.Drawing.Size(110,22);
 this.editRowButton.Text=UiText.gfa();
 this.editRowButton.Click+=new System.EventHandler((object sender,System.EventArgs args)=>{
-	ClipboardHelper.kky(this.detailGrid,this.Text,true);
+	ClipboardHelper.CopyGrid(this.detailGrid,this.Text,true);
 });
 System.Windows.Forms.ToolStripItemCollection printItems=this.printSplitButton.DropDownItems;
 System.Windows.Forms.ToolStripItem[] printItemArray=new System.Windows.Forms.ToolStripItem[1];
@@ -679,7 +679,7 @@ this.printSplitButton.Name=ResourceStore.ResolveString(-415505873);
 this.printSplitButton.Size=new System.Drawing.Size(78,22);
 this.printSplitButton.Text=UiText.gvn();
 this.printSplitButton.ButtonClick+=new System.EventHandler((object sender,System.EventArgs args)=>{
-	AppContext.drc(this.detailGrid,this.Text);
+	AppContext.PrintGrid(this.detailGrid,this.Text);
 });
 this.printMenuItem.Name=ResourceStore.ResolveString(-415505871);
 this.printMenuItem.Size=new System.Drawing.Size(233,22);
@@ -728,19 +728,19 @@ this.detailTree.AllowUserToAddRows=false;
 this.detailTree.AllowUserToDeleteRows=false;
 this.detailTree.Dock=System.Windows.Forms.DockStyle.Fill;
 this.detailTree.EditMode=System.Windows.Forms.DataGridViewEditMode.EditProgrammatically;
-this.detailTree.dwa(this.iconList);
+this.detailTree.SetImageList(this.iconList);
 this.detailTree.Location=new System.Drawing.Point(0,25);
 this.detailTree.Name=ResourceStore.ResolveString(-415536283);
 this.detailTree.ReadOnly=true;
 this.detailTree.RowHeadersVisible=false;
 this.detailTree.Size=new System.Drawing.Size(574,216);
 this.detailTree.TabIndex=1;
-this.detailTree.dwg(new ValueChangedHandler(this.OnTabSelected));
-this.detailTree.dwk(new ChangeHandler((object sender,GridEventArgs args)=>{
-	if(!(args.hqa().Tag is ReportNode)){
+this.detailTree.AddExpandedHandler(new ValueChangedHandler(this.OnTabSelected));
+this.detailTree.AddCollapsedHandler(new ChangeHandler((object sender,GridEventArgs args)=>{
+	if(!(args.GetItem().Tag is ReportNode)){
 	return;
 }
-args.hqa().kwp(0);
+args.GetItem().SetImageIndex(0);
 }));
 this.detailTree.ColumnHeaderMouseClick+=new System.Windows.Forms.DataGridViewCellMouseEventHandler((object sender,System.Windows.Forms.DataGridViewCellMouseEventArgs args)=>{
 	if(args.ColumnIndex < 0){
@@ -911,7 +911,7 @@ this.exportSplitButton.Name=ResourceStore.ResolveString(-415503282);
 this.exportSplitButton.Size=new System.Drawing.Size(78,22);
 this.exportSplitButton.Text=UiText.gvn();
 this.exportSplitButton.ButtonClick+=new System.EventHandler((object sender,System.EventArgs args)=>{
-	AppContext.drc(this.entryGrid,this.Text);
+	AppContext.PrintGrid(this.entryGrid,this.Text);
 });
 this.exportMenuItem.Name=ResourceStore.ResolveString(-415503252);
 this.exportMenuItem.Size=new System.Drawing.Size(233,22);
@@ -990,13 +990,13 @@ this.statusColumn.Visible=false;
 this.noteColumn.HeaderText=ResourceStore.ResolveString(-415504619);
 this.noteColumn.Name=ResourceStore.ResolveString(-415532784);
 this.noteColumn.Visible=false;
-this.priceColumn.yla(10);
+this.priceColumn.SetButtonWidth(10);
 this.priceColumn.HeaderText=UiText.fsn();
 this.priceColumn.Name=ResourceStore.ResolveString(-415542357);
 this.totalColumn.HeaderText=ResourceStore.ResolveString(-415542928);
 this.totalColumn.Name=ResourceStore.ResolveString(-415532751);
 this.totalColumn.Visible=false;
-this.taxColumn.yla(10);
+this.taxColumn.SetButtonWidth(10);
 this.taxColumn.HeaderText=UiText.fyd();
 this.taxColumn.Name=ResourceStore.ResolveString(-415503183);
 this.taxAmountColumn.HeaderText=UiText.goj();
@@ -1032,21 +1032,21 @@ this.FormClosing+=new System.Windows.Forms.FormClosingEventHandler(this.ConfirmC
 this.FormClosed+=new System.Windows.Forms.FormClosedEventHandler((object sender,System.Windows.Forms.FormClosedEventArgs args)=>{
 	if(agreement == null){
 	openDocuments.Remove(context.qgj());
-DelegateBridge.iml(new PrioritizedRecord2(AppContext.dno().zjm(),AppContext.dno().uho(),context.qgj(),true,false));
+DelegateBridge.iml(new PrioritizedRecord2(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(),context.qgj(),true,false));
 }else{
 	openSelections.Remove(agreement.adfm().twh());
-DelegateBridge.ijq(new IndexedPayload(AppContext.dno().zjm(),AppContext.dno().uho(),agreement.adfm().twh()));
+DelegateBridge.ijq(new IndexedPayload(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(),agreement.adfm().twh()));
 }
-AppContext.dnv(new ColumnLayoutHandler(ReloadIfMonthMatches));
-AppContext.dnx(new ScheduleHandler(ReloadIfInPeriod));
-AppContext.doh(new Callback(RefreshTotals));
-AppContext.dnz(new ViewStateHandler(OnYearMonthChanged));
-AppContext.dor(new ItemHandler(OnBalanceChanged));
-AppContext.dop(new MessageHandler(OnDeferralChanged));
-AppContext.dot(new NodeAction(OnPeriodChanged));
-AppContext.doz(new RecordAction(OnRefreshRequested));
-AppContext.dpb(new ResultHandler(OnMonthChanged));
-AppContext.dpd(new ItemAction(OnItemChanged));
+AppContext.UnsubscribeColumnLayout(new ColumnLayoutHandler(ReloadIfMonthMatches));
+AppContext.UnsubscribeSchedule(new ScheduleHandler(ReloadIfInPeriod));
+AppContext.RemoveTotalsHandler(new Callback(RefreshTotals));
+AppContext.UnsubscribeViewState(new ViewStateHandler(OnYearMonthChanged));
+AppContext.UnsubscribeItem(new ItemHandler(OnBalanceChanged));
+AppContext.UnsubscribeMessage(new MessageHandler(OnDeferralChanged));
+AppContext.UnsubscribeNode(new NodeAction(OnPeriodChanged));
+AppContext.RemoveRefreshHandler(new RecordAction(OnRefreshRequested));
+AppContext.UnsubscribeResult(new ResultHandler(OnMonthChanged));
+AppContext.RemoveItemHandler(new ItemAction(OnItemChanged));
 });
 this.Load+=new System.EventHandler((object sender,System.EventArgs args)=>{
 });

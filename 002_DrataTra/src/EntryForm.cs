@@ -239,7 +239,7 @@ public sealed partial class EntryForm : Form
 	/// </summary>
 	private bool hasRowCapacity()
 	{
-		if (loadStamp >= AppContext.GetRowLimit())
+		if (loadStamp >= AppContext.GetDataVersion())
 		{
 			return false;
 		}
@@ -536,11 +536,11 @@ public sealed partial class EntryForm : Form
 		{
 			if (PayDirectionConverter.ToPayDirection(direction) == TortaRo.Common.FMAPayDirection.Credit)
 			{
-				mode = AppContext.GetSession().GetInflowMode();
+				mode = AppContext.GetSession().GetIncomeRights();
 			}
 			else
 			{
-				mode = AppContext.GetSession().GetOutflowMode();
+				mode = AppContext.GetSession().GetExpenseRights();
 			}
 			if (AppContext.GetSession().IsSuperUser())
 			{
@@ -553,7 +553,7 @@ public sealed partial class EntryForm : Form
 		}
 		else
 		{
-			mode = AppContext.GetSession().GetGroupMode(groupId.Value);
+			mode = AppContext.GetSession().GetDirectionRights(groupId.Value);
 		}
 		return mode;
 	}
@@ -592,7 +592,7 @@ public sealed partial class EntryForm : Form
 				return;
 			}
 			// A failed reopen still activates the existing window and leaves its state unchanged.
-			snapshot = DelegateBridge.OpenDocument(new PrioritizedRecord2(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetWorkplaceId(), record.GetId(), request.IsEnabled(), false));
+			snapshot = DelegateBridge.OpenDocument(new PrioritizedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId(), request.IsEnabled(), false));
 			if (snapshot.GetMode() != 0)
 			{
 				AppContext.ShowError(snapshot.GetDescription());
@@ -622,7 +622,7 @@ public sealed partial class EntryForm : Form
 			form.Activate();
 			return;
 		}
-		snapshot = DelegateBridge.OpenDocument(new PrioritizedRecord2(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetWorkplaceId(), record.GetId(), request.IsEnabled(), false));
+		snapshot = DelegateBridge.OpenDocument(new PrioritizedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId(), request.IsEnabled(), false));
 		if (snapshot.GetMode() != 0)
 		{
 			AppContext.ShowError(snapshot.GetDescription());
@@ -694,7 +694,7 @@ public sealed partial class EntryForm : Form
 				form.Activate();
 				return form;
 			}
-			snapshot = DelegateBridge.OpenSelection(new FlagRecord2(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetWorkplaceId(), holder.GetFilter().GetId(), holder.IsEnabled()));
+			snapshot = DelegateBridge.OpenSelection(new FlagRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), holder.GetFilter().GetId(), holder.IsEnabled()));
 			if (snapshot.GetMode() != 0)
 			{
 				AppContext.ShowError(snapshot.GetDescription());
@@ -728,7 +728,7 @@ public sealed partial class EntryForm : Form
 			form.Activate();
 			return form;
 		}
-		snapshot = DelegateBridge.OpenSelection(new FlagRecord2(AppContext.GetSession().GetUserId(), AppContext.GetSession().GetWorkplaceId(), holder.GetFilter().GetId(), holder.IsEnabled()));
+		snapshot = DelegateBridge.OpenSelection(new FlagRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), holder.GetFilter().GetId(), holder.IsEnabled()));
 		if (snapshot.GetMode() != 0)
 		{
 			AppContext.ShowError(snapshot.GetDescription());
@@ -856,7 +856,7 @@ public sealed partial class EntryForm : Form
 		}
 		foreach (TableDefinition3 rule in part.GetItems())
 		{
-			TreeGridRow row = detailGrid.GetRows().AddValuesRow(new object[] { rule.GetName(), rule.GetType() });
+			TreeGridRow row = detailGrid.GetRootRows().AddValuesRow(new object[] { rule.GetName(), rule.GetType() });
 			row.Tag = rule;
 			// Items present in ruleSet for their width and order show the marked image.
 			if (ruleSet.Contains(rule.GetWidth(), rule.GetOrder()))
@@ -914,7 +914,7 @@ public sealed partial class EntryForm : Form
 	{
 		LoadState state = default(LoadState);
 		state.ExpandedKeys = new Dictionary<int, string>();
-		foreach (TreeGridRow row in detailTree.GetRows())
+		foreach (TreeGridRow row in detailTree.GetRootRows())
 		{
 			collectExpandedKeys(row, state.ExpandedKeys);
 		}
@@ -1053,7 +1053,7 @@ public sealed partial class EntryForm : Form
 		}
 		detailTree.SetCurrentCell(row.GetCells()[columnIndex]);
 		detailTree.ExpandAll();
-		foreach (TreeGridRow rootRow in detailTree.GetRows())
+		foreach (TreeGridRow rootRow in detailTree.GetRootRows())
 		{
 			restoreExpandedRows(rootRow, state.ExpandedKeys);
 		}

@@ -25,11 +25,11 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         this.Text = UiText.gwg();
         this.UpdateDropState();
         this.InitializeIcons();
-        if (mode == FormMode.Zoom)
+        if (mode == FormMode.TaskList)
         {
             // Only the Zoom window subscribes to audit entries. OnFormClosed unsubscribes the same
             // handler, so the subscribe and unsubscribe must stay paired by mode.
-            AppContext.dom(new EntryAction(this.OnAuditEntry));
+            AppContext.AddEntryHandler(new EntryAction(this.OnAuditEntry));
         }
     }
 
@@ -37,7 +37,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     {
         // A document update only triggers a reload when the catalog reports its data as stale,
         // which avoids rebuilding the grid on every event.
-        if ((this.GetMode() == FormMode.Zoom) && (entry.hoc() == EventKind.DocumentUpdated))
+        if ((this.GetMode() == FormMode.TaskList) && (entry.GetKind() == EventKind.DocumentUpdated))
         {
             if (!this.IsDataStale())
             {
@@ -49,7 +49,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
 
     protected override bool CanOpen()
     {
-        return AppContext.dno().zjr();
+        return AppContext.GetSession().zjr();
     }
 
     /// <summary>
@@ -117,24 +117,24 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     {
         if (e != null)
         {
-            if (AppContext.dno() == null)
+            if (AppContext.GetSession() == null)
             {
                 return false;
             }
-            if (AppContext.dno().zjp() || AppContext.dno().zjv())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zjv())
             {
                 return true;
             }
             ReportRow report = e as ReportRow;
             if (report != null)
             {
-                if (AppContext.dno().zit() == null)
+                if (AppContext.GetSession().zit() == null)
                 {
                     return false;
                 }
                 // The allowed-id array is copied into a List on every call just to use Contains,
                 // so each check is linear in the list size.
-                if (new List<int>(AppContext.dno().zit()).Contains(report.GetIdentifier()))
+                if (new List<int>(AppContext.GetSession().zit()).Contains(report.GetIdentifier()))
                 {
                     return true;
                 }
@@ -149,16 +149,16 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     /// </summary>
     protected override bool LoadItems()
     {
-        ItemSource source = DelegateBridge.iiq(new RecordListRequest(AppContext.dno().zjm(), AppContext.dno().uho()));
+        ItemSource source = DelegateBridge.iiq(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (source.GetMode() != ResultCode.Success)
         {
-            AppContext.dql(source.GetDescription());
+            AppContext.ShowError(source.GetDescription());
             this.reportRows = null;
-            Grid.dvs().Clear();
+            Grid.GetRootRows().Clear();
             return false;
         }
         this.reportRows = source.nwe();
-        Grid.dvs().Clear();
+        Grid.GetRootRows().Clear();
         foreach (TreeNode2 node in source.nwf())
         {
             if (this.excludedId.HasValue)
@@ -172,7 +172,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             }
             if (!(this.IsFilterSupported() && (!this.IsFilterChecked() && node.GetIsHidden())))
             {
-                TreeGridRow row = Grid.dvs().AddTextRow(node.GetName());
+                TreeGridRow row = Grid.GetRootRows().AddTextRow(node.GetName());
                 row.Tag = node;
                 row.SetImageIndex(0);
                 row.SetMarked(true);
@@ -191,7 +191,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             {
                 if (!(this.IsFilterSupported() && (!this.IsFilterChecked() && report.GetIsHidden())))
                 {
-                    TreeGridRow reportRow = Grid.dvs().AddValuesRow(new object[] { report.GetTitle(), report.GetCaption(), DateComboHelper.ToSingleLine(report.GetPath()) });
+                    TreeGridRow reportRow = Grid.GetRootRows().AddValuesRow(new object[] { report.GetTitle(), report.GetCaption(), DateComboHelper.ToSingleLine(report.GetPath()) });
                     reportRow.Tag = report;
                     reportRow.SetImageIndex(2);
                     if (this.IsFilterSupported() && report.GetIsHidden())
@@ -223,7 +223,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             return false;
         }
         TreeNode2 node = (TreeNode2) e;
-        return hh.dma(node.GetId());
+        return SelectionRules.CanSelectId(node.GetId());
     }
 
     protected override bool TryRemove(NodeBase e)
@@ -233,10 +233,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             return false;
         }
         ReportRow report = (ReportRow) e;
-        aki result = DelegateBridge.iiv(new RemoveRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId()));
+        AttachmentDeleteResult result = DelegateBridge.iiv(new RemoveRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId()));
         if (result.GetMode() != ResultCode.Success)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             return false;
         }
         return true;
@@ -249,10 +249,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             return false;
         }
         TreeNode2 node = (TreeNode2) e;
-        AttachmentLink result = DelegateBridge.iip(new SavedRecord(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetId()));
+        AttachmentLink result = DelegateBridge.iip(new SavedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
         if (result.GetMode() != ResultCode.Success)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             return false;
         }
         return true;
@@ -266,9 +266,9 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     {
         if (PreserveSelection)
         {
-            return Grid.dvw().Tag is StatefulRecordBase;
+            return Grid.GetCurrentRow().Tag is StatefulRecordBase;
         }
-        return Grid.dvw().Tag is ReportRow;
+        return Grid.GetCurrentRow().Tag is ReportRow;
     }
 
     protected override bool TryGetSelectedId(out int id)
@@ -280,7 +280,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     protected override bool TryGetNextId(out int id)
     {
         id = -1;
-        return hh.dlz(out id);
+        return SelectionRules.TryGetDefaultId(out id);
     }
 
     protected override bool TryGetId(NodeBase e, out int id)
@@ -302,7 +302,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             return false;
         }
         TreeNode2 node = (TreeNode2) e;
-        return hh.dlx(node, out id);
+        return SelectionRules.TryGetNodeId(node, out id);
     }
 
     /// <summary>
@@ -318,8 +318,8 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         }
         else
         {
-            instance = new ProjectBrowserForm(FormMode.Zoom);
-            instance.MdiParent = AppContext.dnn();
+            instance = new ProjectBrowserForm(FormMode.TaskList);
+            instance.MdiParent = AppContext.GetMainWindow();
             if (!instance.LoadCatalog(false))
             {
                 instance.Dispose();
@@ -345,7 +345,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     public static ReportRow SelectItemWithFilter(int? selectedId, int? excludedId, out bool found, ItemPredicate filter)
     {
         found = true;
-        using (ProjectBrowserForm form = new ProjectBrowserForm(FormMode.Dialog))
+        using (ProjectBrowserForm form = new ProjectBrowserForm(FormMode.TaskPicker))
         {
             form.excludedId = excludedId;
             form.ItemFilter = filter;
@@ -359,9 +359,9 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             if (result == DialogResult.OK)
             {
                 // OK with no current row falls through and reports found = false.
-                if (form.Grid.dvw() != null)
+                if (form.Grid.GetCurrentRow() != null)
                 {
-                    return (ReportRow) form.Grid.dvw().Tag;
+                    return (ReportRow) form.Grid.GetCurrentRow().Tag;
                 }
             }
             else
@@ -391,10 +391,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     /// </summary>
     private void OnFormClosed(object sender, FormClosedEventArgs e)
     {
-        if (this.GetMode() == FormMode.Zoom)
+        if (this.GetMode() == FormMode.TaskList)
         {
             instance = null;
-            AppContext.don(new EntryAction(this.OnAuditEntry));
+            AppContext.RemoveEntryHandler(new EntryAction(this.OnAuditEntry));
         }
     }
 
@@ -427,10 +427,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         TreeNode2 node = e.Tag as TreeNode2;
         if (node != null)
         {
-            AltValueRecord nodeResult = DelegateBridge.iil(new ControlRequest(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetId()));
+            AltValueRecord nodeResult = DelegateBridge.iil(new ControlRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
             if (nodeResult.GetMode() != ResultCode.Success)
             {
-                AppContext.dql(nodeResult.GetDescription());
+                AppContext.ShowError(nodeResult.GetDescription());
                 return false;
             }
             return true;
@@ -438,10 +438,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         ReportRow report = e.Tag as ReportRow;
         if (report != null)
         {
-            SingleResult reportResult = DelegateBridge.iir(new RecordIdRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId()));
+            SingleResult reportResult = DelegateBridge.iir(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId()));
             if (reportResult.GetMode() != ResultCode.Success)
             {
-                AppContext.dql(reportResult.GetDescription());
+                AppContext.ShowError(reportResult.GetDescription());
                 return false;
             }
             return true;
@@ -454,10 +454,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         TreeNode2 node = e.Tag as TreeNode2;
         if (node != null)
         {
-            KeyedTextEntry nodeResult = DelegateBridge.iim(new ControlRequest(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetId()));
+            KeyedTextEntry nodeResult = DelegateBridge.iim(new ControlRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
             if (nodeResult.GetMode() != ResultCode.Success)
             {
-                AppContext.dql(nodeResult.GetDescription());
+                AppContext.ShowError(nodeResult.GetDescription());
             }
         }
         else
@@ -465,10 +465,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             ReportRow report = e.Tag as ReportRow;
             if (report != null)
             {
-                KeyedTextEntry reportResult = DelegateBridge.iis(new RecordIdRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId()));
+                KeyedTextEntry reportResult = DelegateBridge.iis(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId()));
                 if (reportResult.GetMode() != ResultCode.Success)
                 {
-                    AppContext.dql(reportResult.GetDescription());
+                    AppContext.ShowError(reportResult.GetDescription());
                 }
             }
         }
@@ -479,16 +479,16 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     /// catalog is reloaded even when the service reports an error, so the grid always reflects the
     /// server state.
     /// </summary>
-    protected override void MoveItem(TreeGridRow row, TreeGridRow targetRow)
+    protected override void MoveRow(TreeGridRow row, TreeGridRow targetRow)
     {
         TreeNode2 targetNode = targetRow.Tag as TreeNode2;
         TreeNode2 node = row.Tag as TreeNode2;
         if (node != null)
         {
-            TemplateResponse nodeResult = DelegateBridge.iin(new TimedRecord(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetId(), node.GetName(), new int?(targetNode.GetId()), false, null));
+            TemplateResponse nodeResult = DelegateBridge.iin(new TimedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId(), node.GetName(), new int?(targetNode.GetId()), false, null));
             if (nodeResult.GetMode() != ResultCode.Success)
             {
-                AppContext.dql(nodeResult.GetDescription());
+                AppContext.ShowError(nodeResult.GetDescription());
             }
             this.ReloadCatalog();
         }
@@ -499,10 +499,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             {
                 // Moving a project resends its title, sequence and path with the new parent id, so
                 // those values stay as they were.
-                ayx reportResult = DelegateBridge.iit(new ModifyRequest(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetId(), report.GetTitle(), new int?(targetNode.GetId()), report.GetSequence(), report.GetPath(), false, null));
+                ModifyResult reportResult = DelegateBridge.iit(new ModifyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetId(), report.GetTitle(), new int?(targetNode.GetId()), report.GetSequence(), report.GetPath(), false, null));
                 if (reportResult.GetMode() != ResultCode.Success)
                 {
-                    AppContext.dql(reportResult.GetDescription());
+                    AppContext.ShowError(reportResult.GetDescription());
                 }
                 this.ReloadCatalog();
             }
@@ -519,7 +519,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         TreeNode2 node = e.Tag as TreeNode2;
         if (node != null)
         {
-            if (hh.dly(node, out id))
+            if (SelectionRules.TryEditNode(node, out id))
             {
                 this.LoadCatalog(false);
                 this.SelectRowById(new int?(id), true);
@@ -576,7 +576,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         return columns;
     }
 
-    protected override bool AllowsExport()
+    protected override bool SupportsHiding()
     {
         return true;
     }
@@ -603,7 +603,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         ((ISupportInitialize) Grid).BeginInit();
         this.SuspendLayout();
         Grid.Columns.AddRange(new DataGridViewColumn[] { this.nameColumn, this.contractorColumn, this.commentColumn });
-        Grid.dvy(true);
+        Grid.SetShowLines(true);
         this.nameColumn.SetImage(null);
         this.nameColumn.HeaderText = UiText.gwd();
         this.nameColumn.Name = ResourceStore.ResolveString(-415539141);
@@ -663,15 +663,15 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     /// </summary>
     protected override bool CanCreateItem()
     {
-        if (!AppContext.dnq().aajb())
+        if (!AppContext.GetLicense().IsValid())
         {
             return false;
         }
-        if (AppContext.dno().zjp())
+        if (AppContext.GetSession().IsAdministrator())
         {
             return true;
         }
-        if (AppContext.dno().zkp())
+        if (AppContext.GetSession().zkp())
         {
             return true;
         }
@@ -683,15 +683,15 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     /// </summary>
     protected override bool CanCopyItem()
     {
-        if (!AppContext.dnq().aajc())
+        if (!AppContext.GetLicense().IsValid())
         {
             return false;
         }
-        if (AppContext.dno().zjp())
+        if (AppContext.GetSession().IsAdministrator())
         {
             return true;
         }
-        if (AppContext.dno().zkq())
+        if (AppContext.GetSession().zkq())
         {
             return true;
         }
@@ -710,10 +710,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     protected override int GetItemSequence(ColumnSetBase e, int? parentId)
     {
         TreeNode2 node = e as TreeNode2;
-        ObjectRecord2 result = DelegateBridge.iio(new InsertRequest(AppContext.dno().zjm(), AppContext.dno().uho(), node.GetName(), parentId, null));
+        ObjectRecord2 result = DelegateBridge.iio(new InsertRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetName(), parentId, null));
         if (result.GetMode() != ResultCode.Success)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             return -1;
         }
         return result.GetTarget().ddx();
@@ -726,10 +726,10 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     protected override int CreateItemSequence(StatefulRecordBase e, int parentId)
     {
         ReportRow report = e as ReportRow;
-        ReferenceEntry2 result = DelegateBridge.iiu(new AddRequest2(AppContext.dno().zjm(), AppContext.dno().uho(), report.GetTitle(), new int?(parentId), report.GetSequence(), report.GetPath(), null));
+        ReferenceEntry2 result = DelegateBridge.iiu(new AddRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), report.GetTitle(), new int?(parentId), report.GetSequence(), report.GetPath(), null));
         if (result.GetMode() != ResultCode.Success)
         {
-            AppContext.dql(result.GetDescription());
+            AppContext.ShowError(result.GetDescription());
             return -1;
         }
         return result.GetReference().xiw();

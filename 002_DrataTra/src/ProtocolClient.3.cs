@@ -96,7 +96,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
                 // other than those of this request, or its counter is not exactly one past sequenceNumber. If
                 // sequenceNumber is 5, only a reply counted 6 is accepted. A replayed or skipped reply is
                 // refused, and sequenceNumber is left unchanged.
-                if (block == null || block.GetRevision() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new ReferenceNode();
                     response.SetMode(ResultCode.InvalidResponse);
                     response.SetDescription(errorSource);
@@ -202,7 +202,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
                 // The reply counter must be exactly sequenceNumber + 1 and its flags must match the request.
                 // Otherwise sequenceNumber stays unchanged.
-                if (block == null || block.GetRevision() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new TicketResult();
                     response.SetMode(ResultCode.InvalidResponse);
                     response.SetDescription(errorSource);
@@ -297,7 +297,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
                 // A reply that fails verification, carries other flags or is not counted sequenceNumber + 1
                 // is rejected without moving sequenceNumber.
-                if (block == null || block.GetRevision() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new LoginResponse();
                     response.SetMode(ResultCode.InvalidResponse);
                     response.SetDescription(errorSource);
@@ -390,7 +390,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             if (encryptionEnabled && !GetPlainResponseCodes().Contains(36u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
                 // sequenceNumber only advances past this check, and only by exactly one.
-                if (block == null || block.GetRevision() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new RecordSnapshot();
                     response.SetMode(ResultCode.InvalidResponse);
                     response.SetDescription(errorSource);
@@ -482,7 +482,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             if (encryptionEnabled && !GetPlainResponseCodes().Contains(37u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
                 // sequenceNumber only advances past this check, and only by exactly one.
-                if (block == null || block.GetRevision() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new ScalarEntry();
                     response.SetMode(ResultCode.InvalidResponse);
                     response.SetDescription(errorSource);
@@ -574,7 +574,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             if (encryptionEnabled && !GetPlainResponseCodes().Contains(38u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
                 // sequenceNumber only advances past this check, and only by exactly one.
-                if (block == null || block.GetRevision() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new DataModel();
                     response.SetMode(ResultCode.InvalidResponse);
                     response.SetDescription(errorSource);
@@ -666,7 +666,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             if (encryptionEnabled && !GetPlainResponseCodes().Contains(39u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
                 // sequenceNumber only advances past this check, and only by exactly one.
-                if (block == null || block.GetRevision() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new RecordSnapshot();
                     response.SetMode(ResultCode.InvalidResponse);
                     response.SetDescription(errorSource);
@@ -758,7 +758,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             if (encryptionEnabled && !GetPlainResponseCodes().Contains(40u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
                 // sequenceNumber only advances past this check, and only by exactly one.
-                if (block == null || block.GetRevision() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new ListResponse();
                     response.SetMode(ResultCode.InvalidResponse);
                     response.SetDescription(errorSource);
@@ -850,7 +850,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             if (encryptionEnabled && !GetPlainResponseCodes().Contains(41u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
                 // sequenceNumber only advances past this check, and only by exactly one.
-                if (block == null || block.GetRevision() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new CheckOutResult();
                     response.SetMode(ResultCode.InvalidResponse);
                     response.SetDescription(errorSource);
@@ -870,7 +870,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
         try {
             BinaryReader reader = new BinaryReader(replyStream);
             try {
-                response = CheckOutResult.ReadFrom(reader);
+                response = CheckOutResult.Deserialize(reader);
             }
             catch (EndOfStreamException) {
                 response = new CheckOutResult();
@@ -942,7 +942,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             if (encryptionEnabled && !GetPlainResponseCodes().Contains(42u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
                 // sequenceNumber only advances past this check, and only by exactly one.
-                if (block == null || block.GetRevision() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new TaggedPayload();
                     response.SetMode(ResultCode.InvalidResponse);
                     response.SetDescription(errorSource);
@@ -1034,7 +1034,7 @@ internal sealed partial class ProtocolClient : IQueryGateway {
             if (encryptionEnabled && !GetPlainResponseCodes().Contains(43u)) {
                 DataBlock block = AesPayloadCodec.DecryptAndVerify(reply, GetSendKey(), GetReceiveKey());
                 // sequenceNumber only advances past this check, and only by exactly one.
-                if (block == null || block.GetRevision() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
+                if (block == null || block.GetFlags() != message.GetRevision() || block.GetLength() != sequenceNumber + 1) {
                     response = new LinkRecord();
                     response.SetMode(ResultCode.InvalidResponse);
                     response.SetDescription(errorSource);
