@@ -8,7 +8,6 @@ internal sealed class SaveRecord : BinaryPayload2
 {
     internal ConnectionInfo connectioninfo;
     internal ReportOptions2[] slots;
-    internal int profile;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -35,11 +34,11 @@ internal sealed class SaveRecord : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the profile.
+    /// Returns the profile: the connection settings the constructor takes.
     /// </summary>
-    public int GetProfile()
+    public ConnectionInfo GetProfile()
     {
-        return this.profile;
+        return this.connectioninfo;
     }
 
     /// <summary>
@@ -60,7 +59,6 @@ internal sealed class SaveRecord : BinaryPayload2
                 // item8 cannot be written: no writer for ReportOptions2
             }
         }
-        writer.Write(this.profile);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -78,7 +76,6 @@ internal sealed class SaveRecord : BinaryPayload2
         {
             // result.slots[i32] cannot be read: no reader for ReportOptions2
         }
-        result.profile = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;
