@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class AccountChoice
+public sealed class AccountChoice
 {
     internal int id;
     internal string name;
@@ -20,8 +20,8 @@ internal sealed class AccountChoice
     internal string bik;
     internal string settlementAccount;
     internal string correspondentAccount;
+    internal bool aavgValue;
     internal bool isHidden;
-    internal bool inHolding;
     internal int aavkValue;
     internal int aavlValue;
     internal int aavmValue;
@@ -30,9 +30,9 @@ internal sealed class AccountChoice
     internal int aavpValue;
     internal int aavqValue;
     internal int aavrValue;
-    internal int aavgValue;
     internal int? identifier;
     internal int number;
+    internal bool inHolding;
     internal string comment;
     internal NavigationNode aauo;
     internal int aaup;
@@ -93,7 +93,7 @@ internal sealed class AccountChoice
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public AccountChoice(int id, string name, int? aavfValue, string aavtValue, string aavhValue, string aavsValue, string fullName, string inn, string kpp, string address, string bank, string bik, string settlementAccount, string correspondentAccount, bool isHidden, bool inHolding)
+    public AccountChoice(int id, string name, int? aavfValue, string aavtValue, string aavhValue, string aavsValue, string fullName, string inn, string kpp, string address, string bank, string bik, string settlementAccount, string correspondentAccount, bool aavgValue, bool isHidden)
     {
         this.id = id;
         this.name = name;
@@ -109,8 +109,8 @@ internal sealed class AccountChoice
         this.bik = bik;
         this.settlementAccount = settlementAccount;
         this.correspondentAccount = correspondentAccount;
+        this.aavgValue = aavgValue;
         this.isHidden = isHidden;
-        this.inHolding = inHolding;
     }
 
     /// <summary>
@@ -226,19 +226,19 @@ internal sealed class AccountChoice
     }
 
     /// <summary>
+    /// Returns the aavg value.
+    /// </summary>
+    public bool aavg()
+    {
+        return this.aavgValue;
+    }
+
+    /// <summary>
     /// Returns the is hidden.
     /// </summary>
     public bool GetIsHidden()
     {
         return this.isHidden;
-    }
-
-    /// <summary>
-    /// Returns the in holding.
-    /// </summary>
-    public bool GetInHolding()
-    {
-        return this.inHolding;
     }
 
     /// <summary>
@@ -306,14 +306,6 @@ internal sealed class AccountChoice
     }
 
     /// <summary>
-    /// Returns the aavg value.
-    /// </summary>
-    public int aavg()
-    {
-        return this.aavgValue;
-    }
-
-    /// <summary>
     /// Returns the identifier.
     /// </summary>
     public int? GetIdentifier()
@@ -330,10 +322,186 @@ internal sealed class AccountChoice
     }
 
     /// <summary>
+    /// Returns the in holding.
+    /// </summary>
+    public bool GetInHolding()
+    {
+        return this.inHolding;
+    }
+
+    /// <summary>
     /// Returns the comment.
     /// </summary>
     public string GetComment()
     {
         return this.comment;
+    }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.id);
+        BinaryFieldIO.WriteString(writer, this.name);
+        BinaryFieldIO.WriteNullableInt(writer, this.aavfValue);
+        BinaryFieldIO.WriteString(writer, this.aavtValue);
+        BinaryFieldIO.WriteString(writer, this.aavhValue);
+        BinaryFieldIO.WriteString(writer, this.aavsValue);
+        BinaryFieldIO.WriteString(writer, this.fullName);
+        BinaryFieldIO.WriteString(writer, this.inn);
+        BinaryFieldIO.WriteString(writer, this.kpp);
+        BinaryFieldIO.WriteString(writer, this.address);
+        BinaryFieldIO.WriteString(writer, this.bank);
+        BinaryFieldIO.WriteString(writer, this.bik);
+        BinaryFieldIO.WriteString(writer, this.settlementAccount);
+        BinaryFieldIO.WriteString(writer, this.correspondentAccount);
+        writer.Write(this.aavgValue);
+        writer.Write(this.isHidden);
+        writer.Write(this.aavkValue);
+        writer.Write(this.aavlValue);
+        writer.Write(this.aavmValue);
+        writer.Write(this.aavnValue);
+        writer.Write(this.aavoValue);
+        writer.Write(this.aavpValue);
+        writer.Write(this.aavqValue);
+        writer.Write(this.aavrValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.identifier);
+        writer.Write(this.number);
+        writer.Write(this.inHolding);
+        BinaryFieldIO.WriteString(writer, this.comment);
+        // this.aauo cannot be written: no writer for NavigationNode
+        writer.Write(this.aaup);
+        BinaryFieldIO.WriteString(writer, this.aauq);
+        BinaryFieldIO.WriteNullableInt(writer, this.aaur);
+        BinaryFieldIO.WriteString(writer, this.aaus);
+        BinaryFieldIO.WriteString(writer, this.aaut);
+        BinaryFieldIO.WriteString(writer, this.aauu);
+        BinaryFieldIO.WriteString(writer, this.aauv);
+        BinaryFieldIO.WriteString(writer, this.aauw);
+        BinaryFieldIO.WriteString(writer, this.aaux);
+        BinaryFieldIO.WriteString(writer, this.aauy);
+        BinaryFieldIO.WriteString(writer, this.aauz);
+        BinaryFieldIO.WriteString(writer, this.aava);
+        BinaryFieldIO.WriteString(writer, this.aavb);
+        BinaryFieldIO.WriteString(writer, this.aavc);
+        writer.Write(this.aavd);
+        writer.Write(this.aave);
+        // this.Data cannot be written: no writer for NavigationNode
+        writer.Write(this.Id);
+        BinaryFieldIO.WriteString(writer, this.Label);
+        writer.Write(this.Limit);
+        BinaryFieldIO.WriteString(writer, this.Note);
+        BinaryFieldIO.WriteString(writer, this.Tag);
+        BinaryFieldIO.WriteString(writer, this.Text1);
+        BinaryFieldIO.WriteString(writer, this.Text2);
+        BinaryFieldIO.WriteString(writer, this.Text3);
+        BinaryFieldIO.WriteString(writer, this.Text4);
+        BinaryFieldIO.WriteString(writer, this.Text5);
+        BinaryFieldIO.WriteString(writer, this.Text6);
+        BinaryFieldIO.WriteString(writer, this.Text7);
+        BinaryFieldIO.WriteString(writer, this.Text8);
+        BinaryFieldIO.WriteString(writer, this.Text9);
+        writer.Write(this.IsFlagged);
+        writer.Write(this.IsEnabled);
+        // this.Owner cannot be written: no writer for NavigationNode
+        BinaryFieldIO.WriteString(writer, this.Title);
+        BinaryFieldIO.WriteNullableInt(writer, this.ParentId);
+        BinaryFieldIO.WriteString(writer, this.Code);
+        BinaryFieldIO.WriteString(writer, this.Name);
+        BinaryFieldIO.WriteString(writer, this.Description);
+        BinaryFieldIO.WriteString(writer, this.Category);
+        BinaryFieldIO.WriteString(writer, this.GroupName);
+        BinaryFieldIO.WriteString(writer, this.Unit);
+        BinaryFieldIO.WriteString(writer, this.Reference);
+        BinaryFieldIO.WriteString(writer, this.Remark);
+        BinaryFieldIO.WriteString(writer, this.Extra);
+        writer.Write(this.IsDefault);
+        writer.Write(this.IsHidden);
+    }
+
+    /// <summary>
+    /// Reads a AccountChoice written by WriteTo.
+    /// </summary>
+    public static AccountChoice ReadFrom(BinaryReader reader)
+    {
+        AccountChoice result = new AccountChoice();
+        result.id = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
+        result.aavfValue = BinaryFieldIO.ReadNullableInt(reader);
+        result.aavtValue = BinaryFieldIO.ReadString(reader);
+        result.aavhValue = BinaryFieldIO.ReadString(reader);
+        result.aavsValue = BinaryFieldIO.ReadString(reader);
+        result.fullName = BinaryFieldIO.ReadString(reader);
+        result.inn = BinaryFieldIO.ReadString(reader);
+        result.kpp = BinaryFieldIO.ReadString(reader);
+        result.address = BinaryFieldIO.ReadString(reader);
+        result.bank = BinaryFieldIO.ReadString(reader);
+        result.bik = BinaryFieldIO.ReadString(reader);
+        result.settlementAccount = BinaryFieldIO.ReadString(reader);
+        result.correspondentAccount = BinaryFieldIO.ReadString(reader);
+        result.aavgValue = reader.ReadBoolean();
+        result.isHidden = reader.ReadBoolean();
+        result.aavkValue = reader.ReadInt32();
+        result.aavlValue = reader.ReadInt32();
+        result.aavmValue = reader.ReadInt32();
+        result.aavnValue = reader.ReadInt32();
+        result.aavoValue = reader.ReadInt32();
+        result.aavpValue = reader.ReadInt32();
+        result.aavqValue = reader.ReadInt32();
+        result.aavrValue = reader.ReadInt32();
+        result.identifier = BinaryFieldIO.ReadNullableInt(reader);
+        result.number = reader.ReadInt32();
+        result.inHolding = reader.ReadBoolean();
+        result.comment = BinaryFieldIO.ReadString(reader);
+        // result.aauo cannot be read: no reader for NavigationNode
+        result.aaup = reader.ReadInt32();
+        result.aauq = BinaryFieldIO.ReadString(reader);
+        result.aaur = BinaryFieldIO.ReadNullableInt(reader);
+        result.aaus = BinaryFieldIO.ReadString(reader);
+        result.aaut = BinaryFieldIO.ReadString(reader);
+        result.aauu = BinaryFieldIO.ReadString(reader);
+        result.aauv = BinaryFieldIO.ReadString(reader);
+        result.aauw = BinaryFieldIO.ReadString(reader);
+        result.aaux = BinaryFieldIO.ReadString(reader);
+        result.aauy = BinaryFieldIO.ReadString(reader);
+        result.aauz = BinaryFieldIO.ReadString(reader);
+        result.aava = BinaryFieldIO.ReadString(reader);
+        result.aavb = BinaryFieldIO.ReadString(reader);
+        result.aavc = BinaryFieldIO.ReadString(reader);
+        result.aavd = reader.ReadBoolean();
+        result.aave = reader.ReadBoolean();
+        // result.Data cannot be read: no reader for NavigationNode
+        result.Id = reader.ReadInt32();
+        result.Label = BinaryFieldIO.ReadString(reader);
+        result.Limit = reader.ReadInt32();
+        result.Note = BinaryFieldIO.ReadString(reader);
+        result.Tag = BinaryFieldIO.ReadString(reader);
+        result.Text1 = BinaryFieldIO.ReadString(reader);
+        result.Text2 = BinaryFieldIO.ReadString(reader);
+        result.Text3 = BinaryFieldIO.ReadString(reader);
+        result.Text4 = BinaryFieldIO.ReadString(reader);
+        result.Text5 = BinaryFieldIO.ReadString(reader);
+        result.Text6 = BinaryFieldIO.ReadString(reader);
+        result.Text7 = BinaryFieldIO.ReadString(reader);
+        result.Text8 = BinaryFieldIO.ReadString(reader);
+        result.Text9 = BinaryFieldIO.ReadString(reader);
+        result.IsFlagged = reader.ReadBoolean();
+        result.IsEnabled = reader.ReadBoolean();
+        // result.Owner cannot be read: no reader for NavigationNode
+        result.Title = BinaryFieldIO.ReadString(reader);
+        result.ParentId = BinaryFieldIO.ReadNullableInt(reader);
+        result.Code = BinaryFieldIO.ReadString(reader);
+        result.Name = BinaryFieldIO.ReadString(reader);
+        result.Description = BinaryFieldIO.ReadString(reader);
+        result.Category = BinaryFieldIO.ReadString(reader);
+        result.GroupName = BinaryFieldIO.ReadString(reader);
+        result.Unit = BinaryFieldIO.ReadString(reader);
+        result.Reference = BinaryFieldIO.ReadString(reader);
+        result.Remark = BinaryFieldIO.ReadString(reader);
+        result.Extra = BinaryFieldIO.ReadString(reader);
+        result.IsDefault = reader.ReadBoolean();
+        result.IsHidden = reader.ReadBoolean();
+        return result;
     }
 }
