@@ -87,9 +87,9 @@ internal sealed class EntryList : ItemBase
                         bw.Write((byte)1);
                         bw.Write(Entries[i].name);
                     }
-                    // The fields are written in the order name, lng, enabled, description,
+                    // The fields are written in the order name, kind, enabled, description,
                     // category and remarks, and ReadFrom must follow the same order.
-                    bw.Write((int)(Entries[i].lng));
+                    bw.Write((int)(Entries[i].kind));
                     bw.Write(Entries[i].enabled);
                     if (Entries[i].description == null)
                     {
@@ -171,9 +171,9 @@ internal sealed class EntryList : ItemBase
                     {
                         Entries[i].name = (string)(br.ReadString());
                     }
-                    // lng is stored as an int32 and cast back to FieldKind without any range
+                    // kind is stored as an int32 and cast back to FieldKind without any range
                     // check.
-                    Entries[i].lng = (FieldKind)(br.ReadInt32());
+                    Entries[i].kind = (FieldKind)(br.ReadInt32());
                     Entries[i].enabled = (bool)(br.ReadBoolean());
                     if (br.ReadByte() == 0)
                     {
