@@ -22,6 +22,9 @@ internal sealed class ExporterImplementation : IExporterImplementation
     private ulong lastTaskId;
     private RecordService recordService;
 
+    /// <summary>
+    /// Takes the service whose log the messages go to; the other settings are ExporterBridge's own.
+    /// </summary>
     public ExporterImplementation(RecordService service, IReportingService reporting, bool secure, bool restrictDacl, string key)
     {
         recordService = service;

@@ -12,6 +12,9 @@ namespace TortaRo.ExporterLib
         private string _label;
         private byte[] _payload;
 
+        /// <summary>
+        /// Creates the answer from the error text and the serialized reply.
+        /// </summary>
         public NamedBytes(string label, byte[] payload)
         {
             _label = label;

@@ -14,6 +14,9 @@ namespace TortaRo.ExporterLib
         private byte[] _payload;
         private byte[] _extra;
 
+        /// <summary>
+        /// Creates the task from its kind and its serialized parts.
+        /// </summary>
         public TaskObject(TaskKinds kind, byte[] header, byte[] payload, byte[] extra)
         {
             _kind = kind;
