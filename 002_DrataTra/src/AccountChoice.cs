@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class AccountChoice
+public sealed class AccountChoice : StatefulRecordBase
 {
     internal int id;
     internal string name;
@@ -308,7 +308,7 @@ internal sealed class AccountChoice
     /// <summary>
     /// Returns the identifier.
     /// </summary>
-    public int? GetIdentifier()
+    public override int GetIdentifier()
     {
         return this.identifier;
     }
@@ -335,6 +335,26 @@ internal sealed class AccountChoice
     public string GetComment()
     {
         return this.comment;
+    }
+
+    public override int? GetMaxRows()
+    {
+        return this.aavfValue;
+    }
+
+    public override void SetMaxRows(int? value)
+    {
+        this.aavfValue = value;
+    }
+
+    public override TreeItem GetSource()
+    {
+        return this.aauo;
+    }
+
+    public override void SetSource(TreeItem source)
+    {
+        this.aauo = (NavigationNode)source;
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class CacheNode
+public sealed class CacheNode : ColumnSetBase
 {
     internal int id;
     internal string code;
@@ -53,6 +53,51 @@ internal sealed class CacheNode
     public string GetCode()
     {
         return this.code;
+    }
+
+    public override int GetIdentifier()
+    {
+        return this.id;
+    }
+
+    public override int? GetParentId()
+    {
+        return this.parentid;
+    }
+
+    public override void SetParentId(int? value)
+    {
+        this.parentid = value;
+    }
+
+    public override TreeItem GetParentNode()
+    {
+        return this.ConGroup;
+    }
+
+    public override void SetParentNode(TreeItem value)
+    {
+        this.ConGroup = (CacheNode)value;
+    }
+
+    public override TreeItem[] GetChildren()
+    {
+        return this.SubGroups;
+    }
+
+    public override void SetChildren(TreeItem[] value)
+    {
+        this.SubGroups = (CacheNode[])value;
+    }
+
+    public override StatefulRecordBase[] GetColumns()
+    {
+        return this.Contractors;
+    }
+
+    public override void SetColumns(StatefulRecordBase[] value)
+    {
+        this.Contractors = (RecordEntry2[])value;
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
 /// <summary>
 /// Catalog a picker, import or selection works on; read from the wire as Int32.
 /// </summary>
-internal enum CatalogKind
+public enum CatalogKind
 {
     None = 0,
     BudgetTemplates = 1,

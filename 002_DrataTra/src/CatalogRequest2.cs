@@ -110,4 +110,12 @@ internal sealed class CatalogRequest2 : BinaryPayload2
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;
     }
+
+    /// <summary>
+    /// True when the value names a period type.
+    /// </summary>
+    public static bool IsValidPeriod(int period)
+    {
+        return Enum.IsDefined(typeof(TortaRo.Common.PeriodType), period);
+    }
 }

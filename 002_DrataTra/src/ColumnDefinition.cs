@@ -4,14 +4,14 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class ColumnDefinition
+internal sealed class ColumnDefinition : StatefulRecordBase
 {
     internal int id;
     internal string name;
     internal int? folderId;
     internal string folderName;
+    internal string descriptionValue;
     internal string notes;
-    internal string comment;
     internal int aaugValue;
     internal Folder Owner;
     internal int Ordinal;
@@ -44,14 +44,14 @@ internal sealed class ColumnDefinition
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ColumnDefinition(int id, string name, int? folderId, string folderName, string notes, string comment)
+    public ColumnDefinition(int id, string name, int? folderId, string folderName, string descriptionValue, string notes)
     {
         this.id = id;
         this.name = name;
         this.folderId = folderId;
         this.folderName = folderName;
+        this.descriptionValue = descriptionValue;
         this.notes = notes;
-        this.comment = comment;
     }
 
     /// <summary>
@@ -87,6 +87,14 @@ internal sealed class ColumnDefinition
     }
 
     /// <summary>
+    /// Returns the description value.
+    /// </summary>
+    public string GetDescription()
+    {
+        return this.descriptionValue;
+    }
+
+    /// <summary>
     /// Returns the notes.
     /// </summary>
     public string GetNotes()
@@ -102,6 +110,31 @@ internal sealed class ColumnDefinition
         return this.aaugValue;
     }
 
+    public override int GetIdentifier()
+    {
+        return this.id;
+    }
+
+    public override int? GetMaxRows()
+    {
+        return this.folderId;
+    }
+
+    public override void SetMaxRows(int? value)
+    {
+        this.folderId = value;
+    }
+
+    public override TreeItem GetSource()
+    {
+        return this.Owner;
+    }
+
+    public override void SetSource(TreeItem source)
+    {
+        this.Owner = (Folder)source;
+    }
+
     /// <summary>
     /// Writes the fields; ReadFrom reads them back in this order.
     /// </summary>
@@ -111,8 +144,8 @@ internal sealed class ColumnDefinition
         BinaryFieldIO.WriteString(writer, this.name);
         BinaryFieldIO.WriteNullableInt(writer, this.folderId);
         BinaryFieldIO.WriteString(writer, this.folderName);
+        BinaryFieldIO.WriteString(writer, this.descriptionValue);
         BinaryFieldIO.WriteString(writer, this.notes);
-        BinaryFieldIO.WriteString(writer, this.comment);
         writer.Write(this.aaugValue);
         writer.Write(this.Owner != null);
         if (this.Owner != null)
@@ -158,8 +191,8 @@ internal sealed class ColumnDefinition
         result.name = BinaryFieldIO.ReadString(reader);
         result.folderId = BinaryFieldIO.ReadNullableInt(reader);
         result.folderName = BinaryFieldIO.ReadString(reader);
+        result.descriptionValue = BinaryFieldIO.ReadString(reader);
         result.notes = BinaryFieldIO.ReadString(reader);
-        result.comment = BinaryFieldIO.ReadString(reader);
         result.aaugValue = reader.ReadInt32();
         result.Owner = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
         result.Ordinal = reader.ReadInt32();

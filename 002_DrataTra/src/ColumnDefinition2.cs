@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class ColumnDefinition2
+public sealed class ColumnDefinition2
 {
     internal bool value0;
     internal string pattern;

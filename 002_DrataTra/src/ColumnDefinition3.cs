@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class ColumnDefinition3
+internal sealed class ColumnDefinition3 : OptionRecord
 {
     internal string nxmValue;
     internal string nxoValue;
@@ -26,12 +26,6 @@ internal sealed class ColumnDefinition3
     internal string Text8;
     internal string Text9;
     internal bool Flag;
-    internal TreeNode4 Owner;
-    internal int Id;
-    internal string Title;
-    internal int? Threshold;
-    internal string Label;
-    internal string Description;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -145,12 +139,6 @@ internal sealed class ColumnDefinition3
         BinaryFieldIO.WriteString(writer, this.Text8);
         BinaryFieldIO.WriteString(writer, this.Text9);
         writer.Write(this.Flag);
-        // this.Owner cannot be written: no writer for TreeNode4
-        writer.Write(this.Id);
-        BinaryFieldIO.WriteString(writer, this.Title);
-        BinaryFieldIO.WriteNullableInt(writer, this.Threshold);
-        BinaryFieldIO.WriteString(writer, this.Label);
-        BinaryFieldIO.WriteString(writer, this.Description);
     }
 
     /// <summary>
@@ -179,12 +167,6 @@ internal sealed class ColumnDefinition3
         result.Text8 = BinaryFieldIO.ReadString(reader);
         result.Text9 = BinaryFieldIO.ReadString(reader);
         result.Flag = reader.ReadBoolean();
-        // result.Owner cannot be read: no reader for TreeNode4
-        result.Id = reader.ReadInt32();
-        result.Title = BinaryFieldIO.ReadString(reader);
-        result.Threshold = BinaryFieldIO.ReadNullableInt(reader);
-        result.Label = BinaryFieldIO.ReadString(reader);
-        result.Description = BinaryFieldIO.ReadString(reader);
         return result;
     }
 }

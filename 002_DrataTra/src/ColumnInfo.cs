@@ -196,4 +196,28 @@ internal sealed class ColumnInfo
         result.iAllMoney = reader.ReadInt32();
         return result;
     }
+
+    /// <summary>
+    /// Returns the stored value of a period type.
+    /// </summary>
+    public static int ToPeriodValue(TortaRo.Common.PeriodType periodType)
+    {
+        return (int)periodType;
+    }
+
+    /// <summary>
+    /// True when the value names a period type.
+    /// </summary>
+    public static bool IsValidPeriodType(int value)
+    {
+        return Enum.IsDefined(typeof(TortaRo.Common.PeriodType), value);
+    }
+
+    /// <summary>
+    /// True when the value names a report tier.
+    /// </summary>
+    public static bool IsValidKind(int kind)
+    {
+        return Enum.IsDefined(typeof(DataTier), kind);
+    }
 }

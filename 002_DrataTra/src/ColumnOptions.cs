@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class ColumnOptions
+public sealed class ColumnOptions
 {
     internal bool flag;
     internal int valueValue;

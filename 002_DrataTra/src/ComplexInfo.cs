@@ -11,8 +11,8 @@ internal sealed class ComplexInfo
     internal int groupId;
     internal string groupName;
     internal int? accountantId;
+    internal string descriptionValue;
     internal string accountantName;
-    internal string strnote;
     internal bool IsDefault;
     internal string Code;
     internal int Position;
@@ -31,15 +31,15 @@ internal sealed class ComplexInfo
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ComplexInfo(bool value0, int value1, int groupId, string groupName, int? accountantId, string accountantName, string strnote)
+    public ComplexInfo(bool value0, int value1, int groupId, string groupName, int? accountantId, string descriptionValue, string accountantName)
     {
         this.value0 = value0;
         this.value1 = value1;
         this.groupId = groupId;
         this.groupName = groupName;
         this.accountantId = accountantId;
+        this.descriptionValue = descriptionValue;
         this.accountantName = accountantName;
-        this.strnote = strnote;
     }
 
     /// <summary>
@@ -67,6 +67,14 @@ internal sealed class ComplexInfo
     }
 
     /// <summary>
+    /// Returns the description value.
+    /// </summary>
+    public string GetDescription()
+    {
+        return this.descriptionValue;
+    }
+
+    /// <summary>
     /// Returns the accountant name.
     /// </summary>
     public string GetAccountantName()
@@ -84,8 +92,8 @@ internal sealed class ComplexInfo
         writer.Write(this.groupId);
         BinaryFieldIO.WriteString(writer, this.groupName);
         BinaryFieldIO.WriteNullableInt(writer, this.accountantId);
+        BinaryFieldIO.WriteString(writer, this.descriptionValue);
         BinaryFieldIO.WriteString(writer, this.accountantName);
-        BinaryFieldIO.WriteString(writer, this.strnote);
         writer.Write(this.IsDefault);
         BinaryFieldIO.WriteString(writer, this.Code);
         writer.Write(this.Position);
@@ -106,8 +114,8 @@ internal sealed class ComplexInfo
         result.groupId = reader.ReadInt32();
         result.groupName = BinaryFieldIO.ReadString(reader);
         result.accountantId = BinaryFieldIO.ReadNullableInt(reader);
+        result.descriptionValue = BinaryFieldIO.ReadString(reader);
         result.accountantName = BinaryFieldIO.ReadString(reader);
-        result.strnote = BinaryFieldIO.ReadString(reader);
         result.IsDefault = reader.ReadBoolean();
         result.Code = BinaryFieldIO.ReadString(reader);
         result.Position = reader.ReadInt32();

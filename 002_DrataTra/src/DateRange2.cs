@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class DateRange2
+public sealed class DateRange2
 {
     internal System.DateTime start;
     internal System.DateTime end;

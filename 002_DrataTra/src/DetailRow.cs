@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class DetailRow
+public sealed class DetailRow
 {
     internal bool value0;
     internal string date;
@@ -15,6 +15,7 @@ internal sealed class DetailRow
     internal int direction;
     internal string level;
     internal string note;
+    internal int? descriptionValue;
     internal int startDate;
     internal string endDate;
     internal string budget;
@@ -116,6 +117,14 @@ internal sealed class DetailRow
     }
 
     /// <summary>
+    /// Returns the description value.
+    /// </summary>
+    public int? GetDescription()
+    {
+        return this.descriptionValue;
+    }
+
+    /// <summary>
     /// Returns the start date.
     /// </summary>
     public int GetStartDate()
@@ -153,6 +162,7 @@ internal sealed class DetailRow
         writer.Write(this.direction);
         BinaryFieldIO.WriteString(writer, this.level);
         BinaryFieldIO.WriteString(writer, this.note);
+        BinaryFieldIO.WriteNullableInt(writer, this.descriptionValue);
         writer.Write(this.startDate);
         BinaryFieldIO.WriteString(writer, this.endDate);
         BinaryFieldIO.WriteString(writer, this.budget);
@@ -182,6 +192,7 @@ internal sealed class DetailRow
         result.direction = reader.ReadInt32();
         result.level = BinaryFieldIO.ReadString(reader);
         result.note = BinaryFieldIO.ReadString(reader);
+        result.descriptionValue = BinaryFieldIO.ReadNullableInt(reader);
         result.startDate = reader.ReadInt32();
         result.endDate = BinaryFieldIO.ReadString(reader);
         result.budget = BinaryFieldIO.ReadString(reader);

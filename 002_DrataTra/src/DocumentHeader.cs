@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class DocumentHeader
+public sealed class DocumentHeader
 {
     internal bool isLocked;
     internal string name;

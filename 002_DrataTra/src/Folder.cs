@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class Folder
+internal sealed class Folder : ColumnSetBase
 {
     internal int id;
     internal string name;
@@ -82,7 +82,7 @@ internal sealed class Folder
     /// <summary>
     /// Returns the columns.
     /// </summary>
-    public ColumnDefinition[] GetColumns()
+    public override StatefulRecordBase[] GetColumns()
     {
         return this.columns;
     }
@@ -101,6 +101,46 @@ internal sealed class Folder
     public Folder[] GetSubfolders()
     {
         return this.subfolders;
+    }
+
+    public override int GetIdentifier()
+    {
+        return this.id;
+    }
+
+    public override int? GetParentId()
+    {
+        return this.parentid;
+    }
+
+    public override void SetParentId(int? value)
+    {
+        this.parentid = value;
+    }
+
+    public override TreeItem GetParentNode()
+    {
+        return this.Parent;
+    }
+
+    public override void SetParentNode(TreeItem value)
+    {
+        this.Parent = (Folder)value;
+    }
+
+    public override TreeItem[] GetChildren()
+    {
+        return this.SubFolders;
+    }
+
+    public override void SetChildren(TreeItem[] value)
+    {
+        this.SubFolders = (Folder[])value;
+    }
+
+    public override void SetColumns(StatefulRecordBase[] value)
+    {
+        this.Columns = (ColumnDefinition[])value;
     }
 
     /// <summary>

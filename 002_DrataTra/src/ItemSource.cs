@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Reply message: its own fields, then the result code and the description of ItemBase.
 /// </summary>
-internal sealed class ItemSource : ItemBase
+internal sealed class ItemSource : NamedProvider
 {
     internal ReportRow[] items;
     internal TreeNode2[] links;
@@ -32,7 +32,7 @@ internal sealed class ItemSource : ItemBase
     /// <summary>
     /// Returns the items.
     /// </summary>
-    public ReportRow[] GetItems()
+    public override ColumnSetBase[] GetItems()
     {
         return this.items;
     }

@@ -457,7 +457,7 @@ internal sealed partial class RecordRepository : IReportingService
                 }
                 throw;
             }
-            return new ProjectSaveError(new MarkerItem());
+            return new ProjectSaveError(new EmptyBody());
         }
     }
 

@@ -878,7 +878,7 @@ internal sealed partial class RecordService
 
             // The products are filtered by the account's allowed ids before being returned.
             var success = new FileSegment(ResultCode.Success, null,
-                entries.GetEntries(), FilterAllowedIds(session.GetAccount(), products.GetProducts()));
+                entries.GetRecords(), FilterAllowedIds(session.GetAccount(), products.GetProducts()));
             return success;
         }
         finally

@@ -765,7 +765,7 @@ public sealed partial class ReportEditorForm : Form
         {
             if (!row.IsNewRow)
             {
-                periods[periodIndex] = new ColumnInfo(periodIndex, row.Cells[periodNameColumn.Index].Value.ToString(), ColumnInfo.uil((TortaRo.Common.PeriodType)row.Cells[periodTypeColumn.Index].Value));
+                periods[periodIndex] = new ColumnInfo(periodIndex, row.Cells[periodNameColumn.Index].Value.ToString(), ColumnInfo.ToPeriodValue((TortaRo.Common.PeriodType)row.Cells[periodTypeColumn.Index].Value));
                 periodIndexes[row] = periodIndex;
                 periodIndex++;
             }

@@ -33,6 +33,14 @@ internal sealed class SingleItemRecord : ItemBase
         return this.record;
     }
 
+    /// <summary>
+    /// Returns the payload value.
+    /// </summary>
+    public byte[] GetPayload()
+    {
+        return this.payloadValue;
+    }
+
     public override ViewMode2 Cardinality
     {
         get { return ViewMode2.Single; }

@@ -1,6 +1,6 @@
 internal sealed class ProjectSaveError : ResultBase {
     
-    private MarkerItem project;
+    private EmptyBody project;
     
     public ProjectSaveError(
                 DatabaseErrorCode code,
@@ -9,20 +9,20 @@ internal sealed class ProjectSaveError : ResultBase {
         this.project = null;
     }
     
-    public ProjectSaveError(MarkerItem project) : 
+    public ProjectSaveError(EmptyBody project) : 
             base(DatabaseErrorCode.NoError, null) {
         this.project = project;
     }
     
     public ProjectSaveError(
-                MarkerItem project,
+                EmptyBody project,
                 DatabaseErrorCode code,
                 System.Exception exception) : 
             base(code, exception) {
         this.project = project;
     }
     
-    public MarkerItem Project() {
+    public EmptyBody Project() {
         return this.project;
     }
     
