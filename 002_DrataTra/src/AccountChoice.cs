@@ -310,7 +310,7 @@ public sealed class AccountChoice : StatefulRecordBase
     /// </summary>
     public override int GetIdentifier()
     {
-        return this.identifier;
+        return this.id;
     }
 
     /// <summary>

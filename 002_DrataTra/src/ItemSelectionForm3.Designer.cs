@@ -3090,7 +3090,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     else
                     {
                         this.listNodes = response.GetItems();
-                        this.listItems = response.nwe();
+                        this.listItems = response.GetRows();
                     }
 
                     if (this.productivityNotesColumn == null)

@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class LedgerRequest : BinaryPayload2
 {
-    internal int catalogKind;
+    internal CatalogKind catalogKind;
     internal int kind;
 
     /// <summary>
@@ -19,7 +19,7 @@ internal sealed class LedgerRequest : BinaryPayload2
     /// <summary>
     /// Returns the catalog kind.
     /// </summary>
-    public int GetCatalogKind()
+    public CatalogKind GetCatalogKind()
     {
         return this.catalogKind;
     }
@@ -37,7 +37,7 @@ internal sealed class LedgerRequest : BinaryPayload2
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.catalogKind);
+        writer.Write((int)this.catalogKind);
         writer.Write(this.kind);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -49,7 +49,7 @@ internal sealed class LedgerRequest : BinaryPayload2
     public static LedgerRequest ReadFrom(BinaryReader reader)
     {
         LedgerRequest result = new LedgerRequest();
-        result.catalogKind = reader.ReadInt32();
+        result.catalogKind = (CatalogKind)reader.ReadInt32();
         result.kind = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

@@ -157,9 +157,9 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             Grid.GetRootRows().Clear();
             return false;
         }
-        this.reportRows = source.nwe();
+        this.reportRows = source.GetRows();
         Grid.GetRootRows().Clear();
-        foreach (TreeNode2 node in source.nwf())
+        foreach (TreeNode2 node in source.GetTreeNodes())
         {
             if (this.excludedId.HasValue)
             {
@@ -185,7 +185,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         }
         // Root-level projects also pass IsRowVisible, but projects nested under categories in
         // AddChildRows do not.
-        foreach (ReportRow report in source.nwe())
+        foreach (ReportRow report in source.GetRows())
         {
             if (this.PassesItemFilter(report) && this.IsRowVisible(report))
             {

@@ -196,7 +196,7 @@ internal sealed partial class RecordService {
                 return new ReportPackage(ResultCode.Success, null, definition);
             else
                 return new ReportPackage(ResultCode.Success, null, definition, tableSection.GetColumns(), tableSection.GetNodes(), recordSection.GetColumns(), recordSection.GetRows(), graphSection.GetChildren(), graphSection.GetLinks(), viewSection.GetViewColumns(), viewSection.GetViewRelations(),
-                    itemSection.GetItems(), itemSection.GetLinks(), schemaSection.GetColumns(), schemaSection.GetTables(), definitionSection.GetColumnDefinitions(), definitionSection.GetIndexDefinitions());
+                    itemSection.GetRows(), itemSection.GetTreeNodes(), schemaSection.GetColumns(), schemaSection.GetTables(), definitionSection.GetColumnDefinitions(), definitionSection.GetIndexDefinitions());
         } finally {
             // Only a connection this method opened is closed, and only a lock it took is released.
             if (!scopeProvided) {
