@@ -31,7 +31,7 @@ internal sealed class AccountListException : ResultBase
     public override object GetData()
     {
         return this.accounts;
-    } }
+    }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override object[] GetParameters()
@@ -44,7 +44,7 @@ internal sealed class AccountListException : ResultBase
     public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Table;
-    } }
+    }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override AccessPermission GetOperation()

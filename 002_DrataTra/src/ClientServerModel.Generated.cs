@@ -209,7 +209,7 @@ internal sealed class FailureResult2 : ResultBase {
 	
 	public override ViewMode2 GetViewMode() {
 		return ViewMode2.Single;
-	} }
+	}
 	
 	public override AccessPermission GetOperation() {
 		return AccessPermission.PaymentRegisterTemplateGroupRequestInsert;

@@ -31,7 +31,7 @@ internal sealed class ContractorGroupException : ResultBase
     public override object GetData()
     {
         return this.group;
-    } }
+    }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override object[] GetParameters()
@@ -43,7 +43,7 @@ internal sealed class ContractorGroupException : ResultBase
     public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
-    } }
+    }
 
     [System.Runtime.CompilerServices.SpecialName]
     public override AccessPermission GetOperation()

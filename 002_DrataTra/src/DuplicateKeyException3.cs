@@ -62,7 +62,7 @@ internal sealed class DuplicateKeyException3 : ResultBase, IDisplayable
     public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
-    } }
+    }
 
     public override AccessPermission GetOperation()
     {

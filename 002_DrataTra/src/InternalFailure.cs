@@ -40,7 +40,7 @@ internal sealed class InternalFailure : ResultBase
     public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
-    } }
+    }
 
     /// <summary>
     /// Returns the operation kind.

@@ -50,7 +50,7 @@ internal sealed class ReportAddFailure : ResultBase
     public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
-    } }
+    }
 
     /// <summary>
     /// Returns the request kind.

@@ -51,7 +51,7 @@ internal sealed class ServiceError : ResultBase
   public override ViewMode2 GetViewMode()
   {
     return ViewMode2.Single;
-  } }
+  }
 
   /// <summary>
   /// Request kind and action are fixed values here and do not depend on the error held.

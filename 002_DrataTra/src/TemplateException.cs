@@ -49,7 +49,7 @@ internal sealed class TemplateException : ResultBase
     public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
-    } }
+    }
 
     public override AccessPermission GetOperation()
     {

@@ -50,7 +50,7 @@ internal sealed class ValidationFailedException : ResultBase
     public override ViewMode2 GetViewMode()
     {
         return ViewMode2.Single;
-    } }
+    }
 
     public override AccessPermission GetOperation()
     {
