@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class ColumnDefinition : StatefulRecordBase
+public sealed class ColumnDefinition : StatefulRecordBase
 {
     internal int id;
     internal string name;

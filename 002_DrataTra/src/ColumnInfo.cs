@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class ColumnInfo
+public sealed class ColumnInfo
 {
     internal int kind;
     internal string name;

@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class Folder : ColumnSetBase
+public sealed class Folder : ColumnSetBase
 {
     internal int id;
     internal string name;

@@ -1124,10 +1124,10 @@ internal sealed class ResultValue : ItemBase
         return ViewMode2.Single;
     } }
 
-    public override Object get_Content()
-    {
+    public override Object Content
+    { get {
         return Child;
-    }
+    } }
 
     public BasicRecord GetChild()
     {
@@ -1354,10 +1354,10 @@ internal sealed class ContractorInfoResult : ItemBase
         return ViewMode2.Single;
     } }
 
-    public override Object get_Content()
-    {
+    public override Object Content
+    { get {
         return Info;
-    }
+    } }
 
     public LookupItem GetInfo()
     {
@@ -1534,10 +1534,10 @@ internal sealed class ComplexResult : ItemBase
         return ViewMode2.Single;
     } }
 
-    public override Object get_Content()
-    {
+    public override Object Content
+    { get {
         return Details;
-    }
+    } }
 
     public ComplexInfo GetDetails()
     {

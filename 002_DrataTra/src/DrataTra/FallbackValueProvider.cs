@@ -8,20 +8,20 @@ namespace DrataTra
     internal sealed class FallbackValueProvider : ItemBase
     {
         [SpecialName]
-        public override ViewMode2 get_Cardinality()
-        {
+        public override ViewMode2 Cardinality
+        { get {
             return ViewMode2.Single;
-        }
+        } }
 
         /// <summary>
         /// Content is always null here, so callers reading it must handle a missing value rather
         /// than expect data.
         /// </summary>
         [SpecialName]
-        public override object get_Content()
-        {
+        public override object Content
+        { get {
             return null;
-        }
+        } }
 
         public FallbackValueProvider()
         {

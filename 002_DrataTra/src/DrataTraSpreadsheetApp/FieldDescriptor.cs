@@ -14,22 +14,22 @@ namespace DrataTraSpreadsheetApp
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public override ViewMode2 get_Cardinality()
-        {
+        public override ViewMode2 Cardinality
+        { get {
             return ViewMode2.Single;
-        }
+        } }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public override object get_Content()
-        {
+        public override object Content
+        { get {
             return null;
-        }
+        } }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public override NodeBase[] get_Children()
-        {
+        public override NodeBase[] Children
+        { get {
             return null;
-        }
+        } }
 
         public void Serialize(BinaryWriter writer)
         {
