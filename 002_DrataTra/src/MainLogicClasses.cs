@@ -289,8 +289,8 @@ internal sealed class ScheduleState : ItemBase
             PacketSerializer.WriteArray ( writer , schedule.flagTriples , ( w , item ) =>
             {
                 w.Write ( item.enabled );
-                w.Write ( item.lower );
-                w.Write ( item.upper );
+                w.Write ( item.startIndex );
+                w.Write ( item.endIndex );
             } );
         }
         // Written outside the schedule branch so the reader can always find it at this position.
@@ -384,8 +384,8 @@ internal sealed class ScheduleState : ItemBase
             schedule.flagTriples = PacketSerializer.ReadArray ( reader , r => new FlagTriple
             {
                 enabled = r.ReadBoolean (),
-                lower = r.ReadInt32 (),
-                upper = r.ReadInt32 ()
+                startIndex = r.ReadInt32 (),
+                endIndex = r.ReadInt32 ()
             } );
         }
         // The integer is cast without a range check, so values outside the enum come through
@@ -529,9 +529,9 @@ internal sealed class ResourceState : ItemBase
                 PacketSerializer.WriteText ( w , item.Title );
                 w.Write ( item.IsHidden );
                 w.Write ( item.number );
-                w.Write ( item.sequence );
+                w.Write ( item.version );
                 PacketSerializer.WriteDate ( w , item.timestamp );
-                PacketSerializer.WriteOptional ( w , item.parentId );
+                PacketSerializer.WriteOptional ( w , item.limit );
                 PacketSerializer.WriteText ( w , item.name );
                 // The amount and balance are written as 16-byte decimals, and the reader uses
                 // ReadDecimal for them.
@@ -574,9 +574,9 @@ internal sealed class ResourceState : ItemBase
                 Title = PacketSerializer.ReadText ( r ),
                 IsHidden = r.ReadBoolean (),
                 number = r.ReadInt32 (),
-                sequence = r.ReadInt32 (),
+                version = r.ReadInt32 (),
                 timestamp = PacketSerializer.ReadDate ( r ),
-                parentId = PacketSerializer.ReadOptional ( r ),
+                limit = PacketSerializer.ReadOptional ( r ),
                 name = PacketSerializer.ReadText ( r ),
                 amount = r.ReadDecimal (),
                 balance = r.ReadDecimal (),

@@ -668,7 +668,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
     }
     
     [System.Runtime.CompilerServices.SpecialName()]
-    protected override bool IsTreeView() {
+    protected override bool IsTreeMode() {
         return true;
     }
     
