@@ -5,7 +5,7 @@ using System;
 /// </summary>
 internal sealed class CreateResult : ResultBase
 {
-    private CreatedReport contact;
+    private Memo contact;
 
     public CreateResult(DatabaseErrorCode code, Exception error) : base(code, error)
     {
@@ -14,12 +14,12 @@ internal sealed class CreateResult : ResultBase
     /// <summary>
     /// Creates a successful result holding the data read.
     /// </summary>
-    public CreateResult(CreatedReport contact) : base(DatabaseErrorCode.NoError, null)
+    public CreateResult(Memo contact) : base(DatabaseErrorCode.NoError, null)
     {
         this.contact = contact;
     }
 
-    public CreatedReport GetContact()
+    public Memo GetContact()
     {
         return this.contact;
     }

@@ -13,6 +13,14 @@ internal sealed class Memo
     }
 
     /// <summary>
+    /// Creates a reference to the record with this id.
+    /// </summary>
+    public Memo(int id)
+    {
+        this.Id = id;
+    }
+
+    /// <summary>
     /// Returns the id of the referenced record.
     /// </summary>
     public int GetId()

@@ -948,7 +948,7 @@ internal sealed partial class RecordRepository : IReportingService
                     throw;
                 }
             }
-            return new CreateResult(new CreatedReport(id));
+            return new CreateResult(new Memo(id));
         }
     }
 

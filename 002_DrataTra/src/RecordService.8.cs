@@ -367,18 +367,18 @@ internal sealed partial class RecordService
             userSession = FindAuthorizedSession(request.GetRevision(), request.GetPayload());
             if (userSession == null)
             {
-                return new TypedValueField(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (ContactInfo)null);
+                return new TypedValueField(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), (Memo)null);
             }
             if (!userSession.GetAccount().IsAdministrator() && !userSession.GetAccount().GetHasEditRights())
             {
-                return new TypedValueField(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (ContactInfo)null);
+                return new TypedValueField(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (Memo)null);
             }
 
             PayloadFault connection = GetStore().OpenConnection(false);
             if (connection.HasError())
             {
                 ErrorInfo error = BuildErrorResult(connection);
-                return new TypedValueField(error.GetCode(), error.GetMessage(), (ContactInfo)null);
+                return new TypedValueField(error.GetCode(), error.GetMessage(), (Memo)null);
             }
             scope = connection.GetPayload();
         }
@@ -389,7 +389,7 @@ internal sealed partial class RecordService
             if (detailsResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(detailsResult);
-                return new TypedValueField(error.GetCode(), error.GetMessage(), (ContactInfo)null);
+                return new TypedValueField(error.GetCode(), error.GetMessage(), (Memo)null);
             }
 
             BroadcastToSessions(new AuditEntry2(EventKind.DataRecord, ActionKind2.Read, false, detailsResult.GetContact().GetId()), request.GetRevision());
