@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace DrataTra.Tests
+{
+    /// <summary>
+    /// Requests, replies and broadcasts written by their own writer and read back by their static reader.
+    /// </summary>
+    public class MessagesTests
+    {
+        private static T RoundTrip<T>(Action<BinaryWriter> write, Func<BinaryReader, T> read)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                using (BinaryWriter writer = new BinaryWriter(stream, System.Text.Encoding.UTF8, true))
+                {
+                    write(writer);
+                }
+                stream.Position = 0;
+                using (BinaryReader reader = new BinaryReader(stream))
+                {
+                    T result = read(reader);
+                    Assert.Equal(stream.Length, stream.Position);
+                    return result;
+                }
+            }
+        }
+
+        [Fact]
+        public void RequestsAndRepliesReadBackEqual()
+        {
+            // Opcode 2: file chunk request and its data reply.
+            FileChunkRequest chunk = new FileChunkRequest("client.dll", 65536L);
+            FileChunkRequest chunkRead = RoundTrip(chunk.WriteTo, FileChunkRequest.ReadFrom);
+            Assert.Equal("client.dll", chunkRead.GetFileName());
+            Assert.Equal(65536L, chunkRead.GetOffset());
+
+            DataResponse data = new DataResponse(ResultCode.Success, null, new byte[] { 1, 2, 3 });
+            DataResponse dataRead = RoundTrip(data.WriteTo, DataResponse.ReadFrom);
+            Assert.Equal(new byte[] { 1, 2, 3 }, dataRead.GetData());
+            Assert.Equal(ResultCode.Success, dataRead.GetMode());
+            Assert.Null(dataRead.GetDescription());
+
+            // Opcode 27: a session request (own fields, then revision and token).
+            ConfigRequest4 period = new ConfigRequest4(7, new byte[] { 9, 8 }, 3, 2024, true);
+            ConfigRequest4 periodRead = RoundTrip(period.Serialize, ConfigRequest4.Deserialize);
+            Assert.Equal(3, periodRead.GetMonth());
+            Assert.Equal(2024, periodRead.GetYear());
+            Assert.True(periodRead.GetIsWholeYear());
+            Assert.Equal(7, periodRead.GetRevision());
+            Assert.Equal(new byte[] { 9, 8 }, periodRead.GetPayload());
+
+            // Opcode 68: an error reply keeps its code and description.
+            ExchangeReply68 reply = new ExchangeReply68(ResultCode.RecordBlocked, "#-1", -1);
+            ExchangeReply68 replyRead = RoundTrip(reply.Serialize, ExchangeReply68.Deserialize);
+            Assert.Equal(ResultCode.RecordBlocked, replyRead.GetMode());
+            Assert.Equal("#-1", replyRead.GetDescription());
+        }
+
+        [Fact]
+        public void BroadcastsTravelInScheduleState()
+        {
+            ScheduleData schedule = new ScheduleData();
+            schedule.SetSecondaryAuditEntries(new AuditEntry2[] { new AuditEntry2(EventKind.Budget, ActionKind2.Update, true, 12) });
+            schedule.SetFlagItems(new FlagItem[] { new FlagItem(EventKind.Agreement, ActionKind2.Delete, false, 5, 40) });
+            ScheduleState state = new ScheduleState(ResultCode.Success, null, schedule);
+
+            ScheduleState read = RoundTrip(state.WriteSchedule, ScheduleState.ReadSchedule);
+            AuditEntry2 entry = read.GetSchedule().GetSecondaryAuditEntries()[0];
+            Assert.Equal(EventKind.Budget, entry.GetKind());
+            Assert.Equal(RecordKind.AuditEntry2, entry.GetRecordKind());
+            FlagItem item = read.GetSchedule().GetFlagItems()[0];
+            Assert.Equal(EventKind.Agreement, item.GetKind());
+            Assert.Equal(40, item.GetId());
+            Assert.False(item.GetIsDeleted());
+        }
+    }
+}
