@@ -1,5 +1,5 @@
 /// <summary>
-/// Base of the requests that carry no session fields (EmptyRequest3).
+/// The base of the request records that carry no fields of their own, such as EmptyRequest3.
 /// </summary>
 internal abstract class RequestBase
 {
