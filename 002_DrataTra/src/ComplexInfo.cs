@@ -17,7 +17,7 @@ internal sealed class ComplexInfo
     internal string Code;
     internal int Position;
     internal string Label;
-    internal int ParentId;
+    internal int? ParentId;
     internal string Note;
     internal string Remark;
 
@@ -98,7 +98,7 @@ internal sealed class ComplexInfo
         BinaryFieldIO.WriteString(writer, this.Code);
         writer.Write(this.Position);
         BinaryFieldIO.WriteString(writer, this.Label);
-        writer.Write(this.ParentId);
+        BinaryFieldIO.WriteNullableInt(writer, this.ParentId);
         BinaryFieldIO.WriteString(writer, this.Note);
         BinaryFieldIO.WriteString(writer, this.Remark);
     }
@@ -120,7 +120,7 @@ internal sealed class ComplexInfo
         result.Code = BinaryFieldIO.ReadString(reader);
         result.Position = reader.ReadInt32();
         result.Label = BinaryFieldIO.ReadString(reader);
-        result.ParentId = reader.ReadInt32();
+        result.ParentId = BinaryFieldIO.ReadNullableInt(reader);
         result.Note = BinaryFieldIO.ReadString(reader);
         result.Remark = BinaryFieldIO.ReadString(reader);
         return result;

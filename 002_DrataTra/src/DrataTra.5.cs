@@ -724,14 +724,14 @@ else
 {
 writer.Write((byte)0);
 }
-if (Record.filterText == null)
+if (Record.filterValue == null)
 {
 writer.Write((byte)0);
 }
 else
 {
 writer.Write((byte)1);
-writer.Write(Record.filterText);
+writer.Write(Record.filterValue);
 }
 writer.Write((int)Record.criteria);
 }
@@ -789,11 +789,11 @@ Record.parentId = null;
 }
 if (reader.ReadByte() == 0)
 {
-Record.filterText = null;
+Record.filterValue = null;
 }
 else
 {
-Record.filterText = reader.ReadString();
+Record.filterValue = reader.ReadString();
 }
 Record.criteria = (CatalogKind)reader.ReadInt32();
 }

@@ -720,19 +720,19 @@ internal class QueryOptions : NodeBase
     internal bool IsNoLock;
     internal bool IsSafe;
 
-    internal ViewMode Source = null;
+    internal ViewMode Source;
 
     internal bool IsFirst;
-    internal ViewMode Target = null;
+    internal ViewMode Target;
 
     internal bool IsLast;
-    internal EditMode2 Left = null;
-    internal EditMode2 Right = null;
-    internal ViewMode Condition = null;
+    internal EditMode2 Left;
+    internal EditMode2 Right;
+    internal ViewMode Condition;
 
     internal SlotRange[] Items = null;
 
-    internal ViewMode Root = null;
+    internal ViewMode Root;
 
     internal FlagRecord[] Parts = null;
 
