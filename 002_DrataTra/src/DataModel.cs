@@ -310,7 +310,7 @@ internal sealed class DataModel : ItemBase {
                         writer.Write(this.Items[i].type);
                     }
                     writer.Write(this.Items[i].width);
-                    writer.Write(this.Items[i].alignment);
+                    writer.Write(this.Items[i].level);
                     writer.Write(this.Items[i].order);
                     if (this.Items[i].caption == null) {
                         writer.Write(System.Convert.ToByte(0));
@@ -336,11 +336,11 @@ internal sealed class DataModel : ItemBase {
                         writer.Write(System.Convert.ToByte(1));
                         writer.Write(this.Items[i].suffix);
                     }
-                    if (this.Items[i].defaultValue == null) {
+                    if (this.Items[i].alias == null) {
                         writer.Write(System.Convert.ToByte(0));
                     } else {
                         writer.Write(System.Convert.ToByte(1));
-                        writer.Write(this.Items[i].defaultValue);
+                        writer.Write(this.Items[i].alias);
                     }
                     if (this.Items[i].expression == null) {
                         writer.Write(System.Convert.ToByte(0));
@@ -348,7 +348,7 @@ internal sealed class DataModel : ItemBase {
                         writer.Write(System.Convert.ToByte(1));
                         writer.Write(this.Items[i].expression);
                     }
-                    writer.Write(this.Items[i].readOnly);
+                    writer.Write(this.Items[i].isHidden);
                 }
             }
         }
@@ -598,7 +598,7 @@ internal sealed class DataModel : ItemBase {
                             writer.Write(node.ItemArray[i].type);
                         }
                         writer.Write(node.ItemArray[i].width);
-                        writer.Write(node.ItemArray[i].alignment);
+                        writer.Write(node.ItemArray[i].level);
                         writer.Write(node.ItemArray[i].order);
                         if (node.ItemArray[i].caption == null) {
                             writer.Write(System.Convert.ToByte(0));
@@ -624,11 +624,11 @@ internal sealed class DataModel : ItemBase {
                             writer.Write(System.Convert.ToByte(1));
                             writer.Write(node.ItemArray[i].suffix);
                         }
-                        if (node.ItemArray[i].defaultValue == null) {
+                        if (node.ItemArray[i].alias == null) {
                             writer.Write(System.Convert.ToByte(0));
                         } else {
                             writer.Write(System.Convert.ToByte(1));
-                            writer.Write(node.ItemArray[i].defaultValue);
+                            writer.Write(node.ItemArray[i].alias);
                         }
                         if (node.ItemArray[i].expression == null) {
                             writer.Write(System.Convert.ToByte(0));
@@ -636,7 +636,7 @@ internal sealed class DataModel : ItemBase {
                             writer.Write(System.Convert.ToByte(1));
                             writer.Write(node.ItemArray[i].expression);
                         }
-                        writer.Write(node.ItemArray[i].readOnly);
+                        writer.Write(node.ItemArray[i].isHidden);
                     }
                 }
             }
@@ -961,7 +961,7 @@ internal sealed class DataModel : ItemBase {
                             this.Items[i].type = reader.ReadString();
                         }
                         this.Items[i].width = reader.ReadInt32();
-                        this.Items[i].alignment = reader.ReadInt32();
+                        this.Items[i].level = reader.ReadInt32();
                         this.Items[i].order = reader.ReadInt32();
                         if (reader.ReadByte() == 0) {
                             this.Items[i].caption = null;
@@ -984,16 +984,16 @@ internal sealed class DataModel : ItemBase {
                             this.Items[i].suffix = reader.ReadString();
                         }
                         if (reader.ReadByte() == 0) {
-                            this.Items[i].defaultValue = null;
+                            this.Items[i].alias = null;
                         } else {
-                            this.Items[i].defaultValue = reader.ReadString();
+                            this.Items[i].alias = reader.ReadString();
                         }
                         if (reader.ReadByte() == 0) {
                             this.Items[i].expression = null;
                         } else {
                             this.Items[i].expression = reader.ReadString();
                         }
-                        this.Items[i].readOnly = reader.ReadBoolean();
+                        this.Items[i].isHidden = reader.ReadBoolean();
                     }
                 }
             }
@@ -1252,7 +1252,7 @@ internal sealed class DataModel : ItemBase {
                                 node.ItemArray[j].type = reader.ReadString();
                             }
                             node.ItemArray[j].width = reader.ReadInt32();
-                            node.ItemArray[j].alignment = reader.ReadInt32();
+                            node.ItemArray[j].level = reader.ReadInt32();
                             node.ItemArray[j].order = reader.ReadInt32();
                             if (reader.ReadByte() == 0) {
                                 node.ItemArray[j].caption = null;
@@ -1275,16 +1275,16 @@ internal sealed class DataModel : ItemBase {
                                 node.ItemArray[j].suffix = reader.ReadString();
                             }
                             if (reader.ReadByte() == 0) {
-                                node.ItemArray[j].defaultValue = null;
+                                node.ItemArray[j].alias = null;
                             } else {
-                                node.ItemArray[j].defaultValue = reader.ReadString();
+                                node.ItemArray[j].alias = reader.ReadString();
                             }
                             if (reader.ReadByte() == 0) {
                                 node.ItemArray[j].expression = null;
                             } else {
                                 node.ItemArray[j].expression = reader.ReadString();
                             }
-                            node.ItemArray[j].readOnly = reader.ReadBoolean();
+                            node.ItemArray[j].isHidden = reader.ReadBoolean();
                         }
                     }
                 }

@@ -154,14 +154,14 @@ internal sealed class DatabaseSchema : NamedProvider
 
 			writer.Write(registry.GetOrAssignId(node.parent));
 
-			if (node.subNodes == null) {
+			if (node.children == null) {
 				writer.Write(-1);
 			}
 			else {
-				writer.Write(node.subNodes.Length);
+				writer.Write(node.children.Length);
 
-				for (int k = 0; k < node.subNodes.Length; k++) {
-					writer.Write(registry.GetOrAssignId(node.subNodes[k]));
+				for (int k = 0; k < node.children.Length; k++) {
+					writer.Write(registry.GetOrAssignId(node.children[k]));
 				}
 			}
 
@@ -241,12 +241,12 @@ internal sealed class DatabaseSchema : NamedProvider
 				writer.Write(node.description);
 			}
 
-			if (node.notes == null) {
+			if (node.path == null) {
 				writer.Write((byte)0);
 			}
 			else {
 				writer.Write((byte)1);
-				writer.Write(node.notes);
+				writer.Write(node.path);
 			}
 		}
 	}
@@ -361,14 +361,14 @@ internal sealed class DatabaseSchema : NamedProvider
 			int subNodeCount = reader.ReadInt32();
 
 			if (subNodeCount < 0) {
-				node.subNodes = null;
+				node.children = null;
 			}
 			else {
 				CheckCount(reader, subNodeCount, 4);
-				node.subNodes = new TreeNode4[subNodeCount];
+				node.children = new TreeNode4[subNodeCount];
 
 				for (j = 0; j < subNodeCount; j++) {
-					node.subNodes[j] = ReadNode(reader, cache, key);
+					node.children[j] = ReadNode(reader, cache, key);
 				}
 			}
 
@@ -446,10 +446,10 @@ internal sealed class DatabaseSchema : NamedProvider
 			}
 
 			if (reader.ReadByte() == 0) {
-				node.notes = null;
+				node.path = null;
 			}
 			else {
-				node.notes = reader.ReadString();
+				node.path = reader.ReadString();
 			}
 		}
 	}

@@ -177,8 +177,8 @@ internal sealed class SerializedModel : ItemBase {
                 else {
                     writer.Write((byte)1);
                     // Page records point into the category id space, not the group-node space.
-                    writer.Write(categoryRegistry.GetOrAssignId(Bindings[bindingIndex].category));
-                    writer.Write(Bindings[bindingIndex].serial);
+                    writer.Write(categoryRegistry.GetOrAssignId(Bindings[bindingIndex].owner));
+                    writer.Write(Bindings[bindingIndex].number);
                     if (Bindings[bindingIndex].title == null) {
                         writer.Write((byte)0);
                     }
@@ -187,20 +187,20 @@ internal sealed class SerializedModel : ItemBase {
                         writer.Write(Bindings[bindingIndex].title);
                     }
 
-                    if (Bindings[bindingIndex].parentId.HasValue) {
+                    if (Bindings[bindingIndex].parentNumber.HasValue) {
                         writer.Write((byte)1);
-                        writer.Write(Bindings[bindingIndex].parentId.Value);
+                        writer.Write(Bindings[bindingIndex].parentNumber.Value);
                     }
                     else {
                         writer.Write((byte)0);
                     }
 
-                    if (Bindings[bindingIndex].code == null) {
+                    if (Bindings[bindingIndex].category == null) {
                         writer.Write((byte)0);
                     }
                     else {
                         writer.Write((byte)1);
-                        writer.Write(Bindings[bindingIndex].code);
+                        writer.Write(Bindings[bindingIndex].category);
                     }
 
                     if (Bindings[bindingIndex].summary == null) {
@@ -213,7 +213,7 @@ internal sealed class SerializedModel : ItemBase {
 
                     // In a PageRecord, enabled comes before note, unlike Listing where Enabled is
                     // last. The readers rely on this order.
-                    writer.Write(Bindings[bindingIndex].enabled);
+                    writer.Write(Bindings[bindingIndex].isHidden);
                     if (Bindings[bindingIndex].note == null) {
                         writer.Write((byte)0);
                     }
@@ -426,8 +426,8 @@ internal sealed class SerializedModel : ItemBase {
                         writer.Write((byte)1);
                         // A detail's category id goes into the category space and may queue yet
                         // another category body.
-                        writer.Write(categoryRegistry.GetOrAssignId(i.details[g].category));
-                        writer.Write(i.details[g].serial);
+                        writer.Write(categoryRegistry.GetOrAssignId(i.details[g].owner));
+                        writer.Write(i.details[g].number);
                         if (i.details[g].title == null) {
                             writer.Write((byte)0);
                         }
@@ -436,20 +436,20 @@ internal sealed class SerializedModel : ItemBase {
                             writer.Write(i.details[g].title);
                         }
 
-                        if (i.details[g].parentId.HasValue) {
+                        if (i.details[g].parentNumber.HasValue) {
                             writer.Write((byte)1);
-                            writer.Write(i.details[g].parentId.Value);
+                            writer.Write(i.details[g].parentNumber.Value);
                         }
                         else {
                             writer.Write((byte)0);
                         }
 
-                        if (i.details[g].code == null) {
+                        if (i.details[g].category == null) {
                             writer.Write((byte)0);
                         }
                         else {
                             writer.Write((byte)1);
-                            writer.Write(i.details[g].code);
+                            writer.Write(i.details[g].category);
                         }
 
                         if (i.details[g].summary == null) {
@@ -460,7 +460,7 @@ internal sealed class SerializedModel : ItemBase {
                             writer.Write(i.details[g].summary);
                         }
 
-                        writer.Write(i.details[g].enabled);
+                        writer.Write(i.details[g].isHidden);
                         if (i.details[g].note == null) {
                             writer.Write((byte)0);
                         }
@@ -619,8 +619,8 @@ internal sealed class SerializedModel : ItemBase {
                 }
                 else {
                     Bindings[bindingIndex] = new PageRecord();
-                    Bindings[bindingIndex].category = categoryCache.GetOrCreate(reader.ReadInt32());
-                    Bindings[bindingIndex].serial = reader.ReadInt32();
+                    Bindings[bindingIndex].owner = categoryCache.GetOrCreate(reader.ReadInt32());
+                    Bindings[bindingIndex].number = reader.ReadInt32();
                     if (reader.ReadByte() == 0) {
                         Bindings[bindingIndex].title = null;
                     }
@@ -628,12 +628,12 @@ internal sealed class SerializedModel : ItemBase {
                         Bindings[bindingIndex].title = reader.ReadString();
                     }
 
-                    if (reader.ReadByte() != 0) { Bindings[bindingIndex].parentId = reader.ReadInt32(); } else { Bindings[bindingIndex].parentId = null; }
+                    if (reader.ReadByte() != 0) { Bindings[bindingIndex].parentNumber = reader.ReadInt32(); } else { Bindings[bindingIndex].parentNumber = null; }
                     if (reader.ReadByte() == 0) {
-                        Bindings[bindingIndex].code = null;
+                        Bindings[bindingIndex].category = null;
                     }
                     else {
-                        Bindings[bindingIndex].code = reader.ReadString();
+                        Bindings[bindingIndex].category = reader.ReadString();
                     }
 
                     if (reader.ReadByte() == 0) {
@@ -643,7 +643,7 @@ internal sealed class SerializedModel : ItemBase {
                         Bindings[bindingIndex].summary = reader.ReadString();
                     }
 
-                    Bindings[bindingIndex].enabled = reader.ReadBoolean();
+                    Bindings[bindingIndex].isHidden = reader.ReadBoolean();
                     if (reader.ReadByte() == 0) {
                         Bindings[bindingIndex].note = null;
                     }
@@ -830,8 +830,8 @@ internal sealed class SerializedModel : ItemBase {
                         category.details[detailIndex] = new PageRecord();
                         // This category id may be higher than the current maximum, which adds
                         // another pass to this loop.
-                        category.details[detailIndex].category = categoryCache.GetOrCreate(reader.ReadInt32());
-                        category.details[detailIndex].serial = reader.ReadInt32();
+                        category.details[detailIndex].owner = categoryCache.GetOrCreate(reader.ReadInt32());
+                        category.details[detailIndex].number = reader.ReadInt32();
                         if (reader.ReadByte() == 0) {
                             category.details[detailIndex].title = null;
                         }
@@ -839,12 +839,12 @@ internal sealed class SerializedModel : ItemBase {
                             category.details[detailIndex].title = reader.ReadString();
                         }
 
-                        if (reader.ReadByte() != 0) { category.details[detailIndex].parentId = reader.ReadInt32(); } else { category.details[detailIndex].parentId = null; }
+                        if (reader.ReadByte() != 0) { category.details[detailIndex].parentNumber = reader.ReadInt32(); } else { category.details[detailIndex].parentNumber = null; }
                         if (reader.ReadByte() == 0) {
-                            category.details[detailIndex].code = null;
+                            category.details[detailIndex].category = null;
                         }
                         else {
-                            category.details[detailIndex].code = reader.ReadString();
+                            category.details[detailIndex].category = reader.ReadString();
                         }
 
                         if (reader.ReadByte() == 0) {
@@ -854,7 +854,7 @@ internal sealed class SerializedModel : ItemBase {
                             category.details[detailIndex].summary = reader.ReadString();
                         }
 
-                        category.details[detailIndex].enabled = reader.ReadBoolean();
+                        category.details[detailIndex].isHidden = reader.ReadBoolean();
                         if (reader.ReadByte() == 0) {
                             category.details[detailIndex].note = null;
                         }

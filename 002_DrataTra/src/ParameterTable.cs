@@ -165,16 +165,16 @@ internal sealed class ParameterTable : NamedProvider
             // which node a record belongs to from its position alone, so records have to come out
             // in the order the numbers were handed out.
             writer.Write(unique.GetOrAssignId(node.parent));
-            if (node.links == null)
+            if (node.childItems == null)
             {
                 writer.Write((int)-1);
             }
             else
             {
-                writer.Write((int)node.links.Length);
-                for (int i = 0; i < node.links.Length; i++)
+                writer.Write((int)node.childItems.Length);
+                for (int i = 0; i < node.childItems.Length; i++)
                 {
-                    writer.Write(unique.GetOrAssignId(node.links[i]));
+                    writer.Write(unique.GetOrAssignId(node.childItems[i]));
                 }
             }
             if (node.childItems == null)
@@ -257,14 +257,14 @@ internal sealed class ParameterTable : NamedProvider
                 writer.Write((byte)1);
                 writer.Write(node.description);
             }
-            if (node.notes == null)
+            if (node.path == null)
             {
                 writer.Write((byte)0);
             }
             else
             {
                 writer.Write((byte)1);
-                writer.Write(node.notes);
+                writer.Write(node.path);
             }
         }
     }
@@ -376,14 +376,14 @@ internal sealed class ParameterTable : NamedProvider
             int linkCount = reader.ReadInt32();
             if (linkCount < 0)
             {
-                node.links = null;
+                node.childItems = null;
             }
             else
             {
-                node.links = new TreeNode4[linkCount];
+                node.childItems = new TreeNode4[linkCount];
                 for (int i = 0; i < linkCount; i++)
                 {
-                    node.links[i] = cache.GetOrCreate(reader.ReadInt32());
+                    node.childItems[i] = cache.GetOrCreate(reader.ReadInt32());
                 }
             }
             int itemCount = reader.ReadInt32();
@@ -466,11 +466,11 @@ internal sealed class ParameterTable : NamedProvider
             }
             if (reader.ReadByte() == 0)
             {
-                node.notes = null;
+                node.path = null;
             }
             else
             {
-                node.notes = reader.ReadString();
+                node.path = reader.ReadString();
             }
         }
     }

@@ -76,11 +76,11 @@ internal sealed class QueryTable : ItemBase {
                     writer.Write((byte)1);
                     // A detail's source is serialized as a node key, not inline, so it can point
                     // at any node in the graph.
-                    writer.Write(registry.GetOrAssignId(detail.source));
-                    writer.Write(detail.id);
-                    WriteOptionalString(writer, detail.name);
-                    WriteNullableInt(writer, detail.parentId);
-                    WriteOptionalString(writer, detail.caption);
+                    writer.Write(registry.GetOrAssignId(detail.owner));
+                    writer.Write(detail.number);
+                    WriteOptionalString(writer, detail.title);
+                    WriteNullableInt(writer, detail.parentNumber);
+                    WriteOptionalString(writer, detail.category);
                     WriteOptionalString(writer, detail.summary);
                     // This bool sits between summary and note. ReadFields reads it at the same
                     // position.
@@ -147,11 +147,11 @@ internal sealed class QueryTable : ItemBase {
                     // filled even though its source may still be a placeholder.
                     PageRecord detail = new PageRecord();
                     node.details[index] = detail;
-                    detail.source = cache.GetOrCreate(reader.ReadInt32());
-                    detail.id = reader.ReadInt32();
-                    detail.name = ReadOptionalString(reader);
-                    detail.parentId = ReadNullableInt(reader);
-                    detail.caption = ReadOptionalString(reader);
+                    detail.owner = cache.GetOrCreate(reader.ReadInt32());
+                    detail.number = reader.ReadInt32();
+                    detail.title = ReadOptionalString(reader);
+                    detail.parentNumber = ReadNullableInt(reader);
+                    detail.category = ReadOptionalString(reader);
                     detail.summary = ReadOptionalString(reader);
                     detail.isHidden = reader.ReadBoolean();
                     detail.note = ReadOptionalString(reader);

@@ -110,14 +110,14 @@ internal sealed class RecordSetTable : ItemBase
                         writer.Write((byte) 1);
                         writer.Write(registry.GetOrAssignId(node.ItemArray[itemIndex].columns));
                         writer.Write(node.ItemArray[itemIndex].id);
-                        if (node.ItemArray[itemIndex].aaco == null)
+                        if (node.ItemArray[itemIndex].name == null)
                         {
                             writer.Write((byte) 0);
                         }
                         else
                         {
                             writer.Write((byte) 1);
-                            writer.Write(node.ItemArray[itemIndex].aaco);
+                            writer.Write(node.ItemArray[itemIndex].name);
                         }
                         if (node.ItemArray[itemIndex].parentId.HasValue)
                         {
@@ -137,9 +137,9 @@ internal sealed class RecordSetTable : ItemBase
                             writer.Write((byte) 1);
                             writer.Write(node.ItemArray[itemIndex].type);
                         }
-                        writer.Write(node.ItemArray[itemIndex].aacr);
-                        writer.Write(node.ItemArray[itemIndex].aacs);
-                        writer.Write(node.ItemArray[itemIndex].aact);
+                        writer.Write(node.ItemArray[itemIndex].width);
+                        writer.Write(node.ItemArray[itemIndex].order);
+                        writer.Write(node.ItemArray[itemIndex].level);
                         if (node.ItemArray[itemIndex].caption == null)
                         {
                             writer.Write((byte) 0);
@@ -176,14 +176,14 @@ internal sealed class RecordSetTable : ItemBase
                             writer.Write((byte) 1);
                             writer.Write(node.ItemArray[itemIndex].suffix);
                         }
-                        if (node.ItemArray[itemIndex].aacy == null)
+                        if (node.ItemArray[itemIndex].alias == null)
                         {
                             writer.Write((byte) 0);
                         }
                         else
                         {
                             writer.Write((byte) 1);
-                            writer.Write(node.ItemArray[itemIndex].aacy);
+                            writer.Write(node.ItemArray[itemIndex].alias);
                         }
                         if (node.ItemArray[itemIndex].expression == null)
                         {
@@ -194,7 +194,7 @@ internal sealed class RecordSetTable : ItemBase
                             writer.Write((byte) 1);
                             writer.Write(node.ItemArray[itemIndex].expression);
                         }
-                        writer.Write(node.ItemArray[itemIndex].aada);
+                        writer.Write(node.ItemArray[itemIndex].isHidden);
                     }
                 }
             }
@@ -319,11 +319,11 @@ internal sealed class RecordSetTable : ItemBase
                         node.ItemArray[itemIndex].id = reader.ReadInt32();
                         if (reader.ReadByte() == 0)
                         {
-                            node.ItemArray[itemIndex].aaco = null;
+                            node.ItemArray[itemIndex].name = null;
                         }
                         else
                         {
-                            node.ItemArray[itemIndex].aaco = reader.ReadString();
+                            node.ItemArray[itemIndex].name = reader.ReadString();
                         }
                         if (reader.ReadByte() != 0)
                         {
@@ -341,9 +341,9 @@ internal sealed class RecordSetTable : ItemBase
                         {
                             node.ItemArray[itemIndex].type = reader.ReadString();
                         }
-                        node.ItemArray[itemIndex].aacr = reader.ReadInt32();
-                        node.ItemArray[itemIndex].aacs = reader.ReadInt32();
-                        node.ItemArray[itemIndex].aact = reader.ReadInt32();
+                        node.ItemArray[itemIndex].width = reader.ReadInt32();
+                        node.ItemArray[itemIndex].order = reader.ReadInt32();
+                        node.ItemArray[itemIndex].level = reader.ReadInt32();
                         if (reader.ReadByte() == 0)
                         {
                             node.ItemArray[itemIndex].caption = null;
@@ -378,11 +378,11 @@ internal sealed class RecordSetTable : ItemBase
                         }
                         if (reader.ReadByte() == 0)
                         {
-                            node.ItemArray[itemIndex].aacy = null;
+                            node.ItemArray[itemIndex].alias = null;
                         }
                         else
                         {
-                            node.ItemArray[itemIndex].aacy = reader.ReadString();
+                            node.ItemArray[itemIndex].alias = reader.ReadString();
                         }
                         if (reader.ReadByte() == 0)
                         {
@@ -392,7 +392,7 @@ internal sealed class RecordSetTable : ItemBase
                         {
                             node.ItemArray[itemIndex].expression = reader.ReadString();
                         }
-                        node.ItemArray[itemIndex].aada = reader.ReadBoolean();
+                        node.ItemArray[itemIndex].isHidden = reader.ReadBoolean();
                     }
                 }
             }

@@ -447,12 +447,12 @@ public sealed class RecordSnapshot : ItemBase
 						writer.Write((byte)1);
 						writer.Write(Details[detailIndex].suffix);
 					}
-					if (Details[detailIndex].unit == null)
+					if (Details[detailIndex].alias == null)
 						writer.Write((byte)0);
 					else
 					{
 						writer.Write((byte)1);
-						writer.Write(Details[detailIndex].unit);
+						writer.Write(Details[detailIndex].alias);
 					}
 					if (Details[detailIndex].expression == null)
 						writer.Write((byte)0);
@@ -461,7 +461,7 @@ public sealed class RecordSnapshot : ItemBase
 						writer.Write((byte)1);
 						writer.Write(Details[detailIndex].expression);
 					}
-					writer.Write(Details[detailIndex].visible);
+					writer.Write(Details[detailIndex].isHidden);
 				}
 			}
 		}
@@ -805,12 +805,12 @@ public sealed class RecordSnapshot : ItemBase
 							writer.Write((byte)1);
 							writer.Write(category.ItemArray[index].suffix);
 						}
-						if (category.ItemArray[index].unit == null)
+						if (category.ItemArray[index].alias == null)
 							writer.Write((byte)0);
 						else
 						{
 							writer.Write((byte)1);
-							writer.Write(category.ItemArray[index].unit);
+							writer.Write(category.ItemArray[index].alias);
 						}
 						if (category.ItemArray[index].expression == null)
 							writer.Write((byte)0);
@@ -819,7 +819,7 @@ public sealed class RecordSnapshot : ItemBase
 							writer.Write((byte)1);
 							writer.Write(category.ItemArray[index].expression);
 						}
-						writer.Write(category.ItemArray[index].visible);
+						writer.Write(category.ItemArray[index].isHidden);
 					}
 				}
 			}
@@ -1262,14 +1262,14 @@ public sealed class RecordSnapshot : ItemBase
 					else
 						Details[detailIndex].suffix = reader.ReadString();
 					if (reader.ReadByte() == 0)
-						Details[detailIndex].unit = null;
+						Details[detailIndex].alias = null;
 					else
-						Details[detailIndex].unit = reader.ReadString();
+						Details[detailIndex].alias = reader.ReadString();
 					if (reader.ReadByte() == 0)
 						Details[detailIndex].expression = null;
 					else
 						Details[detailIndex].expression = reader.ReadString();
-					Details[detailIndex].visible = reader.ReadBoolean();
+					Details[detailIndex].isHidden = reader.ReadBoolean();
 				}
 			}
 		}
@@ -1536,14 +1536,14 @@ public sealed class RecordSnapshot : ItemBase
 						else
 							category.ItemArray[itemIndex].suffix = reader.ReadString();
 						if (reader.ReadByte() == 0)
-							category.ItemArray[itemIndex].unit = null;
+							category.ItemArray[itemIndex].alias = null;
 						else
-							category.ItemArray[itemIndex].unit = reader.ReadString();
+							category.ItemArray[itemIndex].alias = reader.ReadString();
 						if (reader.ReadByte() == 0)
 							category.ItemArray[itemIndex].expression = null;
 						else
 							category.ItemArray[itemIndex].expression = reader.ReadString();
-						category.ItemArray[itemIndex].visible = reader.ReadBoolean();
+						category.ItemArray[itemIndex].isHidden = reader.ReadBoolean();
 					}
 				}
 			}

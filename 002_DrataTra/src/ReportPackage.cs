@@ -904,10 +904,10 @@ public sealed class ReportPackage : ItemBase
             {
                 writer.Write((byte)1);
                 writer.Write(categoryNodes.GetOrAssignId(record.owner));
-                writer.Write(record.id);
+                writer.Write(record.number);
                 WriteString(writer, record.title);
-                WriteNullableInt(writer, record.parentId);
-                WriteString(writer, record.caption);
+                WriteNullableInt(writer, record.parentNumber);
+                WriteString(writer, record.category);
                 WriteString(writer, record.summary);
                 writer.Write(record.isHidden);
                 WriteString(writer, record.note);
@@ -937,10 +937,10 @@ public sealed class ReportPackage : ItemBase
             {
                 PageRecord record = new PageRecord();
                 record.owner = categoryNodes.GetOrCreate(reader.ReadInt32());
-                record.id = reader.ReadInt32();
+                record.number = reader.ReadInt32();
                 record.title = ReadString(reader);
-                record.parentId = ReadNullableInt(reader);
-                record.caption = ReadString(reader);
+                record.parentNumber = ReadNullableInt(reader);
+                record.category = ReadString(reader);
                 record.summary = ReadString(reader);
                 record.isHidden = reader.ReadBoolean();
                 record.note = ReadString(reader);
@@ -977,19 +977,19 @@ public sealed class ReportPackage : ItemBase
                 writer.Write((byte)1);
                 writer.Write(categoryNodes3.GetOrAssignId(table.columns));
                 writer.Write(table.id);
-                WriteString(writer, table.title);
+                WriteString(writer, table.name);
                 WriteNullableInt(writer, table.parentId);
                 WriteString(writer, table.type);
-                writer.Write(table.sequence);
+                writer.Write(table.order);
                 writer.Write(table.width);
-                writer.Write(table.precision);
+                writer.Write(table.level);
                 WriteString(writer, table.caption);
                 WriteString(writer, table.format);
                 WriteString(writer, table.prefix);
                 WriteString(writer, table.suffix);
-                WriteString(writer, table.tooltip);
+                WriteString(writer, table.alias);
                 WriteString(writer, table.expression);
-                writer.Write(table.isVisible);
+                writer.Write(table.isHidden);
             }
         }
     }
@@ -1017,19 +1017,19 @@ public sealed class ReportPackage : ItemBase
                 TableDefinition3 table = new TableDefinition3();
                 table.columns = categoryNodes3.GetOrCreate(reader.ReadInt32());
                 table.id = reader.ReadInt32();
-                table.title = ReadString(reader);
+                table.name = ReadString(reader);
                 table.parentId = ReadNullableInt(reader);
                 table.type = ReadString(reader);
-                table.sequence = reader.ReadInt32();
+                table.order = reader.ReadInt32();
                 table.width = reader.ReadInt32();
-                table.precision = reader.ReadInt32();
+                table.level = reader.ReadInt32();
                 table.caption = ReadString(reader);
                 table.format = ReadString(reader);
                 table.prefix = ReadString(reader);
                 table.suffix = ReadString(reader);
-                table.tooltip = ReadString(reader);
+                table.alias = ReadString(reader);
                 table.expression = ReadString(reader);
-                table.isVisible = reader.ReadBoolean();
+                table.isHidden = reader.ReadBoolean();
                 tables[i] = table;
             }
         }

@@ -214,18 +214,18 @@ internal sealed class RuleSet : NamedProvider
             TreeNode4 node = registry.DequeuePending();
             // A parent that has not been seen yet is given an id and queued here, so walking the
             // links pulls in every node reachable from the triggers and rules.
-            writer.Write(registry.GetOrAssignId(node.parentNode));
-            if (node.childNodes == null)
+            writer.Write(registry.GetOrAssignId(node.parent));
+            if (node.children == null)
             {
                 writer.Write(-1);
             }
             else
             {
-                writer.Write(node.childNodes.Length);
+                writer.Write(node.children.Length);
                 int childIndex = 0;
-                while (childIndex < node.childNodes.Length)
+                while (childIndex < node.children.Length)
                 {
-                    writer.Write(registry.GetOrAssignId(node.childNodes[childIndex]));
+                    writer.Write(registry.GetOrAssignId(node.children[childIndex]));
                     childIndex++;
                 }
             }
@@ -322,14 +322,14 @@ internal sealed class RuleSet : NamedProvider
                 writer.Write((byte)1);
                 writer.Write(node.description);
             }
-            if (node.notes == null)
+            if (node.path == null)
             {
                 writer.Write((byte)0);
             }
             else
             {
                 writer.Write((byte)1);
-                writer.Write(node.notes);
+                writer.Write(node.path);
             }
         }
     }
@@ -485,19 +485,19 @@ internal sealed class RuleSet : NamedProvider
             TreeNode4 node = cache.GetOrCreate(key);
             // The parent comes back as a cache entry, so a parent link and a child link to the
             // same key point to the same object.
-            node.parentNode = cache.GetOrCreate(reader.ReadInt32());
+            node.parent = cache.GetOrCreate(reader.ReadInt32());
             int childCount = reader.ReadInt32();
             if (childCount < 0)
             {
-                node.childNodes = null;
+                node.children = null;
             }
             else
             {
-                node.childNodes = new TreeNode4[childCount];
+                node.children = new TreeNode4[childCount];
                 int childIndex = 0;
                 while (childIndex < childCount)
                 {
-                    node.childNodes[childIndex] = cache.GetOrCreate(reader.ReadInt32());
+                    node.children[childIndex] = cache.GetOrCreate(reader.ReadInt32());
                     childIndex++;
                 }
             }
@@ -584,11 +584,11 @@ internal sealed class RuleSet : NamedProvider
             }
             if (reader.ReadByte() == 0)
             {
-                node.notes = null;
+                node.path = null;
             }
             else
             {
-                node.notes = reader.ReadString();
+                node.path = reader.ReadString();
             }
             key++;
         }

@@ -138,13 +138,13 @@
 			while (!constraintsIndexes.HasNoPending()) {
 				TreeNode4 utility = constraintsIndexes.DequeuePending();
 				writer.Write(constraintsIndexes.GetOrAssignId(utility.parent));
-				if ((utility.linkedNodes == null)) {
+				if ((utility.childItems == null)) {
                     writer.Write(-1);
                 }
                 else {
-                    writer.Write(utility.linkedNodes.Length);
-                    for (int i = 0; (i < utility.linkedNodes.Length); i++) {
-                        writer.Write(constraintsIndexes.GetOrAssignId(utility.linkedNodes[i]));
+                    writer.Write(utility.childItems.Length);
+                    for (int i = 0; (i < utility.childItems.Length); i++) {
+                        writer.Write(constraintsIndexes.GetOrAssignId(utility.childItems[i]));
                     }
                 }
                 if ((utility.childItems == null)) {
@@ -213,12 +213,12 @@
                     writer.Write(((byte)(1)));
                     writer.Write(utility.description);
                 }
-                if ((utility.note == null)) {
+                if ((utility.path == null)) {
                     writer.Write(((byte)(0)));
                 }
                 else {
                     writer.Write(((byte)(1)));
-                    writer.Write(utility.note);
+                    writer.Write(utility.path);
                 }
             }
         }
@@ -315,12 +315,12 @@
                 utility.parent = constraintsIndexes.GetOrCreate(reader.ReadInt32());
                 int columnsReferencedCount = reader.ReadInt32();
                 if ((columnsReferencedCount < 0)) {
-                    utility.linkedNodes = null;
+                    utility.childItems = null;
                 }
                 else {
-                    utility.linkedNodes = new TreeNode4[columnsReferencedCount];
+                    utility.childItems = new TreeNode4[columnsReferencedCount];
                     for (int i = 0; (i < columnsReferencedCount); i++) {
-                        utility.linkedNodes[i] = constraintsIndexes.GetOrCreate(reader.ReadInt32());
+                        utility.childItems[i] = constraintsIndexes.GetOrCreate(reader.ReadInt32());
                     }
                 }
                 int columnsOwnedCount = reader.ReadInt32();
@@ -384,10 +384,10 @@
                     utility.description = reader.ReadString();
                 }
                 if ((reader.ReadByte() == 0)) {
-                    utility.note = null;
+                    utility.path = null;
                 }
                 else {
-                    utility.note = reader.ReadString();
+                    utility.path = reader.ReadString();
                 }
             }
         }

@@ -170,13 +170,13 @@ internal sealed class SchemaDefinition2 : NamedProvider {
             // The parent is written as a number, so links upward and cycles between nodes do not
             // recurse.
             writer.Write(registry.GetOrAssignId(node.parent));
-            if ((node.subNodes == null)) {
+            if ((node.children == null)) {
                 writer.Write(-1);
             }
             else {
-                writer.Write(node.subNodes.Length);
-                for (int k = 0; (k < node.subNodes.Length); k = (k + 1)) {
-                    writer.Write(registry.GetOrAssignId(node.subNodes[k]));
+                writer.Write(node.children.Length);
+                for (int k = 0; (k < node.children.Length); k = (k + 1)) {
+                    writer.Write(registry.GetOrAssignId(node.children[k]));
                 }
             }
             if ((node.childItems == null)) {
@@ -249,12 +249,12 @@ internal sealed class SchemaDefinition2 : NamedProvider {
                 writer.Write(((byte)(1)));
                 writer.Write(node.description);
             }
-            if ((node.notes == null)) {
+            if ((node.path == null)) {
                 writer.Write(((byte)(0)));
             }
             else {
                 writer.Write(((byte)(1)));
-                writer.Write(node.notes);
+                writer.Write(node.path);
             }
         }
     }
@@ -380,14 +380,14 @@ internal sealed class SchemaDefinition2 : NamedProvider {
             node.parent = cache.GetOrCreate(reader.ReadInt32());
             int subNodeCount = reader.ReadInt32();
             if ((subNodeCount < 0)) {
-                node.subNodes = null;
+                node.children = null;
             }
             else {
-                node.subNodes = new TreeNode4[subNodeCount];
+                node.children = new TreeNode4[subNodeCount];
                 for (int k = 0; (k < subNodeCount); k = (k + 1)) {
                     // A sub-node that comes after this one in key order is created empty here and
                     // filled when its own block is read.
-                    node.subNodes[k] = cache.GetOrCreate(reader.ReadInt32());
+                    node.children[k] = cache.GetOrCreate(reader.ReadInt32());
                 }
             }
             int itemCount = reader.ReadInt32();
@@ -455,10 +455,10 @@ internal sealed class SchemaDefinition2 : NamedProvider {
                 node.description = reader.ReadString();
             }
             if ((reader.ReadByte() == 0)) {
-                node.notes = null;
+                node.path = null;
             }
             else {
-                node.notes = reader.ReadString();
+                node.path = reader.ReadString();
             }
         }
     }

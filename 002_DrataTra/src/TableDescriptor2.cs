@@ -105,11 +105,11 @@ internal sealed class TableDescriptor2 : NamedProvider {
         // inline. A node reached by more than one path is therefore written once, and cycles such
         // as a parent linking to its own child end.
         writer.Write(registry.GetOrAssignId(node.parent));
-        if (node.childNodes == null) {
+        if (node.children == null) {
             writer.Write(-1);
         } else {
-            writer.Write(node.childNodes.Length);
-            foreach (TreeNode4 child in node.childNodes) {
+            writer.Write(node.children.Length);
+            foreach (TreeNode4 child in node.children) {
                 writer.Write(registry.GetOrAssignId(child));
             }
         }
@@ -125,7 +125,7 @@ internal sealed class TableDescriptor2 : NamedProvider {
         WriteNumber(writer, node.sortOrder);
         WriteText(writer, node.title);
         WriteText(writer, node.description);
-        WriteText(writer, node.remarks);
+        WriteText(writer, node.path);
     }
     /// <summary>
     /// Strings are prefixed with a presence byte because BinaryWriter.Write(string) does not accept
@@ -239,11 +239,11 @@ internal sealed class TableDescriptor2 : NamedProvider {
         node.parent = cache.GetOrCreate(reader.ReadInt32());
         int childCount = reader.ReadInt32();
         if (childCount < 0) {
-            node.childNodes = null;
+            node.children = null;
         } else {
-            node.childNodes = new TreeNode4[childCount];
+            node.children = new TreeNode4[childCount];
             for (int i = 0; i < childCount; i++) {
-                node.childNodes[i] = cache.GetOrCreate(reader.ReadInt32());
+                node.children[i] = cache.GetOrCreate(reader.ReadInt32());
             }
         }
         int optionCount = reader.ReadInt32();
@@ -259,7 +259,7 @@ internal sealed class TableDescriptor2 : NamedProvider {
         node.sortOrder = ReadNumber(reader);
         node.title = ReadText(reader);
         node.description = ReadText(reader);
-        node.remarks = ReadText(reader);
+        node.path = ReadText(reader);
     }
     private static string ReadText(BinaryReader reader) {
         if (reader.ReadByte() == 0) {
