@@ -54,7 +54,7 @@ public sealed class AccountChoice : StatefulRecordBase
     internal NavigationNode Data;
     internal int Id;
     internal string Label;
-    internal int Limit;
+    internal int? Limit;
     internal string Note;
     internal string Tag;
     internal string Text1;
@@ -410,7 +410,7 @@ public sealed class AccountChoice : StatefulRecordBase
         // this.Data cannot be written: no writer for NavigationNode
         writer.Write(this.Id);
         BinaryFieldIO.WriteString(writer, this.Label);
-        writer.Write(this.Limit);
+        BinaryFieldIO.WriteNullableInt(writer, this.Limit);
         BinaryFieldIO.WriteString(writer, this.Note);
         BinaryFieldIO.WriteString(writer, this.Tag);
         BinaryFieldIO.WriteString(writer, this.Text1);
@@ -494,7 +494,7 @@ public sealed class AccountChoice : StatefulRecordBase
         // result.Data cannot be read: no reader for NavigationNode
         result.Id = reader.ReadInt32();
         result.Label = BinaryFieldIO.ReadString(reader);
-        result.Limit = reader.ReadInt32();
+        result.Limit = BinaryFieldIO.ReadNullableInt(reader);
         result.Note = BinaryFieldIO.ReadString(reader);
         result.Tag = BinaryFieldIO.ReadString(reader);
         result.Text1 = BinaryFieldIO.ReadString(reader);

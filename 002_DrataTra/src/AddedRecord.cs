@@ -20,24 +20,24 @@ internal sealed class AddedRecord
     internal int resolvestring3;
     internal int parentId;
     internal int date;
-    internal int groupId;
+    internal int? groupId;
     internal int memo;
     internal int category;
     internal int status;
-    internal int referenceId;
-    internal int secondaryId;
+    internal int? referenceId;
+    internal int? secondaryId;
     internal int flags;
     internal int aavx;
     internal System.DateTime aavy;
-    internal int aavz;
+    internal int? aavz;
     internal decimal aawa;
     internal decimal aawb;
     internal string aawc;
     internal string aawd;
     internal string aawe;
     internal bool aawf;
-    internal int aawg;
-    internal int aawh;
+    internal int? aawg;
+    internal int? aawh;
     internal int aawi;
 
     /// <summary>
@@ -109,7 +109,7 @@ internal sealed class AddedRecord
     /// <summary>
     /// Returns the group id.
     /// </summary>
-    public int GetGroupId()
+    public int? GetGroupId()
     {
         return this.groupId;
     }
@@ -141,7 +141,7 @@ internal sealed class AddedRecord
     /// <summary>
     /// Returns the reference id.
     /// </summary>
-    public int GetReferenceId()
+    public int? GetReferenceId()
     {
         return this.referenceId;
     }
@@ -149,7 +149,7 @@ internal sealed class AddedRecord
     /// <summary>
     /// Returns the secondary id.
     /// </summary>
-    public int GetSecondaryId()
+    public int? GetSecondaryId()
     {
         return this.secondaryId;
     }
@@ -181,24 +181,24 @@ internal sealed class AddedRecord
         writer.Write(this.resolvestring3);
         writer.Write(this.parentId);
         writer.Write(this.date);
-        writer.Write(this.groupId);
+        BinaryFieldIO.WriteNullableInt(writer, this.groupId);
         writer.Write(this.memo);
         writer.Write(this.category);
         writer.Write(this.status);
-        writer.Write(this.referenceId);
-        writer.Write(this.secondaryId);
+        BinaryFieldIO.WriteNullableInt(writer, this.referenceId);
+        BinaryFieldIO.WriteNullableInt(writer, this.secondaryId);
         writer.Write(this.flags);
         writer.Write(this.aavx);
         writer.Write(this.aavy.ToBinary());
-        writer.Write(this.aavz);
+        BinaryFieldIO.WriteNullableInt(writer, this.aavz);
         writer.Write(this.aawa);
         writer.Write(this.aawb);
         BinaryFieldIO.WriteString(writer, this.aawc);
         BinaryFieldIO.WriteString(writer, this.aawd);
         BinaryFieldIO.WriteString(writer, this.aawe);
         writer.Write(this.aawf);
-        writer.Write(this.aawg);
-        writer.Write(this.aawh);
+        BinaryFieldIO.WriteNullableInt(writer, this.aawg);
+        BinaryFieldIO.WriteNullableInt(writer, this.aawh);
         writer.Write(this.aawi);
     }
 
@@ -222,24 +222,24 @@ internal sealed class AddedRecord
         result.resolvestring3 = reader.ReadInt32();
         result.parentId = reader.ReadInt32();
         result.date = reader.ReadInt32();
-        result.groupId = reader.ReadInt32();
+        result.groupId = BinaryFieldIO.ReadNullableInt(reader);
         result.memo = reader.ReadInt32();
         result.category = reader.ReadInt32();
         result.status = reader.ReadInt32();
-        result.referenceId = reader.ReadInt32();
-        result.secondaryId = reader.ReadInt32();
+        result.referenceId = BinaryFieldIO.ReadNullableInt(reader);
+        result.secondaryId = BinaryFieldIO.ReadNullableInt(reader);
         result.flags = reader.ReadInt32();
         result.aavx = reader.ReadInt32();
         result.aavy = System.DateTime.FromBinary(reader.ReadInt64());
-        result.aavz = reader.ReadInt32();
+        result.aavz = BinaryFieldIO.ReadNullableInt(reader);
         result.aawa = reader.ReadDecimal();
         result.aawb = reader.ReadDecimal();
         result.aawc = BinaryFieldIO.ReadString(reader);
         result.aawd = BinaryFieldIO.ReadString(reader);
         result.aawe = BinaryFieldIO.ReadString(reader);
         result.aawf = reader.ReadBoolean();
-        result.aawg = reader.ReadInt32();
-        result.aawh = reader.ReadInt32();
+        result.aawg = BinaryFieldIO.ReadNullableInt(reader);
+        result.aawh = BinaryFieldIO.ReadNullableInt(reader);
         result.aawi = reader.ReadInt32();
         return result;
     }

@@ -10,7 +10,7 @@ internal sealed class BatchAltRequest : BinaryPayload2
     internal byte month;
     internal int number;
     internal int isadhoc;
-    internal int priority;
+    internal int? priority;
     internal int level;
     internal bool isLocked;
     internal int? parentId;
@@ -36,7 +36,7 @@ internal sealed class BatchAltRequest : BinaryPayload2
     /// <summary>
     /// Returns the priority.
     /// </summary>
-    public int GetPriority()
+    public int? GetPriority()
     {
         return this.priority;
     }
@@ -74,7 +74,7 @@ internal sealed class BatchAltRequest : BinaryPayload2
         writer.Write(this.month);
         writer.Write(this.number);
         writer.Write(this.isadhoc);
-        writer.Write(this.priority);
+        BinaryFieldIO.WriteNullableInt(writer, this.priority);
         writer.Write(this.level);
         writer.Write(this.isLocked);
         BinaryFieldIO.WriteNullableInt(writer, this.parentId);
@@ -92,7 +92,7 @@ internal sealed class BatchAltRequest : BinaryPayload2
         result.month = reader.ReadByte();
         result.number = reader.ReadInt32();
         result.isadhoc = reader.ReadInt32();
-        result.priority = reader.ReadInt32();
+        result.priority = BinaryFieldIO.ReadNullableInt(reader);
         result.level = reader.ReadInt32();
         result.isLocked = reader.ReadBoolean();
         result.parentId = BinaryFieldIO.ReadNullableInt(reader);

@@ -12,7 +12,7 @@ internal sealed class BatchKey : BinaryPayload2
     internal string note;
     internal int index;
     internal string text;
-    internal int optionalNumber;
+    internal int? optionalNumber;
     internal string remark;
 
     /// <summary>
@@ -60,7 +60,7 @@ internal sealed class BatchKey : BinaryPayload2
     /// <summary>
     /// Returns the optional number.
     /// </summary>
-    public int GetOptionalNumber()
+    public int? GetOptionalNumber()
     {
         return this.optionalNumber;
     }
@@ -84,7 +84,7 @@ internal sealed class BatchKey : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.index);
         BinaryFieldIO.WriteString(writer, this.text);
-        writer.Write(this.optionalNumber);
+        BinaryFieldIO.WriteNullableInt(writer, this.optionalNumber);
         BinaryFieldIO.WriteString(writer, this.remark);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -102,7 +102,7 @@ internal sealed class BatchKey : BinaryPayload2
         result.note = BinaryFieldIO.ReadString(reader);
         result.index = reader.ReadInt32();
         result.text = BinaryFieldIO.ReadString(reader);
-        result.optionalNumber = reader.ReadInt32();
+        result.optionalNumber = BinaryFieldIO.ReadNullableInt(reader);
         result.remark = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

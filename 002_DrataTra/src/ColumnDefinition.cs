@@ -16,7 +16,7 @@ public sealed class ColumnDefinition : StatefulRecordBase
     internal Folder Owner;
     internal int Ordinal;
     internal string Name;
-    internal int Size;
+    internal int? Size;
     internal string DataType;
     internal string DefaultValue;
     internal string Caption;
@@ -154,7 +154,7 @@ public sealed class ColumnDefinition : StatefulRecordBase
         }
         writer.Write(this.Ordinal);
         BinaryFieldIO.WriteString(writer, this.Name);
-        writer.Write(this.Size);
+        BinaryFieldIO.WriteNullableInt(writer, this.Size);
         BinaryFieldIO.WriteString(writer, this.DataType);
         BinaryFieldIO.WriteString(writer, this.DefaultValue);
         BinaryFieldIO.WriteString(writer, this.Caption);
@@ -197,7 +197,7 @@ public sealed class ColumnDefinition : StatefulRecordBase
         result.Owner = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
         result.Ordinal = reader.ReadInt32();
         result.Name = BinaryFieldIO.ReadString(reader);
-        result.Size = reader.ReadInt32();
+        result.Size = BinaryFieldIO.ReadNullableInt(reader);
         result.DataType = BinaryFieldIO.ReadString(reader);
         result.DefaultValue = BinaryFieldIO.ReadString(reader);
         result.Caption = BinaryFieldIO.ReadString(reader);

@@ -8,7 +8,7 @@ internal sealed class ComplexInfo
 {
     internal bool value0;
     internal int value1;
-    internal int groupId;
+    internal int? groupId;
     internal string groupName;
     internal int? accountantId;
     internal string descriptionValue;
@@ -31,7 +31,7 @@ internal sealed class ComplexInfo
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ComplexInfo(bool value0, int value1, int groupId, string groupName, int? accountantId, string descriptionValue, string accountantName)
+    public ComplexInfo(bool value0, int value1, int? groupId, string groupName, int? accountantId, string descriptionValue, string accountantName)
     {
         this.value0 = value0;
         this.value1 = value1;
@@ -45,7 +45,7 @@ internal sealed class ComplexInfo
     /// <summary>
     /// Returns the group id.
     /// </summary>
-    public int GetGroupId()
+    public int? GetGroupId()
     {
         return this.groupId;
     }
@@ -89,7 +89,7 @@ internal sealed class ComplexInfo
     {
         writer.Write(this.value0);
         writer.Write(this.value1);
-        writer.Write(this.groupId);
+        BinaryFieldIO.WriteNullableInt(writer, this.groupId);
         BinaryFieldIO.WriteString(writer, this.groupName);
         BinaryFieldIO.WriteNullableInt(writer, this.accountantId);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
@@ -111,7 +111,7 @@ internal sealed class ComplexInfo
         ComplexInfo result = new ComplexInfo();
         result.value0 = reader.ReadBoolean();
         result.value1 = reader.ReadInt32();
-        result.groupId = reader.ReadInt32();
+        result.groupId = BinaryFieldIO.ReadNullableInt(reader);
         result.groupName = BinaryFieldIO.ReadString(reader);
         result.accountantId = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);

@@ -12,7 +12,7 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
     internal bool isActive;
     internal string descriptionValue;
     internal string name;
-    internal int sortOrder;
+    internal int? sortOrder;
     internal string label;
 
     /// <summary>
@@ -61,7 +61,7 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
     /// <summary>
     /// Returns the sort order.
     /// </summary>
-    public int GetSortOrder()
+    public int? GetSortOrder()
     {
         return this.sortOrder;
     }
@@ -85,7 +85,7 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
         writer.Write(this.isActive);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
         BinaryFieldIO.WriteString(writer, this.name);
-        writer.Write(this.sortOrder);
+        BinaryFieldIO.WriteNullableInt(writer, this.sortOrder);
         BinaryFieldIO.WriteString(writer, this.label);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -103,7 +103,7 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
         result.isActive = reader.ReadBoolean();
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
         result.name = BinaryFieldIO.ReadString(reader);
-        result.sortOrder = reader.ReadInt32();
+        result.sortOrder = BinaryFieldIO.ReadNullableInt(reader);
         result.label = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

@@ -20,9 +20,9 @@ internal sealed class ConfigRecord
     internal string Description;
     internal int CreateDate;
     internal string CreateUser;
-    internal int ChangeDate;
+    internal int? ChangeDate;
     internal string ChangeUser;
-    internal int DateEffective;
+    internal int? DateEffective;
     internal string DateExpires;
     internal string Comments;
 
@@ -132,9 +132,9 @@ internal sealed class ConfigRecord
         BinaryFieldIO.WriteString(writer, this.Description);
         writer.Write(this.CreateDate);
         BinaryFieldIO.WriteString(writer, this.CreateUser);
-        writer.Write(this.ChangeDate);
+        BinaryFieldIO.WriteNullableInt(writer, this.ChangeDate);
         BinaryFieldIO.WriteString(writer, this.ChangeUser);
-        writer.Write(this.DateEffective);
+        BinaryFieldIO.WriteNullableInt(writer, this.DateEffective);
         BinaryFieldIO.WriteString(writer, this.DateExpires);
         BinaryFieldIO.WriteString(writer, this.Comments);
     }
@@ -159,9 +159,9 @@ internal sealed class ConfigRecord
         result.Description = BinaryFieldIO.ReadString(reader);
         result.CreateDate = reader.ReadInt32();
         result.CreateUser = BinaryFieldIO.ReadString(reader);
-        result.ChangeDate = reader.ReadInt32();
+        result.ChangeDate = BinaryFieldIO.ReadNullableInt(reader);
         result.ChangeUser = BinaryFieldIO.ReadString(reader);
-        result.DateEffective = reader.ReadInt32();
+        result.DateEffective = BinaryFieldIO.ReadNullableInt(reader);
         result.DateExpires = BinaryFieldIO.ReadString(reader);
         result.Comments = BinaryFieldIO.ReadString(reader);
         return result;

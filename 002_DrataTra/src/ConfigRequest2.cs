@@ -10,7 +10,7 @@ internal sealed class ConfigRequest2 : BinaryPayload2
     internal int? templateId;
     internal string comment;
     internal int? title;
-    internal int sortOrder;
+    internal int? sortOrder;
     internal int descriptionValue;
     internal bool isFlagged;
     internal bool forceRefresh;
@@ -68,7 +68,7 @@ internal sealed class ConfigRequest2 : BinaryPayload2
     /// <summary>
     /// Returns the sort order.
     /// </summary>
-    public int GetSortOrder()
+    public int? GetSortOrder()
     {
         return this.sortOrder;
     }
@@ -106,7 +106,7 @@ internal sealed class ConfigRequest2 : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.templateId);
         BinaryFieldIO.WriteString(writer, this.comment);
         BinaryFieldIO.WriteNullableInt(writer, this.title);
-        writer.Write(this.sortOrder);
+        BinaryFieldIO.WriteNullableInt(writer, this.sortOrder);
         writer.Write(this.descriptionValue);
         writer.Write(this.isFlagged);
         writer.Write(this.forceRefresh);
@@ -124,7 +124,7 @@ internal sealed class ConfigRequest2 : BinaryPayload2
         result.templateId = BinaryFieldIO.ReadNullableInt(reader);
         result.comment = BinaryFieldIO.ReadString(reader);
         result.title = BinaryFieldIO.ReadNullableInt(reader);
-        result.sortOrder = reader.ReadInt32();
+        result.sortOrder = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = reader.ReadInt32();
         result.isFlagged = reader.ReadBoolean();
         result.forceRefresh = reader.ReadBoolean();

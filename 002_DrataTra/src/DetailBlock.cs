@@ -16,7 +16,7 @@ internal sealed class DetailBlock
     internal string Name;
     internal int Number;
     internal string Caption;
-    internal int OptionalId;
+    internal int? OptionalId;
     internal string Remark;
 
     /// <summary>
@@ -54,7 +54,7 @@ internal sealed class DetailBlock
         BinaryFieldIO.WriteString(writer, this.Name);
         writer.Write(this.Number);
         BinaryFieldIO.WriteString(writer, this.Caption);
-        writer.Write(this.OptionalId);
+        BinaryFieldIO.WriteNullableInt(writer, this.OptionalId);
         BinaryFieldIO.WriteString(writer, this.Remark);
     }
 
@@ -74,7 +74,7 @@ internal sealed class DetailBlock
         result.Name = BinaryFieldIO.ReadString(reader);
         result.Number = reader.ReadInt32();
         result.Caption = BinaryFieldIO.ReadString(reader);
-        result.OptionalId = reader.ReadInt32();
+        result.OptionalId = BinaryFieldIO.ReadNullableInt(reader);
         result.Remark = BinaryFieldIO.ReadString(reader);
         return result;
     }

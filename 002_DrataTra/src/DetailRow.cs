@@ -23,7 +23,7 @@ public sealed class DetailRow
     internal string Name;
     internal int Number;
     internal string Caption;
-    internal int ParentNumber;
+    internal int? ParentNumber;
     internal string Format;
     internal int Position;
     internal string Prefix;
@@ -170,7 +170,7 @@ public sealed class DetailRow
         BinaryFieldIO.WriteString(writer, this.Name);
         writer.Write(this.Number);
         BinaryFieldIO.WriteString(writer, this.Caption);
-        writer.Write(this.ParentNumber);
+        BinaryFieldIO.WriteNullableInt(writer, this.ParentNumber);
         BinaryFieldIO.WriteString(writer, this.Format);
         writer.Write(this.Position);
         BinaryFieldIO.WriteString(writer, this.Prefix);
@@ -200,7 +200,7 @@ public sealed class DetailRow
         result.Name = BinaryFieldIO.ReadString(reader);
         result.Number = reader.ReadInt32();
         result.Caption = BinaryFieldIO.ReadString(reader);
-        result.ParentNumber = reader.ReadInt32();
+        result.ParentNumber = BinaryFieldIO.ReadNullableInt(reader);
         result.Format = BinaryFieldIO.ReadString(reader);
         result.Position = reader.ReadInt32();
         result.Prefix = BinaryFieldIO.ReadString(reader);

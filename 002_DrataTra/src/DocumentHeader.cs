@@ -21,7 +21,7 @@ public sealed class DocumentHeader
     internal System.DateTime? qglValue;
     internal int direction;
     internal System.DateTime recordId;
-    internal int directionId;
+    internal int? directionId;
     internal bool isClosed;
     internal string payDirectionCode;
     internal System.DateTime period;
@@ -39,7 +39,7 @@ public sealed class DocumentHeader
     internal int payDirection;
     internal int? linkedId;
     internal string title;
-    internal int docNumber;
+    internal int? docNumber;
     internal System.DateTime reference;
     internal string notes;
     internal int categoryId;
@@ -51,8 +51,8 @@ public sealed class DocumentHeader
     internal bool IsClosedValue;
     internal int Version;
     internal string Note;
-    internal int FirstNumber;
-    internal int LastNumber;
+    internal int? FirstNumber;
+    internal int? LastNumber;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -201,7 +201,7 @@ public sealed class DocumentHeader
     /// <summary>
     /// Returns the direction id.
     /// </summary>
-    public int GetDirectionId()
+    public int? GetDirectionId()
     {
         return this.directionId;
     }
@@ -345,7 +345,7 @@ public sealed class DocumentHeader
     /// <summary>
     /// Returns the doc number.
     /// </summary>
-    public int GetDocNumber()
+    public int? GetDocNumber()
     {
         return this.docNumber;
     }
@@ -398,7 +398,7 @@ public sealed class DocumentHeader
         }
         writer.Write(this.direction);
         writer.Write(this.recordId.ToBinary());
-        writer.Write(this.directionId);
+        BinaryFieldIO.WriteNullableInt(writer, this.directionId);
         writer.Write(this.isClosed);
         BinaryFieldIO.WriteString(writer, this.payDirectionCode);
         writer.Write(this.period.ToBinary());
@@ -416,7 +416,7 @@ public sealed class DocumentHeader
         writer.Write(this.payDirection);
         BinaryFieldIO.WriteNullableInt(writer, this.linkedId);
         BinaryFieldIO.WriteString(writer, this.title);
-        writer.Write(this.docNumber);
+        BinaryFieldIO.WriteNullableInt(writer, this.docNumber);
         writer.Write(this.reference.ToBinary());
         BinaryFieldIO.WriteString(writer, this.notes);
         writer.Write(this.categoryId);
@@ -428,8 +428,8 @@ public sealed class DocumentHeader
         writer.Write(this.IsClosedValue);
         writer.Write(this.Version);
         BinaryFieldIO.WriteString(writer, this.Note);
-        writer.Write(this.FirstNumber);
-        writer.Write(this.LastNumber);
+        BinaryFieldIO.WriteNullableInt(writer, this.FirstNumber);
+        BinaryFieldIO.WriteNullableInt(writer, this.LastNumber);
     }
 
     /// <summary>
@@ -453,7 +453,7 @@ public sealed class DocumentHeader
         result.qglValue = reader.ReadBoolean() ? System.DateTime.FromBinary(reader.ReadInt64()) : (System.DateTime?)null;
         result.direction = reader.ReadInt32();
         result.recordId = System.DateTime.FromBinary(reader.ReadInt64());
-        result.directionId = reader.ReadInt32();
+        result.directionId = BinaryFieldIO.ReadNullableInt(reader);
         result.isClosed = reader.ReadBoolean();
         result.payDirectionCode = BinaryFieldIO.ReadString(reader);
         result.period = System.DateTime.FromBinary(reader.ReadInt64());
@@ -471,7 +471,7 @@ public sealed class DocumentHeader
         result.payDirection = reader.ReadInt32();
         result.linkedId = BinaryFieldIO.ReadNullableInt(reader);
         result.title = BinaryFieldIO.ReadString(reader);
-        result.docNumber = reader.ReadInt32();
+        result.docNumber = BinaryFieldIO.ReadNullableInt(reader);
         result.reference = System.DateTime.FromBinary(reader.ReadInt64());
         result.notes = BinaryFieldIO.ReadString(reader);
         result.categoryId = reader.ReadInt32();
@@ -483,8 +483,8 @@ public sealed class DocumentHeader
         result.IsClosedValue = reader.ReadBoolean();
         result.Version = reader.ReadInt32();
         result.Note = BinaryFieldIO.ReadString(reader);
-        result.FirstNumber = reader.ReadInt32();
-        result.LastNumber = reader.ReadInt32();
+        result.FirstNumber = BinaryFieldIO.ReadNullableInt(reader);
+        result.LastNumber = BinaryFieldIO.ReadNullableInt(reader);
         return result;
     }
 }

@@ -23,7 +23,7 @@ internal sealed class EntryData
     internal string Name;
     internal int Number;
     internal string Code;
-    internal int ParentId;
+    internal int? ParentId;
     internal string Caption;
     internal string Note;
     internal string Comment;
@@ -160,7 +160,7 @@ internal sealed class EntryData
         BinaryFieldIO.WriteString(writer, this.Name);
         writer.Write(this.Number);
         BinaryFieldIO.WriteString(writer, this.Code);
-        writer.Write(this.ParentId);
+        BinaryFieldIO.WriteNullableInt(writer, this.ParentId);
         BinaryFieldIO.WriteString(writer, this.Caption);
         BinaryFieldIO.WriteString(writer, this.Note);
         BinaryFieldIO.WriteString(writer, this.Comment);
@@ -193,7 +193,7 @@ internal sealed class EntryData
         result.Name = BinaryFieldIO.ReadString(reader);
         result.Number = reader.ReadInt32();
         result.Code = BinaryFieldIO.ReadString(reader);
-        result.ParentId = reader.ReadInt32();
+        result.ParentId = BinaryFieldIO.ReadNullableInt(reader);
         result.Caption = BinaryFieldIO.ReadString(reader);
         result.Note = BinaryFieldIO.ReadString(reader);
         result.Comment = BinaryFieldIO.ReadString(reader);

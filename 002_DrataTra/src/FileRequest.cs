@@ -9,7 +9,7 @@ internal sealed class FileRequest : BinaryPayload2
     internal string title;
     internal int? parentnodeid;
     internal string descriptionValue;
-    internal int rank;
+    internal int? rank;
     internal string note;
 
     /// <summary>
@@ -40,7 +40,7 @@ internal sealed class FileRequest : BinaryPayload2
     /// <summary>
     /// Returns the rank.
     /// </summary>
-    public int GetRank()
+    public int? GetRank()
     {
         return this.rank;
     }
@@ -61,7 +61,7 @@ internal sealed class FileRequest : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.title);
         BinaryFieldIO.WriteNullableInt(writer, this.parentnodeid);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        writer.Write(this.rank);
+        BinaryFieldIO.WriteNullableInt(writer, this.rank);
         BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -76,7 +76,7 @@ internal sealed class FileRequest : BinaryPayload2
         result.title = BinaryFieldIO.ReadString(reader);
         result.parentnodeid = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.rank = reader.ReadInt32();
+        result.rank = BinaryFieldIO.ReadNullableInt(reader);
         result.note = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

@@ -20,7 +20,7 @@ public sealed class Folder : ColumnSetBase
     internal ColumnDefinition[] Columns;
     internal int Ordinal;
     internal string Name;
-    internal int Size;
+    internal int? Size;
     internal string DataType;
     internal string Caption;
     internal Folder parent;
@@ -241,7 +241,7 @@ public sealed class Folder : ColumnSetBase
         }
         writer.Write(this.Ordinal);
         BinaryFieldIO.WriteString(writer, this.Name);
-        writer.Write(this.Size);
+        BinaryFieldIO.WriteNullableInt(writer, this.Size);
         BinaryFieldIO.WriteString(writer, this.DataType);
         BinaryFieldIO.WriteString(writer, this.Caption);
         writer.Write(this.parent != null);
@@ -352,7 +352,7 @@ public sealed class Folder : ColumnSetBase
         }
         result.Ordinal = reader.ReadInt32();
         result.Name = BinaryFieldIO.ReadString(reader);
-        result.Size = reader.ReadInt32();
+        result.Size = BinaryFieldIO.ReadNullableInt(reader);
         result.DataType = BinaryFieldIO.ReadString(reader);
         result.Caption = BinaryFieldIO.ReadString(reader);
         result.parent = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;

@@ -9,7 +9,7 @@ internal sealed class InsertEntryRequest : BinaryPayload2
     internal string label;
     internal int? parentid;
     internal string descriptionValue;
-    internal int order;
+    internal int? order;
     internal string note;
 
     /// <summary>
@@ -40,7 +40,7 @@ internal sealed class InsertEntryRequest : BinaryPayload2
     /// <summary>
     /// Returns the order.
     /// </summary>
-    public int GetOrder()
+    public int? GetOrder()
     {
         return this.order;
     }
@@ -61,7 +61,7 @@ internal sealed class InsertEntryRequest : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.label);
         BinaryFieldIO.WriteNullableInt(writer, this.parentid);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        writer.Write(this.order);
+        BinaryFieldIO.WriteNullableInt(writer, this.order);
         BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -76,7 +76,7 @@ internal sealed class InsertEntryRequest : BinaryPayload2
         result.label = BinaryFieldIO.ReadString(reader);
         result.parentid = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.order = reader.ReadInt32();
+        result.order = BinaryFieldIO.ReadNullableInt(reader);
         result.note = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

@@ -10,7 +10,7 @@ internal sealed class InsertKeyRequest : BinaryPayload2
     internal int? parentnodeid;
     internal string descriptionValue;
     internal string name;
-    internal int sortOrder;
+    internal int? sortOrder;
     internal string label;
 
     /// <summary>
@@ -41,7 +41,7 @@ internal sealed class InsertKeyRequest : BinaryPayload2
     /// <summary>
     /// Returns the sort order.
     /// </summary>
-    public int GetSortOrder()
+    public int? GetSortOrder()
     {
         return this.sortOrder;
     }
@@ -63,7 +63,7 @@ internal sealed class InsertKeyRequest : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.parentnodeid);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
         BinaryFieldIO.WriteString(writer, this.name);
-        writer.Write(this.sortOrder);
+        BinaryFieldIO.WriteNullableInt(writer, this.sortOrder);
         BinaryFieldIO.WriteString(writer, this.label);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -79,7 +79,7 @@ internal sealed class InsertKeyRequest : BinaryPayload2
         result.parentnodeid = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
         result.name = BinaryFieldIO.ReadString(reader);
-        result.sortOrder = reader.ReadInt32();
+        result.sortOrder = BinaryFieldIO.ReadNullableInt(reader);
         result.label = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

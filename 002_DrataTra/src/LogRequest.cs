@@ -23,7 +23,7 @@ internal sealed class LogRequest : BinaryPayload2
     internal bool valueValue10;
     internal int index;
     internal string code;
-    internal int rank;
+    internal int? rank;
     internal int prefix;
     internal int suffix;
     internal int region;
@@ -114,7 +114,7 @@ internal sealed class LogRequest : BinaryPayload2
     /// <summary>
     /// Returns the rank.
     /// </summary>
-    public int GetRank()
+    public int? GetRank()
     {
         return this.rank;
     }
@@ -213,7 +213,7 @@ internal sealed class LogRequest : BinaryPayload2
         writer.Write(this.valueValue10);
         writer.Write(this.index);
         BinaryFieldIO.WriteString(writer, this.code);
-        writer.Write(this.rank);
+        BinaryFieldIO.WriteNullableInt(writer, this.rank);
         writer.Write(this.prefix);
         writer.Write(this.suffix);
         writer.Write(this.region);
@@ -250,7 +250,7 @@ internal sealed class LogRequest : BinaryPayload2
         result.valueValue10 = reader.ReadBoolean();
         result.index = reader.ReadInt32();
         result.code = BinaryFieldIO.ReadString(reader);
-        result.rank = reader.ReadInt32();
+        result.rank = BinaryFieldIO.ReadNullableInt(reader);
         result.prefix = reader.ReadInt32();
         result.suffix = reader.ReadInt32();
         result.region = reader.ReadInt32();

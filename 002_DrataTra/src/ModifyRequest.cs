@@ -15,8 +15,8 @@ internal sealed class ModifyRequest : BinaryPayload2
     internal string label;
     internal int kindName;
     internal string name;
-    internal int groupId;
-    internal int priority;
+    internal int? groupId;
+    internal int? priority;
     internal string note;
     internal int descriptionValue;
 
@@ -76,7 +76,7 @@ internal sealed class ModifyRequest : BinaryPayload2
     /// <summary>
     /// Returns the group id.
     /// </summary>
-    public int GetGroupId()
+    public int? GetGroupId()
     {
         return this.groupId;
     }
@@ -84,7 +84,7 @@ internal sealed class ModifyRequest : BinaryPayload2
     /// <summary>
     /// Returns the priority.
     /// </summary>
-    public int GetPriority()
+    public int? GetPriority()
     {
         return this.priority;
     }
@@ -119,8 +119,8 @@ internal sealed class ModifyRequest : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.label);
         writer.Write(this.kindName);
         BinaryFieldIO.WriteString(writer, this.name);
-        writer.Write(this.groupId);
-        writer.Write(this.priority);
+        BinaryFieldIO.WriteNullableInt(writer, this.groupId);
+        BinaryFieldIO.WriteNullableInt(writer, this.priority);
         BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.descriptionValue);
         writer.Write(this.revision);
@@ -142,8 +142,8 @@ internal sealed class ModifyRequest : BinaryPayload2
         result.label = BinaryFieldIO.ReadString(reader);
         result.kindName = reader.ReadInt32();
         result.name = BinaryFieldIO.ReadString(reader);
-        result.groupId = reader.ReadInt32();
-        result.priority = reader.ReadInt32();
+        result.groupId = BinaryFieldIO.ReadNullableInt(reader);
+        result.priority = BinaryFieldIO.ReadNullableInt(reader);
         result.note = BinaryFieldIO.ReadString(reader);
         result.descriptionValue = reader.ReadInt32();
         result.revision = reader.ReadInt32();

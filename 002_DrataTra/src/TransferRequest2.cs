@@ -8,7 +8,7 @@ internal sealed class TransferRequest2 : BinaryPayload2
 {
     internal CatalogKind catalogKind;
     internal string name;
-    internal int limit;
+    internal int? limit;
     internal int kind;
 
     /// <summary>
@@ -37,7 +37,7 @@ internal sealed class TransferRequest2 : BinaryPayload2
     /// <summary>
     /// Returns the limit.
     /// </summary>
-    public int GetLimit()
+    public int? GetLimit()
     {
         return this.limit;
     }
@@ -57,7 +57,7 @@ internal sealed class TransferRequest2 : BinaryPayload2
     {
         writer.Write((int)this.catalogKind);
         BinaryFieldIO.WriteString(writer, this.name);
-        writer.Write(this.limit);
+        BinaryFieldIO.WriteNullableInt(writer, this.limit);
         writer.Write(this.kind);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -71,7 +71,7 @@ internal sealed class TransferRequest2 : BinaryPayload2
         TransferRequest2 result = new TransferRequest2();
         result.catalogKind = (CatalogKind)reader.ReadInt32();
         result.name = BinaryFieldIO.ReadString(reader);
-        result.limit = reader.ReadInt32();
+        result.limit = BinaryFieldIO.ReadNullableInt(reader);
         result.kind = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

@@ -12,7 +12,7 @@ internal sealed class TransferRequest3 : BinaryPayload2
     internal string text2;
     internal int id;
     internal string name;
-    internal int sortOrder;
+    internal int? sortOrder;
     internal int descriptionValue;
 
     /// <summary>
@@ -60,7 +60,7 @@ internal sealed class TransferRequest3 : BinaryPayload2
     /// <summary>
     /// Returns the sort order.
     /// </summary>
-    public int GetSortOrder()
+    public int? GetSortOrder()
     {
         return this.sortOrder;
     }
@@ -84,7 +84,7 @@ internal sealed class TransferRequest3 : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.text2);
         writer.Write(this.id);
         BinaryFieldIO.WriteString(writer, this.name);
-        writer.Write(this.sortOrder);
+        BinaryFieldIO.WriteNullableInt(writer, this.sortOrder);
         writer.Write(this.descriptionValue);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -102,7 +102,7 @@ internal sealed class TransferRequest3 : BinaryPayload2
         result.text2 = BinaryFieldIO.ReadString(reader);
         result.id = reader.ReadInt32();
         result.name = BinaryFieldIO.ReadString(reader);
-        result.sortOrder = reader.ReadInt32();
+        result.sortOrder = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
