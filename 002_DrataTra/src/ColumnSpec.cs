@@ -16,7 +16,7 @@ internal sealed class ColumnSpec
     internal string Name;
     internal int Ordinal;
     internal string Type;
-    internal int DefaultValue;
+    internal int? DefaultValue;
     internal string Description;
 
     /// <summary>
@@ -54,7 +54,7 @@ internal sealed class ColumnSpec
         BinaryFieldIO.WriteString(writer, this.Name);
         writer.Write(this.Ordinal);
         BinaryFieldIO.WriteString(writer, this.Type);
-        writer.Write(this.DefaultValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.DefaultValue);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
 
@@ -74,7 +74,7 @@ internal sealed class ColumnSpec
         result.Name = BinaryFieldIO.ReadString(reader);
         result.Ordinal = reader.ReadInt32();
         result.Type = BinaryFieldIO.ReadString(reader);
-        result.DefaultValue = reader.ReadInt32();
+        result.DefaultValue = BinaryFieldIO.ReadNullableInt(reader);
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;
     }

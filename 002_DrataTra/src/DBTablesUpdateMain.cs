@@ -285,7 +285,7 @@ internal sealed class SegmentedPayload : BinaryPayload2 {
         writer.Write((int)Kind);
         writer.Write(EnabledFlag);
         writer.Write(ActiveFlag);
-        writer.Write(id);
+        writer.Write(revision);
         if (payload == null) {
             writer.Write(-1);
             return;
@@ -303,7 +303,7 @@ internal sealed class SegmentedPayload : BinaryPayload2 {
         Kind = (ActionKind)reader.ReadInt32();
         EnabledFlag = reader.ReadBoolean();
         ActiveFlag = reader.ReadBoolean();
-        id = reader.ReadInt32();
+        revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         if (length < 0) {
             payload = null;

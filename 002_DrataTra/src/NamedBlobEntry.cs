@@ -69,7 +69,7 @@ internal sealed class NamedBlobEntry : BinaryPayload2
         // locked is written though no constructor takes it, so a value set through SetLocked
         // survives a round trip.
         writer.Write(this.locked);
-        writer.Write(this.revision);
+        writer.Write(base.revision);
         // -1 marks a null payload and a zero length an empty one.
         if ((this.payload == null))
         {
@@ -108,7 +108,7 @@ internal sealed class NamedBlobEntry : BinaryPayload2
             this.revision = default(System.Nullable<int>);
         }
         this.locked = reader.ReadBoolean();
-        this.revision = reader.ReadInt32();
+        base.revision = reader.ReadInt32();
         // Any negative length reads back as null.
         int length = reader.ReadInt32();
         if ((length < 0))

@@ -89,7 +89,7 @@ internal sealed class SerializableEntry:BinaryPayload2
 		}
 		// The base id and payload come last; a null payload is written as length -1, which the
 		// reader maps back to null. An empty array has length 0 and stays empty.
-		writer.Write(revision);
+		writer.Write(base.revision);
 		if (payload == null)
 		{
 			writer.Write(-1);
@@ -136,7 +136,7 @@ internal sealed class SerializableEntry:BinaryPayload2
 		{
 			comment = reader.ReadString();
 		}
-		revision = reader.ReadInt32();
+		base.revision = reader.ReadInt32();
 		int length = reader.ReadInt32();
 		// Any negative length reads as a null payload.
 		if (length < 0)

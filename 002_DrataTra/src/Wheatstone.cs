@@ -214,7 +214,7 @@ public sealed class PeriodSnapshot : BinaryPayload2 {
         }
         // The base class fields go last. DetailedRecord3 uses the same tail, so the reader can
         // handle both payloads the same way after the subclass fields.
-        writer.Write(this.revision);
+        writer.Write(base.revision);
         // The payload follows the same rule as the arrays: -1 for null, otherwise the length and
         // then the raw bytes. An empty array writes 0 and no bytes.
         if ((this.payload == null)) {
@@ -313,7 +313,7 @@ public sealed class PeriodSnapshot : BinaryPayload2 {
                 }
             }
         }
-        this.revision = reader.ReadInt32();
+        base.revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         if ((length < 0)) {
             this.payload = null;
