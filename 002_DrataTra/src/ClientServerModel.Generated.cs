@@ -332,7 +332,7 @@ internal sealed class GroupResponse : ItemBase {
 		}
 		else {
 			writer.Write(((byte)(1)));
-			writer.Write(this.Group.Id);
+			writer.Write(this.Group.fma_id);
 		}
 		writer.Write(((int)(this.Mode2)));
 		if ((this.Description == null)) {
@@ -355,7 +355,7 @@ internal sealed class GroupResponse : ItemBase {
 		}
 		else {
 			this.Group = new CompanyGroup();
-			this.Group.Id = reader.ReadInt32();
+			this.Group.fma_id = reader.ReadInt32();
 		}
 		this.Mode2 = ((ResultCode)(reader.ReadInt32()));
 		if ((reader.ReadByte() == 0)) {
