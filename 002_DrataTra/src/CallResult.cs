@@ -2,14 +2,12 @@ using System;
 using System.IO;
 
 /// <summary>
-/// Reply message: its own fields, then the result code and the description of ItemBase.
+/// Reply message: the reserved number as a NameHolder text, then the result code and the description
+/// of ItemBase.
 /// </summary>
 internal sealed class CallResult : ItemBase
 {
     internal NameHolder nameholder;
-    internal int reservation;
-    internal int ckoValue;
-    internal int CounterValue;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -27,19 +25,11 @@ internal sealed class CallResult : ItemBase
     }
 
     /// <summary>
-    /// Returns the reservation.
+    /// Returns the reserved number.
     /// </summary>
-    public int GetReservation()
+    public NameHolder GetReservation()
     {
-        return this.reservation;
-    }
-
-    /// <summary>
-    /// Returns the cko value.
-    /// </summary>
-    public int cko()
-    {
-        return this.ckoValue;
+        return this.nameholder;
     }
 
     public override ViewMode2 Cardinality
@@ -53,14 +43,16 @@ internal sealed class CallResult : ItemBase
     }
 
     /// <summary>
-    /// Writes the fields, then the result code and the description; ReadFrom reads them back in this order.
+    /// Writes a presence byte and the number's text, then the result code and the description;
+    /// ReadFrom reads them back in this order.
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        // this.nameholder cannot be written: no writer for NameHolder
-        writer.Write(this.reservation);
-        writer.Write(this.ckoValue);
-        writer.Write(this.CounterValue);
+        writer.Write(this.nameholder != null);
+        if (this.nameholder != null)
+        {
+            BinaryFieldIO.WriteString(writer, this.nameholder.GetText());
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -71,10 +63,7 @@ internal sealed class CallResult : ItemBase
     public static CallResult ReadFrom(BinaryReader reader)
     {
         CallResult result = new CallResult();
-        // result.nameholder cannot be read: no reader for NameHolder
-        result.reservation = reader.ReadInt32();
-        result.ckoValue = reader.ReadInt32();
-        result.CounterValue = reader.ReadInt32();
+        result.nameholder = reader.ReadBoolean() ? new NameHolder(BinaryFieldIO.ReadString(reader)) : null;
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -315,7 +315,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		{
 			return	defaultCode;
 		}
-		return	result.cko	(	).dkw	(	);
+		return	result.GetReservation().GetText();
 	}
 	//
 	//	Overridden methods.
@@ -521,7 +521,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 			AppContext	.	ShowError	(	result.GetDescription	(	)	);
 			return false;
 		}
-		EditItemDialog		dialog	=	new EditItemDialog	(	result.aaxb	(	)	,	EditMode	.	Edit);
+		EditItemDialog		dialog	=	new EditItemDialog	(	result.GetFilter()	,	EditMode	.	Edit);
 		try
 		{
 			{

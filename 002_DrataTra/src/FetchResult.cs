@@ -7,7 +7,6 @@ using System.IO;
 internal sealed class FetchResult : ItemBase
 {
     internal ReportFilter reportfilter;
-    internal int aaxbValue;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -25,11 +24,11 @@ internal sealed class FetchResult : ItemBase
     }
 
     /// <summary>
-    /// Returns the aaxb value.
+    /// Returns the report filter.
     /// </summary>
-    public int aaxb()
+    public ReportFilter GetFilter()
     {
-        return this.aaxbValue;
+        return this.reportfilter;
     }
 
     public override ViewMode2 Cardinality
@@ -48,7 +47,6 @@ internal sealed class FetchResult : ItemBase
     public void Serialize(BinaryWriter writer)
     {
         // this.reportfilter cannot be written: no writer for ReportFilter
-        writer.Write(this.aaxbValue);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -60,7 +58,6 @@ internal sealed class FetchResult : ItemBase
     {
         FetchResult result = new FetchResult();
         // result.reportfilter cannot be read: no reader for ReportFilter
-        result.aaxbValue = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

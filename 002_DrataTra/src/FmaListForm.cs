@@ -615,7 +615,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		TableDefinition3 record = item as TableDefinition3;
 		// The reserved number replaces any number on the given item, so the server's number is
 		// always the one stored.
-		StatusQueryResponse response = DelegateBridge.ConvertFileRecordToStatusQueryResponse(new FileRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetName(), parentId, reservation.GetReservation().GetNumber(), record.GetWidth(), record.GetOrder(), record.GetLevel(), record.GetAlias(), null));
+		StatusQueryResponse response = DelegateBridge.ConvertFileRecordToStatusQueryResponse(new FileRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetName(), parentId, reservation.GetReservation().GetText(), record.GetWidth(), record.GetOrder(), record.GetLevel(), record.GetAlias(), null));
 		if(response.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(response.GetDescription());
 			return -1;

@@ -378,7 +378,7 @@ public sealed partial class ImportDialog : Form {
 			}
 			// When the counter text does not parse, TryParse leaves _VCounter at 0, so numbering
 			// starts from zero.
-			Int64.TryParse(resV.CounterValue.Value, out _VCounter);
+			Int64.TryParse(resV.GetReservation().GetText(), out _VCounter);
 			return NullCode;
 		}
 		++_VCounter;

@@ -2066,7 +2066,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             {
                 lastNumber = -1L;
             }
-            else if (!long.TryParse(result.cko().dkw(), out lastNumber))
+            else if (!long.TryParse(result.GetReservation().GetText(), out lastNumber))
             {
                 lastNumber = -1L;
             }
