@@ -175,18 +175,18 @@ public sealed partial class BudgetForm
     /// </summary>
     private void PreserveCellAndResize(object sender, EventArgs e)
     {
-        DataGridViewCell dataGridCurrentCell = this.treeGrid.dwy();
+        DataGridViewCell dataGridCurrentCell = this.treeGrid.GetCurrentCell();
         this.IsSortEnabled = false;
-        this.treeGrid.dwu();
+        this.treeGrid.ExpandAll();
         this.treeGrid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
         this.IsSortEnabled = true;
-        this.treeGrid.dwz(dataGridCurrentCell);
+        this.treeGrid.SetCurrentCell(dataGridCurrentCell);
     }
 
     private void ResizeRowsAndColumns(object sender, EventArgs e)
     {
         this.IsSortEnabled = false;
-        this.treeGrid.dwr();
+        this.treeGrid.CollapseAll();
         this.treeGrid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
         this.IsSortEnabled = true;
     }
@@ -234,7 +234,7 @@ public sealed partial class BudgetForm
 
         // The year and month are narrowed to short and byte for the request. The last flag is the
         // inverse of IsLoading, so the same call serves both confirmations above.
-        SaveResponse operation = DelegateBridge.inr(new StatusRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short)this.selectedYear, (byte)this.month, this.IsAdHoc, !this.IsLoading));
+        SaveResponse operation = DelegateBridge.ConvertStatusRecord2ToSaveResponse(new StatusRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short)this.selectedYear, (byte)this.month, this.IsAdHoc, !this.IsLoading));
         // A non-zero mode means the server refused; its message is shown and the view is not
         // refreshed.
         if (operation.GetMode() != 0)
@@ -349,7 +349,7 @@ public sealed partial class BudgetForm
         }
 
         var op =
-            DelegateBridge.iob(new LookupRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), detailRequest.fdq().GetId(), detailRequest.fdo()));
+            DelegateBridge.ConvertLookupRequestToDetailTable(new LookupRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), detailRequest.fdq().GetId(), detailRequest.fdo()));
         if (op.GetMode() != 0)
         {
             AppContext.ShowError(op.GetDescription());
@@ -591,12 +591,12 @@ public sealed partial class BudgetForm
             return false;
         }
 
-        if (this.treeGrid.dwy() == null)
+        if (this.treeGrid.GetCurrentCell() == null)
         {
             return false;
         }
 
-        DataGridViewRow row = this.treeGrid.dwy().OwningRow;
+        DataGridViewRow row = this.treeGrid.GetCurrentCell().OwningRow;
         if (row == null)
         {
             return false;
@@ -619,7 +619,7 @@ public sealed partial class BudgetForm
             return false;
         }
 
-        DataGridViewColumn column = this.treeGrid.dwy().OwningColumn;
+        DataGridViewColumn column = this.treeGrid.GetCurrentCell().OwningColumn;
         if (column == null)
         {
             return false;
@@ -872,8 +872,8 @@ public sealed partial class BudgetForm
             return;
         }
 
-        TableDefinition3 tableDefinition = this.treeGrid.dwy().OwningRow.Tag as TableDefinition3;
-        int codeChapter = (int)this.treeGrid.dwy().OwningColumn.Tag;
+        TableDefinition3 tableDefinition = this.treeGrid.GetCurrentCell().OwningRow.Tag as TableDefinition3;
+        int codeChapter = (int)this.treeGrid.GetCurrentCell().OwningColumn.Tag;
         bool hasFocus = false;
         // Focus is moved away first, probably so the grid ends any edit before rows are added; it
         // is returned afterwards.
@@ -961,12 +961,12 @@ public sealed partial class BudgetForm
             return;
         }
 
-        if (this.treeGrid.dwy() == null)
+        if (this.treeGrid.GetCurrentCell() == null)
         {
             return;
         }
 
-        DataGridViewRow row = this.treeGrid.dwy().OwningRow;
+        DataGridViewRow row = this.treeGrid.GetCurrentCell().OwningRow;
         if (row == null)
         {
             return;
@@ -989,7 +989,7 @@ public sealed partial class BudgetForm
             return;
         }
 
-        DataGridViewColumn column = this.treeGrid.dwy().OwningColumn;
+        DataGridViewColumn column = this.treeGrid.GetCurrentCell().OwningColumn;
         if (column == null)
         {
             return;
@@ -1043,7 +1043,7 @@ public sealed partial class BudgetForm
         // searching top-level columns first and then the nested tables.
         if (this.RowsByYear.ContainsKey(newItem.vzi()) == false)
         {
-            var schemaResponse = DelegateBridge.ikm(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+            var schemaResponse = DelegateBridge.ConvertBytePayloadToSchemaTable(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if (schemaResponse.GetMode() != 0)
             {
                 AppContext.ShowError(schemaResponse.GetDescription());
@@ -1204,7 +1204,7 @@ public sealed partial class BudgetForm
             // Summing can overflow decimal; one message is shown and no chart opens at all.
             try
             {
-                foreach (TreeGridRow node in this.treeGrid.dvs())
+                foreach (TreeGridRow node in this.treeGrid.GetRootRows())
                 {
                     this.AccumulateTotals(node, column.Index, ref paySum, ref collectSum);
                 }

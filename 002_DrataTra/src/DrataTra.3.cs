@@ -654,7 +654,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       this.Text = UiText.FoldersTitle();
       UpdateDropState();
       UpdateButtons();
-      if (mode == CatalogPickerForm.FormMode.Display) {
+      if (mode == CatalogPickerForm.FormMode.TaskList) {
          // Only the Display-mode instance subscribes. The FormClosed handler unsubscribes it and
          // clears the shared instance.
          AppContext.AddEntryHandler(new EntryAction(OnAppEvent));
@@ -665,7 +665,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
    /// the shown data as out of date.
    /// </summary>
    private void OnAppEvent(AuditEntry2 entry) {
-      if (GetMode() == CatalogPickerForm.FormMode.Display && entry.GetKind() == EventKind.System) {
+      if (GetMode() == CatalogPickerForm.FormMode.TaskList && entry.GetKind() == EventKind.System) {
          if (!IsDataStale()) {
             return;
          }
@@ -689,7 +689,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
          if (excludedId.HasValue && excludedId.Value == child.GetId()) {
             continue;
          }
-         TreeGridRow row = parentRow.GetChildRows().AddRow(child.GetName());
+         TreeGridRow row = parentRow.GetChildRows().AddTextRow(child.GetName());
          row.SetImageIndex(0);
          row.Tag = child;
          AddChildRows(row, child);
@@ -701,7 +701,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
    /// the server message and leaves an empty grid with folders set to null.
    /// </summary>
    protected override bool LoadItems() {
-      HierarchyTable result = DelegateBridge.GetFolders(new BinaryPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+      HierarchyTable result = DelegateBridge.ConvertBinaryPacketToHierarchyTable(new BinaryPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
       if (result.GetMode() != ResultCode.Success) {
          AppContext.ShowError(result.GetDescription());
          folders = null;
@@ -716,7 +716,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
          if (excludedId.HasValue && excludedId.Value == folder.GetId()) {
             continue;
          }
-         TreeGridRow row = Grid.GetRootRows().AddRow(folder.GetName());
+         TreeGridRow row = Grid.GetRootRows().AddTextRow(folder.GetName());
          row.Tag = folder;
          row.SetImageIndex(0);
          AddChildRows(row, folder);
@@ -731,7 +731,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       // Rows are tagged with Folder objects in LoadItems, so the node is expected to be a Folder
       // and the cast throws for any other type.
       Folder folder = (Folder)node;
-      return FolderRules.CanSelectFolder(folder.GetId());
+      return FolderRules.ShowExisting(folder.GetId());
    }
    protected override bool TryRemove(NodeBase node) {
       if (node == null) {
@@ -740,7 +740,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       Folder folder = (Folder)node;
       // Asks the server to delete the folder. Success is judged only by the result mode, and the
       // message is shown on failure.
-      ReferenceEntry result = DelegateBridge.DeleteFolder(new SequencedMessage2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
+      ReferenceEntry result = DelegateBridge.ConvertSequencedMessage2ToReferenceEntry(new SequencedMessage2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
       if (result.GetMode() != ResultCode.Success) {
          AppContext.ShowError(result.GetDescription());
          return false;
@@ -751,7 +751,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       // id is assigned before the call because out parameters must be definitely assigned on every
       // path.
       id = -1;
-      return FolderRules.TryGetDefaultFolderId(out id);
+      return FolderRules.ShowNew(out id);
    }
    protected override bool TryGetId(NodeBase node, out int id) {
       id = -1;
@@ -759,7 +759,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
          return false;
       }
       Folder folder = (Folder)node;
-      return FolderRules.TryGetFolderId(folder, out id);
+      return FolderRules.ShowCreate(folder, out id);
    }
    /// <summary>
    /// Keeps a single Display window. A second call reloads and raises the existing one instead of
@@ -771,7 +771,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
          instance.BringToFront();
          return;
       }
-      instance = new ItemSelectionForm(CatalogPickerForm.FormMode.Display);
+      instance = new ItemSelectionForm(CatalogPickerForm.FormMode.TaskList);
       instance.MdiParent = AppContext.GetMainForm();
       // If the first load fails, the half-built form is disposed and instance is reset, so the
       // next call starts fresh.
@@ -792,7 +792,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
    /// </summary>
    public static Folder SelectItemWithOwner(System.Nullable<int> selectedId, System.Nullable<int> excludedId, out bool confirmed, ItemPredicate filter) {
       confirmed = true;
-      ItemSelectionForm form = new ItemSelectionForm(CatalogPickerForm.FormMode.Select);
+      ItemSelectionForm form = new ItemSelectionForm(CatalogPickerForm.FormMode.TaskPicker);
       Folder result;
       try {
          // These must be set before LoadCatalog, because LoadItems reads excludedId while building
@@ -805,8 +805,8 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
          } else {
             form.SelectRowById(selectedId, false);
             System.Windows.Forms.DialogResult dialogResult = form.ShowDialog();
-            if (dialogResult == System.Windows.Forms.DialogResult.OK && form.Grid.GetSelectedRow() != null) {
-               result = (Folder)form.Grid.GetSelectedRow().Tag;
+            if (dialogResult == System.Windows.Forms.DialogResult.OK && form.Grid.GetCurrentRow() != null) {
+               result = (Folder)form.Grid.GetCurrentRow().Tag;
             } else if (dialogResult == System.Windows.Forms.DialogResult.Ignore) {
                result = null;
             } else {
@@ -845,7 +845,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       System.Windows.Forms.DataGridViewColumn[] newColumns = new System.Windows.Forms.DataGridViewColumn[1];
       newColumns[0] = nameColumn;
       columns.AddRange(newColumns);
-      Grid.SetTreeLines(true);
+      Grid.SetShowLines(true);
       nameColumn.SetImage(null);
       nameColumn.HeaderText = UiText.NameHeader();
       nameColumn.Name = ResourceStore.ResolveString(-415591288);
@@ -853,7 +853,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       nameColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
       nameColumn.Width = nameColumn.GetPreferredWidth(System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
       this.FormClosed += new System.Windows.Forms.FormClosedEventHandler((object sender, System.Windows.Forms.FormClosedEventArgs args) => {
-         if (GetMode() == CatalogPickerForm.FormMode.Display) {
+         if (GetMode() == CatalogPickerForm.FormMode.TaskList) {
             instance = null;
             AppContext.RemoveEntryHandler(new EntryAction(OnAppEvent));
          }

@@ -9,7 +9,7 @@ internal sealed class FlaggedItemsRecord : BinaryPayload2
     internal StatusRecord[] items;
     internal bool isEnabled;
     internal int userId;
-    internal int token;
+    internal byte[] token;
     internal int flagCode;
 
     /// <summary>
@@ -55,7 +55,7 @@ internal sealed class FlaggedItemsRecord : BinaryPayload2
     /// <summary>
     /// Returns the token.
     /// </summary>
-    public int GetToken()
+    public byte[] GetToken()
     {
         return this.token;
     }
@@ -91,7 +91,7 @@ internal sealed class FlaggedItemsRecord : BinaryPayload2
         }
         writer.Write(this.isEnabled);
         writer.Write(this.userId);
-        writer.Write(this.token);
+        BinaryFieldIO.WriteBytes(writer, this.token);
         writer.Write(this.flagCode);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -103,15 +103,15 @@ internal sealed class FlaggedItemsRecord : BinaryPayload2
     public static FlaggedItemsRecord Deserialize(BinaryReader reader)
     {
         FlaggedItemsRecord result = new FlaggedItemsRecord();
-        int count8 = reader.ReadInt32();
-        result.items = count8 < 0 ? null : new StatusRecord[count8];
-        for (int i8 = 0; i8 < count8; i8++)
+        int count12 = reader.ReadInt32();
+        result.items = count12 < 0 ? null : new StatusRecord[count12];
+        for (int i12 = 0; i12 < count12; i12++)
         {
-            result.items[i8] = reader.ReadBoolean() ? StatusRecord.ReadFrom(reader) : null;
+            result.items[i12] = reader.ReadBoolean() ? StatusRecord.ReadFrom(reader) : null;
         }
         result.isEnabled = reader.ReadBoolean();
         result.userId = reader.ReadInt32();
-        result.token = reader.ReadInt32();
+        result.token = BinaryFieldIO.ReadBytes(reader);
         result.flagCode = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

@@ -323,7 +323,7 @@ internal sealed partial class RecordService {
                     System.DateTime dayBefore = periodStart.AddDays(-1);
                     ItemsErrorException summaries = null;
                     if (usePlan) {
-                        summaries = this.GetStore().LoadPlanSummaries(new DateRecord(userId, token, dayBefore, wholeYear), scope);
+                        summaries = this.GetStore().LoadPaymentTotals(new DateRecord(userId, token, dayBefore, wholeYear), scope);
                     }
                     else {
                         summaries = this.GetStore().LoadPaymentSummaries(new DateRecord(userId, token, dayBefore, false), scope);
@@ -470,8 +470,8 @@ internal sealed partial class RecordService {
         System.Int32[] itemKeys = definition.GetKeys();
         System.Boolean itemRights = ((session.GetAccount().IsAdministrator() == true) 
                     || (session.GetAccount().CanEditRecords() == true));
-        if ((forecastItemTransformMissing())) {
-        }
-        return null;
+        // The rest of the report assembly is not in this source, so the build ends here with an
+        // error result instead of a report.
+        return new ExchangeReply68(ResultCode.OperationNotImplemented, null, -1);
     }
 }

@@ -21,7 +21,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+            session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
             if( session == null )
             {
                 return new SchemaDefinition2( ResultCode.UserNotConnected,
@@ -54,8 +54,8 @@ internal sealed partial class RecordService
             // The connection settings are reloaded on every request, so a change to the bridge
             // connection takes effect without restarting the session.
             RecordResult2 loaded = GetStore().LoadRecord(
-                new RawChunkBlob( request.GetUserId(),
-                    request.GetToken() ), scope );
+                new RawChunkBlob( request.GetRevision(),
+                    request.GetPayload() ), scope );
 
             if( loaded.HasError() )
             {
@@ -124,7 +124,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+            session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
             if( session == null )
             {
                 return new TableDescriptor2( ResultCode.UserNotConnected,
@@ -150,8 +150,8 @@ internal sealed partial class RecordService
         try
         {
             RecordResult2 loaded = GetStore().LoadRecord(
-                new RawChunkBlob( request.GetUserId(),
-                    request.GetToken() ), scope );
+                new RawChunkBlob( request.GetRevision(),
+                    request.GetPayload() ), scope );
 
             if( loaded.HasError() )
             {
@@ -214,7 +214,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+            session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
             if( session == null )
             {
                 return new ItemResult3( ResultCode.UserNotConnected,
@@ -240,8 +240,8 @@ internal sealed partial class RecordService
         try
         {
             RecordResult2 resultFromAddin = GetStore().LoadRecord(
-                new RawChunkBlob( request.GetUserId(),
-                    request.GetToken() ), scope );
+                new RawChunkBlob( request.GetRevision(),
+                    request.GetPayload() ), scope );
 
             if( resultFromAddin.HasError() )
             {
@@ -304,7 +304,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+            session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
             if( session == null )
             {
                 return new RuleSet( ResultCode.UserNotConnected,
@@ -330,8 +330,8 @@ internal sealed partial class RecordService
         try
         {
             RecordResult2 loaded = GetStore().LoadRecord(
-                new RawChunkBlob( request.GetUserId(),
-                    request.GetToken() ), scope );
+                new RawChunkBlob( request.GetRevision(),
+                    request.GetPayload() ), scope );
 
             if( loaded.HasError() )
             {
@@ -394,7 +394,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+            session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
             if( session == null )
             {
                 return new ColumnTable( ResultCode.UserNotConnected,
@@ -434,8 +434,8 @@ internal sealed partial class RecordService
         try
         {
             RecordResult2 loaded = GetStore().LoadRecord(
-                new RawChunkBlob( request.GetUserId(),
-                    request.GetToken() ), scope );
+                new RawChunkBlob( request.GetRevision(),
+                    request.GetPayload() ), scope );
 
             if( loaded.HasError() )
             {
@@ -567,7 +567,7 @@ internal sealed partial class RecordService
 
         try
         {
-            RecordResult3 loaded = GetStore().LoadVersionedRecord(
+            RecordResult3 loaded = GetStore().ReadVersioned(
                 new VersionedMessage( request.GetUserId(),
                     request.GetToken(),
                     request.GetRevision5() ),
@@ -625,7 +625,7 @@ internal sealed partial class RecordService
             // Used as a set: only the keys matter, and the values stay null.
             System.Collections.Generic.Dictionary<int, string> allowedItems = new System.Collections.Generic.Dictionary<int, string>();
 
-            ProductsException projectParameters = GetStore().LoadProducts(
+            ProductsException projectParameters = GetStore().FetchProducts(
                 new ChunkBlob( request.GetUserId(),
                     request.GetToken() ),
                 scope );
@@ -1000,7 +1000,7 @@ internal sealed partial class RecordService
                 null );
         }
 
-        session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+        session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
         if( session == null )
         {
             return new EntryList( ResultCode.UserNotConnected,
@@ -1266,7 +1266,7 @@ internal sealed partial class RecordService
         {
             externalScope = false;
 
-            session = FindAuthorizedSession( request.GetUserId(), request.GetToken() );
+            session = FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
             if( session == null )
             {
                 return new TableTypeDefinition( ResultCode.UserNotConnected,

@@ -7,16 +7,6 @@ using System.Security.Cryptography;
 internal sealed partial class RecordService
 {
     /// <summary>
-    /// Login state of a session: Idle from Login until CompleteLogin, In once the session keys are
-    /// set and the token is handed out.
-    /// </summary>
-    internal enum SessionState
-    {
-        Idle,
-        In
-    }
-
-    /// <summary>
     /// Length of each of the two session keys (encryption key, then signing key) that the client
     /// sends RSA-encrypted in CompleteLogin.
     /// </summary>
@@ -502,7 +492,7 @@ internal sealed partial class RecordService
                 ErrorInfo error = BuildErrorResult(records);
                 return new SchemaTable(error.GetCode(), error.GetMessage(), null, null);
             }
-            CategoryResult categories = GetStore().LoadCategories(new BaseMessage(request.GetRevision(), request.GetPayload()), scope);
+            CategoryResult categories = GetStore().FetchCategory(new BaseMessage(request.GetRevision(), request.GetPayload()), scope);
             if (categories.HasError())
             {
                 ErrorInfo error = BuildErrorResult(categories);

@@ -194,16 +194,16 @@ public sealed partial class ReportEditorForm : Form
         this.SuspendLayout();
         ControlBinding[] bindings = new ControlBinding[3];
         ControlBinding titleBinding = new ControlBinding();
-        titleBinding.hnt(titleLabel);
-        titleBinding.hnv(titleTextBox);
+        titleBinding.SetLabel(titleLabel);
+        titleBinding.SetControl(titleTextBox);
         bindings[0] = titleBinding;
         ControlBinding folderBinding = new ControlBinding();
-        folderBinding.hnt(folderLabel);
-        folderBinding.hnv(folderPicker);
+        folderBinding.SetLabel(folderLabel);
+        folderBinding.SetControl(folderPicker);
         bindings[1] = folderBinding;
         ControlBinding descriptionBinding = new ControlBinding();
-        descriptionBinding.hnt(descriptionLabel);
-        descriptionBinding.hnv(descriptionTextBox);
+        descriptionBinding.SetLabel(descriptionLabel);
+        descriptionBinding.SetControl(descriptionTextBox);
         bindings[2] = descriptionBinding;
         ControlLayout.AlignLabels(bindings);
         this.ResumeLayout(true);
@@ -329,7 +329,7 @@ public sealed partial class ReportEditorForm : Form
 
     public static bool ShowNewReport(int reportId)
     {
-        ReportPackage package = DelegateBridge.iof(new AccessCheckRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), reportId, true, true));
+        ReportPackage package = DelegateBridge.ConvertAccessCheckRequestToReportPackage(new AccessCheckRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), reportId, true, true));
         // A mode other than 0 in the reply means the report cannot be opened; its description is
         // shown and no dialog appears.
         if (package.GetMode() != 0)
@@ -349,7 +349,7 @@ public sealed partial class ReportEditorForm : Form
 
     public static ReportDefinition ShowEditReport(int reportId)
     {
-        ReportPackage package = DelegateBridge.iof(new AccessCheckRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), reportId, false, true));
+        ReportPackage package = DelegateBridge.ConvertAccessCheckRequestToReportPackage(new AccessCheckRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), reportId, false, true));
         if (package.GetMode() != 0)
         {
             AppContext.ShowError(package.GetDescription());
@@ -853,7 +853,7 @@ public sealed partial class ReportEditorForm : Form
         {
             return false;
         }
-        ScalarNode result = DelegateBridge.iog(new ReportLayoutRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), definition));
+        ScalarNode result = DelegateBridge.ConvertReportLayoutRecordToScalarNode(new ReportLayoutRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), definition));
         // A mode other than 0 in the server reply is treated as an error, and its description is
         // shown.
         if (result.GetMode() != 0)
@@ -1027,7 +1027,7 @@ public sealed partial class ReportEditorForm : Form
 
     private void OnPeriodPreviewClick(object sender, EventArgs args)
     {
-        ClipboardHelper.kkx(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
+        ClipboardHelper.CopyGrid(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
     }
 
     private void OnPeriodPrintClick(object sender, EventArgs args)
@@ -1043,7 +1043,7 @@ public sealed partial class ReportEditorForm : Form
         }
         if (args.Control && args.KeyCode == Keys.F)
         {
-            GridFinder.way(periodsGrid);
+            GridFinder.Show(periodsGrid);
         }
         if (args.Control && args.KeyCode == Keys.P)
         {
@@ -1051,7 +1051,7 @@ public sealed partial class ReportEditorForm : Form
         }
         if (args.Control && args.KeyCode == Keys.X)
         {
-            ClipboardHelper.kkx(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
+            ClipboardHelper.CopyGrid(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
         }
     }
 

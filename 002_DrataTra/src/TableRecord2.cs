@@ -175,41 +175,41 @@ internal sealed class TableRecord2 : NamedProvider
     public static TableRecord2 Deserialize(BinaryReader reader)
     {
         TableRecord2 result = new TableRecord2();
-        int count38 = reader.ReadInt32();
-        result.columns = count38 < 0 ? null : new PageRecord[count38];
-        for (int i38 = 0; i38 < count38; i38++)
+        int count51 = reader.ReadInt32();
+        result.columns = count51 < 0 ? null : new PageRecord[count51];
+        for (int i51 = 0; i51 < count51; i51++)
         {
-            // result.columns[i38] cannot be read: no reader for PageRecord
+            // result.columns[i51] cannot be read: no reader for PageRecord
         }
-        int count39 = reader.ReadInt32();
-        result.rows = count39 < 0 ? null : new CategoryNode[count39];
-        for (int i39 = 0; i39 < count39; i39++)
+        int count52 = reader.ReadInt32();
+        result.rows = count52 < 0 ? null : new CategoryNode[count52];
+        for (int i52 = 0; i52 < count52; i52++)
         {
-            // result.rows[i39] cannot be read: no reader for CategoryNode
+            // result.rows[i52] cannot be read: no reader for CategoryNode
         }
-        int count40 = reader.ReadInt32();
-        result.indexes = count40 < 0 ? null : new int[count40];
-        for (int i40 = 0; i40 < count40; i40++)
+        int count53 = reader.ReadInt32();
+        result.indexes = count53 < 0 ? null : new int[count53];
+        for (int i53 = 0; i53 < count53; i53++)
         {
-            result.indexes[i40] = reader.ReadInt32();
+            result.indexes[i53] = reader.ReadInt32();
         }
-        int count41 = reader.ReadInt32();
-        result.pages = count41 < 0 ? null : new PageRecord[count41];
-        for (int i41 = 0; i41 < count41; i41++)
+        int count54 = reader.ReadInt32();
+        result.pages = count54 < 0 ? null : new PageRecord[count54];
+        for (int i54 = 0; i54 < count54; i54++)
         {
-            // result.pages[i41] cannot be read: no reader for PageRecord
+            // result.pages[i54] cannot be read: no reader for PageRecord
         }
-        int count42 = reader.ReadInt32();
-        result.categories = count42 < 0 ? null : new CategoryNode[count42];
-        for (int i42 = 0; i42 < count42; i42++)
+        int count55 = reader.ReadInt32();
+        result.categories = count55 < 0 ? null : new CategoryNode[count55];
+        for (int i55 = 0; i55 < count55; i55++)
         {
-            // result.categories[i42] cannot be read: no reader for CategoryNode
+            // result.categories[i55] cannot be read: no reader for CategoryNode
         }
-        int count43 = reader.ReadInt32();
-        result.items = count43 < 0 ? null : new ColumnSetBase[count43];
-        for (int i43 = 0; i43 < count43; i43++)
+        int count56 = reader.ReadInt32();
+        result.items = count56 < 0 ? null : new ColumnSetBase[count56];
+        for (int i56 = 0; i56 < count56; i56++)
         {
-            // result.items[i43] cannot be read: no reader for ColumnSetBase
+            // result.items[i56] cannot be read: no reader for ColumnSetBase
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

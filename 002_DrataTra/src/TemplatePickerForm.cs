@@ -75,7 +75,7 @@ class TemplatePickerForm : CatalogPickerForm {
         this.InitializeView();
 
         // Register master data handler
-        if (mode == CatalogPickerForm.FormMode.Normal) {
+        if (mode == CatalogPickerForm.FormMode.TaskList) {
             // Only the non-modal window listens for master data events; selector dialogs never
             // subscribe, and the FormClosed handler unsubscribes only in Normal mode, so each
             // subscription is paired with exactly one removal.
@@ -97,7 +97,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // The instance is stored before LoadCatalog runs, so it is already set while the first
         // load is in progress.
-        TemplatePickerForm.activeInstance = new TemplatePickerForm(CatalogPickerForm.FormMode.Normal);
+        TemplatePickerForm.activeInstance = new TemplatePickerForm(CatalogPickerForm.FormMode.TaskList);
         TemplatePickerForm.activeInstance.MdiParent = AppContext.GetMainWindow();
 
         // If the first load fails, the form is disposed and the field cleared so the next call
@@ -127,7 +127,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // success starts true so that Cancel-like results that fall through still end as false
         // below, while Ignore returns null with success still true.
         success = true;
-        TemplatePickerForm form = new TemplatePickerForm(CatalogPickerForm.FormMode.Selector);
+        TemplatePickerForm form = new TemplatePickerForm(CatalogPickerForm.FormMode.TaskPicker);
 
         try {
             form.excludedGroup = excludedGroup;
@@ -148,8 +148,8 @@ class TemplatePickerForm : CatalogPickerForm {
 
             // OK with no current row falls through and ends as a failure with a null result.
             if (result == DialogResult.OK) {
-                if (form.Grid.dvw() != null) {
-                    return (Listing)form.Grid.dvw().Tag;
+                if (form.Grid.GetCurrentRow() != null) {
+                    return (Listing)form.Grid.GetCurrentRow().Tag;
                 }
             } else if (result == DialogResult.Ignore) {
                 // Ignore means a deliberate empty choice: null is returned but success stays true,
@@ -181,7 +181,7 @@ class TemplatePickerForm : CatalogPickerForm {
     /// </summary>
     private void OnAuditEntry(AuditEntry2 entry) {
         // Only master data events matter, and only for the shared window.
-        if (base.GetMode() == CatalogPickerForm.FormMode.Normal &&
+        if (base.GetMode() == CatalogPickerForm.FormMode.TaskList &&
             entry.GetKind() == EventKind.MasterData) {
 
             // Skips the reload when the base class reports the loaded data as still current, so
@@ -270,11 +270,11 @@ class TemplatePickerForm : CatalogPickerForm {
             // On failure the cache and grid are both emptied, so no stale rows stay from a
             // previous load.
             this.templates = null;
-            base.Grid.dvs().Clear();
+            base.Grid.GetRootRows().Clear();
             return false;
         }
         this.templates = table.GetColumns();
-        base.Grid.dvs().Clear();
+        base.Grid.GetRootRows().Clear();
 
         // Top-level folders come first, followed by templates that belong to no folder.
         foreach (GroupNode group in table.GetNodes()) {
@@ -288,7 +288,7 @@ class TemplatePickerForm : CatalogPickerForm {
             }
 
             if (!base.IsFilterSupported() || base.IsFilterChecked() || !group.GetIsHidden()) {
-                TreeGridRow row = base.Grid.dvs().AddTextRow(group.GetName());
+                TreeGridRow row = base.Grid.GetRootRows().AddTextRow(group.GetName());
                 row.Tag = group;
                 row.SetImageIndex(0);
                 row.SetMarked(true);
@@ -305,7 +305,7 @@ class TemplatePickerForm : CatalogPickerForm {
         foreach (Listing listing in table.GetColumns()) {
             if (base.PassesItemFilter(listing)) {
                 if (!base.IsFilterSupported() || base.IsFilterChecked() || !listing.GetIsHidden()) {
-                    TreeGridRow row = base.Grid.dvs().AddValuesRow(new object[] { listing.GetTitle(), listing.GetCode(), listing.GetLabel(), DateComboHelper.ToSingleLine(listing.GetReference()) });
+                    TreeGridRow row = base.Grid.GetRootRows().AddValuesRow(new object[] { listing.GetTitle(), listing.GetCode(), listing.GetLabel(), DateComboHelper.ToSingleLine(listing.GetReference()) });
                     row.Tag = listing;
                     row.SetImageIndex(2);
 
@@ -396,9 +396,9 @@ class TemplatePickerForm : CatalogPickerForm {
         // In PreserveSelection mode any record type counts as selectable; otherwise only a
         // template does, so folders cannot be chosen.
         if (this.PreserveSelection) {
-            return base.Grid.dvw().Tag is StatefulRecordBase;
+            return base.Grid.GetCurrentRow().Tag is StatefulRecordBase;
         } else {
-            return base.Grid.dvw().Tag is Listing;
+            return base.Grid.GetCurrentRow().Tag is Listing;
         }
     }
 
@@ -522,7 +522,7 @@ class TemplatePickerForm : CatalogPickerForm {
     /// <summary>
     /// Moves a folder or a payment register template into another folder
     /// </summary>
-    protected override void __nb432d1ceae23d5f1feb8cdb5(TreeGridRow row, TreeGridRow targetRow) {
+    protected override void MoveRow(TreeGridRow row, TreeGridRow targetRow) {
         // The target row is expected to hold a folder; targetGroup is dereferenced without a null
         // check.
         GroupNode targetGroup = targetRow.Tag as GroupNode;
@@ -639,7 +639,7 @@ class TemplatePickerForm : CatalogPickerForm {
     /// <summary>
     /// Dataset for CSV export
     /// </summary>
-    protected override bool __ndaf83f8ef404b6a9ff7ca0ad() {
+    protected override bool SupportsHiding() {
         return true;
     }
 
@@ -697,7 +697,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // Grid::AllowUserToResizeRows
 
-        this.Grid.dvy(true);
+        this.Grid.SetShowLines(true);
 
         // nameColumn::DefaultCellStyle
 
@@ -786,7 +786,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // TemplatePickerForm::FormClosed
 
         this.FormClosed += new System.Windows.Forms.FormClosedEventHandler((object sender, System.Windows.Forms.FormClosedEventArgs args) => {
-            if (this.GetMode() == CatalogPickerForm.FormMode.Normal) {
+            if (this.GetMode() == CatalogPickerForm.FormMode.TaskList) {
                 TemplatePickerForm.activeInstance = null;
 
                 AppContext.RemoveEntryHandler(new EntryAction(this.OnAuditEntry));

@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Record carried inside the messages.
+/// </summary>
+internal sealed class AltItemData
+{
+    internal bool value0;
+    internal int value1;
+    internal int id;
+    internal string name;
+    internal int? number;
+    internal string descriptionValue;
+
+    /// <summary>
+    /// Creates an empty record; the reader fills it.
+    /// </summary>
+    public AltItemData()
+    {
+    }
+
+    /// <summary>
+    /// Creates the record from its values.
+    /// </summary>
+    public AltItemData(bool value0, int value1, int id, string name, int? number, string descriptionValue)
+    {
+        this.value0 = value0;
+        this.value1 = value1;
+        this.id = id;
+        this.name = name;
+        this.number = number;
+        this.descriptionValue = descriptionValue;
+    }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.value0);
+        writer.Write(this.value1);
+        writer.Write(this.id);
+        BinaryFieldIO.WriteString(writer, this.name);
+        BinaryFieldIO.WriteNullableInt(writer, this.number);
+        BinaryFieldIO.WriteString(writer, this.descriptionValue);
+    }
+
+    /// <summary>
+    /// Reads a AltItemData written by WriteTo.
+    /// </summary>
+    public static AltItemData ReadFrom(BinaryReader reader)
+    {
+        AltItemData result = new AltItemData();
+        result.value0 = reader.ReadBoolean();
+        result.value1 = reader.ReadInt32();
+        result.id = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
+        result.number = BinaryFieldIO.ReadNullableInt(reader);
+        result.descriptionValue = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
+}

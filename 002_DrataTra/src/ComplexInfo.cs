@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Record carried inside the messages.
+/// </summary>
+internal sealed class ComplexInfo
+{
+    internal bool value0;
+    internal int value1;
+    internal int groupId;
+    internal string groupName;
+    internal int? accountantId;
+    internal string accountantName;
+    internal string strnote;
+    internal bool IsDefault;
+    internal string Code;
+    internal int Position;
+    internal string Label;
+    internal int ParentId;
+    internal string Note;
+    internal string Remark;
+
+    /// <summary>
+    /// Creates an empty record; the reader fills it.
+    /// </summary>
+    public ComplexInfo()
+    {
+    }
+
+    /// <summary>
+    /// Creates the record from its values.
+    /// </summary>
+    public ComplexInfo(bool value0, int value1, int groupId, string groupName, int? accountantId, string accountantName, string strnote)
+    {
+        this.value0 = value0;
+        this.value1 = value1;
+        this.groupId = groupId;
+        this.groupName = groupName;
+        this.accountantId = accountantId;
+        this.accountantName = accountantName;
+        this.strnote = strnote;
+    }
+
+    /// <summary>
+    /// Returns the group id.
+    /// </summary>
+    public int GetGroupId()
+    {
+        return this.groupId;
+    }
+
+    /// <summary>
+    /// Returns the group name.
+    /// </summary>
+    public string GetGroupName()
+    {
+        return this.groupName;
+    }
+
+    /// <summary>
+    /// Returns the accountant id.
+    /// </summary>
+    public int? GetAccountantId()
+    {
+        return this.accountantId;
+    }
+
+    /// <summary>
+    /// Returns the accountant name.
+    /// </summary>
+    public string GetAccountantName()
+    {
+        return this.accountantName;
+    }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.value0);
+        writer.Write(this.value1);
+        writer.Write(this.groupId);
+        BinaryFieldIO.WriteString(writer, this.groupName);
+        BinaryFieldIO.WriteNullableInt(writer, this.accountantId);
+        BinaryFieldIO.WriteString(writer, this.accountantName);
+        BinaryFieldIO.WriteString(writer, this.strnote);
+        writer.Write(this.IsDefault);
+        BinaryFieldIO.WriteString(writer, this.Code);
+        writer.Write(this.Position);
+        BinaryFieldIO.WriteString(writer, this.Label);
+        writer.Write(this.ParentId);
+        BinaryFieldIO.WriteString(writer, this.Note);
+        BinaryFieldIO.WriteString(writer, this.Remark);
+    }
+
+    /// <summary>
+    /// Reads a ComplexInfo written by WriteTo.
+    /// </summary>
+    public static ComplexInfo ReadFrom(BinaryReader reader)
+    {
+        ComplexInfo result = new ComplexInfo();
+        result.value0 = reader.ReadBoolean();
+        result.value1 = reader.ReadInt32();
+        result.groupId = reader.ReadInt32();
+        result.groupName = BinaryFieldIO.ReadString(reader);
+        result.accountantId = BinaryFieldIO.ReadNullableInt(reader);
+        result.accountantName = BinaryFieldIO.ReadString(reader);
+        result.strnote = BinaryFieldIO.ReadString(reader);
+        result.IsDefault = reader.ReadBoolean();
+        result.Code = BinaryFieldIO.ReadString(reader);
+        result.Position = reader.ReadInt32();
+        result.Label = BinaryFieldIO.ReadString(reader);
+        result.ParentId = reader.ReadInt32();
+        result.Note = BinaryFieldIO.ReadString(reader);
+        result.Remark = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Record carried inside the messages.
+/// </summary>
+internal sealed class DetailRecord3
+{
+    internal bool value0;
+    internal int value1;
+    internal int id;
+    internal string name;
+    internal int? parentid;
+    internal string descriptionValue;
+    internal bool Enabled;
+    internal string Caption;
+    internal int Rank;
+    internal string Note;
+    internal int? Limit;
+    internal string Tag;
+
+    /// <summary>
+    /// Creates an empty record; the reader fills it.
+    /// </summary>
+    public DetailRecord3()
+    {
+    }
+
+    /// <summary>
+    /// Creates the record from its values.
+    /// </summary>
+    public DetailRecord3(bool value0, int value1, int id, string name, int? parentid, string descriptionValue)
+    {
+        this.value0 = value0;
+        this.value1 = value1;
+        this.id = id;
+        this.name = name;
+        this.parentid = parentid;
+        this.descriptionValue = descriptionValue;
+    }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.value0);
+        writer.Write(this.value1);
+        writer.Write(this.id);
+        BinaryFieldIO.WriteString(writer, this.name);
+        BinaryFieldIO.WriteNullableInt(writer, this.parentid);
+        BinaryFieldIO.WriteString(writer, this.descriptionValue);
+        writer.Write(this.Enabled);
+        BinaryFieldIO.WriteString(writer, this.Caption);
+        writer.Write(this.Rank);
+        BinaryFieldIO.WriteString(writer, this.Note);
+        BinaryFieldIO.WriteNullableInt(writer, this.Limit);
+        BinaryFieldIO.WriteString(writer, this.Tag);
+    }
+
+    /// <summary>
+    /// Reads a DetailRecord3 written by WriteTo.
+    /// </summary>
+    public static DetailRecord3 ReadFrom(BinaryReader reader)
+    {
+        DetailRecord3 result = new DetailRecord3();
+        result.value0 = reader.ReadBoolean();
+        result.value1 = reader.ReadInt32();
+        result.id = reader.ReadInt32();
+        result.name = BinaryFieldIO.ReadString(reader);
+        result.parentid = BinaryFieldIO.ReadNullableInt(reader);
+        result.descriptionValue = BinaryFieldIO.ReadString(reader);
+        result.Enabled = reader.ReadBoolean();
+        result.Caption = BinaryFieldIO.ReadString(reader);
+        result.Rank = reader.ReadInt32();
+        result.Note = BinaryFieldIO.ReadString(reader);
+        result.Limit = BinaryFieldIO.ReadNullableInt(reader);
+        result.Tag = BinaryFieldIO.ReadString(reader);
+        return result;
+    }
+}

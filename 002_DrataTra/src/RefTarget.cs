@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Record carried inside the messages.
+/// </summary>
+internal sealed class RefTarget
+{
+    internal int id;
+    internal int coo;
+
+    /// <summary>
+    /// Creates an empty record; the reader fills it.
+    /// </summary>
+    public RefTarget()
+    {
+    }
+
+    /// <summary>
+    /// Creates the record from its values.
+    /// </summary>
+    public RefTarget(int id)
+    {
+        this.id = id;
+    }
+
+    /// <summary>
+    /// Returns the id.
+    /// </summary>
+    public int GetId()
+    {
+        return this.id;
+    }
+
+    /// <summary>
+    /// Writes the fields; ReadFrom reads them back in this order.
+    /// </summary>
+    public void WriteTo(BinaryWriter writer)
+    {
+        writer.Write(this.id);
+        writer.Write(this.coo);
+    }
+
+    /// <summary>
+    /// Reads a RefTarget written by WriteTo.
+    /// </summary>
+    public static RefTarget ReadFrom(BinaryReader reader)
+    {
+        RefTarget result = new RefTarget();
+        result.id = reader.ReadInt32();
+        result.coo = reader.ReadInt32();
+        return result;
+    }
+}
