@@ -40,6 +40,8 @@ public partial class MainForm : Form
         this.menu.Items.AddRange(new ToolStripItem[] { this.fileMenu, this.catalogsMenu, this.documentsMenu, this.reportsMenu, this.serviceMenu, this.windowMenu });
         this.menu.MdiWindowListItem = this.windowMenu;
         this.AddMenuEntry(this.fileMenu, "Exit", this.Close);
+        this.AddMenuEntry(this.serviceMenu, "Settings", TortaRo.Presentation.SettingsDialog.ShowSettings);
+        this.AddMenuEntry(this.serviceMenu, "Licence", delegate { ActivationForm.PromptActivation(); });
         this.MainMenuStrip = this.menu;
         this.Controls.Add(this.menu);
         this.IsMdiContainer = true;
