@@ -51,8 +51,8 @@ public sealed class DocumentHeader
     internal bool IsClosedValue;
     internal int Version;
     internal string Note;
-    internal int FirstNumber;
-    internal int LastNumber;
+    internal int? FirstNumber;
+    internal int? LastNumber;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -428,8 +428,8 @@ public sealed class DocumentHeader
         writer.Write(this.IsClosedValue);
         writer.Write(this.Version);
         BinaryFieldIO.WriteString(writer, this.Note);
-        writer.Write(this.FirstNumber);
-        writer.Write(this.LastNumber);
+        BinaryFieldIO.WriteNullableInt(writer, this.FirstNumber);
+        BinaryFieldIO.WriteNullableInt(writer, this.LastNumber);
     }
 
     /// <summary>
@@ -483,8 +483,8 @@ public sealed class DocumentHeader
         result.IsClosedValue = reader.ReadBoolean();
         result.Version = reader.ReadInt32();
         result.Note = BinaryFieldIO.ReadString(reader);
-        result.FirstNumber = reader.ReadInt32();
-        result.LastNumber = reader.ReadInt32();
+        result.FirstNumber = BinaryFieldIO.ReadNullableInt(reader);
+        result.LastNumber = BinaryFieldIO.ReadNullableInt(reader);
         return result;
     }
 }

@@ -34,7 +34,7 @@ internal sealed class SaveRecord : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the profile.
+    /// Returns the profile: the connection settings the constructor takes.
     /// </summary>
     public ConnectionInfo GetProfile()
     {

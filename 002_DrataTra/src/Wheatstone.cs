@@ -1,6 +1,6 @@
 internal sealed class ProjectSaveError : ResultBase {
     
-    private MarkerItem project;
+    private EmptyBody project;
     
     public ProjectSaveError(
                 DatabaseErrorCode code,
@@ -9,20 +9,20 @@ internal sealed class ProjectSaveError : ResultBase {
         this.project = null;
     }
     
-    public ProjectSaveError(MarkerItem project) : 
+    public ProjectSaveError(EmptyBody project) : 
             base(DatabaseErrorCode.NoError, null) {
         this.project = project;
     }
     
     public ProjectSaveError(
-                MarkerItem project,
+                EmptyBody project,
                 DatabaseErrorCode code,
                 System.Exception exception) : 
             base(code, exception) {
         this.project = project;
     }
     
-    public MarkerItem Project() {
+    public EmptyBody Project() {
         return this.project;
     }
     
@@ -214,7 +214,7 @@ public sealed class PeriodSnapshot : BinaryPayload2 {
         }
         // The base class fields go last. DetailedRecord3 uses the same tail, so the reader can
         // handle both payloads the same way after the subclass fields.
-        writer.Write(this.revision);
+        writer.Write(base.revision);
         // The payload follows the same rule as the arrays: -1 for null, otherwise the length and
         // then the raw bytes. An empty array writes 0 and no bytes.
         if ((this.payload == null)) {
@@ -313,7 +313,7 @@ public sealed class PeriodSnapshot : BinaryPayload2 {
                 }
             }
         }
-        this.revision = reader.ReadInt32();
+        base.revision = reader.ReadInt32();
         int length = reader.ReadInt32();
         if ((length < 0)) {
             this.payload = null;
