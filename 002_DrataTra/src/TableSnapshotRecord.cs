@@ -9,7 +9,7 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
     internal LineItem[] items;
     internal DrataTra.PaymentDetails[] details;
     internal DeleteRequest3[] tags;
-    internal int? priority;
+    internal int priority;
     internal bool isActive;
     internal bool isLocked;
     internal string title;
@@ -27,7 +27,7 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public TableSnapshotRecord(int revision, byte[] payload, LineItem[] items, DrataTra.PaymentDetails[] details, DeleteRequest3[] tags, int? priority, bool isActive, bool isLocked, string title, System.DateTime date, string note, bool isArchived) : base(revision, payload)
+    public TableSnapshotRecord(int revision, byte[] payload, LineItem[] items, DrataTra.PaymentDetails[] details, DeleteRequest3[] tags, int priority, bool isActive, bool isLocked, string title, System.DateTime date, string note, bool isArchived) : base(revision, payload)
     {
         this.items = items;
         this.details = details;
@@ -68,7 +68,7 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
     /// <summary>
     /// Returns the priority.
     /// </summary>
-    public int? GetPriority()
+    public int GetPriority()
     {
         return this.priority;
     }
@@ -162,7 +162,7 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
                 // item8 cannot be written: no writer for DeleteRequest3
             }
         }
-        BinaryFieldIO.WriteNullableInt(writer, this.priority);
+        writer.Write(this.priority);
         writer.Write(this.isActive);
         writer.Write(this.isLocked);
         BinaryFieldIO.WriteString(writer, this.title);
@@ -197,7 +197,7 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
         {
             // result.tags[i59] cannot be read: no reader for DeleteRequest3
         }
-        result.priority = BinaryFieldIO.ReadNullableInt(reader);
+        result.priority = reader.ReadInt32();
         result.isActive = reader.ReadBoolean();
         result.isLocked = reader.ReadBoolean();
         result.title = BinaryFieldIO.ReadString(reader);
