@@ -20,6 +20,30 @@ sealed class ItemRecord3 : BinaryPayload2
 
     public FieldDescriptor GetAttachment() => attachment;
 
+    /// <summary>
+    /// The field the request describes: key, caption, format, kind, required flag, default value,
+    /// mask and comment, written in this order.
+    /// </summary>
+    internal sealed class FieldDescriptor
+    {
+        internal string Key;
+        internal string Caption;
+        internal string Format;
+        internal FieldKind Kind;
+        internal bool IsRequired;
+        internal string DefaultValue;
+        internal string Mask;
+        internal string Comment;
+
+        /// <summary>
+        /// Returns the kind of the field.
+        /// </summary>
+        public FieldKind GetKind()
+        {
+            return Kind;
+        }
+    }
+
     #region Запись в поток
     /// <summary>
     /// The field order here must match fromStreamObject exactly; Kind is stored as its integer
