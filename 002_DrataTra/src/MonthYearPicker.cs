@@ -321,7 +321,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     {
         comboBox.Enabled = true;
 
-        if (!AppContext.GetSession().HasFullAccess())
+        if (!AppContext.GetSession().GetCanEditAll())
         {
             if (AppContext.GetSession().GetIncomeRights() == EditMode2.Edit || AppContext.GetSession().GetIncomeRights() == EditMode2.EditAndReady)
             {
@@ -348,7 +348,7 @@ internal sealed class PaymentEntryDialog : DialogBase
         }
         // The conditions here and in the income block are mutually exclusive, so at most one block
         // sets the combo.
-        if (!AppContext.GetSession().HasFullAccess())
+        if (!AppContext.GetSession().GetCanEditAll())
         {
             if (AppContext.GetSession().GetExpenseRights() == EditMode2.Edit || AppContext.GetSession().GetExpenseRights() == EditMode2.EditAndReady)
             {
