@@ -39,8 +39,8 @@ public sealed partial class EntryForm : Form
     {
       // Both totals start from the opening balance only for a top-level account; entries and
       // forecasts are added to them below.
-      this.netTotal = this.document.GetOpeningBalance();
-      this.balanceAmount = this.document.GetOpeningBalance();
+      this.netTotal = this.document.GetTotal();
+      this.balanceAmount = this.document.GetTotal();
     }
     this.isLocked = false;
     this.canForceSave = false;
@@ -67,12 +67,12 @@ public sealed partial class EntryForm : Form
         {
           if (AppContext.GetLicense().IsValid())
           {
-            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanCopyExpenses())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditExpenditures())
               this.filtered = true;
           }
           if (AppContext.GetLicense().IsValid())
           {
-            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanPasteExpenses())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanViewExpenditure())
               this.canLoadQuery = true;
           }
         }
@@ -80,12 +80,12 @@ public sealed partial class EntryForm : Form
         {
           if (AppContext.GetLicense().IsValid())
           {
-            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanCopyIncome())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditReceipts())
               this.filtered = true;
           }
           if (AppContext.GetLicense().IsValid())
           {
-            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanPasteIncome())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditRefunds())
               this.canLoadQuery = true;
           }
         }
@@ -169,13 +169,13 @@ public sealed partial class EntryForm : Form
         this.balanceColumn.SortMode = DataGridViewColumnSortMode.Programmatic;
       }
       HashSet<int> VERubriquesId = new HashSet<int>();
-      if (this.document.GetEntries() != null)
-        foreach (ExtendedRecord2 VEObjetMarche in this.document.GetEntries().Where<ExtendedRecord2>(new Func<ExtendedRecord2, bool>(this.includeEntry)))
+      if (this.document.GetLines() != null)
+        foreach (ExtendedRecord2 VEObjetMarche in this.document.GetLines().Where<ExtendedRecord2>(new Func<ExtendedRecord2, bool>(this.includeEntry)))
           VERubriquesId.Add(VEObjetMarche.GetCount());
       // Only the ids of entries that pass includeEntry are passed on with the report nodes and
       // item details.
-      BudgetForm.ReleaseMatchedEntries(VERubriquesId, this.document.GetReportNodes(), this.document.GetItemDetails());
-      foreach (ReportNode VEMission in this.document.GetReportNodes())
+      BudgetForm.ReleaseMatchedEntries(VERubriquesId, this.document.GetGroups(), this.document.GetBindings());
+      foreach (ReportNode VEMission in this.document.GetGroups())
       {
         if (!VEMission.GetIsHidden())
         {
@@ -191,7 +191,7 @@ public sealed partial class EntryForm : Form
           this.addChildRows(VEMission, VELigneProgramme);
         }
       }
-      foreach (ItemDetails VEAction in this.document.GetItemDetails())
+      foreach (ItemDetails VEAction in this.document.GetBindings())
       {
         if (!VEAction.GetIsHidden())
         {
@@ -218,7 +218,7 @@ public sealed partial class EntryForm : Form
       bool VEActifVerrouille = false;
       // Lock state from coded labels: busy if any label is active, canForceSave if the current
       // user holds a lock, pending if any lock exists.
-      foreach (CodedLabel VECode in this.document.GetCodedLabels())
+      foreach (CodedLabel VECode in this.document.GetMarkers())
       {
         if (VECode.IsActive())
           this.busy = true;
@@ -269,7 +269,7 @@ public sealed partial class EntryForm : Form
         this.account.AddBrowseRequested(new EventHandler((obj0, obj1) =>
         {
           bool VEEstValide = false;
-          TreeNode3 affectation = PartyLookup.Browse(this.account.GetSelectedId(), null, out VEEstValide, this.currentParent == null ? null : this.currentParent.Owner);
+          TreeNode3 affectation = PartyLookup.Browse(this.account.GetSelectedId(), null, out VEEstValide, this.currentParent == null ? null : this.currentParent.Context);
           // Cancelling the lookup leaves the current account; a confirmed null selection clears
           // it.
           if (!VEEstValide)
@@ -309,11 +309,11 @@ public sealed partial class EntryForm : Form
       }
       else
       {
-        this.nameBox.Text = this.agreement.GetHeader().GetName();
-        this.account.SetSelectedId(this.agreement.GetHeader().GetAccountId());
-        this.account.SetText(this.agreement.GetHeader().GetAccountName());
-        FMAPayDirection VESens = PayDirectionConverter.ToPayDirection(this.agreement.GetHeader().GetDirection());
-        this.focusSink.Text = this.agreement.GetHeader().GetNote();
+        this.nameBox.Text = this.agreement.GetFilter().GetCode();
+        this.account.SetSelectedId(this.agreement.GetFilter().GetRowLimit());
+        this.account.SetText(this.agreement.GetFilter().GetMessage());
+        FMAPayDirection VESens = PayDirectionConverter.ToPayDirection(this.agreement.GetFilter().GetOrdinal());
+        this.focusSink.Text = this.agreement.GetFilter().GetDetails();
         if (VESens == FMAPayDirection.Expenditure)
           this.codeBox.Text = UiText.ExpenseCode();
         else
@@ -418,7 +418,7 @@ public sealed partial class EntryForm : Form
     {
       // The extra page button needs an administrator, a non-zero access level, or a non-zero level
       // on the parent's owner.
-      if (AppContext.GetSession().IsAdministrator() || (int) AppContext.GetSession().GetAccessLevel() != 0 || (this.currentParent != null && (int) AppContext.GetSession().GetAccessLevelFor(this.currentParent.Owner.GetId()) != 0))
+      if (AppContext.GetSession().IsAdministrator() || (int) AppContext.GetSession().GetCondition() != 0 || (this.currentParent != null && (int) AppContext.GetSession().GetDirectionRights(this.currentParent.Context.GetNumber()) != 0))
         this.previousPageButton.Visible = true;
     }
     if (this.isLoading)
@@ -460,7 +460,7 @@ public sealed partial class EntryForm : Form
       }
       else
       {
-        this.Text = string.Format(UiText.ChildTitleFormat(), this.context.GetName(), this.datePicker.Value.Date.ToString(UiText.DateFormat()), this.currentParent.Owner.GetName());
+        this.Text = string.Format(UiText.ChildTitleFormat(), this.context.GetName(), this.datePicker.Value.Date.ToString(UiText.DateFormat()), this.currentParent.Context.GetTitle());
         this.nameCaption.Text = UiText.ChildNameCaption();
         this.dateCaption.Text = UiText.ChildDateCaption();
         this.codeCaption.Text = UiText.ChildCodeCaption();
@@ -469,9 +469,9 @@ public sealed partial class EntryForm : Form
     else
     {
       if (this.currentParent == null)
-        this.Text = string.Format(UiText.AgreementTitleFormat(), this.agreement.GetHeader().GetName());
+        this.Text = string.Format(UiText.AgreementTitleFormat(), this.agreement.GetFilter().GetCode());
       else
-        this.Text = string.Format(UiText.AgreementChildTitleFormat(), this.agreement.GetHeader().GetName(), this.agreement.GetOwner().GetName());
+        this.Text = string.Format(UiText.AgreementChildTitleFormat(), this.agreement.GetFilter().GetCode(), this.agreement.GetGroup().GetTitle());
       this.nameCaption.Text = UiText.AgreementNameCaption();
       this.dateCaption.Text = UiText.AgreementDateCaption();
       this.codeCaption.Text = UiText.AgreementCodeCaption();
@@ -494,28 +494,28 @@ public sealed partial class EntryForm : Form
         this.exportColumns = new AutoSizeTextColumn();
         this.exportColumns.Name = ResourceStore.ResolveString(-415539227);
         this.exportColumns.HeaderText = UiText.ExportHeader();
-        this.exportColumns.SetMinimumWidth(20);
+        this.exportColumns.SetButtonWidth(20);
         this.entryGrid.Columns.Insert(VEIndexExport, this.exportColumns);
         this.exportColumns.SortMode = DataGridViewColumnSortMode.Automatic;
         this.exportColumns.ReadOnly = true;
         this.volumeColumn = new AutoSizeTextColumn();
         this.volumeColumn.Name = ResourceStore.ResolveString(-415535486);
         this.volumeColumn.HeaderText = UiText.VolumeHeader();
-        this.volumeColumn.SetMinimumWidth(20);
+        this.volumeColumn.SetButtonWidth(20);
         this.entryGrid.Columns.Insert(VEIndexVolume, this.volumeColumn);
         this.volumeColumn.SortMode = DataGridViewColumnSortMode.Automatic;
         this.volumeColumn.ReadOnly = true;
         this.weightColumn = new AutoSizeTextColumn();
         this.weightColumn.Name = ResourceStore.ResolveString(-415544803);
         this.weightColumn.HeaderText = UiText.WeightHeader();
-        this.weightColumn.SetMinimumWidth(20);
+        this.weightColumn.SetButtonWidth(20);
         this.entryGrid.Columns.Insert(VEIndexPoids, this.weightColumn);
         this.weightColumn.SortMode = DataGridViewColumnSortMode.Automatic;
         this.weightColumn.ReadOnly = true;
         this.lotColumn = new AutoSizeTextColumn();
         this.lotColumn.Name = ResourceStore.ResolveString(-415544791);
         this.lotColumn.HeaderText = UiText.LotHeader();
-        this.lotColumn.SetMinimumWidth(20);
+        this.lotColumn.SetButtonWidth(20);
         this.entryGrid.Columns.Insert(VEIndexLot, this.lotColumn);
         this.lotColumn.SortMode = DataGridViewColumnSortMode.Automatic;
         this.lotColumn.ReadOnly = true;
@@ -559,7 +559,7 @@ public sealed partial class EntryForm : Form
     {
       // Each range is added as maximum then minimum; Contains below is called with width then
       // order.
-      foreach (RangeKey VEPlage in this.document.GetRanges())
+      foreach (RangeKey VEPlage in this.document.GetPairs())
         this.ruleSet.Add(VEPlage.GetMaximum(), VEPlage.GetMinimum());
     }
     this.detailGrid.GetRootRows().Clear();
@@ -569,9 +569,9 @@ public sealed partial class EntryForm : Form
     GC.Collect();
     if (this.agreement == null)
     {
-      foreach (CategoryNode3 VENature in this.document.GetCategories())
+      foreach (CategoryNode3 VENature in this.document.GetLinks())
         this.buildGroupRows(VENature);
-      foreach (TableDefinition3 VETiers in this.document.GetDefinitions())
+      foreach (TableDefinition3 VETiers in this.document.GetDetails())
       {
         TreeGridRow VELigne = this.detailGrid.GetRootRows().AddValuesRow(new object[2]
         {
@@ -615,7 +615,7 @@ public sealed partial class EntryForm : Form
     DateTime VEDate = this.datePicker.Value.Date;
     // Entries from other accounts feed the running totals; this account's own entries only fill
     // the table on a new load.
-    foreach (ExtendedRecord2 VEEcriture in this.document.GetEntries())
+    foreach (ExtendedRecord2 VEEcriture in this.document.GetLines())
     {
       if (this.agreement == null && VEEcriture.GetPosition() != this.context.GetId())
       {
@@ -683,7 +683,7 @@ public sealed partial class EntryForm : Form
     }
     if (this.agreement == null)
     {
-      foreach (ItemRecord2 VEPrevision in this.document.GetPendingItems())
+      foreach (ItemRecord2 VEPrevision in this.document.GetSummaries())
       {
         SessionScope VESession = this.itemsByCode[VEPrevision.GetVersion()];
         FMAPayDirection VESens = PayDirectionConverter.ToPayDirection(VESession.GetSession().GetLevel());
@@ -720,17 +720,17 @@ public sealed partial class EntryForm : Form
     }
     // Definitions are indexed by identifier, then category items are indexed recursively; a
     // category item with the same identifier overwrites the earlier entry.
-    if (this.document.GetDefinitions() != null)
+    if (this.document.GetDetails() != null)
     {
-      foreach (TableDefinition3 VETiers in this.document.GetDefinitions())
+      foreach (TableDefinition3 VETiers in this.document.GetDetails())
       {
         if (VETiers != null)
           this.detailItemsById[VETiers.GetIdentifier()] = VETiers;
       }
     }
-    if (this.document.GetCategories() != null)
+    if (this.document.GetLinks() != null)
     {
-      foreach (CategoryNode3 VENature in this.document.GetCategories())
+      foreach (CategoryNode3 VENature in this.document.GetLinks())
       {
         if (VENature != null)
           this.IndexSplits(VENature);
@@ -892,7 +892,7 @@ public sealed partial class EntryForm : Form
       return;
     if (!this.hasRowCapacity())
       return;
-    if (VEFichier.GetId() == this.agreement.GetHeader().GetId())
+    if (VEFichier.GetId() == this.agreement.GetFilter().GetId())
       this.Reload(true);
   }
 

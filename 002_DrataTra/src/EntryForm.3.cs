@@ -465,10 +465,10 @@ public sealed partial class EntryForm : Form
 			if (definition.GetLevel() != context.GetLevel()) {
 				return false;
 			}
-		} else if (definition.GetLevel() != agreement.GetFilter().GetLevel()) {
+		} else if (definition.GetLevel() != agreement.GetFilter().GetOrdinal()) {
 			return false;
 		}
-		if (currentParent != null && definition.GetWidth() != currentParent.Context.GetId()) {
+		if (currentParent != null && definition.GetWidth() != currentParent.Context.GetNumber()) {
 			return false;
 		}
 		return true;
@@ -813,7 +813,7 @@ public sealed partial class EntryForm : Form
 				AppContext.ShowInfo(UiText.ProjectSaved());
 			}
 			int savedAgreementId = agreement.GetFilter().GetId();
-			int? parentId = currentParent != null ? currentParent.Context.GetId() : (int?)null;
+			int? parentId = currentParent != null ? currentParent.Context.GetNumber() : (int?)null;
 			AppContext.NotifyProjectSaved(savedAgreementId, parentId);
 		} else {
 			if (closing) {
@@ -830,7 +830,7 @@ public sealed partial class EntryForm : Form
 			int savedDocumentId = context.GetId();
 			DateTime shownDate = datePicker.Value.Date;
 			DateTime previousDate = context.GetDate();
-			int? parentId = currentParent != null ? currentParent.Context.GetId() : (int?)null;
+			int? parentId = currentParent != null ? currentParent.Context.GetNumber() : (int?)null;
 			// Both the new and the previous date are passed, so other windows showing either month
 			// can reload.
 			AppContext.NotifyEntriesSaved(savedDocumentId, shownDate, previousDate, parentId, checkLock);
@@ -867,8 +867,8 @@ public sealed partial class EntryForm : Form
 			if (!refreshHeader) {
 				return;
 			}
-			int? parentId = currentParent != null ? currentParent.Context.GetId() : (int?)null;
-			EditMode2 projectMode = resolveEditMode(parentId, agreement.GetFilter().GetLevel());
+			int? parentId = currentParent != null ? currentParent.Context.GetNumber() : (int?)null;
+			EditMode2 projectMode = resolveEditMode(parentId, agreement.GetFilter().GetOrdinal());
 			RecordSnapshot projectSnapshot = DelegateBridge.ConvertFlagRecord2ToRecordSnapshot(new FlagRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), agreement.GetFilter().GetId(), showAll));
 			if (projectSnapshot.GetMode() != 0) {
 				AppContext.ShowError(projectSnapshot.GetDescription());
@@ -876,7 +876,7 @@ public sealed partial class EntryForm : Form
 				return;
 			}
 			document = projectSnapshot;
-			agreement.SetFilter(new ErrorDetail(projectSnapshot.GetProfile().GetId(), projectSnapshot.GetProfile().GetName(), projectSnapshot.GetProfile().GetDescription(), projectSnapshot.GetProfile().GetLevel(), projectSnapshot.GetProfile().GetStartDate(), projectSnapshot.GetProfile().GetEndDate(), projectSnapshot.GetProfile().GetBudget(), true));
+			agreement.SetFilter(new ErrorDetail(projectSnapshot.GetProfile().GetId(), projectSnapshot.GetProfile().GetName(), projectSnapshot.GetProfile().GetAccountId(), projectSnapshot.GetProfile().GetDate(), projectSnapshot.GetProfile().GetDirection(), projectSnapshot.GetProfile().GetState(), projectSnapshot.GetProfile().GetNote(), true));
 			applyMode(this, projectMode, projectSnapshot.GetActive(), false);
 			LoadGrid(true, true);
 			if (!showAll && projectSnapshot.GetTitle() != null) {
@@ -909,7 +909,7 @@ public sealed partial class EntryForm : Form
 		} else {
 			SlotRange[] ranges = AppContext.GetSession().GetSlotRanges();
 			foreach (SlotRange range in ranges) {
-				if (range.GetIndex() == currentParent.Context.GetId()) {
+				if (range.GetIndex() == currentParent.Context.GetNumber()) {
 					mode = range.GetEnd();
 					break;
 				}

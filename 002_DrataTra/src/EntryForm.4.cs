@@ -593,10 +593,10 @@ public sealed partial class EntryForm : Form
 
 		if (agreement == null)
 		{
-			if (detail.GetCategoryId() != context.GetCategoryId())
+			if (detail.GetOrdinal() != context.GetCategoryId())
 				return false;
 		}
-		else if (detail.GetCategoryId() != agreement.GetFilter().GetCategoryId())
+		else if (detail.GetOrdinal() != agreement.GetFilter().GetOrdinal())
 			return false;
 
 		return true;
@@ -651,11 +651,11 @@ public sealed partial class EntryForm : Form
 			if (!definitions.TryGetValue(record.GetVersion(), out definition))
 				continue;
 
-			int categoryId = agreement == null ? context.GetCategoryId() : agreement.GetFilter().GetCategoryId();
+			int categoryId = agreement == null ? context.GetCategoryId() : agreement.GetFilter().GetOrdinal();
 			if (categoryId != definition.GetLevel())
 				continue;
 
-			if (currentParent != null && currentParent.Context.GetFormatId() != definition.GetWidth())
+			if (currentParent != null && currentParent.Context.GetNumber() != definition.GetWidth())
 				continue;
 
 			DataRow newRow = changeTable.NewRow();
@@ -717,7 +717,7 @@ public sealed partial class EntryForm : Form
 		if (agreement == null)
 			categoryId = context.GetCategoryId();
 		else
-			categoryId = agreement.GetFilter().GetCategoryId();
+			categoryId = agreement.GetFilter().GetOrdinal();
 
 		bool picked = ItemPicker.Pick(out selectedId, currentParent == null ? null : currentParent.Context, new int?(categoryId));
 		if (!picked)
@@ -1004,7 +1004,7 @@ public sealed partial class EntryForm : Form
 		if (!(e.GetItem().Tag is ReportNode))
 			return;
 
-		e.GetItem().ApplyMode(1);
+		e.GetItem().SetImageIndex(1);
 	}
 
 	#endregion

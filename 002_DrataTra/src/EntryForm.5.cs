@@ -545,7 +545,7 @@ public sealed partial class EntryForm: Form
 		{
 			// With a parent selected, only that parent's plan is loaded. The year and month always
 			// fit in short and byte.
-			model = DelegateBridge.ConvertIndexedRecordToDataModel(new IndexedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short) d.Value.Year, (byte) d.Value.Month, currentParent.Context.GetId(), false));
+			model = DelegateBridge.ConvertIndexedRecordToDataModel(new IndexedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short) d.Value.Year, (byte) d.Value.Month, currentParent.Context.GetNumber(), false));
 		}
 		else
 		{
@@ -582,7 +582,7 @@ public sealed partial class EntryForm: Form
 					{
 						// With a parent selected, only items whose width matches the parent's id
 						// are copied.
-						if (currentParent == null || currentParent.Context.GetId() == product.GetWidth())
+						if (currentParent == null || currentParent.Context.GetNumber() == product.GetWidth())
 						{
 							OrderLine line = new OrderLine();
 							line.Account = new ItemDetails(entry.GetCount(), entry.GetKind(), null, null, null, null, false, null, null, null, null, true);

@@ -483,7 +483,7 @@ saved=SaveChanges(false,true);
 saved=SaveChanges(true,true);
 }
 if(saved){
-	context=new DocumentHeader(false,null,context.qgj(),context.qgk(),context.qgl(),!context.qgg(),context.qgh(),context.qgn(),context.qgo(),context.qgp());
+	context=new DocumentHeader(false,null,context.qgj(),context.qgk(),context.GetDate(),!context.qgg(),context.qgh(),context.qgn(),context.GetParentId(),context.GetOwnerId());
 Reload(true);
 }
 });
@@ -1034,8 +1034,8 @@ this.FormClosed+=new System.Windows.Forms.FormClosedEventHandler((object sender,
 	openDocuments.Remove(context.qgj());
 DelegateBridge.ConvertPrioritizedRecord2ToKeyedTextEntry(new PrioritizedRecord2(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(),context.qgj(),true,false));
 }else{
-	openSelections.Remove(agreement.adfm().twh());
-DelegateBridge.ConvertIndexedPayloadToKeyedTextEntry(new IndexedPayload(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(),agreement.adfm().twh()));
+	openSelections.Remove(agreement.GetFilter().GetId());
+DelegateBridge.ConvertIndexedPayloadToKeyedTextEntry(new IndexedPayload(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(),agreement.GetFilter().GetId()));
 }
 AppContext.UnsubscribeColumnLayout(new ColumnLayoutHandler(ReloadIfMonthMatches));
 AppContext.UnsubscribeSchedule(new ScheduleHandler(ReloadIfInPeriod));

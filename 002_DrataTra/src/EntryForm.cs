@@ -183,10 +183,10 @@ public sealed partial class EntryForm : Form
 		// The two quantity columns are display-only; the amount is derived from quantity and
 		// coefficient in recalcRowAmount, so they are fixed at a minimum width of 20 and locked.
 		AutoSizeTextColumn QuantityColumn = (AutoSizeTextColumn)entryGrid.Columns[ResourceStore.ResolveString(-415539227)];
-		QuantityColumn.SetMinimumWidth(20);
+		QuantityColumn.SetButtonWidth(20);
 		QuantityColumn.ReadOnly = true;
 		AutoSizeTextColumn QuantityFactColumn = (AutoSizeTextColumn)entryGrid.Columns[ResourceStore.ResolveString(-415535486)];
-		QuantityFactColumn.SetMinimumWidth(20);
+		QuantityFactColumn.SetButtonWidth(20);
 		QuantityFactColumn.ReadOnly = true;
 
 		// Each grid column is mapped to a column name created in buildTable; both sides must use
@@ -324,21 +324,21 @@ public sealed partial class EntryForm : Form
 		}
 		else
 		{
-			if (nameBox.Text != agreement.GetFilter().GetName())
+			if (nameBox.Text != agreement.GetFilter().GetCode())
 			{
 				return true;
 			}
 			int? selectedId = account.GetSelectedId();
-			int? filterAccountId = agreement.GetFilter().GetAccountId();
+			int? filterAccountId = agreement.GetFilter().GetRowLimit();
 			// Nullable comparison: two nulls are equal, and null against a value counts as a
 			// change.
 			if (selectedId != filterAccountId)
 			{
 				return true;
 			}
-			if (focusSink.Text != agreement.GetFilter().GetNote())
+			if (focusSink.Text != agreement.GetFilter().GetDetails())
 			{
-				if (!string.IsNullOrEmpty(focusSink.Text) || !string.IsNullOrEmpty(agreement.GetFilter().GetNote()))
+				if (!string.IsNullOrEmpty(focusSink.Text) || !string.IsNullOrEmpty(agreement.GetFilter().GetDetails()))
 				{
 					return true;
 				}
@@ -534,7 +534,7 @@ public sealed partial class EntryForm : Form
 		EditMode2 mode = EditMode2.None;
 		if (!groupId.HasValue)
 		{
-			if (PayDirectionConverter.ToPayDirection(direction) == TortaRo.Common.FMAPayDirection.Credit)
+			if (PayDirectionConverter.ToPayDirection(direction) == TortaRo.Common.FMAPayDirection.Receipts)
 			{
 				mode = AppContext.GetSession().GetIncomeRights();
 			}
@@ -602,7 +602,7 @@ public sealed partial class EntryForm : Form
 			int? existingGroupId;
 			if (request.GetCriteria() != null)
 			{
-				existingGroupId = request.GetCriteria().Context.GetId();
+				existingGroupId = request.GetCriteria().Context.GetNumber();
 			}
 			else
 			{
@@ -633,7 +633,7 @@ public sealed partial class EntryForm : Form
 		int? groupId;
 		if (request.GetCriteria() != null)
 		{
-			groupId = request.GetCriteria().Context.GetId();
+			groupId = request.GetCriteria().Context.GetNumber();
 		}
 		else
 		{
@@ -666,13 +666,13 @@ public sealed partial class EntryForm : Form
 		int? groupId;
 		if (holder.GetGroup() != null)
 		{
-			groupId = holder.GetGroup().GetId();
+			groupId = holder.GetGroup().GetNumber();
 		}
 		else
 		{
 			groupId = null;
 		}
-		EditMode2 mode = resolveEditMode(groupId, holder.GetFilter().GetDirection());
+		EditMode2 mode = resolveEditMode(groupId, holder.GetFilter().GetOrdinal());
 		RecordSnapshot snapshot = null;
 		if (openSelections.TryGetValue(holder.GetFilter().GetId(), out form))
 		{
@@ -869,7 +869,7 @@ public sealed partial class EntryForm : Form
 			}
 			row.GetCells()[0].ToolTipText = UiText.FormatCaption() + ResourceStore.ResolveString(-415544822) + rule.GetFormat() + Environment.NewLine + UiText.PrefixCaption() + ResourceStore.ResolveString(-415544822) + rule.GetPrefix();
 			TortaRo.Common.FMAPayDirection direction = PayDirectionConverter.ToPayDirection(rule);
-			if (direction == TortaRo.Common.FMAPayDirection.Credit)
+			if (direction == TortaRo.Common.FMAPayDirection.Receipts)
 			{
 				row.DefaultCellStyle.BackColor = BudgetForm.ColorGreen;
 			}

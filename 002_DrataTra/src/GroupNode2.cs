@@ -8,7 +8,6 @@ internal sealed class GroupNode2 : ItemBase
 {
     internal DocumentHeader document;
     internal PayDirection[] items;
-    internal int header;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -35,11 +34,11 @@ internal sealed class GroupNode2 : ItemBase
     }
 
     /// <summary>
-    /// Returns the header.
+    /// Returns the payment document header.
     /// </summary>
-    public int GetHeader()
+    public DocumentHeader GetHeader()
     {
-        return this.header;
+        return this.document;
     }
 
     public override ViewMode2 Cardinality
@@ -74,7 +73,6 @@ internal sealed class GroupNode2 : ItemBase
                 // item8 cannot be written: no writer for PayDirection
             }
         }
-        writer.Write(this.header);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -92,7 +90,6 @@ internal sealed class GroupNode2 : ItemBase
         {
             // result.items[i21] cannot be read: no reader for PayDirection
         }
-        result.header = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

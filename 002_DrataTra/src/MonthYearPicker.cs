@@ -270,7 +270,7 @@ internal sealed class PaymentEntryDialog : DialogBase
 
         if (GetEditMode() == EditMode.Edit)
         {
-            this.numberTextBox.Text = this.document.GetNumber();
+            this.numberTextBox.Text = this.document.qgk();
             this.datePicker.Value = this.document.GetDate();
             this.directionComboBox.SelectedValue = this.document.GetDirectionId();
             this.notesTextBox.Text = this.document.GetNotes();
@@ -321,7 +321,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     {
         comboBox.Enabled = true;
 
-        if (!AppContext.GetSession().HasFullAccess())
+        if (!AppContext.GetSession().GetCanEditAll())
         {
             if (AppContext.GetSession().GetIncomeRights() == EditMode2.Edit || AppContext.GetSession().GetIncomeRights() == EditMode2.EditAndReady)
             {
@@ -332,7 +332,7 @@ internal sealed class PaymentEntryDialog : DialogBase
                     int currentIndex = 0;
                     foreach (PayDirection direction in directions)
                     {
-                        if (PayDirectionConverter.ToPayDirection(direction.FMAPayDirectionID) == FMAPayDirection.Income)
+                        if (PayDirectionConverter.ToPayDirection(direction.FMAPayDirectionID) == FMAPayDirection.Receipts)
                         {
                             index = currentIndex;
                             break;
@@ -348,7 +348,7 @@ internal sealed class PaymentEntryDialog : DialogBase
         }
         // The conditions here and in the income block are mutually exclusive, so at most one block
         // sets the combo.
-        if (!AppContext.GetSession().HasFullAccess())
+        if (!AppContext.GetSession().GetCanEditAll())
         {
             if (AppContext.GetSession().GetExpenseRights() == EditMode2.Edit || AppContext.GetSession().GetExpenseRights() == EditMode2.EditAndReady)
             {
@@ -403,7 +403,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     /// </summary>
     protected override bool HasChanges()
     {
-        if (this.numberTextBox.Text != this.document.GetNumber())
+        if (this.numberTextBox.Text != this.document.qgk())
             return true;
 
         if (this.datePicker.Value != this.document.GetDate())
@@ -497,7 +497,7 @@ internal sealed class PaymentEntryDialog : DialogBase
                 return false;
             }
 
-            this.savedId = result.GetTicket().GetId();
+            this.savedId = result.GetTicket().GetValue();
             this.DataModified = false;
             return true;
         }

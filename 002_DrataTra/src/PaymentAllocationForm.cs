@@ -887,7 +887,7 @@ public sealed class PaymentAllocationForm : Form
         // the call with false, so no dialog appears.
         abw.qao();
         NestedGraphRecord IDSources = DelegateBridge.ConvertChunkBlobToNestedGraphRecord(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-        if (IDSources.GetMode() != ResultCode.Success.OK)
+        if (IDSources.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(IDSources.GetDescription());
             return false;
@@ -899,7 +899,7 @@ public sealed class PaymentAllocationForm : Form
         if (PayDirectionConverter.ToPayDirection(argTransfer.qgh()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
         else expOrIncom = true; // доход
         TableDescriptor IDPayments = DelegateBridge.ConvertFlagPayloadToTableDescriptor(new FlagPayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), expOrIncom));
-        if (IDPayments.GetMode() != ResultCode.Success.OK)
+        if (IDPayments.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(IDPayments.GetDescription());
             return false;
@@ -1069,7 +1069,7 @@ public sealed class PaymentAllocationForm : Form
         if (PayDirectionConverter.ToPayDirection(argTransfer.qgh()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
         else expOrIncom = true; // доход
         ColumnTable sRes = DelegateBridge.ConvertDatedBlobToColumnTable(new DatedBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), expOrIncom, pickedDate.Value));
-        if (sRes.GetMode() != ResultCode.Success.OK)
+        if (sRes.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(sRes.GetDescription());
             return null;
@@ -1128,7 +1128,7 @@ public sealed class PaymentAllocationForm : Form
         {
             // A failed catalog fetch aborts before the form is shown, and null is returned.
             IDSources = DelegateBridge.ConvertChunkBlobToNestedGraphRecord(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-            if (IDSources.GetMode() != ResultCode.Success.OK)
+            if (IDSources.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(IDSources.GetDescription());
                 return null;
@@ -1137,7 +1137,7 @@ public sealed class PaymentAllocationForm : Form
         if (usePayments)
         {
             IDPayments = DelegateBridge.ConvertByteBlobRecordToViewSchema(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-            if (IDPayments.GetMode() != ResultCode.Success.OK)
+            if (IDPayments.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(IDPayments.GetDescription());
                 return null;
@@ -1146,7 +1146,7 @@ public sealed class PaymentAllocationForm : Form
         if (useObjects)
         {
             IDObjects = DelegateBridge.ConvertRecordListRequestToItemSource(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-            if (IDObjects.GetMode() != ResultCode.Success.OK)
+            if (IDObjects.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(IDObjects.GetDescription());
                 return null;
@@ -1155,7 +1155,7 @@ public sealed class PaymentAllocationForm : Form
         if (useProfits)
         {
             IDProfits = DelegateBridge.ConvertBytePayloadToSchemaTable(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-            if (IDProfits.GetMode() != ResultCode.Success.OK)
+            if (IDProfits.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(IDProfits.GetDescription());
                 return null;
@@ -1247,18 +1247,18 @@ public sealed class PaymentAllocationForm : Form
                 {
                     if (refSource != null)
                     {
-                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkh()))
+                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditGroups()))
                         {
                             // The dictionaries are used as sets. Only the keys matter, so
                             // assigning null just records the ID, and repeated IDs from several
                             // rows collapse into one entry.
                             groupIds[refSource.GetWidth()] = null;
                         }
-                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkj()))
+                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditTemplates()))
                         {
                             pageIds[refSource.GetOrder()] = null;
                         }
-                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkl()))
+                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditProducts()))
                         {
                             sourceIds[refSource.GetId()] = null;
                         }
@@ -1266,21 +1266,21 @@ public sealed class PaymentAllocationForm : Form
                     // Account and object IDs come from the transfer itself rather than from the
                     // cached source, so they are collected even when the source lookup found
                     // nothing.
-                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkn()))
+                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditContractors()))
                     {
                         if (transfer.GetLimit().HasValue)
                         {
                             accountIds[transfer.GetLimit().Value] = null;
                         }
                     }
-                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkp()))
+                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditProjects()))
                     {
                         if (transfer.GetGroupId().HasValue)
                         {
                             objectIds[transfer.GetGroupId().Value] = null;
                         }
                     }
-                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkw()))
+                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditClients()))
                     {
                         profitIds[transfer.GetCount()] = null;
                     }
@@ -1289,34 +1289,34 @@ public sealed class PaymentAllocationForm : Form
                 {
                     if (refSource != null)
                     {
-                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkh()))
+                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditGroups()))
                         {
                             groupIds[refSource.GetWidth()] = null;
                         }
-                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkj()))
+                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditTemplates()))
                         {
                             pageIds[refSource.GetOrder()] = null;
                         }
-                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkl()))
+                        if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditProducts()))
                         {
                             sourceIds[refSource.GetId()] = null;
                         }
                     }
-                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkn()))
+                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditContractors()))
                     {
                         if (transfer.GetLimit().HasValue)
                         {
                             accountIds[transfer.GetLimit().Value] = null;
                         }
                     }
-                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkp()))
+                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditProjects()))
                     {
                         if (transfer.GetGroupId().HasValue)
                         {
                             objectIds[transfer.GetGroupId().Value] = null;
                         }
                     }
-                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zkw()))
+                    if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid() && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditClients()))
                     {
                         profitIds[transfer.GetCount()] = null;
                     }
@@ -1359,7 +1359,7 @@ public sealed class PaymentAllocationForm : Form
                 // server only when at least one ID of that kind was collected. A failed fetch
                 // aborts the whole save before anything is written.
                 TableDefinition4 groups = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                if (groups.GetMode() != ResultCode.Success.OK)
+                if (groups.GetMode() != ResultCode.Success)
                 {
                     AppContext.ShowError(groups.GetDescription());
                     return;
@@ -1385,7 +1385,7 @@ public sealed class PaymentAllocationForm : Form
             if (pageIds.Count > 0)
             {
                 TableRecord2 pages = DelegateBridge.ConvertBlobRecord5ToTableRecord2(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                if (pages.GetMode() != ResultCode.Success.OK)
+                if (pages.GetMode() != ResultCode.Success)
                 {
                     AppContext.ShowError(pages.GetDescription());
                     return;
@@ -1409,7 +1409,7 @@ public sealed class PaymentAllocationForm : Form
             if (accountIds.Count > 0)
             {
                 ViewSchema accounts = DelegateBridge.ConvertByteBlobRecordToViewSchema(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                if (accounts.GetMode() != ResultCode.Success.OK)
+                if (accounts.GetMode() != ResultCode.Success)
                 {
                     AppContext.ShowError(accounts.GetDescription());
                     return;
@@ -1433,7 +1433,7 @@ public sealed class PaymentAllocationForm : Form
             if (objectIds.Count > 0)
             {
                 ItemSource objects = DelegateBridge.ConvertRecordListRequestToItemSource(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                if (objects.GetMode() != ResultCode.Success.OK)
+                if (objects.GetMode() != ResultCode.Success)
                 {
                     AppContext.ShowError(objects.GetDescription());
                     return;
@@ -1457,7 +1457,7 @@ public sealed class PaymentAllocationForm : Form
             if (profitIds.Count > 0)
             {
                 SchemaTable profits = DelegateBridge.ConvertBytePayloadToSchemaTable(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                if (profits.GetMode() != ResultCode.Success.OK)
+                if (profits.GetMode() != ResultCode.Success)
                 {
                     AppContext.ShowError(profits.GetDescription());
                     return;
@@ -1481,7 +1481,7 @@ public sealed class PaymentAllocationForm : Form
             // The save happens only after all the catalog checks. Only then is TransfersSaved set,
             // which is what TryEditSelection returns to its caller.
             SavedState saveResult = DelegateBridge.ConvertItemListRecordToSavedState(new ItemListRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), schedule.ToArray(), record_pb.qgj()));
-            if (saveResult.GetMode() != ResultCode.Success.OK)
+            if (saveResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(saveResult.GetDescription());
                 return;
@@ -1602,7 +1602,7 @@ public sealed class PaymentAllocationForm : Form
                 return;
             }
             RecordWithItems saved = DelegateBridge.ConvertListPacketToRecordWithItems(new ListPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record_pb.qgj(), entries.ToArray()));
-            if (saved.GetMode() != ResultCode.Success.OK)
+            if (saved.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(saved.GetDescription());
                 return;

@@ -76,7 +76,7 @@ public sealed class ResultsDialog : Form
             // The cell values must follow the column order: date, target title, then name.
             dgvResults.Rows.Add(
                 target.GetTarget().GetDate().ToString(UiText.GetDateFormat()),
-                target.GetTarget().GetTitle(),
+                target.GetTarget().GetName(),
                 target.GetName());
         }
     }

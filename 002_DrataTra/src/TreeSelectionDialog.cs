@@ -75,7 +75,7 @@ internal sealed partial class TreeSelectionDialog : Form
             {
                 EditMode2 statementStatus;
 
-                if (AppContext.GetSession().IgnoreStatementStatuses)
+                if (AppContext.GetSession().IsSuperUser())
                 {
                     // With statuses ignored, every statement is shown and tagged as EditAndReady,
                     // and the status dictionary is not consulted.
@@ -135,7 +135,7 @@ internal sealed partial class TreeSelectionDialog : Form
         }
 
         // Preenche o dicionário de status dos extratos para associar id/status com rapidez
-        foreach (SlotRange status in AppContext.GetSession().StatementStatuses)
+        foreach (SlotRange status in AppContext.GetSession().GetSlotRanges())
         {
             // Fills the dictionary before the tree is built, since addChildNodes reads it; a
             // repeated index keeps the last status.
