@@ -8,6 +8,14 @@ using TortaRo.Common;
 public sealed partial class EntryForm : Form
 {
   /// <summary>
+  /// The entries whose categories the detail tree shows: those that are not hidden.
+  /// </summary>
+  private bool includeEntry(ExtendedRecord2 entry)
+  {
+    return !entry.GetHidden();
+  }
+
+  /// <summary>
   /// Pushes one amount into the cached item for an id and then down its detail chain; ids with no
   /// cached item are ignored, so nothing is applied before the item rows are built.
   /// </summary>
@@ -269,7 +277,7 @@ public sealed partial class EntryForm : Form
         this.account.AddBrowseRequested(new EventHandler((obj0, obj1) =>
         {
           bool VEEstValide = false;
-          TreeNode3 affectation = PartyLookup.Browse(this.account.GetSelectedId(), null, out VEEstValide, this.currentParent == null ? null : this.currentParent.Context);
+          TreeNode3 affectation = RecordPicker.Browse(this.account.GetSelectedId(), null, out VEEstValide, this.currentParent == null ? null : this.currentParent.Context);
           // Cancelling the lookup leaves the current account; a confirmed null selection clears
           // it.
           if (!VEEstValide)

@@ -719,7 +719,7 @@ public sealed partial class EntryForm : Form
 		else
 			categoryId = agreement.GetFilter().GetOrdinal();
 
-		bool picked = ItemPicker.Pick(out selectedId, currentParent == null ? null : currentParent.Context, new int?(categoryId));
+		bool picked = RecordPicker.Pick(out selectedId, currentParent == null ? null : currentParent.Context, new int?(categoryId));
 		if (!picked)
 			return;
 

@@ -23,7 +23,7 @@ public sealed partial class EntryForm: Form
 		if (docType == null) return null;
 		
 		// Read the configuration
-		ExtendedRecord conf = DelegateBridge.LoadSettings(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), docType.GetId()));
+		ExtendedRecord conf = DelegateBridge.ConvertVersionedRecordToExtendedRecordAlt(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), docType.GetId()));
 		if (conf.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(conf.GetDescription());
@@ -325,7 +325,7 @@ public sealed partial class EntryForm: Form
 		if (docType == null) return;
 		
 		// Read the configuration
-		ExtendedRecord conf = DelegateBridge.LoadSettings(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), docType.GetId()));
+		ExtendedRecord conf = DelegateBridge.ConvertVersionedRecordToExtendedRecordAlt(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), docType.GetId()));
 		if (conf.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(conf.GetDescription());
@@ -549,7 +549,7 @@ public sealed partial class EntryForm: Form
 		}
 		else
 		{
-			model = DelegateBridge.LoadData(new PrioritizedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short) d.Value.Year, (byte) d.Value.Month, false, false));
+			model = DelegateBridge.ConvertPrioritizedRecordToDataModel(new PrioritizedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short) d.Value.Year, (byte) d.Value.Month, false, false));
 		}
 		if (model.GetMode() != ResultCode.Success) { AppContext.ShowError(model.GetDescription()); return; }
 		

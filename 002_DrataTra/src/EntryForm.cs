@@ -622,7 +622,7 @@ public sealed partial class EntryForm : Form
 			form.Activate();
 			return;
 		}
-		snapshot = DelegateBridge.OpenDocument(new PrioritizedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId(), request.IsEnabled(), false));
+		snapshot = DelegateBridge.ConvertPrioritizedRecord2ToRecordSnapshot(new PrioritizedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId(), request.IsEnabled(), false));
 		if (snapshot.GetMode() != 0)
 		{
 			AppContext.ShowError(snapshot.GetDescription());

@@ -75,7 +75,7 @@ public sealed class PageSelectionForm : Form
 
 	public static ExtendedRecord2[] SelectPages(int direction, string title, int count, DateTime date)
 	{
-		CatalogRequest2 request = dq.cmd(PayDirectionConverter.ToPayDirection(direction), count);
+		CatalogRequest2 request = CreateRequest(PayDirectionConverter.ToPayDirection(direction), count);
 		if (request == null)
 		{
 			return null;
@@ -96,6 +96,25 @@ public sealed class PageSelectionForm : Form
 			}
 			return form.selectedItems;
 		}
+	}
+
+	/// <summary>
+	/// The open items of one pay direction over the budget accounts of every item, for the month,
+	/// leaving out the document with the given number.
+	/// </summary>
+	private static CatalogRequest2 CreateRequest(TortaRo.Common.FMAPayDirection direction, int documentNumber)
+	{
+		CatalogRequest2 request = new CatalogRequest2();
+		request.revision = AppContext.GetSession().GetLimit();
+		request.payload = AppContext.GetSession().GetOwnerId();
+		request.paymentDirection = direction;
+		request.payDirection = direction;
+		request.accountKind = PaymentKind.Budget;
+		request.itemIdFrom = 0;
+		request.itemIdTo = int.MaxValue;
+		request.period = (int)TortaRo.Common.PeriodType.Month;
+		request.applicationId = documentNumber;
+		return request;
 	}
 
 	private void LoadDocument(TableDocument document, string title, int count, DateTime date)

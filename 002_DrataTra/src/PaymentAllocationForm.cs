@@ -824,7 +824,7 @@ public sealed class PaymentAllocationForm : Form
         siteColumn.ValueMember = ResourceStore.ResolveString(-415588661);
         siteColumn.ValueType = typeof(int);
         grdVwClnRecords.Columns.Insert(1, siteColumn);
-        Text = string.Format(UiText.gte(), argCatrecord.qgk(), argCatrecord.qgl().ToShortDateString());
+        Text = string.Format(UiText.gte(), argCatrecord.qgk(), argCatrecord.GetDate().ToShortDateString());
 
         foreach (ExtendedRecord2 transferItem in argRecords)
         {
@@ -836,7 +836,7 @@ public sealed class PaymentAllocationForm : Form
             tRow.Cells[clnFlagged.Index].Value = transferItem.GetFlagged() ? UiText.hhj() : UiText.gpa();
             // Every row starts on the document date. The user can change it, and
             // btnSendPackage_Click then uses the cell value.
-            tRow.Cells[clnDate.Index].Value = argCatrecord.qgl();
+            tRow.Cells[clnDate.Index].Value = argCatrecord.GetDate();
             tRow.Cells[clnSource.Index].Value = transferItem.GetTitle();
             tRow.Cells[clnAccount.Index].Value = transferItem.GetName();
             tRow.Cells[clnObject.Index].Value = transferItem.GetKey();
@@ -1062,7 +1062,7 @@ public sealed class PaymentAllocationForm : Form
     public static ExtendedRecord2[] PickEntries(DocumentHeader argTransfer, string argProfitName, int argProfitID)
     {
         // Cancelling the date picker returns null without calling the server.
-        DateTime? pickedDate = DatePickerDialog.PickDate(argTransfer.qgl());
+        DateTime? pickedDate = DatePickerDialog.PickDate(argTransfer.GetDate());
         if (!pickedDate.HasValue) return null;
 
         bool expOrIncom = false;
@@ -1565,7 +1565,7 @@ public sealed class PaymentAllocationForm : Form
             {
                 // The document date is used unless the date column is shown and the row's cell
                 // holds a real DateTime.
-                DateTime date = record_pb.qgl();
+                DateTime date = record_pb.GetDate();
                 if (useCalendar)
                 {
                     object dateValue = row.Cells[clnDate.Index].Value;
@@ -1617,7 +1617,7 @@ public sealed class PaymentAllocationForm : Form
                 {
                     // Results combine the server-assigned values (version, titles, caption,
                     // subtitle, footer) with the values the user entered for that row.
-                    result.Add(new ExtendedRecord2(savedItem.GetVersion(), entry.ttu(), record_pb.qgl(), entry.ttw(),
+                    result.Add(new ExtendedRecord2(savedItem.GetVersion(), entry.ttu(), record_pb.GetDate(), entry.ttw(),
                         savedItem.GetTitle(), entry.ttx(), entry.tty(), entry.ttz(), entry.tua(), entry.tub(),
                         record_pb.qgj(), entry.tuc(), savedItem.GetCaption(), entry.tud(), savedItem.GetSubtitle(),
                         true, entry.ttt(), savedItem.GetFooter()));
@@ -1791,7 +1791,7 @@ public sealed class PaymentAllocationForm : Form
             }
             if (e.ColumnIndex == profitColumn.Index)
             {
-                ItemDetails profit = CategoryLookup.zzf(product.GetRank(), null, out changed);
+                ItemDetails profit = CategoryLookup.SelectItem(product.GetRank(), null, out changed);
                 if (changed)
                 {
                     // Clearing the category falls back to the default name and ID instead of

@@ -25,6 +25,22 @@ internal sealed class TableDefinition5 : ItemBase
         this.firstarray = firstarray;
     }
 
+    /// <summary>
+    /// Returns the items (agreements).
+    /// </summary>
+    public ErrorDetail[] GetItems()
+    {
+        return this.secondarray;
+    }
+
+    /// <summary>
+    /// Returns the groups the items belong to.
+    /// </summary>
+    public TreeNode3[] GetGroups()
+    {
+        return this.firstarray;
+    }
+
     public override ViewMode2 Cardinality
     {
         get { return ViewMode2.Single; }

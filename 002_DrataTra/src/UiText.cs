@@ -84,6 +84,7 @@ internal class UiText {
     public static string Caption() { return "Caption"; }
     public static string CatalogRecordTitle() { return "CatalogRecordTitle"; }
     public static string Category() { return "Category"; }
+    public static string CategoryLookupTitle() { return "CategoryLookupTitle"; }
     public static string CategoryRequired() { return "CategoryRequired"; }
     public static string CategoryTotalOfBudget() { return "CategoryTotalOfBudget"; }
     public static string CategoryTotalOfSelection() { return "CategoryTotalOfSelection"; }
@@ -213,8 +214,13 @@ internal class UiText {
     public static string FRCNameProp() { return "FRCNameProp"; }
     public static string FileEncodingLabel() { return "FileEncodingLabel"; }
     public static string FileEncodingUnsupported() { return "FileEncodingUnsupported"; }
+    public static string FileLineDateOutOfRange() { return "FileLineDateOutOfRange"; }
     public static string FileLineFieldsCount() { return "FileLineFieldsCount"; }
+    public static string FileLineInvalidDate() { return "FileLineInvalidDate"; }
+    public static string FileLineInvalidNumber() { return "FileLineInvalidNumber"; }
+    public static string FileLineInvalidValue() { return "FileLineInvalidValue"; }
     public static string FileLineMalformedFormatCsv() { return "FileLineMalformedFormatCsv"; }
+    public static string FileLineUnknownValue() { return "FileLineUnknownValue"; }
     public static string FinSrcDetailLabel() { return "FinSrcDetailLabel"; }
     public static string FinSrcLabel() { return "FinSrcLabel"; }
     public static string Find() { return "Find"; }
@@ -441,6 +447,7 @@ internal class UiText {
     public static string ProfileColumn() { return "ProfileColumn"; }
     public static string ProfileFormat() { return "ProfileFormat"; }
     public static string ProfileLabel() { return "ProfileLabel"; }
+    public static string ProfilePickerTitle() { return "ProfilePickerTitle"; }
     public static string ProfilesPrintTitleFormat() { return "ProfilesPrintTitleFormat"; }
     public static string ProfilesTab() { return "ProfilesTab"; }
     public static string ProjectNameProp() { return "ProjectNameProp"; }
@@ -453,6 +460,7 @@ internal class UiText {
     public static string RecLimitLabel() { return "RecLimitLabel"; }
     public static string RecordEditorTitle() { return "RecordEditorTitle"; }
     public static string RecordFormTitle() { return "RecordFormTitle"; }
+    public static string RecordPickerTitle() { return "RecordPickerTitle"; }
     public static string RefreshConfirmFormat() { return "RefreshConfirmFormat"; }
     public static string RefreshItemText() { return "RefreshItemText"; }
     public static string ReloginQuestion() { return "ReloginQuestion"; }
