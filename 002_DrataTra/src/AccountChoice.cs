@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-public sealed class AccountChoice
+public sealed class AccountChoice : StatefulRecordBase
 {
     internal int id;
     internal string name;
@@ -308,9 +308,9 @@ public sealed class AccountChoice
     /// <summary>
     /// Returns the identifier.
     /// </summary>
-    public int? GetIdentifier()
+    public override int GetIdentifier()
     {
-        return this.identifier;
+        return this.id;
     }
 
     /// <summary>
@@ -335,6 +335,26 @@ public sealed class AccountChoice
     public string GetComment()
     {
         return this.comment;
+    }
+
+    public override int? GetMaxRows()
+    {
+        return this.aavfValue;
+    }
+
+    public override void SetMaxRows(int? value)
+    {
+        this.aavfValue = value;
+    }
+
+    public override TreeItem GetSource()
+    {
+        return this.aauo;
+    }
+
+    public override void SetSource(TreeItem source)
+    {
+        this.aauo = (NavigationNode)source;
     }
 
     /// <summary>

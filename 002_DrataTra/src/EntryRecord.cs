@@ -16,12 +16,11 @@ internal sealed class EntryRecord : BinaryPayload2
     internal string tubValue;
     internal bool valueValue;
     internal int? reorderlevel;
-    internal int value10;
+    internal int? value10;
     internal bool value11;
     internal int itemId;
     internal int connectionId;
     internal int ttwValue;
-    internal int tucValue;
     internal int tudValue;
     internal int criteriaId;
     internal int configId;
@@ -54,7 +53,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public EntryRecord(int ttuValue, int tttValue, int? maxquantity, decimal ttxValue, decimal ttyValue, string ttzValue, string tuaValue, string tubValue, bool valueValue, int? reorderlevel, int value10, bool value11, int itemId, int connectionId)
+    public EntryRecord(int ttuValue, int tttValue, int? maxquantity, decimal ttxValue, decimal ttyValue, string ttzValue, string tuaValue, string tubValue, bool valueValue, int? reorderlevel, int? value10, bool value11, int itemId, int connectionId)
     {
         this.ttuValue = ttuValue;
         this.tttValue = tttValue;
@@ -155,9 +154,9 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Returns the tuc value.
     /// </summary>
-    public int tuc()
+    public bool tuc()
     {
-        return this.tucValue;
+        return this.valueValue;
     }
 
     /// <summary>
@@ -223,12 +222,11 @@ internal sealed class EntryRecord : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.tubValue);
         writer.Write(this.valueValue);
         BinaryFieldIO.WriteNullableInt(writer, this.reorderlevel);
-        writer.Write(this.value10);
+        BinaryFieldIO.WriteNullableInt(writer, this.value10);
         writer.Write(this.value11);
         writer.Write(this.itemId);
         writer.Write(this.connectionId);
         writer.Write(this.ttwValue);
-        writer.Write(this.tucValue);
         writer.Write(this.tudValue);
         writer.Write(this.criteriaId);
         writer.Write(this.configId);
@@ -270,12 +268,11 @@ internal sealed class EntryRecord : BinaryPayload2
         result.tubValue = BinaryFieldIO.ReadString(reader);
         result.valueValue = reader.ReadBoolean();
         result.reorderlevel = BinaryFieldIO.ReadNullableInt(reader);
-        result.value10 = reader.ReadInt32();
+        result.value10 = BinaryFieldIO.ReadNullableInt(reader);
         result.value11 = reader.ReadBoolean();
         result.itemId = reader.ReadInt32();
         result.connectionId = reader.ReadInt32();
         result.ttwValue = reader.ReadInt32();
-        result.tucValue = reader.ReadInt32();
         result.tudValue = reader.ReadInt32();
         result.criteriaId = reader.ReadInt32();
         result.configId = reader.ReadInt32();

@@ -558,7 +558,7 @@ public sealed class PaymentAllocationForm : Form
         if (objectsData != null)
         {
             cacheObject = new Dictionary<string, ReportRow>();
-            rescanData(objectsData.nwf(), objectsData.nwe());
+            rescanData(objectsData.GetTreeNodes(), objectsData.GetRows());
         }
         if (profitsData != null)
         {
@@ -1438,7 +1438,7 @@ public sealed class PaymentAllocationForm : Form
                     AppContext.ShowError(objects.GetDescription());
                     return;
                 }
-                Dictionary<int, StatefulRecordBase> objectIndex = rescanPackageSourceDataCache(objects.GetItems(), objects.nwe());
+                Dictionary<int, StatefulRecordBase> objectIndex = rescanPackageSourceDataCache(objects.GetTreeNodes(), objects.GetRows());
                 Dictionary<int, string> missingObjects = new Dictionary<int, string>(objectIds.Count);
                 foreach (int id in objectIds.Keys)
                 {
