@@ -885,7 +885,6 @@ public sealed class PaymentAllocationForm : Form
     {
         // The sources are loaded before the form is created. Any server error is shown and ends
         // the call with false, so no dialog appears.
-        abw.qao();
         NestedGraphRecord IDSources = DelegateBridge.ConvertChunkBlobToNestedGraphRecord(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (IDSources.GetMode() != ResultCode.Success)
         {

@@ -23,7 +23,7 @@ internal sealed class ProfilePicker : LookupPickerForm
     protected override string GetRowText(NodeBase node)
     {
         HierarchyNode group = node as HierarchyNode;
-        return group != null ? group.GetLabel() : ((ValidatedValue)node).GetLabel();
+        return group != null ? group.GetCode() : ((ValidatedValue)node).GetLabel();
     }
 
     /// <summary>
