@@ -157,6 +157,17 @@ public sealed partial class EntryForm: Form
 		}
 		
 		// Parse document
+		return ParseEntries(reader, conf.GetData(), columns, count);
+	}
+
+	/// <summary>Parses the text of an entry file with the configured columns.</summary>
+	/// <param name="reader">The whole file.</param>
+	/// <param name="options">The import profile: delimiter and header lines.</param>
+	/// <param name="columns">The configured columns, applied in order to each line.</param>
+	/// <param name="count">The number of fields every line must have at least.</param>
+	/// <returns>The read entries, or <c>null</c> on error (which is shown).</returns>
+	internal static List<OrderLine> ParseEntries(string reader, DetailRecord options, List<ColumnImporter> columns, int count)
+	{
 		List<OrderLine> list = new List<OrderLine>();
 		using (StringReader sr = new StringReader(reader))
 		using (Microsoft.VisualBasic.FileIO.TextFieldParser p = new Microsoft.VisualBasic.FileIO.TextFieldParser(sr))
@@ -164,7 +175,7 @@ public sealed partial class EntryForm: Form
 			p.TextFieldType = Microsoft.VisualBasic.FileIO.FieldType.Delimited;
 			// The delimiter comes from the same stored setting the export writes between fields,
 			// so an exported file can be read back with the same layout.
-			p.SetDelimiters(new string[] { conf.GetData().GetOwner() });
+			p.SetDelimiters(new string[] { options.GetOwner() });
 			// Quoted fields are allowed because the export wraps every field in double quotes.
 			p.HasFieldsEnclosedInQuotes = true;
 			p.TrimWhiteSpace = true;
@@ -182,7 +193,7 @@ public sealed partial class EntryForm: Form
 					// numbered below the configured weight are skipped as header lines. For
 					// example, a weight of 3 skips the first two records, and a weight of 0 or 1
 					// skips none.
-					if (lineNumber >= conf.GetData().GetWeight())
+					if (lineNumber >= options.GetWeight())
 					{
 						// A short line stops the whole import; no partial list is returned.
 						if (fields.Length < count)

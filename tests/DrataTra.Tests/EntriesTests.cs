@@ -1,0 +1,300 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DrataTra.Tests
+{
+    /// <summary>
+    /// The entry, payment and payment register screens opened from their start in local mode: each
+    /// load goes through DelegateBridge and the wait dialog to RecordService and comes back with the
+    /// database's error for its hidden SQL, which the screen shows. The column importers read lines
+    /// the tests write.
+    /// </summary>
+    public class EntriesTests
+    {
+        private const int UserId = 31;
+        private const int ListingId = 4;
+        private static readonly byte[] Token = new byte[] { 2, 7, 1, 8, 2 };
+
+        /// <summary>
+        /// Local mode as MainForm.Shell sets it up on a new database file, with a logged-in
+        /// administrator who may edit the test listing, registered in RecordService as login
+        /// leaves it. Returns the service facade local mode talks to.
+        /// </summary>
+        private static object StartLocalSession()
+        {
+            DbHelper helper = new DbHelper();
+            helper.SetConnectionString("Data Source=" + Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
+            DelegateBridge.SetDelay(helper, 5, TimeSpan.FromMinutes(1));
+            object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            object facade = typeof(NetworkFacade).GetField("theDriver", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(network);
+            object query = typeof(ServiceFacade).GetField("queryFacade", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(facade);
+            RecordService service = (RecordService)typeof(QueryFacade).GetField("service", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(query);
+
+            Account account = new Account();
+            account.id = UserId;
+            account.login = "entries";
+            account.administrator = true;
+            account.ownerId = Token;
+            account.slotRanges = new SlotRange[] { new SlotRange(ListingId, EditMode2.Edit, EditMode2.Edit) };
+            RecordService.UserSession session = new RecordService.UserSession(account);
+            session.SetSendBuffer(new byte[64]);
+            session.SetReceiveBuffer(Token);
+            session.SetAuthenticated(true);
+            session.SetState(RecordService.SessionState.In);
+            ConcurrentDictionary<int, RecordService.UserSession> sessions = (ConcurrentDictionary<int, RecordService.UserSession>)typeof(RecordService).GetField("sessionsById", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service);
+            sessions[UserId] = session;
+            AppContext.SetSession(account);
+            return facade;
+        }
+
+        /// <summary>
+        /// Runs the action while a timer answers each modal window it opens (message boxes,
+        /// pickers, dialogs) except the wait dialog: answer picks the result (Cancel when it
+        /// returns null). Returns the texts each window held, in the order they were shown.
+        /// </summary>
+        private static List<string> RunAnsweringDialogs(Action action, Func<Form, DialogResult?> answer = null)
+        {
+            List<string> shown = new List<string>();
+            Timer timer = new Timer();
+            timer.Interval = 200;
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (!form.Modal || form is BusyForm)
+                    {
+                        continue;
+                    }
+                    shown.Add(DescribeDialog(form));
+                    DialogResult? result = answer != null ? answer(form) : null;
+                    form.DialogResult = result ?? DialogResult.Cancel;
+                    form.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+            return shown;
+        }
+
+        /// <summary>
+        /// The window's title and every string it holds (a message box keeps its text in a field).
+        /// </summary>
+        private static string DescribeDialog(Form form)
+        {
+            List<string> texts = new List<string>();
+            texts.Add(form.Text);
+            for (Type type = form.GetType(); type != typeof(Form); type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                {
+                    if (field.FieldType == typeof(string) && field.GetValue(form) != null)
+                    {
+                        texts.Add((string)field.GetValue(form));
+                    }
+                }
+            }
+            return string.Join("\n", texts);
+        }
+
+        /// <summary>
+        /// Stands between DelegateBridge and the service: the import profiles come from the test,
+        /// every other request goes on to the service.
+        /// </summary>
+        private sealed class ProfilesGateway : RealProxy
+        {
+            private readonly object service;
+            private readonly TableSchema profiles;
+
+            public ProfilesGateway(object service, TableSchema profiles) : base(typeof(IQueryGateway))
+            {
+                this.service = service;
+                this.profiles = profiles;
+            }
+
+            public override IMessage Invoke(IMessage message)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)message;
+                if (call.MethodName == "ExchangeOpcode225")
+                {
+                    return new ReturnMessage(this.profiles, null, 0, call.LogicalCallContext, call);
+                }
+                object reply = call.MethodBase.Invoke(this.service, call.Args);
+                return new ReturnMessage(reply, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        /// <summary>
+        /// An import profile with the code in field 1, the price in field 2, the quantity in field
+        /// 3 and the note in field 4, fields separated by ';' and no header line.
+        /// </summary>
+        private static DetailRecord Profile()
+        {
+            return new DetailRecord(true, "profile", 0, null, null, null, null, 1, ";", null, null, null, CodePage.UTF8,
+                1, 0, 3, 2, 0, 0, 0, 0, 0, 0, 4, null, 0, false);
+        }
+
+        private static List<ColumnImporter> Columns(DetailRecord profile)
+        {
+            return new List<ColumnImporter>
+            {
+                new IdColumnImporter(profile.GetWidth(), profile),
+                new TextColumnImporter(profile.GetDepth(), profile),
+                new NumberColumnImporter(profile.GetOffset(), profile),
+                new NoteColumnImporter(profile.GetEnd(), profile)
+            };
+        }
+
+        [Fact]
+        public void ColumnImportersReadAGoodLine()
+        {
+            DetailRecord profile = Profile();
+
+            List<OrderLine> lines = EntryForm.ParseEntries("\"A-17\";\"12\";\"4\";\"paid\"\r\n", profile, Columns(profile), 4);
+
+            Assert.Single(lines);
+            Assert.Equal("A-17", lines[0].Code);
+            Assert.Equal(12m, lines[0].Price);
+            Assert.Equal(4m, lines[0].Quantity);
+            Assert.Equal(48m, lines[0].Total);
+            Assert.Equal("paid", lines[0].Note);
+        }
+
+        [Fact]
+        public void LineWithTooFewFieldsIsRejected()
+        {
+            DetailRecord profile = Profile();
+            List<OrderLine> lines = new List<OrderLine>();
+
+            List<string> shown = RunAnsweringDialogs(() => lines = EntryForm.ParseEntries("\"A-17\";\"12\";\"4\";\"paid\"\r\n\"A-18\";\"5\"\r\n", profile, Columns(profile), 4));
+
+            Assert.Null(lines);
+            Assert.Single(shown);
+            Assert.Contains(UiText.FileLineFieldsCount(), shown[0]);
+        }
+
+        [Fact]
+        public void ImportAsksForTheDocumentTypeAndLoadsItsSettings()
+        {
+            object service = StartLocalSession();
+            TableSchema profiles = new TableSchema(ResultCode.Success, null, new ValidatedValue[] { new ValidatedValue(7, "bank", null, null, null, false) }, new HierarchyNode[0]);
+            object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            FieldInfo driver = typeof(NetworkFacade).GetField("theDriver", BindingFlags.NonPublic | BindingFlags.Instance);
+            driver.SetValue(network, new ProfilesGateway(service, profiles).GetTransparentProxy());
+            List<OrderLine> lines = new List<OrderLine>();
+
+            List<string> shown = RunAnsweringDialogs(() => lines = EntryForm.ImportEntriesFromFile(null, null), form =>
+            {
+                if (!(form is ProfilePicker))
+                {
+                    return null;
+                }
+                RecordGrid grid = (RecordGrid)typeof(CatalogPickerForm).GetField("Grid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                grid.SetCurrentCell(grid.GetRootRows()[0].GetCells()[0]);
+                return DialogResult.OK;
+            });
+
+            ExtendedRecord settings = DelegateBridge.ConvertVersionedRecordToExtendedRecordAlt(new VersionedRecord(UserId, Token, 7));
+            Assert.Null(lines);
+            Assert.Equal(ResultCode.DBAccessError, settings.GetMode());
+            Assert.Equal(2, shown.Count);
+            Assert.Contains(UiText.ProfilePickerTitle(), shown[0]);
+            Assert.Contains(settings.GetDescription(), shown[1]);
+        }
+
+        [Fact]
+        public void EntryDocumentsLoadComeBackWithTheDatabaseError()
+        {
+            StartLocalSession();
+            AppointmentRecord record = new AppointmentRecord(9, "document", new DateTime(2015, 11, 3), false, 0, null, null, null, null, null, null, null);
+
+            List<string> queue = RunAnsweringDialogs(EntryForm.openCurrentDocument);
+            List<string> document = RunAnsweringDialogs(() => EntryForm.openDocument(new OpenRequest(record, true, null)));
+
+            EntryListResponse documents = DelegateBridge.ConvertSizedMessageToEntryListResponse(new SizedMessage(UserId, Token, 0, int.MaxValue));
+            RecordSnapshot snapshot = DelegateBridge.ConvertPrioritizedRecord2ToRecordSnapshot(new PrioritizedRecord2(UserId, Token, 9, true, false));
+            Assert.Equal(ResultCode.DBAccessError, documents.GetMode());
+            Assert.Equal(ResultCode.DBAccessError, snapshot.GetMode());
+            Assert.Single(queue);
+            Assert.Contains(documents.GetDescription(), queue[0]);
+            Assert.Single(document);
+            Assert.Contains(snapshot.GetDescription(), document[0]);
+            Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form is EntryForm);
+        }
+
+        [Fact]
+        public void EntryPickersLoadComeBackWithTheDatabaseError()
+        {
+            StartLocalSession();
+            bool accepted = true;
+            bool confirmed = true;
+
+            List<string> categories = RunAnsweringDialogs(() => CategoryLookup.SelectItem(null, null, out accepted));
+            List<string> agreements = RunAnsweringDialogs(() => RecordPicker.Pick(null, null, out confirmed, null, null));
+
+            Assert.False(accepted);
+            Assert.False(confirmed);
+            Assert.Single(categories);
+            Assert.Single(agreements);
+        }
+
+        [Fact]
+        public void PaymentScreensLoadComeBackWithTheDatabaseError()
+        {
+            StartLocalSession();
+            bool edited = true;
+            bool allocated = true;
+            DocumentHeader header = new DocumentHeader(true, null, 9, "9", new DateTime(2015, 11, 3), false, 1, null, null, null);
+
+            List<string> payment = RunAnsweringDialogs(() => edited = PaymentEntryDialog.EditById(9));
+            List<string> allocation = RunAnsweringDialogs(() => allocated = PaymentAllocationForm.TryEditSelection(header, new ExtendedRecord2[0]));
+
+            GroupNode2 reply = DelegateBridge.ConvertVersionedMessageToGroupNode2(new VersionedMessage(UserId, Token, 9));
+            Assert.False(edited);
+            Assert.False(allocated);
+            Assert.Equal(ResultCode.DBAccessError, reply.GetMode());
+            Assert.Single(payment);
+            Assert.Contains(reply.GetDescription(), payment[0]);
+            Assert.Single(allocation);
+        }
+
+        [Fact]
+        public void PaymentRegisterScreensLoadComeBackWithTheDatabaseError()
+        {
+            StartLocalSession();
+            Listing listing = new Listing(ListingId, "listing", null, null, null, null, null, null, true);
+            PageRecord page = new PageRecord(3, "page", null, null, null, null, true);
+            SearchCriteria2 picked = new SearchCriteria2();
+            ExtendedRecord2[] pages = new ExtendedRecord2[0];
+
+            List<string> registers = RunAnsweringDialogs(() => picked = TreeSelectionDialog.ShowAndPick());
+            List<string> categories = RunAnsweringDialogs(() => ItemPickerForm.ShowSingleton(listing, page, false));
+            List<string> open = RunAnsweringDialogs(() => pages = PageSelectionForm.SelectPages(1, "document", 9, new DateTime(2015, 11, 3)));
+
+            TableDefinition4 reply = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(UserId, Token));
+            Assert.Null(picked);
+            Assert.Null(pages);
+            Assert.Equal(ResultCode.DBAccessError, reply.GetMode());
+            Assert.Single(registers);
+            Assert.Contains(reply.GetDescription(), registers[0]);
+            Assert.Single(categories);
+            Assert.Single(open);
+            Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form is ItemPickerForm);
+        }
+    }
+}
