@@ -20,12 +20,12 @@ internal sealed class EntryRecord : BinaryPayload2
     internal bool value11;
     internal int itemId;
     internal int connectionId;
-    internal int ttwValue;
-    internal int tudValue;
-    internal int criteriaId;
-    internal int configId;
+    internal int? ttwValue;
+    internal int? tudValue;
+    internal int? criteriaId;
+    internal int? configId;
     internal int key;
-    internal int ttvValue;
+    internal int? ttvValue;
     internal int ckuValue;
     internal bool IsChecked;
     internal int Id;
@@ -146,7 +146,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Returns the ttw value.
     /// </summary>
-    public int ttw()
+    public int? ttw()
     {
         return this.ttwValue;
     }
@@ -162,7 +162,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Returns the tud value.
     /// </summary>
-    public int tud()
+    public int? tud()
     {
         return this.tudValue;
     }
@@ -170,7 +170,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Returns the criteria id.
     /// </summary>
-    public int GetCriteriaId()
+    public int? GetCriteriaId()
     {
         return this.criteriaId;
     }
@@ -178,7 +178,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Returns the config id.
     /// </summary>
-    public int GetConfigId()
+    public int? GetConfigId()
     {
         return this.configId;
     }
@@ -194,7 +194,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Returns the ttv value.
     /// </summary>
-    public int ttv()
+    public int? ttv()
     {
         return this.ttvValue;
     }
@@ -226,12 +226,12 @@ internal sealed class EntryRecord : BinaryPayload2
         writer.Write(this.value11);
         writer.Write(this.itemId);
         writer.Write(this.connectionId);
-        writer.Write(this.ttwValue);
-        writer.Write(this.tudValue);
-        writer.Write(this.criteriaId);
-        writer.Write(this.configId);
+        BinaryFieldIO.WriteNullableInt(writer, this.ttwValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.tudValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.criteriaId);
+        BinaryFieldIO.WriteNullableInt(writer, this.configId);
         writer.Write(this.key);
-        writer.Write(this.ttvValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.ttvValue);
         writer.Write(this.ckuValue);
         writer.Write(this.IsChecked);
         writer.Write(this.Id);
@@ -272,12 +272,12 @@ internal sealed class EntryRecord : BinaryPayload2
         result.value11 = reader.ReadBoolean();
         result.itemId = reader.ReadInt32();
         result.connectionId = reader.ReadInt32();
-        result.ttwValue = reader.ReadInt32();
-        result.tudValue = reader.ReadInt32();
-        result.criteriaId = reader.ReadInt32();
-        result.configId = reader.ReadInt32();
+        result.ttwValue = BinaryFieldIO.ReadNullableInt(reader);
+        result.tudValue = BinaryFieldIO.ReadNullableInt(reader);
+        result.criteriaId = BinaryFieldIO.ReadNullableInt(reader);
+        result.configId = BinaryFieldIO.ReadNullableInt(reader);
         result.key = reader.ReadInt32();
-        result.ttvValue = reader.ReadInt32();
+        result.ttvValue = BinaryFieldIO.ReadNullableInt(reader);
         result.ckuValue = reader.ReadInt32();
         result.IsChecked = reader.ReadBoolean();
         result.Id = reader.ReadInt32();

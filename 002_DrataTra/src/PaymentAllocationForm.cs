@@ -1437,7 +1437,7 @@ public sealed class PaymentAllocationForm : Form
                     AppContext.ShowError(objects.GetDescription());
                     return;
                 }
-                Dictionary<int, StatefulRecordBase> objectIndex = rescanPackageSourceDataCache(objects.GetTreeNodes(), objects.GetRows());
+                Dictionary<int, StatefulRecordBase> objectIndex = rescanPackageSourceDataCache(objects.GetItems(), objects.GetRows());
                 Dictionary<int, string> missingObjects = new Dictionary<int, string>(objectIds.Count);
                 foreach (int id in objectIds.Keys)
                 {
