@@ -886,12 +886,12 @@ public sealed partial class BudgetForm
         List<DataRow> addedRows = new List<DataRow>();
         foreach (EntryResult newItem in newItems)
         {
-            int addressingCode = newItem.GetCount();
-            string address = newItem.GetKind();
+            int addressingCode = newItem.vzi();
+            string address = newItem.vzj();
 
             // An entry whose code is not known in this form falls back to the form's default code
             // and text.
-            if (this.RowsByYear.ContainsKey(newItem.GetCount()) == false)
+            if (this.RowsByYear.ContainsKey(newItem.vzi()) == false)
             {
                 addressingCode = this.ValidationCode;
                 address = this.ValidationText;
@@ -901,17 +901,17 @@ public sealed partial class BudgetForm
 
             DataTable table = queryHelper.GetTable();
             DataRow dataRow = table.NewRow();
-            dataRow[ResourceStore.ResolveString(-415535375)] = newItem.GetReference();
-            dataRow[ResourceStore.ResolveString(-415531013)] = newItem.GetStatus();
-            dataRow[ResourceStore.ResolveString(-415531220)] = newItem.GetLimit() ?? -1;
-            dataRow[ResourceStore.ResolveString(-415611920)] = newItem.GetName();
-            dataRow[ResourceStore.ResolveString(-415531041)] = newItem.GetAmount();
-            dataRow[ResourceStore.ResolveString(-415531031)] = newItem.GetBalance();
+            dataRow[ResourceStore.ResolveString(-415535375)] = newItem.vze();
+            dataRow[ResourceStore.ResolveString(-415531013)] = newItem.vzf();
+            dataRow[ResourceStore.ResolveString(-415531220)] = newItem.vyy() ?? -1;
+            dataRow[ResourceStore.ResolveString(-415611920)] = newItem.vyz();
+            dataRow[ResourceStore.ResolveString(-415531041)] = newItem.vza();
+            dataRow[ResourceStore.ResolveString(-415531031)] = newItem.vzb();
             dataRow[ResourceStore.ResolveString(-415531201)] = addressingCode;
             dataRow[ResourceStore.ResolveString(-415602088)] = address;
-            dataRow[ResourceStore.ResolveString(-415531057)] = newItem.GetGroupId() ?? -1;
-            dataRow[ResourceStore.ResolveString(-415539141)] = newItem.GetKey();
-            dataRow[ResourceStore.ResolveString(-415593741)] = newItem.GetLabel();
+            dataRow[ResourceStore.ResolveString(-415531057)] = newItem.vzg() ?? -1;
+            dataRow[ResourceStore.ResolveString(-415539141)] = newItem.vzh();
+            dataRow[ResourceStore.ResolveString(-415593741)] = newItem.vzd();
             table.Rows.Add(dataRow);
 
             addedRows.Add(dataRow);
@@ -1026,22 +1026,22 @@ public sealed partial class BudgetForm
         AmountTable table1Helper = this.GetTable(queryHelper.GetId(), chapter);
         DataTable table = table1Helper.GetTable();
         DataRow dataRow = table.NewRow();
-        dataRow[ResourceStore.ResolveString(-415535375)] = newItem.GetReference();
-        dataRow[ResourceStore.ResolveString(-415531013)] = newItem.GetStatus();
-        dataRow[ResourceStore.ResolveString(-415531220)] = newItem.GetLimit() ?? -1;
-        dataRow[ResourceStore.ResolveString(-415611920)] = newItem.GetName();
-        dataRow[ResourceStore.ResolveString(-415531041)] = newItem.GetAmount();
-        dataRow[ResourceStore.ResolveString(-415531031)] = newItem.GetBalance();
-        dataRow[ResourceStore.ResolveString(-415531201)] = newItem.GetCount();
-        dataRow[ResourceStore.ResolveString(-415602088)] = newItem.GetKind();
-        dataRow[ResourceStore.ResolveString(-415531057)] = newItem.GetGroupId() ?? -1;
-        dataRow[ResourceStore.ResolveString(-415539141)] = newItem.GetKey();
-        dataRow[ResourceStore.ResolveString(-415593741)] = newItem.GetLabel();
+        dataRow[ResourceStore.ResolveString(-415535375)] = newItem.vze();
+        dataRow[ResourceStore.ResolveString(-415531013)] = newItem.vzf();
+        dataRow[ResourceStore.ResolveString(-415531220)] = newItem.vyy() ?? -1;
+        dataRow[ResourceStore.ResolveString(-415611920)] = newItem.vyz();
+        dataRow[ResourceStore.ResolveString(-415531041)] = newItem.vza();
+        dataRow[ResourceStore.ResolveString(-415531031)] = newItem.vzb();
+        dataRow[ResourceStore.ResolveString(-415531201)] = newItem.vzi();
+        dataRow[ResourceStore.ResolveString(-415602088)] = newItem.vzj();
+        dataRow[ResourceStore.ResolveString(-415531057)] = newItem.vzg() ?? -1;
+        dataRow[ResourceStore.ResolveString(-415539141)] = newItem.vzh();
+        dataRow[ResourceStore.ResolveString(-415593741)] = newItem.vzd();
         table.Rows.Add(dataRow);
 
         // An unknown code makes the form fetch the schema and add the missing entry rows,
         // searching top-level columns first and then the nested tables.
-        if (this.RowsByYear.ContainsKey(newItem.GetCount()) == false)
+        if (this.RowsByYear.ContainsKey(newItem.vzi()) == false)
         {
             var schemaResponse = DelegateBridge.ConvertBytePayloadToSchemaTable(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if (schemaResponse.GetMode() != 0)
@@ -1055,7 +1055,7 @@ public sealed partial class BudgetForm
             ItemDetails gpidata = null;
             foreach (ItemDetails item in schemaResponse.GetColumns())
             {
-                if (item.GetIdentifier() == newItem.GetCount())
+                if (item.GetIdentifier() == newItem.vzi())
                 {
                     gpidata = item;
                     break;
@@ -1066,7 +1066,7 @@ public sealed partial class BudgetForm
             {
                 foreach (ReportNode item in schemaResponse.GetTables())
                 {
-                    ItemDetails result = this.FindNodeById(item, newItem.GetCount());
+                    ItemDetails result = this.FindNodeById(item, newItem.vzi());
                     if (result != null)
                     {
                         gpidata = result;

@@ -452,21 +452,21 @@ public sealed partial class EntryForm: Form
 		
 		// Insert a row
 		row = changeTable.NewRow();
-		row[ResourceStore.ResolveString(-415504601)] = ii.GetVersion();
-		row[ResourceStore.ResolveString(-415504440)] = ii.GetTitle();
-		row[ResourceStore.ResolveString(-415504861)] = ii.GetReference();
-		row[ResourceStore.ResolveString(-415504693)] = ii.GetStatus();
-		int? limit = ii.GetLimit();
+		row[ResourceStore.ResolveString(-415504601)] = ii.GetCategoryId();
+		row[ResourceStore.ResolveString(-415504440)] = ii.GetCategoryName();
+		row[ResourceStore.ResolveString(-415504861)] = ii.GetName();
+		row[ResourceStore.ResolveString(-415504693)] = ii.GetSummary();
+		int? limit = ii.GetContractorId();
 		row[ResourceStore.ResolveString(-415504429)] = limit.HasValue ? limit.GetValueOrDefault() : -1;
-		row[ResourceStore.ResolveString(-415504397)] = ii.GetName();
-		row[ResourceStore.ResolveString(-415504656)] = ii.GetAmount();
-		row[ResourceStore.ResolveString(-415504657)] = ii.GetBalance();
-		row[ResourceStore.ResolveString(-415504769)] = ii.GetCount();
-		row[ResourceStore.ResolveString(-415504868)] = ii.GetKind();
-		int? groupId = ii.GetGroupId();
+		row[ResourceStore.ResolveString(-415504397)] = ii.GetContractorName();
+		row[ResourceStore.ResolveString(-415504656)] = ii.GetUnitPrice();
+		row[ResourceStore.ResolveString(-415504657)] = ii.GetQuantity();
+		row[ResourceStore.ResolveString(-415504769)] = ii.GetPayerId();
+		row[ResourceStore.ResolveString(-415504868)] = ii.GetPayerName();
+		int? groupId = ii.GetProjectId();
 		row[ResourceStore.ResolveString(-415504467)] = groupId.HasValue ? groupId.GetValueOrDefault() : -1;
-		row[ResourceStore.ResolveString(-415504462)] = ii.GetKey();
-		row[ResourceStore.ResolveString(-415593741)] = ii.GetLabel();
+		row[ResourceStore.ResolveString(-415504462)] = ii.GetProjectName();
+		row[ResourceStore.ResolveString(-415593741)] = ii.GetNote();
 		changeTable.Rows.Add(row);
 		markDirty();
 		

@@ -1,11 +1,11 @@
 using System;
 
 /// <summary>
-/// One breakdown line as EntryEditDialog returns it: category, date, contractor, unit price,
-/// quantity, amount, note, name, summary, project and payer.
+/// One budget entry as the entry dialog returns it and as the budget window copies it to the
+/// in-app clipboard: category, date, contractor, unit price and quantity, amount, texts, project
+/// and payer.
 /// </summary>
-[Serializable]
-internal sealed class EntryResult
+public sealed class EntryResult
 {
     private int categoryId;
     private string categoryName;
@@ -23,7 +23,9 @@ internal sealed class EntryResult
     private int payerId;
     private string payerName;
 
-    public EntryResult(int categoryId, string categoryName, DateTime date, int? contractorId, string contractorName, decimal unitPrice, decimal quantity, decimal amount, string note, string name, string summary, int? projectId, string projectName, int payerId, string payerName)
+    public EntryResult(int categoryId, string categoryName, DateTime date, int? contractorId, string contractorName,
+        decimal unitPrice, decimal quantity, decimal amount, string note, string name, string summary,
+        int? projectId, string projectName, int payerId, string payerName)
     {
         this.categoryId = categoryId;
         this.categoryName = categoryName;
@@ -42,42 +44,19 @@ internal sealed class EntryResult
         this.payerName = payerName;
     }
 
-    /// <summary>Returns the category id.</summary>
-    public int GetVersion() { return this.categoryId; }
-
-    /// <summary>Returns the category name.</summary>
-    public string GetTitle() { return this.categoryName; }
-
-    /// <summary>Returns the contractor id, or null.</summary>
-    public int? GetLimit() { return this.contractorId; }
-
-    /// <summary>Returns the contractor name.</summary>
-    public string GetName() { return this.contractorName; }
-
-    /// <summary>Returns the unit price.</summary>
-    public decimal GetAmount() { return this.unitPrice; }
-
-    /// <summary>Returns the quantity.</summary>
-    public decimal GetBalance() { return this.quantity; }
-
-    /// <summary>Returns the note.</summary>
-    public string GetLabel() { return this.note; }
-
-    /// <summary>Returns the name.</summary>
-    public string GetReference() { return this.name; }
-
-    /// <summary>Returns the summary.</summary>
-    public string GetStatus() { return this.summary; }
-
-    /// <summary>Returns the project id, or null.</summary>
-    public int? GetGroupId() { return this.projectId; }
-
-    /// <summary>Returns the project name.</summary>
-    public string GetKey() { return this.projectName; }
-
-    /// <summary>Returns the payer id.</summary>
-    public int GetCount() { return this.payerId; }
-
-    /// <summary>Returns the payer name.</summary>
-    public string GetKind() { return this.payerName; }
+    public int GetCategoryId() { return categoryId; }
+    public string GetCategoryName() { return categoryName; }
+    public DateTime GetDate() { return date; }
+    public int? GetContractorId() { return contractorId; }
+    public string GetContractorName() { return contractorName; }
+    public decimal GetUnitPrice() { return unitPrice; }
+    public decimal GetQuantity() { return quantity; }
+    public decimal GetAmount() { return amount; }
+    public string GetNote() { return note; }
+    public string GetName() { return name; }
+    public string GetSummary() { return summary; }
+    public int? GetProjectId() { return projectId; }
+    public string GetProjectName() { return projectName; }
+    public int GetPayerId() { return payerId; }
+    public string GetPayerName() { return payerName; }
 }
