@@ -285,6 +285,8 @@ namespace DrataTra.Tests
             List<string> registers = RunAnsweringDialogs(() => picked = TreeSelectionDialog.ShowAndPick());
             List<string> categories = RunAnsweringDialogs(() => ItemPickerForm.ShowSingleton(listing, page, false));
             List<string> open = RunAnsweringDialogs(() => pages = PageSelectionForm.SelectPages(1, "document", 9, new DateTime(2015, 11, 3)));
+            bool saved = true;
+            List<string> record = RunAnsweringDialogs(() => saved = RecordEditForm.ShowEditDialogById(5, listing, page, false));
 
             TableDefinition4 reply = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(UserId, Token));
             Assert.Null(picked);
@@ -294,6 +296,8 @@ namespace DrataTra.Tests
             Assert.Contains(reply.GetDescription(), registers[0]);
             Assert.Single(categories);
             Assert.Single(open);
+            Assert.False(saved);
+            Assert.Single(record);
             Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form is ItemPickerForm);
         }
     }
