@@ -48,7 +48,10 @@ internal sealed class AttachmentDeleteResult : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        // this.valueValue cannot be written: no writer for QueryRequest
+        writer.Write(this.valueValue != null);
+        if (this.valueValue != null)
+        {
+        }
         BinaryFieldIO.WriteString(writer, this.recordname);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
@@ -60,7 +63,15 @@ internal sealed class AttachmentDeleteResult : ItemBase
     public static AttachmentDeleteResult Deserialize(BinaryReader reader)
     {
         AttachmentDeleteResult result = new AttachmentDeleteResult();
-        // result.valueValue cannot be read: no reader for QueryRequest
+        if (reader.ReadBoolean())
+        {
+            QueryRequest value = new QueryRequest();
+            result.valueValue = value;
+        }
+        else
+        {
+            result.valueValue = null;
+        }
         result.recordname = BinaryFieldIO.ReadString(reader);
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -48,7 +48,10 @@ internal sealed class CalibrationResponse : ItemBase
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        // this.contractorrecord cannot be written: no writer for PlaceholderItem
+        writer.Write(this.contractorrecord != null);
+        if (this.contractorrecord != null)
+        {
+        }
         BinaryFieldIO.WriteString(writer, this.contractornote);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
@@ -60,7 +63,15 @@ internal sealed class CalibrationResponse : ItemBase
     public static CalibrationResponse ReadFrom(BinaryReader reader)
     {
         CalibrationResponse result = new CalibrationResponse();
-        // result.contractorrecord cannot be read: no reader for PlaceholderItem
+        if (reader.ReadBoolean())
+        {
+            PlaceholderItem value = new PlaceholderItem();
+            result.contractorrecord = value;
+        }
+        else
+        {
+            result.contractorrecord = null;
+        }
         result.contractornote = BinaryFieldIO.ReadString(reader);
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -38,7 +38,11 @@ internal sealed class CheckOutResult : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        // this.document cannot be written: no writer for IndexedValue
+        writer.Write(this.document != null);
+        if (this.document != null)
+        {
+            writer.Write(this.document.Ordinal);
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +53,16 @@ internal sealed class CheckOutResult : ItemBase
     public static CheckOutResult Deserialize(BinaryReader reader)
     {
         CheckOutResult result = new CheckOutResult();
-        // result.document cannot be read: no reader for IndexedValue
+        if (reader.ReadBoolean())
+        {
+            IndexedValue value = new IndexedValue();
+            value.Ordinal = reader.ReadInt32();
+            result.document = value;
+        }
+        else
+        {
+            result.document = null;
+        }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

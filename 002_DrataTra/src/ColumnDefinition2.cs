@@ -219,7 +219,12 @@ public sealed class ColumnDefinition2
             writer.Write(this.indexes.Length);
             foreach (KindValue item8 in this.indexes)
             {
-                // item8 cannot be written: no writer for KindValue
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write((int)item8.Kind);
+                    writer.Write(item8.Value);
+                }
             }
         }
         writer.Write((int)this.requiredRight);
@@ -240,7 +245,12 @@ public sealed class ColumnDefinition2
             writer.Write(this.Indexes.Length);
             foreach (KindValue item8 in this.Indexes)
             {
-                // item8 cannot be written: no writer for KindValue
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write((int)item8.Kind);
+                    writer.Write(item8.Value);
+                }
             }
         }
         writer.Write(this.Scale);
@@ -277,7 +287,17 @@ public sealed class ColumnDefinition2
         result.indexes = count3 < 0 ? null : new KindValue[count3];
         for (int i3 = 0; i3 < count3; i3++)
         {
-            // result.indexes[i3] cannot be read: no reader for KindValue
+            if (reader.ReadBoolean())
+            {
+                KindValue value = new KindValue();
+                value.Kind = (ImportField)reader.ReadInt32();
+                value.Value = reader.ReadInt32();
+                result.indexes[i3] = value;
+            }
+            else
+            {
+                result.indexes[i3] = null;
+            }
         }
         result.requiredRight = (CatalogKind)reader.ReadInt32();
         result.IsRequired = reader.ReadBoolean();
@@ -292,7 +312,17 @@ public sealed class ColumnDefinition2
         result.Indexes = count4 < 0 ? null : new KindValue[count4];
         for (int i4 = 0; i4 < count4; i4++)
         {
-            // result.Indexes[i4] cannot be read: no reader for KindValue
+            if (reader.ReadBoolean())
+            {
+                KindValue value = new KindValue();
+                value.Kind = (ImportField)reader.ReadInt32();
+                value.Value = reader.ReadInt32();
+                result.Indexes[i4] = value;
+            }
+            else
+            {
+                result.Indexes[i4] = null;
+            }
         }
         result.Scale = reader.ReadInt32();
         result.Prefix = BinaryFieldIO.ReadString(reader);

@@ -47,7 +47,11 @@ internal sealed class ConfigReply : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        // this.positionmessage cannot be written: no writer for PositionMessage
+        writer.Write(this.positionmessage != null);
+        if (this.positionmessage != null)
+        {
+            writer.Write(this.positionmessage.Position);
+        }
         writer.Write(this.aaotValue);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
@@ -59,7 +63,16 @@ internal sealed class ConfigReply : ItemBase
     public static ConfigReply Deserialize(BinaryReader reader)
     {
         ConfigReply result = new ConfigReply();
-        // result.positionmessage cannot be read: no reader for PositionMessage
+        if (reader.ReadBoolean())
+        {
+            PositionMessage value = new PositionMessage();
+            value.Position = reader.ReadInt32();
+            result.positionmessage = value;
+        }
+        else
+        {
+            result.positionmessage = null;
+        }
         result.aaotValue = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -48,7 +48,10 @@ internal sealed class ConfigResponse : ItemBase
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        // this.entry cannot be written: no writer for DefaultWrapper
+        writer.Write(this.entry != null);
+        if (this.entry != null)
+        {
+        }
         BinaryFieldIO.WriteString(writer, this.message);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
@@ -60,7 +63,15 @@ internal sealed class ConfigResponse : ItemBase
     public static ConfigResponse ReadFrom(BinaryReader reader)
     {
         ConfigResponse result = new ConfigResponse();
-        // result.entry cannot be read: no reader for DefaultWrapper
+        if (reader.ReadBoolean())
+        {
+            DefaultWrapper value = new DefaultWrapper();
+            result.entry = value;
+        }
+        else
+        {
+            result.entry = null;
+        }
         result.message = BinaryFieldIO.ReadString(reader);
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -38,7 +38,10 @@ internal sealed class ContentNode : ItemBase
     /// </summary>
     public void Save(BinaryWriter writer)
     {
-        // this.record cannot be written: no writer for PlainRecord
+        writer.Write(this.record != null);
+        if (this.record != null)
+        {
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +52,15 @@ internal sealed class ContentNode : ItemBase
     public static ContentNode Load(BinaryReader reader)
     {
         ContentNode result = new ContentNode();
-        // result.record cannot be read: no reader for PlainRecord
+        if (reader.ReadBoolean())
+        {
+            PlainRecord value = new PlainRecord();
+            result.record = value;
+        }
+        else
+        {
+            result.record = null;
+        }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -38,7 +38,10 @@ internal sealed class DeleteResult : ItemBase
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        // this.record cannot be written: no writer for EmptyRequest5
+        writer.Write(this.record != null);
+        if (this.record != null)
+        {
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +52,15 @@ internal sealed class DeleteResult : ItemBase
     public static DeleteResult ReadFrom(BinaryReader reader)
     {
         DeleteResult result = new DeleteResult();
-        // result.record cannot be read: no reader for EmptyRequest5
+        if (reader.ReadBoolean())
+        {
+            EmptyRequest5 value = new EmptyRequest5();
+            result.record = value;
+        }
+        else
+        {
+            result.record = null;
+        }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -38,7 +38,10 @@ internal sealed class EditApplyResult : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        // this.group cannot be written: no writer for EmptyColumnBase
+        writer.Write(this.group != null);
+        if (this.group != null)
+        {
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +52,15 @@ internal sealed class EditApplyResult : ItemBase
     public static EditApplyResult Deserialize(BinaryReader reader)
     {
         EditApplyResult result = new EditApplyResult();
-        // result.group cannot be read: no reader for EmptyColumnBase
+        if (reader.ReadBoolean())
+        {
+            EmptyColumnBase value = new EmptyColumnBase();
+            result.group = value;
+        }
+        else
+        {
+            result.group = null;
+        }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

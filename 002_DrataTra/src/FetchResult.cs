@@ -46,7 +46,19 @@ internal sealed class FetchResult : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        // this.reportfilter cannot be written: no writer for ReportFilter
+        writer.Write(this.reportfilter != null);
+        if (this.reportfilter != null)
+        {
+            writer.Write(this.reportfilter.IsEnabled);
+            BinaryFieldIO.WriteString(writer, this.reportfilter.Name);
+            writer.Write(this.reportfilter.Priority);
+            BinaryFieldIO.WriteString(writer, this.reportfilter.Description);
+            BinaryFieldIO.WriteNullableInt(writer, this.reportfilter.Limit);
+            BinaryFieldIO.WriteString(writer, this.reportfilter.Prefix);
+            BinaryFieldIO.WriteString(writer, this.reportfilter.Suffix);
+            BinaryFieldIO.WriteString(writer, this.reportfilter.Title);
+            BinaryFieldIO.WriteString(writer, this.reportfilter.Notes);
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -57,7 +69,24 @@ internal sealed class FetchResult : ItemBase
     public static FetchResult Deserialize(BinaryReader reader)
     {
         FetchResult result = new FetchResult();
-        // result.reportfilter cannot be read: no reader for ReportFilter
+        if (reader.ReadBoolean())
+        {
+            ReportFilter value = new ReportFilter();
+            value.IsEnabled = reader.ReadBoolean();
+            value.Name = BinaryFieldIO.ReadString(reader);
+            value.Priority = reader.ReadInt32();
+            value.Description = BinaryFieldIO.ReadString(reader);
+            value.Limit = BinaryFieldIO.ReadNullableInt(reader);
+            value.Prefix = BinaryFieldIO.ReadString(reader);
+            value.Suffix = BinaryFieldIO.ReadString(reader);
+            value.Title = BinaryFieldIO.ReadString(reader);
+            value.Notes = BinaryFieldIO.ReadString(reader);
+            result.reportfilter = value;
+        }
+        else
+        {
+            result.reportfilter = null;
+        }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

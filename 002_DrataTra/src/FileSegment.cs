@@ -79,7 +79,28 @@ internal sealed class FileSegment : ItemBase
             writer.Write(this.records.Length);
             foreach (ExtendedRecord2 item8 in this.records)
             {
-                // item8 cannot be written: no writer for ExtendedRecord2
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.IsFlagged);
+                    BinaryFieldIO.WriteString(writer, item8.Title);
+                    writer.Write(item8.IsHidden);
+                    writer.Write(item8.Position);
+                    writer.Write(item8.number);
+                    writer.Write(item8.version);
+                    writer.Write(item8.timestamp.ToBinary());
+                    BinaryFieldIO.WriteNullableInt(writer, item8.limit);
+                    BinaryFieldIO.WriteString(writer, item8.name);
+                    writer.Write(item8.amount);
+                    writer.Write(item8.balance);
+                    BinaryFieldIO.WriteString(writer, item8.label);
+                    BinaryFieldIO.WriteString(writer, item8.reference);
+                    BinaryFieldIO.WriteString(writer, item8.status);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.groupId);
+                    BinaryFieldIO.WriteString(writer, item8.key);
+                    writer.Write(item8.count);
+                    BinaryFieldIO.WriteString(writer, item8.kind);
+                }
             }
         }
         writer.Write((int)this.Mode2);
@@ -103,7 +124,33 @@ internal sealed class FileSegment : ItemBase
         result.records = count11 < 0 ? null : new ExtendedRecord2[count11];
         for (int i11 = 0; i11 < count11; i11++)
         {
-            // result.records[i11] cannot be read: no reader for ExtendedRecord2
+            if (reader.ReadBoolean())
+            {
+                ExtendedRecord2 value = new ExtendedRecord2();
+                value.IsFlagged = reader.ReadBoolean();
+                value.Title = BinaryFieldIO.ReadString(reader);
+                value.IsHidden = reader.ReadBoolean();
+                value.Position = reader.ReadInt32();
+                value.number = reader.ReadInt32();
+                value.version = reader.ReadInt32();
+                value.timestamp = System.DateTime.FromBinary(reader.ReadInt64());
+                value.limit = BinaryFieldIO.ReadNullableInt(reader);
+                value.name = BinaryFieldIO.ReadString(reader);
+                value.amount = reader.ReadDecimal();
+                value.balance = reader.ReadDecimal();
+                value.label = BinaryFieldIO.ReadString(reader);
+                value.reference = BinaryFieldIO.ReadString(reader);
+                value.status = BinaryFieldIO.ReadString(reader);
+                value.groupId = BinaryFieldIO.ReadNullableInt(reader);
+                value.key = BinaryFieldIO.ReadString(reader);
+                value.count = reader.ReadInt32();
+                value.kind = BinaryFieldIO.ReadString(reader);
+                result.records[i11] = value;
+            }
+            else
+            {
+                result.records[i11] = null;
+            }
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -38,7 +38,10 @@ internal sealed class GenericReply : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        // this.result cannot be written: no writer for ErrorInfo
+        writer.Write(this.result != null);
+        if (this.result != null)
+        {
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +52,15 @@ internal sealed class GenericReply : ItemBase
     public static GenericReply Deserialize(BinaryReader reader)
     {
         GenericReply result = new GenericReply();
-        // result.result cannot be read: no reader for ErrorInfo
+        if (reader.ReadBoolean())
+        {
+            ErrorInfo value = new ErrorInfo();
+            result.result = value;
+        }
+        else
+        {
+            result.result = null;
+        }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -71,7 +71,12 @@ internal sealed class GroupNode2 : ItemBase
             writer.Write(this.items.Length);
             foreach (PayDirection item8 in this.items)
             {
-                // item8 cannot be written: no writer for PayDirection
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.Id);
+                    BinaryFieldIO.WriteString(writer, item8.Name);
+                }
             }
         }
         writer.Write(this.header);
@@ -90,7 +95,17 @@ internal sealed class GroupNode2 : ItemBase
         result.items = count21 < 0 ? null : new PayDirection[count21];
         for (int i21 = 0; i21 < count21; i21++)
         {
-            // result.items[i21] cannot be read: no reader for PayDirection
+            if (reader.ReadBoolean())
+            {
+                PayDirection value = new PayDirection();
+                value.Id = reader.ReadInt32();
+                value.Name = BinaryFieldIO.ReadString(reader);
+                result.items[i21] = value;
+            }
+            else
+            {
+                result.items[i21] = null;
+            }
         }
         result.header = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();

@@ -55,7 +55,13 @@ internal sealed class ItemListRecord : BinaryPayload2
             writer.Write(this.items.Length);
             foreach (ScheduleEntry item8 in this.items)
             {
-                // item8 cannot be written: no writer for ScheduleEntry
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.id);
+                    writer.Write(item8.date.ToBinary());
+                    writer.Write(item8.ordinal);
+                }
             }
         }
         writer.Write(this.revision8);
@@ -73,7 +79,18 @@ internal sealed class ItemListRecord : BinaryPayload2
         result.items = count22 < 0 ? null : new ScheduleEntry[count22];
         for (int i22 = 0; i22 < count22; i22++)
         {
-            // result.items[i22] cannot be read: no reader for ScheduleEntry
+            if (reader.ReadBoolean())
+            {
+                ScheduleEntry value = new ScheduleEntry();
+                value.id = reader.ReadInt32();
+                value.date = System.DateTime.FromBinary(reader.ReadInt64());
+                value.ordinal = reader.ReadInt32();
+                result.items[i22] = value;
+            }
+            else
+            {
+                result.items[i22] = null;
+            }
         }
         result.revision8 = reader.ReadInt32();
         result.revision = reader.ReadInt32();

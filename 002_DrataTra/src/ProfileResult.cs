@@ -38,7 +38,10 @@ internal sealed class ProfileResult : ItemBase
     /// </summary>
     public void Write(BinaryWriter writer)
     {
-        // this.account cannot be written: no writer for EmptyRecord4
+        writer.Write(this.account != null);
+        if (this.account != null)
+        {
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +52,15 @@ internal sealed class ProfileResult : ItemBase
     public static ProfileResult Read(BinaryReader reader)
     {
         ProfileResult result = new ProfileResult();
-        // result.account cannot be read: no reader for EmptyRecord4
+        if (reader.ReadBoolean())
+        {
+            EmptyRecord4 value = new EmptyRecord4();
+            result.account = value;
+        }
+        else
+        {
+            result.account = null;
+        }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -99,7 +99,12 @@ internal sealed class RecordRequest : BinaryPayload2
             writer.Write(this.amounts.Length);
             foreach (AmountRecord item8 in this.amounts)
             {
-                // item8 cannot be written: no writer for AmountRecord
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.Id);
+                    writer.Write(item8.Amount);
+                }
             }
         }
         writer.Write(this.isYearly);
@@ -121,7 +126,17 @@ internal sealed class RecordRequest : BinaryPayload2
         result.amounts = count43 < 0 ? null : new AmountRecord[count43];
         for (int i43 = 0; i43 < count43; i43++)
         {
-            // result.amounts[i43] cannot be read: no reader for AmountRecord
+            if (reader.ReadBoolean())
+            {
+                AmountRecord value = new AmountRecord();
+                value.Id = reader.ReadInt32();
+                value.Amount = reader.ReadDecimal();
+                result.amounts[i43] = value;
+            }
+            else
+            {
+                result.amounts[i43] = null;
+            }
         }
         result.isYearly = reader.ReadBoolean();
         result.revision = reader.ReadInt32();

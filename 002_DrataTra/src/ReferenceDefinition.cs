@@ -38,7 +38,10 @@ internal sealed class ReferenceDefinition : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        // this.template cannot be written: no writer for PlainMessage
+        writer.Write(this.template != null);
+        if (this.template != null)
+        {
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +52,15 @@ internal sealed class ReferenceDefinition : ItemBase
     public static ReferenceDefinition Deserialize(BinaryReader reader)
     {
         ReferenceDefinition result = new ReferenceDefinition();
-        // result.template cannot be read: no reader for PlainMessage
+        if (reader.ReadBoolean())
+        {
+            PlainMessage value = new PlainMessage();
+            result.template = value;
+        }
+        else
+        {
+            result.template = null;
+        }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

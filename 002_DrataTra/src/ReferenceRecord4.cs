@@ -38,7 +38,16 @@ internal sealed class ReferenceRecord4 : ItemBase
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        // this.contractorgroup cannot be written: no writer for NoteRecord
+        writer.Write(this.contractorgroup != null);
+        if (this.contractorgroup != null)
+        {
+            writer.Write(this.contractorgroup.IsPrimary);
+            BinaryFieldIO.WriteString(writer, this.contractorgroup.Title);
+            writer.Write(this.contractorgroup.Sequence);
+            BinaryFieldIO.WriteString(writer, this.contractorgroup.Text);
+            BinaryFieldIO.WriteNullableInt(writer, this.contractorgroup.Limit);
+            BinaryFieldIO.WriteString(writer, this.contractorgroup.Note);
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +58,21 @@ internal sealed class ReferenceRecord4 : ItemBase
     public static ReferenceRecord4 ReadFrom(BinaryReader reader)
     {
         ReferenceRecord4 result = new ReferenceRecord4();
-        // result.contractorgroup cannot be read: no reader for NoteRecord
+        if (reader.ReadBoolean())
+        {
+            NoteRecord value = new NoteRecord();
+            value.IsPrimary = reader.ReadBoolean();
+            value.Title = BinaryFieldIO.ReadString(reader);
+            value.Sequence = reader.ReadInt32();
+            value.Text = BinaryFieldIO.ReadString(reader);
+            value.Limit = BinaryFieldIO.ReadNullableInt(reader);
+            value.Note = BinaryFieldIO.ReadString(reader);
+            result.contractorgroup = value;
+        }
+        else
+        {
+            result.contractorgroup = null;
+        }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

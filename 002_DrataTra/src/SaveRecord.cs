@@ -61,7 +61,48 @@ internal sealed class SaveRecord : BinaryPayload2
             writer.Write(this.slots.Length);
             foreach (ReportOptions2 item8 in this.slots)
             {
-                // item8 cannot be written: no writer for ReportOptions2
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.Id);
+                    writer.Write(item8.Level);
+                    writer.Write(item8.IsVisible);
+                    writer.Write(item8.IsLocked);
+                    writer.Write(item8.IsHidden);
+                    BinaryFieldIO.WriteString(writer, item8.Title);
+                    BinaryFieldIO.WriteString(writer, item8.Subtitle);
+                    BinaryFieldIO.WriteString(writer, item8.Footer);
+                    BinaryFieldIO.WriteString(writer, item8.Header);
+                    BinaryFieldIO.WriteString(writer, item8.Prefix);
+                    BinaryFieldIO.WriteString(writer, item8.Suffix);
+                    BinaryFieldIO.WriteString(writer, item8.Category);
+                    BinaryFieldIO.WriteString(writer, item8.Group);
+                    BinaryFieldIO.WriteString(writer, item8.Format);
+                    BinaryFieldIO.WriteString(writer, item8.Unit);
+                    BinaryFieldIO.WriteString(writer, item8.Source);
+                    BinaryFieldIO.WriteString(writer, item8.Target);
+                    BinaryFieldIO.WriteString(writer, item8.Tag);
+                    BinaryFieldIO.WriteString(writer, item8.Alias);
+                    BinaryFieldIO.WriteString(writer, item8.Pattern);
+                    writer.Write(item8.IsSelected);
+                    writer.Write(item8.IsDefault);
+                    writer.Write(item8.IsExpanded);
+                    writer.Write(item8.IsCollapsed);
+                    writer.Write(item8.IsReadOnly);
+                    writer.Write(item8.IsRequired);
+                    writer.Write(item8.IsSearchable);
+                    writer.Write(item8.IsSortable);
+                    writer.Write(item8.IsExportable);
+                    writer.Write(item8.IsPrintable);
+                    writer.Write(item8.IsDirty);
+                    BinaryFieldIO.WriteString(writer, item8.Note);
+                    writer.Write(item8.IsEnabled);
+                    BinaryFieldIO.WriteString(writer, item8.Comment);
+                    writer.Write(item8.IsFavorite);
+                    BinaryFieldIO.WriteString(writer, item8.Color);
+                    writer.Write(item8.IsPinned);
+                    writer.Write(item8.IsArchived);
+                }
             }
         }
         writer.Write(this.profile);
@@ -80,7 +121,53 @@ internal sealed class SaveRecord : BinaryPayload2
         result.slots = count44 < 0 ? null : new ReportOptions2[count44];
         for (int i44 = 0; i44 < count44; i44++)
         {
-            // result.slots[i44] cannot be read: no reader for ReportOptions2
+            if (reader.ReadBoolean())
+            {
+                ReportOptions2 value = new ReportOptions2();
+                value.Id = reader.ReadInt32();
+                value.Level = reader.ReadInt32();
+                value.IsVisible = reader.ReadBoolean();
+                value.IsLocked = reader.ReadBoolean();
+                value.IsHidden = reader.ReadBoolean();
+                value.Title = BinaryFieldIO.ReadString(reader);
+                value.Subtitle = BinaryFieldIO.ReadString(reader);
+                value.Footer = BinaryFieldIO.ReadString(reader);
+                value.Header = BinaryFieldIO.ReadString(reader);
+                value.Prefix = BinaryFieldIO.ReadString(reader);
+                value.Suffix = BinaryFieldIO.ReadString(reader);
+                value.Category = BinaryFieldIO.ReadString(reader);
+                value.Group = BinaryFieldIO.ReadString(reader);
+                value.Format = BinaryFieldIO.ReadString(reader);
+                value.Unit = BinaryFieldIO.ReadString(reader);
+                value.Source = BinaryFieldIO.ReadString(reader);
+                value.Target = BinaryFieldIO.ReadString(reader);
+                value.Tag = BinaryFieldIO.ReadString(reader);
+                value.Alias = BinaryFieldIO.ReadString(reader);
+                value.Pattern = BinaryFieldIO.ReadString(reader);
+                value.IsSelected = reader.ReadBoolean();
+                value.IsDefault = reader.ReadBoolean();
+                value.IsExpanded = reader.ReadBoolean();
+                value.IsCollapsed = reader.ReadBoolean();
+                value.IsReadOnly = reader.ReadBoolean();
+                value.IsRequired = reader.ReadBoolean();
+                value.IsSearchable = reader.ReadBoolean();
+                value.IsSortable = reader.ReadBoolean();
+                value.IsExportable = reader.ReadBoolean();
+                value.IsPrintable = reader.ReadBoolean();
+                value.IsDirty = reader.ReadBoolean();
+                value.Note = BinaryFieldIO.ReadString(reader);
+                value.IsEnabled = reader.ReadBoolean();
+                value.Comment = BinaryFieldIO.ReadString(reader);
+                value.IsFavorite = reader.ReadBoolean();
+                value.Color = BinaryFieldIO.ReadString(reader);
+                value.IsPinned = reader.ReadBoolean();
+                value.IsArchived = reader.ReadBoolean();
+                result.slots[i44] = value;
+            }
+            else
+            {
+                result.slots[i44] = null;
+            }
         }
         result.profile = reader.ReadInt32();
         result.revision = reader.ReadInt32();

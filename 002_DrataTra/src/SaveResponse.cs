@@ -76,7 +76,15 @@ internal sealed class SaveResponse : ItemBase
             writer.Write(this.keys.Length);
             foreach (ItemKey item8 in this.keys)
             {
-                // item8 cannot be written: no writer for ItemKey
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    BinaryFieldIO.WriteString(writer, item8.Title);
+                    BinaryFieldIO.WriteString(writer, item8.Subtitle);
+                    BinaryFieldIO.WriteString(writer, item8.Caption);
+                    writer.Write(item8.StartIndex);
+                    writer.Write(item8.EndIndex);
+                }
             }
         }
         writer.Write(this.value2);
@@ -96,7 +104,20 @@ internal sealed class SaveResponse : ItemBase
         result.keys = count45 < 0 ? null : new ItemKey[count45];
         for (int i45 = 0; i45 < count45; i45++)
         {
-            // result.keys[i45] cannot be read: no reader for ItemKey
+            if (reader.ReadBoolean())
+            {
+                ItemKey value = new ItemKey();
+                value.Title = BinaryFieldIO.ReadString(reader);
+                value.Subtitle = BinaryFieldIO.ReadString(reader);
+                value.Caption = BinaryFieldIO.ReadString(reader);
+                value.StartIndex = reader.ReadInt32();
+                value.EndIndex = reader.ReadInt32();
+                result.keys[i45] = value;
+            }
+            else
+            {
+                result.keys[i45] = null;
+            }
         }
         result.value2 = reader.ReadInt32();
         result.dunValue = reader.ReadInt32();

@@ -57,7 +57,11 @@ internal sealed class StatusQueryResponse : ItemBase
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        // this.entity cannot be written: no writer for LimitMessage
+        writer.Write(this.entity != null);
+        if (this.entity != null)
+        {
+            writer.Write(this.entity.limit);
+        }
         BinaryFieldIO.WriteString(writer, this.displayname);
         writer.Write(this.record);
         writer.Write((int)this.Mode2);
@@ -70,7 +74,16 @@ internal sealed class StatusQueryResponse : ItemBase
     public static StatusQueryResponse ReadFrom(BinaryReader reader)
     {
         StatusQueryResponse result = new StatusQueryResponse();
-        // result.entity cannot be read: no reader for LimitMessage
+        if (reader.ReadBoolean())
+        {
+            LimitMessage value = new LimitMessage();
+            value.limit = reader.ReadInt32();
+            result.entity = value;
+        }
+        else
+        {
+            result.entity = null;
+        }
         result.displayname = BinaryFieldIO.ReadString(reader);
         result.record = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();

@@ -38,7 +38,10 @@ internal sealed class StatusResponse : ItemBase
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        // this.defaultblob cannot be written: no writer for DefaultBlob
+        writer.Write(this.defaultblob != null);
+        if (this.defaultblob != null)
+        {
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +52,15 @@ internal sealed class StatusResponse : ItemBase
     public static StatusResponse ReadFrom(BinaryReader reader)
     {
         StatusResponse result = new StatusResponse();
-        // result.defaultblob cannot be read: no reader for DefaultBlob
+        if (reader.ReadBoolean())
+        {
+            DefaultBlob value = new DefaultBlob();
+            result.defaultblob = value;
+        }
+        else
+        {
+            result.defaultblob = null;
+        }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

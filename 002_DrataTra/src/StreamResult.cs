@@ -38,7 +38,17 @@ internal sealed class StreamResult : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        // this.options cannot be written: no writer for ReportOptions
+        writer.Write(this.options != null);
+        if (this.options != null)
+        {
+            writer.Write(this.options.isEnabled);
+            BinaryFieldIO.WriteString(writer, this.options.title);
+            writer.Write(this.options.level);
+            BinaryFieldIO.WriteString(writer, this.options.description);
+            BinaryFieldIO.WriteNullableInt(writer, this.options.limit);
+            BinaryFieldIO.WriteString(writer, this.options.code);
+            writer.Write(this.options.isHidden);
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +59,22 @@ internal sealed class StreamResult : ItemBase
     public static StreamResult Deserialize(BinaryReader reader)
     {
         StreamResult result = new StreamResult();
-        // result.options cannot be read: no reader for ReportOptions
+        if (reader.ReadBoolean())
+        {
+            ReportOptions value = new ReportOptions();
+            value.isEnabled = reader.ReadBoolean();
+            value.title = BinaryFieldIO.ReadString(reader);
+            value.level = reader.ReadInt32();
+            value.description = BinaryFieldIO.ReadString(reader);
+            value.limit = BinaryFieldIO.ReadNullableInt(reader);
+            value.code = BinaryFieldIO.ReadString(reader);
+            value.isHidden = reader.ReadBoolean();
+            result.options = value;
+        }
+        else
+        {
+            result.options = null;
+        }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

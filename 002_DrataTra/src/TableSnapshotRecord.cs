@@ -135,7 +135,23 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
             writer.Write(this.items.Length);
             foreach (LineItem item8 in this.items)
             {
-                // item8 cannot be written: no writer for LineItem
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.amount);
+                    writer.Write(item8.plannedAmount);
+                    BinaryFieldIO.WriteString(writer, item8.code);
+                    BinaryFieldIO.WriteString(writer, item8.name);
+                    BinaryFieldIO.WriteString(writer, item8.note);
+                    writer.Write(item8.isActive);
+                    writer.Write(item8.isChanged);
+                    writer.Write(item8.sortOrder);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.id);
+                    writer.Write(item8.accountId);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.categoryId);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.groupId);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.parentId);
+                }
             }
         }
         if (this.details == null)
@@ -147,7 +163,24 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
             writer.Write(this.details.Length);
             foreach (DrataTra.PaymentDetails item8 in this.details)
             {
-                // item8 cannot be written: no writer for DrataTra.PaymentDetails
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.Id);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.ParentId);
+                    writer.Write(item8.Index);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.Sequence);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.Limit);
+                    writer.Write(item8.Amount);
+                    writer.Write(item8.Fee);
+                    BinaryFieldIO.WriteString(writer, item8.Code);
+                    BinaryFieldIO.WriteString(writer, item8.Title);
+                    BinaryFieldIO.WriteString(writer, item8.Description);
+                    writer.Write(item8.IsActive);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.Offset);
+                    writer.Write(item8.IsSelected);
+                    writer.Write(item8.Kind);
+                }
             }
         }
         if (this.tags == null)
@@ -159,7 +192,11 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
             writer.Write(this.tags.Length);
             foreach (DeleteRequest3 item8 in this.tags)
             {
-                // item8 cannot be written: no writer for DeleteRequest3
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.id);
+                }
             }
         }
         BinaryFieldIO.WriteNullableInt(writer, this.priority);
@@ -183,19 +220,71 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
         result.items = count57 < 0 ? null : new LineItem[count57];
         for (int i57 = 0; i57 < count57; i57++)
         {
-            // result.items[i57] cannot be read: no reader for LineItem
+            if (reader.ReadBoolean())
+            {
+                LineItem value = new LineItem();
+                value.amount = reader.ReadDecimal();
+                value.plannedAmount = reader.ReadDecimal();
+                value.code = BinaryFieldIO.ReadString(reader);
+                value.name = BinaryFieldIO.ReadString(reader);
+                value.note = BinaryFieldIO.ReadString(reader);
+                value.isActive = reader.ReadBoolean();
+                value.isChanged = reader.ReadBoolean();
+                value.sortOrder = reader.ReadInt32();
+                value.id = BinaryFieldIO.ReadNullableInt(reader);
+                value.accountId = reader.ReadInt32();
+                value.categoryId = BinaryFieldIO.ReadNullableInt(reader);
+                value.groupId = BinaryFieldIO.ReadNullableInt(reader);
+                value.parentId = BinaryFieldIO.ReadNullableInt(reader);
+                result.items[i57] = value;
+            }
+            else
+            {
+                result.items[i57] = null;
+            }
         }
         int count58 = reader.ReadInt32();
         result.details = count58 < 0 ? null : new DrataTra.PaymentDetails[count58];
         for (int i58 = 0; i58 < count58; i58++)
         {
-            // result.details[i58] cannot be read: no reader for DrataTra.PaymentDetails
+            if (reader.ReadBoolean())
+            {
+                DrataTra.PaymentDetails value = new DrataTra.PaymentDetails();
+                value.Id = reader.ReadInt32();
+                value.ParentId = BinaryFieldIO.ReadNullableInt(reader);
+                value.Index = reader.ReadInt32();
+                value.Sequence = BinaryFieldIO.ReadNullableInt(reader);
+                value.Limit = BinaryFieldIO.ReadNullableInt(reader);
+                value.Amount = reader.ReadDecimal();
+                value.Fee = reader.ReadDecimal();
+                value.Code = BinaryFieldIO.ReadString(reader);
+                value.Title = BinaryFieldIO.ReadString(reader);
+                value.Description = BinaryFieldIO.ReadString(reader);
+                value.IsActive = reader.ReadBoolean();
+                value.Offset = BinaryFieldIO.ReadNullableInt(reader);
+                value.IsSelected = reader.ReadBoolean();
+                value.Kind = reader.ReadInt32();
+                result.details[i58] = value;
+            }
+            else
+            {
+                result.details[i58] = null;
+            }
         }
         int count59 = reader.ReadInt32();
         result.tags = count59 < 0 ? null : new DeleteRequest3[count59];
         for (int i59 = 0; i59 < count59; i59++)
         {
-            // result.tags[i59] cannot be read: no reader for DeleteRequest3
+            if (reader.ReadBoolean())
+            {
+                DeleteRequest3 value = new DeleteRequest3();
+                value.id = reader.ReadInt32();
+                result.tags[i59] = value;
+            }
+            else
+            {
+                result.tags[i59] = null;
+            }
         }
         result.priority = BinaryFieldIO.ReadNullableInt(reader);
         result.isActive = reader.ReadBoolean();

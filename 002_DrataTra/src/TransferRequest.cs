@@ -212,7 +212,12 @@ internal sealed class TransferRequest : BinaryPayload2
             writer.Write(this.items.Length);
             foreach (KindValue item8 in this.items)
             {
-                // item8 cannot be written: no writer for KindValue
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write((int)item8.Kind);
+                    writer.Write(item8.Value);
+                }
             }
         }
         BinaryFieldIO.WriteString(writer, this.title);
@@ -246,7 +251,17 @@ internal sealed class TransferRequest : BinaryPayload2
         result.items = count61 < 0 ? null : new KindValue[count61];
         for (int i61 = 0; i61 < count61; i61++)
         {
-            // result.items[i61] cannot be read: no reader for KindValue
+            if (reader.ReadBoolean())
+            {
+                KindValue value = new KindValue();
+                value.Kind = (ImportField)reader.ReadInt32();
+                value.Value = reader.ReadInt32();
+                result.items[i61] = value;
+            }
+            else
+            {
+                result.items[i61] = null;
+            }
         }
         result.title = BinaryFieldIO.ReadString(reader);
         result.descriptionValue = reader.ReadInt32();

@@ -38,7 +38,11 @@ internal sealed class UpdateResult2 : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        // this.payloadValue cannot be written: no writer for DayItem
+        writer.Write(this.payloadValue != null);
+        if (this.payloadValue != null)
+        {
+            writer.Write(this.payloadValue.Index);
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +53,16 @@ internal sealed class UpdateResult2 : ItemBase
     public static UpdateResult2 Deserialize(BinaryReader reader)
     {
         UpdateResult2 result = new UpdateResult2();
-        // result.payloadValue cannot be read: no reader for DayItem
+        if (reader.ReadBoolean())
+        {
+            DayItem value = new DayItem();
+            value.Index = reader.ReadInt32();
+            result.payloadValue = value;
+        }
+        else
+        {
+            result.payloadValue = null;
+        }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

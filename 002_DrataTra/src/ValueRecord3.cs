@@ -38,7 +38,16 @@ internal sealed class ValueRecord3 : ItemBase
     /// </summary>
     public void Write(BinaryWriter writer)
     {
-        // this.templategroup cannot be written: no writer for DetailRecord5
+        writer.Write(this.templategroup != null);
+        if (this.templategroup != null)
+        {
+            writer.Write(this.templategroup.IsActive);
+            BinaryFieldIO.WriteString(writer, this.templategroup.Label);
+            writer.Write(this.templategroup.Code);
+            BinaryFieldIO.WriteString(writer, this.templategroup.Summary);
+            BinaryFieldIO.WriteNullableInt(writer, this.templategroup.ParentId);
+            BinaryFieldIO.WriteString(writer, this.templategroup.Note);
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +58,21 @@ internal sealed class ValueRecord3 : ItemBase
     public static ValueRecord3 Read(BinaryReader reader)
     {
         ValueRecord3 result = new ValueRecord3();
-        // result.templategroup cannot be read: no reader for DetailRecord5
+        if (reader.ReadBoolean())
+        {
+            DetailRecord5 value = new DetailRecord5();
+            value.IsActive = reader.ReadBoolean();
+            value.Label = BinaryFieldIO.ReadString(reader);
+            value.Code = reader.ReadInt32();
+            value.Summary = BinaryFieldIO.ReadString(reader);
+            value.ParentId = BinaryFieldIO.ReadNullableInt(reader);
+            value.Note = BinaryFieldIO.ReadString(reader);
+            result.templategroup = value;
+        }
+        else
+        {
+            result.templategroup = null;
+        }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -56,7 +56,11 @@ internal sealed class WriteResponse : ItemBase
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        // this.group cannot be written: no writer for CodeMessage
+        writer.Write(this.group != null);
+        if (this.group != null)
+        {
+            writer.Write(this.group.Ordinal);
+        }
         writer.Write(this.jssValue);
         writer.Write(this.result);
         writer.Write((int)this.Mode2);
@@ -69,7 +73,16 @@ internal sealed class WriteResponse : ItemBase
     public static WriteResponse ReadFrom(BinaryReader reader)
     {
         WriteResponse result = new WriteResponse();
-        // result.group cannot be read: no reader for CodeMessage
+        if (reader.ReadBoolean())
+        {
+            CodeMessage value = new CodeMessage();
+            value.Ordinal = reader.ReadInt32();
+            result.group = value;
+        }
+        else
+        {
+            result.group = null;
+        }
         result.jssValue = reader.ReadInt32();
         result.result = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();
