@@ -23,7 +23,6 @@ public sealed class DocumentHeader
     internal System.DateTime recordId;
     internal int? directionId;
     internal bool isClosed;
-    internal string payDirectionCode;
     internal System.DateTime period;
     internal bool isClosed2;
     internal string note;
@@ -217,9 +216,9 @@ public sealed class DocumentHeader
     /// <summary>
     /// Returns the pay direction code.
     /// </summary>
-    public string GetPayDirectionCode()
+    public int GetPayDirectionCode()
     {
-        return this.payDirectionCode;
+        return this.qghValue;
     }
 
     /// <summary>
@@ -400,7 +399,6 @@ public sealed class DocumentHeader
         writer.Write(this.recordId.ToBinary());
         BinaryFieldIO.WriteNullableInt(writer, this.directionId);
         writer.Write(this.isClosed);
-        BinaryFieldIO.WriteString(writer, this.payDirectionCode);
         writer.Write(this.period.ToBinary());
         writer.Write(this.isClosed2);
         BinaryFieldIO.WriteString(writer, this.note);
@@ -455,7 +453,6 @@ public sealed class DocumentHeader
         result.recordId = System.DateTime.FromBinary(reader.ReadInt64());
         result.directionId = BinaryFieldIO.ReadNullableInt(reader);
         result.isClosed = reader.ReadBoolean();
-        result.payDirectionCode = BinaryFieldIO.ReadString(reader);
         result.period = System.DateTime.FromBinary(reader.ReadInt64());
         result.isClosed2 = reader.ReadBoolean();
         result.note = BinaryFieldIO.ReadString(reader);
