@@ -56,39 +56,39 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         // A negative RowId means the saved row was not a data item. The row is then found by the
         // most specific id that is set, checked in order: week (category node), then month, then
         // year. When none are set, RowId itself names a fixed header or footer slot.
-        if (e.RowId < 0)
+        if (e.AccountId < 0)
         {
-            if (e.WeekId >= 0)
+            if (e.CategoryId >= 0)
             {
-                if (!this.RowsByWeek.TryGetValue(e.WeekId, out dataGridViewRow))
+                if (!this.RowsByWeek.TryGetValue(e.CategoryId, out dataGridViewRow))
                     dataGridViewRow = null;
             }
-            else if (e.MonthId >= 0)
+            else if (e.ReportId >= 0)
             {
                 // For grouped views the month id keys a group row rather than a month row, so the
                 // two maps must not be swapped.
-                if (e.IsGrouped)
+                if (e.IsGroup)
                 {
-                    if (!this.RowsByGroup.TryGetValue(e.MonthId, out dataGridViewRow))
+                    if (!this.RowsByGroup.TryGetValue(e.ReportId, out dataGridViewRow))
                         dataGridViewRow = null;
                 }
-                else if (!this.RowsByMonth.TryGetValue(e.MonthId, out dataGridViewRow))
+                else if (!this.RowsByMonth.TryGetValue(e.ReportId, out dataGridViewRow))
                     dataGridViewRow = null;
             }
-            else if (e.YearId >= 0)
+            else if (e.ItemNumber >= 0)
             {
                 // In grouped views the year id is looked up among account rows, not year rows.
-                if (e.IsGrouped)
+                if (e.IsGroup)
                 {
-                    if (!this.RowsByAccount.TryGetValue(e.YearId, out dataGridViewRow))
+                    if (!this.RowsByAccount.TryGetValue(e.ItemNumber, out dataGridViewRow))
                         dataGridViewRow = null;
                 }
-                else if (!this.RowsByYear.TryGetValue(e.YearId, out dataGridViewRow))
+                else if (!this.RowsByYear.TryGetValue(e.ItemNumber, out dataGridViewRow))
                     dataGridViewRow = null;
             }
             else
             {
-                switch ((RowSlot)e.RowId)
+                switch ((RowSlot)e.AccountId)
                 {
                     case RowSlot.Header:
                         dataGridViewRow = this.HeaderRow;
@@ -102,7 +102,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 }
             }
         }
-        else if (!this.rowsById.TryGetValue(e.RowId, out dataGridViewRow))
+        else if (!this.rowsById.TryGetValue(e.AccountId, out dataGridViewRow))
             dataGridViewRow = null;
         // No matching row leaves the current cell where the rebuild put it.
         if (dataGridViewRow == null)
@@ -785,7 +785,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             return openedWindow;
         }
         openedWindow = new BudgetForm();
-        openedWindow.viewMode = ViewMode.Detail;
+        openedWindow.viewMode = ViewMode.Budget;
         openedWindow.CurrentResult = response;
         // For a new window, the entry counts as new only when the service marks it filtered.
         openedWindow.isNew = response.GetIsFiltered();
@@ -886,7 +886,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             varAddedNode.ImageIndex = 2;
             varAddedNode.SelectedImageIndex = 2;
             varAddedNode.Tag = varItem;
-            if (viewMode == ViewMode.Detail)
+            if (viewMode == ViewMode.Budget)
             {
                 varInsertedDataGridViewRow.SetImageIndex(2);
             }

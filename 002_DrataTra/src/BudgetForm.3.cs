@@ -128,7 +128,7 @@ public sealed partial class BudgetForm : Form
 				CollapseButton.Visible = false;
 			}
 
-			if (viewMode == ViewMode.Planning)
+			if (viewMode == ViewMode.Budget)
 			{
 				if (isLoaded && CanEdit)
 				{
@@ -194,7 +194,7 @@ public sealed partial class BudgetForm : Form
 
 		// A planning view that is not loaded hides Refresh. It shows ExtraButtonTwo only when
 		// there is no active selection, the view is not ad hoc and there are no save rights.
-		if (viewMode == ViewMode.Planning && !isLoaded)
+		if (viewMode == ViewMode.Budget && !isLoaded)
 		{
 			RefreshButton.Visible = false;
 			if (ActiveSelection3 == null && !IsAdHoc && !CanSaveChanges())
@@ -202,7 +202,7 @@ public sealed partial class BudgetForm : Form
 				ExtraButtonTwo.Visible = true;
 			}
 		}
-		else if (viewMode == ViewMode.Tracking && IsLocked && IsBusy)
+		else if (viewMode == ViewMode.Period && IsLocked && IsBusy)
 		{
 			RefreshButton.Visible = false;
 		}
@@ -213,8 +213,8 @@ public sealed partial class BudgetForm : Form
 
 		// Close is shown only in a planning view that is not loaded, with no save flag, no active
 		// selection and nothing busy.
-		if (viewMode == ViewMode.Tracking ||
-			viewMode == ViewMode.Review ||
+		if (viewMode == ViewMode.Period ||
+			viewMode == ViewMode.Summary ||
 			isLoaded ||
 			CanSave ||
 			ActiveSelection3 != null ||
@@ -231,7 +231,7 @@ public sealed partial class BudgetForm : Form
 		// close buttons are laid out.
 		bool goButtonShown = false;
 
-		if (viewMode == ViewMode.Tracking && !IsDirty && !IsLocked && !IsBusy)
+		if (viewMode == ViewMode.Period && !IsDirty && !IsLocked && !IsBusy)
 		{
 			// The start/stop button also needs full or write access on the current session.
 			if (AppContext.GetSession().HasFullAccess() || AppContext.GetSession().HasWriteAccess())
@@ -262,11 +262,11 @@ public sealed partial class BudgetForm : Form
 
 		// In review mode the status text depends on the period or profile status. Otherwise it
 		// depends on which of profile and period are set, then on the dirty and locked state.
-		if (viewMode == ViewMode.Review)
+		if (viewMode == ViewMode.Summary)
 		{
 			switch (Status)
 			{
-			case BudgetPeriod.PeriodOpen:
+			case BudgetPeriod.Batch:
 				if (IsAdHoc)
 				{
 					StatusLabel.Text = string.Format(UiText.AdHocTitleFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
@@ -276,7 +276,7 @@ public sealed partial class BudgetForm : Form
 					StatusLabel.Text = string.Format(UiText.TitleFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
 				}
 				break;
-			case BudgetPeriod.ProfileOpen:
+			case BudgetPeriod.Ledger:
 				if (IsAdHoc)
 				{
 					StatusLabel.Text = string.Format(UiText.AdHocProfileFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName();
@@ -286,7 +286,7 @@ public sealed partial class BudgetForm : Form
 					StatusLabel.Text = string.Format(UiText.ProfileFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName();
 				}
 				break;
-			case BudgetPeriod.PeriodClosed:
+			case BudgetPeriod.BatchAlt:
 				if (IsAdHoc)
 				{
 					StatusLabel.Text = string.Format(UiText.AdHocPeriodClosedFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
@@ -296,7 +296,7 @@ public sealed partial class BudgetForm : Form
 					StatusLabel.Text = string.Format(UiText.PeriodClosedFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
 				}
 				break;
-			case BudgetPeriod.ProfileClosed:
+			case BudgetPeriod.LedgerAlt:
 				if (IsAdHoc)
 				{
 					StatusLabel.Text = string.Format(UiText.AdHocProfileClosedFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName();
@@ -426,7 +426,7 @@ public sealed partial class BudgetForm : Form
 
 		// Only tracking and review views load date ranges. A planning view keeps the range state
 		// empty and colours its rows with a fixed icon.
-		if (viewMode == ViewMode.Tracking || viewMode == ViewMode.Review)
+		if (viewMode == ViewMode.Period || viewMode == ViewMode.Summary)
 		{
 			List<RangeKey> ranges = CurrentResult.GetRanges();
 
@@ -546,7 +546,7 @@ public sealed partial class BudgetForm : Form
 			GoButton.Left = CancelButton.Left - GoButton.Width - spacing;
 		}
 
-		if (viewMode == ViewMode.Tracking)
+		if (viewMode == ViewMode.Period)
 		{
 			AccountButton.Visible = true;
 			ShowTotal(CurrentResult.GetTotal());
@@ -734,7 +734,7 @@ public sealed partial class BudgetForm : Form
 				node.ImageIndex = 2;
 				node.SelectedImageIndex = 2;
 
-				if (viewMode == ViewMode.Planning)
+				if (viewMode == ViewMode.Budget)
 				{
 					row.SetImageIndex(2);
 				}
@@ -789,7 +789,7 @@ public sealed partial class BudgetForm : Form
 
 		// The footer section exists only in a tracking view. The three extra items are shown or
 		// hidden to match.
-		if (viewMode == ViewMode.Tracking)
+		if (viewMode == ViewMode.Period)
 		{
 			FooterRow = treeGrid.GetRootRows().AddTextRow(UiText.FooterTitle());
 			FooterRow.DefaultCellStyle.BackColor = ColorOrange;
@@ -1081,20 +1081,20 @@ public sealed partial class BudgetForm : Form
 		// same handlers a second time. The handlers subscribed depend on the view mode and state.
 		if (!refresh)
 		{
-			if (viewMode == ViewMode.Review)
+			if (viewMode == ViewMode.Summary)
 			{
-				if (Status == BudgetPeriod.PeriodOpen || Status == BudgetPeriod.ProfileOpen)
+				if (Status == BudgetPeriod.Batch || Status == BudgetPeriod.Ledger)
 				{
 					AppContext.SubscribeColumnLayout(new ColumnLayoutHandler(ApplyYearMonthFilter));
 					AppContext.SubscribeItem(new ItemHandler(ApplyPeriodFilter));
 				}
-				else if (Status == BudgetPeriod.PeriodClosed || Status == BudgetPeriod.ProfileClosed)
+				else if (Status == BudgetPeriod.BatchAlt || Status == BudgetPeriod.LedgerAlt)
 				{
 					AppContext.SubscribeSchedule(new ScheduleHandler(ApplyDateRangeFilter));
 					AppContext.SubscribeNode(new NodeAction(ApplyDateFilter));
 				}
 			}
-			else if (viewMode == ViewMode.Tracking)
+			else if (viewMode == ViewMode.Period)
 			{
 				if (IsDirty)
 				{
@@ -1121,7 +1121,7 @@ public sealed partial class BudgetForm : Form
 					AppContext.SubscribeItemAction(new ItemAction2(ApplyAccountFilter));
 				}
 			}
-			else if (viewMode == ViewMode.Planning)
+			else if (viewMode == ViewMode.Budget)
 			{
 				if (ActiveSelection3 != null)
 				{

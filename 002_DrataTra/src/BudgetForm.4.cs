@@ -94,7 +94,7 @@ public sealed partial class BudgetForm : Form
 	/// </summary>
 	void ApplyAccountFilter(FlagTriple change)
 	{
-		if (viewMode != ViewMode.Edit)
+		if (viewMode != ViewMode.Period)
 			return;
 		if (IsDirty)
 			return;
@@ -129,7 +129,7 @@ public sealed partial class BudgetForm : Form
 
 	void ApplyTransactionFilter(FlagItem item)
 	{
-		if (viewMode != ViewMode.Summary)
+		if (viewMode != ViewMode.Budget)
 			return;
 		if (item.GetKind() != EventKind.Budget)
 			return;
@@ -153,7 +153,7 @@ public sealed partial class BudgetForm : Form
 			return;
 		// Three exclusive state cases each refresh on a matching year, or year and month. A
 		// read-only rule must go with IsAdHoc, and a non-read-only rule with monthly mode.
-		if (rule.GetIsRequired() && viewMode == ViewMode.Edit && !IsDirty)
+		if (rule.GetIsRequired() && viewMode == ViewMode.Period && !IsDirty)
 		{
 			if (rule.GetIsReadOnly() && IsAdHoc && rule.GetMinLength() == selectedYear)
 				ShowCurrentView();
@@ -161,7 +161,7 @@ public sealed partial class BudgetForm : Form
 				rule.GetMaxLength() == month)
 				ShowCurrentView();
 		}
-		if (!rule.GetIsRequired() && IsDirty && viewMode == ViewMode.Edit)
+		if (!rule.GetIsRequired() && IsDirty && viewMode == ViewMode.Period)
 		{
 			if (rule.GetIsReadOnly() && IsAdHoc && rule.GetMinLength() == selectedYear)
 				ShowCurrentView();
@@ -169,7 +169,7 @@ public sealed partial class BudgetForm : Form
 				rule.GetMaxLength() == month)
 				ShowCurrentView();
 		}
-		if (!rule.GetIsRequired() && !IsDirty && viewMode == ViewMode.Edit && IsLocked)
+		if (!rule.GetIsRequired() && !IsDirty && viewMode == ViewMode.Period && IsLocked)
 		{
 			if (rule.GetIsReadOnly() && IsAdHoc && rule.GetMinLength() == selectedYear)
 				ShowCurrentView();
@@ -190,9 +190,9 @@ public sealed partial class BudgetForm : Form
 		// In review mode only date-based statuses react, and the method returns afterwards
 		// whatever the result. In monthly mode a match needs both the year and the month of the
 		// start or end date.
-		if (viewMode == ViewMode.Review)
+		if (viewMode == ViewMode.Summary)
 		{
-			if (Status == BudgetPeriod.ByDate || Status == BudgetPeriod.ByDateRange)
+			if (Status == BudgetPeriod.BatchAlt || Status == BudgetPeriod.LedgerAlt)
 			{
 				if (IsAdHoc)
 				{
@@ -224,7 +224,7 @@ public sealed partial class BudgetForm : Form
 		}
 		// When the form is locked, a date after LastDate does not refresh. In monthly mode the
 		// start date is checked first, and a match returns so that the view is not shown twice.
-		if (!IsDirty && viewMode == ViewMode.Edit && IsLocked)
+		if (!IsDirty && viewMode == ViewMode.Period && IsLocked)
 		{
 			if (IsBusy)
 				return;
@@ -260,17 +260,17 @@ public sealed partial class BudgetForm : Form
 			return;
 		switch (viewMode)
 		{
-			case ViewMode.Review:
+			case ViewMode.Summary:
 				if (!options.GetCascade())
 					return;
 				if (IsAdHoc && options.GetAscending())
 				{
-					if (Status == BudgetPeriod.ByPage)
+					if (Status == BudgetPeriod.Batch)
 					{
 						if (selectedYear == options.GetOffset() && Period.GetNumber() == options.GetPriority())
 							ShowCurrentView();
 					}
-					else if (Status == BudgetPeriod.ByListing)
+					else if (Status == BudgetPeriod.Ledger)
 					{
 						if (selectedYear == options.GetOffset() && Profile.GetNumber() == options.GetGroupLevel())
 							ShowCurrentView();
@@ -278,13 +278,13 @@ public sealed partial class BudgetForm : Form
 				}
 				if (!IsAdHoc && !options.GetAscending())
 				{
-					if (Status == BudgetPeriod.ByPage)
+					if (Status == BudgetPeriod.Batch)
 					{
 						if (selectedYear == options.GetOffset() && month == options.GetLimit() &&
 							Period.GetNumber() == options.GetPriority())
 							ShowCurrentView();
 					}
-					else if (Status == BudgetPeriod.ByListing)
+					else if (Status == BudgetPeriod.Ledger)
 					{
 						if (selectedYear == options.GetOffset() && month == options.GetLimit() &&
 							Profile.GetNumber() == options.GetGroupLevel())
@@ -292,7 +292,7 @@ public sealed partial class BudgetForm : Form
 					}
 				}
 				break;
-			case ViewMode.Edit:
+			case ViewMode.Period:
 				if (!options.GetCascade())
 					return;
 				if (IsBusy)
@@ -307,7 +307,7 @@ public sealed partial class BudgetForm : Form
 						ShowCurrentView();
 				}
 				break;
-			case ViewMode.Summary:
+			case ViewMode.Budget:
 				if (ActiveSelection3 == null && CanSaveChanges())
 				{
 					if (Profile.GetNumber() == options.GetGroupLevel() &&
@@ -434,7 +434,7 @@ public sealed partial class BudgetForm : Form
 	{
 		if (!isShared)
 		{
-			if (viewMode == ViewMode.Edit && !IsDirty)
+			if (viewMode == ViewMode.Period && !IsDirty)
 			{
 				if (isYearly && IsAdHoc && year == selectedYear)
 					ShowCurrentView();
@@ -445,7 +445,7 @@ public sealed partial class BudgetForm : Form
 		}
 		if (isShared)
 		{
-			if (IsDirty && viewMode == ViewMode.Edit)
+			if (IsDirty && viewMode == ViewMode.Period)
 			{
 				if (isYearly && IsAdHoc && year == selectedYear)
 					ShowCurrentView();
@@ -456,7 +456,7 @@ public sealed partial class BudgetForm : Form
 		}
 		if (isShared)
 		{
-			if (!IsDirty && viewMode == ViewMode.Edit && IsLocked)
+			if (!IsDirty && viewMode == ViewMode.Period && IsLocked)
 			{
 				if (IsBusy)
 					return;
@@ -480,9 +480,9 @@ public sealed partial class BudgetForm : Form
 			return;
 		if (closedBy.HasValue)
 			return;
-		if (viewMode == ViewMode.Review)
+		if (viewMode == ViewMode.Summary)
 		{
-			if (Status == BudgetPeriod.ByDate || Status == BudgetPeriod.ByDateRange)
+			if (Status == BudgetPeriod.BatchAlt || Status == BudgetPeriod.LedgerAlt)
 			{
 				if (IsAdHoc)
 				{
@@ -512,7 +512,7 @@ public sealed partial class BudgetForm : Form
 					ShowCurrentView();
 			}
 		}
-		if (!IsDirty && viewMode == ViewMode.Edit && IsLocked)
+		if (!IsDirty && viewMode == ViewMode.Period && IsLocked)
 		{
 			if (IsBusy)
 				return;
@@ -540,17 +540,17 @@ public sealed partial class BudgetForm : Form
 			return;
 		switch (viewMode)
 		{
-			case ViewMode.Review:
+			case ViewMode.Summary:
 				if (IsAdHoc)
 				{
 					if (isYearly == true)
 					{
-						if (Status == BudgetPeriod.ByPage)
+						if (Status == BudgetPeriod.Batch)
 						{
 							if (selectedYear == year && Period.GetNumber() == pageNumber)
 								ShowCurrentView();
 						}
-						else if (Status == BudgetPeriod.ByListing)
+						else if (Status == BudgetPeriod.Ledger)
 						{
 							if (selectedYear == year && Profile.GetNumber() == listingNumber)
 								ShowCurrentView();
@@ -559,13 +559,13 @@ public sealed partial class BudgetForm : Form
 				}
 				if (!IsAdHoc && !isYearly)
 				{
-					if (Status == BudgetPeriod.ByPage)
+					if (Status == BudgetPeriod.Batch)
 					{
 						if (selectedYear == year && month == monthNumber &&
 							Period.GetNumber() == pageNumber)
 							ShowCurrentView();
 					}
-					else if (Status == BudgetPeriod.ByListing)
+					else if (Status == BudgetPeriod.Ledger)
 					{
 						if (selectedYear == year && month == monthNumber &&
 							Profile.GetNumber() == listingNumber)
@@ -575,7 +575,7 @@ public sealed partial class BudgetForm : Form
 					}
 				}
 				break;
-			case ViewMode.Edit:
+			case ViewMode.Period:
 				if (IsBusy)
 					return;
 				if (!IsDirty)

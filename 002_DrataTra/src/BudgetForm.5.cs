@@ -115,7 +115,7 @@ public sealed partial class BudgetForm : Form
 			RowKind kind = GetRowKind(treeRow);
 			// The footer or a balance row from the second period on is labeled as a balance; the
 			// first period is labeled as a plain total.
-			if ((treeRow == FooterRow || kind == RowKind.Balance) && period > 1)
+			if ((treeRow == FooterRow || kind == RowKind.Footer) && period > 1)
 			{
 				if (ActiveSelection3 == null)
 				{
@@ -147,7 +147,7 @@ public sealed partial class BudgetForm : Form
 		EnterSummaryState();
 
 		bool showBalance = treeRow == FooterRow ||
-			((rowTag is ReportNode || rowTag is ItemDetails) && GetRowKind(treeRow) == RowKind.Balance);
+			((rowTag is ReportNode || rowTag is ItemDetails) && GetRowKind(treeRow) == RowKind.Footer);
 		BindSummaryDetails(showBalance);
 	}
 

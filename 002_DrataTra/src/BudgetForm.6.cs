@@ -559,7 +559,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 	/// </summary>
 	private void HandleFormClosed(object sender, System.Windows.Forms.FormClosedEventArgs args)
 	{
-		if (viewMode == ViewMode.Summary)
+		if (viewMode == ViewMode.Period)
 		{
 			if (IsDirty)
 			{
@@ -606,16 +606,16 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 				key.SetPage(Period);
 				key.SetListing(Profile);
 				key.SetIsAdHoc(IsAdHoc);
-				key.SetSelection(ActiveSelection3);
+				key.SetEntry(ActiveSelection3);
 				OpenEntryKeys.Remove(key);
 				DelegateBridge.ConvertChannelRequestToKeyedTextEntry(new ChannelRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), ActiveSelection3.GetId()));
 			}
 		}
-		else if (viewMode == ViewMode.Breakdown)
+		else if (viewMode == ViewMode.Summary)
 		{
 			switch (Status)
 			{
-				case BudgetPeriod.PageTotal:
+				case BudgetPeriod.BatchAlt:
 					BatchKey2 pageTotalKey = new BatchKey2();
 					pageTotalKey.SetPage(Period);
 					pageTotalKey.SetIsAdHoc(IsAdHoc);
@@ -624,7 +624,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 					OpenKeysC.Remove(pageTotalKey);
 					break;
 				
-				case BudgetPeriod.ListingTotal:
+				case BudgetPeriod.LedgerAlt:
 					CacheKey listingTotalKey = new CacheKey();
 					listingTotalKey.SetKey(Profile);
 					listingTotalKey.SetPartial(IsAdHoc);
@@ -633,7 +633,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 					OpenKeysD.Remove(listingTotalKey);
 					break;
 				
-				case BudgetPeriod.Page:
+				case BudgetPeriod.Batch:
 					BatchKey2 pageKey = new BatchKey2();
 					pageKey.SetPage(Period);
 					pageKey.SetMonth(month);
@@ -642,7 +642,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 					OpenKeysA.Remove(pageKey);
 					break;
 				
-				case BudgetPeriod.Listing:
+				case BudgetPeriod.Ledger:
 					CacheKey listingKey = new CacheKey();
 					listingKey.SetKey(Profile);
 					listingKey.SetPartial(IsAdHoc);
@@ -693,12 +693,12 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 			return;
 		}
 		
-		if (viewMode != ViewMode.Summary && viewMode != ViewMode.Breakdown)
+		if (viewMode != ViewMode.Period && viewMode != ViewMode.Summary)
 		{
 			return;
 		}
 		
-		if (viewMode == ViewMode.Breakdown && Status != BudgetPeriod.Page && Status != BudgetPeriod.Listing)
+		if (viewMode == ViewMode.Summary && Status != BudgetPeriod.Batch && Status != BudgetPeriod.Ledger)
 		{
 			return;
 		}
@@ -734,7 +734,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 		request.SetTitle(detailTitle);
 		request.SetMonth(detailMonth);
 		request.SetYear(detailYear);
-		request.SetIsNew(false);
+		request.SetIsCorrection(false);
 		request.SetIsAdHoc(adHoc);
 		
 		BudgetForm form = OpenOrActivate(request, true);

@@ -22,20 +22,20 @@ public sealed partial class BudgetForm
         this.LastRefreshTicks = AppContext.GetDataVersion();
         switch (this.viewMode)
         {
-            case ViewMode.Daily:
+            case ViewMode.Summary:
                 switch (this.Status)
                 {
-                    case BudgetPeriod.Payment:
+                    case BudgetPeriod.BatchAlt:
                         BatchKey2 operation3 = new BatchKey2();
-                        operation3.hmj(this.Period);
-                        operation3.hml(this.IsAdHoc);
-                        operation3.hmd(this.month);
-                        operation3.hmf(this.title);
-                        operation3.hmh(this.selectedYear);
+                        operation3.SetPage(this.Period);
+                        operation3.SetIsAdHoc(this.IsAdHoc);
+                        operation3.SetMonth(this.month);
+                        operation3.SetTitle(this.title);
+                        operation3.SetYear(this.selectedYear);
                         this.ShowBatchAlt(operation3, false);
                         break;
 
-                    case BudgetPeriod.Collection:
+                    case BudgetPeriod.LedgerAlt:
                         CacheKey operation4 = new CacheKey();
                         operation4.SetKey(this.Profile);
                         operation4.SetPartial(this.IsAdHoc);
@@ -45,17 +45,17 @@ public sealed partial class BudgetForm
                         this.ShowLedgerAlt(operation4, false);
                         break;
 
-                    case BudgetPeriod.PayAndExpenditure:
+                    case BudgetPeriod.Batch:
                         BatchKey2 operation = new BatchKey2();
-                        operation.hmj(this.Period);
-                        operation.hmf(this.title);
-                        operation.hmd(this.month);
-                        operation.hmh(this.selectedYear);
-                        operation.hml(this.IsAdHoc);
+                        operation.SetPage(this.Period);
+                        operation.SetTitle(this.title);
+                        operation.SetMonth(this.month);
+                        operation.SetYear(this.selectedYear);
+                        operation.SetIsAdHoc(this.IsAdHoc);
                         this.ShowBatch(operation, false);
                         break;
 
-                    case BudgetPeriod.Bill:
+                    case BudgetPeriod.Ledger:
                         CacheKey operation2 = new CacheKey();
                         operation2.SetKey(this.Profile);
                         operation2.SetLabel(this.title);
@@ -70,7 +70,7 @@ public sealed partial class BudgetForm
                 }
                 break;
 
-            case ViewMode.Yearly:
+            case ViewMode.Period:
                 // Nothing opens while the form is busy; the record call still receives IsBusy as
                 // its last argument.
                 if (!this.IsBusy)
@@ -94,23 +94,23 @@ public sealed partial class BudgetForm
                     if (this.ActiveSelection3 == null)
                     {
                         operation2 = new BudgetLoadRequest();
-                        operation2.lxj(this.Period);
-                        operation2.lxh(this.Profile);
-                        operation2.lxf(this.title);
-                        operation2.lxd(this.month);
-                        operation2.lxb(this.selectedYear);
-                        operation2.lxl(this.isLoaded);
-                        operation2.lxn(this.IsAdHoc);
+                        operation2.SetPage(this.Period);
+                        operation2.SetListing(this.Profile);
+                        operation2.SetTitle(this.title);
+                        operation2.SetMonth(this.month);
+                        operation2.SetYear(this.selectedYear);
+                        operation2.SetIsCorrection(this.isLoaded);
+                        operation2.SetIsAdHoc(this.IsAdHoc);
                         this.OpenOrActivate(operation2, false);
                     }
                     else
                     {
                         BudgetDetailRequest operation = new BudgetDetailRequest();
-                        operation.fdn(this.Period);
-                        operation.fdl(this.Profile);
-                        operation.fdp(this.IsAdHoc);
-                        operation.fdr(this.ActiveSelection3);
-                        operation.fdt(this.isLoaded);
+                        operation.SetPage(this.Period);
+                        operation.SetListing(this.Profile);
+                        operation.SetIsAdHoc(this.IsAdHoc);
+                        operation.SetEntry(this.ActiveSelection3);
+                        operation.SetIsCorrection(this.isLoaded);
                         this.ShowDocument(operation, false);
                     }
                 }
@@ -133,23 +133,23 @@ public sealed partial class BudgetForm
             if (this.ActiveSelection3 == null)
             {
                 operation2 = new BudgetLoadRequest();
-                operation2.lxj(this.Period);
-                operation2.lxh(this.Profile);
-                operation2.lxf(this.title);
-                operation2.lxd(this.month);
-                operation2.lxb(this.selectedYear);
+                operation2.SetPage(this.Period);
+                operation2.SetListing(this.Profile);
+                operation2.SetTitle(this.title);
+                operation2.SetMonth(this.month);
+                operation2.SetYear(this.selectedYear);
                 // False here, unlike ShowCurrentView, which forwards isLoaded.
-                operation2.lxl(false);
+                operation2.SetIsCorrection(false);
                 this.OpenOrActivate(operation2, false);
             }
             else
             {
                 BudgetDetailRequest operation = new BudgetDetailRequest();
-                operation.fdn(this.Period);
-                operation.fdl(this.Profile);
-                operation.fdp(this.IsAdHoc);
-                operation.fdr(this.ActiveSelection3);
-                operation.fdt(false);
+                operation.SetPage(this.Period);
+                operation.SetListing(this.Profile);
+                operation.SetIsAdHoc(this.IsAdHoc);
+                operation.SetEntry(this.ActiveSelection3);
+                operation.SetIsCorrection(false);
                 this.ShowDocument(operation, false);
             }
         }
@@ -349,7 +349,7 @@ public sealed partial class BudgetForm
         }
 
         var op =
-            DelegateBridge.ConvertLookupRequestToDetailTable(new LookupRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), detailRequest.fdq().GetId(), detailRequest.fdo()));
+            DelegateBridge.ConvertLookupRequestToDetailTable(new LookupRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), detailRequest.GetEntry().GetId(), detailRequest.GetIsAdHoc()));
         if (op.GetMode() != 0)
         {
             AppContext.ShowError(op.GetDescription());
@@ -487,10 +487,10 @@ public sealed partial class BudgetForm
         }
 
         BudgetDetailRequest detailRequest = new BudgetDetailRequest();
-        detailRequest.fdn(this.Period);
-        detailRequest.fdl(this.Profile);
-        detailRequest.fdp(this.IsAdHoc);
-        detailRequest.fdr(new LookupEntry(newFiscalYear, null, null, null, null, true));
+        detailRequest.SetPage(this.Period);
+        detailRequest.SetListing(this.Profile);
+        detailRequest.SetIsAdHoc(this.IsAdHoc);
+        detailRequest.SetEntry(new LookupEntry(newFiscalYear, null, null, null, null, true));
         // The last argument true asks for the form instance back; a null result means nothing was
         // opened and nothing is copied.
         BudgetForm otherForm = this.ShowDocument(detailRequest, true);
@@ -886,12 +886,12 @@ public sealed partial class BudgetForm
         List<DataRow> addedRows = new List<DataRow>();
         foreach (EntryResult newItem in newItems)
         {
-            int addressingCode = newItem.vzi();
-            string address = newItem.vzj();
+            int addressingCode = newItem.GetPayerId();
+            string address = newItem.GetPayerName();
 
             // An entry whose code is not known in this form falls back to the form's default code
             // and text.
-            if (this.RowsByYear.ContainsKey(newItem.vzi()) == false)
+            if (this.RowsByYear.ContainsKey(newItem.GetPayerId()) == false)
             {
                 addressingCode = this.ValidationCode;
                 address = this.ValidationText;
@@ -901,17 +901,17 @@ public sealed partial class BudgetForm
 
             DataTable table = queryHelper.GetTable();
             DataRow dataRow = table.NewRow();
-            dataRow[ResourceStore.ResolveString(-415535375)] = newItem.vze();
-            dataRow[ResourceStore.ResolveString(-415531013)] = newItem.vzf();
-            dataRow[ResourceStore.ResolveString(-415531220)] = newItem.vyy() ?? -1;
-            dataRow[ResourceStore.ResolveString(-415611920)] = newItem.vyz();
-            dataRow[ResourceStore.ResolveString(-415531041)] = newItem.vza();
-            dataRow[ResourceStore.ResolveString(-415531031)] = newItem.vzb();
+            dataRow[ResourceStore.ResolveString(-415535375)] = newItem.GetName();
+            dataRow[ResourceStore.ResolveString(-415531013)] = newItem.GetSummary();
+            dataRow[ResourceStore.ResolveString(-415531220)] = newItem.GetContractorId() ?? -1;
+            dataRow[ResourceStore.ResolveString(-415611920)] = newItem.GetContractorName();
+            dataRow[ResourceStore.ResolveString(-415531041)] = newItem.GetUnitPrice();
+            dataRow[ResourceStore.ResolveString(-415531031)] = newItem.GetQuantity();
             dataRow[ResourceStore.ResolveString(-415531201)] = addressingCode;
             dataRow[ResourceStore.ResolveString(-415602088)] = address;
-            dataRow[ResourceStore.ResolveString(-415531057)] = newItem.vzg() ?? -1;
-            dataRow[ResourceStore.ResolveString(-415539141)] = newItem.vzh();
-            dataRow[ResourceStore.ResolveString(-415593741)] = newItem.vzd();
+            dataRow[ResourceStore.ResolveString(-415531057)] = newItem.GetProjectId() ?? -1;
+            dataRow[ResourceStore.ResolveString(-415539141)] = newItem.GetProjectName();
+            dataRow[ResourceStore.ResolveString(-415593741)] = newItem.GetNote();
             table.Rows.Add(dataRow);
 
             addedRows.Add(dataRow);
@@ -1026,22 +1026,22 @@ public sealed partial class BudgetForm
         AmountTable table1Helper = this.GetTable(queryHelper.GetId(), chapter);
         DataTable table = table1Helper.GetTable();
         DataRow dataRow = table.NewRow();
-        dataRow[ResourceStore.ResolveString(-415535375)] = newItem.vze();
-        dataRow[ResourceStore.ResolveString(-415531013)] = newItem.vzf();
-        dataRow[ResourceStore.ResolveString(-415531220)] = newItem.vyy() ?? -1;
-        dataRow[ResourceStore.ResolveString(-415611920)] = newItem.vyz();
-        dataRow[ResourceStore.ResolveString(-415531041)] = newItem.vza();
-        dataRow[ResourceStore.ResolveString(-415531031)] = newItem.vzb();
-        dataRow[ResourceStore.ResolveString(-415531201)] = newItem.vzi();
-        dataRow[ResourceStore.ResolveString(-415602088)] = newItem.vzj();
-        dataRow[ResourceStore.ResolveString(-415531057)] = newItem.vzg() ?? -1;
-        dataRow[ResourceStore.ResolveString(-415539141)] = newItem.vzh();
-        dataRow[ResourceStore.ResolveString(-415593741)] = newItem.vzd();
+        dataRow[ResourceStore.ResolveString(-415535375)] = newItem.GetName();
+        dataRow[ResourceStore.ResolveString(-415531013)] = newItem.GetSummary();
+        dataRow[ResourceStore.ResolveString(-415531220)] = newItem.GetContractorId() ?? -1;
+        dataRow[ResourceStore.ResolveString(-415611920)] = newItem.GetContractorName();
+        dataRow[ResourceStore.ResolveString(-415531041)] = newItem.GetUnitPrice();
+        dataRow[ResourceStore.ResolveString(-415531031)] = newItem.GetQuantity();
+        dataRow[ResourceStore.ResolveString(-415531201)] = newItem.GetPayerId();
+        dataRow[ResourceStore.ResolveString(-415602088)] = newItem.GetPayerName();
+        dataRow[ResourceStore.ResolveString(-415531057)] = newItem.GetProjectId() ?? -1;
+        dataRow[ResourceStore.ResolveString(-415539141)] = newItem.GetProjectName();
+        dataRow[ResourceStore.ResolveString(-415593741)] = newItem.GetNote();
         table.Rows.Add(dataRow);
 
         // An unknown code makes the form fetch the schema and add the missing entry rows,
         // searching top-level columns first and then the nested tables.
-        if (this.RowsByYear.ContainsKey(newItem.vzi()) == false)
+        if (this.RowsByYear.ContainsKey(newItem.GetPayerId()) == false)
         {
             var schemaResponse = DelegateBridge.ConvertBytePayloadToSchemaTable(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if (schemaResponse.GetMode() != 0)
@@ -1055,7 +1055,7 @@ public sealed partial class BudgetForm
             ItemDetails gpidata = null;
             foreach (ItemDetails item in schemaResponse.GetColumns())
             {
-                if (item.GetIdentifier() == newItem.vzi())
+                if (item.GetIdentifier() == newItem.GetPayerId())
                 {
                     gpidata = item;
                     break;
@@ -1066,7 +1066,7 @@ public sealed partial class BudgetForm
             {
                 foreach (ReportNode item in schemaResponse.GetTables())
                 {
-                    ItemDetails result = this.FindNodeById(item, newItem.vzi());
+                    ItemDetails result = this.FindNodeById(item, newItem.GetPayerId());
                     if (result != null)
                     {
                         gpidata = result;

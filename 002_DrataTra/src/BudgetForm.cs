@@ -21,7 +21,7 @@ public sealed partial class BudgetForm : Form
     public static readonly Color ColorGrey = Color.LightGray;
     private bool IsEditing()
     {
-        return viewMode == ViewMode.Editing || viewMode == ViewMode.Approving;
+        return viewMode == ViewMode.Period || viewMode == ViewMode.Summary;
     }
 
     private bool IsLimitReached()
@@ -57,7 +57,7 @@ public sealed partial class BudgetForm : Form
 
     public bool CanEditNow()
     {
-        if (viewMode != ViewMode.Editing)
+        if (viewMode != ViewMode.Period)
         {
             return false;
         }
@@ -807,9 +807,9 @@ public sealed partial class BudgetForm : Form
     private BudgetForm CreateEntryForm(int year, int month, int day)
     {
         BudgetLoadRequest point = new BudgetLoadRequest();
-        point.SetPeriod(this.Period);
-        point.SetProfile(this.Profile);
-        point.SetIsExclusive(false);
+        point.SetPage(this.Period);
+        point.SetListing(this.Profile);
+        point.SetIsCorrection(false);
         point.SetIsAdHoc(false);
         point.SetTitle(DateComboHelper.GetMonthName(month));
         point.SetMonth(month);
@@ -1077,7 +1077,7 @@ public sealed partial class BudgetForm : Form
         {
             foreach (SlotRange item in AppContext.GetSession().GetSlotRanges())
             {
-                if (item.GetIndex() == p.GetProfile().GetNumber())
+                if (item.GetIndex() == p.GetListing().GetNumber())
                 {
                     currentUserAccessToTheView = item.GetStart();
                     break;
@@ -1096,7 +1096,7 @@ public sealed partial class BudgetForm : Form
             // reloaded, so those changes survive.
             if (!chk.isLoaded && chk.isDirty)
             {
-                if (p.GetIsExclusive())
+                if (p.GetIsCorrection())
                 {
                     AppContext.ShowInfo(UiText.GetAlreadyOpenMessage());
                 }
@@ -1112,7 +1112,7 @@ public sealed partial class BudgetForm : Form
         
         #endregion
 
-        sri = DelegateBridge.ConvertIndexedRecord4ToDataModel(new IndexedRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), p.GetProfile().GetNumber(), p.GetPeriod().GetNumber(), (short)p.GetYear(), (byte)p.GetMonth(), p.GetIsExclusive(), p.GetIsAdHoc(), default(int?)));
+        sri = DelegateBridge.ConvertIndexedRecord4ToDataModel(new IndexedRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), p.GetListing().GetNumber(), p.GetPage().GetNumber(), (short)p.GetYear(), (byte)p.GetMonth(), p.GetIsCorrection(), p.GetIsAdHoc(), default(int?)));
         // When loading fails, any form already open stays as it was and is returned; otherwise the
         // result is null.
         if (sri.GetMode() != ResultCode.Success)
@@ -1155,14 +1155,14 @@ public sealed partial class BudgetForm : Form
             
             chk = new BudgetForm();
             
-            chk.viewMode = ViewMode.Planning;
+            chk.viewMode = ViewMode.Budget;
             chk.CurrentResult = sri;
             chk.isNew = sri.GetIsFiltered();
             chk.selectedYear = p.GetYear();
             chk.month = p.GetMonth();
             chk.title = p.GetTitle();
-            chk.Profile = p.GetProfile();
-            chk.Period = p.GetPeriod();
+            chk.Profile = p.GetListing();
+            chk.Period = p.GetPage();
             chk.IsAdHoc = p.GetIsAdHoc();
             chk.ValidationCode = sri.GetRevision();
             chk.ValidationText = sri.GetLabel();
@@ -1252,7 +1252,7 @@ public sealed partial class BudgetForm : Form
                         result.ItemNumber = fma.GetNumber();
 
                         RowKind fmaType = this.GetRowKind((TreeGridRow)selectedCell.OwningRow);
-                        if (fmaType == RowKind.Group)
+                        if (fmaType == RowKind.Footer)
                         {
                             result.IsGroup = true;
                         }
@@ -1266,7 +1266,7 @@ public sealed partial class BudgetForm : Form
                         result.ReportId = fpi.GetId();
 
                         RowKind fpiType = this.GetRowKind((TreeGridRow)selectedCell.OwningRow);
-                        if (fpiType == RowKind.Group)
+                        if (fpiType == RowKind.Footer)
                         {
                             result.IsGroup = true;
                         }

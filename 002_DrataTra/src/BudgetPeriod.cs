@@ -1,26 +1,11 @@
 /// <summary>
-/// Period and grouping a budget or register view shows.
+/// Which summary a budget summary window shows: a template page (batch) or a listing (ledger),
+/// each in its plain and its alternative (Alt) view.
 /// </summary>
 internal enum BudgetPeriod
 {
-    Payment = 0,
-    Collection = 1,
-    PayAndExpenditure = 2,
-    Bill = 3,
-    PeriodOpen = 4,
-    ProfileOpen = 5,
-    PeriodClosed = 6,
-    ProfileClosed = 7,
-    ByDate = 8,
-    ByDateRange = 9,
-    ByPage = 10,
-    ByListing = 11,
-    Batch = 12,
-    Ledger = 13,
-    BatchAlt = 14,
-    LedgerAlt = 15,
-    PageTotal = 16,
-    ListingTotal = 17,
-    Page = 18,
-    Listing = 19,
+    Batch = 0,
+    Ledger = 1,
+    BatchAlt = 2,
+    LedgerAlt = 3,
 }

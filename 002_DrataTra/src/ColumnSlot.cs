@@ -3,7 +3,7 @@
 /// </summary>
 internal enum ColumnSlot
 {
-    Id = 0,
-    Name = 1,
-    Total = 2,
+    Id = -1,
+    Name = -2,
+    Total = -3,
 }

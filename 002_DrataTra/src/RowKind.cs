@@ -4,8 +4,6 @@
 internal enum RowKind
 {
     None = 0,
-    Balance = 1,
-    Header = 2,
-    Footer = 3,
-    Group = 4,
+    Header = 1,
+    Footer = 2,
 }

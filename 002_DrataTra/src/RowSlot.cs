@@ -3,6 +3,6 @@
 /// </summary>
 internal enum RowSlot
 {
-    Header = 0,
-    Footer = 1,
+    Header = -1,
+    Footer = -2,
 }

@@ -258,24 +258,24 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
                 if (exportdlg.Grid.GetCurrentRow() != null)
                 {
                     BatchKey2 res = new BatchKey2();
-                    res.SetHeader((PageRecord)exportdlg.Grid.GetCurrentRow().Tag);
+                    res.SetPage((PageRecord)exportdlg.Grid.GetCurrentRow().Tag);
 
                     // In note mode this value is read here but replaced by 0 at 243.
                     int idserie = DateComboHelper.GetSelectedMonth(exportdlg.serieComboBox, false);
 
-                    res.SetSourceSerieName(exportdlg.serieComboBox.Text);
-                    res.SetSourceYear((int)exportdlg.yearComboBox.SelectedItem);
-                    res.SetIsTraining(false);
+                    res.SetTitle(exportdlg.serieComboBox.Text);
+                    res.SetYear((int)exportdlg.yearComboBox.SelectedItem);
+                    res.SetIsAdHoc(false);
 
                     // Note mode always sends series id 0 and sets the training flag, whatever the
                     // combo shows.
                     if (pnote == true)
                     {
                         idserie = 0;
-                        res.SetIsTraining(true);
+                        res.SetIsAdHoc(true);
                     }
 
-                    res.SetSourceSerieId(idserie);
+                    res.SetMonth(idserie);
 
                     return (res);
                 }
