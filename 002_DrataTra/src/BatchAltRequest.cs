@@ -9,7 +9,7 @@ internal sealed class BatchAltRequest : BinaryPayload2
     internal short year;
     internal byte month;
     internal int number;
-    internal int isadhoc;
+    internal bool isAdHoc;
     internal int priority;
     internal int level;
     internal bool isLocked;
@@ -25,12 +25,12 @@ internal sealed class BatchAltRequest : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public BatchAltRequest(int revision, byte[] payload, short year, byte month, int number, int isadhoc) : base(revision, payload)
+    public BatchAltRequest(int revision, byte[] payload, short year, byte month, int number, bool isAdHoc) : base(revision, payload)
     {
         this.year = year;
         this.month = month;
         this.number = number;
-        this.isadhoc = isadhoc;
+        this.isAdHoc = isAdHoc;
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ internal sealed class BatchAltRequest : BinaryPayload2
         writer.Write(this.year);
         writer.Write(this.month);
         writer.Write(this.number);
-        writer.Write(this.isadhoc);
+        writer.Write(this.isAdHoc);
         writer.Write(this.priority);
         writer.Write(this.level);
         writer.Write(this.isLocked);
@@ -91,7 +91,7 @@ internal sealed class BatchAltRequest : BinaryPayload2
         result.year = reader.ReadInt16();
         result.month = reader.ReadByte();
         result.number = reader.ReadInt32();
-        result.isadhoc = reader.ReadInt32();
+        result.isAdHoc = reader.ReadBoolean();
         result.priority = reader.ReadInt32();
         result.level = reader.ReadInt32();
         result.isLocked = reader.ReadBoolean();

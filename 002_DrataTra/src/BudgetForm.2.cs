@@ -147,7 +147,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             {
                 // The item id is narrowed to short and the version to byte. Values outside those
                 // ranges wrap silently rather than throwing.
-                collection = DelegateBridge.LoadDirtyRecord(new PrioritizedRecord(
+                collection = DelegateBridge.ConvertPrioritizedRecordToDataModelAlt(new PrioritizedRecord(
                         AppContext.GetSession().GetLimit(),
                         AppContext.GetSession().GetOwnerId(),
                         (short)row.GetItemId(),
@@ -165,7 +165,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             }
             else
             {
-                collection = DelegateBridge.LoadRecord(new PrioritizedRecord(
+                collection = DelegateBridge.ConvertPrioritizedRecordToDataModel(new PrioritizedRecord(
                         AppContext.GetSession().GetLimit(),
                         AppContext.GetSession().GetOwnerId(),
                         (short)row.GetItemId(),
@@ -208,7 +208,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         // New-window path. The load uses the same request shape as the reuse path.
         if (show)
         {
-            collection = DelegateBridge.LoadDirtyRecord(new PrioritizedRecord(
+            collection = DelegateBridge.ConvertPrioritizedRecordToDataModelAlt(new PrioritizedRecord(
                     AppContext.GetSession().GetLimit(),
                     AppContext.GetSession().GetOwnerId(),
                     (short)row.GetItemId(),
@@ -226,7 +226,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         }
         else
         {
-            collection = DelegateBridge.LoadRecord(new PrioritizedRecord(
+            collection = DelegateBridge.ConvertPrioritizedRecordToDataModel(new PrioritizedRecord(
                     AppContext.GetSession().GetLimit(),
                     AppContext.GetSession().GetOwnerId(),
                     (short)row.GetItemId(),
@@ -311,6 +311,15 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         }
         if (varCanExecute)
             MonthlyEntriesForm.ShowForPeriod(selectedYear, month, IsAdHoc, IsDirty, this, true, this.RowsByYear.Keys.ToArray());
+    }
+
+    /// <summary>
+    /// True when the year row with this id shows a non-zero total.
+    /// </summary>
+    private bool HasYearData(int id)
+    {
+        object value = this.RowsByYear[id].GetCells()[this.totalColumn.Index].Value;
+        return value is decimal && (decimal)value != 0m;
     }
 
     /// <summary>
@@ -704,7 +713,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
     internal static BudgetForm ShowDocument(BudgetDetailRequest filter, bool activate)
     {
         EditMode2 varFactRightLevel = EditMode2.None;
-        if (AppContext.GetSession().IsArchive())
+        if (AppContext.GetSession().IsAdministrator())
         {
             varFactRightLevel = EditMode2.EditAndReady;
         }
@@ -752,8 +761,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             openedWindow.isNew = false;
             openedWindow.ValidationCode = response.GetRevision();
             openedWindow.ValidationText = response.GetLabel();
-            openedWindow.ActiveSelection3 = new LookupEntry(response.GetOptions().GetId(), response.GetOptions().GetName(),
-                response.GetOptions().GetCode(), response.GetOptions().GetGroup(), response.GetOptions().GetOrder(), true);
+            openedWindow.ActiveSelection3 = new LookupEntry(response.GetOptions().GetRank(), response.GetOptions().GetCaption(),
+                response.GetOptions().GetLimit(), response.GetOptions().GetNote(), response.GetOptions().GetTag(), true);
             ApplyAccess(openedWindow, varFactRightLevel, response.GetIsVisible(), response.GetIsFiltered());
             openedWindow.ClearDirty();
             openedWindow.RebuildGridView(true);
@@ -797,8 +806,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         openedWindow.Profile = filter.GetListing();
         openedWindow.Period = filter.GetPage();
         openedWindow.IsAdHoc = filter.GetIsAdHoc();
-        openedWindow.ActiveSelection3 = new LookupEntry(response.GetOptions().GetId(), response.GetOptions().GetName(),
-            response.GetOptions().GetCode(), response.GetOptions().GetGroup(), response.GetOptions().GetOrder(), true);
+        openedWindow.ActiveSelection3 = new LookupEntry(response.GetOptions().GetRank(), response.GetOptions().GetCaption(),
+            response.GetOptions().GetLimit(), response.GetOptions().GetNote(), response.GetOptions().GetTag(), true);
         ApplyAccess(openedWindow, varFactRightLevel, response.GetIsVisible(), response.GetIsFiltered());
         openedWindow.RebuildGridView(false);
         openedWindow.MdiParent = (Form)AppContext.GetMainForm();

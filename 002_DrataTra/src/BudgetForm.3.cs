@@ -234,7 +234,7 @@ public sealed partial class BudgetForm : Form
 		if (viewMode == ViewMode.Period && !IsDirty && !IsLocked && !IsBusy)
 		{
 			// The start/stop button also needs full or write access on the current session.
-			if (AppContext.GetSession().HasFullAccess() || AppContext.GetSession().HasWriteAccess())
+			if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditBudget())
 			{
 				GoButton.Visible = true;
 				goButtonShown = true;
@@ -401,21 +401,21 @@ public sealed partial class BudgetForm : Form
 		if (ActiveSelection3 != null)
 		{
 			ShowTotals = true;
-			FromBox.Text = ActiveSelection3.GetFromText();
-			AmountBox.SetAmount(ActiveSelection3.GetAmount());
-			AmountBox.SetDecimals(ActiveSelection3.GetDecimals());
-			ToBox.Text = ActiveSelection3.GetToText();
+			FromBox.Text = ActiveSelection3.GetName();
+			AmountBox.SetText(ActiveSelection3.GetPath());
+			AmountBox.SetSelectedId(ActiveSelection3.GetLimit());
+			ToBox.Text = ActiveSelection3.GetTag();
 
 			if (CanSaveChanges())
 			{
 				FromBox.ReadOnly = true;
-				AmountBox.SetReadOnly(true);
+				AmountBox.SetSuppressClick(true);
 				ToBox.ReadOnly = true;
 			}
 			else
 			{
 				FromBox.ReadOnly = false;
-				AmountBox.SetReadOnly(false);
+				AmountBox.SetSuppressClick(false);
 				ToBox.ReadOnly = false;
 			}
 
@@ -428,11 +428,11 @@ public sealed partial class BudgetForm : Form
 		// empty and colours its rows with a fixed icon.
 		if (viewMode == ViewMode.Period || viewMode == ViewMode.Summary)
 		{
-			List<RangeKey> ranges = CurrentResult.GetRanges();
+			RangeKey[] ranges = CurrentResult.GetRanges();
 
 			foreach (RangeKey range in ranges)
 			{
-				DateRangeState.AddRange(range.GetMaximum(), range.GetMinimum());
+				DateRangeState.Add(range.GetMaximum(), range.GetMinimum());
 			}
 		}
 
@@ -549,7 +549,7 @@ public sealed partial class BudgetForm : Form
 		if (viewMode == ViewMode.Period)
 		{
 			AccountButton.Visible = true;
-			ShowTotal(CurrentResult.GetTotal());
+			ShowTotal(CurrentResult.GetThreshold());
 			AccountButton.Enabled = true;
 		}
 
@@ -680,7 +680,7 @@ public sealed partial class BudgetForm : Form
 		HashSet<int> ledgerIds = new HashSet<int>();
 		HashSet<int> groupIds = new HashSet<int>();
 
-		List<ItemRecord2> items = CurrentResult.GetItems();
+		ItemRecord2[] items = CurrentResult.GetColumns();
 
 		foreach (ItemRecord2 item in items)
 		{
@@ -694,7 +694,7 @@ public sealed partial class BudgetForm : Form
 		ReleaseMatchedLedgerEntries(ledgerIds);
 		ReleaseMatchedGroups(groupIds);
 
-		List<CategoryNode3> categories = CurrentResult.GetCategories();
+		CategoryNode3[] categories = CurrentResult.GetNodes();
 
 		foreach (CategoryNode3 category in categories)
 		{
@@ -720,7 +720,7 @@ public sealed partial class BudgetForm : Form
 			}
 		}
 
-		List<TableDefinition3> tables = CurrentResult.GetTables();
+		TableDefinition3[] tables = CurrentResult.GetItems();
 
 		foreach (TableDefinition3 table in tables)
 		{
@@ -759,7 +759,7 @@ public sealed partial class BudgetForm : Form
 				TortaRo.Common.FMAPayDirection direction = PayDirectionConverter.ToPayDirection(table);
 
 				// Incoming tables are green and every other direction is yellow.
-				if (direction == FMAPayDirection.Incoming)
+				if (direction == FMAPayDirection.Receipts)
 				{
 					row.DefaultCellStyle.BackColor = ColorGreen;
 				}
@@ -809,7 +809,7 @@ public sealed partial class BudgetForm : Form
 			ExtraItemNine.Visible = true;
 		}
 
-		List<ReportNode> reports = CurrentResult.GetReports();
+		ReportNode[] reports = CurrentResult.GetGroups();
 
 		foreach (ReportNode report in reports)
 		{
@@ -843,7 +843,7 @@ public sealed partial class BudgetForm : Form
 			}
 		}
 
-		List<ItemDetails> details = CurrentResult.GetDetails();
+		ItemDetails[] details = CurrentResult.GetMembers();
 
 		foreach (ItemDetails detail in details)
 		{
@@ -944,7 +944,7 @@ public sealed partial class BudgetForm : Form
 		// match the final row order.
 		treeGrid.ExpandAll();
 
-		foreach (ItemRecord2 item in CurrentResult.GetItems())
+		foreach (ItemRecord2 item in CurrentResult.GetColumns())
 		{
 			AmountTable table = null;
 
@@ -1030,7 +1030,7 @@ public sealed partial class BudgetForm : Form
 
 				// Incoming rows show the sum as it is and all other directions show it negated. A
 				// sum of 120 is shown as 120 on an incoming row and as -120 otherwise.
-				if (PayDirectionConverter.ToPayDirection(definition.GetLevel()) == FMAPayDirection.Incoming)
+				if (PayDirectionConverter.ToPayDirection(definition.GetLevel()) == FMAPayDirection.Receipts)
 				{
 					cell.Value = sum;
 				}

@@ -390,7 +390,7 @@ public sealed partial class BudgetForm : Form
 				TableDefinition3 definition = (TableDefinition3)rowsById[rowId].Tag;
 				// Stored amounts are signed. Income rows show the sum as it is, and every other
 				// direction shows it negated, so a stored -50 on an expense line shows as 50.
-				if (PayDirectionConverter.ToPayDirection(definition.GetLevel()) == FMAPayDirection.Income)
+				if (PayDirectionConverter.ToPayDirection(definition.GetLevel()) == FMAPayDirection.Receipts)
 				{
 					cell.Value = sum;
 				}
@@ -1080,7 +1080,7 @@ public sealed partial class BudgetForm : Form
 			{
 				FMAPayDirection direction =
 					(FMAPayDirection)rowView[ResourceStore.ResolveString(-415544705)];
-				if (direction == FMAPayDirection.Income)
+				if (direction == FMAPayDirection.Receipts)
 				{
 					row.DefaultCellStyle.BackColor = ColorGreen;
 				}

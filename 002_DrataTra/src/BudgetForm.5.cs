@@ -587,7 +587,7 @@ public sealed partial class BudgetForm : Form
 		TableDefinition3 table = cell.OwningRow.Tag as TableDefinition3;
 		// Tables whose level maps to an outgoing direction are stored negated; a table row without
 		// a TableDefinition3 tag keeps the sign unchanged.
-		if (table == null || PayDirectionConverter.ToPayDirection(table.GetLevel()) == PayDirection.Incoming)
+		if (table == null || PayDirectionConverter.ToPayDirection(table.GetLevel()) == TortaRo.Common.FMAPayDirection.Receipts)
 			cell.Value = sum;
 		else
 			cell.Value = -sum;
@@ -883,7 +883,7 @@ public sealed partial class BudgetForm : Form
 		decimal value = (decimal)cell.Value;
 		try
 		{
-			if (PayDirectionConverter.ToPayDirection(table.GetLevel()) == PayDirection.Incoming)
+			if (PayDirectionConverter.ToPayDirection(table.GetLevel()) == TortaRo.Common.FMAPayDirection.Receipts)
 				value += amount;
 			else
 				value -= amount;

@@ -211,7 +211,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 			if (response.GetEnabled() && ActiveSelection3 == null)
 			{
 				result = false;
-				if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().IsSupervisor())
+				if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().IsSuperUser())
 				{
 					if (AppContext.AskYesNo(UiText.UnlockBudgetQuestion()) == System.Windows.Forms.DialogResult.Yes)
 					{
@@ -881,7 +881,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 		
 		int columnNumber = (int) column.Tag;
 		
-		QuickDate.GetCalendar().SetColumn(columnNumber);
+		QuickDate.GetCalendar().SetSelectedDay(columnNumber);
 		QuickMenu.Show(SideToolbar.PointToScreen(new System.Drawing.Point(ToggleButton.Bounds.X, ToggleButton.Bounds.Y + ToggleButton.Bounds.Height + 2)));
 	}
 	

@@ -32,7 +32,7 @@ public sealed partial class BudgetForm
                         operation3.SetMonth(this.month);
                         operation3.SetTitle(this.title);
                         operation3.SetYear(this.selectedYear);
-                        this.ShowBatchAlt(operation3, false);
+                        ShowBatchAlt(operation3, false);
                         break;
 
                     case BudgetPeriod.LedgerAlt:
@@ -42,7 +42,7 @@ public sealed partial class BudgetForm
                         operation4.SetLabel(this.title);
                         operation4.SetRevision(this.month);
                         operation4.SetPartition(this.selectedYear);
-                        this.ShowLedgerAlt(operation4, false);
+                        ShowLedgerAlt(operation4, false);
                         break;
 
                     case BudgetPeriod.Batch:
@@ -52,7 +52,7 @@ public sealed partial class BudgetForm
                         operation.SetMonth(this.month);
                         operation.SetYear(this.selectedYear);
                         operation.SetIsAdHoc(this.IsAdHoc);
-                        this.ShowBatch(operation, false);
+                        ShowBatch(operation, false);
                         break;
 
                     case BudgetPeriod.Ledger:
@@ -62,7 +62,7 @@ public sealed partial class BudgetForm
                         operation2.SetRevision(this.month);
                         operation2.SetPartition(this.selectedYear);
                         operation2.SetPartial(this.IsAdHoc);
-                        this.ShowLedger(operation2, false);
+                        ShowLedger(operation2, false);
                         break;
 
                     default:
@@ -80,7 +80,7 @@ public sealed partial class BudgetForm
                     operation5.SetVersion(this.month);
                     operation5.SetItemId(this.selectedYear);
                     operation5.SetIsTemporary(this.IsAdHoc);
-                    this.OpenRecord(operation5, this.IsDirty, false, this.IsLocked, this.CurrentSession, this.IsBusy);
+                    OpenRecord(operation5, this.IsDirty, false, this.IsLocked, this.CurrentSession, this.IsBusy);
                 }
                 break;
 
@@ -101,7 +101,7 @@ public sealed partial class BudgetForm
                         operation2.SetYear(this.selectedYear);
                         operation2.SetIsCorrection(this.isLoaded);
                         operation2.SetIsAdHoc(this.IsAdHoc);
-                        this.OpenOrActivate(operation2, false);
+                        OpenOrActivate(operation2, false);
                     }
                     else
                     {
@@ -111,7 +111,7 @@ public sealed partial class BudgetForm
                         operation.SetIsAdHoc(this.IsAdHoc);
                         operation.SetEntry(this.ActiveSelection3);
                         operation.SetIsCorrection(this.isLoaded);
-                        this.ShowDocument(operation, false);
+                        ShowDocument(operation, false);
                     }
                 }
                 break;
@@ -140,7 +140,7 @@ public sealed partial class BudgetForm
                 operation2.SetYear(this.selectedYear);
                 // False here, unlike ShowCurrentView, which forwards isLoaded.
                 operation2.SetIsCorrection(false);
-                this.OpenOrActivate(operation2, false);
+                OpenOrActivate(operation2, false);
             }
             else
             {
@@ -150,7 +150,7 @@ public sealed partial class BudgetForm
                 operation.SetIsAdHoc(this.IsAdHoc);
                 operation.SetEntry(this.ActiveSelection3);
                 operation.SetIsCorrection(false);
-                this.ShowDocument(operation, false);
+                ShowDocument(operation, false);
             }
         }
     }
@@ -493,7 +493,7 @@ public sealed partial class BudgetForm
         detailRequest.SetEntry(new LookupEntry(newFiscalYear, null, null, null, null, true));
         // The last argument true asks for the form instance back; a null result means nothing was
         // opened and nothing is copied.
-        BudgetForm otherForm = this.ShowDocument(detailRequest, true);
+        BudgetForm otherForm = ShowDocument(detailRequest, true);
         if (otherForm == null)
         {
             return;
@@ -1197,7 +1197,7 @@ public sealed partial class BudgetForm
             }
 
             ChartEntry item = new ChartEntry();
-            item.nai = day;
+            item.Label = day;
             decimal paySum = 0;
             decimal collectSum = 0;
 
@@ -1215,14 +1215,14 @@ public sealed partial class BudgetForm
                 return;
             }
 
-            item.naf = paySum;
-            item.nae = collectSum;
-            item.nag = (decimal)this.HeaderRow.GetCells()[column.Index].Value;
+            item.Payments = paySum;
+            item.Collections = collectSum;
+            item.Total = (decimal)this.HeaderRow.GetCells()[column.Index].Value;
             // With no footer row there is no balance line, so the balance value stays at its
             // default.
             if (this.FooterRow != null)
             {
-                item.nah = (decimal)this.FooterRow.GetCells()[column.Index].Value;
+                item.Balance = (decimal)this.FooterRow.GetCells()[column.Index].Value;
             }
             charDataList.Add(item);
         }
@@ -1291,18 +1291,18 @@ public sealed partial class BudgetForm
                 // visible day or month label is added on the row below and spans exactly one unit.
                 CustomLabel noLabel = xAxis.CustomLabels.Add(startPosition, position, string.Empty);
                 noLabel.GridTicks = GridTickTypes.All;
-                xAxis.CustomLabels.Add(startPosition2, position2, item.nai, 1, LabelMarkStyle.None, GridTickTypes.None);
+                xAxis.CustomLabels.Add(startPosition2, position2, item.Label, 1, LabelMarkStyle.None, GridTickTypes.None);
                 // Bars use absolute values, so expenditure sums with a negative sign still plot
                 // upward next to income.
-                DataPoint paySPoint = new DataPoint(midPos, (double)Math.Abs(item.naf))
+                DataPoint paySPoint = new DataPoint(midPos, (double)Math.Abs(item.Payments))
                 {
-                    ToolTip = Math.Abs(item.naf).ToString(DateComboHelper.GetNumberFormat(false))
+                    ToolTip = Math.Abs(item.Payments).ToString(DateComboHelper.GetNumberFormat(false))
                 };
                 paySeries.Points.Add(paySPoint);
 
-                DataPoint collectSPoint = new DataPoint(midPos, (double)Math.Abs(item.nae))
+                DataPoint collectSPoint = new DataPoint(midPos, (double)Math.Abs(item.Collections))
                 {
-                    ToolTip = Math.Abs(item.nae).ToString(DateComboHelper.GetNumberFormat(false))
+                    ToolTip = Math.Abs(item.Collections).ToString(DateComboHelper.GetNumberFormat(false))
                 };
                 collectSeries.Points.Add(collectSPoint);
 
@@ -1327,7 +1327,7 @@ public sealed partial class BudgetForm
                     {
                         // Decimal subtraction can overflow on extreme values; the chart is then
                         // abandoned with a message instead of plotting a wrong delta.
-                        negatidrataTra = item.nah - prevNegatidrataTra;
+                        negatidrataTra = item.Balance - prevNegatidrataTra;
                     }
                     catch (OverflowException)
                     {
@@ -1337,9 +1337,9 @@ public sealed partial class BudgetForm
 
                     // The next slot compares against this slot's closing balance, not against the
                     // opening threshold.
-                    prevNegatidrataTra = item.nah;
+                    prevNegatidrataTra = item.Balance;
 
-                    var lineSPoint = new DataPoint(position2, (double)item.nah);
+                    var lineSPoint = new DataPoint(position2, (double)item.Balance);
                     string negatidrataTraString = string.Empty;
                     // Only positive changes get the extra prefix; negative values already carry
                     // their own sign from formatting.
@@ -1347,7 +1347,7 @@ public sealed partial class BudgetForm
                     {
                         negatidrataTraString = ResourceStore.ResolveString(-415541989);
                     }
-                    lineSPoint.ToolTip = item.nah.ToString(DateComboHelper.GetNumberFormat(false)) + ResourceStore.ResolveString(-415602871) + negatidrataTraString + negatidrataTra.ToString(DateComboHelper.GetNumberFormat(false)) + ResourceStore.ResolveString(-415602878);
+                    lineSPoint.ToolTip = item.Balance.ToString(DateComboHelper.GetNumberFormat(false)) + ResourceStore.ResolveString(-415602871) + negatidrataTraString + negatidrataTra.ToString(DateComboHelper.GetNumberFormat(false)) + ResourceStore.ResolveString(-415602878);
                     lineSeries.Points.Add(lineSPoint);
                 }
 
@@ -1409,7 +1409,7 @@ public sealed partial class BudgetForm
         {
             FMAPayDirection payDirection = PayDirectionConverter.ToPayDirection(queryHelper);
             bool selectData = false;
-            if (selectObjectives && payDirection == FMAPayDirection.Income)
+            if (selectObjectives && payDirection == FMAPayDirection.Receipts)
             {
                 selectData = true;
             }

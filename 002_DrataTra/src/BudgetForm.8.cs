@@ -43,7 +43,7 @@ public sealed partial class BudgetForm : Form
                 if (FooterRow != null)
                 {
                     var weights = CurrentResult.GetWeights();
-                    var match = Array.Find(weights, (AmountRecord q) => { return q.GetAmount() == details.GetAmount(); });
+                    var match = Array.Find(weights, (AmountRecord q) => { return q.GetId() == details.GetNumber(); });
                     if (match != null) { weight = match.GetAmount(); }
                 }
                 return new Node(details.GetLabel(), total, details, false, row, weight);
@@ -378,7 +378,7 @@ public sealed partial class BudgetForm : Form
         if (AppContext.AskYesNo(UiText.gkc()) != System.Windows.Forms.DialogResult.Yes) { return; }
         // The import runs only after the user answers Yes. A non-zero mode in the result means
         // failure, and its description is shown instead.
-        var result = DelegateBridge.imq(new IndexedRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), Profile.GetNumber(), Period.GetNumber(), (short)selectedYear, (byte)0, true, true, null));
+        var result = DelegateBridge.ConvertIndexedRecord4ToDataModel(new IndexedRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), Profile.GetNumber(), Period.GetNumber(), (short)selectedYear, (byte)0, true, true, null));
         if (result.GetMode() != 0)
         {
             AppContext.ShowError(result.GetDescription()); return;

@@ -688,7 +688,7 @@ public sealed partial class BudgetForm : Form
         
         // For In accounts the cell shows the sum as is; for any other direction it shows the
         // negated sum. For example, entries summing to 250 appear as -250 on an outgoing account.
-        if (PayDirectionConverter.ToPayDirection(newAcc.GetLevel()) == FMAPayDirection.In)
+        if (PayDirectionConverter.ToPayDirection(newAcc.GetLevel()) == FMAPayDirection.Receipts)
         {
             edited.Value = value;
         }
@@ -714,7 +714,7 @@ public sealed partial class BudgetForm : Form
             edited.ErrorText = string.Empty;
         }
 
-        if (PayDirectionConverter.ToPayDirection(oldAcc.GetLevel()) == FMAPayDirection.In)
+        if (PayDirectionConverter.ToPayDirection(oldAcc.GetLevel()) == FMAPayDirection.Receipts)
         {
             edited.Value = value;
         }
@@ -909,7 +909,7 @@ public sealed partial class BudgetForm : Form
             edited.ErrorText = string.Empty;
         }
         
-        if (PayDirectionConverter.ToPayDirection(accRowTag.GetLevel()) == FMAPayDirection.In)
+        if (PayDirectionConverter.ToPayDirection(accRowTag.GetLevel()) == FMAPayDirection.Receipts)
         {
             edited.Value = value;
         }
@@ -934,7 +934,7 @@ public sealed partial class BudgetForm : Form
             edited.ErrorText = string.Empty;
         }
 
-        if (PayDirectionConverter.ToPayDirection(accRowTag.GetLevel()) == FMAPayDirection.In)
+        if (PayDirectionConverter.ToPayDirection(accRowTag.GetLevel()) == FMAPayDirection.Receipts)
         {
             edited.Value = value;
         }

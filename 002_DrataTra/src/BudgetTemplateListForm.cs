@@ -67,7 +67,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
 
     protected override bool CanOpen()
     {
-        return AppContext.GetSession().IsTemplateManager();
+        return AppContext.GetSession().CanViewTemplates();
     }
 
     /// <summary> 
@@ -665,7 +665,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
             return true;
         }
 
-        if (AppContext.GetSession().CanCreateTemplates())
+        if (AppContext.GetSession().CanEditTemplates())
         {
             return true;
         }
@@ -691,7 +691,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
             return false;
         }
 
-        if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().IsTemplateManager())
+        if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditTemplates())
         {
             return true;
         }
@@ -720,7 +720,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
             return true;
         }
 
-        if (AppContext.GetSession().CanCopyTemplates())
+        if (AppContext.GetSession().CanEditTemplates())
         {
             return true;
         }

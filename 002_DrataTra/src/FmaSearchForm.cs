@@ -120,7 +120,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
     /// <returns></returns>
     protected override bool CanOpen()
     {
-        return AppContext.GetSession().zjs();
+        return AppContext.GetSession().CanViewTemplates();
     }
 
     /// <summary>

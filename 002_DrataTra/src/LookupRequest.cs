@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class LookupRequest : BinaryPayload2
 {
     internal int id;
-    internal int fdo;
+    internal bool isAdHoc;
     internal int recordId;
     internal bool isLocked;
 
@@ -21,10 +21,10 @@ internal sealed class LookupRequest : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public LookupRequest(int revision, byte[] payload, int id, int fdo) : base(revision, payload)
+    public LookupRequest(int revision, byte[] payload, int id, bool isAdHoc) : base(revision, payload)
     {
         this.id = id;
-        this.fdo = fdo;
+        this.isAdHoc = isAdHoc;
     }
 
     /// <summary>
@@ -49,7 +49,7 @@ internal sealed class LookupRequest : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.id);
-        writer.Write(this.fdo);
+        writer.Write(this.isAdHoc);
         writer.Write(this.recordId);
         writer.Write(this.isLocked);
         writer.Write(this.revision);
@@ -63,7 +63,7 @@ internal sealed class LookupRequest : BinaryPayload2
     {
         LookupRequest result = new LookupRequest();
         result.id = reader.ReadInt32();
-        result.fdo = reader.ReadInt32();
+        result.isAdHoc = reader.ReadBoolean();
         result.recordId = reader.ReadInt32();
         result.isLocked = reader.ReadBoolean();
         result.revision = reader.ReadInt32();

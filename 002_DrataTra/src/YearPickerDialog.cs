@@ -186,7 +186,7 @@ internal sealed class YearPickerDialog : BudgetTemplateListForm
         this.selectedYear = (int)this.yearComboBox.SelectedItem;
         // Rows are matched against the note numbers the server returns for the current period,
         // scenario, series, year and mode.
-        TableResult4 ret_load_note = DelegateBridge.GetBudgetNotes(new ConfigRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), idserie, this.selectedYear, pproj));
+        TableResult4 ret_load_note = DelegateBridge.ConvertConfigRequest4ToTableResult4(new ConfigRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), idserie, this.selectedYear, pproj));
 
         // On a server error the icons keep their previous state.
         if (ret_load_note.GetMode() != ResultCode.Success)
