@@ -269,41 +269,41 @@ public sealed partial class BudgetForm : Form
 			case BudgetPeriod.Batch:
 				if (IsAdHoc)
 				{
-					StatusLabel.Text = string.Format(UiText.AdHocTitleFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.AdHocTitleFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 				}
 				else
 				{
-					StatusLabel.Text = string.Format(UiText.TitleFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.TitleFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 				}
 				break;
 			case BudgetPeriod.Ledger:
 				if (IsAdHoc)
 				{
-					StatusLabel.Text = string.Format(UiText.AdHocProfileFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.AdHocProfileFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle();
 				}
 				else
 				{
-					StatusLabel.Text = string.Format(UiText.ProfileFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.ProfileFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle();
 				}
 				break;
 			case BudgetPeriod.BatchAlt:
 				if (IsAdHoc)
 				{
-					StatusLabel.Text = string.Format(UiText.AdHocPeriodClosedFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.AdHocPeriodClosedFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 				}
 				else
 				{
-					StatusLabel.Text = string.Format(UiText.PeriodClosedFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.PeriodClosedFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 				}
 				break;
 			case BudgetPeriod.LedgerAlt:
 				if (IsAdHoc)
 				{
-					StatusLabel.Text = string.Format(UiText.AdHocProfileClosedFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.AdHocProfileClosedFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle();
 				}
 				else
 				{
-					StatusLabel.Text = string.Format(UiText.ProfileClosedFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.ProfileClosedFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle();
 				}
 				break;
 			}
@@ -316,22 +316,22 @@ public sealed partial class BudgetForm : Form
 				{
 					if (IsAdHoc)
 					{
-						StatusLabel.Text = string.Format(UiText.AdHocSelectionTitle()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+						StatusLabel.Text = string.Format(UiText.AdHocSelectionTitle()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 					}
 					else
 					{
-						StatusLabel.Text = string.Format(UiText.SelectionTitle()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+						StatusLabel.Text = string.Format(UiText.SelectionTitle()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 					}
 				}
 				else
 				{
 					if (IsAdHoc)
 					{
-						StatusLabel.Text = string.Format(UiText.AdHocTitleFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+						StatusLabel.Text = string.Format(UiText.AdHocTitleFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 					}
 					else
 					{
-						StatusLabel.Text = string.Format(UiText.TitleFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+						StatusLabel.Text = string.Format(UiText.TitleFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 					}
 				}
 			}
@@ -339,22 +339,22 @@ public sealed partial class BudgetForm : Form
 			{
 				if (IsAdHoc)
 				{
-					StatusLabel.Text = string.Format(UiText.AdHocTitleFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.AdHocTitleFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 				}
 				else
 				{
-					StatusLabel.Text = string.Format(UiText.TitleFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.TitleFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 				}
 			}
 			else if (Profile != null)
 			{
 				if (IsAdHoc)
 				{
-					StatusLabel.Text = string.Format(UiText.AdHocProfileFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.AdHocProfileFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle();
 				}
 				else
 				{
-					StatusLabel.Text = string.Format(UiText.ProfileFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.ProfileFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle();
 				}
 			}
 			else if (IsDirty)

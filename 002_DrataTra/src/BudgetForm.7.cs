@@ -250,7 +250,7 @@ public sealed partial class BudgetForm
             payPreferences.SetVersion(this.month);
             payPreferences.SetItemId(this.selectedYear);
 
-            AllocationWriter.ubr(operation.dun(), payPreferences, true);
+            AllocationWriter.ShowRecords(operation.dun(), payPreferences, true);
 
             string mode = string.Empty;
             if (this.IsAdHoc)
@@ -342,7 +342,7 @@ public sealed partial class BudgetForm
             return;
         }
 
-        BudgetDetailRequest detailRequest = BudgetLookup.aamw(this.Profile, this.Period, this.IsAdHoc);
+        BudgetDetailRequest detailRequest = BudgetLookup.SelectEntry(this.Profile, this.Period, this.IsAdHoc);
         if (detailRequest == null)
         {
             return;

@@ -44,11 +44,11 @@ internal sealed class SaveResponse : ItemBase
     }
 
     /// <summary>
-    /// Returns the dun value.
+    /// Returns the records that block the change.
     /// </summary>
-    public int dun()
+    public ItemKey[] dun()
     {
-        return this.dunValue;
+        return this.keys;
     }
 
     public override ViewMode2 Cardinality
