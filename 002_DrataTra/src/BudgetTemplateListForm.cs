@@ -221,7 +221,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         }
 
         CategoryNode group = (CategoryNode)(object)item;
-        return EntryRules.ShowById(group.GetOrderIndex());
+        return EditDialog.ShowById(group.GetOrderIndex());
     }
 
     protected override bool TryRemove(NodeBase item)
@@ -281,7 +281,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
     protected override bool TryGetNextId(out int id)
     {
         id = -1;
-        return EntryRules.ShowNew(out id);
+        return EditDialog.ShowNew(out id);
     }
 
     protected override bool TryGetId(NodeBase item, out int id)
@@ -305,7 +305,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         }
 
         CategoryNode group = (CategoryNode)(object)item;
-        return EntryRules.ShowEdit(group, out id);
+        return EditDialog.ShowEdit(group, out id);
     }
 
     /// <summary> 
@@ -522,7 +522,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         CategoryNode group = row.Tag as CategoryNode;
         if (group != null)
         {
-            if (EntryRules.ShowFromRecord(group, out id))
+            if (EditDialog.ShowEdit(group, out id))
             {
                 // After editing a group the tree is reloaded before the edited row is selected,
                 // because the reload replaces every row.
@@ -757,7 +757,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
             return -1;
         }
 
-        return result.GetValue().GetId();
+        return result.GetValue().GetCode();
     }
 
     private static CatalogPickerForm CreateForm(FormMode mode)

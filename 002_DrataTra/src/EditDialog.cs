@@ -105,7 +105,7 @@ internal sealed class EditDialog : DialogBase
                 AppContext.ShowError(response.GetDescription());
                 return false;
             }
-            accountCID = response.GetValue().GetId();
+            accountCID = response.GetValue().GetCode();
             DataModified = false;
             return true;
         }
@@ -129,7 +129,7 @@ internal sealed class EditDialog : DialogBase
 
     private void CompanySelectHandler(object sender, EventArgs e) {
         bool fromSelection = false;
-        CategoryNode selectedCategory = ItemSelector.SelectItem(companyPanel.GetSelectedId(), null, out fromSelection);
+        CategoryNode selectedCategory = FmaSearchForm.SelectItem(companyPanel.GetSelectedId(), null, out fromSelection);
         if (fromSelection) {
             if (selectedCategory == null) {
                 companyPanel.SetSelectedId(null);

@@ -180,7 +180,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         // throws.
         if (n == null) return false;
         CategoryNode fma = (CategoryNode)n;
-        return EntryRules.ShowById(fma.GetOrderIndex());
+        return EditDialog.ShowById(fma.GetOrderIndex());
     }
 
     /// <summary>
@@ -212,7 +212,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
     {
         // The out value is assigned before the call, so it holds -1 if the call throws.
         id = -1;
-        return EntryRules.ShowNew(out id);
+        return EditDialog.ShowNew(out id);
     }
 
     /// <summary>
@@ -226,7 +226,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         id = -1;
         if (n == null) return false;
         CategoryNode fma = (CategoryNode)n;
-        return EntryRules.ShowEdit(fma, out id);
+        return EditDialog.ShowEdit(fma, out id);
     }
     #endregion
 
