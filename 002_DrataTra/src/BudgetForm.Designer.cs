@@ -33,6 +33,8 @@ public sealed partial class BudgetForm
         this.ExtraItemEight = new ToolStripMenuItem();
         this.ExtraSeparatorThree = new ToolStripSeparator();
         this.ExtraItemNine = new ToolStripMenuItem();
+        this.ReportSplit = new ToolStripSplitButton();
+        this.ReportItem = new ToolStripMenuItem();
         this.SplitHost = new SplitContainer();
         this.GridPanel = new Panel();
         this.treeGrid = new RecordGrid();
@@ -107,34 +109,40 @@ public sealed partial class BudgetForm
         this.CollapseButton.Click += new System.EventHandler(this.ResizeRowsAndColumns);
         this.FilterButton.Text = UiText.SummaryTitle();
         this.FilterButton.Click += new System.EventHandler(this.FilterGrid);
+        // Charts: the split button draws the bar chart; its items draw the income (first group)
+        // and expenditure (second group) pies of the whole grid, the header and the footer, and
+        // the bar and series charts.
         this.ExtraSplit.Text = UiText.ChartWindowTitle();
         this.ExtraSplit.ButtonClick += new System.EventHandler(this.ShowChart);
-        this.ExtraItemOne.Text = UiText.ChartWindowTitle();
-        this.ExtraItemOne.Click += new System.EventHandler(this.ShowChart);
-        this.ExtraItemTwo.Text = "Summary chart";
-        this.ExtraItemTwo.Click += new System.EventHandler(this.ExportSummary);
-        this.ExtraItemThree.Text = "Post income entries";
-        this.ExtraItemThree.Click += new System.EventHandler(this.PostEntries);
-        this.ExtraItemFour.Text = "Post expenditure entries";
+        this.ExtraItemOne.Text = "Income";
+        this.ExtraItemOne.Click += new System.EventHandler(this.PostEntries);
+        this.ExtraItemTwo.Text = "Income (budget)";
+        this.ExtraItemTwo.Click += (sender, e) => this.PostSelectedEntries(true);
+        this.ExtraItemThree.Text = "Income (balance)";
+        this.ExtraItemThree.Click += (sender, e) => this.PostDetailEntries(true);
+        this.ExtraItemFour.Text = "Expenditure";
         this.ExtraItemFour.Click += new System.EventHandler(this.PostAlternateEntries);
-        this.ExtraItemFive.Text = "Post selected (negative)";
+        this.ExtraItemFive.Text = "Expenditure (budget)";
         this.ExtraItemFive.Click += new System.EventHandler(this.PostNegativeClick);
-        this.ExtraItemSix.Text = UiText.ImportTitle;
-        this.ExtraItemSix.Click += new System.EventHandler(this.ImportTransactions);
-        this.ExtraItemSeven.Text = "Load receipt lines";
-        this.ExtraItemSeven.Click += new System.EventHandler(this.LoadReceiptLines);
-        this.ExtraItemEight.Text = "Copy to another year";
-        this.ExtraItemEight.Click += new System.EventHandler(this.CopyFromPrevious);
-        this.ExtraItemNine.Text = "Rebuild";
-        this.ExtraItemNine.Click += new System.EventHandler(this.RebuildFromServer);
+        this.ExtraItemSix.Text = "Expenditure (balance)";
+        this.ExtraItemSix.Click += (sender, e) => this.PostDetailEntries(false);
+        this.ExtraItemSeven.Text = UiText.ChartWindowTitle();
+        this.ExtraItemSeven.Click += new System.EventHandler(this.ShowChart);
+        this.ExtraItemEight.Text = UiText.SummaryTitle();
+        this.ExtraItemEight.Click += new System.EventHandler(this.ExportSummary);
         this.ExtraSplit.DropDownItems.AddRange(new ToolStripItem[] {
             this.ExtraItemOne, this.ExtraItemTwo, this.ExtraItemThree, this.ExtraSeparator, this.ExtraItemFour,
-            this.ExtraItemFive, this.ExtraItemSix, this.ExtraSeparatorTwo, this.ExtraItemSeven, this.ExtraItemEight,
-            this.ExtraSeparatorThree, this.ExtraItemNine });
+            this.ExtraItemFive, this.ExtraItemSix, this.ExtraSeparatorTwo, this.ExtraItemSeven, this.ExtraItemEight });
+        // Imports: entries of another document of this listing and page, or the booked transactions.
+        this.ReportSplit.Text = UiText.ImportTitle;
+        this.ReportSplit.ButtonClick += new System.EventHandler(this.RebuildFromServer);
+        this.ReportItem.Text = UiText.ImportTitle;
+        this.ReportItem.Click += new System.EventHandler(this.ImportTransactions);
+        this.ReportSplit.DropDownItems.Add(this.ReportItem);
         this.MainToolbar.Dock = DockStyle.Top;
         this.MainToolbar.Items.AddRange(new ToolStripItem[] {
             this.RefreshButton, this.PrintButton, this.ExportButton, this.ToolbarSeparator, this.ExpandButton,
-            this.CollapseButton, this.FilterButton, this.ExtraSplit });
+            this.CollapseButton, this.FilterButton, this.ExtraSplit, this.ReportSplit });
         this.HeaderPanel.Dock = DockStyle.Top;
         this.HeaderPanel.Height = 45;
         this.HeaderPanel.Controls.Add(this.MainToolbar);
@@ -156,26 +164,26 @@ public sealed partial class BudgetForm
         // Entry grid with its side toolbar.
         this.ExtraButton.Text = "Add entry";
         this.ExtraButton.Click += new System.EventHandler(this.AddEntryFromCell);
-        this.deleteButton.Text = "Delete";
-        this.deleteButton.Click += (sender, e) => this.DeleteSelectedRow();
+        this.deleteButton.Text = "Move to date";
+        this.deleteButton.Click += new System.EventHandler(this.ShowCalendarMenu);
         this.DateButton.Text = UiText.AccountTitle();
         this.DateButton.Click += new System.EventHandler(this.ShowOptionsMenu);
         this.ToggleButton.Text = UiText.DateHeader();
         this.ToggleButton.Click += new System.EventHandler(this.ShowTagMenu);
         this.MonthDropDown.Text = UiText.MonthHeader();
-        this.NextButton.Text = "Move to date";
-        this.NextButton.Click += new System.EventHandler(this.ShowCalendarMenu);
+        this.NextButton.Text = "Delete";
+        this.NextButton.Click += (sender, e) => this.DeleteSelectedRow();
         this.AccountButton.Text = string.Empty;
         this.ExtraToolOne.Text = UiText.Copy();
         this.ExtraToolOne.Click += (sender, e) => this.CopySelectedToClipboard();
         this.ExtraToolTwo.Text = "Paste";
         this.ExtraToolTwo.Click += (sender, e) => this.PasteEntries();
-        this.ExtraToolThree.Text = "Post selected";
-        this.ExtraToolThree.Click += (sender, e) => this.PostDetailEntries(true);
+        this.ExtraToolThree.Text = "Load receipts";
+        this.ExtraToolThree.Click += new System.EventHandler(this.LoadReceiptLines);
         this.SideToolbar.Dock = DockStyle.Fill;
         this.SideToolbar.Items.AddRange(new ToolStripItem[] {
-            this.ExtraButton, this.deleteButton, this.DateButton, this.ToggleButton, this.MonthDropDown,
-            this.NextButton, this.ExtraToolOne, this.ExtraToolTwo, this.ExtraToolThree, this.AccountButton });
+            this.ExtraButton, this.NextButton, this.deleteButton, this.ToggleButton, this.MonthDropDown,
+            this.DateButton, this.ExtraToolOne, this.ExtraToolTwo, this.ExtraToolThree, this.AccountButton });
         SetEntryColumn(this.ColumnTitle, -415535486, 0, true);
         SetEntryColumn(this.ColumnStatus, -415544803, 0, true);
         SetEntryColumn(this.ColumnCode, -415544791, 0, true);
