@@ -399,7 +399,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 	
 	/// <summary>
 	/// Each guard quietly leaves when deletion does not apply: the side panel is hidden,
-	/// CanSaveChanges is true, there is no single-row selection, or an edit state is active. An
+	/// CanSaveChanges is true, there is no single-row selection, or the entries shown are not being
+	/// edited. An
 	/// unbound row gets an error message instead.
 	/// </summary>
 	private void DeleteSelectedRow()
@@ -419,7 +420,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 			return;
 		}
 		
-		if (State != EditState.None)
+		if (State != EditState.Editing)
 		{
 			return;
 		}
@@ -476,14 +477,14 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 	}
 	
 	/// <summary>
-	/// Row-dependent buttons are enabled only for a single bound row, and only when no edit state
-	/// is active. The copy state is updated in every case.
+	/// Row-dependent buttons are enabled only for a single bound row, and only while the entries
+	/// shown are being edited. The copy state is updated in every case.
 	/// </summary>
 	private void UpdateButtonStates(object sender, System.EventArgs args)
 	{
 		UpdateCopyState();
 		
-		if (State != EditState.None)
+		if (State != EditState.Editing)
 		{
 			return;
 		}

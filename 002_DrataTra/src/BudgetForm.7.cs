@@ -636,7 +636,7 @@ public sealed partial class BudgetForm
             return false;
         }
 
-        if (this.State != EditState.Normal)
+        if (this.State != EditState.Editing)
         {
             return false;
         }

@@ -3,8 +3,6 @@
 /// </summary>
 internal enum EditState
 {
-    None = 0,
-    Editing = 1,
-    Viewing = 2,
-    Normal = 3,
+    Editing = 0,
+    Viewing = 1,
 }
