@@ -400,8 +400,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 	/// <summary>
 	/// Each guard quietly leaves when deletion does not apply: the side panel is hidden,
 	/// CanSaveChanges is true, there is no single-row selection, or the entries shown are not being
-	/// edited. An
-	/// unbound row gets an error message instead.
+	/// edited. An unbound row gets an error message instead.
 	/// </summary>
 	private void DeleteSelectedRow()
 	{
