@@ -128,7 +128,7 @@ public sealed partial class BudgetForm : Form
 				CollapseButton.Visible = false;
 			}
 
-			if (viewMode == ViewMode.Planning)
+			if (viewMode == ViewMode.Budget)
 			{
 				if (isLoaded && CanEdit)
 				{
@@ -194,7 +194,7 @@ public sealed partial class BudgetForm : Form
 
 		// A planning view that is not loaded hides Refresh. It shows ExtraButtonTwo only when
 		// there is no active selection, the view is not ad hoc and there are no save rights.
-		if (viewMode == ViewMode.Planning && !isLoaded)
+		if (viewMode == ViewMode.Budget && !isLoaded)
 		{
 			RefreshButton.Visible = false;
 			if (ActiveSelection3 == null && !IsAdHoc && !CanSaveChanges())
@@ -202,7 +202,7 @@ public sealed partial class BudgetForm : Form
 				ExtraButtonTwo.Visible = true;
 			}
 		}
-		else if (viewMode == ViewMode.Tracking && IsLocked && IsBusy)
+		else if (viewMode == ViewMode.Period && IsLocked && IsBusy)
 		{
 			RefreshButton.Visible = false;
 		}
@@ -213,8 +213,8 @@ public sealed partial class BudgetForm : Form
 
 		// Close is shown only in a planning view that is not loaded, with no save flag, no active
 		// selection and nothing busy.
-		if (viewMode == ViewMode.Tracking ||
-			viewMode == ViewMode.Review ||
+		if (viewMode == ViewMode.Period ||
+			viewMode == ViewMode.Summary ||
 			isLoaded ||
 			CanSave ||
 			ActiveSelection3 != null ||
@@ -231,10 +231,10 @@ public sealed partial class BudgetForm : Form
 		// close buttons are laid out.
 		bool goButtonShown = false;
 
-		if (viewMode == ViewMode.Tracking && !IsDirty && !IsLocked && !IsBusy)
+		if (viewMode == ViewMode.Period && !IsDirty && !IsLocked && !IsBusy)
 		{
 			// The start/stop button also needs full or write access on the current session.
-			if (AppContext.GetSession().HasFullAccess() || AppContext.GetSession().HasWriteAccess())
+			if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditBudget())
 			{
 				GoButton.Visible = true;
 				goButtonShown = true;
@@ -262,48 +262,48 @@ public sealed partial class BudgetForm : Form
 
 		// In review mode the status text depends on the period or profile status. Otherwise it
 		// depends on which of profile and period are set, then on the dirty and locked state.
-		if (viewMode == ViewMode.Review)
+		if (viewMode == ViewMode.Summary)
 		{
 			switch (Status)
 			{
-			case BudgetPeriod.PeriodOpen:
+			case BudgetPeriod.Batch:
 				if (IsAdHoc)
 				{
-					StatusLabel.Text = string.Format(UiText.AdHocTitleFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.AdHocTitleFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 				}
 				else
 				{
-					StatusLabel.Text = string.Format(UiText.TitleFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.TitleFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 				}
 				break;
-			case BudgetPeriod.ProfileOpen:
+			case BudgetPeriod.Ledger:
 				if (IsAdHoc)
 				{
-					StatusLabel.Text = string.Format(UiText.AdHocProfileFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.AdHocProfileFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle();
 				}
 				else
 				{
-					StatusLabel.Text = string.Format(UiText.ProfileFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.ProfileFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle();
 				}
 				break;
-			case BudgetPeriod.PeriodClosed:
+			case BudgetPeriod.BatchAlt:
 				if (IsAdHoc)
 				{
-					StatusLabel.Text = string.Format(UiText.AdHocPeriodClosedFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.AdHocPeriodClosedFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 				}
 				else
 				{
-					StatusLabel.Text = string.Format(UiText.PeriodClosedFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.PeriodClosedFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 				}
 				break;
-			case BudgetPeriod.ProfileClosed:
+			case BudgetPeriod.LedgerAlt:
 				if (IsAdHoc)
 				{
-					StatusLabel.Text = string.Format(UiText.AdHocProfileClosedFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.AdHocProfileClosedFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle();
 				}
 				else
 				{
-					StatusLabel.Text = string.Format(UiText.ProfileClosedFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.ProfileClosedFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle();
 				}
 				break;
 			}
@@ -316,22 +316,22 @@ public sealed partial class BudgetForm : Form
 				{
 					if (IsAdHoc)
 					{
-						StatusLabel.Text = string.Format(UiText.AdHocSelectionTitle()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+						StatusLabel.Text = string.Format(UiText.AdHocSelectionTitle()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 					}
 					else
 					{
-						StatusLabel.Text = string.Format(UiText.SelectionTitle()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+						StatusLabel.Text = string.Format(UiText.SelectionTitle()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 					}
 				}
 				else
 				{
 					if (IsAdHoc)
 					{
-						StatusLabel.Text = string.Format(UiText.AdHocTitleFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+						StatusLabel.Text = string.Format(UiText.AdHocTitleFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 					}
 					else
 					{
-						StatusLabel.Text = string.Format(UiText.TitleFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+						StatusLabel.Text = string.Format(UiText.TitleFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle() + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 					}
 				}
 			}
@@ -339,22 +339,22 @@ public sealed partial class BudgetForm : Form
 			{
 				if (IsAdHoc)
 				{
-					StatusLabel.Text = string.Format(UiText.AdHocTitleFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.AdHocTitleFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 				}
 				else
 				{
-					StatusLabel.Text = string.Format(UiText.TitleFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.TitleFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.PeriodLabel() + ResourceStore.ResolveString(-415544822) + Period.GetTitle();
 				}
 			}
 			else if (Profile != null)
 			{
 				if (IsAdHoc)
 				{
-					StatusLabel.Text = string.Format(UiText.AdHocProfileFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.AdHocProfileFormat(), selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle();
 				}
 				else
 				{
-					StatusLabel.Text = string.Format(UiText.ProfileFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetDisplayName();
+					StatusLabel.Text = string.Format(UiText.ProfileFormat(), title, selectedYear.ToString()) + ResourceStore.ResolveString(-415544639) + UiText.ProfileLabel() + ResourceStore.ResolveString(-415544822) + Profile.GetTitle();
 				}
 			}
 			else if (IsDirty)
@@ -401,21 +401,21 @@ public sealed partial class BudgetForm : Form
 		if (ActiveSelection3 != null)
 		{
 			ShowTotals = true;
-			FromBox.Text = ActiveSelection3.GetFromText();
-			AmountBox.SetAmount(ActiveSelection3.GetAmount());
-			AmountBox.SetDecimals(ActiveSelection3.GetDecimals());
-			ToBox.Text = ActiveSelection3.GetToText();
+			FromBox.Text = ActiveSelection3.GetName();
+			AmountBox.SetText(ActiveSelection3.GetPath());
+			AmountBox.SetSelectedId(ActiveSelection3.GetLimit());
+			ToBox.Text = ActiveSelection3.GetTag();
 
 			if (CanSaveChanges())
 			{
 				FromBox.ReadOnly = true;
-				AmountBox.SetReadOnly(true);
+				AmountBox.SetSuppressClick(true);
 				ToBox.ReadOnly = true;
 			}
 			else
 			{
 				FromBox.ReadOnly = false;
-				AmountBox.SetReadOnly(false);
+				AmountBox.SetSuppressClick(false);
 				ToBox.ReadOnly = false;
 			}
 
@@ -426,13 +426,13 @@ public sealed partial class BudgetForm : Form
 
 		// Only tracking and review views load date ranges. A planning view keeps the range state
 		// empty and colours its rows with a fixed icon.
-		if (viewMode == ViewMode.Tracking || viewMode == ViewMode.Review)
+		if (viewMode == ViewMode.Period || viewMode == ViewMode.Summary)
 		{
-			List<RangeKey> ranges = CurrentResult.GetRanges();
+			RangeKey[] ranges = CurrentResult.GetRanges();
 
 			foreach (RangeKey range in ranges)
 			{
-				DateRangeState.AddRange(range.GetMaximum(), range.GetMinimum());
+				DateRangeState.Add(range.GetMaximum(), range.GetMinimum());
 			}
 		}
 
@@ -546,10 +546,10 @@ public sealed partial class BudgetForm : Form
 			GoButton.Left = CancelButton.Left - GoButton.Width - spacing;
 		}
 
-		if (viewMode == ViewMode.Tracking)
+		if (viewMode == ViewMode.Period)
 		{
 			AccountButton.Visible = true;
-			ShowTotal(CurrentResult.GetTotal());
+			ShowTotal(CurrentResult.GetThreshold());
 			AccountButton.Enabled = true;
 		}
 
@@ -680,7 +680,7 @@ public sealed partial class BudgetForm : Form
 		HashSet<int> ledgerIds = new HashSet<int>();
 		HashSet<int> groupIds = new HashSet<int>();
 
-		List<ItemRecord2> items = CurrentResult.GetItems();
+		ItemRecord2[] items = CurrentResult.GetColumns();
 
 		foreach (ItemRecord2 item in items)
 		{
@@ -694,7 +694,7 @@ public sealed partial class BudgetForm : Form
 		ReleaseMatchedLedgerEntries(ledgerIds);
 		ReleaseMatchedGroups(groupIds);
 
-		List<CategoryNode3> categories = CurrentResult.GetCategories();
+		CategoryNode3[] categories = CurrentResult.GetNodes();
 
 		foreach (CategoryNode3 category in categories)
 		{
@@ -720,7 +720,7 @@ public sealed partial class BudgetForm : Form
 			}
 		}
 
-		List<TableDefinition3> tables = CurrentResult.GetTables();
+		TableDefinition3[] tables = CurrentResult.GetItems();
 
 		foreach (TableDefinition3 table in tables)
 		{
@@ -734,7 +734,7 @@ public sealed partial class BudgetForm : Form
 				node.ImageIndex = 2;
 				node.SelectedImageIndex = 2;
 
-				if (viewMode == ViewMode.Planning)
+				if (viewMode == ViewMode.Budget)
 				{
 					row.SetImageIndex(2);
 				}
@@ -759,7 +759,7 @@ public sealed partial class BudgetForm : Form
 				TortaRo.Common.FMAPayDirection direction = PayDirectionConverter.ToPayDirection(table);
 
 				// Incoming tables are green and every other direction is yellow.
-				if (direction == FMAPayDirection.Incoming)
+				if (direction == FMAPayDirection.Receipts)
 				{
 					row.DefaultCellStyle.BackColor = ColorGreen;
 				}
@@ -789,7 +789,7 @@ public sealed partial class BudgetForm : Form
 
 		// The footer section exists only in a tracking view. The three extra items are shown or
 		// hidden to match.
-		if (viewMode == ViewMode.Tracking)
+		if (viewMode == ViewMode.Period)
 		{
 			FooterRow = treeGrid.GetRootRows().AddTextRow(UiText.FooterTitle());
 			FooterRow.DefaultCellStyle.BackColor = ColorOrange;
@@ -809,7 +809,7 @@ public sealed partial class BudgetForm : Form
 			ExtraItemNine.Visible = true;
 		}
 
-		List<ReportNode> reports = CurrentResult.GetReports();
+		ReportNode[] reports = CurrentResult.GetGroups();
 
 		foreach (ReportNode report in reports)
 		{
@@ -843,7 +843,7 @@ public sealed partial class BudgetForm : Form
 			}
 		}
 
-		List<ItemDetails> details = CurrentResult.GetDetails();
+		ItemDetails[] details = CurrentResult.GetMembers();
 
 		foreach (ItemDetails detail in details)
 		{
@@ -944,7 +944,7 @@ public sealed partial class BudgetForm : Form
 		// match the final row order.
 		treeGrid.ExpandAll();
 
-		foreach (ItemRecord2 item in CurrentResult.GetItems())
+		foreach (ItemRecord2 item in CurrentResult.GetColumns())
 		{
 			AmountTable table = null;
 
@@ -1030,7 +1030,7 @@ public sealed partial class BudgetForm : Form
 
 				// Incoming rows show the sum as it is and all other directions show it negated. A
 				// sum of 120 is shown as 120 on an incoming row and as -120 otherwise.
-				if (PayDirectionConverter.ToPayDirection(definition.GetLevel()) == FMAPayDirection.Incoming)
+				if (PayDirectionConverter.ToPayDirection(definition.GetLevel()) == FMAPayDirection.Receipts)
 				{
 					cell.Value = sum;
 				}
@@ -1081,20 +1081,20 @@ public sealed partial class BudgetForm : Form
 		// same handlers a second time. The handlers subscribed depend on the view mode and state.
 		if (!refresh)
 		{
-			if (viewMode == ViewMode.Review)
+			if (viewMode == ViewMode.Summary)
 			{
-				if (Status == BudgetPeriod.PeriodOpen || Status == BudgetPeriod.ProfileOpen)
+				if (Status == BudgetPeriod.Batch || Status == BudgetPeriod.Ledger)
 				{
 					AppContext.SubscribeColumnLayout(new ColumnLayoutHandler(ApplyYearMonthFilter));
 					AppContext.SubscribeItem(new ItemHandler(ApplyPeriodFilter));
 				}
-				else if (Status == BudgetPeriod.PeriodClosed || Status == BudgetPeriod.ProfileClosed)
+				else if (Status == BudgetPeriod.BatchAlt || Status == BudgetPeriod.LedgerAlt)
 				{
 					AppContext.SubscribeSchedule(new ScheduleHandler(ApplyDateRangeFilter));
 					AppContext.SubscribeNode(new NodeAction(ApplyDateFilter));
 				}
 			}
-			else if (viewMode == ViewMode.Tracking)
+			else if (viewMode == ViewMode.Period)
 			{
 				if (IsDirty)
 				{
@@ -1121,7 +1121,7 @@ public sealed partial class BudgetForm : Form
 					AppContext.SubscribeItemAction(new ItemAction2(ApplyAccountFilter));
 				}
 			}
-			else if (viewMode == ViewMode.Planning)
+			else if (viewMode == ViewMode.Budget)
 			{
 				if (ActiveSelection3 != null)
 				{

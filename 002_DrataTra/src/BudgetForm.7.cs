@@ -22,47 +22,47 @@ public sealed partial class BudgetForm
         this.LastRefreshTicks = AppContext.GetDataVersion();
         switch (this.viewMode)
         {
-            case ViewMode.Daily:
+            case ViewMode.Summary:
                 switch (this.Status)
                 {
-                    case BudgetPeriod.Payment:
+                    case BudgetPeriod.BatchAlt:
                         BatchKey2 operation3 = new BatchKey2();
-                        operation3.hmj(this.Period);
-                        operation3.hml(this.IsAdHoc);
-                        operation3.hmd(this.month);
-                        operation3.hmf(this.title);
-                        operation3.hmh(this.selectedYear);
-                        this.ShowBatchAlt(operation3, false);
+                        operation3.SetPage(this.Period);
+                        operation3.SetIsAdHoc(this.IsAdHoc);
+                        operation3.SetMonth(this.month);
+                        operation3.SetTitle(this.title);
+                        operation3.SetYear(this.selectedYear);
+                        ShowBatchAlt(operation3, false);
                         break;
 
-                    case BudgetPeriod.Collection:
+                    case BudgetPeriod.LedgerAlt:
                         CacheKey operation4 = new CacheKey();
                         operation4.SetKey(this.Profile);
                         operation4.SetPartial(this.IsAdHoc);
                         operation4.SetLabel(this.title);
                         operation4.SetRevision(this.month);
                         operation4.SetPartition(this.selectedYear);
-                        this.ShowLedgerAlt(operation4, false);
+                        ShowLedgerAlt(operation4, false);
                         break;
 
-                    case BudgetPeriod.PayAndExpenditure:
+                    case BudgetPeriod.Batch:
                         BatchKey2 operation = new BatchKey2();
-                        operation.hmj(this.Period);
-                        operation.hmf(this.title);
-                        operation.hmd(this.month);
-                        operation.hmh(this.selectedYear);
-                        operation.hml(this.IsAdHoc);
-                        this.ShowBatch(operation, false);
+                        operation.SetPage(this.Period);
+                        operation.SetTitle(this.title);
+                        operation.SetMonth(this.month);
+                        operation.SetYear(this.selectedYear);
+                        operation.SetIsAdHoc(this.IsAdHoc);
+                        ShowBatch(operation, false);
                         break;
 
-                    case BudgetPeriod.Bill:
+                    case BudgetPeriod.Ledger:
                         CacheKey operation2 = new CacheKey();
                         operation2.SetKey(this.Profile);
                         operation2.SetLabel(this.title);
                         operation2.SetRevision(this.month);
                         operation2.SetPartition(this.selectedYear);
                         operation2.SetPartial(this.IsAdHoc);
-                        this.ShowLedger(operation2, false);
+                        ShowLedger(operation2, false);
                         break;
 
                     default:
@@ -70,7 +70,7 @@ public sealed partial class BudgetForm
                 }
                 break;
 
-            case ViewMode.Yearly:
+            case ViewMode.Period:
                 // Nothing opens while the form is busy; the record call still receives IsBusy as
                 // its last argument.
                 if (!this.IsBusy)
@@ -80,7 +80,7 @@ public sealed partial class BudgetForm
                     operation5.SetVersion(this.month);
                     operation5.SetItemId(this.selectedYear);
                     operation5.SetIsTemporary(this.IsAdHoc);
-                    this.OpenRecord(operation5, this.IsDirty, false, this.IsLocked, this.CurrentSession, this.IsBusy);
+                    OpenRecord(operation5, this.IsDirty, false, this.IsLocked, this.CurrentSession, this.IsBusy);
                 }
                 break;
 
@@ -94,24 +94,24 @@ public sealed partial class BudgetForm
                     if (this.ActiveSelection3 == null)
                     {
                         operation2 = new BudgetLoadRequest();
-                        operation2.lxj(this.Period);
-                        operation2.lxh(this.Profile);
-                        operation2.lxf(this.title);
-                        operation2.lxd(this.month);
-                        operation2.lxb(this.selectedYear);
-                        operation2.lxl(this.isLoaded);
-                        operation2.lxn(this.IsAdHoc);
-                        this.OpenOrActivate(operation2, false);
+                        operation2.SetPage(this.Period);
+                        operation2.SetListing(this.Profile);
+                        operation2.SetTitle(this.title);
+                        operation2.SetMonth(this.month);
+                        operation2.SetYear(this.selectedYear);
+                        operation2.SetIsCorrection(this.isLoaded);
+                        operation2.SetIsAdHoc(this.IsAdHoc);
+                        OpenOrActivate(operation2, false);
                     }
                     else
                     {
                         BudgetDetailRequest operation = new BudgetDetailRequest();
-                        operation.fdn(this.Period);
-                        operation.fdl(this.Profile);
-                        operation.fdp(this.IsAdHoc);
-                        operation.fdr(this.ActiveSelection3);
-                        operation.fdt(this.isLoaded);
-                        this.ShowDocument(operation, false);
+                        operation.SetPage(this.Period);
+                        operation.SetListing(this.Profile);
+                        operation.SetIsAdHoc(this.IsAdHoc);
+                        operation.SetEntry(this.ActiveSelection3);
+                        operation.SetIsCorrection(this.isLoaded);
+                        ShowDocument(operation, false);
                     }
                 }
                 break;
@@ -133,24 +133,24 @@ public sealed partial class BudgetForm
             if (this.ActiveSelection3 == null)
             {
                 operation2 = new BudgetLoadRequest();
-                operation2.lxj(this.Period);
-                operation2.lxh(this.Profile);
-                operation2.lxf(this.title);
-                operation2.lxd(this.month);
-                operation2.lxb(this.selectedYear);
+                operation2.SetPage(this.Period);
+                operation2.SetListing(this.Profile);
+                operation2.SetTitle(this.title);
+                operation2.SetMonth(this.month);
+                operation2.SetYear(this.selectedYear);
                 // False here, unlike ShowCurrentView, which forwards isLoaded.
-                operation2.lxl(false);
-                this.OpenOrActivate(operation2, false);
+                operation2.SetIsCorrection(false);
+                OpenOrActivate(operation2, false);
             }
             else
             {
                 BudgetDetailRequest operation = new BudgetDetailRequest();
-                operation.fdn(this.Period);
-                operation.fdl(this.Profile);
-                operation.fdp(this.IsAdHoc);
-                operation.fdr(this.ActiveSelection3);
-                operation.fdt(false);
-                this.ShowDocument(operation, false);
+                operation.SetPage(this.Period);
+                operation.SetListing(this.Profile);
+                operation.SetIsAdHoc(this.IsAdHoc);
+                operation.SetEntry(this.ActiveSelection3);
+                operation.SetIsCorrection(false);
+                ShowDocument(operation, false);
             }
         }
     }
@@ -250,7 +250,7 @@ public sealed partial class BudgetForm
             payPreferences.SetVersion(this.month);
             payPreferences.SetItemId(this.selectedYear);
 
-            AllocationWriter.ubr(operation.dun(), payPreferences, true);
+            AllocationWriter.ShowRecords(operation.dun(), payPreferences, true);
 
             string mode = string.Empty;
             if (this.IsAdHoc)
@@ -342,14 +342,14 @@ public sealed partial class BudgetForm
             return;
         }
 
-        BudgetDetailRequest detailRequest = BudgetLookup.aamw(this.Profile, this.Period, this.IsAdHoc);
+        BudgetDetailRequest detailRequest = BudgetLookup.SelectEntry(this.Profile, this.Period, this.IsAdHoc);
         if (detailRequest == null)
         {
             return;
         }
 
         var op =
-            DelegateBridge.ConvertLookupRequestToDetailTable(new LookupRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), detailRequest.fdq().GetId(), detailRequest.fdo()));
+            DelegateBridge.ConvertLookupRequestToDetailTable(new LookupRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), detailRequest.GetEntry().GetId(), detailRequest.GetIsAdHoc()));
         if (op.GetMode() != 0)
         {
             AppContext.ShowError(op.GetDescription());
@@ -487,13 +487,13 @@ public sealed partial class BudgetForm
         }
 
         BudgetDetailRequest detailRequest = new BudgetDetailRequest();
-        detailRequest.fdn(this.Period);
-        detailRequest.fdl(this.Profile);
-        detailRequest.fdp(this.IsAdHoc);
-        detailRequest.fdr(new LookupEntry(newFiscalYear, null, null, null, null, true));
+        detailRequest.SetPage(this.Period);
+        detailRequest.SetListing(this.Profile);
+        detailRequest.SetIsAdHoc(this.IsAdHoc);
+        detailRequest.SetEntry(new LookupEntry(newFiscalYear, null, null, null, null, true));
         // The last argument true asks for the form instance back; a null result means nothing was
         // opened and nothing is copied.
-        BudgetForm otherForm = this.ShowDocument(detailRequest, true);
+        BudgetForm otherForm = ShowDocument(detailRequest, true);
         if (otherForm == null)
         {
             return;
@@ -636,7 +636,7 @@ public sealed partial class BudgetForm
             return false;
         }
 
-        if (this.State != EditState.Normal)
+        if (this.State != EditState.Editing)
         {
             return false;
         }
@@ -886,12 +886,12 @@ public sealed partial class BudgetForm
         List<DataRow> addedRows = new List<DataRow>();
         foreach (EntryResult newItem in newItems)
         {
-            int addressingCode = newItem.vzi();
-            string address = newItem.vzj();
+            int addressingCode = newItem.GetPayerId();
+            string address = newItem.GetPayerName();
 
             // An entry whose code is not known in this form falls back to the form's default code
             // and text.
-            if (this.RowsByYear.ContainsKey(newItem.vzi()) == false)
+            if (this.RowsByYear.ContainsKey(newItem.GetPayerId()) == false)
             {
                 addressingCode = this.ValidationCode;
                 address = this.ValidationText;
@@ -901,17 +901,17 @@ public sealed partial class BudgetForm
 
             DataTable table = queryHelper.GetTable();
             DataRow dataRow = table.NewRow();
-            dataRow[ResourceStore.ResolveString(-415535375)] = newItem.vze();
-            dataRow[ResourceStore.ResolveString(-415531013)] = newItem.vzf();
-            dataRow[ResourceStore.ResolveString(-415531220)] = newItem.vyy() ?? -1;
-            dataRow[ResourceStore.ResolveString(-415611920)] = newItem.vyz();
-            dataRow[ResourceStore.ResolveString(-415531041)] = newItem.vza();
-            dataRow[ResourceStore.ResolveString(-415531031)] = newItem.vzb();
+            dataRow[ResourceStore.ResolveString(-415535375)] = newItem.GetName();
+            dataRow[ResourceStore.ResolveString(-415531013)] = newItem.GetSummary();
+            dataRow[ResourceStore.ResolveString(-415531220)] = newItem.GetContractorId() ?? -1;
+            dataRow[ResourceStore.ResolveString(-415611920)] = newItem.GetContractorName();
+            dataRow[ResourceStore.ResolveString(-415531041)] = newItem.GetUnitPrice();
+            dataRow[ResourceStore.ResolveString(-415531031)] = newItem.GetQuantity();
             dataRow[ResourceStore.ResolveString(-415531201)] = addressingCode;
             dataRow[ResourceStore.ResolveString(-415602088)] = address;
-            dataRow[ResourceStore.ResolveString(-415531057)] = newItem.vzg() ?? -1;
-            dataRow[ResourceStore.ResolveString(-415539141)] = newItem.vzh();
-            dataRow[ResourceStore.ResolveString(-415593741)] = newItem.vzd();
+            dataRow[ResourceStore.ResolveString(-415531057)] = newItem.GetProjectId() ?? -1;
+            dataRow[ResourceStore.ResolveString(-415539141)] = newItem.GetProjectName();
+            dataRow[ResourceStore.ResolveString(-415593741)] = newItem.GetNote();
             table.Rows.Add(dataRow);
 
             addedRows.Add(dataRow);
@@ -1026,22 +1026,22 @@ public sealed partial class BudgetForm
         AmountTable table1Helper = this.GetTable(queryHelper.GetId(), chapter);
         DataTable table = table1Helper.GetTable();
         DataRow dataRow = table.NewRow();
-        dataRow[ResourceStore.ResolveString(-415535375)] = newItem.vze();
-        dataRow[ResourceStore.ResolveString(-415531013)] = newItem.vzf();
-        dataRow[ResourceStore.ResolveString(-415531220)] = newItem.vyy() ?? -1;
-        dataRow[ResourceStore.ResolveString(-415611920)] = newItem.vyz();
-        dataRow[ResourceStore.ResolveString(-415531041)] = newItem.vza();
-        dataRow[ResourceStore.ResolveString(-415531031)] = newItem.vzb();
-        dataRow[ResourceStore.ResolveString(-415531201)] = newItem.vzi();
-        dataRow[ResourceStore.ResolveString(-415602088)] = newItem.vzj();
-        dataRow[ResourceStore.ResolveString(-415531057)] = newItem.vzg() ?? -1;
-        dataRow[ResourceStore.ResolveString(-415539141)] = newItem.vzh();
-        dataRow[ResourceStore.ResolveString(-415593741)] = newItem.vzd();
+        dataRow[ResourceStore.ResolveString(-415535375)] = newItem.GetName();
+        dataRow[ResourceStore.ResolveString(-415531013)] = newItem.GetSummary();
+        dataRow[ResourceStore.ResolveString(-415531220)] = newItem.GetContractorId() ?? -1;
+        dataRow[ResourceStore.ResolveString(-415611920)] = newItem.GetContractorName();
+        dataRow[ResourceStore.ResolveString(-415531041)] = newItem.GetUnitPrice();
+        dataRow[ResourceStore.ResolveString(-415531031)] = newItem.GetQuantity();
+        dataRow[ResourceStore.ResolveString(-415531201)] = newItem.GetPayerId();
+        dataRow[ResourceStore.ResolveString(-415602088)] = newItem.GetPayerName();
+        dataRow[ResourceStore.ResolveString(-415531057)] = newItem.GetProjectId() ?? -1;
+        dataRow[ResourceStore.ResolveString(-415539141)] = newItem.GetProjectName();
+        dataRow[ResourceStore.ResolveString(-415593741)] = newItem.GetNote();
         table.Rows.Add(dataRow);
 
         // An unknown code makes the form fetch the schema and add the missing entry rows,
         // searching top-level columns first and then the nested tables.
-        if (this.RowsByYear.ContainsKey(newItem.vzi()) == false)
+        if (this.RowsByYear.ContainsKey(newItem.GetPayerId()) == false)
         {
             var schemaResponse = DelegateBridge.ConvertBytePayloadToSchemaTable(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
             if (schemaResponse.GetMode() != 0)
@@ -1055,7 +1055,7 @@ public sealed partial class BudgetForm
             ItemDetails gpidata = null;
             foreach (ItemDetails item in schemaResponse.GetColumns())
             {
-                if (item.GetIdentifier() == newItem.vzi())
+                if (item.GetIdentifier() == newItem.GetPayerId())
                 {
                     gpidata = item;
                     break;
@@ -1066,7 +1066,7 @@ public sealed partial class BudgetForm
             {
                 foreach (ReportNode item in schemaResponse.GetTables())
                 {
-                    ItemDetails result = this.FindNodeById(item, newItem.vzi());
+                    ItemDetails result = this.FindNodeById(item, newItem.GetPayerId());
                     if (result != null)
                     {
                         gpidata = result;
@@ -1197,7 +1197,7 @@ public sealed partial class BudgetForm
             }
 
             ChartEntry item = new ChartEntry();
-            item.nai = day;
+            item.Label = day;
             decimal paySum = 0;
             decimal collectSum = 0;
 
@@ -1215,14 +1215,14 @@ public sealed partial class BudgetForm
                 return;
             }
 
-            item.naf = paySum;
-            item.nae = collectSum;
-            item.nag = (decimal)this.HeaderRow.GetCells()[column.Index].Value;
+            item.Payments = paySum;
+            item.Collections = collectSum;
+            item.Total = (decimal)this.HeaderRow.GetCells()[column.Index].Value;
             // With no footer row there is no balance line, so the balance value stays at its
             // default.
             if (this.FooterRow != null)
             {
-                item.nah = (decimal)this.FooterRow.GetCells()[column.Index].Value;
+                item.Balance = (decimal)this.FooterRow.GetCells()[column.Index].Value;
             }
             charDataList.Add(item);
         }
@@ -1291,18 +1291,18 @@ public sealed partial class BudgetForm
                 // visible day or month label is added on the row below and spans exactly one unit.
                 CustomLabel noLabel = xAxis.CustomLabels.Add(startPosition, position, string.Empty);
                 noLabel.GridTicks = GridTickTypes.All;
-                xAxis.CustomLabels.Add(startPosition2, position2, item.nai, 1, LabelMarkStyle.None, GridTickTypes.None);
+                xAxis.CustomLabels.Add(startPosition2, position2, item.Label, 1, LabelMarkStyle.None, GridTickTypes.None);
                 // Bars use absolute values, so expenditure sums with a negative sign still plot
                 // upward next to income.
-                DataPoint paySPoint = new DataPoint(midPos, (double)Math.Abs(item.naf))
+                DataPoint paySPoint = new DataPoint(midPos, (double)Math.Abs(item.Payments))
                 {
-                    ToolTip = Math.Abs(item.naf).ToString(DateComboHelper.GetNumberFormat(false))
+                    ToolTip = Math.Abs(item.Payments).ToString(DateComboHelper.GetNumberFormat(false))
                 };
                 paySeries.Points.Add(paySPoint);
 
-                DataPoint collectSPoint = new DataPoint(midPos, (double)Math.Abs(item.nae))
+                DataPoint collectSPoint = new DataPoint(midPos, (double)Math.Abs(item.Collections))
                 {
-                    ToolTip = Math.Abs(item.nae).ToString(DateComboHelper.GetNumberFormat(false))
+                    ToolTip = Math.Abs(item.Collections).ToString(DateComboHelper.GetNumberFormat(false))
                 };
                 collectSeries.Points.Add(collectSPoint);
 
@@ -1327,7 +1327,7 @@ public sealed partial class BudgetForm
                     {
                         // Decimal subtraction can overflow on extreme values; the chart is then
                         // abandoned with a message instead of plotting a wrong delta.
-                        negatidrataTra = item.nah - prevNegatidrataTra;
+                        negatidrataTra = item.Balance - prevNegatidrataTra;
                     }
                     catch (OverflowException)
                     {
@@ -1337,9 +1337,9 @@ public sealed partial class BudgetForm
 
                     // The next slot compares against this slot's closing balance, not against the
                     // opening threshold.
-                    prevNegatidrataTra = item.nah;
+                    prevNegatidrataTra = item.Balance;
 
-                    var lineSPoint = new DataPoint(position2, (double)item.nah);
+                    var lineSPoint = new DataPoint(position2, (double)item.Balance);
                     string negatidrataTraString = string.Empty;
                     // Only positive changes get the extra prefix; negative values already carry
                     // their own sign from formatting.
@@ -1347,7 +1347,7 @@ public sealed partial class BudgetForm
                     {
                         negatidrataTraString = ResourceStore.ResolveString(-415541989);
                     }
-                    lineSPoint.ToolTip = item.nah.ToString(DateComboHelper.GetNumberFormat(false)) + ResourceStore.ResolveString(-415602871) + negatidrataTraString + negatidrataTra.ToString(DateComboHelper.GetNumberFormat(false)) + ResourceStore.ResolveString(-415602878);
+                    lineSPoint.ToolTip = item.Balance.ToString(DateComboHelper.GetNumberFormat(false)) + ResourceStore.ResolveString(-415602871) + negatidrataTraString + negatidrataTra.ToString(DateComboHelper.GetNumberFormat(false)) + ResourceStore.ResolveString(-415602878);
                     lineSeries.Points.Add(lineSPoint);
                 }
 
@@ -1409,7 +1409,7 @@ public sealed partial class BudgetForm
         {
             FMAPayDirection payDirection = PayDirectionConverter.ToPayDirection(queryHelper);
             bool selectData = false;
-            if (selectObjectives && payDirection == FMAPayDirection.Income)
+            if (selectObjectives && payDirection == FMAPayDirection.Receipts)
             {
                 selectData = true;
             }

@@ -43,6 +43,7 @@ public partial class MainForm : Form
         this.AddMenuEntry(this.serviceMenu, "Settings", TortaRo.Presentation.SettingsDialog.ShowSettings);
         this.AddMenuEntry(this.serviceMenu, "Licence", delegate { ActivationForm.PromptActivation(); });
         this.AddEntriesMenuEntries();
+        this.AddBudgetMenuEntries();
         this.MainMenuStrip = this.menu;
         this.Controls.Add(this.menu);
         this.IsMdiContainer = true;
