@@ -27,19 +27,11 @@ internal sealed class CallResult : ItemBase
     }
 
     /// <summary>
-    /// Returns the reservation.
+    /// The number the service handed out, as text.
     /// </summary>
-    public int GetReservation()
+    public NameHolder GetNameHolder()
     {
-        return this.reservation;
-    }
-
-    /// <summary>
-    /// Returns the cko value.
-    /// </summary>
-    public int cko()
-    {
-        return this.ckoValue;
+        return this.nameholder;
     }
 
     public override ViewMode2 Cardinality

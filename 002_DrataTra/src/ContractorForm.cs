@@ -850,7 +850,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         if (AppContext.GetSession().IsSuperUser())
             return true;
 
-        if (AppContext.GetSession().CanCreateContractors())
+        if (AppContext.GetSession().CanEditContractors())
             return true;
 
         return false;
@@ -864,7 +864,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         if (AppContext.GetSession().IsSuperUser())
             return true;
 
-        if (AppContext.GetSession().CanCopyContractors())
+        if (AppContext.GetSession().CanEditContractors())
             return true;
 
         return false;

@@ -310,12 +310,12 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		// gives, for example "00000" for a value of 5. It is used whenever the service call
 		// returns a nonzero mode.
 		string			defaultCode	=	new string	(	'0',	SystemDefaults	.	GetMaxEntries	(	)	);
-		CallResult		result	=	DelegateBridge	.	iou			(	new LockRequest	(	AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()	)	);
+		CallResult		result	=	DelegateBridge	.	ConvertLockRequestToCallResult			(	new LockRequest	(	AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()	)	);
 		if	(	(int)result.GetMode	(	)	!=	0	)
 		{
 			return	defaultCode;
 		}
-		return	result.cko	(	).dkw	(	);
+		return	result.GetNameHolder	(	).GetText	(	);
 	}
 	//
 	//	Overridden methods.

@@ -33,7 +33,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		}
 	}
 	protected override bool CanOpen() {
-		return AppContext.GetSession().IsFmaEnabled();
+		return AppContext.GetSession().CanEditProducts();
 	}
 	/// <summary>
 	/// Recursively adds the child categories of a group, then its accounts, under the parent row;
@@ -149,7 +149,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		}
 		// Always allow adding/copying/editing/moving split programs, and don't allow deleting at all, as you can't say
 		// what program it is, and those are really two separate programs rolled into one
-		if (AppContext.GetSession().IsSplit() || AppContext.GetSession().IsFmaEnabled()) {
+		if (AppContext.GetSession().IsSuperUser() || AppContext.GetSession().CanEditProducts()) {
 			return true;
 		}
 		// Outside split or FMA-enabled sessions, editing depends on the slot range whose index
@@ -567,11 +567,11 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		}
 		// Split programs may always be created once the permission check passes, whatever the
 		// session's create setting says.
-		if (AppContext.GetSession().IsSplit()) {
+		if (AppContext.GetSession().IsSuperUser()) {
 			// Always allow copying for split programs (see comments on the do-delete code and the DeleteOK code)
 			return true;
 		}
-		return AppContext.GetSession().AllowsCreate();
+		return AppContext.GetSession().CanEditProducts();
 	}
 	protected override bool CanCopyItem() {
 		if(!AppContext.GetLicense().IsValid()) {
@@ -579,11 +579,11 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		}
 		// Split programs may always be copied once the permission check passes, whatever the
 		// session's copy setting says.
-		if (AppContext.GetSession().IsSplit()) {
+		if (AppContext.GetSession().IsSuperUser()) {
 			// Always allow editing for split programs (see comments on the do-delete code and the DeleteOK code)
 			return true;
 		}
-		return AppContext.GetSession().AllowsCopy();
+		return AppContext.GetSession().CanEditProducts();
 	}
 	protected override bool AllowsReorder() {
 		return true;
@@ -607,7 +607,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 	/// </summary>
 	protected override int CreateItemSequence(StatefulRecordBase item, int parentId) {
 		string text = new string('0', SystemDefaults.GetMaxEntries());
-		CallResult reservation = DelegateBridge.ReserveNumber(new LockRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+		CallResult reservation = DelegateBridge.ConvertLockRequestToCallResultAlt(new LockRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if(reservation.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(reservation.GetDescription());
 			return -1;
@@ -615,7 +615,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 		TableDefinition3 record = item as TableDefinition3;
 		// The reserved number replaces any number on the given item, so the server's number is
 		// always the one stored.
-		StatusQueryResponse response = DelegateBridge.ConvertFileRecordToStatusQueryResponse(new FileRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetName(), parentId, reservation.GetReservation().GetNumber(), record.GetWidth(), record.GetOrder(), record.GetLevel(), record.GetAlias(), null));
+		StatusQueryResponse response = DelegateBridge.ConvertFileRecordToStatusQueryResponse(new FileRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetName(), parentId, reservation.GetNameHolder().GetText(), record.GetWidth(), record.GetOrder(), record.GetLevel(), record.GetAlias(), null));
 		if(response.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(response.GetDescription());
 			return -1;

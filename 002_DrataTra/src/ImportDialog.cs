@@ -378,7 +378,7 @@ public sealed partial class ImportDialog : Form {
 			}
 			// When the counter text does not parse, TryParse leaves _VCounter at 0, so numbering
 			// starts from zero.
-			Int64.TryParse(resV.CounterValue.Value, out _VCounter);
+			Int64.TryParse(resV.GetNameHolder().GetText(), out _VCounter);
 			return NullCode;
 		}
 		++_VCounter;
@@ -390,11 +390,11 @@ public sealed partial class ImportDialog : Form {
 	}
 	//Получить код статьи
 	private string GetVedCounter() {
-		return GetCounter(DelegateBridge.GetCodeCounter);
+		return GetCounter(DelegateBridge.ConvertLockRequestToCallResultAlt);
 	}
 	//Получить код ФРК
 	private string GetFRCCounter() {
-		return GetCounter(DelegateBridge.GetFrcCounter);
+		return GetCounter(DelegateBridge.ConvertLockRequestToCallResult);
 	}
 	//Сообщение об ошибке в колонке
 	private string FormatCheckError(string column, string error) {
@@ -602,7 +602,7 @@ public sealed partial class ImportDialog : Form {
 						(e) =>
 						{
 							bool flag = false;
-							Listing fRC = FrcSelectForm.SelectItem(e, null, out flag);
+							Listing fRC = TemplatePickerForm.SelectItem(e, null, out flag);
 							if(flag && fRC != null) {
 								return new LookupItem(fRC.GetIdentifier(), fRC.GetTitle());
 							}
@@ -886,7 +886,7 @@ public sealed partial class ImportDialog : Form {
 		if(fileType == null) {
 			return false;
 		}
-		DetailRecord4 contentType = DelegateBridge.GetImportFormat(new BalanceRequest(
+		DetailRecord4 contentType = DelegateBridge.ConvertBalanceRequestToDetailRecord4Alt(new BalanceRequest(
 			AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), fileType.GetEntryId()));
 		if(contentType.GetMode() != ErrorResult.None) {
 			AppContext.ShowError(contentType.GetDescription());

@@ -539,7 +539,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     {
                         string code = this.GetNodeCode(node);
 
-                        KeyedItem newCategory = ain.tsq(code, true, this.catalogKind, true, out accepted);
+                        KeyedItem newCategory = UiCategoryFundPlanBudgetAwarenessEditOptionsForm.ShowPicker(code, true, this.catalogKind, true, out accepted);
                         if (accepted)
                         {
                             if (!string.IsNullOrEmpty(code))
@@ -567,7 +567,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         {
                             string code = this.GetItemCode(item);
 
-                            KeyedItem newCategory = ain.tsq(code, false, this.catalogKind, true, out accepted);
+                            KeyedItem newCategory = UiCategoryFundPlanBudgetAwarenessEditOptionsForm.ShowPicker(code, false, this.catalogKind, true, out accepted);
 
                             if (accepted)
                             {
@@ -607,7 +607,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                         switch (this.catalogKind)
                         {
-                            case CatalogKind.BudgetTemplates: newNode = sn.OpenForm(oldNodeId, out accepted); break;
+                            case CatalogKind.BudgetTemplates: newNode = FmaSearchForm.OpenForm(oldNodeId, out accepted); break;
                             case CatalogKind.Contractors: newNode = ItemListForm.CreateSelector(oldNodeId, out accepted); break;
                             case CatalogKind.Fma: newNode = ItemSelectorForm2.OpenCachedItem(oldNodeId, out accepted); break;
                             case CatalogKind.PaymentRegisterTemplate: newNode = LookupService.OpenForm(oldNodeId, out accepted); break;
@@ -656,7 +656,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                                 case CatalogKind.BudgetTemplates: newItem = BudgetTemplateListForm.SelectRecord(oldItemId, out accepted); break;
                                 case CatalogKind.Contractors: newItem = ContractorForm.OpenLookup(oldItemId, out accepted); break;
                                 case CatalogKind.Fma: newItem = FmaListForm.OpenFormShared(oldItemId, out accepted); break;
-                                case CatalogKind.PaymentRegisterTemplate: newItem = alh.PickItem(oldItemId, out accepted); break;
+                                case CatalogKind.PaymentRegisterTemplate: newItem = TemplatePickerForm.PickItem(oldItemId, out accepted); break;
                                 case CatalogKind.Projects: newItem = ProjectBrowserForm.PickRecord(oldItemId, out accepted); break;
                                 case CatalogKind.Pages: newItem = CategoryLookup.zzh(oldItemId, out accepted); break;
                             }
@@ -739,7 +739,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     selectedId = criteria.GetMinimumValue();
                     bool selected;
 
-                    Listing selectedItem = alh.SelectItemWithFilter(selectedId, null, out selected, null);
+                    Listing selectedItem = TemplatePickerForm.SelectItemWithFilter(selectedId, null, out selected, null);
 
                     if (!selected) return;
 
@@ -2066,7 +2066,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             {
                 lastNumber = -1L;
             }
-            else if (!long.TryParse(result.cko().dkw(), out lastNumber))
+            else if (!long.TryParse(result.GetNameHolder().GetText(), out lastNumber))
             {
                 lastNumber = -1L;
             }
@@ -2092,12 +2092,12 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string GetNextOverheadNumber()
     {
-        return GetNextNumber(ref this.nextOverheadNumber, new ResultProvider(DelegateBridge.iou));
+        return GetNextNumber(ref this.nextOverheadNumber, new ResultProvider(DelegateBridge.ConvertLockRequestToCallResult));
     }
 
     private string GetNextMaterialNumber()
     {
-        return GetNextNumber(ref this.nextMaterialNumber, new ResultProvider(DelegateBridge.iov));
+        return GetNextNumber(ref this.nextMaterialNumber, new ResultProvider(DelegateBridge.ConvertLockRequestToCallResultAlt));
     }
 
     private void FillItemCells(StatefulRecordBase item, TreeGridRow row)

@@ -144,7 +144,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 			return false;
 		}
 		FolderNode p = (FolderNode) node;
-		return ItemRules.CanSelectFolder(p.GetNodeId());
+		return EditEntryForm.ShowEditById(p.GetNodeId());
 	}
 
 	protected override bool TryRemove(NodeBase node)
@@ -166,7 +166,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 	protected override bool TryGetSelectedId(out int id)
 	{
 		id = - 1;
-		return ItemRules.TryCreateFolder(out id);
+		return EditEntryForm.ShowNewDialog(out id);
 	}
 
 	protected override bool TryGetId(NodeBase node, out int id)
@@ -177,7 +177,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 			return false;
 		}
 		FolderNode p = (FolderNode) node;
-		return ItemRules.TryEditFolder(p, out id);
+		return EditEntryForm.ShowAddDialog(p, out id);
 	}
 
 	/// <summary>

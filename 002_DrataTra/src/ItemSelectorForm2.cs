@@ -96,7 +96,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
     /// </returns>
     protected override bool CanOpen()
     {
-        return AppContext.GetSession().zju();
+        return AppContext.GetSession().CanEditProducts();
     }
 
     /// <summary>

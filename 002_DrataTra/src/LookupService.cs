@@ -119,7 +119,7 @@ internal sealed class LookupService : CatalogPickerForm
     /// <returns></returns>
     protected override bool CanOpen()
     {
-        return AppContext.GetSession().zjq();
+        return AppContext.GetSession().CanEditTemplates();
     }
 
     /// <summary>
@@ -177,7 +177,7 @@ internal sealed class LookupService : CatalogPickerForm
         // A null node is never selectable; any other node must be a GroupNode or the cast throws.
         if (n == null) return false;
         GroupNode map = (GroupNode)n;
-        return yz.nzf(map.GetLevel());
+        return TemplateGroupRules.EditById(map.GetLevel());
     }
 
     /// <summary>
@@ -209,7 +209,7 @@ internal sealed class LookupService : CatalogPickerForm
     {
         // The out value is assigned before the call, so it holds -1 if the call throws.
         id = -1;
-        return yz.nze(out id);
+        return TemplateGroupRules.Create(out id);
     }
 
     /// <summary>
@@ -223,7 +223,7 @@ internal sealed class LookupService : CatalogPickerForm
         id = -1;
         if (n == null) return false;
         GroupNode map = (GroupNode)n;
-        return yz.nzc(map, out id);
+        return TemplateGroupRules.CreateIn(map, out id);
     }
     #endregion
 

@@ -47,7 +47,7 @@ sealed class PageTreeForm:CatalogPickerForm
     }
     protected override bool CanOpen()
     {
-        return AppContext.GetSession().zkv();
+        return AppContext.GetSession().CanEditGroups();
     }
     private void AddChildRows(TreeGridRow parentRow,ReportNode parent)
     {
@@ -140,7 +140,7 @@ sealed class PageTreeForm:CatalogPickerForm
         }
         // The cast assumes every row item here is a ReportNode; another node type would throw.
         ReportNode node = (ReportNode)item;
-        return PageRules.abia(node.GetId());
+        return PageRules.EditById(node.GetId());
     }
 
     protected override bool TryRemove(NodeBase item)
@@ -163,7 +163,7 @@ sealed class PageTreeForm:CatalogPickerForm
         // Id starts at -1 so it holds a defined value whatever the rule call does before
         // returning.
         id = -1;
-        return PageRules.abhz(out id);
+        return PageRules.Create(out id);
     }
     protected override bool TryGetId(NodeBase item,out int id)
     {
@@ -174,7 +174,7 @@ sealed class PageTreeForm:CatalogPickerForm
             return false;
         }
         ReportNode node = (ReportNode)item;
-        return PageRules.abhx(node, out id);
+        return PageRules.CreateIn(node, out id);
     }
     public static void OpenPageList()
     {

@@ -49,7 +49,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
 
     protected override bool CanOpen()
     {
-        return AppContext.GetSession().zjr();
+        return AppContext.GetSession().CanEditProjects();
     }
 
     /// <summary>
@@ -121,20 +121,20 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             {
                 return false;
             }
-            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zjv())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().GetCanEditAll())
             {
                 return true;
             }
             ReportRow report = e as ReportRow;
             if (report != null)
             {
-                if (AppContext.GetSession().zit() == null)
+                if (AppContext.GetSession().GetAllowedIds() == null)
                 {
                     return false;
                 }
                 // The allowed-id array is copied into a List on every call just to use Contains,
                 // so each check is linear in the list size.
-                if (new List<int>(AppContext.GetSession().zit()).Contains(report.GetIdentifier()))
+                if (new List<int>(AppContext.GetSession().GetAllowedIds()).Contains(report.GetIdentifier()))
                 {
                     return true;
                 }
@@ -671,7 +671,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         {
             return true;
         }
-        if (AppContext.GetSession().zkp())
+        if (AppContext.GetSession().CanEditProjects())
         {
             return true;
         }
@@ -691,7 +691,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         {
             return true;
         }
-        if (AppContext.GetSession().zkq())
+        if (AppContext.GetSession().CanEditProjects())
         {
             return true;
         }

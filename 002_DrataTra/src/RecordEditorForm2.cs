@@ -971,7 +971,7 @@ public sealed class RecordEditorForm2 : Form
     public static bool PromptCreateFromRequest(ValidatedValue data, out int new_id)
     {
         new_id = -1;
-        ExtendedRecord loaded = DelegateBridge.LoadDetailRecord(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), data.GetId()));
+        ExtendedRecord loaded = DelegateBridge.ConvertVersionedRecordToExtendedRecordAlt(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), data.GetId()));
         if (loaded.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
@@ -1000,7 +1000,7 @@ public sealed class RecordEditorForm2 : Form
     public static bool PromptCreateFromContract(RecordEntry2 data, out int new_id)
     {
         new_id = -1;
-        DetailRecord4 loaded = DelegateBridge.LoadColumnDefinition(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), data.GetEntryId()));
+        DetailRecord4 loaded = DelegateBridge.ConvertBalanceRequestToDetailRecord4Alt(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), data.GetEntryId()));
         if (loaded.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
@@ -1050,7 +1050,7 @@ public sealed class RecordEditorForm2 : Form
     /// <returns>Результат</returns>
     public static bool PromptEdit(int documentId)
     {
-        ExtendedRecord loaded = DelegateBridge.OpenDetailRecord(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), documentId));
+        ExtendedRecord loaded = DelegateBridge.ConvertVersionedRecordToExtendedRecord(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), documentId));
         if (loaded.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
@@ -1077,7 +1077,7 @@ public sealed class RecordEditorForm2 : Form
     /// <returns>Результат</returns>
     public static bool PromptEditOfKind(int documentId, CatalogKind kind)
     {
-        DetailRecord4 loaded = DelegateBridge.OpenColumnDefinition(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), documentId));
+        DetailRecord4 loaded = DelegateBridge.ConvertBalanceRequestToDetailRecord4(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), documentId));
         if (loaded.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
@@ -1685,10 +1685,10 @@ public sealed class RecordEditorForm2 : Form
                 return;
             if (this.catalogKind == CatalogKind.License)
             {
-                DelegateBridge.ReleaseDetailRecord(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedRecord.GetLevel()));
+                DelegateBridge.ConvertVersionedRecordToKeyedTextEntry(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedRecord.GetLevel()));
                 return;
             }
-            DelegateBridge.ReleaseColumnDefinition(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedDefinition.GetLength()));
+            DelegateBridge.ConvertBalanceRequestToKeyedTextEntry(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedDefinition.GetLength()));
         });
         this.Load += (EventHandler)((sender, e) =>
         {

@@ -196,7 +196,7 @@ class TemplatePickerForm : CatalogPickerForm {
     /// Open permission
     /// </summary>
     protected override bool CanOpen() {
-        return AppContext.GetSession().zjq();
+        return AppContext.GetSession().CanEditTemplates();
     }
 
     /// <summary>
@@ -344,7 +344,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // Cast without a check: the base class is expected to pass only folder nodes here.
         GroupNode group = (GroupNode)node;
 
-        return yz.nzf(group.GetLevel());
+        return TemplateGroupRules.EditById(group.GetLevel());
     }
 
     /// <summary>
@@ -417,7 +417,7 @@ class TemplatePickerForm : CatalogPickerForm {
     /// </summary>
     protected override bool TryGetNextId(out int id) {
         id = -1;
-        return yz.nze(out id);
+        return TemplateGroupRules.Create(out id);
     }
 
     /// <summary>
@@ -445,7 +445,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         GroupNode group = (GroupNode)columns;
 
-        return yz.nzc(group, out id);
+        return TemplateGroupRules.CreateIn(group, out id);
     }
 
     /// <summary>
@@ -561,7 +561,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         GroupNode group = row.Tag as GroupNode;
         if (group != null) {
-            if (yz.nzd(group, out id)) {
+            if (TemplateGroupRules.Edit(group, out id)) {
                 this.LoadCatalog(false);
                 // After reloading, the edited folder is selected again with true and a template
                 // with false, matching the two kinds of node.
@@ -864,7 +864,7 @@ class TemplatePickerForm : CatalogPickerForm {
             return true;
         }
 
-        if (AppContext.GetSession().zkh()) {
+        if (AppContext.GetSession().CanEditTemplates()) {
             return true;
         }
 
@@ -894,7 +894,7 @@ class TemplatePickerForm : CatalogPickerForm {
             return true;
         }
 
-        if (AppContext.GetSession().zjq()) {
+        if (AppContext.GetSession().CanEditTemplates()) {
             return true;
         }
 
@@ -924,7 +924,7 @@ class TemplatePickerForm : CatalogPickerForm {
             return true;
         }
 
-        if (AppContext.GetSession().zki()) {
+        if (AppContext.GetSession().CanEditTemplates()) {
             return true;
         }
 
@@ -962,7 +962,7 @@ class TemplatePickerForm : CatalogPickerForm {
     protected override int CreateItemSequence(StatefulRecordBase record, int parentId) {
         // The first call fetches a value that is passed into the copy request below; if it fails
         // the copy is never sent.
-        CallResult lockResult = DelegateBridge.iou(new LockRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+        CallResult lockResult = DelegateBridge.ConvertLockRequestToCallResult(new LockRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (lockResult.GetMode() != 0) {
             AppContext.ShowError(lockResult.GetDescription());
             return -1;
@@ -971,7 +971,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // A record that is not a template makes listing null and fails at the dereference below.
         Listing listing = record as Listing;
 
-        ReferenceResponse response = DelegateBridge.ConvertAvyToBp(new ExtendedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetTitle(), parentId, lockResult.cko().dkw(), listing.GetLabel(), listing.GetReference(), null));
+        ReferenceResponse response = DelegateBridge.ConvertAvyToBp(new ExtendedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetTitle(), parentId, lockResult.GetNameHolder().GetText(), listing.GetLabel(), listing.GetReference(), null));
         if (response.GetMode() != 0) {
             AppContext.ShowError(response.GetDescription());
             return -1;

@@ -42,7 +42,7 @@ namespace DrataTra {
 		}
 
 		protected override bool CanOpen() {
-			return AppContext.GetSession().zjv();
+			return AppContext.GetSession().CanEditContractors();
 		}
 
 		/// <summary>
@@ -113,7 +113,7 @@ namespace DrataTra {
 			}
 			// The direct cast assumes every row tag is a NavigationNode.
 			NavigationNode node = (NavigationNode)item;
-			return GroupService.mdt(node.GetId());
+			return GroupService.EditById(node.GetId());
 		}
 
 		protected override bool TryRemove(NodeBase item) {
@@ -131,7 +131,7 @@ namespace DrataTra {
 
 		protected override bool TryGetSelectedId(out int id) {
 			id = -1;
-			return GroupService.mds(out id);
+			return GroupService.Create(out id);
 		}
 
 		protected override bool TryGetId(NodeBase item, out int id) {
@@ -140,7 +140,7 @@ namespace DrataTra {
 				return false;
 			}
 			NavigationNode node = (NavigationNode)item;
-			return GroupService.mdq(node, out id);
+			return GroupService.CreateIn(node, out id);
 		}
 
 		/// <summary>
