@@ -888,7 +888,7 @@ internal sealed class ContractorForm : CatalogPickerForm
             AppContext.ShowError(task.GetDescription());
             return -1;
         }
-        return task.GetResult().GetValue();
+        return task.GetResult();
     }
 
     /// <summary>
@@ -904,7 +904,7 @@ internal sealed class ContractorForm : CatalogPickerForm
             AppContext.ShowError(task.GetDescription());
             return -1;
         }
-        return task.GetAmount().GetValue();
+        return task.GetAmount().GetKey();
     }
 
     private static CatalogPickerForm MakeForm2(FormMode mode)

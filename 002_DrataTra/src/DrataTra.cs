@@ -521,7 +521,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 			AppContext	.	ShowError	(	result.GetDescription	(	)	);
 			return false;
 		}
-		EditItemDialog		dialog	=	new EditItemDialog	(	result.aaxb	(	)	,	EditMode	.	Edit);
+		EditItemDialog		dialog	=	new EditItemDialog	(	result.GetReportFilter	(	)	,	EditMode	.	Edit);
 		try
 		{
 			{

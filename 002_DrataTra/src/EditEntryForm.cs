@@ -289,7 +289,7 @@ internal sealed class EditEntryForm : DialogBase
 				AppContext.ShowError(res.GetDescription());
 				return false;
 			}
-			m_nFMAGroupId = res.GetTarget().GetId();
+			m_nFMAGroupId = res.GetTarget().GetRowIndex();
 			DataModified = false;
 			return true;
 		}

@@ -25,11 +25,11 @@ internal sealed class FetchResult : ItemBase
     }
 
     /// <summary>
-    /// Returns the aaxb value.
+    /// The payment-register template that was fetched.
     /// </summary>
-    public int aaxb()
+    public ReportFilter GetReportFilter()
     {
-        return this.aaxbValue;
+        return this.reportfilter;
     }
 
     public override ViewMode2 Cardinality

@@ -599,7 +599,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 			AppContext.ShowError(response.GetDescription());
 			return -1;
 		}
-		return response.GetLink().GetId();
+		return response.GetLink().GetCode();
 	}
 	/// <summary>
 	/// Reserves an account number first and then adds the account with it; returns the new record
@@ -620,7 +620,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 			AppContext.ShowError(response.GetDescription());
 			return -1;
 		}
-		return response.GetRecord().GetRecordId();
+		return response.GetRecord();
 	}
 	private static CatalogPickerForm CreateForm(CatalogPickerForm.FormMode mode) {
 		return new FmaListForm(mode);

@@ -116,7 +116,7 @@ public sealed partial class ImportDialog : Form {
 		Func<StatefulRecordBase, string> func) {
 		// A failed service read shows the error and yields null. Callers then skip key matching
 		// and lookups for that dictionary instead of failing.
-		if(result.GetMode() != ErrorResult.None) {
+		if(result.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(result.GetDescription());
 			return null;
 		}
@@ -219,7 +219,7 @@ public sealed partial class ImportDialog : Form {
 			p,
 			GetStringFromRow(e, ImportField.BudgetComment),
 			null));
-		if(res.GetMode() != ErrorResult.None) {
+		if(res.GetMode() != ResultCode.Success) {
 			return res.GetDescription();
 		}
 		return null;
@@ -254,7 +254,7 @@ public sealed partial class ImportDialog : Form {
 			GetIntNullFromRow(e, ImportField.FMADirection).Value,
 			GetStringFromRow(e, ImportField.FMAComment),
 			null));
-		if(res.GetMode() != ErrorResult.None) {
+		if(res.GetMode() != ResultCode.Success) {
 			return res.GetDescription();
 		}
 		return null;
@@ -269,7 +269,7 @@ public sealed partial class ImportDialog : Form {
 			GetTagIntFromRow(e, ImportField.ProjectContractor),
 			GetStringFromRow(e, ImportField.ProjectComment),
 			null));
-		if(res.GetMode() != ErrorResult.None) {
+		if(res.GetMode() != ResultCode.Success) {
 			return res.GetDescription();
 		}
 		return null;
@@ -292,7 +292,7 @@ public sealed partial class ImportDialog : Form {
 							GetStringFromRow(e, ImportField.AccountCorrespondent),
 							GetStringFromRow(e, ImportField.AccountBIK),
 							GetStringFromRow(e, ImportField.AccountBank)));
-						if(res.GetMode() != ErrorResult.None) {
+						if(res.GetMode() != ResultCode.Success) {
 							return res.GetDescription();
 						}
 						return null;
@@ -318,7 +318,7 @@ public sealed partial class ImportDialog : Form {
 							GetStringFromRow(e, ImportField.ContractorCorrespondentAccount),
 							GetStringFromRow(e, ImportField.ContractorComment),
 							null, GetBooleanFromRow(e, ImportField.ContractorInHolding)));
-						if(res.GetMode() != ErrorResult.None) {
+						if(res.GetMode() != ResultCode.Success) {
 							return res.GetDescription();
 						}
 						return null;
@@ -338,7 +338,7 @@ public sealed partial class ImportDialog : Form {
 							GetStringFromRow(e, ImportField.FRCRespPerson),
 							GetStringFromRow(e, ImportField.FRCComment),
 							null));
-						if(res.GetMode() != ErrorResult.None) {
+						if(res.GetMode() != ResultCode.Success) {
 							return res.GetDescription();
 						}
 						return null;
@@ -359,7 +359,7 @@ public sealed partial class ImportDialog : Form {
 	//Создать список Направлений  приходисходных статей
 	private IList<LookupItem> CreateDirections() {
 		return ItemSelectionForm3.ComboOption.GetOptions().Select(s => new LookupItem(
-			s.OptionId, s.Name)).ToList();
+			s.ID, s.Name)).ToList();
 	}
 	//Получить код
 	private string GetCounter(NumberSource invoke) {
@@ -372,7 +372,7 @@ public sealed partial class ImportDialog : Form {
 				LockRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 			// If the service call fails, numbering starts from zero instead of aborting the
 			// import.
-			if(resV.GetMode() != ErrorResult.None) {
+			if(resV.GetMode() != ResultCode.Success) {
 				_VCounter = 0;
 				return NullCode;
 			}
@@ -888,7 +888,7 @@ public sealed partial class ImportDialog : Form {
 		}
 		DetailRecord4 contentType = DelegateBridge.ConvertBalanceRequestToDetailRecord4Alt(new BalanceRequest(
 			AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), fileType.GetEntryId()));
-		if(contentType.GetMode() != ErrorResult.None) {
+		if(contentType.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(contentType.GetDescription());
 			return false;
 		}

@@ -40,6 +40,7 @@ public partial class MainForm : Form
         this.menu.Items.AddRange(new ToolStripItem[] { this.fileMenu, this.catalogsMenu, this.documentsMenu, this.reportsMenu, this.serviceMenu, this.windowMenu });
         this.menu.MdiWindowListItem = this.windowMenu;
         this.AddMenuEntry(this.fileMenu, "Exit", this.Close);
+        this.AddCatalogsMenuEntries();
         this.MainMenuStrip = this.menu;
         this.Controls.Add(this.menu);
         this.IsMdiContainer = true;

@@ -33,7 +33,7 @@ sealed class PageTreeForm:CatalogPickerForm
     {
         if(GetMode()==CatalogPickerForm.FormMode.TaskList)
         {
-            if (entry.hoc() == ReplyStatus.Success)
+            if (entry.GetKind() == EventKind.CategoryChanged)
             {
                 // A successful audit entry reloads the tree only when the shown data is stale, so
                 // unrelated changes cost nothing.
@@ -101,7 +101,7 @@ sealed class PageTreeForm:CatalogPickerForm
             return false;
         }
         // Top-level pages follow the same exclusion and hidden-page rules as their children.
-        items = reply.tvu();
+        items = reply.GetNodes();
         Grid.GetRootRows().Clear();
         foreach(ReportNode node in items)
         {

@@ -716,7 +716,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             AppContext.ShowError(result.GetDescription());
             return -1;
         }
-        return result.GetTarget().ddx();
+        return result.GetTarget().GetIndex();
     }
 
     /// <summary>
@@ -732,7 +732,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             AppContext.ShowError(result.GetDescription());
             return -1;
         }
-        return result.GetReference().xiw();
+        return result.GetReference().GetCount();
     }
 
     private static CatalogPickerForm CreateInstance(FormMode mode)

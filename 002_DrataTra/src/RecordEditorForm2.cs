@@ -798,7 +798,7 @@ public sealed class RecordEditorForm2 : Form
                         AppContext.ShowError(link.GetDescription());
                         return false;
                     }
-                    this.newDocumentId = link.GetLinkedItem().GetId();
+                    this.newDocumentId = link.GetLinkedItem().GetValue();
                 }
                 this.hasChanges = false;
                 return true;

@@ -619,15 +619,15 @@ class TemplatePickerForm : CatalogPickerForm {
         CatalogPickerForm.ExportColumn[] columns = new CatalogPickerForm.ExportColumn[4];
 
         columns[0] = new CatalogPickerForm.ExportColumn(ImportField.FRCName, (ColumnDefinition2 column, NodeBase node) => {
-            return CatalogPickerForm.TextOrEmpty(column, ((Listing)node).GetTitle());
+            return TextOrEmpty(column, ((Listing)node).GetTitle());
         });
 
         columns[1] = new CatalogPickerForm.ExportColumn(ImportField.FRCCode, (ColumnDefinition2 column, NodeBase node) => {
-            return CatalogPickerForm.TextOrEmpty(column, ((Listing)node).GetCode());
+            return TextOrEmpty(column, ((Listing)node).GetCode());
         });
 
         columns[2] = new CatalogPickerForm.ExportColumn(ImportField.FRCRespPerson, (ColumnDefinition2 column, NodeBase node) => {
-            return CatalogPickerForm.TextOrEmpty(column, ((Listing)node).GetLabel());
+            return TextOrEmpty(column, ((Listing)node).GetLabel());
         });
 
         // The comment column uses a named method instead of a lambda; it reads the same
@@ -987,6 +987,6 @@ class TemplatePickerForm : CatalogPickerForm {
 
     // Comment column text
     private string ReferenceText(ColumnDefinition2 column, NodeBase node) {
-        return CatalogPickerForm.TextOrEmpty(column, ((Listing)node).GetReference());
+        return TextOrEmpty(column, ((Listing)node).GetReference());
     }
 }

@@ -137,18 +137,18 @@ namespace DrataTra {
 			}
 			if (GetEditMode() == EditMode.Insert) {
 				ReferenceEntry2 added = DelegateBridge.ConvertAddRequest2ToReferenceEntry2(new AddRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, null));
-				if (added.dct() != 0) {
-					AppContext.ShowError(added.dcv());
+				if (added.GetMode() != ResultCode.Success) {
+					AppContext.ShowError(added.GetDescription());
 					return false;
 				}
-				resultId = added.GetReference().xiw();
+				resultId = added.GetReference().GetCount();
 				DataModified = false;
 				return true;
 			}
 			if (GetEditMode() == EditMode.Edit) {
-				UpdateResponse updated = DelegateBridge.ConvertModifyRequestToResult(new ModifyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.aayh(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, false, null));
-				if (updated.dct() != 0) {
-					AppContext.ShowError(updated.dcv());
+				ModifyResult updated = DelegateBridge.ConvertModifyRequestToResult(new ModifyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.aayh(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, false, null));
+				if (updated.GetMode() != ResultCode.Success) {
+					AppContext.ShowError(updated.GetDescription());
 					return false;
 				}
 				resultId = record.aayh();
@@ -238,8 +238,8 @@ namespace DrataTra {
 		/// </summary>
 		public static bool ShowById(int id) {
 			SingleResult result = DelegateBridge.ConvertRecordIdRequestToSingleResult(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), id));
-			if (result.dct() != 0) {
-				AppContext.ShowError(result.dcv());
+			if (result.GetMode() != ResultCode.Success) {
+				AppContext.ShowError(result.GetDescription());
 				return false;
 			}
 			EntryEditForm form = new EntryEditForm(result.GetValue(), EditMode.Edit);

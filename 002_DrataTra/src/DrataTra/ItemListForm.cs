@@ -78,8 +78,8 @@ namespace DrataTra {
 		/// </summary>
 		protected override bool LoadItems() {
 			RecordTable table = DelegateBridge.ConvertPayloadRecord3ToRecordTable(new PayloadRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-			if (table.dct() != 0) {
-				AppContext.ShowError(table.dcv());
+			if (table.GetMode() != ResultCode.Success) {
+				AppContext.ShowError(table.GetDescription());
 				nodes = null;
 				Grid.GetRootRows().Clear();
 				return false;
@@ -122,8 +122,8 @@ namespace DrataTra {
 			}
 			NavigationNode node = (NavigationNode)item;
 			ValueEntry result = DelegateBridge.ConvertListRequestToValueEntry(new ListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
-			if (result.dct() != 0) {
-				AppContext.ShowError(result.dcv());
+			if (result.GetMode() != ResultCode.Success) {
+				AppContext.ShowError(result.GetDescription());
 				return false;
 			}
 			return true;
