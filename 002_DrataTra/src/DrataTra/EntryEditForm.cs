@@ -48,7 +48,7 @@ namespace DrataTra {
 		/// </summary>
 		private EntryEditForm(ReportRow row) {
 			record = null;
-			SetEditMode(EditMode.Insert);
+			SetEditMode(EditMode.Create);
 			InitializeComponent();
 			TitleText = UiText.gck();
 			Text = TitleText;
@@ -135,7 +135,7 @@ namespace DrataTra {
 			if (!ValidateAll()) {
 				return false;
 			}
-			if (GetEditMode() == EditMode.Insert) {
+			if (GetEditMode() == EditMode.Create) {
 				ReferenceEntry2 added = DelegateBridge.ConvertAddRequest2ToReferenceEntry2(new AddRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, null));
 				if (added.GetMode() != ResultCode.Success) {
 					AppContext.ShowError(added.GetDescription());
@@ -199,7 +199,7 @@ namespace DrataTra {
 		/// </summary>
 		public static bool EditOrCreate(TreeNode2 parent, out int id) {
 			id = -1;
-			EntryEditForm form = new EntryEditForm(null, EditMode.Insert);
+			EntryEditForm form = new EntryEditForm(null, EditMode.Create);
 			try {
 				if (parent != null) {
 					form.groupPicker.SetSelectedId(parent.GetId());
