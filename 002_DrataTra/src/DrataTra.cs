@@ -289,7 +289,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 	{
 		
 		filter	=	null;
-		SetEditMode	(	EditMode	.	Create	);
+		SetEditMode	(	EditMode.Create	);
 		InitializeComponent	(	);
 		TitleText	=	UiText	.	gce	(	);
 		Text=	TitleText;
@@ -403,7 +403,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		// Add inserts a new record and takes its id from the service reply; Edit updates the
 		// record identified by filter.GetPriority and reports that same id back. Any other mode
 		// saves nothing and returns false.
-		if	(	GetEditMode	(	)	==	EditMode	.	Create	)
+		if	(	GetEditMode	(	)	==	EditMode.Create	)
 		{
 			ReferenceResponse	insertResult	=	DelegateBridge	.	ConvertAvyToBp			(	new ExtendedBlobRecord	(	AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()	, descriptionTextBox.Text	,parentPicker	.	GetSelectedId	(	),codeTextBox.Text	,	captionTextBox.Text	,	notesTextBox.Text	,	null	)	);
 			// A nonzero mode means the service call failed; the message is shown and false keeps
@@ -457,7 +457,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		id=	-1;
 		// The cast picks the ReportFilter overload over the Listing one; with a null filter this
 		// dialog is in Add mode and the code field gets GetDefaultCode.
-		EditItemDialog		dialog	=	new EditItemDialog	(	(	ReportFilter	)null	,EditMode	.	Create);
+		EditItemDialog		dialog	=	new EditItemDialog	(	(	ReportFilter	)null	,EditMode.Create);
 		try
 		{
 			if	(	parent != null	)
