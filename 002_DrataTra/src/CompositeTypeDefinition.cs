@@ -25,6 +25,22 @@ internal sealed class CompositeTypeDefinition : ItemBase
         this.cachenode = cachenode;
     }
 
+    /// <summary>
+    /// The entries outside any group.
+    /// </summary>
+    public RecordEntry2[] GetEntries()
+    {
+        return this.recordentry2;
+    }
+
+    /// <summary>
+    /// The top-level groups with their subgroups and entries.
+    /// </summary>
+    public CacheNode[] GetGroups()
+    {
+        return this.cachenode;
+    }
+
     public override ViewMode2 Cardinality
     {
         get { return ViewMode2.Single; }

@@ -277,7 +277,7 @@ public sealed partial class ImportDialog : Form {
 	//Заполнить в зависимости от типа окна обработчик
 	private RowRules CreateFunctions() {
 		switch(_Type) {
-			case CatalogKind.AccountBank:
+			case CatalogKind.Pages:
 				return new RowRules(
 					null, (e, p) => {
 						EventResult res = DelegateBridge.ConvertLabelledRecordToEventResult(new LabelledRecord(
@@ -297,10 +297,10 @@ public sealed partial class ImportDialog : Form {
 						}
 						return null;
 					}, CreateAccountDictionary(), ImportField.AccountName);
-			case CatalogKind.Budget:
+			case CatalogKind.BudgetTemplates:
 				return new RowRules(
 					null, UpdateBudgetRow, CreateBudgetDictionary(), ImportField.BudgetName);
-			case CatalogKind.Contractor:
+			case CatalogKind.Contractors:
 				return new RowRules(
 					null, (e, p) => {
 						AmountRecord2 res = DelegateBridge.ConvertExtendedRecord5ToAmountRecord2(new ExtendedRecord5(
@@ -323,10 +323,10 @@ public sealed partial class ImportDialog : Form {
 						}
 						return null;
 					}, CreateContractorDictionary(), ImportField.ContractorName);
-			case CatalogKind.FMA:
+			case CatalogKind.Fma:
 				return new RowRules(
 					CheckFMARow, UpdateFMARow, CreateFMADictionary(), ImportField.FMAName);
-			case CatalogKind.FRC:
+			case CatalogKind.PaymentRegisterTemplate:
 				return new RowRules(
 					null, (e, p) => {
 						ReferenceResponse res = DelegateBridge.ConvertAvyToBp(new ExtendedBlobRecord(
@@ -343,7 +343,7 @@ public sealed partial class ImportDialog : Form {
 						}
 						return null;
 					}, CreateFRCDictionary(), ImportField.FRCName);
-			case CatalogKind.Project:
+			case CatalogKind.Projects:
 				return new RowRules(
 					null, UpdateProjectRow, CreateProjectDictionary(), ImportField.ProjectName);
 			default:
@@ -413,7 +413,7 @@ public sealed partial class ImportDialog : Form {
 	//Создать список колонок
 	private ColumnSpec[] CreateColumns() {
 		switch(_Type) {
-			case CatalogKind.AccountBank:
+			case CatalogKind.Pages:
 				ColumnSpec[] resultAccountBank = new ColumnSpec[6]{
 					new ColumnSpec(
 						UiText.LabelEditorColumnAccount,
@@ -465,7 +465,7 @@ public sealed partial class ImportDialog : Form {
 						ImportField.AccountComment),
 				};
 				return resultAccountBank;
-			case CatalogKind.Budget:
+			case CatalogKind.BudgetTemplates:
 				ColumnSpec[] resultBudget = new ColumnSpec[2]{
 					new ColumnSpec(
 						UiText.LabelColumnBudget,
@@ -485,7 +485,7 @@ public sealed partial class ImportDialog : Form {
 						ImportField.BudgetComment),
 				};
 				return resultBudget;
-			case CatalogKind.Contractor:
+			case CatalogKind.Contractors:
 				ColumnSpec[] resultContractor = new ColumnSpec[11]{
 					new ColumnSpec(
 						UiText.LabelEditorColumnName,
@@ -577,7 +577,7 @@ public sealed partial class ImportDialog : Form {
 						ImportField.ContractorComment)
 				};
 				return resultContractor;
-			case CatalogKind.FMA:
+			case CatalogKind.Fma:
 				ColumnSpec[] resultFMA = new ColumnSpec[6]{
 					new ColumnSpec(
 						UiText.LabelEditorColumnFMAName,
@@ -651,7 +651,7 @@ public sealed partial class ImportDialog : Form {
 						ImportField.FMAComment),
 				};
 				return resultFMA;
-			case CatalogKind.FRC:
+			case CatalogKind.PaymentRegisterTemplate:
 				ColumnSpec[] resultFRC = new ColumnSpec[4]{
 					new ColumnSpec(
 						UiText.LabelEditorColumnFRCName,
@@ -688,7 +688,7 @@ public sealed partial class ImportDialog : Form {
 						ImportField.FRCComment),
 				};
 				return resultFRC;
-			case CatalogKind.Project:
+			case CatalogKind.Projects:
 				ColumnSpec[] resultProject = new ColumnSpec[3]{
 					new ColumnSpec(
 						UiText.LabelColumnProject,
@@ -835,22 +835,22 @@ public sealed partial class ImportDialog : Form {
 		bool boo = false;
 		ColumnSetBase row = null;
 		switch(_Type) {
-			case CatalogKind.AccountBank:
+			case CatalogKind.Pages:
 				row = PageTreeForm.SelectPage(null, null, out boo);
 				break;
-			case CatalogKind.Budget:
-				row = BudgetSelectForm.SelectItem(null, null, out boo);
+			case CatalogKind.BudgetTemplates:
+				row = FmaSearchForm.SelectItem(null, null, out boo);
 				break;
-			case CatalogKind.Contractor:
+			case CatalogKind.Contractors:
 				row = ItemListForm.SelectItem(null, null, out boo);
 				break;
-			case CatalogKind.FMA:
+			case CatalogKind.Fma:
 				row = ItemSelectorForm2.SelectItem(null, null, out boo);
 				break;
-			case CatalogKind.FRC:
+			case CatalogKind.PaymentRegisterTemplate:
 				row = LookupService.SelectParty(null, null, out boo);
 				break;
-			case CatalogKind.Project:
+			case CatalogKind.Projects:
 				row = SelectionGridForm.Select(null, null, out boo);
 				break;
 		}

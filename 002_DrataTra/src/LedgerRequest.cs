@@ -17,6 +17,14 @@ internal sealed class LedgerRequest : BinaryPayload2
     }
 
     /// <summary>
+    /// Asks for the import formats of a catalog kind, with their groups.
+    /// </summary>
+    public LedgerRequest(int revision, byte[] payload, CatalogKind catalogKind) : base(revision, payload)
+    {
+        this.catalogKind = (int)catalogKind;
+    }
+
+    /// <summary>
     /// Returns the catalog kind.
     /// </summary>
     public int GetCatalogKind()

@@ -394,7 +394,7 @@ public sealed class RecordEditorForm2 : Form
     {
         switch (kind)
         {
-            case CatalogKind.Account:
+            case CatalogKind.Pages:
                 {
                     List<DynamicField> list = new List<DynamicField>();
                     list.Add(createField(UiText.NameProp(), ImportField.AccountName));
@@ -412,13 +412,13 @@ public sealed class RecordEditorForm2 : Form
                     list.Add(createField(UiText.CommentProp(), ImportField.AccountComment));
                     return list.ToArray();
                 }
-            case CatalogKind.Budget:
+            case CatalogKind.BudgetTemplates:
                 return new DynamicField[]
                 {
                     createField(UiText.BudgetProp(), ImportField.BudgetName),
                     createField(UiText.CommentProp(), ImportField.BudgetComment)
                 };
-            case CatalogKind.Contragent:
+            case CatalogKind.Contractors:
                 {
                     List<DynamicField> list2 = new List<DynamicField>();
                     list2.Add(createField(UiText.ContractorNameProp(), ImportField.ContractorName));
@@ -439,7 +439,7 @@ public sealed class RecordEditorForm2 : Form
                     list2.Add(createField(UiText.CommentProp(), ImportField.ContractorComment));
                     return list2.ToArray();
                 }
-            case CatalogKind.FMA:
+            case CatalogKind.Fma:
                 return new DynamicField[]
                 {
                     createField(UiText.FMANameProp(), ImportField.FMAName),
@@ -449,7 +449,7 @@ public sealed class RecordEditorForm2 : Form
                     createField(UiText.DirectionProp(), ImportField.FMADirection),
                     createField(UiText.CommentProp(), ImportField.FMAComment)
                 };
-            case CatalogKind.FRC:
+            case CatalogKind.PaymentRegisterTemplate:
                 return new DynamicField[]
                 {
                     createField(UiText.FRCNameProp(), ImportField.FRCName),
@@ -457,7 +457,7 @@ public sealed class RecordEditorForm2 : Form
                     createField(UiText.ResponsiblePersonLabel(), ImportField.FRCRespPerson),
                     createField(UiText.CommentProp(), ImportField.FRCComment)
                 };
-            case CatalogKind.Project:
+            case CatalogKind.Projects:
                 return new DynamicField[]
                 {
                     createField(UiText.ProjectNameProp(), ImportField.ProjectName),
@@ -1583,7 +1583,7 @@ public sealed class RecordEditorForm2 : Form
             }
             // Catalog kinds pick the owner from the cache list for that kind. License records use
             // the hierarchy selector above.
-            CacheNode cacheNode = CacheNodeSelector.Select(this.catalogSelectControl.GetSelectedId(), null, out selected, this.catalogKind);
+            CacheNode cacheNode = ImportFormatForm.SelectGroup(this.catalogSelectControl.GetSelectedId(), null, out selected, this.catalogKind);
             if (selected)
             {
                 if (cacheNode == null)
