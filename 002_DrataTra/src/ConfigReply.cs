@@ -25,11 +25,11 @@ internal sealed class ConfigReply : ItemBase
     }
 
     /// <summary>
-    /// Returns the aaot value.
+    /// The position the service gave the new record.
     /// </summary>
-    public int aaot()
+    public PositionMessage GetPositionMessage()
     {
-        return this.aaotValue;
+        return this.positionmessage;
     }
 
     public override ViewMode2 Cardinality

@@ -25,11 +25,11 @@ internal sealed class InfoResult : ItemBase
     }
 
     /// <summary>
-    /// Returns the cny value.
+    /// The index the service gave the new record.
     /// </summary>
-    public int cny()
+    public RowIndex GetRowIndex()
     {
-        return this.cnyValue;
+        return this.payloadValue;
     }
 
     public override ViewMode2 Cardinality

@@ -148,7 +148,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         CatalogPickerForm.EmptyCatalogItem tag = item as CatalogPickerForm.EmptyCatalogItem;
         if (tag != null)
         {
-            return CatalogPickerForm.EmptyCatalogItem.ogf();
+            return CatalogPickerForm.EmptyCatalogItem.GetEmptyCaption();
         }
 
         switch (this.catalogKind)
@@ -658,7 +658,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                                 case CatalogKind.Fma: newItem = FmaListForm.OpenFormShared(oldItemId, out accepted); break;
                                 case CatalogKind.PaymentRegisterTemplate: newItem = TemplatePickerForm.PickItem(oldItemId, out accepted); break;
                                 case CatalogKind.Projects: newItem = ProjectBrowserForm.PickRecord(oldItemId, out accepted); break;
-                                case CatalogKind.Pages: newItem = CategoryLookup.zzh(oldItemId, out accepted); break;
+                                case CatalogKind.Pages: newItem = CategoryLookup.SelectItem(oldItemId, null, out accepted); break;
                             }
 
                             if (accepted)
@@ -831,7 +831,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     }
                     else
                     {
-                        checkedNodeCodes.Add(new ItemChange(node.GetIdentifier(), null));
+                        checkedNodeCodes.Add(new ItemChange(node.GetIdentifier(), (string)null));
                     }
                 }
                 else
@@ -857,7 +857,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                         else
                         {
-                            checkedItemCodes.Add(new ItemChange(item.GetIdentifier(), null));
+                            checkedItemCodes.Add(new ItemChange(item.GetIdentifier(), (string)null));
                         }
                     }
                 }
@@ -922,7 +922,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                         else
                         {
-                            checkedNodeCodes.Add(new ItemChange(node.GetIdentifier(), null));
+                            checkedNodeCodes.Add(new ItemChange(node.GetIdentifier(), (string)null));
                         }
                     }
                     else
@@ -948,7 +948,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             }
                             else
                             {
-                                checkedItemCodes.Add(new ItemChange(item.GetIdentifier(), null));
+                                checkedItemCodes.Add(new ItemChange(item.GetIdentifier(), (string)null));
                             }
                         }
                     }
@@ -1290,25 +1290,25 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     // null => no error, otherwise the error description
     private string CreateOverheadNode(RowBinding binding, int? parentNodeId)
     {
-        ConfigReply reply = DelegateBridge.GetConverter().rbv(new FileRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        ConfigReply reply = DelegateBridge.GetConverter().ExchangeCode115(new FileRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
         }
-        this.listNodesByCode[binding.GetItem().GetDescription()] = new GroupNode(reply.aaot().zmd(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
+        this.listNodesByCode[binding.GetItem().GetDescription()] = new GroupNode(reply.GetPositionMessage().GetPosition(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
         return null;
     }
 
     private string UpdateOverheadNode(RowBinding binding, int? parentNodeId)
     {
-        StructRecord lockResult = DelegateBridge.GetConverter().rbs(new AmountRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
+        StructRecord lockResult = DelegateBridge.GetConverter().ExchangeCode112(new AmountRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            ModifyResult result = DelegateBridge.GetConverter().rbu(new RecordEntry3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            ModifyResult result = DelegateBridge.GetConverter().ExchangeCode114(new RecordEntry3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1316,7 +1316,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rbt(new AmountRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().ExchangeCode113(new AmountRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         }
 
         return null;
@@ -1324,7 +1324,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateOverheadItem(ItemBinding binding, int? parentNodeId)
     {
-        ReferenceResponse result = DelegateBridge.GetConverter().rcb(new ExtendedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), binding.GetItem().GetLabel()));
+        ReferenceResponse result = DelegateBridge.GetConverter().ExchangePing121(new ExtendedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), binding.GetItem().GetLabel()));
         if (result.GetMode() != 0)
         {
             return result.GetDescription();
@@ -1334,14 +1334,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateOverheadItem(ItemBinding binding, int? parentNodeId)
     {
-        FetchResult lockResult = DelegateBridge.GetConverter().rby(new BlobRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
+        FetchResult lockResult = DelegateBridge.GetConverter().ExchangeCode118(new BlobRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            ObjectResponse result = DelegateBridge.GetConverter().rca(new ExtendedRecordPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
+            ObjectResponse result = DelegateBridge.GetConverter().ExchangeCode120(new ExtendedRecordPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1349,7 +1349,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rbz(new BlobRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().ExchangeCode119(new BlobRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         }
 
         return null;
@@ -1357,7 +1357,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateEquipmentNode(RowBinding binding, int? parentNodeId)
     {
-        ReferenceRecord2 reply = DelegateBridge.GetConverter().rch(new InsertEntryRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        ReferenceRecord2 reply = DelegateBridge.GetConverter().ExchangeList127(new InsertEntryRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
@@ -1368,14 +1368,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateEquipmentNode(RowBinding binding, int? parentNodeId)
     {
-        DetailedRecord lockResult = DelegateBridge.GetConverter().rce(new EntryQuery(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
+        DetailedRecord lockResult = DelegateBridge.GetConverter().ExchangeQuery124(new EntryQuery(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            GroupItem result = DelegateBridge.GetConverter().rcg(new DetailedBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            GroupItem result = DelegateBridge.GetConverter().ExchangeUpdate126(new DetailedBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1383,7 +1383,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rcf(new EntryQuery(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().ExchangeFetch125(new EntryQuery(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         }
 
         return null;
@@ -1391,7 +1391,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateEquipmentItem(ItemBinding binding, int? parentNodeId)
     {
-        SerializedValue result = DelegateBridge.GetConverter().rcn(new CatalogRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), binding.GetItem().GetLabel()));
+        SerializedValue result = DelegateBridge.GetConverter().ExchangeCatalog(new CatalogRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), binding.GetItem().GetLabel()));
         if (result.GetMode() != 0)
         {
             return result.GetDescription();
@@ -1401,14 +1401,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateEquipmentItem(ItemBinding binding, int? parentNodeId)
     {
-        TemplateRecord lockResult = DelegateBridge.GetConverter().rck(new IndexedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
+        TemplateRecord lockResult = DelegateBridge.GetConverter().ExchangeCount130(new IndexedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            StatusResponse result = DelegateBridge.GetConverter().rcm(new SerializedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
+            StatusResponse result = DelegateBridge.GetConverter().ExchangeConfigure(new SerializedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1416,7 +1416,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rcl(new IndexedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().ExchangeFetchAlt131(new IndexedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         }
 
         return null;
@@ -1424,25 +1424,25 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateLaborNode(RowBinding binding, int? parentNodeId)
     {
-        WriteResponse reply = DelegateBridge.GetConverter().rdf(new IdentityInsertRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        WriteResponse reply = DelegateBridge.GetConverter().ExchangeWrite151(new IdentityInsertRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
         }
-        this.listNodesByCode[binding.GetItem().GetDescription()] = new NavigationNode(reply.jss().wuu(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
+        this.listNodesByCode[binding.GetItem().GetDescription()] = new NavigationNode(reply.GetGroup().GetOrdinal(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
         return null;
     }
 
     private string UpdateLaborNode(RowBinding binding, int? parentNodeId)
     {
-        ReferenceRecord4 lockResult = DelegateBridge.GetConverter().rdc(new BinaryBlobItem(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
+        ReferenceRecord4 lockResult = DelegateBridge.GetConverter().ExchangeScan148(new BinaryBlobItem(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            SingleItemEntry result = DelegateBridge.GetConverter().rde(new ReadRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            SingleItemEntry result = DelegateBridge.GetConverter().ExchangeRead150(new ReadRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1450,7 +1450,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rdd(new BinaryBlobItem(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().ExchangeScan149(new BinaryBlobItem(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         }
 
         return null;
@@ -1458,7 +1458,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateLaborItem(ItemBinding binding, int? parentNodeId)
     {
-        AmountRecord2 result = DelegateBridge.GetConverter().rdl(new ExtendedRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId,
+        AmountRecord2 result = DelegateBridge.GetConverter().ExchangeFirmware(new ExtendedRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId,
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNameColumn.Index].Value),
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNumberColumn.Index].Value),
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborIdColumn.Index].Value),
@@ -1479,14 +1479,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateLaborItem(ItemBinding binding, int? parentNodeId)
     {
-        ExtendedRecord4 lockResult = DelegateBridge.GetConverter().rdi(new IndexedChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
+        ExtendedRecord4 lockResult = DelegateBridge.GetConverter().ExchangeConfig(new IndexedChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            PayloadRecord result = DelegateBridge.GetConverter().rdk(new LogRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
+            PayloadRecord result = DelegateBridge.GetConverter().ExchangeLog(new LogRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNameColumn.Index].Value),
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNumberColumn.Index].Value),
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborIdColumn.Index].Value),
@@ -1506,7 +1506,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rdj(new IndexedChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().ExchangeStatus(new IndexedChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         }
 
         return null;
@@ -1514,7 +1514,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateProductivityNode(RowBinding binding, int? parentNodeId)
     {
-        ObjectRecord2 reply = DelegateBridge.GetConverter().rdr(new InsertRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        ObjectRecord2 reply = DelegateBridge.GetConverter().ExchangeTransfer(new InsertRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
@@ -1525,14 +1525,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateProductivityNode(RowBinding binding, int? parentNodeId)
     {
-        AltValueRecord lockResult = DelegateBridge.GetConverter().rdo(new ControlRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
+        AltValueRecord lockResult = DelegateBridge.GetConverter().ExchangeControl(new ControlRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            TemplateResponse result = DelegateBridge.GetConverter().rdq(new TimedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            TemplateResponse result = DelegateBridge.GetConverter().ExchangeScan(new TimedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1540,7 +1540,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rdp(new ControlRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().ExchangeControlStatus(new ControlRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         }
 
         return null;
@@ -1548,7 +1548,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateProductivityItem(ItemBinding binding, int? parentNodeId)
     {
-        ReferenceEntry2 result = DelegateBridge.GetConverter().rdx(new AddRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), binding.GetItem().GetLabel()));
+        ReferenceEntry2 result = DelegateBridge.GetConverter().Exchange169(new AddRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), binding.GetItem().GetLabel()));
         if (result.GetMode() != 0)
         {
             return result.GetDescription();
@@ -1558,14 +1558,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateProductivityItem(ItemBinding binding, int? parentNodeId)
     {
-        SingleResult lockResult = DelegateBridge.GetConverter().rdu(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
+        SingleResult lockResult = DelegateBridge.GetConverter().Exchange166(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            ModifyResult result = DelegateBridge.GetConverter().rdw(new ModifyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
+            ModifyResult result = DelegateBridge.GetConverter().Exchange168(new ModifyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1573,7 +1573,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rdv(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().Exchange167(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         }
 
         return null;
@@ -1581,25 +1581,25 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateConsumableNode(RowBinding binding, int? parentNodeId)
     {
-        InfoResult reply = DelegateBridge.GetConverter().rfo(new InsertKeyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        InfoResult reply = DelegateBridge.GetConverter().SendRequest211(new InsertKeyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
         }
-        this.listNodesByCode[binding.GetItem().GetDescription()] = new ReportNode(reply.cny().lzn(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
+        this.listNodesByCode[binding.GetItem().GetDescription()] = new ReportNode(reply.GetRowIndex().GetRowIndex(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
         return null;
     }
 
     private string UpdateConsumableNode(RowBinding binding, int? parentNodeId)
     {
-        DetailedEntry lockResult = DelegateBridge.GetConverter().rfl(new ConfigRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
+        DetailedEntry lockResult = DelegateBridge.GetConverter().SendStateRequest(new ConfigRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            ContractorResult result = DelegateBridge.GetConverter().rfn(new ConditionalUpdateRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            ContractorResult result = DelegateBridge.GetConverter().SendRequest210(new ConditionalUpdateRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1607,14 +1607,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rfm(new ConfigRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().SendRequest209(new ConfigRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         }
         return null;
     }
 
     private string CreateConsumableItem(ItemBinding binding, int? parentNodeId)
     {
-        EventResult result = DelegateBridge.GetConverter().rfu(new LabelledRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId,
+        EventResult result = DelegateBridge.GetConverter().SendRequest217(new LabelledRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId,
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableNotesColumn.Index].Value),
             binding.GetItem().GetLabel(),
             false,
@@ -1631,14 +1631,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateConsumableItem(ItemBinding binding, int? parentNodeId)
     {
-        ConfigNode lockResult = DelegateBridge.GetConverter().rfr(new SequencedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
+        ConfigNode lockResult = DelegateBridge.GetConverter().SendRequest214(new SequencedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            ProfileResult result = DelegateBridge.GetConverter().rft(new StoredRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
+            ProfileResult result = DelegateBridge.GetConverter().SendRequest216(new StoredRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableNotesColumn.Index].Value),
                 true,
                 binding.GetItem().GetLabel(),
@@ -1654,32 +1654,32 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rfs(new SequencedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().SendRequest215(new SequencedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         }
         return null;
     }
 
     private string CreateMaterialNode(RowBinding binding, int? parentNodeId)
     {
-        ObjectReferenceItem reply = DelegateBridge.GetConverter().rct(new AddRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
+        ObjectReferenceItem reply = DelegateBridge.GetConverter().ExchangeTelemetry(new AddRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
         if (reply.GetMode() != 0)
         {
             return reply.GetDescription();
         }
-        this.listNodesByCode[binding.GetItem().GetDescription()] = new CategoryNode3(reply.GetLink().jii(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
+        this.listNodesByCode[binding.GetItem().GetDescription()] = new CategoryNode3(reply.GetLink().GetCode(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
         return null;
     }
 
     private string UpdateMaterialNode(RowBinding binding, int? parentNodeId)
     {
-        DetailResponse lockResult = DelegateBridge.GetConverter().rcq(new Chunk(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
+        DetailResponse lockResult = DelegateBridge.GetConverter().ExchangeConfig(new Chunk(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            KeyEntry result = DelegateBridge.GetConverter().rcs(new ProfileRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
+            KeyEntry result = DelegateBridge.GetConverter().ExchangeProfile(new ProfileRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
             if (result.GetMode() != 0)
             {
                 return result.GetDescription();
@@ -1687,7 +1687,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rcr(new Chunk(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
+            DelegateBridge.GetConverter().ExchangeStatus(new Chunk(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
         }
 
         return null;
@@ -1695,7 +1695,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string CreateMaterialItem(ItemBinding binding, int? parentNodeId)
     {
-        StatusQueryResponse result = DelegateBridge.GetConverter().rcz(new FileRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId,
+        StatusQueryResponse result = DelegateBridge.GetConverter().ExchangeStatus145(new FileRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId,
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.materialNumberColumn.Index].Value),
             ((SearchCriteria)binding.GetItem()).GetMinimumValue().Value,
             ((SearchCriteria)binding.GetItem()).GetMaximumValue().Value,
@@ -1711,14 +1711,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private string UpdateMaterialItem(ItemBinding binding, int? parentNodeId)
     {
-        FieldSetResult lockResult = DelegateBridge.GetConverter().rcw(new NumberedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
+        FieldSetResult lockResult = DelegateBridge.GetConverter().ExchangeFrame142(new NumberedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         if (lockResult.GetMode() != 0)
         {
             return lockResult.GetDescription();
         }
         try
         {
-            NamedRecord result = DelegateBridge.GetConverter().rcy(new ExportRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
+            NamedRecord result = DelegateBridge.GetConverter().ExchangeExport144(new ExportRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId,
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.materialNumberColumn.Index].Value),
                 ((SearchCriteria)binding.GetItem()).GetMinimumValue().Value,
                 ((SearchCriteria)binding.GetItem()).GetMaximumValue().Value,
@@ -1733,7 +1733,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
         finally
         {
-            DelegateBridge.GetConverter().rcx(new NumberedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
+            DelegateBridge.GetConverter().ExchangeFrame143(new NumberedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
         }
         return null;
     }
@@ -1784,7 +1784,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             if (linkedItem != null)
                             {
                                 StatefulRecordBase parentItem = null;
-                                if (linkedItem != CatalogPickerForm.EmptyCatalogItem.oge())
+                                if (linkedItem != CatalogPickerForm.EmptyCatalogItem.GetInstance())
                                 {
                                     parentItem = linkedItem;
                                     checkedItemIdsByCode[categoryItem.GetLabel()] = linkedItem.GetIdentifier();
@@ -2009,7 +2009,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 childRow.SetImageIndex(GetItemImageIndex());
                 if (!this.isLinkMode && GetLinkedEntry(childItem) == null)
                 {
-                    this.listItemsByCode[((OptionRecord)childItem).GetLabel()] = CatalogPickerForm.EmptyCatalogItem.oge();
+                    this.listItemsByCode[((OptionRecord)childItem).GetLabel()] = CatalogPickerForm.EmptyCatalogItem.GetInstance();
                 }
                 FillItemCells(childItem, childRow);
             }
@@ -3338,7 +3338,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 row.SetImageIndex(GetItemImageIndex());
                 if (!this.isLinkMode && GetLinkedEntry(item) == null)
                 {
-                    this.listItemsByCode[((OptionRecord)item).GetLabel()] = CatalogPickerForm.EmptyCatalogItem.oge();
+                    this.listItemsByCode[((OptionRecord)item).GetLabel()] = CatalogPickerForm.EmptyCatalogItem.GetInstance();
                 }
                 FillItemCells(item, row);
             }
@@ -3433,8 +3433,6 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     public static void ShowSelectionWithMarks(CatalogKind kind, bool isLinkMode, Dictionary<int, string> marks)
     {
-        abw.qao();
-
         TypedValue2 state = DelegateBridge.ConvertListRequest4ToTypedValue2(new ListRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), kind, !isLinkMode));
 
         if (state.GetMode() != 0)

@@ -953,7 +953,7 @@ class TemplatePickerForm : CatalogPickerForm {
         }
 
         // The new id arrives as a wider value and is cast down to int.
-        return (int)reply.aaot().zmd();
+        return (int)reply.GetPositionMessage().GetPosition();
     }
 
     /// <summary>

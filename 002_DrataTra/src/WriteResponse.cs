@@ -26,11 +26,11 @@ internal sealed class WriteResponse : ItemBase
     }
 
     /// <summary>
-    /// Returns the jss value.
+    /// The group the service created.
     /// </summary>
-    public int jss()
+    public CodeMessage GetGroup()
     {
-        return this.jssValue;
+        return this.group;
     }
 
     /// <summary>
