@@ -146,6 +146,14 @@ public sealed class AccountChoice
     }
 
     /// <summary>
+    /// Sets the code the link/copy selection matches contractors by (the value aavt returns).
+    /// </summary>
+    public void SetCode(string code)
+    {
+        this.aavtValue = code;
+    }
+
+    /// <summary>
     /// Returns the aavh value.
     /// </summary>
     public string aavh()

@@ -298,7 +298,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         switch (this.catalogKind)
         {
             case CatalogKind.BudgetTemplates: ((PageRecord)item).SetNote(code); break;
-            case CatalogKind.Contractors: ((AccountChoice)item).aavu(code); break;
+            case CatalogKind.Contractors: ((AccountChoice)item).SetCode(code); break;
             case CatalogKind.Fma: ((TableDefinition3)item).SetExpression(code); break;
             case CatalogKind.PaymentRegisterTemplate: ((Listing)item).SetComment(code); break;
             case CatalogKind.Projects: ((ReportRow)item).SetNotes(code); break;
@@ -1519,7 +1519,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         {
             return reply.GetDescription();
         }
-        this.listNodesByCode[binding.GetItem().GetDescription()] = new TreeNode2(reply.GetTarget().ddx(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
+        this.listNodesByCode[binding.GetItem().GetDescription()] = new TreeNode2(reply.GetTarget().GetIndex(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
         return null;
     }
 

@@ -24,13 +24,13 @@ internal sealed class ProfileRequest : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public ProfileRequest(int revision, byte[] payload, int id, string name, int id2, bool isActive, string descriptionValue) : base(revision, payload)
+    public ProfileRequest(int revision, byte[] payload, int id, string name, int? parentId, bool isActive, string note) : base(revision, payload)
     {
         this.id = id;
         this.name = name;
-        this.id2 = id2;
+        this.parentId = parentId;
         this.isActive = isActive;
-        this.descriptionValue = descriptionValue;
+        this.note = note;
     }
 
     /// <summary>
