@@ -64,8 +64,8 @@ internal static class LicenseKeyValidator
         }
         else
         {
-            // Example: for 7707083893 the weighted sum is 14+28+0+21+0+72+32+48+72=287, and 287
-            // mod 11 = 1, but the last digit is 3, so this number fails.
+            // Example: for 7707083893 the weighted sum is 14+28+0+21+0+72+12+48+72=267, and 267
+            // mod 11 = 3, the last digit, so this number passes.
             int num6 = ((((((((2 * numArray[0]) + (4 * numArray[1])) + (10 * numArray[2])) + (3 * numArray[3])) + (5 * numArray[4])) + (9 * numArray[5])) + (4 * numArray[6])) + (6 * numArray[7])) + (8 * numArray[8]);
             int num7 = num6 % 11;
             num7 %= 10;
