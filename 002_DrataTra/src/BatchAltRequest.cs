@@ -54,7 +54,7 @@ internal sealed class BatchAltRequest : BinaryPayload2
     /// </summary>
     public bool GetIsLocked()
     {
-        return this.isadhoc;
+        return this.isAdHoc;
     }
 
     /// <summary>

@@ -44,6 +44,7 @@ public partial class MainForm : Form
         this.AddMenuEntry(this.serviceMenu, "Licence", delegate { ActivationForm.PromptActivation(); });
         this.AddEntriesMenuEntries();
         this.AddBudgetMenuEntries();
+        this.AddCatalogsMenuEntries();
         this.MainMenuStrip = this.menu;
         this.Controls.Add(this.menu);
         this.IsMdiContainer = true;

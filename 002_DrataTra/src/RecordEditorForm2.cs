@@ -394,7 +394,7 @@ public sealed class RecordEditorForm2 : Form
     {
         switch (kind)
         {
-            case CatalogKind.Account:
+            case CatalogKind.Pages:
                 {
                     List<DynamicField> list = new List<DynamicField>();
                     list.Add(createField(UiText.NameProp(), ImportField.AccountName));
@@ -412,13 +412,13 @@ public sealed class RecordEditorForm2 : Form
                     list.Add(createField(UiText.CommentProp(), ImportField.AccountComment));
                     return list.ToArray();
                 }
-            case CatalogKind.Budget:
+            case CatalogKind.BudgetTemplates:
                 return new DynamicField[]
                 {
                     createField(UiText.BudgetProp(), ImportField.BudgetName),
                     createField(UiText.CommentProp(), ImportField.BudgetComment)
                 };
-            case CatalogKind.Contragent:
+            case CatalogKind.Contractors:
                 {
                     List<DynamicField> list2 = new List<DynamicField>();
                     list2.Add(createField(UiText.ContractorNameProp(), ImportField.ContractorName));
@@ -439,7 +439,7 @@ public sealed class RecordEditorForm2 : Form
                     list2.Add(createField(UiText.CommentProp(), ImportField.ContractorComment));
                     return list2.ToArray();
                 }
-            case CatalogKind.FMA:
+            case CatalogKind.Fma:
                 return new DynamicField[]
                 {
                     createField(UiText.FMANameProp(), ImportField.FMAName),
@@ -449,7 +449,7 @@ public sealed class RecordEditorForm2 : Form
                     createField(UiText.DirectionProp(), ImportField.FMADirection),
                     createField(UiText.CommentProp(), ImportField.FMAComment)
                 };
-            case CatalogKind.FRC:
+            case CatalogKind.PaymentRegisterTemplate:
                 return new DynamicField[]
                 {
                     createField(UiText.FRCNameProp(), ImportField.FRCName),
@@ -457,7 +457,7 @@ public sealed class RecordEditorForm2 : Form
                     createField(UiText.ResponsiblePersonLabel(), ImportField.FRCRespPerson),
                     createField(UiText.CommentProp(), ImportField.FRCComment)
                 };
-            case CatalogKind.Project:
+            case CatalogKind.Projects:
                 return new DynamicField[]
                 {
                     createField(UiText.ProjectNameProp(), ImportField.ProjectName),
@@ -798,7 +798,7 @@ public sealed class RecordEditorForm2 : Form
                         AppContext.ShowError(link.GetDescription());
                         return false;
                     }
-                    this.newDocumentId = link.GetLinkedItem().GetId();
+                    this.newDocumentId = link.GetLinkedItem().GetValue();
                 }
                 this.hasChanges = false;
                 return true;
@@ -971,7 +971,7 @@ public sealed class RecordEditorForm2 : Form
     public static bool PromptCreateFromRequest(ValidatedValue data, out int new_id)
     {
         new_id = -1;
-        ExtendedRecord loaded = DelegateBridge.LoadDetailRecord(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), data.GetId()));
+        ExtendedRecord loaded = DelegateBridge.ConvertVersionedRecordToExtendedRecordAlt(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), data.GetId()));
         if (loaded.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
@@ -1000,7 +1000,7 @@ public sealed class RecordEditorForm2 : Form
     public static bool PromptCreateFromContract(RecordEntry2 data, out int new_id)
     {
         new_id = -1;
-        DetailRecord4 loaded = DelegateBridge.LoadColumnDefinition(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), data.GetEntryId()));
+        DetailRecord4 loaded = DelegateBridge.ConvertBalanceRequestToDetailRecord4Alt(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), data.GetEntryId()));
         if (loaded.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
@@ -1050,7 +1050,7 @@ public sealed class RecordEditorForm2 : Form
     /// <returns>Результат</returns>
     public static bool PromptEdit(int documentId)
     {
-        ExtendedRecord loaded = DelegateBridge.OpenDetailRecord(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), documentId));
+        ExtendedRecord loaded = DelegateBridge.ConvertVersionedRecordToExtendedRecord(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), documentId));
         if (loaded.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
@@ -1077,7 +1077,7 @@ public sealed class RecordEditorForm2 : Form
     /// <returns>Результат</returns>
     public static bool PromptEditOfKind(int documentId, CatalogKind kind)
     {
-        DetailRecord4 loaded = DelegateBridge.OpenColumnDefinition(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), documentId));
+        DetailRecord4 loaded = DelegateBridge.ConvertBalanceRequestToDetailRecord4(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), documentId));
         if (loaded.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(loaded.GetDescription());
@@ -1583,7 +1583,7 @@ public sealed class RecordEditorForm2 : Form
             }
             // Catalog kinds pick the owner from the cache list for that kind. License records use
             // the hierarchy selector above.
-            CacheNode cacheNode = CacheNodeSelector.Select(this.catalogSelectControl.GetSelectedId(), null, out selected, this.catalogKind);
+            CacheNode cacheNode = ImportFormatForm.SelectGroup(this.catalogSelectControl.GetSelectedId(), null, out selected, this.catalogKind);
             if (selected)
             {
                 if (cacheNode == null)
@@ -1685,10 +1685,10 @@ public sealed class RecordEditorForm2 : Form
                 return;
             if (this.catalogKind == CatalogKind.License)
             {
-                DelegateBridge.ReleaseDetailRecord(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedRecord.GetLevel()));
+                DelegateBridge.ConvertVersionedRecordToKeyedTextEntry(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedRecord.GetLevel()));
                 return;
             }
-            DelegateBridge.ReleaseColumnDefinition(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedDefinition.GetLength()));
+            DelegateBridge.ConvertBalanceRequestToKeyedTextEntry(new BalanceRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.editedDefinition.GetLength()));
         });
         this.Load += (EventHandler)((sender, e) =>
         {
