@@ -5,7 +5,7 @@ using TortaRo.Common;
 /// <summary>
 /// Edits a single day and reports it as a one-day period whose start and end are both that day.
 /// </summary>
-public sealed class DateRangePicker : UserControl, IDateRangeEditor
+public sealed class DateRangePicker : UserControl, IPeriodProvider
 {
     private System.ComponentModel.IContainer components;
     private DateTimePicker pickerDate;
@@ -41,14 +41,14 @@ public sealed class DateRangePicker : UserControl, IDateRangeEditor
 
         pickerDate.Value = dateTime;
     }
-    public DateTime SelectedDay => pickerDate.Value.Date;
-    public DateTime SelectedDateOnly => pickerDate.Value.Date;
-    public bool IsRangeValid() => true;
+    public DateTime GetFromDate() { return pickerDate.Value.Date; }
+    public DateTime GetToDate() { return pickerDate.Value.Date; }
+    public bool HasPeriod() { return true; }
     /// <summary>
     /// Start and end are the same date with the time dropped, so the period always covers exactly
     /// one day.
     /// </summary>
-    public DateRange2 Range => new DateRange2(SelectedDay, SelectedDateOnly, PeriodType.Date);
+    public DateRange2 GetPeriodOwner() { return new DateRange2(GetFromDate(), GetToDate(), PeriodType.Date); }
     public DateTime GetMinDate() { return this.pickerDate.MinDate; }
     /// <summary>
     /// Narrowing the range with these setters can move the current Value; SetSelectedDate alone

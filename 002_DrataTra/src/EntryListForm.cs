@@ -52,7 +52,7 @@ public sealed class EntryListForm : Form {
     public EntryListForm() {
         this.Initialize();
         // Runs after Initialize, so this value replaces the 10 set there.
-        this.acol.SetDisplayElements(20);
+        this.acol.SetButtonWidth(20);
     }
 
     /// <summary>
@@ -713,7 +713,7 @@ public sealed class EntryListForm : Form {
         this.exportMenuItem.Text = UiText.CommonExport();
         this.exportMenuItem.Click += new EventHandler(this.exportMenuItem_Click);
 
-        this.acol.SetDisplayElements(10);
+        this.acol.SetButtonWidth(10);
         this.acol.HeaderText = UiText.AccDefCodeHeader();
         this.acol.Name = ResourceStore.ResolveString(-415505337);
         this.acol.ReadOnly = true;

@@ -131,12 +131,12 @@ public sealed class ReportColumnInfo
 	}
 
 	/// <summary>
-	/// Only YearPlan is restricted: it is not applicable to FivePeriods or DateRange periods, and
+	/// Only YearPlan is restricted: it is not applicable to Date or DateRange periods, and
 	/// every other pairing returns true.
 	/// </summary>
 	public static bool IsPeriodApplicable(PeriodType periodType, ReportColumnType columnType)
 	{
-		if (columnType == ReportColumnType.YearPlan && (periodType == PeriodType.FivePeriods || periodType == PeriodType.DateRange))
+		if (columnType == ReportColumnType.YearPlan && (periodType == PeriodType.Date || periodType == PeriodType.DateRange))
 		{
 			return false;
 		}

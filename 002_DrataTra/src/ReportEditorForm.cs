@@ -119,7 +119,7 @@ public sealed partial class ReportEditorForm : Form
         totalModeComboBox.SelectedValue = reportDefinition.GetMode();
 
         Dictionary<int, DataGridViewRow> periodsById = new Dictionary<int, DataGridViewRow>();
-        foreach (ColumnInfo period in reportDefinition.wrq())
+        foreach (ColumnInfo period in reportDefinition.GetBlocks())
         {
             // Periods are keyed by their stored id so that columns, which reference periods by id,
             // can be linked to grid rows below. An id that appears twice keeps only the last row.
@@ -129,7 +129,7 @@ public sealed partial class ReportEditorForm : Form
         // The period choices must exist before any column row is added, or the period values of
         // those columns would not be in the combo list.
         columnPeriodColumn.DataSource = GetPeriodItems();
-        foreach (ReportColumnInfo column in reportDefinition.wrp())
+        foreach (ReportColumnInfo column in reportDefinition.GetEntries())
         {
             DataGridViewRow periodRow = null;
             // A column whose period id is unknown gets a null period and is caught by
@@ -371,7 +371,7 @@ public sealed partial class ReportEditorForm : Form
     {
         bool cancelled = false;
         // A null entry means the picker closed without a choice; the cancelled flag is not used.
-        ProfileEntry entry = ReportPicker.jwa(null, null, out cancelled);
+        ProfileEntry entry = ReportPicker.PickProfile(null, null, out cancelled, null);
         if (entry == null)
         {
             return null;
@@ -765,7 +765,7 @@ public sealed partial class ReportEditorForm : Form
         {
             if (!row.IsNewRow)
             {
-                periods[periodIndex] = new ColumnInfo(periodIndex, row.Cells[periodNameColumn.Index].Value.ToString(), ColumnInfo.uil((TortaRo.Common.PeriodType)row.Cells[periodTypeColumn.Index].Value));
+                periods[periodIndex] = new ColumnInfo(periodIndex, row.Cells[periodNameColumn.Index].Value.ToString(), ColumnInfo.ToPeriodValue((TortaRo.Common.PeriodType)row.Cells[periodTypeColumn.Index].Value));
                 periodIndexes[row] = periodIndex;
                 periodIndex++;
             }

@@ -1120,7 +1120,7 @@ public sealed class ShareDialog : Form
 			document.SetSections(sections);
 			document.SetBlocks(blocks);
 
-			var created = DelegateBridge.CreateEntry(document);
+			var created = DelegateBridge.ConvertPageDocumentToLinkRecord(document);
 			if (created.GetMode() != 0)
 			{
 				AppContext.ShowError(created.GetDescription());
@@ -1192,7 +1192,7 @@ public sealed class ShareDialog : Form
 			data.SetItems(sections);
 			data.SetRules(blocks);
 
-			var updated = DelegateBridge.UpdateEntry(data);
+			var updated = DelegateBridge.ConvertCatalogItemDataToTaggedPayload(data);
 			if (updated.GetMode() != 0)
 			{
 				AppContext.ShowError(updated.GetDescription());
@@ -1238,7 +1238,7 @@ public sealed class ShareDialog : Form
 			return false;
 		}
 
-		var profiles = DelegateBridge.LoadProfileTree(new FlaggedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+		var profiles = DelegateBridge.ConvertFlaggedRecord2ToTableDefinition(new FlaggedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (profiles.GetMode() != 0)
 		{
 			AppContext.ShowError(profiles.GetDescription());
@@ -1276,7 +1276,7 @@ public sealed class ShareDialog : Form
 			return false;
 		}
 
-		var profiles = DelegateBridge.LoadProfileTree(new FlaggedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+		var profiles = DelegateBridge.ConvertFlaggedRecord2ToTableDefinition(new FlaggedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (profiles.GetMode() != 0)
 		{
 			AppContext.ShowError(profiles.GetDescription());
@@ -1304,7 +1304,7 @@ public sealed class ShareDialog : Form
 		int entryId
 	)
 	{
-		var checkOut = DelegateBridge.CheckOutEntry(new CounterRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), entryId));
+		var checkOut = DelegateBridge.ConvertCounterRecordToCheckOutResult(new CounterRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), entryId));
 		if (checkOut.GetMode() != 0)
 		{
 			AppContext.ShowError(checkOut.GetDescription());
@@ -1318,7 +1318,7 @@ public sealed class ShareDialog : Form
 			return false;
 		}
 
-		var profiles = DelegateBridge.LoadProfileTree(new FlaggedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+		var profiles = DelegateBridge.ConvertFlaggedRecord2ToTableDefinition(new FlaggedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (profiles.GetMode() != 0)
 		{
 			AppContext.ShowError(profiles.GetDescription());
