@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-public sealed class AccountChoice
+public sealed class AccountChoice : StatefulRecordBase
 {
     internal int id;
     internal string name;
@@ -54,7 +54,7 @@ public sealed class AccountChoice
     internal NavigationNode Data;
     internal int Id;
     internal string Label;
-    internal int Limit;
+    internal int? Limit;
     internal string Note;
     internal string Tag;
     internal string Text1;
@@ -308,9 +308,9 @@ public sealed class AccountChoice
     /// <summary>
     /// Returns the identifier.
     /// </summary>
-    public int? GetIdentifier()
+    public override int GetIdentifier()
     {
-        return this.identifier;
+        return this.id;
     }
 
     /// <summary>
@@ -335,6 +335,26 @@ public sealed class AccountChoice
     public string GetComment()
     {
         return this.comment;
+    }
+
+    public override int? GetMaxRows()
+    {
+        return this.aavfValue;
+    }
+
+    public override void SetMaxRows(int? value)
+    {
+        this.aavfValue = value;
+    }
+
+    public override TreeItem GetSource()
+    {
+        return this.aauo;
+    }
+
+    public override void SetSource(TreeItem source)
+    {
+        this.aauo = (NavigationNode)source;
     }
 
     /// <summary>
@@ -390,7 +410,7 @@ public sealed class AccountChoice
         // this.Data cannot be written: no writer for NavigationNode
         writer.Write(this.Id);
         BinaryFieldIO.WriteString(writer, this.Label);
-        writer.Write(this.Limit);
+        BinaryFieldIO.WriteNullableInt(writer, this.Limit);
         BinaryFieldIO.WriteString(writer, this.Note);
         BinaryFieldIO.WriteString(writer, this.Tag);
         BinaryFieldIO.WriteString(writer, this.Text1);
@@ -474,7 +494,7 @@ public sealed class AccountChoice
         // result.Data cannot be read: no reader for NavigationNode
         result.Id = reader.ReadInt32();
         result.Label = BinaryFieldIO.ReadString(reader);
-        result.Limit = reader.ReadInt32();
+        result.Limit = BinaryFieldIO.ReadNullableInt(reader);
         result.Note = BinaryFieldIO.ReadString(reader);
         result.Tag = BinaryFieldIO.ReadString(reader);
         result.Text1 = BinaryFieldIO.ReadString(reader);

@@ -15,6 +15,7 @@ public sealed class DetailRow
     internal int direction;
     internal string level;
     internal string note;
+    internal int? descriptionValue;
     internal int startDate;
     internal string endDate;
     internal string budget;
@@ -22,7 +23,7 @@ public sealed class DetailRow
     internal string Name;
     internal int Number;
     internal string Caption;
-    internal int ParentNumber;
+    internal int? ParentNumber;
     internal string Format;
     internal int Position;
     internal string Prefix;
@@ -116,6 +117,14 @@ public sealed class DetailRow
     }
 
     /// <summary>
+    /// Returns the description value.
+    /// </summary>
+    public int? GetDescription()
+    {
+        return this.descriptionValue;
+    }
+
+    /// <summary>
     /// Returns the start date.
     /// </summary>
     public int GetStartDate()
@@ -153,6 +162,7 @@ public sealed class DetailRow
         writer.Write(this.direction);
         BinaryFieldIO.WriteString(writer, this.level);
         BinaryFieldIO.WriteString(writer, this.note);
+        BinaryFieldIO.WriteNullableInt(writer, this.descriptionValue);
         writer.Write(this.startDate);
         BinaryFieldIO.WriteString(writer, this.endDate);
         BinaryFieldIO.WriteString(writer, this.budget);
@@ -160,7 +170,7 @@ public sealed class DetailRow
         BinaryFieldIO.WriteString(writer, this.Name);
         writer.Write(this.Number);
         BinaryFieldIO.WriteString(writer, this.Caption);
-        writer.Write(this.ParentNumber);
+        BinaryFieldIO.WriteNullableInt(writer, this.ParentNumber);
         BinaryFieldIO.WriteString(writer, this.Format);
         writer.Write(this.Position);
         BinaryFieldIO.WriteString(writer, this.Prefix);
@@ -182,6 +192,7 @@ public sealed class DetailRow
         result.direction = reader.ReadInt32();
         result.level = BinaryFieldIO.ReadString(reader);
         result.note = BinaryFieldIO.ReadString(reader);
+        result.descriptionValue = BinaryFieldIO.ReadNullableInt(reader);
         result.startDate = reader.ReadInt32();
         result.endDate = BinaryFieldIO.ReadString(reader);
         result.budget = BinaryFieldIO.ReadString(reader);
@@ -189,7 +200,7 @@ public sealed class DetailRow
         result.Name = BinaryFieldIO.ReadString(reader);
         result.Number = reader.ReadInt32();
         result.Caption = BinaryFieldIO.ReadString(reader);
-        result.ParentNumber = reader.ReadInt32();
+        result.ParentNumber = BinaryFieldIO.ReadNullableInt(reader);
         result.Format = BinaryFieldIO.ReadString(reader);
         result.Position = reader.ReadInt32();
         result.Prefix = BinaryFieldIO.ReadString(reader);
