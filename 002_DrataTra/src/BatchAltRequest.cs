@@ -9,7 +9,11 @@ internal sealed class BatchAltRequest : BinaryPayload2
     internal short year;
     internal byte month;
     internal int number;
-    internal bool isadhoc;
+    internal bool isAdHoc;
+    internal int? priority;
+    internal int level;
+    internal bool isLocked;
+    internal int? parentId;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -21,12 +25,12 @@ internal sealed class BatchAltRequest : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public BatchAltRequest(int revision, byte[] payload, short year, byte month, int number, bool isadhoc) : base(revision, payload)
+    public BatchAltRequest(int revision, byte[] payload, short year, byte month, int number, bool isAdHoc) : base(revision, payload)
     {
         this.year = year;
         this.month = month;
         this.number = number;
-        this.isadhoc = isadhoc;
+        this.isAdHoc = isAdHoc;
     }
 
     /// <summary>
@@ -50,7 +54,7 @@ internal sealed class BatchAltRequest : BinaryPayload2
     /// </summary>
     public bool GetIsLocked()
     {
-        return this.isadhoc;
+        return this.isAdHoc;
     }
 
     /// <summary>
@@ -69,7 +73,11 @@ internal sealed class BatchAltRequest : BinaryPayload2
         writer.Write(this.year);
         writer.Write(this.month);
         writer.Write(this.number);
-        writer.Write(this.isadhoc);
+        writer.Write(this.isAdHoc);
+        BinaryFieldIO.WriteNullableInt(writer, this.priority);
+        writer.Write(this.level);
+        writer.Write(this.isLocked);
+        BinaryFieldIO.WriteNullableInt(writer, this.parentId);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -83,7 +91,11 @@ internal sealed class BatchAltRequest : BinaryPayload2
         result.year = reader.ReadInt16();
         result.month = reader.ReadByte();
         result.number = reader.ReadInt32();
-        result.isadhoc = reader.ReadBoolean();
+        result.isAdHoc = reader.ReadBoolean();
+        result.priority = BinaryFieldIO.ReadNullableInt(reader);
+        result.level = reader.ReadInt32();
+        result.isLocked = reader.ReadBoolean();
+        result.parentId = BinaryFieldIO.ReadNullableInt(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

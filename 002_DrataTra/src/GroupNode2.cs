@@ -8,7 +8,6 @@ internal sealed class GroupNode2 : ItemBase
 {
     internal DocumentHeader document;
     internal PayDirection[] items;
-    internal int header;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -35,11 +34,11 @@ internal sealed class GroupNode2 : ItemBase
     }
 
     /// <summary>
-    /// Returns the header.
+    /// Returns the payment document header.
     /// </summary>
-    public int GetHeader()
+    public DocumentHeader GetHeader()
     {
-        return this.header;
+        return this.document;
     }
 
     public override ViewMode2 Cardinality
@@ -71,10 +70,14 @@ internal sealed class GroupNode2 : ItemBase
             writer.Write(this.items.Length);
             foreach (PayDirection item8 in this.items)
             {
-                // item8 cannot be written: no writer for PayDirection
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.Id);
+                    BinaryFieldIO.WriteString(writer, item8.Name);
+                }
             }
         }
-        writer.Write(this.header);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -90,9 +93,18 @@ internal sealed class GroupNode2 : ItemBase
         result.items = count21 < 0 ? null : new PayDirection[count21];
         for (int i21 = 0; i21 < count21; i21++)
         {
-            // result.items[i21] cannot be read: no reader for PayDirection
+            if (reader.ReadBoolean())
+            {
+                PayDirection value = new PayDirection();
+                value.Id = reader.ReadInt32();
+                value.Name = BinaryFieldIO.ReadString(reader);
+                result.items[i21] = value;
+            }
+            else
+            {
+                result.items[i21] = null;
+            }
         }
-        result.header = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

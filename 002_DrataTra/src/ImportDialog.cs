@@ -116,7 +116,7 @@ public sealed partial class ImportDialog : Form {
 		Func<StatefulRecordBase, string> func) {
 		// A failed service read shows the error and yields null. Callers then skip key matching
 		// and lookups for that dictionary instead of failing.
-		if(result.GetMode() != ErrorResult.None) {
+		if(result.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(result.GetDescription());
 			return null;
 		}
@@ -219,7 +219,7 @@ public sealed partial class ImportDialog : Form {
 			p,
 			GetStringFromRow(e, ImportField.BudgetComment),
 			null));
-		if(res.GetMode() != ErrorResult.None) {
+		if(res.GetMode() != ResultCode.Success) {
 			return res.GetDescription();
 		}
 		return null;
@@ -254,7 +254,7 @@ public sealed partial class ImportDialog : Form {
 			GetIntNullFromRow(e, ImportField.FMADirection).Value,
 			GetStringFromRow(e, ImportField.FMAComment),
 			null));
-		if(res.GetMode() != ErrorResult.None) {
+		if(res.GetMode() != ResultCode.Success) {
 			return res.GetDescription();
 		}
 		return null;
@@ -269,7 +269,7 @@ public sealed partial class ImportDialog : Form {
 			GetTagIntFromRow(e, ImportField.ProjectContractor),
 			GetStringFromRow(e, ImportField.ProjectComment),
 			null));
-		if(res.GetMode() != ErrorResult.None) {
+		if(res.GetMode() != ResultCode.Success) {
 			return res.GetDescription();
 		}
 		return null;
@@ -277,7 +277,7 @@ public sealed partial class ImportDialog : Form {
 	//Заполнить в зависимости от типа окна обработчик
 	private RowRules CreateFunctions() {
 		switch(_Type) {
-			case CatalogKind.AccountBank:
+			case CatalogKind.Pages:
 				return new RowRules(
 					null, (e, p) => {
 						EventResult res = DelegateBridge.ConvertLabelledRecordToEventResult(new LabelledRecord(
@@ -292,15 +292,15 @@ public sealed partial class ImportDialog : Form {
 							GetStringFromRow(e, ImportField.AccountCorrespondent),
 							GetStringFromRow(e, ImportField.AccountBIK),
 							GetStringFromRow(e, ImportField.AccountBank)));
-						if(res.GetMode() != ErrorResult.None) {
+						if(res.GetMode() != ResultCode.Success) {
 							return res.GetDescription();
 						}
 						return null;
 					}, CreateAccountDictionary(), ImportField.AccountName);
-			case CatalogKind.Budget:
+			case CatalogKind.BudgetTemplates:
 				return new RowRules(
 					null, UpdateBudgetRow, CreateBudgetDictionary(), ImportField.BudgetName);
-			case CatalogKind.Contractor:
+			case CatalogKind.Contractors:
 				return new RowRules(
 					null, (e, p) => {
 						AmountRecord2 res = DelegateBridge.ConvertExtendedRecord5ToAmountRecord2(new ExtendedRecord5(
@@ -318,15 +318,15 @@ public sealed partial class ImportDialog : Form {
 							GetStringFromRow(e, ImportField.ContractorCorrespondentAccount),
 							GetStringFromRow(e, ImportField.ContractorComment),
 							null, GetBooleanFromRow(e, ImportField.ContractorInHolding)));
-						if(res.GetMode() != ErrorResult.None) {
+						if(res.GetMode() != ResultCode.Success) {
 							return res.GetDescription();
 						}
 						return null;
 					}, CreateContractorDictionary(), ImportField.ContractorName);
-			case CatalogKind.FMA:
+			case CatalogKind.Fma:
 				return new RowRules(
 					CheckFMARow, UpdateFMARow, CreateFMADictionary(), ImportField.FMAName);
-			case CatalogKind.FRC:
+			case CatalogKind.PaymentRegisterTemplate:
 				return new RowRules(
 					null, (e, p) => {
 						ReferenceResponse res = DelegateBridge.ConvertAvyToBp(new ExtendedBlobRecord(
@@ -338,12 +338,12 @@ public sealed partial class ImportDialog : Form {
 							GetStringFromRow(e, ImportField.FRCRespPerson),
 							GetStringFromRow(e, ImportField.FRCComment),
 							null));
-						if(res.GetMode() != ErrorResult.None) {
+						if(res.GetMode() != ResultCode.Success) {
 							return res.GetDescription();
 						}
 						return null;
 					}, CreateFRCDictionary(), ImportField.FRCName);
-			case CatalogKind.Project:
+			case CatalogKind.Projects:
 				return new RowRules(
 					null, UpdateProjectRow, CreateProjectDictionary(), ImportField.ProjectName);
 			default:
@@ -359,7 +359,7 @@ public sealed partial class ImportDialog : Form {
 	//Создать список Направлений  приходисходных статей
 	private IList<LookupItem> CreateDirections() {
 		return ItemSelectionForm3.ComboOption.GetOptions().Select(s => new LookupItem(
-			s.OptionId, s.Name)).ToList();
+			s.ID, s.Name)).ToList();
 	}
 	//Получить код
 	private string GetCounter(NumberSource invoke) {
@@ -372,7 +372,7 @@ public sealed partial class ImportDialog : Form {
 				LockRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 			// If the service call fails, numbering starts from zero instead of aborting the
 			// import.
-			if(resV.GetMode() != ErrorResult.None) {
+			if(resV.GetMode() != ResultCode.Success) {
 				_VCounter = 0;
 				return NullCode;
 			}
@@ -390,11 +390,11 @@ public sealed partial class ImportDialog : Form {
 	}
 	//Получить код статьи
 	private string GetVedCounter() {
-		return GetCounter(DelegateBridge.GetCodeCounter);
+		return GetCounter(DelegateBridge.ConvertLockRequestToCallResultAlt);
 	}
 	//Получить код ФРК
 	private string GetFRCCounter() {
-		return GetCounter(DelegateBridge.GetFrcCounter);
+		return GetCounter(DelegateBridge.ConvertLockRequestToCallResult);
 	}
 	//Сообщение об ошибке в колонке
 	private string FormatCheckError(string column, string error) {
@@ -413,7 +413,7 @@ public sealed partial class ImportDialog : Form {
 	//Создать список колонок
 	private ColumnSpec[] CreateColumns() {
 		switch(_Type) {
-			case CatalogKind.AccountBank:
+			case CatalogKind.Pages:
 				ColumnSpec[] resultAccountBank = new ColumnSpec[6]{
 					new ColumnSpec(
 						UiText.LabelEditorColumnAccount,
@@ -465,7 +465,7 @@ public sealed partial class ImportDialog : Form {
 						ImportField.AccountComment),
 				};
 				return resultAccountBank;
-			case CatalogKind.Budget:
+			case CatalogKind.BudgetTemplates:
 				ColumnSpec[] resultBudget = new ColumnSpec[2]{
 					new ColumnSpec(
 						UiText.LabelColumnBudget,
@@ -485,7 +485,7 @@ public sealed partial class ImportDialog : Form {
 						ImportField.BudgetComment),
 				};
 				return resultBudget;
-			case CatalogKind.Contractor:
+			case CatalogKind.Contractors:
 				ColumnSpec[] resultContractor = new ColumnSpec[11]{
 					new ColumnSpec(
 						UiText.LabelEditorColumnName,
@@ -577,7 +577,7 @@ public sealed partial class ImportDialog : Form {
 						ImportField.ContractorComment)
 				};
 				return resultContractor;
-			case CatalogKind.FMA:
+			case CatalogKind.Fma:
 				ColumnSpec[] resultFMA = new ColumnSpec[6]{
 					new ColumnSpec(
 						UiText.LabelEditorColumnFMAName,
@@ -602,7 +602,7 @@ public sealed partial class ImportDialog : Form {
 						(e) =>
 						{
 							bool flag = false;
-							Listing fRC = FrcSelectForm.SelectItem(e, null, out flag);
+							Listing fRC = TemplatePickerForm.SelectItem(e, null, out flag);
 							if(flag && fRC != null) {
 								return new LookupItem(fRC.GetIdentifier(), fRC.GetTitle());
 							}
@@ -651,7 +651,7 @@ public sealed partial class ImportDialog : Form {
 						ImportField.FMAComment),
 				};
 				return resultFMA;
-			case CatalogKind.FRC:
+			case CatalogKind.PaymentRegisterTemplate:
 				ColumnSpec[] resultFRC = new ColumnSpec[4]{
 					new ColumnSpec(
 						UiText.LabelEditorColumnFRCName,
@@ -688,7 +688,7 @@ public sealed partial class ImportDialog : Form {
 						ImportField.FRCComment),
 				};
 				return resultFRC;
-			case CatalogKind.Project:
+			case CatalogKind.Projects:
 				ColumnSpec[] resultProject = new ColumnSpec[3]{
 					new ColumnSpec(
 						UiText.LabelColumnProject,
@@ -835,22 +835,22 @@ public sealed partial class ImportDialog : Form {
 		bool boo = false;
 		ColumnSetBase row = null;
 		switch(_Type) {
-			case CatalogKind.AccountBank:
+			case CatalogKind.Pages:
 				row = PageTreeForm.SelectPage(null, null, out boo);
 				break;
-			case CatalogKind.Budget:
-				row = BudgetSelectForm.SelectItem(null, null, out boo);
+			case CatalogKind.BudgetTemplates:
+				row = FmaSearchForm.SelectItem(null, null, out boo);
 				break;
-			case CatalogKind.Contractor:
+			case CatalogKind.Contractors:
 				row = ItemListForm.SelectItem(null, null, out boo);
 				break;
-			case CatalogKind.FMA:
+			case CatalogKind.Fma:
 				row = ItemSelectorForm2.SelectItem(null, null, out boo);
 				break;
-			case CatalogKind.FRC:
+			case CatalogKind.PaymentRegisterTemplate:
 				row = LookupService.SelectParty(null, null, out boo);
 				break;
-			case CatalogKind.Project:
+			case CatalogKind.Projects:
 				row = SelectionGridForm.Select(null, null, out boo);
 				break;
 		}
@@ -886,9 +886,9 @@ public sealed partial class ImportDialog : Form {
 		if(fileType == null) {
 			return false;
 		}
-		DetailRecord4 contentType = DelegateBridge.GetImportFormat(new BalanceRequest(
+		DetailRecord4 contentType = DelegateBridge.ConvertBalanceRequestToDetailRecord4Alt(new BalanceRequest(
 			AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), fileType.GetEntryId()));
-		if(contentType.GetMode() != ErrorResult.None) {
+		if(contentType.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(contentType.GetDescription());
 			return false;
 		}

@@ -75,7 +75,7 @@ internal sealed partial class TreeSelectionDialog : Form
             {
                 EditMode2 statementStatus;
 
-                if (AppContext.GetSession().IsAdministrator())
+                if (AppContext.GetSession().IsSuperUser())
                 {
                     // With statuses ignored, every statement is shown and tagged as EditAndReady,
                     // and the status dictionary is not consulted.
