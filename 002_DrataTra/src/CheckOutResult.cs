@@ -46,10 +46,11 @@ internal sealed class CheckOutResult : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        writer.Write(this.document != null);
-        if (this.document != null)
+        IndexedValue indexed = this.document as IndexedValue;
+        writer.Write(indexed != null);
+        if (indexed != null)
         {
-            writer.Write(this.document.Ordinal);
+            writer.Write(indexed.Ordinal);
         }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
