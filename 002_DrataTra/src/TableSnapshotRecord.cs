@@ -138,19 +138,19 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
                 writer.Write(item8 != null);
                 if (item8 != null)
                 {
+                    BinaryFieldIO.WriteNullableInt(writer, item8.GroupId);
+                    writer.Write(item8.LineId);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.AccountId);
                     writer.Write(item8.Amount);
                     writer.Write(item8.Balance);
                     BinaryFieldIO.WriteString(writer, item8.Code);
                     BinaryFieldIO.WriteString(writer, item8.Title);
                     BinaryFieldIO.WriteString(writer, item8.Description);
                     writer.Write(item8.IsActive);
-                    writer.Write(item8.IsSelected);
-                    writer.Write(item8.Kind);
-                    BinaryFieldIO.WriteNullableInt(writer, item8.GroupId);
-                    writer.Write(item8.LineId);
-                    BinaryFieldIO.WriteNullableInt(writer, item8.AccountId);
                     BinaryFieldIO.WriteNullableInt(writer, item8.Sequence);
                     BinaryFieldIO.WriteNullableInt(writer, item8.Offset);
+                    writer.Write(item8.IsSelected);
+                    writer.Write(item8.Kind);
                 }
             }
         }
@@ -223,19 +223,19 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
             if (reader.ReadBoolean())
             {
                 LineItem value = new LineItem();
+                value.GroupId = BinaryFieldIO.ReadNullableInt(reader);
+                value.LineId = reader.ReadInt32();
+                value.AccountId = BinaryFieldIO.ReadNullableInt(reader);
                 value.Amount = reader.ReadDecimal();
                 value.Balance = reader.ReadDecimal();
                 value.Code = BinaryFieldIO.ReadString(reader);
                 value.Title = BinaryFieldIO.ReadString(reader);
                 value.Description = BinaryFieldIO.ReadString(reader);
                 value.IsActive = reader.ReadBoolean();
-                value.IsSelected = reader.ReadBoolean();
-                value.Kind = reader.ReadInt32();
-                value.GroupId = BinaryFieldIO.ReadNullableInt(reader);
-                value.LineId = reader.ReadInt32();
-                value.AccountId = BinaryFieldIO.ReadNullableInt(reader);
                 value.Sequence = BinaryFieldIO.ReadNullableInt(reader);
                 value.Offset = BinaryFieldIO.ReadNullableInt(reader);
+                value.IsSelected = reader.ReadBoolean();
+                value.Kind = reader.ReadInt32();
                 result.items[i57] = value;
             }
             else
