@@ -34,35 +34,35 @@ internal sealed class BatchAltRequest : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the priority.
+    /// Returns the year.
     /// </summary>
-    public int? GetPriority()
+    public short GetPriority()
     {
-        return this.priority;
+        return this.year;
     }
 
     /// <summary>
-    /// Returns the level.
+    /// Returns the month.
     /// </summary>
-    public int GetLevel()
+    public byte GetLevel()
     {
-        return this.level;
+        return this.month;
     }
 
     /// <summary>
-    /// Returns the is locked.
+    /// Returns whether the batch is ad hoc.
     /// </summary>
     public bool GetIsLocked()
     {
-        return this.isLocked;
+        return this.isAdHoc;
     }
 
     /// <summary>
-    /// Returns the parent id.
+    /// Returns the page number.
     /// </summary>
-    public int? GetParentId()
+    public int GetParentId()
     {
-        return this.parentId;
+        return this.number;
     }
 
     /// <summary>

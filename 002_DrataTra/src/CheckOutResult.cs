@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class CheckOutResult : ItemBase
 {
-    internal IndexedValue document;
+    internal NodeBase document;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -18,9 +18,17 @@ internal sealed class CheckOutResult : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public CheckOutResult(ResultCode mode, string description, IndexedValue document) : base(mode, description)
+    public CheckOutResult(ResultCode mode, string description, NodeBase document) : base(mode, description)
     {
         this.document = document;
+    }
+
+    /// <summary>
+    /// Returns the checked-out account record, or null when the reply carries another document.
+    /// </summary>
+    public QueryOptions GetEntry()
+    {
+        return this.document as QueryOptions;
     }
 
     public override ViewMode2 Cardinality
@@ -38,7 +46,11 @@ internal sealed class CheckOutResult : ItemBase
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        // this.document cannot be written: no writer for IndexedValue
+        writer.Write(this.document != null);
+        if (this.document != null)
+        {
+            writer.Write(this.document.Ordinal);
+        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -49,7 +61,16 @@ internal sealed class CheckOutResult : ItemBase
     public static CheckOutResult Deserialize(BinaryReader reader)
     {
         CheckOutResult result = new CheckOutResult();
-        // result.document cannot be read: no reader for IndexedValue
+        if (reader.ReadBoolean())
+        {
+            IndexedValue value = new IndexedValue();
+            value.Ordinal = reader.ReadInt32();
+            result.document = value;
+        }
+        else
+        {
+            result.document = null;
+        }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -16,7 +16,7 @@ internal sealed partial class RecordRepository : IReportingService
 	{
 		string commandText = ResourceStore.ResolveString(-415696451);
 		string priceBookName = string.Empty;
-		if (activityData.ttq())
+		if (activityData.IsSelected)
 		{
 			priceBookName = ResourceStore.ResolveString(-415696735);
 		}
@@ -25,28 +25,28 @@ internal sealed partial class RecordRepository : IReportingService
 			priceBookName = ResourceStore.ResolveString(-415696719);
 		}
 		// The format placeholder in the insert text takes one of two resolved fragments, chosen by
-		// ttq(). The parameter list below must agree with that choice, because only the ttq()
+		// IsSelected. The parameter list below must agree with that choice, because only the IsSelected
 		// branch binds an extra value.
 		commandText = string.Format(commandText, priceBookName);
 		using (DbCommand command = database.CreateCommand(contextSession, commandText))
 		{
-			database.AddParameter(command, ResourceStore.ResolveString(-415696060), activityData.ttv().HasValue ? (object)activityData.ttv().Value : DBNull.Value);
-			database.AddParameter(command, ResourceStore.ResolveString(-415526521), activityData.ttu());
-			database.AddParameter(command, ResourceStore.ResolveString(-415523858), activityData.ttw().HasValue ? (object)activityData.ttw().Value : DBNull.Value);
-			database.AddParameter(command, ResourceStore.ResolveString(-415732474), activityData.tud().HasValue ? (object)activityData.tud().Value : DBNull.Value);
-			database.AddParameter(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(activityData.ttx()));
-			database.AddParameter(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(activityData.tty()));
-			database.AddParameter(command, ResourceStore.ResolveString(-415529530), activityData.ttz());
-			database.AddParameter(command, ResourceStore.ResolveString(-415702706), activityData.tua());
-			database.AddParameter(command, ResourceStore.ResolveString(-415702718), activityData.tub());
-			database.AddParameter(command, ResourceStore.ResolveString(-415697093), activityData.tts().HasValue ? (object)activityData.tts().Value : DBNull.Value);
-			database.AddParameter(command, ResourceStore.ResolveString(-415741209), activityData.ttt());
-			// This parameter is bound only when ttq() is true, the same condition that picked the
+			database.AddParameter(command, ResourceStore.ResolveString(-415696060), activityData.GroupId.HasValue ? (object)activityData.GroupId.Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415526521), activityData.LineId);
+			database.AddParameter(command, ResourceStore.ResolveString(-415523858), activityData.AccountId.HasValue ? (object)activityData.AccountId.Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415732474), activityData.Offset.HasValue ? (object)activityData.Offset.Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(activityData.Amount));
+			database.AddParameter(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(activityData.Balance));
+			database.AddParameter(command, ResourceStore.ResolveString(-415529530), activityData.Code);
+			database.AddParameter(command, ResourceStore.ResolveString(-415702706), activityData.Title);
+			database.AddParameter(command, ResourceStore.ResolveString(-415702718), activityData.Description);
+			database.AddParameter(command, ResourceStore.ResolveString(-415697093), activityData.Sequence.HasValue ? (object)activityData.Sequence.Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415741209), activityData.Kind);
+			// This parameter is bound only when IsSelected is true, the same condition that picked the
 			// fragment at the top. Binding it on the other path would leave a parameter that the
 			// chosen command text may not reference.
-			if (activityData.ttq())
+			if (activityData.IsSelected)
 			{
-				database.AddParameter(command, ResourceStore.ResolveString(-415696047), activityData.tuc());
+				database.AddParameter(command, ResourceStore.ResolveString(-415696047), activityData.IsActive);
 			}
 			try
 			{
@@ -554,45 +554,45 @@ internal sealed partial class RecordRepository : IReportingService
 			// A null description is sent as DBNull.Value. The other reference-typed getters are
 			// bound as returned.
 			database.AddParameter(command, ResourceStore.ResolveString(-415524196), param.GetDescription() == null ? (object)DBNull.Value : param.GetDescription());
-			database.AddParameter(command, ResourceStore.ResolveString(-415708193), param.admd());
-			database.AddParameter(command, ResourceStore.ResolveString(-415708187), param.adme());
-			database.AddParameter(command, ResourceStore.ResolveString(-415708274), param.admf());
-			database.AddParameter(command, ResourceStore.ResolveString(-415708269), param.admh());
-			database.AddParameter(command, ResourceStore.ResolveString(-415708233), param.admi());
-			database.AddParameter(command, ResourceStore.ResolveString(-415708584), param.admj());
-			database.AddParameter(command, ResourceStore.ResolveString(-415708552), (int)param.admk());
-			database.AddParameter(command, ResourceStore.ResolveString(-415708643), param.adml());
-			database.AddParameter(command, ResourceStore.ResolveString(-415708610), (int)param.admm());
-			database.AddParameter(command, ResourceStore.ResolveString(-415708477), param.admn());
-			database.AddParameter(command, ResourceStore.ResolveString(-415708447), (int)param.admp());
-			database.AddParameter(command, ResourceStore.ResolveString(-415708542), (int)param.admq());
-			database.AddParameter(command, ResourceStore.ResolveString(-415708503), (int)param.admr());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705787), param.adms());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705749), param.admt());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705845), param.admo());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708193), param.GetIsActive());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708187), param.GetIsVisible());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708274), param.GetIsLocked());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708269), param.GetIsRequired());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708233), param.GetIsMultiline());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708584), param.GetIsSearchable());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708552), (int)param.GetKind());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708643), param.GetIsHidden());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708610), (int)param.GetCategory());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708477), param.GetIsSealed());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708447), (int)param.GetMode());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708542), (int)param.GetStatus());
+			database.AddParameter(command, ResourceStore.ResolveString(-415708503), (int)param.GetScope());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705787), param.GetIsReadOnly());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705749), param.GetIsEnabled());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705845), param.GetIsShared());
 			database.AddParameter(command, ResourceStore.ResolveString(-415705818), (int)param.GetType());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705649), param.admg());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705624), param.admu());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705613), param.admv());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705700), param.admw());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705683), param.admx());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705670), param.admy());
-			database.AddParameter(command, ResourceStore.ResolveString(-415706041), param.admz());
-			database.AddParameter(command, ResourceStore.ResolveString(-415706032), param.adna());
-			database.AddParameter(command, ResourceStore.ResolveString(-415706015), param.adnb());
-			database.AddParameter(command, ResourceStore.ResolveString(-415706102), param.adnc());
-			database.AddParameter(command, ResourceStore.ResolveString(-415706093), param.adnd());
-			database.AddParameter(command, ResourceStore.ResolveString(-415706055), param.adne());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705913), param.adnf());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705873), param.adng());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705865), param.adnh());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705961), param.adni());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705929), param.adnj());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705260), param.adnk());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705246), param.adnl());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705336), param.adnm());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705281), param.adnn());
-			database.AddParameter(command, ResourceStore.ResolveString(-415705124), param.adno());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705649), param.GetOption01());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705624), param.GetIsExported());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705613), param.GetOption02());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705700), param.GetOption03());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705683), param.GetOption04());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705670), param.GetOption05());
+			database.AddParameter(command, ResourceStore.ResolveString(-415706041), param.GetOption06());
+			database.AddParameter(command, ResourceStore.ResolveString(-415706032), param.GetOption07());
+			database.AddParameter(command, ResourceStore.ResolveString(-415706015), param.GetOption08());
+			database.AddParameter(command, ResourceStore.ResolveString(-415706102), param.GetOption09());
+			database.AddParameter(command, ResourceStore.ResolveString(-415706093), param.GetOption10());
+			database.AddParameter(command, ResourceStore.ResolveString(-415706055), param.GetOption11());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705913), param.GetOption12());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705873), param.GetOption13());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705865), param.GetOption14());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705961), param.GetOption15());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705929), param.GetOption16());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705260), param.GetOption17());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705246), param.GetOption18());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705336), param.GetOption19());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705281), param.GetOption20());
+			database.AddParameter(command, ResourceStore.ResolveString(-415705124), param.GetOption21());
 
 			try
 			{

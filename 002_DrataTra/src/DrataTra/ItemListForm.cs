@@ -42,7 +42,7 @@ namespace DrataTra {
 		}
 
 		protected override bool CanOpen() {
-			return AppContext.GetSession().zjv();
+			return AppContext.GetSession().CanEditContractors();
 		}
 
 		/// <summary>
@@ -78,8 +78,8 @@ namespace DrataTra {
 		/// </summary>
 		protected override bool LoadItems() {
 			RecordTable table = DelegateBridge.ConvertPayloadRecord3ToRecordTable(new PayloadRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-			if (table.dct() != 0) {
-				AppContext.ShowError(table.dcv());
+			if (table.GetMode() != ResultCode.Success) {
+				AppContext.ShowError(table.GetDescription());
 				nodes = null;
 				Grid.GetRootRows().Clear();
 				return false;
@@ -113,7 +113,7 @@ namespace DrataTra {
 			}
 			// The direct cast assumes every row tag is a NavigationNode.
 			NavigationNode node = (NavigationNode)item;
-			return GroupService.mdt(node.GetId());
+			return GroupService.EditById(node.GetId());
 		}
 
 		protected override bool TryRemove(NodeBase item) {
@@ -122,8 +122,8 @@ namespace DrataTra {
 			}
 			NavigationNode node = (NavigationNode)item;
 			ValueEntry result = DelegateBridge.ConvertListRequestToValueEntry(new ListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), node.GetId()));
-			if (result.dct() != 0) {
-				AppContext.ShowError(result.dcv());
+			if (result.GetMode() != ResultCode.Success) {
+				AppContext.ShowError(result.GetDescription());
 				return false;
 			}
 			return true;
@@ -131,7 +131,7 @@ namespace DrataTra {
 
 		protected override bool TryGetSelectedId(out int id) {
 			id = -1;
-			return GroupService.mds(out id);
+			return GroupService.Create(out id);
 		}
 
 		protected override bool TryGetId(NodeBase item, out int id) {
@@ -140,7 +140,7 @@ namespace DrataTra {
 				return false;
 			}
 			NavigationNode node = (NavigationNode)item;
-			return GroupService.mdq(node, out id);
+			return GroupService.CreateIn(node, out id);
 		}
 
 		/// <summary>
