@@ -49,8 +49,8 @@ namespace DrataTra.Tests
         }
 
         /// <summary>
-        /// Runs the action while a timer closes each modal window it opens (message boxes, pickers)
-        /// except the wait dialog; inspect sees each one first. Returns the texts each window held.
+        /// Runs the action while a timer closes each modal window it opens on this thread (message
+        /// boxes, pickers) except the wait dialog; inspect sees each one first. Returns the texts each window held.
         /// </summary>
         private static List<string> RunClosingDialogs(Action action, Action<Form> inspect = null)
         {
@@ -61,7 +61,7 @@ namespace DrataTra.Tests
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                 {
-                    if (!form.Modal || form is BusyForm)
+                    if (!form.Modal || form is BusyForm || form.InvokeRequired)
                     {
                         continue;
                     }
