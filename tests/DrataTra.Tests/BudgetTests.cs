@@ -21,7 +21,8 @@ namespace DrataTra.Tests
 
         /// <summary>
         /// Local mode as MainForm.Shell sets it up on a new database file, with a logged-in
-        /// administrator in AppContext and registered in RecordService as login leaves it.
+        /// administrator in AppContext and registered in RecordService as login leaves it; the
+        /// windows open without a main window.
         /// </summary>
         private static void StartLocalSession()
         {
@@ -46,6 +47,7 @@ namespace DrataTra.Tests
             ConcurrentDictionary<int, RecordService.UserSession> sessions = (ConcurrentDictionary<int, RecordService.UserSession>)typeof(RecordService).GetField("sessionsById", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service);
             sessions[UserId] = session;
             AppContext.SetSession(account);
+            AppContext.SetMainForm(null);
         }
 
         /// <summary>
