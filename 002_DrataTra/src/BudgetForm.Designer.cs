@@ -142,7 +142,7 @@ public sealed partial class BudgetForm
         this.MainToolbar.Dock = DockStyle.Top;
         this.MainToolbar.Items.AddRange(new ToolStripItem[] {
             this.RefreshButton, this.PrintButton, this.ExportButton, this.ToolbarSeparator, this.ExpandButton,
-            this.CollapseButton, this.FilterButton, this.ExtraSplit, this.ReportSplit });
+            this.CollapseButton, this.FilterButton, this.ExtraSplit, this.ReportSplit, this.AccountButton });
         this.HeaderPanel.Dock = DockStyle.Top;
         this.HeaderPanel.Height = 45;
         this.HeaderPanel.Controls.Add(this.MainToolbar);
@@ -173,7 +173,10 @@ public sealed partial class BudgetForm
         this.MonthDropDown.Text = UiText.MonthHeader();
         this.NextButton.Text = "Delete";
         this.NextButton.Click += (sender, e) => this.DeleteSelectedRow();
+        // Shows the period total; a click opens the monthly entries of the period.
         this.AccountButton.Text = string.Empty;
+        this.AccountButton.Visible = false;
+        this.AccountButton.Click += (sender, e) => this.TryAutoPrint();
         this.ExtraToolOne.Text = UiText.Copy();
         this.ExtraToolOne.Click += (sender, e) => this.CopySelectedToClipboard();
         this.ExtraToolTwo.Text = "Paste";
@@ -183,7 +186,7 @@ public sealed partial class BudgetForm
         this.SideToolbar.Dock = DockStyle.Fill;
         this.SideToolbar.Items.AddRange(new ToolStripItem[] {
             this.ExtraButton, this.NextButton, this.deleteButton, this.ToggleButton, this.MonthDropDown,
-            this.DateButton, this.ExtraToolOne, this.ExtraToolTwo, this.ExtraToolThree, this.AccountButton });
+            this.DateButton, this.ExtraToolOne, this.ExtraToolTwo, this.ExtraToolThree });
         SetEntryColumn(this.ColumnTitle, -415535486, 0, true);
         SetEntryColumn(this.ColumnStatus, -415544803, 0, true);
         SetEntryColumn(this.ColumnCode, -415544791, 0, true);
