@@ -92,7 +92,7 @@ public sealed partial class BudgetForm : Form
 			kindColumn.ReadOnly = true;
 
 			DataGridViewColumn keyColumn = new DataGridViewTextBoxColumn();
-			keyColumn.Name = ResourceStore.ResolveString(-415544779);
+			keyColumn.Name = ResourceStore.ResolveString(-415544791);
 			keyColumn.HeaderText = UiText.KeyHeader();
 			EntryGrid.Columns.Insert(keyIndex, keyColumn);
 			keyColumn.SortMode = DataGridViewColumnSortMode.Automatic;
