@@ -23,12 +23,7 @@ internal sealed class ImportFormatForm : CatalogPickerForm
 
     protected override bool CanOpen()
     {
-        return AppContext.GetSession().CanEditProperties();
-    }
-
-    protected override CatalogKind GetDefaultMode()
-    {
-        return this.catalogKind;
+        return AppContext.GetSession().CanEditRecords();
     }
 
     /// <summary>
