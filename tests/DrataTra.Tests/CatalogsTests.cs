@@ -220,6 +220,7 @@ namespace DrataTra.Tests
         [Fact]
         public void PickerModeReturnsTheChosenRow()
         {
+            StartLocalSession();
             bool picked = false;
             StatefulRecordBase chosen = null;
 
