@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class ColumnSpec
 {
     internal bool value0;
-    internal int value1;
+    internal string value1;
     internal int intid;
     internal string strname;
     internal int? intsortorder;
@@ -16,7 +16,7 @@ internal sealed class ColumnSpec
     internal string Name;
     internal int Ordinal;
     internal string Type;
-    internal int DefaultValue;
+    internal int? DefaultValue;
     internal string Description;
 
     /// <summary>
@@ -29,7 +29,7 @@ internal sealed class ColumnSpec
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ColumnSpec(bool value0, int value1, int intid, string strname, int? intsortorder, string strdescription)
+    public ColumnSpec(bool value0, string value1, int intid, string strname, int? intsortorder, string strdescription)
     {
         this.value0 = value0;
         this.value1 = value1;
@@ -45,7 +45,7 @@ internal sealed class ColumnSpec
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.value0);
-        writer.Write(this.value1);
+        BinaryFieldIO.WriteString(writer, this.value1);
         writer.Write(this.intid);
         BinaryFieldIO.WriteString(writer, this.strname);
         BinaryFieldIO.WriteNullableInt(writer, this.intsortorder);
@@ -54,7 +54,7 @@ internal sealed class ColumnSpec
         BinaryFieldIO.WriteString(writer, this.Name);
         writer.Write(this.Ordinal);
         BinaryFieldIO.WriteString(writer, this.Type);
-        writer.Write(this.DefaultValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.DefaultValue);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
 
@@ -65,7 +65,7 @@ internal sealed class ColumnSpec
     {
         ColumnSpec result = new ColumnSpec();
         result.value0 = reader.ReadBoolean();
-        result.value1 = reader.ReadInt32();
+        result.value1 = BinaryFieldIO.ReadString(reader);
         result.intid = reader.ReadInt32();
         result.strname = BinaryFieldIO.ReadString(reader);
         result.intsortorder = BinaryFieldIO.ReadNullableInt(reader);
@@ -74,7 +74,7 @@ internal sealed class ColumnSpec
         result.Name = BinaryFieldIO.ReadString(reader);
         result.Ordinal = reader.ReadInt32();
         result.Type = BinaryFieldIO.ReadString(reader);
-        result.DefaultValue = reader.ReadInt32();
+        result.DefaultValue = BinaryFieldIO.ReadNullableInt(reader);
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;
     }

@@ -7,17 +7,17 @@ using System.IO;
 internal sealed class ComplexInfo
 {
     internal bool value0;
-    internal int value1;
-    internal int groupId;
+    internal string value1;
+    internal int? groupId;
     internal string groupName;
     internal int? accountantId;
+    internal string descriptionValue;
     internal string accountantName;
-    internal string strnote;
     internal bool IsDefault;
     internal string Code;
     internal int Position;
     internal string Label;
-    internal int ParentId;
+    internal int? ParentId;
     internal string Note;
     internal string Remark;
 
@@ -31,21 +31,21 @@ internal sealed class ComplexInfo
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ComplexInfo(bool value0, int value1, int groupId, string groupName, int? accountantId, string accountantName, string strnote)
+    public ComplexInfo(bool value0, string value1, int? groupId, string groupName, int? accountantId, string descriptionValue, string accountantName)
     {
         this.value0 = value0;
         this.value1 = value1;
         this.groupId = groupId;
         this.groupName = groupName;
         this.accountantId = accountantId;
+        this.descriptionValue = descriptionValue;
         this.accountantName = accountantName;
-        this.strnote = strnote;
     }
 
     /// <summary>
     /// Returns the group id.
     /// </summary>
-    public int GetGroupId()
+    public int? GetGroupId()
     {
         return this.groupId;
     }
@@ -67,6 +67,14 @@ internal sealed class ComplexInfo
     }
 
     /// <summary>
+    /// Returns the description value.
+    /// </summary>
+    public string GetDescription()
+    {
+        return this.descriptionValue;
+    }
+
+    /// <summary>
     /// Returns the accountant name.
     /// </summary>
     public string GetAccountantName()
@@ -80,17 +88,17 @@ internal sealed class ComplexInfo
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.value0);
-        writer.Write(this.value1);
-        writer.Write(this.groupId);
+        BinaryFieldIO.WriteString(writer, this.value1);
+        BinaryFieldIO.WriteNullableInt(writer, this.groupId);
         BinaryFieldIO.WriteString(writer, this.groupName);
         BinaryFieldIO.WriteNullableInt(writer, this.accountantId);
+        BinaryFieldIO.WriteString(writer, this.descriptionValue);
         BinaryFieldIO.WriteString(writer, this.accountantName);
-        BinaryFieldIO.WriteString(writer, this.strnote);
         writer.Write(this.IsDefault);
         BinaryFieldIO.WriteString(writer, this.Code);
         writer.Write(this.Position);
         BinaryFieldIO.WriteString(writer, this.Label);
-        writer.Write(this.ParentId);
+        BinaryFieldIO.WriteNullableInt(writer, this.ParentId);
         BinaryFieldIO.WriteString(writer, this.Note);
         BinaryFieldIO.WriteString(writer, this.Remark);
     }
@@ -102,17 +110,17 @@ internal sealed class ComplexInfo
     {
         ComplexInfo result = new ComplexInfo();
         result.value0 = reader.ReadBoolean();
-        result.value1 = reader.ReadInt32();
-        result.groupId = reader.ReadInt32();
+        result.value1 = BinaryFieldIO.ReadString(reader);
+        result.groupId = BinaryFieldIO.ReadNullableInt(reader);
         result.groupName = BinaryFieldIO.ReadString(reader);
         result.accountantId = BinaryFieldIO.ReadNullableInt(reader);
+        result.descriptionValue = BinaryFieldIO.ReadString(reader);
         result.accountantName = BinaryFieldIO.ReadString(reader);
-        result.strnote = BinaryFieldIO.ReadString(reader);
         result.IsDefault = reader.ReadBoolean();
         result.Code = BinaryFieldIO.ReadString(reader);
         result.Position = reader.ReadInt32();
         result.Label = BinaryFieldIO.ReadString(reader);
-        result.ParentId = reader.ReadInt32();
+        result.ParentId = BinaryFieldIO.ReadNullableInt(reader);
         result.Note = BinaryFieldIO.ReadString(reader);
         result.Remark = BinaryFieldIO.ReadString(reader);
         return result;

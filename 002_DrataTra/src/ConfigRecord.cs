@@ -7,7 +7,7 @@ using System.IO;
 internal sealed class ConfigRecord
 {
     internal bool value0;
-    internal int value1;
+    internal string value1;
     internal int aayhValue;
     internal string title;
     internal int? aayjValue;
@@ -20,9 +20,9 @@ internal sealed class ConfigRecord
     internal string Description;
     internal int CreateDate;
     internal string CreateUser;
-    internal int ChangeDate;
+    internal int? ChangeDate;
     internal string ChangeUser;
-    internal int DateEffective;
+    internal int? DateEffective;
     internal string DateExpires;
     internal string Comments;
 
@@ -36,7 +36,7 @@ internal sealed class ConfigRecord
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ConfigRecord(bool value0, int value1, int aayhValue, string title, int? aayjValue, string aayiValue, int? aaylValue, string aaykValue, string aaymValue)
+    public ConfigRecord(bool value0, string value1, int aayhValue, string title, int? aayjValue, string aayiValue, int? aaylValue, string aaykValue, string aaymValue)
     {
         this.value0 = value0;
         this.value1 = value1;
@@ -119,7 +119,7 @@ internal sealed class ConfigRecord
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.value0);
-        writer.Write(this.value1);
+        BinaryFieldIO.WriteString(writer, this.value1);
         writer.Write(this.aayhValue);
         BinaryFieldIO.WriteString(writer, this.title);
         BinaryFieldIO.WriteNullableInt(writer, this.aayjValue);
@@ -132,9 +132,9 @@ internal sealed class ConfigRecord
         BinaryFieldIO.WriteString(writer, this.Description);
         writer.Write(this.CreateDate);
         BinaryFieldIO.WriteString(writer, this.CreateUser);
-        writer.Write(this.ChangeDate);
+        BinaryFieldIO.WriteNullableInt(writer, this.ChangeDate);
         BinaryFieldIO.WriteString(writer, this.ChangeUser);
-        writer.Write(this.DateEffective);
+        BinaryFieldIO.WriteNullableInt(writer, this.DateEffective);
         BinaryFieldIO.WriteString(writer, this.DateExpires);
         BinaryFieldIO.WriteString(writer, this.Comments);
     }
@@ -146,7 +146,7 @@ internal sealed class ConfigRecord
     {
         ConfigRecord result = new ConfigRecord();
         result.value0 = reader.ReadBoolean();
-        result.value1 = reader.ReadInt32();
+        result.value1 = BinaryFieldIO.ReadString(reader);
         result.aayhValue = reader.ReadInt32();
         result.title = BinaryFieldIO.ReadString(reader);
         result.aayjValue = BinaryFieldIO.ReadNullableInt(reader);
@@ -159,9 +159,9 @@ internal sealed class ConfigRecord
         result.Description = BinaryFieldIO.ReadString(reader);
         result.CreateDate = reader.ReadInt32();
         result.CreateUser = BinaryFieldIO.ReadString(reader);
-        result.ChangeDate = reader.ReadInt32();
+        result.ChangeDate = BinaryFieldIO.ReadNullableInt(reader);
         result.ChangeUser = BinaryFieldIO.ReadString(reader);
-        result.DateEffective = reader.ReadInt32();
+        result.DateEffective = BinaryFieldIO.ReadNullableInt(reader);
         result.DateExpires = BinaryFieldIO.ReadString(reader);
         result.Comments = BinaryFieldIO.ReadString(reader);
         return result;

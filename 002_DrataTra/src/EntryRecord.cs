@@ -16,17 +16,16 @@ internal sealed class EntryRecord : BinaryPayload2
     internal string tubValue;
     internal bool valueValue;
     internal int? reorderlevel;
-    internal int value10;
+    internal int? value10;
     internal bool value11;
     internal int itemId;
     internal int connectionId;
-    internal int ttwValue;
-    internal int tucValue;
-    internal int tudValue;
-    internal int criteriaId;
-    internal int configId;
+    internal int? ttwValue;
+    internal int? tudValue;
+    internal int? criteriaId;
+    internal int? configId;
     internal int key;
-    internal int ttvValue;
+    internal int? ttvValue;
     internal int ckuValue;
     internal bool IsChecked;
     internal int Id;
@@ -54,7 +53,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public EntryRecord(int ttuValue, int tttValue, int? maxquantity, decimal ttxValue, decimal ttyValue, string ttzValue, string tuaValue, string tubValue, bool valueValue, int? reorderlevel, int value10, bool value11, int itemId, int connectionId)
+    public EntryRecord(int ttuValue, int tttValue, int? maxquantity, decimal ttxValue, decimal ttyValue, string ttzValue, string tuaValue, string tubValue, bool valueValue, int? reorderlevel, int? value10, bool value11, int itemId, int connectionId)
     {
         this.ttuValue = ttuValue;
         this.tttValue = tttValue;
@@ -147,7 +146,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Returns the ttw value.
     /// </summary>
-    public int ttw()
+    public int? ttw()
     {
         return this.ttwValue;
     }
@@ -155,15 +154,15 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Returns the tuc value.
     /// </summary>
-    public int tuc()
+    public bool tuc()
     {
-        return this.tucValue;
+        return this.valueValue;
     }
 
     /// <summary>
     /// Returns the tud value.
     /// </summary>
-    public int tud()
+    public int? tud()
     {
         return this.tudValue;
     }
@@ -171,7 +170,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Returns the criteria id.
     /// </summary>
-    public int GetCriteriaId()
+    public int? GetCriteriaId()
     {
         return this.criteriaId;
     }
@@ -179,7 +178,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Returns the config id.
     /// </summary>
-    public int GetConfigId()
+    public int? GetConfigId()
     {
         return this.configId;
     }
@@ -195,7 +194,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Returns the ttv value.
     /// </summary>
-    public int ttv()
+    public int? ttv()
     {
         return this.ttvValue;
     }
@@ -223,17 +222,16 @@ internal sealed class EntryRecord : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.tubValue);
         writer.Write(this.valueValue);
         BinaryFieldIO.WriteNullableInt(writer, this.reorderlevel);
-        writer.Write(this.value10);
+        BinaryFieldIO.WriteNullableInt(writer, this.value10);
         writer.Write(this.value11);
         writer.Write(this.itemId);
         writer.Write(this.connectionId);
-        writer.Write(this.ttwValue);
-        writer.Write(this.tucValue);
-        writer.Write(this.tudValue);
-        writer.Write(this.criteriaId);
-        writer.Write(this.configId);
+        BinaryFieldIO.WriteNullableInt(writer, this.ttwValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.tudValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.criteriaId);
+        BinaryFieldIO.WriteNullableInt(writer, this.configId);
         writer.Write(this.key);
-        writer.Write(this.ttvValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.ttvValue);
         writer.Write(this.ckuValue);
         writer.Write(this.IsChecked);
         writer.Write(this.Id);
@@ -270,17 +268,16 @@ internal sealed class EntryRecord : BinaryPayload2
         result.tubValue = BinaryFieldIO.ReadString(reader);
         result.valueValue = reader.ReadBoolean();
         result.reorderlevel = BinaryFieldIO.ReadNullableInt(reader);
-        result.value10 = reader.ReadInt32();
+        result.value10 = BinaryFieldIO.ReadNullableInt(reader);
         result.value11 = reader.ReadBoolean();
         result.itemId = reader.ReadInt32();
         result.connectionId = reader.ReadInt32();
-        result.ttwValue = reader.ReadInt32();
-        result.tucValue = reader.ReadInt32();
-        result.tudValue = reader.ReadInt32();
-        result.criteriaId = reader.ReadInt32();
-        result.configId = reader.ReadInt32();
+        result.ttwValue = BinaryFieldIO.ReadNullableInt(reader);
+        result.tudValue = BinaryFieldIO.ReadNullableInt(reader);
+        result.criteriaId = BinaryFieldIO.ReadNullableInt(reader);
+        result.configId = BinaryFieldIO.ReadNullableInt(reader);
         result.key = reader.ReadInt32();
-        result.ttvValue = reader.ReadInt32();
+        result.ttvValue = BinaryFieldIO.ReadNullableInt(reader);
         result.ckuValue = reader.ReadInt32();
         result.IsChecked = reader.ReadBoolean();
         result.Id = reader.ReadInt32();

@@ -4,7 +4,7 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-public sealed class Folder
+public sealed class Folder : ColumnSetBase
 {
     internal int id;
     internal string name;
@@ -20,7 +20,7 @@ public sealed class Folder
     internal ColumnDefinition[] Columns;
     internal int Ordinal;
     internal string Name;
-    internal int Size;
+    internal int? Size;
     internal string DataType;
     internal string Caption;
     internal Folder parent;
@@ -82,7 +82,7 @@ public sealed class Folder
     /// <summary>
     /// Returns the columns.
     /// </summary>
-    public ColumnDefinition[] GetColumns()
+    public override StatefulRecordBase[] GetColumns()
     {
         return this.columns;
     }
@@ -101,6 +101,46 @@ public sealed class Folder
     public Folder[] GetSubfolders()
     {
         return this.subfolders;
+    }
+
+    public override int GetIdentifier()
+    {
+        return this.id;
+    }
+
+    public override int? GetParentId()
+    {
+        return this.parentid;
+    }
+
+    public override void SetParentId(int? value)
+    {
+        this.parentid = value;
+    }
+
+    public override TreeItem GetParentNode()
+    {
+        return this.Parent;
+    }
+
+    public override void SetParentNode(TreeItem value)
+    {
+        this.Parent = (Folder)value;
+    }
+
+    public override TreeItem[] GetChildren()
+    {
+        return this.SubFolders;
+    }
+
+    public override void SetChildren(TreeItem[] value)
+    {
+        this.SubFolders = (Folder[])value;
+    }
+
+    public override void SetColumns(StatefulRecordBase[] value)
+    {
+        this.Columns = (ColumnDefinition[])value;
     }
 
     /// <summary>
@@ -201,7 +241,7 @@ public sealed class Folder
         }
         writer.Write(this.Ordinal);
         BinaryFieldIO.WriteString(writer, this.Name);
-        writer.Write(this.Size);
+        BinaryFieldIO.WriteNullableInt(writer, this.Size);
         BinaryFieldIO.WriteString(writer, this.DataType);
         BinaryFieldIO.WriteString(writer, this.Caption);
         writer.Write(this.parent != null);
@@ -312,7 +352,7 @@ public sealed class Folder
         }
         result.Ordinal = reader.ReadInt32();
         result.Name = BinaryFieldIO.ReadString(reader);
-        result.Size = reader.ReadInt32();
+        result.Size = BinaryFieldIO.ReadNullableInt(reader);
         result.DataType = BinaryFieldIO.ReadString(reader);
         result.Caption = BinaryFieldIO.ReadString(reader);
         result.parent = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;

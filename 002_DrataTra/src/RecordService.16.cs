@@ -196,7 +196,7 @@ internal sealed partial class RecordService {
                 return new ReportPackage(ResultCode.Success, null, definition);
             else
                 return new ReportPackage(ResultCode.Success, null, definition, tableSection.GetColumns(), tableSection.GetNodes(), recordSection.GetColumns(), recordSection.GetRows(), graphSection.GetChildren(), graphSection.GetLinks(), viewSection.GetViewColumns(), viewSection.GetViewRelations(),
-                    itemSection.GetItems(), itemSection.GetLinks(), schemaSection.GetColumns(), schemaSection.GetTables(), definitionSection.GetColumnDefinitions(), definitionSection.GetIndexDefinitions());
+                    itemSection.GetRows(), itemSection.GetTreeNodes(), schemaSection.GetColumns(), schemaSection.GetTables(), definitionSection.GetColumnDefinitions(), definitionSection.GetIndexDefinitions());
         } finally {
             // Only a connection this method opened is closed, and only a lock it took is released.
             if (!scopeProvided) {
@@ -334,7 +334,7 @@ internal sealed partial class RecordService {
 
                 // A segmented column is allowed only when it is the single entry of the layout.
                 // With two entries, any segmentation other than None is rejected.
-                if (reportColumn.GetSegmentation() != ReportColumnSegmentationType.NoSegmentation && request.GetLayout().GetEntries().Length != 1)
+                if (reportColumn.GetSegmentation() != TortaRo.Common.ReportColumnSegmentationType.NoSegmentation && request.GetLayout().GetEntries().Length != 1)
                     return new ScalarNode(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
 
                 RecordService.ItemBinding binding = bindings[reportColumn.GetOrder()];

@@ -971,7 +971,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // A record that is not a template makes listing null and fails at the dereference below.
         Listing listing = record as Listing;
 
-        ReferenceResponse response = DelegateBridge.ConvertAvyToBp(new ExtendedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetTitle(), parentId, lockResult.GetNameHolder().GetText(), listing.GetLabel(), listing.GetReference(), null));
+        ReferenceResponse response = DelegateBridge.ConvertAvyToBp(new ExtendedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetTitle(), parentId, lockResult.GetReservation().GetText(), listing.GetLabel(), listing.GetReference(), null));
         if (response.GetMode() != 0) {
             AppContext.ShowError(response.GetDescription());
             return -1;
