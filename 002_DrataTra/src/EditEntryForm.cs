@@ -296,13 +296,13 @@ internal sealed class EditEntryForm : DialogBase
 		else if (GetEditMode() == EditMode.Edit)
 		{
 			StatusResult res = DelegateBridge.ConvertTransferRequest3ToStatusResult(new TransferRequest3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(),
-				m_FmaGroup.GetGroupId(), txtName.Text, txtAccountantId.GetSelectedId(), txtDescription.Text));
+				m_FmaGroup.GetGroupId().Value, txtName.Text, txtAccountantId.GetSelectedId(), txtDescription.Text));
 			if (res.GetMode() != ResultCode.Success)
 			{
 				AppContext.ShowError(res.GetDescription());
 				return false;
 			}
-			m_nFMAGroupId = m_FmaGroup.GetGroupId();
+			m_nFMAGroupId = m_FmaGroup.GetGroupId().Value;
 			DataModified = false;
 			return true;
 		}
@@ -316,7 +316,7 @@ internal sealed class EditEntryForm : DialogBase
 	{
 		if (GetEditMode() == EditMode.Edit)
 		{
-			DelegateBridge.ConvertSequencedRecordToKeyedTextEntry(new SequencedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), m_FmaGroup.GetGroupId()));
+			DelegateBridge.ConvertSequencedRecordToKeyedTextEntry(new SequencedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), m_FmaGroup.GetGroupId().Value));
 		}
 	}
 
