@@ -1362,7 +1362,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         {
             return reply.GetDescription();
         }
-        this.listNodesByCode[binding.GetItem().GetDescription()] = new CategoryNode(reply.Reference().lxp(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
+        this.listNodesByCode[binding.GetItem().GetDescription()] = new CategoryNode(reply.Reference().GetId(), binding.GetItem().GetTitle(), parentNodeId, null, binding.GetItem().GetDescription(), true);
         return null;
     }
 
@@ -2691,7 +2691,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                         else
                         {
-                            data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])treeData.dtk(), treeData.dtl());
+                            data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])treeData.GetItems(), treeData.GetTotals());
                         }
                         break;
                     }

@@ -977,7 +977,7 @@ class TemplatePickerForm : CatalogPickerForm {
             return -1;
         }
 
-        return (int)response.GetReference().tbf();
+        return response.GetReference().GetPosition();
     }
 
     // Factory
