@@ -33,7 +33,7 @@ sealed class PageTreeForm:CatalogPickerForm
     {
         if(GetMode()==CatalogPickerForm.FormMode.TaskList)
         {
-            if (entry.GetKind() == EventKind.CategoryChanged)
+            if (entry.GetKind() == EventKind.AccountGroup)
             {
                 // A successful audit entry reloads the tree only when the shown data is stale, so
                 // unrelated changes cost nothing.
