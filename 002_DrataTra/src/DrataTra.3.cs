@@ -673,7 +673,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       }
    }
    protected override bool CanOpen() {
-      return AppContext.GetSession().CanEditContractors();
+      return AppContext.GetSession().GetHasEditRights();
    }
    /// <summary>
    /// Recursively adds the subfolders of parent under parentRow. A null subfolder list ends the

@@ -48,7 +48,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
         }
 
         protected override bool CanOpen() {
-            return AppContext.GetSession().CanEditContractors();
+            return AppContext.GetSession().GetHasEditRights();
         }
 
         /// <summary>

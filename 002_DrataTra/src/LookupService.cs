@@ -119,7 +119,7 @@ internal sealed class LookupService : CatalogPickerForm
     /// <returns></returns>
     protected override bool CanOpen()
     {
-        return AppContext.GetSession().CanEditTemplates();
+        return AppContext.GetSession().CanEditEntries();
     }
 
     /// <summary>

@@ -47,7 +47,7 @@ sealed class PageTreeForm:CatalogPickerForm
     }
     protected override bool CanOpen()
     {
-        return AppContext.GetSession().CanEditGroups();
+        return AppContext.GetSession().CanEditRecords();
     }
     private void AddChildRows(TreeGridRow parentRow,ReportNode parent)
     {

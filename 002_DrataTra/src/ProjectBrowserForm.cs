@@ -49,7 +49,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
 
     protected override bool CanOpen()
     {
-        return AppContext.GetSession().CanEditProjects();
+        return AppContext.GetSession().GetHasEditRights();
     }
 
     /// <summary>
@@ -121,7 +121,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             {
                 return false;
             }
-            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().GetCanEditAll())
+            if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanEditContractors())
             {
                 return true;
             }
@@ -671,7 +671,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         {
             return true;
         }
-        if (AppContext.GetSession().CanEditProjects())
+        if (AppContext.GetSession().GetHasEditRights())
         {
             return true;
         }
@@ -691,7 +691,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         {
             return true;
         }
-        if (AppContext.GetSession().CanEditProjects())
+        if (AppContext.GetSession().GetHasEditRights())
         {
             return true;
         }

@@ -196,7 +196,7 @@ class TemplatePickerForm : CatalogPickerForm {
     /// Open permission
     /// </summary>
     protected override bool CanOpen() {
-        return AppContext.GetSession().CanEditTemplates();
+        return AppContext.GetSession().CanEditEntries();
     }
 
     /// <summary>
@@ -864,7 +864,7 @@ class TemplatePickerForm : CatalogPickerForm {
             return true;
         }
 
-        if (AppContext.GetSession().CanEditTemplates()) {
+        if (AppContext.GetSession().CanEditEntries()) {
             return true;
         }
 
@@ -894,7 +894,7 @@ class TemplatePickerForm : CatalogPickerForm {
             return true;
         }
 
-        if (AppContext.GetSession().CanEditTemplates()) {
+        if (AppContext.GetSession().CanEditEntries()) {
             return true;
         }
 
@@ -924,7 +924,7 @@ class TemplatePickerForm : CatalogPickerForm {
             return true;
         }
 
-        if (AppContext.GetSession().CanEditTemplates()) {
+        if (AppContext.GetSession().CanEditEntries()) {
             return true;
         }
 

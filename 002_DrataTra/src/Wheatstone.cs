@@ -484,7 +484,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
     }
     
     protected override bool CanOpen() {
-        return AppContext.GetSession().CanEditProjects();
+        return AppContext.GetSession().GetHasEditRights();
     }
     
     /// <summary>
