@@ -162,7 +162,7 @@ namespace DrataTra.Tests
             StartLocalSession();
             string databaseError = DelegateBridge.ConvertPayloadRecord3ToRecordTable(new PayloadRecord3(UserId, Token)).GetDescription();
 
-            List<string> shown = RunClosingDialogs(() => ItemSelectionForm3.ShowSelection(CatalogKind.Contractors, true));
+            List<string> shown = RunClosingDialogs(() => ItemSelectionForm3.ShowSelection(CatalogKind.Pages, true));
 
             Assert.Single(shown);
             Assert.Contains(databaseError, shown[0]);
