@@ -41,12 +41,12 @@ public sealed class ReportSnapshot : BinaryPayload2 {
                     w.Write((byte)1);
                     // Only year, month and day are written, each as a 4-byte Int32, so any time of
                     // day is dropped and a period reads back at midnight.
-                    w.Write(Periods[i].Date1.Year);
-                    w.Write(Periods[i].Date1.Month);
-                    w.Write(Periods[i].Date1.Day);
-                    w.Write(Periods[i].Date2.Year);
-                    w.Write(Periods[i].Date2.Month);
-                    w.Write(Periods[i].Date2.Day);
+                    w.Write(Periods[i].Start.Year);
+                    w.Write(Periods[i].Start.Month);
+                    w.Write(Periods[i].Start.Day);
+                    w.Write(Periods[i].End.Year);
+                    w.Write(Periods[i].End.Month);
+                    w.Write(Periods[i].End.Day);
                     // The enum goes out as its Int32 value; renumbering its members changes what
                     // stored data means.
                     w.Write((Int32)Periods[i].Period);
@@ -389,7 +389,7 @@ public sealed class ReportSnapshot : BinaryPayload2 {
                     // DateTime rejects impossible parts such as month 13 or 31 February; turning
                     // that into IOException makes a bad date fail like any other corrupt input.
                     try {
-                        Periods[ii1].Date1 = new DateTime(_year, _month, _day);
+                        Periods[ii1].Start = new DateTime(_year, _month, _day);
                     } catch (ArgumentOutOfRangeException) {
                         throw new System.IO.IOException();
                     }
@@ -397,7 +397,7 @@ public sealed class ReportSnapshot : BinaryPayload2 {
                     Int32 _month1 = r.ReadInt32();
                     Int32 _day1 = r.ReadInt32();
                     try {
-                        Periods[ii1].Date2 = new DateTime(_year1, _month1, _day1);
+                        Periods[ii1].End = new DateTime(_year1, _month1, _day1);
                     } catch (ArgumentOutOfRangeException) {
                         throw new System.IO.IOException();
                     }

@@ -42,6 +42,7 @@ public partial class MainForm : Form
         this.AddMenuEntry(this.fileMenu, "Exit", this.Close);
         this.AddMenuEntry(this.serviceMenu, "Settings", TortaRo.Presentation.SettingsDialog.ShowSettings);
         this.AddMenuEntry(this.serviceMenu, "Licence", delegate { ActivationForm.PromptActivation(); });
+        this.AddReportsMenuEntries();
         this.MainMenuStrip = this.menu;
         this.Controls.Add(this.menu);
         this.IsMdiContainer = true;

@@ -209,29 +209,29 @@ public sealed partial class MonthlyReportForm : Form
     private void ShowHiddenState()
     { statusButton.Image = ImageResources.nus();
         statusTextBox.Text = UiText.gde();
-        reportState = ReportState.hve; }
+        reportState = ReportState.Hidden; }
 
     private void ShowEnabledState(DateTime createdOn)
     { statusButton.Image = ImageResources.nus();
         statusTextBox.Text = string.Format(format: UiText.gox(), arg0: createdOn.ToString(format: UiText.gad()));
-        reportState = ReportState.hvh;
+        reportState = ReportState.Enabled;
         AppContext.GetMainWindow().ShowBalloon(UiText.gow(), ToolTipIcon.Error, BalloonKind.MonthlyReport); }
 
     private void ShowPublishedState(DateTime createdOn, string title)
     { statusButton.Image = ImageResources.nur();
         statusTextBox.Text = string.Format(format: UiText.gom(), arg0: title, arg1: createdOn.ToString(format: UiText.gad()));
-        reportState = ReportState.hvj;
+        reportState = ReportState.Published;
         AppContext.GetMainWindow().ShowBalloon(UiText.gon(), ToolTipIcon.Error, BalloonKind.MonthlyReport); }
 
     private void ShowLockedState(DateTime createdOn)
     { statusButton.Image = ImageResources.nuu();
         statusTextBox.Text = string.Format(format: UiText.gbg(), arg0: createdOn.ToString(format: UiText.gad()));
-        reportState = ReportState.hvi; }
+        reportState = ReportState.Locked; }
 
     private void ShowDefaultState()
     { statusButton.Image = ImageResources.nup();
         statusTextBox.Text = UiText.gmp();
-        reportState = ReportState.hvk; }
+        reportState = ReportState.Default; }
 
     private void RefreshReport()
     { loadedVersion = AppContext.GetDataVersion();
@@ -240,7 +240,7 @@ public sealed partial class MonthlyReportForm : Form
         ReportRecord record = DelegateBridge.ConvertCommandRequest66ToReportRecord(new CommandRequest66(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), date, 4));
         // On a failed load the message is shown and nothing on the form is touched, so the
         // previous report stays visible.
-        if (record.GetMode() != ou.hzd) { AppContext.ShowError(record.GetDescription()); return; }
+        if (record.GetMode() != ResultCode.Success) { AppContext.ShowError(record.GetDescription()); return; }
         dateLabel.Text = string.Format(format: UiText.hfm(), arg0: date.ToString(format: UiText.hei()));
         if (record.GetIsHidden()) { ShowHiddenState(); }
         else if (record.GetIsEnabled()) { ShowEnabledState(record.GetCreatedOn()); }
@@ -252,16 +252,16 @@ public sealed partial class MonthlyReportForm : Form
         // "today" charts take today as both start and end.
         DateTime rangeStart = today.AddDays(value: 1d);
         DateTime rangeEnd = today.AddDays(value: 4d);
-        todayInChart.zww(UiText.hel(), record.GetTransactions(), today, today, true);
-        nextDaysInChart.zww(UiText.gto(), record.GetTransactions(), rangeStart, rangeEnd, true);
-        todayOutChart.zww(UiText.heo(), record.GetTransactions(), today, today, false);
-        nextDaysOutChart.zww(UiText.gts(), record.GetTransactions(), rangeStart, rangeEnd, false);
+        todayInChart.ShowSummaries(UiText.hel(), record.GetTransactions(), today, today, true);
+        nextDaysInChart.ShowSummaries(UiText.gto(), record.GetTransactions(), rangeStart, rangeEnd, true);
+        todayOutChart.ShowSummaries(UiText.heo(), record.GetTransactions(), today, today, false);
+        nextDaysOutChart.ShowSummaries(UiText.gts(), record.GetTransactions(), rangeStart, rangeEnd, false);
         rangeStart = today.AddDays(value: -4d);
         rangeEnd = today.AddDays(value: -1d);
-        recentTodayInChart.zww(UiText.hek(), record.GetAdjustments(), today, today, true);
-        pastDaysInChart.zww(UiText.gtn(), record.GetAdjustments(), rangeStart, rangeEnd, true);
-        recentTodayOutChart.zww(UiText.hen(), record.GetAdjustments(), today, today, false);
-        pastDaysOutChart.zww(UiText.gtr(), record.GetAdjustments(), rangeStart, rangeEnd, false);
+        recentTodayInChart.ShowSummaries(UiText.hek(), record.GetAdjustments(), today, today, true);
+        pastDaysInChart.ShowSummaries(UiText.gtn(), record.GetAdjustments(), rangeStart, rangeEnd, true);
+        recentTodayOutChart.ShowSummaries(UiText.hen(), record.GetAdjustments(), today, today, false);
+        pastDaysOutChart.ShowSummaries(UiText.gtr(), record.GetAdjustments(), rangeStart, rangeEnd, false);
         // The grid is cleared before the loop. An overflow or node error below returns part way
         // through, leaving a partly filled grid with no total row.
         balancesGrid.GetRootRows().Clear();
@@ -534,11 +534,11 @@ public sealed partial class MonthlyReportForm : Form
 
     private void HandleStatusAction()
     { switch (reportState)
-        { case ReportState.hve: OpenReportRecord(); return;
-            case ReportState.hvh: OpenReportRecord(); return;
-            case ReportState.hvj: OpenReportRecord(); return;
-            case ReportState.hvi: OpenReportRecord(); return;
-            case ReportState.hvk: OpenReportRecord(); return; } }
+        { case ReportState.Hidden: OpenReportRecord(); return;
+            case ReportState.Enabled: OpenReportRecord(); return;
+            case ReportState.Published: OpenReportRecord(); return;
+            case ReportState.Locked: OpenReportRecord(); return;
+            case ReportState.Default: OpenReportRecord(); return; } }
 
     private void OnFormClosed(object sender, FormClosedEventArgs args)
     { instance = null;
@@ -758,25 +758,25 @@ public sealed partial class MonthlyReportForm : Form
         upcomingGroupBox.TabIndex = 7;
         upcomingGroupBox.TabStop = false;
         upcomingGroupBox.Text = UiText.guu();
-        nextDaysOutChart.zwm(ResourceStore.ResolveString(-415535416));
+        nextDaysOutChart.SetCaption(ResourceStore.ResolveString(-415535416));
         nextDaysOutChart.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 8.25f, style: FontStyle.Regular, unit: GraphicsUnit.Point, gdiCharSet: 204);
         nextDaysOutChart.Location = new Point(x: 365, y: 169);
         nextDaysOutChart.Name = ResourceStore.ResolveString(-415513330);
         nextDaysOutChart.Size = new Size(width: 350, height: 150);
         nextDaysOutChart.TabIndex = 4;
-        todayOutChart.zwm(ResourceStore.ResolveString(-415535416));
+        todayOutChart.SetCaption(ResourceStore.ResolveString(-415535416));
         todayOutChart.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 8.25f, style: FontStyle.Regular, unit: GraphicsUnit.Point, gdiCharSet: 204);
         todayOutChart.Location = new Point(x: 9, y: 169);
         todayOutChart.Name = ResourceStore.ResolveString(-415513328);
         todayOutChart.Size = new Size(width: 350, height: 150);
         todayOutChart.TabIndex = 3;
-        nextDaysInChart.zwm(ResourceStore.ResolveString(-415535416));
+        nextDaysInChart.SetCaption(ResourceStore.ResolveString(-415535416));
         nextDaysInChart.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 8.25f, style: FontStyle.Regular, unit: GraphicsUnit.Point, gdiCharSet: 204);
         nextDaysInChart.Location = new Point(x: 362, y: 15);
         nextDaysInChart.Name = ResourceStore.ResolveString(-415513287);
         nextDaysInChart.Size = new Size(width: 350, height: 150);
         nextDaysInChart.TabIndex = 2;
-        todayInChart.zwm(ResourceStore.ResolveString(-415535416));
+        todayInChart.SetCaption(ResourceStore.ResolveString(-415535416));
         todayInChart.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 8.25f, style: FontStyle.Regular, unit: GraphicsUnit.Point, gdiCharSet: 204);
         todayInChart.Location = new Point(x: 6, y: 15);
         todayInChart.Name = ResourceStore.ResolveString(-415513150);
@@ -793,25 +793,25 @@ public sealed partial class MonthlyReportForm : Form
         recentGroupBox.TabIndex = 8;
         recentGroupBox.TabStop = false;
         recentGroupBox.Text = UiText.gfj();
-        pastDaysOutChart.zwm(ResourceStore.ResolveString(-415535416));
+        pastDaysOutChart.SetCaption(ResourceStore.ResolveString(-415535416));
         pastDaysOutChart.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 8.25f, style: FontStyle.Regular, unit: GraphicsUnit.Point, gdiCharSet: 204);
         pastDaysOutChart.Location = new Point(x: 362, y: 173);
         pastDaysOutChart.Name = ResourceStore.ResolveString(-415513110);
         pastDaysOutChart.Size = new Size(width: 350, height: 150);
         pastDaysOutChart.TabIndex = 4;
-        recentTodayOutChart.zwm(ResourceStore.ResolveString(-415535416));
+        recentTodayOutChart.SetCaption(ResourceStore.ResolveString(-415535416));
         recentTodayOutChart.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 8.25f, style: FontStyle.Regular, unit: GraphicsUnit.Point, gdiCharSet: 204);
         recentTodayOutChart.Location = new Point(x: 9, y: 173);
         recentTodayOutChart.Name = ResourceStore.ResolveString(-415513204);
         recentTodayOutChart.Size = new Size(width: 350, height: 150);
         recentTodayOutChart.TabIndex = 3;
-        pastDaysInChart.zwm(ResourceStore.ResolveString(-415535416));
+        pastDaysInChart.SetCaption(ResourceStore.ResolveString(-415535416));
         pastDaysInChart.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 8.25f, style: FontStyle.Regular, unit: GraphicsUnit.Point, gdiCharSet: 204);
         pastDaysInChart.Location = new Point(x: 362, y: 18);
         pastDaysInChart.Name = ResourceStore.ResolveString(-415513195);
         pastDaysInChart.Size = new Size(width: 350, height: 150);
         pastDaysInChart.TabIndex = 2;
-        recentTodayInChart.zwm(ResourceStore.ResolveString(-415535416));
+        recentTodayInChart.SetCaption(ResourceStore.ResolveString(-415535416));
         recentTodayInChart.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 8.25f, style: FontStyle.Regular, unit: GraphicsUnit.Point, gdiCharSet: 204);
         recentTodayInChart.Location = new Point(x: 6, y: 18);
         recentTodayInChart.Name = ResourceStore.ResolveString(-415513154);

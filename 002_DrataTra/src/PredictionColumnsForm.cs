@@ -104,7 +104,7 @@ public sealed class PredictionColumnsForm : System.Windows.Forms.Form {
 
             if (column.GetColumnType() == TortaRo.Common.ReportColumnType.YearPrediction) isYear = true;
 
-            var picker = new DateRangePicker2(period.GetFrom(), period.GetTo(), column.GetColumnId(), column.GetTitle(), isYear);
+            var picker = new DateRangePicker2(period.GetStart(), period.GetEnd(), column.GetColumnId(), column.GetTitle(), isYear);
             picker.Location = new System.Drawing.Point(left, innerTop);
             picker.Name = ResourceStore.ResolveString(-415538554) + number;
             picker.TabIndex = tabIndex;

@@ -617,14 +617,14 @@ StringBuilder sb = new StringBuilder();
 // the separator is still appended and id still advances.
 for (int i = 0; i < vals.Length; i++)	{
 	DateRange2 prop = vals[i];
-	PeriodType ptType = prop.hos();
+	PeriodType ptType = prop.GetPeriodType();
 		switch (ptType) {
 		case PeriodType.Date:
 			sb.Append(ResourceStore.ResolveString(-415602871) + sPropCol + ResourceStore.ResolveString(-415712682) + id.ToString() + ResourceStore.ResolveString(-415712670));
 			KeyValueEntry param = new KeyValueEntry();
 			param.Key = ResourceStore.ResolveString(-415712645) + id.ToString();
 			// Only the date part is passed, so a time of day on the bound never narrows the match.
-			param.Value = prop.hoq().Date;
+			param.Value = prop.GetStart().Date;
 			ret.Entries.Add(param);
 			break;
 
@@ -633,11 +633,11 @@ for (int i = 0; i < vals.Length; i++)	{
 					+ ResourceStore.ResolveString(-415712735) + sPropCol + ResourceStore.ResolveString(-415712713) + id.ToString() + ResourceStore.ResolveString(-415712545));
 			KeyValueEntry param0 = new KeyValueEntry();
 			param0.Key = ResourceStore.ResolveString(-415712558) + id.ToString();
-			param0.Value = prop.hoq().Date;
+			param0.Value = prop.GetStart().Date;
 			ret.Entries.Add(param0);
 			KeyValueEntry param1 = new KeyValueEntry();
 			param1.Key = ResourceStore.ResolveString(-415712520) + id.ToString();
-			param1.Value = prop.hor().Date;
+			param1.Value = prop.GetEnd().Date;
 			ret.Entries.Add(param1);
 			break;
 
@@ -648,11 +648,11 @@ for (int i = 0; i < vals.Length; i++)	{
 			param2.Key = ResourceStore.ResolveString(-415726209) + id.ToString();
 			// Month is matched by year and month number as two separate parameters, so a value of
 			// March 2024 binds 2024 and 3.
-			param2.Value = prop.hoq().Year;
+			param2.Value = prop.GetStart().Year;
 			ret.Entries.Add(param2);
 			KeyValueEntry param3 = new KeyValueEntry();
 			param3.Key = ResourceStore.ResolveString(-415726332) + id.ToString();
-			param3.Value = prop.hoq().Month;
+			param3.Value = prop.GetStart().Month;
 			ret.Entries.Add(param3);
 			break;
 
@@ -660,10 +660,10 @@ for (int i = 0; i < vals.Length; i++)	{
 			// A month range is widened to whole months: a range from 15 March to 10 May binds 1
 			// March and the last day of May, using the same text and parameter names as a date
 			// range.
-			DateTime fromDate = prop.hoq();
-			DateTime fromMonthBegin = new DateTime(fromDate.Year, prop.hoq().Month, 1);
-			DateTime toDate = prop.hor();
-			DateTime toMonthEnd = FileHelpers.GetMonthEnd(toDate.Year, prop.hor().Month);
+			DateTime fromDate = prop.GetStart();
+			DateTime fromMonthBegin = new DateTime(fromDate.Year, prop.GetStart().Month, 1);
+			DateTime toDate = prop.GetEnd();
+			DateTime toMonthEnd = FileHelpers.GetMonthEnd(toDate.Year, prop.GetEnd().Month);
 			sb.Append(ResourceStore.ResolveString(-415712764) + sPropCol + ResourceStore.ResolveString(-415712737) + id.ToString()
 					+ ResourceStore.ResolveString(-415712735) + sPropCol + ResourceStore.ResolveString(-415712713) + id.ToString() + ResourceStore.ResolveString(-415712545));
 			KeyValueEntry param4 = new KeyValueEntry();
@@ -682,7 +682,7 @@ for (int i = 0; i < vals.Length; i++)	{
 			sb.Append(ResourceStore.ResolveString(-415726318) + sPropCol + ResourceStore.ResolveString(-415726278) + id.ToString() + ResourceStore.ResolveString(-415712670));
 			KeyValueEntry param6 = new KeyValueEntry();
 			param6.Key = ResourceStore.ResolveString(-415712645) + id.ToString();
-			param6.Value = prop.hoq().Year;
+			param6.Value = prop.GetStart().Year;
 			ret.Entries.Add(param6);
 			break;
 		}

@@ -302,8 +302,8 @@ public sealed partial class ReportEditorForm : Form
         ItemSelectorControl.SelectorOptions companyOptions = new ItemSelectorControl.SelectorOptions();
         companyOptions.ReportTitle = string.Format(UiText.fxj(), reportDefinition.GetTitle());
         companyOptions.SelectionChanged = () => MarkModified();
-        companyOptions.FolderTextSelector = folder => ((Folder)folder).ukf();
-        companyOptions.ItemTextSelector = item => ((ColumnDefinition)item).aaug();
+        companyOptions.FolderTextSelector = folder => ((Folder)folder).GetName();
+        companyOptions.ItemTextSelector = item => ((ColumnDefinition)item).GetName();
         companyOptions.Folders = reportPackage.GetHierarchies();
         companyOptions.Items = reportPackage.GetJoins();
         companyOptions.Title = UiText.fxk();

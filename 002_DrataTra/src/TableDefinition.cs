@@ -8,8 +8,6 @@ internal sealed class TableDefinition : ItemBase
 {
     internal ProfileEntry[] secondarray;
     internal FolderNode[] firstarray;
-    internal int tables;
-    internal int columns;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -28,19 +26,19 @@ internal sealed class TableDefinition : ItemBase
     }
 
     /// <summary>
-    /// Returns the tables.
+    /// Returns the folders.
     /// </summary>
-    public int GetTables()
+    public FolderNode[] GetTables()
     {
-        return this.tables;
+        return this.firstarray;
     }
 
     /// <summary>
-    /// Returns the columns.
+    /// Returns the profiles.
     /// </summary>
-    public int GetColumns()
+    public ProfileEntry[] GetColumns()
     {
-        return this.columns;
+        return this.secondarray;
     }
 
     public override ViewMode2 Cardinality
@@ -82,8 +80,6 @@ internal sealed class TableDefinition : ItemBase
                 // item8 cannot be written: no writer for FolderNode
             }
         }
-        writer.Write(this.tables);
-        writer.Write(this.columns);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -106,8 +102,6 @@ internal sealed class TableDefinition : ItemBase
         {
             // result.firstarray[i48] cannot be read: no reader for FolderNode
         }
-        result.tables = reader.ReadInt32();
-        result.columns = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;
