@@ -6,6 +6,7 @@
 internal sealed class Account
 {
     internal byte[] ownerId;
+    internal byte[] passwordData;
     internal bool enabled;
     internal string alias;
     internal int id;
@@ -110,6 +111,14 @@ internal sealed class Account
         this.editReceipts = editReceipts;
         this.editRefunds = editRefunds;
         this.editCorrections = editCorrections;
+    }
+
+    /// <summary>
+    /// Keeps the password hash last set for this account in this session.
+    /// </summary>
+    public void SetPasswordData(byte[] value)
+    {
+        passwordData = value;
     }
 
     /// <summary>

@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class CheckOutResult : ItemBase
 {
-    internal IndexedValue document;
+    internal NodeBase document;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -18,9 +18,17 @@ internal sealed class CheckOutResult : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public CheckOutResult(ResultCode mode, string description, IndexedValue document) : base(mode, description)
+    public CheckOutResult(ResultCode mode, string description, NodeBase document) : base(mode, description)
     {
         this.document = document;
+    }
+
+    /// <summary>
+    /// Returns the checked-out account record, or null when the reply carries another document.
+    /// </summary>
+    public QueryOptions GetEntry()
+    {
+        return this.document as QueryOptions;
     }
 
     public override ViewMode2 Cardinality
