@@ -51,6 +51,9 @@ public partial class MainForm : Form
         this.StartPosition = FormStartPosition.CenterScreen;
     }
 
+    // Implemented in MainForm.Reports.cs.
+    partial void AddReportsMenuEntries();
+
     /// <summary>
     /// Adds an entry that runs the given action to one of the main menus.
     /// </summary>
