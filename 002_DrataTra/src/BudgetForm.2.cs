@@ -56,39 +56,39 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         // A negative RowId means the saved row was not a data item. The row is then found by the
         // most specific id that is set, checked in order: week (category node), then month, then
         // year. When none are set, RowId itself names a fixed header or footer slot.
-        if (e.RowId < 0)
+        if (e.AccountId < 0)
         {
-            if (e.WeekId >= 0)
+            if (e.CategoryId >= 0)
             {
-                if (!this.RowsByWeek.TryGetValue(e.WeekId, out dataGridViewRow))
+                if (!this.RowsByWeek.TryGetValue(e.CategoryId, out dataGridViewRow))
                     dataGridViewRow = null;
             }
-            else if (e.MonthId >= 0)
+            else if (e.ReportId >= 0)
             {
                 // For grouped views the month id keys a group row rather than a month row, so the
                 // two maps must not be swapped.
-                if (e.IsGrouped)
+                if (e.IsGroup)
                 {
-                    if (!this.RowsByGroup.TryGetValue(e.MonthId, out dataGridViewRow))
+                    if (!this.RowsByGroup.TryGetValue(e.ReportId, out dataGridViewRow))
                         dataGridViewRow = null;
                 }
-                else if (!this.RowsByMonth.TryGetValue(e.MonthId, out dataGridViewRow))
+                else if (!this.RowsByMonth.TryGetValue(e.ReportId, out dataGridViewRow))
                     dataGridViewRow = null;
             }
-            else if (e.YearId >= 0)
+            else if (e.ItemNumber >= 0)
             {
                 // In grouped views the year id is looked up among account rows, not year rows.
-                if (e.IsGrouped)
+                if (e.IsGroup)
                 {
-                    if (!this.RowsByAccount.TryGetValue(e.YearId, out dataGridViewRow))
+                    if (!this.RowsByAccount.TryGetValue(e.ItemNumber, out dataGridViewRow))
                         dataGridViewRow = null;
                 }
-                else if (!this.RowsByYear.TryGetValue(e.YearId, out dataGridViewRow))
+                else if (!this.RowsByYear.TryGetValue(e.ItemNumber, out dataGridViewRow))
                     dataGridViewRow = null;
             }
             else
             {
-                switch ((RowSlot)e.RowId)
+                switch ((RowSlot)e.AccountId)
                 {
                     case RowSlot.Header:
                         dataGridViewRow = this.HeaderRow;
@@ -102,7 +102,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
                 }
             }
         }
-        else if (!this.rowsById.TryGetValue(e.RowId, out dataGridViewRow))
+        else if (!this.rowsById.TryGetValue(e.AccountId, out dataGridViewRow))
             dataGridViewRow = null;
         // No matching row leaves the current cell where the rebuild put it.
         if (dataGridViewRow == null)
@@ -147,7 +147,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             {
                 // The item id is narrowed to short and the version to byte. Values outside those
                 // ranges wrap silently rather than throwing.
-                collection = DelegateBridge.LoadDirtyRecord(new PrioritizedRecord(
+                collection = DelegateBridge.ConvertPrioritizedRecordToDataModelAlt(new PrioritizedRecord(
                         AppContext.GetSession().GetLimit(),
                         AppContext.GetSession().GetOwnerId(),
                         (short)row.GetItemId(),
@@ -165,7 +165,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             }
             else
             {
-                collection = DelegateBridge.LoadRecord(new PrioritizedRecord(
+                collection = DelegateBridge.ConvertPrioritizedRecordToDataModel(new PrioritizedRecord(
                         AppContext.GetSession().GetLimit(),
                         AppContext.GetSession().GetOwnerId(),
                         (short)row.GetItemId(),
@@ -208,7 +208,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         // New-window path. The load uses the same request shape as the reuse path.
         if (show)
         {
-            collection = DelegateBridge.LoadDirtyRecord(new PrioritizedRecord(
+            collection = DelegateBridge.ConvertPrioritizedRecordToDataModelAlt(new PrioritizedRecord(
                     AppContext.GetSession().GetLimit(),
                     AppContext.GetSession().GetOwnerId(),
                     (short)row.GetItemId(),
@@ -226,7 +226,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         }
         else
         {
-            collection = DelegateBridge.LoadRecord(new PrioritizedRecord(
+            collection = DelegateBridge.ConvertPrioritizedRecordToDataModel(new PrioritizedRecord(
                     AppContext.GetSession().GetLimit(),
                     AppContext.GetSession().GetOwnerId(),
                     (short)row.GetItemId(),
@@ -311,6 +311,15 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         }
         if (varCanExecute)
             MonthlyEntriesForm.ShowForPeriod(selectedYear, month, IsAdHoc, IsDirty, this, true, this.RowsByYear.Keys.ToArray());
+    }
+
+    /// <summary>
+    /// True when the year row with this id shows a non-zero total.
+    /// </summary>
+    private bool HasYearData(int id)
+    {
+        object value = this.RowsByYear[id].GetCells()[this.totalColumn.Index].Value;
+        return value is decimal && (decimal)value != 0m;
     }
 
     /// <summary>
@@ -704,7 +713,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
     internal static BudgetForm ShowDocument(BudgetDetailRequest filter, bool activate)
     {
         EditMode2 varFactRightLevel = EditMode2.None;
-        if (AppContext.GetSession().IsArchive())
+        if (AppContext.GetSession().IsAdministrator())
         {
             varFactRightLevel = EditMode2.EditAndReady;
         }
@@ -752,8 +761,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             openedWindow.isNew = false;
             openedWindow.ValidationCode = response.GetRevision();
             openedWindow.ValidationText = response.GetLabel();
-            openedWindow.ActiveSelection3 = new LookupEntry(response.GetOptions().GetId(), response.GetOptions().GetName(),
-                response.GetOptions().GetCode(), response.GetOptions().GetGroup(), response.GetOptions().GetOrder(), true);
+            openedWindow.ActiveSelection3 = new LookupEntry(response.GetOptions().GetRank(), response.GetOptions().GetCaption(),
+                response.GetOptions().GetLimit(), response.GetOptions().GetNote(), response.GetOptions().GetTag(), true);
             ApplyAccess(openedWindow, varFactRightLevel, response.GetIsVisible(), response.GetIsFiltered());
             openedWindow.ClearDirty();
             openedWindow.RebuildGridView(true);
@@ -785,7 +794,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             return openedWindow;
         }
         openedWindow = new BudgetForm();
-        openedWindow.viewMode = ViewMode.Detail;
+        openedWindow.viewMode = ViewMode.Budget;
         openedWindow.CurrentResult = response;
         // For a new window, the entry counts as new only when the service marks it filtered.
         openedWindow.isNew = response.GetIsFiltered();
@@ -797,8 +806,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
         openedWindow.Profile = filter.GetListing();
         openedWindow.Period = filter.GetPage();
         openedWindow.IsAdHoc = filter.GetIsAdHoc();
-        openedWindow.ActiveSelection3 = new LookupEntry(response.GetOptions().GetId(), response.GetOptions().GetName(),
-            response.GetOptions().GetCode(), response.GetOptions().GetGroup(), response.GetOptions().GetOrder(), true);
+        openedWindow.ActiveSelection3 = new LookupEntry(response.GetOptions().GetRank(), response.GetOptions().GetCaption(),
+            response.GetOptions().GetLimit(), response.GetOptions().GetNote(), response.GetOptions().GetTag(), true);
         ApplyAccess(openedWindow, varFactRightLevel, response.GetIsVisible(), response.GetIsFiltered());
         openedWindow.RebuildGridView(false);
         openedWindow.MdiParent = (Form)AppContext.GetMainForm();
@@ -886,7 +895,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
             varAddedNode.ImageIndex = 2;
             varAddedNode.SelectedImageIndex = 2;
             varAddedNode.Tag = varItem;
-            if (viewMode == ViewMode.Detail)
+            if (viewMode == ViewMode.Budget)
             {
                 varInsertedDataGridViewRow.SetImageIndex(2);
             }

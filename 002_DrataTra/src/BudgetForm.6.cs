@@ -211,7 +211,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 			if (response.GetEnabled() && ActiveSelection3 == null)
 			{
 				result = false;
-				if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().IsSupervisor())
+				if (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().IsSuperUser())
 				{
 					if (AppContext.AskYesNo(UiText.UnlockBudgetQuestion()) == System.Windows.Forms.DialogResult.Yes)
 					{
@@ -399,8 +399,8 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 	
 	/// <summary>
 	/// Each guard quietly leaves when deletion does not apply: the side panel is hidden,
-	/// CanSaveChanges is true, there is no single-row selection, or an edit state is active. An
-	/// unbound row gets an error message instead.
+	/// CanSaveChanges is true, there is no single-row selection, or the entries shown are not being
+	/// edited. An unbound row gets an error message instead.
 	/// </summary>
 	private void DeleteSelectedRow()
 	{
@@ -419,7 +419,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 			return;
 		}
 		
-		if (State != EditState.None)
+		if (State != EditState.Editing)
 		{
 			return;
 		}
@@ -476,14 +476,14 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 	}
 	
 	/// <summary>
-	/// Row-dependent buttons are enabled only for a single bound row, and only when no edit state
-	/// is active. The copy state is updated in every case.
+	/// Row-dependent buttons are enabled only for a single bound row, and only while the entries
+	/// shown are being edited. The copy state is updated in every case.
 	/// </summary>
 	private void UpdateButtonStates(object sender, System.EventArgs args)
 	{
 		UpdateCopyState();
 		
-		if (State != EditState.None)
+		if (State != EditState.Editing)
 		{
 			return;
 		}
@@ -559,7 +559,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 	/// </summary>
 	private void HandleFormClosed(object sender, System.Windows.Forms.FormClosedEventArgs args)
 	{
-		if (viewMode == ViewMode.Summary)
+		if (viewMode == ViewMode.Period)
 		{
 			if (IsDirty)
 			{
@@ -606,16 +606,16 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 				key.SetPage(Period);
 				key.SetListing(Profile);
 				key.SetIsAdHoc(IsAdHoc);
-				key.SetSelection(ActiveSelection3);
+				key.SetEntry(ActiveSelection3);
 				OpenEntryKeys.Remove(key);
 				DelegateBridge.ConvertChannelRequestToKeyedTextEntry(new ChannelRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), ActiveSelection3.GetId()));
 			}
 		}
-		else if (viewMode == ViewMode.Breakdown)
+		else if (viewMode == ViewMode.Summary)
 		{
 			switch (Status)
 			{
-				case BudgetPeriod.PageTotal:
+				case BudgetPeriod.BatchAlt:
 					BatchKey2 pageTotalKey = new BatchKey2();
 					pageTotalKey.SetPage(Period);
 					pageTotalKey.SetIsAdHoc(IsAdHoc);
@@ -624,7 +624,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 					OpenKeysC.Remove(pageTotalKey);
 					break;
 				
-				case BudgetPeriod.ListingTotal:
+				case BudgetPeriod.LedgerAlt:
 					CacheKey listingTotalKey = new CacheKey();
 					listingTotalKey.SetKey(Profile);
 					listingTotalKey.SetPartial(IsAdHoc);
@@ -633,7 +633,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 					OpenKeysD.Remove(listingTotalKey);
 					break;
 				
-				case BudgetPeriod.Page:
+				case BudgetPeriod.Batch:
 					BatchKey2 pageKey = new BatchKey2();
 					pageKey.SetPage(Period);
 					pageKey.SetMonth(month);
@@ -642,7 +642,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 					OpenKeysA.Remove(pageKey);
 					break;
 				
-				case BudgetPeriod.Listing:
+				case BudgetPeriod.Ledger:
 					CacheKey listingKey = new CacheKey();
 					listingKey.SetKey(Profile);
 					listingKey.SetPartial(IsAdHoc);
@@ -693,12 +693,12 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 			return;
 		}
 		
-		if (viewMode != ViewMode.Summary && viewMode != ViewMode.Breakdown)
+		if (viewMode != ViewMode.Period && viewMode != ViewMode.Summary)
 		{
 			return;
 		}
 		
-		if (viewMode == ViewMode.Breakdown && Status != BudgetPeriod.Page && Status != BudgetPeriod.Listing)
+		if (viewMode == ViewMode.Summary && Status != BudgetPeriod.Batch && Status != BudgetPeriod.Ledger)
 		{
 			return;
 		}
@@ -734,7 +734,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 		request.SetTitle(detailTitle);
 		request.SetMonth(detailMonth);
 		request.SetYear(detailYear);
-		request.SetIsNew(false);
+		request.SetIsCorrection(false);
 		request.SetIsAdHoc(adHoc);
 		
 		BudgetForm form = OpenOrActivate(request, true);
@@ -881,7 +881,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 		
 		int columnNumber = (int) column.Tag;
 		
-		QuickDate.GetCalendar().SetColumn(columnNumber);
+		QuickDate.GetCalendar().SetSelectedDay(columnNumber);
 		QuickMenu.Show(SideToolbar.PointToScreen(new System.Drawing.Point(ToggleButton.Bounds.X, ToggleButton.Bounds.Y + ToggleButton.Bounds.Height + 2)));
 	}
 	

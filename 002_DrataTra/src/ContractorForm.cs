@@ -850,7 +850,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         if (AppContext.GetSession().IsSuperUser())
             return true;
 
-        if (AppContext.GetSession().CanCreateContractors())
+        if (AppContext.GetSession().CanEditContractors())
             return true;
 
         return false;
@@ -864,7 +864,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         if (AppContext.GetSession().IsSuperUser())
             return true;
 
-        if (AppContext.GetSession().CanCopyContractors())
+        if (AppContext.GetSession().CanEditContractors())
             return true;
 
         return false;
@@ -888,7 +888,7 @@ internal sealed class ContractorForm : CatalogPickerForm
             AppContext.ShowError(task.GetDescription());
             return -1;
         }
-        return task.GetResult().GetValue();
+        return task.GetResult();
     }
 
     /// <summary>
@@ -904,7 +904,7 @@ internal sealed class ContractorForm : CatalogPickerForm
             AppContext.ShowError(task.GetDescription());
             return -1;
         }
-        return task.GetAmount().GetValue();
+        return task.GetAmount().GetKey();
     }
 
     private static CatalogPickerForm MakeForm2(FormMode mode)

@@ -23,7 +23,7 @@ public sealed partial class EntryForm: Form
 		if (docType == null) return null;
 		
 		// Read the configuration
-		ExtendedRecord conf = DelegateBridge.LoadSettings(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), docType.GetId()));
+		ExtendedRecord conf = DelegateBridge.ConvertVersionedRecordToExtendedRecordAlt(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), docType.GetId()));
 		if (conf.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(conf.GetDescription());
@@ -157,6 +157,17 @@ public sealed partial class EntryForm: Form
 		}
 		
 		// Parse document
+		return ParseEntries(reader, conf.GetData(), columns, count);
+	}
+
+	/// <summary>Parses the text of an entry file with the configured columns.</summary>
+	/// <param name="reader">The whole file.</param>
+	/// <param name="options">The import profile: delimiter and header lines.</param>
+	/// <param name="columns">The configured columns, applied in order to each line.</param>
+	/// <param name="count">The number of fields every line must have at least.</param>
+	/// <returns>The read entries, or <c>null</c> on error (which is shown).</returns>
+	internal static List<OrderLine> ParseEntries(string reader, DetailRecord options, List<ColumnImporter> columns, int count)
+	{
 		List<OrderLine> list = new List<OrderLine>();
 		using (StringReader sr = new StringReader(reader))
 		using (Microsoft.VisualBasic.FileIO.TextFieldParser p = new Microsoft.VisualBasic.FileIO.TextFieldParser(sr))
@@ -164,7 +175,7 @@ public sealed partial class EntryForm: Form
 			p.TextFieldType = Microsoft.VisualBasic.FileIO.FieldType.Delimited;
 			// The delimiter comes from the same stored setting the export writes between fields,
 			// so an exported file can be read back with the same layout.
-			p.SetDelimiters(new string[] { conf.GetData().GetOwner() });
+			p.SetDelimiters(new string[] { options.GetOwner() });
 			// Quoted fields are allowed because the export wraps every field in double quotes.
 			p.HasFieldsEnclosedInQuotes = true;
 			p.TrimWhiteSpace = true;
@@ -182,7 +193,7 @@ public sealed partial class EntryForm: Form
 					// numbered below the configured weight are skipped as header lines. For
 					// example, a weight of 3 skips the first two records, and a weight of 0 or 1
 					// skips none.
-					if (lineNumber >= conf.GetData().GetWeight())
+					if (lineNumber >= options.GetWeight())
 					{
 						// A short line stops the whole import; no partial list is returned.
 						if (fields.Length < count)
@@ -325,7 +336,7 @@ public sealed partial class EntryForm: Form
 		if (docType == null) return;
 		
 		// Read the configuration
-		ExtendedRecord conf = DelegateBridge.LoadSettings(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), docType.GetId()));
+		ExtendedRecord conf = DelegateBridge.ConvertVersionedRecordToExtendedRecordAlt(new VersionedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), docType.GetId()));
 		if (conf.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(conf.GetDescription());
@@ -441,21 +452,21 @@ public sealed partial class EntryForm: Form
 		
 		// Insert a row
 		row = changeTable.NewRow();
-		row[ResourceStore.ResolveString(-415504601)] = ii.GetVersion();
-		row[ResourceStore.ResolveString(-415504440)] = ii.GetTitle();
-		row[ResourceStore.ResolveString(-415504861)] = ii.GetReference();
-		row[ResourceStore.ResolveString(-415504693)] = ii.GetStatus();
-		int? limit = ii.GetLimit();
+		row[ResourceStore.ResolveString(-415504601)] = ii.GetCategoryId();
+		row[ResourceStore.ResolveString(-415504440)] = ii.GetCategoryName();
+		row[ResourceStore.ResolveString(-415504861)] = ii.GetName();
+		row[ResourceStore.ResolveString(-415504693)] = ii.GetSummary();
+		int? limit = ii.GetContractorId();
 		row[ResourceStore.ResolveString(-415504429)] = limit.HasValue ? limit.GetValueOrDefault() : -1;
-		row[ResourceStore.ResolveString(-415504397)] = ii.GetName();
-		row[ResourceStore.ResolveString(-415504656)] = ii.GetAmount();
-		row[ResourceStore.ResolveString(-415504657)] = ii.GetBalance();
-		row[ResourceStore.ResolveString(-415504769)] = ii.GetCount();
-		row[ResourceStore.ResolveString(-415504868)] = ii.GetKind();
-		int? groupId = ii.GetGroupId();
+		row[ResourceStore.ResolveString(-415504397)] = ii.GetContractorName();
+		row[ResourceStore.ResolveString(-415504656)] = ii.GetUnitPrice();
+		row[ResourceStore.ResolveString(-415504657)] = ii.GetQuantity();
+		row[ResourceStore.ResolveString(-415504769)] = ii.GetPayerId();
+		row[ResourceStore.ResolveString(-415504868)] = ii.GetPayerName();
+		int? groupId = ii.GetProjectId();
 		row[ResourceStore.ResolveString(-415504467)] = groupId.HasValue ? groupId.GetValueOrDefault() : -1;
-		row[ResourceStore.ResolveString(-415504462)] = ii.GetKey();
-		row[ResourceStore.ResolveString(-415593741)] = ii.GetLabel();
+		row[ResourceStore.ResolveString(-415504462)] = ii.GetProjectName();
+		row[ResourceStore.ResolveString(-415593741)] = ii.GetNote();
 		changeTable.Rows.Add(row);
 		markDirty();
 		
@@ -545,11 +556,11 @@ public sealed partial class EntryForm: Form
 		{
 			// With a parent selected, only that parent's plan is loaded. The year and month always
 			// fit in short and byte.
-			model = DelegateBridge.ConvertIndexedRecordToDataModel(new IndexedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short) d.Value.Year, (byte) d.Value.Month, currentParent.Context.GetId(), false));
+			model = DelegateBridge.ConvertIndexedRecordToDataModel(new IndexedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short) d.Value.Year, (byte) d.Value.Month, currentParent.Context.GetNumber(), false));
 		}
 		else
 		{
-			model = DelegateBridge.LoadData(new PrioritizedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short) d.Value.Year, (byte) d.Value.Month, false, false));
+			model = DelegateBridge.ConvertPrioritizedRecordToDataModel(new PrioritizedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short) d.Value.Year, (byte) d.Value.Month, false, false));
 		}
 		if (model.GetMode() != ResultCode.Success) { AppContext.ShowError(model.GetDescription()); return; }
 		
@@ -582,7 +593,7 @@ public sealed partial class EntryForm: Form
 					{
 						// With a parent selected, only items whose width matches the parent's id
 						// are copied.
-						if (currentParent == null || currentParent.Context.GetId() == product.GetWidth())
+						if (currentParent == null || currentParent.Context.GetNumber() == product.GetWidth())
 						{
 							OrderLine line = new OrderLine();
 							line.Account = new ItemDetails(entry.GetCount(), entry.GetKind(), null, null, null, null, false, null, null, null, null, true);

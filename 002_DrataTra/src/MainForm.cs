@@ -42,6 +42,9 @@ public partial class MainForm : Form
         this.AddMenuEntry(this.fileMenu, "Exit", this.Close);
         this.AddMenuEntry(this.serviceMenu, "Settings", TortaRo.Presentation.SettingsDialog.ShowSettings);
         this.AddMenuEntry(this.serviceMenu, "Licence", delegate { ActivationForm.PromptActivation(); });
+        this.AddEntriesMenuEntries();
+        this.AddBudgetMenuEntries();
+        this.AddCatalogsMenuEntries();
         this.AddReportsMenuEntries();
         this.MainMenuStrip = this.menu;
         this.Controls.Add(this.menu);
@@ -50,9 +53,6 @@ public partial class MainForm : Form
         this.ClientSize = new Size(1024, 700);
         this.StartPosition = FormStartPosition.CenterScreen;
     }
-
-    // Implemented in MainForm.Reports.cs.
-    partial void AddReportsMenuEntries();
 
     /// <summary>
     /// Adds an entry that runs the given action to one of the main menus.
