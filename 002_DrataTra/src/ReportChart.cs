@@ -1,36 +1,43 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
+using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 
 /// <summary>
-/// Small pie chart of the cash-flow dashboard: the incoming or outgoing amounts of the entries
-/// whose date falls in a day range, summed per entry title.
+/// Small pie chart of the cash-flow dashboard under a caption: the incoming or outgoing amounts of
+/// the entries whose date falls in a day range, summed per entry title.
 /// </summary>
-public sealed class ReportChart : Chart
+public sealed class ReportChart : UserControl
 {
-    private readonly ChartArea area;
+    private readonly Label captionLabel;
+    private readonly Chart chart;
     private readonly Series series;
-    private readonly Title title;
 
     public ReportChart()
     {
-        this.area = this.ChartAreas.Add("area");
-        this.series = this.Series.Add("series");
+        this.captionLabel = new Label();
+        this.captionLabel.Dock = DockStyle.Top;
+        this.captionLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+        this.chart = new Chart();
+        this.chart.Dock = DockStyle.Fill;
+        ChartArea area = new ChartArea();
+        area.Name = "area";
+        this.chart.ChartAreas.Add(area);
+        this.chart.Legends.Add("legend");
+        this.series = this.chart.Series.Add("series");
         this.series.ChartType = SeriesChartType.Pie;
-        this.series.ChartArea = this.area.Name;
-        this.series.IsValueShownAsLabel = true;
-        this.title = this.Titles.Add(string.Empty);
-        this.BackColor = SystemColors.Control;
-        this.area.BackColor = SystemColors.Control;
+        this.series.ChartArea = area.Name;
+        this.series.Legend = "legend";
+        this.Controls.Add(this.chart);
+        this.Controls.Add(this.captionLabel);
     }
 
     /// <summary>
-    /// Sets the text shown above the chart until the first ShowSummaries.
+    /// Sets the caption shown above the chart.
     /// </summary>
     public void SetCaption(string caption)
     {
-        this.title.Text = caption;
+        this.captionLabel.Text = caption;
     }
 
     /// <summary>
@@ -39,38 +46,39 @@ public sealed class ReportChart : Chart
     /// </summary>
     public void ShowSummaries(string caption, RecordSummary[] summaries, DateTime from, DateTime to, bool incoming)
     {
-        this.title.Text = caption;
+        this.captionLabel.Text = caption;
         this.series.Points.Clear();
-        if (summaries == null)
+        if (summaries != null)
         {
-            return;
-        }
-        Dictionary<string, decimal> totals = new Dictionary<string, decimal>();
-        List<string> order = new List<string>();
-        foreach (RecordSummary summary in summaries)
-        {
-            if (summary == null || summary.GetCreated().Date < from.Date || summary.GetCreated().Date > to.Date)
+            Dictionary<string, decimal> totals = new Dictionary<string, decimal>();
+            List<string> order = new List<string>();
+            foreach (RecordSummary summary in summaries)
             {
-                continue;
+                if (summary == null || summary.GetCreated().Date < from.Date || summary.GetCreated().Date > to.Date)
+                {
+                    continue;
+                }
+                decimal amount = summary.GetAmount();
+                if (incoming ? amount <= 0 : amount >= 0)
+                {
+                    continue;
+                }
+                string key = summary.GetTitle() ?? string.Empty;
+                if (!totals.ContainsKey(key))
+                {
+                    totals[key] = 0;
+                    order.Add(key);
+                }
+                totals[key] += Math.Abs(amount);
             }
-            decimal amount = summary.GetAmount();
-            if (incoming ? amount <= 0 : amount >= 0)
+            for (int i = 0; i < order.Count; i++)
             {
-                continue;
+                DataPoint point = new DataPoint(i, (double)totals[order[i]]);
+                point.LegendText = order[i];
+                point.ToolTip = order[i];
+                this.series.Points.Add(point);
             }
-            string key = summary.GetTitle() ?? string.Empty;
-            if (!totals.ContainsKey(key))
-            {
-                totals[key] = 0;
-                order.Add(key);
-            }
-            totals[key] += Math.Abs(amount);
         }
-        foreach (string key in order)
-        {
-            int index = this.series.Points.AddY((double)totals[key]);
-            this.series.Points[index].LegendText = key;
-            this.series.Points[index].ToolTip = key;
-        }
+        this.chart.Invalidate();
     }
 }
