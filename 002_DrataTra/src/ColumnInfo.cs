@@ -2,33 +2,14 @@ using System;
 using System.IO;
 
 /// <summary>
-/// Record carried inside the messages.
+/// A period block of a report: its id (the order the report's columns refer to), its name and
+/// the stored value of its period type.
 /// </summary>
 public sealed class ColumnInfo
 {
-    internal int kind;
-    internal string name;
-    internal int order;
-    internal TortaRo.Common.PeriodType periodType;
-    internal int periodTypeValue;
-    internal int id;
-    internal object uijValue;
-    internal object uinValue;
-    internal int uiiValue;
-    internal int editorKind;
-    internal string title;
-    internal int Kind;
-    internal string SQL;
-    internal int CodeFieldIdx;
     internal int Id;
     internal string Name;
-    internal int Width;
-    internal int FieldId;
-    internal string Value;
-    internal int Type;
-    internal int iPayDirectionID;
-    internal string strPayDirectionCode;
-    internal int iAllMoney;
+    internal int PeriodTypeValue;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -40,19 +21,19 @@ public sealed class ColumnInfo
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ColumnInfo(int kind, string name, int order)
+    public ColumnInfo(int id, string name, int periodTypeValue)
     {
-        this.kind = kind;
-        this.name = name;
-        this.order = order;
+        this.Id = id;
+        this.Name = name;
+        this.PeriodTypeValue = periodTypeValue;
     }
 
     /// <summary>
-    /// Returns the kind.
+    /// Returns the stored period type value.
     /// </summary>
     public int GetKind()
     {
-        return this.kind;
+        return this.PeriodTypeValue;
     }
 
     /// <summary>
@@ -60,15 +41,15 @@ public sealed class ColumnInfo
     /// </summary>
     public string GetName()
     {
-        return this.name;
+        return this.Name;
     }
 
     /// <summary>
-    /// Returns the order.
+    /// Returns the id, by which the report's columns refer to the block.
     /// </summary>
     public int GetOrder()
     {
-        return this.order;
+        return this.Id;
     }
 
     /// <summary>
@@ -76,7 +57,7 @@ public sealed class ColumnInfo
     /// </summary>
     public TortaRo.Common.PeriodType GetPeriodType()
     {
-        return this.periodType;
+        return (TortaRo.Common.PeriodType)this.PeriodTypeValue;
     }
 
     /// <summary>
@@ -84,7 +65,7 @@ public sealed class ColumnInfo
     /// </summary>
     public int GetPeriodTypeValue()
     {
-        return this.periodTypeValue;
+        return this.PeriodTypeValue;
     }
 
     /// <summary>
@@ -92,47 +73,47 @@ public sealed class ColumnInfo
     /// </summary>
     public int GetId()
     {
-        return this.id;
+        return this.Id;
     }
 
     /// <summary>
-    /// Returns the uij value.
+    /// Returns the name as a grid cell value.
     /// </summary>
     public object uij()
     {
-        return this.uijValue;
+        return this.Name;
     }
 
     /// <summary>
-    /// Returns the uin value.
+    /// Returns the period type as a grid cell value.
     /// </summary>
     public object uin()
     {
-        return this.uinValue;
+        return this.GetPeriodType();
     }
 
     /// <summary>
-    /// Returns the uii value.
+    /// Returns the id.
     /// </summary>
     public int uii()
     {
-        return this.uiiValue;
+        return this.Id;
     }
 
     /// <summary>
-    /// Returns the editor kind.
+    /// Returns the period type value, which picks the period editor.
     /// </summary>
     public int GetEditorKind()
     {
-        return this.editorKind;
+        return this.PeriodTypeValue;
     }
 
     /// <summary>
-    /// Returns the title.
+    /// Returns the name.
     /// </summary>
     public string GetTitle()
     {
-        return this.title;
+        return this.Name;
     }
 
     /// <summary>
@@ -140,29 +121,9 @@ public sealed class ColumnInfo
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.kind);
-        BinaryFieldIO.WriteString(writer, this.name);
-        writer.Write(this.order);
-        writer.Write((int)this.periodType);
-        writer.Write(this.periodTypeValue);
-        writer.Write(this.id);
-        // this.uijValue cannot be written: no writer for object
-        // this.uinValue cannot be written: no writer for object
-        writer.Write(this.uiiValue);
-        writer.Write(this.editorKind);
-        BinaryFieldIO.WriteString(writer, this.title);
-        writer.Write(this.Kind);
-        BinaryFieldIO.WriteString(writer, this.SQL);
-        writer.Write(this.CodeFieldIdx);
         writer.Write(this.Id);
         BinaryFieldIO.WriteString(writer, this.Name);
-        writer.Write(this.Width);
-        writer.Write(this.FieldId);
-        BinaryFieldIO.WriteString(writer, this.Value);
-        writer.Write(this.Type);
-        writer.Write(this.iPayDirectionID);
-        BinaryFieldIO.WriteString(writer, this.strPayDirectionCode);
-        writer.Write(this.iAllMoney);
+        writer.Write(this.PeriodTypeValue);
     }
 
     /// <summary>
@@ -171,29 +132,9 @@ public sealed class ColumnInfo
     public static ColumnInfo ReadFrom(BinaryReader reader)
     {
         ColumnInfo result = new ColumnInfo();
-        result.kind = reader.ReadInt32();
-        result.name = BinaryFieldIO.ReadString(reader);
-        result.order = reader.ReadInt32();
-        result.periodType = (TortaRo.Common.PeriodType)reader.ReadInt32();
-        result.periodTypeValue = reader.ReadInt32();
-        result.id = reader.ReadInt32();
-        // result.uijValue cannot be read: no reader for object
-        // result.uinValue cannot be read: no reader for object
-        result.uiiValue = reader.ReadInt32();
-        result.editorKind = reader.ReadInt32();
-        result.title = BinaryFieldIO.ReadString(reader);
-        result.Kind = reader.ReadInt32();
-        result.SQL = BinaryFieldIO.ReadString(reader);
-        result.CodeFieldIdx = reader.ReadInt32();
         result.Id = reader.ReadInt32();
         result.Name = BinaryFieldIO.ReadString(reader);
-        result.Width = reader.ReadInt32();
-        result.FieldId = reader.ReadInt32();
-        result.Value = BinaryFieldIO.ReadString(reader);
-        result.Type = reader.ReadInt32();
-        result.iPayDirectionID = reader.ReadInt32();
-        result.strPayDirectionCode = BinaryFieldIO.ReadString(reader);
-        result.iAllMoney = reader.ReadInt32();
+        result.PeriodTypeValue = reader.ReadInt32();
         return result;
     }
 

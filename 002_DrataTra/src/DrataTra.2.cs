@@ -151,16 +151,16 @@ public sealed class ReportSnapshot : BinaryPayload2 {
                         w.Write((byte)0);
                     } else {
                         w.Write((byte)1);
-                        w.Write(Report.Blocks[i].Kind);
-                        if (Report.Blocks[i].SQL == null) {
+                        w.Write(Report.Blocks[i].Id);
+                        if (Report.Blocks[i].Name == null) {
                             w.Write((byte)0);
                         } else {
                             w.Write((byte)1);
-                            w.Write(Report.Blocks[i].SQL);
+                            w.Write(Report.Blocks[i].Name);
                         }
                         // CodeFieldIdx is written whether or not SQL is present, so its position
                         // never depends on that flag.
-                        w.Write(Report.Blocks[i].CodeFieldIdx);
+                        w.Write(Report.Blocks[i].PeriodTypeValue);
                     }
                 }
             }
@@ -506,13 +506,13 @@ public sealed class ReportSnapshot : BinaryPayload2 {
                         Report.Blocks[ii2] = null;
                     } else {
                         Report.Blocks[ii2] = new ColumnInfo();
-                        Report.Blocks[ii2].Kind = r.ReadInt32();
+                        Report.Blocks[ii2].Id = r.ReadInt32();
                         if (r.ReadByte() == 0) {
-                            Report.Blocks[ii2].SQL = null;
+                            Report.Blocks[ii2].Name = null;
                         } else {
-                            Report.Blocks[ii2].SQL = r.ReadString();
+                            Report.Blocks[ii2].Name = r.ReadString();
                         }
-                        Report.Blocks[ii2].CodeFieldIdx = r.ReadInt32();
+                        Report.Blocks[ii2].PeriodTypeValue = r.ReadInt32();
                     }
                 }
             }

@@ -167,19 +167,19 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
                     else
                     {
                         writer.Write((byte)1);
-                        writer.Write(Layout.Blocks[i].FieldId);
+                        writer.Write(Layout.Blocks[i].Id);
 
-                        if (Layout.Blocks[i].Value == null)
+                        if (Layout.Blocks[i].Name == null)
                             writer.Write((byte)0);
                         else
                         {
                             writer.Write((byte)1);
-                            writer.Write(Layout.Blocks[i].Value);
+                            writer.Write(Layout.Blocks[i].Name);
                         }
 
                         // Type is written after the optional Value, so the reader must resolve the
                         // Value marker before it reads Type.
-                        writer.Write(Layout.Blocks[i].Type);
+                        writer.Write(Layout.Blocks[i].PeriodTypeValue);
                     }
                 }
             }
@@ -511,14 +511,14 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
                     else
                     {
                         Layout.Blocks[i] = new ColumnInfo();
-                        Layout.Blocks[i].FieldId = reader.ReadInt32();
+                        Layout.Blocks[i].Id = reader.ReadInt32();
 
                         if (reader.ReadByte() == 0)
-                            Layout.Blocks[i].Value = null;
+                            Layout.Blocks[i].Name = null;
                         else
-                            Layout.Blocks[i].Value = reader.ReadString();
+                            Layout.Blocks[i].Name = reader.ReadString();
 
-                        Layout.Blocks[i].Type = reader.ReadInt32();
+                        Layout.Blocks[i].PeriodTypeValue = reader.ReadInt32();
                     }
                 }
             }

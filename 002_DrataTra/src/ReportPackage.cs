@@ -639,7 +639,7 @@ public sealed class ReportPackage : ItemBase
                     writer.Write((byte)1);
                     writer.Write(block.Id);
                     WriteString(writer, block.Name);
-                    writer.Write(block.Width);
+                    writer.Write(block.PeriodTypeValue);
                 }
             }
         }
@@ -744,7 +744,7 @@ public sealed class ReportPackage : ItemBase
                     ColumnInfo block = new ColumnInfo();
                     block.Id = reader.ReadInt32();
                     block.Name = ReadString(reader);
-                    block.Width = reader.ReadInt32();
+                    block.PeriodTypeValue = reader.ReadInt32();
                     definition.Blocks[i] = block;
                 }
             }

@@ -77,19 +77,19 @@ public sealed class ReportSegmentation : ItemBase
                 {
                     
                     fw.Write((Byte)1);                       
-                    fw.Write(Groups[i].iPayDirectionID);
+                    fw.Write(Groups[i].Id);
                     // Strings get their own presence byte because BinaryWriter.Write(string)
                     // throws on null.
-                    if (Groups[i].strPayDirectionCode == null)
+                    if (Groups[i].Name == null)
                     {
                         fw.Write((Byte)0);
                     }
                     else
                     {                           
                         fw.Write((Byte)1);                            
-                        fw.Write(Groups[i].strPayDirectionCode);
+                        fw.Write(Groups[i].Name);
                     }                       
-                    fw.Write(Groups[i].iAllMoney);
+                    fw.Write(Groups[i].PeriodTypeValue);
                 }
             }
         }
@@ -182,16 +182,16 @@ public sealed class ReportSegmentation : ItemBase
                 else
                 {
                     Groups[i] = new ColumnInfo();                        
-                    Groups[i].iPayDirectionID = fr.ReadInt32();                        
+                    Groups[i].Id = fr.ReadInt32();                        
                     if (fr.ReadByte() == 0)
                     {
-                        Groups[i].strPayDirectionCode = null;
+                        Groups[i].Name = null;
                     }
                     else
                     {
-                        Groups[i].strPayDirectionCode = fr.ReadString();
+                        Groups[i].Name = fr.ReadString();
                     }                        
-                    Groups[i].iAllMoney = fr.ReadInt32();
+                    Groups[i].PeriodTypeValue = fr.ReadInt32();
                 }
             }
         }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -15,6 +17,155 @@ namespace DrataTra.Tests
     public class ReportsTests
     {
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+        private const int UserId = 41;
+        private static readonly byte[] Token = new byte[] { 4, 1, 5, 9, 2 };
+
+        /// <summary>
+        /// Local mode as MainForm.Shell sets it up on a new database file, with a logged-in
+        /// administrator in AppContext and registered in RecordService as login leaves it.
+        /// </summary>
+        private static void StartLocalSession()
+        {
+            DbHelper helper = new DbHelper();
+            helper.SetConnectionString("Data Source=" + Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
+            DelegateBridge.SetDelay(helper, 5, TimeSpan.FromMinutes(1));
+            object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            object facade = typeof(NetworkFacade).GetField("theDriver", Private).GetValue(network);
+            object query = typeof(ServiceFacade).GetField("queryFacade", Private).GetValue(facade);
+            RecordService service = (RecordService)typeof(QueryFacade).GetField("service", Private).GetValue(query);
+
+            Account account = new Account();
+            account.id = UserId;
+            account.login = "reports";
+            account.administrator = true;
+            account.ownerId = Token;
+            RecordService.UserSession session = new RecordService.UserSession(account);
+            session.SetSendBuffer(new byte[64]);
+            session.SetReceiveBuffer(Token);
+            session.SetAuthenticated(true);
+            session.SetState(RecordService.SessionState.In);
+            ConcurrentDictionary<int, RecordService.UserSession> sessions = (ConcurrentDictionary<int, RecordService.UserSession>)typeof(RecordService).GetField("sessionsById", Private).GetValue(service);
+            sessions[UserId] = session;
+            AppContext.SetSession(account);
+        }
+
+        /// <summary>
+        /// Runs the action while a timer closes each modal window it opens except the wait dialog,
+        /// and returns the texts of those windows (a message box keeps its text in a field).
+        /// </summary>
+        private static List<string> RunClosingDialogs(Action action)
+        {
+            List<string> shown = new List<string>();
+            RunAnswering(action, form =>
+            {
+                if (form is BusyForm)
+                {
+                    return false;
+                }
+                List<string> texts = new List<string>();
+                texts.Add(form.Text);
+                for (Type type = form.GetType(); type != typeof(Form); type = type.BaseType)
+                {
+                    foreach (FieldInfo field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                    {
+                        if (field.FieldType == typeof(string) && field.GetValue(form) != null)
+                        {
+                            texts.Add((string)field.GetValue(form));
+                        }
+                    }
+                }
+                shown.Add(string.Join("\n", texts));
+                form.DialogResult = DialogResult.Cancel;
+                form.Close();
+                return true;
+            });
+            return shown;
+        }
+
+        [Fact]
+        public void ReportAndAccessScreensLoadThroughRecordServiceAndShowTheDatabaseError()
+        {
+            StartLocalSession();
+            TableDefinition profiles = DelegateBridge.ConvertFlaggedRecord2ToTableDefinitionAlt(new FlaggedRecord2(UserId, Token));
+            Assert.Equal(ResultCode.DBAccessError, profiles.GetMode());
+
+            bool picked = true;
+            List<string> shown = RunClosingDialogs(() => ReportPicker.PickProfile(null, null, out picked, null));
+            Assert.False(picked);
+            Assert.Single(shown);
+            Assert.Contains(profiles.GetDescription(), shown[0]);
+
+            ReportPackage package = DelegateBridge.ConvertAccessCheckRequestToReportPackage(new AccessCheckRequest(UserId, Token, 3, true, true));
+            Assert.Equal(ResultCode.DBAccessError, package.GetMode());
+            bool opened = true;
+            shown = RunClosingDialogs(() => opened = ReportEditorForm.ShowNewReport(3));
+            Assert.False(opened);
+            Assert.Single(shown);
+            Assert.Contains(package.GetDescription(), shown[0]);
+
+            int createdId = 0;
+            shown = RunClosingDialogs(() => opened = ShareDialog.ShowCreateDialog(out createdId));
+            Assert.False(opened);
+            Assert.Equal(-1, createdId);
+            Assert.Single(shown);
+            Assert.Contains(profiles.GetDescription().Split(' ')[0], shown[0]);
+        }
+
+        [Fact]
+        public void ContentEditDialogRefusesTwoDifferentPasswordsAndReturnsTheHashOfAConfirmedOne()
+        {
+            bool refused = false;
+            byte[] hash = null;
+            HashSet<Form> typed = new HashSet<Form>();
+            RunAnswering(() => hash = ContentEditDialog.Edit("user"), form =>
+            {
+                ContentEditDialog dialog = form as ContentEditDialog;
+                if (dialog == null)
+                {
+                    // The confirmation asked after the passwords match.
+                    form.DialogResult = DialogResult.Yes;
+                    form.Close();
+                    return true;
+                }
+                if (typed.Contains(dialog))
+                {
+                    return false;
+                }
+                typed.Add(dialog);
+                PasswordConfirmBox box = (PasswordConfirmBox)typeof(ContentEditDialog).GetField("passwordBox", Private).GetValue(dialog);
+                Button import = (Button)typeof(ContentEditDialog).GetField("importButton", Private).GetValue(dialog);
+                TextBox password = (TextBox)typeof(PasswordConfirmBox).GetField("passwordTextBox", Private).GetValue(box);
+                TextBox confirm = (TextBox)typeof(PasswordConfirmBox).GetField("confirmTextBox", Private).GetValue(box);
+                password.Text = "secret";
+                confirm.Text = "secreT";
+                import.PerformClick();
+                refused = dialog.Visible && dialog.DialogResult == DialogResult.None;
+                confirm.Text = "secret";
+                import.PerformClick();
+                return false;
+            });
+            Assert.True(refused);
+            using (System.Security.Cryptography.SHA1Managed sha = new System.Security.Cryptography.SHA1Managed())
+            {
+                Assert.Equal(sha.ComputeHash(System.Text.Encoding.Unicode.GetBytes("secret")), hash);
+            }
+        }
+
+        [Fact]
+        public void ShareDialogForANewEntryRefusesToSaveWithoutAName()
+        {
+            ConstructorInfo constructor = typeof(ShareDialog).GetConstructors(Private).Single(c => c.GetParameters().Length == 4);
+            TableDefinition4 listings = new TableDefinition4(ResultCode.Success, null, new Listing[0], new GroupNode[0]);
+            TableDefinition profiles = new TableDefinition(ResultCode.Success, null, new ProfileEntry[0], new FolderNode[0]);
+            using (ShareDialog dialog = (ShareDialog)constructor.Invoke(new object[] { null, EditMode.Create, listings, profiles }))
+            {
+                bool saved = true;
+                List<string> shown = RunClosingDialogs(() => saved = (bool)typeof(ShareDialog).GetMethod("SaveChanges", Private).Invoke(dialog, null));
+                Assert.False(saved);
+                Assert.Single(shown);
+                Assert.Contains(UiText.NameRequired(), shown[0]);
+            }
+        }
 
         [Fact]
         public void ReportColumnInfoChecksSegmentationColumnTypeAndPeriod()
