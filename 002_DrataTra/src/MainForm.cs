@@ -45,6 +45,7 @@ public partial class MainForm : Form
         this.AddEntriesMenuEntries();
         this.AddBudgetMenuEntries();
         this.AddCatalogsMenuEntries();
+        this.AddReportsMenuEntries();
         this.MainMenuStrip = this.menu;
         this.Controls.Add(this.menu);
         this.IsMdiContainer = true;
