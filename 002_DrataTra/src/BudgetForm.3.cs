@@ -618,7 +618,7 @@ public sealed partial class BudgetForm : Form
 			}
 			else
 			{
-				System.Globalization.CultureInfo culture = new System.Globalization.CultureInfo(UiText.CultureName());
+				System.Globalization.CultureInfo culture = new System.Globalization.CultureInfo(UiText.GetCultureName());
 
 				int monthIndex = 0;
 				// MonthNames has 13 entries and the last is empty, so blank names are skipped.

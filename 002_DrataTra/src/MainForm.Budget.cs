@@ -5,7 +5,7 @@ public partial class MainForm
     /// template group catalogs, and the budget, period, batch, ledger and document windows with
     /// the pickers they start from.
     /// </summary>
-    private void AddBudgetMenuEntries()
+    partial void AddBudgetMenuEntries()
     {
         this.AddMenuEntry(this.catalogsMenu, UiText.GetTemplatesTitle(), BudgetTemplateListForm.ShowOrFocus);
         this.AddMenuEntry(this.catalogsMenu, UiText.GetFmaGroupTitle(), FmaSearchForm.ShowForm);

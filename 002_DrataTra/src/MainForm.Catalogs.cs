@@ -6,7 +6,7 @@ public partial class MainForm
     /// <summary>
     /// Adds one entry to the catalogs menu for each catalog list window that nothing else opens.
     /// </summary>
-    private void AddCatalogsMenuEntries()
+    partial void AddCatalogsMenuEntries()
     {
         this.AddMenuEntry(this.catalogsMenu, UiText.ContractorsTitle(), ContractorForm.ShowForm);
         this.AddMenuEntry(this.catalogsMenu, "Contractor groups", DrataTra.ItemListForm.Show);

@@ -5,7 +5,7 @@ using System;
 /// </summary>
 public partial class MainForm
 {
-    private void AddEntriesMenuEntries()
+    partial void AddEntriesMenuEntries()
     {
         this.AddMenuEntry(this.documentsMenu, "Current payment document", EntryForm.openCurrentDocument);
         this.AddMenuEntry(this.documentsMenu, "Latest payment document", EntryForm.openLatestDocument);

@@ -55,6 +55,17 @@ public partial class MainForm : Form
     }
 
     /// <summary>
+    /// The menu entries of each part of the program, each in the file of its part.
+    /// </summary>
+    partial void AddEntriesMenuEntries();
+
+    partial void AddBudgetMenuEntries();
+
+    partial void AddCatalogsMenuEntries();
+
+    partial void AddReportsMenuEntries();
+
+    /// <summary>
     /// Adds an entry that runs the given action to one of the main menus.
     /// </summary>
     private void AddMenuEntry(ToolStripMenuItem parent, string text, Action open)

@@ -152,7 +152,6 @@ internal class UiText {
     public static string CorrespondentAccountProp() { return "CorrespondentAccountProp"; }
     public static string CountHeader() { return "CountHeader"; }
     public static string CreateButton() { return "CreateButton"; }
-    public static string CultureName() { return "CultureName"; }
     public static string DBMaintenance() { return "DBMaintenance"; }
     public static string DataGroup() { return "DataGroup"; }
     public static string DataOption1() { return "DataOption1"; }
@@ -251,7 +250,11 @@ internal class UiText {
     public static string GetCommentHeader() { return "GetCommentHeader"; }
     public static string GetContractorCaption() { return "GetContractorCaption"; }
     public static string GetCopyText() { return "GetCopyText"; }
-    public static string GetCultureName() { return "GetCultureName"; }
+    /// <summary>
+    /// The culture the texts are written for. Its name is hidden with the texts; the stand-in answers the
+    /// invariant culture (""), since callers build a CultureInfo from it.
+    /// </summary>
+    public static string GetCultureName() { return ""; }
     public static string GetDateFormat() { return "GetDateFormat"; }
     public static string GetDateHeader() { return "GetDateHeader"; }
     public static string GetDefaultNumberFormat() { return "GetDefaultNumberFormat"; }
