@@ -2,15 +2,12 @@ using System;
 using System.IO;
 
 /// <summary>
-/// Reply message: its own fields, then the result code and the description of ItemBase.
+/// Reply message: the table definitions and their category tree, then the result code and the description of ItemBase.
 /// </summary>
 public sealed class NestedGraphRecord : NamedProvider
 {
     internal TableDefinition3[] children;
     internal CategoryNode3[] links;
-    internal TableDefinition3[] tables;
-    internal CategoryNode3[] categoryNodes;
-    internal ColumnSetBase[] items;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -44,28 +41,9 @@ public sealed class NestedGraphRecord : NamedProvider
         return this.links;
     }
 
-    /// <summary>
-    /// Returns the tables.
-    /// </summary>
-    public TableDefinition3[] GetTables()
-    {
-        return this.tables;
-    }
-
-    /// <summary>
-    /// Returns the category nodes.
-    /// </summary>
-    public CategoryNode3[] GetCategoryNodes()
-    {
-        return this.categoryNodes;
-    }
-
-    /// <summary>
-    /// Returns the items.
-    /// </summary>
     public override ColumnSetBase[] GetItems()
     {
-        return this.items;
+        return this.links;
     }
 
     public override ViewMode2 Cardinality
@@ -79,72 +57,93 @@ public sealed class NestedGraphRecord : NamedProvider
     }
 
     /// <summary>
-    /// Writes the fields, then the result code and the description; ReadFrom reads them back in this order.
+    /// Writes the items (each with its group as an id), the group ids and the other fields, then the
+    /// result code and the description, then every group reached once; ReadFrom reads them back.
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        if (this.children == null)
+        ObjectRegistry<CategoryNode3> nodes = new ObjectRegistry<CategoryNode3>();
+        writer.Write(this.children == null ? -1 : this.children.Length);
+        if (this.children != null)
         {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.children.Length);
-            foreach (TableDefinition3 item8 in this.children)
+            foreach (TableDefinition3 entry in this.children)
             {
-                // item8 cannot be written: no writer for TableDefinition3
+                writer.Write(entry != null);
+                if (entry != null)
+                {
+                    writer.Write(nodes.GetOrAssignId(entry.columns));
+                    writer.Write(entry.id);
+                    BinaryFieldIO.WriteString(writer, entry.name);
+                    BinaryFieldIO.WriteNullableInt(writer, entry.parentId);
+                    BinaryFieldIO.WriteString(writer, entry.type);
+                    writer.Write(entry.width);
+                    writer.Write(entry.order);
+                    writer.Write(entry.level);
+                    BinaryFieldIO.WriteString(writer, entry.caption);
+                    BinaryFieldIO.WriteString(writer, entry.format);
+                    BinaryFieldIO.WriteString(writer, entry.prefix);
+                    BinaryFieldIO.WriteString(writer, entry.suffix);
+                    BinaryFieldIO.WriteString(writer, entry.alias);
+                    BinaryFieldIO.WriteString(writer, entry.expression);
+                    writer.Write(entry.isHidden);
+                }
             }
         }
-        if (this.links == null)
+        writer.Write(this.links == null ? -1 : this.links.Length);
+        if (this.links != null)
         {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.links.Length);
-            foreach (CategoryNode3 item8 in this.links)
+            foreach (CategoryNode3 group in this.links)
             {
-                // item8 cannot be written: no writer for CategoryNode3
-            }
-        }
-        if (this.tables == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.tables.Length);
-            foreach (TableDefinition3 item8 in this.tables)
-            {
-                // item8 cannot be written: no writer for TableDefinition3
-            }
-        }
-        if (this.categoryNodes == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.categoryNodes.Length);
-            foreach (CategoryNode3 item8 in this.categoryNodes)
-            {
-                // item8 cannot be written: no writer for CategoryNode3
-            }
-        }
-        if (this.items == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.items.Length);
-            foreach (ColumnSetBase item8 in this.items)
-            {
-                // item8 cannot be written: no writer for ColumnSetBase
+                writer.Write(nodes.GetOrAssignId(group));
             }
         }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
+        while (!nodes.HasNoPending())
+        {
+            CategoryNode3 node = nodes.DequeuePending();
+            writer.Write(nodes.GetOrAssignId(node.ParentNode));
+            writer.Write(node.ChildNodes == null ? -1 : node.ChildNodes.Length);
+            if (node.ChildNodes != null)
+            {
+                foreach (CategoryNode3 child in node.ChildNodes)
+                {
+                    writer.Write(nodes.GetOrAssignId(child));
+                }
+            }
+            writer.Write(node.ItemArray == null ? -1 : node.ItemArray.Length);
+            if (node.ItemArray != null)
+            {
+                foreach (TableDefinition3 entry in node.ItemArray)
+                {
+                    writer.Write(entry != null);
+                    if (entry != null)
+                    {
+                        writer.Write(nodes.GetOrAssignId(entry.columns));
+                        writer.Write(entry.id);
+                        BinaryFieldIO.WriteString(writer, entry.name);
+                        BinaryFieldIO.WriteNullableInt(writer, entry.parentId);
+                        BinaryFieldIO.WriteString(writer, entry.type);
+                        writer.Write(entry.width);
+                        writer.Write(entry.order);
+                        writer.Write(entry.level);
+                        BinaryFieldIO.WriteString(writer, entry.caption);
+                        BinaryFieldIO.WriteString(writer, entry.format);
+                        BinaryFieldIO.WriteString(writer, entry.prefix);
+                        BinaryFieldIO.WriteString(writer, entry.suffix);
+                        BinaryFieldIO.WriteString(writer, entry.alias);
+                        BinaryFieldIO.WriteString(writer, entry.expression);
+                        writer.Write(entry.isHidden);
+                    }
+                }
+            }
+            writer.Write(node.Id);
+            BinaryFieldIO.WriteString(writer, node.Name);
+            BinaryFieldIO.WriteNullableInt(writer, node.SequenceNo);
+            BinaryFieldIO.WriteString(writer, node.Title);
+            BinaryFieldIO.WriteString(writer, node.Note);
+            writer.Write(node.IsEnabled);
+        }
     }
 
     /// <summary>
@@ -153,38 +152,90 @@ public sealed class NestedGraphRecord : NamedProvider
     public static NestedGraphRecord ReadFrom(BinaryReader reader)
     {
         NestedGraphRecord result = new NestedGraphRecord();
-        int count38 = reader.ReadInt32();
-        result.children = count38 < 0 ? null : new TableDefinition3[count38];
-        for (int i38 = 0; i38 < count38; i38++)
+        ItemCache<CategoryNode3> cache = new ItemCache<CategoryNode3>();
+        int itemCount = reader.ReadInt32();
+        result.children = itemCount < 0 ? null : new TableDefinition3[itemCount];
+        for (int i = 0; i < itemCount; i++)
         {
-            // result.children[i38] cannot be read: no reader for TableDefinition3
+            if (reader.ReadBoolean())
+            {
+                TableDefinition3 item = new TableDefinition3();
+                item.columns = cache.GetOrCreate(reader.ReadInt32());
+                item.id = reader.ReadInt32();
+                item.name = BinaryFieldIO.ReadString(reader);
+                item.parentId = BinaryFieldIO.ReadNullableInt(reader);
+                item.type = BinaryFieldIO.ReadString(reader);
+                item.width = reader.ReadInt32();
+                item.order = reader.ReadInt32();
+                item.level = reader.ReadInt32();
+                item.caption = BinaryFieldIO.ReadString(reader);
+                item.format = BinaryFieldIO.ReadString(reader);
+                item.prefix = BinaryFieldIO.ReadString(reader);
+                item.suffix = BinaryFieldIO.ReadString(reader);
+                item.alias = BinaryFieldIO.ReadString(reader);
+                item.expression = BinaryFieldIO.ReadString(reader);
+                item.isHidden = reader.ReadBoolean();
+                result.children[i] = item;
+            }
+            else
+            {
+                result.children[i] = null;
+            }
         }
-        int count39 = reader.ReadInt32();
-        result.links = count39 < 0 ? null : new CategoryNode3[count39];
-        for (int i39 = 0; i39 < count39; i39++)
+        int groupCount = reader.ReadInt32();
+        result.links = groupCount < 0 ? null : new CategoryNode3[groupCount];
+        for (int i = 0; i < groupCount; i++)
         {
-            // result.links[i39] cannot be read: no reader for CategoryNode3
-        }
-        int count40 = reader.ReadInt32();
-        result.tables = count40 < 0 ? null : new TableDefinition3[count40];
-        for (int i40 = 0; i40 < count40; i40++)
-        {
-            // result.tables[i40] cannot be read: no reader for TableDefinition3
-        }
-        int count41 = reader.ReadInt32();
-        result.categoryNodes = count41 < 0 ? null : new CategoryNode3[count41];
-        for (int i41 = 0; i41 < count41; i41++)
-        {
-            // result.categoryNodes[i41] cannot be read: no reader for CategoryNode3
-        }
-        int count42 = reader.ReadInt32();
-        result.items = count42 < 0 ? null : new ColumnSetBase[count42];
-        for (int i42 = 0; i42 < count42; i42++)
-        {
-            // result.items[i42] cannot be read: no reader for ColumnSetBase
+            result.links[i] = cache.GetOrCreate(reader.ReadInt32());
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
+        for (int id = 1; id <= cache.GetMaxKey(); id++)
+        {
+            CategoryNode3 node = cache.GetOrCreate(id);
+            node.ParentNode = cache.GetOrCreate(reader.ReadInt32());
+            int childCount = reader.ReadInt32();
+            node.ChildNodes = childCount < 0 ? null : new CategoryNode3[childCount];
+            for (int c = 0; c < childCount; c++)
+            {
+                node.ChildNodes[c] = cache.GetOrCreate(reader.ReadInt32());
+            }
+            int entryCount = reader.ReadInt32();
+            node.ItemArray = entryCount < 0 ? null : new TableDefinition3[entryCount];
+            for (int e = 0; e < entryCount; e++)
+            {
+                if (reader.ReadBoolean())
+                {
+                    TableDefinition3 item = new TableDefinition3();
+                    item.columns = cache.GetOrCreate(reader.ReadInt32());
+                    item.id = reader.ReadInt32();
+                    item.name = BinaryFieldIO.ReadString(reader);
+                    item.parentId = BinaryFieldIO.ReadNullableInt(reader);
+                    item.type = BinaryFieldIO.ReadString(reader);
+                    item.width = reader.ReadInt32();
+                    item.order = reader.ReadInt32();
+                    item.level = reader.ReadInt32();
+                    item.caption = BinaryFieldIO.ReadString(reader);
+                    item.format = BinaryFieldIO.ReadString(reader);
+                    item.prefix = BinaryFieldIO.ReadString(reader);
+                    item.suffix = BinaryFieldIO.ReadString(reader);
+                    item.alias = BinaryFieldIO.ReadString(reader);
+                    item.expression = BinaryFieldIO.ReadString(reader);
+                    item.isHidden = reader.ReadBoolean();
+                    node.ItemArray[e] = item;
+                }
+                else
+                {
+                    node.ItemArray[e] = null;
+                }
+            }
+            node.Id = reader.ReadInt32();
+            node.Name = BinaryFieldIO.ReadString(reader);
+            node.SequenceNo = BinaryFieldIO.ReadNullableInt(reader);
+            node.Title = BinaryFieldIO.ReadString(reader);
+            node.Note = BinaryFieldIO.ReadString(reader);
+            node.IsEnabled = reader.ReadBoolean();
+        }
         return result;
     }
 }

@@ -146,10 +146,10 @@ internal sealed partial class RecordService {
             clearedListingIds = GetIdsToClear(sections.payload.GetListings(), sections.payload.GetGroupNodes(), definition.GetOffsets(), definition.GetIndexes());
         }
         if ((definition.GetActiveRule().IsAllSelected() == false)) {
-            clearedPageIds = GetIdsToClear(sections.details.GetPages(), sections.details.GetCategories(), definition.GetWidths(), definition.GetLengths());
+            clearedPageIds = GetIdsToClear(sections.details.GetColumns(), sections.details.GetRows(), definition.GetWidths(), definition.GetLengths());
         }
         if ((definition.GetFallbackRule().IsAllSelected() == false)) {
-            clearedTableIds = GetIdsToClear(sections.history.GetTables(), sections.history.GetCategoryNodes(), definition.GetFlags(), definition.GetHeights());
+            clearedTableIds = GetIdsToClear(sections.history.GetChildren(), sections.history.GetLinks(), definition.GetFlags(), definition.GetHeights());
         }
         if ((definition.GetOverrideRule().IsAllSelected() == false)) {
             clearedAccountIds = GetIdsToClear(sections.entries.GetAccountChoices(), sections.entries.GetNavigationNodes(), definition.GetOrders(), definition.GetMarks());
@@ -419,8 +419,8 @@ internal sealed partial class RecordService {
         // The array pairs used here match the pairs used earlier when the ids to clear were worked
         // out.
         RecordService.Collector<Listing, GroupNode> listings = this.SplitGroupsAndObjects<Listing, GroupNode>(listingGroups, listingItems, listingsAll, listingOffsets, listingIndexes, listingRights, factTransform, definition.GetDefaultRule().GetRootId(), allSections.payload.GetGroupNodes(), allSections.payload.GetListings());
-        CategoryNode[] pageCategories = sections.details.GetCategories();
-        PageRecord[] pageItems = sections.details.GetPages();
+        CategoryNode[] pageCategories = sections.details.GetRows();
+        PageRecord[] pageItems = sections.details.GetColumns();
         System.Boolean pagesAll = definition.GetActiveRule().IsAllSelected();
         System.Int32[] pageWidths = definition.GetWidths();
         System.Int32[] pageLengths = definition.GetLengths();
@@ -429,9 +429,9 @@ internal sealed partial class RecordService {
         if ((planTransform == null)) {
             planTransform = new System.Func<PageRecord, PageRecord>(CloneBbaRecordAlt);
         }
-        RecordService.Collector<PageRecord, CategoryNode> pages = this.SplitGroupsAndObjects<PageRecord, CategoryNode>(pageCategories, pageItems, pagesAll, pageWidths, pageLengths, pageRights, planTransform, definition.GetActiveRule().GetRootId(), allSections.details.GetCategories(), allSections.details.GetPages());
-        CategoryNode3[] tableCategories = sections.history.GetCategoryNodes();
-        TableDefinition3[] tableItems = sections.history.GetTables();
+        RecordService.Collector<PageRecord, CategoryNode> pages = this.SplitGroupsAndObjects<PageRecord, CategoryNode>(pageCategories, pageItems, pagesAll, pageWidths, pageLengths, pageRights, planTransform, definition.GetActiveRule().GetRootId(), allSections.details.GetRows(), allSections.details.GetColumns());
+        CategoryNode3[] tableCategories = sections.history.GetLinks();
+        TableDefinition3[] tableItems = sections.history.GetChildren();
         System.Boolean tablesAll = definition.GetFallbackRule().IsAllSelected();
         System.Int32[] tableFlags = definition.GetFlags();
         System.Int32[] tableHeights = definition.GetHeights();
@@ -440,7 +440,7 @@ internal sealed partial class RecordService {
         if ((predictionTransform == null)) {
             predictionTransform = new System.Func<TableDefinition3, TableDefinition3>(CloneAwzRecordAlt);
         }
-        RecordService.Collector<TableDefinition3, CategoryNode3> tables = this.SplitGroupsAndObjects<TableDefinition3, CategoryNode3>(tableCategories, tableItems, tablesAll, tableFlags, tableHeights, tableRights, predictionTransform, definition.GetFallbackRule().GetRootId(), allSections.history.GetCategoryNodes(), allSections.history.GetTables());
+        RecordService.Collector<TableDefinition3, CategoryNode3> tables = this.SplitGroupsAndObjects<TableDefinition3, CategoryNode3>(tableCategories, tableItems, tablesAll, tableFlags, tableHeights, tableRights, predictionTransform, definition.GetFallbackRule().GetRootId(), allSections.history.GetLinks(), allSections.history.GetChildren());
         NavigationNode[] accountNodes = sections.entries.GetNavigationNodes();
         AccountChoice[] accountItems = sections.entries.GetAccountChoices();
         System.Boolean accountsAll = definition.GetOverrideRule().IsAllSelected();

@@ -58,6 +58,7 @@ internal sealed class TableDefinition : ItemBase
     /// </summary>
     public void Write(BinaryWriter writer)
     {
+        ObjectRegistry<FolderNode> nodes = new ObjectRegistry<FolderNode>();
         if (this.secondarray == null)
         {
             writer.Write(-1);
@@ -67,7 +68,17 @@ internal sealed class TableDefinition : ItemBase
             writer.Write(this.secondarray.Length);
             foreach (ProfileEntry item8 in this.secondarray)
             {
-                // item8 cannot be written: no writer for ProfileEntry
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(nodes.GetOrAssignId(item8.Profile));
+                    writer.Write(item8.Identifier);
+                    BinaryFieldIO.WriteString(writer, item8.Name);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.Level);
+                    BinaryFieldIO.WriteString(writer, item8.Email);
+                    BinaryFieldIO.WriteString(writer, item8.Phone);
+                    writer.Write(item8.IsActive);
+                }
             }
         }
         if (this.firstarray == null)
@@ -79,13 +90,49 @@ internal sealed class TableDefinition : ItemBase
             writer.Write(this.firstarray.Length);
             foreach (FolderNode item8 in this.firstarray)
             {
-                // item8 cannot be written: no writer for FolderNode
+                writer.Write(nodes.GetOrAssignId(item8));
             }
         }
         writer.Write(this.tables);
         writer.Write(this.columns);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
+        while (!nodes.HasNoPending())
+        {
+            FolderNode node = nodes.DequeuePending();
+            writer.Write(nodes.GetOrAssignId(node.parent));
+            writer.Write(node.children == null ? -1 : node.children.Length);
+            if (node.children != null)
+            {
+                foreach (FolderNode child in node.children)
+                {
+                    writer.Write(nodes.GetOrAssignId(child));
+                }
+            }
+            writer.Write(node.entries == null ? -1 : node.entries.Length);
+            if (node.entries != null)
+            {
+                foreach (ProfileEntry entry in node.entries)
+                {
+                    writer.Write(entry != null);
+                    if (entry != null)
+                    {
+                        writer.Write(nodes.GetOrAssignId(entry.Profile));
+                        writer.Write(entry.Identifier);
+                        BinaryFieldIO.WriteString(writer, entry.Name);
+                        BinaryFieldIO.WriteNullableInt(writer, entry.Level);
+                        BinaryFieldIO.WriteString(writer, entry.Email);
+                        BinaryFieldIO.WriteString(writer, entry.Phone);
+                        writer.Write(entry.IsActive);
+                    }
+                }
+            }
+            writer.Write(node.nodeId);
+            BinaryFieldIO.WriteString(writer, node.nodeName);
+            BinaryFieldIO.WriteNullableInt(writer, node.sortOrder);
+            BinaryFieldIO.WriteString(writer, node.caption);
+            writer.Write(node.shared);
+        }
     }
 
     /// <summary>
@@ -93,23 +140,76 @@ internal sealed class TableDefinition : ItemBase
     /// </summary>
     public static TableDefinition Read(BinaryReader reader)
     {
+        ItemCache<FolderNode> cache = new ItemCache<FolderNode>();
         TableDefinition result = new TableDefinition();
         int count47 = reader.ReadInt32();
         result.secondarray = count47 < 0 ? null : new ProfileEntry[count47];
         for (int i47 = 0; i47 < count47; i47++)
         {
-            // result.secondarray[i47] cannot be read: no reader for ProfileEntry
+            if (reader.ReadBoolean())
+            {
+                ProfileEntry item = new ProfileEntry();
+                item.Profile = cache.GetOrCreate(reader.ReadInt32());
+                item.Identifier = reader.ReadInt32();
+                item.Name = BinaryFieldIO.ReadString(reader);
+                item.Level = BinaryFieldIO.ReadNullableInt(reader);
+                item.Email = BinaryFieldIO.ReadString(reader);
+                item.Phone = BinaryFieldIO.ReadString(reader);
+                item.IsActive = reader.ReadBoolean();
+                result.secondarray[i47] = item;
+            }
+            else
+            {
+                result.secondarray[i47] = null;
+            }
         }
         int count48 = reader.ReadInt32();
         result.firstarray = count48 < 0 ? null : new FolderNode[count48];
         for (int i48 = 0; i48 < count48; i48++)
         {
-            // result.firstarray[i48] cannot be read: no reader for FolderNode
+            result.firstarray[i48] = cache.GetOrCreate(reader.ReadInt32());
         }
         result.tables = reader.ReadInt32();
         result.columns = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
+        for (int id = 1; id <= cache.GetMaxKey(); id++)
+        {
+            FolderNode node = cache.GetOrCreate(id);
+            node.parent = cache.GetOrCreate(reader.ReadInt32());
+            int childCount = reader.ReadInt32();
+            node.children = childCount < 0 ? null : new FolderNode[childCount];
+            for (int c = 0; c < childCount; c++)
+            {
+                node.children[c] = cache.GetOrCreate(reader.ReadInt32());
+            }
+            int entryCount = reader.ReadInt32();
+            node.entries = entryCount < 0 ? null : new ProfileEntry[entryCount];
+            for (int e = 0; e < entryCount; e++)
+            {
+                if (reader.ReadBoolean())
+                {
+                    ProfileEntry item = new ProfileEntry();
+                    item.Profile = cache.GetOrCreate(reader.ReadInt32());
+                    item.Identifier = reader.ReadInt32();
+                    item.Name = BinaryFieldIO.ReadString(reader);
+                    item.Level = BinaryFieldIO.ReadNullableInt(reader);
+                    item.Email = BinaryFieldIO.ReadString(reader);
+                    item.Phone = BinaryFieldIO.ReadString(reader);
+                    item.IsActive = reader.ReadBoolean();
+                    node.entries[e] = item;
+                }
+                else
+                {
+                    node.entries[e] = null;
+                }
+            }
+            node.nodeId = reader.ReadInt32();
+            node.nodeName = BinaryFieldIO.ReadString(reader);
+            node.sortOrder = BinaryFieldIO.ReadNullableInt(reader);
+            node.caption = BinaryFieldIO.ReadString(reader);
+            node.shared = reader.ReadBoolean();
+        }
         return result;
     }
 }

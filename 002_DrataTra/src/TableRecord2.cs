@@ -2,16 +2,13 @@ using System;
 using System.IO;
 
 /// <summary>
-/// Reply message: its own fields, then the result code and the description of ItemBase.
+/// Reply message: the pages, their category tree and the index list, then the result code and the description of ItemBase.
 /// </summary>
 internal sealed class TableRecord2 : NamedProvider
 {
     internal PageRecord[] columns;
     internal CategoryNode[] rows;
     internal int[] indexes;
-    internal PageRecord[] pages;
-    internal CategoryNode[] categories;
-    internal ColumnSetBase[] items;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -54,28 +51,9 @@ internal sealed class TableRecord2 : NamedProvider
         return this.indexes;
     }
 
-    /// <summary>
-    /// Returns the pages.
-    /// </summary>
-    public PageRecord[] GetPages()
-    {
-        return this.pages;
-    }
-
-    /// <summary>
-    /// Returns the categories.
-    /// </summary>
-    public CategoryNode[] GetCategories()
-    {
-        return this.categories;
-    }
-
-    /// <summary>
-    /// Returns the items.
-    /// </summary>
     public override ColumnSetBase[] GetItems()
     {
-        return this.items;
+        return this.rows;
     }
 
     public override ViewMode2 Cardinality
@@ -89,84 +67,80 @@ internal sealed class TableRecord2 : NamedProvider
     }
 
     /// <summary>
-    /// Writes the fields, then the result code and the description; Deserialize reads them back in this order.
+    /// Writes the items (each with its group as an id), the group ids and the other fields, then the
+    /// result code and the description, then every group reached once; Deserialize reads them back.
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        if (this.columns == null)
+        ObjectRegistry<CategoryNode> nodes = new ObjectRegistry<CategoryNode>();
+        writer.Write(this.columns == null ? -1 : this.columns.Length);
+        if (this.columns != null)
         {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.columns.Length);
-            foreach (PageRecord item8 in this.columns)
+            foreach (PageRecord entry in this.columns)
             {
-                // item8 cannot be written: no writer for PageRecord
+                writer.Write(entry != null);
+                if (entry != null)
+                {
+                    writer.Write(nodes.GetOrAssignId(entry.owner));
+                    writer.Write(entry.number);
+                    BinaryFieldIO.WriteString(writer, entry.title);
+                    BinaryFieldIO.WriteNullableInt(writer, entry.parentNumber);
+                    BinaryFieldIO.WriteString(writer, entry.category);
+                    BinaryFieldIO.WriteString(writer, entry.summary);
+                    writer.Write(entry.isHidden);
+                    BinaryFieldIO.WriteString(writer, entry.note);
+                }
             }
         }
-        if (this.rows == null)
+        writer.Write(this.rows == null ? -1 : this.rows.Length);
+        if (this.rows != null)
         {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.rows.Length);
-            foreach (CategoryNode item8 in this.rows)
+            foreach (CategoryNode group in this.rows)
             {
-                // item8 cannot be written: no writer for CategoryNode
+                writer.Write(nodes.GetOrAssignId(group));
             }
         }
-        if (this.indexes == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.indexes.Length);
-            foreach (int item8 in this.indexes)
-            {
-                writer.Write(item8);
-            }
-        }
-        if (this.pages == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.pages.Length);
-            foreach (PageRecord item8 in this.pages)
-            {
-                // item8 cannot be written: no writer for PageRecord
-            }
-        }
-        if (this.categories == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.categories.Length);
-            foreach (CategoryNode item8 in this.categories)
-            {
-                // item8 cannot be written: no writer for CategoryNode
-            }
-        }
-        if (this.items == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.items.Length);
-            foreach (ColumnSetBase item8 in this.items)
-            {
-                // item8 cannot be written: no writer for ColumnSetBase
-            }
-        }
+        BinaryFieldIO.WriteInts(writer, this.indexes);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
+        while (!nodes.HasNoPending())
+        {
+            CategoryNode node = nodes.DequeuePending();
+            writer.Write(nodes.GetOrAssignId(node.parent));
+            writer.Write(node.children == null ? -1 : node.children.Length);
+            if (node.children != null)
+            {
+                foreach (CategoryNode child in node.children)
+                {
+                    writer.Write(nodes.GetOrAssignId(child));
+                }
+            }
+            writer.Write(node.details == null ? -1 : node.details.Length);
+            if (node.details != null)
+            {
+                foreach (PageRecord entry in node.details)
+                {
+                    writer.Write(entry != null);
+                    if (entry != null)
+                    {
+                        writer.Write(nodes.GetOrAssignId(entry.owner));
+                        writer.Write(entry.number);
+                        BinaryFieldIO.WriteString(writer, entry.title);
+                        BinaryFieldIO.WriteNullableInt(writer, entry.parentNumber);
+                        BinaryFieldIO.WriteString(writer, entry.category);
+                        BinaryFieldIO.WriteString(writer, entry.summary);
+                        writer.Write(entry.isHidden);
+                        BinaryFieldIO.WriteString(writer, entry.note);
+                    }
+                }
+            }
+            writer.Write(node.orderIndex);
+            BinaryFieldIO.WriteString(writer, node.label);
+            BinaryFieldIO.WriteNullableInt(writer, node.parentId);
+            BinaryFieldIO.WriteString(writer, node.code);
+            writer.Write(node.isHidden);
+            BinaryFieldIO.WriteString(writer, node.note);
+        }
     }
 
     /// <summary>
@@ -175,44 +149,77 @@ internal sealed class TableRecord2 : NamedProvider
     public static TableRecord2 Deserialize(BinaryReader reader)
     {
         TableRecord2 result = new TableRecord2();
-        int count51 = reader.ReadInt32();
-        result.columns = count51 < 0 ? null : new PageRecord[count51];
-        for (int i51 = 0; i51 < count51; i51++)
+        ItemCache<CategoryNode> cache = new ItemCache<CategoryNode>();
+        int itemCount = reader.ReadInt32();
+        result.columns = itemCount < 0 ? null : new PageRecord[itemCount];
+        for (int i = 0; i < itemCount; i++)
         {
-            // result.columns[i51] cannot be read: no reader for PageRecord
+            if (reader.ReadBoolean())
+            {
+                PageRecord item = new PageRecord();
+                item.owner = cache.GetOrCreate(reader.ReadInt32());
+                item.number = reader.ReadInt32();
+                item.title = BinaryFieldIO.ReadString(reader);
+                item.parentNumber = BinaryFieldIO.ReadNullableInt(reader);
+                item.category = BinaryFieldIO.ReadString(reader);
+                item.summary = BinaryFieldIO.ReadString(reader);
+                item.isHidden = reader.ReadBoolean();
+                item.note = BinaryFieldIO.ReadString(reader);
+                result.columns[i] = item;
+            }
+            else
+            {
+                result.columns[i] = null;
+            }
         }
-        int count52 = reader.ReadInt32();
-        result.rows = count52 < 0 ? null : new CategoryNode[count52];
-        for (int i52 = 0; i52 < count52; i52++)
+        int groupCount = reader.ReadInt32();
+        result.rows = groupCount < 0 ? null : new CategoryNode[groupCount];
+        for (int i = 0; i < groupCount; i++)
         {
-            // result.rows[i52] cannot be read: no reader for CategoryNode
+            result.rows[i] = cache.GetOrCreate(reader.ReadInt32());
         }
-        int count53 = reader.ReadInt32();
-        result.indexes = count53 < 0 ? null : new int[count53];
-        for (int i53 = 0; i53 < count53; i53++)
-        {
-            result.indexes[i53] = reader.ReadInt32();
-        }
-        int count54 = reader.ReadInt32();
-        result.pages = count54 < 0 ? null : new PageRecord[count54];
-        for (int i54 = 0; i54 < count54; i54++)
-        {
-            // result.pages[i54] cannot be read: no reader for PageRecord
-        }
-        int count55 = reader.ReadInt32();
-        result.categories = count55 < 0 ? null : new CategoryNode[count55];
-        for (int i55 = 0; i55 < count55; i55++)
-        {
-            // result.categories[i55] cannot be read: no reader for CategoryNode
-        }
-        int count56 = reader.ReadInt32();
-        result.items = count56 < 0 ? null : new ColumnSetBase[count56];
-        for (int i56 = 0; i56 < count56; i56++)
-        {
-            // result.items[i56] cannot be read: no reader for ColumnSetBase
-        }
+        result.indexes = BinaryFieldIO.ReadInts(reader);
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
+        for (int id = 1; id <= cache.GetMaxKey(); id++)
+        {
+            CategoryNode node = cache.GetOrCreate(id);
+            node.parent = cache.GetOrCreate(reader.ReadInt32());
+            int childCount = reader.ReadInt32();
+            node.children = childCount < 0 ? null : new CategoryNode[childCount];
+            for (int c = 0; c < childCount; c++)
+            {
+                node.children[c] = cache.GetOrCreate(reader.ReadInt32());
+            }
+            int entryCount = reader.ReadInt32();
+            node.details = entryCount < 0 ? null : new PageRecord[entryCount];
+            for (int e = 0; e < entryCount; e++)
+            {
+                if (reader.ReadBoolean())
+                {
+                    PageRecord item = new PageRecord();
+                    item.owner = cache.GetOrCreate(reader.ReadInt32());
+                    item.number = reader.ReadInt32();
+                    item.title = BinaryFieldIO.ReadString(reader);
+                    item.parentNumber = BinaryFieldIO.ReadNullableInt(reader);
+                    item.category = BinaryFieldIO.ReadString(reader);
+                    item.summary = BinaryFieldIO.ReadString(reader);
+                    item.isHidden = reader.ReadBoolean();
+                    item.note = BinaryFieldIO.ReadString(reader);
+                    node.details[e] = item;
+                }
+                else
+                {
+                    node.details[e] = null;
+                }
+            }
+            node.orderIndex = reader.ReadInt32();
+            node.label = BinaryFieldIO.ReadString(reader);
+            node.parentId = BinaryFieldIO.ReadNullableInt(reader);
+            node.code = BinaryFieldIO.ReadString(reader);
+            node.isHidden = reader.ReadBoolean();
+            node.note = BinaryFieldIO.ReadString(reader);
+        }
         return result;
     }
 }
