@@ -33,7 +33,7 @@ sealed class PageTreeForm:CatalogPickerForm
     {
         if(GetMode()==CatalogPickerForm.FormMode.TaskList)
         {
-            if (entry.hoc() == ReplyStatus.Success)
+            if (entry.GetKind() == EventKind.CategoryChanged)
             {
                 // A successful audit entry reloads the tree only when the shown data is stale, so
                 // unrelated changes cost nothing.
@@ -47,7 +47,7 @@ sealed class PageTreeForm:CatalogPickerForm
     }
     protected override bool CanOpen()
     {
-        return AppContext.GetSession().zkv();
+        return AppContext.GetSession().CanEditGroups();
     }
     private void AddChildRows(TreeGridRow parentRow,ReportNode parent)
     {
@@ -101,7 +101,7 @@ sealed class PageTreeForm:CatalogPickerForm
             return false;
         }
         // Top-level pages follow the same exclusion and hidden-page rules as their children.
-        items = reply.tvu();
+        items = reply.GetNodes();
         Grid.GetRootRows().Clear();
         foreach(ReportNode node in items)
         {
@@ -140,7 +140,7 @@ sealed class PageTreeForm:CatalogPickerForm
         }
         // The cast assumes every row item here is a ReportNode; another node type would throw.
         ReportNode node = (ReportNode)item;
-        return PageRules.abia(node.GetId());
+        return PageRules.EditById(node.GetId());
     }
 
     protected override bool TryRemove(NodeBase item)
@@ -163,7 +163,7 @@ sealed class PageTreeForm:CatalogPickerForm
         // Id starts at -1 so it holds a defined value whatever the rule call does before
         // returning.
         id = -1;
-        return PageRules.abhz(out id);
+        return PageRules.Create(out id);
     }
     protected override bool TryGetId(NodeBase item,out int id)
     {
@@ -174,7 +174,7 @@ sealed class PageTreeForm:CatalogPickerForm
             return false;
         }
         ReportNode node = (ReportNode)item;
-        return PageRules.abhx(node, out id);
+        return PageRules.CreateIn(node, out id);
     }
     public static void OpenPageList()
     {
