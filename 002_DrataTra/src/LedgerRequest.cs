@@ -21,7 +21,7 @@ internal sealed class LedgerRequest : BinaryPayload2
     /// </summary>
     public LedgerRequest(int revision, byte[] payload, CatalogKind catalogKind) : base(revision, payload)
     {
-        this.catalogKind = (int)catalogKind;
+        this.catalogKind = catalogKind;
     }
 
     /// <summary>

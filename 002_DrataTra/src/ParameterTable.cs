@@ -165,16 +165,16 @@ internal sealed class ParameterTable : NamedProvider
             // which node a record belongs to from its position alone, so records have to come out
             // in the order the numbers were handed out.
             writer.Write(unique.GetOrAssignId(node.parent));
-            if (node.childItems == null)
+            if (node.children == null)
             {
                 writer.Write((int)-1);
             }
             else
             {
-                writer.Write((int)node.childItems.Length);
-                for (int i = 0; i < node.childItems.Length; i++)
+                writer.Write((int)node.children.Length);
+                for (int i = 0; i < node.children.Length; i++)
                 {
-                    writer.Write(unique.GetOrAssignId(node.childItems[i]));
+                    writer.Write(unique.GetOrAssignId(node.children[i]));
                 }
             }
             if (node.childItems == null)
@@ -376,14 +376,14 @@ internal sealed class ParameterTable : NamedProvider
             int linkCount = reader.ReadInt32();
             if (linkCount < 0)
             {
-                node.childItems = null;
+                node.children = null;
             }
             else
             {
-                node.childItems = new TreeNode4[linkCount];
+                node.children = new TreeNode4[linkCount];
                 for (int i = 0; i < linkCount; i++)
                 {
-                    node.childItems[i] = cache.GetOrCreate(reader.ReadInt32());
+                    node.children[i] = cache.GetOrCreate(reader.ReadInt32());
                 }
             }
             int itemCount = reader.ReadInt32();

@@ -138,13 +138,13 @@
 			while (!constraintsIndexes.HasNoPending()) {
 				TreeNode4 utility = constraintsIndexes.DequeuePending();
 				writer.Write(constraintsIndexes.GetOrAssignId(utility.parent));
-				if ((utility.childItems == null)) {
+				if ((utility.children == null)) {
                     writer.Write(-1);
                 }
                 else {
-                    writer.Write(utility.childItems.Length);
-                    for (int i = 0; (i < utility.childItems.Length); i++) {
-                        writer.Write(constraintsIndexes.GetOrAssignId(utility.childItems[i]));
+                    writer.Write(utility.children.Length);
+                    for (int i = 0; (i < utility.children.Length); i++) {
+                        writer.Write(constraintsIndexes.GetOrAssignId(utility.children[i]));
                     }
                 }
                 if ((utility.childItems == null)) {
@@ -315,12 +315,12 @@
                 utility.parent = constraintsIndexes.GetOrCreate(reader.ReadInt32());
                 int columnsReferencedCount = reader.ReadInt32();
                 if ((columnsReferencedCount < 0)) {
-                    utility.childItems = null;
+                    utility.children = null;
                 }
                 else {
-                    utility.childItems = new TreeNode4[columnsReferencedCount];
+                    utility.children = new TreeNode4[columnsReferencedCount];
                     for (int i = 0; (i < columnsReferencedCount); i++) {
-                        utility.childItems[i] = constraintsIndexes.GetOrCreate(reader.ReadInt32());
+                        utility.children[i] = constraintsIndexes.GetOrCreate(reader.ReadInt32());
                     }
                 }
                 int columnsOwnedCount = reader.ReadInt32();

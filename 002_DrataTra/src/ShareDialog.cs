@@ -740,7 +740,7 @@ public sealed class ShareDialog : Form
 			CheckedItemIds = entry == null ? (new int[0]) : (entry.GetOffsets() ?? (new int[0])),
 			Subtitle = UiText.SelectorSubtitle(),
 			Images = rowImages,
-			Items = result.GetEntries()
+			Items = result.GetRows()
 		};
 		rowSelector.LoadOptions(options);
 	}

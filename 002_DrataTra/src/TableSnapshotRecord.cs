@@ -138,19 +138,19 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
                 writer.Write(item8 != null);
                 if (item8 != null)
                 {
-                    writer.Write(item8.amount);
-                    writer.Write(item8.plannedAmount);
-                    BinaryFieldIO.WriteString(writer, item8.code);
-                    BinaryFieldIO.WriteString(writer, item8.name);
-                    BinaryFieldIO.WriteString(writer, item8.note);
-                    writer.Write(item8.isActive);
-                    writer.Write(item8.isChanged);
-                    writer.Write(item8.sortOrder);
-                    BinaryFieldIO.WriteNullableInt(writer, item8.id);
-                    writer.Write(item8.accountId);
-                    BinaryFieldIO.WriteNullableInt(writer, item8.categoryId);
-                    BinaryFieldIO.WriteNullableInt(writer, item8.groupId);
-                    BinaryFieldIO.WriteNullableInt(writer, item8.parentId);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.GroupId);
+                    writer.Write(item8.LineId);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.AccountId);
+                    writer.Write(item8.Amount);
+                    writer.Write(item8.Balance);
+                    BinaryFieldIO.WriteString(writer, item8.Code);
+                    BinaryFieldIO.WriteString(writer, item8.Title);
+                    BinaryFieldIO.WriteString(writer, item8.Description);
+                    writer.Write(item8.IsActive);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.Sequence);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.Offset);
+                    writer.Write(item8.IsSelected);
+                    writer.Write(item8.Kind);
                 }
             }
         }
@@ -223,19 +223,19 @@ internal sealed class TableSnapshotRecord : BinaryPayload2
             if (reader.ReadBoolean())
             {
                 LineItem value = new LineItem();
-                value.amount = reader.ReadDecimal();
-                value.plannedAmount = reader.ReadDecimal();
-                value.code = BinaryFieldIO.ReadString(reader);
-                value.name = BinaryFieldIO.ReadString(reader);
-                value.note = BinaryFieldIO.ReadString(reader);
-                value.isActive = reader.ReadBoolean();
-                value.isChanged = reader.ReadBoolean();
-                value.sortOrder = reader.ReadInt32();
-                value.id = BinaryFieldIO.ReadNullableInt(reader);
-                value.accountId = reader.ReadInt32();
-                value.categoryId = BinaryFieldIO.ReadNullableInt(reader);
-                value.groupId = BinaryFieldIO.ReadNullableInt(reader);
-                value.parentId = BinaryFieldIO.ReadNullableInt(reader);
+                value.GroupId = BinaryFieldIO.ReadNullableInt(reader);
+                value.LineId = reader.ReadInt32();
+                value.AccountId = BinaryFieldIO.ReadNullableInt(reader);
+                value.Amount = reader.ReadDecimal();
+                value.Balance = reader.ReadDecimal();
+                value.Code = BinaryFieldIO.ReadString(reader);
+                value.Title = BinaryFieldIO.ReadString(reader);
+                value.Description = BinaryFieldIO.ReadString(reader);
+                value.IsActive = reader.ReadBoolean();
+                value.Sequence = BinaryFieldIO.ReadNullableInt(reader);
+                value.Offset = BinaryFieldIO.ReadNullableInt(reader);
+                value.IsSelected = reader.ReadBoolean();
+                value.Kind = reader.ReadInt32();
                 result.items[i57] = value;
             }
             else
