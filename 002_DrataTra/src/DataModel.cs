@@ -195,7 +195,7 @@ internal sealed class DataModel : ItemBase {
                 } else {
                     writer.Write(System.Convert.ToByte(1));
                     writer.Write(this.Columns[i].number);
-                    writer.Write(this.Columns[i].code);
+                    writer.Write(this.Columns[i].version);
                     // Only the date part is stored, as three ints (12 bytes). Any time of day is
                     // lost on a round trip.
                     writer.Write(this.Columns[i].timestamp.Year);
@@ -203,9 +203,9 @@ internal sealed class DataModel : ItemBase {
                     writer.Write(this.Columns[i].timestamp.Day);
                     // A nullable int is written as a presence byte followed by the value only when
                     // present, so it takes 1 or 5 bytes.
-                    if (this.Columns[i].linkedNumber.HasValue) {
+                    if (this.Columns[i].limit.HasValue) {
                         writer.Write(System.Convert.ToByte(1));
-                        writer.Write(this.Columns[i].linkedNumber.Value);
+                        writer.Write(this.Columns[i].limit.Value);
                     } else {
                         writer.Write(System.Convert.ToByte(0));
                     }
@@ -832,7 +832,7 @@ internal sealed class DataModel : ItemBase {
                     } else {
                         this.Columns[i] = new ItemRecord2();
                         this.Columns[i].number = reader.ReadInt32();
-                        this.Columns[i].code = reader.ReadInt32();
+                        this.Columns[i].version = reader.ReadInt32();
                         {
                             int year;
                             int month;
@@ -854,10 +854,10 @@ internal sealed class DataModel : ItemBase {
                         // Nullable ints are treated as present on any nonzero byte. Strings below
                         // test for zero. Both agree for the 0 and 1 the writer emits.
                         if (reader.ReadByte() != 0) {
-                            this.Columns[i].linkedNumber
+                            this.Columns[i].limit
                                 = new System.Nullable<int>(reader.ReadInt32());
                         } else {
-                            this.Columns[i].linkedNumber
+                            this.Columns[i].limit
                                 = new System.Nullable<int>();
                         }
                         // BinaryWriter cannot write a null string, so every string is prefixed by

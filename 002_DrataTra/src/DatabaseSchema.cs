@@ -75,12 +75,12 @@ internal sealed class DatabaseSchema : NamedProvider
 				else {
 					writer.Write((byte)1);
 
-					if (ColumnDefs[i].PageName == null) {
+					if (ColumnDefs[i].label3 == null) {
 						writer.Write((byte)0);
 					}
 					else {
 						writer.Write((byte)1);
-						writer.Write(ColumnDefs[i].PageName);
+						writer.Write(ColumnDefs[i].label3);
 					}
 
 					// Only the owner's number is written here. The owner's fields follow later in
@@ -284,10 +284,10 @@ internal sealed class DatabaseSchema : NamedProvider
 					ColumnDefs[j] = new LabeledPageRecord();
 
 					if (reader.ReadByte() == 0) {
-						ColumnDefs[j].PageName = null;
+						ColumnDefs[j].label3 = null;
 					}
 					else {
-						ColumnDefs[j].PageName = reader.ReadString();
+						ColumnDefs[j].label3 = reader.ReadString();
 					}
 
 					// Passing 0 as processed means no node record has been read yet, so the whole

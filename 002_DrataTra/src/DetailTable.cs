@@ -68,17 +68,17 @@ internal sealed class DetailTable : ItemBase
         {
           writer.Write((byte) 1);
           writer.Write(this.Items[index].number);
-          writer.Write(this.Items[index].can);
+          writer.Write(this.Items[index].version);
           // Only year, month and day are stored, as three Int32s, so any time of day is lost on a
           // round trip. For example, 14:30 on a date reads back as midnight of that date.
           writer.Write(this.Items[index].timestamp.Year);
           writer.Write(this.Items[index].timestamp.Month);
           writer.Write(this.Items[index].timestamp.Day);
           // For cap, 1 means an Int32 follows.
-          if (this.Items[index].cap.HasValue)
+          if (this.Items[index].limit.HasValue)
           {
             writer.Write((byte) 1);
-            writer.Write(this.Items[index].cap.Value);
+            writer.Write(this.Items[index].limit.Value);
           }
           else
           {
@@ -201,7 +201,7 @@ internal sealed class DetailTable : ItemBase
         {
           this.Items[index] = new ItemRecord2();
           this.Items[index].number = reader.ReadInt32();
-          this.Items[index].can = reader.ReadInt32();
+          this.Items[index].version = reader.ReadInt32();
           int year = reader.ReadInt32();
           int month = reader.ReadInt32();
           int day = reader.ReadInt32();
@@ -218,11 +218,11 @@ internal sealed class DetailTable : ItemBase
           // Any nonzero byte means an Int32 follows.
           if (reader.ReadByte() != (byte) 0)
           {
-            this.Items[index].cap = new Nullable<int>(reader.ReadInt32());
+            this.Items[index].limit = new Nullable<int>(reader.ReadInt32());
           }
           else
           {
-            this.Items[index].cap = default(Nullable<int>);
+            this.Items[index].limit = default(Nullable<int>);
           }
           if (reader.ReadByte() == (byte) 0)
           {

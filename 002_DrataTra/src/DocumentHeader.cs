@@ -24,7 +24,6 @@ public sealed class DocumentHeader
     internal int? directionId;
     internal bool isClosed;
     internal System.DateTime period;
-    internal bool isClosed2;
     internal string note;
     internal int id;
     internal System.DateTime kind;
@@ -47,7 +46,6 @@ public sealed class DocumentHeader
     internal int Number;
     internal string Description;
     internal System.DateTime Date;
-    internal bool IsClosedValue;
     internal int Version;
     internal string Note;
     internal int? FirstNumber;
@@ -230,14 +228,6 @@ public sealed class DocumentHeader
     }
 
     /// <summary>
-    /// Returns the is closed2.
-    /// </summary>
-    public bool GetIsClosed()
-    {
-        return this.isClosed2;
-    }
-
-    /// <summary>
     /// Returns the note.
     /// </summary>
     public string GetNote()
@@ -400,7 +390,6 @@ public sealed class DocumentHeader
         BinaryFieldIO.WriteNullableInt(writer, this.directionId);
         writer.Write(this.isClosed);
         writer.Write(this.period.ToBinary());
-        writer.Write(this.isClosed2);
         BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.id);
         writer.Write(this.kind.ToBinary());
@@ -423,7 +412,6 @@ public sealed class DocumentHeader
         writer.Write(this.Number);
         BinaryFieldIO.WriteString(writer, this.Description);
         writer.Write(this.Date.ToBinary());
-        writer.Write(this.IsClosedValue);
         writer.Write(this.Version);
         BinaryFieldIO.WriteString(writer, this.Note);
         BinaryFieldIO.WriteNullableInt(writer, this.FirstNumber);
@@ -454,7 +442,6 @@ public sealed class DocumentHeader
         result.directionId = BinaryFieldIO.ReadNullableInt(reader);
         result.isClosed = reader.ReadBoolean();
         result.period = System.DateTime.FromBinary(reader.ReadInt64());
-        result.isClosed2 = reader.ReadBoolean();
         result.note = BinaryFieldIO.ReadString(reader);
         result.id = reader.ReadInt32();
         result.kind = System.DateTime.FromBinary(reader.ReadInt64());
@@ -477,7 +464,6 @@ public sealed class DocumentHeader
         result.Number = reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         result.Date = System.DateTime.FromBinary(reader.ReadInt64());
-        result.IsClosedValue = reader.ReadBoolean();
         result.Version = reader.ReadInt32();
         result.Note = BinaryFieldIO.ReadString(reader);
         result.FirstNumber = BinaryFieldIO.ReadNullableInt(reader);

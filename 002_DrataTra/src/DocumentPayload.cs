@@ -172,7 +172,7 @@ sealed class DocumentPayload : BinaryPayload2 {
                 if (Tags[j] == null) Writer.Write((byte)0);
                 else {
                     Writer.Write((byte)1);
-                    Writer.Write(Tags[j].Id);
+                    Writer.Write(Tags[j].id);
                 }//if
             }//for j
         }//if
@@ -310,7 +310,7 @@ sealed class DocumentPayload : BinaryPayload2 {
                 if (Reader.ReadByte() == 0) Tg.Add(null);
                 else {
                     DeleteRequest3 T = new DeleteRequest3();
-                    T.Id = Reader.ReadInt32();
+                    T.id = Reader.ReadInt32();
                     Tg.Add(T);
                 }//if
             }//for j

@@ -98,7 +98,7 @@ public sealed partial class EntryForm : Form
           }
         }
       }
-      if (!this.hasChanges && !this.context.GetIsClosed())
+      if (!this.hasChanges && !this.context.IsClosed())
         this.nextPageButton.Visible = true;
       // The image list and row dictionaries are created only on first load; on an edit reload they
       // already exist and are only cleared below.
@@ -373,14 +373,14 @@ public sealed partial class EntryForm : Form
         this.entryGrid.Columns[ResourceStore.ResolveString(-415556898)].ReadOnly = false;
         this.printButton.Visible = true;
         VEImprimable = true;
-        if (this.context.GetIsClosed())
+        if (this.context.IsClosed())
           this.printButton.Text = UiText.ReopenText();
         else
           this.printButton.Text = UiText.CloseText();
       }
       // A closed account that is not an agreement is read-only; isLoading doubles as the read-only
       // flag used below.
-      if (this.agreement == null && this.context.GetIsClosed())
+      if (this.agreement == null && this.context.IsClosed())
       {
         this.sortButton.Visible = false;
         this.saveButton.Visible = false;
@@ -497,7 +497,7 @@ public sealed partial class EntryForm : Form
       this.entryGrid.Columns.Remove(this.entryGrid.Columns[ResourceStore.ResolveString(-415544803)]);
       // Editable screens get auto-size columns kept in fields; read-only ones get plain text
       // columns that are not kept.
-      if ((this.agreement != null || !this.context.GetIsClosed()) && !this.isLoading)
+      if ((this.agreement != null || !this.context.IsClosed()) && !this.isLoading)
       {
         this.exportColumns = new AutoSizeTextColumn();
         this.exportColumns.Name = ResourceStore.ResolveString(-415539227);

@@ -235,7 +235,7 @@ internal sealed class RecordSetTable : ItemBase
                 writer.Write((byte) 1);
                 writer.Write(node.Note);
             }
-            writer.Write(node.day);
+            writer.Write(node.IsEnabled);
         }
     }
 
@@ -429,7 +429,7 @@ internal sealed class RecordSetTable : ItemBase
             {
                 node.Note = reader.ReadString();
             }
-            node.day = reader.ReadBoolean();
+            node.IsEnabled = reader.ReadBoolean();
         }
     }
 }

@@ -177,7 +177,7 @@ public sealed class RecordSnapshot : ItemBase
 			writer.Write(Header.Date.Year);
 			writer.Write(Header.Date.Month);
 			writer.Write(Header.Date.Day);
-			writer.Write(Header.IsClosed);
+			writer.Write(Header.isClosed);
 			writer.Write(Header.Version);
 			if (Header.Note == null)
 				writer.Write((byte)0);
@@ -228,15 +228,15 @@ public sealed class RecordSnapshot : ItemBase
 					}
 					writer.Write(Lines[lineIndex].IsHidden);
 					writer.Write(Lines[lineIndex].number);
-					writer.Write(Lines[lineIndex].sequence);
+					writer.Write(Lines[lineIndex].version);
 					// Same date layout as the header: three Int32 values with no time part.
 					writer.Write(Lines[lineIndex].timestamp.Year);
 					writer.Write(Lines[lineIndex].timestamp.Month);
 					writer.Write(Lines[lineIndex].timestamp.Day);
-					if (Lines[lineIndex].parentNumber.HasValue)
+					if (Lines[lineIndex].limit.HasValue)
 					{
 						writer.Write((byte)1);
-						writer.Write(Lines[lineIndex].parentNumber.Value);
+						writer.Write(Lines[lineIndex].limit.Value);
 					}
 					else
 						writer.Write((byte)0);
@@ -311,14 +311,14 @@ public sealed class RecordSnapshot : ItemBase
 				{
 					writer.Write((byte)1);
 					writer.Write(Summaries[summaryIndex].number);
-					writer.Write(Summaries[summaryIndex].sequence);
+					writer.Write(Summaries[summaryIndex].version);
 					writer.Write(Summaries[summaryIndex].timestamp.Year);
 					writer.Write(Summaries[summaryIndex].timestamp.Month);
 					writer.Write(Summaries[summaryIndex].timestamp.Day);
-					if (Summaries[summaryIndex].parentNumber.HasValue)
+					if (Summaries[summaryIndex].limit.HasValue)
 					{
 						writer.Write((byte)1);
-						writer.Write(Summaries[summaryIndex].parentNumber.Value);
+						writer.Write(Summaries[summaryIndex].limit.Value);
 					}
 					else
 						writer.Write((byte)0);
@@ -854,7 +854,7 @@ public sealed class RecordSnapshot : ItemBase
 				writer.Write((byte)1);
 				writer.Write(category.Note);
 			}
-			writer.Write(category.IsVisible);
+			writer.Write(category.IsEnabled);
 		}
 		// Report nodes are written only after every category node, including those found while
 		// draining, has been written.
@@ -1059,7 +1059,7 @@ public sealed class RecordSnapshot : ItemBase
 			{
 				throw new System.IO.IOException();
 			}
-			Header.IsClosed = reader.ReadBoolean();
+			Header.isClosed = reader.ReadBoolean();
 			Header.Version = reader.ReadInt32();
 			if (reader.ReadByte() == 0)
 				Header.Note = null;
@@ -1097,7 +1097,7 @@ public sealed class RecordSnapshot : ItemBase
 						Lines[lineIndex].Title = reader.ReadString();
 					Lines[lineIndex].IsHidden = reader.ReadBoolean();
 					Lines[lineIndex].number = reader.ReadInt32();
-					Lines[lineIndex].sequence = reader.ReadInt32();
+					Lines[lineIndex].version = reader.ReadInt32();
 					year = reader.ReadInt32();
 					month = reader.ReadInt32();
 					day = reader.ReadInt32();
@@ -1110,9 +1110,9 @@ public sealed class RecordSnapshot : ItemBase
 						throw new System.IO.IOException();
 					}
 					if (reader.ReadByte() != 0)
-						Lines[lineIndex].parentNumber = reader.ReadInt32();
+						Lines[lineIndex].limit = reader.ReadInt32();
 					else
-						Lines[lineIndex].parentNumber = null;
+						Lines[lineIndex].limit = null;
 					if (reader.ReadByte() == 0)
 						Lines[lineIndex].name = null;
 					else
@@ -1162,7 +1162,7 @@ public sealed class RecordSnapshot : ItemBase
 				{
 					Summaries[summaryIndex] = new ItemRecord2();
 					Summaries[summaryIndex].number = reader.ReadInt32();
-					Summaries[summaryIndex].sequence = reader.ReadInt32();
+					Summaries[summaryIndex].version = reader.ReadInt32();
 					year = reader.ReadInt32();
 					month = reader.ReadInt32();
 					day = reader.ReadInt32();
@@ -1175,9 +1175,9 @@ public sealed class RecordSnapshot : ItemBase
 						throw new System.IO.IOException();
 					}
 					if (reader.ReadByte() != 0)
-						Summaries[summaryIndex].parentNumber = reader.ReadInt32();
+						Summaries[summaryIndex].limit = reader.ReadInt32();
 					else
-						Summaries[summaryIndex].parentNumber = null;
+						Summaries[summaryIndex].limit = null;
 					if (reader.ReadByte() == 0)
 						Summaries[summaryIndex].name = null;
 					else
@@ -1564,7 +1564,7 @@ public sealed class RecordSnapshot : ItemBase
 				category.Note = null;
 			else
 				category.Note = reader.ReadString();
-			category.IsVisible = reader.ReadBoolean();
+			category.IsEnabled = reader.ReadBoolean();
 		}
 		// Report nodes come after all category nodes, matching the order WriteTo drains its
 		// registries in.

@@ -262,10 +262,10 @@ internal sealed class RecordTable : ItemBase
         writer.Write(node.Title);
       }
       // For box, 1 means an Int32 follows.
-      if (node.box.HasValue)
+      if (node.ParentId.HasValue)
       {
         writer.Write((byte) 1);
-        writer.Write(node.box.Value);
+        writer.Write(node.ParentId.Value);
       }
       else
       {
@@ -499,11 +499,11 @@ internal sealed class RecordTable : ItemBase
       // Any nonzero byte means box carries an Int32.
       if (reader.ReadByte() != (byte) 0)
       {
-        node.box = new Nullable<int>(reader.ReadInt32());
+        node.ParentId = new Nullable<int>(reader.ReadInt32());
       }
       else
       {
-        node.box = default(Nullable<int>);
+        node.ParentId = default(Nullable<int>);
       }
       if (reader.ReadByte() == (byte) 0)
       {

@@ -43,7 +43,7 @@ internal sealed class ReferenceRecord3 : ItemBase
         else
         {
             writer.Write((byte)1);
-            writer.Write(reference.code);
+            writer.Write(reference.map_id);
         }
 
         writer.Write((int)Mode2);
@@ -76,7 +76,7 @@ internal sealed class ReferenceRecord3 : ItemBase
             // Only code is written, so any other state of the reference is not restored on
             // reading.
             reference = new ErrorInfo2();
-            reference.code = reader.ReadInt32();
+            reference.map_id = reader.ReadInt32();
         }
 
         Mode2 = (ResultCode)reader.ReadInt32();

@@ -166,7 +166,7 @@ public sealed class ReportPackage : ItemBase
             WriteNullableInt(writer, node.position);
             WriteString(writer, node.code);
             WriteString(writer, node.label);
-            writer.Write(node.isActive);
+            writer.Write(node.isHidden);
         }
 
         // Each type's loop only touches its own registry. Once the GroupNode loop has ended, no
@@ -210,7 +210,7 @@ public sealed class ReportPackage : ItemBase
             WriteAccountChoices(writer, navigationNodes, node.Items);
             writer.Write(node.Id);
             WriteString(writer, node.Title);
-            WriteNullableInt(writer, node.Position);
+            WriteNullableInt(writer, node.ParentId);
             WriteString(writer, node.Label);
             WriteString(writer, node.Url);
             writer.Write(node.IsExpanded);
@@ -332,7 +332,7 @@ public sealed class ReportPackage : ItemBase
             node.position = ReadNullableInt(reader);
             node.code = ReadString(reader);
             node.label = ReadString(reader);
-            node.isActive = reader.ReadBoolean();
+            node.isHidden = reader.ReadBoolean();
         }
 
         for (int key = 1; key <= categoryNodes.GetMaxKey(); key++)
@@ -371,7 +371,7 @@ public sealed class ReportPackage : ItemBase
             node.Items = ReadAccountChoices(reader, navigationNodes);
             node.Id = reader.ReadInt32();
             node.Title = ReadString(reader);
-            node.Position = ReadNullableInt(reader);
+            node.ParentId = ReadNullableInt(reader);
             node.Label = ReadString(reader);
             node.Url = ReadString(reader);
             node.IsExpanded = reader.ReadBoolean();

@@ -327,7 +327,7 @@ internal sealed class TableDefinition4 : NamedProvider
                 writer.Write((byte)1);
                 writer.Write(node.label);
             }
-            writer.Write(node.enabled);
+            writer.Write(node.isHidden);
         }
     }
 
@@ -541,7 +541,7 @@ internal sealed class TableDefinition4 : NamedProvider
             {
                 node.label = reader.ReadString();
             }
-            node.enabled = reader.ReadBoolean();
+            node.isHidden = reader.ReadBoolean();
         }
     }
 

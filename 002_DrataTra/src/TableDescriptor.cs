@@ -59,7 +59,7 @@ internal sealed class TableDescriptor : ItemBase
                     writer.Write((byte)1);
 
                     //vaule of the item
-                    writer.Write((Int32)Entries[i].Value);
+                    writer.Write((Int32)Entries[i].id);
 
                     // Presence byte is needed because BinaryWriter.Write(string) cannot encode
                     // null.
@@ -118,12 +118,12 @@ internal sealed class TableDescriptor : ItemBase
                     // as they were saved.
                     Entries[i] = new NamedItem();
 
-                    Entries[i].Value = reader.ReadInt32();
+                    Entries[i].id = reader.ReadInt32();
 
                     if (reader.ReadByte() == 0)
-                        Entries[i].Name = null;
+                        Entries[i].name = null;
                     else
-                        Entries[i].Name = reader.ReadString();
+                        Entries[i].name = reader.ReadString();
                 }
             }
         }

@@ -234,13 +234,13 @@ public sealed class TableDocument : ItemBase {
                     }
                     binaryWriter.Write(Rows[k].IsHidden);
                     binaryWriter.Write(Rows[k].number);
-                    binaryWriter.Write(Rows[k].order);
+                    binaryWriter.Write(Rows[k].Position);
                     binaryWriter.Write(Rows[k].timestamp.Year);
                     binaryWriter.Write(Rows[k].timestamp.Month);
                     binaryWriter.Write(Rows[k].timestamp.Day);
-                    if (Rows[k].parent.HasValue) {
+                    if (Rows[k].limit.HasValue) {
                         binaryWriter.Write((byte)1);
-                        binaryWriter.Write(Rows[k].parent.Value);
+                        binaryWriter.Write(Rows[k].limit.Value);
                     } else {
                         binaryWriter.Write((byte)0);
                     }
@@ -509,7 +509,7 @@ public sealed class TableDocument : ItemBase {
                     }
                     Rows[k].IsHidden = binaryReader.ReadBoolean();
                     Rows[k].number = binaryReader.ReadInt32();
-                    Rows[k].order = binaryReader.ReadInt32();
+                    Rows[k].Position = binaryReader.ReadInt32();
                     int year5 = binaryReader.ReadInt32();
                     int month5 = binaryReader.ReadInt32();
                     int day5 = binaryReader.ReadInt32();
@@ -519,9 +519,9 @@ public sealed class TableDocument : ItemBase {
                         throw new System.IO.IOException();
                     }
                     if (binaryReader.ReadByte() != 0) {
-                        Rows[k].parent = new System.Nullable<int>(binaryReader.ReadInt32());
+                        Rows[k].limit = new System.Nullable<int>(binaryReader.ReadInt32());
                     } else {
-                        Rows[k].parent = default(System.Nullable<int>);
+                        Rows[k].limit = default(System.Nullable<int>);
                     }
                     if (binaryReader.ReadByte() == 0) {
                         Rows[k].name = null;

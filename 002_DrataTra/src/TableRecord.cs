@@ -232,7 +232,7 @@ internal sealed class TableRecord : ItemBase
                 writer.Write(node.label);
             }
 
-            writer.Write(node.active);
+            writer.Write(node.isHidden);
         }
     }
 
@@ -426,7 +426,7 @@ internal sealed class TableRecord : ItemBase
                 node.label = reader.ReadString();
             }
 
-            node.active = reader.ReadBoolean();
+            node.isHidden = reader.ReadBoolean();
         }
     }
 }
