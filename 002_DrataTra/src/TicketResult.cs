@@ -60,7 +60,7 @@ internal sealed class TicketResult : ItemBase
             writer.Write((byte)1);
             // Only the adrz integer of the ticket is written; Load rebuilds the ticket from that
             // value alone.
-            writer.Write(this.Ticket.adrz);
+            writer.Write(this.Ticket.value);
         }
 
         // A flag byte comes first because BinaryWriter cannot write a null string.
@@ -105,7 +105,7 @@ internal sealed class TicketResult : ItemBase
         else
         {
             this.Ticket = new SequenceNumber();
-            this.Ticket.adrz = reader.ReadInt32();
+            this.Ticket.value = reader.ReadInt32();
         }
 
         if (reader.ReadByte() == 0)

@@ -5,6 +5,16 @@ namespace DrataTraSpreadsheetApp
 {
     internal sealed class FieldDescriptor : ItemBase
     {
+        // The field's description as ItemRecord3 carries it.
+        internal string Key;
+        internal string Caption;
+        internal string Format;
+        internal FieldKind Kind;
+        internal bool IsRequired;
+        internal string DefaultValue;
+        internal string Mask;
+        internal string Comment;
+
         public FieldDescriptor()
         {
         }
