@@ -141,8 +141,8 @@ namespace TortaRo.Presentation
 
          if (AppContext.GetSession() != null)
          {
-            txtDbName.Text = AppContext.GetSession().zjn();
-            txtAppVersion.Text = AppContext.GetSession().zjo();
+            txtDbName.Text = AppContext.GetSession().GetLogin();
+            txtAppVersion.Text = AppContext.GetSession().GetFullName();
          }
 
          if (AppContext.GetMainWindow().GetDatabasePath() != null)
@@ -152,12 +152,12 @@ namespace TortaRo.Presentation
 
          // Local component import needs an open database of either kind, no holding mode and the
          // CanImportLocalComponents permission.
-         if (AppContext.GetSession() != null && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zke()) && !AppContext.IsHoldingMode() && Permissions.CanImportLocalComponents())
+         if (AppContext.GetSession() != null && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanManageParameters()) && !AppContext.IsHoldingMode() && Permissions.CanImportLocalComponents())
             butLocalComponentImport.Visible = true;
          else
             butLocalComponentImport.Visible = false;
 
-         if (AppContext.GetSession() != null && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().zky()) && !AppContext.IsHoldingMode())
+         if (AppContext.GetSession() != null && (AppContext.GetSession().IsAdministrator() || AppContext.GetSession().CanManageParameters()) && !AppContext.IsHoldingMode())
          {
             butAdoImport.Visible = true;
             butReziseImport.Visible = true;
