@@ -23,7 +23,8 @@ namespace DrataTra.Tests
 
         /// <summary>
         /// Local mode as MainForm.Shell sets it up on a new database file, with a logged-in
-        /// administrator in AppContext and registered in RecordService as login leaves it.
+        /// administrator who may edit all (the folder catalog asks for that even of administrators)
+        /// in AppContext and registered in RecordService as login leaves it.
         /// </summary>
         private static void StartLocalSession()
         {
@@ -39,6 +40,7 @@ namespace DrataTra.Tests
             account.id = UserId;
             account.login = "catalogs";
             account.administrator = true;
+            account.editAll = true;
             account.ownerId = Token;
             RecordService.UserSession session = new RecordService.UserSession(account);
             session.SetSendBuffer(new byte[64]);
@@ -134,8 +136,7 @@ namespace DrataTra.Tests
                 {
                     List<string> shown = RunClosingDialogs(() => entry.PerformClick());
 
-                    Assert.Single(shown);
-                    Assert.Contains(databaseError, shown[0]);
+                    Assert.True(shown.Count == 1 && shown[0].Contains(databaseError), entry.Text + ": " + string.Join(" | ", shown));
                     Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form is CatalogPickerForm);
                 }
             }
@@ -206,8 +207,13 @@ namespace DrataTra.Tests
                 return true;
             }
 
-            public void ClickOk()
+            /// <summary>
+            /// Makes the row of the item with the given id the current one, as a click on it does,
+            /// and confirms with OK.
+            /// </summary>
+            public void ChooseAndConfirm(int id)
             {
+                SelectRowById(id, false);
                 OkButton.PerformClick();
             }
 
@@ -224,14 +230,14 @@ namespace DrataTra.Tests
             bool picked = false;
             StatefulRecordBase chosen = null;
 
-            List<string> shown = RunClosingDialogs(() => chosen = FormatPicker.Pick(8, out picked), form =>
+            List<string> shown = RunClosingDialogs(() => chosen = FormatPicker.Pick(7, out picked), form =>
             {
                 FormatPicker picker = form as FormatPicker;
                 if (picker == null)
                 {
                     return false;
                 }
-                picker.ClickOk();
+                picker.ChooseAndConfirm(8);
                 return true;
             });
 
