@@ -128,17 +128,26 @@ namespace DrataTra.Tests
         {
             StartLocalSession();
             string databaseError = DelegateBridge.ConvertPayloadRecord3ToRecordTable(new PayloadRecord3(UserId, Token)).GetDescription();
-            using (MainForm main = new MainForm())
+            MainForm previous = AppContext.GetMainWindow();
+            try
             {
-                ToolStripMenuItem catalogs = (ToolStripMenuItem)typeof(MainForm).GetField("catalogsMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-                Assert.NotEmpty(catalogs.DropDownItems);
-                foreach (ToolStripItem entry in catalogs.DropDownItems)
+                using (MainForm main = new MainForm())
                 {
-                    List<string> shown = RunClosingDialogs(() => entry.PerformClick());
+                    ToolStripMenuItem catalogs = (ToolStripMenuItem)typeof(MainForm).GetField("catalogsMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                    Assert.NotEmpty(catalogs.DropDownItems);
+                    foreach (ToolStripItem entry in catalogs.DropDownItems)
+                    {
+                        List<string> shown = RunClosingDialogs(() => entry.PerformClick());
 
-                    Assert.True(shown.Count == 1 && shown[0].Contains(databaseError), entry.Text + ": " + string.Join(" | ", shown));
-                    Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form is CatalogPickerForm);
+                        Assert.True(shown.Count == 1 && shown[0].Contains(databaseError), entry.Text + ": " + string.Join(" | ", shown));
+                        Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form is CatalogPickerForm);
+                    }
                 }
+            }
+            finally
+            {
+                // The main window made here is gone: later windows take back the one before it.
+                AppContext.SetMainForm(previous);
             }
         }
 
