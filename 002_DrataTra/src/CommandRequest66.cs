@@ -7,8 +7,7 @@ using System.IO;
 internal sealed class CommandRequest66 : BinaryPayload2
 {
     internal System.DateTime reportDate;
-    internal int value1;
-    internal double dayRange;
+    internal int dayRange;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -20,10 +19,10 @@ internal sealed class CommandRequest66 : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public CommandRequest66(int revision, byte[] payload, System.DateTime reportDate, int value1) : base(revision, payload)
+    public CommandRequest66(int revision, byte[] payload, System.DateTime reportDate, int dayRange) : base(revision, payload)
     {
         this.reportDate = reportDate;
-        this.value1 = value1;
+        this.dayRange = dayRange;
     }
 
     /// <summary>
@@ -37,7 +36,7 @@ internal sealed class CommandRequest66 : BinaryPayload2
     /// <summary>
     /// Returns the day range.
     /// </summary>
-    public double GetDayRange()
+    public int GetDayRange()
     {
         return this.dayRange;
     }
@@ -48,7 +47,6 @@ internal sealed class CommandRequest66 : BinaryPayload2
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.reportDate.ToBinary());
-        writer.Write(this.value1);
         writer.Write(this.dayRange);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -61,8 +59,7 @@ internal sealed class CommandRequest66 : BinaryPayload2
     {
         CommandRequest66 result = new CommandRequest66();
         result.reportDate = System.DateTime.FromBinary(reader.ReadInt64());
-        result.value1 = reader.ReadInt32();
-        result.dayRange = reader.ReadDouble();
+        result.dayRange = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

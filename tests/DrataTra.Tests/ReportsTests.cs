@@ -95,7 +95,7 @@ namespace DrataTra.Tests
             Assert.Single(shown);
             Assert.Contains(profiles.GetDescription(), shown[0]);
 
-            ReportPackage package = DelegateBridge.ConvertAccessCheckRequestToReportPackage(new AccessCheckRequest(UserId, Token, 3, true, true));
+            ReportPackage package = DelegateBridge.ConvertAccessCheckRequestToReportPackage(new AccessCheckRequest(UserId, Token, 4, false, true));
             Assert.Equal(ResultCode.DBAccessError, package.GetMode());
             bool opened = true;
             shown = RunClosingDialogs(() => opened = ReportEditorForm.ShowNewReport(3));
@@ -141,7 +141,9 @@ namespace DrataTra.Tests
                 import.PerformClick();
                 refused = dialog.Visible && dialog.DialogResult == DialogResult.None;
                 confirm.Text = "secret";
-                import.PerformClick();
+                // Posted, so the confirmation it asks runs in the dialog's own loop, where the
+                // timer can answer it.
+                dialog.BeginInvoke(new Action(() => import.PerformClick()));
                 return false;
             });
             Assert.True(refused);
