@@ -11,7 +11,6 @@ internal sealed class StatusRecord : BinaryPayload2
     internal int severity;
     internal bool isEnabled;
     internal bool isHidden;
-    internal string message;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -75,11 +74,11 @@ internal sealed class StatusRecord : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the message.
+    /// Returns the label (the account number text).
     /// </summary>
     public string GetMessage()
     {
-        return this.message;
+        return this.label;
     }
 
     /// <summary>
@@ -92,7 +91,6 @@ internal sealed class StatusRecord : BinaryPayload2
         writer.Write(this.severity);
         writer.Write(this.isEnabled);
         writer.Write(this.isHidden);
-        BinaryFieldIO.WriteString(writer, this.message);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -108,7 +106,6 @@ internal sealed class StatusRecord : BinaryPayload2
         result.severity = reader.ReadInt32();
         result.isEnabled = reader.ReadBoolean();
         result.isHidden = reader.ReadBoolean();
-        result.message = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;
