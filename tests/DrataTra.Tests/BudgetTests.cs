@@ -21,7 +21,8 @@ namespace DrataTra.Tests
 
         /// <summary>
         /// Local mode as MainForm.Shell sets it up on a new database file, with a logged-in
-        /// administrator in AppContext and registered in RecordService as login leaves it.
+        /// administrator in AppContext and registered in RecordService as login leaves it; the
+        /// windows open without a main window.
         /// </summary>
         private static void StartLocalSession()
         {
@@ -46,11 +47,12 @@ namespace DrataTra.Tests
             ConcurrentDictionary<int, RecordService.UserSession> sessions = (ConcurrentDictionary<int, RecordService.UserSession>)typeof(RecordService).GetField("sessionsById", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service);
             sessions[UserId] = session;
             AppContext.SetSession(account);
+            AppContext.SetMainForm(null);
         }
 
         /// <summary>
-        /// Runs the action while a timer closes each modal window it opens (message boxes, pickers)
-        /// except the wait dialog; inspect sees each one first. Returns the texts each window held.
+        /// Runs the action while a timer closes each modal window it opens on this thread (message
+        /// boxes, pickers) except the wait dialog; inspect sees each one first. Returns the texts each window held.
         /// </summary>
         private static List<string> RunClosingDialogs(Action action, Action<Form> inspect = null)
         {
@@ -61,7 +63,7 @@ namespace DrataTra.Tests
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                 {
-                    if (!form.Modal || form is BusyForm)
+                    if (!form.Modal || form is BusyForm || form.InvokeRequired)
                     {
                         continue;
                     }
