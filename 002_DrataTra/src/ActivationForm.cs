@@ -58,7 +58,7 @@ public sealed class ActivationForm : Form
         string fileName;
         using (OpenFileDialog dialog = new OpenFileDialog())
         {
-            dialog.Filter = ResourceStore.ResolveString(-415531535);
+            dialog.Filter = ResourceStore.ResolveFilter(-415531535);
             if (dialog.ShowDialog() != DialogResult.OK)
             {
                 return false;

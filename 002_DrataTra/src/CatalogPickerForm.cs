@@ -2705,7 +2705,7 @@ class CatalogPickerForm : Form
             dialog.CreatePrompt = false;
             string fileName = DateComboHelper.MakeSafeFileName(this.Text, ResourceStore.ResolveString(-415532665));
             dialog.FileName = fileName;
-            dialog.Filter = ResourceStore.ResolveString(-415532646);
+            dialog.Filter = ResourceStore.ResolveFilter(-415532646);
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 path = dialog.FileName;

@@ -252,7 +252,7 @@ public sealed class ChartForm : Form {
                 dialog.CreatePrompt = false;
                 string suggestedName = DateComboHelper.MakeSafeFileName(this.Text, ResourceStore.ResolveString(-415531095));
                 dialog.FileName = suggestedName;
-                dialog.Filter = ResourceStore.ResolveString(-415531076);
+                dialog.Filter = ResourceStore.ResolveFilter(-415531076);
                 if (dialog.ShowDialog() != DialogResult.OK) {
                     return;
                 }

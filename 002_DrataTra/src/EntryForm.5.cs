@@ -115,7 +115,7 @@ public sealed partial class EntryForm: Form
 		{
 			d.DefaultExt = ResourceStore.ResolveString(-415532665);
 			d.CheckFileExists = true;
-			d.Filter = ResourceStore.ResolveString(-415532646);
+			d.Filter = ResourceStore.ResolveFilter(-415532646);
 			if (d.ShowDialog() != DialogResult.OK) return null;
 			fileName = d.FileName;
 		}
@@ -353,7 +353,7 @@ public sealed partial class EntryForm: Form
 			d.CreatePrompt = false;
 			string proposal = DateComboHelper.MakeSafeFileName(this.Text, ResourceStore.ResolveString(-415532665));
 			d.FileName = proposal;
-			d.Filter = ResourceStore.ResolveString(-415532646);
+			d.Filter = ResourceStore.ResolveFilter(-415532646);
 			if (d.ShowDialog() != DialogResult.OK) return;
 			fileName = d.FileName;
 		}

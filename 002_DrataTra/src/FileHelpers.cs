@@ -114,7 +114,7 @@ internal static class FileHelpers
         using (SaveFileDialog sfd = new SaveFileDialog())
         {
             sfd.DefaultExt = ResourceStore.ResolveString(-415603272);
-            sfd.Filter = ResourceStore.ResolveString(-415603636);
+            sfd.Filter = ResourceStore.ResolveFilter(-415603636);
             sfd.FileName = SuggestedName;
             if (sfd.ShowDialog() != DialogResult.OK) return false;
             // Checked again because the file may have gone away while the dialog was open.

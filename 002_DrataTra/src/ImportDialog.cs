@@ -898,7 +898,7 @@ public sealed partial class ImportDialog : Form {
 		using(OpenFileDialog fileDlg = new OpenFileDialog()) {
 			fileDlg.DefaultExt = ResourceStore.ResolveString(-415532665);
 			fileDlg.CheckFileExists = true;
-			fileDlg.Filter = ResourceStore.ResolveString(-415532646);
+			fileDlg.Filter = ResourceStore.ResolveFilter(-415532646);
 			if(fileDlg.ShowDialog() != DialogResult.OK) {
 				return false;
 			}

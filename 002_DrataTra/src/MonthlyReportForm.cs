@@ -568,7 +568,7 @@ public sealed partial class MonthlyReportForm : Form
             dialog.CreatePrompt = false;
             string suggestedName = DateComboHelper.MakeSafeFileName(string.Format(format: UiText.guj(), arg0: reportDate.Date.ToString(format: UiText.gad())), ResourceStore.ResolveString(-415531095));
             dialog.FileName = suggestedName;
-            dialog.Filter = ResourceStore.ResolveString(-415531076);
+            dialog.Filter = ResourceStore.ResolveFilter(-415531076);
             if (dialog.ShowDialog() != DialogResult.OK) { return; }
             fileName = dialog.FileName; }
         // Save failures of any kind are turned into a message, and the path dialog is shown only
@@ -592,7 +592,7 @@ public sealed partial class MonthlyReportForm : Form
             dialog.CreatePrompt = false;
             string suggestedName = DateComboHelper.MakeSafeFileName(string.Format(format: UiText.gun(), arg0: reportDate.Date.ToString(format: UiText.gad())), ResourceStore.ResolveString(-415531095));
             dialog.FileName = suggestedName;
-            dialog.Filter = ResourceStore.ResolveString(-415531076);
+            dialog.Filter = ResourceStore.ResolveFilter(-415531076);
             if (dialog.ShowDialog() != DialogResult.OK) { return; }
             fileName = dialog.FileName; }
         try { totalsChart.SaveImage(fileName, ChartImageFormat.Png); } catch (Exception exception)
@@ -1105,7 +1105,7 @@ public sealed partial class MonthlyReportForm : Form
                 dialog.CreatePrompt = false;
                 string suggestedName = DateComboHelper.MakeSafeFileName(string.Format(format: UiText.gtg(), arg0: reportDate.Date.ToString(format: UiText.gad())), ResourceStore.ResolveString(-415531095));
                 dialog.FileName = suggestedName;
-                dialog.Filter = ResourceStore.ResolveString(-415531076);
+                dialog.Filter = ResourceStore.ResolveFilter(-415531076);
                 if (dialog.ShowDialog() != DialogResult.OK) { return; }
                 fileName = dialog.FileName; }
             try { ratioChart.SaveImage(fileName, ChartImageFormat.Png); } catch (Exception exception)

@@ -1519,13 +1519,13 @@ namespace TortaRo.Presentation
          // 
          // ofdDatabase
          // 
-         this.ofdDatabase.Filter = ResourceStore.ResolveString(-415603636);
+         this.ofdDatabase.Filter = ResourceStore.ResolveFilter(-415603636);
          // 
          // sfdDatabase
          // 
          this.sfdDatabase.DefaultExt = ResourceStore.ResolveString(-415603272);
          this.sfdDatabase.FileName = ResourceStore.ResolveString(-415499706);
-         this.sfdDatabase.Filter = ResourceStore.ResolveString(-415603636);
+         this.sfdDatabase.Filter = ResourceStore.ResolveFilter(-415603636);
          // 
          // nudDigitsAfterSeparator
          // 
