@@ -38,6 +38,7 @@ namespace DrataTra.Tests
             account.id = UserId;
             account.login = "reports";
             account.administrator = true;
+            account.viewReports = true;
             account.ownerId = Token;
             RecordService.UserSession session = new RecordService.UserSession(account);
             session.SetSendBuffer(new byte[64]);
@@ -109,6 +110,30 @@ namespace DrataTra.Tests
             Assert.Equal(-1, createdId);
             Assert.Single(shown);
             Assert.Contains(profiles.GetDescription().Split(' ')[0], shown[0]);
+        }
+
+        [Fact]
+        public void DashboardUserListAndAccountDefinitionsLoadThroughRecordServiceAndShowTheDatabaseError()
+        {
+            StartLocalSession();
+            ListResponse users = DelegateBridge.ConvertPlainDataRecordToListResponse(new PlainDataRecord(UserId, Token));
+            Assert.Equal(ResultCode.DBAccessError, users.GetMode());
+            using (MainForm main = new MainForm())
+            {
+                main.Show();
+                List<string> shown = RunClosingDialogs(() => MonthlyReportForm.ShowInstance());
+                Assert.Single(shown);
+                Assert.Contains(users.GetDescription(), shown[0]);
+
+                shown = RunClosingDialogs(() => SegmentListForm.ShowOrActivate());
+                Assert.Single(shown);
+                Assert.Contains(users.GetDescription(), shown[0]);
+
+                shown = RunClosingDialogs(() => EntryListForm.ShowEditor(true));
+                Assert.Single(shown);
+                Assert.Contains(users.GetDescription(), shown[0]);
+                main.Close();
+            }
         }
 
         [Fact]
