@@ -5,7 +5,7 @@ public partial class MainForm
     /// <summary>
     /// Main-menu entries of the report screens and of the user and access lists.
     /// </summary>
-    private void AddReportsMenuEntries()
+    partial void AddReportsMenuEntries()
     {
         this.AddMenuEntry(this.reportsMenu, "Cash-flow dashboard", MonthlyReportForm.ShowInstance);
         this.AddMenuEntry(this.reportsMenu, "Report editor", delegate
