@@ -122,7 +122,8 @@ internal sealed class Account
     }
 
     /// <summary>
-    /// Image data stored with the account.
+    /// In the store, the salt of the account's password hash (see RecordLocks); in the client's
+    /// session, the token that every request carries.
     /// </summary>
     public byte[] GetOwnerId()
     {
