@@ -77,46 +77,6 @@ public sealed class ColumnInfo
     }
 
     /// <summary>
-    /// Returns the name as a grid cell value.
-    /// </summary>
-    public object uij()
-    {
-        return this.Name;
-    }
-
-    /// <summary>
-    /// Returns the period type as a grid cell value.
-    /// </summary>
-    public object uin()
-    {
-        return this.GetPeriodType();
-    }
-
-    /// <summary>
-    /// Returns the id.
-    /// </summary>
-    public int uii()
-    {
-        return this.Id;
-    }
-
-    /// <summary>
-    /// Returns the period type value, which picks the period editor.
-    /// </summary>
-    public int GetEditorKind()
-    {
-        return this.PeriodTypeValue;
-    }
-
-    /// <summary>
-    /// Returns the name.
-    /// </summary>
-    public string GetTitle()
-    {
-        return this.Name;
-    }
-
-    /// <summary>
     /// Writes the fields; ReadFrom reads them back in this order.
     /// </summary>
     public void WriteTo(BinaryWriter writer)

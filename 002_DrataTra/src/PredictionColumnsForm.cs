@@ -61,7 +61,7 @@ public sealed class PredictionColumnsForm : System.Windows.Forms.Form {
       _datesMode = false;
 
       foreach (var group in _segmentation.GetGroups()) {
-        var editor = ControlFactory.CreatePeriodEditor(group.GetEditorKind());
+        var editor = ControlFactory.CreatePeriodEditor(group.GetPeriodTypeValue());
         editor.Location = new System.Drawing.Point(left, innerTop);
         editor.Name = ResourceStore.ResolveString(-415538554) + number;
         editor.TabIndex = tabIndex;
@@ -70,7 +70,7 @@ public sealed class PredictionColumnsForm : System.Windows.Forms.Form {
         box.Location = new System.Drawing.Point(0, top);
         box.Name = ResourceStore.ResolveString(-415535416) + number;
         box.Size = new System.Drawing.Size(editor.Width + widthPadding, editor.Height + heightPadding);
-        box.Text = group.GetTitle();
+        box.Text = group.GetName();
         box.Controls.Add(editor);
         // Each box starts below the last one plus the spacing, so boxes stack downward in group
         // order.
@@ -94,7 +94,7 @@ public sealed class PredictionColumnsForm : System.Windows.Forms.Form {
           // A prediction column is matched to the group whose order equals the column's order, and
           // that group's position picks the period chosen in the first dialog, so groups and
           // periods must stay in the same order.
-          var groupIndex = System.Array.FindIndex(groups, group => group.GetOrder() == column.GetOrder());
+          var groupIndex = System.Array.FindIndex(groups, group => group.GetId() == column.GetOrder());
 
           // Columns with no matching group, or whose group index lies past the chosen periods, get
           // no picker and so add no date to the result.

@@ -123,8 +123,8 @@ public sealed partial class ReportEditorForm : Form
         {
             // Periods are keyed by their stored id so that columns, which reference periods by id,
             // can be linked to grid rows below. An id that appears twice keeps only the last row.
-            int rowIndex = periodsGrid.Rows.Add(new object[] { period.uij(), period.uin() });
-            periodsById[period.uii()] = periodsGrid.Rows[rowIndex];
+            int rowIndex = periodsGrid.Rows.Add(new object[] { period.GetName(), period.GetPeriodType() });
+            periodsById[period.GetId()] = periodsGrid.Rows[rowIndex];
         }
         // The period choices must exist before any column row is added, or the period values of
         // those columns would not be in the combo list.
