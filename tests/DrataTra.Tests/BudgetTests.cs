@@ -19,93 +19,6 @@ namespace DrataTra.Tests
         private const int UserId = 21;
         private static readonly byte[] Token = new byte[] { 3, 1, 4, 1, 5 };
 
-        /// <summary>
-        /// Local mode as MainForm.Shell sets it up on a new database file, with a logged-in
-        /// administrator in AppContext and registered in RecordService as login leaves it; the
-        /// windows open without a main window.
-        /// </summary>
-        private static void StartLocalSession()
-        {
-            DbHelper helper = new DbHelper();
-            helper.SetConnectionString("Data Source=" + Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
-            DelegateBridge.SetDelay(helper, 5, TimeSpan.FromMinutes(1));
-            object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            object facade = typeof(NetworkFacade).GetField("theDriver", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(network);
-            object query = typeof(ServiceFacade).GetField("queryFacade", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(facade);
-            RecordService service = (RecordService)typeof(QueryFacade).GetField("service", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(query);
-
-            Account account = new Account();
-            account.id = UserId;
-            account.login = "budget";
-            account.administrator = true;
-            account.ownerId = Token;
-            RecordService.UserSession session = new RecordService.UserSession(account);
-            session.SetSendBuffer(new byte[64]);
-            session.SetReceiveBuffer(Token);
-            session.SetAuthenticated(true);
-            session.SetState(RecordService.SessionState.In);
-            ConcurrentDictionary<int, RecordService.UserSession> sessions = (ConcurrentDictionary<int, RecordService.UserSession>)typeof(RecordService).GetField("sessionsById", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service);
-            sessions[UserId] = session;
-            AppContext.SetSession(account);
-            AppContext.SetMainForm(null);
-        }
-
-        /// <summary>
-        /// Runs the action while a timer closes each modal window it opens on this thread (message
-        /// boxes, pickers) except the wait dialog; inspect sees each one first. Returns the texts each window held.
-        /// </summary>
-        private static List<string> RunClosingDialogs(Action action, Action<Form> inspect = null)
-        {
-            List<string> shown = new List<string>();
-            Timer timer = new Timer();
-            timer.Interval = 200;
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    if (!form.Modal || form is BusyForm || form.InvokeRequired)
-                    {
-                        continue;
-                    }
-                    inspect?.Invoke(form);
-                    shown.Add(DescribeDialog(form));
-                    form.DialogResult = DialogResult.Cancel;
-                    form.Close();
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
-            return shown;
-        }
-
-        /// <summary>
-        /// The window's title and every string it holds (a message box keeps its text in a field).
-        /// </summary>
-        private static string DescribeDialog(Form form)
-        {
-            List<string> texts = new List<string>();
-            texts.Add(form.Text);
-            for (Type type = form.GetType(); type != typeof(Form); type = type.BaseType)
-            {
-                foreach (FieldInfo field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-                {
-                    if (field.FieldType == typeof(string) && field.GetValue(form) != null)
-                    {
-                        texts.Add((string)field.GetValue(form));
-                    }
-                }
-            }
-            return string.Join("\n", texts);
-        }
-
         private static PageRecord Page()
         {
             return new PageRecord(3, "page", null, null, null, null, true);
@@ -119,7 +32,7 @@ namespace DrataTra.Tests
         [Fact]
         public void BudgetWindowLoadComesBackWithTheDatabaseError()
         {
-            StartLocalSession();
+            TestSession.StartLocal(TestSession.Administrator(UserId, "budget", Token));
             BudgetLoadRequest request = new BudgetLoadRequest();
             request.SetPage(Page());
             request.SetListing(Listing());
@@ -128,7 +41,7 @@ namespace DrataTra.Tests
             request.SetMonth(11);
             BudgetForm opened = null;
 
-            List<string> shown = RunClosingDialogs(() => opened = BudgetForm.OpenOrActivate(request, true));
+            List<string> shown = TestSession.RunClosingDialogs(() => opened = BudgetForm.OpenOrActivate(request, true));
 
             DataModel reply = DelegateBridge.ConvertIndexedRecord4ToDataModel(new IndexedRecord4(UserId, Token, 4, 3, 2015, 11, false, false, null));
             Assert.Null(opened);
@@ -140,13 +53,13 @@ namespace DrataTra.Tests
         [Fact]
         public void BatchSummaryLoadComesBackWithTheDatabaseError()
         {
-            StartLocalSession();
+            TestSession.StartLocal(TestSession.Administrator(UserId, "budget", Token));
             BatchKey2 key = new BatchKey2();
             key.SetPage(Page());
             key.SetYear(2015);
             key.SetMonth(11);
 
-            List<string> shown = RunClosingDialogs(() => BudgetForm.ShowBatch(key, true));
+            List<string> shown = TestSession.RunClosingDialogs(() => BudgetForm.ShowBatch(key, true));
 
             DataModel reply = DelegateBridge.ConvertScheduleRecordToDataModel(new ScheduleRecord(UserId, Token, 2015, 11, 3, false));
             Assert.Equal(ResultCode.DBAccessError, reply.GetMode());
@@ -158,10 +71,10 @@ namespace DrataTra.Tests
         [Fact]
         public void MonthlyEntriesLoadComesBackWithTheDatabaseError()
         {
-            StartLocalSession();
+            TestSession.StartLocal(TestSession.Administrator(UserId, "budget", Token));
             bool chosen = true;
 
-            List<string> shown = RunClosingDialogs(() =>
+            List<string> shown = TestSession.RunClosingDialogs(() =>
             {
                 using (BudgetForm owner = new BudgetForm())
                 {
@@ -176,12 +89,12 @@ namespace DrataTra.Tests
         [Fact]
         public void TemplateCatalogsLoadComeBackWithTheDatabaseError()
         {
-            StartLocalSession();
+            TestSession.StartLocal(TestSession.Administrator(UserId, "budget", Token));
             BatchKey2 picked = new BatchKey2();
 
-            List<string> templates = RunClosingDialogs(BudgetTemplateListForm.ShowOrFocus);
-            List<string> groups = RunClosingDialogs(FmaSearchForm.ShowForm);
-            List<string> notes = RunClosingDialogs(() => picked = YearPickerDialog.ShowYearPicker(false));
+            List<string> templates = TestSession.RunClosingDialogs(BudgetTemplateListForm.ShowOrFocus);
+            List<string> groups = TestSession.RunClosingDialogs(FmaSearchForm.ShowForm);
+            List<string> notes = TestSession.RunClosingDialogs(() => picked = YearPickerDialog.ShowYearPicker(false));
 
             Assert.NotEmpty(templates);
             Assert.NotEmpty(groups);
@@ -193,10 +106,10 @@ namespace DrataTra.Tests
         [Fact]
         public void TemplateEditorLoadComesBackWithTheDatabaseError()
         {
-            StartLocalSession();
+            TestSession.StartLocal(TestSession.Administrator(UserId, "budget", Token));
             bool saved = true;
 
-            List<string> shown = RunClosingDialogs(() => saved = EditDialog.ShowById(7));
+            List<string> shown = TestSession.RunClosingDialogs(() => saved = EditDialog.ShowById(7));
 
             Assert.False(saved);
             Assert.Single(shown);
@@ -212,7 +125,7 @@ namespace DrataTra.Tests
             List<string> legends = new List<string>();
             List<double[]> points = new List<double[]>();
 
-            RunClosingDialogs(() => ChartForm.ShowSeriesChart("chart", new Node[] { income, costs }, true, 2015, null, true, true), form =>
+            TestSession.RunClosingDialogs(() => ChartForm.ShowSeriesChart("chart", new Node[] { income, costs }, true, 2015, null, true, true), form =>
             {
                 // The chart types live in System.Windows.Forms.DataVisualization, which this project
                 // does not reference, so they are read by reflection.
@@ -229,6 +142,7 @@ namespace DrataTra.Tests
                     }
                     points.Add(xs.Concat(ys).ToArray());
                 }
+                return null;
             });
 
             Assert.Equal(new string[] { "income", "costs" }, legends);

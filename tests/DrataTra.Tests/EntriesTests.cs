@@ -24,92 +24,14 @@ namespace DrataTra.Tests
         private static readonly byte[] Token = new byte[] { 2, 7, 1, 8, 2 };
 
         /// <summary>
-        /// Local mode as MainForm.Shell sets it up on a new database file, with a logged-in
-        /// administrator who may edit the test listing, registered in RecordService as login
-        /// leaves it. Returns the service facade local mode talks to.
+        /// An administrator who may edit the test listing, logged in in local mode. Returns the
+        /// service facade local mode talks to.
         /// </summary>
         private static object StartLocalSession()
         {
-            DbHelper helper = new DbHelper();
-            helper.SetConnectionString("Data Source=" + Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
-            DelegateBridge.SetDelay(helper, 5, TimeSpan.FromMinutes(1));
-            object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            object facade = typeof(NetworkFacade).GetField("theDriver", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(network);
-            object query = typeof(ServiceFacade).GetField("queryFacade", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(facade);
-            RecordService service = (RecordService)typeof(QueryFacade).GetField("service", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(query);
-
-            Account account = new Account();
-            account.id = UserId;
-            account.login = "entries";
-            account.administrator = true;
-            account.ownerId = Token;
+            Account account = TestSession.Administrator(UserId, "entries", Token);
             account.slotRanges = new SlotRange[] { new SlotRange(ListingId, EditMode2.Edit, EditMode2.Edit) };
-            RecordService.UserSession session = new RecordService.UserSession(account);
-            session.SetSendBuffer(new byte[64]);
-            session.SetReceiveBuffer(Token);
-            session.SetAuthenticated(true);
-            session.SetState(RecordService.SessionState.In);
-            ConcurrentDictionary<int, RecordService.UserSession> sessions = (ConcurrentDictionary<int, RecordService.UserSession>)typeof(RecordService).GetField("sessionsById", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service);
-            sessions[UserId] = session;
-            AppContext.SetSession(account);
-            return facade;
-        }
-
-        /// <summary>
-        /// Runs the action while a timer answers each modal window it opens (message boxes,
-        /// pickers, dialogs) except the wait dialog: answer picks the result (Cancel when it
-        /// returns null). Returns the texts each window held, in the order they were shown.
-        /// </summary>
-        private static List<string> RunAnsweringDialogs(Action action, Func<Form, DialogResult?> answer = null)
-        {
-            List<string> shown = new List<string>();
-            Timer timer = new Timer();
-            timer.Interval = 200;
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    if (!form.Modal || form is BusyForm)
-                    {
-                        continue;
-                    }
-                    shown.Add(DescribeDialog(form));
-                    DialogResult? result = answer != null ? answer(form) : null;
-                    form.DialogResult = result ?? DialogResult.Cancel;
-                    form.Close();
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
-            return shown;
-        }
-
-        /// <summary>
-        /// The window's title and every string it holds (a message box keeps its text in a field).
-        /// </summary>
-        private static string DescribeDialog(Form form)
-        {
-            List<string> texts = new List<string>();
-            texts.Add(form.Text);
-            for (Type type = form.GetType(); type != typeof(Form); type = type.BaseType)
-            {
-                foreach (FieldInfo field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-                {
-                    if (field.FieldType == typeof(string) && field.GetValue(form) != null)
-                    {
-                        texts.Add((string)field.GetValue(form));
-                    }
-                }
-            }
-            return string.Join("\n", texts);
+            return TestSession.StartLocal(account);
         }
 
         /// <summary>
@@ -181,7 +103,7 @@ namespace DrataTra.Tests
             DetailRecord profile = Profile();
             List<OrderLine> lines = new List<OrderLine>();
 
-            List<string> shown = RunAnsweringDialogs(() => lines = EntryForm.ParseEntries("\"A-17\";\"12\";\"4\";\"paid\"\r\n\"A-18\";\"5\"\r\n", profile, Columns(profile), 4));
+            List<string> shown = TestSession.RunClosingDialogs(() => lines = EntryForm.ParseEntries("\"A-17\";\"12\";\"4\";\"paid\"\r\n\"A-18\";\"5\"\r\n", profile, Columns(profile), 4));
 
             Assert.Null(lines);
             Assert.Single(shown);
@@ -198,7 +120,7 @@ namespace DrataTra.Tests
             driver.SetValue(network, new ProfilesGateway(service, profiles).GetTransparentProxy());
             List<OrderLine> lines = new List<OrderLine>();
 
-            List<string> shown = RunAnsweringDialogs(() => lines = EntryForm.ImportEntriesFromFile(null, null), form =>
+            List<string> shown = TestSession.RunClosingDialogs(() => lines = EntryForm.ImportEntriesFromFile(null, null), form =>
             {
                 if (!(form is ProfilePicker))
                 {
@@ -223,8 +145,8 @@ namespace DrataTra.Tests
             StartLocalSession();
             AppointmentRecord record = new AppointmentRecord(9, "document", new DateTime(2015, 11, 3), false, 0, null, null, null, null, null, null, null);
 
-            List<string> queue = RunAnsweringDialogs(EntryForm.openCurrentDocument);
-            List<string> document = RunAnsweringDialogs(() => EntryForm.openDocument(new OpenRequest(record, true, null)));
+            List<string> queue = TestSession.RunClosingDialogs(EntryForm.openCurrentDocument);
+            List<string> document = TestSession.RunClosingDialogs(() => EntryForm.openDocument(new OpenRequest(record, true, null)));
 
             EntryListResponse documents = DelegateBridge.ConvertSizedMessageToEntryListResponse(new SizedMessage(UserId, Token, 0, int.MaxValue));
             RecordSnapshot snapshot = DelegateBridge.ConvertPrioritizedRecord2ToRecordSnapshot(new PrioritizedRecord2(UserId, Token, 9, true, false));
@@ -244,8 +166,8 @@ namespace DrataTra.Tests
             bool accepted = true;
             bool confirmed = true;
 
-            List<string> categories = RunAnsweringDialogs(() => CategoryLookup.SelectItem(null, null, out accepted));
-            List<string> agreements = RunAnsweringDialogs(() => RecordPicker.Pick(null, null, out confirmed, null, null));
+            List<string> categories = TestSession.RunClosingDialogs(() => CategoryLookup.SelectItem(null, null, out accepted));
+            List<string> agreements = TestSession.RunClosingDialogs(() => RecordPicker.Pick(null, null, out confirmed, null, null));
 
             Assert.False(accepted);
             Assert.False(confirmed);
@@ -261,8 +183,8 @@ namespace DrataTra.Tests
             bool allocated = true;
             DocumentHeader header = new DocumentHeader(true, null, 9, "9", new DateTime(2015, 11, 3), false, 1, null, null, null);
 
-            List<string> payment = RunAnsweringDialogs(() => edited = PaymentEntryDialog.EditById(9));
-            List<string> allocation = RunAnsweringDialogs(() => allocated = PaymentAllocationForm.TryEditSelection(header, new ExtendedRecord2[0]));
+            List<string> payment = TestSession.RunClosingDialogs(() => edited = PaymentEntryDialog.EditById(9));
+            List<string> allocation = TestSession.RunClosingDialogs(() => allocated = PaymentAllocationForm.TryEditSelection(header, new ExtendedRecord2[0]));
 
             GroupNode2 reply = DelegateBridge.ConvertVersionedMessageToGroupNode2(new VersionedMessage(UserId, Token, 9));
             Assert.False(edited);
@@ -282,11 +204,11 @@ namespace DrataTra.Tests
             SearchCriteria2 picked = new SearchCriteria2();
             ExtendedRecord2[] pages = new ExtendedRecord2[0];
 
-            List<string> registers = RunAnsweringDialogs(() => picked = TreeSelectionDialog.ShowAndPick());
-            List<string> categories = RunAnsweringDialogs(() => ItemPickerForm.ShowSingleton(listing, page, false));
-            List<string> open = RunAnsweringDialogs(() => pages = PageSelectionForm.SelectPages(1, "document", 9, new DateTime(2015, 11, 3)));
+            List<string> registers = TestSession.RunClosingDialogs(() => picked = TreeSelectionDialog.ShowAndPick());
+            List<string> categories = TestSession.RunClosingDialogs(() => ItemPickerForm.ShowSingleton(listing, page, false));
+            List<string> open = TestSession.RunClosingDialogs(() => pages = PageSelectionForm.SelectPages(1, "document", 9, new DateTime(2015, 11, 3)));
             bool saved = true;
-            List<string> record = RunAnsweringDialogs(() => saved = RecordEditForm.ShowEditDialogById(5, listing, page, false));
+            List<string> record = TestSession.RunClosingDialogs(() => saved = RecordEditForm.ShowEditDialogById(5, listing, page, false));
 
             TableDefinition4 reply = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(UserId, Token));
             Assert.Null(picked);

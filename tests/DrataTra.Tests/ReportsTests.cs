@@ -21,66 +21,13 @@ namespace DrataTra.Tests
         private static readonly byte[] Token = new byte[] { 4, 1, 5, 9, 2 };
 
         /// <summary>
-        /// Local mode as MainForm.Shell sets it up on a new database file, with a logged-in
-        /// administrator in AppContext and registered in RecordService as login leaves it.
+        /// An administrator who may view reports, logged in in local mode.
         /// </summary>
         private static void StartLocalSession()
         {
-            DbHelper helper = new DbHelper();
-            helper.SetConnectionString("Data Source=" + Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
-            DelegateBridge.SetDelay(helper, 5, TimeSpan.FromMinutes(1));
-            object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            object facade = typeof(NetworkFacade).GetField("theDriver", Private).GetValue(network);
-            object query = typeof(ServiceFacade).GetField("queryFacade", Private).GetValue(facade);
-            RecordService service = (RecordService)typeof(QueryFacade).GetField("service", Private).GetValue(query);
-
-            Account account = new Account();
-            account.id = UserId;
-            account.login = "reports";
-            account.administrator = true;
+            Account account = TestSession.Administrator(UserId, "reports", Token);
             account.viewReports = true;
-            account.ownerId = Token;
-            RecordService.UserSession session = new RecordService.UserSession(account);
-            session.SetSendBuffer(new byte[64]);
-            session.SetReceiveBuffer(Token);
-            session.SetAuthenticated(true);
-            session.SetState(RecordService.SessionState.In);
-            ConcurrentDictionary<int, RecordService.UserSession> sessions = (ConcurrentDictionary<int, RecordService.UserSession>)typeof(RecordService).GetField("sessionsById", Private).GetValue(service);
-            sessions[UserId] = session;
-            AppContext.SetSession(account);
-        }
-
-        /// <summary>
-        /// Runs the action while a timer closes each modal window it opens except the wait dialog,
-        /// and returns the texts of those windows (a message box keeps its text in a field).
-        /// </summary>
-        private static List<string> RunClosingDialogs(Action action)
-        {
-            List<string> shown = new List<string>();
-            RunAnswering(action, form =>
-            {
-                if (form is BusyForm)
-                {
-                    return false;
-                }
-                List<string> texts = new List<string>();
-                texts.Add(form.Text);
-                for (Type type = form.GetType(); type != typeof(Form); type = type.BaseType)
-                {
-                    foreach (FieldInfo field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-                    {
-                        if (field.FieldType == typeof(string) && field.GetValue(form) != null)
-                        {
-                            texts.Add((string)field.GetValue(form));
-                        }
-                    }
-                }
-                shown.Add(string.Join("\n", texts));
-                form.DialogResult = DialogResult.Cancel;
-                form.Close();
-                return true;
-            });
-            return shown;
+            TestSession.StartLocal(account);
         }
 
         [Fact]
@@ -91,7 +38,7 @@ namespace DrataTra.Tests
             Assert.Equal(ResultCode.DBAccessError, profiles.GetMode());
 
             bool picked = true;
-            List<string> shown = RunClosingDialogs(() => ReportPicker.PickProfile(null, null, out picked, null));
+            List<string> shown = TestSession.RunClosingDialogs(() => ReportPicker.PickProfile(null, null, out picked, null));
             Assert.False(picked);
             Assert.Single(shown);
             Assert.Contains(profiles.GetDescription(), shown[0]);
@@ -99,13 +46,13 @@ namespace DrataTra.Tests
             ReportPackage package = DelegateBridge.ConvertAccessCheckRequestToReportPackage(new AccessCheckRequest(UserId, Token, 4, false, true));
             Assert.Equal(ResultCode.DBAccessError, package.GetMode());
             bool opened = true;
-            shown = RunClosingDialogs(() => opened = ReportEditorForm.ShowNewReport(3));
+            shown = TestSession.RunClosingDialogs(() => opened = ReportEditorForm.ShowNewReport(3));
             Assert.False(opened);
             Assert.Single(shown);
             Assert.Contains(package.GetDescription(), shown[0]);
 
             int createdId = 0;
-            shown = RunClosingDialogs(() => opened = ShareDialog.ShowCreateDialog(out createdId));
+            shown = TestSession.RunClosingDialogs(() => opened = ShareDialog.ShowCreateDialog(out createdId));
             Assert.False(opened);
             Assert.Equal(-1, createdId);
             Assert.Single(shown);
@@ -121,15 +68,15 @@ namespace DrataTra.Tests
             using (MainForm main = new MainForm())
             {
                 main.Show();
-                List<string> shown = RunClosingDialogs(() => MonthlyReportForm.ShowInstance());
+                List<string> shown = TestSession.RunClosingDialogs(() => MonthlyReportForm.ShowInstance());
                 Assert.Single(shown);
                 Assert.Contains(users.GetDescription(), shown[0]);
 
-                shown = RunClosingDialogs(() => SegmentListForm.ShowOrActivate());
+                shown = TestSession.RunClosingDialogs(() => SegmentListForm.ShowOrActivate());
                 Assert.Single(shown);
                 Assert.Contains(users.GetDescription(), shown[0]);
 
-                shown = RunClosingDialogs(() => EntryListForm.ShowEditor(true));
+                shown = TestSession.RunClosingDialogs(() => EntryListForm.ShowEditor(true));
                 Assert.Single(shown);
                 Assert.Contains(users.GetDescription(), shown[0]);
                 main.Close();
@@ -142,7 +89,7 @@ namespace DrataTra.Tests
             bool refused = false;
             byte[] hash = null;
             HashSet<Form> typed = new HashSet<Form>();
-            RunAnswering(() => hash = ContentEditDialog.Edit("user"), form =>
+            TestSession.RunAnswering(() => hash = ContentEditDialog.Edit("user"), form =>
             {
                 ContentEditDialog dialog = form as ContentEditDialog;
                 if (dialog == null)
@@ -187,7 +134,7 @@ namespace DrataTra.Tests
             using (ShareDialog dialog = (ShareDialog)constructor.Invoke(new object[] { null, EditMode.Create, listings, profiles }))
             {
                 bool saved = true;
-                List<string> shown = RunClosingDialogs(() => saved = (bool)typeof(ShareDialog).GetMethod("SaveChanges", Private).Invoke(dialog, null));
+                List<string> shown = TestSession.RunClosingDialogs(() => saved = (bool)typeof(ShareDialog).GetMethod("SaveChanges", Private).Invoke(dialog, null));
                 Assert.False(saved);
                 Assert.Single(shown);
                 Assert.Contains(UiText.NameRequired(), shown[0]);
@@ -252,19 +199,19 @@ namespace DrataTra.Tests
                 form.Show();
                 DataGridView grid = (DataGridView)typeof(ListEditorForm).GetField("dataGrid", Private).GetValue(form);
 
-                RunAnswering(() => typeof(ListEditorForm).GetMethod("AddRecord", Private).Invoke(form, null), dialog => FillRecordEditor(dialog, "first", "one"));
+                TestSession.RunAnswering(() => typeof(ListEditorForm).GetMethod("AddRecord", Private).Invoke(form, null), dialog => FillRecordEditor(dialog, "first", "one"));
                 Assert.Single(data);
                 Assert.Equal("first", data[0].Title);
                 Assert.Equal("one", grid.Rows[0].Cells[0].Value);
 
                 grid.CurrentCell = grid.Rows[0].Cells[0];
-                RunAnswering(() => typeof(ListEditorForm).GetMethod("EditSelected", Private).Invoke(form, null), dialog => FillRecordEditor(dialog, "second", "two"));
+                TestSession.RunAnswering(() => typeof(ListEditorForm).GetMethod("EditSelected", Private).Invoke(form, null), dialog => FillRecordEditor(dialog, "second", "two"));
                 Assert.Single(data);
                 Assert.Equal("second", data[0].Title);
                 Assert.Equal("two", grid.Rows[0].Cells[0].Value);
 
                 grid.CurrentCell = grid.Rows[0].Cells[0];
-                RunAnswering(() => typeof(ListEditorForm).GetMethod("DeleteSelected", Private).Invoke(form, null), dialog => { dialog.DialogResult = DialogResult.Yes; dialog.Close(); return true; });
+                TestSession.RunAnswering(() => typeof(ListEditorForm).GetMethod("DeleteSelected", Private).Invoke(form, null), dialog => { dialog.DialogResult = DialogResult.Yes; dialog.Close(); return true; });
                 Assert.Empty(data);
                 Assert.Equal(0, grid.Rows.Cast<DataGridViewRow>().Count(row => !row.IsNewRow));
                 Assert.Equal(3, changes);
@@ -285,36 +232,6 @@ namespace DrataTra.Tests
             ((TextBox)typeof(RecordEditorForm).GetField("commentTextBox", Private).GetValue(dialog)).Text = comment;
             ((Button)typeof(RecordEditorForm).GetField("saveButton", Private).GetValue(dialog)).PerformClick();
             return true;
-        }
-
-        /// <summary>
-        /// Runs the action while a timer hands each modal window it opens to answer once.
-        /// </summary>
-        private static void RunAnswering(Action action, Func<Form, bool> answer)
-        {
-            HashSet<Form> answered = new HashSet<Form>();
-            Timer timer = new Timer();
-            timer.Interval = 200;
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    if (form.Modal && !answered.Contains(form) && answer(form))
-                    {
-                        answered.Add(form);
-                    }
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
         }
     }
 }

@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace DrataTra.Tests
+{
+    /// <summary>
+    /// What the screen tests share: local mode on a new database file with a logged-in account, and
+    /// a timer that answers the modal windows an action opens.
+    /// </summary>
+    internal static class TestSession
+    {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        /// <summary>
+        /// An administrator with the given id, login and session token.
+        /// </summary>
+        public static Account Administrator(int id, string login, byte[] token)
+        {
+            Account account = new Account();
+            account.id = id;
+            account.login = login;
+            account.administrator = true;
+            account.ownerId = token;
+            return account;
+        }
+
+        /// <summary>
+        /// Local mode as MainForm.Shell sets it up on a new database file, with the account logged in
+        /// (AppContext) and registered in RecordService as Login leaves it; the windows open without
+        /// a main window. Returns the service facade local mode talks to.
+        /// </summary>
+        public static object StartLocal(Account account)
+        {
+            DbHelper helper = new DbHelper();
+            helper.SetConnectionString("Data Source=" + Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
+            DelegateBridge.SetDelay(helper, 5, TimeSpan.FromMinutes(1));
+            object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            object facade = typeof(NetworkFacade).GetField("theDriver", Private).GetValue(network);
+            object query = typeof(ServiceFacade).GetField("queryFacade", Private).GetValue(facade);
+            RecordService service = (RecordService)typeof(QueryFacade).GetField("service", Private).GetValue(query);
+
+            RecordService.UserSession session = new RecordService.UserSession(account);
+            session.SetSendBuffer(new byte[64]);
+            session.SetReceiveBuffer(account.ownerId);
+            session.SetAuthenticated(true);
+            session.SetState(RecordService.SessionState.In);
+            ConcurrentDictionary<int, RecordService.UserSession> sessions = (ConcurrentDictionary<int, RecordService.UserSession>)typeof(RecordService).GetField("sessionsById", Private).GetValue(service);
+            sessions[account.id] = session;
+            AppContext.SetSession(account);
+            AppContext.SetMainForm(null);
+            return facade;
+        }
+
+        /// <summary>
+        /// Runs the action while a timer answers each modal window it opens (message boxes, pickers,
+        /// dialogs) except the wait dialog: answer picks the result (Cancel when it returns null).
+        /// Returns the texts each window held, in the order they were shown.
+        /// </summary>
+        public static List<string> RunClosingDialogs(Action action, Func<Form, DialogResult?> answer = null)
+        {
+            List<string> shown = new List<string>();
+            RunAnswering(action, form =>
+            {
+                if (form is BusyForm)
+                {
+                    return false;
+                }
+                shown.Add(DescribeDialog(form));
+                DialogResult? result = answer != null ? answer(form) : null;
+                form.DialogResult = result ?? DialogResult.Cancel;
+                form.Close();
+                return true;
+            });
+            return shown;
+        }
+
+        /// <summary>
+        /// Runs the action while a timer hands each modal window it opens to answer, until answer
+        /// takes it (returns true).
+        /// </summary>
+        public static void RunAnswering(Action action, Func<Form, bool> answer)
+        {
+            HashSet<Form> answered = new HashSet<Form>();
+            Timer timer = new Timer();
+            timer.Interval = 200;
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (form.Modal && !form.InvokeRequired && !answered.Contains(form) && answer(form))
+                    {
+                        answered.Add(form);
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The window's title and every string it holds (a message box keeps its text in a field).
+        /// </summary>
+        private static string DescribeDialog(Form form)
+        {
+            List<string> texts = new List<string>();
+            texts.Add(form.Text);
+            for (Type type = form.GetType(); type != typeof(Form); type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                {
+                    if (field.FieldType == typeof(string) && field.GetValue(form) != null)
+                    {
+                        texts.Add((string)field.GetValue(form));
+                    }
+                }
+            }
+            return string.Join("\n", texts);
+        }
+    }
+}
