@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -22,94 +20,14 @@ namespace DrataTra.Tests
         private static readonly byte[] Token = new byte[] { 2, 7, 1, 8, 2 };
 
         /// <summary>
-        /// Local mode as MainForm.Shell sets it up on a new database file, with a logged-in
-        /// administrator who may edit all (the folder catalog asks for that even of administrators)
-        /// in AppContext and registered in RecordService as login leaves it.
+        /// Local mode with a logged-in administrator who may edit all (the folder catalog asks for
+        /// that even of administrators).
         /// </summary>
         private static void StartLocalSession()
         {
-            DbHelper helper = new DbHelper();
-            helper.SetConnectionString("Data Source=" + Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
-            DelegateBridge.SetDelay(helper, 5, TimeSpan.FromMinutes(1));
-            object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            object facade = typeof(NetworkFacade).GetField("theDriver", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(network);
-            object query = typeof(ServiceFacade).GetField("queryFacade", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(facade);
-            RecordService service = (RecordService)typeof(QueryFacade).GetField("service", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(query);
-
-            Account account = new Account();
-            account.id = UserId;
-            account.login = "catalogs";
-            account.administrator = true;
+            Account account = TestSession.Administrator(UserId, "catalogs", Token);
             account.editAll = true;
-            account.ownerId = Token;
-            RecordService.UserSession session = new RecordService.UserSession(account);
-            session.SetSendBuffer(new byte[64]);
-            session.SetReceiveBuffer(Token);
-            session.SetAuthenticated(true);
-            session.SetState(RecordService.SessionState.In);
-            ConcurrentDictionary<int, RecordService.UserSession> sessions = (ConcurrentDictionary<int, RecordService.UserSession>)typeof(RecordService).GetField("sessionsById", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service);
-            sessions[UserId] = session;
-            AppContext.SetSession(account);
-        }
-
-        /// <summary>
-        /// Runs the action while a timer answers each modal window it opens except the wait dialog:
-        /// answer handles the window when it is given and returns true, otherwise the window is
-        /// cancelled. Returns the texts of the windows cancelled.
-        /// </summary>
-        private static List<string> RunClosingDialogs(Action action, Func<Form, bool> answer = null)
-        {
-            List<string> shown = new List<string>();
-            Timer timer = new Timer();
-            timer.Interval = 200;
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    if (!form.Modal || form is BusyForm)
-                    {
-                        continue;
-                    }
-                    if (answer != null && answer(form))
-                    {
-                        continue;
-                    }
-                    shown.Add(DescribeDialog(form));
-                    form.DialogResult = DialogResult.Cancel;
-                    form.Close();
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
-            return shown;
-        }
-
-        /// <summary>
-        /// The window's title and every string it holds (a message box keeps its text in a field).
-        /// </summary>
-        private static string DescribeDialog(Form form)
-        {
-            List<string> texts = new List<string>();
-            texts.Add(form.Text);
-            for (Type type = form.GetType(); type != typeof(Form); type = type.BaseType)
-            {
-                foreach (FieldInfo field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-                {
-                    if (field.FieldType == typeof(string) && field.GetValue(form) != null)
-                    {
-                        texts.Add((string)field.GetValue(form));
-                    }
-                }
-            }
-            return string.Join("\n", texts);
+            TestSession.StartLocal(account);
         }
 
         [Fact]
@@ -137,7 +55,7 @@ namespace DrataTra.Tests
                     Assert.NotEmpty(catalogs.DropDownItems);
                     foreach (ToolStripItem entry in catalogs.DropDownItems)
                     {
-                        List<string> shown = RunClosingDialogs(() => entry.PerformClick());
+                        List<string> shown = TestSession.RunClosingDialogs(() => entry.PerformClick());
 
                         Assert.True(shown.Count == 1 && shown[0].Contains(databaseError), entry.Text + ": " + string.Join(" | ", shown));
                         Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form is CatalogPickerForm);
@@ -158,7 +76,7 @@ namespace DrataTra.Tests
             CompositeTypeDefinition reply = DelegateBridge.ConvertLedgerRequestToCompositeTypeDefinition(new LedgerRequest(UserId, Token, CatalogKind.Contractors));
             bool imported = true;
 
-            List<string> shown = RunClosingDialogs(() => imported = ImportDialog.ImportFile(CatalogKind.Contractors));
+            List<string> shown = TestSession.RunClosingDialogs(() => imported = ImportDialog.ImportFile(CatalogKind.Contractors));
 
             Assert.Equal(ResultCode.DBAccessError, reply.GetMode());
             Assert.False(imported);
@@ -172,7 +90,7 @@ namespace DrataTra.Tests
             StartLocalSession();
             string databaseError = DelegateBridge.ConvertPayloadRecord3ToRecordTable(new PayloadRecord3(UserId, Token)).GetDescription();
 
-            List<string> shown = RunClosingDialogs(() => ItemSelectionForm3.ShowSelection(CatalogKind.Pages, true));
+            List<string> shown = TestSession.RunClosingDialogs(() => ItemSelectionForm3.ShowSelection(CatalogKind.Pages, true));
 
             Assert.Single(shown);
             Assert.Contains(databaseError, shown[0]);
@@ -185,7 +103,7 @@ namespace DrataTra.Tests
             DetailRecord4 reply = DelegateBridge.ConvertBalanceRequestToDetailRecord4Alt(new BalanceRequest(UserId, Token, 5));
             bool saved = true;
 
-            List<string> shown = RunClosingDialogs(() => saved = RecordEditorForm2.PromptEditOfKind(5, CatalogKind.Contractors));
+            List<string> shown = TestSession.RunClosingDialogs(() => saved = RecordEditorForm2.PromptEditOfKind(5, CatalogKind.Contractors));
 
             Assert.Equal(ResultCode.DBAccessError, reply.GetMode());
             Assert.False(saved);
@@ -239,7 +157,7 @@ namespace DrataTra.Tests
             bool picked = false;
             StatefulRecordBase chosen = null;
 
-            List<string> shown = RunClosingDialogs(() => chosen = FormatPicker.Pick(7, out picked), form =>
+            TestSession.RunAnswering(() => chosen = FormatPicker.Pick(7, out picked), form =>
             {
                 FormatPicker picker = form as FormatPicker;
                 if (picker == null)
@@ -250,7 +168,6 @@ namespace DrataTra.Tests
                 return true;
             });
 
-            Assert.Empty(shown);
             Assert.True(picked);
             Assert.Equal("second", ((RecordEntry2)chosen).GetTitle());
         }
