@@ -1,5 +1,6 @@
 /// <summary>
-/// Features of this edition of the program. All are part of it, so every flag is on.
+/// Features of this edition of the program, as the licence decides: each is on only while the stored
+/// licence verifies.
 /// </summary>
 internal static class Permissions
 {
@@ -8,51 +9,51 @@ internal static class Permissions
     /// </summary>
     public static bool IsExportAllowed()
     {
-        return true;
+        return AppContext.GetLicense().IsValid();
     }
 
     public static bool CanEditRestrictions()
     {
-        return true;
+        return AppContext.GetLicense().IsValid();
     }
 
     public static bool CanUseExtraOption()
     {
-        return true;
+        return AppContext.GetLicense().IsValid();
     }
 
     public static bool CanImportLocalComponents()
     {
-        return true;
+        return AppContext.GetLicense().IsValid();
     }
 
     public static bool ShowServerPassword()
     {
-        return true;
+        return AppContext.GetLicense().IsValid();
     }
 
     public static bool ShowINN()
     {
-        return true;
+        return AppContext.GetLicense().IsValid();
     }
 
     public static bool ShowKPP()
     {
-        return true;
+        return AppContext.GetLicense().IsValid();
     }
 
     public static bool ShowBIK()
     {
-        return true;
+        return AppContext.GetLicense().IsValid();
     }
 
     public static bool ShowSettlementAccount()
     {
-        return true;
+        return AppContext.GetLicense().IsValid();
     }
 
     public static bool ShowCorrespondentAccount()
     {
-        return true;
+        return AppContext.GetLicense().IsValid();
     }
 }
