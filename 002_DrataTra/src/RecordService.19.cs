@@ -1081,7 +1081,7 @@ internal sealed partial class RecordService
         {
             switch( request.GetCatalogKind() )
             {
-                case CatalogKind.Payments:
+                case CatalogKind.PaymentRegisterTemplate:
                     if( request.IsForEdit() )
                     {
                         if( !session.GetAccount().CanEditPayments() )
@@ -1100,7 +1100,7 @@ internal sealed partial class RecordService
                     }
                     break;
 
-                case CatalogKind.PlaceOfBirths:
+                case CatalogKind.Pages:
                     if( request.IsForEdit() )
                     {
                         if( !session.GetAccount().CanEditProperties() )
@@ -1119,7 +1119,7 @@ internal sealed partial class RecordService
                     }
                     break;
 
-                case CatalogKind.Templates:
+                case CatalogKind.BudgetTemplates:
                     if( request.IsForEdit() )
                     {
                         if( !session.GetAccount().CanEditTemplates() )
@@ -1138,7 +1138,7 @@ internal sealed partial class RecordService
                     }
                     break;
 
-                case CatalogKind.Clients:
+                case CatalogKind.Contractors:
                     if( request.IsForEdit() )
                     {
                         if( !session.GetAccount().CanEditClients() )
@@ -1157,7 +1157,7 @@ internal sealed partial class RecordService
                     }
                     break;
 
-                case CatalogKind.Properties:
+                case CatalogKind.Fma:
                     if( request.IsForEdit() )
                     {
                         if( !session.GetAccount().CanEditProperties() )
