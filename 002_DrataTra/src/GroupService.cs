@@ -1,42 +1,38 @@
 /// <summary>
 /// Edit entry points of the contractor groups (NavigationNode) of ContractorForm and ItemListForm, as the catalog window calls them.
-/// The editor dialog they open is not part of this source, so each call edits nothing and
-/// answers false (no id), and the catalog stays as it is.
+/// Each opens ContractorGroupDialog and answers true (with the group's id) when the group was saved.
 /// </summary>
 internal static class GroupService
 {
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Opens the group with this id for editing; true when it was saved.
     /// </summary>
     public static bool EditById(int id)
     {
-        return false;
+        return ContractorGroupDialog.ShowById(id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Adds a root group; true and its id when it was saved.
     /// </summary>
     public static bool Create(out int id)
     {
-        id = -1;
-        return false;
+        return ContractorGroupDialog.ShowNew(null, out id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Adds a group under parent; true and its id when it was saved.
     /// </summary>
     public static bool CreateIn(NavigationNode parent, out int id)
     {
-        id = -1;
-        return false;
+        return ContractorGroupDialog.ShowNew(parent, out id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Adds a group prefilled from the given one (its name and parent); true and its id when it was saved.
     /// </summary>
     public static bool Edit(NavigationNode group, out int id)
     {
-        id = -1;
-        return false;
+        return ContractorGroupDialog.ShowCopy(group, out id);
     }
 }

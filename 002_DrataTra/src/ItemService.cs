@@ -1,42 +1,38 @@
 /// <summary>
 /// Edit entry points of the contractors (AccountChoice) of ContractorForm, as the catalog window calls them.
-/// The editor dialog they open is not part of this source, so each call edits nothing and
-/// answers false (no id), and the catalog stays as it is.
+/// Each opens ContractorDialog and answers true (with the contractor's id) when the contractor was saved.
 /// </summary>
 internal static class ItemService
 {
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Opens the contractor with this id for editing; true when it was saved.
     /// </summary>
     public static bool EditById(int id)
     {
-        return false;
+        return ContractorDialog.ShowById(id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Adds an ungrouped contractor; true and its id when it was saved.
     /// </summary>
     public static bool Create(out int id)
     {
-        id = -1;
-        return false;
+        return ContractorDialog.ShowNew(null, out id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Adds a contractor to group; true and its id when it was saved.
     /// </summary>
     public static bool CreateIn(NavigationNode group, out int id)
     {
-        id = -1;
-        return false;
+        return ContractorDialog.ShowNew(group, out id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Adds a contractor prefilled from the given one, in its group; true and its id when it was saved.
     /// </summary>
     public static bool Edit(AccountChoice item, out int id)
     {
-        id = -1;
-        return false;
+        return ContractorDialog.ShowCopy(item, out id);
     }
 }

@@ -1060,4 +1060,8 @@ internal class UiText {
     public static string Open { get { return "Open"; } }
     public static string ValueIsEmpty { get { return "ValueIsEmpty"; } }
     public static string Year { get { return "Year"; } }
+    // Contractor and contractor group editors (ContractorDialog, ContractorGroupDialog).
+    public static string ContractorTitle() { return "ContractorTitle"; }
+    public static string ContractorGroupTitle() { return "ContractorGroupTitle"; }
+    public static string ParentGroupLabel() { return "ParentGroupLabel"; }
 }
