@@ -1,42 +1,39 @@
 /// <summary>
 /// Edit entry points of the project groups (TreeNode2) of ProjectBrowserForm and SelectionGridForm, as the catalog window calls them.
-/// The editor dialog they open is not part of this source, so each call edits nothing and
-/// answers false (no id), and the catalog stays as it is.
+/// Each opens ProjectGroupDialog and answers true (with the id) only when the group was saved.
 /// </summary>
 internal static class SelectionRules
 {
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Opens the group with this id for editing; true when saved.
     /// </summary>
     public static bool CanSelectId(int id)
     {
-        return false;
+        int savedId;
+        return ProjectGroupDialog.ShowById(id, out savedId);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Creates a top-level group; true and its id when saved.
     /// </summary>
     public static bool TryGetDefaultId(out int id)
     {
-        id = -1;
-        return false;
+        return ProjectGroupDialog.ShowCreate(null, out id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Creates a group under the parent; true and its id when saved.
     /// </summary>
     public static bool TryGetNodeId(TreeNode2 parent, out int id)
     {
-        id = -1;
-        return false;
+        return ProjectGroupDialog.ShowCreate(parent, out id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Edits the group; true and its id when saved.
     /// </summary>
     public static bool TryEditNode(TreeNode2 node, out int id)
     {
-        id = -1;
-        return false;
+        return ProjectGroupDialog.ShowById(node.GetId(), out id);
     }
 }

@@ -1,42 +1,39 @@
 /// <summary>
 /// Edit entry points of the payment-register template groups (GroupNode) of TemplatePickerForm and LookupService, as the catalog window calls them.
-/// The editor dialog they open is not part of this source, so each call edits nothing and
-/// answers false (no id), and the catalog stays as it is.
+/// Each opens TemplateGroupDialog and answers true (with the id) only when the group was saved.
 /// </summary>
 internal static class TemplateGroupRules
 {
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Opens the group with this id for editing; true when saved.
     /// </summary>
     public static bool EditById(int id)
     {
-        return false;
+        int savedId;
+        return TemplateGroupDialog.ShowById(id, out savedId);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Creates a top-level group; true and its id when saved.
     /// </summary>
     public static bool Create(out int id)
     {
-        id = -1;
-        return false;
+        return TemplateGroupDialog.ShowCreate(null, out id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Creates a group under the parent; true and its id when saved.
     /// </summary>
     public static bool CreateIn(GroupNode parent, out int id)
     {
-        id = -1;
-        return false;
+        return TemplateGroupDialog.ShowCreate(parent, out id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Edits the group; true and its id when saved.
     /// </summary>
     public static bool Edit(GroupNode group, out int id)
     {
-        id = -1;
-        return false;
+        return TemplateGroupDialog.ShowById(group.GetLevel(), out id);
     }
 }

@@ -1060,4 +1060,6 @@ internal class UiText {
     public static string Open { get { return "Open"; } }
     public static string ValueIsEmpty { get { return "ValueIsEmpty"; } }
     public static string Year { get { return "Year"; } }
+    public static string ProjectGroup() { return "ProjectGroup"; }
+    public static string TemplateGroup() { return "TemplateGroup"; }
 }
