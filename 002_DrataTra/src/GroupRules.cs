@@ -1,42 +1,39 @@
 /// <summary>
 /// Edit entry points of the FMA categories (CategoryNode3) of FmaListForm and ItemSelectorForm2, as the catalog window calls them.
-/// The editor dialog they open is not part of this source, so each call edits nothing and
-/// answers false (no id), and the catalog stays as it is.
+/// Each opens CategoryEditDialog and answers true (with the id) only when the category was saved.
 /// </summary>
 internal static class GroupRules
 {
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Opens the category with this id for editing; true when saved.
     /// </summary>
     public static bool IsValidCode(int id)
     {
-        return false;
+        int savedId;
+        return CategoryEditDialog.ShowById(id, out savedId);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Creates a top-level category; true and its id when saved.
     /// </summary>
     public static bool TryGetNextId(out int id)
     {
-        id = -1;
-        return false;
+        return CategoryEditDialog.ShowCreate(null, out id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Creates a category under the parent; true and its id when saved.
     /// </summary>
     public static bool TryGetRowId(CategoryNode3 parent, out int id)
     {
-        id = -1;
-        return false;
+        return CategoryEditDialog.ShowCreate(parent, out id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Edits the category; true and its id when saved.
     /// </summary>
     public static bool TryEditGroup(CategoryNode3 group, out int id)
     {
-        id = -1;
-        return false;
+        return CategoryEditDialog.ShowById(group.GetId(), out id);
     }
 }

@@ -1060,4 +1060,7 @@ internal class UiText {
     public static string Open { get { return "Open"; } }
     public static string ValueIsEmpty { get { return "ValueIsEmpty"; } }
     public static string Year { get { return "Year"; } }
+    public static string FmaCategory() { return "FmaCategory"; }
+    public static string AccountFolder() { return "AccountFolder"; }
+    public static string PageGroup() { return "PageGroup"; }
 }
