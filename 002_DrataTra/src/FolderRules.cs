@@ -1,42 +1,39 @@
 /// <summary>
 /// Edit entry points of the account folders (Folder) of ItemBrowserForm and ItemSelectionForm, as the catalog window calls them.
-/// The editor dialog they open is not part of this source, so each call edits nothing and
-/// answers false (no id), and the catalog stays as it is.
+/// Each opens FolderEditDialog and answers true (with the id) only when the folder was saved.
 /// </summary>
 internal static class FolderRules
 {
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Opens the folder with this id for editing; true when saved.
     /// </summary>
     public static bool ShowExisting(int id)
     {
-        return false;
+        int savedId;
+        return FolderEditDialog.ShowById(id, out savedId);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Creates a top-level folder; true and its id when saved.
     /// </summary>
     public static bool ShowNew(out int id)
     {
-        id = -1;
-        return false;
+        return FolderEditDialog.ShowCreate(null, out id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Creates a folder under the parent; true and its id when saved.
     /// </summary>
     public static bool ShowCreate(Folder parent, out int id)
     {
-        id = -1;
-        return false;
+        return FolderEditDialog.ShowCreate(parent, out id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Edits the folder; true and its id when saved.
     /// </summary>
     public static bool ShowEdit(Folder folder, out int id)
     {
-        id = -1;
-        return false;
+        return FolderEditDialog.ShowById(folder.GetId(), out id);
     }
 }

@@ -1,33 +1,31 @@
 /// <summary>
 /// Edit entry points of the page groups (ReportNode) of PageTreeForm, as the catalog window calls them.
-/// The editor dialog they open is not part of this source, so each call edits nothing and
-/// answers false (no id), and the catalog stays as it is.
+/// Each opens PageGroupEditDialog and answers true (with the id) only when the page group was saved.
 /// </summary>
 internal static class PageRules
 {
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Opens the page group with this id for editing; true when saved.
     /// </summary>
     public static bool EditById(int id)
     {
-        return false;
+        int savedId;
+        return PageGroupEditDialog.ShowById(id, out savedId);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Creates a top-level page group; true and its id when saved.
     /// </summary>
     public static bool Create(out int id)
     {
-        id = -1;
-        return false;
+        return PageGroupEditDialog.ShowCreate(null, out id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Creates a page group under the parent; true and its id when saved.
     /// </summary>
     public static bool CreateIn(ReportNode parent, out int id)
     {
-        id = -1;
-        return false;
+        return PageGroupEditDialog.ShowCreate(parent, out id);
     }
 }

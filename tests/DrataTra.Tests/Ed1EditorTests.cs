@@ -33,6 +33,42 @@ namespace DrataTra.Tests
             Assert.Contains(reply.GetDescription(), shown[0]);
         }
 
+        [Fact]
+        public void NewPageGroupComesBackWithTheDatabaseError()
+        {
+            TestSession.StartLocal(TestSession.Administrator(UserId, "ed1", Token));
+            int id = 0;
+            bool saved = true;
+
+            List<string> shown = SaveTyped<PageGroupEditDialog>(() => saved = PageRules.Create(out id));
+
+            InfoResult reply = DelegateBridge.ConvertInsertKeyRequestToInfoResult(new InsertKeyRequest(UserId, Token, "name", null, string.Empty));
+            Assert.False(saved);
+            Assert.Equal(-1, id);
+            Assert.Equal(ResultCode.DBAccessError, reply.GetMode());
+            Assert.Contains(reply.GetDescription(), shown[0]);
+        }
+
+        [Fact]
+        public void NewAccountFolderComesBackWithTheDatabaseError()
+        {
+            TestSession.StartLocal(TestSession.Administrator(UserId, "ed1", Token));
+            int id = 0;
+            bool saved = true;
+
+            List<string> shown = SaveTyped<FolderEditDialog>(() => saved = FolderRules.ShowNew(out id));
+
+            OutgoingRequest8 request = new OutgoingRequest8();
+            request.name = "name";
+            request.revision = UserId;
+            request.payload = Token;
+            GroupResponse reply = DelegateBridge.ConvertOutgoingRequest8ToGroupResponse(request);
+            Assert.False(saved);
+            Assert.Equal(-1, id);
+            Assert.Equal(ResultCode.DBAccessError, reply.GetMode());
+            Assert.Contains(reply.GetDescription(), shown[0]);
+        }
+
         /// <summary>
         /// Runs the action; the editor of type T gets "name" typed and OK pressed, then is closed
         /// (confirming the close); returns the texts of the other windows shown, in order.

@@ -1,0 +1,185 @@
+using System;
+
+using System.Windows.Forms;
+
+/// <summary>
+/// Edits one page group (ReportNode): its name and description; the parent stays as given.
+/// </summary>
+internal sealed class PageGroupEditDialog : DialogBase
+{
+    private ColumnSpec group;
+
+    private int? parentId;
+
+    private int groupId = -1;
+
+    private PageGroupEditDialog(ColumnSpec group, int? parentId, EditMode mode)
+    {
+        this.group = group;
+        this.parentId = parentId;
+        SetEditMode(mode);
+        InitializeComponent();
+
+        TitleText = UiText.PageGroup();
+        this.Text = TitleText;
+
+        Load += (sender, e) => { this.ActiveControl = nameTextBox; };
+
+        if (GetEditMode() == EditMode.Edit) {
+            nameTextBox.Text = group.strname;
+            noteTextBox.Text = group.strdescription;
+            DataModified = false;
+        }
+    }
+
+    protected override bool HasChanges()
+    {
+        if (group == null) {
+            return nameTextBox.Text.Length > 0 || noteTextBox.Text.Length > 0;
+        }
+        return nameTextBox.Text != (group.strname ?? string.Empty) || noteTextBox.Text != (group.strdescription ?? string.Empty);
+    }
+
+    private bool VerifyForSave()
+    {
+        if (!BeginValidation()) {
+            return false;
+        }
+        ValidateRequired(nameTextBox, UiText.Name());
+        if (!EndValidation()) {
+            return false;
+        }
+        return !HasErrors();
+    }
+
+    protected override bool SaveChanges()
+    {
+        if (!VerifyForSave()) {
+            return false;
+        }
+        if (GetEditMode() == EditMode.Create) {
+            InfoResult response = DelegateBridge.ConvertInsertKeyRequestToInfoResult(new InsertKeyRequest(AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(), nameTextBox.Text, parentId, noteTextBox.Text));
+            if (response.GetMode() != ResultCode.Success) {
+                AppContext.ShowError(response.GetDescription());
+                return false;
+            }
+            groupId = response.GetRowIndex().GetRowIndex();
+            DataModified = false;
+            return true;
+        }
+        if (GetEditMode() == EditMode.Edit) {
+            ContractorResult response = DelegateBridge.ConvertConditionalUpdateRequestToContractorResult(new ConditionalUpdateRequest(AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(), group.intid, nameTextBox.Text, parentId, group.value0, noteTextBox.Text));
+            if (response.GetMode() != ResultCode.Success) {
+                AppContext.ShowError(response.GetDescription());
+                return false;
+            }
+            groupId = group.intid;
+            DataModified = false;
+            return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Releases the lock taken on the page group when it was opened for editing.
+    /// </summary>
+    protected override void DeleteRecord()
+    {
+        if (GetEditMode() == EditMode.Edit) {
+            DelegateBridge.ConvertConfigRequestToKeyedTextEntry(new ConfigRequest(AppContext.GetSession().GetLimit(),
+                AppContext.GetSession().GetOwnerId(), group.intid));
+        }
+    }
+
+    /// <summary>
+    /// Shows the dialog for a new page group under the parent (null: top level); true and the new id when saved.
+    /// </summary>
+    public static bool ShowCreate(ReportNode parent, out int id)
+    {
+        id = -1;
+        PageGroupEditDialog form = new PageGroupEditDialog(null, parent == null ? (int?)null : parent.GetId(), EditMode.Create);
+        try {
+            if (form.ShowDialog() == DialogResult.OK) {
+                id = form.groupId;
+                return true;
+            }
+        } finally {
+            form.Dispose();
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Locks the page group with this id, shows it for editing and releases it on close; true and its id when saved.
+    /// </summary>
+    public static bool ShowById(int id, out int savedId)
+    {
+        savedId = -1;
+        DetailedEntry response = DelegateBridge.ConvertConfigRequestToDetailedEntry(new ConfigRequest(AppContext.GetSession().GetLimit(),
+            AppContext.GetSession().GetOwnerId(), id));
+        if (response.GetMode() != ResultCode.Success) {
+            AppContext.ShowError(response.GetDescription());
+            return false;
+        }
+        PageGroupEditDialog form = new PageGroupEditDialog(response.GetDetail(), response.GetDetail().intsortorder, EditMode.Edit);
+        try {
+            if (form.ShowDialog() == DialogResult.OK) {
+                savedId = form.groupId;
+                return true;
+            }
+        } finally {
+            form.Dispose();
+        }
+        return false;
+    }
+
+    private void InitializeComponent()
+    {
+        nameLabel = new System.Windows.Forms.Label();
+        nameTextBox = new System.Windows.Forms.TextBox();
+        noteLabel = new System.Windows.Forms.Label();
+        noteTextBox = new System.Windows.Forms.TextBox();
+        SuspendLayout();
+        layoutTable.ColumnStyles[0].Width = 87F;
+        nameLabel.AutoSize = true;
+        nameLabel.Name = "nameLabel";
+        nameLabel.Text = UiText.Name() + @":";
+        nameTextBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+        nameTextBox.Name = "nameTextBox";
+        nameTextBox.Size = new System.Drawing.Size(137, 20);
+        nameTextBox.TabIndex = 0;
+        nameTextBox.MaxLength = 100;
+        nameTextBox.TextChanged += OnInputChanged;
+        noteLabel.AutoSize = true;
+        noteLabel.Name = "noteLabel";
+        noteLabel.Text = UiText.Notes();
+        noteTextBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+        noteTextBox.Name = "noteTextBox";
+        noteTextBox.Size = new System.Drawing.Size(137, 45);
+        noteTextBox.TabIndex = 1;
+        noteTextBox.MaxLength = 1024;
+        noteTextBox.Multiline = true;
+        noteTextBox.TextChanged += OnInputChanged;
+        labelPanel.Controls.Add(nameLabel);
+        inputPanel.Controls.Add(nameTextBox);
+        labelPanel.Controls.Add(noteLabel);
+        inputPanel.Controls.Add(noteTextBox);
+        okButton.TabIndex = 2;
+        cancelButton.TabIndex = 3;
+        AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+        AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+        ClientSize = new System.Drawing.Size(450, 145);
+        Name = "PageGroupEditDialog";
+        ArrangeRows();
+        RegisterInput(nameTextBox);
+        RegisterInput(noteTextBox);
+        ResumeLayout(false);
+    }
+
+    private System.Windows.Forms.Label nameLabel;
+    private System.Windows.Forms.TextBox nameTextBox;
+    private System.Windows.Forms.Label noteLabel;
+    private System.Windows.Forms.TextBox noteTextBox;
+}
