@@ -1,42 +1,39 @@
 /// <summary>
 /// Edit entry points of the FMA accounts (TableDefinition3) of FmaListForm, as the catalog window calls them.
-/// The editor dialog they open is not part of this source, so each call edits nothing and
-/// answers false (no id), and the catalog stays as it is.
+/// Each opens FmaAccountEditDialog and answers true (with the id) only when the account was saved.
 /// </summary>
 internal static class RecordRules
 {
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Opens the account with this id for editing; true when saved.
     /// </summary>
     public static bool CanSelect(int id)
     {
-        return false;
+        int savedId;
+        return FmaAccountEditDialog.ShowById(id, out savedId);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Creates an account outside any category; true and its id when saved.
     /// </summary>
     public static bool TryGetSelectedId(out int id)
     {
-        id = -1;
-        return false;
+        return FmaAccountEditDialog.ShowCreate(null, out id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Creates an account in the category; true and its id when saved.
     /// </summary>
     public static bool TryGetId(CategoryNode3 group, out int id)
     {
-        id = -1;
-        return false;
+        return FmaAccountEditDialog.ShowCreate(group, out id);
     }
 
     /// <summary>
-    /// No editor: nothing is edited; false.
+    /// Edits the account; true and its id when saved.
     /// </summary>
     public static bool TryEditRecord(TableDefinition3 record, out int id)
     {
-        id = -1;
-        return false;
+        return FmaAccountEditDialog.ShowById(record.GetId(), out id);
     }
 }

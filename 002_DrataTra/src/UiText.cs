@@ -1063,4 +1063,6 @@ internal class UiText {
     public static string FmaCategory() { return "FmaCategory"; }
     public static string AccountFolder() { return "AccountFolder"; }
     public static string PageGroup() { return "PageGroup"; }
+    public static string FmaAccount() { return "FmaAccount"; }
+    public static string Alias() { return "Alias"; }
 }

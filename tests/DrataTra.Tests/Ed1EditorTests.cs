@@ -69,6 +69,22 @@ namespace DrataTra.Tests
             Assert.Contains(reply.GetDescription(), shown[0]);
         }
 
+        [Fact]
+        public void NewFmaAccountComesBackWithTheDatabaseError()
+        {
+            TestSession.StartLocal(TestSession.Administrator(UserId, "ed1", Token));
+            int id = 0;
+            bool saved = true;
+
+            List<string> shown = SaveTyped<FmaAccountEditDialog>(() => saved = RecordRules.TryGetSelectedId(out id));
+
+            CallResult reply = DelegateBridge.ConvertLockRequestToCallResultAlt(new LockRequest(UserId, Token));
+            Assert.False(saved);
+            Assert.Equal(-1, id);
+            Assert.Equal(ResultCode.DBAccessError, reply.GetMode());
+            Assert.Contains(reply.GetDescription(), shown[0]);
+        }
+
         /// <summary>
         /// Runs the action; the editor of type T gets "name" typed and OK pressed, then is closed
         /// (confirming the close); returns the texts of the other windows shown, in order.
