@@ -70,7 +70,7 @@ internal sealed class CategoryEditDialog : DialogBase
         }
         if (GetEditMode() == EditMode.Edit) {
             KeyEntry response = DelegateBridge.ConvertProfileRequestToKeyEntry(new ProfileRequest(AppContext.GetSession().GetLimit(),
-                AppContext.GetSession().GetOwnerId(), group.id, nameTextBox.Text, parentId, group.value0, noteTextBox.Text));
+                AppContext.GetSession().GetOwnerId(), group.id, nameTextBox.Text, parentId, false, noteTextBox.Text));
             if (response.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(response.GetDescription());
                 return false;

@@ -70,7 +70,7 @@ internal sealed class PageGroupEditDialog : DialogBase
         }
         if (GetEditMode() == EditMode.Edit) {
             ContractorResult response = DelegateBridge.ConvertConditionalUpdateRequestToContractorResult(new ConditionalUpdateRequest(AppContext.GetSession().GetLimit(),
-                AppContext.GetSession().GetOwnerId(), group.intid, nameTextBox.Text, parentId, group.value0, noteTextBox.Text));
+                AppContext.GetSession().GetOwnerId(), group.intid, nameTextBox.Text, parentId, false, noteTextBox.Text));
             if (response.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(response.GetDescription());
                 return false;
