@@ -1062,4 +1062,9 @@ internal class UiText {
     public static string Year { get { return "Year"; } }
     public static string ProjectGroup() { return "ProjectGroup"; }
     public static string TemplateGroup() { return "TemplateGroup"; }
+    public static string FmaCategory() { return "FmaCategory"; }
+    public static string AccountFolder() { return "AccountFolder"; }
+    public static string PageGroup() { return "PageGroup"; }
+    public static string FmaAccount() { return "FmaAccount"; }
+    public static string Alias() { return "Alias"; }
 }
