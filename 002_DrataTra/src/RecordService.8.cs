@@ -23,7 +23,7 @@ internal sealed partial class RecordService
             {
                 return new ResultValue(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (BasicRecord)null);
             }
-            if (!ContainsSession(new RevisionLock(request.GetRevision9()), userSession))
+            if (!ContainsSession(new EntryLockKey(request.GetRevision9()), userSession))
             {
                 return new ResultValue(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), (BasicRecord)null);
             }
@@ -120,7 +120,7 @@ internal sealed partial class RecordService
     {
         bool externalScope = true;
         UserSession userSession = null;
-        RevisionLock lockKey = new RevisionLock(request.GetSequence());
+        EntryLockKey lockKey = new EntryLockKey(request.GetSequence());
 
         if (scope == null)
         {
