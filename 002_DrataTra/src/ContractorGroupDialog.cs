@@ -142,29 +142,6 @@ internal sealed class ContractorGroupDialog : DialogBase
 	}
 
 	/// <summary>
-	/// Adds a group prefilled with the name and parent of the given group.
-	/// </summary>
-	public static bool ShowCopy(NavigationNode source, out int id)
-	{
-		id = -1;
-		using (ContractorGroupDialog dialog = new ContractorGroupDialog(null, EditMode.Create))
-		{
-			dialog.nameTextBox.Text = source.GetTitle();
-			if (source.GetParent() != null)
-			{
-				dialog.parentPicker.SetSelectedId(source.GetParent().GetId());
-				dialog.parentPicker.SetText(source.GetParent().GetTitle());
-			}
-			if (dialog.ShowDialog() == DialogResult.OK)
-			{
-				id = dialog.savedId;
-				return true;
-			}
-		}
-		return false;
-	}
-
-	/// <summary>
 	/// Locks and loads the group first; if that fails, the error is shown and no dialog opens.
 	/// </summary>
 	public static bool ShowById(int id)

@@ -29,10 +29,14 @@ internal static class GroupService
     }
 
     /// <summary>
-    /// Adds a group prefilled from the given one (its name and parent); true and its id when it was saved.
+    /// Opens the group for editing; true and its id when it was saved.
     /// </summary>
     public static bool Edit(NavigationNode group, out int id)
     {
-        return ContractorGroupDialog.ShowCopy(group, out id);
+        id = -1;
+        if (!ContractorGroupDialog.ShowById(group.GetId()))
+            return false;
+        id = group.GetId();
+        return true;
     }
 }

@@ -1060,6 +1060,13 @@ internal class UiText {
     public static string Open { get { return "Open"; } }
     public static string ValueIsEmpty { get { return "ValueIsEmpty"; } }
     public static string Year { get { return "Year"; } }
+    public static string ProjectGroup() { return "ProjectGroup"; }
+    public static string TemplateGroup() { return "TemplateGroup"; }
+    public static string FmaCategory() { return "FmaCategory"; }
+    public static string AccountFolder() { return "AccountFolder"; }
+    public static string PageGroup() { return "PageGroup"; }
+    public static string FmaAccount() { return "FmaAccount"; }
+    public static string Alias() { return "Alias"; }
     // Contractor and contractor group editors (ContractorDialog, ContractorGroupDialog).
     public static string ContractorTitle() { return "ContractorTitle"; }
     public static string ContractorGroupTitle() { return "ContractorGroupTitle"; }
