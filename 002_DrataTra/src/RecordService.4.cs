@@ -771,6 +771,7 @@ sealed partial class RecordService
             PayloadFault opened = GetStore().OpenConnection(false);
             if (opened.HasError())
             {
+                RemoveSessionMapping(lockKey, session);
                 ErrorInfo error = BuildErrorResult(opened);
                 return new ReferenceRecord4(error.GetCode(), error.GetMessage(), null);
             }

@@ -46,6 +46,7 @@ internal sealed partial class RecordService {
             needLogAction = true;
             var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.HasError()) {
+                RemoveSessionMapping(lockKey, context);
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
                 return new ExtendedRecord4(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
