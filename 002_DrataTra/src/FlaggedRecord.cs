@@ -7,9 +7,6 @@ using System.IO;
 internal sealed class FlaggedRecord : BinaryPayload2
 {
     internal bool menableallocatable;
-    internal int userId;
-    internal byte[] token;
-    internal int flagCode;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -31,7 +28,7 @@ internal sealed class FlaggedRecord : BinaryPayload2
     /// </summary>
     public int GetUserId()
     {
-        return this.userId;
+        return this.revision;
     }
 
     /// <summary>
@@ -39,7 +36,7 @@ internal sealed class FlaggedRecord : BinaryPayload2
     /// </summary>
     public byte[] GetToken()
     {
-        return this.token;
+        return this.payload;
     }
 
     /// <summary>
@@ -47,7 +44,7 @@ internal sealed class FlaggedRecord : BinaryPayload2
     /// </summary>
     public int GetFlagCode()
     {
-        return this.flagCode;
+        return FlaggedBlobEntry.FlagToInt(this.menableallocatable);
     }
 
     /// <summary>
@@ -56,9 +53,6 @@ internal sealed class FlaggedRecord : BinaryPayload2
     public void Serialize(BinaryWriter writer)
     {
         writer.Write(this.menableallocatable);
-        writer.Write(this.userId);
-        BinaryFieldIO.WriteBytes(writer, this.token);
-        writer.Write(this.flagCode);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -70,9 +64,6 @@ internal sealed class FlaggedRecord : BinaryPayload2
     {
         FlaggedRecord result = new FlaggedRecord();
         result.menableallocatable = reader.ReadBoolean();
-        result.userId = reader.ReadInt32();
-        result.token = BinaryFieldIO.ReadBytes(reader);
-        result.flagCode = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -8,10 +8,6 @@ internal sealed class ItemChange : BinaryPayload2
 {
     internal int yldValue;
     internal string code;
-    internal int valueValue;
-    internal int id;
-    internal int Id;
-    internal string Text;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -37,19 +33,11 @@ internal sealed class ItemChange : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the yld value.
-    /// </summary>
-    public int yld()
-    {
-        return this.yldValue;
-    }
-
-    /// <summary>
     /// Returns the value value.
     /// </summary>
-    public int GetValue()
+    public string GetValue()
     {
-        return this.valueValue;
+        return this.code;
     }
 
     /// <summary>
@@ -57,7 +45,7 @@ internal sealed class ItemChange : BinaryPayload2
     /// </summary>
     public int GetId()
     {
-        return this.id;
+        return this.yldValue;
     }
 
     /// <summary>
@@ -67,10 +55,6 @@ internal sealed class ItemChange : BinaryPayload2
     {
         writer.Write(this.yldValue);
         BinaryFieldIO.WriteString(writer, this.code);
-        writer.Write(this.valueValue);
-        writer.Write(this.id);
-        writer.Write(this.Id);
-        BinaryFieldIO.WriteString(writer, this.Text);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -83,10 +67,6 @@ internal sealed class ItemChange : BinaryPayload2
         ItemChange result = new ItemChange();
         result.yldValue = reader.ReadInt32();
         result.code = BinaryFieldIO.ReadString(reader);
-        result.valueValue = reader.ReadInt32();
-        result.id = reader.ReadInt32();
-        result.Id = reader.ReadInt32();
-        result.Text = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

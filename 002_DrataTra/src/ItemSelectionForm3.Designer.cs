@@ -1056,7 +1056,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         foreach (ItemChange change in checkedItemCodes)
                         {
                             StatefulRecordBase item = null;
-                            if (this.listItemsById.TryGetValue(change.yld(), out item))
+                            if (this.listItemsById.TryGetValue(change.GetId(), out item))
                             {
                                 TableDefinition3 material = item as TableDefinition3;
                                 if (material != null)

@@ -99,12 +99,12 @@ internal sealed class LayoutPacket : BinaryPayload2 {
                 continue;
             }
             writer.Write((byte)1);
-            writer.Write(changes[i].Id);
-            if (changes[i].Text == null) {
+            writer.Write(changes[i].yldValue);
+            if (changes[i].code == null) {
                 writer.Write((byte)0);
             } else {
                 writer.Write((byte)1);
-                writer.Write(changes[i].Text);
+                writer.Write(changes[i].code);
             }
         }
     }
@@ -125,8 +125,8 @@ internal sealed class LayoutPacket : BinaryPayload2 {
                 continue;
             }
             ItemChange change = new ItemChange();
-            change.Id = reader.ReadInt32();
-            change.Text = reader.ReadByte() == 0 ? null : reader.ReadString();
+            change.yldValue = reader.ReadInt32();
+            change.code = reader.ReadByte() == 0 ? null : reader.ReadString();
             changes.Add(change);
         }
         return changes.ToArray();

@@ -9,8 +9,6 @@ internal sealed class RecordIdRequest : BinaryPayload2
     internal int userid;
     internal int token;
     internal int valueValue;
-    internal int kindName;
-    internal int id;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -42,7 +40,7 @@ internal sealed class RecordIdRequest : BinaryPayload2
     /// </summary>
     public int GetKindName()
     {
-        return this.kindName;
+        return this.userid;
     }
 
     /// <summary>
@@ -50,7 +48,7 @@ internal sealed class RecordIdRequest : BinaryPayload2
     /// </summary>
     public int GetId()
     {
-        return this.id;
+        return this.userid;
     }
 
     /// <summary>
@@ -61,8 +59,6 @@ internal sealed class RecordIdRequest : BinaryPayload2
         writer.Write(this.userid);
         writer.Write(this.token);
         writer.Write(this.valueValue);
-        writer.Write(this.kindName);
-        writer.Write(this.id);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -76,8 +72,6 @@ internal sealed class RecordIdRequest : BinaryPayload2
         result.userid = reader.ReadInt32();
         result.token = reader.ReadInt32();
         result.valueValue = reader.ReadInt32();
-        result.kindName = reader.ReadInt32();
-        result.id = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -7,7 +7,6 @@ using System.IO;
 internal sealed class ValueHolder
 {
     internal int count;
-    internal int valueValue;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -29,7 +28,7 @@ internal sealed class ValueHolder
     /// </summary>
     public int GetValue()
     {
-        return this.valueValue;
+        return this.count;
     }
 
     /// <summary>
@@ -38,7 +37,6 @@ internal sealed class ValueHolder
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.count);
-        writer.Write(this.valueValue);
     }
 
     /// <summary>
@@ -48,7 +46,6 @@ internal sealed class ValueHolder
     {
         ValueHolder result = new ValueHolder();
         result.count = reader.ReadInt32();
-        result.valueValue = reader.ReadInt32();
         return result;
     }
 }
