@@ -10,8 +10,6 @@ internal sealed class AlertData : BinaryPayload2
     internal string text;
     internal int? limit;
     internal string label;
-    internal int index;
-    internal string code;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -52,7 +50,7 @@ internal sealed class AlertData : BinaryPayload2
     /// </summary>
     public string GetLabel()
     {
-        return this.label;
+        return this.text;
     }
 
     /// <summary>
@@ -60,7 +58,7 @@ internal sealed class AlertData : BinaryPayload2
     /// </summary>
     public int GetIndex()
     {
-        return this.index;
+        return this.recordId;
     }
 
     /// <summary>
@@ -68,7 +66,7 @@ internal sealed class AlertData : BinaryPayload2
     /// </summary>
     public string GetCode()
     {
-        return this.code;
+        return this.label;
     }
 
     /// <summary>
@@ -80,8 +78,6 @@ internal sealed class AlertData : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.text);
         BinaryFieldIO.WriteNullableInt(writer, this.limit);
         BinaryFieldIO.WriteString(writer, this.label);
-        writer.Write(this.index);
-        BinaryFieldIO.WriteString(writer, this.code);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -96,8 +92,6 @@ internal sealed class AlertData : BinaryPayload2
         result.text = BinaryFieldIO.ReadString(reader);
         result.limit = BinaryFieldIO.ReadNullableInt(reader);
         result.label = BinaryFieldIO.ReadString(reader);
-        result.index = reader.ReadInt32();
-        result.code = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -11,9 +11,6 @@ internal sealed class DocumentRecord : BinaryPayload2
     internal int selectedvalue;
     internal string text;
     internal int? parentId;
-    internal string label;
-    internal int version;
-    internal int source;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -55,7 +52,7 @@ internal sealed class DocumentRecord : BinaryPayload2
     /// </summary>
     public string GetLabel()
     {
-        return this.label;
+        return this.number;
     }
 
     /// <summary>
@@ -63,15 +60,15 @@ internal sealed class DocumentRecord : BinaryPayload2
     /// </summary>
     public int GetVersion()
     {
-        return this.version;
+        return this.selectedvalue;
     }
 
     /// <summary>
     /// Returns the source.
     /// </summary>
-    public int GetSource()
+    public string GetSource()
     {
-        return this.source;
+        return this.text;
     }
 
     /// <summary>
@@ -84,9 +81,6 @@ internal sealed class DocumentRecord : BinaryPayload2
         writer.Write(this.selectedvalue);
         BinaryFieldIO.WriteString(writer, this.text);
         BinaryFieldIO.WriteNullableInt(writer, this.parentId);
-        BinaryFieldIO.WriteString(writer, this.label);
-        writer.Write(this.version);
-        writer.Write(this.source);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -102,9 +96,6 @@ internal sealed class DocumentRecord : BinaryPayload2
         result.selectedvalue = reader.ReadInt32();
         result.text = BinaryFieldIO.ReadString(reader);
         result.parentId = BinaryFieldIO.ReadNullableInt(reader);
-        result.label = BinaryFieldIO.ReadString(reader);
-        result.version = reader.ReadInt32();
-        result.source = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

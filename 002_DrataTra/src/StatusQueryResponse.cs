@@ -8,7 +8,6 @@ internal sealed class StatusQueryResponse : ItemBase
 {
     internal LimitMessage entity;
     internal string displayname;
-    internal int record;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -39,7 +38,7 @@ internal sealed class StatusQueryResponse : ItemBase
     /// </summary>
     public int GetRecord()
     {
-        return this.record;
+        return this.entity.GetLimit();
     }
 
     public override ViewMode2 Cardinality
@@ -63,7 +62,6 @@ internal sealed class StatusQueryResponse : ItemBase
             writer.Write(this.entity.limit);
         }
         BinaryFieldIO.WriteString(writer, this.displayname);
-        writer.Write(this.record);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -85,7 +83,6 @@ internal sealed class StatusQueryResponse : ItemBase
             result.entity = null;
         }
         result.displayname = BinaryFieldIO.ReadString(reader);
-        result.record = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;
