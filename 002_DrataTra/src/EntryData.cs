@@ -18,19 +18,6 @@ internal sealed class EntryData
     internal string reference;
     internal byte[] byteValue;
     internal bool isMarked;
-    internal int port;
-    internal bool IsActive;
-    internal string Name;
-    internal int Number;
-    internal string Code;
-    internal int? ParentId;
-    internal string Caption;
-    internal string Note;
-    internal string Comment;
-    internal int Kind;
-    internal string GroupsData;
-    internal byte[] Data;
-    internal bool IsTemplate;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -135,7 +122,7 @@ internal sealed class EntryData
     /// </summary>
     public int GetPort()
     {
-        return this.port;
+        return this.sequence;
     }
 
     /// <summary>
@@ -155,19 +142,6 @@ internal sealed class EntryData
         BinaryFieldIO.WriteString(writer, this.reference);
         BinaryFieldIO.WriteBytes(writer, this.byteValue);
         writer.Write(this.isMarked);
-        writer.Write(this.port);
-        writer.Write(this.IsActive);
-        BinaryFieldIO.WriteString(writer, this.Name);
-        writer.Write(this.Number);
-        BinaryFieldIO.WriteString(writer, this.Code);
-        BinaryFieldIO.WriteNullableInt(writer, this.ParentId);
-        BinaryFieldIO.WriteString(writer, this.Caption);
-        BinaryFieldIO.WriteString(writer, this.Note);
-        BinaryFieldIO.WriteString(writer, this.Comment);
-        writer.Write(this.Kind);
-        BinaryFieldIO.WriteString(writer, this.GroupsData);
-        BinaryFieldIO.WriteBytes(writer, this.Data);
-        writer.Write(this.IsTemplate);
     }
 
     /// <summary>
@@ -188,19 +162,6 @@ internal sealed class EntryData
         result.reference = BinaryFieldIO.ReadString(reader);
         result.byteValue = BinaryFieldIO.ReadBytes(reader);
         result.isMarked = reader.ReadBoolean();
-        result.port = reader.ReadInt32();
-        result.IsActive = reader.ReadBoolean();
-        result.Name = BinaryFieldIO.ReadString(reader);
-        result.Number = reader.ReadInt32();
-        result.Code = BinaryFieldIO.ReadString(reader);
-        result.ParentId = BinaryFieldIO.ReadNullableInt(reader);
-        result.Caption = BinaryFieldIO.ReadString(reader);
-        result.Note = BinaryFieldIO.ReadString(reader);
-        result.Comment = BinaryFieldIO.ReadString(reader);
-        result.Kind = reader.ReadInt32();
-        result.GroupsData = BinaryFieldIO.ReadString(reader);
-        result.Data = BinaryFieldIO.ReadBytes(reader);
-        result.IsTemplate = reader.ReadBoolean();
         return result;
     }
 }

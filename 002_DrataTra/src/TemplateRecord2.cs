@@ -44,81 +44,81 @@ internal sealed class TemplateRecord2 : ItemBase
         else
         {
             writer.Write((byte)1);
-            // IsActive, Number, Kind and IsTemplate have no marker and are always written when the
+            // enabled, id, sequence and isMarked have no marker and are always written when the
             // template is present.
-            writer.Write(Template.IsActive);
+            writer.Write(Template.enabled);
 
-            if (Template.Name == null)
+            if (Template.address == null)
                 writer.Write((byte)0);
             else
             {
                 writer.Write((byte)1);
-                writer.Write(Template.Name);
+                writer.Write(Template.address);
             }
 
-            writer.Write(Template.Number);
+            writer.Write(Template.id);
 
-            if (Template.Code == null)
+            if (Template.name == null)
                 writer.Write((byte)0);
             else
             {
                 writer.Write((byte)1);
-                writer.Write(Template.Code);
+                writer.Write(Template.name);
             }
 
-            if (Template.ParentId.HasValue)
+            if (Template.folderId.HasValue)
             {
                 writer.Write((byte)1);
-                writer.Write(Template.ParentId.Value);
+                writer.Write(Template.folderId.Value);
             }
             else
                 writer.Write((byte)0);
 
-            if (Template.Caption == null)
+            if (Template.folderName == null)
                 writer.Write((byte)0);
             else
             {
                 writer.Write((byte)1);
-                writer.Write(Template.Caption);
+                writer.Write(Template.folderName);
             }
 
-            if (Template.Note == null)
+            if (Template.userName == null)
                 writer.Write((byte)0);
             else
             {
                 writer.Write((byte)1);
-                writer.Write(Template.Note);
+                writer.Write(Template.userName);
             }
 
-            if (Template.Comment == null)
+            if (Template.notes == null)
                 writer.Write((byte)0);
             else
             {
                 writer.Write((byte)1);
-                writer.Write(Template.Comment);
+                writer.Write(Template.notes);
             }
 
-            writer.Write(Template.Kind);
+            writer.Write(Template.sequence);
 
-            if (Template.GroupsData == null)
+            if (Template.reference == null)
                 writer.Write((byte)0);
             else
             {
                 writer.Write((byte)1);
-                writer.Write(Template.GroupsData);
+                writer.Write(Template.reference);
             }
 
             // Data is a raw byte array: length -1 for null, then the bytes with no element
             // markers.
-            if (Template.Data == null)
+            if (Template.byteValue == null)
                 writer.Write((Int32)(-1));
             else
             {
-                writer.Write(Template.Data.Length);
-                writer.Write(Template.Data, 0, Template.Data.Length);
+                writer.Write(Template.byteValue.Length);
+                writer.Write(Template.byteValue, 0, Template.byteValue.Length);
             }
 
-            writer.Write(Template.IsTemplate);
+            writer.Write(Template.isMarked);
         }
 
         // The result code is written as an Int32 even when Template is null.
@@ -147,62 +147,62 @@ internal sealed class TemplateRecord2 : ItemBase
         else
         {
             Template = new EntryData();
-            Template.IsActive = reader.ReadBoolean();
+            Template.enabled = reader.ReadBoolean();
 
             if (reader.ReadByte() == 0)
-                Template.Name = null;
+                Template.address = null;
             else
-                Template.Name = reader.ReadString();
+                Template.address = reader.ReadString();
 
-            Template.Number = reader.ReadInt32();
+            Template.id = reader.ReadInt32();
 
             if (reader.ReadByte() == 0)
-                Template.Code = null;
+                Template.name = null;
             else
-                Template.Code = reader.ReadString();
+                Template.name = reader.ReadString();
 
             // For ParentId a nonzero marker means a value follows, mirroring the HasValue test in
             // the writer.
             if (reader.ReadByte() != 0)
-                Template.ParentId = reader.ReadInt32();
+                Template.folderId = reader.ReadInt32();
             else
-                Template.ParentId = null;
+                Template.folderId = null;
 
             if (reader.ReadByte() == 0)
-                Template.Caption = null;
+                Template.folderName = null;
             else
-                Template.Caption = reader.ReadString();
+                Template.folderName = reader.ReadString();
 
             if (reader.ReadByte() == 0)
-                Template.Note = null;
+                Template.userName = null;
             else
-                Template.Note = reader.ReadString();
+                Template.userName = reader.ReadString();
 
             if (reader.ReadByte() == 0)
-                Template.Comment = null;
+                Template.notes = null;
             else
-                Template.Comment = reader.ReadString();
+                Template.notes = reader.ReadString();
 
-            Template.Kind = reader.ReadInt32();
+            Template.sequence = reader.ReadInt32();
 
             if (reader.ReadByte() == 0)
-                Template.GroupsData = null;
+                Template.reference = null;
             else
-                Template.GroupsData = reader.ReadString();
+                Template.reference = reader.ReadString();
 
             Int32 dlength = reader.ReadInt32();
 
             if (dlength < 0)
-                Template.Data = null;
+                Template.byteValue = null;
             else
             {
-                Template.Data = new Byte[dlength];
+                Template.byteValue = new Byte[dlength];
                 // The result of ReadBytes replaces the array, which may be shorter than dlength at
                 // the end of the stream.
-                Template.Data = reader.ReadBytes(dlength);
+                Template.byteValue = reader.ReadBytes(dlength);
             }
 
-            Template.IsTemplate = reader.ReadBoolean();
+            Template.isMarked = reader.ReadBoolean();
         }
 
         // The cast does not validate the code, so an unknown number becomes an undefined
