@@ -19,37 +19,15 @@ public sealed class DocumentHeader
     internal int level;
     internal int number;
     internal System.DateTime? qglValue;
-    internal int direction;
-    internal System.DateTime recordId;
     internal int? directionId;
-    internal bool isClosed;
-    internal System.DateTime period;
-    internal string note;
-    internal int id;
-    internal System.DateTime kind;
     internal bool isReady;
     internal bool isGroup;
-    internal System.DateTime createdDate;
-    internal int version;
     internal int qgoValue;
     internal int qgpValue;
     internal int? groupId;
-    internal int payDirection;
     internal int? linkedId;
-    internal string title;
     internal int? docNumber;
-    internal System.DateTime reference;
-    internal string notes;
     internal int categoryId;
-    internal bool IsDefault;
-    internal string Name;
-    internal int Number;
-    internal string Description;
-    internal System.DateTime Date;
-    internal int Version;
-    internal string Note;
-    internal int? FirstNumber;
-    internal int? LastNumber;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -184,7 +162,7 @@ public sealed class DocumentHeader
     /// </summary>
     public int GetDirection()
     {
-        return this.direction;
+        return this.qghValue;
     }
 
     /// <summary>
@@ -192,7 +170,7 @@ public sealed class DocumentHeader
     /// </summary>
     public System.DateTime GetRecordId()
     {
-        return this.recordId;
+        return this.date;
     }
 
     /// <summary>
@@ -208,7 +186,7 @@ public sealed class DocumentHeader
     /// </summary>
     public bool IsClosed()
     {
-        return this.isClosed;
+        return this.qggValue;
     }
 
     /// <summary>
@@ -224,7 +202,7 @@ public sealed class DocumentHeader
     /// </summary>
     public System.DateTime GetPeriod()
     {
-        return this.period;
+        return this.date;
     }
 
     /// <summary>
@@ -232,7 +210,7 @@ public sealed class DocumentHeader
     /// </summary>
     public string GetNote()
     {
-        return this.note;
+        return this.qgnValue;
     }
 
     /// <summary>
@@ -240,7 +218,7 @@ public sealed class DocumentHeader
     /// </summary>
     public int GetId()
     {
-        return this.id;
+        return this.qgjValue;
     }
 
     /// <summary>
@@ -248,7 +226,7 @@ public sealed class DocumentHeader
     /// </summary>
     public System.DateTime GetKind()
     {
-        return this.kind;
+        return this.date;
     }
 
     /// <summary>
@@ -272,7 +250,7 @@ public sealed class DocumentHeader
     /// </summary>
     public System.DateTime GetCreatedDate()
     {
-        return this.createdDate;
+        return this.date;
     }
 
     /// <summary>
@@ -280,7 +258,7 @@ public sealed class DocumentHeader
     /// </summary>
     public int GetVersion()
     {
-        return this.version;
+        return this.qghValue;
     }
 
     /// <summary>
@@ -312,7 +290,7 @@ public sealed class DocumentHeader
     /// </summary>
     public int GetPayDirection()
     {
-        return this.payDirection;
+        return this.qghValue;
     }
 
     /// <summary>
@@ -328,7 +306,7 @@ public sealed class DocumentHeader
     /// </summary>
     public string GetTitle()
     {
-        return this.title;
+        return this.qgkValue;
     }
 
     /// <summary>
@@ -344,7 +322,7 @@ public sealed class DocumentHeader
     /// </summary>
     public System.DateTime GetReference()
     {
-        return this.reference;
+        return this.date;
     }
 
     /// <summary>
@@ -352,7 +330,7 @@ public sealed class DocumentHeader
     /// </summary>
     public string GetNotes()
     {
-        return this.notes;
+        return this.qgnValue;
     }
 
     /// <summary>
@@ -385,37 +363,15 @@ public sealed class DocumentHeader
         {
             writer.Write(this.qglValue.Value.ToBinary());
         }
-        writer.Write(this.direction);
-        writer.Write(this.recordId.ToBinary());
         BinaryFieldIO.WriteNullableInt(writer, this.directionId);
-        writer.Write(this.isClosed);
-        writer.Write(this.period.ToBinary());
-        BinaryFieldIO.WriteString(writer, this.note);
-        writer.Write(this.id);
-        writer.Write(this.kind.ToBinary());
         writer.Write(this.isReady);
         writer.Write(this.isGroup);
-        writer.Write(this.createdDate.ToBinary());
-        writer.Write(this.version);
         writer.Write(this.qgoValue);
         writer.Write(this.qgpValue);
         BinaryFieldIO.WriteNullableInt(writer, this.groupId);
-        writer.Write(this.payDirection);
         BinaryFieldIO.WriteNullableInt(writer, this.linkedId);
-        BinaryFieldIO.WriteString(writer, this.title);
         BinaryFieldIO.WriteNullableInt(writer, this.docNumber);
-        writer.Write(this.reference.ToBinary());
-        BinaryFieldIO.WriteString(writer, this.notes);
         writer.Write(this.categoryId);
-        writer.Write(this.IsDefault);
-        BinaryFieldIO.WriteString(writer, this.Name);
-        writer.Write(this.Number);
-        BinaryFieldIO.WriteString(writer, this.Description);
-        writer.Write(this.Date.ToBinary());
-        writer.Write(this.Version);
-        BinaryFieldIO.WriteString(writer, this.Note);
-        BinaryFieldIO.WriteNullableInt(writer, this.FirstNumber);
-        BinaryFieldIO.WriteNullableInt(writer, this.LastNumber);
     }
 
     /// <summary>
@@ -437,37 +393,15 @@ public sealed class DocumentHeader
         result.level = reader.ReadInt32();
         result.number = reader.ReadInt32();
         result.qglValue = reader.ReadBoolean() ? System.DateTime.FromBinary(reader.ReadInt64()) : (System.DateTime?)null;
-        result.direction = reader.ReadInt32();
-        result.recordId = System.DateTime.FromBinary(reader.ReadInt64());
         result.directionId = BinaryFieldIO.ReadNullableInt(reader);
-        result.isClosed = reader.ReadBoolean();
-        result.period = System.DateTime.FromBinary(reader.ReadInt64());
-        result.note = BinaryFieldIO.ReadString(reader);
-        result.id = reader.ReadInt32();
-        result.kind = System.DateTime.FromBinary(reader.ReadInt64());
         result.isReady = reader.ReadBoolean();
         result.isGroup = reader.ReadBoolean();
-        result.createdDate = System.DateTime.FromBinary(reader.ReadInt64());
-        result.version = reader.ReadInt32();
         result.qgoValue = reader.ReadInt32();
         result.qgpValue = reader.ReadInt32();
         result.groupId = BinaryFieldIO.ReadNullableInt(reader);
-        result.payDirection = reader.ReadInt32();
         result.linkedId = BinaryFieldIO.ReadNullableInt(reader);
-        result.title = BinaryFieldIO.ReadString(reader);
         result.docNumber = BinaryFieldIO.ReadNullableInt(reader);
-        result.reference = System.DateTime.FromBinary(reader.ReadInt64());
-        result.notes = BinaryFieldIO.ReadString(reader);
         result.categoryId = reader.ReadInt32();
-        result.IsDefault = reader.ReadBoolean();
-        result.Name = BinaryFieldIO.ReadString(reader);
-        result.Number = reader.ReadInt32();
-        result.Description = BinaryFieldIO.ReadString(reader);
-        result.Date = System.DateTime.FromBinary(reader.ReadInt64());
-        result.Version = reader.ReadInt32();
-        result.Note = BinaryFieldIO.ReadString(reader);
-        result.FirstNumber = BinaryFieldIO.ReadNullableInt(reader);
-        result.LastNumber = BinaryFieldIO.ReadNullableInt(reader);
         return result;
     }
 }

@@ -156,47 +156,47 @@ public sealed class RecordSnapshot : ItemBase
 		else
 		{
 			writer.Write((byte)1);
-			writer.Write(Header.IsDefault);
-			if (Header.Name == null)
+			writer.Write(Header.isLocked);
+			if (Header.name == null)
 				writer.Write((byte)0);
 			else
 			{
 				writer.Write((byte)1);
-				writer.Write(Header.Name);
+				writer.Write(Header.name);
 			}
-			writer.Write(Header.Number);
-			if (Header.Description == null)
+			writer.Write(Header.qgjValue);
+			if (Header.qgkValue == null)
 				writer.Write((byte)0);
 			else
 			{
 				writer.Write((byte)1);
-				writer.Write(Header.Description);
+				writer.Write(Header.qgkValue);
 			}
 			// The date is stored as three Int32 values, year, month and day, 12 bytes in all, so
 			// any time of day is dropped and a read-back value always has midnight as its time.
-			writer.Write(Header.Date.Year);
-			writer.Write(Header.Date.Month);
-			writer.Write(Header.Date.Day);
-			writer.Write(Header.isClosed);
-			writer.Write(Header.Version);
-			if (Header.Note == null)
+			writer.Write(Header.date.Year);
+			writer.Write(Header.date.Month);
+			writer.Write(Header.date.Day);
+			writer.Write(Header.qggValue);
+			writer.Write(Header.qghValue);
+			if (Header.qgnValue == null)
 				writer.Write((byte)0);
 			else
 			{
 				writer.Write((byte)1);
-				writer.Write(Header.Note);
+				writer.Write(Header.qgnValue);
 			}
-			if (Header.FirstNumber.HasValue)
+			if (Header.parentId.HasValue)
 			{
 				writer.Write((byte)1);
-				writer.Write(Header.FirstNumber.Value);
+				writer.Write(Header.parentId.Value);
 			}
 			else
 				writer.Write((byte)0);
-			if (Header.LastNumber.HasValue)
+			if (Header.ownerId.HasValue)
 			{
 				writer.Write((byte)1);
-				writer.Write(Header.LastNumber.Value);
+				writer.Write(Header.ownerId.Value);
 			}
 			else
 				writer.Write((byte)0);
@@ -1035,16 +1035,16 @@ public sealed class RecordSnapshot : ItemBase
 		else
 		{
 			Header = new DocumentHeader();
-			Header.IsDefault = reader.ReadBoolean();
+			Header.isLocked = reader.ReadBoolean();
 			if (reader.ReadByte() == 0)
-				Header.Name = null;
+				Header.name = null;
 			else
-				Header.Name = reader.ReadString();
-			Header.Number = reader.ReadInt32();
+				Header.name = reader.ReadString();
+			Header.qgjValue = reader.ReadInt32();
 			if (reader.ReadByte() == 0)
-				Header.Description = null;
+				Header.qgkValue = null;
 			else
-				Header.Description = reader.ReadString();
+				Header.qgkValue = reader.ReadString();
 			year = reader.ReadInt32();
 			month = reader.ReadInt32();
 			day = reader.ReadInt32();
@@ -1053,26 +1053,26 @@ public sealed class RecordSnapshot : ItemBase
 			// handle one error type for bad data.
 			try
 			{
-				Header.Date = new DateTime(year, month, day);
+				Header.date = new DateTime(year, month, day);
 			}
 			catch (System.ArgumentOutOfRangeException)
 			{
 				throw new System.IO.IOException();
 			}
-			Header.isClosed = reader.ReadBoolean();
-			Header.Version = reader.ReadInt32();
+			Header.qggValue = reader.ReadBoolean();
+			Header.qghValue = reader.ReadInt32();
 			if (reader.ReadByte() == 0)
-				Header.Note = null;
+				Header.qgnValue = null;
 			else
-				Header.Note = reader.ReadString();
+				Header.qgnValue = reader.ReadString();
 			if (reader.ReadByte() != 0)
-				Header.FirstNumber = reader.ReadInt32();
+				Header.parentId = reader.ReadInt32();
 			else
-				Header.FirstNumber = null;
+				Header.parentId = null;
 			if (reader.ReadByte() != 0)
-				Header.LastNumber = reader.ReadInt32();
+				Header.ownerId = reader.ReadInt32();
 			else
-				Header.LastNumber = null;
+				Header.ownerId = null;
 		}
 		int lineCount = reader.ReadInt32();
 		// Any negative count is read as a null array, not only -1.
