@@ -70,51 +70,11 @@ public sealed class DocumentHeader
     }
 
     /// <summary>
-    /// Returns the qgj value.
-    /// </summary>
-    public int qgj()
-    {
-        return this.qgjValue;
-    }
-
-    /// <summary>
-    /// Returns the qgk value.
-    /// </summary>
-    public string qgk()
-    {
-        return this.qgkValue;
-    }
-
-    /// <summary>
     /// Returns the date.
     /// </summary>
     public System.DateTime GetDate()
     {
         return this.date;
-    }
-
-    /// <summary>
-    /// Returns the qgg value.
-    /// </summary>
-    public bool qgg()
-    {
-        return this.qggValue;
-    }
-
-    /// <summary>
-    /// Returns the qgh value.
-    /// </summary>
-    public int qgh()
-    {
-        return this.qghValue;
-    }
-
-    /// <summary>
-    /// Returns the qgn value.
-    /// </summary>
-    public string qgn()
-    {
-        return this.qgnValue;
     }
 
     /// <summary>

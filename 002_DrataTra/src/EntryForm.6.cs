@@ -280,7 +280,7 @@ this.entryGrid.CellContentClick+=new System.Windows.Forms.DataGridViewCellEventH
 	if(args.RowIndex < 0){
 	return;
 }
-if(context.qgg()){
+if(context.IsClosed()){
 	return;
 }
 if(isLoading){
@@ -456,10 +456,10 @@ this.printButton.Text=UiText.gwl();
 this.printButton.UseVisualStyleBackColor=true;
 this.printButton.Click+=new System.EventHandler((object sender,System.EventArgs args)=>{
 	bool saved=false;
-if(isLoading && !context.qgg()){
+if(isLoading && !context.IsClosed()){
 	return;
 }
-if(context.qgg()){
+if(context.IsClosed()){
 	if(currentParent == null){
 	if(AppContext.AskYesNo(UiText.fts()) != System.Windows.Forms.DialogResult.Yes){
 	return;
@@ -483,7 +483,7 @@ saved=SaveChanges(false,true);
 saved=SaveChanges(true,true);
 }
 if(saved){
-	context=new DocumentHeader(false,null,context.qgj(),context.qgk(),context.GetDate(),!context.qgg(),context.qgh(),context.qgn(),context.GetParentId(),context.GetOwnerId());
+	context=new DocumentHeader(false,null,context.GetId(),context.GetTitle(),context.GetDate(),!context.IsClosed(),context.GetPayDirection(),context.GetNote(),context.GetParentId(),context.GetOwnerId());
 Reload(true);
 }
 });
@@ -1031,8 +1031,8 @@ this.Text=ResourceStore.ResolveString(-415502484);
 this.FormClosing+=new System.Windows.Forms.FormClosingEventHandler(this.ConfirmClose);
 this.FormClosed+=new System.Windows.Forms.FormClosedEventHandler((object sender,System.Windows.Forms.FormClosedEventArgs args)=>{
 	if(agreement == null){
-	openDocuments.Remove(context.qgj());
-DelegateBridge.ConvertPrioritizedRecord2ToKeyedTextEntry(new PrioritizedRecord2(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(),context.qgj(),true,false));
+	openDocuments.Remove(context.GetId());
+DelegateBridge.ConvertPrioritizedRecord2ToKeyedTextEntry(new PrioritizedRecord2(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(),context.GetId(),true,false));
 }else{
 	openSelections.Remove(agreement.GetFilter().GetId());
 DelegateBridge.ConvertIndexedPayloadToKeyedTextEntry(new IndexedPayload(AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId(),agreement.GetFilter().GetId()));

@@ -270,7 +270,7 @@ internal sealed class PaymentEntryDialog : DialogBase
 
         if (GetEditMode() == EditMode.Edit)
         {
-            this.numberTextBox.Text = this.document.qgk();
+            this.numberTextBox.Text = this.document.GetTitle();
             this.datePicker.Value = this.document.GetDate();
             this.directionComboBox.SelectedValue = this.document.GetDirectionId();
             this.notesTextBox.Text = this.document.GetNotes();
@@ -403,7 +403,7 @@ internal sealed class PaymentEntryDialog : DialogBase
     /// </summary>
     protected override bool HasChanges()
     {
-        if (this.numberTextBox.Text != this.document.qgk())
+        if (this.numberTextBox.Text != this.document.GetTitle())
             return true;
 
         if (this.datePicker.Value != this.document.GetDate())

@@ -824,7 +824,7 @@ public sealed class PaymentAllocationForm : Form
         siteColumn.ValueMember = ResourceStore.ResolveString(-415588661);
         siteColumn.ValueType = typeof(int);
         grdVwClnRecords.Columns.Insert(1, siteColumn);
-        Text = string.Format(UiText.gte(), argCatrecord.qgk(), argCatrecord.GetDate().ToShortDateString());
+        Text = string.Format(UiText.gte(), argCatrecord.GetTitle(), argCatrecord.GetDate().ToShortDateString());
 
         foreach (ExtendedRecord2 transferItem in argRecords)
         {
@@ -895,7 +895,7 @@ public sealed class PaymentAllocationForm : Form
         // Income is every direction other than Expenditure. The sites list is requested for that
         // direction.
         bool expOrIncom = false;
-        if (PayDirectionConverter.ToPayDirection(argTransfer.qgh()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
+        if (PayDirectionConverter.ToPayDirection(argTransfer.GetPayDirection()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
         else expOrIncom = true; // доход
         TableDescriptor IDPayments = DelegateBridge.ConvertFlagPayloadToTableDescriptor(new FlagPayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), expOrIncom));
         if (IDPayments.GetMode() != ResultCode.Success)
@@ -1042,7 +1042,7 @@ public sealed class PaymentAllocationForm : Form
         OrderLine[] argLines, bool? argCalVar, DateTime? argCalFirstDayDate, HashSet<int> argAllowedIDs)
     {
         bool expOrIncom = false;
-        if (PayDirectionConverter.ToPayDirection(argTransfer.qgh()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
+        if (PayDirectionConverter.ToPayDirection(argTransfer.GetPayDirection()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
         else expOrIncom = true; // доход
 
         ExtendedRecord2[] newT = null;
@@ -1065,7 +1065,7 @@ public sealed class PaymentAllocationForm : Form
         if (!pickedDate.HasValue) return null;
 
         bool expOrIncom = false;
-        if (PayDirectionConverter.ToPayDirection(argTransfer.qgh()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
+        if (PayDirectionConverter.ToPayDirection(argTransfer.GetPayDirection()) == FMAPayDirection.Expenditure) expOrIncom = false; // расход
         else expOrIncom = true; // доход
         ColumnTable sRes = DelegateBridge.ConvertDatedBlobToColumnTable(new DatedBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), expOrIncom, pickedDate.Value));
         if (sRes.GetMode() != ResultCode.Success)
@@ -1242,7 +1242,7 @@ public sealed class PaymentAllocationForm : Form
                 // The document's direction picks which pair of settings flags gates each catalog.
                 // Expenditure documents use one set of flags and income documents use the other.
                 // The branches otherwise collect the same IDs.
-                if (PayDirectionConverter.ToPayDirection(record_pb.qgh()) == FMAPayDirection.Expenditure)
+                if (PayDirectionConverter.ToPayDirection(record_pb.GetPayDirection()) == FMAPayDirection.Expenditure)
                 {
                     if (refSource != null)
                     {
@@ -1479,7 +1479,7 @@ public sealed class PaymentAllocationForm : Form
 
             // The save happens only after all the catalog checks. Only then is TransfersSaved set,
             // which is what TryEditSelection returns to its caller.
-            SavedState saveResult = DelegateBridge.ConvertItemListRecordToSavedState(new ItemListRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), schedule.ToArray(), record_pb.qgj()));
+            SavedState saveResult = DelegateBridge.ConvertItemListRecordToSavedState(new ItemListRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), schedule.ToArray(), record_pb.GetId()));
             if (saveResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(saveResult.GetDescription());
@@ -1550,7 +1550,7 @@ public sealed class PaymentAllocationForm : Form
             // returned to the caller as unsaved records with an ID of -1.
             if (!selectionMode)
             {
-                EntryRecord entry = new EntryRecord(record_pb.qgj(), product.GetMinQuantity().Value, product.GetMaxQuantity(),
+                EntryRecord entry = new EntryRecord(record_pb.GetId(), product.GetMinQuantity().Value, product.GetMaxQuantity(),
                     quantity, price,
                     Utilities.ToStringOrEmpty(row.Cells[clnComment.Index].Value),
                     Utilities.ToStringOrEmpty(row.Cells[clnReference.Index].Value),
@@ -1600,7 +1600,7 @@ public sealed class PaymentAllocationForm : Form
                 AppContext.ShowInfo(UiText.grj());
                 return;
             }
-            RecordWithItems saved = DelegateBridge.ConvertListPacketToRecordWithItems(new ListPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record_pb.qgj(), entries.ToArray()));
+            RecordWithItems saved = DelegateBridge.ConvertListPacketToRecordWithItems(new ListPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record_pb.GetId(), entries.ToArray()));
             if (saved.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(saved.GetDescription());
@@ -1618,7 +1618,7 @@ public sealed class PaymentAllocationForm : Form
                     // subtitle, footer) with the values the user entered for that row.
                     result.Add(new ExtendedRecord2(savedItem.GetVersion(), entry.ttu(), record_pb.GetDate(), entry.ttw(),
                         savedItem.GetTitle(), entry.ttx(), entry.tty(), entry.ttz(), entry.tua(), entry.tub(),
-                        record_pb.qgj(), entry.tuc(), savedItem.GetCaption(), entry.tud(), savedItem.GetSubtitle(),
+                        record_pb.GetId(), entry.tuc(), savedItem.GetCaption(), entry.tud(), savedItem.GetSubtitle(),
                         true, entry.ttt(), savedItem.GetFooter()));
                 }
             }
