@@ -22,23 +22,6 @@ public sealed class ColumnDefinition2
     internal string source;
     internal CatalogKind descriptor;
     internal KindValue[] indexes;
-    internal CatalogKind requiredRight;
-    internal bool IsRequired;
-    internal string Name;
-    internal int Length;
-    internal string Caption;
-    internal int? Precision;
-    internal string Comment;
-    internal string Alias;
-    internal CatalogKind buf;
-    internal KindValue[] Indexes;
-    internal int Scale;
-    internal string Prefix;
-    internal string Suffix;
-    internal string Format;
-    internal string Pattern;
-    internal CodePage Order;
-    internal string Label;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -183,14 +166,6 @@ public sealed class ColumnDefinition2
     }
 
     /// <summary>
-    /// Returns the required right.
-    /// </summary>
-    public CatalogKind GetRequiredRight()
-    {
-        return this.requiredRight;
-    }
-
-    /// <summary>
     /// Writes the fields; ReadFrom reads them back in this order.
     /// </summary>
     public void WriteTo(BinaryWriter writer)
@@ -227,39 +202,6 @@ public sealed class ColumnDefinition2
                 }
             }
         }
-        writer.Write((int)this.requiredRight);
-        writer.Write(this.IsRequired);
-        BinaryFieldIO.WriteString(writer, this.Name);
-        writer.Write(this.Length);
-        BinaryFieldIO.WriteString(writer, this.Caption);
-        BinaryFieldIO.WriteNullableInt(writer, this.Precision);
-        BinaryFieldIO.WriteString(writer, this.Comment);
-        BinaryFieldIO.WriteString(writer, this.Alias);
-        writer.Write((int)this.buf);
-        if (this.Indexes == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.Indexes.Length);
-            foreach (KindValue item8 in this.Indexes)
-            {
-                writer.Write(item8 != null);
-                if (item8 != null)
-                {
-                    writer.Write((int)item8.Kind);
-                    writer.Write(item8.Value);
-                }
-            }
-        }
-        writer.Write(this.Scale);
-        BinaryFieldIO.WriteString(writer, this.Prefix);
-        BinaryFieldIO.WriteString(writer, this.Suffix);
-        BinaryFieldIO.WriteString(writer, this.Format);
-        BinaryFieldIO.WriteString(writer, this.Pattern);
-        writer.Write((int)this.Order);
-        BinaryFieldIO.WriteString(writer, this.Label);
     }
 
     /// <summary>
@@ -299,38 +241,6 @@ public sealed class ColumnDefinition2
                 result.indexes[i3] = null;
             }
         }
-        result.requiredRight = (CatalogKind)reader.ReadInt32();
-        result.IsRequired = reader.ReadBoolean();
-        result.Name = BinaryFieldIO.ReadString(reader);
-        result.Length = reader.ReadInt32();
-        result.Caption = BinaryFieldIO.ReadString(reader);
-        result.Precision = BinaryFieldIO.ReadNullableInt(reader);
-        result.Comment = BinaryFieldIO.ReadString(reader);
-        result.Alias = BinaryFieldIO.ReadString(reader);
-        result.buf = (CatalogKind)reader.ReadInt32();
-        int count4 = reader.ReadInt32();
-        result.Indexes = count4 < 0 ? null : new KindValue[count4];
-        for (int i4 = 0; i4 < count4; i4++)
-        {
-            if (reader.ReadBoolean())
-            {
-                KindValue value = new KindValue();
-                value.Kind = (ImportField)reader.ReadInt32();
-                value.Value = reader.ReadInt32();
-                result.Indexes[i4] = value;
-            }
-            else
-            {
-                result.Indexes[i4] = null;
-            }
-        }
-        result.Scale = reader.ReadInt32();
-        result.Prefix = BinaryFieldIO.ReadString(reader);
-        result.Suffix = BinaryFieldIO.ReadString(reader);
-        result.Format = BinaryFieldIO.ReadString(reader);
-        result.Pattern = BinaryFieldIO.ReadString(reader);
-        result.Order = (CodePage)reader.ReadInt32();
-        result.Label = BinaryFieldIO.ReadString(reader);
         return result;
     }
 }

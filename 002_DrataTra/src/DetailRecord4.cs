@@ -65,29 +65,29 @@ internal sealed class DetailRecord4 : ItemBase
         else
         {
             bw.Write((byte)1);
-            bw.Write(Detail.IsRequired);
-            if (Detail.Name == null)
+            bw.Write(Detail.value0);
+            if (Detail.pattern == null)
             {
                 bw.Write((byte)0);
             }
             else
             {
                 bw.Write((byte)1);
-                bw.Write(Detail.Name);
+                bw.Write(Detail.pattern);
             }
             // Length, buf, Scale and Order are always written with no flag byte, so they can never
             // be null.
-            bw.Write(Detail.Length);
-            if (Detail.Caption == null)
+            bw.Write(Detail.scale);
+            if (Detail.format == null)
             {
                 bw.Write((byte)0);
             }
             else
             {
                 bw.Write((byte)1);
-                bw.Write(Detail.Caption);
+                bw.Write(Detail.format);
             }
-            if (Detail.Precision == null)
+            if (Detail.precision == null)
             {
                 bw.Write((byte)0);
             }
@@ -96,39 +96,39 @@ internal sealed class DetailRecord4 : ItemBase
                 bw.Write((byte)1);
                 // Precision is a nullable int, and it is written as a flag byte followed by an
                 // int32.
-                bw.Write((int)(Detail.Precision));
+                bw.Write((int)(Detail.precision));
             }
-            if (Detail.Comment == null)
+            if (Detail.prefix == null)
             {
                 bw.Write((byte)0);
             }
             else
             {
                 bw.Write((byte)1);
-                bw.Write(Detail.Comment);
+                bw.Write(Detail.prefix);
             }
-            if (Detail.Alias == null)
+            if (Detail.caption == null)
             {
                 bw.Write((byte)0);
             }
             else
             {
                 bw.Write((byte)1);
-                bw.Write(Detail.Alias);
+                bw.Write(Detail.caption);
             }
-            bw.Write((int)(Detail.buf));
+            bw.Write((int)(Detail.descriptor));
             // Indexes uses an int32 count where -1 means null, and each element has its own
             // presence byte.
-            if (Detail.Indexes == null)
+            if (Detail.indexes == null)
             {
                 bw.Write((int)(-1));
             }
             else
             {
-                bw.Write((int)(Detail.Indexes.Length));
-                for (int i = 0; i < Detail.Indexes.Length; i++)
+                bw.Write((int)(Detail.indexes.Length));
+                for (int i = 0; i < Detail.indexes.Length; i++)
                 {
-                    if (Detail.Indexes[i] == null)
+                    if (Detail.indexes[i] == null)
                     {
                         bw.Write((byte)0);
                     }
@@ -136,57 +136,57 @@ internal sealed class DetailRecord4 : ItemBase
                     {
                         bw.Write((byte)1);
                         // Each index is written as Kind cast to an int32, followed by Value.
-                        bw.Write((int)(Detail.Indexes[i].GetKind()));
-                        bw.Write(Detail.Indexes[i].GetValue());
+                        bw.Write((int)(Detail.indexes[i].GetKind()));
+                        bw.Write(Detail.indexes[i].GetValue());
                     }
                 }
             }
-            bw.Write(Detail.Scale);
-            if (Detail.Prefix == null)
+            bw.Write(Detail.length);
+            if (Detail.suffix == null)
             {
                 bw.Write((byte)0);
             }
             else
             {
                 bw.Write((byte)1);
-                bw.Write(Detail.Prefix);
+                bw.Write(Detail.suffix);
             }
-            if (Detail.Suffix == null)
+            if (Detail.label == null)
             {
                 bw.Write((byte)0);
             }
             else
             {
                 bw.Write((byte)1);
-                bw.Write(Detail.Suffix);
+                bw.Write(Detail.label);
             }
-            if (Detail.Format == null)
+            if (Detail.alias == null)
             {
                 bw.Write((byte)0);
             }
             else
             {
                 bw.Write((byte)1);
-                bw.Write(Detail.Format);
+                bw.Write(Detail.alias);
             }
-            if (Detail.Pattern == null)
+            if (Detail.comment == null)
             {
                 bw.Write((byte)0);
             }
             else
             {
                 bw.Write((byte)1);
-                bw.Write(Detail.Pattern);
+                bw.Write(Detail.comment);
             }
-            bw.Write((int)(Detail.Order));
-            if (Detail.Label == null)
+            bw.Write((int)(Detail.order));
+            if (Detail.source == null)
             {
                 bw.Write((byte)0);
             }
             else
             {
                 bw.Write((byte)1);
-                bw.Write(Detail.Label);
+                bw.Write(Detail.source);
             }
         }
         bw.Write((int)(Mode2));
@@ -221,117 +221,117 @@ internal sealed class DetailRecord4 : ItemBase
         else
         {
             Detail = new ColumnDefinition2();
-            Detail.IsRequired = (bool)(br.ReadBoolean());
+            Detail.value0 = (bool)(br.ReadBoolean());
             if (br.ReadByte() == 0)
             {
-                Detail.Name = null;
+                Detail.pattern = null;
             }
             else
             {
-                Detail.Name = (string)(br.ReadString());
+                Detail.pattern = (string)(br.ReadString());
             }
-            Detail.Length = (int)(br.ReadInt32());
+            Detail.scale = (int)(br.ReadInt32());
             if (br.ReadByte() == 0)
             {
-                Detail.Caption = null;
+                Detail.format = null;
             }
             else
             {
-                Detail.Caption = (string)(br.ReadString());
+                Detail.format = (string)(br.ReadString());
             }
             if (br.ReadByte() == 0)
             {
-                Detail.Precision = (global::System.Nullable<int>)(null);
+                Detail.precision = (global::System.Nullable<int>)(null);
             }
             else
             {
-                Detail.Precision = (global::System.Nullable<int>)(br.ReadInt32());
+                Detail.precision = (global::System.Nullable<int>)(br.ReadInt32());
             }
             if (br.ReadByte() == 0)
             {
-                Detail.Comment = null;
+                Detail.prefix = null;
             }
             else
             {
-                Detail.Comment = (string)(br.ReadString());
+                Detail.prefix = (string)(br.ReadString());
             }
             if (br.ReadByte() == 0)
             {
-                Detail.Alias = null;
+                Detail.caption = null;
             }
             else
             {
-                Detail.Alias = (string)(br.ReadString());
+                Detail.caption = (string)(br.ReadString());
             }
             // The value is cast back to CatalogKind without any range check.
-            Detail.buf = (CatalogKind)(br.ReadInt32());
+            Detail.descriptor = (CatalogKind)(br.ReadInt32());
             int __count = br.ReadInt32();
             // A negative count gives a null Indexes array, while zero gives an empty one.
             if (__count < 0)
             {
-                Detail.Indexes = null;
+                Detail.indexes = null;
             }
             else
             {
                 // The array is allocated directly from the stream count, so a corrupted count can
                 // ask for a very large allocation.
-                Detail.Indexes = new KindValue[__count];
+                Detail.indexes = new KindValue[__count];
                 for (int i = 0; i < __count; i++)
                 {
                     if (br.ReadByte() == 0)
                     {
-                        Detail.Indexes[i] = null;
+                        Detail.indexes[i] = null;
                     }
                     else
                     {
-                        Detail.Indexes[i] = new KindValue();
-                        Detail.Indexes[i].Kind = (ImportField)(br.ReadInt32());
-                        Detail.Indexes[i].Value = (int)(br.ReadInt32());
+                        Detail.indexes[i] = new KindValue();
+                        Detail.indexes[i].Kind = (ImportField)(br.ReadInt32());
+                        Detail.indexes[i].Value = (int)(br.ReadInt32());
                     }
                 }
             }
-            Detail.Scale = (int)(br.ReadInt32());
+            Detail.length = (int)(br.ReadInt32());
             if (br.ReadByte() == 0)
             {
-                Detail.Prefix = null;
+                Detail.suffix = null;
             }
             else
             {
-                Detail.Prefix = (string)(br.ReadString());
+                Detail.suffix = (string)(br.ReadString());
             }
             if (br.ReadByte() == 0)
             {
-                Detail.Suffix = null;
+                Detail.label = null;
             }
             else
             {
-                Detail.Suffix = (string)(br.ReadString());
+                Detail.label = (string)(br.ReadString());
             }
             if (br.ReadByte() == 0)
             {
-                Detail.Format = null;
+                Detail.alias = null;
             }
             else
             {
-                Detail.Format = (string)(br.ReadString());
+                Detail.alias = (string)(br.ReadString());
             }
             if (br.ReadByte() == 0)
             {
-                Detail.Pattern = null;
+                Detail.comment = null;
             }
             else
             {
-                Detail.Pattern = (string)(br.ReadString());
+                Detail.comment = (string)(br.ReadString());
             }
             // The value is cast back to CodePage without any range check.
-            Detail.Order = (CodePage)(br.ReadInt32());
+            Detail.order = (CodePage)(br.ReadInt32());
             if (br.ReadByte() == 0)
             {
-                Detail.Label = null;
+                Detail.source = null;
             }
             else
             {
-                Detail.Label = (string)(br.ReadString());
+                Detail.source = (string)(br.ReadString());
             }
         }
         // The base fields are read last, matching the end of WriteTo.

@@ -19,15 +19,6 @@ public sealed class DetailRow
     internal int startDate;
     internal string endDate;
     internal string budget;
-    internal bool IsEnabled;
-    internal string Name;
-    internal int Number;
-    internal string Caption;
-    internal int? ParentNumber;
-    internal string Format;
-    internal int Position;
-    internal string Prefix;
-    internal string Suffix;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -166,15 +157,6 @@ public sealed class DetailRow
         writer.Write(this.startDate);
         BinaryFieldIO.WriteString(writer, this.endDate);
         BinaryFieldIO.WriteString(writer, this.budget);
-        writer.Write(this.IsEnabled);
-        BinaryFieldIO.WriteString(writer, this.Name);
-        writer.Write(this.Number);
-        BinaryFieldIO.WriteString(writer, this.Caption);
-        BinaryFieldIO.WriteNullableInt(writer, this.ParentNumber);
-        BinaryFieldIO.WriteString(writer, this.Format);
-        writer.Write(this.Position);
-        BinaryFieldIO.WriteString(writer, this.Prefix);
-        BinaryFieldIO.WriteString(writer, this.Suffix);
     }
 
     /// <summary>
@@ -196,15 +178,6 @@ public sealed class DetailRow
         result.startDate = reader.ReadInt32();
         result.endDate = BinaryFieldIO.ReadString(reader);
         result.budget = BinaryFieldIO.ReadString(reader);
-        result.IsEnabled = reader.ReadBoolean();
-        result.Name = BinaryFieldIO.ReadString(reader);
-        result.Number = reader.ReadInt32();
-        result.Caption = BinaryFieldIO.ReadString(reader);
-        result.ParentNumber = BinaryFieldIO.ReadNullableInt(reader);
-        result.Format = BinaryFieldIO.ReadString(reader);
-        result.Position = reader.ReadInt32();
-        result.Prefix = BinaryFieldIO.ReadString(reader);
-        result.Suffix = BinaryFieldIO.ReadString(reader);
         return result;
     }
 }

@@ -220,7 +220,7 @@ internal sealed partial class RecordService
 							return new GenericReply(importError.GetCode(), importError.GetMessage(), null);
 						}
 
-						if (!(HasRequiredRight(session, import.GetCsvImportData().GetRequiredRight())))
+						if (!(HasRequiredRight(session, import.GetCsvImportData().GetDescriptor())))
 						{ 
 							return new GenericReply(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
 						}

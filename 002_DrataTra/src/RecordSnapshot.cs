@@ -510,50 +510,50 @@ public sealed class RecordSnapshot : ItemBase
 		else
 		{
 			writer.Write((byte)1);
-			writer.Write(Profile.IsEnabled);
-			if (Profile.Name == null)
+			writer.Write(Profile.value0);
+			if (Profile.date == null)
 				writer.Write((byte)0);
 			else
 			{
 				writer.Write((byte)1);
-				writer.Write(Profile.Name);
+				writer.Write(Profile.date);
 			}
-			writer.Write(Profile.Number);
-			if (Profile.Caption == null)
+			writer.Write(Profile.id);
+			if (Profile.name == null)
 				writer.Write((byte)0);
 			else
 			{
 				writer.Write((byte)1);
-				writer.Write(Profile.Caption);
+				writer.Write(Profile.name);
 			}
-			if (Profile.ParentNumber.HasValue)
+			if (Profile.accountId.HasValue)
 			{
 				writer.Write((byte)1);
-				writer.Write(Profile.ParentNumber.Value);
+				writer.Write(Profile.accountId.Value);
 			}
 			else
 				writer.Write((byte)0);
-			if (Profile.Format == null)
+			if (Profile.state == null)
 				writer.Write((byte)0);
 			else
 			{
 				writer.Write((byte)1);
-				writer.Write(Profile.Format);
+				writer.Write(Profile.state);
 			}
-			writer.Write(Profile.Position);
-			if (Profile.Prefix == null)
+			writer.Write(Profile.direction);
+			if (Profile.level == null)
 				writer.Write((byte)0);
 			else
 			{
 				writer.Write((byte)1);
-				writer.Write(Profile.Prefix);
+				writer.Write(Profile.level);
 			}
-			if (Profile.Suffix == null)
+			if (Profile.note == null)
 				writer.Write((byte)0);
 			else
 			{
 				writer.Write((byte)1);
-				writer.Write(Profile.Suffix);
+				writer.Write(Profile.note);
 			}
 		}
 		writer.Write(Code);
@@ -1315,33 +1315,33 @@ public sealed class RecordSnapshot : ItemBase
 		else
 		{
 			Profile = new DetailRow();
-			Profile.IsEnabled = reader.ReadBoolean();
+			Profile.value0 = reader.ReadBoolean();
 			if (reader.ReadByte() == 0)
-				Profile.Name = null;
+				Profile.date = null;
 			else
-				Profile.Name = reader.ReadString();
-			Profile.Number = reader.ReadInt32();
+				Profile.date = reader.ReadString();
+			Profile.id = reader.ReadInt32();
 			if (reader.ReadByte() == 0)
-				Profile.Caption = null;
+				Profile.name = null;
 			else
-				Profile.Caption = reader.ReadString();
+				Profile.name = reader.ReadString();
 			if (reader.ReadByte() != 0)
-				Profile.ParentNumber = reader.ReadInt32();
+				Profile.accountId = reader.ReadInt32();
 			else
-				Profile.ParentNumber = null;
+				Profile.accountId = null;
 			if (reader.ReadByte() == 0)
-				Profile.Format = null;
+				Profile.state = null;
 			else
-				Profile.Format = reader.ReadString();
-			Profile.Position = reader.ReadInt32();
+				Profile.state = reader.ReadString();
+			Profile.direction = reader.ReadInt32();
 			if (reader.ReadByte() == 0)
-				Profile.Prefix = null;
+				Profile.level = null;
 			else
-				Profile.Prefix = reader.ReadString();
+				Profile.level = reader.ReadString();
 			if (reader.ReadByte() == 0)
-				Profile.Suffix = null;
+				Profile.note = null;
 			else
-				Profile.Suffix = reader.ReadString();
+				Profile.note = reader.ReadString();
 		}
 		Code = reader.ReadInt32();
 		if (reader.ReadByte() == 0)
