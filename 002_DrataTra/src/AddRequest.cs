@@ -9,7 +9,6 @@ internal sealed class AddRequest : BinaryPayload2
     internal string name;
     internal int? parentId;
     internal string descriptionValue;
-    internal string note;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -49,7 +48,7 @@ internal sealed class AddRequest : BinaryPayload2
     /// </summary>
     public string GetNote()
     {
-        return this.note;
+        return this.descriptionValue;
     }
 
     /// <summary>
@@ -60,7 +59,6 @@ internal sealed class AddRequest : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.name);
         BinaryFieldIO.WriteNullableInt(writer, this.parentId);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -74,7 +72,6 @@ internal sealed class AddRequest : BinaryPayload2
         result.name = BinaryFieldIO.ReadString(reader);
         result.parentId = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.note = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

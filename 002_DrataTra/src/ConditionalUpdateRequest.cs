@@ -11,9 +11,6 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
     internal int? parentnodeid;
     internal bool isActive;
     internal string descriptionValue;
-    internal string name;
-    internal int? sortOrder;
-    internal string label;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -55,7 +52,7 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
     /// </summary>
     public string GetName()
     {
-        return this.name;
+        return this.title;
     }
 
     /// <summary>
@@ -63,7 +60,7 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
     /// </summary>
     public int? GetSortOrder()
     {
-        return this.sortOrder;
+        return this.parentnodeid;
     }
 
     /// <summary>
@@ -71,7 +68,7 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
     /// </summary>
     public string GetLabel()
     {
-        return this.label;
+        return this.descriptionValue;
     }
 
     /// <summary>
@@ -84,9 +81,6 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.parentnodeid);
         writer.Write(this.isActive);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        BinaryFieldIO.WriteString(writer, this.name);
-        BinaryFieldIO.WriteNullableInt(writer, this.sortOrder);
-        BinaryFieldIO.WriteString(writer, this.label);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -102,9 +96,6 @@ internal sealed class ConditionalUpdateRequest : BinaryPayload2
         result.parentnodeid = BinaryFieldIO.ReadNullableInt(reader);
         result.isActive = reader.ReadBoolean();
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.name = BinaryFieldIO.ReadString(reader);
-        result.sortOrder = BinaryFieldIO.ReadNullableInt(reader);
-        result.label = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -9,8 +9,6 @@ internal sealed class FileRequest : BinaryPayload2
     internal string title;
     internal int? parentnodeid;
     internal string descriptionValue;
-    internal int? rank;
-    internal string note;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -42,7 +40,7 @@ internal sealed class FileRequest : BinaryPayload2
     /// </summary>
     public int? GetRank()
     {
-        return this.rank;
+        return this.parentnodeid;
     }
 
     /// <summary>
@@ -50,7 +48,7 @@ internal sealed class FileRequest : BinaryPayload2
     /// </summary>
     public string GetNote()
     {
-        return this.note;
+        return this.descriptionValue;
     }
 
     /// <summary>
@@ -61,8 +59,6 @@ internal sealed class FileRequest : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.title);
         BinaryFieldIO.WriteNullableInt(writer, this.parentnodeid);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        BinaryFieldIO.WriteNullableInt(writer, this.rank);
-        BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -76,8 +72,6 @@ internal sealed class FileRequest : BinaryPayload2
         result.title = BinaryFieldIO.ReadString(reader);
         result.parentnodeid = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.rank = BinaryFieldIO.ReadNullableInt(reader);
-        result.note = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

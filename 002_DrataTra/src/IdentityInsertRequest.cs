@@ -9,9 +9,6 @@ internal sealed class IdentityInsertRequest : BinaryPayload2
     internal string title;
     internal int? parentnodeid;
     internal string descriptionValue;
-    internal string name;
-    internal int parentId;
-    internal int marker;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -35,23 +32,23 @@ internal sealed class IdentityInsertRequest : BinaryPayload2
     /// </summary>
     public string GetName()
     {
-        return this.name;
+        return this.title;
     }
 
     /// <summary>
     /// Returns the parent id.
     /// </summary>
-    public int GetParentId()
+    public int? GetParentId()
     {
-        return this.parentId;
+        return this.parentnodeid;
     }
 
     /// <summary>
     /// Returns the marker.
     /// </summary>
-    public int GetMarker()
+    public string GetMarker()
     {
-        return this.marker;
+        return this.descriptionValue;
     }
 
     /// <summary>
@@ -62,9 +59,6 @@ internal sealed class IdentityInsertRequest : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.title);
         BinaryFieldIO.WriteNullableInt(writer, this.parentnodeid);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        BinaryFieldIO.WriteString(writer, this.name);
-        writer.Write(this.parentId);
-        writer.Write(this.marker);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -78,9 +72,6 @@ internal sealed class IdentityInsertRequest : BinaryPayload2
         result.title = BinaryFieldIO.ReadString(reader);
         result.parentnodeid = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.name = BinaryFieldIO.ReadString(reader);
-        result.parentId = reader.ReadInt32();
-        result.marker = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

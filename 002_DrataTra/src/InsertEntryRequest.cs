@@ -9,8 +9,6 @@ internal sealed class InsertEntryRequest : BinaryPayload2
     internal string label;
     internal int? parentid;
     internal string descriptionValue;
-    internal int? order;
-    internal string note;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -42,7 +40,7 @@ internal sealed class InsertEntryRequest : BinaryPayload2
     /// </summary>
     public int? GetOrder()
     {
-        return this.order;
+        return this.parentid;
     }
 
     /// <summary>
@@ -50,7 +48,7 @@ internal sealed class InsertEntryRequest : BinaryPayload2
     /// </summary>
     public string GetNote()
     {
-        return this.note;
+        return this.descriptionValue;
     }
 
     /// <summary>
@@ -61,8 +59,6 @@ internal sealed class InsertEntryRequest : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.label);
         BinaryFieldIO.WriteNullableInt(writer, this.parentid);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        BinaryFieldIO.WriteNullableInt(writer, this.order);
-        BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -76,8 +72,6 @@ internal sealed class InsertEntryRequest : BinaryPayload2
         result.label = BinaryFieldIO.ReadString(reader);
         result.parentid = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.order = BinaryFieldIO.ReadNullableInt(reader);
-        result.note = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

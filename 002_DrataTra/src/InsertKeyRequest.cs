@@ -9,9 +9,6 @@ internal sealed class InsertKeyRequest : BinaryPayload2
     internal string title;
     internal int? parentnodeid;
     internal string descriptionValue;
-    internal string name;
-    internal int? sortOrder;
-    internal string label;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -35,7 +32,7 @@ internal sealed class InsertKeyRequest : BinaryPayload2
     /// </summary>
     public string GetName()
     {
-        return this.name;
+        return this.title;
     }
 
     /// <summary>
@@ -43,7 +40,7 @@ internal sealed class InsertKeyRequest : BinaryPayload2
     /// </summary>
     public int? GetSortOrder()
     {
-        return this.sortOrder;
+        return this.parentnodeid;
     }
 
     /// <summary>
@@ -51,7 +48,7 @@ internal sealed class InsertKeyRequest : BinaryPayload2
     /// </summary>
     public string GetLabel()
     {
-        return this.label;
+        return this.descriptionValue;
     }
 
     /// <summary>
@@ -62,9 +59,6 @@ internal sealed class InsertKeyRequest : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.title);
         BinaryFieldIO.WriteNullableInt(writer, this.parentnodeid);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        BinaryFieldIO.WriteString(writer, this.name);
-        BinaryFieldIO.WriteNullableInt(writer, this.sortOrder);
-        BinaryFieldIO.WriteString(writer, this.label);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -78,9 +72,6 @@ internal sealed class InsertKeyRequest : BinaryPayload2
         result.title = BinaryFieldIO.ReadString(reader);
         result.parentnodeid = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.name = BinaryFieldIO.ReadString(reader);
-        result.sortOrder = BinaryFieldIO.ReadNullableInt(reader);
-        result.label = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -13,12 +13,6 @@ internal sealed class ModifyRequest : BinaryPayload2
     internal string valueValue;
     internal bool isActive;
     internal string label;
-    internal int kindName;
-    internal string name;
-    internal int? groupId;
-    internal int? priority;
-    internal string note;
-    internal int descriptionValue;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -58,19 +52,11 @@ internal sealed class ModifyRequest : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the kind name.
-    /// </summary>
-    public int GetKindName()
-    {
-        return this.kindName;
-    }
-
-    /// <summary>
     /// Returns the name.
     /// </summary>
     public string GetName()
     {
-        return this.name;
+        return this.title;
     }
 
     /// <summary>
@@ -78,7 +64,7 @@ internal sealed class ModifyRequest : BinaryPayload2
     /// </summary>
     public int? GetGroupId()
     {
-        return this.groupId;
+        return this.parentnodeid;
     }
 
     /// <summary>
@@ -86,7 +72,7 @@ internal sealed class ModifyRequest : BinaryPayload2
     /// </summary>
     public int? GetPriority()
     {
-        return this.priority;
+        return this.rank;
     }
 
     /// <summary>
@@ -94,15 +80,15 @@ internal sealed class ModifyRequest : BinaryPayload2
     /// </summary>
     public string GetNote()
     {
-        return this.note;
+        return this.valueValue;
     }
 
     /// <summary>
     /// Returns the description value.
     /// </summary>
-    public int GetDescription()
+    public string GetDescription()
     {
-        return this.descriptionValue;
+        return this.label;
     }
 
     /// <summary>
@@ -117,12 +103,6 @@ internal sealed class ModifyRequest : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.valueValue);
         writer.Write(this.isActive);
         BinaryFieldIO.WriteString(writer, this.label);
-        writer.Write(this.kindName);
-        BinaryFieldIO.WriteString(writer, this.name);
-        BinaryFieldIO.WriteNullableInt(writer, this.groupId);
-        BinaryFieldIO.WriteNullableInt(writer, this.priority);
-        BinaryFieldIO.WriteString(writer, this.note);
-        writer.Write(this.descriptionValue);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -140,12 +120,6 @@ internal sealed class ModifyRequest : BinaryPayload2
         result.valueValue = BinaryFieldIO.ReadString(reader);
         result.isActive = reader.ReadBoolean();
         result.label = BinaryFieldIO.ReadString(reader);
-        result.kindName = reader.ReadInt32();
-        result.name = BinaryFieldIO.ReadString(reader);
-        result.groupId = BinaryFieldIO.ReadNullableInt(reader);
-        result.priority = BinaryFieldIO.ReadNullableInt(reader);
-        result.note = BinaryFieldIO.ReadString(reader);
-        result.descriptionValue = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -11,8 +11,6 @@ internal sealed class ReadRequest : BinaryPayload2
     internal int? parentId;
     internal bool hasMarker;
     internal string descriptionValue;
-    internal string name;
-    internal int marker;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -62,15 +60,15 @@ internal sealed class ReadRequest : BinaryPayload2
     /// </summary>
     public string GetName()
     {
-        return this.name;
+        return this.title;
     }
 
     /// <summary>
     /// Returns the marker.
     /// </summary>
-    public int GetMarker()
+    public string GetMarker()
     {
-        return this.marker;
+        return this.descriptionValue;
     }
 
     /// <summary>
@@ -83,8 +81,6 @@ internal sealed class ReadRequest : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.parentId);
         writer.Write(this.hasMarker);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        BinaryFieldIO.WriteString(writer, this.name);
-        writer.Write(this.marker);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -100,8 +96,6 @@ internal sealed class ReadRequest : BinaryPayload2
         result.parentId = BinaryFieldIO.ReadNullableInt(reader);
         result.hasMarker = reader.ReadBoolean();
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.name = BinaryFieldIO.ReadString(reader);
-        result.marker = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

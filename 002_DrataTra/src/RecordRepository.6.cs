@@ -127,7 +127,7 @@ internal sealed partial class RecordRepository : IReportingService
         string strSql = ResourceStore.ResolveString(-415743287);
         using (DbCommand objCommand = database.CreateCommand(connectionScope, strSql))
         {
-            database.AddParameter(objCommand, ResourceStore.ResolveString(-415743431), request.GetId());
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415743431), request.GetReportId());
             database.AddParameter(objCommand, ResourceStore.ResolveString(-415740599), request.GetName());
             // A null sort order is sent as DBNull.Value. A parameter whose Value is null is
             // treated by ADO.NET as unset rather than as SQL NULL.

@@ -733,7 +733,7 @@ internal sealed partial class RecordService {
                 return new ModifyResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
             }
 
-            if (!ContainsSession(new LegacyVersionRecord(e.GetKindName()), context)) {
+            if (!ContainsSession(new LegacyVersionRecord(e.GetId()), context)) {
                 return new ModifyResult(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
 
@@ -754,7 +754,7 @@ internal sealed partial class RecordService {
             }
 
             BroadcastToSessions(new AuditEntry2(EventKind.AsocRecord, ActionKind2.Edit,
-                false, e.GetKindName()), e.GetRevision());
+                false, e.GetId()), e.GetRevision());
             return new ModifyResult(ResultCode.Success, null, result.Project());
         }
         finally {

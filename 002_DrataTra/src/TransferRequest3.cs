@@ -10,10 +10,6 @@ internal sealed class TransferRequest3 : BinaryPayload2
     internal string text;
     internal int? selectedid;
     internal string text2;
-    internal int id;
-    internal string name;
-    internal int? sortOrder;
-    internal int descriptionValue;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -42,19 +38,11 @@ internal sealed class TransferRequest3 : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the id.
-    /// </summary>
-    public int GetId()
-    {
-        return this.id;
-    }
-
-    /// <summary>
     /// Returns the name.
     /// </summary>
     public string GetName()
     {
-        return this.name;
+        return this.text;
     }
 
     /// <summary>
@@ -62,15 +50,15 @@ internal sealed class TransferRequest3 : BinaryPayload2
     /// </summary>
     public int? GetSortOrder()
     {
-        return this.sortOrder;
+        return this.selectedid;
     }
 
     /// <summary>
     /// Returns the description value.
     /// </summary>
-    public int GetDescription()
+    public string GetDescription()
     {
-        return this.descriptionValue;
+        return this.text2;
     }
 
     /// <summary>
@@ -82,10 +70,6 @@ internal sealed class TransferRequest3 : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.text);
         BinaryFieldIO.WriteNullableInt(writer, this.selectedid);
         BinaryFieldIO.WriteString(writer, this.text2);
-        writer.Write(this.id);
-        BinaryFieldIO.WriteString(writer, this.name);
-        BinaryFieldIO.WriteNullableInt(writer, this.sortOrder);
-        writer.Write(this.descriptionValue);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -100,10 +84,6 @@ internal sealed class TransferRequest3 : BinaryPayload2
         result.text = BinaryFieldIO.ReadString(reader);
         result.selectedid = BinaryFieldIO.ReadNullableInt(reader);
         result.text2 = BinaryFieldIO.ReadString(reader);
-        result.id = reader.ReadInt32();
-        result.name = BinaryFieldIO.ReadString(reader);
-        result.sortOrder = BinaryFieldIO.ReadNullableInt(reader);
-        result.descriptionValue = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;
