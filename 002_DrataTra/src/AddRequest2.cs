@@ -11,8 +11,6 @@ internal sealed class AddRequest2 : BinaryPayload2
     internal int? priority;
     internal string valueValue;
     internal string label;
-    internal string note;
-    internal int descriptionValue;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -62,15 +60,15 @@ internal sealed class AddRequest2 : BinaryPayload2
     /// </summary>
     public string GetNote()
     {
-        return this.note;
+        return this.valueValue;
     }
 
     /// <summary>
     /// Returns the description value.
     /// </summary>
-    public int GetDescription()
+    public string GetDescription()
     {
-        return this.descriptionValue;
+        return this.label;
     }
 
     /// <summary>
@@ -83,8 +81,6 @@ internal sealed class AddRequest2 : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.priority);
         BinaryFieldIO.WriteString(writer, this.valueValue);
         BinaryFieldIO.WriteString(writer, this.label);
-        BinaryFieldIO.WriteString(writer, this.note);
-        writer.Write(this.descriptionValue);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -100,8 +96,6 @@ internal sealed class AddRequest2 : BinaryPayload2
         result.priority = BinaryFieldIO.ReadNullableInt(reader);
         result.valueValue = BinaryFieldIO.ReadString(reader);
         result.label = BinaryFieldIO.ReadString(reader);
-        result.note = BinaryFieldIO.ReadString(reader);
-        result.descriptionValue = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -10,10 +10,6 @@ internal sealed class BatchKey : BinaryPayload2
     internal string title;
     internal int? code;
     internal string note;
-    internal int index;
-    internal string text;
-    internal int? optionalNumber;
-    internal string remark;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -42,19 +38,11 @@ internal sealed class BatchKey : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the index.
-    /// </summary>
-    public int GetIndex()
-    {
-        return this.index;
-    }
-
-    /// <summary>
     /// Returns the text.
     /// </summary>
     public string GetText()
     {
-        return this.text;
+        return this.title;
     }
 
     /// <summary>
@@ -62,7 +50,7 @@ internal sealed class BatchKey : BinaryPayload2
     /// </summary>
     public int? GetOptionalNumber()
     {
-        return this.optionalNumber;
+        return this.code;
     }
 
     /// <summary>
@@ -70,7 +58,7 @@ internal sealed class BatchKey : BinaryPayload2
     /// </summary>
     public string GetRemark()
     {
-        return this.remark;
+        return this.note;
     }
 
     /// <summary>
@@ -82,10 +70,6 @@ internal sealed class BatchKey : BinaryPayload2
         BinaryFieldIO.WriteString(writer, this.title);
         BinaryFieldIO.WriteNullableInt(writer, this.code);
         BinaryFieldIO.WriteString(writer, this.note);
-        writer.Write(this.index);
-        BinaryFieldIO.WriteString(writer, this.text);
-        BinaryFieldIO.WriteNullableInt(writer, this.optionalNumber);
-        BinaryFieldIO.WriteString(writer, this.remark);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -100,10 +84,6 @@ internal sealed class BatchKey : BinaryPayload2
         result.title = BinaryFieldIO.ReadString(reader);
         result.code = BinaryFieldIO.ReadNullableInt(reader);
         result.note = BinaryFieldIO.ReadString(reader);
-        result.index = reader.ReadInt32();
-        result.text = BinaryFieldIO.ReadString(reader);
-        result.optionalNumber = BinaryFieldIO.ReadNullableInt(reader);
-        result.remark = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -10,7 +10,6 @@ internal sealed class CatalogRequest : BinaryPayload2
     internal int? parentId;
     internal string summary;
     internal string label;
-    internal string note;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -51,7 +50,7 @@ internal sealed class CatalogRequest : BinaryPayload2
     /// </summary>
     public string GetLabel()
     {
-        return this.label;
+        return this.summary;
     }
 
     /// <summary>
@@ -59,7 +58,7 @@ internal sealed class CatalogRequest : BinaryPayload2
     /// </summary>
     public string GetNote()
     {
-        return this.note;
+        return this.label;
     }
 
     /// <summary>
@@ -71,7 +70,6 @@ internal sealed class CatalogRequest : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.parentId);
         BinaryFieldIO.WriteString(writer, this.summary);
         BinaryFieldIO.WriteString(writer, this.label);
-        BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -86,7 +84,6 @@ internal sealed class CatalogRequest : BinaryPayload2
         result.parentId = BinaryFieldIO.ReadNullableInt(reader);
         result.summary = BinaryFieldIO.ReadString(reader);
         result.label = BinaryFieldIO.ReadString(reader);
-        result.note = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

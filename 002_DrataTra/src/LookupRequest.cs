@@ -8,8 +8,6 @@ internal sealed class LookupRequest : BinaryPayload2
 {
     internal int id;
     internal bool isAdHoc;
-    internal int recordId;
-    internal bool isLocked;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -32,7 +30,7 @@ internal sealed class LookupRequest : BinaryPayload2
     /// </summary>
     public int GetRecordId()
     {
-        return this.recordId;
+        return this.id;
     }
 
     /// <summary>
@@ -40,7 +38,7 @@ internal sealed class LookupRequest : BinaryPayload2
     /// </summary>
     public bool GetIsLocked()
     {
-        return this.isLocked;
+        return this.isAdHoc;
     }
 
     /// <summary>
@@ -50,8 +48,6 @@ internal sealed class LookupRequest : BinaryPayload2
     {
         writer.Write(this.id);
         writer.Write(this.isAdHoc);
-        writer.Write(this.recordId);
-        writer.Write(this.isLocked);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -64,8 +60,6 @@ internal sealed class LookupRequest : BinaryPayload2
         LookupRequest result = new LookupRequest();
         result.id = reader.ReadInt32();
         result.isAdHoc = reader.ReadBoolean();
-        result.recordId = reader.ReadInt32();
-        result.isLocked = reader.ReadBoolean();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

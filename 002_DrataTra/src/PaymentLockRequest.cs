@@ -12,10 +12,6 @@ internal sealed class PaymentLockRequest : BinaryPayload2
     internal int fourthindex;
     internal bool isLocked;
     internal bool isfor;
-    internal int count;
-    internal int level;
-    internal int kind;
-    internal int valueValue;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -58,7 +54,7 @@ internal sealed class PaymentLockRequest : BinaryPayload2
     /// </summary>
     public int GetCount()
     {
-        return this.count;
+        return this.secondindex;
     }
 
     /// <summary>
@@ -66,7 +62,7 @@ internal sealed class PaymentLockRequest : BinaryPayload2
     /// </summary>
     public int GetLevel()
     {
-        return this.level;
+        return this.thirdindex;
     }
 
     /// <summary>
@@ -74,15 +70,15 @@ internal sealed class PaymentLockRequest : BinaryPayload2
     /// </summary>
     public int GetKind()
     {
-        return this.kind;
+        return this.fourthindex;
     }
 
     /// <summary>
     /// Returns the value value.
     /// </summary>
-    public int GetValue()
+    public bool GetValue()
     {
-        return this.valueValue;
+        return this.isfor;
     }
 
     /// <summary>
@@ -96,10 +92,6 @@ internal sealed class PaymentLockRequest : BinaryPayload2
         writer.Write(this.fourthindex);
         writer.Write(this.isLocked);
         writer.Write(this.isfor);
-        writer.Write(this.count);
-        writer.Write(this.level);
-        writer.Write(this.kind);
-        writer.Write(this.valueValue);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -116,10 +108,6 @@ internal sealed class PaymentLockRequest : BinaryPayload2
         result.fourthindex = reader.ReadInt32();
         result.isLocked = reader.ReadBoolean();
         result.isfor = reader.ReadBoolean();
-        result.count = reader.ReadInt32();
-        result.level = reader.ReadInt32();
-        result.kind = reader.ReadInt32();
-        result.valueValue = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -11,7 +11,6 @@ internal sealed class RecordEntry3 : BinaryPayload2
     internal int? rank;
     internal bool isActive;
     internal string descriptionValue;
-    internal string note;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -69,7 +68,7 @@ internal sealed class RecordEntry3 : BinaryPayload2
     /// </summary>
     public string GetNote()
     {
-        return this.note;
+        return this.descriptionValue;
     }
 
     /// <summary>
@@ -82,7 +81,6 @@ internal sealed class RecordEntry3 : BinaryPayload2
         BinaryFieldIO.WriteNullableInt(writer, this.rank);
         writer.Write(this.isActive);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -98,7 +96,6 @@ internal sealed class RecordEntry3 : BinaryPayload2
         result.rank = BinaryFieldIO.ReadNullableInt(reader);
         result.isActive = reader.ReadBoolean();
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.note = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -407,7 +407,7 @@ internal sealed partial class RecordRepository : IReportingService {
     public ErrorResult3 UpdateLink(BatchKey request, ConnectionScope scope) {
         string sql = ResourceStore.ResolveString(-415728700);
         using (System.Data.Common.DbCommand command = database.CreateCommand(scope, sql)) {
-            database.AddParameter(command, ResourceStore.ResolveString(-415728853), request.GetIndex());
+            database.AddParameter(command, ResourceStore.ResolveString(-415728853), request.GetKey());
             database.AddParameter(command, ResourceStore.ResolveString(-415729026), request.GetText());
             database.AddParameter(command, ResourceStore.ResolveString(-415730798), request.GetOptionalNumber().HasValue ? (object) request.GetOptionalNumber() : System.DBNull.Value);
             database.AddParameter(command, ResourceStore.ResolveString(-415529530), (object) request.GetRemark() ?? System.DBNull.Value);
