@@ -21,18 +21,6 @@ internal sealed class LogRequest : BinaryPayload2
     internal bool hasMarker;
     internal string label;
     internal bool valueValue10;
-    internal int index;
-    internal string code;
-    internal int? rank;
-    internal int prefix;
-    internal int suffix;
-    internal int region;
-    internal int owner;
-    internal int descriptionValue;
-    internal string note;
-    internal string referenceName;
-    internal bool isEnabled;
-    internal int marker;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -76,7 +64,7 @@ internal sealed class LogRequest : BinaryPayload2
     /// </summary>
     public string GetCategoryName()
     {
-        return this.categoryName;
+        return this.valueValue4;
     }
 
     /// <summary>
@@ -92,15 +80,7 @@ internal sealed class LogRequest : BinaryPayload2
     /// </summary>
     public string GetLabel()
     {
-        return this.label;
-    }
-
-    /// <summary>
-    /// Returns the index.
-    /// </summary>
-    public int GetIndex()
-    {
-        return this.index;
+        return this.valueValue9;
     }
 
     /// <summary>
@@ -108,7 +88,7 @@ internal sealed class LogRequest : BinaryPayload2
     /// </summary>
     public string GetCode()
     {
-        return this.code;
+        return this.categoryName;
     }
 
     /// <summary>
@@ -116,47 +96,47 @@ internal sealed class LogRequest : BinaryPayload2
     /// </summary>
     public int? GetRank()
     {
-        return this.rank;
+        return this.parentnodeid;
     }
 
     /// <summary>
     /// Returns the prefix.
     /// </summary>
-    public int GetPrefix()
+    public string GetPrefix()
     {
-        return this.prefix;
+        return this.valueValue;
     }
 
     /// <summary>
     /// Returns the suffix.
     /// </summary>
-    public int GetSuffix()
+    public string GetSuffix()
     {
-        return this.suffix;
+        return this.valueValue2;
     }
 
     /// <summary>
     /// Returns the region.
     /// </summary>
-    public int GetRegion()
+    public string GetRegion()
     {
-        return this.region;
+        return this.valueValue3;
     }
 
     /// <summary>
     /// Returns the owner.
     /// </summary>
-    public int GetOwner()
+    public string GetOwner()
     {
-        return this.owner;
+        return this.valueValue5;
     }
 
     /// <summary>
     /// Returns the description value.
     /// </summary>
-    public int GetDescription()
+    public string GetDescription()
     {
-        return this.descriptionValue;
+        return this.valueValue6;
     }
 
     /// <summary>
@@ -164,7 +144,7 @@ internal sealed class LogRequest : BinaryPayload2
     /// </summary>
     public string GetNote()
     {
-        return this.note;
+        return this.valueValue7;
     }
 
     /// <summary>
@@ -172,7 +152,7 @@ internal sealed class LogRequest : BinaryPayload2
     /// </summary>
     public string GetReferenceName()
     {
-        return this.referenceName;
+        return this.valueValue8;
     }
 
     /// <summary>
@@ -180,15 +160,15 @@ internal sealed class LogRequest : BinaryPayload2
     /// </summary>
     public bool GetIsEnabled()
     {
-        return this.isEnabled;
+        return this.valueValue10;
     }
 
     /// <summary>
     /// Returns the marker.
     /// </summary>
-    public int GetMarker()
+    public string GetMarker()
     {
-        return this.marker;
+        return this.label;
     }
 
     /// <summary>
@@ -211,18 +191,6 @@ internal sealed class LogRequest : BinaryPayload2
         writer.Write(this.hasMarker);
         BinaryFieldIO.WriteString(writer, this.label);
         writer.Write(this.valueValue10);
-        writer.Write(this.index);
-        BinaryFieldIO.WriteString(writer, this.code);
-        BinaryFieldIO.WriteNullableInt(writer, this.rank);
-        writer.Write(this.prefix);
-        writer.Write(this.suffix);
-        writer.Write(this.region);
-        writer.Write(this.owner);
-        writer.Write(this.descriptionValue);
-        BinaryFieldIO.WriteString(writer, this.note);
-        BinaryFieldIO.WriteString(writer, this.referenceName);
-        writer.Write(this.isEnabled);
-        writer.Write(this.marker);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -248,18 +216,6 @@ internal sealed class LogRequest : BinaryPayload2
         result.hasMarker = reader.ReadBoolean();
         result.label = BinaryFieldIO.ReadString(reader);
         result.valueValue10 = reader.ReadBoolean();
-        result.index = reader.ReadInt32();
-        result.code = BinaryFieldIO.ReadString(reader);
-        result.rank = BinaryFieldIO.ReadNullableInt(reader);
-        result.prefix = reader.ReadInt32();
-        result.suffix = reader.ReadInt32();
-        result.region = reader.ReadInt32();
-        result.owner = reader.ReadInt32();
-        result.descriptionValue = reader.ReadInt32();
-        result.note = BinaryFieldIO.ReadString(reader);
-        result.referenceName = BinaryFieldIO.ReadString(reader);
-        result.isEnabled = reader.ReadBoolean();
-        result.marker = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -513,7 +513,7 @@ internal sealed partial class RecordRepository : IReportingService
 
     using (DbCommand updateCommand = this.database.CreateCommand(scope, updateSql))
     {
-      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415523858), request.GetIndex());
+      this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415523858), request.GetFileContainerId());
       this.database.AddParameter(updateCommand, ResourceStore.ResolveString(-415524106), request.GetCode());
       // GetRank is bound to the key used for the group id in UpdateEntity, so it binds to whatever
       // placeholder that key names in this SQL.
