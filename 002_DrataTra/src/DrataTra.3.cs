@@ -680,10 +680,10 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
    /// recursion, and an excluded folder is skipped together with its whole subtree.
    /// </summary>
    private void AddChildRows(TreeGridRow parentRow, Folder parent) {
-      if (parent.GetSubfolders() == null) {
+      if (parent.GetSubFolders() == null) {
          return;
       }
-      foreach (Folder child in parent.GetSubfolders()) {
+      foreach (Folder child in parent.GetSubFolders()) {
          // Excluding a folder hides its descendants as well, because the recursion below is never
          // reached for it.
          if (excludedId.HasValue && excludedId.Value == child.GetId()) {

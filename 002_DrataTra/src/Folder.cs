@@ -11,18 +11,10 @@ public sealed class Folder : ColumnSetBase
     internal int? parentid;
     internal string path;
     internal string comment;
-    internal Folder[] subFolders;
-    internal ColumnDefinition[] columns;
     internal int ukfValue;
-    internal Folder[] subfolders;
     internal Folder Parent;
     internal Folder[] SubFolders;
     internal ColumnDefinition[] Columns;
-    internal int Ordinal;
-    internal string Name;
-    internal int? Size;
-    internal string DataType;
-    internal string Caption;
     internal Folder parent;
     internal Folder[] children;
     internal ColumnDefinition[] columns2;
@@ -76,7 +68,7 @@ public sealed class Folder : ColumnSetBase
     /// </summary>
     public Folder[] GetSubFolders()
     {
-        return this.subFolders;
+        return this.SubFolders;
     }
 
     /// <summary>
@@ -84,7 +76,7 @@ public sealed class Folder : ColumnSetBase
     /// </summary>
     public override StatefulRecordBase[] GetColumns()
     {
-        return this.columns;
+        return this.Columns;
     }
 
     /// <summary>
@@ -93,14 +85,6 @@ public sealed class Folder : ColumnSetBase
     public int ukf()
     {
         return this.ukfValue;
-    }
-
-    /// <summary>
-    /// Returns the subfolders.
-    /// </summary>
-    public Folder[] GetSubfolders()
-    {
-        return this.subfolders;
     }
 
     public override int GetIdentifier()
@@ -153,55 +137,7 @@ public sealed class Folder : ColumnSetBase
         BinaryFieldIO.WriteNullableInt(writer, this.parentid);
         BinaryFieldIO.WriteString(writer, this.path);
         BinaryFieldIO.WriteString(writer, this.comment);
-        if (this.subFolders == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.subFolders.Length);
-            foreach (Folder item8 in this.subFolders)
-            {
-                writer.Write(item8 != null);
-                if (item8 != null)
-                {
-                    item8.WriteTo(writer);
-                }
-            }
-        }
-        if (this.columns == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.columns.Length);
-            foreach (ColumnDefinition item8 in this.columns)
-            {
-                writer.Write(item8 != null);
-                if (item8 != null)
-                {
-                    item8.WriteTo(writer);
-                }
-            }
-        }
         writer.Write(this.ukfValue);
-        if (this.subfolders == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.subfolders.Length);
-            foreach (Folder item8 in this.subfolders)
-            {
-                writer.Write(item8 != null);
-                if (item8 != null)
-                {
-                    item8.WriteTo(writer);
-                }
-            }
-        }
         writer.Write(this.Parent != null);
         if (this.Parent != null)
         {
@@ -239,11 +175,6 @@ public sealed class Folder : ColumnSetBase
                 }
             }
         }
-        writer.Write(this.Ordinal);
-        BinaryFieldIO.WriteString(writer, this.Name);
-        BinaryFieldIO.WriteNullableInt(writer, this.Size);
-        BinaryFieldIO.WriteString(writer, this.DataType);
-        BinaryFieldIO.WriteString(writer, this.Caption);
         writer.Write(this.parent != null);
         if (this.parent != null)
         {
@@ -318,25 +249,7 @@ public sealed class Folder : ColumnSetBase
         result.parentid = BinaryFieldIO.ReadNullableInt(reader);
         result.path = BinaryFieldIO.ReadString(reader);
         result.comment = BinaryFieldIO.ReadString(reader);
-        int count13 = reader.ReadInt32();
-        result.subFolders = count13 < 0 ? null : new Folder[count13];
-        for (int i13 = 0; i13 < count13; i13++)
-        {
-            result.subFolders[i13] = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
-        }
-        int count14 = reader.ReadInt32();
-        result.columns = count14 < 0 ? null : new ColumnDefinition[count14];
-        for (int i14 = 0; i14 < count14; i14++)
-        {
-            result.columns[i14] = reader.ReadBoolean() ? ColumnDefinition.ReadFrom(reader) : null;
-        }
         result.ukfValue = reader.ReadInt32();
-        int count15 = reader.ReadInt32();
-        result.subfolders = count15 < 0 ? null : new Folder[count15];
-        for (int i15 = 0; i15 < count15; i15++)
-        {
-            result.subfolders[i15] = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
-        }
         result.Parent = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
         int count16 = reader.ReadInt32();
         result.SubFolders = count16 < 0 ? null : new Folder[count16];
@@ -350,11 +263,6 @@ public sealed class Folder : ColumnSetBase
         {
             result.Columns[i17] = reader.ReadBoolean() ? ColumnDefinition.ReadFrom(reader) : null;
         }
-        result.Ordinal = reader.ReadInt32();
-        result.Name = BinaryFieldIO.ReadString(reader);
-        result.Size = BinaryFieldIO.ReadNullableInt(reader);
-        result.DataType = BinaryFieldIO.ReadString(reader);
-        result.Caption = BinaryFieldIO.ReadString(reader);
         result.parent = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
         int count18 = reader.ReadInt32();
         result.children = count18 < 0 ? null : new Folder[count18];

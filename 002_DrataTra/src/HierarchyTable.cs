@@ -67,11 +67,11 @@ internal sealed class HierarchyTable : ItemBase {
                     writer.Write(registry.GetOrAssignId(child));
                 }
             }
-            if (folder.columns == null) {
+            if (folder.Columns == null) {
                 writer.Write(-1);
             } else {
-                writer.Write(folder.columns.Length);
-                foreach (ColumnDefinition column in folder.columns) {
+                writer.Write(folder.Columns.Length);
+                foreach (ColumnDefinition column in folder.Columns) {
                     if (column == null) {
                         writer.Write((byte)0);
                         continue;
@@ -140,18 +140,18 @@ internal sealed class HierarchyTable : ItemBase {
 
             int columnCount = reader.ReadInt32();
             if (columnCount < 0) {
-                folder.columns = null;
+                folder.Columns = null;
             } else {
                 // Each column is preceded by a presence byte, and 0 restores a null entry in the
                 // array.
-                folder.columns = new ColumnDefinition[columnCount];
+                folder.Columns = new ColumnDefinition[columnCount];
                 for (int index = 0; index < columnCount; index++) {
                     if (reader.ReadByte() == 0) {
-                        folder.columns[index] = null;
+                        folder.Columns[index] = null;
                         continue;
                     }
                     ColumnDefinition column = new ColumnDefinition();
-                    folder.columns[index] = column;
+                    folder.Columns[index] = column;
                     column.source = cache.GetOrCreate(reader.ReadInt32());
                     column.id = reader.ReadInt32();
                     column.name = ReadOptionalString(reader);

@@ -251,13 +251,13 @@ public sealed class ReportPackage : ItemBase
         {
             Folder node = folders.DequeuePending();
             writer.Write(folders.GetOrAssignId(node.Parent));
-            WriteIds(writer, node.Children, folders.GetOrAssignId);
+            WriteIds(writer, node.SubFolders, folders.GetOrAssignId);
             WriteColumnDefinitions(writer, folders, node.Columns);
-            writer.Write(node.Id);
-            WriteString(writer, node.Name);
-            WriteNullableInt(writer, node.SortOrder);
-            WriteString(writer, node.Caption);
-            WriteString(writer, node.Note);
+            writer.Write(node.id);
+            WriteString(writer, node.name);
+            WriteNullableInt(writer, node.parentid);
+            WriteString(writer, node.path);
+            WriteString(writer, node.comment);
         }
     }
 
@@ -409,13 +409,13 @@ public sealed class ReportPackage : ItemBase
         {
             Folder node = folders.GetOrCreate(key);
             node.Parent = folders.GetOrCreate(reader.ReadInt32());
-            node.Children = ReadIds<Folder>(reader, folders.GetOrCreate);
+            node.SubFolders = ReadIds<Folder>(reader, folders.GetOrCreate);
             node.Columns = ReadColumnDefinitions(reader, folders);
-            node.Id = reader.ReadInt32();
-            node.Name = ReadString(reader);
-            node.SortOrder = ReadNullableInt(reader);
-            node.Caption = ReadString(reader);
-            node.Note = ReadString(reader);
+            node.id = reader.ReadInt32();
+            node.name = ReadString(reader);
+            node.parentid = ReadNullableInt(reader);
+            node.path = ReadString(reader);
+            node.comment = ReadString(reader);
         }
     }
 

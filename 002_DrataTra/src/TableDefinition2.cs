@@ -178,30 +178,30 @@ internal sealed class TableDefinition2 : NamedProvider
 					}
 				}
 			}
-			writer.Write(folder.Ordinal);
-			if (folder.Name == null)
+			writer.Write(folder.id);
+			if (folder.name == null)
 				writer.Write((byte)0);
 			else {
 				writer.Write((byte)1);
-				writer.Write(folder.Name);
+				writer.Write(folder.name);
 			}
-			if (folder.Size.HasValue) {
+			if (folder.parentid.HasValue) {
 				writer.Write((byte)1);
-				writer.Write(folder.Size.Value);
+				writer.Write(folder.parentid.Value);
 			}
 			else
 				writer.Write((byte)0);
-			if (folder.DataType == null)
+			if (folder.path == null)
 				writer.Write((byte)0);
 			else {
 				writer.Write((byte)1);
-				writer.Write(folder.DataType);
+				writer.Write(folder.path);
 			}
-			if (folder.Caption == null)
+			if (folder.comment == null)
 				writer.Write((byte)0);
 			else {
 				writer.Write((byte)1);
-				writer.Write(folder.Caption);
+				writer.Write(folder.comment);
 			}
 		}
 	}
@@ -340,23 +340,23 @@ internal sealed class TableDefinition2 : NamedProvider
 					}
 				}
 			}
-			folder.Ordinal = reader.ReadInt32();
+			folder.id = reader.ReadInt32();
 			if (reader.ReadByte() == 0)
-				folder.Name = null;
+				folder.name = null;
 			else
-				folder.Name = reader.ReadString();
+				folder.name = reader.ReadString();
 			if (reader.ReadByte() != 0)
-				folder.Size = reader.ReadInt32();
+				folder.parentid = reader.ReadInt32();
 			else
-				folder.Size = null;
+				folder.parentid = null;
 			if (reader.ReadByte() == 0)
-				folder.DataType = null;
+				folder.path = null;
 			else
-				folder.DataType = reader.ReadString();
+				folder.path = reader.ReadString();
 			if (reader.ReadByte() == 0)
-				folder.Caption = null;
+				folder.comment = null;
 			else
-				folder.Caption = reader.ReadString();
+				folder.comment = reader.ReadString();
 		}
 	}
 }
