@@ -23,10 +23,6 @@ public sealed class Folder : ColumnSetBase
     internal int? parentId;
     internal string code;
     internal string note;
-    internal Folder[] Children;
-    internal int Id;
-    internal int? SortOrder;
-    internal string Note;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -217,25 +213,6 @@ public sealed class Folder : ColumnSetBase
         BinaryFieldIO.WriteNullableInt(writer, this.parentId);
         BinaryFieldIO.WriteString(writer, this.code);
         BinaryFieldIO.WriteString(writer, this.note);
-        if (this.Children == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.Children.Length);
-            foreach (Folder item8 in this.Children)
-            {
-                writer.Write(item8 != null);
-                if (item8 != null)
-                {
-                    item8.WriteTo(writer);
-                }
-            }
-        }
-        writer.Write(this.Id);
-        BinaryFieldIO.WriteNullableInt(writer, this.SortOrder);
-        BinaryFieldIO.WriteString(writer, this.Note);
     }
 
     /// <summary>
@@ -281,15 +258,6 @@ public sealed class Folder : ColumnSetBase
         result.parentId = BinaryFieldIO.ReadNullableInt(reader);
         result.code = BinaryFieldIO.ReadString(reader);
         result.note = BinaryFieldIO.ReadString(reader);
-        int count20 = reader.ReadInt32();
-        result.Children = count20 < 0 ? null : new Folder[count20];
-        for (int i20 = 0; i20 < count20; i20++)
-        {
-            result.Children[i20] = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
-        }
-        result.Id = reader.ReadInt32();
-        result.SortOrder = BinaryFieldIO.ReadNullableInt(reader);
-        result.Note = BinaryFieldIO.ReadString(reader);
         return result;
     }
 }
