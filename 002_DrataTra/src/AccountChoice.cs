@@ -35,53 +35,6 @@ public sealed class AccountChoice : StatefulRecordBase
     internal bool inHolding;
     internal string comment;
     internal NavigationNode aauo;
-    internal int aaup;
-    internal string aauq;
-    internal int? aaur;
-    internal string aaus;
-    internal string aaut;
-    internal string aauu;
-    internal string aauv;
-    internal string aauw;
-    internal string aaux;
-    internal string aauy;
-    internal string aauz;
-    internal string aava;
-    internal string aavb;
-    internal string aavc;
-    internal bool aavd;
-    internal bool aave;
-    internal NavigationNode Data;
-    internal int Id;
-    internal string Label;
-    internal int? Limit;
-    internal string Note;
-    internal string Tag;
-    internal string Text1;
-    internal string Text2;
-    internal string Text3;
-    internal string Text4;
-    internal string Text5;
-    internal string Text6;
-    internal string Text7;
-    internal string Text8;
-    internal string Text9;
-    internal bool IsFlagged;
-    internal bool IsEnabled;
-    internal NavigationNode Owner;
-    internal string Title;
-    internal int? ParentId;
-    internal string Code;
-    internal string Name;
-    internal string Description;
-    internal string Category;
-    internal string GroupName;
-    internal string Unit;
-    internal string Reference;
-    internal string Remark;
-    internal string Extra;
-    internal bool IsDefault;
-    internal bool IsHidden;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -399,53 +352,6 @@ public sealed class AccountChoice : StatefulRecordBase
         writer.Write(this.inHolding);
         BinaryFieldIO.WriteString(writer, this.comment);
         // this.aauo cannot be written: no writer for NavigationNode
-        writer.Write(this.aaup);
-        BinaryFieldIO.WriteString(writer, this.aauq);
-        BinaryFieldIO.WriteNullableInt(writer, this.aaur);
-        BinaryFieldIO.WriteString(writer, this.aaus);
-        BinaryFieldIO.WriteString(writer, this.aaut);
-        BinaryFieldIO.WriteString(writer, this.aauu);
-        BinaryFieldIO.WriteString(writer, this.aauv);
-        BinaryFieldIO.WriteString(writer, this.aauw);
-        BinaryFieldIO.WriteString(writer, this.aaux);
-        BinaryFieldIO.WriteString(writer, this.aauy);
-        BinaryFieldIO.WriteString(writer, this.aauz);
-        BinaryFieldIO.WriteString(writer, this.aava);
-        BinaryFieldIO.WriteString(writer, this.aavb);
-        BinaryFieldIO.WriteString(writer, this.aavc);
-        writer.Write(this.aavd);
-        writer.Write(this.aave);
-        // this.Data cannot be written: no writer for NavigationNode
-        writer.Write(this.Id);
-        BinaryFieldIO.WriteString(writer, this.Label);
-        BinaryFieldIO.WriteNullableInt(writer, this.Limit);
-        BinaryFieldIO.WriteString(writer, this.Note);
-        BinaryFieldIO.WriteString(writer, this.Tag);
-        BinaryFieldIO.WriteString(writer, this.Text1);
-        BinaryFieldIO.WriteString(writer, this.Text2);
-        BinaryFieldIO.WriteString(writer, this.Text3);
-        BinaryFieldIO.WriteString(writer, this.Text4);
-        BinaryFieldIO.WriteString(writer, this.Text5);
-        BinaryFieldIO.WriteString(writer, this.Text6);
-        BinaryFieldIO.WriteString(writer, this.Text7);
-        BinaryFieldIO.WriteString(writer, this.Text8);
-        BinaryFieldIO.WriteString(writer, this.Text9);
-        writer.Write(this.IsFlagged);
-        writer.Write(this.IsEnabled);
-        // this.Owner cannot be written: no writer for NavigationNode
-        BinaryFieldIO.WriteString(writer, this.Title);
-        BinaryFieldIO.WriteNullableInt(writer, this.ParentId);
-        BinaryFieldIO.WriteString(writer, this.Code);
-        BinaryFieldIO.WriteString(writer, this.Name);
-        BinaryFieldIO.WriteString(writer, this.Description);
-        BinaryFieldIO.WriteString(writer, this.Category);
-        BinaryFieldIO.WriteString(writer, this.GroupName);
-        BinaryFieldIO.WriteString(writer, this.Unit);
-        BinaryFieldIO.WriteString(writer, this.Reference);
-        BinaryFieldIO.WriteString(writer, this.Remark);
-        BinaryFieldIO.WriteString(writer, this.Extra);
-        writer.Write(this.IsDefault);
-        writer.Write(this.IsHidden);
     }
 
     /// <summary>
@@ -483,53 +389,6 @@ public sealed class AccountChoice : StatefulRecordBase
         result.inHolding = reader.ReadBoolean();
         result.comment = BinaryFieldIO.ReadString(reader);
         // result.aauo cannot be read: no reader for NavigationNode
-        result.aaup = reader.ReadInt32();
-        result.aauq = BinaryFieldIO.ReadString(reader);
-        result.aaur = BinaryFieldIO.ReadNullableInt(reader);
-        result.aaus = BinaryFieldIO.ReadString(reader);
-        result.aaut = BinaryFieldIO.ReadString(reader);
-        result.aauu = BinaryFieldIO.ReadString(reader);
-        result.aauv = BinaryFieldIO.ReadString(reader);
-        result.aauw = BinaryFieldIO.ReadString(reader);
-        result.aaux = BinaryFieldIO.ReadString(reader);
-        result.aauy = BinaryFieldIO.ReadString(reader);
-        result.aauz = BinaryFieldIO.ReadString(reader);
-        result.aava = BinaryFieldIO.ReadString(reader);
-        result.aavb = BinaryFieldIO.ReadString(reader);
-        result.aavc = BinaryFieldIO.ReadString(reader);
-        result.aavd = reader.ReadBoolean();
-        result.aave = reader.ReadBoolean();
-        // result.Data cannot be read: no reader for NavigationNode
-        result.Id = reader.ReadInt32();
-        result.Label = BinaryFieldIO.ReadString(reader);
-        result.Limit = BinaryFieldIO.ReadNullableInt(reader);
-        result.Note = BinaryFieldIO.ReadString(reader);
-        result.Tag = BinaryFieldIO.ReadString(reader);
-        result.Text1 = BinaryFieldIO.ReadString(reader);
-        result.Text2 = BinaryFieldIO.ReadString(reader);
-        result.Text3 = BinaryFieldIO.ReadString(reader);
-        result.Text4 = BinaryFieldIO.ReadString(reader);
-        result.Text5 = BinaryFieldIO.ReadString(reader);
-        result.Text6 = BinaryFieldIO.ReadString(reader);
-        result.Text7 = BinaryFieldIO.ReadString(reader);
-        result.Text8 = BinaryFieldIO.ReadString(reader);
-        result.Text9 = BinaryFieldIO.ReadString(reader);
-        result.IsFlagged = reader.ReadBoolean();
-        result.IsEnabled = reader.ReadBoolean();
-        // result.Owner cannot be read: no reader for NavigationNode
-        result.Title = BinaryFieldIO.ReadString(reader);
-        result.ParentId = BinaryFieldIO.ReadNullableInt(reader);
-        result.Code = BinaryFieldIO.ReadString(reader);
-        result.Name = BinaryFieldIO.ReadString(reader);
-        result.Description = BinaryFieldIO.ReadString(reader);
-        result.Category = BinaryFieldIO.ReadString(reader);
-        result.GroupName = BinaryFieldIO.ReadString(reader);
-        result.Unit = BinaryFieldIO.ReadString(reader);
-        result.Reference = BinaryFieldIO.ReadString(reader);
-        result.Remark = BinaryFieldIO.ReadString(reader);
-        result.Extra = BinaryFieldIO.ReadString(reader);
-        result.IsDefault = reader.ReadBoolean();
-        result.IsHidden = reader.ReadBoolean();
         return result;
     }
 }

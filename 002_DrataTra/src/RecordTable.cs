@@ -125,128 +125,128 @@ internal sealed class RecordTable : ItemBase
             writer.Write(registry.GetOrAssignId(node.Items[itemIndex].aauo));
             // From here the choice fields must stay in the same order and use the same flag
             // convention as LoadFrom.
-            writer.Write(node.Items[itemIndex].aaup);
-            if (node.Items[itemIndex].aauq == null)
+            writer.Write(node.Items[itemIndex].id);
+            if (node.Items[itemIndex].name == null)
             {
               writer.Write((byte) 0);
             }
             else
             {
               writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aauq);
+              writer.Write(node.Items[itemIndex].name);
             }
             // For the nullable Int32, 1 means a value follows.
-            if (node.Items[itemIndex].aaur.HasValue)
+            if (node.Items[itemIndex].aavfValue.HasValue)
             {
               writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aaur.Value);
+              writer.Write(node.Items[itemIndex].aavfValue.Value);
             }
             else
             {
               writer.Write((byte) 0);
             }
-            if (node.Items[itemIndex].aaus == null)
-            {
-              writer.Write((byte) 0);
-            }
-            else
-            {
-              writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aaus);
-            }
-            if (node.Items[itemIndex].aaut == null)
+            if (node.Items[itemIndex].aavtValue == null)
             {
               writer.Write((byte) 0);
             }
             else
             {
               writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aaut);
+              writer.Write(node.Items[itemIndex].aavtValue);
             }
-            if (node.Items[itemIndex].aauu == null)
+            if (node.Items[itemIndex].aavhValue == null)
             {
               writer.Write((byte) 0);
             }
             else
             {
               writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aauu);
+              writer.Write(node.Items[itemIndex].aavhValue);
             }
-            if (node.Items[itemIndex].aauv == null)
+            if (node.Items[itemIndex].aavsValue == null)
             {
               writer.Write((byte) 0);
             }
             else
             {
               writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aauv);
+              writer.Write(node.Items[itemIndex].aavsValue);
             }
-            if (node.Items[itemIndex].aauw == null)
+            if (node.Items[itemIndex].fullName == null)
             {
               writer.Write((byte) 0);
             }
             else
             {
               writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aauw);
+              writer.Write(node.Items[itemIndex].fullName);
             }
-            if (node.Items[itemIndex].aaux == null)
+            if (node.Items[itemIndex].inn == null)
             {
               writer.Write((byte) 0);
             }
             else
             {
               writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aaux);
+              writer.Write(node.Items[itemIndex].inn);
             }
-            if (node.Items[itemIndex].aauy == null)
+            if (node.Items[itemIndex].kpp == null)
             {
               writer.Write((byte) 0);
             }
             else
             {
               writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aauy);
+              writer.Write(node.Items[itemIndex].kpp);
             }
-            if (node.Items[itemIndex].aauz == null)
+            if (node.Items[itemIndex].address == null)
             {
               writer.Write((byte) 0);
             }
             else
             {
               writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aauz);
+              writer.Write(node.Items[itemIndex].address);
             }
-            if (node.Items[itemIndex].aava == null)
+            if (node.Items[itemIndex].bank == null)
             {
               writer.Write((byte) 0);
             }
             else
             {
               writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aava);
+              writer.Write(node.Items[itemIndex].bank);
             }
-            if (node.Items[itemIndex].aavb == null)
+            if (node.Items[itemIndex].bik == null)
             {
               writer.Write((byte) 0);
             }
             else
             {
               writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aavb);
+              writer.Write(node.Items[itemIndex].bik);
             }
-            if (node.Items[itemIndex].aavc == null)
+            if (node.Items[itemIndex].settlementAccount == null)
             {
               writer.Write((byte) 0);
             }
             else
             {
               writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aavc);
+              writer.Write(node.Items[itemIndex].settlementAccount);
+            }
+            if (node.Items[itemIndex].correspondentAccount == null)
+            {
+              writer.Write((byte) 0);
+            }
+            else
+            {
+              writer.Write((byte) 1);
+              writer.Write(node.Items[itemIndex].correspondentAccount);
             }
             // These two bools are always written, with no presence byte.
-            writer.Write(node.Items[itemIndex].aavd);
-            writer.Write(node.Items[itemIndex].aave);
+            writer.Write(node.Items[itemIndex].aavgValue);
+            writer.Write(node.Items[itemIndex].isHidden);
           }
         }
       }
@@ -374,115 +374,115 @@ internal sealed class RecordTable : ItemBase
             node.Items[itemIndex] = new AccountChoice();
             // The referenced node may still be a placeholder at this point.
             node.Items[itemIndex].aauo = cache.GetOrCreate(reader.ReadInt32());
-            node.Items[itemIndex].aaup = reader.ReadInt32();
+            node.Items[itemIndex].id = reader.ReadInt32();
             if (reader.ReadByte() == (byte) 0)
             {
-              node.Items[itemIndex].aauq = null;
+              node.Items[itemIndex].name = null;
             }
             else
             {
-              node.Items[itemIndex].aauq = reader.ReadString();
+              node.Items[itemIndex].name = reader.ReadString();
             }
             // Any nonzero byte means an Int32 follows.
             if (reader.ReadByte() != (byte) 0)
             {
-              node.Items[itemIndex].aaur = new Nullable<int>(reader.ReadInt32());
+              node.Items[itemIndex].aavfValue = new Nullable<int>(reader.ReadInt32());
             }
             else
             {
-              node.Items[itemIndex].aaur = default(Nullable<int>);
+              node.Items[itemIndex].aavfValue = default(Nullable<int>);
             }
             if (reader.ReadByte() == (byte) 0)
             {
-              node.Items[itemIndex].aaus = null;
+              node.Items[itemIndex].aavtValue = null;
             }
             else
             {
-              node.Items[itemIndex].aaus = reader.ReadString();
+              node.Items[itemIndex].aavtValue = reader.ReadString();
             }
             if (reader.ReadByte() == (byte) 0)
             {
-              node.Items[itemIndex].aaut = null;
+              node.Items[itemIndex].aavhValue = null;
             }
             else
             {
-              node.Items[itemIndex].aaut = reader.ReadString();
+              node.Items[itemIndex].aavhValue = reader.ReadString();
             }
             if (reader.ReadByte() == (byte) 0)
             {
-              node.Items[itemIndex].aauu = null;
+              node.Items[itemIndex].aavsValue = null;
             }
             else
             {
-              node.Items[itemIndex].aauu = reader.ReadString();
+              node.Items[itemIndex].aavsValue = reader.ReadString();
             }
             if (reader.ReadByte() == (byte) 0)
             {
-              node.Items[itemIndex].aauv = null;
+              node.Items[itemIndex].fullName = null;
             }
             else
             {
-              node.Items[itemIndex].aauv = reader.ReadString();
+              node.Items[itemIndex].fullName = reader.ReadString();
             }
             if (reader.ReadByte() == (byte) 0)
             {
-              node.Items[itemIndex].aauw = null;
+              node.Items[itemIndex].inn = null;
             }
             else
             {
-              node.Items[itemIndex].aauw = reader.ReadString();
+              node.Items[itemIndex].inn = reader.ReadString();
             }
             if (reader.ReadByte() == (byte) 0)
             {
-              node.Items[itemIndex].aaux = null;
+              node.Items[itemIndex].kpp = null;
             }
             else
             {
-              node.Items[itemIndex].aaux = reader.ReadString();
+              node.Items[itemIndex].kpp = reader.ReadString();
             }
             if (reader.ReadByte() == (byte) 0)
             {
-              node.Items[itemIndex].aauy = null;
+              node.Items[itemIndex].address = null;
             }
             else
             {
-              node.Items[itemIndex].aauy = reader.ReadString();
+              node.Items[itemIndex].address = reader.ReadString();
             }
             if (reader.ReadByte() == (byte) 0)
             {
-              node.Items[itemIndex].aauz = null;
+              node.Items[itemIndex].bank = null;
             }
             else
             {
-              node.Items[itemIndex].aauz = reader.ReadString();
+              node.Items[itemIndex].bank = reader.ReadString();
             }
             if (reader.ReadByte() == (byte) 0)
             {
-              node.Items[itemIndex].aava = null;
+              node.Items[itemIndex].bik = null;
             }
             else
             {
-              node.Items[itemIndex].aava = reader.ReadString();
+              node.Items[itemIndex].bik = reader.ReadString();
             }
             if (reader.ReadByte() == (byte) 0)
             {
-              node.Items[itemIndex].aavb = null;
+              node.Items[itemIndex].settlementAccount = null;
             }
             else
             {
-              node.Items[itemIndex].aavb = reader.ReadString();
+              node.Items[itemIndex].settlementAccount = reader.ReadString();
             }
             if (reader.ReadByte() == (byte) 0)
             {
-              node.Items[itemIndex].aavc = null;
+              node.Items[itemIndex].correspondentAccount = null;
             }
             else
             {
-              node.Items[itemIndex].aavc = reader.ReadString();
+              node.Items[itemIndex].correspondentAccount = reader.ReadString();
             }
             // These are two unflagged bools, matching the writer.
-            node.Items[itemIndex].aavd = reader.ReadBoolean();
-            node.Items[itemIndex].aave = reader.ReadBoolean();
+            node.Items[itemIndex].aavgValue = reader.ReadBoolean();
+            node.Items[itemIndex].isHidden = reader.ReadBoolean();
           }
         }
       }

@@ -1060,23 +1060,23 @@ public sealed class ReportPackage : ItemBase
             else
             {
                 writer.Write((byte)1);
-                writer.Write(navigationNodes.GetOrAssignId(choice.Owner));
-                writer.Write(choice.Id);
-                WriteString(writer, choice.Title);
-                WriteNullableInt(writer, choice.ParentId);
-                WriteString(writer, choice.Code);
-                WriteString(writer, choice.Name);
-                WriteString(writer, choice.Description);
-                WriteString(writer, choice.Category);
-                WriteString(writer, choice.GroupName);
-                WriteString(writer, choice.Unit);
-                WriteString(writer, choice.Reference);
-                WriteString(writer, choice.Remark);
-                WriteString(writer, choice.Tag);
-                WriteString(writer, choice.Extra);
-                WriteString(writer, choice.Note);
-                writer.Write(choice.IsDefault);
-                writer.Write(choice.IsHidden);
+                writer.Write(navigationNodes.GetOrAssignId(choice.aauo));
+                writer.Write(choice.id);
+                WriteString(writer, choice.name);
+                WriteNullableInt(writer, choice.aavfValue);
+                WriteString(writer, choice.aavtValue);
+                WriteString(writer, choice.aavhValue);
+                WriteString(writer, choice.aavsValue);
+                WriteString(writer, choice.fullName);
+                WriteString(writer, choice.inn);
+                WriteString(writer, choice.kpp);
+                WriteString(writer, choice.address);
+                WriteString(writer, choice.bank);
+                WriteString(writer, choice.bik);
+                WriteString(writer, choice.settlementAccount);
+                WriteString(writer, choice.correspondentAccount);
+                writer.Write(choice.aavgValue);
+                writer.Write(choice.isHidden);
             }
         }
     }
@@ -1102,23 +1102,23 @@ public sealed class ReportPackage : ItemBase
             else
             {
                 AccountChoice choice = new AccountChoice();
-                choice.Owner = navigationNodes.GetOrCreate(reader.ReadInt32());
-                choice.Id = reader.ReadInt32();
-                choice.Title = ReadString(reader);
-                choice.ParentId = ReadNullableInt(reader);
-                choice.Code = ReadString(reader);
-                choice.Name = ReadString(reader);
-                choice.Description = ReadString(reader);
-                choice.Category = ReadString(reader);
-                choice.GroupName = ReadString(reader);
-                choice.Unit = ReadString(reader);
-                choice.Reference = ReadString(reader);
-                choice.Remark = ReadString(reader);
-                choice.Tag = ReadString(reader);
-                choice.Extra = ReadString(reader);
-                choice.Note = ReadString(reader);
-                choice.IsDefault = reader.ReadBoolean();
-                choice.IsHidden = reader.ReadBoolean();
+                choice.aauo = navigationNodes.GetOrCreate(reader.ReadInt32());
+                choice.id = reader.ReadInt32();
+                choice.name = ReadString(reader);
+                choice.aavfValue = ReadNullableInt(reader);
+                choice.aavtValue = ReadString(reader);
+                choice.aavhValue = ReadString(reader);
+                choice.aavsValue = ReadString(reader);
+                choice.fullName = ReadString(reader);
+                choice.inn = ReadString(reader);
+                choice.kpp = ReadString(reader);
+                choice.address = ReadString(reader);
+                choice.bank = ReadString(reader);
+                choice.bik = ReadString(reader);
+                choice.settlementAccount = ReadString(reader);
+                choice.correspondentAccount = ReadString(reader);
+                choice.aavgValue = reader.ReadBoolean();
+                choice.isHidden = reader.ReadBoolean();
                 choices[i] = choice;
             }
         }

@@ -69,101 +69,101 @@ internal sealed class ViewSchema : NamedProvider
 				else
 				{
 					w.Write((byte)1);
-					w.Write(r.GetOrAssignId(ViewColumns[i].Data));
-					w.Write(ViewColumns[i].Id);
-					if (ViewColumns[i].Label == null)
+					w.Write(r.GetOrAssignId(ViewColumns[i].aauo));
+					w.Write(ViewColumns[i].id);
+					if (ViewColumns[i].name == null)
 						w.Write((byte)0);
 					else
 					{
 						w.Write((byte)1);
-						w.Write(ViewColumns[i].Label);
+						w.Write(ViewColumns[i].name);
 					}
-					if (ViewColumns[i].Limit == null)
+					if (ViewColumns[i].aavfValue == null)
 						w.Write((byte)0);
 					else
 					{
 						w.Write((byte)1);
-						w.Write(ViewColumns[i].Limit.Value);
+						w.Write(ViewColumns[i].aavfValue.Value);
 					}
-					if (ViewColumns[i].Note == null)
+					if (ViewColumns[i].aavtValue == null)
 						w.Write((byte)0);
 					else
 					{
 						w.Write((byte)1);
-						w.Write(ViewColumns[i].Note);
+						w.Write(ViewColumns[i].aavtValue);
 					}
-					if (ViewColumns[i].Tag == null)
+					if (ViewColumns[i].aavhValue == null)
 						w.Write((byte)0);
 					else
 					{
 						w.Write((byte)1);
-						w.Write(ViewColumns[i].Tag);
+						w.Write(ViewColumns[i].aavhValue);
 					}
-					if (ViewColumns[i].Text1 == null)
+					if (ViewColumns[i].aavsValue == null)
 						w.Write((byte)0);
 					else
 					{
 						w.Write((byte)1);
-						w.Write(ViewColumns[i].Text1);
+						w.Write(ViewColumns[i].aavsValue);
 					}
-					if (ViewColumns[i].Text2 == null)
+					if (ViewColumns[i].fullName == null)
 						w.Write((byte)0);
 					else
 					{
 						w.Write((byte)1);
-						w.Write(ViewColumns[i].Text2);
+						w.Write(ViewColumns[i].fullName);
 					}
-					if (ViewColumns[i].Text3 == null)
+					if (ViewColumns[i].inn == null)
 						w.Write((byte)0);
 					else
 					{
 						w.Write((byte)1);
-						w.Write(ViewColumns[i].Text3);
+						w.Write(ViewColumns[i].inn);
 					}
-					if (ViewColumns[i].Text4 == null)
+					if (ViewColumns[i].kpp == null)
 						w.Write((byte)0);
 					else
 					{
 						w.Write((byte)1);
-						w.Write(ViewColumns[i].Text4);
+						w.Write(ViewColumns[i].kpp);
 					}
-					if (ViewColumns[i].Text5 == null)
+					if (ViewColumns[i].address == null)
 						w.Write((byte)0);
 					else
 					{
 						w.Write((byte)1);
-						w.Write(ViewColumns[i].Text5);
+						w.Write(ViewColumns[i].address);
 					}
-					if (ViewColumns[i].Text6 == null)
+					if (ViewColumns[i].bank == null)
 						w.Write((byte)0);
 					else
 					{
 						w.Write((byte)1);
-						w.Write(ViewColumns[i].Text6);
+						w.Write(ViewColumns[i].bank);
 					}
-					if (ViewColumns[i].Text7 == null)
+					if (ViewColumns[i].bik == null)
 						w.Write((byte)0);
 					else
 					{
 						w.Write((byte)1);
-						w.Write(ViewColumns[i].Text7);
+						w.Write(ViewColumns[i].bik);
 					}
-					if (ViewColumns[i].Text8 == null)
+					if (ViewColumns[i].settlementAccount == null)
 						w.Write((byte)0);
 					else
 					{
 						w.Write((byte)1);
-						w.Write(ViewColumns[i].Text8);
+						w.Write(ViewColumns[i].settlementAccount);
 					}
-					if (ViewColumns[i].Text9 == null)
+					if (ViewColumns[i].correspondentAccount == null)
 						w.Write((byte)0);
 					else
 					{
 						w.Write((byte)1);
-						w.Write(ViewColumns[i].Text9);
+						w.Write(ViewColumns[i].correspondentAccount);
 					}
-					w.Write(ViewColumns[i].IsFlagged);
-					w.Write(ViewColumns[i].IsEnabled);
+					w.Write(ViewColumns[i].aavgValue);
+					w.Write(ViewColumns[i].isHidden);
 				}
 			}
 		}
@@ -208,101 +208,101 @@ internal sealed class ViewSchema : NamedProvider
 					else
 					{
 						w.Write((byte)1);
-						w.Write(r.GetOrAssignId(secRecRateChange.Items[l].Data));
-						w.Write(secRecRateChange.Items[l].Id);
-						if (secRecRateChange.Items[l].Label == null)
+						w.Write(r.GetOrAssignId(secRecRateChange.Items[l].aauo));
+						w.Write(secRecRateChange.Items[l].id);
+						if (secRecRateChange.Items[l].name == null)
 							w.Write((byte)0);
 						else
 						{
 							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].Label);
+							w.Write(secRecRateChange.Items[l].name);
 						}
-						if (secRecRateChange.Items[l].Limit == null)
+						if (secRecRateChange.Items[l].aavfValue == null)
 							w.Write((byte)0);
 						else
 						{
 							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].Limit.Value);
+							w.Write(secRecRateChange.Items[l].aavfValue.Value);
 						}
-						if (secRecRateChange.Items[l].Note == null)
+						if (secRecRateChange.Items[l].aavtValue == null)
 							w.Write((byte)0);
 						else
 						{
 							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].Note);
+							w.Write(secRecRateChange.Items[l].aavtValue);
 						}
-						if (secRecRateChange.Items[l].Tag == null)
+						if (secRecRateChange.Items[l].aavhValue == null)
 							w.Write((byte)0);
 						else
 						{
 							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].Tag);
+							w.Write(secRecRateChange.Items[l].aavhValue);
 						}
-						if (secRecRateChange.Items[l].Text1 == null)
+						if (secRecRateChange.Items[l].aavsValue == null)
 							w.Write((byte)0);
 						else
 						{
 							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].Text1);
+							w.Write(secRecRateChange.Items[l].aavsValue);
 						}
-						if (secRecRateChange.Items[l].Text2 == null)
+						if (secRecRateChange.Items[l].fullName == null)
 							w.Write((byte)0);
 						else
 						{
 							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].Text2);
+							w.Write(secRecRateChange.Items[l].fullName);
 						}
-						if (secRecRateChange.Items[l].Text3 == null)
+						if (secRecRateChange.Items[l].inn == null)
 							w.Write((byte)0);
 						else
 						{
 							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].Text3);
+							w.Write(secRecRateChange.Items[l].inn);
 						}
-						if (secRecRateChange.Items[l].Text4 == null)
+						if (secRecRateChange.Items[l].kpp == null)
 							w.Write((byte)0);
 						else
 						{
 							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].Text4);
+							w.Write(secRecRateChange.Items[l].kpp);
 						}
-						if (secRecRateChange.Items[l].Text5 == null)
+						if (secRecRateChange.Items[l].address == null)
 							w.Write((byte)0);
 						else
 						{
 							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].Text5);
+							w.Write(secRecRateChange.Items[l].address);
 						}
-						if (secRecRateChange.Items[l].Text6 == null)
+						if (secRecRateChange.Items[l].bank == null)
 							w.Write((byte)0);
 						else
 						{
 							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].Text6);
+							w.Write(secRecRateChange.Items[l].bank);
 						}
-						if (secRecRateChange.Items[l].Text7 == null)
+						if (secRecRateChange.Items[l].bik == null)
 							w.Write((byte)0);
 						else
 						{
 							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].Text7);
+							w.Write(secRecRateChange.Items[l].bik);
 						}
-						if (secRecRateChange.Items[l].Text8 == null)
+						if (secRecRateChange.Items[l].settlementAccount == null)
 							w.Write((byte)0);
 						else
 						{
 							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].Text8);
+							w.Write(secRecRateChange.Items[l].settlementAccount);
 						}
-						if (secRecRateChange.Items[l].Text9 == null)
+						if (secRecRateChange.Items[l].correspondentAccount == null)
 							w.Write((byte)0);
 						else
 						{
 							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].Text9);
+							w.Write(secRecRateChange.Items[l].correspondentAccount);
 						}
-						w.Write(secRecRateChange.Items[l].IsFlagged);
-						w.Write(secRecRateChange.Items[l].IsEnabled);
+						w.Write(secRecRateChange.Items[l].aavgValue);
+						w.Write(secRecRateChange.Items[l].isHidden);
 					}
 				}
 			}
@@ -361,62 +361,62 @@ internal sealed class ViewSchema : NamedProvider
 				else
 				{
 					ViewColumns[j] = new AccountChoice();
-					ViewColumns[j].Data = secIndex.GetOrCreate(r.ReadInt32());
-					ViewColumns[j].Id = r.ReadInt32();
+					ViewColumns[j].aauo = secIndex.GetOrCreate(r.ReadInt32());
+					ViewColumns[j].id = r.ReadInt32();
 					if (r.ReadByte() == 0)
-						ViewColumns[j].Label = null;
+						ViewColumns[j].name = null;
 					else
-						ViewColumns[j].Label = r.ReadString();
+						ViewColumns[j].name = r.ReadString();
 					if (r.ReadByte() == 0)
-						ViewColumns[j].Limit = null;
+						ViewColumns[j].aavfValue = null;
 					else
-						ViewColumns[j].Limit = r.ReadInt32();
+						ViewColumns[j].aavfValue = r.ReadInt32();
 					if (r.ReadByte() == 0)
-						ViewColumns[j].Note = null;
+						ViewColumns[j].aavtValue = null;
 					else
-						ViewColumns[j].Note = r.ReadString();
+						ViewColumns[j].aavtValue = r.ReadString();
 					if (r.ReadByte() == 0)
-						ViewColumns[j].Tag = null;
+						ViewColumns[j].aavhValue = null;
 					else
-						ViewColumns[j].Tag = r.ReadString();
+						ViewColumns[j].aavhValue = r.ReadString();
 					if (r.ReadByte() == 0)
-						ViewColumns[j].Text1 = null;
+						ViewColumns[j].aavsValue = null;
 					else
-						ViewColumns[j].Text1 = r.ReadString();
+						ViewColumns[j].aavsValue = r.ReadString();
 					if (r.ReadByte() == 0)
-						ViewColumns[j].Text2 = null;
+						ViewColumns[j].fullName = null;
 					else
-						ViewColumns[j].Text2 = r.ReadString();
+						ViewColumns[j].fullName = r.ReadString();
 					if (r.ReadByte() == 0)
-						ViewColumns[j].Text3 = null;
+						ViewColumns[j].inn = null;
 					else
-						ViewColumns[j].Text3 = r.ReadString();
+						ViewColumns[j].inn = r.ReadString();
 					if (r.ReadByte() == 0)
-						ViewColumns[j].Text4 = null;
+						ViewColumns[j].kpp = null;
 					else
-						ViewColumns[j].Text4 = r.ReadString();
+						ViewColumns[j].kpp = r.ReadString();
 					if (r.ReadByte() == 0)
-						ViewColumns[j].Text5 = null;
+						ViewColumns[j].address = null;
 					else
-						ViewColumns[j].Text5 = r.ReadString();
+						ViewColumns[j].address = r.ReadString();
 					if (r.ReadByte() == 0)
-						ViewColumns[j].Text6 = null;
+						ViewColumns[j].bank = null;
 					else
-						ViewColumns[j].Text6 = r.ReadString();
+						ViewColumns[j].bank = r.ReadString();
 					if (r.ReadByte() == 0)
-						ViewColumns[j].Text7 = null;
+						ViewColumns[j].bik = null;
 					else
-						ViewColumns[j].Text7 = r.ReadString();
+						ViewColumns[j].bik = r.ReadString();
 					if (r.ReadByte() == 0)
-						ViewColumns[j].Text8 = null;
+						ViewColumns[j].settlementAccount = null;
 					else
-						ViewColumns[j].Text8 = r.ReadString();
+						ViewColumns[j].settlementAccount = r.ReadString();
 					if (r.ReadByte() == 0)
-						ViewColumns[j].Text9 = null;
+						ViewColumns[j].correspondentAccount = null;
 					else
-						ViewColumns[j].Text9 = r.ReadString();
-					ViewColumns[j].IsFlagged = r.ReadBoolean();
-					ViewColumns[j].IsEnabled = r.ReadBoolean();
+						ViewColumns[j].correspondentAccount = r.ReadString();
+					ViewColumns[j].aavgValue = r.ReadBoolean();
+					ViewColumns[j].isHidden = r.ReadBoolean();
 				}
 			}
 		}
@@ -460,62 +460,62 @@ internal sealed class ViewSchema : NamedProvider
 					else
 					{
 						secRecRateChange.Items[num3] = new AccountChoice();
-						secRecRateChange.Items[num3].Data = secIndex.GetOrCreate(r.ReadInt32());
-						secRecRateChange.Items[num3].Id = r.ReadInt32();
+						secRecRateChange.Items[num3].aauo = secIndex.GetOrCreate(r.ReadInt32());
+						secRecRateChange.Items[num3].id = r.ReadInt32();
 						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].Label = null;
+							secRecRateChange.Items[num3].name = null;
 						else
-							secRecRateChange.Items[num3].Label = r.ReadString();
+							secRecRateChange.Items[num3].name = r.ReadString();
 						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].Limit = null;
+							secRecRateChange.Items[num3].aavfValue = null;
 						else
-							secRecRateChange.Items[num3].Limit = r.ReadInt32();
+							secRecRateChange.Items[num3].aavfValue = r.ReadInt32();
 						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].Note = null;
+							secRecRateChange.Items[num3].aavtValue = null;
 						else
-							secRecRateChange.Items[num3].Note = r.ReadString();
+							secRecRateChange.Items[num3].aavtValue = r.ReadString();
 						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].Tag = null;
+							secRecRateChange.Items[num3].aavhValue = null;
 						else
-							secRecRateChange.Items[num3].Tag = r.ReadString();
+							secRecRateChange.Items[num3].aavhValue = r.ReadString();
 						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].Text1 = null;
+							secRecRateChange.Items[num3].aavsValue = null;
 						else
-							secRecRateChange.Items[num3].Text1 = r.ReadString();
+							secRecRateChange.Items[num3].aavsValue = r.ReadString();
 						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].Text2 = null;
+							secRecRateChange.Items[num3].fullName = null;
 						else
-							secRecRateChange.Items[num3].Text2 = r.ReadString();
+							secRecRateChange.Items[num3].fullName = r.ReadString();
 						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].Text3 = null;
+							secRecRateChange.Items[num3].inn = null;
 						else
-							secRecRateChange.Items[num3].Text3 = r.ReadString();
+							secRecRateChange.Items[num3].inn = r.ReadString();
 						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].Text4 = null;
+							secRecRateChange.Items[num3].kpp = null;
 						else
-							secRecRateChange.Items[num3].Text4 = r.ReadString();
+							secRecRateChange.Items[num3].kpp = r.ReadString();
 						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].Text5 = null;
+							secRecRateChange.Items[num3].address = null;
 						else
-							secRecRateChange.Items[num3].Text5 = r.ReadString();
+							secRecRateChange.Items[num3].address = r.ReadString();
 						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].Text6 = null;
+							secRecRateChange.Items[num3].bank = null;
 						else
-							secRecRateChange.Items[num3].Text6 = r.ReadString();
+							secRecRateChange.Items[num3].bank = r.ReadString();
 						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].Text7 = null;
+							secRecRateChange.Items[num3].bik = null;
 						else
-							secRecRateChange.Items[num3].Text7 = r.ReadString();
+							secRecRateChange.Items[num3].bik = r.ReadString();
 						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].Text8 = null;
+							secRecRateChange.Items[num3].settlementAccount = null;
 						else
-							secRecRateChange.Items[num3].Text8 = r.ReadString();
+							secRecRateChange.Items[num3].settlementAccount = r.ReadString();
 						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].Text9 = null;
+							secRecRateChange.Items[num3].correspondentAccount = null;
 						else
-							secRecRateChange.Items[num3].Text9 = r.ReadString();
-						secRecRateChange.Items[num3].IsFlagged = r.ReadBoolean();
-						secRecRateChange.Items[num3].IsEnabled = r.ReadBoolean();
+							secRecRateChange.Items[num3].correspondentAccount = r.ReadString();
+						secRecRateChange.Items[num3].aavgValue = r.ReadBoolean();
+						secRecRateChange.Items[num3].isHidden = r.ReadBoolean();
 					}
 				}
 			}
