@@ -2,11 +2,10 @@ using System;
 using System.IO;
 
 /// <summary>
-/// Request message: its own fields, then the revision (user id) and payload (session token) of BinaryPayload2.
+/// Request message: its own fields, then the revision (document id) and payload (session token) of BinaryPayload2.
 /// </summary>
 internal sealed class EntryRecord : BinaryPayload2
 {
-    internal int ttuValue;
     internal int tttValue;
     internal int? maxquantity;
     internal decimal ttxValue;
@@ -20,28 +19,7 @@ internal sealed class EntryRecord : BinaryPayload2
     internal bool value11;
     internal int itemId;
     internal int connectionId;
-    internal int? ttwValue;
-    internal int? tudValue;
-    internal int? criteriaId;
-    internal int? configId;
-    internal int key;
-    internal int? ttvValue;
     internal int ckuValue;
-    internal bool IsChecked;
-    internal int Id;
-    internal int? ParentId;
-    internal int GroupId;
-    internal int? PositionId;
-    internal decimal Amount;
-    internal decimal PlannedAmount;
-    internal string Code;
-    internal string Name;
-    internal string Note;
-    internal bool IsFixed;
-    internal int? StartYear;
-    internal int? EndYear;
-    internal bool IsActive;
-    internal int Order;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -53,9 +31,9 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public EntryRecord(int ttuValue, int tttValue, int? maxquantity, decimal ttxValue, decimal ttyValue, string ttzValue, string tuaValue, string tubValue, bool valueValue, int? reorderlevel, int? value10, bool value11, int itemId, int connectionId)
+    public EntryRecord(int documentId, int tttValue, int? maxquantity, decimal ttxValue, decimal ttyValue, string ttzValue, string tuaValue, string tubValue, bool valueValue, int? reorderlevel, int? value10, bool value11, int itemId, int connectionId)
     {
-        this.ttuValue = ttuValue;
+        this.revision = documentId;
         this.tttValue = tttValue;
         this.maxquantity = maxquantity;
         this.ttxValue = ttxValue;
@@ -69,22 +47,6 @@ internal sealed class EntryRecord : BinaryPayload2
         this.value11 = value11;
         this.itemId = itemId;
         this.connectionId = connectionId;
-    }
-
-    /// <summary>
-    /// Returns the ttu value.
-    /// </summary>
-    public int ttu()
-    {
-        return this.ttuValue;
-    }
-
-    /// <summary>
-    /// Returns the ttt value.
-    /// </summary>
-    public int ttt()
-    {
-        return this.tttValue;
     }
 
     /// <summary>
@@ -132,7 +94,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// </summary>
     public int GetItemId()
     {
-        return this.itemId;
+        return this.tttValue;
     }
 
     /// <summary>
@@ -144,14 +106,6 @@ internal sealed class EntryRecord : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the ttw value.
-    /// </summary>
-    public int? ttw()
-    {
-        return this.ttwValue;
-    }
-
-    /// <summary>
     /// Returns the tuc value.
     /// </summary>
     public bool tuc()
@@ -160,19 +114,11 @@ internal sealed class EntryRecord : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the tud value.
-    /// </summary>
-    public int? tud()
-    {
-        return this.tudValue;
-    }
-
-    /// <summary>
     /// Returns the criteria id.
     /// </summary>
     public int? GetCriteriaId()
     {
-        return this.criteriaId;
+        return this.maxquantity;
     }
 
     /// <summary>
@@ -180,7 +126,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// </summary>
     public int? GetConfigId()
     {
-        return this.configId;
+        return this.reorderlevel;
     }
 
     /// <summary>
@@ -188,15 +134,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// </summary>
     public int GetKey()
     {
-        return this.key;
-    }
-
-    /// <summary>
-    /// Returns the ttv value.
-    /// </summary>
-    public int? ttv()
-    {
-        return this.ttvValue;
+        return this.itemId;
     }
 
     /// <summary>
@@ -212,7 +150,6 @@ internal sealed class EntryRecord : BinaryPayload2
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.ttuValue);
         writer.Write(this.tttValue);
         BinaryFieldIO.WriteNullableInt(writer, this.maxquantity);
         writer.Write(this.ttxValue);
@@ -226,28 +163,7 @@ internal sealed class EntryRecord : BinaryPayload2
         writer.Write(this.value11);
         writer.Write(this.itemId);
         writer.Write(this.connectionId);
-        BinaryFieldIO.WriteNullableInt(writer, this.ttwValue);
-        BinaryFieldIO.WriteNullableInt(writer, this.tudValue);
-        BinaryFieldIO.WriteNullableInt(writer, this.criteriaId);
-        BinaryFieldIO.WriteNullableInt(writer, this.configId);
-        writer.Write(this.key);
-        BinaryFieldIO.WriteNullableInt(writer, this.ttvValue);
         writer.Write(this.ckuValue);
-        writer.Write(this.IsChecked);
-        writer.Write(this.Id);
-        BinaryFieldIO.WriteNullableInt(writer, this.ParentId);
-        writer.Write(this.GroupId);
-        BinaryFieldIO.WriteNullableInt(writer, this.PositionId);
-        writer.Write(this.Amount);
-        writer.Write(this.PlannedAmount);
-        BinaryFieldIO.WriteString(writer, this.Code);
-        BinaryFieldIO.WriteString(writer, this.Name);
-        BinaryFieldIO.WriteString(writer, this.Note);
-        writer.Write(this.IsFixed);
-        BinaryFieldIO.WriteNullableInt(writer, this.StartYear);
-        BinaryFieldIO.WriteNullableInt(writer, this.EndYear);
-        writer.Write(this.IsActive);
-        writer.Write(this.Order);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -258,7 +174,6 @@ internal sealed class EntryRecord : BinaryPayload2
     public static EntryRecord ReadFrom(BinaryReader reader)
     {
         EntryRecord result = new EntryRecord();
-        result.ttuValue = reader.ReadInt32();
         result.tttValue = reader.ReadInt32();
         result.maxquantity = BinaryFieldIO.ReadNullableInt(reader);
         result.ttxValue = reader.ReadDecimal();
@@ -272,28 +187,7 @@ internal sealed class EntryRecord : BinaryPayload2
         result.value11 = reader.ReadBoolean();
         result.itemId = reader.ReadInt32();
         result.connectionId = reader.ReadInt32();
-        result.ttwValue = BinaryFieldIO.ReadNullableInt(reader);
-        result.tudValue = BinaryFieldIO.ReadNullableInt(reader);
-        result.criteriaId = BinaryFieldIO.ReadNullableInt(reader);
-        result.configId = BinaryFieldIO.ReadNullableInt(reader);
-        result.key = reader.ReadInt32();
-        result.ttvValue = BinaryFieldIO.ReadNullableInt(reader);
         result.ckuValue = reader.ReadInt32();
-        result.IsChecked = reader.ReadBoolean();
-        result.Id = reader.ReadInt32();
-        result.ParentId = BinaryFieldIO.ReadNullableInt(reader);
-        result.GroupId = reader.ReadInt32();
-        result.PositionId = BinaryFieldIO.ReadNullableInt(reader);
-        result.Amount = reader.ReadDecimal();
-        result.PlannedAmount = reader.ReadDecimal();
-        result.Code = BinaryFieldIO.ReadString(reader);
-        result.Name = BinaryFieldIO.ReadString(reader);
-        result.Note = BinaryFieldIO.ReadString(reader);
-        result.IsFixed = reader.ReadBoolean();
-        result.StartYear = BinaryFieldIO.ReadNullableInt(reader);
-        result.EndYear = BinaryFieldIO.ReadNullableInt(reader);
-        result.IsActive = reader.ReadBoolean();
-        result.Order = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -104,21 +104,18 @@ internal sealed class ListPacket : BinaryPayload2 {
     /// only one side corrupts every entry that follows.
     /// </summary>
     private static void WriteEntry(BinaryWriter writer, EntryRecord entry) {
-        writer.Write(entry.IsChecked);
-        writer.Write(entry.Id);
-        WriteNullable(writer, entry.ParentId);
-        writer.Write(entry.GroupId);
-        WriteNullable(writer, entry.PositionId);
-        writer.Write(entry.Amount);
-        writer.Write(entry.PlannedAmount);
-        WriteText(writer, entry.Code);
-        WriteText(writer, entry.Name);
-        WriteText(writer, entry.Note);
-        writer.Write(entry.IsFixed);
-        WriteNullable(writer, entry.StartYear);
-        WriteNullable(writer, entry.EndYear);
-        writer.Write(entry.IsActive);
-        writer.Write(entry.Order);
+        writer.Write(entry.revision);
+        writer.Write(entry.tttValue);
+        WriteNullable(writer, entry.maxquantity);
+        writer.Write(entry.ttxValue);
+        writer.Write(entry.ttyValue);
+        WriteText(writer, entry.ttzValue);
+        WriteText(writer, entry.tuaValue);
+        WriteText(writer, entry.tubValue);
+        writer.Write(entry.valueValue);
+        WriteNullable(writer, entry.reorderlevel);
+        writer.Write(entry.itemId);
+        writer.Write(entry.connectionId);
     }
 
     /// <summary>
@@ -126,21 +123,18 @@ internal sealed class ListPacket : BinaryPayload2 {
     /// </summary>
     private static EntryRecord ReadEntry(BinaryReader reader) {
         EntryRecord entry = new EntryRecord();
-        entry.IsChecked = reader.ReadBoolean();
-        entry.Id = reader.ReadInt32();
-        entry.ParentId = ReadNullable(reader);
-        entry.GroupId = reader.ReadInt32();
-        entry.PositionId = ReadNullable(reader);
-        entry.Amount = reader.ReadDecimal();
-        entry.PlannedAmount = reader.ReadDecimal();
-        entry.Code = ReadText(reader);
-        entry.Name = ReadText(reader);
-        entry.Note = ReadText(reader);
-        entry.IsFixed = reader.ReadBoolean();
-        entry.StartYear = ReadNullable(reader);
-        entry.EndYear = ReadNullable(reader);
-        entry.IsActive = reader.ReadBoolean();
-        entry.Order = reader.ReadInt32();
+        entry.revision = reader.ReadInt32();
+        entry.tttValue = reader.ReadInt32();
+        entry.maxquantity = ReadNullable(reader);
+        entry.ttxValue = reader.ReadDecimal();
+        entry.ttyValue = reader.ReadDecimal();
+        entry.ttzValue = ReadText(reader);
+        entry.tuaValue = ReadText(reader);
+        entry.tubValue = ReadText(reader);
+        entry.valueValue = reader.ReadBoolean();
+        entry.reorderlevel = ReadNullable(reader);
+        entry.itemId = reader.ReadInt32();
+        entry.connectionId = reader.ReadInt32();
         return entry;
     }
 

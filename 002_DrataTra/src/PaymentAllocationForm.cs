@@ -1616,10 +1616,10 @@ public sealed class PaymentAllocationForm : Form
                 {
                     // Results combine the server-assigned values (version, titles, caption,
                     // subtitle, footer) with the values the user entered for that row.
-                    result.Add(new ExtendedRecord2(savedItem.GetVersion(), entry.ttu(), record_pb.GetDate(), entry.ttw(),
+                    result.Add(new ExtendedRecord2(savedItem.GetVersion(), entry.GetItemId(), record_pb.GetDate(), entry.GetCriteriaId(),
                         savedItem.GetTitle(), entry.ttx(), entry.tty(), entry.ttz(), entry.tua(), entry.tub(),
-                        record_pb.GetId(), entry.tuc(), savedItem.GetCaption(), entry.tud(), savedItem.GetSubtitle(),
-                        true, entry.ttt(), savedItem.GetFooter()));
+                        record_pb.GetId(), entry.tuc(), savedItem.GetCaption(), entry.GetConfigId(), savedItem.GetSubtitle(),
+                        true, entry.GetConnectionId(), savedItem.GetFooter()));
                 }
             }
         }

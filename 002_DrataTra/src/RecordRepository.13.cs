@@ -104,10 +104,10 @@ internal sealed partial class RecordRepository : IReportingService
 		// set likely needs the same change in the other.
 		using (DbCommand command = database.CreateCommand(contextSession, commandText))
 		{
-			database.AddParameter(command, ResourceStore.ResolveString(-415696060), activityData.ttv().HasValue ? (object)activityData.ttv().Value : DBNull.Value);
-			database.AddParameter(command, ResourceStore.ResolveString(-415526521), activityData.ttu());
-			database.AddParameter(command, ResourceStore.ResolveString(-415523858), activityData.ttw().HasValue ? (object)activityData.ttw().Value : DBNull.Value);
-			database.AddParameter(command, ResourceStore.ResolveString(-415732474), activityData.tud().HasValue ? (object)activityData.tud().Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415696060), activityData.GetRevision());
+			database.AddParameter(command, ResourceStore.ResolveString(-415526521), activityData.GetItemId());
+			database.AddParameter(command, ResourceStore.ResolveString(-415523858), activityData.GetCriteriaId().HasValue ? (object)activityData.GetCriteriaId().Value : DBNull.Value);
+			database.AddParameter(command, ResourceStore.ResolveString(-415732474), activityData.GetConfigId().HasValue ? (object)activityData.GetConfigId().Value : DBNull.Value);
 			database.AddParameter(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(activityData.ttx()));
 			database.AddParameter(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(activityData.tty()));
 			database.AddParameter(command, ResourceStore.ResolveString(-415529530), activityData.ttz());
@@ -115,7 +115,7 @@ internal sealed partial class RecordRepository : IReportingService
 			database.AddParameter(command, ResourceStore.ResolveString(-415702718), activityData.tub());
 			database.AddParameter(command, ResourceStore.ResolveString(-415696262), activityData.cku());
 			database.AddParameter(command, ResourceStore.ResolveString(-415696047), activityData.tuc());
-			database.AddParameter(command, ResourceStore.ResolveString(-415741209), activityData.ttt());
+			database.AddParameter(command, ResourceStore.ResolveString(-415741209), activityData.GetConnectionId());
 			try
 			{
 				command.ExecuteNonQuery();
