@@ -888,7 +888,7 @@ internal sealed class ContractorForm : CatalogPickerForm
             AppContext.ShowError(task.GetDescription());
             return -1;
         }
-        return task.GetResult();
+        return task.GetGroup().GetOrdinal();
     }
 
     /// <summary>

@@ -7,8 +7,6 @@ using System.IO;
 internal sealed class WriteResponse : ItemBase
 {
     internal CodeMessage group;
-    internal int jssValue;
-    internal int result;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -33,14 +31,6 @@ internal sealed class WriteResponse : ItemBase
         return this.group;
     }
 
-    /// <summary>
-    /// Returns the result.
-    /// </summary>
-    public int GetResult()
-    {
-        return this.result;
-    }
-
     public override ViewMode2 Cardinality
     {
         get { return ViewMode2.Single; }
@@ -61,8 +51,6 @@ internal sealed class WriteResponse : ItemBase
         {
             writer.Write(this.group.Ordinal);
         }
-        writer.Write(this.jssValue);
-        writer.Write(this.result);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -83,8 +71,6 @@ internal sealed class WriteResponse : ItemBase
         {
             result.group = null;
         }
-        result.jssValue = reader.ReadInt32();
-        result.result = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;
