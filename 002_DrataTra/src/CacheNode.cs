@@ -140,7 +140,16 @@ public sealed class CacheNode : ColumnSetBase
             writer.Write(this.Contractors.Length);
             foreach (RecordEntry2 item8 in this.Contractors)
             {
-                // item8 cannot be written: no writer for RecordEntry2
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.EntryId);
+                    BinaryFieldIO.WriteString(writer, item8.Title);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.ParentId);
+                    BinaryFieldIO.WriteString(writer, item8.Description);
+                    BinaryFieldIO.WriteString(writer, item8.Notes);
+                    writer.Write(item8.ReadOnlyFlag);
+                }
             }
         }
         writer.Write(this.CreateDate);
@@ -172,7 +181,18 @@ public sealed class CacheNode : ColumnSetBase
         result.Contractors = count2 < 0 ? null : new RecordEntry2[count2];
         for (int i2 = 0; i2 < count2; i2++)
         {
-            // result.Contractors[i2] cannot be read: no reader for RecordEntry2
+            if (reader.ReadBoolean())
+            {
+                RecordEntry2 value = new RecordEntry2();
+                value.EntryId = reader.ReadInt32();
+                value.Title = BinaryFieldIO.ReadString(reader);
+                value.ParentId = BinaryFieldIO.ReadNullableInt(reader);
+                value.Description = BinaryFieldIO.ReadString(reader);
+                value.Notes = BinaryFieldIO.ReadString(reader);
+                value.ReadOnlyFlag = reader.ReadBoolean();
+                value.Owner = result;
+                result.Contractors[i2] = value;
+            }
         }
         result.CreateDate = reader.ReadInt32();
         result.CreateUser = BinaryFieldIO.ReadString(reader);

@@ -65,7 +65,16 @@ internal sealed class CompositeTypeDefinition : ItemBase
             writer.Write(this.recordentry2.Length);
             foreach (RecordEntry2 item8 in this.recordentry2)
             {
-                // item8 cannot be written: no writer for RecordEntry2
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.EntryId);
+                    BinaryFieldIO.WriteString(writer, item8.Title);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.ParentId);
+                    BinaryFieldIO.WriteString(writer, item8.Description);
+                    BinaryFieldIO.WriteString(writer, item8.Notes);
+                    writer.Write(item8.ReadOnlyFlag);
+                }
             }
         }
         if (this.cachenode == null)
@@ -98,7 +107,17 @@ internal sealed class CompositeTypeDefinition : ItemBase
         result.recordentry2 = count5 < 0 ? null : new RecordEntry2[count5];
         for (int i5 = 0; i5 < count5; i5++)
         {
-            // result.recordentry2[i5] cannot be read: no reader for RecordEntry2
+            if (reader.ReadBoolean())
+            {
+                RecordEntry2 value = new RecordEntry2();
+                value.EntryId = reader.ReadInt32();
+                value.Title = BinaryFieldIO.ReadString(reader);
+                value.ParentId = BinaryFieldIO.ReadNullableInt(reader);
+                value.Description = BinaryFieldIO.ReadString(reader);
+                value.Notes = BinaryFieldIO.ReadString(reader);
+                value.ReadOnlyFlag = reader.ReadBoolean();
+                result.recordentry2[i5] = value;
+            }
         }
         int count6 = reader.ReadInt32();
         result.cachenode = count6 < 0 ? null : new CacheNode[count6];

@@ -65,7 +65,24 @@ internal sealed class FileSegment : ItemBase
             writer.Write(this.definitions.Length);
             foreach (TableDefinition3 item8 in this.definitions)
             {
-                // item8 cannot be written: no writer for TableDefinition3
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.id);
+                    BinaryFieldIO.WriteString(writer, item8.name);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.parentId);
+                    BinaryFieldIO.WriteString(writer, item8.type);
+                    writer.Write(item8.width);
+                    writer.Write(item8.order);
+                    writer.Write(item8.level);
+                    BinaryFieldIO.WriteString(writer, item8.caption);
+                    BinaryFieldIO.WriteString(writer, item8.format);
+                    BinaryFieldIO.WriteString(writer, item8.prefix);
+                    BinaryFieldIO.WriteString(writer, item8.suffix);
+                    BinaryFieldIO.WriteString(writer, item8.alias);
+                    BinaryFieldIO.WriteString(writer, item8.expression);
+                    writer.Write(item8.isHidden);
+                }
             }
         }
         if (this.records == null)
@@ -115,7 +132,25 @@ internal sealed class FileSegment : ItemBase
         result.definitions = count10 < 0 ? null : new TableDefinition3[count10];
         for (int i10 = 0; i10 < count10; i10++)
         {
-            // result.definitions[i10] cannot be read: no reader for TableDefinition3
+            if (reader.ReadBoolean())
+            {
+                TableDefinition3 value = new TableDefinition3();
+                value.id = reader.ReadInt32();
+                value.name = BinaryFieldIO.ReadString(reader);
+                value.parentId = BinaryFieldIO.ReadNullableInt(reader);
+                value.type = BinaryFieldIO.ReadString(reader);
+                value.width = reader.ReadInt32();
+                value.order = reader.ReadInt32();
+                value.level = reader.ReadInt32();
+                value.caption = BinaryFieldIO.ReadString(reader);
+                value.format = BinaryFieldIO.ReadString(reader);
+                value.prefix = BinaryFieldIO.ReadString(reader);
+                value.suffix = BinaryFieldIO.ReadString(reader);
+                value.alias = BinaryFieldIO.ReadString(reader);
+                value.expression = BinaryFieldIO.ReadString(reader);
+                value.isHidden = reader.ReadBoolean();
+                result.definitions[i10] = value;
+            }
         }
         int count11 = reader.ReadInt32();
         result.records = count11 < 0 ? null : new ExtendedRecord2[count11];
