@@ -64,7 +64,7 @@ internal sealed class DataResponse2 : ItemBase
             writer.Write(this.nodes.Length);
             foreach (TreeNode2 item8 in this.nodes)
             {
-                // item8 cannot be written: no writer for TreeNode2
+                WriteNode(writer, item8);
             }
         }
         if (this.records == null)
@@ -93,7 +93,7 @@ internal sealed class DataResponse2 : ItemBase
         result.nodes = count7 < 0 ? null : new TreeNode2[count7];
         for (int i7 = 0; i7 < count7; i7++)
         {
-            // result.nodes[i7] cannot be read: no reader for TreeNode2
+            result.nodes[i7] = ReadNode(reader, null);
         }
         int count8 = reader.ReadInt32();
         result.records = count8 < 0 ? null : new TreeItem[count8];
@@ -104,5 +104,107 @@ internal sealed class DataResponse2 : ItemBase
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;
+    }
+
+    /// <summary>
+    /// Writes a presence byte and the node's fields, its attachments and its children (each the same
+    /// way); ReadNode reads them back in this order.
+    /// </summary>
+    private static void WriteNode(BinaryWriter writer, TreeNode2 node)
+    {
+        writer.Write(node != null);
+        if (node == null)
+        {
+            return;
+        }
+        writer.Write(node.Id);
+        BinaryFieldIO.WriteString(writer, node.Name);
+        BinaryFieldIO.WriteNullableInt(writer, node.OrderIndex);
+        BinaryFieldIO.WriteString(writer, node.Category);
+        BinaryFieldIO.WriteString(writer, node.Path);
+        writer.Write(node.IsExpanded);
+        if (node.Attachments == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(node.Attachments.Length);
+            foreach (ReportRow row in node.Attachments)
+            {
+                writer.Write(row != null);
+                if (row != null)
+                {
+                    writer.Write(row.Id);
+                    BinaryFieldIO.WriteString(writer, row.Title);
+                    BinaryFieldIO.WriteNullableInt(writer, row.ParentId);
+                    BinaryFieldIO.WriteString(writer, row.Summary);
+                    BinaryFieldIO.WriteNullableInt(writer, row.Sequence);
+                    BinaryFieldIO.WriteString(writer, row.Caption);
+                    BinaryFieldIO.WriteString(writer, row.Path);
+                    BinaryFieldIO.WriteString(writer, row.Notes);
+                    writer.Write(row.IsHidden);
+                }
+            }
+        }
+        if (node.Children == null)
+        {
+            writer.Write(-1);
+        }
+        else
+        {
+            writer.Write(node.Children.Length);
+            foreach (TreeNode2 child in node.Children)
+            {
+                WriteNode(writer, child);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Reads a node written by WriteNode; the node's attachments come back owned by it and its
+    /// children with it as their parent.
+    /// </summary>
+    private static TreeNode2 ReadNode(BinaryReader reader, TreeNode2 parent)
+    {
+        if (!reader.ReadBoolean())
+        {
+            return null;
+        }
+        TreeNode2 node = new TreeNode2();
+        node.Parent = parent;
+        node.Id = reader.ReadInt32();
+        node.Name = BinaryFieldIO.ReadString(reader);
+        node.OrderIndex = BinaryFieldIO.ReadNullableInt(reader);
+        node.Category = BinaryFieldIO.ReadString(reader);
+        node.Path = BinaryFieldIO.ReadString(reader);
+        node.IsExpanded = reader.ReadBoolean();
+        int rowCount = reader.ReadInt32();
+        node.Attachments = rowCount < 0 ? null : new ReportRow[rowCount];
+        for (int i = 0; i < rowCount; i++)
+        {
+            if (reader.ReadBoolean())
+            {
+                ReportRow row = new ReportRow();
+                row.Owner = node;
+                row.Id = reader.ReadInt32();
+                row.Title = BinaryFieldIO.ReadString(reader);
+                row.ParentId = BinaryFieldIO.ReadNullableInt(reader);
+                row.Summary = BinaryFieldIO.ReadString(reader);
+                row.Sequence = BinaryFieldIO.ReadNullableInt(reader);
+                row.Caption = BinaryFieldIO.ReadString(reader);
+                row.Path = BinaryFieldIO.ReadString(reader);
+                row.Notes = BinaryFieldIO.ReadString(reader);
+                row.IsHidden = reader.ReadBoolean();
+                node.Attachments[i] = row;
+            }
+        }
+        int childCount = reader.ReadInt32();
+        node.Children = childCount < 0 ? null : new TreeNode2[childCount];
+        for (int i = 0; i < childCount; i++)
+        {
+            node.Children[i] = ReadNode(reader, node);
+        }
+        return node;
     }
 }

@@ -117,7 +117,17 @@ internal sealed class ItemResult3 : ItemBase
             writer.Write(this.items.Length);
             foreach (RangeRecord item8 in this.items)
             {
-                // item8 cannot be written: no writer for RangeRecord
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.Id);
+                    BinaryFieldIO.WriteString(writer, item8.Title);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.Threshold);
+                    BinaryFieldIO.WriteString(writer, item8.Label);
+                    BinaryFieldIO.WriteString(writer, item8.Description);
+                    BinaryFieldIO.WriteString(writer, item8.Note);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.Rank);
+                }
             }
         }
         if (this.totals == null)
@@ -129,7 +139,15 @@ internal sealed class ItemResult3 : ItemBase
             writer.Write(this.totals.Length);
             foreach (TreeNode4 item8 in this.totals)
             {
-                // item8 cannot be written: no writer for TreeNode4
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.id);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.sortOrder);
+                    BinaryFieldIO.WriteString(writer, item8.title);
+                    BinaryFieldIO.WriteString(writer, item8.description);
+                    BinaryFieldIO.WriteString(writer, item8.path);
+                }
             }
         }
         writer.Write((int)this.resultCode);
@@ -142,7 +160,15 @@ internal sealed class ItemResult3 : ItemBase
             writer.Write(this.dtkValue.Length);
             foreach (OptionRecord item8 in this.dtkValue)
             {
-                // item8 cannot be written: no writer for OptionRecord
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.Id);
+                    BinaryFieldIO.WriteString(writer, item8.Title);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.Threshold);
+                    BinaryFieldIO.WriteString(writer, item8.Label);
+                    BinaryFieldIO.WriteString(writer, item8.Description);
+                }
             }
         }
         if (this.dtlValue == null)
@@ -154,7 +180,15 @@ internal sealed class ItemResult3 : ItemBase
             writer.Write(this.dtlValue.Length);
             foreach (TreeNode4 item8 in this.dtlValue)
             {
-                // item8 cannot be written: no writer for TreeNode4
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.id);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.sortOrder);
+                    BinaryFieldIO.WriteString(writer, item8.title);
+                    BinaryFieldIO.WriteString(writer, item8.description);
+                    BinaryFieldIO.WriteString(writer, item8.path);
+                }
             }
         }
         if (this.nodes == null)
@@ -166,7 +200,15 @@ internal sealed class ItemResult3 : ItemBase
             writer.Write(this.nodes.Length);
             foreach (TreeNode4 item8 in this.nodes)
             {
-                // item8 cannot be written: no writer for TreeNode4
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.id);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.sortOrder);
+                    BinaryFieldIO.WriteString(writer, item8.title);
+                    BinaryFieldIO.WriteString(writer, item8.description);
+                    BinaryFieldIO.WriteString(writer, item8.path);
+                }
             }
         }
         if (this.ranges == null)
@@ -178,7 +220,17 @@ internal sealed class ItemResult3 : ItemBase
             writer.Write(this.ranges.Length);
             foreach (RangeRecord item8 in this.ranges)
             {
-                // item8 cannot be written: no writer for RangeRecord
+                writer.Write(item8 != null);
+                if (item8 != null)
+                {
+                    writer.Write(item8.Id);
+                    BinaryFieldIO.WriteString(writer, item8.Title);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.Threshold);
+                    BinaryFieldIO.WriteString(writer, item8.Label);
+                    BinaryFieldIO.WriteString(writer, item8.Description);
+                    BinaryFieldIO.WriteString(writer, item8.Note);
+                    BinaryFieldIO.WriteNullableInt(writer, item8.Rank);
+                }
             }
         }
         writer.Write((int)this.Mode2);
@@ -195,38 +247,96 @@ internal sealed class ItemResult3 : ItemBase
         result.items = count23 < 0 ? null : new RangeRecord[count23];
         for (int i23 = 0; i23 < count23; i23++)
         {
-            // result.items[i23] cannot be read: no reader for RangeRecord
+            if (reader.ReadBoolean())
+            {
+                RangeRecord value = new RangeRecord();
+                value.Id = reader.ReadInt32();
+                value.Title = BinaryFieldIO.ReadString(reader);
+                value.Threshold = BinaryFieldIO.ReadNullableInt(reader);
+                value.Label = BinaryFieldIO.ReadString(reader);
+                value.Description = BinaryFieldIO.ReadString(reader);
+                value.Note = BinaryFieldIO.ReadString(reader);
+                value.Rank = BinaryFieldIO.ReadNullableInt(reader);
+                result.items[i23] = value;
+            }
         }
         int count24 = reader.ReadInt32();
         result.totals = count24 < 0 ? null : new TreeNode4[count24];
         for (int i24 = 0; i24 < count24; i24++)
         {
-            // result.totals[i24] cannot be read: no reader for TreeNode4
+            if (reader.ReadBoolean())
+            {
+                TreeNode4 value = new TreeNode4();
+                value.id = reader.ReadInt32();
+                value.sortOrder = BinaryFieldIO.ReadNullableInt(reader);
+                value.title = BinaryFieldIO.ReadString(reader);
+                value.description = BinaryFieldIO.ReadString(reader);
+                value.path = BinaryFieldIO.ReadString(reader);
+                result.totals[i24] = value;
+            }
         }
         result.resultCode = (ResultCode)reader.ReadInt32();
         int count25 = reader.ReadInt32();
         result.dtkValue = count25 < 0 ? null : new OptionRecord[count25];
         for (int i25 = 0; i25 < count25; i25++)
         {
-            // result.dtkValue[i25] cannot be read: no reader for OptionRecord
+            if (reader.ReadBoolean())
+            {
+                OptionRecord value = new OptionRecord();
+                value.Id = reader.ReadInt32();
+                value.Title = BinaryFieldIO.ReadString(reader);
+                value.Threshold = BinaryFieldIO.ReadNullableInt(reader);
+                value.Label = BinaryFieldIO.ReadString(reader);
+                value.Description = BinaryFieldIO.ReadString(reader);
+                result.dtkValue[i25] = value;
+            }
         }
         int count26 = reader.ReadInt32();
         result.dtlValue = count26 < 0 ? null : new TreeNode4[count26];
         for (int i26 = 0; i26 < count26; i26++)
         {
-            // result.dtlValue[i26] cannot be read: no reader for TreeNode4
+            if (reader.ReadBoolean())
+            {
+                TreeNode4 value = new TreeNode4();
+                value.id = reader.ReadInt32();
+                value.sortOrder = BinaryFieldIO.ReadNullableInt(reader);
+                value.title = BinaryFieldIO.ReadString(reader);
+                value.description = BinaryFieldIO.ReadString(reader);
+                value.path = BinaryFieldIO.ReadString(reader);
+                result.dtlValue[i26] = value;
+            }
         }
         int count27 = reader.ReadInt32();
         result.nodes = count27 < 0 ? null : new TreeNode4[count27];
         for (int i27 = 0; i27 < count27; i27++)
         {
-            // result.nodes[i27] cannot be read: no reader for TreeNode4
+            if (reader.ReadBoolean())
+            {
+                TreeNode4 value = new TreeNode4();
+                value.id = reader.ReadInt32();
+                value.sortOrder = BinaryFieldIO.ReadNullableInt(reader);
+                value.title = BinaryFieldIO.ReadString(reader);
+                value.description = BinaryFieldIO.ReadString(reader);
+                value.path = BinaryFieldIO.ReadString(reader);
+                result.nodes[i27] = value;
+            }
         }
         int count28 = reader.ReadInt32();
         result.ranges = count28 < 0 ? null : new RangeRecord[count28];
         for (int i28 = 0; i28 < count28; i28++)
         {
-            // result.ranges[i28] cannot be read: no reader for RangeRecord
+            if (reader.ReadBoolean())
+            {
+                RangeRecord value = new RangeRecord();
+                value.Id = reader.ReadInt32();
+                value.Title = BinaryFieldIO.ReadString(reader);
+                value.Threshold = BinaryFieldIO.ReadNullableInt(reader);
+                value.Label = BinaryFieldIO.ReadString(reader);
+                value.Description = BinaryFieldIO.ReadString(reader);
+                value.Note = BinaryFieldIO.ReadString(reader);
+                value.Rank = BinaryFieldIO.ReadNullableInt(reader);
+                result.ranges[i28] = value;
+            }
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
