@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
-using System.Windows.Forms;
 using Xunit;
 
 namespace DrataTra.Tests
@@ -15,7 +13,6 @@ namespace DrataTra.Tests
     {
         private const int UserId = 41;
         private static readonly byte[] Token = new byte[] { 4, 1, 4, 2, 1 };
-        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
 
         [Fact]
         public void NewFmaCategoryComesBackWithTheDatabaseError()
@@ -24,7 +21,7 @@ namespace DrataTra.Tests
             int id = 0;
             bool saved = true;
 
-            List<string> shown = SaveTyped<CategoryEditDialog>(() => saved = GroupRules.TryGetNextId(out id));
+            List<string> shown = TestSession.SaveNamed(() => saved = GroupRules.TryGetNextId(out id), "name");
 
             ObjectReferenceItem reply = DelegateBridge.ConvertAddRequestToObjectReferenceItem(new AddRequest(UserId, Token, "name", null, string.Empty));
             Assert.False(saved);
@@ -40,7 +37,7 @@ namespace DrataTra.Tests
             int id = 0;
             bool saved = true;
 
-            List<string> shown = SaveTyped<PageGroupEditDialog>(() => saved = PageRules.Create(out id));
+            List<string> shown = TestSession.SaveNamed(() => saved = PageRules.Create(out id), "name");
 
             InfoResult reply = DelegateBridge.ConvertInsertKeyRequestToInfoResult(new InsertKeyRequest(UserId, Token, "name", null, string.Empty));
             Assert.False(saved);
@@ -56,7 +53,7 @@ namespace DrataTra.Tests
             int id = 0;
             bool saved = true;
 
-            List<string> shown = SaveTyped<FolderEditDialog>(() => saved = FolderRules.ShowNew(out id));
+            List<string> shown = TestSession.SaveNamed(() => saved = FolderRules.ShowNew(out id), "name");
 
             OutgoingRequest8 request = new OutgoingRequest8();
             request.name = "name";
@@ -76,7 +73,7 @@ namespace DrataTra.Tests
             int id = 0;
             bool saved = true;
 
-            List<string> shown = SaveTyped<FmaAccountEditDialog>(() => saved = RecordRules.TryGetSelectedId(out id));
+            List<string> shown = TestSession.SaveNamed(() => saved = RecordRules.TryGetSelectedId(out id), "name");
 
             CallResult reply = DelegateBridge.ConvertLockRequestToCallResultAlt(new LockRequest(UserId, Token));
             Assert.False(saved);
@@ -85,62 +82,6 @@ namespace DrataTra.Tests
             Assert.Contains(reply.GetDescription(), shown[0]);
         }
 
-        /// <summary>
-        /// Runs the action; the editor of type T gets "name" typed and OK pressed, then is closed
-        /// (confirming the close); returns the texts of the other windows shown, in order.
-        /// </summary>
-        private static List<string> SaveTyped<T>(Action action) where T : DialogBase
-        {
-            List<string> shown = new List<string>();
-            bool typed = false;
-            TestSession.RunAnswering(action, form =>
-            {
-                if (form is BusyForm)
-                {
-                    return false;
-                }
-                if (form is T)
-                {
-                    if (typed)
-                    {
-                        return false;
-                    }
-                    typed = true;
-                    ((TextBox)typeof(T).GetField("nameTextBox", Private).GetValue(form)).Text = "name";
-                    Button ok = (Button)typeof(DialogBase).GetField("okButton", Private).GetValue(form);
-                    // Posted, so the error box and the close confirmation run in the dialog's own
-                    // loop, where the timer answers them.
-                    form.BeginInvoke(new Action(() =>
-                    {
-                        ok.PerformClick();
-                        form.DialogResult = DialogResult.Cancel;
-                        form.Close();
-                    }));
-                    return true;
-                }
-                shown.Add(Describe(form));
-                form.DialogResult = DialogResult.Yes;
-                form.Close();
-                return true;
-            });
-            return shown;
-        }
 
-        private static string Describe(Form form)
-        {
-            List<string> texts = new List<string>();
-            texts.Add(form.Text);
-            for (Type type = form.GetType(); type != typeof(Form); type = type.BaseType)
-            {
-                foreach (FieldInfo field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-                {
-                    if (field.FieldType == typeof(string) && field.GetValue(form) != null)
-                    {
-                        texts.Add((string)field.GetValue(form));
-                    }
-                }
-            }
-            return string.Join("\n", texts);
-        }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -17,42 +16,6 @@ namespace DrataTra.Tests
         private const int UserId = 52;
         private static readonly byte[] Token = new byte[] { 5, 2, 9, 4, 6 };
 
-        /// <summary>
-        /// Runs the action; the editor it opens gets name in its name box, OK pressed and is then
-        /// closed (the unsaved-changes question answered Yes); every other window is closed after
-        /// its texts are kept. Returns the texts of those other windows.
-        /// </summary>
-        private static List<string> SaveNamed(Action action, string name)
-        {
-            List<string> shown = new List<string>();
-            HashSet<Form> pressed = new HashSet<Form>();
-            MethodInfo describe = typeof(TestSession).GetMethod("DescribeDialog", BindingFlags.NonPublic | BindingFlags.Static);
-            TestSession.RunAnswering(action, form =>
-            {
-                if (form is BusyForm || pressed.Contains(form))
-                {
-                    return false;
-                }
-                if (form is DialogBase)
-                {
-                    pressed.Add(form);
-                    ((TextBox)form.GetType().GetField("nameTextBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Text = name;
-                    Button ok = (Button)typeof(DialogBase).GetField("okButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                    // Pressed from the dialog's own loop, so the error box it shows gets the timer.
-                    form.BeginInvoke(new Action(() =>
-                    {
-                        ok.PerformClick();
-                        form.Close();
-                    }));
-                    return true;
-                }
-                shown.Add((string)describe.Invoke(null, new object[] { form }));
-                form.DialogResult = DialogResult.Yes;
-                form.Close();
-                return true;
-            });
-            return shown;
-        }
 
         [Fact]
         public void ContractorGroupEditorSavesThroughTheServiceAndShowsTheDatabaseError()
@@ -61,7 +24,7 @@ namespace DrataTra.Tests
             int id = 0;
             bool saved = true;
 
-            List<string> created = SaveNamed(() => saved = GroupService.Create(out id), "Suppliers");
+            List<string> created = TestSession.SaveNamed(() => saved = GroupService.Create(out id), "Suppliers");
 
             WriteResponse insert = DelegateBridge.ConvertIdentityInsertRequestToWriteResponse(new IdentityInsertRequest(UserId, Token, "Suppliers", null, null));
             Assert.Equal(ResultCode.DBAccessError, insert.GetMode());
@@ -84,7 +47,7 @@ namespace DrataTra.Tests
             int id = 0;
             bool saved = true;
 
-            List<string> created = SaveNamed(() => saved = ItemService.Create(out id), "Acme");
+            List<string> created = TestSession.SaveNamed(() => saved = ItemService.Create(out id), "Acme");
 
             AmountRecord2 insert = DelegateBridge.ConvertExtendedRecord5ToAmountRecord2(new ExtendedRecord5(UserId, Token, "Acme", null, "", "", "", "", "", "", "", "", "", null, false));
             Assert.Equal(ResultCode.DBAccessError, insert.GetMode());

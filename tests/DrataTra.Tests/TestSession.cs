@@ -111,6 +111,43 @@ namespace DrataTra.Tests
         }
 
         /// <summary>
+        /// Runs the action; the editor (a DialogBase) it opens gets name in its name box, OK pressed and
+        /// is then closed (the unsaved-changes question answered Yes); every other window is closed
+        /// after its texts are kept. Returns the texts of those other windows, in order.
+        /// </summary>
+        public static List<string> SaveNamed(Action action, string name)
+        {
+            List<string> shown = new List<string>();
+            HashSet<Form> pressed = new HashSet<Form>();
+            RunAnswering(action, form =>
+            {
+                if (form is BusyForm || pressed.Contains(form))
+                {
+                    return false;
+                }
+                if (form is DialogBase)
+                {
+                    pressed.Add(form);
+                    ((TextBox)form.GetType().GetField("nameTextBox", Private).GetValue(form)).Text = name;
+                    Button ok = (Button)typeof(DialogBase).GetField("okButton", Private).GetValue(form);
+                    // Pressed from the dialog's own loop, so the error box it shows gets the timer.
+                    form.BeginInvoke(new Action(() =>
+                    {
+                        ok.PerformClick();
+                        form.DialogResult = DialogResult.Cancel;
+                        form.Close();
+                    }));
+                    return true;
+                }
+                shown.Add(DescribeDialog(form));
+                form.DialogResult = DialogResult.Yes;
+                form.Close();
+                return true;
+            });
+            return shown;
+        }
+
+        /// <summary>
         /// The window's title and every string it holds (a message box keeps its text in a field).
         /// </summary>
         private static string DescribeDialog(Form form)
