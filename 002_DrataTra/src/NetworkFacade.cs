@@ -1088,7 +1088,7 @@ internal sealed class NetworkFacade
         {
             return result;
         }
-        NetworkFacade.GroupResult<TreeNode4, RangeRecord> tree = BuildGroupTree<TreeNode4, RangeRecord>(result.GetNodes(), result.GetRanges());
+        NetworkFacade.GroupResult<TreeNode4, RangeRecord> tree = BuildGroupTree<TreeNode4, RangeRecord>(result.GetTotals(), result.GetItems());
         return new ItemResult3(result.GetMode(), result.GetDescription(), tree.Objects(), tree.Groups());
     }
     public ColumnTable ExchangeOpcode84(DatedBlob request)
