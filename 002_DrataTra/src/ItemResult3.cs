@@ -11,8 +11,6 @@ internal sealed class ItemResult3 : ItemBase
     internal ResultCode resultCode;
     internal OptionRecord[] dtkValue;
     internal TreeNode4[] dtlValue;
-    internal TreeNode4[] nodes;
-    internal RangeRecord[] ranges;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -75,22 +73,6 @@ internal sealed class ItemResult3 : ItemBase
     public TreeNode4[] dtl()
     {
         return this.dtlValue;
-    }
-
-    /// <summary>
-    /// Returns the nodes.
-    /// </summary>
-    public TreeNode4[] GetNodes()
-    {
-        return this.nodes;
-    }
-
-    /// <summary>
-    /// Returns the ranges.
-    /// </summary>
-    public RangeRecord[] GetRanges()
-    {
-        return this.ranges;
     }
 
     public override ViewMode2 Cardinality
@@ -191,48 +173,6 @@ internal sealed class ItemResult3 : ItemBase
                 }
             }
         }
-        if (this.nodes == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.nodes.Length);
-            foreach (TreeNode4 item8 in this.nodes)
-            {
-                writer.Write(item8 != null);
-                if (item8 != null)
-                {
-                    writer.Write(item8.id);
-                    BinaryFieldIO.WriteNullableInt(writer, item8.sortOrder);
-                    BinaryFieldIO.WriteString(writer, item8.title);
-                    BinaryFieldIO.WriteString(writer, item8.description);
-                    BinaryFieldIO.WriteString(writer, item8.path);
-                }
-            }
-        }
-        if (this.ranges == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.ranges.Length);
-            foreach (RangeRecord item8 in this.ranges)
-            {
-                writer.Write(item8 != null);
-                if (item8 != null)
-                {
-                    writer.Write(item8.Id);
-                    BinaryFieldIO.WriteString(writer, item8.Title);
-                    BinaryFieldIO.WriteNullableInt(writer, item8.Threshold);
-                    BinaryFieldIO.WriteString(writer, item8.Label);
-                    BinaryFieldIO.WriteString(writer, item8.Description);
-                    BinaryFieldIO.WriteString(writer, item8.Note);
-                    BinaryFieldIO.WriteNullableInt(writer, item8.Rank);
-                }
-            }
-        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -304,38 +244,6 @@ internal sealed class ItemResult3 : ItemBase
                 value.description = BinaryFieldIO.ReadString(reader);
                 value.path = BinaryFieldIO.ReadString(reader);
                 result.dtlValue[i26] = value;
-            }
-        }
-        int count27 = reader.ReadInt32();
-        result.nodes = count27 < 0 ? null : new TreeNode4[count27];
-        for (int i27 = 0; i27 < count27; i27++)
-        {
-            if (reader.ReadBoolean())
-            {
-                TreeNode4 value = new TreeNode4();
-                value.id = reader.ReadInt32();
-                value.sortOrder = BinaryFieldIO.ReadNullableInt(reader);
-                value.title = BinaryFieldIO.ReadString(reader);
-                value.description = BinaryFieldIO.ReadString(reader);
-                value.path = BinaryFieldIO.ReadString(reader);
-                result.nodes[i27] = value;
-            }
-        }
-        int count28 = reader.ReadInt32();
-        result.ranges = count28 < 0 ? null : new RangeRecord[count28];
-        for (int i28 = 0; i28 < count28; i28++)
-        {
-            if (reader.ReadBoolean())
-            {
-                RangeRecord value = new RangeRecord();
-                value.Id = reader.ReadInt32();
-                value.Title = BinaryFieldIO.ReadString(reader);
-                value.Threshold = BinaryFieldIO.ReadNullableInt(reader);
-                value.Label = BinaryFieldIO.ReadString(reader);
-                value.Description = BinaryFieldIO.ReadString(reader);
-                value.Note = BinaryFieldIO.ReadString(reader);
-                value.Rank = BinaryFieldIO.ReadNullableInt(reader);
-                result.ranges[i28] = value;
             }
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
