@@ -125,22 +125,6 @@ namespace DrataTra.Tests
             }
         }
 
-        [Fact(Skip = "ShareDialog's constructor binds its combo boxes by ValueMember names that ResourceStore hides, so ListControl.SelectedValue throws before the dialog exists")]
-        public void ShareDialogForANewEntryRefusesToSaveWithoutAName()
-        {
-            ConstructorInfo constructor = typeof(ShareDialog).GetConstructors(Private).Single(c => c.GetParameters().Length == 4);
-            TableDefinition4 listings = new TableDefinition4(ResultCode.Success, null, new Listing[0], new GroupNode[0]);
-            TableDefinition profiles = new TableDefinition(ResultCode.Success, null, new ProfileEntry[0], new FolderNode[0]);
-            using (ShareDialog dialog = (ShareDialog)constructor.Invoke(new object[] { null, EditMode.Create, listings, profiles }))
-            {
-                bool saved = true;
-                List<string> shown = TestSession.RunClosingDialogs(() => saved = (bool)typeof(ShareDialog).GetMethod("SaveChanges", Private).Invoke(dialog, null));
-                Assert.False(saved);
-                Assert.Single(shown);
-                Assert.Contains(UiText.NameRequired(), shown[0]);
-            }
-        }
-
         [Fact]
         public void ReportColumnInfoChecksSegmentationColumnTypeAndPeriod()
         {

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Xunit;
 
 namespace DrataTra.Tests
 {
@@ -36,8 +37,11 @@ namespace DrataTra.Tests
         /// </summary>
         public static object StartLocal(Account account)
         {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf");
+            // An empty database file, made as the settings dialog's new-database button makes it.
+            Assert.Null(FileValidator.CheckDatabaseFile(file, false));
             DbHelper helper = new DbHelper();
-            helper.SetConnectionString("Data Source=" + Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
+            helper.SetConnectionString("Data Source=" + file);
             DelegateBridge.SetDelay(helper, 5, TimeSpan.FromMinutes(1));
             object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             object facade = typeof(NetworkFacade).GetField("theDriver", Private).GetValue(network);
