@@ -32,7 +32,8 @@ internal static partial class AppContext
     }
 
     /// <summary>
-    /// Prints the grid after the print dialog.
+    /// Prints the grid after the print dialog. Printer problems are shown to the user rather than
+    /// thrown.
     /// </summary>
     public static void PrintGrid(DataGridView grid, string title)
     {
@@ -43,7 +44,14 @@ internal static partial class AppContext
             dialog.UseEXDialog = true;
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                document.Print();
+                try
+                {
+                    document.Print();
+                }
+                catch (InvalidPrinterException ex)
+                {
+                    ShowError(string.Format(UiText.PrinterErrorFormat(), ex.Message));
+                }
             }
         }
     }

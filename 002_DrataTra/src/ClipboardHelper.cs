@@ -62,12 +62,14 @@ internal static class ClipboardHelper
     private static List<DataGridViewColumn> GetColumns(DataGridView grid)
     {
         List<DataGridViewColumn> columns = new List<DataGridViewColumn>();
-        DataGridViewColumn column = grid.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
-        while (column != null)
+        foreach (DataGridViewColumn column in grid.Columns)
         {
-            columns.Add(column);
-            column = grid.Columns.GetNextColumn(column, DataGridViewElementStates.Visible, DataGridViewElementStates.None);
+            if (column.Visible)
+            {
+                columns.Add(column);
+            }
         }
+        columns.Sort((first, second) => first.DisplayIndex.CompareTo(second.DisplayIndex));
         return columns;
     }
 

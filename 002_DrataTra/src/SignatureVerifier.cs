@@ -62,6 +62,10 @@ internal static class SignatureVerifier
         {
             return false;
         }
+        catch (System.Security.XmlSyntaxException)
+        {
+            return false;
+        }
         catch (CryptographicException)
         {
             return false;
