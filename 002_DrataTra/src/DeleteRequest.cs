@@ -6,7 +6,6 @@ using System.IO;
 /// </summary>
 internal sealed class DeleteRequest : BinaryPayload2
 {
-    internal int id;
     internal int recordId;
 
     /// <summary>
@@ -14,14 +13,6 @@ internal sealed class DeleteRequest : BinaryPayload2
     /// </summary>
     public DeleteRequest()
     {
-    }
-
-    /// <summary>
-    /// Returns the id.
-    /// </summary>
-    public int GetId()
-    {
-        return this.id;
     }
 
     /// <summary>
@@ -37,7 +28,6 @@ internal sealed class DeleteRequest : BinaryPayload2
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.id);
         writer.Write(this.recordId);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -49,7 +39,6 @@ internal sealed class DeleteRequest : BinaryPayload2
     public static DeleteRequest ReadFrom(BinaryReader reader)
     {
         DeleteRequest result = new DeleteRequest();
-        result.id = reader.ReadInt32();
         result.recordId = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

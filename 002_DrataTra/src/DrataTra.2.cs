@@ -90,57 +90,57 @@ public sealed class ReportSnapshot : BinaryPayload2 {
                 w.Write((byte)0);
             } else {
                 w.Write((byte)1);
-                w.Write(Report.DefaultRule.BoolComputed);
-                w.Write(Report.DefaultRule.NameYear);
-                w.Write(Report.DefaultRule.NameComputed);
+                w.Write(Report.DefaultRule.isAllSelected);
+                w.Write(Report.DefaultRule.rootId);
+                w.Write(Report.DefaultRule.option);
             }
             if (Report.ActiveRule == null) {
                 w.Write((byte)0);
             } else {
                 w.Write((byte)1);
-                w.Write(Report.ActiveRule.BoolComputed);
-                w.Write(Report.ActiveRule.NameYear);
-                w.Write(Report.ActiveRule.NameComputed);
+                w.Write(Report.ActiveRule.isAllSelected);
+                w.Write(Report.ActiveRule.rootId);
+                w.Write(Report.ActiveRule.option);
             }
             if (Report.FallbackRule == null) {
                 w.Write((byte)0);
             } else {
                 w.Write((byte)1);
-                w.Write(Report.FallbackRule.BoolComputed);
-                w.Write(Report.FallbackRule.NameYear);
-                w.Write(Report.FallbackRule.NameComputed);
+                w.Write(Report.FallbackRule.isAllSelected);
+                w.Write(Report.FallbackRule.rootId);
+                w.Write(Report.FallbackRule.option);
             }
             if (Report.OverrideRule == null) {
                 w.Write((byte)0);
             } else {
                 w.Write((byte)1);
-                w.Write(Report.OverrideRule.BoolComputed);
-                w.Write(Report.OverrideRule.NameYear);
-                w.Write(Report.OverrideRule.NameComputed);
+                w.Write(Report.OverrideRule.isAllSelected);
+                w.Write(Report.OverrideRule.rootId);
+                w.Write(Report.OverrideRule.option);
             }
             if (Report.ExtraRule == null) {
                 w.Write((byte)0);
             } else {
                 w.Write((byte)1);
-                w.Write(Report.ExtraRule.BoolComputed);
-                w.Write(Report.ExtraRule.NameYear);
-                w.Write(Report.ExtraRule.NameComputed);
+                w.Write(Report.ExtraRule.isAllSelected);
+                w.Write(Report.ExtraRule.rootId);
+                w.Write(Report.ExtraRule.option);
             }
             if (Report.OwnerRule == null) {
                 w.Write((byte)0);
             } else {
                 w.Write((byte)1);
-                w.Write(Report.OwnerRule.BoolComputed);
-                w.Write(Report.OwnerRule.NameYear);
-                w.Write(Report.OwnerRule.NameComputed);
+                w.Write(Report.OwnerRule.isAllSelected);
+                w.Write(Report.OwnerRule.rootId);
+                w.Write(Report.OwnerRule.option);
             }
             if (Report.ReferenceRule == null) {
                 w.Write((byte)0);
             } else {
                 w.Write((byte)1);
-                w.Write(Report.ReferenceRule.BoolComputed);
-                w.Write(Report.ReferenceRule.NameYear);
-                w.Write(Report.ReferenceRule.NameComputed);
+                w.Write(Report.ReferenceRule.isAllSelected);
+                w.Write(Report.ReferenceRule.rootId);
+                w.Write(Report.ReferenceRule.option);
             }
             if (Report.Blocks == null) {
                 w.Write(-1);
@@ -442,57 +442,57 @@ public sealed class ReportSnapshot : BinaryPayload2 {
                 Report.DefaultRule = null;
             } else {
                 Report.DefaultRule = new ColumnOptions();
-                Report.DefaultRule.BoolComputed = r.ReadBoolean();
-                Report.DefaultRule.NameYear = r.ReadInt32();
-                Report.DefaultRule.NameComputed = r.ReadBoolean();
+                Report.DefaultRule.isAllSelected = r.ReadBoolean();
+                Report.DefaultRule.rootId = r.ReadInt32();
+                Report.DefaultRule.option = r.ReadBoolean();
             }
             if (r.ReadByte() == 0) {
                 Report.ActiveRule = null;
             } else {
                 Report.ActiveRule = new ColumnOptions();
-                Report.ActiveRule.BoolComputed = r.ReadBoolean();
-                Report.ActiveRule.NameYear = r.ReadInt32();
-                Report.ActiveRule.NameComputed = r.ReadBoolean();
+                Report.ActiveRule.isAllSelected = r.ReadBoolean();
+                Report.ActiveRule.rootId = r.ReadInt32();
+                Report.ActiveRule.option = r.ReadBoolean();
             }
             if (r.ReadByte() == 0) {
                 Report.FallbackRule = null;
             } else {
                 Report.FallbackRule = new ColumnOptions();
-                Report.FallbackRule.BoolComputed = r.ReadBoolean();
-                Report.FallbackRule.NameYear = r.ReadInt32();
-                Report.FallbackRule.NameComputed = r.ReadBoolean();
+                Report.FallbackRule.isAllSelected = r.ReadBoolean();
+                Report.FallbackRule.rootId = r.ReadInt32();
+                Report.FallbackRule.option = r.ReadBoolean();
             }
             if (r.ReadByte() == 0) {
                 Report.OverrideRule = null;
             } else {
                 Report.OverrideRule = new ColumnOptions();
-                Report.OverrideRule.BoolComputed = r.ReadBoolean();
-                Report.OverrideRule.NameYear = r.ReadInt32();
-                Report.OverrideRule.NameComputed = r.ReadBoolean();
+                Report.OverrideRule.isAllSelected = r.ReadBoolean();
+                Report.OverrideRule.rootId = r.ReadInt32();
+                Report.OverrideRule.option = r.ReadBoolean();
             }
             if (r.ReadByte() == 0) {
                 Report.ExtraRule = null;
             } else {
                 Report.ExtraRule = new ColumnOptions();
-                Report.ExtraRule.BoolComputed = r.ReadBoolean();
-                Report.ExtraRule.NameYear = r.ReadInt32();
-                Report.ExtraRule.NameComputed = r.ReadBoolean();
+                Report.ExtraRule.isAllSelected = r.ReadBoolean();
+                Report.ExtraRule.rootId = r.ReadInt32();
+                Report.ExtraRule.option = r.ReadBoolean();
             }
             if (r.ReadByte() == 0) {
                 Report.OwnerRule = null;
             } else {
                 Report.OwnerRule = new ColumnOptions();
-                Report.OwnerRule.BoolComputed = r.ReadBoolean();
-                Report.OwnerRule.NameYear = r.ReadInt32();
-                Report.OwnerRule.NameComputed = r.ReadBoolean();
+                Report.OwnerRule.isAllSelected = r.ReadBoolean();
+                Report.OwnerRule.rootId = r.ReadInt32();
+                Report.OwnerRule.option = r.ReadBoolean();
             }
             if (r.ReadByte() == 0) {
                 Report.ReferenceRule = null;
             } else {
                 Report.ReferenceRule = new ColumnOptions();
-                Report.ReferenceRule.BoolComputed = r.ReadBoolean();
-                Report.ReferenceRule.NameYear = r.ReadInt32();
-                Report.ReferenceRule.NameComputed = r.ReadBoolean();
+                Report.ReferenceRule.isAllSelected = r.ReadBoolean();
+                Report.ReferenceRule.rootId = r.ReadInt32();
+                Report.ReferenceRule.option = r.ReadBoolean();
             }
             Int32 iCount2 = r.ReadInt32();
             // Minimum element size 1 covers a null block, which is only its presence byte.

@@ -337,7 +337,7 @@ internal sealed partial class RecordRepository : IReportingService
     #region DeleteRecord
 
     /// <summary>
-    /// Deletes the row identified by e.GetId(). A failure is described through two TextPair entries
+    /// Deletes the row identified by e.GetRecordId(). A failure is described through two TextPair entries
     /// and BuildDetailedErrorText, and falls back to DeleteError.
     /// </summary>
     public DeletedRecordException2 DeleteRecord(DeleteRequest e, ConnectionScope scope)
@@ -346,7 +346,7 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand cmd = database.CreateCommand(scope, strSql))
         {
-            database.AddParameter(cmd, ResourceStore.ResolveString(-415700966), e.GetId());
+            database.AddParameter(cmd, ResourceStore.ResolveString(-415700966), e.GetRecordId());
 
             try
             {

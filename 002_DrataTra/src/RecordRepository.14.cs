@@ -955,21 +955,21 @@ internal sealed partial class RecordRepository : IReportingService
                     database.AddParameter(dbCmd, ResourceStore.ResolveString(-415529530), report.GetCode());
                 // Each rule contributes three values, bound in the order default, active,
                 // fallback, override, extra. The parameter names tie each value to its column.
-                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717831), report.GetDefaultRule().GetFirstValue());
-                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717691), report.GetDefaultRule().GetSecondValue());
-                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717678), report.GetDefaultRule().GetThirdValue());
-                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717639), report.GetActiveRule().GetFirstValue());
-                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717760), report.GetActiveRule().GetSecondValue());
-                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717720), report.GetActiveRule().GetThirdValue());
-                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717710), report.GetFallbackRule().GetFirstValue());
-                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719074), report.GetFallbackRule().GetSecondValue());
-                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719061), report.GetFallbackRule().GetThirdValue());
-                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719054), report.GetOverrideRule().GetFirstValue());
-                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719147), report.GetOverrideRule().GetSecondValue());
-                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719111), report.GetOverrideRule().GetThirdValue());
-                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415718945), report.GetExtraRule().GetFirstValue());
-                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415718937), report.GetExtraRule().GetSecondValue());
-                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719032), report.GetExtraRule().GetThirdValue());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717831), report.GetDefaultRule().IsAllSelected());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717691), report.GetDefaultRule().GetRootId());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717678), report.GetDefaultRule().GetOption());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717639), report.GetActiveRule().IsAllSelected());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717760), report.GetActiveRule().GetRootId());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717720), report.GetActiveRule().GetOption());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415717710), report.GetFallbackRule().IsAllSelected());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719074), report.GetFallbackRule().GetRootId());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719061), report.GetFallbackRule().GetOption());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719054), report.GetOverrideRule().IsAllSelected());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719147), report.GetOverrideRule().GetRootId());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719111), report.GetOverrideRule().GetOption());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415718945), report.GetExtraRule().IsAllSelected());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415718937), report.GetExtraRule().GetRootId());
+                database.AddParameter(dbCmd, ResourceStore.ResolveString(-415719032), report.GetExtraRule().GetOption());
 
                 try
                 {

@@ -301,7 +301,7 @@ internal sealed partial class RecordService {
 
             // At least one of the six rules must carry an id of 0 or more. A request where all six
             // ids are negative is rejected.
-            if (request.GetLayout().GetDefaultRule().GetId() < 0 && request.GetLayout().GetActiveRule().GetId() < 0 && request.GetLayout().GetFallbackRule().GetId() < 0 && request.GetLayout().GetOverrideRule().GetId() < 0 && request.GetLayout().GetExtraRule().GetId() < 0 && request.GetLayout().GetOwnerRule().GetId() < 0)
+            if (request.GetLayout().GetDefaultRule().GetRootId() < 0 && request.GetLayout().GetActiveRule().GetRootId() < 0 && request.GetLayout().GetFallbackRule().GetRootId() < 0 && request.GetLayout().GetOverrideRule().GetRootId() < 0 && request.GetLayout().GetExtraRule().GetRootId() < 0 && request.GetLayout().GetOwnerRule().GetRootId() < 0)
                 return new ScalarNode(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
 
             // Blocks are keyed by their order value, so two blocks with the same order are

@@ -140,13 +140,13 @@ public sealed partial class ReportEditorForm : Form
 
         ColumnEntry[] entries = new ColumnEntry[]
         {
-            new ColumnEntry { SortOrder = reportDefinition.GetDefaultRule().zrc(), Kind = ColumnKind.FrcColumn },
-            new ColumnEntry { SortOrder = reportDefinition.GetActiveRule().zrc(), Kind = ColumnKind.Budget },
-            new ColumnEntry { SortOrder = reportDefinition.GetFallbackRule().zrc(), Kind = ColumnKind.FmaColumn },
-            new ColumnEntry { SortOrder = reportDefinition.GetOverrideRule().zrc(), Kind = ColumnKind.Contractor },
-            new ColumnEntry { SortOrder = reportDefinition.GetExtraRule().zrc(), Kind = ColumnKind.Project },
-            new ColumnEntry { SortOrder = reportDefinition.GetOwnerRule().zrc(), Kind = ColumnKind.Acount },
-            new ColumnEntry { SortOrder = reportDefinition.GetReferenceRule().zrc(), Kind = ColumnKind.Company }
+            new ColumnEntry { SortOrder = reportDefinition.GetDefaultRule().GetRootId(), Kind = ColumnKind.FrcColumn },
+            new ColumnEntry { SortOrder = reportDefinition.GetActiveRule().GetRootId(), Kind = ColumnKind.Budget },
+            new ColumnEntry { SortOrder = reportDefinition.GetFallbackRule().GetRootId(), Kind = ColumnKind.FmaColumn },
+            new ColumnEntry { SortOrder = reportDefinition.GetOverrideRule().GetRootId(), Kind = ColumnKind.Contractor },
+            new ColumnEntry { SortOrder = reportDefinition.GetExtraRule().GetRootId(), Kind = ColumnKind.Project },
+            new ColumnEntry { SortOrder = reportDefinition.GetOwnerRule().GetRootId(), Kind = ColumnKind.Acount },
+            new ColumnEntry { SortOrder = reportDefinition.GetReferenceRule().GetRootId(), Kind = ColumnKind.Company }
         };
         // Libraries are re-selected in ascending stored position, so the order of the selected
         // grid reproduces the saved order. An entry with a negative position, such as the default
@@ -160,20 +160,20 @@ public sealed partial class ReportEditorForm : Form
             }
         }
 
-        frcGroupCheckBox.Checked = reportDefinition.GetDefaultRule().zrd();
-        frcCheckBox.Checked = reportDefinition.GetDefaultRule().zrb();
-        budgetGroupCheckBox.Checked = reportDefinition.GetActiveRule().zrd();
-        budgetCheckBox.Checked = reportDefinition.GetActiveRule().zrb();
-        fmaGroupCheckBox.Checked = reportDefinition.GetFallbackRule().zrd();
-        fmaCheckBox.Checked = reportDefinition.GetFallbackRule().zrb();
-        contractorGroupCheckBox.Checked = reportDefinition.GetOverrideRule().zrd();
-        contractorCheckBox.Checked = reportDefinition.GetOverrideRule().zrb();
-        projectGroupCheckBox.Checked = reportDefinition.GetExtraRule().zrd();
-        projectCheckBox.Checked = reportDefinition.GetExtraRule().zrb();
-        accountGroupCheckBox.Checked = reportDefinition.GetOwnerRule().zrd();
-        accountCheckBox.Checked = reportDefinition.GetOwnerRule().zrb();
-        companyGroupCheckBox.Checked = reportDefinition.GetReferenceRule().zrd();
-        companyCheckBox.Checked = reportDefinition.GetReferenceRule().zrb();
+        frcGroupCheckBox.Checked = reportDefinition.GetDefaultRule().GetOption();
+        frcCheckBox.Checked = reportDefinition.GetDefaultRule().IsAllSelected();
+        budgetGroupCheckBox.Checked = reportDefinition.GetActiveRule().GetOption();
+        budgetCheckBox.Checked = reportDefinition.GetActiveRule().IsAllSelected();
+        fmaGroupCheckBox.Checked = reportDefinition.GetFallbackRule().GetOption();
+        fmaCheckBox.Checked = reportDefinition.GetFallbackRule().IsAllSelected();
+        contractorGroupCheckBox.Checked = reportDefinition.GetOverrideRule().GetOption();
+        contractorCheckBox.Checked = reportDefinition.GetOverrideRule().IsAllSelected();
+        projectGroupCheckBox.Checked = reportDefinition.GetExtraRule().GetOption();
+        projectCheckBox.Checked = reportDefinition.GetExtraRule().IsAllSelected();
+        accountGroupCheckBox.Checked = reportDefinition.GetOwnerRule().GetOption();
+        accountCheckBox.Checked = reportDefinition.GetOwnerRule().IsAllSelected();
+        companyGroupCheckBox.Checked = reportDefinition.GetReferenceRule().GetOption();
+        companyCheckBox.Checked = reportDefinition.GetReferenceRule().IsAllSelected();
         // Selectors are filled last; their SelectionChanged callbacks call MarkModified, which
         // ignores them while loading.
         InitializeSelectors();

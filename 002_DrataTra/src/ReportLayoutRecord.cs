@@ -77,17 +77,17 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
                 writer.Write(Layout.Code);
             }
 
-            // Every rule block has the same shape: marker, then IsEnabled, Value, IsLocked. A rule
+            // Every rule block has the same shape: marker, then isAllSelected, rootId, option. A rule
             // therefore takes one byte when null and one plus one plus four plus one bytes when
-            // present, assuming Value is an Int32 as the reader reads it.
+            // present, assuming rootId is an Int32 as the reader reads it.
             if (Layout.DefaultRule == null)
                 writer.Write((byte)0);
             else
             {
                 writer.Write((byte)1);
-                writer.Write(Layout.DefaultRule.IsEnabled);
-                writer.Write(Layout.DefaultRule.Value);
-                writer.Write(Layout.DefaultRule.IsLocked);
+                writer.Write(Layout.DefaultRule.isAllSelected);
+                writer.Write(Layout.DefaultRule.rootId);
+                writer.Write(Layout.DefaultRule.option);
             }
 
             if (Layout.ActiveRule == null)
@@ -95,9 +95,9 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
             else
             {
                 writer.Write((byte)1);
-                writer.Write(Layout.ActiveRule.IsEnabled);
-                writer.Write(Layout.ActiveRule.Value);
-                writer.Write(Layout.ActiveRule.IsLocked);
+                writer.Write(Layout.ActiveRule.isAllSelected);
+                writer.Write(Layout.ActiveRule.rootId);
+                writer.Write(Layout.ActiveRule.option);
             }
 
             if (Layout.FallbackRule == null)
@@ -105,9 +105,9 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
             else
             {
                 writer.Write((byte)1);
-                writer.Write(Layout.FallbackRule.IsEnabled);
-                writer.Write(Layout.FallbackRule.Value);
-                writer.Write(Layout.FallbackRule.IsLocked);
+                writer.Write(Layout.FallbackRule.isAllSelected);
+                writer.Write(Layout.FallbackRule.rootId);
+                writer.Write(Layout.FallbackRule.option);
             }
 
             if (Layout.OverrideRule == null)
@@ -115,9 +115,9 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
             else
             {
                 writer.Write((byte)1);
-                writer.Write(Layout.OverrideRule.IsEnabled);
-                writer.Write(Layout.OverrideRule.Value);
-                writer.Write(Layout.OverrideRule.IsLocked);
+                writer.Write(Layout.OverrideRule.isAllSelected);
+                writer.Write(Layout.OverrideRule.rootId);
+                writer.Write(Layout.OverrideRule.option);
             }
 
             if (Layout.ExtraRule == null)
@@ -125,9 +125,9 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
             else
             {
                 writer.Write((byte)1);
-                writer.Write(Layout.ExtraRule.IsEnabled);
-                writer.Write(Layout.ExtraRule.Value);
-                writer.Write(Layout.ExtraRule.IsLocked);
+                writer.Write(Layout.ExtraRule.isAllSelected);
+                writer.Write(Layout.ExtraRule.rootId);
+                writer.Write(Layout.ExtraRule.option);
             }
 
             if (Layout.OwnerRule == null)
@@ -135,9 +135,9 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
             else
             {
                 writer.Write((byte)1);
-                writer.Write(Layout.OwnerRule.IsEnabled);
-                writer.Write(Layout.OwnerRule.Value);
-                writer.Write(Layout.OwnerRule.IsLocked);
+                writer.Write(Layout.OwnerRule.isAllSelected);
+                writer.Write(Layout.OwnerRule.rootId);
+                writer.Write(Layout.OwnerRule.option);
             }
 
             if (Layout.ReferenceRule == null)
@@ -145,9 +145,9 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
             else
             {
                 writer.Write((byte)1);
-                writer.Write(Layout.ReferenceRule.IsEnabled);
-                writer.Write(Layout.ReferenceRule.Value);
-                writer.Write(Layout.ReferenceRule.IsLocked);
+                writer.Write(Layout.ReferenceRule.isAllSelected);
+                writer.Write(Layout.ReferenceRule.rootId);
+                writer.Write(Layout.ReferenceRule.option);
             }
 
             // Arrays use a length prefix instead of a marker byte: -1 means null, 0 means an empty
@@ -428,9 +428,9 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
             else
             {
                 Layout.DefaultRule = new ColumnOptions();
-                Layout.DefaultRule.IsEnabled = reader.ReadBoolean();
-                Layout.DefaultRule.Value = reader.ReadInt32();
-                Layout.DefaultRule.IsLocked = reader.ReadBoolean();
+                Layout.DefaultRule.isAllSelected = reader.ReadBoolean();
+                Layout.DefaultRule.rootId = reader.ReadInt32();
+                Layout.DefaultRule.option = reader.ReadBoolean();
             }
 
             if (reader.ReadByte() == 0)
@@ -438,9 +438,9 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
             else
             {
                 Layout.ActiveRule = new ColumnOptions();
-                Layout.ActiveRule.IsEnabled = reader.ReadBoolean();
-                Layout.ActiveRule.Value = reader.ReadInt32();
-                Layout.ActiveRule.IsLocked = reader.ReadBoolean();
+                Layout.ActiveRule.isAllSelected = reader.ReadBoolean();
+                Layout.ActiveRule.rootId = reader.ReadInt32();
+                Layout.ActiveRule.option = reader.ReadBoolean();
             }
 
             if (reader.ReadByte() == 0)
@@ -448,9 +448,9 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
             else
             {
                 Layout.FallbackRule = new ColumnOptions();
-                Layout.FallbackRule.IsEnabled = reader.ReadBoolean();
-                Layout.FallbackRule.Value = reader.ReadInt32();
-                Layout.FallbackRule.IsLocked = reader.ReadBoolean();
+                Layout.FallbackRule.isAllSelected = reader.ReadBoolean();
+                Layout.FallbackRule.rootId = reader.ReadInt32();
+                Layout.FallbackRule.option = reader.ReadBoolean();
             }
 
             if (reader.ReadByte() == 0)
@@ -458,9 +458,9 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
             else
             {
                 Layout.OverrideRule = new ColumnOptions();
-                Layout.OverrideRule.IsEnabled = reader.ReadBoolean();
-                Layout.OverrideRule.Value = reader.ReadInt32();
-                Layout.OverrideRule.IsLocked = reader.ReadBoolean();
+                Layout.OverrideRule.isAllSelected = reader.ReadBoolean();
+                Layout.OverrideRule.rootId = reader.ReadInt32();
+                Layout.OverrideRule.option = reader.ReadBoolean();
             }
 
             if (reader.ReadByte() == 0)
@@ -468,9 +468,9 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
             else
             {
                 Layout.ExtraRule = new ColumnOptions();
-                Layout.ExtraRule.IsEnabled = reader.ReadBoolean();
-                Layout.ExtraRule.Value = reader.ReadInt32();
-                Layout.ExtraRule.IsLocked = reader.ReadBoolean();
+                Layout.ExtraRule.isAllSelected = reader.ReadBoolean();
+                Layout.ExtraRule.rootId = reader.ReadInt32();
+                Layout.ExtraRule.option = reader.ReadBoolean();
             }
 
             if (reader.ReadByte() == 0)
@@ -478,9 +478,9 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
             else
             {
                 Layout.OwnerRule = new ColumnOptions();
-                Layout.OwnerRule.IsEnabled = reader.ReadBoolean();
-                Layout.OwnerRule.Value = reader.ReadInt32();
-                Layout.OwnerRule.IsLocked = reader.ReadBoolean();
+                Layout.OwnerRule.isAllSelected = reader.ReadBoolean();
+                Layout.OwnerRule.rootId = reader.ReadInt32();
+                Layout.OwnerRule.option = reader.ReadBoolean();
             }
 
             if (reader.ReadByte() == 0)
@@ -488,9 +488,9 @@ internal sealed class ReportLayoutRecord : BinaryPayload2
             else
             {
                 Layout.ReferenceRule = new ColumnOptions();
-                Layout.ReferenceRule.IsEnabled = reader.ReadBoolean();
-                Layout.ReferenceRule.Value = reader.ReadInt32();
-                Layout.ReferenceRule.IsLocked = reader.ReadBoolean();
+                Layout.ReferenceRule.isAllSelected = reader.ReadBoolean();
+                Layout.ReferenceRule.rootId = reader.ReadInt32();
+                Layout.ReferenceRule.option = reader.ReadBoolean();
             }
 
             Int32 ilen = reader.ReadInt32();

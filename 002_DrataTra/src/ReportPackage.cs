@@ -571,9 +571,9 @@ public sealed class ReportPackage : ItemBase
         else
         {
             writer.Write((byte)1);
-            writer.Write(options.IsVisible);
-            writer.Write(options.Width);
-            writer.Write(options.IsBold);
+            writer.Write(options.isAllSelected);
+            writer.Write(options.rootId);
+            writer.Write(options.option);
         }
     }
 
@@ -585,9 +585,9 @@ public sealed class ReportPackage : ItemBase
         }
 
         ColumnOptions options = new ColumnOptions();
-        options.IsVisible = reader.ReadBoolean();
-        options.Width = reader.ReadInt32();
-        options.IsBold = reader.ReadBoolean();
+        options.isAllSelected = reader.ReadBoolean();
+        options.rootId = reader.ReadInt32();
+        options.option = reader.ReadBoolean();
         return options;
     }
 
