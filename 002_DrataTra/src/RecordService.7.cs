@@ -786,17 +786,17 @@ internal sealed partial class RecordService
         UserSession authUserData = null;
 
         #region валидация
-        if (request.GetNumber() <= 0)
+        if (request.GetSequence() <= 0)
             return new SegmentItem(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076(), (EmptyContext)null);
-        if (string.IsNullOrEmpty(request.GetCode()))
+        if (string.IsNullOrEmpty(request.GetReference()))
             return new SegmentItem(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076(), (EmptyContext)null);
-        if (string.IsNullOrEmpty(request.GetName()))
+        if (string.IsNullOrEmpty(request.GetLabel()))
             return new SegmentItem(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076(), (EmptyContext)null);
-        if (string.IsNullOrEmpty(request.GetShortName()))
+        if (string.IsNullOrEmpty(request.GetNotes()))
             return new SegmentItem(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076(), (EmptyContext)null);
-        if (string.IsNullOrEmpty(request.GetComment()))
+        if (string.IsNullOrEmpty(request.GetOwner()))
             return new SegmentItem(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076(), (EmptyContext)null);
-        if (!ValidatedValue.IsValidKind(request.GetKind()))
+        if (!ValidatedValue.IsValidKind(request.GetCategory()))
             return new SegmentItem(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076(), (EmptyContext)null);
         // A null item list is allowed. More than 100 items is rejected.
         if (request.GetItems() != null && request.GetItems().Length > 100)

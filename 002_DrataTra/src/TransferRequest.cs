@@ -7,23 +7,17 @@ using System.IO;
 internal sealed class TransferRequest : BinaryPayload2
 {
     internal int id;
-    internal string code;
+    internal string title;
     internal int? selectedid;
+    internal string description;
+    internal int sequence;
     internal string reference;
-    internal int category;
     internal string label;
     internal string notes;
     internal string owner;
-    internal string name;
-    internal CodePage kind;
-    internal string shortName;
+    internal CodePage category;
+    internal string source;
     internal KindValue[] items;
-    internal string title;
-    internal int descriptionValue;
-    internal int sequence;
-    internal int source;
-    internal int number;
-    internal string comment;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -35,19 +29,19 @@ internal sealed class TransferRequest : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public TransferRequest(int revision, byte[] payload, int id, string code, int? selectedid, string reference, int category, string label, string notes, string owner, string name, CodePage kind, string shortName, KindValue[] items) : base(revision, payload)
+    public TransferRequest(int revision, byte[] payload, int id, string title, int? selectedid, string description, int sequence, string reference, string label, string notes, string owner, CodePage category, string source, KindValue[] items) : base(revision, payload)
     {
         this.id = id;
-        this.code = code;
+        this.title = title;
         this.selectedid = selectedid;
+        this.description = description;
+        this.sequence = sequence;
         this.reference = reference;
-        this.category = category;
         this.label = label;
         this.notes = notes;
         this.owner = owner;
-        this.name = name;
-        this.kind = kind;
-        this.shortName = shortName;
+        this.category = category;
+        this.source = source;
         this.items = items;
     }
 
@@ -60,11 +54,11 @@ internal sealed class TransferRequest : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the code.
+    /// Returns the title.
     /// </summary>
-    public string GetCode()
+    public string GetTitle()
     {
-        return this.code;
+        return this.title;
     }
 
     /// <summary>
@@ -76,19 +70,27 @@ internal sealed class TransferRequest : BinaryPayload2
     }
 
     /// <summary>
+    /// Returns the description.
+    /// </summary>
+    public string GetDescription()
+    {
+        return this.description;
+    }
+
+    /// <summary>
+    /// Returns the sequence.
+    /// </summary>
+    public int GetSequence()
+    {
+        return this.sequence;
+    }
+
+    /// <summary>
     /// Returns the reference.
     /// </summary>
     public string GetReference()
     {
         return this.reference;
-    }
-
-    /// <summary>
-    /// Returns the category.
-    /// </summary>
-    public int GetCategory()
-    {
-        return this.category;
     }
 
     /// <summary>
@@ -116,27 +118,19 @@ internal sealed class TransferRequest : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the name.
+    /// Returns the category.
     /// </summary>
-    public string GetName()
+    public CodePage GetCategory()
     {
-        return this.name;
+        return this.category;
     }
 
     /// <summary>
-    /// Returns the kind.
+    /// Returns the source.
     /// </summary>
-    public CodePage GetKind()
+    public string GetSource()
     {
-        return this.kind;
-    }
-
-    /// <summary>
-    /// Returns the short name.
-    /// </summary>
-    public string GetShortName()
-    {
-        return this.shortName;
+        return this.source;
     }
 
     /// <summary>
@@ -148,69 +142,21 @@ internal sealed class TransferRequest : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the title.
-    /// </summary>
-    public string GetTitle()
-    {
-        return this.title;
-    }
-
-    /// <summary>
-    /// Returns the description value.
-    /// </summary>
-    public int GetDescription()
-    {
-        return this.descriptionValue;
-    }
-
-    /// <summary>
-    /// Returns the sequence.
-    /// </summary>
-    public int GetSequence()
-    {
-        return this.sequence;
-    }
-
-    /// <summary>
-    /// Returns the source.
-    /// </summary>
-    public int GetSource()
-    {
-        return this.source;
-    }
-
-    /// <summary>
-    /// Returns the number.
-    /// </summary>
-    public int GetNumber()
-    {
-        return this.number;
-    }
-
-    /// <summary>
-    /// Returns the comment.
-    /// </summary>
-    public string GetComment()
-    {
-        return this.comment;
-    }
-
-    /// <summary>
     /// Writes the fields, then the revision and the payload; Deserialize reads them back in this order.
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
         writer.Write(this.id);
-        BinaryFieldIO.WriteString(writer, this.code);
+        BinaryFieldIO.WriteString(writer, this.title);
         BinaryFieldIO.WriteNullableInt(writer, this.selectedid);
+        BinaryFieldIO.WriteString(writer, this.description);
+        writer.Write(this.sequence);
         BinaryFieldIO.WriteString(writer, this.reference);
-        writer.Write(this.category);
         BinaryFieldIO.WriteString(writer, this.label);
         BinaryFieldIO.WriteString(writer, this.notes);
         BinaryFieldIO.WriteString(writer, this.owner);
-        BinaryFieldIO.WriteString(writer, this.name);
-        writer.Write((int)this.kind);
-        BinaryFieldIO.WriteString(writer, this.shortName);
+        writer.Write((int)this.category);
+        BinaryFieldIO.WriteString(writer, this.source);
         if (this.items == null)
         {
             writer.Write(-1);
@@ -228,12 +174,6 @@ internal sealed class TransferRequest : BinaryPayload2
                 }
             }
         }
-        BinaryFieldIO.WriteString(writer, this.title);
-        writer.Write(this.descriptionValue);
-        writer.Write(this.sequence);
-        writer.Write(this.source);
-        writer.Write(this.number);
-        BinaryFieldIO.WriteString(writer, this.comment);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -245,16 +185,16 @@ internal sealed class TransferRequest : BinaryPayload2
     {
         TransferRequest result = new TransferRequest();
         result.id = reader.ReadInt32();
-        result.code = BinaryFieldIO.ReadString(reader);
+        result.title = BinaryFieldIO.ReadString(reader);
         result.selectedid = BinaryFieldIO.ReadNullableInt(reader);
+        result.description = BinaryFieldIO.ReadString(reader);
+        result.sequence = reader.ReadInt32();
         result.reference = BinaryFieldIO.ReadString(reader);
-        result.category = reader.ReadInt32();
         result.label = BinaryFieldIO.ReadString(reader);
         result.notes = BinaryFieldIO.ReadString(reader);
         result.owner = BinaryFieldIO.ReadString(reader);
-        result.name = BinaryFieldIO.ReadString(reader);
-        result.kind = (CodePage)reader.ReadInt32();
-        result.shortName = BinaryFieldIO.ReadString(reader);
+        result.category = (CodePage)reader.ReadInt32();
+        result.source = BinaryFieldIO.ReadString(reader);
         int count61 = reader.ReadInt32();
         result.items = count61 < 0 ? null : new KindValue[count61];
         for (int i61 = 0; i61 < count61; i61++)
@@ -271,12 +211,6 @@ internal sealed class TransferRequest : BinaryPayload2
                 result.items[i61] = null;
             }
         }
-        result.title = BinaryFieldIO.ReadString(reader);
-        result.descriptionValue = reader.ReadInt32();
-        result.sequence = reader.ReadInt32();
-        result.source = reader.ReadInt32();
-        result.number = reader.ReadInt32();
-        result.comment = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;
