@@ -7,7 +7,6 @@ using System.IO;
 internal sealed class DeleteRequest2 : BinaryPayload2
 {
     internal int recordId;
-    internal string code;
     internal bool isReadOnly;
 
     /// <summary>
@@ -34,14 +33,6 @@ internal sealed class DeleteRequest2 : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the code.
-    /// </summary>
-    public string GetCode()
-    {
-        return this.code;
-    }
-
-    /// <summary>
     /// Returns the is read only.
     /// </summary>
     public bool GetIsReadOnly()
@@ -55,7 +46,6 @@ internal sealed class DeleteRequest2 : BinaryPayload2
     public void Write(BinaryWriter writer)
     {
         writer.Write(this.recordId);
-        BinaryFieldIO.WriteString(writer, this.code);
         writer.Write(this.isReadOnly);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -68,7 +58,6 @@ internal sealed class DeleteRequest2 : BinaryPayload2
     {
         DeleteRequest2 result = new DeleteRequest2();
         result.recordId = reader.ReadInt32();
-        result.code = BinaryFieldIO.ReadString(reader);
         result.isReadOnly = reader.ReadBoolean();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

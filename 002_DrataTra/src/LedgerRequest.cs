@@ -7,7 +7,6 @@ using System.IO;
 internal sealed class LedgerRequest : BinaryPayload2
 {
     internal CatalogKind catalogKind;
-    internal int kind;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -33,20 +32,11 @@ internal sealed class LedgerRequest : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the kind.
-    /// </summary>
-    public int GetKind()
-    {
-        return this.kind;
-    }
-
-    /// <summary>
     /// Writes the fields, then the revision and the payload; ReadFrom reads them back in this order.
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write((int)this.catalogKind);
-        writer.Write(this.kind);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -58,7 +48,6 @@ internal sealed class LedgerRequest : BinaryPayload2
     {
         LedgerRequest result = new LedgerRequest();
         result.catalogKind = (CatalogKind)reader.ReadInt32();
-        result.kind = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

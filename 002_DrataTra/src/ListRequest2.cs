@@ -7,7 +7,6 @@ using System.IO;
 internal sealed class ListRequest2 : BinaryPayload2
 {
     internal int listId;
-    internal int number;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -33,20 +32,11 @@ internal sealed class ListRequest2 : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the number.
-    /// </summary>
-    public int GetNumber()
-    {
-        return this.number;
-    }
-
-    /// <summary>
     /// Writes the fields, then the revision and the payload; Deserialize reads them back in this order.
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
         writer.Write(this.listId);
-        writer.Write(this.number);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -58,7 +48,6 @@ internal sealed class ListRequest2 : BinaryPayload2
     {
         ListRequest2 result = new ListRequest2();
         result.listId = reader.ReadInt32();
-        result.number = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

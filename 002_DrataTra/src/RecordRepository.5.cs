@@ -647,7 +647,7 @@ internal sealed partial class RecordRepository : IReportingService {
     public DeleteReferenceException DeleteTag(ListRequest2 request, ConnectionScope scope) {
         string sql = ResourceStore.ResolveString(-415743570);
         using (System.Data.Common.DbCommand command = database.CreateCommand(scope, sql)) {
-            database.AddParameter(command, ResourceStore.ResolveString(-415742080), request.GetNumber());
+            database.AddParameter(command, ResourceStore.ResolveString(-415742080), request.GetListId());
             try {
                 command.ExecuteNonQuery();
             } catch (System.Exception ex) {

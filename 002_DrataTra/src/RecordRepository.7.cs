@@ -752,7 +752,7 @@ internal sealed partial class RecordRepository : IReportingService
         {
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415751757), request.GetName());
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415752111), request.GetLimit().HasValue ? (object)request.GetLimit() : DBNull.Value);
-            this.database.AddParameter(cmd, ResourceStore.ResolveString(-415750226), (int)request.GetKind());
+            this.database.AddParameter(cmd, ResourceStore.ResolveString(-415750226), (int)request.GetCatalogKind());
 
             try
             {
@@ -854,7 +854,7 @@ internal sealed partial class RecordRepository : IReportingService
 
         using (DbCommand cmd = this.database.CreateCommand(connectionScope, sqlCommand))
         {
-            this.database.AddParameter(cmd, ResourceStore.ResolveString(-415750226), (int)request.GetKind());
+            this.database.AddParameter(cmd, ResourceStore.ResolveString(-415750226), (int)request.GetCatalogKind());
 
             DbDataReader dbReader = null;
             try

@@ -672,7 +672,7 @@ internal sealed partial class RecordRepository : IReportingService
         string sqlStr = ResourceStore.ResolveString(-415747018);
         using (DbCommand command = database.CreateCommand(scope, sqlStr))
         {
-            database.AddParameter(command, ResourceStore.ResolveString(-415746104), request.GetCode());
+            database.AddParameter(command, ResourceStore.ResolveString(-415746104), request.GetRecordId());
             DbDataReader reader = null;
             try
             {

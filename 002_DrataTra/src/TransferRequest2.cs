@@ -9,7 +9,6 @@ internal sealed class TransferRequest2 : BinaryPayload2
     internal CatalogKind catalogKind;
     internal string name;
     internal int? limit;
-    internal int kind;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -43,14 +42,6 @@ internal sealed class TransferRequest2 : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the kind.
-    /// </summary>
-    public int GetKind()
-    {
-        return this.kind;
-    }
-
-    /// <summary>
     /// Writes the fields, then the revision and the payload; ReadFrom reads them back in this order.
     /// </summary>
     public void WriteTo(BinaryWriter writer)
@@ -58,7 +49,6 @@ internal sealed class TransferRequest2 : BinaryPayload2
         writer.Write((int)this.catalogKind);
         BinaryFieldIO.WriteString(writer, this.name);
         BinaryFieldIO.WriteNullableInt(writer, this.limit);
-        writer.Write(this.kind);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -72,7 +62,6 @@ internal sealed class TransferRequest2 : BinaryPayload2
         result.catalogKind = (CatalogKind)reader.ReadInt32();
         result.name = BinaryFieldIO.ReadString(reader);
         result.limit = BinaryFieldIO.ReadNullableInt(reader);
-        result.kind = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;
