@@ -8,10 +8,8 @@ public sealed class AccountChoice : StatefulRecordBase
 {
     internal int id;
     internal string name;
-    internal int? aavfValue;
-    internal string aavtValue;
-    internal string aavhValue;
-    internal string aavsValue;
+    internal int? groupId;
+    internal string groupName;
     internal string fullName;
     internal string inn;
     internal string kpp;
@@ -20,20 +18,10 @@ public sealed class AccountChoice : StatefulRecordBase
     internal string bik;
     internal string settlementAccount;
     internal string correspondentAccount;
-    internal bool aavgValue;
-    internal bool isHidden;
-    internal int aavkValue;
-    internal int aavlValue;
-    internal int aavmValue;
-    internal int aavnValue;
-    internal int aavoValue;
-    internal int aavpValue;
-    internal int aavqValue;
-    internal int aavrValue;
-    internal int? identifier;
-    internal int number;
-    internal bool inHolding;
     internal string comment;
+    internal string code;
+    internal bool inHolding;
+    internal bool isHidden;
     internal NavigationNode aauo;
 
     /// <summary>
@@ -44,16 +32,15 @@ public sealed class AccountChoice : StatefulRecordBase
     }
 
     /// <summary>
-    /// Creates the record from its values.
+    /// Creates the record from its values, in the order of the contractor row: id, name, the
+    /// group's id and name, the requisites, comment, code, in-holding flag and hidden flag.
     /// </summary>
-    public AccountChoice(int id, string name, int? aavfValue, string aavtValue, string aavhValue, string aavsValue, string fullName, string inn, string kpp, string address, string bank, string bik, string settlementAccount, string correspondentAccount, bool aavgValue, bool isHidden)
+    public AccountChoice(int id, string name, int? groupId, string groupName, string fullName, string inn, string kpp, string address, string bank, string bik, string settlementAccount, string correspondentAccount, string comment, string code, bool inHolding, bool isHidden)
     {
         this.id = id;
         this.name = name;
-        this.aavfValue = aavfValue;
-        this.aavtValue = aavtValue;
-        this.aavhValue = aavhValue;
-        this.aavsValue = aavsValue;
+        this.groupId = groupId;
+        this.groupName = groupName;
         this.fullName = fullName;
         this.inn = inn;
         this.kpp = kpp;
@@ -62,7 +49,9 @@ public sealed class AccountChoice : StatefulRecordBase
         this.bik = bik;
         this.settlementAccount = settlementAccount;
         this.correspondentAccount = correspondentAccount;
-        this.aavgValue = aavgValue;
+        this.comment = comment;
+        this.code = code;
+        this.inHolding = inHolding;
         this.isHidden = isHidden;
     }
 
@@ -83,43 +72,19 @@ public sealed class AccountChoice : StatefulRecordBase
     }
 
     /// <summary>
-    /// Returns the aavf value.
+    /// Returns the code the link/copy selection matches contractors by.
     /// </summary>
-    public int? aavf()
+    public string GetCode()
     {
-        return this.aavfValue;
+        return this.code;
     }
 
     /// <summary>
-    /// Returns the aavt value.
-    /// </summary>
-    public string aavt()
-    {
-        return this.aavtValue;
-    }
-
-    /// <summary>
-    /// Sets the code the link/copy selection matches contractors by (the value aavt returns).
+    /// Sets the code the link/copy selection matches contractors by.
     /// </summary>
     public void SetCode(string code)
     {
-        this.aavtValue = code;
-    }
-
-    /// <summary>
-    /// Returns the aavh value.
-    /// </summary>
-    public string aavh()
-    {
-        return this.aavhValue;
-    }
-
-    /// <summary>
-    /// Returns the aavs value.
-    /// </summary>
-    public string aavs()
-    {
-        return this.aavsValue;
+        this.code = code;
     }
 
     /// <summary>
@@ -187,14 +152,6 @@ public sealed class AccountChoice : StatefulRecordBase
     }
 
     /// <summary>
-    /// Returns the aavg value.
-    /// </summary>
-    public bool aavg()
-    {
-        return this.aavgValue;
-    }
-
-    /// <summary>
     /// Returns the is hidden.
     /// </summary>
     public bool GetIsHidden()
@@ -203,83 +160,11 @@ public sealed class AccountChoice : StatefulRecordBase
     }
 
     /// <summary>
-    /// Returns the aavk value.
-    /// </summary>
-    public int aavk()
-    {
-        return this.aavkValue;
-    }
-
-    /// <summary>
-    /// Returns the aavl value.
-    /// </summary>
-    public int aavl()
-    {
-        return this.aavlValue;
-    }
-
-    /// <summary>
-    /// Returns the aavm value.
-    /// </summary>
-    public int aavm()
-    {
-        return this.aavmValue;
-    }
-
-    /// <summary>
-    /// Returns the aavn value.
-    /// </summary>
-    public int aavn()
-    {
-        return this.aavnValue;
-    }
-
-    /// <summary>
-    /// Returns the aavo value.
-    /// </summary>
-    public int aavo()
-    {
-        return this.aavoValue;
-    }
-
-    /// <summary>
-    /// Returns the aavp value.
-    /// </summary>
-    public int aavp()
-    {
-        return this.aavpValue;
-    }
-
-    /// <summary>
-    /// Returns the aavq value.
-    /// </summary>
-    public int aavq()
-    {
-        return this.aavqValue;
-    }
-
-    /// <summary>
-    /// Returns the aavr value.
-    /// </summary>
-    public int aavr()
-    {
-        return this.aavrValue;
-    }
-
-    /// <summary>
     /// Returns the identifier.
     /// </summary>
     public override int GetIdentifier()
     {
         return this.id;
-    }
-
-    /// <summary>
-    /// Returns the number.
-    /// </summary>
-    public int GetNumber()
-    {
-        return this.number;
     }
 
     /// <summary>
@@ -300,12 +185,12 @@ public sealed class AccountChoice : StatefulRecordBase
 
     public override int? GetMaxRows()
     {
-        return this.aavfValue;
+        return this.groupId;
     }
 
     public override void SetMaxRows(int? value)
     {
-        this.aavfValue = value;
+        this.groupId = value;
     }
 
     public override TreeItem GetSource()
@@ -325,10 +210,8 @@ public sealed class AccountChoice : StatefulRecordBase
     {
         writer.Write(this.id);
         BinaryFieldIO.WriteString(writer, this.name);
-        BinaryFieldIO.WriteNullableInt(writer, this.aavfValue);
-        BinaryFieldIO.WriteString(writer, this.aavtValue);
-        BinaryFieldIO.WriteString(writer, this.aavhValue);
-        BinaryFieldIO.WriteString(writer, this.aavsValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.groupId);
+        BinaryFieldIO.WriteString(writer, this.groupName);
         BinaryFieldIO.WriteString(writer, this.fullName);
         BinaryFieldIO.WriteString(writer, this.inn);
         BinaryFieldIO.WriteString(writer, this.kpp);
@@ -337,20 +220,10 @@ public sealed class AccountChoice : StatefulRecordBase
         BinaryFieldIO.WriteString(writer, this.bik);
         BinaryFieldIO.WriteString(writer, this.settlementAccount);
         BinaryFieldIO.WriteString(writer, this.correspondentAccount);
-        writer.Write(this.aavgValue);
-        writer.Write(this.isHidden);
-        writer.Write(this.aavkValue);
-        writer.Write(this.aavlValue);
-        writer.Write(this.aavmValue);
-        writer.Write(this.aavnValue);
-        writer.Write(this.aavoValue);
-        writer.Write(this.aavpValue);
-        writer.Write(this.aavqValue);
-        writer.Write(this.aavrValue);
-        BinaryFieldIO.WriteNullableInt(writer, this.identifier);
-        writer.Write(this.number);
-        writer.Write(this.inHolding);
         BinaryFieldIO.WriteString(writer, this.comment);
+        BinaryFieldIO.WriteString(writer, this.code);
+        writer.Write(this.inHolding);
+        writer.Write(this.isHidden);
         // this.aauo cannot be written: no writer for NavigationNode
     }
 
@@ -362,10 +235,8 @@ public sealed class AccountChoice : StatefulRecordBase
         AccountChoice result = new AccountChoice();
         result.id = reader.ReadInt32();
         result.name = BinaryFieldIO.ReadString(reader);
-        result.aavfValue = BinaryFieldIO.ReadNullableInt(reader);
-        result.aavtValue = BinaryFieldIO.ReadString(reader);
-        result.aavhValue = BinaryFieldIO.ReadString(reader);
-        result.aavsValue = BinaryFieldIO.ReadString(reader);
+        result.groupId = BinaryFieldIO.ReadNullableInt(reader);
+        result.groupName = BinaryFieldIO.ReadString(reader);
         result.fullName = BinaryFieldIO.ReadString(reader);
         result.inn = BinaryFieldIO.ReadString(reader);
         result.kpp = BinaryFieldIO.ReadString(reader);
@@ -374,20 +245,10 @@ public sealed class AccountChoice : StatefulRecordBase
         result.bik = BinaryFieldIO.ReadString(reader);
         result.settlementAccount = BinaryFieldIO.ReadString(reader);
         result.correspondentAccount = BinaryFieldIO.ReadString(reader);
-        result.aavgValue = reader.ReadBoolean();
-        result.isHidden = reader.ReadBoolean();
-        result.aavkValue = reader.ReadInt32();
-        result.aavlValue = reader.ReadInt32();
-        result.aavmValue = reader.ReadInt32();
-        result.aavnValue = reader.ReadInt32();
-        result.aavoValue = reader.ReadInt32();
-        result.aavpValue = reader.ReadInt32();
-        result.aavqValue = reader.ReadInt32();
-        result.aavrValue = reader.ReadInt32();
-        result.identifier = BinaryFieldIO.ReadNullableInt(reader);
-        result.number = reader.ReadInt32();
-        result.inHolding = reader.ReadBoolean();
         result.comment = BinaryFieldIO.ReadString(reader);
+        result.code = BinaryFieldIO.ReadString(reader);
+        result.inHolding = reader.ReadBoolean();
+        result.isHidden = reader.ReadBoolean();
         // result.aauo cannot be read: no reader for NavigationNode
         return result;
     }

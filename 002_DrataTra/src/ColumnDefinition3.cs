@@ -6,16 +6,6 @@ using System.IO;
 /// </summary>
 internal sealed class ColumnDefinition3 : OptionRecord
 {
-    internal string nxmValue;
-    internal string nxoValue;
-    internal string nxpValue;
-    internal string nxqValue;
-    internal string nxrValue;
-    internal string nxsValue;
-    internal string nxtValue;
-    internal string nxuValue;
-    internal string nxvValue;
-    internal int nxnValue;
     internal string Text1;
     internal string Text2;
     internal string Text3;
@@ -35,83 +25,83 @@ internal sealed class ColumnDefinition3 : OptionRecord
     }
 
     /// <summary>
-    /// Returns the nxm value.
+    /// Returns the full name.
     /// </summary>
-    public string nxm()
+    public string GetFullName()
     {
-        return this.nxmValue;
+        return this.Text1;
     }
 
     /// <summary>
-    /// Returns the nxo value.
+    /// Returns the INN.
     /// </summary>
-    public string nxo()
+    public string GetInn()
     {
-        return this.nxoValue;
+        return this.Text2;
     }
 
     /// <summary>
-    /// Returns the nxp value.
+    /// Returns the KPP.
     /// </summary>
-    public string nxp()
+    public string GetKpp()
     {
-        return this.nxpValue;
+        return this.Text3;
     }
 
     /// <summary>
-    /// Returns the nxq value.
+    /// Returns the address.
     /// </summary>
-    public string nxq()
+    public string GetAddress()
     {
-        return this.nxqValue;
+        return this.Text4;
     }
 
     /// <summary>
-    /// Returns the nxr value.
+    /// Returns the bank.
     /// </summary>
-    public string nxr()
+    public string GetBank()
     {
-        return this.nxrValue;
+        return this.Text5;
     }
 
     /// <summary>
-    /// Returns the nxs value.
+    /// Returns the BIK.
     /// </summary>
-    public string nxs()
+    public string GetBik()
     {
-        return this.nxsValue;
+        return this.Text6;
     }
 
     /// <summary>
-    /// Returns the nxt value.
+    /// Returns the settlement account.
     /// </summary>
-    public string nxt()
+    public string GetSettlementAccount()
     {
-        return this.nxtValue;
+        return this.Text7;
     }
 
     /// <summary>
-    /// Returns the nxu value.
+    /// Returns the correspondent account.
     /// </summary>
-    public string nxu()
+    public string GetCorrespondentAccount()
     {
-        return this.nxuValue;
+        return this.Text8;
     }
 
     /// <summary>
-    /// Returns the nxv value.
+    /// Returns the comment.
     /// </summary>
-    public string nxv()
+    public string GetComment()
     {
-        return this.nxvValue;
+        return this.Text9;
     }
 
     /// <summary>
-    /// Returns the nxn value.
+    /// Returns the in-holding flag.
     /// </summary>
-    public int nxn()
+    public bool GetInHolding()
     {
-        return this.nxnValue;
+        return this.Flag;
     }
 
     /// <summary>
@@ -119,16 +109,6 @@ internal sealed class ColumnDefinition3 : OptionRecord
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        BinaryFieldIO.WriteString(writer, this.nxmValue);
-        BinaryFieldIO.WriteString(writer, this.nxoValue);
-        BinaryFieldIO.WriteString(writer, this.nxpValue);
-        BinaryFieldIO.WriteString(writer, this.nxqValue);
-        BinaryFieldIO.WriteString(writer, this.nxrValue);
-        BinaryFieldIO.WriteString(writer, this.nxsValue);
-        BinaryFieldIO.WriteString(writer, this.nxtValue);
-        BinaryFieldIO.WriteString(writer, this.nxuValue);
-        BinaryFieldIO.WriteString(writer, this.nxvValue);
-        writer.Write(this.nxnValue);
         BinaryFieldIO.WriteString(writer, this.Text1);
         BinaryFieldIO.WriteString(writer, this.Text2);
         BinaryFieldIO.WriteString(writer, this.Text3);
@@ -147,16 +127,6 @@ internal sealed class ColumnDefinition3 : OptionRecord
     public static ColumnDefinition3 ReadFrom(BinaryReader reader)
     {
         ColumnDefinition3 result = new ColumnDefinition3();
-        result.nxmValue = BinaryFieldIO.ReadString(reader);
-        result.nxoValue = BinaryFieldIO.ReadString(reader);
-        result.nxpValue = BinaryFieldIO.ReadString(reader);
-        result.nxqValue = BinaryFieldIO.ReadString(reader);
-        result.nxrValue = BinaryFieldIO.ReadString(reader);
-        result.nxsValue = BinaryFieldIO.ReadString(reader);
-        result.nxtValue = BinaryFieldIO.ReadString(reader);
-        result.nxuValue = BinaryFieldIO.ReadString(reader);
-        result.nxvValue = BinaryFieldIO.ReadString(reader);
-        result.nxnValue = reader.ReadInt32();
         result.Text1 = BinaryFieldIO.ReadString(reader);
         result.Text2 = BinaryFieldIO.ReadString(reader);
         result.Text3 = BinaryFieldIO.ReadString(reader);

@@ -154,7 +154,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         switch (this.catalogKind)
         {
             case CatalogKind.BudgetTemplates: return ((PageRecord)item).GetTitle();
-            case CatalogKind.Contractors: return ((AccountChoice)item).aavh();
+            case CatalogKind.Contractors: return ((AccountChoice)item).GetName();
             case CatalogKind.Fma: return ((TableDefinition3)item).GetName();
             case CatalogKind.PaymentRegisterTemplate: return ((Listing)item).GetTitle();
             case CatalogKind.Projects: return ((ReportRow)item).GetTitle();
@@ -235,7 +235,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         switch (this.catalogKind)
         {
             case CatalogKind.BudgetTemplates: return ((PageRecord)item).GetNote();
-            case CatalogKind.Contractors: return ((AccountChoice)item).aavt();
+            case CatalogKind.Contractors: return ((AccountChoice)item).GetCode();
             case CatalogKind.Fma: return ((TableDefinition3)item).GetExpression();
             case CatalogKind.PaymentRegisterTemplate: return ((Listing)item).GetComment();
             case CatalogKind.Projects: return ((ReportRow)item).GetNotes();
@@ -721,8 +721,8 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 }
                 else
                 {
-                    record.SetRank(selectedItem.aavf());
-                    row.GetCells()[this.productivityRankColumn.Index].Value = selectedItem.aavh();
+                    record.SetRank(selectedItem.GetId());
+                    row.GetCells()[this.productivityRankColumn.Index].Value = selectedItem.GetName();
                 }
             }
             if (this.catalogKind == CatalogKind.Fma)
@@ -2142,16 +2142,16 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     AccountChoice account = item as AccountChoice;
                     if (account != null)
                     {
-                        row.GetCells()[this.laborNameColumn.Index].Value = account.aavk();
-                        row.GetCells()[this.laborNumberColumn.Index].Value = account.aavl();
-                        row.GetCells()[this.laborIdColumn.Index].Value = account.aavm();
-                        row.GetCells()[this.laborDescriptionColumn.Index].Value = account.aavn();
-                        row.GetCells()[this.laborDetailsColumn.Index].Value = account.aavo();
-                        row.GetCells()[this.laborReferenceColumn.Index].Value = account.aavp();
-                        row.GetCells()[this.laborCodeColumn.Index].Value = account.aavq();
-                        row.GetCells()[this.laborShortNameColumn.Index].Value = account.aavr();
-                        row.GetCells()[this.laborNotesColumn.Index].Value = DateComboHelper.ToSingleLine(account.aavs());
-                        row.GetCells()[this.laborFlagTextColumn.Index].Value = AppContext.BoolToText(account.aavg());
+                        row.GetCells()[this.laborNameColumn.Index].Value = account.GetFullName();
+                        row.GetCells()[this.laborNumberColumn.Index].Value = account.GetInn();
+                        row.GetCells()[this.laborIdColumn.Index].Value = account.GetKpp();
+                        row.GetCells()[this.laborDescriptionColumn.Index].Value = account.GetAddress();
+                        row.GetCells()[this.laborDetailsColumn.Index].Value = account.GetBank();
+                        row.GetCells()[this.laborReferenceColumn.Index].Value = account.GetBik();
+                        row.GetCells()[this.laborCodeColumn.Index].Value = account.GetSettlementAccount();
+                        row.GetCells()[this.laborShortNameColumn.Index].Value = account.GetCorrespondentAccount();
+                        row.GetCells()[this.laborNotesColumn.Index].Value = DateComboHelper.ToSingleLine(account.GetComment());
+                        row.GetCells()[this.laborFlagTextColumn.Index].Value = AppContext.BoolToText(account.GetInHolding());
                         return;
                     }
                     ColumnDefinition3 column = item as ColumnDefinition3;
@@ -2167,94 +2167,94 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         {
                             if (AppContext.GetLicense().IsValid())
                             {
-                                row.GetCells()[this.laborNameColumn.Index].Value = Utilities.Truncate(column.nxm(), 512);
+                                row.GetCells()[this.laborNameColumn.Index].Value = Utilities.Truncate(column.GetFullName(), 512);
                             }
                             else
                             {
-                                row.GetCells()[this.laborNameColumn.Index].Value = parentItem.aavk();
+                                row.GetCells()[this.laborNameColumn.Index].Value = parentItem.GetFullName();
                             }
                             if (AppContext.GetLicense().IsValid())
                             {
-                                row.GetCells()[this.laborNumberColumn.Index].Value = Utilities.TrimOrNull(column.nxo());
+                                row.GetCells()[this.laborNumberColumn.Index].Value = Utilities.TrimOrNull(column.GetInn());
                             }
                             else
                             {
-                                row.GetCells()[this.laborNumberColumn.Index].Value = parentItem.aavl();
+                                row.GetCells()[this.laborNumberColumn.Index].Value = parentItem.GetInn();
                             }
                             if (AppContext.GetLicense().IsValid())
                             {
-                                row.GetCells()[this.laborIdColumn.Index].Value = Utilities.TrimOrNull(column.nxp());
+                                row.GetCells()[this.laborIdColumn.Index].Value = Utilities.TrimOrNull(column.GetKpp());
                             }
                             else
                             {
-                                row.GetCells()[this.laborIdColumn.Index].Value = parentItem.aavm();
+                                row.GetCells()[this.laborIdColumn.Index].Value = parentItem.GetKpp();
                             }
                             if (AppContext.GetLicense().IsValid())
                             {
-                                row.GetCells()[this.laborDescriptionColumn.Index].Value = Utilities.Truncate(column.nxq(), 1024);
+                                row.GetCells()[this.laborDescriptionColumn.Index].Value = Utilities.Truncate(column.GetAddress(), 1024);
                             }
                             else
                             {
-                                row.GetCells()[this.laborDescriptionColumn.Index].Value = parentItem.aavn();
+                                row.GetCells()[this.laborDescriptionColumn.Index].Value = parentItem.GetAddress();
                             }
                             if (AppContext.GetLicense().IsValid())
                             {
-                                row.GetCells()[this.laborDetailsColumn.Index].Value = Utilities.Truncate(column.nxr(), 1024);
+                                row.GetCells()[this.laborDetailsColumn.Index].Value = Utilities.Truncate(column.GetBank(), 1024);
                             }
                             else
                             {
-                                row.GetCells()[this.laborDetailsColumn.Index].Value = parentItem.aavo();
+                                row.GetCells()[this.laborDetailsColumn.Index].Value = parentItem.GetBank();
                             }
                             if (AppContext.GetLicense().IsValid())
                             {
-                                row.GetCells()[this.laborReferenceColumn.Index].Value = Utilities.TrimOrNull(column.nxs());
+                                row.GetCells()[this.laborReferenceColumn.Index].Value = Utilities.TrimOrNull(column.GetBik());
                             }
                             else
                             {
-                                row.GetCells()[this.laborReferenceColumn.Index].Value = parentItem.aavp();
+                                row.GetCells()[this.laborReferenceColumn.Index].Value = parentItem.GetBik();
                             }
                             if (AppContext.GetLicense().IsValid())
                             {
-                                row.GetCells()[this.laborCodeColumn.Index].Value = Utilities.TrimOrNull(column.nxt());
+                                row.GetCells()[this.laborCodeColumn.Index].Value = Utilities.TrimOrNull(column.GetSettlementAccount());
                             }
                             else
                             {
-                                row.GetCells()[this.laborCodeColumn.Index].Value = parentItem.aavq();
+                                row.GetCells()[this.laborCodeColumn.Index].Value = parentItem.GetSettlementAccount();
                             }
                             if (AppContext.GetLicense().IsValid())
                             {
-                                row.GetCells()[this.laborShortNameColumn.Index].Value = Utilities.TrimOrNull(column.nxu());
+                                row.GetCells()[this.laborShortNameColumn.Index].Value = Utilities.TrimOrNull(column.GetCorrespondentAccount());
                             }
                             else
                             {
-                                row.GetCells()[this.laborShortNameColumn.Index].Value = parentItem.aavr();
+                                row.GetCells()[this.laborShortNameColumn.Index].Value = parentItem.GetCorrespondentAccount();
                             }
                             if (AppContext.GetLicense().IsValid())
                             {
-                                row.GetCells()[this.laborNotesColumn.Index].Value = column.nxv();
+                                row.GetCells()[this.laborNotesColumn.Index].Value = column.GetComment();
                             }
                             else
                             {
-                                row.GetCells()[this.laborNotesColumn.Index].Value = Utilities.Truncate(parentItem.aavs(), 1024);
+                                row.GetCells()[this.laborNotesColumn.Index].Value = Utilities.Truncate(parentItem.GetComment(), 1024);
                             }
                             if (AppContext.GetLicense().IsValid())
                             {
-                                row.GetCells()[this.laborFlagColumn.Index].Value = column.nxn();
+                                row.GetCells()[this.laborFlagColumn.Index].Value = column.GetInHolding();
                                 return;
                             }
-                            row.GetCells()[this.laborFlagColumn.Index].Value = parentItem.aavg();
+                            row.GetCells()[this.laborFlagColumn.Index].Value = parentItem.GetInHolding();
                             return;
                         }
-                        row.GetCells()[this.laborNameColumn.Index].Value = Utilities.Truncate(column.nxm(), 512);
-                        row.GetCells()[this.laborNumberColumn.Index].Value = Utilities.TrimOrNull(column.nxo());
-                        row.GetCells()[this.laborIdColumn.Index].Value = Utilities.TrimOrNull(column.nxp());
-                        row.GetCells()[this.laborDescriptionColumn.Index].Value = Utilities.Truncate(column.nxq(), 1024);
-                        row.GetCells()[this.laborDetailsColumn.Index].Value = Utilities.Truncate(column.nxr(), 1024);
-                        row.GetCells()[this.laborReferenceColumn.Index].Value = Utilities.TrimOrNull(column.nxs());
-                        row.GetCells()[this.laborCodeColumn.Index].Value = Utilities.TrimOrNull(column.nxt());
-                        row.GetCells()[this.laborShortNameColumn.Index].Value = Utilities.TrimOrNull(column.nxu());
-                        row.GetCells()[this.laborNotesColumn.Index].Value = Utilities.Truncate(column.nxv(), 1024);
-                        row.GetCells()[this.laborFlagColumn.Index].Value = column.nxn();
+                        row.GetCells()[this.laborNameColumn.Index].Value = Utilities.Truncate(column.GetFullName(), 512);
+                        row.GetCells()[this.laborNumberColumn.Index].Value = Utilities.TrimOrNull(column.GetInn());
+                        row.GetCells()[this.laborIdColumn.Index].Value = Utilities.TrimOrNull(column.GetKpp());
+                        row.GetCells()[this.laborDescriptionColumn.Index].Value = Utilities.Truncate(column.GetAddress(), 1024);
+                        row.GetCells()[this.laborDetailsColumn.Index].Value = Utilities.Truncate(column.GetBank(), 1024);
+                        row.GetCells()[this.laborReferenceColumn.Index].Value = Utilities.TrimOrNull(column.GetBik());
+                        row.GetCells()[this.laborCodeColumn.Index].Value = Utilities.TrimOrNull(column.GetSettlementAccount());
+                        row.GetCells()[this.laborShortNameColumn.Index].Value = Utilities.TrimOrNull(column.GetCorrespondentAccount());
+                        row.GetCells()[this.laborNotesColumn.Index].Value = Utilities.Truncate(column.GetComment(), 1024);
+                        row.GetCells()[this.laborFlagColumn.Index].Value = column.GetInHolding();
                         return;
                     }
                     break;

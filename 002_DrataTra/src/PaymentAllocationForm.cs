@@ -222,9 +222,9 @@ public sealed class PaymentAllocationForm : Form
         {
             foreach (AccountChoice refPaymentsItm in payments)
             {
-                if (!string.IsNullOrEmpty(refPaymentsItm.aavt()))
+                if (!string.IsNullOrEmpty(refPaymentsItm.GetCode()))
                 {
-                    cachePayment[refPaymentsItm.aavt()] = refPaymentsItm;
+                    cachePayment[refPaymentsItm.GetCode()] = refPaymentsItm;
                 }
             }
         }
@@ -596,8 +596,8 @@ public sealed class PaymentAllocationForm : Form
             AccountChoice refPayment = getItemFromPaymentCache(product.GetCategory());
             if (refPayment != null)
             {
-                tRow.Cells[paymentColumn.Index].Value = refPayment.aavh();
-                product.SetMaxQuantity(refPayment.aavf());
+                tRow.Cells[paymentColumn.Index].Value = refPayment.GetName();
+                product.SetMaxQuantity(refPayment.GetId());
             }
             else
             {
@@ -971,8 +971,8 @@ public sealed class PaymentAllocationForm : Form
             AccountChoice refPayment = line.Contract;
             if (refPayment != null)
             {
-                tRow.Cells[paymentColumn.Index].Value = refPayment.aavh();
-                product.SetMaxQuantity(refPayment.aavf());
+                tRow.Cells[paymentColumn.Index].Value = refPayment.GetName();
+                product.SetMaxQuantity(refPayment.GetId());
             }
             else
             {
@@ -1418,7 +1418,7 @@ public sealed class PaymentAllocationForm : Form
                 foreach (int id in accountIds.Keys)
                 {
                     StatefulRecordBase item = null;
-                    if (accountIndex.TryGetValue(id, out item) && string.IsNullOrEmpty(((AccountChoice)item).aavt()))
+                    if (accountIndex.TryGetValue(id, out item) && string.IsNullOrEmpty(((AccountChoice)item).GetCode()))
                     {
                         missingAccounts[item.GetIdentifier()] = null;
                     }
@@ -1764,9 +1764,9 @@ public sealed class PaymentAllocationForm : Form
                     }
                     else
                     {
-                        tRow.Cells[paymentColumn.Index].Value = payment.aavh();
-                        product.SetMaxQuantity(payment.aavf());
-                        setItemToPaymentCache(payment.aavt(), payment);
+                        tRow.Cells[paymentColumn.Index].Value = payment.GetName();
+                        product.SetMaxQuantity(payment.GetId());
+                        setItemToPaymentCache(payment.GetCode(), payment);
                     }
                 }
             }

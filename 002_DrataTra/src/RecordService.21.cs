@@ -420,7 +420,7 @@ internal sealed partial class RecordService
 
 	static private AccountChoice CloneAysRecordAlt(AccountChoice choice)
 	{
-		return new AccountChoice(choice.GetNumber(), LocalizedStrings.LocalizedString086(), null, null, null, null, null, null, null, null, null, null, null, null, false, true);
+		return new AccountChoice(choice.GetId(), LocalizedStrings.LocalizedString086(), null, null, null, null, null, null, null, null, null, null, null, null, false, true);
 	}
 
 	static private ReportRow CloneAmfRecordAlt(ReportRow row)

@@ -136,41 +136,23 @@ internal sealed class RecordTable : ItemBase
               writer.Write(node.Items[itemIndex].name);
             }
             // For the nullable Int32, 1 means a value follows.
-            if (node.Items[itemIndex].aavfValue.HasValue)
+            if (node.Items[itemIndex].groupId.HasValue)
             {
               writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aavfValue.Value);
+              writer.Write(node.Items[itemIndex].groupId.Value);
             }
             else
             {
               writer.Write((byte) 0);
             }
-            if (node.Items[itemIndex].aavtValue == null)
-            {
-              writer.Write((byte) 0);
-            }
-            else
-            {
-              writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aavtValue);
-            }
-            if (node.Items[itemIndex].aavhValue == null)
+            if (node.Items[itemIndex].groupName == null)
             {
               writer.Write((byte) 0);
             }
             else
             {
               writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aavhValue);
-            }
-            if (node.Items[itemIndex].aavsValue == null)
-            {
-              writer.Write((byte) 0);
-            }
-            else
-            {
-              writer.Write((byte) 1);
-              writer.Write(node.Items[itemIndex].aavsValue);
+              writer.Write(node.Items[itemIndex].groupName);
             }
             if (node.Items[itemIndex].fullName == null)
             {
@@ -244,8 +226,26 @@ internal sealed class RecordTable : ItemBase
               writer.Write((byte) 1);
               writer.Write(node.Items[itemIndex].correspondentAccount);
             }
+            if (node.Items[itemIndex].comment == null)
+            {
+              writer.Write((byte) 0);
+            }
+            else
+            {
+              writer.Write((byte) 1);
+              writer.Write(node.Items[itemIndex].comment);
+            }
+            if (node.Items[itemIndex].code == null)
+            {
+              writer.Write((byte) 0);
+            }
+            else
+            {
+              writer.Write((byte) 1);
+              writer.Write(node.Items[itemIndex].code);
+            }
             // These two bools are always written, with no presence byte.
-            writer.Write(node.Items[itemIndex].aavgValue);
+            writer.Write(node.Items[itemIndex].inHolding);
             writer.Write(node.Items[itemIndex].isHidden);
           }
         }
@@ -386,35 +386,19 @@ internal sealed class RecordTable : ItemBase
             // Any nonzero byte means an Int32 follows.
             if (reader.ReadByte() != (byte) 0)
             {
-              node.Items[itemIndex].aavfValue = new Nullable<int>(reader.ReadInt32());
+              node.Items[itemIndex].groupId = new Nullable<int>(reader.ReadInt32());
             }
             else
             {
-              node.Items[itemIndex].aavfValue = default(Nullable<int>);
+              node.Items[itemIndex].groupId = default(Nullable<int>);
             }
             if (reader.ReadByte() == (byte) 0)
             {
-              node.Items[itemIndex].aavtValue = null;
+              node.Items[itemIndex].groupName = null;
             }
             else
             {
-              node.Items[itemIndex].aavtValue = reader.ReadString();
-            }
-            if (reader.ReadByte() == (byte) 0)
-            {
-              node.Items[itemIndex].aavhValue = null;
-            }
-            else
-            {
-              node.Items[itemIndex].aavhValue = reader.ReadString();
-            }
-            if (reader.ReadByte() == (byte) 0)
-            {
-              node.Items[itemIndex].aavsValue = null;
-            }
-            else
-            {
-              node.Items[itemIndex].aavsValue = reader.ReadString();
+              node.Items[itemIndex].groupName = reader.ReadString();
             }
             if (reader.ReadByte() == (byte) 0)
             {
@@ -480,8 +464,24 @@ internal sealed class RecordTable : ItemBase
             {
               node.Items[itemIndex].correspondentAccount = reader.ReadString();
             }
+            if (reader.ReadByte() == (byte) 0)
+            {
+              node.Items[itemIndex].comment = null;
+            }
+            else
+            {
+              node.Items[itemIndex].comment = reader.ReadString();
+            }
+            if (reader.ReadByte() == (byte) 0)
+            {
+              node.Items[itemIndex].code = null;
+            }
+            else
+            {
+              node.Items[itemIndex].code = reader.ReadString();
+            }
             // These are two unflagged bools, matching the writer.
-            node.Items[itemIndex].aavgValue = reader.ReadBoolean();
+            node.Items[itemIndex].inHolding = reader.ReadBoolean();
             node.Items[itemIndex].isHidden = reader.ReadBoolean();
           }
         }

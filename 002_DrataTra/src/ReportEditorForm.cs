@@ -261,7 +261,7 @@ public sealed partial class ReportEditorForm : Form
         contractorOptions.ReportTitle = string.Format(UiText.fyn(), reportDefinition.GetTitle());
         contractorOptions.SelectionChanged = () => MarkModified();
         contractorOptions.FolderTextSelector = folder => ((NavigationNode)folder).GetTitle();
-        contractorOptions.ItemTextSelector = item => ((AccountChoice)item).aavh();
+        contractorOptions.ItemTextSelector = item => ((AccountChoice)item).GetName();
         contractorOptions.Folders = reportPackage.GetSeries();
         contractorOptions.Items = reportPackage.GetOrderings();
         contractorOptions.Title = UiText.fyq();

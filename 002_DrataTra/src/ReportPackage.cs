@@ -1063,10 +1063,8 @@ public sealed class ReportPackage : ItemBase
                 writer.Write(navigationNodes.GetOrAssignId(choice.aauo));
                 writer.Write(choice.id);
                 WriteString(writer, choice.name);
-                WriteNullableInt(writer, choice.aavfValue);
-                WriteString(writer, choice.aavtValue);
-                WriteString(writer, choice.aavhValue);
-                WriteString(writer, choice.aavsValue);
+                WriteNullableInt(writer, choice.groupId);
+                WriteString(writer, choice.groupName);
                 WriteString(writer, choice.fullName);
                 WriteString(writer, choice.inn);
                 WriteString(writer, choice.kpp);
@@ -1075,7 +1073,9 @@ public sealed class ReportPackage : ItemBase
                 WriteString(writer, choice.bik);
                 WriteString(writer, choice.settlementAccount);
                 WriteString(writer, choice.correspondentAccount);
-                writer.Write(choice.aavgValue);
+                WriteString(writer, choice.comment);
+                WriteString(writer, choice.code);
+                writer.Write(choice.inHolding);
                 writer.Write(choice.isHidden);
             }
         }
@@ -1105,10 +1105,8 @@ public sealed class ReportPackage : ItemBase
                 choice.aauo = navigationNodes.GetOrCreate(reader.ReadInt32());
                 choice.id = reader.ReadInt32();
                 choice.name = ReadString(reader);
-                choice.aavfValue = ReadNullableInt(reader);
-                choice.aavtValue = ReadString(reader);
-                choice.aavhValue = ReadString(reader);
-                choice.aavsValue = ReadString(reader);
+                choice.groupId = ReadNullableInt(reader);
+                choice.groupName = ReadString(reader);
                 choice.fullName = ReadString(reader);
                 choice.inn = ReadString(reader);
                 choice.kpp = ReadString(reader);
@@ -1117,7 +1115,9 @@ public sealed class ReportPackage : ItemBase
                 choice.bik = ReadString(reader);
                 choice.settlementAccount = ReadString(reader);
                 choice.correspondentAccount = ReadString(reader);
-                choice.aavgValue = reader.ReadBoolean();
+                choice.comment = ReadString(reader);
+                choice.code = ReadString(reader);
+                choice.inHolding = reader.ReadBoolean();
                 choice.isHidden = reader.ReadBoolean();
                 choices[i] = choice;
             }

@@ -78,33 +78,19 @@ internal sealed class ViewSchema : NamedProvider
 						w.Write((byte)1);
 						w.Write(ViewColumns[i].name);
 					}
-					if (ViewColumns[i].aavfValue == null)
+					if (ViewColumns[i].groupId == null)
 						w.Write((byte)0);
 					else
 					{
 						w.Write((byte)1);
-						w.Write(ViewColumns[i].aavfValue.Value);
+						w.Write(ViewColumns[i].groupId.Value);
 					}
-					if (ViewColumns[i].aavtValue == null)
+					if (ViewColumns[i].groupName == null)
 						w.Write((byte)0);
 					else
 					{
 						w.Write((byte)1);
-						w.Write(ViewColumns[i].aavtValue);
-					}
-					if (ViewColumns[i].aavhValue == null)
-						w.Write((byte)0);
-					else
-					{
-						w.Write((byte)1);
-						w.Write(ViewColumns[i].aavhValue);
-					}
-					if (ViewColumns[i].aavsValue == null)
-						w.Write((byte)0);
-					else
-					{
-						w.Write((byte)1);
-						w.Write(ViewColumns[i].aavsValue);
+						w.Write(ViewColumns[i].groupName);
 					}
 					if (ViewColumns[i].fullName == null)
 						w.Write((byte)0);
@@ -162,7 +148,21 @@ internal sealed class ViewSchema : NamedProvider
 						w.Write((byte)1);
 						w.Write(ViewColumns[i].correspondentAccount);
 					}
-					w.Write(ViewColumns[i].aavgValue);
+					if (ViewColumns[i].comment == null)
+						w.Write((byte)0);
+					else
+					{
+						w.Write((byte)1);
+						w.Write(ViewColumns[i].comment);
+					}
+					if (ViewColumns[i].code == null)
+						w.Write((byte)0);
+					else
+					{
+						w.Write((byte)1);
+						w.Write(ViewColumns[i].code);
+					}
+					w.Write(ViewColumns[i].inHolding);
 					w.Write(ViewColumns[i].isHidden);
 				}
 			}
@@ -217,33 +217,19 @@ internal sealed class ViewSchema : NamedProvider
 							w.Write((byte)1);
 							w.Write(secRecRateChange.Items[l].name);
 						}
-						if (secRecRateChange.Items[l].aavfValue == null)
+						if (secRecRateChange.Items[l].groupId == null)
 							w.Write((byte)0);
 						else
 						{
 							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].aavfValue.Value);
+							w.Write(secRecRateChange.Items[l].groupId.Value);
 						}
-						if (secRecRateChange.Items[l].aavtValue == null)
+						if (secRecRateChange.Items[l].groupName == null)
 							w.Write((byte)0);
 						else
 						{
 							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].aavtValue);
-						}
-						if (secRecRateChange.Items[l].aavhValue == null)
-							w.Write((byte)0);
-						else
-						{
-							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].aavhValue);
-						}
-						if (secRecRateChange.Items[l].aavsValue == null)
-							w.Write((byte)0);
-						else
-						{
-							w.Write((byte)1);
-							w.Write(secRecRateChange.Items[l].aavsValue);
+							w.Write(secRecRateChange.Items[l].groupName);
 						}
 						if (secRecRateChange.Items[l].fullName == null)
 							w.Write((byte)0);
@@ -301,7 +287,21 @@ internal sealed class ViewSchema : NamedProvider
 							w.Write((byte)1);
 							w.Write(secRecRateChange.Items[l].correspondentAccount);
 						}
-						w.Write(secRecRateChange.Items[l].aavgValue);
+						if (secRecRateChange.Items[l].comment == null)
+							w.Write((byte)0);
+						else
+						{
+							w.Write((byte)1);
+							w.Write(secRecRateChange.Items[l].comment);
+						}
+						if (secRecRateChange.Items[l].code == null)
+							w.Write((byte)0);
+						else
+						{
+							w.Write((byte)1);
+							w.Write(secRecRateChange.Items[l].code);
+						}
+						w.Write(secRecRateChange.Items[l].inHolding);
 						w.Write(secRecRateChange.Items[l].isHidden);
 					}
 				}
@@ -368,21 +368,13 @@ internal sealed class ViewSchema : NamedProvider
 					else
 						ViewColumns[j].name = r.ReadString();
 					if (r.ReadByte() == 0)
-						ViewColumns[j].aavfValue = null;
+						ViewColumns[j].groupId = null;
 					else
-						ViewColumns[j].aavfValue = r.ReadInt32();
+						ViewColumns[j].groupId = r.ReadInt32();
 					if (r.ReadByte() == 0)
-						ViewColumns[j].aavtValue = null;
+						ViewColumns[j].groupName = null;
 					else
-						ViewColumns[j].aavtValue = r.ReadString();
-					if (r.ReadByte() == 0)
-						ViewColumns[j].aavhValue = null;
-					else
-						ViewColumns[j].aavhValue = r.ReadString();
-					if (r.ReadByte() == 0)
-						ViewColumns[j].aavsValue = null;
-					else
-						ViewColumns[j].aavsValue = r.ReadString();
+						ViewColumns[j].groupName = r.ReadString();
 					if (r.ReadByte() == 0)
 						ViewColumns[j].fullName = null;
 					else
@@ -415,7 +407,15 @@ internal sealed class ViewSchema : NamedProvider
 						ViewColumns[j].correspondentAccount = null;
 					else
 						ViewColumns[j].correspondentAccount = r.ReadString();
-					ViewColumns[j].aavgValue = r.ReadBoolean();
+					if (r.ReadByte() == 0)
+						ViewColumns[j].comment = null;
+					else
+						ViewColumns[j].comment = r.ReadString();
+					if (r.ReadByte() == 0)
+						ViewColumns[j].code = null;
+					else
+						ViewColumns[j].code = r.ReadString();
+					ViewColumns[j].inHolding = r.ReadBoolean();
 					ViewColumns[j].isHidden = r.ReadBoolean();
 				}
 			}
@@ -467,21 +467,13 @@ internal sealed class ViewSchema : NamedProvider
 						else
 							secRecRateChange.Items[num3].name = r.ReadString();
 						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].aavfValue = null;
+							secRecRateChange.Items[num3].groupId = null;
 						else
-							secRecRateChange.Items[num3].aavfValue = r.ReadInt32();
+							secRecRateChange.Items[num3].groupId = r.ReadInt32();
 						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].aavtValue = null;
+							secRecRateChange.Items[num3].groupName = null;
 						else
-							secRecRateChange.Items[num3].aavtValue = r.ReadString();
-						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].aavhValue = null;
-						else
-							secRecRateChange.Items[num3].aavhValue = r.ReadString();
-						if (r.ReadByte() == 0)
-							secRecRateChange.Items[num3].aavsValue = null;
-						else
-							secRecRateChange.Items[num3].aavsValue = r.ReadString();
+							secRecRateChange.Items[num3].groupName = r.ReadString();
 						if (r.ReadByte() == 0)
 							secRecRateChange.Items[num3].fullName = null;
 						else
@@ -514,7 +506,15 @@ internal sealed class ViewSchema : NamedProvider
 							secRecRateChange.Items[num3].correspondentAccount = null;
 						else
 							secRecRateChange.Items[num3].correspondentAccount = r.ReadString();
-						secRecRateChange.Items[num3].aavgValue = r.ReadBoolean();
+						if (r.ReadByte() == 0)
+							secRecRateChange.Items[num3].comment = null;
+						else
+							secRecRateChange.Items[num3].comment = r.ReadString();
+						if (r.ReadByte() == 0)
+							secRecRateChange.Items[num3].code = null;
+						else
+							secRecRateChange.Items[num3].code = r.ReadString();
+						secRecRateChange.Items[num3].inHolding = r.ReadBoolean();
 						secRecRateChange.Items[num3].isHidden = r.ReadBoolean();
 					}
 				}

@@ -188,8 +188,8 @@ namespace DrataTra {
 					contractorPicker.SetText(string.Empty);
 					return;
 				}
-				contractorPicker.SetSelectedId(choice.aavf());
-				contractorPicker.SetText(choice.aavh());
+				contractorPicker.SetSelectedId(choice.GetId());
+				contractorPicker.SetText(choice.GetName());
 			}
 		}
 
