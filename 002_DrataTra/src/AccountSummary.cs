@@ -2,24 +2,16 @@ using System;
 using System.IO;
 
 /// <summary>
-/// Record carried inside the messages.
+/// Record carried inside the messages: the cash-flow totals of one account on the dashboard,
+/// today's and the month's income and expense up to the report day.
 /// </summary>
 internal sealed class AccountSummary
 {
-    internal int qhhValue;
-    internal decimal qhiValue;
-    internal decimal qhkValue;
-    internal decimal qhmValue;
-    internal decimal qhoValue;
-    internal decimal todayUsed;
-    internal decimal todayIncome;
-    internal decimal monthUsed;
-    internal decimal monthIncome;
     internal int Number;
-    internal decimal OpeningAmount;
-    internal decimal DebitAmount;
-    internal decimal CreditAmount;
-    internal decimal ClosingAmount;
+    internal decimal TodayIncome;
+    internal decimal TodayUsed;
+    internal decimal MonthIncome;
+    internal decimal MonthUsed;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -31,49 +23,49 @@ internal sealed class AccountSummary
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public AccountSummary(int qhhValue)
+    public AccountSummary(int number)
     {
-        this.qhhValue = qhhValue;
+        this.Number = number;
     }
 
     /// <summary>
-    /// Returns the qhh value.
+    /// Returns the account number.
     /// </summary>
-    public int qhh()
+    public int GetNumber()
     {
-        return this.qhhValue;
+        return this.Number;
     }
 
     /// <summary>
-    /// Returns the qhi value.
+    /// Returns today's income.
     /// </summary>
-    public decimal qhi()
+    public decimal GetTodayIncome()
     {
-        return this.qhiValue;
+        return this.TodayIncome;
     }
 
     /// <summary>
-    /// Returns the qhk value.
+    /// Returns today's expense.
     /// </summary>
-    public decimal qhk()
+    public decimal GetTodayUsed()
     {
-        return this.qhkValue;
+        return this.TodayUsed;
     }
 
     /// <summary>
-    /// Returns the qhm value.
+    /// Returns the month's income.
     /// </summary>
-    public decimal qhm()
+    public decimal GetMonthIncome()
     {
-        return this.qhmValue;
+        return this.MonthIncome;
     }
 
     /// <summary>
-    /// Returns the qho value.
+    /// Returns the month's expense.
     /// </summary>
-    public decimal qho()
+    public decimal GetMonthUsed()
     {
-        return this.qhoValue;
+        return this.MonthUsed;
     }
 
     /// <summary>
@@ -81,7 +73,7 @@ internal sealed class AccountSummary
     /// </summary>
     public void SetTodayUsed(decimal value)
     {
-        this.todayUsed = value;
+        this.TodayUsed = value;
     }
 
     /// <summary>
@@ -89,7 +81,7 @@ internal sealed class AccountSummary
     /// </summary>
     public void SetTodayIncome(decimal value)
     {
-        this.todayIncome = value;
+        this.TodayIncome = value;
     }
 
     /// <summary>
@@ -97,7 +89,7 @@ internal sealed class AccountSummary
     /// </summary>
     public void SetMonthUsed(decimal value)
     {
-        this.monthUsed = value;
+        this.MonthUsed = value;
     }
 
     /// <summary>
@@ -105,7 +97,7 @@ internal sealed class AccountSummary
     /// </summary>
     public void SetMonthIncome(decimal value)
     {
-        this.monthIncome = value;
+        this.MonthIncome = value;
     }
 
     /// <summary>
@@ -113,20 +105,11 @@ internal sealed class AccountSummary
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.qhhValue);
-        writer.Write(this.qhiValue);
-        writer.Write(this.qhkValue);
-        writer.Write(this.qhmValue);
-        writer.Write(this.qhoValue);
-        writer.Write(this.todayUsed);
-        writer.Write(this.todayIncome);
-        writer.Write(this.monthUsed);
-        writer.Write(this.monthIncome);
         writer.Write(this.Number);
-        writer.Write(this.OpeningAmount);
-        writer.Write(this.DebitAmount);
-        writer.Write(this.CreditAmount);
-        writer.Write(this.ClosingAmount);
+        writer.Write(this.TodayIncome);
+        writer.Write(this.TodayUsed);
+        writer.Write(this.MonthIncome);
+        writer.Write(this.MonthUsed);
     }
 
     /// <summary>
@@ -135,20 +118,11 @@ internal sealed class AccountSummary
     public static AccountSummary ReadFrom(BinaryReader reader)
     {
         AccountSummary result = new AccountSummary();
-        result.qhhValue = reader.ReadInt32();
-        result.qhiValue = reader.ReadDecimal();
-        result.qhkValue = reader.ReadDecimal();
-        result.qhmValue = reader.ReadDecimal();
-        result.qhoValue = reader.ReadDecimal();
-        result.todayUsed = reader.ReadDecimal();
-        result.todayIncome = reader.ReadDecimal();
-        result.monthUsed = reader.ReadDecimal();
-        result.monthIncome = reader.ReadDecimal();
         result.Number = reader.ReadInt32();
-        result.OpeningAmount = reader.ReadDecimal();
-        result.DebitAmount = reader.ReadDecimal();
-        result.CreditAmount = reader.ReadDecimal();
-        result.ClosingAmount = reader.ReadDecimal();
+        result.TodayIncome = reader.ReadDecimal();
+        result.TodayUsed = reader.ReadDecimal();
+        result.MonthIncome = reader.ReadDecimal();
+        result.MonthUsed = reader.ReadDecimal();
         return result;
     }
 }

@@ -309,11 +309,11 @@ public sealed partial class MonthlyReportForm : Form
                 decimal itemFourth = 0m;
                 // An item without a matching summary shows zeros. If the summaries repeat a
                 // number, only the first match is used.
-                AccountSummary summary = Array.Find(record.GetTiers(), candidate => candidate.qhh() == item.GetNumber());
-                if (summary != null) { itemFirst = summary.qhi();
-                    itemSecond = summary.qhk();
-                    itemThird = summary.qhm();
-                    itemFourth = summary.qho(); }
+                AccountSummary summary = Array.Find(record.GetTiers(), candidate => candidate.GetNumber() == item.GetNumber());
+                if (summary != null) { itemFirst = summary.GetTodayIncome();
+                    itemSecond = summary.GetTodayUsed();
+                    itemThird = summary.GetMonthIncome();
+                    itemFourth = summary.GetMonthUsed(); }
                 // A hidden item is still shown, and counted, when any of its amounts is non-zero.
                 // A hidden item with all zeros is left out of both the grid and the totals.
                 if (!item.GetIsHidden() || itemFirst != 0 || itemSecond != 0 || itemThird != 0 || itemFourth != 0)
@@ -457,11 +457,11 @@ public sealed partial class MonthlyReportForm : Form
                 decimal itemSecond = 0m;
                 decimal itemThird = 0m;
                 decimal itemFourth = 0m;
-                AccountSummary summary = Array.Find(summaries, candidate => candidate.qhh() == item.GetNumber());
-                if (summary != null) { itemFirst = summary.qhi();
-                    itemSecond = summary.qhk();
-                    itemThird = summary.qhm();
-                    itemFourth = summary.qho(); }
+                AccountSummary summary = Array.Find(summaries, candidate => candidate.GetNumber() == item.GetNumber());
+                if (summary != null) { itemFirst = summary.GetTodayIncome();
+                    itemSecond = summary.GetTodayUsed();
+                    itemThird = summary.GetMonthIncome();
+                    itemFourth = summary.GetMonthUsed(); }
                 if (!parentHidden && !item.GetIsHidden() || itemFirst != 0 || itemSecond != 0 || itemThird != 0 || itemFourth != 0)
                 { hasContent = true;
                     TreeGridRow itemRow = parentRow.GetChildRows().AddValuesRow(new object[] { item.GetLabel(), itemFirst, itemSecond, itemThird, itemFourth });

@@ -402,10 +402,10 @@ internal sealed class ReportRecord : ItemBase
 				{
 					writer.Write((byte)1);
 					writer.Write(this.Tiers[tierIndex].Number);
-					writer.Write(this.Tiers[tierIndex].OpeningAmount);
-					writer.Write(this.Tiers[tierIndex].DebitAmount);
-					writer.Write(this.Tiers[tierIndex].CreditAmount);
-					writer.Write(this.Tiers[tierIndex].ClosingAmount);
+					writer.Write(this.Tiers[tierIndex].TodayIncome);
+					writer.Write(this.Tiers[tierIndex].TodayUsed);
+					writer.Write(this.Tiers[tierIndex].MonthIncome);
+					writer.Write(this.Tiers[tierIndex].MonthUsed);
 				}
 			}
 		}
@@ -932,10 +932,10 @@ internal sealed class ReportRecord : ItemBase
 				{
 					this.Tiers[tierIndex] = new AccountSummary();
 					this.Tiers[tierIndex].Number = reader.ReadInt32();
-					this.Tiers[tierIndex].OpeningAmount = reader.ReadDecimal();
-					this.Tiers[tierIndex].DebitAmount = reader.ReadDecimal();
-					this.Tiers[tierIndex].CreditAmount = reader.ReadDecimal();
-					this.Tiers[tierIndex].ClosingAmount = reader.ReadDecimal();
+					this.Tiers[tierIndex].TodayIncome = reader.ReadDecimal();
+					this.Tiers[tierIndex].TodayUsed = reader.ReadDecimal();
+					this.Tiers[tierIndex].MonthIncome = reader.ReadDecimal();
+					this.Tiers[tierIndex].MonthUsed = reader.ReadDecimal();
 				}
 			}
 		}
