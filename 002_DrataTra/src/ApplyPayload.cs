@@ -2,12 +2,10 @@ using System;
 using System.IO;
 
 /// <summary>
-/// Record carried inside the messages.
+/// Record carried inside the messages: the id of the row an insert has just created.
 /// </summary>
 internal sealed class ApplyPayload
 {
-    internal int position;
-    internal int tbfValue;
     internal int Value;
 
     /// <summary>
@@ -22,7 +20,7 @@ internal sealed class ApplyPayload
     /// </summary>
     public ApplyPayload(int position)
     {
-        this.position = position;
+        this.Value = position;
     }
 
     /// <summary>
@@ -30,15 +28,7 @@ internal sealed class ApplyPayload
     /// </summary>
     public int GetPosition()
     {
-        return this.position;
-    }
-
-    /// <summary>
-    /// Returns the tbf value.
-    /// </summary>
-    public int tbf()
-    {
-        return this.tbfValue;
+        return this.Value;
     }
 
     /// <summary>
@@ -46,8 +36,6 @@ internal sealed class ApplyPayload
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.position);
-        writer.Write(this.tbfValue);
         writer.Write(this.Value);
     }
 
@@ -57,8 +45,6 @@ internal sealed class ApplyPayload
     public static ApplyPayload ReadFrom(BinaryReader reader)
     {
         ApplyPayload result = new ApplyPayload();
-        result.position = reader.ReadInt32();
-        result.tbfValue = reader.ReadInt32();
         result.Value = reader.ReadInt32();
         return result;
     }

@@ -413,7 +413,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 				AppContext.ShowError	(	insertResult.GetDescription	(	)	);
 				return	false;
 			}
-			createdId	=	insertResult.GetReference	(	).tbf	(	)	;
+			createdId	=	insertResult.GetReference	(	).GetPosition	(	)	;
 			// DataModified is cleared only after a successful save.
 			DataModified	=	false;
 			return	true;
