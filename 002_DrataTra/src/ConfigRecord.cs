@@ -11,20 +11,10 @@ internal sealed class ConfigRecord
     internal int aayhValue;
     internal string title;
     internal int? aayjValue;
-    internal string aayiValue;
+    internal string groupName;
     internal int? aaylValue;
-    internal string aaykValue;
-    internal string aaymValue;
-    internal string aaynValue;
-    internal bool ConGroup;
-    internal string Description;
-    internal int CreateDate;
-    internal string CreateUser;
-    internal int? ChangeDate;
-    internal string ChangeUser;
-    internal int? DateEffective;
-    internal string DateExpires;
-    internal string Comments;
+    internal string contractorName;
+    internal string notes;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -36,17 +26,17 @@ internal sealed class ConfigRecord
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ConfigRecord(bool value0, string value1, int aayhValue, string title, int? aayjValue, string aayiValue, int? aaylValue, string aaykValue, string aaymValue)
+    public ConfigRecord(bool value0, string value1, int aayhValue, string title, int? aayjValue, string groupName, int? aaylValue, string contractorName, string notes)
     {
         this.value0 = value0;
         this.value1 = value1;
         this.aayhValue = aayhValue;
         this.title = title;
         this.aayjValue = aayjValue;
-        this.aayiValue = aayiValue;
+        this.groupName = groupName;
         this.aaylValue = aaylValue;
-        this.aaykValue = aaykValue;
-        this.aaymValue = aaymValue;
+        this.contractorName = contractorName;
+        this.notes = notes;
     }
 
     /// <summary>
@@ -74,14 +64,6 @@ internal sealed class ConfigRecord
     }
 
     /// <summary>
-    /// Returns the aayi value.
-    /// </summary>
-    public string aayi()
-    {
-        return this.aayiValue;
-    }
-
-    /// <summary>
     /// Returns the aayl value.
     /// </summary>
     public int? aayl()
@@ -90,27 +72,27 @@ internal sealed class ConfigRecord
     }
 
     /// <summary>
-    /// Returns the aayk value.
+    /// Returns the group name.
     /// </summary>
-    public string aayk()
+    public string GetGroupName()
     {
-        return this.aaykValue;
+        return this.groupName;
     }
 
     /// <summary>
-    /// Returns the aaym value.
+    /// Returns the contractor name.
     /// </summary>
-    public string aaym()
+    public string GetContractorName()
     {
-        return this.aaymValue;
+        return this.contractorName;
     }
 
     /// <summary>
-    /// Returns the aayn value.
+    /// Returns the notes.
     /// </summary>
-    public string aayn()
+    public string GetNotes()
     {
-        return this.aaynValue;
+        return this.notes;
     }
 
     /// <summary>
@@ -123,20 +105,10 @@ internal sealed class ConfigRecord
         writer.Write(this.aayhValue);
         BinaryFieldIO.WriteString(writer, this.title);
         BinaryFieldIO.WriteNullableInt(writer, this.aayjValue);
-        BinaryFieldIO.WriteString(writer, this.aayiValue);
+        BinaryFieldIO.WriteString(writer, this.groupName);
         BinaryFieldIO.WriteNullableInt(writer, this.aaylValue);
-        BinaryFieldIO.WriteString(writer, this.aaykValue);
-        BinaryFieldIO.WriteString(writer, this.aaymValue);
-        BinaryFieldIO.WriteString(writer, this.aaynValue);
-        writer.Write(this.ConGroup);
-        BinaryFieldIO.WriteString(writer, this.Description);
-        writer.Write(this.CreateDate);
-        BinaryFieldIO.WriteString(writer, this.CreateUser);
-        BinaryFieldIO.WriteNullableInt(writer, this.ChangeDate);
-        BinaryFieldIO.WriteString(writer, this.ChangeUser);
-        BinaryFieldIO.WriteNullableInt(writer, this.DateEffective);
-        BinaryFieldIO.WriteString(writer, this.DateExpires);
-        BinaryFieldIO.WriteString(writer, this.Comments);
+        BinaryFieldIO.WriteString(writer, this.contractorName);
+        BinaryFieldIO.WriteString(writer, this.notes);
     }
 
     /// <summary>
@@ -150,20 +122,10 @@ internal sealed class ConfigRecord
         result.aayhValue = reader.ReadInt32();
         result.title = BinaryFieldIO.ReadString(reader);
         result.aayjValue = BinaryFieldIO.ReadNullableInt(reader);
-        result.aayiValue = BinaryFieldIO.ReadString(reader);
+        result.groupName = BinaryFieldIO.ReadString(reader);
         result.aaylValue = BinaryFieldIO.ReadNullableInt(reader);
-        result.aaykValue = BinaryFieldIO.ReadString(reader);
-        result.aaymValue = BinaryFieldIO.ReadString(reader);
-        result.aaynValue = BinaryFieldIO.ReadString(reader);
-        result.ConGroup = reader.ReadBoolean();
-        result.Description = BinaryFieldIO.ReadString(reader);
-        result.CreateDate = reader.ReadInt32();
-        result.CreateUser = BinaryFieldIO.ReadString(reader);
-        result.ChangeDate = BinaryFieldIO.ReadNullableInt(reader);
-        result.ChangeUser = BinaryFieldIO.ReadString(reader);
-        result.DateEffective = BinaryFieldIO.ReadNullableInt(reader);
-        result.DateExpires = BinaryFieldIO.ReadString(reader);
-        result.Comments = BinaryFieldIO.ReadString(reader);
+        result.contractorName = BinaryFieldIO.ReadString(reader);
+        result.notes = BinaryFieldIO.ReadString(reader);
         return result;
     }
 }

@@ -231,48 +231,48 @@ sealed class SingleResult : ItemBase {
         if (Value == null) Writer.Write((byte)0);
         else {
             Writer.Write((byte)1);
-            Writer.Write(Value.ConGroup);
+            Writer.Write(Value.value0);
 
-            if (Value.Description == null) Writer.Write((byte)0);
+            if (Value.value1 == null) Writer.Write((byte)0);
             else {
                 Writer.Write((byte)1);
-                Writer.Write(Value.Description);
+                Writer.Write(Value.value1);
             }//if
 
-            Writer.Write(Value.CreateDate);
+            Writer.Write(Value.aayhValue);
 
-            if (Value.CreateUser == null) Writer.Write((byte)0);
+            if (Value.title == null) Writer.Write((byte)0);
             else {
                 Writer.Write((byte)1);
-                Writer.Write(Value.CreateUser);
+                Writer.Write(Value.title);
             }//if
 
-            if (Value.ChangeDate.HasValue) {
+            if (Value.aayjValue.HasValue) {
                 Writer.Write((byte)1);
-                Writer.Write(Value.ChangeDate.Value);
+                Writer.Write(Value.aayjValue.Value);
             } else Writer.Write((byte)0);
 
-            if (Value.ChangeUser == null) Writer.Write((byte)0);
+            if (Value.groupName == null) Writer.Write((byte)0);
             else {
                 Writer.Write((byte)1);
-                Writer.Write(Value.ChangeUser);
+                Writer.Write(Value.groupName);
             }//if
 
-            if (Value.DateEffective.HasValue) {
+            if (Value.aaylValue.HasValue) {
                 Writer.Write((byte)1);
-                Writer.Write(Value.DateEffective.Value);
+                Writer.Write(Value.aaylValue.Value);
             } else Writer.Write((byte)0);
 
-            if (Value.DateExpires == null) Writer.Write((byte)0);
+            if (Value.contractorName == null) Writer.Write((byte)0);
             else {
                 Writer.Write((byte)1);
-                Writer.Write(Value.DateExpires);
+                Writer.Write(Value.contractorName);
             }//if
 
-            if (Value.Comments == null) Writer.Write((byte)0);
+            if (Value.notes == null) Writer.Write((byte)0);
             else {
                 Writer.Write((byte)1);
-                Writer.Write(Value.Comments);
+                Writer.Write(Value.notes);
             }//if
         }//if
 
@@ -297,32 +297,32 @@ sealed class SingleResult : ItemBase {
         if (Reader.ReadByte() == 0) Value = null;
         else {
             Value = new ConfigRecord();
-            Value.ConGroup = Reader.ReadBoolean();
+            Value.value0 = Reader.ReadBoolean();
 
-            if (Reader.ReadByte() == 0) Value.Description = null;
-            else Value.Description = Reader.ReadString();
+            if (Reader.ReadByte() == 0) Value.value1 = null;
+            else Value.value1 = Reader.ReadString();
 
-            Value.CreateDate = Reader.ReadInt32();
+            Value.aayhValue = Reader.ReadInt32();
 
-            if (Reader.ReadByte() == 0) Value.CreateUser = null;
-            else Value.CreateUser = Reader.ReadString();
-
-
-            if (Reader.ReadByte() == 0) Value.ChangeDate = null;
-            else Value.ChangeDate = Reader.ReadInt32();
-
-            if (Reader.ReadByte() == 0) Value.ChangeUser = null;
-            else Value.ChangeUser = Reader.ReadString();
+            if (Reader.ReadByte() == 0) Value.title = null;
+            else Value.title = Reader.ReadString();
 
 
-            if (Reader.ReadByte() == 0) Value.DateEffective = null;
-            else Value.DateEffective = Reader.ReadInt32();
+            if (Reader.ReadByte() == 0) Value.aayjValue = null;
+            else Value.aayjValue = Reader.ReadInt32();
 
-            if (Reader.ReadByte() == 0) Value.DateExpires = null;
-            else Value.DateExpires = Reader.ReadString();
+            if (Reader.ReadByte() == 0) Value.groupName = null;
+            else Value.groupName = Reader.ReadString();
 
-            if (Reader.ReadByte() == 0) Value.Comments = null;
-            else Value.Comments = Reader.ReadString();
+
+            if (Reader.ReadByte() == 0) Value.aaylValue = null;
+            else Value.aaylValue = Reader.ReadInt32();
+
+            if (Reader.ReadByte() == 0) Value.contractorName = null;
+            else Value.contractorName = Reader.ReadString();
+
+            if (Reader.ReadByte() == 0) Value.notes = null;
+            else Value.notes = Reader.ReadString();
         }//if
 
         Mode2 = (ResultCode)Reader.ReadInt32();

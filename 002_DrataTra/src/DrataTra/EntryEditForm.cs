@@ -33,12 +33,12 @@ namespace DrataTra {
 			InitializeExtras();
 			base.Load += new EventHandler(HandleLoad);
 			if (GetEditMode() == EditMode.Edit) {
-				nameTextBox.Text = this.record.aayi();
+				nameTextBox.Text = this.record.GetTitle();
 				groupPicker.SetSelectedId(this.record.aayj());
-				groupPicker.SetText(this.record.aayk());
+				groupPicker.SetText(this.record.GetGroupName());
 				contractorPicker.SetSelectedId(this.record.aayl());
-				contractorPicker.SetText(this.record.aaym());
-				notesTextBox.Text = this.record.aayn();
+				contractorPicker.SetText(this.record.GetContractorName());
+				notesTextBox.Text = this.record.GetNotes();
 			}
 		}
 
@@ -67,7 +67,7 @@ namespace DrataTra {
 		/// their values or presence differ, so null versus 0 counts as a change.
 		/// </summary>
 		protected override bool HasChanges() {
-			if (nameTextBox.Text != record.aayi()) {
+			if (nameTextBox.Text != record.GetTitle()) {
 				return true;
 			}
 			int? currentGroup = groupPicker.GetSelectedId();
@@ -80,7 +80,7 @@ namespace DrataTra {
 			if (currentContractor.GetValueOrDefault() != savedContractor.GetValueOrDefault() || (currentContractor.HasValue != savedContractor.HasValue)) {
 				return true;
 			}
-			if (notesTextBox.Text != record.aayn()) {
+			if (notesTextBox.Text != record.GetNotes()) {
 				return true;
 			}
 			return false;
