@@ -15,11 +15,30 @@ namespace DrataTra.Tests
     /// RecordRepository builds them, and the contractor list and the entry editor show their values;
     /// the dashboard gets the reply the service builds, carried over the wire as in server mode.
     /// </summary>
-    public class Step15ChoiceTests
+    public class Step15ChoiceTests : IDisposable
     {
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         private const int UserId = 61;
         private static readonly byte[] Token = new byte[] { 6, 1, 5, 3, 9 };
+        private readonly List<Action> restore = new List<Action>();
+
+        /// <summary>
+        /// Puts back what a test answered in the program's place, for the tests that follow.
+        /// </summary>
+        public void Dispose()
+        {
+            this.restore.ForEach(action => action());
+        }
+
+        /// <summary>
+        /// Sets the field to a proxy of the given interface over its value, answering the named methods.
+        /// </summary>
+        private void Answer(FieldInfo field, object owner, Type type, Dictionary<string, Func<object>> answers)
+        {
+            object target = field.GetValue(owner);
+            this.restore.Add(() => field.SetValue(owner, target));
+            field.SetValue(owner, new Answering(type, target, answers).GetTransparentProxy());
+        }
 
         /// <summary>
         /// Answers the named methods of an interface; every other call goes on to the target.
@@ -47,13 +66,12 @@ namespace DrataTra.Tests
         /// <summary>
         /// Local mode with the service's store answering the given methods itself.
         /// </summary>
-        private static void StartWithStore(Dictionary<string, Func<object>> answers)
+        private void StartWithStore(Dictionary<string, Func<object>> answers)
         {
             object facade = TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token));
             object query = typeof(ServiceFacade).GetField("queryFacade", Private).GetValue(facade);
             RecordService service = (RecordService)typeof(QueryFacade).GetField("service", Private).GetValue(query);
-            FieldInfo store = typeof(RecordService).GetField("session", Private);
-            store.SetValue(service, new Answering(typeof(IReportingService), store.GetValue(service), answers).GetTransparentProxy());
+            Answer(typeof(RecordService).GetField("session", Private), service, typeof(IReportingService), answers);
         }
 
         [Fact]
@@ -117,7 +135,7 @@ namespace DrataTra.Tests
         [Fact]
         public void DashboardShowsTheAmountsTheServiceSetsForAnAccount()
         {
-            object facade = TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token));
+            TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token));
             // As BuildMonthlyReport fills the reply for account 5, then written and read as server mode does.
             AccountSummary summary = new AccountSummary(5);
             summary.SetTodayUsed(40m);
@@ -137,8 +155,8 @@ namespace DrataTra.Tests
             wire.Position = 0;
             ReportRecord reply = ReportRecord.Deserialize(new BinaryReader(wire));
             object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            typeof(NetworkFacade).GetField("theDriver", Private).SetValue(network, new Answering(typeof(IQueryGateway), facade,
-                new Dictionary<string, Func<object>> { { "ExchangeCommand66", () => reply } }).GetTransparentProxy());
+            Answer(typeof(NetworkFacade).GetField("theDriver", Private), network, typeof(IQueryGateway),
+                new Dictionary<string, Func<object>> { { "ExchangeCommand66", () => reply } });
 
             using (MainForm main = new MainForm())
             {
