@@ -16,18 +16,6 @@ public sealed class DocumentHeader
     internal string qgnValue;
     internal int? parentId;
     internal int? ownerId;
-    internal int level;
-    internal int number;
-    internal System.DateTime? qglValue;
-    internal int? directionId;
-    internal bool isReady;
-    internal bool isGroup;
-    internal int qgoValue;
-    internal int qgpValue;
-    internal int? groupId;
-    internal int? linkedId;
-    internal int? docNumber;
-    internal int categoryId;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -94,30 +82,6 @@ public sealed class DocumentHeader
     }
 
     /// <summary>
-    /// Returns the level.
-    /// </summary>
-    public int GetLevel()
-    {
-        return this.level;
-    }
-
-    /// <summary>
-    /// Returns the number.
-    /// </summary>
-    public int GetNumber()
-    {
-        return this.number;
-    }
-
-    /// <summary>
-    /// Returns the qgl value.
-    /// </summary>
-    public System.DateTime? qgl()
-    {
-        return this.qglValue;
-    }
-
-    /// <summary>
     /// Returns the direction.
     /// </summary>
     public int GetDirection()
@@ -131,14 +95,6 @@ public sealed class DocumentHeader
     public System.DateTime GetRecordId()
     {
         return this.date;
-    }
-
-    /// <summary>
-    /// Returns the direction id.
-    /// </summary>
-    public int? GetDirectionId()
-    {
-        return this.directionId;
     }
 
     /// <summary>
@@ -190,22 +146,6 @@ public sealed class DocumentHeader
     }
 
     /// <summary>
-    /// Returns the is ready.
-    /// </summary>
-    public bool GetIsReady()
-    {
-        return this.isReady;
-    }
-
-    /// <summary>
-    /// Returns the is group.
-    /// </summary>
-    public bool IsGroup()
-    {
-        return this.isGroup;
-    }
-
-    /// <summary>
     /// Returns the created date.
     /// </summary>
     public System.DateTime GetCreatedDate()
@@ -222,30 +162,6 @@ public sealed class DocumentHeader
     }
 
     /// <summary>
-    /// Returns the qgo value.
-    /// </summary>
-    public int qgo()
-    {
-        return this.qgoValue;
-    }
-
-    /// <summary>
-    /// Returns the qgp value.
-    /// </summary>
-    public int qgp()
-    {
-        return this.qgpValue;
-    }
-
-    /// <summary>
-    /// Returns the group id.
-    /// </summary>
-    public int? GetGroupId()
-    {
-        return this.groupId;
-    }
-
-    /// <summary>
     /// Returns the pay direction.
     /// </summary>
     public int GetPayDirection()
@@ -254,27 +170,11 @@ public sealed class DocumentHeader
     }
 
     /// <summary>
-    /// Returns the linked id.
-    /// </summary>
-    public int? GetLinkedId()
-    {
-        return this.linkedId;
-    }
-
-    /// <summary>
     /// Returns the title.
     /// </summary>
     public string GetTitle()
     {
         return this.qgkValue;
-    }
-
-    /// <summary>
-    /// Returns the doc number.
-    /// </summary>
-    public int? GetDocNumber()
-    {
-        return this.docNumber;
     }
 
     /// <summary>
@@ -294,14 +194,6 @@ public sealed class DocumentHeader
     }
 
     /// <summary>
-    /// Returns the category id.
-    /// </summary>
-    public int GetCategoryId()
-    {
-        return this.categoryId;
-    }
-
-    /// <summary>
     /// Writes the fields; ReadFrom reads them back in this order.
     /// </summary>
     public void WriteTo(BinaryWriter writer)
@@ -316,22 +208,6 @@ public sealed class DocumentHeader
         BinaryFieldIO.WriteString(writer, this.qgnValue);
         BinaryFieldIO.WriteNullableInt(writer, this.parentId);
         BinaryFieldIO.WriteNullableInt(writer, this.ownerId);
-        writer.Write(this.level);
-        writer.Write(this.number);
-        writer.Write(this.qglValue.HasValue);
-        if (this.qglValue.HasValue)
-        {
-            writer.Write(this.qglValue.Value.ToBinary());
-        }
-        BinaryFieldIO.WriteNullableInt(writer, this.directionId);
-        writer.Write(this.isReady);
-        writer.Write(this.isGroup);
-        writer.Write(this.qgoValue);
-        writer.Write(this.qgpValue);
-        BinaryFieldIO.WriteNullableInt(writer, this.groupId);
-        BinaryFieldIO.WriteNullableInt(writer, this.linkedId);
-        BinaryFieldIO.WriteNullableInt(writer, this.docNumber);
-        writer.Write(this.categoryId);
     }
 
     /// <summary>
@@ -350,18 +226,6 @@ public sealed class DocumentHeader
         result.qgnValue = BinaryFieldIO.ReadString(reader);
         result.parentId = BinaryFieldIO.ReadNullableInt(reader);
         result.ownerId = BinaryFieldIO.ReadNullableInt(reader);
-        result.level = reader.ReadInt32();
-        result.number = reader.ReadInt32();
-        result.qglValue = reader.ReadBoolean() ? System.DateTime.FromBinary(reader.ReadInt64()) : (System.DateTime?)null;
-        result.directionId = BinaryFieldIO.ReadNullableInt(reader);
-        result.isReady = reader.ReadBoolean();
-        result.isGroup = reader.ReadBoolean();
-        result.qgoValue = reader.ReadInt32();
-        result.qgpValue = reader.ReadInt32();
-        result.groupId = BinaryFieldIO.ReadNullableInt(reader);
-        result.linkedId = BinaryFieldIO.ReadNullableInt(reader);
-        result.docNumber = BinaryFieldIO.ReadNullableInt(reader);
-        result.categoryId = reader.ReadInt32();
         return result;
     }
 }

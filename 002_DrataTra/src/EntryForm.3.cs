@@ -462,7 +462,7 @@ public sealed partial class EntryForm : Form
 			return false;
 		}
 		if (agreement == null) {
-			if (definition.GetLevel() != context.GetLevel()) {
+			if (definition.GetLevel() != context.GetPayDirection()) {
 				return false;
 			}
 		} else if (definition.GetLevel() != agreement.GetFilter().GetOrdinal()) {
@@ -896,7 +896,7 @@ public sealed partial class EntryForm : Form
 		document = snapshot;
 		EditMode2 mode = EditMode2.None;
 		if (currentParent == null) {
-			if (PayDirectionConverter.ToPayDirection(snapshot.GetHeader().GetLevel()) == 0) {
+			if (PayDirectionConverter.ToPayDirection(snapshot.GetHeader().GetPayDirection()) == 0) {
 				mode = AppContext.GetSession().GetIncomeRights();
 			} else {
 				mode = AppContext.GetSession().GetExpenseRights();

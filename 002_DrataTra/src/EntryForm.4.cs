@@ -515,7 +515,7 @@ public sealed partial class EntryForm : Form
 			isModifyFocus = true;
 		}
 
-		bool isFirstDirection = PayDirectionConverter.ToPayDirection(context.GetCategoryId()) == 0;
+		bool isFirstDirection = PayDirectionConverter.ToPayDirection(context.GetPayDirection()) == 0;
 
 		DateTime selectedDate = datePicker.Value.Date;
 		ItemList monthItems = DocumentQueue.LoadMonth(selectedDate.Year, selectedDate.Month, isFirstDirection, context.GetOwnerId());
@@ -593,7 +593,7 @@ public sealed partial class EntryForm : Form
 
 		if (agreement == null)
 		{
-			if (detail.GetOrdinal() != context.GetCategoryId())
+			if (detail.GetOrdinal() != context.GetPayDirection())
 				return false;
 		}
 		else if (detail.GetOrdinal() != agreement.GetFilter().GetOrdinal())
@@ -651,7 +651,7 @@ public sealed partial class EntryForm : Form
 			if (!definitions.TryGetValue(record.GetVersion(), out definition))
 				continue;
 
-			int categoryId = agreement == null ? context.GetCategoryId() : agreement.GetFilter().GetOrdinal();
+			int categoryId = agreement == null ? context.GetPayDirection() : agreement.GetFilter().GetOrdinal();
 			if (categoryId != definition.GetLevel())
 				continue;
 
@@ -715,7 +715,7 @@ public sealed partial class EntryForm : Form
 		int selectedId = -1;
 		int categoryId = -1;
 		if (agreement == null)
-			categoryId = context.GetCategoryId();
+			categoryId = context.GetPayDirection();
 		else
 			categoryId = agreement.GetFilter().GetOrdinal();
 

@@ -589,7 +589,7 @@ public sealed partial class EntryForm: Form
 					items.TryGetValue(entry.GetVersion(), out product);
 					// The entry is skipped when its item is unknown or on a different level from
 					// the current context.
-					if (product != null && product.GetLevel() == context.GetLevel())
+					if (product != null && product.GetLevel() == context.GetPayDirection())
 					{
 						// With a parent selected, only items whose width matches the parent's id
 						// are copied.
@@ -653,7 +653,7 @@ public sealed partial class EntryForm: Form
 			focus = true;
 		}
 		
-		ExtendedRecord2[] pages = PageSelectionForm.SelectPages(context.GetLevel(), context.GetName(), context.GetNumber(), context.GetDate());
+		ExtendedRecord2[] pages = PageSelectionForm.SelectPages(context.GetPayDirection(), context.GetName(), context.GetId(), context.GetDate());
 		// A null result means the page selection was cancelled.
 		if (pages == null) return;
 		// Refreshed pages are recalculated on load, unlike imported entries.

@@ -609,7 +609,7 @@ public sealed partial class EntryForm : Form
 				existingGroupId = null;
 			}
 			mode = resolveEditMode(existingGroupId, snapshot.GetHeader().GetDirection());
-			applyMode(form, mode, snapshot.GetActive(), snapshot.GetHeader().GetIsReady());
+			applyMode(form, mode, snapshot.GetActive(), snapshot.GetHeader().IsClosed());
 			form.context = snapshot.GetHeader();
 			form.document = snapshot;
 			// The first argument is true for a window that already exists and false for a new one,
@@ -640,7 +640,7 @@ public sealed partial class EntryForm : Form
 			groupId = null;
 		}
 		EditMode2 newMode = resolveEditMode(groupId, snapshot.GetHeader().GetDirection());
-		applyMode(form, newMode, snapshot.GetActive(), snapshot.GetHeader().GetIsReady());
+		applyMode(form, newMode, snapshot.GetActive(), snapshot.GetHeader().IsClosed());
 		form.context = snapshot.GetHeader();
 		form.document = snapshot;
 		form.MdiParent = (Form)AppContext.GetMainForm();

@@ -272,7 +272,7 @@ internal sealed class PaymentEntryDialog : DialogBase
         {
             this.numberTextBox.Text = this.document.GetTitle();
             this.datePicker.Value = this.document.GetDate();
-            this.directionComboBox.SelectedValue = this.document.GetDirectionId();
+            this.directionComboBox.SelectedValue = this.document.GetPayDirection();
             this.notesTextBox.Text = this.document.GetNotes();
         }
 
@@ -409,7 +409,7 @@ internal sealed class PaymentEntryDialog : DialogBase
         if (this.datePicker.Value != this.document.GetDate())
             return true;
 
-        if ((int)this.directionComboBox.SelectedValue != this.document.GetDirectionId())
+        if ((int)this.directionComboBox.SelectedValue != this.document.GetPayDirection())
             return true;
 
         if (this.notesTextBox.Text != this.document.GetNotes())

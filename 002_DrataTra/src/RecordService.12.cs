@@ -205,7 +205,7 @@ internal sealed partial class RecordService
             DocumentHeader header = recordResult.GetDocument();
             bool isDirectionSpecific = false;
             bool isIncome = false;
-            if (header.GetDirectionId().HasValue)
+            if (header.GetParentId().HasValue)
             {
                 isDirectionSpecific = true;
                 EditMode2 rights = EditMode2.None;
@@ -219,7 +219,7 @@ internal sealed partial class RecordService
                     // matching range the rights stay None and the request is refused.
                     foreach (SlotRange range in user.GetAccount().GetSlotRanges())
                     {
-                        if (range.GetIndex() == header.GetDirectionId().Value)
+                        if (range.GetIndex() == header.GetParentId().Value)
                         {
                             rights = range.GetEnd();
                             break;
@@ -394,7 +394,7 @@ internal sealed partial class RecordService
             }
             // Direction-specific periods are unlocked without a broadcast. Only other periods
             // notify the other sessions with the period date.
-            if (recordResult.GetDocument().GetDirectionId().HasValue)
+            if (recordResult.GetDocument().GetParentId().HasValue)
             {
                 return new KeyedTextEntry(ResultCode.Success, null);
             }

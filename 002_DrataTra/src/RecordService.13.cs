@@ -64,7 +64,7 @@ internal sealed partial class RecordService
 
             // Documents that belong to a group are refused here. Only ungrouped documents, checked
             // by pay direction below, can receive copied lines.
-            System.Nullable<int> groupId = documentResult.GetDocument().GetGroupId();
+            System.Nullable<int> groupId = documentResult.GetDocument().GetParentId();
             if (groupId.HasValue)
             {
                 return new ResourceState(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076(), null);
@@ -225,7 +225,7 @@ internal sealed partial class RecordService
             bool isReady = false;
             bool isGrouped = false;
 
-            System.Nullable<int> groupId = documentResult.GetDocument().GetGroupId();
+            System.Nullable<int> groupId = documentResult.GetDocument().GetParentId();
             // For a grouped document, rights come from the account's per-group entries. An
             // operator counts as EditAndReady. If no entry matches, access stays None and the
             // request is refused.
@@ -242,7 +242,7 @@ internal sealed partial class RecordService
                 {
                     foreach (SlotRange range in session.GetAccount().GetSlotRanges())
                     {
-                        if (range.GetIndex() == documentResult.GetDocument().GetGroupId().Value)
+                        if (range.GetIndex() == documentResult.GetDocument().GetParentId().Value)
                         {
                             groupAccess = range.GetEnd();
                             break;
@@ -269,7 +269,7 @@ internal sealed partial class RecordService
                             // as blocked by that user.
                             if (!request.GetIsActive())
                             {
-                                System.Nullable<int> linkedId = documentResult.GetDocument().GetLinkedId();
+                                System.Nullable<int> linkedId = documentResult.GetDocument().GetOwnerId();
                                 if (linkedId.HasValue)
                                 {
                                     return new ScalarEntry(ResultCode.SpecialError, LocalizedStrings.LocalizedString022());
@@ -444,12 +444,12 @@ internal sealed partial class RecordService
 
             ProductsException products = null;
 
-            System.Nullable<int> documentGroupId = documentResult.GetDocument().GetGroupId();
+            System.Nullable<int> documentGroupId = documentResult.GetDocument().GetParentId();
             if (documentGroupId.HasValue)
             {
                 // Grouped documents check lines against the group's products and ungrouped ones
                 // against the full product list.
-                products = GetStore().LoadItemsByLink(new IndexedRecord(request.GetRevision(), request.GetPayload(), 0, 0, documentResult.GetDocument().GetGroupId().Value, false), connection);
+                products = GetStore().LoadItemsByLink(new IndexedRecord(request.GetRevision(), request.GetPayload(), 0, 0, documentResult.GetDocument().GetParentId().Value, false), connection);
             }
             else
             {
@@ -916,7 +916,7 @@ internal sealed partial class RecordService
                     return new GroupNode2(error.GetCode(), error.GetMessage(), null, null);
                 }
 
-                System.Nullable<int> groupId = documentResult.GetDocument().GetGroupId();
+                System.Nullable<int> groupId = documentResult.GetDocument().GetParentId();
 
                 if (groupId.HasValue)
                 {
@@ -930,7 +930,7 @@ internal sealed partial class RecordService
                     {
                         foreach (SlotRange range in session.GetAccount().GetSlotRanges())
                         {
-                            if (range.GetIndex() == documentResult.GetDocument().GetGroupId().Value)
+                            if (range.GetIndex() == documentResult.GetDocument().GetParentId().Value)
                             {
                                 groupAccess = range.GetEnd();
                                 break;
@@ -1068,7 +1068,7 @@ internal sealed partial class RecordService
             }
 
             bool isGrouped = false;
-            System.Nullable<int> groupId = documentResult.GetDocument().GetGroupId();
+            System.Nullable<int> groupId = documentResult.GetDocument().GetParentId();
 
             if (groupId.HasValue)
             {
@@ -1084,7 +1084,7 @@ internal sealed partial class RecordService
                 {
                     foreach (SlotRange range in session.GetAccount().GetSlotRanges())
                     {
-                        if (range.GetIndex() == documentResult.GetDocument().GetGroupId().Value)
+                        if (range.GetIndex() == documentResult.GetDocument().GetParentId().Value)
                         {
                             groupAccess = range.GetEnd();
                             break;

@@ -220,7 +220,7 @@ internal sealed partial class RecordService
 						else
 						{
 							bool isGroup = false;
-							if (found.GetDocument().IsGroup())
+							if (found.GetDocument().IsLocked())
 							{
 								isGroup = true;
 							}
@@ -259,7 +259,7 @@ internal sealed partial class RecordService
 						else
 						{
 							bool isGroup = false;
-							if (found.GetDocument().IsGroup())
+							if (found.GetDocument().IsLocked())
 							{
 								isGroup = true;
 							}
@@ -294,7 +294,7 @@ internal sealed partial class RecordService
 					else
 					{
 						bool isGroup = false;
-						if (found.GetDocument().IsGroup())
+						if (found.GetDocument().IsLocked())
 						{
 							isGroup = true;
 						}

@@ -63,13 +63,13 @@ internal sealed partial class RecordService
             DocumentHeader ApplicationRecord = ApplicationResult.GetDocument();
 
             // An application marked ready cannot take a payment.
-            if (ApplicationRecord.GetIsReady())
+            if (ApplicationRecord.IsClosed())
             {
                 return new ScalarCell(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString010());
             }
 
             // Заявку нельзя изменить, так как ей присвоен номер документа
-            if (ApplicationRecord.GetDocNumber().HasValue)
+            if (ApplicationRecord.GetParentId().HasValue)
             {
                 return new ScalarCell(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
             }
@@ -869,7 +869,7 @@ internal sealed partial class RecordService
             // direction must be Edit or EditAndReady.
             if (ApplicationRecord.GetPayDirection() == PayDirectionConverter.ToInt(FMAPayDirection.Expenditure))
             {
-                if (ApplicationRecord.GetIsReady())
+                if (ApplicationRecord.IsClosed())
                 {
                     return new KeyedTextValue(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString010());
                 }
@@ -882,7 +882,7 @@ internal sealed partial class RecordService
 
             if (ApplicationRecord.GetPayDirection() == PayDirectionConverter.ToInt(FMAPayDirection.Receipts))
             {
-                if (ApplicationRecord.GetIsReady())
+                if (ApplicationRecord.IsClosed())
                 {
                     return new KeyedTextValue(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString010());
                 }
@@ -953,11 +953,11 @@ internal sealed partial class RecordService
 
                 // These notifications go out before EndTransaction. If the commit then fails, the
                 // changes they announce are reverted.
-                BroadcastToSessions(new AuditEntry(SourceId, SourceResult.GetDocument().GetReference(), false, false, SourceResult.GetDocument().GetIsReady(), SourceResult.GetDocument().GetReference()), request.GetRevision());
+                BroadcastToSessions(new AuditEntry(SourceId, SourceResult.GetDocument().GetReference(), false, false, SourceResult.GetDocument().IsClosed(), SourceResult.GetDocument().GetReference()), request.GetRevision());
             }
 
             // The target is notified with the header read before the moves.
-            BroadcastToSessions(new AuditEntry(ApplicationRecord.GetId(), ApplicationRecord.GetReference(), false, false, ApplicationRecord.GetIsReady(), ApplicationRecord.GetReference()), request.GetRevision());
+            BroadcastToSessions(new AuditEntry(ApplicationRecord.GetId(), ApplicationRecord.GetReference(), false, false, ApplicationRecord.IsClosed(), ApplicationRecord.GetReference()), request.GetRevision());
 
             // Завершить транзакцию
             TableException HeadResult = GetStore().CommitTransaction(context);
