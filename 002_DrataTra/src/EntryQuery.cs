@@ -7,7 +7,6 @@ using System.IO;
 internal sealed class EntryQuery : BinaryPayload2
 {
     internal int key;
-    internal int id;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -33,20 +32,11 @@ internal sealed class EntryQuery : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the id.
-    /// </summary>
-    public int GetId()
-    {
-        return this.id;
-    }
-
-    /// <summary>
     /// Writes the fields, then the revision and the payload; ReadFrom reads them back in this order.
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.key);
-        writer.Write(this.id);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -58,7 +48,6 @@ internal sealed class EntryQuery : BinaryPayload2
     {
         EntryQuery result = new EntryQuery();
         result.key = reader.ReadInt32();
-        result.id = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

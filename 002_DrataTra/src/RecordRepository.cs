@@ -697,7 +697,7 @@ internal sealed partial class RecordRepository : IReportingService
             using (DbCommand command = this.database.CreateCommand(tran,
                     COMMAND_TEXT))
             {
-                this.database.AddParameter(command, ResourceStore.ResolveString(-415530920), request.GetId());
+                this.database.AddParameter(command, ResourceStore.ResolveString(-415530920), request.GetKey());
                 try
                 {
                     reader = command.ExecuteReader();
