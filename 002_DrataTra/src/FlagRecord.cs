@@ -6,15 +6,8 @@ using System.IO;
 /// </summary>
 internal sealed class FlagRecord
 {
-    internal int id;
-    internal bool valueValue;
-    internal int flag;
     internal int FieldID;
     internal bool Checked;
-    internal int Value;
-    internal bool IsSet;
-    internal int zqu;
-    internal bool zqv;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -28,8 +21,8 @@ internal sealed class FlagRecord
     /// </summary>
     public FlagRecord(int id, bool valueValue)
     {
-        this.id = id;
-        this.valueValue = valueValue;
+        this.FieldID = id;
+        this.Checked = valueValue;
     }
 
     /// <summary>
@@ -37,7 +30,7 @@ internal sealed class FlagRecord
     /// </summary>
     public int GetId()
     {
-        return this.id;
+        return this.FieldID;
     }
 
     /// <summary>
@@ -45,15 +38,7 @@ internal sealed class FlagRecord
     /// </summary>
     public bool GetValue()
     {
-        return this.valueValue;
-    }
-
-    /// <summary>
-    /// Returns the flag.
-    /// </summary>
-    public int GetFlag()
-    {
-        return this.flag;
+        return this.Checked;
     }
 
     /// <summary>
@@ -61,15 +46,8 @@ internal sealed class FlagRecord
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.id);
-        writer.Write(this.valueValue);
-        writer.Write(this.flag);
         writer.Write(this.FieldID);
         writer.Write(this.Checked);
-        writer.Write(this.Value);
-        writer.Write(this.IsSet);
-        writer.Write(this.zqu);
-        writer.Write(this.zqv);
     }
 
     /// <summary>
@@ -78,15 +56,8 @@ internal sealed class FlagRecord
     public static FlagRecord ReadFrom(BinaryReader reader)
     {
         FlagRecord result = new FlagRecord();
-        result.id = reader.ReadInt32();
-        result.valueValue = reader.ReadBoolean();
-        result.flag = reader.ReadInt32();
         result.FieldID = reader.ReadInt32();
         result.Checked = reader.ReadBoolean();
-        result.Value = reader.ReadInt32();
-        result.IsSet = reader.ReadBoolean();
-        result.zqu = reader.ReadInt32();
-        result.zqv = reader.ReadBoolean();
         return result;
     }
 }

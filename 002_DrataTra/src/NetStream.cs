@@ -470,8 +470,8 @@ internal sealed class PageDocument : BinaryPayload2
                 else
                 {
                     writer.Write((byte)1);
-                    writer.Write(block.Value);
-                    writer.Write(block.IsSet);
+                    writer.Write(block.FieldID);
+                    writer.Write(block.Checked);
                 }
             }
         }
@@ -589,8 +589,8 @@ internal sealed class PageDocument : BinaryPayload2
                 else
                 {
                     FlagRecord block = new FlagRecord();
-                    block.Value = reader.ReadInt32();
-                    block.IsSet = reader.ReadBoolean();
+                    block.FieldID = reader.ReadInt32();
+                    block.Checked = reader.ReadBoolean();
                     blocks.Add(block);
                 }
             }

@@ -459,8 +459,8 @@ internal sealed partial class RecordRepository : IReportingService
                 {
                     database.AddParameter(dbCmd, ResourceStore.ResolveString(-415707749), itemId);
                     database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), flag.GetId());
-                    // The flag value is bound as the Boolean returned by GetFlag.
-                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415703113), flag.GetFlag());
+                    // The flag value is bound as the Boolean returned by GetValue.
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415703113), flag.GetValue());
 
                     try
                     {
@@ -485,7 +485,7 @@ internal sealed partial class RecordRepository : IReportingService
                     // insert statement's text.
                     database.AddParameter(dbCmd, ResourceStore.ResolveString(-415706484), itemId);
                     database.AddParameter(dbCmd, ResourceStore.ResolveString(-415743431), flag.GetId());
-                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415703113), flag.GetFlag());
+                    database.AddParameter(dbCmd, ResourceStore.ResolveString(-415703113), flag.GetValue());
 
                     try
                     {

@@ -197,8 +197,8 @@ internal sealed class VersionedBlob : ItemBase
                     else
                     {
                         writer.Write((byte)1);
-                        writer.Write(this.Options.parts[i].zqu);
-                        writer.Write(this.Options.parts[i].zqv);
+                        writer.Write(this.Options.parts[i].FieldID);
+                        writer.Write(this.Options.parts[i].Checked);
                     }
                 }
             }
@@ -462,8 +462,8 @@ internal sealed class VersionedBlob : ItemBase
                     else
                     {
                         this.Options.parts[i] = new FlagRecord();
-                        this.Options.parts[i].zqu = reader.ReadInt32();
-                        this.Options.parts[i].zqv = reader.ReadBoolean();
+                        this.Options.parts[i].FieldID = reader.ReadInt32();
+                        this.Options.parts[i].Checked = reader.ReadBoolean();
                     }
                 }
             }
