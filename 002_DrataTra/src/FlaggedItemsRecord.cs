@@ -8,9 +8,6 @@ internal sealed class FlaggedItemsRecord : BinaryPayload2
 {
     internal StatusRecord[] items;
     internal bool isEnabled;
-    internal int userId;
-    internal byte[] token;
-    internal int flagCode;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -45,27 +42,11 @@ internal sealed class FlaggedItemsRecord : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the user id.
-    /// </summary>
-    public int GetUserId()
-    {
-        return this.userId;
-    }
-
-    /// <summary>
-    /// Returns the token.
-    /// </summary>
-    public byte[] GetToken()
-    {
-        return this.token;
-    }
-
-    /// <summary>
-    /// Returns the flag code.
+    /// Returns the flag code: the enabled flag as 0 or 1, as FlaggedRecord gives it.
     /// </summary>
     public int GetFlagCode()
     {
-        return this.flagCode;
+        return FlaggedBlobEntry.FlagToInt(this.isEnabled);
     }
 
     /// <summary>
@@ -90,9 +71,6 @@ internal sealed class FlaggedItemsRecord : BinaryPayload2
             }
         }
         writer.Write(this.isEnabled);
-        writer.Write(this.userId);
-        BinaryFieldIO.WriteBytes(writer, this.token);
-        writer.Write(this.flagCode);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -110,9 +88,6 @@ internal sealed class FlaggedItemsRecord : BinaryPayload2
             result.items[i12] = reader.ReadBoolean() ? StatusRecord.ReadFrom(reader) : null;
         }
         result.isEnabled = reader.ReadBoolean();
-        result.userId = reader.ReadInt32();
-        result.token = BinaryFieldIO.ReadBytes(reader);
-        result.flagCode = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;
