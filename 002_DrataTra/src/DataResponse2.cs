@@ -7,7 +7,6 @@ using System.IO;
 internal sealed class DataResponse2 : ItemBase
 {
     internal TreeNode2[] nodes;
-    internal TreeItem[] records;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -30,14 +29,6 @@ internal sealed class DataResponse2 : ItemBase
     public TreeNode2[] GetNodes()
     {
         return this.nodes;
-    }
-
-    /// <summary>
-    /// Returns the records.
-    /// </summary>
-    public TreeItem[] GetRecords()
-    {
-        return this.records;
     }
 
     public override ViewMode2 Cardinality
@@ -67,18 +58,6 @@ internal sealed class DataResponse2 : ItemBase
                 WriteNode(writer, item8);
             }
         }
-        if (this.records == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.records.Length);
-            foreach (TreeItem item8 in this.records)
-            {
-                // item8 cannot be written: no writer for TreeItem
-            }
-        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -94,12 +73,6 @@ internal sealed class DataResponse2 : ItemBase
         for (int i7 = 0; i7 < count7; i7++)
         {
             result.nodes[i7] = ReadNode(reader, null);
-        }
-        int count8 = reader.ReadInt32();
-        result.records = count8 < 0 ? null : new TreeItem[count8];
-        for (int i8 = 0; i8 < count8; i8++)
-        {
-            // result.records[i8] cannot be read: no reader for TreeItem
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

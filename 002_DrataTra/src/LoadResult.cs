@@ -7,7 +7,6 @@ using System.IO;
 internal sealed class LoadResult : ItemBase
 {
     internal FolderNode[] folders;
-    internal TreeItem[] nodes;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -30,14 +29,6 @@ internal sealed class LoadResult : ItemBase
     public FolderNode[] GetFolders()
     {
         return this.folders;
-    }
-
-    /// <summary>
-    /// Returns the nodes.
-    /// </summary>
-    public TreeItem[] GetNodes()
-    {
-        return this.nodes;
     }
 
     public override ViewMode2 Cardinality
@@ -67,18 +58,6 @@ internal sealed class LoadResult : ItemBase
                 WriteFolder(writer, item8);
             }
         }
-        if (this.nodes == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.nodes.Length);
-            foreach (TreeItem item8 in this.nodes)
-            {
-                // item8 cannot be written: no writer for TreeItem
-            }
-        }
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -94,12 +73,6 @@ internal sealed class LoadResult : ItemBase
         for (int i36 = 0; i36 < count36; i36++)
         {
             result.folders[i36] = ReadFolder(reader, null);
-        }
-        int count37 = reader.ReadInt32();
-        result.nodes = count37 < 0 ? null : new TreeItem[count37];
-        for (int i37 = 0; i37 < count37; i37++)
-        {
-            // result.nodes[i37] cannot be read: no reader for TreeItem
         }
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);

@@ -522,7 +522,7 @@ internal sealed partial class RecordService
                     return new ValueReference(dependencies.GetMode(), dependencies.GetDescription(), null);
                 }
                 // Rejects a parent that would make the dependency tree recursive.
-                if (!IsAllowedParent(dependencies.GetNodes(), e.GetLimit(), e.GetNumber()))
+                if (!IsAllowedParent(dependencies.GetFolders(), e.GetLimit(), e.GetNumber()))
                 {
                     return new ValueReference(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), null);
                 }

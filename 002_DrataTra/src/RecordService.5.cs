@@ -436,7 +436,7 @@ internal sealed partial class RecordService {
 
                 // IsAllowedParent rejects a parent that would make the dependency recursive within
                 // the current tree.
-                if (!IsAllowedParent(result.GetRecords(), e.GetVersion(), e.GetId())) {
+                if (!IsAllowedParent(result.GetNodes(), e.GetVersion(), e.GetId())) {
                     return new TemplateResponse(ResultCode.RecursiveDependencyFound, LocalizedStrings.LocalizedString134(), null);
                 }
                 resultAddNewType = GetStore().UpdateProjectGroup(e, actionsLogger);
