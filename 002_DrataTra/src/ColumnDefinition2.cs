@@ -19,7 +19,7 @@ public sealed class ColumnDefinition2
     internal string alias;
     internal string comment;
     internal CodePage order;
-    internal string source;
+    internal string name;
     internal CatalogKind descriptor;
     internal KindValue[] indexes;
 
@@ -33,7 +33,7 @@ public sealed class ColumnDefinition2
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ColumnDefinition2(bool value0, string pattern, int scale, string format, int? precision, string prefix, string caption, int length, string suffix, string label, string alias, string comment, CodePage order, string source, CatalogKind descriptor, KindValue[] indexes)
+    public ColumnDefinition2(bool value0, string name, int length, string caption, int? precision, string comment, string alias, int scale, string prefix, string suffix, string format, string pattern, CodePage order, string label, CatalogKind descriptor, KindValue[] indexes)
     {
         this.value0 = value0;
         this.pattern = pattern;
@@ -48,7 +48,7 @@ public sealed class ColumnDefinition2
         this.alias = alias;
         this.comment = comment;
         this.order = order;
-        this.source = source;
+        this.name = name;
         this.descriptor = descriptor;
         this.indexes = indexes;
     }
@@ -183,7 +183,7 @@ public sealed class ColumnDefinition2
         BinaryFieldIO.WriteString(writer, this.alias);
         BinaryFieldIO.WriteString(writer, this.comment);
         writer.Write((int)this.order);
-        BinaryFieldIO.WriteString(writer, this.source);
+        BinaryFieldIO.WriteString(writer, this.name);
         writer.Write((int)this.descriptor);
         if (this.indexes == null)
         {
@@ -223,7 +223,7 @@ public sealed class ColumnDefinition2
         result.alias = BinaryFieldIO.ReadString(reader);
         result.comment = BinaryFieldIO.ReadString(reader);
         result.order = (CodePage)reader.ReadInt32();
-        result.source = BinaryFieldIO.ReadString(reader);
+        result.name = BinaryFieldIO.ReadString(reader);
         result.descriptor = (CatalogKind)reader.ReadInt32();
         int count3 = reader.ReadInt32();
         result.indexes = count3 < 0 ? null : new KindValue[count3];

@@ -179,14 +179,14 @@ internal sealed class DetailRecord4 : ItemBase
                 bw.Write(Detail.comment);
             }
             bw.Write((int)(Detail.order));
-            if (Detail.source == null)
+            if (Detail.name == null)
             {
                 bw.Write((byte)0);
             }
             else
             {
                 bw.Write((byte)1);
-                bw.Write(Detail.source);
+                bw.Write(Detail.name);
             }
         }
         bw.Write((int)(Mode2));
@@ -327,11 +327,11 @@ internal sealed class DetailRecord4 : ItemBase
             Detail.order = (CodePage)(br.ReadInt32());
             if (br.ReadByte() == 0)
             {
-                Detail.source = null;
+                Detail.name = null;
             }
             else
             {
-                Detail.source = (string)(br.ReadString());
+                Detail.name = (string)(br.ReadString());
             }
         }
         // The base fields are read last, matching the end of WriteTo.
