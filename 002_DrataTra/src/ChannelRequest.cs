@@ -6,7 +6,6 @@ using System.IO;
 /// </summary>
 internal sealed class ChannelRequest : BinaryPayload2
 {
-    internal int id;
     internal int formatId;
 
     /// <summary>
@@ -19,17 +18,9 @@ internal sealed class ChannelRequest : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public ChannelRequest(int revision, byte[] payload, int id) : base(revision, payload)
+    public ChannelRequest(int revision, byte[] payload, int formatId) : base(revision, payload)
     {
-        this.id = id;
-    }
-
-    /// <summary>
-    /// Returns the id.
-    /// </summary>
-    public int GetId()
-    {
-        return this.id;
+        this.formatId = formatId;
     }
 
     /// <summary>
@@ -45,7 +36,6 @@ internal sealed class ChannelRequest : BinaryPayload2
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        writer.Write(this.id);
         writer.Write(this.formatId);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -57,7 +47,6 @@ internal sealed class ChannelRequest : BinaryPayload2
     public static ChannelRequest Deserialize(BinaryReader reader)
     {
         ChannelRequest result = new ChannelRequest();
-        result.id = reader.ReadInt32();
         result.formatId = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

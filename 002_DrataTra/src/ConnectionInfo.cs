@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class ConnectionInfo
 {
-    internal int pageCount;
+    internal int optionsKey;
     internal bool isConnected;
     internal string entriesCatalog;
     internal string entriesKeyField;
@@ -142,7 +142,6 @@ internal sealed class ConnectionInfo
     internal bool reader96;
     internal bool reader97;
     internal bool reader98;
-    internal int optionsKey;
     internal int Number1;
     internal bool Flag1;
     internal string Text1;
@@ -290,9 +289,9 @@ internal sealed class ConnectionInfo
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ConnectionInfo(int pageCount, bool isConnected, string entriesCatalog, string entriesKeyField, bool supportsSchemas, bool supportsTableDescriptors, string entriesNameField, string balanceChangeCatalog, string balanceChangeKeyField, string balanceChangeNameField, string expenseDocumentName, string incomeDocumentName, string reader, string reader2, string reader3, string reader4, string reader5, string reader6, bool supportsItemResults, bool supportsRuleSets, string reader7, string reader8, string reader9, string reader10, string reader11, bool supportsEnabledBlobs, bool supportsDisabledBlobs, string reader12, string reader13, string reader14, string reader15, bool isAvailable, bool allowsEntriesEdit, string reader16, string reader17, string reader18, string reader19, string reader20, string reader21, bool allowsEntriesView, bool allowsMoneyMovementEdit, string reader22, string reader23, string reader24, string reader25, bool allowsMoneyMovementView, bool allowsExpenditureEdit, string reader26, string reader27, string reader28, string reader29, string reader30, string reader31, string reader32, string reader33, string reader34, string reader35, string reader36, string reader37, string reader38, bool allowsExpenditureView, bool allowsBalanceChangeEdit, string reader39, string reader40, string reader41, string reader42, string reader43, string reader44, string reader45, string reader46, string reader47, string reader48, string reader49, string reader50, string reader51, int id, bool allowsBalanceChangeView, string reader52, string reader53, string reader54, bool allowsCashAccrualEdit, bool allowsCashAccrualView, bool allowsCashMovementEdit, bool allowsCashMovementView, bool isEntriesReadOnly, string reader55, string reader56, bool isMoneyMovementReadOnly, bool isExpenditureReadOnly, bool isBalanceChangeReadOnly, bool isCashAccrualReadOnly, bool isCashMovementReadOnly, bool isExpenseDocumentEnabled, bool isIncomeDocumentEnabled, bool reader57, bool reader58, bool reader59, bool reader60, string reader61, string reader62, bool reader63, bool reader64, bool reader65, bool reader66, bool reader67, bool reader68, bool reader69, bool reader70, bool reader71, bool reader72, bool reader73, string reader74, string reader75, string reader76, bool reader77, bool reader78, string reader79, string reader80, bool reader81, bool reader82, string reader83, string reader84, string reader85, string reader86, string reader87, string reader88, string reader89, bool reader90, bool reader91, bool reader92, string reader93, string reader94, bool reader95, bool reader96, bool reader97, bool reader98)
+    public ConnectionInfo(int optionsKey, bool isConnected, string entriesCatalog, string entriesKeyField, bool supportsSchemas, bool supportsTableDescriptors, string entriesNameField, string balanceChangeCatalog, string balanceChangeKeyField, string balanceChangeNameField, string expenseDocumentName, string incomeDocumentName, string reader, string reader2, string reader3, string reader4, string reader5, string reader6, bool supportsItemResults, bool supportsRuleSets, string reader7, string reader8, string reader9, string reader10, string reader11, bool supportsEnabledBlobs, bool supportsDisabledBlobs, string reader12, string reader13, string reader14, string reader15, bool isAvailable, bool allowsEntriesEdit, string reader16, string reader17, string reader18, string reader19, string reader20, string reader21, bool allowsEntriesView, bool allowsMoneyMovementEdit, string reader22, string reader23, string reader24, string reader25, bool allowsMoneyMovementView, bool allowsExpenditureEdit, string reader26, string reader27, string reader28, string reader29, string reader30, string reader31, string reader32, string reader33, string reader34, string reader35, string reader36, string reader37, string reader38, bool allowsExpenditureView, bool allowsBalanceChangeEdit, string reader39, string reader40, string reader41, string reader42, string reader43, string reader44, string reader45, string reader46, string reader47, string reader48, string reader49, string reader50, string reader51, int id, bool allowsBalanceChangeView, string reader52, string reader53, string reader54, bool allowsCashAccrualEdit, bool allowsCashAccrualView, bool allowsCashMovementEdit, bool allowsCashMovementView, bool isEntriesReadOnly, string reader55, string reader56, bool isMoneyMovementReadOnly, bool isExpenditureReadOnly, bool isBalanceChangeReadOnly, bool isCashAccrualReadOnly, bool isCashMovementReadOnly, bool isExpenseDocumentEnabled, bool isIncomeDocumentEnabled, bool reader57, bool reader58, bool reader59, bool reader60, string reader61, string reader62, bool reader63, bool reader64, bool reader65, bool reader66, bool reader67, bool reader68, bool reader69, bool reader70, bool reader71, bool reader72, bool reader73, string reader74, string reader75, string reader76, bool reader77, bool reader78, string reader79, string reader80, bool reader81, bool reader82, string reader83, string reader84, string reader85, string reader86, string reader87, string reader88, string reader89, bool reader90, bool reader91, bool reader92, string reader93, string reader94, bool reader95, bool reader96, bool reader97, bool reader98)
     {
-        this.pageCount = pageCount;
+        this.optionsKey = optionsKey;
         this.isConnected = isConnected;
         this.entriesCatalog = entriesCatalog;
         this.entriesKeyField = entriesKeyField;
@@ -428,14 +427,6 @@ internal sealed class ConnectionInfo
         this.reader96 = reader96;
         this.reader97 = reader97;
         this.reader98 = reader98;
-    }
-
-    /// <summary>
-    /// Returns the page count.
-    /// </summary>
-    public int GetPageCount()
-    {
-        return this.pageCount;
     }
 
     /// <summary>
@@ -763,7 +754,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public int GetMode()
     {
-        return this.pageCount;
+        return this.optionsKey;
     }
 
     /// <summary>
@@ -931,7 +922,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.pageCount);
+        writer.Write(this.optionsKey);
         writer.Write(this.isConnected);
         BinaryFieldIO.WriteString(writer, this.entriesCatalog);
         BinaryFieldIO.WriteString(writer, this.entriesKeyField);
@@ -1067,7 +1058,6 @@ internal sealed class ConnectionInfo
         writer.Write(this.reader96);
         writer.Write(this.reader97);
         writer.Write(this.reader98);
-        writer.Write(this.optionsKey);
         writer.Write(this.Number1);
         writer.Write(this.Flag1);
         BinaryFieldIO.WriteString(writer, this.Text1);
@@ -1212,7 +1202,7 @@ internal sealed class ConnectionInfo
     public static ConnectionInfo ReadFrom(BinaryReader reader)
     {
         ConnectionInfo result = new ConnectionInfo();
-        result.pageCount = reader.ReadInt32();
+        result.optionsKey = reader.ReadInt32();
         result.isConnected = reader.ReadBoolean();
         result.entriesCatalog = BinaryFieldIO.ReadString(reader);
         result.entriesKeyField = BinaryFieldIO.ReadString(reader);
@@ -1348,7 +1338,6 @@ internal sealed class ConnectionInfo
         result.reader96 = reader.ReadBoolean();
         result.reader97 = reader.ReadBoolean();
         result.reader98 = reader.ReadBoolean();
-        result.optionsKey = reader.ReadInt32();
         result.Number1 = reader.ReadInt32();
         result.Flag1 = reader.ReadBoolean();
         result.Text1 = BinaryFieldIO.ReadString(reader);

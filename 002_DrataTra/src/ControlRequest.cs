@@ -7,7 +7,6 @@ using System.IO;
 internal sealed class ControlRequest : BinaryPayload2
 {
     internal int id;
-    internal int typeName;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -33,20 +32,11 @@ internal sealed class ControlRequest : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the type name.
-    /// </summary>
-    public int GetTypeName()
-    {
-        return this.typeName;
-    }
-
-    /// <summary>
     /// Writes the fields, then the revision and the payload; ReadFrom reads them back in this order.
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.id);
-        writer.Write(this.typeName);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -58,7 +48,6 @@ internal sealed class ControlRequest : BinaryPayload2
     {
         ControlRequest result = new ControlRequest();
         result.id = reader.ReadInt32();
-        result.typeName = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

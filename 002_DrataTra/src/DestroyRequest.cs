@@ -6,7 +6,6 @@ using System.IO;
 /// </summary>
 internal sealed class DestroyRequest : BinaryPayload2
 {
-    internal int id;
     internal int thresholdId;
 
     /// <summary>
@@ -19,17 +18,9 @@ internal sealed class DestroyRequest : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public DestroyRequest(int revision, byte[] payload, int id) : base(revision, payload)
+    public DestroyRequest(int revision, byte[] payload, int thresholdId) : base(revision, payload)
     {
-        this.id = id;
-    }
-
-    /// <summary>
-    /// Returns the id.
-    /// </summary>
-    public int GetId()
-    {
-        return this.id;
+        this.thresholdId = thresholdId;
     }
 
     /// <summary>
@@ -45,7 +36,6 @@ internal sealed class DestroyRequest : BinaryPayload2
     /// </summary>
     public void Serialize(BinaryWriter writer)
     {
-        writer.Write(this.id);
         writer.Write(this.thresholdId);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -57,7 +47,6 @@ internal sealed class DestroyRequest : BinaryPayload2
     public static DestroyRequest Deserialize(BinaryReader reader)
     {
         DestroyRequest result = new DestroyRequest();
-        result.id = reader.ReadInt32();
         result.thresholdId = reader.ReadInt32();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

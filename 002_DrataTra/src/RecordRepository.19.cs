@@ -21,7 +21,7 @@ var profile = record.GetProfile();
 // Which helper each field goes through decides whether an empty value becomes a database NULL.
 // Moving a field from the nullable helper to this one means a null in that field no longer becomes
 // DBNull.Value when the update runs.
-AddUpdateParameter(command, ResourceStore.ResolveString(-415722837), profile.GetPageCount());
+AddUpdateParameter(command, ResourceStore.ResolveString(-415722837), profile.GetOptionsKey());
 AddUpdateParameter(command, ResourceStore.ResolveString(-415553261), profile.IsConnected());
 AddNullableUpdateParameter(command, ResourceStore.ResolveString(-415722823), profile.GetEntriesCatalog());
 AddNullableUpdateParameter(command, ResourceStore.ResolveString(-415720119), profile.GetEntriesKeyField());

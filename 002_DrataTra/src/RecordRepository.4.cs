@@ -767,7 +767,7 @@ internal sealed partial class RecordRepository : IReportingService
         string sql = ResourceStore.ResolveString(-415732775);
         using (DbCommand command = database.CreateCommand(scope, sql))
         {
-            database.AddParameter(command, ResourceStore.ResolveString(-415733251), request.GetId());
+            database.AddParameter(command, ResourceStore.ResolveString(-415733251), request.GetThresholdId());
             try
             {
                 command.ExecuteNonQuery();
@@ -872,7 +872,7 @@ internal sealed partial class RecordRepository : IReportingService
         string sql = ResourceStore.ResolveString(-415730267);
         using (DbCommand command = database.CreateCommand(scope, sql))
         {
-            database.AddParameter(command, ResourceStore.ResolveString(-415730560), request.GetId());
+            database.AddParameter(command, ResourceStore.ResolveString(-415730560), request.GetFormatId());
             DbDataReader reader = null;
             try
             {

@@ -444,11 +444,11 @@ internal sealed partial class RecordService
                     error.GetMessage() );
             }
 
-            // The pages are loaded with the page count from the stored connection settings, before
+            // The pages are loaded with the options key from the stored connection settings, before
             // the connection state is checked. A load failure therefore wins over a disconnected
             // bridge.
             ListFailure pages = GetStore().LoadPages(
-                loaded.GetConnectionInfo().GetPageCount(),
+                loaded.GetConnectionInfo().GetOptionsKey(),
                 scope );
 
             if( pages.HasError() )

@@ -318,7 +318,7 @@ internal sealed partial class RecordService {
     }
 
     /// <summary>
-    /// Adds a relation and takes a lock keyed by its type name. RemoveRelation releases the lock
+    /// Adds a relation and takes a lock keyed by its id. RemoveRelation releases the lock
     /// with the same key.
     /// </summary>
     public AltValueRecord AddRelation(ControlRequest e, ConnectionScope actionsLogger)
@@ -326,7 +326,7 @@ internal sealed partial class RecordService {
         bool isHotUser = true;
 
         UserSession context = null;
-        RelationLockKey lockKey = new RelationLockKey(e.GetTypeName());
+        RelationLockKey lockKey = new RelationLockKey(e.GetId());
 
         bool needLogAction = false;
         if (actionsLogger == null) {
@@ -384,7 +384,7 @@ internal sealed partial class RecordService {
             return new KeyedTextEntry(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167());
         }
 
-        RemoveSessionMapping(new RelationLockKey(e.GetTypeName()), context);
+        RemoveSessionMapping(new RelationLockKey(e.GetId()), context);
         return new KeyedTextEntry(ResultCode.Success, null);
     }
 
