@@ -8,11 +8,8 @@ internal sealed class ConfigRequest2 : BinaryPayload2
 {
     internal string name;
     internal int? templateId;
-    internal string comment;
+    internal string description;
     internal int? title;
-    internal int? sortOrder;
-    internal int descriptionValue;
-    internal bool isFlagged;
     internal bool forceRefresh;
 
     /// <summary>
@@ -25,11 +22,11 @@ internal sealed class ConfigRequest2 : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public ConfigRequest2(int revision, byte[] payload, string name, int? templateId, string comment, int? title) : base(revision, payload)
+    public ConfigRequest2(int revision, byte[] payload, string name, int? templateId, string description, int? title) : base(revision, payload)
     {
         this.name = name;
         this.templateId = templateId;
-        this.comment = comment;
+        this.description = description;
         this.title = title;
     }
 
@@ -50,14 +47,6 @@ internal sealed class ConfigRequest2 : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the comment.
-    /// </summary>
-    public string GetComment()
-    {
-        return this.comment;
-    }
-
-    /// <summary>
     /// Returns the title.
     /// </summary>
     public int? GetTitle()
@@ -66,27 +55,19 @@ internal sealed class ConfigRequest2 : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the sort order.
+    /// Returns the description.
     /// </summary>
-    public int? GetSortOrder()
+    public string GetDescription()
     {
-        return this.sortOrder;
+        return this.description;
     }
 
     /// <summary>
-    /// Returns the description value.
-    /// </summary>
-    public int GetDescription()
-    {
-        return this.descriptionValue;
-    }
-
-    /// <summary>
-    /// Returns the is flagged.
+    /// Returns the force refresh flag that SetForceRefresh set.
     /// </summary>
     public bool IsFlagged()
     {
-        return this.isFlagged;
+        return this.forceRefresh;
     }
 
     /// <summary>
@@ -104,11 +85,8 @@ internal sealed class ConfigRequest2 : BinaryPayload2
     {
         BinaryFieldIO.WriteString(writer, this.name);
         BinaryFieldIO.WriteNullableInt(writer, this.templateId);
-        BinaryFieldIO.WriteString(writer, this.comment);
+        BinaryFieldIO.WriteString(writer, this.description);
         BinaryFieldIO.WriteNullableInt(writer, this.title);
-        BinaryFieldIO.WriteNullableInt(writer, this.sortOrder);
-        writer.Write(this.descriptionValue);
-        writer.Write(this.isFlagged);
         writer.Write(this.forceRefresh);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -122,11 +100,8 @@ internal sealed class ConfigRequest2 : BinaryPayload2
         ConfigRequest2 result = new ConfigRequest2();
         result.name = BinaryFieldIO.ReadString(reader);
         result.templateId = BinaryFieldIO.ReadNullableInt(reader);
-        result.comment = BinaryFieldIO.ReadString(reader);
+        result.description = BinaryFieldIO.ReadString(reader);
         result.title = BinaryFieldIO.ReadNullableInt(reader);
-        result.sortOrder = BinaryFieldIO.ReadNullableInt(reader);
-        result.descriptionValue = reader.ReadInt32();
-        result.isFlagged = reader.ReadBoolean();
         result.forceRefresh = reader.ReadBoolean();
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

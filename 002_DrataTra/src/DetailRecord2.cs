@@ -7,8 +7,6 @@ using System.IO;
 internal sealed class DetailRecord2
 {
     internal int id;
-    internal int ownerId;
-    internal int clp;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -34,21 +32,11 @@ internal sealed class DetailRecord2
     }
 
     /// <summary>
-    /// Returns the owner id.
-    /// </summary>
-    public int GetOwnerId()
-    {
-        return this.ownerId;
-    }
-
-    /// <summary>
     /// Writes the fields; ReadFrom reads them back in this order.
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.id);
-        writer.Write(this.ownerId);
-        writer.Write(this.clp);
     }
 
     /// <summary>
@@ -58,8 +46,6 @@ internal sealed class DetailRecord2
     {
         DetailRecord2 result = new DetailRecord2();
         result.id = reader.ReadInt32();
-        result.ownerId = reader.ReadInt32();
-        result.clp = reader.ReadInt32();
         return result;
     }
 }

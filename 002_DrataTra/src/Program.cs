@@ -918,7 +918,7 @@ internal sealed partial class RecordService
                 }
                 // The new definition takes the row index of the inserted record and the request's
                 // name, title and comment. All other settings are copied from the template.
-                ReportDefinition definition = new ReportDefinition(arr.GetRecord().GetRowIndex(), e.GetName(), e.GetTitle(), null, e.GetComment(),
+                ReportDefinition definition = new ReportDefinition(arr.GetRecord().GetRowIndex(), e.GetName(), e.GetTitle(), null, e.GetDescription(),
                     template.GetSettings().GetDefaultRule(), template.GetSettings().GetActiveRule(), template.GetSettings().GetFallbackRule(),
                     template.GetSettings().GetOverrideRule(), template.GetSettings().GetExtraRule(), template.GetSettings().GetBlocks(),
                     template.GetSettings().GetEntries(), template.GetSettings().GetIndexes(), template.GetSettings().GetOffsets(),

@@ -53,7 +53,7 @@ internal sealed class RecordPacket : ItemBase
     else
     {
       bw.Write((byte)1);
-      bw.Write(detail.clp);
+      bw.Write(detail.id);
     }
 
     bw.Write((int)Mode2);
@@ -91,7 +91,7 @@ internal sealed class RecordPacket : ItemBase
     {
       detail = new DetailRecord2();
 
-      detail.clp = br.ReadInt32();
+      detail.id = br.ReadInt32();
     }
 
     // Any int is accepted and cast without checking that it is a defined ResultCode.

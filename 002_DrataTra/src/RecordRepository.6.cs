@@ -157,7 +157,7 @@ internal sealed partial class RecordRepository : IReportingService
         using (DbCommand objCommand = database.CreateCommand(connectionScope, strSql))
         {
             database.AddParameter(objCommand, ResourceStore.ResolveString(-415740599), request.GetName());
-            database.AddParameter(objCommand, ResourceStore.ResolveString(-415742080), request.GetSortOrder().HasValue == true ? (object)request.GetSortOrder() : DBNull.Value);
+            database.AddParameter(objCommand, ResourceStore.ResolveString(-415742080), request.GetTemplateId().HasValue == true ? (object)request.GetTemplateId() : DBNull.Value);
             database.AddParameter(objCommand, ResourceStore.ResolveString(-415529530), (object)request.GetDescription() ?? DBNull.Value);
             database.AddParameter(objCommand, ResourceStore.ResolveString(-415742768), request.IsFlagged());
 

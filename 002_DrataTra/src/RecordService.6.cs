@@ -383,9 +383,9 @@ internal sealed partial class RecordService
                 return new RecordPacket(error.GetCode(), error.GetMessage(), null);
             }
 
-            // The created record's owner id comes from the stored payload, not from the request.
+            // The created record's id comes from the stored payload, not from the request.
             // The minimum from the request is sent as the second id.
-            BroadcastToSessions(new FlagItem(EventKind.AutoExpenseRecord, ActionKind2.Create, false, loaded.GetPayload().GetOwnerId(), request.GetMinimum()), request.GetRevision());
+            BroadcastToSessions(new FlagItem(EventKind.AutoExpenseRecord, ActionKind2.Create, false, loaded.GetPayload().GetId(), request.GetMinimum()), request.GetRevision());
             return new RecordPacket(ResultCode.Success, null, loaded.GetPayload());
         }
         finally
