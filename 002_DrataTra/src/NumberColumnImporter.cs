@@ -1,5 +1,5 @@
 /// <summary>
-/// Reads the price; the total follows as price times quantity.
+/// Reads the quantity; the total follows as price times quantity.
 /// </summary>
 internal sealed class NumberColumnImporter : ColumnImporter
 {
@@ -9,12 +9,12 @@ internal sealed class NumberColumnImporter : ColumnImporter
 
     public override string Apply(OrderLine line, string[] fields)
     {
-        decimal price;
-        if (!AppContext.TryParseDecimal(GetField(fields), out price))
+        decimal quantity;
+        if (!AppContext.TryParseDecimal(GetField(fields), out quantity))
         {
             return UiText.FileLineInvalidNumber();
         }
-        line.Price = price;
+        line.Quantity = quantity;
         return line.CalculateTotal();
     }
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// Reads the quantity; the total follows as price times quantity.
+/// Reads the price; the total follows as price times quantity.
 /// </summary>
 internal sealed class TextColumnImporter : ColumnImporter
 {
@@ -9,12 +9,12 @@ internal sealed class TextColumnImporter : ColumnImporter
 
     public override string Apply(OrderLine line, string[] fields)
     {
-        decimal quantity;
-        if (!AppContext.TryParseDecimal(GetField(fields), out quantity))
+        decimal price;
+        if (!AppContext.TryParseDecimal(GetField(fields), out price))
         {
             return UiText.FileLineInvalidNumber();
         }
-        line.Quantity = quantity;
+        line.Price = price;
         return line.CalculateTotal();
     }
 }

@@ -68,7 +68,7 @@ namespace DrataTra.Tests
         private static DetailRecord Profile()
         {
             return new DetailRecord(true, "profile", 0, null, null, null, null, 1, ";", null, null, null, CodePage.UTF8,
-                1, 0, 3, 2, 0, 0, 0, 0, 0, 0, 4, null, 0, false);
+                1, 0, 2, 3, 0, 0, 0, 0, 0, 0, 4, null, 0, false);
         }
 
         private static List<ColumnImporter> Columns(DetailRecord profile)
