@@ -29,10 +29,14 @@ internal static class ItemService
     }
 
     /// <summary>
-    /// Adds a contractor prefilled from the given one, in its group; true and its id when it was saved.
+    /// Opens the contractor for editing; true and its id when it was saved.
     /// </summary>
     public static bool Edit(AccountChoice item, out int id)
     {
-        return ContractorDialog.ShowCopy(item, out id);
+        id = -1;
+        if (!ContractorDialog.ShowById(item.GetId()))
+            return false;
+        id = item.GetId();
+        return true;
     }
 }
