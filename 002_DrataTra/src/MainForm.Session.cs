@@ -136,7 +136,7 @@ public partial class MainForm
         {
             try
             {
-                address = Dns.GetHostAddresses(serverName).FirstOrDefault(a => a.AddressFamily == AddressFamily.InterNetwork);
+                address = ResolveServerName(serverName);
             }
             catch (SocketException ex)
             {
@@ -167,6 +167,21 @@ public partial class MainForm
             return false;
         }
         return true;
+    }
+
+    /// <summary>
+    /// The address of the ServerName setting, which holds an address or a host name: a name gives
+    /// its first IPv4 address, or null when it has none. Dns's SocketException and ArgumentException
+    /// pass to the caller.
+    /// </summary>
+    internal static IPAddress ResolveServerName(string serverName)
+    {
+        IPAddress address;
+        if (IPAddress.TryParse(serverName, out address))
+        {
+            return address;
+        }
+        return Dns.GetHostAddresses(serverName).FirstOrDefault(a => a.AddressFamily == AddressFamily.InterNetwork);
     }
 
     /// <summary>

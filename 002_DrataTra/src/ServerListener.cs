@@ -57,12 +57,12 @@ internal sealed class ServerListener
     }
 
     /// <summary>
-    /// Runs the server on the address of the ServerName setting (127.0.0.1 unless changed) and
-    /// the given port, and blocks until it is stopped.
+    /// Runs the server on the address of the ServerName setting (127.0.0.1 unless changed), a host
+    /// name resolved as the client resolves it, and the given port, and blocks until it is stopped.
     /// </summary>
     public static void Run(string databaseFile, int port)
     {
-        IPAddress address = IPAddress.Parse(TortaRo.Presentation.Properties.Settings.Default.ServerName);
+        IPAddress address = MainForm.ResolveServerName(TortaRo.Presentation.Properties.Settings.Default.ServerName);
         ServerListener server = new ServerListener(databaseFile, address, port);
         server.Start();
         server.acceptThread.Join();
