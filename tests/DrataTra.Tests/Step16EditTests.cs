@@ -1,0 +1,248 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DrataTra.Tests
+{
+    /// <summary>
+    /// Step 16's defects found by use, each through the program's own path: an entry document
+    /// exported and imported with one profile, a contractor's properties opened from the contractor
+    /// window, and the server started on a host name.
+    /// </summary>
+    public class Step16EditTests
+    {
+        private const int UserId = 61;
+        private static readonly byte[] Token = new byte[] { 6, 1, 8, 0, 3 };
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        /// <summary>
+        /// Stands between DelegateBridge and the service: the profile list and the chosen profile's
+        /// settings come from the test, every other request goes on to the service.
+        /// </summary>
+        private sealed class ProfileGateway : RealProxy
+        {
+            private readonly object service;
+            private readonly DetailRecord profile;
+
+            public ProfileGateway(object service, DetailRecord profile) : base(typeof(IQueryGateway))
+            {
+                this.service = service;
+                this.profile = profile;
+            }
+
+            public override IMessage Invoke(IMessage message)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)message;
+                object reply;
+                if (call.MethodName == "ExchangeOpcode225")
+                {
+                    reply = new TableSchema(ResultCode.Success, null, new ValidatedValue[] { new ValidatedValue(7, "bank", null, null, null, false) }, new HierarchyNode[0]);
+                }
+                else if (call.MethodName == "ExchangeOutgoingRequest")
+                {
+                    reply = new ExtendedRecord(ResultCode.Success, null, this.profile);
+                }
+                else
+                {
+                    reply = call.MethodBase.Invoke(this.service, call.Args);
+                }
+                return new ReturnMessage(reply, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        /// <summary>
+        /// Answers the windows of an export or import: the profile picker takes its one profile, the
+        /// file dialog takes file, every other window is closed.
+        /// </summary>
+        private static DialogResult? PickProfileAndFile(Form form, string file)
+        {
+            if (form is ProfilePicker)
+            {
+                RecordGrid grid = (RecordGrid)typeof(CatalogPickerForm).GetField("Grid", Private).GetValue(form);
+                grid.SetCurrentCell(grid.GetRootRows()[0].GetCells()[0]);
+                return DialogResult.OK;
+            }
+            FieldInfo owner = form.GetType().GetField("owner", Private);
+            FileDialog dialog = owner != null ? owner.GetValue(form) as FileDialog : null;
+            if (dialog != null)
+            {
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = file;
+                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Private).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                return DialogResult.OK;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void EntriesExportedAndImportedWithOneProfileKeepPriceAndQuantity()
+        {
+            object service = TestSession.StartLocal(TestSession.Administrator(UserId, "step16", Token));
+            // Price in field 1 (Depth), quantity in field 2 (Offset), fields separated by ';'.
+            DetailRecord profile = new DetailRecord(true, "profile", 0, null, null, null, null, 1, ";", null, null, null, CodePage.UTF8,
+                0, 0, 1, 2, 0, 0, 0, 0, 0, 0, 0, null, 0, false);
+            object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            FieldInfo driver = typeof(NetworkFacade).GetField("theDriver", Private);
+            driver.SetValue(network, new ProfileGateway(service, profile).GetTransparentProxy());
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            List<OrderLine> lines = null;
+            try
+            {
+                // One row with a price of 12.5 and a quantity of 4, in the columns that LoadRows fills
+                // from an entry's balance (the price) and amount (the quantity).
+                EntryForm form = new EntryForm(1, "budget");
+                DataTable table = (DataTable)typeof(EntryForm).GetField("changeTable", Private).GetValue(form);
+                DataRow row = table.NewRow();
+                row[ResourceStore.ResolveString(-415504601)] = 3;
+                row[ResourceStore.ResolveString(-415504657)] = 12.5m;
+                row[ResourceStore.ResolveString(-415504656)] = 4m;
+                table.Rows.Add(row);
+                ((DataGridView)typeof(EntryForm).GetField("entryGrid", Private).GetValue(form)).DataSource = table;
+                MethodInfo export = typeof(EntryForm).GetMethod("OnExportClick", Private);
+
+                TestSession.RunClosingDialogs(() => export.Invoke(form, new object[] { null, EventArgs.Empty }), shown => PickProfileAndFile(shown, file));
+                TestSession.RunClosingDialogs(() => lines = EntryForm.ImportEntriesFromFile(null, null), shown => PickProfileAndFile(shown, file));
+                form.Dispose();
+            }
+            finally
+            {
+                driver.SetValue(network, service);
+                File.Delete(file);
+            }
+
+            Assert.Single(lines);
+            Assert.Equal(12.5m, lines[0].Price);
+            Assert.Equal(4m, lines[0].Quantity);
+        }
+
+        /// <summary>
+        /// Stands between DelegateBridge and the service and keeps each request's name and reply: the
+        /// contractor's lock and load brings back a contractor with the id asked for, every other
+        /// request goes on to the service.
+        /// </summary>
+        private sealed class ContractorGateway : RealProxy
+        {
+            private readonly object service;
+            public readonly List<string> Requests = new List<string>();
+            public readonly Dictionary<string, object> Replies = new Dictionary<string, object>();
+            public int LoadedId = -1;
+
+            public ContractorGateway(object service) : base(typeof(IQueryGateway))
+            {
+                this.service = service;
+            }
+
+            public override IMessage Invoke(IMessage message)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)message;
+                this.Requests.Add(call.MethodName);
+                object reply;
+                if (call.Args.Length == 1 && call.Args[0] is IndexedChunkBlob && call.MethodName == "ExchangeConfig")
+                {
+                    this.LoadedId = ((IndexedChunkBlob)call.Args[0]).GetIndex();
+                    FilterCriteria contractor = new FilterCriteria();
+                    contractor.Priority = this.LoadedId;
+                    reply = new ExtendedRecord4(ResultCode.Success, null, contractor);
+                }
+                else
+                {
+                    reply = call.MethodBase.Invoke(this.service, call.Args);
+                }
+                this.Replies[call.MethodName] = reply;
+                return new ReturnMessage(reply, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        [Fact]
+        public void ContractorPropertiesOpenTheContractorForEditing()
+        {
+            object service = TestSession.StartLocal(TestSession.Administrator(UserId, "step16", Token));
+            object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            FieldInfo driver = typeof(NetworkFacade).GetField("theDriver", Private);
+            ContractorGateway gateway = new ContractorGateway(service);
+            driver.SetValue(network, gateway.GetTransparentProxy());
+            List<string> shown;
+            try
+            {
+                CatalogPickerForm form = (CatalogPickerForm)typeof(ContractorForm).GetMethod("MakeForm2", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { CatalogPickerForm.FormMode.TaskList });
+                RecordGrid grid = (RecordGrid)typeof(CatalogPickerForm).GetField("Grid", Private).GetValue(form);
+                AccountChoice contractor = new AccountChoice();
+                contractor.id = 7;
+                TreeGridRow row = grid.GetRootRows().AddTextRow("Acme");
+                row.Tag = contractor;
+                grid.SetCurrentCell(row.GetCells()[0]);
+                // The properties button and menu item hand the selected row to OnRowDoubleClick.
+                MethodInfo properties = typeof(CatalogPickerForm).GetMethod("OpenRowProperties", Private);
+
+                shown = TestSession.SaveNamed(() => properties.Invoke(form, null), "Acme Ltd");
+                form.Dispose();
+            }
+            finally
+            {
+                driver.SetValue(network, service);
+            }
+
+            // Contractor 7 is asked for to edit, and the editor saves it as an update, not an insert:
+            // the service refuses it, as the lock the load would have taken is not held.
+            Assert.Equal(7, gateway.LoadedId);
+            Assert.DoesNotContain("ExchangeFirmware", gateway.Requests);
+            PayloadRecord update = (PayloadRecord)gateway.Replies["ExchangeLog"];
+            Assert.Equal(ResultCode.NoLockError, update.GetMode());
+            Assert.Contains(shown, text => text.Contains(update.GetDescription()));
+        }
+
+        [Fact]
+        public void ServerStartsOnTheHostNameOfTheServerNameSetting()
+        {
+            TortaRo.Presentation.Properties.Settings settings = TortaRo.Presentation.Properties.Settings.Default;
+            string serverName = settings.ServerName;
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Exception failure = null;
+            ByteTripleItem package = null;
+            settings.ServerName = "localhost";
+            try
+            {
+                // The server runs as the start runs it, until the test run ends.
+                Thread server = new Thread(() =>
+                {
+                    try
+                    {
+                        ServerListener.Run(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"), port);
+                    }
+                    catch (Exception e)
+                    {
+                        failure = e;
+                    }
+                });
+                server.IsBackground = true;
+                server.Start();
+                NetworkFacade client = new NetworkFacade();
+                client.Connect(IPAddress.Loopback, (ushort)port);
+                for (int attempt = 0; attempt < 50 && failure == null && (package == null || package.GetMode() != ResultCode.Success); attempt++)
+                {
+                    Thread.Sleep(100);
+                    package = client.SendRequestCode0(new BlobRecord(KeyMaterial.FirstSalt));
+                }
+            }
+            finally
+            {
+                settings.ServerName = serverName;
+            }
+
+            Assert.Null(failure);
+            Assert.Equal(ResultCode.Success, package.GetMode());
+            Assert.Equal(KeyMaterial.SecondSalt, package.GetData());
+        }
+    }
+}
