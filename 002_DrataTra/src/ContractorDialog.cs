@@ -192,40 +192,6 @@ internal sealed class ContractorDialog : DialogBase
 	}
 
 	/// <summary>
-	/// Adds a contractor prefilled from the given one, in the same group.
-	/// </summary>
-	public static bool ShowCopy(AccountChoice source, out int id)
-	{
-		id = -1;
-		using (ContractorDialog dialog = new ContractorDialog(null, EditMode.Create))
-		{
-			NavigationNode group = source.GetSource() as NavigationNode;
-			if (group != null)
-			{
-				dialog.groupPicker.SetSelectedId(group.GetId());
-				dialog.groupPicker.SetText(group.GetTitle());
-			}
-			dialog.nameTextBox.Text = source.GetName();
-			dialog.fullNameTextBox.Text = source.GetFullName();
-			dialog.innTextBox.Text = source.GetInn();
-			dialog.kppTextBox.Text = source.GetKpp();
-			dialog.addressTextBox.Text = source.GetAddress();
-			dialog.bankTextBox.Text = source.GetBank();
-			dialog.bikTextBox.Text = source.GetBik();
-			dialog.settlementTextBox.Text = source.GetSettlementAccount();
-			dialog.correspondentTextBox.Text = source.GetCorrespondentAccount();
-			dialog.commentTextBox.Text = source.GetComment();
-			dialog.inHoldingCheckBox.Checked = source.GetInHolding();
-			if (dialog.ShowDialog() == DialogResult.OK)
-			{
-				id = dialog.savedId;
-				return true;
-			}
-		}
-		return false;
-	}
-
-	/// <summary>
 	/// Locks and loads the contractor first; if that fails, the error is shown and no dialog opens.
 	/// </summary>
 	public static bool ShowById(int id)

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Windows.Forms;
 using Xunit;
 
@@ -32,33 +30,6 @@ namespace DrataTra.Tests
             Account account = TestSession.Administrator(UserId, "entries", Token);
             account.slotRanges = new SlotRange[] { new SlotRange(ListingId, EditMode2.Edit, EditMode2.Edit) };
             return TestSession.StartLocal(account);
-        }
-
-        /// <summary>
-        /// Stands between DelegateBridge and the service: the import profiles come from the test,
-        /// every other request goes on to the service.
-        /// </summary>
-        private sealed class ProfilesGateway : RealProxy
-        {
-            private readonly object service;
-            private readonly TableSchema profiles;
-
-            public ProfilesGateway(object service, TableSchema profiles) : base(typeof(IQueryGateway))
-            {
-                this.service = service;
-                this.profiles = profiles;
-            }
-
-            public override IMessage Invoke(IMessage message)
-            {
-                IMethodCallMessage call = (IMethodCallMessage)message;
-                if (call.MethodName == "ExchangeOpcode225")
-                {
-                    return new ReturnMessage(this.profiles, null, 0, call.LogicalCallContext, call);
-                }
-                object reply = call.MethodBase.Invoke(this.service, call.Args);
-                return new ReturnMessage(reply, null, 0, call.LogicalCallContext, call);
-            }
         }
 
         /// <summary>
@@ -113,14 +84,12 @@ namespace DrataTra.Tests
         [Fact]
         public void ImportAsksForTheDocumentTypeAndLoadsItsSettings()
         {
-            object service = StartLocalSession();
+            StartLocalSession();
             TableSchema profiles = new TableSchema(ResultCode.Success, null, new ValidatedValue[] { new ValidatedValue(7, "bank", null, null, null, false) }, new HierarchyNode[0]);
-            object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            FieldInfo driver = typeof(NetworkFacade).GetField("theDriver", BindingFlags.NonPublic | BindingFlags.Instance);
-            driver.SetValue(network, new ProfilesGateway(service, profiles).GetTransparentProxy());
             List<OrderLine> lines = new List<OrderLine>();
+            List<string> shown = null;
 
-            List<string> shown = TestSession.RunClosingDialogs(() => lines = EntryForm.ImportEntriesFromFile(null, null), form =>
+            TestSession.WithGateway(new Dictionary<string, Func<object[], object>> { { "ExchangeOpcode225", args => profiles } }, () => shown = TestSession.RunClosingDialogs(() => lines = EntryForm.ImportEntriesFromFile(null, null), form =>
             {
                 if (!(form is ProfilePicker))
                 {
@@ -129,7 +98,7 @@ namespace DrataTra.Tests
                 RecordGrid grid = (RecordGrid)typeof(CatalogPickerForm).GetField("Grid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                 grid.SetCurrentCell(grid.GetRootRows()[0].GetCells()[0]);
                 return DialogResult.OK;
-            });
+            }));
 
             ExtendedRecord settings = DelegateBridge.ConvertVersionedRecordToExtendedRecordAlt(new VersionedRecord(UserId, Token, 7));
             Assert.Null(lines);

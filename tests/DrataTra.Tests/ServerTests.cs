@@ -21,12 +21,6 @@ namespace DrataTra.Tests
             return facade;
         }
 
-        private static RecordService GetService(ServiceFacade facade)
-        {
-            object query = typeof(ServiceFacade).GetField("queryFacade", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(facade);
-            return (RecordService)typeof(QueryFacade).GetField("service", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(query);
-        }
-
         /// <summary>
         /// Leaves a logged-in administrator session as Login and CompleteLogin leave it: registered
         /// under the account id, with its session keys and token, state In.
@@ -79,7 +73,7 @@ namespace DrataTra.Tests
         public void LockHeldByOneSessionBlocksAnotherUntilLogout()
         {
             ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
-            RecordService service = GetService(facade);
+            RecordService service = TestSession.GetService(facade);
             byte[] firstToken = new byte[] { 1, 1, 1 };
             byte[] secondToken = new byte[] { 2, 2, 2 };
             RecordService.UserSession first = RegisterSession(service, 11, "first", firstToken);
@@ -101,7 +95,7 @@ namespace DrataTra.Tests
         public void BroadcastFromOneSessionReachesTheOthersUserData()
         {
             ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
-            RecordService service = GetService(facade);
+            RecordService service = TestSession.GetService(facade);
             byte[] firstToken = new byte[] { 1, 1, 1 };
             byte[] secondToken = new byte[] { 2, 2, 2 };
             RegisterSession(service, 11, "first", firstToken);

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Windows.Forms;
 using Xunit;
 
@@ -15,64 +13,11 @@ namespace DrataTra.Tests
     /// RecordRepository builds them, and the contractor list and the entry editor show their values;
     /// the dashboard gets the reply the service builds, carried over the wire as in server mode.
     /// </summary>
-    public class Step15ChoiceTests : IDisposable
+    public class Step15ChoiceTests
     {
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         private const int UserId = 61;
         private static readonly byte[] Token = new byte[] { 6, 1, 5, 3, 9 };
-        private readonly List<Action> restore = new List<Action>();
-
-        /// <summary>
-        /// Puts back what a test answered in the program's place, for the tests that follow.
-        /// </summary>
-        public void Dispose()
-        {
-            this.restore.ForEach(action => action());
-        }
-
-        /// <summary>
-        /// Sets the field to a proxy of the given interface over its value, answering the named methods.
-        /// </summary>
-        private void Answer(FieldInfo field, object owner, Type type, Dictionary<string, Func<object>> answers)
-        {
-            object target = field.GetValue(owner);
-            this.restore.Add(() => field.SetValue(owner, target));
-            field.SetValue(owner, new Answering(type, target, answers).GetTransparentProxy());
-        }
-
-        /// <summary>
-        /// Answers the named methods of an interface; every other call goes on to the target.
-        /// </summary>
-        private sealed class Answering : RealProxy
-        {
-            private readonly object target;
-            private readonly Dictionary<string, Func<object>> answers;
-
-            public Answering(Type type, object target, Dictionary<string, Func<object>> answers) : base(type)
-            {
-                this.target = target;
-                this.answers = answers;
-            }
-
-            public override IMessage Invoke(IMessage message)
-            {
-                IMethodCallMessage call = (IMethodCallMessage)message;
-                Func<object> answer;
-                object reply = this.answers.TryGetValue(call.MethodName, out answer) ? answer() : call.MethodBase.Invoke(this.target, call.Args);
-                return new ReturnMessage(reply, null, 0, call.LogicalCallContext, call);
-            }
-        }
-
-        /// <summary>
-        /// Local mode with the service's store answering the given methods itself.
-        /// </summary>
-        private void StartWithStore(Dictionary<string, Func<object>> answers)
-        {
-            object facade = TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token));
-            object query = typeof(ServiceFacade).GetField("queryFacade", Private).GetValue(facade);
-            RecordService service = (RecordService)typeof(QueryFacade).GetField("service", Private).GetValue(query);
-            Answer(typeof(RecordService).GetField("session", Private), service, typeof(IReportingService), answers);
-        }
 
         [Fact]
         public void ContractorListShowsTheRequisitesInHoldingFlagAndCommentTheServiceReturns()
@@ -80,15 +25,16 @@ namespace DrataTra.Tests
             // As SelectEntityRows reads a row: id, name, group id and name, requisites, comment, code, flags.
             AccountChoice acme = new AccountChoice(7, "Acme", null, null, "Acme Trading Ltd", "7707083893", "773601001", "Moscow", "Sberbank", "044525225",
                 "40702810038000000001", "30101810400000000225", "pays in advance", "C-7", true, false);
-            StartWithStore(new Dictionary<string, Func<object>>
+            TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token));
+            Dictionary<string, Func<object[], object>> rows = new Dictionary<string, Func<object[], object>>
             {
-                { "SelectEntityRows", () => new ItemsResult6(new AccountChoice[] { acme }) },
-                { "SelectEntityList", () => new ContractorGroupResponse(new NavigationNode[0]) }
-            });
+                { "SelectEntityRows", args => new ItemsResult6(new AccountChoice[] { acme }) },
+                { "SelectEntityList", args => new ContractorGroupResponse(new NavigationNode[0]) }
+            };
             List<object> cells = new List<object>();
             bool ok;
 
-            TestSession.RunClosingDialogs(() => ContractorForm.SelectItem(null, null, out ok), form =>
+            TestSession.WithStore(rows, () => TestSession.RunClosingDialogs(() => ContractorForm.SelectItem(null, null, out ok), form =>
             {
                 RecordGrid grid = (RecordGrid)typeof(CatalogPickerForm).GetField("Grid", Private).GetValue(form);
                 foreach (DataGridViewCell cell in grid.GetRootRows()[0].GetCells())
@@ -96,7 +42,7 @@ namespace DrataTra.Tests
                     cells.Add(cell.Value);
                 }
                 return DialogResult.Cancel;
-            });
+            }));
 
             Assert.Equal(new object[] { "Acme", "Acme Trading Ltd", "7707083893", "773601001", "Moscow", "Sberbank", "044525225",
                 "40702810038000000001", "30101810400000000225", AppContext.BoolToText(true), "pays in advance" }, cells.GetRange(0, 11));
@@ -106,13 +52,14 @@ namespace DrataTra.Tests
         public void EntryEditorShowsTheNameGroupContractorAndNotesTheServiceLoads()
         {
             // As SelectRecord reads the entry: id, name, group id and name, contractor id and name, notes.
-            StartWithStore(new Dictionary<string, Func<object>>
+            TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token));
+            Dictionary<string, Func<object[], object>> rows = new Dictionary<string, Func<object[], object>>
             {
-                { "SelectRecord", () => new ProjectRequestException(new ConfigRecord(true, null, 12, "Rent", 3, "Office", 7, "Acme", "monthly")) }
-            });
+                { "SelectRecord", args => new ProjectRequestException(new ConfigRecord(true, null, 12, "Rent", 3, "Office", 7, "Acme", "monthly")) }
+            };
             string[] shown = null;
 
-            TestSession.RunClosingDialogs(() => EntryEditForm.ShowById(12), form =>
+            TestSession.WithStore(rows, () => TestSession.RunClosingDialogs(() => EntryEditForm.ShowById(12), form =>
             {
                 if (form is EntryEditForm)
                 {
@@ -127,7 +74,7 @@ namespace DrataTra.Tests
                     };
                 }
                 return DialogResult.Cancel;
-            });
+            }));
 
             Assert.Equal(new string[] { "Rent", "3 Office", "7 Acme", "monthly" }, shown);
         }
@@ -154,14 +101,11 @@ namespace DrataTra.Tests
             built.Serialize(new BinaryWriter(wire));
             wire.Position = 0;
             ReportRecord reply = ReportRecord.Deserialize(new BinaryReader(wire));
-            object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            Answer(typeof(NetworkFacade).GetField("theDriver", Private), network, typeof(IQueryGateway),
-                new Dictionary<string, Func<object>> { { "ExchangeCommand66", () => reply } });
 
             using (MainForm main = new MainForm())
             {
                 main.Show();
-                MonthlyReportForm.ShowInstance();
+                TestSession.WithGateway(new Dictionary<string, Func<object[], object>> { { "ExchangeCommand66", args => reply } }, () => MonthlyReportForm.ShowInstance());
                 MonthlyReportForm form = (MonthlyReportForm)typeof(MonthlyReportForm).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
                 RecordGrid grid = (RecordGrid)typeof(MonthlyReportForm).GetField("balancesGrid", Private).GetValue(form);
                 DataGridViewCellCollection row = grid.GetRootRows()[0].GetCells();

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using Xunit;
 
 namespace DrataTra.Tests
@@ -19,75 +17,24 @@ namespace DrataTra.Tests
         private static readonly byte[] Token = new byte[] { 4, 1, 5, 9 };
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
 
-        /// <summary>
-        /// Stands in front of the service's store: the named calls get the test's rows, every other
-        /// call goes on to the repository.
-        /// </summary>
-        private sealed class StoreRows : RealProxy
-        {
-            private readonly object store;
-            private readonly Dictionary<string, object> rows;
-
-            public StoreRows(object store, Dictionary<string, object> rows) : base(typeof(IReportingService))
-            {
-                this.store = store;
-                this.rows = rows;
-            }
-
-            public override IMessage Invoke(IMessage message)
-            {
-                IMethodCallMessage call = (IMethodCallMessage)message;
-                object reply;
-                if (!this.rows.TryGetValue(call.MethodName, out reply))
-                {
-                    reply = call.MethodBase.Invoke(this.store, call.Args);
-                }
-                return new ReturnMessage(reply, null, 0, call.LogicalCallContext, call);
-            }
-        }
-
-        private static RecordService GetService(object facade)
-        {
-            object query = typeof(ServiceFacade).GetField("queryFacade", Private).GetValue(facade);
-            return (RecordService)typeof(QueryFacade).GetField("service", Private).GetValue(query);
-        }
-
-        /// <summary>
-        /// Runs the action with the store answering the named calls with the given rows.
-        /// </summary>
-        private static void WithRows(RecordService service, Dictionary<string, object> rows, Action action)
-        {
-            FieldInfo field = typeof(RecordService).GetField("session", Private);
-            object store = field.GetValue(service);
-            field.SetValue(service, new StoreRows(store, rows).GetTransparentProxy());
-            try
-            {
-                action();
-            }
-            finally
-            {
-                field.SetValue(service, store);
-            }
-        }
-
         [Fact]
         public void FolderMovedUnderItsOwnDescendantIsRefused()
         {
             Account account = TestSession.Administrator(UserId, "folders", Token);
             account.editAll = true;
             ServiceFacade facade = (ServiceFacade)TestSession.StartLocal(account);
-            RecordService service = GetService(facade);
+            RecordService service = TestSession.GetService(facade);
             // The lock LockRecord leaves on folder 1.
             Assert.Null(service.AddOrGetSession(new ShortSaltKey(1), service.FindAuthorizedSession(UserId, Token)));
-            Dictionary<string, object> rows = new Dictionary<string, object>
+            Dictionary<string, Func<object[], object>> rows = new Dictionary<string, Func<object[], object>>
             {
-                { "ReadDetailRow", new DetailResult2(new ReportOptions(true, "folder", 0, null, null, null, false)) },
+                { "ReadDetailRow", args => new DetailResult2(new ReportOptions(true, "folder", 0, null, null, null, false)) },
                 // Folder 1 holds folder 2, which holds folder 3 (the parent id rides in the fourth value).
-                { "ReadList", new ListResult2(new FolderNode[] { new FolderNode(1, "one", null, null, false), new FolderNode(2, "two", 1, null, false), new FolderNode(3, "three", 2, null, false) }) }
+                { "ReadList", args => new ListResult2(new FolderNode[] { new FolderNode(1, "one", null, null, false), new FolderNode(2, "two", 1, null, false), new FolderNode(3, "three", 2, null, false) }) }
             };
             ValueReference reply = null;
 
-            WithRows(service, rows, () => reply = facade.SendAckRequest(new ModelPacket(UserId, Token, 1, null, 3)));
+            TestSession.WithStore(rows, () => reply = facade.SendAckRequest(new ModelPacket(UserId, Token, 1, null, 3)));
 
             Assert.Equal(ResultCode.RecursiveDependencyFound, reply.GetMode());
         }
@@ -99,12 +46,12 @@ namespace DrataTra.Tests
             account.incomeRights = EditMode2.Edit;
             account.expenseRights = EditMode2.Edit;
             account.slotRanges = new SlotRange[] { new SlotRange(5, EditMode2.Edit, EditMode2.Edit) };
-            RecordService service = GetService(TestSession.StartLocal(account));
+            TestSession.StartLocal(account);
             // Payment 9 of listing 4, read as the repository builds the header.
             DocumentHeader payment = new DocumentHeader(true, null, 9, "P-9", new DateTime(2015, 11, 3), false, PayDirectionConverter.ToInt(TortaRo.Common.FMAPayDirection.Receipts), null, 4, null);
             List<string> shown = null;
 
-            WithRows(service, new Dictionary<string, object> { { "ReadVersioned", new RecordResult3(payment) } },
+            TestSession.WithStore(new Dictionary<string, Func<object[], object>> { { "ReadVersioned", args => new RecordResult3(payment) } },
                 () => shown = TestSession.RunClosingDialogs(() => Assert.False(PaymentEntryDialog.EditById(9))));
 
             Assert.Single(shown);
@@ -115,7 +62,7 @@ namespace DrataTra.Tests
         public void AccountDefinitionsSaveUnderTheLockTakenForTheirFlag()
         {
             ServiceFacade facade = (ServiceFacade)TestSession.StartLocal(TestSession.Administrator(UserId, "definitions", Token));
-            RecordService service = GetService(facade);
+            RecordService service = TestSession.GetService(facade);
             // The lock CreateRecord leaves when the allocatable definitions are loaded.
             Assert.Null(service.AddOrGetSession(new CodedFault(FlaggedBlobEntry.FlagToInt(true)), service.FindAuthorizedSession(UserId, Token)));
 

@@ -18,9 +18,7 @@ namespace DrataTra.Tests
         /// </summary>
         private static void StartWithLockHeldByOther(EmptyHolder key)
         {
-            object facade = TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token));
-            object query = typeof(ServiceFacade).GetField("queryFacade", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(facade);
-            RecordService service = (RecordService)typeof(QueryFacade).GetField("service", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(query);
+            RecordService service = TestSession.GetService(TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token)));
             RecordService.UserSession other = new RecordService.UserSession(TestSession.Administrator(UserId + 1, "other", new byte[] { 9 }));
             Assert.Null(service.AddOrGetSession(key, other));
         }

@@ -11,7 +11,6 @@ namespace DrataTra.Tests
     public class Step15TransferTests
     {
         private const int UserId = 51;
-        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         private static readonly byte[] Token = new byte[] { 1, 5, 5, 1 };
 
         /// <summary>
@@ -21,9 +20,7 @@ namespace DrataTra.Tests
         [Fact]
         public void SavingAnEditedCatalogRecordComesBackWithTheDatabaseError()
         {
-            ServiceFacade facade = (ServiceFacade)TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token));
-            object query = typeof(ServiceFacade).GetField("queryFacade", Private).GetValue(facade);
-            RecordService service = (RecordService)typeof(QueryFacade).GetField("service", Private).GetValue(query);
+            RecordService service = TestSession.GetService(TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token)));
             DetailRecord4 load = DelegateBridge.ConvertBalanceRequestToDetailRecord4(new BalanceRequest(UserId, Token, 5));
             // Held as the card's load leaves it on success.
             Assert.Null(service.AddOrGetSession(new BoundedRecordList(5), service.FindAuthorizedSession(UserId, Token)));

@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -23,41 +22,6 @@ namespace DrataTra.Tests
         private const int UserId = 61;
         private static readonly byte[] Token = new byte[] { 6, 1, 8, 0, 3 };
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
-        /// <summary>
-        /// Stands between DelegateBridge and the service: the profile list and the chosen profile's
-        /// settings come from the test, every other request goes on to the service.
-        /// </summary>
-        private sealed class ProfileGateway : RealProxy
-        {
-            private readonly object service;
-            private readonly DetailRecord profile;
-
-            public ProfileGateway(object service, DetailRecord profile) : base(typeof(IQueryGateway))
-            {
-                this.service = service;
-                this.profile = profile;
-            }
-
-            public override IMessage Invoke(IMessage message)
-            {
-                IMethodCallMessage call = (IMethodCallMessage)message;
-                object reply;
-                if (call.MethodName == "ExchangeOpcode225")
-                {
-                    reply = new TableSchema(ResultCode.Success, null, new ValidatedValue[] { new ValidatedValue(7, "bank", null, null, null, false) }, new HierarchyNode[0]);
-                }
-                else if (call.MethodName == "ExchangeOutgoingRequest")
-                {
-                    reply = new ExtendedRecord(ResultCode.Success, null, this.profile);
-                }
-                else
-                {
-                    reply = call.MethodBase.Invoke(this.service, call.Args);
-                }
-                return new ReturnMessage(reply, null, 0, call.LogicalCallContext, call);
-            }
-        }
 
         /// <summary>
         /// Answers the windows of an export or import: the profile picker takes its one profile, the
@@ -85,13 +49,16 @@ namespace DrataTra.Tests
         [Fact]
         public void EntriesExportedAndImportedWithOneProfileKeepPriceAndQuantity()
         {
-            object service = TestSession.StartLocal(TestSession.Administrator(UserId, "step16", Token));
+            TestSession.StartLocal(TestSession.Administrator(UserId, "step16", Token));
             // Price in field 1 (Depth), quantity in field 2 (Offset), fields separated by ';'.
             DetailRecord profile = new DetailRecord(true, "profile", 0, null, null, null, null, 1, ";", null, null, null, CodePage.UTF8,
                 0, 0, 1, 2, 0, 0, 0, 0, 0, 0, 0, null, 0, false);
-            object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            FieldInfo driver = typeof(NetworkFacade).GetField("theDriver", Private);
-            driver.SetValue(network, new ProfileGateway(service, profile).GetTransparentProxy());
+            // The profile list and the chosen profile's settings.
+            Dictionary<string, Func<object[], object>> profiles = new Dictionary<string, Func<object[], object>>
+            {
+                { "ExchangeOpcode225", args => new TableSchema(ResultCode.Success, null, new ValidatedValue[] { new ValidatedValue(7, "bank", null, null, null, false) }, new HierarchyNode[0]) },
+                { "ExchangeOutgoingRequest", args => new ExtendedRecord(ResultCode.Success, null, profile) }
+            };
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
             List<OrderLine> lines = null;
             try
@@ -108,13 +75,15 @@ namespace DrataTra.Tests
                 ((DataGridView)typeof(EntryForm).GetField("entryGrid", Private).GetValue(form)).DataSource = table;
                 MethodInfo export = typeof(EntryForm).GetMethod("OnExportClick", Private);
 
-                TestSession.RunClosingDialogs(() => export.Invoke(form, new object[] { null, EventArgs.Empty }), shown => PickProfileAndFile(shown, file));
-                TestSession.RunClosingDialogs(() => lines = EntryForm.ImportEntriesFromFile(null, null), shown => PickProfileAndFile(shown, file));
+                TestSession.WithGateway(profiles, () =>
+                {
+                    TestSession.RunClosingDialogs(() => export.Invoke(form, new object[] { null, EventArgs.Empty }), shown => PickProfileAndFile(shown, file));
+                    TestSession.RunClosingDialogs(() => lines = EntryForm.ImportEntriesFromFile(null, null), shown => PickProfileAndFile(shown, file));
+                });
                 form.Dispose();
             }
             finally
             {
-                driver.SetValue(network, service);
                 File.Delete(file);
             }
 
@@ -123,78 +92,42 @@ namespace DrataTra.Tests
             Assert.Equal(4m, lines[0].Quantity);
         }
 
-        /// <summary>
-        /// Stands between DelegateBridge and the service and keeps each request's name and reply: the
-        /// contractor's lock and load brings back a contractor with the id asked for, every other
-        /// request goes on to the service.
-        /// </summary>
-        private sealed class ContractorGateway : RealProxy
-        {
-            private readonly object service;
-            public readonly List<string> Requests = new List<string>();
-            public readonly Dictionary<string, object> Replies = new Dictionary<string, object>();
-            public int LoadedId = -1;
-
-            public ContractorGateway(object service) : base(typeof(IQueryGateway))
-            {
-                this.service = service;
-            }
-
-            public override IMessage Invoke(IMessage message)
-            {
-                IMethodCallMessage call = (IMethodCallMessage)message;
-                this.Requests.Add(call.MethodName);
-                object reply;
-                if (call.Args.Length == 1 && call.Args[0] is IndexedChunkBlob && call.MethodName == "ExchangeConfig")
-                {
-                    this.LoadedId = ((IndexedChunkBlob)call.Args[0]).GetIndex();
-                    FilterCriteria contractor = new FilterCriteria();
-                    contractor.Priority = this.LoadedId;
-                    reply = new ExtendedRecord4(ResultCode.Success, null, contractor);
-                }
-                else
-                {
-                    reply = call.MethodBase.Invoke(this.service, call.Args);
-                }
-                this.Replies[call.MethodName] = reply;
-                return new ReturnMessage(reply, null, 0, call.LogicalCallContext, call);
-            }
-        }
-
         [Fact]
         public void ContractorPropertiesOpenTheContractorForEditing()
         {
-            object service = TestSession.StartLocal(TestSession.Administrator(UserId, "step16", Token));
-            object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            FieldInfo driver = typeof(NetworkFacade).GetField("theDriver", Private);
-            ContractorGateway gateway = new ContractorGateway(service);
-            driver.SetValue(network, gateway.GetTransparentProxy());
-            List<string> shown;
-            try
+            TestSession.StartLocal(TestSession.Administrator(UserId, "step16", Token));
+            // The contractor's lock and load brings back a contractor with the id asked for.
+            int loadedId = -1;
+            Dictionary<string, Func<object[], object>> load = new Dictionary<string, Func<object[], object>>
             {
-                CatalogPickerForm form = (CatalogPickerForm)typeof(ContractorForm).GetMethod("MakeForm2", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { CatalogPickerForm.FormMode.TaskList });
-                RecordGrid grid = (RecordGrid)typeof(CatalogPickerForm).GetField("Grid", Private).GetValue(form);
-                AccountChoice contractor = new AccountChoice();
-                contractor.id = 7;
-                TreeGridRow row = grid.GetRootRows().AddTextRow("Acme");
-                row.Tag = contractor;
-                grid.SetCurrentCell(row.GetCells()[0]);
-                // The properties button and menu item hand the selected row to OnRowDoubleClick.
-                MethodInfo properties = typeof(CatalogPickerForm).GetMethod("OpenRowProperties", Private);
+                { "ExchangeConfig", args =>
+                    {
+                        loadedId = ((IndexedChunkBlob)args[0]).GetIndex();
+                        FilterCriteria loaded = new FilterCriteria();
+                        loaded.Priority = loadedId;
+                        return new ExtendedRecord4(ResultCode.Success, null, loaded);
+                    }
+                }
+            };
+            CatalogPickerForm form = (CatalogPickerForm)typeof(ContractorForm).GetMethod("MakeForm2", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { CatalogPickerForm.FormMode.TaskList });
+            RecordGrid grid = (RecordGrid)typeof(CatalogPickerForm).GetField("Grid", Private).GetValue(form);
+            AccountChoice contractor = new AccountChoice();
+            contractor.id = 7;
+            TreeGridRow row = grid.GetRootRows().AddTextRow("Acme");
+            row.Tag = contractor;
+            grid.SetCurrentCell(row.GetCells()[0]);
+            // The properties button and menu item hand the selected row to OnRowDoubleClick.
+            MethodInfo properties = typeof(CatalogPickerForm).GetMethod("OpenRowProperties", Private);
+            List<string> shown = null;
 
-                shown = TestSession.SaveNamed(() => properties.Invoke(form, null), "Acme Ltd");
-                form.Dispose();
-            }
-            finally
-            {
-                driver.SetValue(network, service);
-            }
+            TestSession.Answering gateway = TestSession.WithGateway(load, () => shown = TestSession.SaveNamed(() => properties.Invoke(form, null), "Acme Ltd"));
+            form.Dispose();
 
             // Contractor 7 is asked for to edit, and the editor saves it as an update, not an insert:
             // the service refuses it, as the lock the load would have taken is not held.
-            Assert.Equal(7, gateway.LoadedId);
-            Assert.DoesNotContain("ExchangeFirmware", gateway.Requests);
-            PayloadRecord update = (PayloadRecord)gateway.Replies["ExchangeLog"];
+            Assert.Equal(7, loadedId);
+            Assert.DoesNotContain(gateway.Calls, call => call.Key == "ExchangeFirmware");
+            PayloadRecord update = (PayloadRecord)gateway.Calls.Single(call => call.Key == "ExchangeLog").Value;
             Assert.Equal(ResultCode.NoLockError, update.GetMode());
             Assert.Contains(shown, text => text.Contains(update.GetDescription()));
         }

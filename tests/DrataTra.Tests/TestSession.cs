@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Windows.Forms;
 using Xunit;
 
@@ -43,10 +45,8 @@ namespace DrataTra.Tests
             DbHelper helper = new DbHelper();
             helper.SetConnectionString("Data Source=" + file);
             DelegateBridge.SetDelay(helper, 5, TimeSpan.FromMinutes(1));
-            object network = typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            object facade = typeof(NetworkFacade).GetField("theDriver", Private).GetValue(network);
-            object query = typeof(ServiceFacade).GetField("queryFacade", Private).GetValue(facade);
-            RecordService service = (RecordService)typeof(QueryFacade).GetField("service", Private).GetValue(query);
+            object facade = typeof(NetworkFacade).GetField("theDriver", Private).GetValue(GetNetwork());
+            RecordService service = GetService(facade);
 
             RecordService.UserSession session = new RecordService.UserSession(account);
             session.SetSendBuffer(new byte[64]);
@@ -58,6 +58,82 @@ namespace DrataTra.Tests
             AppContext.SetSession(account);
             AppContext.SetMainForm(null);
             return facade;
+        }
+
+        /// <summary>
+        /// The RecordService that the service facade hands its requests to.
+        /// </summary>
+        public static RecordService GetService(object facade)
+        {
+            object query = typeof(ServiceFacade).GetField("queryFacade", Private).GetValue(facade);
+            return (RecordService)typeof(QueryFacade).GetField("service", Private).GetValue(query);
+        }
+
+        /// <summary>
+        /// Stands in front of an interface the program calls through: the named methods get the
+        /// test's answer, made from the call's arguments; every other call goes on to the target.
+        /// Keeps each call's method name and reply, in order.
+        /// </summary>
+        public sealed class Answering : RealProxy
+        {
+            private readonly object target;
+            private readonly Dictionary<string, Func<object[], object>> answers;
+            public readonly List<KeyValuePair<string, object>> Calls = new List<KeyValuePair<string, object>>();
+
+            public Answering(Type type, object target, Dictionary<string, Func<object[], object>> answers) : base(type)
+            {
+                this.target = target;
+                this.answers = answers;
+            }
+
+            public override IMessage Invoke(IMessage message)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)message;
+                Func<object[], object> answer;
+                object reply = this.answers.TryGetValue(call.MethodName, out answer) ? answer(call.Args) : call.MethodBase.Invoke(this.target, call.Args);
+                this.Calls.Add(new KeyValuePair<string, object>(call.MethodName, reply));
+                return new ReturnMessage(reply, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        /// <summary>
+        /// Runs the action with the store of the service that StartLocal set up answering the named
+        /// calls (the rows the database would give), then puts the store back.
+        /// </summary>
+        public static Answering WithStore(Dictionary<string, Func<object[], object>> answers, Action action)
+        {
+            object facade = typeof(NetworkFacade).GetField("theDriver", Private).GetValue(GetNetwork());
+            return Answer(typeof(RecordService).GetField("session", Private), GetService(facade), typeof(IReportingService), answers, action);
+        }
+
+        /// <summary>
+        /// Runs the action with the named requests between DelegateBridge and the service answered
+        /// by the test, then puts the service back.
+        /// </summary>
+        public static Answering WithGateway(Dictionary<string, Func<object[], object>> answers, Action action)
+        {
+            return Answer(typeof(NetworkFacade).GetField("theDriver", Private), GetNetwork(), typeof(IQueryGateway), answers, action);
+        }
+
+        private static object GetNetwork()
+        {
+            return typeof(DelegateBridge).GetField("facade", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        }
+
+        private static Answering Answer(FieldInfo field, object owner, Type type, Dictionary<string, Func<object[], object>> answers, Action action)
+        {
+            object target = field.GetValue(owner);
+            Answering answering = new Answering(type, target, answers);
+            field.SetValue(owner, answering.GetTransparentProxy());
+            try
+            {
+                action();
+            }
+            finally
+            {
+                field.SetValue(owner, target);
+            }
+            return answering;
         }
 
         /// <summary>
