@@ -6,142 +6,6 @@ using System.IO;
 /// </summary>
 internal sealed class ConnectionInfo
 {
-    internal int optionsKey;
-    internal bool isConnected;
-    internal string entriesCatalog;
-    internal string entriesKeyField;
-    internal bool supportsSchemas;
-    internal bool supportsTableDescriptors;
-    internal string entriesNameField;
-    internal string balanceChangeCatalog;
-    internal string balanceChangeKeyField;
-    internal string balanceChangeNameField;
-    internal string expenseDocumentName;
-    internal string incomeDocumentName;
-    internal string reader;
-    internal string reader2;
-    internal string reader3;
-    internal string reader4;
-    internal string reader5;
-    internal string reader6;
-    internal bool supportsItemResults;
-    internal bool supportsRuleSets;
-    internal string reader7;
-    internal string reader8;
-    internal string reader9;
-    internal string reader10;
-    internal string reader11;
-    internal bool supportsEnabledBlobs;
-    internal bool supportsDisabledBlobs;
-    internal string reader12;
-    internal string reader13;
-    internal string reader14;
-    internal string reader15;
-    internal bool isAvailable;
-    internal bool allowsEntriesEdit;
-    internal string reader16;
-    internal string reader17;
-    internal string reader18;
-    internal string reader19;
-    internal string reader20;
-    internal string reader21;
-    internal bool allowsEntriesView;
-    internal bool allowsMoneyMovementEdit;
-    internal string reader22;
-    internal string reader23;
-    internal string reader24;
-    internal string reader25;
-    internal bool allowsMoneyMovementView;
-    internal bool allowsExpenditureEdit;
-    internal string reader26;
-    internal string reader27;
-    internal string reader28;
-    internal string reader29;
-    internal string reader30;
-    internal string reader31;
-    internal string reader32;
-    internal string reader33;
-    internal string reader34;
-    internal string reader35;
-    internal string reader36;
-    internal string reader37;
-    internal string reader38;
-    internal bool allowsExpenditureView;
-    internal bool allowsBalanceChangeEdit;
-    internal string reader39;
-    internal string reader40;
-    internal string reader41;
-    internal string reader42;
-    internal string reader43;
-    internal string reader44;
-    internal string reader45;
-    internal string reader46;
-    internal string reader47;
-    internal string reader48;
-    internal string reader49;
-    internal string reader50;
-    internal string reader51;
-    internal int id;
-    internal bool allowsBalanceChangeView;
-    internal string reader52;
-    internal string reader53;
-    internal string reader54;
-    internal bool allowsCashAccrualEdit;
-    internal bool allowsCashAccrualView;
-    internal bool allowsCashMovementEdit;
-    internal bool allowsCashMovementView;
-    internal bool isEntriesReadOnly;
-    internal string reader55;
-    internal string reader56;
-    internal bool isMoneyMovementReadOnly;
-    internal bool isExpenditureReadOnly;
-    internal bool isBalanceChangeReadOnly;
-    internal bool isCashAccrualReadOnly;
-    internal bool isCashMovementReadOnly;
-    internal bool isExpenseDocumentEnabled;
-    internal bool isIncomeDocumentEnabled;
-    internal bool reader57;
-    internal bool reader58;
-    internal bool reader59;
-    internal bool reader60;
-    internal string reader61;
-    internal string reader62;
-    internal bool reader63;
-    internal bool reader64;
-    internal bool reader65;
-    internal bool reader66;
-    internal bool reader67;
-    internal bool reader68;
-    internal bool reader69;
-    internal bool reader70;
-    internal bool reader71;
-    internal bool reader72;
-    internal bool reader73;
-    internal string reader74;
-    internal string reader75;
-    internal string reader76;
-    internal bool reader77;
-    internal bool reader78;
-    internal string reader79;
-    internal string reader80;
-    internal bool reader81;
-    internal bool reader82;
-    internal string reader83;
-    internal string reader84;
-    internal string reader85;
-    internal string reader86;
-    internal string reader87;
-    internal string reader88;
-    internal string reader89;
-    internal bool reader90;
-    internal bool reader91;
-    internal bool reader92;
-    internal string reader93;
-    internal string reader94;
-    internal bool reader95;
-    internal bool reader96;
-    internal bool reader97;
-    internal bool reader98;
     internal int Number1;
     internal bool Flag1;
     internal string Text1;
@@ -291,142 +155,142 @@ internal sealed class ConnectionInfo
     /// </summary>
     public ConnectionInfo(int optionsKey, bool isConnected, string entriesCatalog, string entriesKeyField, bool supportsSchemas, bool supportsTableDescriptors, string entriesNameField, string balanceChangeCatalog, string balanceChangeKeyField, string balanceChangeNameField, string expenseDocumentName, string incomeDocumentName, string reader, string reader2, string reader3, string reader4, string reader5, string reader6, bool supportsItemResults, bool supportsRuleSets, string reader7, string reader8, string reader9, string reader10, string reader11, bool supportsEnabledBlobs, bool supportsDisabledBlobs, string reader12, string reader13, string reader14, string reader15, bool isAvailable, bool allowsEntriesEdit, string reader16, string reader17, string reader18, string reader19, string reader20, string reader21, bool allowsEntriesView, bool allowsMoneyMovementEdit, string reader22, string reader23, string reader24, string reader25, bool allowsMoneyMovementView, bool allowsExpenditureEdit, string reader26, string reader27, string reader28, string reader29, string reader30, string reader31, string reader32, string reader33, string reader34, string reader35, string reader36, string reader37, string reader38, bool allowsExpenditureView, bool allowsBalanceChangeEdit, string reader39, string reader40, string reader41, string reader42, string reader43, string reader44, string reader45, string reader46, string reader47, string reader48, string reader49, string reader50, string reader51, int id, bool allowsBalanceChangeView, string reader52, string reader53, string reader54, bool allowsCashAccrualEdit, bool allowsCashAccrualView, bool allowsCashMovementEdit, bool allowsCashMovementView, bool isEntriesReadOnly, string reader55, string reader56, bool isMoneyMovementReadOnly, bool isExpenditureReadOnly, bool isBalanceChangeReadOnly, bool isCashAccrualReadOnly, bool isCashMovementReadOnly, bool isExpenseDocumentEnabled, bool isIncomeDocumentEnabled, bool reader57, bool reader58, bool reader59, bool reader60, string reader61, string reader62, bool reader63, bool reader64, bool reader65, bool reader66, bool reader67, bool reader68, bool reader69, bool reader70, bool reader71, bool reader72, bool reader73, string reader74, string reader75, string reader76, bool reader77, bool reader78, string reader79, string reader80, bool reader81, bool reader82, string reader83, string reader84, string reader85, string reader86, string reader87, string reader88, string reader89, bool reader90, bool reader91, bool reader92, string reader93, string reader94, bool reader95, bool reader96, bool reader97, bool reader98)
     {
-        this.optionsKey = optionsKey;
-        this.isConnected = isConnected;
-        this.entriesCatalog = entriesCatalog;
-        this.entriesKeyField = entriesKeyField;
-        this.supportsSchemas = supportsSchemas;
-        this.supportsTableDescriptors = supportsTableDescriptors;
-        this.entriesNameField = entriesNameField;
-        this.balanceChangeCatalog = balanceChangeCatalog;
-        this.balanceChangeKeyField = balanceChangeKeyField;
-        this.balanceChangeNameField = balanceChangeNameField;
-        this.expenseDocumentName = expenseDocumentName;
-        this.incomeDocumentName = incomeDocumentName;
-        this.reader = reader;
-        this.reader2 = reader2;
-        this.reader3 = reader3;
-        this.reader4 = reader4;
-        this.reader5 = reader5;
-        this.reader6 = reader6;
-        this.supportsItemResults = supportsItemResults;
-        this.supportsRuleSets = supportsRuleSets;
-        this.reader7 = reader7;
-        this.reader8 = reader8;
-        this.reader9 = reader9;
-        this.reader10 = reader10;
-        this.reader11 = reader11;
-        this.supportsEnabledBlobs = supportsEnabledBlobs;
-        this.supportsDisabledBlobs = supportsDisabledBlobs;
-        this.reader12 = reader12;
-        this.reader13 = reader13;
-        this.reader14 = reader14;
-        this.reader15 = reader15;
-        this.isAvailable = isAvailable;
-        this.allowsEntriesEdit = allowsEntriesEdit;
-        this.reader16 = reader16;
-        this.reader17 = reader17;
-        this.reader18 = reader18;
-        this.reader19 = reader19;
-        this.reader20 = reader20;
-        this.reader21 = reader21;
-        this.allowsEntriesView = allowsEntriesView;
-        this.allowsMoneyMovementEdit = allowsMoneyMovementEdit;
-        this.reader22 = reader22;
-        this.reader23 = reader23;
-        this.reader24 = reader24;
-        this.reader25 = reader25;
-        this.allowsMoneyMovementView = allowsMoneyMovementView;
-        this.allowsExpenditureEdit = allowsExpenditureEdit;
-        this.reader26 = reader26;
-        this.reader27 = reader27;
-        this.reader28 = reader28;
-        this.reader29 = reader29;
-        this.reader30 = reader30;
-        this.reader31 = reader31;
-        this.reader32 = reader32;
-        this.reader33 = reader33;
-        this.reader34 = reader34;
-        this.reader35 = reader35;
-        this.reader36 = reader36;
-        this.reader37 = reader37;
-        this.reader38 = reader38;
-        this.allowsExpenditureView = allowsExpenditureView;
-        this.allowsBalanceChangeEdit = allowsBalanceChangeEdit;
-        this.reader39 = reader39;
-        this.reader40 = reader40;
-        this.reader41 = reader41;
-        this.reader42 = reader42;
-        this.reader43 = reader43;
-        this.reader44 = reader44;
-        this.reader45 = reader45;
-        this.reader46 = reader46;
-        this.reader47 = reader47;
-        this.reader48 = reader48;
-        this.reader49 = reader49;
-        this.reader50 = reader50;
-        this.reader51 = reader51;
-        this.id = id;
-        this.allowsBalanceChangeView = allowsBalanceChangeView;
-        this.reader52 = reader52;
-        this.reader53 = reader53;
-        this.reader54 = reader54;
-        this.allowsCashAccrualEdit = allowsCashAccrualEdit;
-        this.allowsCashAccrualView = allowsCashAccrualView;
-        this.allowsCashMovementEdit = allowsCashMovementEdit;
-        this.allowsCashMovementView = allowsCashMovementView;
-        this.isEntriesReadOnly = isEntriesReadOnly;
-        this.reader55 = reader55;
-        this.reader56 = reader56;
-        this.isMoneyMovementReadOnly = isMoneyMovementReadOnly;
-        this.isExpenditureReadOnly = isExpenditureReadOnly;
-        this.isBalanceChangeReadOnly = isBalanceChangeReadOnly;
-        this.isCashAccrualReadOnly = isCashAccrualReadOnly;
-        this.isCashMovementReadOnly = isCashMovementReadOnly;
-        this.isExpenseDocumentEnabled = isExpenseDocumentEnabled;
-        this.isIncomeDocumentEnabled = isIncomeDocumentEnabled;
-        this.reader57 = reader57;
-        this.reader58 = reader58;
-        this.reader59 = reader59;
-        this.reader60 = reader60;
-        this.reader61 = reader61;
-        this.reader62 = reader62;
-        this.reader63 = reader63;
-        this.reader64 = reader64;
-        this.reader65 = reader65;
-        this.reader66 = reader66;
-        this.reader67 = reader67;
-        this.reader68 = reader68;
-        this.reader69 = reader69;
-        this.reader70 = reader70;
-        this.reader71 = reader71;
-        this.reader72 = reader72;
-        this.reader73 = reader73;
-        this.reader74 = reader74;
-        this.reader75 = reader75;
-        this.reader76 = reader76;
-        this.reader77 = reader77;
-        this.reader78 = reader78;
-        this.reader79 = reader79;
-        this.reader80 = reader80;
-        this.reader81 = reader81;
-        this.reader82 = reader82;
-        this.reader83 = reader83;
-        this.reader84 = reader84;
-        this.reader85 = reader85;
-        this.reader86 = reader86;
-        this.reader87 = reader87;
-        this.reader88 = reader88;
-        this.reader89 = reader89;
-        this.reader90 = reader90;
-        this.reader91 = reader91;
-        this.reader92 = reader92;
-        this.reader93 = reader93;
-        this.reader94 = reader94;
-        this.reader95 = reader95;
-        this.reader96 = reader96;
-        this.reader97 = reader97;
-        this.reader98 = reader98;
+        this.Number1 = optionsKey;
+        this.Flag1 = isConnected;
+        this.Text1 = entriesCatalog;
+        this.Text2 = entriesKeyField;
+        this.Flag2 = supportsSchemas;
+        this.Flag3 = supportsTableDescriptors;
+        this.Text3 = entriesNameField;
+        this.Text4 = balanceChangeCatalog;
+        this.Text5 = balanceChangeKeyField;
+        this.Text6 = balanceChangeNameField;
+        this.Text7 = expenseDocumentName;
+        this.Text8 = incomeDocumentName;
+        this.Text9 = reader;
+        this.Text10 = reader2;
+        this.Text11 = reader3;
+        this.Text12 = reader4;
+        this.Text13 = reader5;
+        this.Text14 = reader6;
+        this.Flag4 = supportsItemResults;
+        this.Flag5 = supportsRuleSets;
+        this.Text15 = reader7;
+        this.Text16 = reader8;
+        this.Text17 = reader9;
+        this.Text18 = reader10;
+        this.Text19 = reader11;
+        this.Flag6 = supportsEnabledBlobs;
+        this.Flag7 = supportsDisabledBlobs;
+        this.Text20 = reader12;
+        this.Text21 = reader13;
+        this.Text22 = reader14;
+        this.Text23 = reader15;
+        this.Flag8 = isAvailable;
+        this.Flag9 = allowsEntriesEdit;
+        this.Text24 = reader16;
+        this.Text25 = reader17;
+        this.Text26 = reader18;
+        this.Text27 = reader19;
+        this.Text28 = reader20;
+        this.Text29 = reader21;
+        this.Flag10 = allowsEntriesView;
+        this.Flag11 = allowsMoneyMovementEdit;
+        this.Text30 = reader22;
+        this.Text31 = reader23;
+        this.Text32 = reader24;
+        this.Text33 = reader25;
+        this.Flag12 = allowsMoneyMovementView;
+        this.Flag13 = allowsExpenditureEdit;
+        this.Text34 = reader26;
+        this.Text35 = reader27;
+        this.Text36 = reader28;
+        this.Text37 = reader29;
+        this.Text38 = reader30;
+        this.Text39 = reader31;
+        this.Text40 = reader32;
+        this.Text41 = reader33;
+        this.Text42 = reader34;
+        this.Text43 = reader35;
+        this.Text44 = reader36;
+        this.Text45 = reader37;
+        this.Text46 = reader38;
+        this.Flag14 = allowsExpenditureView;
+        this.Flag15 = allowsBalanceChangeEdit;
+        this.Text47 = reader39;
+        this.Text48 = reader40;
+        this.Text49 = reader41;
+        this.Text50 = reader42;
+        this.Text51 = reader43;
+        this.Text52 = reader44;
+        this.Text53 = reader45;
+        this.Text54 = reader46;
+        this.Text55 = reader47;
+        this.Text56 = reader48;
+        this.Text57 = reader49;
+        this.Text58 = reader50;
+        this.Text59 = reader51;
+        this.Number2 = id;
+        this.Flag16 = allowsBalanceChangeView;
+        this.Text60 = reader52;
+        this.Text61 = reader53;
+        this.Text62 = reader54;
+        this.Flag17 = allowsCashAccrualEdit;
+        this.Flag18 = allowsCashAccrualView;
+        this.Flag19 = allowsCashMovementEdit;
+        this.Flag20 = allowsCashMovementView;
+        this.Flag21 = isEntriesReadOnly;
+        this.Text63 = reader55;
+        this.Text64 = reader56;
+        this.Flag22 = isMoneyMovementReadOnly;
+        this.Flag23 = isExpenditureReadOnly;
+        this.Flag24 = isBalanceChangeReadOnly;
+        this.Flag25 = isCashAccrualReadOnly;
+        this.Flag26 = isCashMovementReadOnly;
+        this.Flag27 = isExpenseDocumentEnabled;
+        this.Flag28 = isIncomeDocumentEnabled;
+        this.Flag29 = reader57;
+        this.Flag30 = reader58;
+        this.Flag31 = reader59;
+        this.Flag32 = reader60;
+        this.Text65 = reader61;
+        this.Text66 = reader62;
+        this.Flag33 = reader63;
+        this.Flag34 = reader64;
+        this.Flag35 = reader65;
+        this.Flag36 = reader66;
+        this.Flag37 = reader67;
+        this.Flag38 = reader68;
+        this.Flag39 = reader69;
+        this.Flag40 = reader70;
+        this.Flag41 = reader71;
+        this.Flag42 = reader72;
+        this.Flag43 = reader73;
+        this.Text67 = reader74;
+        this.Text68 = reader75;
+        this.Text69 = reader76;
+        this.Flag44 = reader77;
+        this.Flag45 = reader78;
+        this.Text70 = reader79;
+        this.Text71 = reader80;
+        this.Flag46 = reader81;
+        this.Flag47 = reader82;
+        this.Text72 = reader83;
+        this.Text73 = reader84;
+        this.Text74 = reader85;
+        this.Text75 = reader86;
+        this.Text76 = reader87;
+        this.Text77 = reader88;
+        this.Text78 = reader89;
+        this.Flag48 = reader90;
+        this.Flag49 = reader91;
+        this.Flag50 = reader92;
+        this.Text79 = reader93;
+        this.Text80 = reader94;
+        this.Flag51 = reader95;
+        this.Flag52 = reader96;
+        this.Flag53 = reader97;
+        this.Flag54 = reader98;
     }
 
     /// <summary>
@@ -434,7 +298,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool IsConnected()
     {
-        return this.isConnected;
+        return this.Flag1;
     }
 
     /// <summary>
@@ -442,7 +306,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetEntriesCatalog()
     {
-        return this.entriesCatalog;
+        return this.Text1;
     }
 
     /// <summary>
@@ -450,7 +314,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetEntriesKeyField()
     {
-        return this.entriesKeyField;
+        return this.Text2;
     }
 
     /// <summary>
@@ -458,7 +322,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool SupportsSchemas()
     {
-        return this.supportsSchemas;
+        return this.Flag2;
     }
 
     /// <summary>
@@ -466,7 +330,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool SupportsTableDescriptors()
     {
-        return this.supportsTableDescriptors;
+        return this.Flag3;
     }
 
     /// <summary>
@@ -474,7 +338,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetEntriesNameField()
     {
-        return this.entriesNameField;
+        return this.Text3;
     }
 
     /// <summary>
@@ -482,7 +346,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetBalanceChangeCatalog()
     {
-        return this.balanceChangeCatalog;
+        return this.Text4;
     }
 
     /// <summary>
@@ -490,7 +354,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetBalanceChangeKeyField()
     {
-        return this.balanceChangeKeyField;
+        return this.Text5;
     }
 
     /// <summary>
@@ -498,7 +362,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetBalanceChangeNameField()
     {
-        return this.balanceChangeNameField;
+        return this.Text6;
     }
 
     /// <summary>
@@ -506,7 +370,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetExpenseDocumentName()
     {
-        return this.expenseDocumentName;
+        return this.Text7;
     }
 
     /// <summary>
@@ -514,7 +378,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetIncomeDocumentName()
     {
-        return this.incomeDocumentName;
+        return this.Text8;
     }
 
     /// <summary>
@@ -522,7 +386,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool SupportsItemResults()
     {
-        return this.supportsItemResults;
+        return this.Flag4;
     }
 
     /// <summary>
@@ -530,7 +394,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool SupportsRuleSets()
     {
-        return this.supportsRuleSets;
+        return this.Flag5;
     }
 
     /// <summary>
@@ -538,7 +402,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool SupportsEnabledBlobs()
     {
-        return this.supportsEnabledBlobs;
+        return this.Flag6;
     }
 
     /// <summary>
@@ -546,7 +410,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool SupportsDisabledBlobs()
     {
-        return this.supportsDisabledBlobs;
+        return this.Flag7;
     }
 
     /// <summary>
@@ -554,7 +418,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool IsAvailable()
     {
-        return this.isAvailable;
+        return this.Flag8;
     }
 
     /// <summary>
@@ -562,7 +426,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool AllowsEntriesEdit()
     {
-        return this.allowsEntriesEdit;
+        return this.Flag9;
     }
 
     /// <summary>
@@ -570,7 +434,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool AllowsEntriesView()
     {
-        return this.allowsEntriesView;
+        return this.Flag10;
     }
 
     /// <summary>
@@ -578,7 +442,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool AllowsMoneyMovementEdit()
     {
-        return this.allowsMoneyMovementEdit;
+        return this.Flag11;
     }
 
     /// <summary>
@@ -586,7 +450,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool AllowsMoneyMovementView()
     {
-        return this.allowsMoneyMovementView;
+        return this.Flag12;
     }
 
     /// <summary>
@@ -594,7 +458,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool AllowsExpenditureEdit()
     {
-        return this.allowsExpenditureEdit;
+        return this.Flag13;
     }
 
     /// <summary>
@@ -602,7 +466,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool AllowsExpenditureView()
     {
-        return this.allowsExpenditureView;
+        return this.Flag14;
     }
 
     /// <summary>
@@ -610,7 +474,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool AllowsBalanceChangeEdit()
     {
-        return this.allowsBalanceChangeEdit;
+        return this.Flag15;
     }
 
     /// <summary>
@@ -618,7 +482,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public int GetId()
     {
-        return this.id;
+        return this.Number2;
     }
 
     /// <summary>
@@ -626,7 +490,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool AllowsBalanceChangeView()
     {
-        return this.allowsBalanceChangeView;
+        return this.Flag16;
     }
 
     /// <summary>
@@ -634,7 +498,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool AllowsCashAccrualEdit()
     {
-        return this.allowsCashAccrualEdit;
+        return this.Flag17;
     }
 
     /// <summary>
@@ -642,7 +506,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool AllowsCashAccrualView()
     {
-        return this.allowsCashAccrualView;
+        return this.Flag18;
     }
 
     /// <summary>
@@ -650,7 +514,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool AllowsCashMovementEdit()
     {
-        return this.allowsCashMovementEdit;
+        return this.Flag19;
     }
 
     /// <summary>
@@ -658,7 +522,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool AllowsCashMovementView()
     {
-        return this.allowsCashMovementView;
+        return this.Flag20;
     }
 
     /// <summary>
@@ -666,7 +530,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool IsEntriesReadOnly()
     {
-        return this.isEntriesReadOnly;
+        return this.Flag21;
     }
 
     /// <summary>
@@ -674,7 +538,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool IsMoneyMovementReadOnly()
     {
-        return this.isMoneyMovementReadOnly;
+        return this.Flag22;
     }
 
     /// <summary>
@@ -682,7 +546,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool IsExpenditureReadOnly()
     {
-        return this.isExpenditureReadOnly;
+        return this.Flag23;
     }
 
     /// <summary>
@@ -690,7 +554,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool IsBalanceChangeReadOnly()
     {
-        return this.isBalanceChangeReadOnly;
+        return this.Flag24;
     }
 
     /// <summary>
@@ -698,7 +562,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool IsCashAccrualReadOnly()
     {
-        return this.isCashAccrualReadOnly;
+        return this.Flag25;
     }
 
     /// <summary>
@@ -706,7 +570,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool IsCashMovementReadOnly()
     {
-        return this.isCashMovementReadOnly;
+        return this.Flag26;
     }
 
     /// <summary>
@@ -714,7 +578,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool IsExpenseDocumentEnabled()
     {
-        return this.isExpenseDocumentEnabled;
+        return this.Flag27;
     }
 
     /// <summary>
@@ -722,7 +586,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool IsIncomeDocumentEnabled()
     {
-        return this.isIncomeDocumentEnabled;
+        return this.Flag28;
     }
 
     /// <summary>
@@ -730,7 +594,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public int GetOptionsKey()
     {
-        return this.optionsKey;
+        return this.Number1;
     }
 
     /// <summary>
@@ -738,7 +602,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool GetSendEnabled()
     {
-        return this.reader77;
+        return this.Flag44;
     }
 
     /// <summary>
@@ -746,7 +610,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool GetUseAlternative()
     {
-        return this.reader78;
+        return this.Flag45;
     }
 
     /// <summary>
@@ -754,7 +618,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public int GetMode()
     {
-        return this.optionsKey;
+        return this.Number1;
     }
 
     /// <summary>
@@ -762,7 +626,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetAddress()
     {
-        return this.reader74;
+        return this.Text67;
     }
 
     /// <summary>
@@ -770,7 +634,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetAlternativeAddress()
     {
-        return this.reader75;
+        return this.Text68;
     }
 
     /// <summary>
@@ -778,7 +642,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool GetFirstEnabled()
     {
-        return this.reader90;
+        return this.Flag48;
     }
 
     /// <summary>
@@ -786,7 +650,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetFirstTitle()
     {
-        return this.reader79;
+        return this.Text70;
     }
 
     /// <summary>
@@ -794,7 +658,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetFirstText()
     {
-        return this.reader80;
+        return this.Text71;
     }
 
     /// <summary>
@@ -802,7 +666,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool GetSecondEnabled()
     {
-        return this.reader91;
+        return this.Flag49;
     }
 
     /// <summary>
@@ -810,7 +674,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetSecondTitle()
     {
-        return this.reader83;
+        return this.Text72;
     }
 
     /// <summary>
@@ -818,7 +682,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetSecondText()
     {
-        return this.reader84;
+        return this.Text73;
     }
 
     /// <summary>
@@ -826,7 +690,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool GetThirdEnabled()
     {
-        return this.reader92;
+        return this.Flag50;
     }
 
     /// <summary>
@@ -834,7 +698,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetThirdTitle()
     {
-        return this.reader85;
+        return this.Text74;
     }
 
     /// <summary>
@@ -842,7 +706,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetThirdText()
     {
-        return this.reader86;
+        return this.Text75;
     }
 
     /// <summary>
@@ -850,7 +714,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool GetFourthEnabled()
     {
-        return this.reader95;
+        return this.Flag51;
     }
 
     /// <summary>
@@ -858,7 +722,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetFourthTitle()
     {
-        return this.reader87;
+        return this.Text76;
     }
 
     /// <summary>
@@ -866,7 +730,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetFourthText()
     {
-        return this.reader88;
+        return this.Text77;
     }
 
     /// <summary>
@@ -874,7 +738,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool GetFifthEnabled()
     {
-        return this.reader96;
+        return this.Flag52;
     }
 
     /// <summary>
@@ -882,7 +746,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetFifthTitle()
     {
-        return this.reader89;
+        return this.Text78;
     }
 
     /// <summary>
@@ -890,7 +754,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetFifthText()
     {
-        return this.reader93;
+        return this.Text79;
     }
 
     /// <summary>
@@ -898,7 +762,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public bool GetSixthEnabled()
     {
-        return this.reader97;
+        return this.Flag53;
     }
 
     /// <summary>
@@ -906,7 +770,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetSixthTitle()
     {
-        return this.reader94;
+        return this.Text80;
     }
 
     /// <summary>
@@ -914,7 +778,7 @@ internal sealed class ConnectionInfo
     /// </summary>
     public string GetSixthText()
     {
-        return this.reader76;
+        return this.Text69;
     }
 
     /// <summary>
@@ -922,142 +786,6 @@ internal sealed class ConnectionInfo
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.optionsKey);
-        writer.Write(this.isConnected);
-        BinaryFieldIO.WriteString(writer, this.entriesCatalog);
-        BinaryFieldIO.WriteString(writer, this.entriesKeyField);
-        writer.Write(this.supportsSchemas);
-        writer.Write(this.supportsTableDescriptors);
-        BinaryFieldIO.WriteString(writer, this.entriesNameField);
-        BinaryFieldIO.WriteString(writer, this.balanceChangeCatalog);
-        BinaryFieldIO.WriteString(writer, this.balanceChangeKeyField);
-        BinaryFieldIO.WriteString(writer, this.balanceChangeNameField);
-        BinaryFieldIO.WriteString(writer, this.expenseDocumentName);
-        BinaryFieldIO.WriteString(writer, this.incomeDocumentName);
-        BinaryFieldIO.WriteString(writer, this.reader);
-        BinaryFieldIO.WriteString(writer, this.reader2);
-        BinaryFieldIO.WriteString(writer, this.reader3);
-        BinaryFieldIO.WriteString(writer, this.reader4);
-        BinaryFieldIO.WriteString(writer, this.reader5);
-        BinaryFieldIO.WriteString(writer, this.reader6);
-        writer.Write(this.supportsItemResults);
-        writer.Write(this.supportsRuleSets);
-        BinaryFieldIO.WriteString(writer, this.reader7);
-        BinaryFieldIO.WriteString(writer, this.reader8);
-        BinaryFieldIO.WriteString(writer, this.reader9);
-        BinaryFieldIO.WriteString(writer, this.reader10);
-        BinaryFieldIO.WriteString(writer, this.reader11);
-        writer.Write(this.supportsEnabledBlobs);
-        writer.Write(this.supportsDisabledBlobs);
-        BinaryFieldIO.WriteString(writer, this.reader12);
-        BinaryFieldIO.WriteString(writer, this.reader13);
-        BinaryFieldIO.WriteString(writer, this.reader14);
-        BinaryFieldIO.WriteString(writer, this.reader15);
-        writer.Write(this.isAvailable);
-        writer.Write(this.allowsEntriesEdit);
-        BinaryFieldIO.WriteString(writer, this.reader16);
-        BinaryFieldIO.WriteString(writer, this.reader17);
-        BinaryFieldIO.WriteString(writer, this.reader18);
-        BinaryFieldIO.WriteString(writer, this.reader19);
-        BinaryFieldIO.WriteString(writer, this.reader20);
-        BinaryFieldIO.WriteString(writer, this.reader21);
-        writer.Write(this.allowsEntriesView);
-        writer.Write(this.allowsMoneyMovementEdit);
-        BinaryFieldIO.WriteString(writer, this.reader22);
-        BinaryFieldIO.WriteString(writer, this.reader23);
-        BinaryFieldIO.WriteString(writer, this.reader24);
-        BinaryFieldIO.WriteString(writer, this.reader25);
-        writer.Write(this.allowsMoneyMovementView);
-        writer.Write(this.allowsExpenditureEdit);
-        BinaryFieldIO.WriteString(writer, this.reader26);
-        BinaryFieldIO.WriteString(writer, this.reader27);
-        BinaryFieldIO.WriteString(writer, this.reader28);
-        BinaryFieldIO.WriteString(writer, this.reader29);
-        BinaryFieldIO.WriteString(writer, this.reader30);
-        BinaryFieldIO.WriteString(writer, this.reader31);
-        BinaryFieldIO.WriteString(writer, this.reader32);
-        BinaryFieldIO.WriteString(writer, this.reader33);
-        BinaryFieldIO.WriteString(writer, this.reader34);
-        BinaryFieldIO.WriteString(writer, this.reader35);
-        BinaryFieldIO.WriteString(writer, this.reader36);
-        BinaryFieldIO.WriteString(writer, this.reader37);
-        BinaryFieldIO.WriteString(writer, this.reader38);
-        writer.Write(this.allowsExpenditureView);
-        writer.Write(this.allowsBalanceChangeEdit);
-        BinaryFieldIO.WriteString(writer, this.reader39);
-        BinaryFieldIO.WriteString(writer, this.reader40);
-        BinaryFieldIO.WriteString(writer, this.reader41);
-        BinaryFieldIO.WriteString(writer, this.reader42);
-        BinaryFieldIO.WriteString(writer, this.reader43);
-        BinaryFieldIO.WriteString(writer, this.reader44);
-        BinaryFieldIO.WriteString(writer, this.reader45);
-        BinaryFieldIO.WriteString(writer, this.reader46);
-        BinaryFieldIO.WriteString(writer, this.reader47);
-        BinaryFieldIO.WriteString(writer, this.reader48);
-        BinaryFieldIO.WriteString(writer, this.reader49);
-        BinaryFieldIO.WriteString(writer, this.reader50);
-        BinaryFieldIO.WriteString(writer, this.reader51);
-        writer.Write(this.id);
-        writer.Write(this.allowsBalanceChangeView);
-        BinaryFieldIO.WriteString(writer, this.reader52);
-        BinaryFieldIO.WriteString(writer, this.reader53);
-        BinaryFieldIO.WriteString(writer, this.reader54);
-        writer.Write(this.allowsCashAccrualEdit);
-        writer.Write(this.allowsCashAccrualView);
-        writer.Write(this.allowsCashMovementEdit);
-        writer.Write(this.allowsCashMovementView);
-        writer.Write(this.isEntriesReadOnly);
-        BinaryFieldIO.WriteString(writer, this.reader55);
-        BinaryFieldIO.WriteString(writer, this.reader56);
-        writer.Write(this.isMoneyMovementReadOnly);
-        writer.Write(this.isExpenditureReadOnly);
-        writer.Write(this.isBalanceChangeReadOnly);
-        writer.Write(this.isCashAccrualReadOnly);
-        writer.Write(this.isCashMovementReadOnly);
-        writer.Write(this.isExpenseDocumentEnabled);
-        writer.Write(this.isIncomeDocumentEnabled);
-        writer.Write(this.reader57);
-        writer.Write(this.reader58);
-        writer.Write(this.reader59);
-        writer.Write(this.reader60);
-        BinaryFieldIO.WriteString(writer, this.reader61);
-        BinaryFieldIO.WriteString(writer, this.reader62);
-        writer.Write(this.reader63);
-        writer.Write(this.reader64);
-        writer.Write(this.reader65);
-        writer.Write(this.reader66);
-        writer.Write(this.reader67);
-        writer.Write(this.reader68);
-        writer.Write(this.reader69);
-        writer.Write(this.reader70);
-        writer.Write(this.reader71);
-        writer.Write(this.reader72);
-        writer.Write(this.reader73);
-        BinaryFieldIO.WriteString(writer, this.reader74);
-        BinaryFieldIO.WriteString(writer, this.reader75);
-        BinaryFieldIO.WriteString(writer, this.reader76);
-        writer.Write(this.reader77);
-        writer.Write(this.reader78);
-        BinaryFieldIO.WriteString(writer, this.reader79);
-        BinaryFieldIO.WriteString(writer, this.reader80);
-        writer.Write(this.reader81);
-        writer.Write(this.reader82);
-        BinaryFieldIO.WriteString(writer, this.reader83);
-        BinaryFieldIO.WriteString(writer, this.reader84);
-        BinaryFieldIO.WriteString(writer, this.reader85);
-        BinaryFieldIO.WriteString(writer, this.reader86);
-        BinaryFieldIO.WriteString(writer, this.reader87);
-        BinaryFieldIO.WriteString(writer, this.reader88);
-        BinaryFieldIO.WriteString(writer, this.reader89);
-        writer.Write(this.reader90);
-        writer.Write(this.reader91);
-        writer.Write(this.reader92);
-        BinaryFieldIO.WriteString(writer, this.reader93);
-        BinaryFieldIO.WriteString(writer, this.reader94);
-        writer.Write(this.reader95);
-        writer.Write(this.reader96);
-        writer.Write(this.reader97);
-        writer.Write(this.reader98);
         writer.Write(this.Number1);
         writer.Write(this.Flag1);
         BinaryFieldIO.WriteString(writer, this.Text1);
@@ -1202,142 +930,6 @@ internal sealed class ConnectionInfo
     public static ConnectionInfo ReadFrom(BinaryReader reader)
     {
         ConnectionInfo result = new ConnectionInfo();
-        result.optionsKey = reader.ReadInt32();
-        result.isConnected = reader.ReadBoolean();
-        result.entriesCatalog = BinaryFieldIO.ReadString(reader);
-        result.entriesKeyField = BinaryFieldIO.ReadString(reader);
-        result.supportsSchemas = reader.ReadBoolean();
-        result.supportsTableDescriptors = reader.ReadBoolean();
-        result.entriesNameField = BinaryFieldIO.ReadString(reader);
-        result.balanceChangeCatalog = BinaryFieldIO.ReadString(reader);
-        result.balanceChangeKeyField = BinaryFieldIO.ReadString(reader);
-        result.balanceChangeNameField = BinaryFieldIO.ReadString(reader);
-        result.expenseDocumentName = BinaryFieldIO.ReadString(reader);
-        result.incomeDocumentName = BinaryFieldIO.ReadString(reader);
-        result.reader = BinaryFieldIO.ReadString(reader);
-        result.reader2 = BinaryFieldIO.ReadString(reader);
-        result.reader3 = BinaryFieldIO.ReadString(reader);
-        result.reader4 = BinaryFieldIO.ReadString(reader);
-        result.reader5 = BinaryFieldIO.ReadString(reader);
-        result.reader6 = BinaryFieldIO.ReadString(reader);
-        result.supportsItemResults = reader.ReadBoolean();
-        result.supportsRuleSets = reader.ReadBoolean();
-        result.reader7 = BinaryFieldIO.ReadString(reader);
-        result.reader8 = BinaryFieldIO.ReadString(reader);
-        result.reader9 = BinaryFieldIO.ReadString(reader);
-        result.reader10 = BinaryFieldIO.ReadString(reader);
-        result.reader11 = BinaryFieldIO.ReadString(reader);
-        result.supportsEnabledBlobs = reader.ReadBoolean();
-        result.supportsDisabledBlobs = reader.ReadBoolean();
-        result.reader12 = BinaryFieldIO.ReadString(reader);
-        result.reader13 = BinaryFieldIO.ReadString(reader);
-        result.reader14 = BinaryFieldIO.ReadString(reader);
-        result.reader15 = BinaryFieldIO.ReadString(reader);
-        result.isAvailable = reader.ReadBoolean();
-        result.allowsEntriesEdit = reader.ReadBoolean();
-        result.reader16 = BinaryFieldIO.ReadString(reader);
-        result.reader17 = BinaryFieldIO.ReadString(reader);
-        result.reader18 = BinaryFieldIO.ReadString(reader);
-        result.reader19 = BinaryFieldIO.ReadString(reader);
-        result.reader20 = BinaryFieldIO.ReadString(reader);
-        result.reader21 = BinaryFieldIO.ReadString(reader);
-        result.allowsEntriesView = reader.ReadBoolean();
-        result.allowsMoneyMovementEdit = reader.ReadBoolean();
-        result.reader22 = BinaryFieldIO.ReadString(reader);
-        result.reader23 = BinaryFieldIO.ReadString(reader);
-        result.reader24 = BinaryFieldIO.ReadString(reader);
-        result.reader25 = BinaryFieldIO.ReadString(reader);
-        result.allowsMoneyMovementView = reader.ReadBoolean();
-        result.allowsExpenditureEdit = reader.ReadBoolean();
-        result.reader26 = BinaryFieldIO.ReadString(reader);
-        result.reader27 = BinaryFieldIO.ReadString(reader);
-        result.reader28 = BinaryFieldIO.ReadString(reader);
-        result.reader29 = BinaryFieldIO.ReadString(reader);
-        result.reader30 = BinaryFieldIO.ReadString(reader);
-        result.reader31 = BinaryFieldIO.ReadString(reader);
-        result.reader32 = BinaryFieldIO.ReadString(reader);
-        result.reader33 = BinaryFieldIO.ReadString(reader);
-        result.reader34 = BinaryFieldIO.ReadString(reader);
-        result.reader35 = BinaryFieldIO.ReadString(reader);
-        result.reader36 = BinaryFieldIO.ReadString(reader);
-        result.reader37 = BinaryFieldIO.ReadString(reader);
-        result.reader38 = BinaryFieldIO.ReadString(reader);
-        result.allowsExpenditureView = reader.ReadBoolean();
-        result.allowsBalanceChangeEdit = reader.ReadBoolean();
-        result.reader39 = BinaryFieldIO.ReadString(reader);
-        result.reader40 = BinaryFieldIO.ReadString(reader);
-        result.reader41 = BinaryFieldIO.ReadString(reader);
-        result.reader42 = BinaryFieldIO.ReadString(reader);
-        result.reader43 = BinaryFieldIO.ReadString(reader);
-        result.reader44 = BinaryFieldIO.ReadString(reader);
-        result.reader45 = BinaryFieldIO.ReadString(reader);
-        result.reader46 = BinaryFieldIO.ReadString(reader);
-        result.reader47 = BinaryFieldIO.ReadString(reader);
-        result.reader48 = BinaryFieldIO.ReadString(reader);
-        result.reader49 = BinaryFieldIO.ReadString(reader);
-        result.reader50 = BinaryFieldIO.ReadString(reader);
-        result.reader51 = BinaryFieldIO.ReadString(reader);
-        result.id = reader.ReadInt32();
-        result.allowsBalanceChangeView = reader.ReadBoolean();
-        result.reader52 = BinaryFieldIO.ReadString(reader);
-        result.reader53 = BinaryFieldIO.ReadString(reader);
-        result.reader54 = BinaryFieldIO.ReadString(reader);
-        result.allowsCashAccrualEdit = reader.ReadBoolean();
-        result.allowsCashAccrualView = reader.ReadBoolean();
-        result.allowsCashMovementEdit = reader.ReadBoolean();
-        result.allowsCashMovementView = reader.ReadBoolean();
-        result.isEntriesReadOnly = reader.ReadBoolean();
-        result.reader55 = BinaryFieldIO.ReadString(reader);
-        result.reader56 = BinaryFieldIO.ReadString(reader);
-        result.isMoneyMovementReadOnly = reader.ReadBoolean();
-        result.isExpenditureReadOnly = reader.ReadBoolean();
-        result.isBalanceChangeReadOnly = reader.ReadBoolean();
-        result.isCashAccrualReadOnly = reader.ReadBoolean();
-        result.isCashMovementReadOnly = reader.ReadBoolean();
-        result.isExpenseDocumentEnabled = reader.ReadBoolean();
-        result.isIncomeDocumentEnabled = reader.ReadBoolean();
-        result.reader57 = reader.ReadBoolean();
-        result.reader58 = reader.ReadBoolean();
-        result.reader59 = reader.ReadBoolean();
-        result.reader60 = reader.ReadBoolean();
-        result.reader61 = BinaryFieldIO.ReadString(reader);
-        result.reader62 = BinaryFieldIO.ReadString(reader);
-        result.reader63 = reader.ReadBoolean();
-        result.reader64 = reader.ReadBoolean();
-        result.reader65 = reader.ReadBoolean();
-        result.reader66 = reader.ReadBoolean();
-        result.reader67 = reader.ReadBoolean();
-        result.reader68 = reader.ReadBoolean();
-        result.reader69 = reader.ReadBoolean();
-        result.reader70 = reader.ReadBoolean();
-        result.reader71 = reader.ReadBoolean();
-        result.reader72 = reader.ReadBoolean();
-        result.reader73 = reader.ReadBoolean();
-        result.reader74 = BinaryFieldIO.ReadString(reader);
-        result.reader75 = BinaryFieldIO.ReadString(reader);
-        result.reader76 = BinaryFieldIO.ReadString(reader);
-        result.reader77 = reader.ReadBoolean();
-        result.reader78 = reader.ReadBoolean();
-        result.reader79 = BinaryFieldIO.ReadString(reader);
-        result.reader80 = BinaryFieldIO.ReadString(reader);
-        result.reader81 = reader.ReadBoolean();
-        result.reader82 = reader.ReadBoolean();
-        result.reader83 = BinaryFieldIO.ReadString(reader);
-        result.reader84 = BinaryFieldIO.ReadString(reader);
-        result.reader85 = BinaryFieldIO.ReadString(reader);
-        result.reader86 = BinaryFieldIO.ReadString(reader);
-        result.reader87 = BinaryFieldIO.ReadString(reader);
-        result.reader88 = BinaryFieldIO.ReadString(reader);
-        result.reader89 = BinaryFieldIO.ReadString(reader);
-        result.reader90 = reader.ReadBoolean();
-        result.reader91 = reader.ReadBoolean();
-        result.reader92 = reader.ReadBoolean();
-        result.reader93 = BinaryFieldIO.ReadString(reader);
-        result.reader94 = BinaryFieldIO.ReadString(reader);
-        result.reader95 = reader.ReadBoolean();
-        result.reader96 = reader.ReadBoolean();
-        result.reader97 = reader.ReadBoolean();
-        result.reader98 = reader.ReadBoolean();
         result.Number1 = reader.ReadInt32();
         result.Flag1 = reader.ReadBoolean();
         result.Text1 = BinaryFieldIO.ReadString(reader);

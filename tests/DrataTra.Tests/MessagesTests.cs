@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Xunit;
 
 namespace DrataTra.Tests
@@ -74,6 +76,23 @@ namespace DrataTra.Tests
             Assert.Equal(EventKind.Agreement, item.GetKind());
             Assert.Equal(40, item.GetId());
             Assert.False(item.GetIsDeleted());
+        }
+
+        [Fact]
+        public void SettingsReplyCarriesEveryValueTheRepositoryPutsIn()
+        {
+            // Opcode 69: the settings the repository builds, a distinct value for each argument.
+            ConstructorInfo constructor = typeof(ConnectionInfo).GetConstructors().Single(c => c.GetParameters().Length > 0);
+            ConnectionInfo settings = (ConnectionInfo)constructor.Invoke(constructor.GetParameters()
+                .Select((p, i) => p.ParameterType == typeof(int) ? i : p.ParameterType == typeof(bool) ? (object)(i % 3 == 0) : p.Name).ToArray());
+            ValueDeclaration reply = new ValueDeclaration(ResultCode.Success, null, settings, new ReportOptions2[0]);
+
+            ConnectionInfo read = RoundTrip(reply.Save, ValueDeclaration.Load).GetOptions();
+
+            foreach (MethodInfo getter in typeof(ConnectionInfo).GetMethods().Where(m => m.DeclaringType == typeof(ConnectionInfo) && m.GetParameters().Length == 0))
+            {
+                Assert.Equal(getter.Invoke(settings, null), getter.Invoke(read, null));
+            }
         }
     }
 }
