@@ -6,64 +6,6 @@ using System.IO;
 /// </summary>
 internal sealed class DisplayOptions
 {
-    internal int id;
-    internal bool visibleLocked;
-    internal bool visibleHidden;
-    internal bool visibleTarget;
-    internal bool visibleTag;
-    internal bool visibleHeader;
-    internal bool visiblePrefix;
-    internal bool visibleSuffix;
-    internal bool visibleColor;
-    internal bool invisibleLocked;
-    internal bool invisibleHidden;
-    internal bool invisibleTarget;
-    internal bool invisibleTag;
-    internal bool invisibleHeader;
-    internal bool invisiblePrefix;
-    internal bool invisibleSuffix;
-    internal bool invisibleColor;
-    internal bool includetxrbathistollcurrentamtdue_big;
-    internal bool includetxrbanoncapitaltollscurrentamtdue_big;
-    internal bool includetxrbaoverallcurrentamtdue;
-    internal bool includetxrbacapitaltollscurrentamtdue_byevent;
-    internal bool includetxrbacapitaltollscurrentamtdue_byevent_big;
-    internal bool includetxrbanoncapitaltollscurrentamtdue;
-    internal bool includetxrbthistollpaybackbalfrompayments;
-    internal bool includetxrbthistollpaybackbalfrompayments_big;
-    internal bool includetxrbaoverallcurrentamtdue_big;
-    internal bool includetxallappliedamtreceived;
-    internal bool includetxallappliedamtreceived_big;
-    internal bool includetxrbcapitaltollspaybackbalfrompayments_byevent;
-    internal bool includetxrbcapitaltollspaybackbalfrompayments_byevent_big;
-    internal bool includetxrbnoncaptollspaybackbalfrompayments;
-    internal bool includetxrbnoncaptollspaybackbalfrompayments_big;
-    internal bool includetxrboverallpaybackbalfrompayments;
-    internal bool includetxrboverallpayabackbalfrompayments_big;
-    internal bool includetotalpaymentsamtpaid;
-    internal bool includetotalpaymentsamtpaid_big;
-    internal bool includetxreportcolumn21;
-    internal bool includetxreportcolumn22;
-    internal bool includetxreportcolumn23;
-    internal bool includetxreportcolumn24;
-    internal bool includetxreportcolumn25;
-    internal bool includetxreportcolumn26;
-    internal bool calcbalanceamtdue_noncapitaltollba_big;
-    internal bool calcbalanceamtdue_overallba;
-    internal bool calcbalanceamtdue_overallba_big;
-    internal bool calcreportoption1;
-    internal bool calcreportoption2;
-    internal bool includetxreportcolumn27;
-    internal bool calcreportoption3;
-    internal bool calcreportoption4;
-    internal bool includetxreportcolumn28;
-    internal bool includetxreportcolumn29;
-    internal bool includetxreportcolumn30;
-    internal bool includetxreportcolumn31;
-    internal bool includetxreportcolumn32;
-    internal bool calcreportoption5;
-    internal bool includetxreportcolumn33;
-    internal bool includetxreportcolumn34;
     internal int aagk;
     internal bool aagl;
     internal bool aagm;
@@ -135,64 +77,64 @@ internal sealed class DisplayOptions
     /// </summary>
     public DisplayOptions(int id, bool visibleLocked, bool visibleHidden, bool visibleTarget, bool visibleTag, bool visibleHeader, bool visiblePrefix, bool visibleSuffix, bool visibleColor, bool invisibleLocked, bool invisibleHidden, bool invisibleTarget, bool invisibleTag, bool invisibleHeader, bool invisiblePrefix, bool invisibleSuffix, bool invisibleColor, bool includetxrbathistollcurrentamtdue_big, bool includetxrbanoncapitaltollscurrentamtdue_big, bool includetxrbaoverallcurrentamtdue, bool includetxrbacapitaltollscurrentamtdue_byevent, bool includetxrbacapitaltollscurrentamtdue_byevent_big, bool includetxrbanoncapitaltollscurrentamtdue, bool includetxrbthistollpaybackbalfrompayments, bool includetxrbthistollpaybackbalfrompayments_big, bool includetxrbaoverallcurrentamtdue_big, bool includetxallappliedamtreceived, bool includetxallappliedamtreceived_big, bool includetxrbcapitaltollspaybackbalfrompayments_byevent, bool includetxrbcapitaltollspaybackbalfrompayments_byevent_big, bool includetxrbnoncaptollspaybackbalfrompayments, bool includetxrbnoncaptollspaybackbalfrompayments_big, bool includetxrboverallpaybackbalfrompayments, bool includetxrboverallpayabackbalfrompayments_big, bool includetotalpaymentsamtpaid, bool includetotalpaymentsamtpaid_big, bool includetxreportcolumn21, bool includetxreportcolumn22, bool includetxreportcolumn23, bool includetxreportcolumn24, bool includetxreportcolumn25, bool includetxreportcolumn26, bool calcbalanceamtdue_noncapitaltollba_big, bool calcbalanceamtdue_overallba, bool calcbalanceamtdue_overallba_big, bool calcreportoption1, bool calcreportoption2, bool includetxreportcolumn27, bool calcreportoption3, bool calcreportoption4, bool includetxreportcolumn28, bool includetxreportcolumn29, bool includetxreportcolumn30, bool includetxreportcolumn31, bool includetxreportcolumn32, bool calcreportoption5, bool includetxreportcolumn33, bool includetxreportcolumn34)
     {
-        this.id = id;
-        this.visibleLocked = visibleLocked;
-        this.visibleHidden = visibleHidden;
-        this.visibleTarget = visibleTarget;
-        this.visibleTag = visibleTag;
-        this.visibleHeader = visibleHeader;
-        this.visiblePrefix = visiblePrefix;
-        this.visibleSuffix = visibleSuffix;
-        this.visibleColor = visibleColor;
-        this.invisibleLocked = invisibleLocked;
-        this.invisibleHidden = invisibleHidden;
-        this.invisibleTarget = invisibleTarget;
-        this.invisibleTag = invisibleTag;
-        this.invisibleHeader = invisibleHeader;
-        this.invisiblePrefix = invisiblePrefix;
-        this.invisibleSuffix = invisibleSuffix;
-        this.invisibleColor = invisibleColor;
-        this.includetxrbathistollcurrentamtdue_big = includetxrbathistollcurrentamtdue_big;
-        this.includetxrbanoncapitaltollscurrentamtdue_big = includetxrbanoncapitaltollscurrentamtdue_big;
-        this.includetxrbaoverallcurrentamtdue = includetxrbaoverallcurrentamtdue;
-        this.includetxrbacapitaltollscurrentamtdue_byevent = includetxrbacapitaltollscurrentamtdue_byevent;
-        this.includetxrbacapitaltollscurrentamtdue_byevent_big = includetxrbacapitaltollscurrentamtdue_byevent_big;
-        this.includetxrbanoncapitaltollscurrentamtdue = includetxrbanoncapitaltollscurrentamtdue;
-        this.includetxrbthistollpaybackbalfrompayments = includetxrbthistollpaybackbalfrompayments;
-        this.includetxrbthistollpaybackbalfrompayments_big = includetxrbthistollpaybackbalfrompayments_big;
-        this.includetxrbaoverallcurrentamtdue_big = includetxrbaoverallcurrentamtdue_big;
-        this.includetxallappliedamtreceived = includetxallappliedamtreceived;
-        this.includetxallappliedamtreceived_big = includetxallappliedamtreceived_big;
-        this.includetxrbcapitaltollspaybackbalfrompayments_byevent = includetxrbcapitaltollspaybackbalfrompayments_byevent;
-        this.includetxrbcapitaltollspaybackbalfrompayments_byevent_big = includetxrbcapitaltollspaybackbalfrompayments_byevent_big;
-        this.includetxrbnoncaptollspaybackbalfrompayments = includetxrbnoncaptollspaybackbalfrompayments;
-        this.includetxrbnoncaptollspaybackbalfrompayments_big = includetxrbnoncaptollspaybackbalfrompayments_big;
-        this.includetxrboverallpaybackbalfrompayments = includetxrboverallpaybackbalfrompayments;
-        this.includetxrboverallpayabackbalfrompayments_big = includetxrboverallpayabackbalfrompayments_big;
-        this.includetotalpaymentsamtpaid = includetotalpaymentsamtpaid;
-        this.includetotalpaymentsamtpaid_big = includetotalpaymentsamtpaid_big;
-        this.includetxreportcolumn21 = includetxreportcolumn21;
-        this.includetxreportcolumn22 = includetxreportcolumn22;
-        this.includetxreportcolumn23 = includetxreportcolumn23;
-        this.includetxreportcolumn24 = includetxreportcolumn24;
-        this.includetxreportcolumn25 = includetxreportcolumn25;
-        this.includetxreportcolumn26 = includetxreportcolumn26;
-        this.calcbalanceamtdue_noncapitaltollba_big = calcbalanceamtdue_noncapitaltollba_big;
-        this.calcbalanceamtdue_overallba = calcbalanceamtdue_overallba;
-        this.calcbalanceamtdue_overallba_big = calcbalanceamtdue_overallba_big;
-        this.calcreportoption1 = calcreportoption1;
-        this.calcreportoption2 = calcreportoption2;
-        this.includetxreportcolumn27 = includetxreportcolumn27;
-        this.calcreportoption3 = calcreportoption3;
-        this.calcreportoption4 = calcreportoption4;
-        this.includetxreportcolumn28 = includetxreportcolumn28;
-        this.includetxreportcolumn29 = includetxreportcolumn29;
-        this.includetxreportcolumn30 = includetxreportcolumn30;
-        this.includetxreportcolumn31 = includetxreportcolumn31;
-        this.includetxreportcolumn32 = includetxreportcolumn32;
-        this.calcreportoption5 = calcreportoption5;
-        this.includetxreportcolumn33 = includetxreportcolumn33;
-        this.includetxreportcolumn34 = includetxreportcolumn34;
+        this.aagk = id;
+        this.aagl = visibleLocked;
+        this.aagm = visibleHidden;
+        this.aagn = visibleTarget;
+        this.aago = visibleTag;
+        this.aagp = visibleHeader;
+        this.aagq = visiblePrefix;
+        this.aagr = visibleSuffix;
+        this.aags = visibleColor;
+        this.aagt = invisibleLocked;
+        this.aagu = invisibleHidden;
+        this.aagv = invisibleTarget;
+        this.aagw = invisibleTag;
+        this.aagx = invisibleHeader;
+        this.aagy = invisiblePrefix;
+        this.aagz = invisibleSuffix;
+        this.aaha = invisibleColor;
+        this.aahb = includetxrbathistollcurrentamtdue_big;
+        this.aahc = includetxrbanoncapitaltollscurrentamtdue_big;
+        this.aahd = includetxrbaoverallcurrentamtdue;
+        this.aahe = includetxrbacapitaltollscurrentamtdue_byevent;
+        this.aahf = includetxrbacapitaltollscurrentamtdue_byevent_big;
+        this.aahg = includetxrbanoncapitaltollscurrentamtdue;
+        this.aahh = includetxrbthistollpaybackbalfrompayments;
+        this.aahi = includetxrbthistollpaybackbalfrompayments_big;
+        this.aahj = includetxrbaoverallcurrentamtdue_big;
+        this.aahk = includetxallappliedamtreceived;
+        this.aahl = includetxallappliedamtreceived_big;
+        this.aahm = includetxrbcapitaltollspaybackbalfrompayments_byevent;
+        this.aahn = includetxrbcapitaltollspaybackbalfrompayments_byevent_big;
+        this.aaho = includetxrbnoncaptollspaybackbalfrompayments;
+        this.aahp = includetxrbnoncaptollspaybackbalfrompayments_big;
+        this.aahq = includetxrboverallpaybackbalfrompayments;
+        this.aahr = includetxrboverallpayabackbalfrompayments_big;
+        this.aahs = includetotalpaymentsamtpaid;
+        this.aaht = includetotalpaymentsamtpaid_big;
+        this.aahu = includetxreportcolumn21;
+        this.aahv = includetxreportcolumn22;
+        this.aahw = includetxreportcolumn23;
+        this.aahx = includetxreportcolumn24;
+        this.aahy = includetxreportcolumn25;
+        this.aahz = includetxreportcolumn26;
+        this.aaia = calcbalanceamtdue_noncapitaltollba_big;
+        this.aaib = calcbalanceamtdue_overallba;
+        this.aaic = calcbalanceamtdue_overallba_big;
+        this.aaid = calcreportoption1;
+        this.aaie = calcreportoption2;
+        this.aaif = includetxreportcolumn27;
+        this.aaig = calcreportoption3;
+        this.aaih = calcreportoption4;
+        this.aaii = includetxreportcolumn28;
+        this.aaij = includetxreportcolumn29;
+        this.aaik = includetxreportcolumn30;
+        this.aail = includetxreportcolumn31;
+        this.aaim = includetxreportcolumn32;
+        this.aain = calcreportoption5;
+        this.aaio = includetxreportcolumn33;
+        this.aaip = includetxreportcolumn34;
     }
 
     /// <summary>
@@ -200,7 +142,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public int GetId()
     {
-        return this.id;
+        return this.aagk;
     }
 
     /// <summary>
@@ -208,7 +150,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetVisibleLocked()
     {
-        return this.visibleLocked;
+        return this.aagl;
     }
 
     /// <summary>
@@ -216,7 +158,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetVisibleLocked(bool value)
     {
-        this.visibleLocked = value;
+        this.aagl = value;
     }
 
     /// <summary>
@@ -224,7 +166,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetVisibleHidden()
     {
-        return this.visibleHidden;
+        return this.aagm;
     }
 
     /// <summary>
@@ -232,7 +174,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetVisibleHidden(bool value)
     {
-        this.visibleHidden = value;
+        this.aagm = value;
     }
 
     /// <summary>
@@ -240,7 +182,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetVisibleTarget()
     {
-        return this.visibleTarget;
+        return this.aagn;
     }
 
     /// <summary>
@@ -248,7 +190,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetVisibleTarget(bool value)
     {
-        this.visibleTarget = value;
+        this.aagn = value;
     }
 
     /// <summary>
@@ -256,7 +198,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetVisibleTag()
     {
-        return this.visibleTag;
+        return this.aago;
     }
 
     /// <summary>
@@ -264,7 +206,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetVisibleTag(bool value)
     {
-        this.visibleTag = value;
+        this.aago = value;
     }
 
     /// <summary>
@@ -272,7 +214,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetVisibleHeader()
     {
-        return this.visibleHeader;
+        return this.aagp;
     }
 
     /// <summary>
@@ -280,7 +222,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetVisibleHeader(bool value)
     {
-        this.visibleHeader = value;
+        this.aagp = value;
     }
 
     /// <summary>
@@ -288,7 +230,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetVisiblePrefix()
     {
-        return this.visiblePrefix;
+        return this.aagq;
     }
 
     /// <summary>
@@ -296,7 +238,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetVisiblePrefix(bool value)
     {
-        this.visiblePrefix = value;
+        this.aagq = value;
     }
 
     /// <summary>
@@ -304,7 +246,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetVisibleSuffix()
     {
-        return this.visibleSuffix;
+        return this.aagr;
     }
 
     /// <summary>
@@ -312,7 +254,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetVisibleSuffix(bool value)
     {
-        this.visibleSuffix = value;
+        this.aagr = value;
     }
 
     /// <summary>
@@ -320,7 +262,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetVisibleColor()
     {
-        return this.visibleColor;
+        return this.aags;
     }
 
     /// <summary>
@@ -328,7 +270,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetVisibleColor(bool value)
     {
-        this.visibleColor = value;
+        this.aags = value;
     }
 
     /// <summary>
@@ -336,7 +278,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetInvisibleLocked()
     {
-        return this.invisibleLocked;
+        return this.aagt;
     }
 
     /// <summary>
@@ -344,7 +286,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetInvisibleLocked(bool value)
     {
-        this.invisibleLocked = value;
+        this.aagt = value;
     }
 
     /// <summary>
@@ -352,7 +294,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetInvisibleHidden()
     {
-        return this.invisibleHidden;
+        return this.aagu;
     }
 
     /// <summary>
@@ -360,7 +302,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetInvisibleHidden(bool value)
     {
-        this.invisibleHidden = value;
+        this.aagu = value;
     }
 
     /// <summary>
@@ -368,7 +310,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetInvisibleTarget()
     {
-        return this.invisibleTarget;
+        return this.aagv;
     }
 
     /// <summary>
@@ -376,7 +318,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetInvisibleTarget(bool value)
     {
-        this.invisibleTarget = value;
+        this.aagv = value;
     }
 
     /// <summary>
@@ -384,7 +326,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetInvisibleTag()
     {
-        return this.invisibleTag;
+        return this.aagw;
     }
 
     /// <summary>
@@ -392,7 +334,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetInvisibleTag(bool value)
     {
-        this.invisibleTag = value;
+        this.aagw = value;
     }
 
     /// <summary>
@@ -400,7 +342,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetInvisibleHeader()
     {
-        return this.invisibleHeader;
+        return this.aagx;
     }
 
     /// <summary>
@@ -408,7 +350,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetInvisibleHeader(bool value)
     {
-        this.invisibleHeader = value;
+        this.aagx = value;
     }
 
     /// <summary>
@@ -416,7 +358,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetInvisiblePrefix()
     {
-        return this.invisiblePrefix;
+        return this.aagy;
     }
 
     /// <summary>
@@ -424,7 +366,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetInvisiblePrefix(bool value)
     {
-        this.invisiblePrefix = value;
+        this.aagy = value;
     }
 
     /// <summary>
@@ -432,7 +374,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetInvisibleSuffix()
     {
-        return this.invisibleSuffix;
+        return this.aagz;
     }
 
     /// <summary>
@@ -440,7 +382,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetInvisibleSuffix(bool value)
     {
-        this.invisibleSuffix = value;
+        this.aagz = value;
     }
 
     /// <summary>
@@ -448,7 +390,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public bool GetInvisibleColor()
     {
-        return this.invisibleColor;
+        return this.aaha;
     }
 
     /// <summary>
@@ -456,7 +398,7 @@ internal sealed class DisplayOptions
     /// </summary>
     public void SetInvisibleColor(bool value)
     {
-        this.invisibleColor = value;
+        this.aaha = value;
     }
 
     /// <summary>
@@ -464,64 +406,6 @@ internal sealed class DisplayOptions
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.id);
-        writer.Write(this.visibleLocked);
-        writer.Write(this.visibleHidden);
-        writer.Write(this.visibleTarget);
-        writer.Write(this.visibleTag);
-        writer.Write(this.visibleHeader);
-        writer.Write(this.visiblePrefix);
-        writer.Write(this.visibleSuffix);
-        writer.Write(this.visibleColor);
-        writer.Write(this.invisibleLocked);
-        writer.Write(this.invisibleHidden);
-        writer.Write(this.invisibleTarget);
-        writer.Write(this.invisibleTag);
-        writer.Write(this.invisibleHeader);
-        writer.Write(this.invisiblePrefix);
-        writer.Write(this.invisibleSuffix);
-        writer.Write(this.invisibleColor);
-        writer.Write(this.includetxrbathistollcurrentamtdue_big);
-        writer.Write(this.includetxrbanoncapitaltollscurrentamtdue_big);
-        writer.Write(this.includetxrbaoverallcurrentamtdue);
-        writer.Write(this.includetxrbacapitaltollscurrentamtdue_byevent);
-        writer.Write(this.includetxrbacapitaltollscurrentamtdue_byevent_big);
-        writer.Write(this.includetxrbanoncapitaltollscurrentamtdue);
-        writer.Write(this.includetxrbthistollpaybackbalfrompayments);
-        writer.Write(this.includetxrbthistollpaybackbalfrompayments_big);
-        writer.Write(this.includetxrbaoverallcurrentamtdue_big);
-        writer.Write(this.includetxallappliedamtreceived);
-        writer.Write(this.includetxallappliedamtreceived_big);
-        writer.Write(this.includetxrbcapitaltollspaybackbalfrompayments_byevent);
-        writer.Write(this.includetxrbcapitaltollspaybackbalfrompayments_byevent_big);
-        writer.Write(this.includetxrbnoncaptollspaybackbalfrompayments);
-        writer.Write(this.includetxrbnoncaptollspaybackbalfrompayments_big);
-        writer.Write(this.includetxrboverallpaybackbalfrompayments);
-        writer.Write(this.includetxrboverallpayabackbalfrompayments_big);
-        writer.Write(this.includetotalpaymentsamtpaid);
-        writer.Write(this.includetotalpaymentsamtpaid_big);
-        writer.Write(this.includetxreportcolumn21);
-        writer.Write(this.includetxreportcolumn22);
-        writer.Write(this.includetxreportcolumn23);
-        writer.Write(this.includetxreportcolumn24);
-        writer.Write(this.includetxreportcolumn25);
-        writer.Write(this.includetxreportcolumn26);
-        writer.Write(this.calcbalanceamtdue_noncapitaltollba_big);
-        writer.Write(this.calcbalanceamtdue_overallba);
-        writer.Write(this.calcbalanceamtdue_overallba_big);
-        writer.Write(this.calcreportoption1);
-        writer.Write(this.calcreportoption2);
-        writer.Write(this.includetxreportcolumn27);
-        writer.Write(this.calcreportoption3);
-        writer.Write(this.calcreportoption4);
-        writer.Write(this.includetxreportcolumn28);
-        writer.Write(this.includetxreportcolumn29);
-        writer.Write(this.includetxreportcolumn30);
-        writer.Write(this.includetxreportcolumn31);
-        writer.Write(this.includetxreportcolumn32);
-        writer.Write(this.calcreportoption5);
-        writer.Write(this.includetxreportcolumn33);
-        writer.Write(this.includetxreportcolumn34);
         writer.Write(this.aagk);
         writer.Write(this.aagl);
         writer.Write(this.aagm);
@@ -588,64 +472,6 @@ internal sealed class DisplayOptions
     public static DisplayOptions ReadFrom(BinaryReader reader)
     {
         DisplayOptions result = new DisplayOptions();
-        result.id = reader.ReadInt32();
-        result.visibleLocked = reader.ReadBoolean();
-        result.visibleHidden = reader.ReadBoolean();
-        result.visibleTarget = reader.ReadBoolean();
-        result.visibleTag = reader.ReadBoolean();
-        result.visibleHeader = reader.ReadBoolean();
-        result.visiblePrefix = reader.ReadBoolean();
-        result.visibleSuffix = reader.ReadBoolean();
-        result.visibleColor = reader.ReadBoolean();
-        result.invisibleLocked = reader.ReadBoolean();
-        result.invisibleHidden = reader.ReadBoolean();
-        result.invisibleTarget = reader.ReadBoolean();
-        result.invisibleTag = reader.ReadBoolean();
-        result.invisibleHeader = reader.ReadBoolean();
-        result.invisiblePrefix = reader.ReadBoolean();
-        result.invisibleSuffix = reader.ReadBoolean();
-        result.invisibleColor = reader.ReadBoolean();
-        result.includetxrbathistollcurrentamtdue_big = reader.ReadBoolean();
-        result.includetxrbanoncapitaltollscurrentamtdue_big = reader.ReadBoolean();
-        result.includetxrbaoverallcurrentamtdue = reader.ReadBoolean();
-        result.includetxrbacapitaltollscurrentamtdue_byevent = reader.ReadBoolean();
-        result.includetxrbacapitaltollscurrentamtdue_byevent_big = reader.ReadBoolean();
-        result.includetxrbanoncapitaltollscurrentamtdue = reader.ReadBoolean();
-        result.includetxrbthistollpaybackbalfrompayments = reader.ReadBoolean();
-        result.includetxrbthistollpaybackbalfrompayments_big = reader.ReadBoolean();
-        result.includetxrbaoverallcurrentamtdue_big = reader.ReadBoolean();
-        result.includetxallappliedamtreceived = reader.ReadBoolean();
-        result.includetxallappliedamtreceived_big = reader.ReadBoolean();
-        result.includetxrbcapitaltollspaybackbalfrompayments_byevent = reader.ReadBoolean();
-        result.includetxrbcapitaltollspaybackbalfrompayments_byevent_big = reader.ReadBoolean();
-        result.includetxrbnoncaptollspaybackbalfrompayments = reader.ReadBoolean();
-        result.includetxrbnoncaptollspaybackbalfrompayments_big = reader.ReadBoolean();
-        result.includetxrboverallpaybackbalfrompayments = reader.ReadBoolean();
-        result.includetxrboverallpayabackbalfrompayments_big = reader.ReadBoolean();
-        result.includetotalpaymentsamtpaid = reader.ReadBoolean();
-        result.includetotalpaymentsamtpaid_big = reader.ReadBoolean();
-        result.includetxreportcolumn21 = reader.ReadBoolean();
-        result.includetxreportcolumn22 = reader.ReadBoolean();
-        result.includetxreportcolumn23 = reader.ReadBoolean();
-        result.includetxreportcolumn24 = reader.ReadBoolean();
-        result.includetxreportcolumn25 = reader.ReadBoolean();
-        result.includetxreportcolumn26 = reader.ReadBoolean();
-        result.calcbalanceamtdue_noncapitaltollba_big = reader.ReadBoolean();
-        result.calcbalanceamtdue_overallba = reader.ReadBoolean();
-        result.calcbalanceamtdue_overallba_big = reader.ReadBoolean();
-        result.calcreportoption1 = reader.ReadBoolean();
-        result.calcreportoption2 = reader.ReadBoolean();
-        result.includetxreportcolumn27 = reader.ReadBoolean();
-        result.calcreportoption3 = reader.ReadBoolean();
-        result.calcreportoption4 = reader.ReadBoolean();
-        result.includetxreportcolumn28 = reader.ReadBoolean();
-        result.includetxreportcolumn29 = reader.ReadBoolean();
-        result.includetxreportcolumn30 = reader.ReadBoolean();
-        result.includetxreportcolumn31 = reader.ReadBoolean();
-        result.includetxreportcolumn32 = reader.ReadBoolean();
-        result.calcreportoption5 = reader.ReadBoolean();
-        result.includetxreportcolumn33 = reader.ReadBoolean();
-        result.includetxreportcolumn34 = reader.ReadBoolean();
         result.aagk = reader.ReadInt32();
         result.aagl = reader.ReadBoolean();
         result.aagm = reader.ReadBoolean();

@@ -94,5 +94,22 @@ namespace DrataTra.Tests
                 Assert.Equal(getter.Invoke(settings, null), getter.Invoke(read, null));
             }
         }
+
+        [Fact]
+        public void ReportOptionsReplyCarriesEveryValueTheRepositoryPutsIn()
+        {
+            // Opcode 74: the report display options the repository builds, a distinct value for each argument.
+            ConstructorInfo constructor = typeof(DisplayOptions).GetConstructors().Single(c => c.GetParameters().Length > 0);
+            DisplayOptions options = (DisplayOptions)constructor.Invoke(constructor.GetParameters()
+                .Select((p, i) => p.ParameterType == typeof(int) ? (object)(i + 7) : i % 3 == 0).ToArray());
+            OptionsPacket reply = new OptionsPacket(ResultCode.Success, null, options);
+
+            DisplayOptions read = RoundTrip(reply.Serialize, OptionsPacket.Deserialize).GetOptions();
+
+            foreach (MethodInfo getter in typeof(DisplayOptions).GetMethods().Where(m => m.DeclaringType == typeof(DisplayOptions) && m.GetParameters().Length == 0))
+            {
+                Assert.Equal(getter.Invoke(options, null), getter.Invoke(read, null));
+            }
+        }
     }
 }
