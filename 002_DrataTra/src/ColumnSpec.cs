@@ -6,12 +6,6 @@ using System.IO;
 /// </summary>
 internal sealed class ColumnSpec
 {
-    internal bool value0;
-    internal string value1;
-    internal int intid;
-    internal string strname;
-    internal int? intsortorder;
-    internal string strdescription;
     internal bool Nullable;
     internal string Name;
     internal int Ordinal;
@@ -31,12 +25,12 @@ internal sealed class ColumnSpec
     /// </summary>
     public ColumnSpec(bool value0, string value1, int intid, string strname, int? intsortorder, string strdescription)
     {
-        this.value0 = value0;
-        this.value1 = value1;
-        this.intid = intid;
-        this.strname = strname;
-        this.intsortorder = intsortorder;
-        this.strdescription = strdescription;
+        this.Nullable = value0;
+        this.Type = value1;
+        this.Ordinal = intid;
+        this.Name = strname;
+        this.DefaultValue = intsortorder;
+        this.Description = strdescription;
     }
 
     /// <summary>
@@ -44,12 +38,6 @@ internal sealed class ColumnSpec
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.value0);
-        BinaryFieldIO.WriteString(writer, this.value1);
-        writer.Write(this.intid);
-        BinaryFieldIO.WriteString(writer, this.strname);
-        BinaryFieldIO.WriteNullableInt(writer, this.intsortorder);
-        BinaryFieldIO.WriteString(writer, this.strdescription);
         writer.Write(this.Nullable);
         BinaryFieldIO.WriteString(writer, this.Name);
         writer.Write(this.Ordinal);
@@ -64,12 +52,6 @@ internal sealed class ColumnSpec
     public static ColumnSpec ReadFrom(BinaryReader reader)
     {
         ColumnSpec result = new ColumnSpec();
-        result.value0 = reader.ReadBoolean();
-        result.value1 = BinaryFieldIO.ReadString(reader);
-        result.intid = reader.ReadInt32();
-        result.strname = BinaryFieldIO.ReadString(reader);
-        result.intsortorder = BinaryFieldIO.ReadNullableInt(reader);
-        result.strdescription = BinaryFieldIO.ReadString(reader);
         result.Nullable = reader.ReadBoolean();
         result.Name = BinaryFieldIO.ReadString(reader);
         result.Ordinal = reader.ReadInt32();

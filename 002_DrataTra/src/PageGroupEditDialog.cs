@@ -26,8 +26,8 @@ internal sealed class PageGroupEditDialog : DialogBase
         Load += (sender, e) => { this.ActiveControl = nameTextBox; };
 
         if (GetEditMode() == EditMode.Edit) {
-            nameTextBox.Text = group.strname;
-            noteTextBox.Text = group.strdescription;
+            nameTextBox.Text = group.Name;
+            noteTextBox.Text = group.Description;
             DataModified = false;
         }
     }
@@ -37,7 +37,7 @@ internal sealed class PageGroupEditDialog : DialogBase
         if (group == null) {
             return nameTextBox.Text.Length > 0 || noteTextBox.Text.Length > 0;
         }
-        return nameTextBox.Text != (group.strname ?? string.Empty) || noteTextBox.Text != (group.strdescription ?? string.Empty);
+        return nameTextBox.Text != (group.Name ?? string.Empty) || noteTextBox.Text != (group.Description ?? string.Empty);
     }
 
     private bool VerifyForSave()
@@ -70,12 +70,12 @@ internal sealed class PageGroupEditDialog : DialogBase
         }
         if (GetEditMode() == EditMode.Edit) {
             ContractorResult response = DelegateBridge.ConvertConditionalUpdateRequestToContractorResult(new ConditionalUpdateRequest(AppContext.GetSession().GetLimit(),
-                AppContext.GetSession().GetOwnerId(), group.intid, nameTextBox.Text, parentId, false, noteTextBox.Text));
+                AppContext.GetSession().GetOwnerId(), group.Ordinal, nameTextBox.Text, parentId, false, noteTextBox.Text));
             if (response.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(response.GetDescription());
                 return false;
             }
-            groupId = group.intid;
+            groupId = group.Ordinal;
             DataModified = false;
             return true;
         }
@@ -89,7 +89,7 @@ internal sealed class PageGroupEditDialog : DialogBase
     {
         if (GetEditMode() == EditMode.Edit) {
             DelegateBridge.ConvertConfigRequestToKeyedTextEntry(new ConfigRequest(AppContext.GetSession().GetLimit(),
-                AppContext.GetSession().GetOwnerId(), group.intid));
+                AppContext.GetSession().GetOwnerId(), group.Ordinal));
         }
     }
 
@@ -123,7 +123,7 @@ internal sealed class PageGroupEditDialog : DialogBase
             AppContext.ShowError(response.GetDescription());
             return false;
         }
-        PageGroupEditDialog form = new PageGroupEditDialog(response.GetDetail(), response.GetDetail().intsortorder, EditMode.Edit);
+        PageGroupEditDialog form = new PageGroupEditDialog(response.GetDetail(), response.GetDetail().DefaultValue, EditMode.Edit);
         try {
             if (form.ShowDialog() == DialogResult.OK) {
                 savedId = form.groupId;
