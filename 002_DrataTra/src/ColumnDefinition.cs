@@ -14,25 +14,6 @@ public sealed class ColumnDefinition : StatefulRecordBase
     internal string notes;
     internal int aaugValue;
     internal Folder Owner;
-    internal int Ordinal;
-    internal string Name;
-    internal int? Size;
-    internal string DataType;
-    internal string DefaultValue;
-    internal string Caption;
-    internal Folder source;
-    internal int id2;
-    internal string name2;
-    internal int? parentId;
-    internal string caption;
-    internal string format;
-    internal string note;
-    internal Folder Folder;
-    internal int Id;
-    internal string Title;
-    internal int? ParentId;
-    internal string Format;
-    internal string Note;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -152,33 +133,6 @@ public sealed class ColumnDefinition : StatefulRecordBase
         {
             this.Owner.WriteTo(writer);
         }
-        writer.Write(this.Ordinal);
-        BinaryFieldIO.WriteString(writer, this.Name);
-        BinaryFieldIO.WriteNullableInt(writer, this.Size);
-        BinaryFieldIO.WriteString(writer, this.DataType);
-        BinaryFieldIO.WriteString(writer, this.DefaultValue);
-        BinaryFieldIO.WriteString(writer, this.Caption);
-        writer.Write(this.source != null);
-        if (this.source != null)
-        {
-            this.source.WriteTo(writer);
-        }
-        writer.Write(this.id2);
-        BinaryFieldIO.WriteString(writer, this.name2);
-        BinaryFieldIO.WriteNullableInt(writer, this.parentId);
-        BinaryFieldIO.WriteString(writer, this.caption);
-        BinaryFieldIO.WriteString(writer, this.format);
-        BinaryFieldIO.WriteString(writer, this.note);
-        writer.Write(this.Folder != null);
-        if (this.Folder != null)
-        {
-            this.Folder.WriteTo(writer);
-        }
-        writer.Write(this.Id);
-        BinaryFieldIO.WriteString(writer, this.Title);
-        BinaryFieldIO.WriteNullableInt(writer, this.ParentId);
-        BinaryFieldIO.WriteString(writer, this.Format);
-        BinaryFieldIO.WriteString(writer, this.Note);
     }
 
     /// <summary>
@@ -195,25 +149,6 @@ public sealed class ColumnDefinition : StatefulRecordBase
         result.notes = BinaryFieldIO.ReadString(reader);
         result.aaugValue = reader.ReadInt32();
         result.Owner = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
-        result.Ordinal = reader.ReadInt32();
-        result.Name = BinaryFieldIO.ReadString(reader);
-        result.Size = BinaryFieldIO.ReadNullableInt(reader);
-        result.DataType = BinaryFieldIO.ReadString(reader);
-        result.DefaultValue = BinaryFieldIO.ReadString(reader);
-        result.Caption = BinaryFieldIO.ReadString(reader);
-        result.source = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
-        result.id2 = reader.ReadInt32();
-        result.name2 = BinaryFieldIO.ReadString(reader);
-        result.parentId = BinaryFieldIO.ReadNullableInt(reader);
-        result.caption = BinaryFieldIO.ReadString(reader);
-        result.format = BinaryFieldIO.ReadString(reader);
-        result.note = BinaryFieldIO.ReadString(reader);
-        result.Folder = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
-        result.Id = reader.ReadInt32();
-        result.Title = BinaryFieldIO.ReadString(reader);
-        result.ParentId = BinaryFieldIO.ReadNullableInt(reader);
-        result.Format = BinaryFieldIO.ReadString(reader);
-        result.Note = BinaryFieldIO.ReadString(reader);
         return result;
     }
 }

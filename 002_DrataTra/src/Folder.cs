@@ -15,14 +15,6 @@ public sealed class Folder : ColumnSetBase
     internal Folder Parent;
     internal Folder[] SubFolders;
     internal ColumnDefinition[] Columns;
-    internal Folder parent;
-    internal Folder[] children;
-    internal ColumnDefinition[] columns2;
-    internal int orderIndex;
-    internal string label;
-    internal int? parentId;
-    internal string code;
-    internal string note;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -171,48 +163,6 @@ public sealed class Folder : ColumnSetBase
                 }
             }
         }
-        writer.Write(this.parent != null);
-        if (this.parent != null)
-        {
-            this.parent.WriteTo(writer);
-        }
-        if (this.children == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.children.Length);
-            foreach (Folder item8 in this.children)
-            {
-                writer.Write(item8 != null);
-                if (item8 != null)
-                {
-                    item8.WriteTo(writer);
-                }
-            }
-        }
-        if (this.columns2 == null)
-        {
-            writer.Write(-1);
-        }
-        else
-        {
-            writer.Write(this.columns2.Length);
-            foreach (ColumnDefinition item8 in this.columns2)
-            {
-                writer.Write(item8 != null);
-                if (item8 != null)
-                {
-                    item8.WriteTo(writer);
-                }
-            }
-        }
-        writer.Write(this.orderIndex);
-        BinaryFieldIO.WriteString(writer, this.label);
-        BinaryFieldIO.WriteNullableInt(writer, this.parentId);
-        BinaryFieldIO.WriteString(writer, this.code);
-        BinaryFieldIO.WriteString(writer, this.note);
     }
 
     /// <summary>
@@ -240,24 +190,6 @@ public sealed class Folder : ColumnSetBase
         {
             result.Columns[i17] = reader.ReadBoolean() ? ColumnDefinition.ReadFrom(reader) : null;
         }
-        result.parent = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
-        int count18 = reader.ReadInt32();
-        result.children = count18 < 0 ? null : new Folder[count18];
-        for (int i18 = 0; i18 < count18; i18++)
-        {
-            result.children[i18] = reader.ReadBoolean() ? Folder.ReadFrom(reader) : null;
-        }
-        int count19 = reader.ReadInt32();
-        result.columns2 = count19 < 0 ? null : new ColumnDefinition[count19];
-        for (int i19 = 0; i19 < count19; i19++)
-        {
-            result.columns2[i19] = reader.ReadBoolean() ? ColumnDefinition.ReadFrom(reader) : null;
-        }
-        result.orderIndex = reader.ReadInt32();
-        result.label = BinaryFieldIO.ReadString(reader);
-        result.parentId = BinaryFieldIO.ReadNullableInt(reader);
-        result.code = BinaryFieldIO.ReadString(reader);
-        result.note = BinaryFieldIO.ReadString(reader);
         return result;
     }
 }

@@ -58,12 +58,12 @@ internal sealed class HierarchyTable : ItemBase {
         // written.
         while (!registry.HasNoPending()) {
             Folder folder = registry.DequeuePending();
-            writer.Write(registry.GetOrAssignId(folder.parent));
-            if (folder.children == null) {
+            writer.Write(registry.GetOrAssignId(folder.Parent));
+            if (folder.SubFolders == null) {
                 writer.Write(-1);
             } else {
-                writer.Write(folder.children.Length);
-                foreach (Folder child in folder.children) {
+                writer.Write(folder.SubFolders.Length);
+                foreach (Folder child in folder.SubFolders) {
                     writer.Write(registry.GetOrAssignId(child));
                 }
             }
@@ -79,20 +79,20 @@ internal sealed class HierarchyTable : ItemBase {
                     writer.Write((byte)1);
                     // A column source is written as a folder key, which may add the folder to the
                     // pending queue.
-                    writer.Write(registry.GetOrAssignId(column.source));
+                    writer.Write(registry.GetOrAssignId(column.Owner));
                     writer.Write(column.id);
                     WriteOptionalString(writer, column.name);
-                    WriteNullableInt(writer, column.parentId);
-                    WriteOptionalString(writer, column.caption);
-                    WriteOptionalString(writer, column.format);
-                    WriteOptionalString(writer, column.note);
+                    WriteNullableInt(writer, column.folderId);
+                    WriteOptionalString(writer, column.folderName);
+                    WriteOptionalString(writer, column.descriptionValue);
+                    WriteOptionalString(writer, column.notes);
                 }
             }
-            writer.Write(folder.orderIndex);
-            WriteOptionalString(writer, folder.label);
-            WriteNullableInt(writer, folder.parentId);
-            WriteOptionalString(writer, folder.code);
-            WriteOptionalString(writer, folder.note);
+            writer.Write(folder.id);
+            WriteOptionalString(writer, folder.name);
+            WriteNullableInt(writer, folder.parentid);
+            WriteOptionalString(writer, folder.path);
+            WriteOptionalString(writer, folder.comment);
         }
     }
 
@@ -126,15 +126,15 @@ internal sealed class HierarchyTable : ItemBase {
         // dequeued them.
         for (int key = 1; key <= cache.GetMaxKey(); key++) {
             Folder folder = cache.GetOrCreate(key);
-            folder.parent = cache.GetOrCreate(reader.ReadInt32());
+            folder.Parent = cache.GetOrCreate(reader.ReadInt32());
 
             int childCount = reader.ReadInt32();
             if (childCount < 0) {
-                folder.children = null;
+                folder.SubFolders = null;
             } else {
-                folder.children = new Folder[childCount];
+                folder.SubFolders = new Folder[childCount];
                 for (int index = 0; index < childCount; index++) {
-                    folder.children[index] = cache.GetOrCreate(reader.ReadInt32());
+                    folder.SubFolders[index] = cache.GetOrCreate(reader.ReadInt32());
                 }
             }
 
@@ -152,21 +152,21 @@ internal sealed class HierarchyTable : ItemBase {
                     }
                     ColumnDefinition column = new ColumnDefinition();
                     folder.Columns[index] = column;
-                    column.source = cache.GetOrCreate(reader.ReadInt32());
+                    column.Owner = cache.GetOrCreate(reader.ReadInt32());
                     column.id = reader.ReadInt32();
                     column.name = ReadOptionalString(reader);
-                    column.parentId = ReadNullableInt(reader);
-                    column.caption = ReadOptionalString(reader);
-                    column.format = ReadOptionalString(reader);
-                    column.note = ReadOptionalString(reader);
+                    column.folderId = ReadNullableInt(reader);
+                    column.folderName = ReadOptionalString(reader);
+                    column.descriptionValue = ReadOptionalString(reader);
+                    column.notes = ReadOptionalString(reader);
                 }
             }
 
-            folder.orderIndex = reader.ReadInt32();
-            folder.label = ReadOptionalString(reader);
-            folder.parentId = ReadNullableInt(reader);
-            folder.code = ReadOptionalString(reader);
-            folder.note = ReadOptionalString(reader);
+            folder.id = reader.ReadInt32();
+            folder.name = ReadOptionalString(reader);
+            folder.parentid = ReadNullableInt(reader);
+            folder.path = ReadOptionalString(reader);
+            folder.comment = ReadOptionalString(reader);
         }
     }
 

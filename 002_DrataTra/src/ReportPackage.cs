@@ -1284,8 +1284,8 @@ public sealed class ReportPackage : ItemBase
     }
 
     /// <summary>
-    /// Folder is stored as an id in the Folder registry. This is the same registry that Joins,
-    /// Hierarchies and the nested Columns inside Folder bodies use.
+    /// The owner folder is stored as an id in the Folder registry. This is the same registry that
+    /// Joins, Hierarchies and the nested Columns inside Folder bodies use.
     /// </summary>
     private static void WriteColumnDefinitions(BinaryWriter writer, ObjectRegistry<Folder> folders, ColumnDefinition[] columns)
     {
@@ -1306,13 +1306,13 @@ public sealed class ReportPackage : ItemBase
             else
             {
                 writer.Write((byte)1);
-                writer.Write(folders.GetOrAssignId(column.Folder));
-                writer.Write(column.Id);
-                WriteString(writer, column.Title);
-                WriteNullableInt(writer, column.ParentId);
-                WriteString(writer, column.Caption);
-                WriteString(writer, column.Format);
-                WriteString(writer, column.Note);
+                writer.Write(folders.GetOrAssignId(column.Owner));
+                writer.Write(column.id);
+                WriteString(writer, column.name);
+                WriteNullableInt(writer, column.folderId);
+                WriteString(writer, column.folderName);
+                WriteString(writer, column.descriptionValue);
+                WriteString(writer, column.notes);
             }
         }
     }
@@ -1338,13 +1338,13 @@ public sealed class ReportPackage : ItemBase
             else
             {
                 ColumnDefinition column = new ColumnDefinition();
-                column.Folder = folders.GetOrCreate(reader.ReadInt32());
-                column.Id = reader.ReadInt32();
-                column.Title = ReadString(reader);
-                column.ParentId = ReadNullableInt(reader);
-                column.Caption = ReadString(reader);
-                column.Format = ReadString(reader);
-                column.Note = ReadString(reader);
+                column.Owner = folders.GetOrCreate(reader.ReadInt32());
+                column.id = reader.ReadInt32();
+                column.name = ReadString(reader);
+                column.folderId = ReadNullableInt(reader);
+                column.folderName = ReadString(reader);
+                column.descriptionValue = ReadString(reader);
+                column.notes = ReadString(reader);
                 columns[i] = column;
             }
         }

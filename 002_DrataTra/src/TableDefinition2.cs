@@ -65,38 +65,38 @@ internal sealed class TableDefinition2 : NamedProvider
 					// The owner is written as a registry id, not inline; the folder body comes
 					// later in the pending section.
 					writer.Write(registry.GetOrAssignId(Columns[i].Owner));
-					writer.Write(Columns[i].Ordinal);
+					writer.Write(Columns[i].id);
 					// Each nullable field is a flag byte followed by the value only when the flag
 					// is 1, and Load reads them in exactly this order.
-					if (Columns[i].Name == null)
+					if (Columns[i].name == null)
 						writer.Write((byte)0);
 					else {
 						writer.Write((byte)1);
-						writer.Write(Columns[i].Name);
+						writer.Write(Columns[i].name);
 					}
-					if (Columns[i].Size.HasValue) {
+					if (Columns[i].folderId.HasValue) {
 						writer.Write((byte)1);
-						writer.Write(Columns[i].Size.Value);
+						writer.Write(Columns[i].folderId.Value);
 					}
 					else
 						writer.Write((byte)0);
-					if (Columns[i].DataType == null)
+					if (Columns[i].folderName == null)
 						writer.Write((byte)0);
 					else {
 						writer.Write((byte)1);
-						writer.Write(Columns[i].DataType);
+						writer.Write(Columns[i].folderName);
 					}
-					if (Columns[i].DefaultValue == null)
+					if (Columns[i].descriptionValue == null)
 						writer.Write((byte)0);
 					else {
 						writer.Write((byte)1);
-						writer.Write(Columns[i].DefaultValue);
+						writer.Write(Columns[i].descriptionValue);
 					}
-					if (Columns[i].Caption == null)
+					if (Columns[i].notes == null)
 						writer.Write((byte)0);
 					else {
 						writer.Write((byte)1);
-						writer.Write(Columns[i].Caption);
+						writer.Write(Columns[i].notes);
 					}
 				}
 			}
@@ -144,36 +144,36 @@ internal sealed class TableDefinition2 : NamedProvider
 					else {
 						writer.Write((byte)1);
 						writer.Write(registry.GetOrAssignId(folder.Columns[i].Owner));
-						writer.Write(folder.Columns[i].Ordinal);
-						if (folder.Columns[i].Name == null)
+						writer.Write(folder.Columns[i].id);
+						if (folder.Columns[i].name == null)
 							writer.Write((byte)0);
 						else {
 							writer.Write((byte)1);
-							writer.Write(folder.Columns[i].Name);
+							writer.Write(folder.Columns[i].name);
 						}
-						if (folder.Columns[i].Size.HasValue) {
+						if (folder.Columns[i].folderId.HasValue) {
 							writer.Write((byte)1);
-							writer.Write(folder.Columns[i].Size.Value);
+							writer.Write(folder.Columns[i].folderId.Value);
 						}
 						else
 							writer.Write((byte)0);
-						if (folder.Columns[i].DataType == null)
+						if (folder.Columns[i].folderName == null)
 							writer.Write((byte)0);
 						else {
 							writer.Write((byte)1);
-							writer.Write(folder.Columns[i].DataType);
+							writer.Write(folder.Columns[i].folderName);
 						}
-						if (folder.Columns[i].DefaultValue == null)
+						if (folder.Columns[i].descriptionValue == null)
 							writer.Write((byte)0);
 						else {
 							writer.Write((byte)1);
-							writer.Write(folder.Columns[i].DefaultValue);
+							writer.Write(folder.Columns[i].descriptionValue);
 						}
-						if (folder.Columns[i].Caption == null)
+						if (folder.Columns[i].notes == null)
 							writer.Write((byte)0);
 						else {
 							writer.Write((byte)1);
-							writer.Write(folder.Columns[i].Caption);
+							writer.Write(folder.Columns[i].notes);
 						}
 					}
 				}
@@ -247,27 +247,27 @@ internal sealed class TableDefinition2 : NamedProvider
 				else {
 					Columns[i] = new ColumnDefinition();
 					Columns[i].Owner = cache.GetOrCreate(reader.ReadInt32());
-					Columns[i].Ordinal = reader.ReadInt32();
+					Columns[i].id = reader.ReadInt32();
 					if (reader.ReadByte() == 0)
-						Columns[i].Name = null;
+						Columns[i].name = null;
 					else
-						Columns[i].Name = reader.ReadString();
+						Columns[i].name = reader.ReadString();
 					if (reader.ReadByte() != 0)
-						Columns[i].Size = reader.ReadInt32();
+						Columns[i].folderId = reader.ReadInt32();
 					else
-						Columns[i].Size = null;
+						Columns[i].folderId = null;
 					if (reader.ReadByte() == 0)
-						Columns[i].DataType = null;
+						Columns[i].folderName = null;
 					else
-						Columns[i].DataType = reader.ReadString();
+						Columns[i].folderName = reader.ReadString();
 					if (reader.ReadByte() == 0)
-						Columns[i].DefaultValue = null;
+						Columns[i].descriptionValue = null;
 					else
-						Columns[i].DefaultValue = reader.ReadString();
+						Columns[i].descriptionValue = reader.ReadString();
 					if (reader.ReadByte() == 0)
-						Columns[i].Caption = null;
+						Columns[i].notes = null;
 					else
-						Columns[i].Caption = reader.ReadString();
+						Columns[i].notes = reader.ReadString();
 				}
 			}
 		}
@@ -316,27 +316,27 @@ internal sealed class TableDefinition2 : NamedProvider
 					else {
 						folder.Columns[i] = new ColumnDefinition();
 						folder.Columns[i].Owner = cache.GetOrCreate(reader.ReadInt32());
-						folder.Columns[i].Ordinal = reader.ReadInt32();
+						folder.Columns[i].id = reader.ReadInt32();
 						if (reader.ReadByte() == 0)
-							folder.Columns[i].Name = null;
+							folder.Columns[i].name = null;
 						else
-							folder.Columns[i].Name = reader.ReadString();
+							folder.Columns[i].name = reader.ReadString();
 						if (reader.ReadByte() != 0)
-							folder.Columns[i].Size = reader.ReadInt32();
+							folder.Columns[i].folderId = reader.ReadInt32();
 						else
-							folder.Columns[i].Size = null;
+							folder.Columns[i].folderId = null;
 						if (reader.ReadByte() == 0)
-							folder.Columns[i].DataType = null;
+							folder.Columns[i].folderName = null;
 						else
-							folder.Columns[i].DataType = reader.ReadString();
+							folder.Columns[i].folderName = reader.ReadString();
 						if (reader.ReadByte() == 0)
-							folder.Columns[i].DefaultValue = null;
+							folder.Columns[i].descriptionValue = null;
 						else
-							folder.Columns[i].DefaultValue = reader.ReadString();
+							folder.Columns[i].descriptionValue = reader.ReadString();
 						if (reader.ReadByte() == 0)
-							folder.Columns[i].Caption = null;
+							folder.Columns[i].notes = null;
 						else
-							folder.Columns[i].Caption = reader.ReadString();
+							folder.Columns[i].notes = reader.ReadString();
 					}
 				}
 			}

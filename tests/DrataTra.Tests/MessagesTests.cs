@@ -94,5 +94,40 @@ namespace DrataTra.Tests
                 Assert.Equal(getter.Invoke(settings, null), getter.Invoke(read, null));
             }
         }
+
+        [Fact]
+        public void FolderTreesCarryTheFoldersAndColumnsTheRepositoryReads()
+        {
+            // The item catalog (TableDefinition2), the linked records tree (HierarchyTable) and the report package: a folder and its column as the repository builds them.
+            Folder folder = new Folder(3, "folder", 1, "path", "comment");
+            ColumnDefinition column = new ColumnDefinition(7, "column", 3, "folderName", "caption", "notes");
+            column.SetSource(folder);
+            folder.SetColumns(new[] { column });
+            folder.SetChildren(new Folder[0]);
+
+            Folder[] read =
+            {
+                RoundTrip(new TableDefinition2(ResultCode.Success, null, new ColumnDefinition[0], new[] { folder }).Save, TableDefinition2.Load).GetIndexDefinitions()[0],
+                RoundTrip(new HierarchyTable(ResultCode.Success, null, new[] { folder }).Write, HierarchyTable.Read).GetRows()[0],
+                RoundTrip(new ReportPackage(ResultCode.Success, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, new[] { folder }).Save, ReportPackage.Load).GetHierarchies()[0],
+            };
+
+            foreach (Folder f in read)
+            {
+                Assert.Equal(new object[] { 3, "folder", 1, 0 }, new object[] { f.GetId(), f.GetName(), f.GetParentId(), f.GetSubFolders().Length });
+                ColumnDefinition c = (ColumnDefinition)f.GetColumns().Single();
+                Assert.Equal(new object[] { 7, "column", 3, "folderName", "caption", "notes" }, new object[] { c.GetId(), c.GetName(), c.GetFolderId(), c.GetFolderName(), c.GetDescription(), c.GetNotes() });
+                Assert.Same(f, c.GetSource());
+            }
+        }
+
+        [Fact]
+        public void PageGroupReplyCarriesTheGroupTheRepositoryReads()
+        {
+            // The page group opened for editing (DetailedEntry): the values PageGroupEditDialog reads.
+            ColumnSpec read = RoundTrip(new DetailedEntry(ResultCode.Success, null, new ColumnSpec(true, "type", 5, "name", 2, "description")).WriteTo, DetailedEntry.Read).GetDetail();
+
+            Assert.Equal(new object[] { true, "type", 5, "name", 2, "description" }, new object[] { read.Nullable, read.Type, read.Ordinal, read.Name, read.DefaultValue, read.Description });
+        }
     }
 }
