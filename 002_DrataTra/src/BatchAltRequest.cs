@@ -10,10 +10,6 @@ internal sealed class BatchAltRequest : BinaryPayload2
     internal byte month;
     internal int number;
     internal bool isAdHoc;
-    internal int? priority;
-    internal int level;
-    internal bool isLocked;
-    internal int? parentId;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -74,10 +70,6 @@ internal sealed class BatchAltRequest : BinaryPayload2
         writer.Write(this.month);
         writer.Write(this.number);
         writer.Write(this.isAdHoc);
-        BinaryFieldIO.WriteNullableInt(writer, this.priority);
-        writer.Write(this.level);
-        writer.Write(this.isLocked);
-        BinaryFieldIO.WriteNullableInt(writer, this.parentId);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
     }
@@ -92,10 +84,6 @@ internal sealed class BatchAltRequest : BinaryPayload2
         result.month = reader.ReadByte();
         result.number = reader.ReadInt32();
         result.isAdHoc = reader.ReadBoolean();
-        result.priority = BinaryFieldIO.ReadNullableInt(reader);
-        result.level = reader.ReadInt32();
-        result.isLocked = reader.ReadBoolean();
-        result.parentId = BinaryFieldIO.ReadNullableInt(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);
         return result;

@@ -7,7 +7,6 @@ using System.IO;
 internal sealed class ConfigReply : ItemBase
 {
     internal PositionMessage positionmessage;
-    internal int aaotValue;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -52,7 +51,6 @@ internal sealed class ConfigReply : ItemBase
         {
             writer.Write(this.positionmessage.Position);
         }
-        writer.Write(this.aaotValue);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -73,7 +71,6 @@ internal sealed class ConfigReply : ItemBase
         {
             result.positionmessage = null;
         }
-        result.aaotValue = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -7,7 +7,6 @@ using System.IO;
 internal sealed class InfoResult : ItemBase
 {
     internal RowIndex payloadValue;
-    internal int cnyValue;
 
     /// <summary>
     /// Creates an empty message; the reader fills it.
@@ -52,7 +51,6 @@ internal sealed class InfoResult : ItemBase
         {
             this.payloadValue.WriteTo(writer);
         }
-        writer.Write(this.cnyValue);
         writer.Write((int)this.Mode2);
         BinaryFieldIO.WriteString(writer, this.Description);
     }
@@ -64,7 +62,6 @@ internal sealed class InfoResult : ItemBase
     {
         InfoResult result = new InfoResult();
         result.payloadValue = reader.ReadBoolean() ? RowIndex.ReadFrom(reader) : null;
-        result.cnyValue = reader.ReadInt32();
         result.Mode2 = (ResultCode)reader.ReadInt32();
         result.Description = BinaryFieldIO.ReadString(reader);
         return result;

@@ -8,9 +8,7 @@ internal sealed class ProfileRequest : BinaryPayload2
 {
     internal int id;
     internal string name;
-    internal int id2;
     internal bool isActive;
-    internal string descriptionValue;
     internal int? parentId;
     internal string note;
 
@@ -80,9 +78,7 @@ internal sealed class ProfileRequest : BinaryPayload2
     {
         writer.Write(this.id);
         BinaryFieldIO.WriteString(writer, this.name);
-        writer.Write(this.id2);
         writer.Write(this.isActive);
-        BinaryFieldIO.WriteString(writer, this.descriptionValue);
         BinaryFieldIO.WriteNullableInt(writer, this.parentId);
         BinaryFieldIO.WriteString(writer, this.note);
         writer.Write(this.revision);
@@ -97,9 +93,7 @@ internal sealed class ProfileRequest : BinaryPayload2
         ProfileRequest result = new ProfileRequest();
         result.id = reader.ReadInt32();
         result.name = BinaryFieldIO.ReadString(reader);
-        result.id2 = reader.ReadInt32();
         result.isActive = reader.ReadBoolean();
-        result.descriptionValue = BinaryFieldIO.ReadString(reader);
         result.parentId = BinaryFieldIO.ReadNullableInt(reader);
         result.note = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
