@@ -6,33 +6,6 @@ using System.IO;
 /// </summary>
 internal sealed class BatchEntry
 {
-    internal int scheduleId;
-    internal int inttypeid;
-    internal System.DateTime modifieddate;
-    internal int? groupid;
-    internal string strcode;
-    internal decimal amount;
-    internal decimal total;
-    internal string strnote;
-    internal string strcomment;
-    internal string strreference;
-    internal int intownerid;
-    internal bool islocked;
-    internal string strname;
-    internal int? methodid;
-    internal string strmethodname;
-    internal bool isapproved;
-    internal System.DateTime modifieddate2;
-    internal string strattribute1;
-    internal string strattribute3;
-    internal string strattribute2;
-    internal string strattribute5;
-    internal string strattribute4;
-    internal int intsourceid;
-    internal string strsourcename;
-    internal string strremark;
-    internal System.DateTime date;
-    internal int ordinal;
     internal System.DateTime Date;
     internal string Text1;
     internal string Text2;
@@ -72,31 +45,31 @@ internal sealed class BatchEntry
     /// </summary>
     public BatchEntry(int scheduleId, int inttypeid, System.DateTime modifieddate, int? groupid, string strcode, decimal amount, decimal total, string strnote, string strcomment, string strreference, int intownerid, bool islocked, string strname, int? methodid, string strmethodname, bool isapproved, System.DateTime modifieddate2, string strattribute1, string strattribute3, string strattribute2, string strattribute5, string strattribute4, int intsourceid, string strsourcename, string strremark)
     {
-        this.scheduleId = scheduleId;
-        this.inttypeid = inttypeid;
-        this.modifieddate = modifieddate;
-        this.groupid = groupid;
-        this.strcode = strcode;
-        this.amount = amount;
-        this.total = total;
-        this.strnote = strnote;
-        this.strcomment = strcomment;
-        this.strreference = strreference;
-        this.intownerid = intownerid;
-        this.islocked = islocked;
-        this.strname = strname;
-        this.methodid = methodid;
-        this.strmethodname = strmethodname;
-        this.isapproved = isapproved;
-        this.modifieddate2 = modifieddate2;
-        this.strattribute1 = strattribute1;
-        this.strattribute3 = strattribute3;
-        this.strattribute2 = strattribute2;
-        this.strattribute5 = strattribute5;
-        this.strattribute4 = strattribute4;
-        this.intsourceid = intsourceid;
-        this.strsourcename = strsourcename;
-        this.strremark = strremark;
+        this.Number3 = scheduleId;
+        this.Number4 = inttypeid;
+        this.Date2 = modifieddate;
+        this.OptionalNumber1 = groupid;
+        this.Text8 = strcode;
+        this.Amount1 = amount;
+        this.Amount2 = total;
+        this.Text9 = strnote;
+        this.Text10 = strcomment;
+        this.Text11 = strreference;
+        this.Number2 = intownerid;
+        this.Flag1 = islocked;
+        this.Text7 = strname;
+        this.OptionalNumber2 = methodid;
+        this.Text12 = strmethodname;
+        this.Flag2 = isapproved;
+        this.Date = modifieddate2;
+        this.Text1 = strattribute1;
+        this.Text2 = strattribute3;
+        this.Text3 = strattribute2;
+        this.Text4 = strattribute5;
+        this.Text5 = strattribute4;
+        this.Number1 = intsourceid;
+        this.Text6 = strsourcename;
+        this.Text13 = strremark;
     }
 
     /// <summary>
@@ -104,7 +77,7 @@ internal sealed class BatchEntry
     /// </summary>
     public int GetScheduleId()
     {
-        return this.scheduleId;
+        return this.Number3;
     }
 
     /// <summary>
@@ -112,7 +85,7 @@ internal sealed class BatchEntry
     /// </summary>
     public void SetDate(System.DateTime value)
     {
-        this.date = value;
+        this.Date = value;
     }
 
     /// <summary>
@@ -120,7 +93,7 @@ internal sealed class BatchEntry
     /// </summary>
     public void SetOrdinal(int value)
     {
-        this.ordinal = value;
+        this.Number5 = value;
     }
 
     /// <summary>
@@ -128,33 +101,6 @@ internal sealed class BatchEntry
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.scheduleId);
-        writer.Write(this.inttypeid);
-        writer.Write(this.modifieddate.ToBinary());
-        BinaryFieldIO.WriteNullableInt(writer, this.groupid);
-        BinaryFieldIO.WriteString(writer, this.strcode);
-        writer.Write(this.amount);
-        writer.Write(this.total);
-        BinaryFieldIO.WriteString(writer, this.strnote);
-        BinaryFieldIO.WriteString(writer, this.strcomment);
-        BinaryFieldIO.WriteString(writer, this.strreference);
-        writer.Write(this.intownerid);
-        writer.Write(this.islocked);
-        BinaryFieldIO.WriteString(writer, this.strname);
-        BinaryFieldIO.WriteNullableInt(writer, this.methodid);
-        BinaryFieldIO.WriteString(writer, this.strmethodname);
-        writer.Write(this.isapproved);
-        writer.Write(this.modifieddate2.ToBinary());
-        BinaryFieldIO.WriteString(writer, this.strattribute1);
-        BinaryFieldIO.WriteString(writer, this.strattribute3);
-        BinaryFieldIO.WriteString(writer, this.strattribute2);
-        BinaryFieldIO.WriteString(writer, this.strattribute5);
-        BinaryFieldIO.WriteString(writer, this.strattribute4);
-        writer.Write(this.intsourceid);
-        BinaryFieldIO.WriteString(writer, this.strsourcename);
-        BinaryFieldIO.WriteString(writer, this.strremark);
-        writer.Write(this.date.ToBinary());
-        writer.Write(this.ordinal);
         writer.Write(this.Date.ToBinary());
         BinaryFieldIO.WriteString(writer, this.Text1);
         BinaryFieldIO.WriteString(writer, this.Text2);
@@ -189,33 +135,6 @@ internal sealed class BatchEntry
     public static BatchEntry ReadFrom(BinaryReader reader)
     {
         BatchEntry result = new BatchEntry();
-        result.scheduleId = reader.ReadInt32();
-        result.inttypeid = reader.ReadInt32();
-        result.modifieddate = System.DateTime.FromBinary(reader.ReadInt64());
-        result.groupid = BinaryFieldIO.ReadNullableInt(reader);
-        result.strcode = BinaryFieldIO.ReadString(reader);
-        result.amount = reader.ReadDecimal();
-        result.total = reader.ReadDecimal();
-        result.strnote = BinaryFieldIO.ReadString(reader);
-        result.strcomment = BinaryFieldIO.ReadString(reader);
-        result.strreference = BinaryFieldIO.ReadString(reader);
-        result.intownerid = reader.ReadInt32();
-        result.islocked = reader.ReadBoolean();
-        result.strname = BinaryFieldIO.ReadString(reader);
-        result.methodid = BinaryFieldIO.ReadNullableInt(reader);
-        result.strmethodname = BinaryFieldIO.ReadString(reader);
-        result.isapproved = reader.ReadBoolean();
-        result.modifieddate2 = System.DateTime.FromBinary(reader.ReadInt64());
-        result.strattribute1 = BinaryFieldIO.ReadString(reader);
-        result.strattribute3 = BinaryFieldIO.ReadString(reader);
-        result.strattribute2 = BinaryFieldIO.ReadString(reader);
-        result.strattribute5 = BinaryFieldIO.ReadString(reader);
-        result.strattribute4 = BinaryFieldIO.ReadString(reader);
-        result.intsourceid = reader.ReadInt32();
-        result.strsourcename = BinaryFieldIO.ReadString(reader);
-        result.strremark = BinaryFieldIO.ReadString(reader);
-        result.date = System.DateTime.FromBinary(reader.ReadInt64());
-        result.ordinal = reader.ReadInt32();
         result.Date = System.DateTime.FromBinary(reader.ReadInt64());
         result.Text1 = BinaryFieldIO.ReadString(reader);
         result.Text2 = BinaryFieldIO.ReadString(reader);

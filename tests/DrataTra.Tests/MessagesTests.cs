@@ -94,5 +94,27 @@ namespace DrataTra.Tests
                 Assert.Equal(getter.Invoke(settings, null), getter.Invoke(read, null));
             }
         }
+
+        [Fact]
+        public void ImportBatchCarriesEveryValueTheRepositoryAndTheRescheduleSet()
+        {
+            // The import task ApplyAllocations sends: entries as the repository builds them (a distinct
+            // value for each argument), with the new date and ordinal set, written by BatchPayload.
+            ConstructorInfo constructor = typeof(BatchEntry).GetConstructors().Single(c => c.GetParameters().Length > 0);
+            BatchEntry entry = (BatchEntry)constructor.Invoke(constructor.GetParameters().Select((p, i) =>
+                p.ParameterType == typeof(DateTime) ? new DateTime(2020, 1, 1).AddDays(i) : p.ParameterType == typeof(bool) ? (object)(i % 3 == 0)
+                : p.ParameterType == typeof(decimal) ? i + 0.5m : p.ParameterType == typeof(string) ? p.Name : (object)(i + 1)).ToArray());
+            entry.SetDate(new DateTime(2021, 6, 30));
+            entry.SetOrdinal(99);
+            BatchPayload batch = new BatchPayload(-1, null, new BatchEntry[] { entry }, true);
+
+            BatchEntry read = RoundTrip(batch.WriteTo, BatchPayload.Read).GetEntries()[0];
+
+            Assert.Equal(1, read.GetScheduleId());
+            foreach (FieldInfo field in typeof(BatchEntry).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+            {
+                Assert.Equal(field.GetValue(entry), field.GetValue(read));
+            }
+        }
     }
 }
