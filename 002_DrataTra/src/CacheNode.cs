@@ -14,11 +14,6 @@ public sealed class CacheNode : ColumnSetBase
     internal CacheNode ConGroup;
     internal CacheNode[] SubGroups;
     internal RecordEntry2[] Contractors;
-    internal int CreateDate;
-    internal string CreateUser;
-    internal int? ChangeDate;
-    internal string ChangeUser;
-    internal bool IsActive;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -152,11 +147,6 @@ public sealed class CacheNode : ColumnSetBase
                 }
             }
         }
-        writer.Write(this.CreateDate);
-        BinaryFieldIO.WriteString(writer, this.CreateUser);
-        BinaryFieldIO.WriteNullableInt(writer, this.ChangeDate);
-        BinaryFieldIO.WriteString(writer, this.ChangeUser);
-        writer.Write(this.IsActive);
     }
 
     /// <summary>
@@ -194,11 +184,6 @@ public sealed class CacheNode : ColumnSetBase
                 result.Contractors[i2] = value;
             }
         }
-        result.CreateDate = reader.ReadInt32();
-        result.CreateUser = BinaryFieldIO.ReadString(reader);
-        result.ChangeDate = BinaryFieldIO.ReadNullableInt(reader);
-        result.ChangeUser = BinaryFieldIO.ReadString(reader);
-        result.IsActive = reader.ReadBoolean();
         return result;
     }
 }

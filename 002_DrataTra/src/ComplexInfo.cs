@@ -8,18 +8,11 @@ internal sealed class ComplexInfo
 {
     internal bool value0;
     internal string value1;
-    internal int? groupId;
+    internal int groupId;
     internal string groupName;
     internal int? accountantId;
     internal string descriptionValue;
     internal string accountantName;
-    internal bool IsDefault;
-    internal string Code;
-    internal int Position;
-    internal string Label;
-    internal int? ParentId;
-    internal string Note;
-    internal string Remark;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -31,7 +24,7 @@ internal sealed class ComplexInfo
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ComplexInfo(bool value0, string value1, int? groupId, string groupName, int? accountantId, string descriptionValue, string accountantName)
+    public ComplexInfo(bool value0, string value1, int groupId, string groupName, int? accountantId, string descriptionValue, string accountantName)
     {
         this.value0 = value0;
         this.value1 = value1;
@@ -89,18 +82,11 @@ internal sealed class ComplexInfo
     {
         writer.Write(this.value0);
         BinaryFieldIO.WriteString(writer, this.value1);
-        BinaryFieldIO.WriteNullableInt(writer, this.groupId);
+        writer.Write(this.groupId);
         BinaryFieldIO.WriteString(writer, this.groupName);
         BinaryFieldIO.WriteNullableInt(writer, this.accountantId);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
         BinaryFieldIO.WriteString(writer, this.accountantName);
-        writer.Write(this.IsDefault);
-        BinaryFieldIO.WriteString(writer, this.Code);
-        writer.Write(this.Position);
-        BinaryFieldIO.WriteString(writer, this.Label);
-        BinaryFieldIO.WriteNullableInt(writer, this.ParentId);
-        BinaryFieldIO.WriteString(writer, this.Note);
-        BinaryFieldIO.WriteString(writer, this.Remark);
     }
 
     /// <summary>
@@ -111,18 +97,11 @@ internal sealed class ComplexInfo
         ComplexInfo result = new ComplexInfo();
         result.value0 = reader.ReadBoolean();
         result.value1 = BinaryFieldIO.ReadString(reader);
-        result.groupId = BinaryFieldIO.ReadNullableInt(reader);
+        result.groupId = reader.ReadInt32();
         result.groupName = BinaryFieldIO.ReadString(reader);
         result.accountantId = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
         result.accountantName = BinaryFieldIO.ReadString(reader);
-        result.IsDefault = reader.ReadBoolean();
-        result.Code = BinaryFieldIO.ReadString(reader);
-        result.Position = reader.ReadInt32();
-        result.Label = BinaryFieldIO.ReadString(reader);
-        result.ParentId = BinaryFieldIO.ReadNullableInt(reader);
-        result.Note = BinaryFieldIO.ReadString(reader);
-        result.Remark = BinaryFieldIO.ReadString(reader);
         return result;
     }
 }

@@ -92,26 +92,26 @@ sealed class TableResult : ItemBase {
                 }//for j
             }//if
 
-            Writer.Write(Gr.CreateDate);
+            Writer.Write(Gr.id);
 
-            if (Gr.CreateUser == null) Writer.Write((byte)0);
+            if (Gr.code == null) Writer.Write((byte)0);
             else {
                 Writer.Write((byte)1);
-                Writer.Write(Gr.CreateUser);
+                Writer.Write(Gr.code);
             }//if
 
-            if (Gr.ChangeDate.HasValue) {
+            if (Gr.parentid.HasValue) {
                 Writer.Write((byte)1);
-                Writer.Write(Gr.ChangeDate.Value);
+                Writer.Write(Gr.parentid.Value);
             } else Writer.Write((byte)0);
 
-            if (Gr.ChangeUser == null) Writer.Write((byte)0);
+            if (Gr.descriptionValue == null) Writer.Write((byte)0);
             else {
                 Writer.Write((byte)1);
-                Writer.Write(Gr.ChangeUser);
+                Writer.Write(Gr.descriptionValue);
             }//if
 
-            Writer.Write(Gr.IsActive);
+            Writer.Write(Gr.active);
         }//loop
 
 
@@ -186,18 +186,18 @@ sealed class TableResult : ItemBase {
                 Grp.Contractors = Cons.ToArray();
             }//if
 
-            Grp.CreateDate = Reader.ReadInt32();
+            Grp.id = Reader.ReadInt32();
 
-            if (Reader.ReadByte() == 0) Grp.CreateUser = null;
-            else Grp.CreateUser = Reader.ReadString();
+            if (Reader.ReadByte() == 0) Grp.code = null;
+            else Grp.code = Reader.ReadString();
 
-            if (Reader.ReadByte() != 0) Grp.ChangeDate = new Nullable<int>(Reader.ReadInt32());
-            else Grp.ChangeDate = null;
+            if (Reader.ReadByte() != 0) Grp.parentid = new Nullable<int>(Reader.ReadInt32());
+            else Grp.parentid = null;
 
-            if (Reader.ReadByte() == 0) Grp.ChangeUser = null;
-            else Grp.ChangeUser = Reader.ReadString();
+            if (Reader.ReadByte() == 0) Grp.descriptionValue = null;
+            else Grp.descriptionValue = Reader.ReadString();
 
-            Grp.IsActive = Reader.ReadBoolean();
+            Grp.active = Reader.ReadBoolean();
         }//for k
 
         return;

@@ -6,12 +6,6 @@ using System.IO;
 /// </summary>
 internal sealed class DetailBlock
 {
-    internal bool value0;
-    internal string value1;
-    internal int id;
-    internal string name;
-    internal int? parentid;
-    internal string descriptionValue;
     internal bool Flag;
     internal string Name;
     internal int Number;
@@ -31,12 +25,12 @@ internal sealed class DetailBlock
     /// </summary>
     public DetailBlock(bool value0, string value1, int id, string name, int? parentid, string descriptionValue)
     {
-        this.value0 = value0;
-        this.value1 = value1;
-        this.id = id;
-        this.name = name;
-        this.parentid = parentid;
-        this.descriptionValue = descriptionValue;
+        this.Flag = value0;
+        this.Name = value1;
+        this.Number = id;
+        this.Caption = name;
+        this.OptionalId = parentid;
+        this.Remark = descriptionValue;
     }
 
     /// <summary>
@@ -44,12 +38,6 @@ internal sealed class DetailBlock
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.value0);
-        BinaryFieldIO.WriteString(writer, this.value1);
-        writer.Write(this.id);
-        BinaryFieldIO.WriteString(writer, this.name);
-        BinaryFieldIO.WriteNullableInt(writer, this.parentid);
-        BinaryFieldIO.WriteString(writer, this.descriptionValue);
         writer.Write(this.Flag);
         BinaryFieldIO.WriteString(writer, this.Name);
         writer.Write(this.Number);
@@ -64,12 +52,6 @@ internal sealed class DetailBlock
     public static DetailBlock ReadFrom(BinaryReader reader)
     {
         DetailBlock result = new DetailBlock();
-        result.value0 = reader.ReadBoolean();
-        result.value1 = BinaryFieldIO.ReadString(reader);
-        result.id = reader.ReadInt32();
-        result.name = BinaryFieldIO.ReadString(reader);
-        result.parentid = BinaryFieldIO.ReadNullableInt(reader);
-        result.descriptionValue = BinaryFieldIO.ReadString(reader);
         result.Flag = reader.ReadBoolean();
         result.Name = BinaryFieldIO.ReadString(reader);
         result.Number = reader.ReadInt32();

@@ -12,12 +12,6 @@ internal sealed class DetailRecord3
     internal string name;
     internal int? parentid;
     internal string descriptionValue;
-    internal bool Enabled;
-    internal string Caption;
-    internal int Rank;
-    internal string Note;
-    internal int? Limit;
-    internal string Tag;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -50,12 +44,6 @@ internal sealed class DetailRecord3
         BinaryFieldIO.WriteString(writer, this.name);
         BinaryFieldIO.WriteNullableInt(writer, this.parentid);
         BinaryFieldIO.WriteString(writer, this.descriptionValue);
-        writer.Write(this.Enabled);
-        BinaryFieldIO.WriteString(writer, this.Caption);
-        writer.Write(this.Rank);
-        BinaryFieldIO.WriteString(writer, this.Note);
-        BinaryFieldIO.WriteNullableInt(writer, this.Limit);
-        BinaryFieldIO.WriteString(writer, this.Tag);
     }
 
     /// <summary>
@@ -70,12 +58,6 @@ internal sealed class DetailRecord3
         result.name = BinaryFieldIO.ReadString(reader);
         result.parentid = BinaryFieldIO.ReadNullableInt(reader);
         result.descriptionValue = BinaryFieldIO.ReadString(reader);
-        result.Enabled = reader.ReadBoolean();
-        result.Caption = BinaryFieldIO.ReadString(reader);
-        result.Rank = reader.ReadInt32();
-        result.Note = BinaryFieldIO.ReadString(reader);
-        result.Limit = BinaryFieldIO.ReadNullableInt(reader);
-        result.Tag = BinaryFieldIO.ReadString(reader);
         return result;
     }
 }

@@ -47,21 +47,21 @@ internal sealed class DetailResponse : ItemBase
         else
         {
             w.Write((byte)1);
-            w.Write(details.Enabled);
-            WriteText(w, details.Caption);
-            w.Write(details.Rank);
-            WriteText(w, details.Note);
-            // A null limit costs one byte; a value is a presence byte followed by four bytes.
-            if (details.Limit.HasValue)
+            w.Write(details.value0);
+            WriteText(w, details.value1);
+            w.Write(details.id);
+            WriteText(w, details.name);
+            // A null parent id costs one byte; a value is a presence byte followed by four bytes.
+            if (details.parentid.HasValue)
             {
                 w.Write((byte)1);
-                w.Write(details.Limit.Value);
+                w.Write(details.parentid.Value);
             }
             else
             {
                 w.Write((byte)0);
             }
-            WriteText(w, details.Tag);
+            WriteText(w, details.descriptionValue);
         }
         // Result code and description are always written, whether or not details were present.
         w.Write((int)this.Mode2);
@@ -86,19 +86,19 @@ internal sealed class DetailResponse : ItemBase
         {
             DetailRecord3 details = new DetailRecord3();
             this.Details = details;
-            details.Enabled = r.ReadBoolean();
-            details.Caption = ReadText(r);
-            details.Rank = r.ReadInt32();
-            details.Note = ReadText(r);
+            details.value0 = r.ReadBoolean();
+            details.value1 = ReadText(r);
+            details.id = r.ReadInt32();
+            details.name = ReadText(r);
             if (r.ReadByte() != 0)
             {
-                details.Limit = new int?(r.ReadInt32());
+                details.parentid = new int?(r.ReadInt32());
             }
             else
             {
-                details.Limit = null;
+                details.parentid = null;
             }
-            details.Tag = ReadText(r);
+            details.descriptionValue = ReadText(r);
         }
         this.Mode2 = (ResultCode)r.ReadInt32();
         this.Description = ReadText(r);

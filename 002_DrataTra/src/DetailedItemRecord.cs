@@ -20,20 +20,6 @@ internal sealed class DetailedItemRecord
     internal string name;
     internal string direction;
     internal string body;
-    internal bool isActive;
-    internal string name2;
-    internal int id2;
-    internal string code2;
-    internal int? parentId;
-    internal string type;
-    internal int width2;
-    internal int order;
-    internal int level;
-    internal string caption;
-    internal string format;
-    internal string prefix;
-    internal string suffix;
-    internal string expression;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -90,20 +76,6 @@ internal sealed class DetailedItemRecord
         BinaryFieldIO.WriteString(writer, this.name);
         BinaryFieldIO.WriteString(writer, this.direction);
         BinaryFieldIO.WriteString(writer, this.body);
-        writer.Write(this.isActive);
-        BinaryFieldIO.WriteString(writer, this.name2);
-        writer.Write(this.id2);
-        BinaryFieldIO.WriteString(writer, this.code2);
-        BinaryFieldIO.WriteNullableInt(writer, this.parentId);
-        BinaryFieldIO.WriteString(writer, this.type);
-        writer.Write(this.width2);
-        writer.Write(this.order);
-        writer.Write(this.level);
-        BinaryFieldIO.WriteString(writer, this.caption);
-        BinaryFieldIO.WriteString(writer, this.format);
-        BinaryFieldIO.WriteString(writer, this.prefix);
-        BinaryFieldIO.WriteString(writer, this.suffix);
-        BinaryFieldIO.WriteString(writer, this.expression);
     }
 
     /// <summary>
@@ -126,20 +98,6 @@ internal sealed class DetailedItemRecord
         result.name = BinaryFieldIO.ReadString(reader);
         result.direction = BinaryFieldIO.ReadString(reader);
         result.body = BinaryFieldIO.ReadString(reader);
-        result.isActive = reader.ReadBoolean();
-        result.name2 = BinaryFieldIO.ReadString(reader);
-        result.id2 = reader.ReadInt32();
-        result.code2 = BinaryFieldIO.ReadString(reader);
-        result.parentId = BinaryFieldIO.ReadNullableInt(reader);
-        result.type = BinaryFieldIO.ReadString(reader);
-        result.width2 = reader.ReadInt32();
-        result.order = reader.ReadInt32();
-        result.level = reader.ReadInt32();
-        result.caption = BinaryFieldIO.ReadString(reader);
-        result.format = BinaryFieldIO.ReadString(reader);
-        result.prefix = BinaryFieldIO.ReadString(reader);
-        result.suffix = BinaryFieldIO.ReadString(reader);
-        result.expression = BinaryFieldIO.ReadString(reader);
         return result;
     }
 }

@@ -46,22 +46,22 @@ internal sealed class FieldSetResult : ItemBase {
             writer.Write((byte)0);
         } else {
             writer.Write((byte)1);
-            // isActive comes first here, before name and id, and the reader follows the same
+            // value0 comes first here, before value1 and id, and the reader follows the same
             // order.
-            writer.Write(fieldSet.isActive);
-            WriteOptionalString(writer, fieldSet.name);
+            writer.Write(fieldSet.value0);
+            WriteOptionalString(writer, fieldSet.value1);
             writer.Write(fieldSet.id);
-            WriteOptionalString(writer, fieldSet.code);
-            WriteNullableInt(writer, fieldSet.parentId);
-            WriteOptionalString(writer, fieldSet.type);
+            WriteOptionalString(writer, fieldSet.label);
+            WriteNullableInt(writer, fieldSet.groupid);
+            WriteOptionalString(writer, fieldSet.descriptionValue);
             writer.Write(fieldSet.width);
-            writer.Write(fieldSet.order);
-            writer.Write(fieldSet.level);
-            WriteOptionalString(writer, fieldSet.caption);
-            WriteOptionalString(writer, fieldSet.format);
-            WriteOptionalString(writer, fieldSet.prefix);
-            WriteOptionalString(writer, fieldSet.suffix);
-            WriteOptionalString(writer, fieldSet.expression);
+            writer.Write(fieldSet.height);
+            writer.Write(fieldSet.depth);
+            WriteOptionalString(writer, fieldSet.groupname);
+            WriteOptionalString(writer, fieldSet.code);
+            WriteOptionalString(writer, fieldSet.name);
+            WriteOptionalString(writer, fieldSet.direction);
+            WriteOptionalString(writer, fieldSet.body);
         }
 
         if (fields == null) {
@@ -98,20 +98,20 @@ internal sealed class FieldSetResult : ItemBase {
             fieldSet = null;
         } else {
             fieldSet = new DetailedItemRecord();
-            fieldSet.isActive = reader.ReadBoolean();
-            fieldSet.name = ReadOptionalString(reader);
+            fieldSet.value0 = reader.ReadBoolean();
+            fieldSet.value1 = ReadOptionalString(reader);
             fieldSet.id = reader.ReadInt32();
-            fieldSet.code = ReadOptionalString(reader);
-            fieldSet.parentId = ReadNullableInt(reader);
-            fieldSet.type = ReadOptionalString(reader);
+            fieldSet.label = ReadOptionalString(reader);
+            fieldSet.groupid = ReadNullableInt(reader);
+            fieldSet.descriptionValue = ReadOptionalString(reader);
             fieldSet.width = reader.ReadInt32();
-            fieldSet.order = reader.ReadInt32();
-            fieldSet.level = reader.ReadInt32();
-            fieldSet.caption = ReadOptionalString(reader);
-            fieldSet.format = ReadOptionalString(reader);
-            fieldSet.prefix = ReadOptionalString(reader);
-            fieldSet.suffix = ReadOptionalString(reader);
-            fieldSet.expression = ReadOptionalString(reader);
+            fieldSet.height = reader.ReadInt32();
+            fieldSet.depth = reader.ReadInt32();
+            fieldSet.groupname = ReadOptionalString(reader);
+            fieldSet.code = ReadOptionalString(reader);
+            fieldSet.name = ReadOptionalString(reader);
+            fieldSet.direction = ReadOptionalString(reader);
+            fieldSet.body = ReadOptionalString(reader);
         }
 
         // A negative count restores a null list, and 0 gives an empty array.

@@ -1547,7 +1547,7 @@ internal sealed class ComplexResult : ItemBase
 
     #region methods
     /// <summary>
-    /// Same layout as ContractorInfoResult with one extra trailing Remark. The two formats cannot
+    /// Same layout as ContractorInfoResult with one extra trailing accountantName. The two formats cannot
     /// read each other's streams.
     /// </summary>
     public void Serialize(BinaryWriter writer)
@@ -1559,58 +1559,58 @@ internal sealed class ComplexResult : ItemBase
         else
         {
             writer.Write((Byte)1);
-            writer.Write(Details.IsDefault);
+            writer.Write(Details.value0);
 
-            if (Details.Code == null)
+            if (Details.value1 == null)
             {
                 writer.Write((Byte)0);
             }
             else
             {
                 writer.Write((Byte)1);
-                writer.Write(Details.Code);
+                writer.Write(Details.value1);
             }
 
-            writer.Write(Details.Position);
+            writer.Write(Details.groupId);
 
-            if (Details.Label == null)
+            if (Details.groupName == null)
             {
                 writer.Write((Byte)0);
             }
             else
             {
                 writer.Write((Byte)1);
-                writer.Write(Details.Label);
+                writer.Write(Details.groupName);
             }
 
-            if (Details.ParentId == null)
+            if (Details.accountantId == null)
             {
                 writer.Write((Byte)0);
             }
             else
             {
                 writer.Write((Byte)1);
-                writer.Write(Details.ParentId.Value);
+                writer.Write(Details.accountantId.Value);
             }
 
-            if (Details.Note == null)
+            if (Details.descriptionValue == null)
             {
                 writer.Write((Byte)0);
             }
             else
             {
                 writer.Write((Byte)1);
-                writer.Write(Details.Note);
+                writer.Write(Details.descriptionValue);
             }
 
-            if (Details.Remark == null)
+            if (Details.accountantName == null)
             {
                 writer.Write((Byte)0);
             }
             else
             {
                 writer.Write((Byte)1);
-                writer.Write(Details.Remark);
+                writer.Write(Details.accountantName);
             }
         }
 
@@ -1635,7 +1635,7 @@ internal sealed class ComplexResult : ItemBase
     }
 
     /// <summary>
-    /// Reads fields in exactly the Serialize order, with Remark last inside the Details block.
+    /// Reads fields in exactly the Serialize order, with accountantName last inside the Details block.
     /// </summary>
     void ReadFrom(BinaryReader reader)
     {
@@ -1646,53 +1646,53 @@ internal sealed class ComplexResult : ItemBase
         else
         {
             Details = new ComplexInfo();
-            Details.IsDefault = reader.ReadBoolean();
+            Details.value0 = reader.ReadBoolean();
 
             if (reader.ReadByte() == (Byte)0)
             {
-                Details.Code = null;
+                Details.value1 = null;
             }
             else
             {
-                Details.Code = reader.ReadString();
+                Details.value1 = reader.ReadString();
             }
 
-            Details.Position = reader.ReadInt32();
-
-            if (reader.ReadByte() == (Byte)0)
-            {
-                Details.Label = null;
-            }
-            else
-            {
-                Details.Label = reader.ReadString();
-            }
+            Details.groupId = reader.ReadInt32();
 
             if (reader.ReadByte() == (Byte)0)
             {
-                Details.ParentId = null;
+                Details.groupName = null;
             }
             else
             {
-                Details.ParentId = reader.ReadInt32();
+                Details.groupName = reader.ReadString();
             }
 
             if (reader.ReadByte() == (Byte)0)
             {
-                Details.Note = null;
+                Details.accountantId = null;
             }
             else
             {
-                Details.Note = reader.ReadString();
+                Details.accountantId = reader.ReadInt32();
             }
 
             if (reader.ReadByte() == (Byte)0)
             {
-                Details.Remark = null;
+                Details.descriptionValue = null;
             }
             else
             {
-                Details.Remark = reader.ReadString();
+                Details.descriptionValue = reader.ReadString();
+            }
+
+            if (reader.ReadByte() == (Byte)0)
+            {
+                Details.accountantName = null;
+            }
+            else
+            {
+                Details.accountantName = reader.ReadString();
             }
         }
 

@@ -6,7 +6,6 @@ using System.IO;
 /// </summary>
 internal sealed class OptionInsertedId
 {
-    internal int id;
     internal int lxpValue;
     internal int Id;
 
@@ -22,7 +21,7 @@ internal sealed class OptionInsertedId
     /// </summary>
     public OptionInsertedId(int id)
     {
-        this.id = id;
+        this.Id = id;
     }
 
     /// <summary>
@@ -30,7 +29,7 @@ internal sealed class OptionInsertedId
     /// </summary>
     public int GetId()
     {
-        return this.id;
+        return this.Id;
     }
 
     /// <summary>
@@ -46,7 +45,6 @@ internal sealed class OptionInsertedId
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.id);
         writer.Write(this.lxpValue);
         writer.Write(this.Id);
     }
@@ -57,7 +55,6 @@ internal sealed class OptionInsertedId
     public static OptionInsertedId ReadFrom(BinaryReader reader)
     {
         OptionInsertedId result = new OptionInsertedId();
-        result.id = reader.ReadInt32();
         result.lxpValue = reader.ReadInt32();
         result.Id = reader.ReadInt32();
         return result;

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 
 /// <summary>
-/// Result item with one optional RefTarget. Unlike ItemValue, it stores the target's coo value.
+/// Result item with one optional RefTarget. Unlike ItemValue, it stores the target's id.
 /// </summary>
 internal sealed class RefItem : ItemBase
 {
@@ -33,7 +33,7 @@ internal sealed class RefItem : ItemBase
     }
 
     /// <summary>
-    /// Layout: presence byte, the Int32 coo only when a target exists, Int32 mode, presence byte,
+    /// Layout: presence byte, the Int32 id only when a target exists, Int32 mode, presence byte,
     /// then the optional description. ReadFields must follow the same order.
     /// </summary>
     public void WriteTo(BinaryWriter writer)
@@ -45,7 +45,7 @@ internal sealed class RefItem : ItemBase
         else
         {
             writer.Write((byte)1);
-            writer.Write(this.Target.coo);
+            writer.Write(this.Target.id);
         }
         writer.Write((int)this.Mode2);
         if (this.Description == null)
@@ -65,7 +65,7 @@ internal sealed class RefItem : ItemBase
     }
 
     /// <summary>
-    /// A zero byte means no target and no coo follows. Any other byte means one Int32 follows.
+    /// A zero byte means no target and no id follows. Any other byte means one Int32 follows.
     /// </summary>
     private void ReadFields(BinaryReader reader)
     {
@@ -76,7 +76,7 @@ internal sealed class RefItem : ItemBase
         else
         {
             this.Target = new RefTarget();
-            this.Target.coo = reader.ReadInt32();
+            this.Target.id = reader.ReadInt32();
         }
         // Mode is cast from the stored Int32, so a value outside the enum is accepted without a
         // check.

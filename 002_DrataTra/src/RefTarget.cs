@@ -7,7 +7,6 @@ using System.IO;
 internal sealed class RefTarget
 {
     internal int id;
-    internal int coo;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -38,7 +37,6 @@ internal sealed class RefTarget
     public void WriteTo(BinaryWriter writer)
     {
         writer.Write(this.id);
-        writer.Write(this.coo);
     }
 
     /// <summary>
@@ -48,7 +46,6 @@ internal sealed class RefTarget
     {
         RefTarget result = new RefTarget();
         result.id = reader.ReadInt32();
-        result.coo = reader.ReadInt32();
         return result;
     }
 }

@@ -94,5 +94,41 @@ namespace DrataTra.Tests
                 Assert.Equal(getter.Invoke(settings, null), getter.Invoke(read, null));
             }
         }
+
+        [Fact]
+        public void RecordRepliesCarryEveryValueTheRepositoryPutsIn()
+        {
+            // Each record as the repository builds it, a distinct value for each argument, through the reply that
+            // carries it in server mode; every field comes back.
+            DetailedItemRecord item = Build<DetailedItemRecord>();
+            AssertSameFields(item, RoundTrip(new FieldSetResult(ResultCode.Success, null, item, null).Write, FieldSetResult.Read).GetFieldSet());
+            ComplexInfo fmaGroup = Build<ComplexInfo>();
+            AssertSameFields(fmaGroup, RoundTrip(new ComplexResult(ResultCode.Success, null, fmaGroup).Serialize, ComplexResult.Deserialize).GetDetails());
+            DetailRecord3 category = Build<DetailRecord3>();
+            AssertSameFields(category, RoundTrip(new DetailResponse(ResultCode.Success, null, category).Serialize, DetailResponse.Deserialize).GetDetails());
+            DetailBlock payGroup = Build<DetailBlock>();
+            AssertSameFields(payGroup, RoundTrip(new ParameterItem(ResultCode.Success, null, payGroup).Write, ParameterItem.Read).GetDetails());
+            CacheNode group = Build<CacheNode>();
+            AssertSameFields(group, RoundTrip(new TableResult(ResultCode.Success, null, new CacheNode[] { group }).Serialize, TableResult.Deserialize).GetItems()[0]);
+            RefTarget target = Build<RefTarget>();
+            AssertSameFields(target, RoundTrip(new RefItem(ResultCode.Success, null, target).WriteTo, RefItem.ReadFrom).GetTarget());
+            OptionInsertedId inserted = Build<OptionInsertedId>();
+            AssertSameFields(inserted, RoundTrip(new ReferenceRecord2(ResultCode.Success, null, inserted).Serialize, ReferenceRecord2.Deserialize).Reference());
+        }
+
+        private static T Build<T>()
+        {
+            ConstructorInfo constructor = typeof(T).GetConstructors().Single(c => c.GetParameters().Length > 0);
+            return (T)constructor.Invoke(constructor.GetParameters()
+                .Select((p, i) => p.ParameterType == typeof(bool) ? (object)(i % 3 == 0) : p.ParameterType == typeof(string) ? p.Name : (object)(i + 1)).ToArray());
+        }
+
+        private static void AssertSameFields<T>(T sent, T read)
+        {
+            foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                Assert.Equal(field.GetValue(sent), field.GetValue(read));
+            }
+        }
     }
 }
