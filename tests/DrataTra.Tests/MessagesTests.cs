@@ -79,40 +79,6 @@ namespace DrataTra.Tests
         }
 
         [Fact]
-        public void SettingsReplyCarriesEveryValueTheRepositoryPutsIn()
-        {
-            // Opcode 69: the settings the repository builds, a distinct value for each argument.
-            ConstructorInfo constructor = typeof(ConnectionInfo).GetConstructors().Single(c => c.GetParameters().Length > 0);
-            ConnectionInfo settings = (ConnectionInfo)constructor.Invoke(constructor.GetParameters()
-                .Select((p, i) => p.ParameterType == typeof(int) ? i : p.ParameterType == typeof(bool) ? (object)(i % 3 == 0) : p.Name).ToArray());
-            ValueDeclaration reply = new ValueDeclaration(ResultCode.Success, null, settings, new ReportOptions2[0]);
-
-            ConnectionInfo read = RoundTrip(reply.Save, ValueDeclaration.Load).GetOptions();
-
-            foreach (MethodInfo getter in typeof(ConnectionInfo).GetMethods().Where(m => m.DeclaringType == typeof(ConnectionInfo) && m.GetParameters().Length == 0))
-            {
-                Assert.Equal(getter.Invoke(settings, null), getter.Invoke(read, null));
-            }
-        }
-
-        [Fact]
-        public void ReportOptionsReplyCarriesEveryValueTheRepositoryPutsIn()
-        {
-            // Opcode 74: the report display options the repository builds, a distinct value for each argument.
-            ConstructorInfo constructor = typeof(DisplayOptions).GetConstructors().Single(c => c.GetParameters().Length > 0);
-            DisplayOptions options = (DisplayOptions)constructor.Invoke(constructor.GetParameters()
-                .Select((p, i) => p.ParameterType == typeof(int) ? (object)(i + 7) : i % 3 == 0).ToArray());
-            OptionsPacket reply = new OptionsPacket(ResultCode.Success, null, options);
-
-            DisplayOptions read = RoundTrip(reply.Serialize, OptionsPacket.Deserialize).GetOptions();
-
-            foreach (MethodInfo getter in typeof(DisplayOptions).GetMethods().Where(m => m.DeclaringType == typeof(DisplayOptions) && m.GetParameters().Length == 0))
-            {
-                Assert.Equal(getter.Invoke(options, null), getter.Invoke(read, null));
-            }
-        }
-
-        [Fact]
         public void FolderTreesCarryTheFoldersAndColumnsTheRepositoryReads()
         {
             // The item catalog (TableDefinition2), the linked records tree (HierarchyTable) and the report package: a folder and its column as the repository builds them.
@@ -148,14 +114,36 @@ namespace DrataTra.Tests
         }
 
         [Fact]
+        public void RecordRepliesCarryEveryValueTheRepositoryPutsIn()
+        {
+            // Each record as the repository builds it, a distinct value for each argument, through the reply that
+            // carries it in server mode; every field comes back.
+            ConnectionInfo settings = Build<ConnectionInfo>();
+            AssertSameFields(settings, RoundTrip(new ValueDeclaration(ResultCode.Success, null, settings, new ReportOptions2[0]).Save, ValueDeclaration.Load).GetOptions());
+            DisplayOptions options = Build<DisplayOptions>();
+            AssertSameFields(options, RoundTrip(new OptionsPacket(ResultCode.Success, null, options).Serialize, OptionsPacket.Deserialize).GetOptions());
+            DetailedItemRecord item = Build<DetailedItemRecord>();
+            AssertSameFields(item, RoundTrip(new FieldSetResult(ResultCode.Success, null, item, null).Write, FieldSetResult.Read).GetFieldSet());
+            ComplexInfo fmaGroup = Build<ComplexInfo>();
+            AssertSameFields(fmaGroup, RoundTrip(new ComplexResult(ResultCode.Success, null, fmaGroup).Serialize, ComplexResult.Deserialize).GetDetails());
+            DetailRecord3 category = Build<DetailRecord3>();
+            AssertSameFields(category, RoundTrip(new DetailResponse(ResultCode.Success, null, category).Serialize, DetailResponse.Deserialize).GetDetails());
+            DetailBlock payGroup = Build<DetailBlock>();
+            AssertSameFields(payGroup, RoundTrip(new ParameterItem(ResultCode.Success, null, payGroup).Write, ParameterItem.Read).GetDetails());
+            CacheNode group = Build<CacheNode>();
+            AssertSameFields(group, RoundTrip(new TableResult(ResultCode.Success, null, new CacheNode[] { group }).Serialize, TableResult.Deserialize).GetItems()[0]);
+            RefTarget target = Build<RefTarget>();
+            AssertSameFields(target, RoundTrip(new RefItem(ResultCode.Success, null, target).WriteTo, RefItem.ReadFrom).GetTarget());
+            OptionInsertedId inserted = Build<OptionInsertedId>();
+            AssertSameFields(inserted, RoundTrip(new ReferenceRecord2(ResultCode.Success, null, inserted).Serialize, ReferenceRecord2.Deserialize).Reference());
+        }
+
+        [Fact]
         public void ImportBatchCarriesEveryValueTheRepositoryAndTheRescheduleSet()
         {
-            // The import task ApplyAllocations sends: entries as the repository builds them (a distinct
-            // value for each argument), with the new date and ordinal set, written by BatchPayload.
-            ConstructorInfo constructor = typeof(BatchEntry).GetConstructors().Single(c => c.GetParameters().Length > 0);
-            BatchEntry entry = (BatchEntry)constructor.Invoke(constructor.GetParameters().Select((p, i) =>
-                p.ParameterType == typeof(DateTime) ? new DateTime(2020, 1, 1).AddDays(i) : p.ParameterType == typeof(bool) ? (object)(i % 3 == 0)
-                : p.ParameterType == typeof(decimal) ? i + 0.5m : p.ParameterType == typeof(string) ? p.Name : (object)(i + 1)).ToArray());
+            // The import task ApplyAllocations sends: entries as the repository builds them, with the new date
+            // and ordinal set, written by BatchPayload.
+            BatchEntry entry = Build<BatchEntry>();
             entry.SetDate(new DateTime(2021, 6, 30));
             entry.SetOrdinal(99);
             BatchPayload batch = new BatchPayload(-1, null, new BatchEntry[] { entry }, true);
@@ -163,9 +151,25 @@ namespace DrataTra.Tests
             BatchEntry read = RoundTrip(batch.WriteTo, BatchPayload.Read).GetEntries()[0];
 
             Assert.Equal(1, read.GetScheduleId());
-            foreach (FieldInfo field in typeof(BatchEntry).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+            AssertSameFields(entry, read);
+        }
+
+        /// <summary>
+        /// T through its constructor with values, a distinct value for each argument.
+        /// </summary>
+        private static T Build<T>()
+        {
+            ConstructorInfo constructor = typeof(T).GetConstructors().Single(c => c.GetParameters().Length > 0);
+            return (T)constructor.Invoke(constructor.GetParameters().Select((p, i) =>
+                p.ParameterType == typeof(DateTime) ? new DateTime(2020, 1, 1).AddDays(i) : p.ParameterType == typeof(bool) ? (object)(i % 3 == 0)
+                : p.ParameterType == typeof(decimal) ? i + 0.5m : p.ParameterType == typeof(string) ? p.Name : (object)(i + 1)).ToArray());
+        }
+
+        private static void AssertSameFields<T>(T sent, T read)
+        {
+            foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                Assert.Equal(field.GetValue(entry), field.GetValue(read));
+                Assert.Equal(field.GetValue(sent), field.GetValue(read));
             }
         }
     }
