@@ -39,7 +39,10 @@ namespace DrataTra.Tests
             FileDialog dialog = owner != null ? owner.GetValue(form) as FileDialog : null;
             if (dialog != null)
             {
-                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = file;
+                // The user goes to the file's folder first: the dialog starts in one that may not exist.
+                object view = typeof(FileDialog).GetField("mwfFileView", Private).GetValue(dialog);
+                view.GetType().GetMethod("ChangeDirectory", new[] { typeof(object), typeof(string) }).Invoke(view, new object[] { null, Path.GetDirectoryName(file) });
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = Path.GetFileName(file);
                 typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Private).Invoke(dialog, new object[] { null, EventArgs.Empty });
                 return DialogResult.OK;
             }
