@@ -25,7 +25,7 @@ namespace DrataTra.Tests
 
         /// <summary>
         /// Answers the windows of an export or import: the profile picker takes its one profile, the
-        /// file dialog takes file, every other window is closed.
+        /// file dialog takes file in its folder, every other window is closed.
         /// </summary>
         private static DialogResult? PickProfileAndFile(Form form, string file)
         {
