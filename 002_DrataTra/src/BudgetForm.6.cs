@@ -797,7 +797,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 		object firstTag = first.Tag;
 		object secondTag = second.Tag;
 		
-		if (firstTag != null && secondTag != null)
+		if (firstTag == secondTag)
 		{
 			return 0;
 		}
