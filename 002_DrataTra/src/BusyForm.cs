@@ -29,7 +29,12 @@ public sealed class BusyForm : System.Windows.Forms.Form {
                 if (state.Completed) {
                     return;
                 }
-                state.Result = state.Operation.EndInvoke(asyncResult);
+                try {
+                    state.Result = state.Operation.EndInvoke(asyncResult);
+                }
+                catch (System.Exception ex) {
+                    state.Error = ex;
+                }
                 state.Completed = true;
                 if (state.WaitDialog != null) {
                     BusyForm.CloseFormHandler handler = new BusyForm.CloseFormHandler(BusyForm.CloseDialog);
@@ -70,14 +75,20 @@ public sealed class BusyForm : System.Windows.Forms.Form {
             System.Threading.Monitor.Enter((object)state);
             if (state.Completed) {
                 System.Threading.Monitor.Exit((object)state);
+                if (state.Error != null) {
+                    throw state.Error;
+                }
                 return state.Result;
             }
             BusyForm dialog = new BusyForm();
             state.WaitDialog = dialog;
             state.WaitDialog.Load += new System.EventHandler(state.OnDialogLoaded);
             // ShowDialog returns once the callback has closed the dialog through Invoke, and by
-            // then Result has been set.
+            // then Result or Error has been set.
             state.WaitDialog.ShowDialog();
+            if (state.Error != null) {
+                throw state.Error;
+            }
             return state.Result;
         }
 
@@ -123,6 +134,7 @@ public sealed class BusyForm : System.Windows.Forms.Form {
             public volatile bool Completed;
             public volatile Projection<RequestType, ResponseType> Operation;
             public volatile BusyForm WaitDialog;
+            public volatile System.Exception Error;
 
             public AsyncState() {
                 this.Result = default(ResponseType);
