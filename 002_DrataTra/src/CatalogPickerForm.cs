@@ -1051,17 +1051,14 @@ class CatalogPickerForm : Form
         {
             if (AllowsFilter())
             {
-                // A row of the wrong kind is skipped entirely, and so is its subtree.
-                if (CanDeleteRow(t) != f)
-                {
-                    continue;
-                }
+                // A row of the wrong kind cannot match, but its subtree is still searched.
+                bool kindMatches = CanDeleteRow(t) == f;
 
                 int? id = GetRowId(t);
 
                 // A lifted comparison with a null id is false, so a row without an id never
                 // matches.
-                if (id == e && id.HasValue)
+                if (kindMatches && id == e && id.HasValue)
                 {
                     return t;
                 }
