@@ -105,9 +105,9 @@ public sealed class DateRangePicker2 : UserControl
     {
         if (isMonthMode)
         {
-            // Month mode returns the first day of the month after the chosen one; choosing March
-            // 2024 gives 1 April 2024, and that date is what Validate compares with the period.
-            return new DateTime(monthPicker.SelectedYear(), monthPicker.SelectedMonth(), 1).AddMonths(1);
+            // Month mode returns the last day of the chosen month; choosing March 2024 gives
+            // 31 March 2024, and that date is what Validate compares with the period.
+            return new DateTime(monthPicker.SelectedYear(), monthPicker.SelectedMonth(), 1).AddMonths(1).AddDays(-1);
         }
 
         return datePicker.Value.Date;
