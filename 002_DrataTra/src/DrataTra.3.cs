@@ -776,6 +776,7 @@ internal sealed class ItemSelectionForm : CatalogPickerForm {
       // If the first load fails, the half-built form is disposed and instance is reset, so the
       // next call starts fresh.
       if (!instance.LoadCatalog(false)) {
+         AppContext.RemoveEntryHandler(new EntryAction(instance.OnAppEvent));
          instance.Dispose();
          instance = null;
          return;
