@@ -431,8 +431,19 @@ public sealed class EntryListForm : Form {
         // not the old index.
         if (e.ColumnIndex == this.aname.Index) {
             DataGridViewRow row = acGrid.Rows[e.RowIndex];
-            acGrid.Sort(this.aname, System.ComponentModel.ListSortDirection.Ascending);
-            acGrid.CurrentCell = row.Cells[this.aname.Index];
+            MethodInvoker reorder = delegate {
+                if (row.DataGridView != acGrid) {
+                    return;
+                }
+                acGrid.Sort(this.aname, System.ComponentModel.ListSortDirection.Ascending);
+                acGrid.CurrentCell = row.Cells[this.aname.Index];
+            };
+            if (acGrid.IsHandleCreated) {
+                acGrid.BeginInvoke(reorder);
+            }
+            else {
+                reorder();
+            }
         }
         this.MakeDirty();
     }
