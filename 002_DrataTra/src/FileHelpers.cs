@@ -302,7 +302,7 @@ internal static class FileHelpers
     /// </summary>
     private static string FixLongPathGetShort(Match OneMatch)
     { // Precondition: there are at least 3 groups!
-        return OneMatch.Groups[1].Value + OneMatch.Groups[1].Value +
+        return OneMatch.Groups[1].Value +
             (OneMatch.Groups[2].Value == ResourceStore.ResolveString(-415603653) ? ResourceStore.ResolveString(-415603480) : String.Empty);
     }
 
