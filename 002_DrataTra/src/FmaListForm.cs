@@ -249,6 +249,7 @@ internal sealed class FmaListForm: CatalogPickerForm {
 			// If the first load fails, the new form is disposed and the field cleared, so the next
 			// call tries again with a fresh window.
 			if (!instance.LoadCatalog(false)) {
+				AppContext.RemoveEntryHandler(new EntryAction(instance.OnAuditEntry));
 				instance.Dispose();
 				instance = null;
 				return;
