@@ -253,6 +253,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
         // starts fresh.
         if (window.LoadCatalog(false) == false)
         {
+            AppContext.RemoveEntryHandler(new EntryAction(window.OnEntryChanged));
             window.Dispose();
             window = null;
             return;
