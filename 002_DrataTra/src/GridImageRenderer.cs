@@ -338,7 +338,7 @@ public sealed class GridImageRenderer
             if (rowSegment.Offset() != 0)
                 position.Y = position.Y - rowSegment.Offset();
 
-            DrawCell(canvas, row.CreateCell(column), origin, rowIndex == 0 && rowSegment.Offset() == 0, isFirstColumn,
+            DrawCell(canvas, row.CreateCell(column), position, rowIndex == 0 && rowSegment.Offset() == 0, isFirstColumn,
                 rowSegment.Size() == 0 ? false : true, isLastColumn);
 
             rowIndex += 1;
