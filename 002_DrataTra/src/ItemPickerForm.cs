@@ -207,6 +207,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
             {
                 // Failed first load disposes the form and clears the field so the next call tries
                 // again.
+                AppContext.UnsubscribeMessage(new MessageHandler(singleton.OnMessage));
                 singleton.Dispose();
                 singleton = null;
             }
