@@ -3446,6 +3446,11 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         form.catalogKind = kind;
         if (!form.LoadCatalog(false))
         {
+            KeyedTextEntry release = DelegateBridge.ConvertListRequest4ToKeyedTextEntry(new ListRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), kind, !isLinkMode));
+            if (release.GetMode() != 0)
+            {
+                AppContext.ShowError(release.GetDescription());
+            }
             form.Dispose();
             return;
         }
