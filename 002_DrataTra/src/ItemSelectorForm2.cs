@@ -327,6 +327,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         // call tries again from scratch.
         if (!_instance.LoadCatalog(false))
         {
+            AppContext.RemoveEntryHandler(new EntryAction(_instance.OnGlobalEvent));
             _instance.Dispose();
             _instance = null;
 
