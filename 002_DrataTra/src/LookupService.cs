@@ -249,6 +249,7 @@ internal sealed class LookupService : CatalogPickerForm
         // starts fresh.
         if (window.LoadCatalog(false) == false)
         {
+            AppContext.RemoveEntryHandler(new EntryAction(window.OnEntryChanged));
             window.Dispose();
             window = null;
             return;
