@@ -672,7 +672,7 @@ public sealed class PaymentAllocationForm : Form
         if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
         if (e.ColumnIndex == clnPrice.Index || e.ColumnIndex == clnQuantity.Index || e.ColumnIndex == clnTotal.Index)
         {
-            object cellValue = grdVwClnRecords.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
+            object cellValue = e.FormattedValue;
             string text = cellValue.ToString();
             decimal parsed = 0m;
             // An unparsable amount cancels validation, which keeps focus in the cell until the
