@@ -322,6 +322,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
             instance.MdiParent = AppContext.GetMainWindow();
             if (!instance.LoadCatalog(false))
             {
+                AppContext.RemoveEntryHandler(new EntryAction(instance.OnAuditEntry));
                 instance.Dispose();
                 instance = null;
             }
