@@ -1672,6 +1672,8 @@ public sealed class RecordEditorForm2 : Form
                             break;
                         case DialogResult.Yes:
                             e.Cancel = !(this.saveDocument());
+                            if (!e.Cancel)
+                                this.DialogResult = DialogResult.OK;
                             break;
                     }
                 }
