@@ -815,6 +815,10 @@ internal sealed partial class RecordService
             if (connectionResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(connectionResult);
+                if (periodKey != null)
+                {
+                    RemoveSessionMapping(periodKey, session);
+                }
                 return new EntryListResponse(error.GetCode(), error.GetMessage(), null);
             }
 
