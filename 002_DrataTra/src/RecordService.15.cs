@@ -401,6 +401,9 @@ internal sealed partial class RecordService {
             return new ExchangeReply68(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), -1);
         }
         RecordService.ImportBatch allSections = this.LoadSections(userId, token, scope, false);
+        if ((allSections.status != ResultCode.Success)) {
+            return new ExchangeReply68(allSections.status, allSections.message, -1);
+        }
         GroupNode[] listingGroups = sections.payload.GetNodes();
         Listing[] listingItems = sections.payload.GetColumns();
         System.Boolean listingsAll = definition.GetDefaultRule().IsAllSelected();
