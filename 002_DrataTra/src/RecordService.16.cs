@@ -43,9 +43,11 @@ internal sealed partial class RecordService {
             }
 
             // The connection is opened after the lock is taken. If opening fails, the return
-            // happens outside the try block, so the lock taken above is not released here.
+            // happens outside the try block, so the lock taken above is released here.
             PayloadFault connection = GetStore().OpenConnection(false);
             if (connection.HasError()) {
+                if (locked)
+                    RemoveSessionMapping(lockKey, session);
                 RecordService.ErrorInfo error = BuildErrorResult(connection);
                 return new ReportPackage(error.GetCode(), error.GetMessage(), null);
             }
