@@ -36,14 +36,15 @@ internal sealed partial class RecordService
             if( blockedBy != null )
                 return new CheckOutResult( ResultCode.RecordBlocked, string.Format( LocalizedStrings.LocalizedString132(), blockedBy.GetAccount().GetLogin() ), null );
 
-            // Set only after the lock is taken, so that every early return from here on releases
-            // the lock in the finally block.
+            // Set only after the lock is taken, so that every early return from the try block
+            // releases the lock in the finally block.
             lockUpdate = true;
 
             PayloadFault transactionResult = GetStore().OpenConnection( false );
             if( transactionResult.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( transactionResult );
+                RemoveSessionMapping( key, lockingRecord );
                 return new CheckOutResult( joe.GetCode(), joe.GetMessage(), null );
             }
 
@@ -357,6 +358,8 @@ internal sealed partial class RecordService
             if( transactionResult.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( transactionResult );
+                if( lockFilter )
+                    RemoveSessionMapping( key, lockingRecord );
                 return new BinaryPayloadEntry( joe.GetCode(), joe.GetMessage(), null );
             }
 
@@ -975,8 +978,8 @@ internal sealed partial class RecordService
             if( lockingRecord.GetAccount().IsAdministrator() == false && lockingRecord.GetAccount().GetCondition() != ViewMode.Edit )
                 return new DeleteResult( ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null );
 
-            // The lock is taken here and released in the finally block on every outcome, so no
-            // lock is left for a record that no longer exists.
+            // The lock is taken here and released on every outcome, so no lock is left for a
+            // record that no longer exists.
             UserSession blockedBy = AddOrGetSession( key, lockingRecord );
             if( blockedBy != null )
                 return new DeleteResult( ResultCode.RecordBlocked, string.Format( LocalizedStrings.LocalizedString132(), blockedBy.GetAccount().GetLogin() ), null );
@@ -985,6 +988,7 @@ internal sealed partial class RecordService
             if( transactionResult.HasError() )
             {
                 ErrorInfo joe = BuildErrorResult( transactionResult );
+                RemoveSessionMapping( key, lockingRecord );
                 return new DeleteResult( joe.GetCode(), joe.GetMessage(), null );
             }
 
