@@ -254,6 +254,7 @@ internal sealed partial class RecordService
             if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
+                RemoveSessionMapping(lockKey, session);
                 return new ObjectNode(error.GetCode(), error.GetMessage(), (DeleteSuccess3)null);
             }
             connection = openResult.GetPayload();
@@ -619,6 +620,7 @@ internal sealed partial class RecordService
             if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
+                RemoveSessionMapping(lockKey, session);
                 return new ChoiceEntry(error.GetCode(), error.GetMessage(), (EmptyRecord2)null);
             }
             connection = openResult.GetPayload();
@@ -924,6 +926,7 @@ internal sealed partial class RecordService
             if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
+                RemoveSessionMapping(lockKey, session);
                 return new DescriptorRecord(error.GetCode(), error.GetMessage(), (EmptyPageItem)null);
             }
             connection = openResult.GetPayload();
