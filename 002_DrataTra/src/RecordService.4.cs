@@ -83,6 +83,7 @@ sealed partial class RecordService
             if (opened.HasError())
             {
                 ErrorInfo error = BuildErrorResult(opened);
+                RemoveSessionMapping(lockKey, session);
                 return new ParameterEntry(error.GetCode(), error.GetMessage(), null);
             }
             scope = opened.GetPayload();
@@ -187,6 +188,7 @@ sealed partial class RecordService
             if (opened.HasError())
             {
                 ErrorInfo error = BuildErrorResult(opened);
+                RemoveSessionMapping(lockKey, session);
                 return new DetailResponse(error.GetCode(), error.GetMessage(), null);
             }
             scope = opened.GetPayload();
@@ -362,6 +364,7 @@ sealed partial class RecordService
             if (opened.HasError())
             {
                 ErrorInfo error = BuildErrorResult(opened);
+                RemoveSessionMapping(lockKey, session);
                 return new ItemRecord(error.GetCode(), error.GetMessage(), null);
             }
             scope = opened.GetPayload();
@@ -509,6 +512,8 @@ sealed partial class RecordService
             if (opened.HasError())
             {
                 ErrorInfo error = BuildErrorResult(opened);
+                if (lockAcquired)
+                    RemoveSessionMapping(lockKey, session);
                 return new FieldSetResult(error.GetCode(), error.GetMessage(), null, null);
             }
             scope = opened.GetPayload();
@@ -677,6 +682,7 @@ sealed partial class RecordService
             if (opened.HasError())
             {
                 ErrorInfo error = BuildErrorResult(opened);
+                RemoveSessionMapping(lockKey, session);
                 return new ConfigResponse(error.GetCode(), error.GetMessage(), null);
             }
             scope = opened.GetPayload();
@@ -935,6 +941,7 @@ sealed partial class RecordService
             if (opened.HasError())
             {
                 ErrorInfo error = BuildErrorResult(opened);
+                RemoveSessionMapping(lockKey, session);
                 return new ValueEntry(error.GetCode(), error.GetMessage(), null);
             }
             scope = opened.GetPayload();
