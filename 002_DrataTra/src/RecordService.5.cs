@@ -232,6 +232,7 @@ internal sealed partial class RecordService {
             var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
+                RemoveSessionMapping(lockKey, context);
                 return new CalibrationResponse(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
 
@@ -351,6 +352,7 @@ internal sealed partial class RecordService {
             var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
+                RemoveSessionMapping(lockKey, context);
                 return new AltValueRecord(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
 
@@ -542,6 +544,7 @@ internal sealed partial class RecordService {
             var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
+                RemoveSessionMapping(lockKey, context);
                 return new AttachmentLink(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
 
@@ -673,6 +676,7 @@ internal sealed partial class RecordService {
             var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
+                RemoveSessionMapping(lockKey, context);
                 return new SingleResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
 
@@ -844,6 +848,7 @@ internal sealed partial class RecordService {
             var getActionsLoggerResult = GetStore().OpenConnection(false);
             if (getActionsLoggerResult.HasError()) {
                 var exceptionInfo = BuildErrorResult(getActionsLoggerResult);
+                RemoveSessionMapping(lockKey, context);
                 return new AttachmentDeleteResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
 
