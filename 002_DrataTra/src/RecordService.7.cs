@@ -245,6 +245,7 @@ internal sealed partial class RecordService
             if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
+                RemoveSessionMapping(lockKey, authUserData);
                 return new TextRefRecord(error.GetCode(), error.GetMessage(), (PaysCsvImportData)null);
             }
             innerData = transactionResponse.GetPayload();
@@ -609,6 +610,7 @@ internal sealed partial class RecordService
             if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
+                RemoveSessionMapping(lockKey, authUserData);
                 return new OwnedLabelMessage(error.GetCode(), error.GetMessage(), (EmptyRequest4)null);
             }
             innerData = transactionResponse.GetPayload();
@@ -962,6 +964,7 @@ internal sealed partial class RecordService
             if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
+                RemoveSessionMapping(lockKey, authUserData);
                 return new InfoResponse(error.GetCode(), error.GetMessage(), (ImportRecord)null);
             }
             innerData = transactionResponse.GetPayload();
@@ -1088,6 +1091,7 @@ internal sealed partial class RecordService
             if (transactionResponse.HasError())
             {
                 var error = BuildErrorResult(transactionResponse);
+                RemoveSessionMapping(lockKey, authUserData);
                 return new ScalarRecord(error.GetCode(), error.GetMessage(), (ItemDescriptor)null);
             }
             innerData = transactionResponse.GetPayload();
