@@ -2204,9 +2204,9 @@ public sealed partial class ReportEditorForm : Form
         {
             get
             {
-                // Reads cell 0, the period name, and throws if the name is still null. The period
-                // combo shows this text.
-                return row.Cells[0].Value.ToString();
+                // Reads cell 0, the period name, and gives an empty string while the name is still
+                // null. The period combo shows this text.
+                return row.Cells[0].Value != null ? row.Cells[0].Value.ToString() : string.Empty;
             }
         }
     }
