@@ -208,7 +208,13 @@ internal sealed class SegmentListForm : CatalogPickerForm
         // The form is set as an MDI child of the main window before its data is loaded.
         openInstance.MdiParent = AppContext.GetMainForm();
         //再加载这个界面的数据
-        if (!openInstance.LoadCatalog(false)) { return; }
+        if (!openInstance.LoadCatalog(false))
+        {
+            AppContext.RemoveEntryHandler(openInstance.OaDispatch);
+            openInstance.Dispose();
+            openInstance = null;
+            return;
+        }
 
         openInstance.Show();
     }
