@@ -357,9 +357,14 @@ namespace TortaRo.Presentation
       void butOk_Click(object sender, EventArgs e)
       {
          // DialogResult is set before saving because SaveChanges may show dialogs or return early
-         // on a bad port. The form still closes and reports OK in that case.
+         // on a bad port. In that case the form stays open so the port can be corrected.
          DialogResult = DialogResult.OK;
          SaveChanges();
+         if (isDbChanged)
+         {
+            DialogResult = DialogResult.None;
+            return;
+         }
          Close();
       }
 
