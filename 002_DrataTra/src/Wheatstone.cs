@@ -608,6 +608,7 @@ internal sealed class SelectionGridForm : CatalogPickerForm {
         SelectionGridForm.instance = new SelectionGridForm(CatalogPickerForm.FormMode.TaskList);
         SelectionGridForm.instance.MdiParent = AppContext.GetMainForm();
         if ((SelectionGridForm.instance.LoadCatalog(false) == false)) {
+            AppContext.RemoveEntryHandler(new EntryAction(SelectionGridForm.instance.OnEntry));
             SelectionGridForm.instance.Dispose();
             SelectionGridForm.instance = null;
             return;
