@@ -46,6 +46,7 @@ internal sealed partial class RecordService
             if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
+                RemoveSessionMapping(lockKey, session);
                 return new StructRecord(error.GetCode(), error.GetMessage(), (Item)null);
             }
             connection = openResult.GetPayload();
@@ -432,6 +433,7 @@ internal sealed partial class RecordService
             if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
+                RemoveSessionMapping(lockKey, session);
                 return new FetchResult(error.GetCode(), error.GetMessage(), (ReportFilter)null);
             }
             connection = openResult.GetPayload();
@@ -735,6 +737,7 @@ internal sealed partial class RecordService
             if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
+                RemoveSessionMapping(lockKey, session);
                 return new DetailedRecord(error.GetCode(), error.GetMessage(), (ConfigMessage)null);
             }
             connection = openResult.GetPayload();
@@ -1109,6 +1112,7 @@ internal sealed partial class RecordService
             if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
+                RemoveSessionMapping(lockKey, session);
                 return new TemplateRecord(error.GetCode(), error.GetMessage(), (ProfileRecord)null);
             }
             connection = openResult.GetPayload();
