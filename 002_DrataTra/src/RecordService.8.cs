@@ -149,6 +149,7 @@ internal sealed partial class RecordService
             if (connection.HasError())
             {
                 ErrorInfo error = BuildErrorResult(connection);
+                RemoveSessionMapping(lockKey, userSession);
                 return new ReferenceEntry(error.GetCode(), error.GetMessage(), (BaseMarker)null);
             }
             scope = connection.GetPayload();
@@ -264,6 +265,10 @@ internal sealed partial class RecordService
             if (connection.HasError())
             {
                 ErrorInfo error = BuildErrorResult(connection);
+                if (lockTaken)
+                {
+                    RemoveSessionMapping(lockKey, userSession);
+                }
                 return new TemplateRecord2(error.GetCode(), error.GetMessage(), (EntryData)null);
             }
             scope = connection.GetPayload();
@@ -435,6 +440,7 @@ internal sealed partial class RecordService
             if (connection.HasError())
             {
                 ErrorInfo error = BuildErrorResult(connection);
+                RemoveSessionMapping(lockKey, userSession);
                 return new LabeledSourceRecord(error.GetCode(), error.GetMessage(), (BasicRecord2)null);
             }
             scope = connection.GetPayload();
