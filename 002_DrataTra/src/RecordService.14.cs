@@ -156,6 +156,7 @@ internal sealed partial class RecordService
 			if (connection.HasError())
 			{
 				RecordService.ErrorInfo connectionError = this.BuildErrorResult(connection);
+				this.RemoveSessionMapping(lockKey, session);
 				LoginResponse result = new LoginResponse(connectionError.GetCode(), connectionError.GetMessage(), null);
 				return result;
 			}
