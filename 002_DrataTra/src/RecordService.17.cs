@@ -646,6 +646,7 @@ internal sealed partial class RecordService
             if (_res1.HasError())
             {
                 ErrorInfo _err = BuildErrorResult(_res1);
+                RemoveSessionMapping(_lock, _child);
                 return new ValueDeclaration(_err.GetCode(), _err.GetMessage(), null, null);
             }
             uo = _res1.GetPayload();
