@@ -1301,6 +1301,7 @@ internal sealed partial class RecordService
             if( connection.HasError() )
             {
                 var error = BuildErrorResult( connection );
+                RemoveSessionMapping( lockKey, session );
                 return new TableTypeDefinition( error.GetCode(),
                     error.GetMessage(),
                     null );
