@@ -63,12 +63,13 @@ internal sealed partial class RecordService
 			}
 
 			// If opening the scope fails here, the method returns before the try block, so the
-			// finally does not run. The record lock taken just above is therefore not removed on
-			// this path.
+			// finally does not run. The record lock taken just above is therefore removed on this
+			// path itself.
 			PayloadFault scopeResult = GetStore().OpenConnection(false);
 			if (scopeResult.HasError())
 			{
 				RecordService.ErrorInfo scopeError = BuildErrorResult(scopeResult);
+				RemoveSessionMapping(handler, session);
 				return new GenericReply(scopeError.GetCode(), scopeError.GetMessage(), null);
 			}
 			// From this point scope is non-null on both paths, which the store calls inside the
