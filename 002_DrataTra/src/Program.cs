@@ -400,8 +400,8 @@ internal sealed partial class RecordService
                     return new StreamResult(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }
             }
-            // The lock is taken before the scope opens. needUnlock is set at once so that a
-            // failure to open the scope also releases it.
+            // The lock is taken before the scope opens. A failure to open the scope releases it
+            // again before returning; needUnlock covers the failures inside the try block.
             UserSession blockingUser = AddOrGetSession(key, container);
             if (blockingUser != null)
             {
@@ -412,6 +412,7 @@ internal sealed partial class RecordService
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
+                RemoveSessionMapping(key, container);
                 return new StreamResult(se.GetCode(), se.GetMessage(), null);
             }
             s = gstr.GetPayload();
@@ -636,6 +637,7 @@ internal sealed partial class RecordService
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
+                RemoveSessionMapping(key, container);
                 return new ItemResponse(se.GetCode(), se.GetMessage(), null);
             }
             s = gstr.GetPayload();
@@ -760,6 +762,7 @@ internal sealed partial class RecordService
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
+                RemoveSessionMapping(key, container);
                 return new ComplexResult(se.GetCode(), se.GetMessage(), null);
             }
             s = gstr.GetPayload();
@@ -1026,6 +1029,7 @@ internal sealed partial class RecordService
             if (gstr.HasError())
             {
                 ErrorInfo se = BuildErrorResult(gstr);
+                RemoveSessionMapping(key, container);
                 return new TargetNode(se.GetCode(), se.GetMessage(), null);
             }
             s = gstr.GetPayload();
