@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Xunit;
@@ -89,6 +90,46 @@ namespace DrataTra.Tests
 
             Assert.Equal(ResultCode.Success, logout.GetMode());
             Assert.Null(service.AddOrGetSession(new BoundedSaltedKey(5), second));
+        }
+
+        [Fact]
+        public void LockIsReleasedWhenTheStoreCannotBeOpened()
+        {
+            ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
+            RecordService service = TestSession.GetService(facade);
+            byte[] token = new byte[] { 3, 3, 3 };
+            Account account = RegisterSession(service, 13, "third", token).GetAccount();
+            account.superUser = true;
+            account.editAll = true;
+            account.operatorRights = true;
+            // The store answers every OpenConnection with an open-connection error.
+            FieldInfo store = typeof(RecordService).GetField("session", BindingFlags.NonPublic | BindingFlags.Instance);
+            store.SetValue(service, new TestSession.Answering(typeof(IReportingService), store.GetValue(service), new Dictionary<string, Func<object[], object>>
+            {
+                { "OpenConnection", args => new PayloadFault(DatabaseErrorCode.OpenConnectionError, null) }
+            }).GetTransparentProxy());
+            // Each request takes a lock before it opens its connection.
+            Func<ItemBase>[] requests =
+            {
+                () => facade.SendRequest41(new CounterRecord(13, token, 7)),
+                () => facade.ExchangeCode116(new BinaryRecord(13, token, 7)),
+                () => facade.ExchangeCode112(new AmountRecord3(13, token, 7)),
+                () => facade.ExchangeConfig(new Chunk(13, token, 7)),
+                () => facade.ExchangeControl(new ControlRequest(13, token, 7)),
+                () => facade.SendRequestCode5(new CountRecord2(13, token, 7)),
+                () => facade.SendRequest31(new RangeRecord3 { revision = 13, payload = token, pinned = true, visible = true }),
+                () => facade.ExchangeCommand11(new DeleteRequest2(13, token, 7)),
+                () => facade.SendRequest35(new DeleteRequest { revision = 13, payload = token, recordId = 7 }),
+                () => facade.ExchangeCommand69(new RawChunkBlob(13, token)),
+                () => facade.ExchangeClose(new FlaggedBlobEntry(13, token, true)),
+                () => facade.ExchangeCommand196(new OrdinalMessage(13, token, 7))
+            };
+
+            foreach (Func<ItemBase> request in requests)
+            {
+                Assert.Equal(ResultCode.DBAccessError, request().GetMode());
+                Assert.False(service.HasSessions());
+            }
         }
 
         [Fact]
