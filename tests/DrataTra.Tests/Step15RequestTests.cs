@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Xunit;
@@ -6,7 +7,8 @@ namespace DrataTra.Tests
 {
     /// <summary>
     /// Editors that lock a record when they open it, in local mode: the lock is taken on the id the
-    /// screen sends, so a record another session holds is refused with RecordBlocked.
+    /// screen sends, so a record another session holds is refused with RecordBlocked, and a lock
+    /// taken by an open that then fails is released.
     /// </summary>
     public class Step15RequestTests
     {
@@ -49,6 +51,22 @@ namespace DrataTra.Tests
             Assert.Equal(-1, id);
             Assert.Single(shown);
             Assert.Contains(LocalizedStrings.LocalizedString132(), shown[0]);
+        }
+
+        [Fact]
+        public void NewReportWhoseConnectionFailsLeavesTheReportUnlocked()
+        {
+            RecordService service = TestSession.GetService(TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token)));
+            Dictionary<string, Func<object[], object>> store = new Dictionary<string, Func<object[], object>>
+            {
+                { "OpenConnection", args => new PayloadFault(DatabaseErrorCode.OpenConnectionError, new Exception("closed")) }
+            };
+            bool opened = true;
+
+            TestSession.WithStore(store, () => TestSession.RunClosingDialogs(() => opened = ReportEditorForm.ShowNewReport(7)));
+
+            Assert.False(opened);
+            Assert.False(service.ContainsSession(new MaxSizeLimit2(7), service.FindAuthorizedSession(UserId, Token)));
         }
     }
 }
