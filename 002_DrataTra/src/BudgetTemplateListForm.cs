@@ -328,6 +328,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         // next call starts afresh.
         if (!instance.LoadCatalog(false))
         {
+            AppContext.RemoveEntryHandler(new EntryAction(instance.FillOnBudgetStateChanged));
             instance.Dispose();
             instance = null;
             return;
