@@ -546,6 +546,7 @@ internal sealed class ContractorForm : CatalogPickerForm
         instance.MdiParent = AppContext.GetMainForm();
         if (!instance.LoadCatalog(false))
         {
+            AppContext.RemoveEntryHandler(new EntryAction(instance.OnEntry));
             instance.Dispose();
             instance = null;
             return;
