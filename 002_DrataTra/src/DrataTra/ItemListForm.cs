@@ -156,6 +156,7 @@ namespace DrataTra {
 			instance = new ItemListForm(CatalogPickerForm.FormMode.TaskList);
 			instance.MdiParent = AppContext.GetMainWindow();
 			if (!instance.LoadCatalog(false)) {
+				AppContext.RemoveEntryHandler(new EntryAction(instance.OnEntryChanged));
 				instance.Dispose();
 				instance = null;
 				return;
