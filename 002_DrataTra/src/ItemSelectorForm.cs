@@ -196,6 +196,7 @@ internal sealed class ItemSelectorForm:CatalogPickerForm
 		instance.MdiParent = AppContext.GetMainForm();
 		if (!instance.LoadCatalog(false))
 		{
+			AppContext.RemoveEntryHandler(instance.OnAuditEntry);
 			instance.Dispose();
 			instance = null;
 			return ;
