@@ -193,6 +193,7 @@ sealed class PageTreeForm:CatalogPickerForm
             // call tries again.
             if(!instance.LoadCatalog(false))
             {
+                AppContext.RemoveEntryHandler(new EntryAction(instance.OnAuditEntry));
                 instance.Dispose();
                 instance = null;
                 return;
