@@ -69,6 +69,27 @@ namespace DrataTra.Tests
             }
         }
 
+        /// <summary>
+        /// A list window whose first load fails is disposed unshown, so its FormClosed handler never
+        /// runs: the listener its constructor added must be gone again.
+        /// </summary>
+        [Fact]
+        public void ListWindowWhoseFirstLoadFailsLeavesNoListenerBehind()
+        {
+            StartLocalSession();
+            FieldInfo[] handlers = { typeof(AppContext).GetField("entryHandlers", BindingFlags.NonPublic | BindingFlags.Static), typeof(AppContext).GetField("messageHandlers", BindingFlags.NonPublic | BindingFlags.Static) };
+            Action[] opens = { BudgetTemplateListForm.ShowOrFocus, FmaSearchForm.ShowForm, ContractorForm.ShowForm, DrataTra.ItemListForm.Show, FmaListForm.OpenOrActivate, ItemSelectorForm2.ShowSingleton, SelectionGridForm.Show, ItemSelectionForm.ShowOrActivate, ItemSelectorForm.ShowOrActivate, LookupService.ShowForm, PageTreeForm.OpenPageList, SegmentListForm.ShowOrActivate, ProjectBrowserForm.ShowInstance, ItemBrowserForm.ShowForm, TemplatePickerForm.OpenSingleton, () => ItemPickerForm.ShowSingleton(new Listing(), new PageRecord(), false) };
+            foreach (Action open in opens)
+            {
+                object[] before = handlers.Select(field => field.GetValue(null)).ToArray();
+
+                List<string> shown = TestSession.RunClosingDialogs(open);
+
+                Assert.Single(shown);
+                Assert.Equal(before, handlers.Select(field => field.GetValue(null)));
+            }
+        }
+
         [Fact]
         public void ImportFileAsksForTheImportFormatWhoseLoadComesBackWithTheDatabaseError()
         {
@@ -94,6 +115,22 @@ namespace DrataTra.Tests
 
             Assert.Single(shown);
             Assert.Contains(databaseError, shown[0]);
+        }
+
+        [Fact]
+        public void LinkCopySelectionWhoseLoadFailsReleasesTheCatalogLock()
+        {
+            StartLocalSession();
+            string databaseError = DelegateBridge.ConvertPayloadRecord3ToRecordTable(new PayloadRecord3(UserId, Token)).GetDescription();
+
+            List<string> shown = TestSession.RunClosingDialogs(() =>
+            {
+                ItemSelectionForm3.ShowSelection(CatalogKind.Fma, false);
+                ItemSelectionForm3.ShowSelection(CatalogKind.Fma, false);
+            });
+
+            Assert.Equal(2, shown.Count);
+            Assert.All(shown, text => Assert.Contains(databaseError, text));
         }
 
         [Fact]
