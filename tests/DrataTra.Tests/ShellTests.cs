@@ -1,12 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using TortaRo.Presentation;
 using Xunit;
 
 namespace DrataTra.Tests
 {
     /// <summary>
-    /// The client shell: input filters and parsers, the licence check and the event hub.
+    /// The client shell: input filters and parsers, the licence check, the event hub and the settings
+    /// dialog.
     /// </summary>
     public class ShellTests
     {
@@ -62,6 +66,48 @@ namespace DrataTra.Tests
                     File.Delete(path);
                 }
             }
+        }
+
+        [Fact]
+        public void SettingsWithAPortOutOfRangeStayOpenOnOk()
+        {
+            const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+            List<string> errors = new List<string>();
+            DialogResult afterOk = DialogResult.OK;
+            bool edited = true;
+
+            MainForm previous = AppContext.GetMainWindow();
+            try
+            {
+                using (new MainForm())
+                {
+                    TestSession.RunAnswering(() => edited = SettingsDialog.EditServerName(), form =>
+                    {
+                        if (!(form is SettingsDialog))
+                        {
+                            errors.Add(form.Text);
+                            form.Close();
+                            return true;
+                        }
+                        ((TextBox)typeof(SettingsDialog).GetField("txtServerPortForConnection", Private).GetValue(form)).Text = "70000";
+                        form.BeginInvoke(new Action(() =>
+                        {
+                            ((Button)typeof(SettingsDialog).GetField("butOk", Private).GetValue(form)).PerformClick();
+                            afterOk = form.DialogResult;
+                            ((Button)typeof(SettingsDialog).GetField("butCancel", Private).GetValue(form)).PerformClick();
+                        }));
+                        return true;
+                    });
+                }
+            }
+            finally
+            {
+                AppContext.SetMainForm(previous);
+            }
+
+            Assert.Single(errors);
+            Assert.Equal(DialogResult.None, afterOk);
+            Assert.False(edited);
         }
 
         [Fact]
