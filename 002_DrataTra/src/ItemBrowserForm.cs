@@ -232,6 +232,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             ItemBrowserForm.instance = new ItemBrowserForm(CatalogPickerForm.FormMode.TaskList);
             ItemBrowserForm.instance.MdiParent = (System.Windows.Forms.Form)AppContext.GetMainForm();
             if (!ItemBrowserForm.instance.LoadCatalog(false)) {
+                AppContext.RemoveEntryHandler(new EntryAction(ItemBrowserForm.instance.OnEntryLogged));
                 ItemBrowserForm.instance.Dispose();
                 ItemBrowserForm.instance = null;
                 return;
