@@ -103,6 +103,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // If the first load fails, the form is disposed and the field cleared so the next call
         // starts fresh instead of bringing a dead window to front.
         if (!TemplatePickerForm.activeInstance.LoadCatalog(false)) {
+            AppContext.RemoveEntryHandler(new EntryAction(TemplatePickerForm.activeInstance.OnAuditEntry));
             TemplatePickerForm.activeInstance.Dispose();
             TemplatePickerForm.activeInstance = null;
         } else {
