@@ -49,6 +49,35 @@ namespace DrataTra.Tests
         }
 
         [Fact]
+        public void ContractorListKeepsTheChosenContractorInsideItsGroupSelectedWhenItReloads()
+        {
+            AccountChoice acme = new AccountChoice(7, "Acme", 3, "Clients", "Acme Trading Ltd", "7707083893", "773601001", "Moscow", "Sberbank", "044525225",
+                "40702810038000000001", "30101810400000000225", "pays in advance", "C-7", true, false);
+            TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token));
+            Dictionary<string, Func<object[], object>> rows = new Dictionary<string, Func<object[], object>>
+            {
+                { "SelectEntityRows", args => new ItemsResult6(new AccountChoice[] { acme }) },
+                { "SelectEntityList", args => new ContractorGroupResponse(new NavigationNode[] { new NavigationNode(3, "Clients", null, null, null, false) }) }
+            };
+            object current = null;
+
+            TestSession.WithStore(rows, () =>
+            {
+                ContractorForm.ShowForm();
+                Form form = (Form)typeof(ContractorForm).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                RecordGrid grid = (RecordGrid)typeof(CatalogPickerForm).GetField("Grid", Private).GetValue(form);
+                // The user opens the group, clicks the contractor and opens the list again from the menu.
+                grid.ExpandRow(grid.GetRootRows()[0]);
+                grid.SetCurrentCell(grid.GetRootRows()[0].GetChildRows()[0].GetCells()[0]);
+                ContractorForm.ShowForm();
+                current = grid.GetCurrentRow().Tag;
+                form.Close();
+            });
+
+            Assert.Equal(7, Assert.IsType<AccountChoice>(current).GetId());
+        }
+
+        [Fact]
         public void EntryEditorShowsTheNameGroupContractorAndNotesTheServiceLoads()
         {
             // As SelectRecord reads the entry: id, name, group id and name, contractor id and name, notes.
