@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -98,6 +99,28 @@ namespace DrataTra.Tests
                 server.Stop();
                 File.Delete(databaseFile);
             }
+        }
+
+        [Fact]
+        public void ARequestFailingAfterTheWaitDialogShowsBringsItsErrorBackToTheCaller()
+        {
+            // The connection fails only after the second after which the wait dialog shows. A wait
+            // dialog still open after ten seconds is closed, so a lost error fails instead of hanging.
+            IOException failure = new IOException("connection lost");
+            Exception caught = null;
+            System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+            TestSession.WithGateway(new Dictionary<string, Func<object[], object>> { { "SendSegmentationRequest", args => { System.Threading.Thread.Sleep(1500); throw failure; } } },
+                () => TestSession.RunAnswering(() => caught = Xunit.Record.Exception(() => DelegateBridge.ConvertListRequest3ToReportSegmentation(new ListRequest3(1, null, 1))), form =>
+                {
+                    if (!(form is BusyForm) || watch.ElapsedMilliseconds < 10000)
+                    {
+                        return false;
+                    }
+                    form.Close();
+                    return true;
+                }));
+
+            Assert.Same(failure, caught);
         }
 
         private static ConcurrentDictionary<int, RecordService.UserSession> GetSessions(ServerListener server)
