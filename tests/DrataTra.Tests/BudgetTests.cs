@@ -149,5 +149,20 @@ namespace DrataTra.Tests
             Assert.Equal(new double[] { 0, 1, 2, 3, 6, 10, 20, 30 }, points[0]);
             Assert.Equal(new double[] { 0, 1, 2, 3, 1, 1, 2, 3 }, points[1]);
         }
+
+        [Fact]
+        public void YearPredictionDateOfThePeriodsLastMonthIsItsLastDay()
+        {
+            // Month mode on a period that ends in November 2015, the month the picker starts on; the
+            // server counts actuals up to the date and the plan from the day after.
+            DateRangePicker2 picker = new DateRangePicker2(new DateTime(2015, 1, 1), FileHelpers.GetMonthEnd(2015, 11), 1, "year", true);
+            bool valid = false;
+
+            List<string> shown = TestSession.RunClosingDialogs(() => valid = picker.Validate());
+
+            Assert.True(valid);
+            Assert.Empty(shown);
+            Assert.Equal(new DateTime(2015, 11, 30), picker.GetSelectedDate());
+        }
     }
 }
