@@ -46,6 +46,7 @@ internal sealed partial class RecordService
             if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
+                RemoveSessionMapping(lockKey, session);
                 return new StructRecord(error.GetCode(), error.GetMessage(), (Item)null);
             }
             connection = openResult.GetPayload();
@@ -254,6 +255,7 @@ internal sealed partial class RecordService
             if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
+                RemoveSessionMapping(lockKey, session);
                 return new ObjectNode(error.GetCode(), error.GetMessage(), (DeleteSuccess3)null);
             }
             connection = openResult.GetPayload();
@@ -431,6 +433,7 @@ internal sealed partial class RecordService
             if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
+                RemoveSessionMapping(lockKey, session);
                 return new FetchResult(error.GetCode(), error.GetMessage(), (ReportFilter)null);
             }
             connection = openResult.GetPayload();
@@ -619,6 +622,7 @@ internal sealed partial class RecordService
             if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
+                RemoveSessionMapping(lockKey, session);
                 return new ChoiceEntry(error.GetCode(), error.GetMessage(), (EmptyRecord2)null);
             }
             connection = openResult.GetPayload();
@@ -733,6 +737,7 @@ internal sealed partial class RecordService
             if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
+                RemoveSessionMapping(lockKey, session);
                 return new DetailedRecord(error.GetCode(), error.GetMessage(), (ConfigMessage)null);
             }
             connection = openResult.GetPayload();
@@ -924,6 +929,7 @@ internal sealed partial class RecordService
             if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
+                RemoveSessionMapping(lockKey, session);
                 return new DescriptorRecord(error.GetCode(), error.GetMessage(), (EmptyPageItem)null);
             }
             connection = openResult.GetPayload();
@@ -1106,6 +1112,7 @@ internal sealed partial class RecordService
             if (openResult.HasError())
             {
                 ErrorInfo error = BuildErrorResult(openResult);
+                RemoveSessionMapping(lockKey, session);
                 return new TemplateRecord(error.GetCode(), error.GetMessage(), (ProfileRecord)null);
             }
             connection = openResult.GetPayload();
