@@ -221,12 +221,12 @@ public sealed partial class BudgetForm
     {
         if (this.IsLoading)
         {
-            if (AppContext.AskYesNo(UiText.grb()) != System.Windows.Forms.DialogResult.Yes)
+            if (AppContext.AskYesNo(UiText.BudgetStopQuestion()) != System.Windows.Forms.DialogResult.Yes)
                 return;
         }
         else
         {
-            if (AppContext.AskYesNo(UiText.fwp()) != System.Windows.Forms.DialogResult.Yes)
+            if (AppContext.AskYesNo(UiText.BudgetStartQuestion()) != System.Windows.Forms.DialogResult.Yes)
             {
                 return;
             }
@@ -255,25 +255,25 @@ public sealed partial class BudgetForm
             string mode = string.Empty;
             if (this.IsAdHoc)
             {
-                mode = string.Format(UiText.hgy(), this.selectedYear.ToString());
+                mode = string.Format(UiText.AdHocYearFormat(), this.selectedYear.ToString());
             }
             else
             {
-                mode = string.Format(UiText.gnv(), this.title, this.selectedYear.ToString());
+                mode = string.Format(UiText.PeriodYearFormat(), this.title, this.selectedYear.ToString());
             }
 
-            AppContext.ShowInfo(string.Format(UiText.ftz(), mode));
+            AppContext.ShowInfo(string.Format(UiText.BudgetStartStopRecordsFormat(), mode));
             return;
         }
         else
         {
             if (this.IsLoading)
             {
-                AppContext.ShowInfo(UiText.guq());
+                AppContext.ShowInfo(UiText.BudgetStoppedMessage());
             }
             else
             {
-                AppContext.ShowInfo(UiText.gup());
+                AppContext.ShowInfo(UiText.BudgetStartedMessage());
             }
         }
 
@@ -432,17 +432,17 @@ public sealed partial class BudgetForm
                     catch (OverflowException)
                     {
                         DataGridViewCell cell = this.GetCell(item.GetVersion(), day);
-                        cell.ErrorText = UiText.gaq();
+                        cell.ErrorText = UiText.AmountOverflowError();
 
                         DataGridViewRow row = cell.OwningRow;
                         TableDefinition3 tagV = (TableDefinition3)row.Tag;
                         if (this.IsAdHoc == false)
                         {
-                            this.SetPendingError(string.Format(UiText.gkt(), tagV.GetName(), day), cell);
+                            this.SetPendingError(string.Format(UiText.CellDayOverflowFormat(), tagV.GetName(), day), cell);
                         }
                         else
                         {
-                            this.SetPendingError(string.Format(UiText.gku(), tagV.GetName(), DateComboHelper.GetMonthName(item.GetTimestamp().Month)), cell);
+                            this.SetPendingError(string.Format(UiText.CellMonthOverflowFormat(), tagV.GetName(), DateComboHelper.GetMonthName(item.GetTimestamp().Month)), cell);
                         }
                     }
 
@@ -1211,7 +1211,7 @@ public sealed partial class BudgetForm
             }
             catch (OverflowException)
             {
-                AppContext.ShowError(UiText.gaq());
+                AppContext.ShowError(UiText.AmountOverflowError());
                 return;
             }
 
@@ -1236,11 +1236,11 @@ public sealed partial class BudgetForm
             Axis xAxis = area.AxisX;
             if (this.IsAdHoc)
             {
-                xAxis.Title = string.Format(UiText.gnf(), this.selectedYear.ToString());
+                xAxis.Title = string.Format(UiText.AdHocAxisTitleFormat(), this.selectedYear.ToString());
             }
             else
             {
-                xAxis.Title = string.Format(UiText.gac(), this.title, this.selectedYear.ToString());
+                xAxis.Title = string.Format(UiText.DayAxisTitleFormat(), this.title, this.selectedYear.ToString());
             }
             xAxis.IsStartedFromZero = true;
 
@@ -1252,12 +1252,12 @@ public sealed partial class BudgetForm
             Series paySeries = chartForm.GetChart().Series.Add(ResourceStore.ResolveString(-415541925));
             paySeries.Color = Color.Yellow;
             paySeries.Legend = legend.Name;
-            paySeries.LegendText = UiText.ged();
+            paySeries.LegendText = UiText.PaySeriesLegend();
 
             Series collectSeries = chartForm.GetChart().Series.Add(ResourceStore.ResolveString(-415541917));
             collectSeries.Color = Color.Green;
             collectSeries.Legend = legend.Name;
-            collectSeries.LegendText = UiText.gwn();
+            collectSeries.LegendText = UiText.CollectionsLegend();
 
             Series lineSeries = null;
             if (this.FooterRow != null)
@@ -1266,7 +1266,7 @@ public sealed partial class BudgetForm
                 lineSeries.ChartType = SeriesChartType.Line;
                 lineSeries.Color = Color.Blue;
                 lineSeries.Legend = legend.Name;
-                lineSeries.LegendText = UiText.gne();
+                lineSeries.LegendText = UiText.BudgetHeader();
                 lineSeries.BorderWidth = 4;
                 lineSeries.BorderDashStyle = ChartDashStyle.Solid;
             }
@@ -1331,7 +1331,7 @@ public sealed partial class BudgetForm
                     }
                     catch (OverflowException)
                     {
-                        AppContext.ShowError(UiText.gaq());
+                        AppContext.ShowError(UiText.AmountOverflowError());
                         return;
                     }
 

@@ -116,14 +116,14 @@ public sealed partial class BudgetForm : Form
         root.GetChildren().AddRange(nodes);
         nodes = new List<Node>(1);
         nodes.Add(root);
-        var selected = ItemSelectionForm2.ShowItemPicker(UiText.hae(), nodes.ToArray(), true, ImageResources.nul(), true, false);
+        var selected = ItemSelectionForm2.ShowItemPicker(UiText.ChartEntryPickerTitle(), nodes.ToArray(), true, ImageResources.nul(), true, false);
         // Both null (cancelled) and an empty pick end the action without a chart.
         if (selected == null) { return; }
         if (selected.Length == 0) { return; }
         // The column values must be stored before the chart is shown, because the series chart
         // reads each node's history.
         StoreColumnValues(selected);
-        ChartForm.ShowSeriesChart(UiText.ggo(), selected, IsAdHoc, selectedYear, title, false, false);
+        ChartForm.ShowSeriesChart(UiText.SeriesChartTitle(), selected, IsAdHoc, selectedYear, title, false, false);
     }
 
     private void PostEntries(object sender, EventArgs e)
@@ -138,7 +138,7 @@ public sealed partial class BudgetForm : Form
             message = node.Rollup(false, true);
             if (message != null) { AppContext.ShowError(message); return; }
         }
-        var selected = ItemSelectionForm2.ShowItemPicker(UiText.hbc(), nodes.ToArray(), false, ImageResources.nvh(), true, false);
+        var selected = ItemSelectionForm2.ShowItemPicker(UiText.ChartRowPickerTitle(), nodes.ToArray(), false, ImageResources.nvh(), true, false);
         if (selected == null) { return; }
         if (selected.Length == 0) { return; }
         {
@@ -159,7 +159,7 @@ public sealed partial class BudgetForm : Form
             }
             catch (OverflowException)
             {
-                AppContext.ShowError(UiText.gaq());
+                AppContext.ShowError(UiText.AmountOverflowError());
                 return;
             }
             // Unpicked entries are folded into one extra slice so the pie still adds up to the
@@ -168,21 +168,21 @@ public sealed partial class BudgetForm : Form
             // no rest slice is added.
             if (remainder != (decimal)0)
             {
-                var rest = new Node(UiText.grv(), remainder, null, true, null, (decimal)0);
+                var rest = new Node(UiText.RemainderSlice(), remainder, null, true, null, (decimal)0);
                 var extended = new List<Node>(selected);
                 extended.Add(rest);
                 selected = extended.ToArray();
             }
-            var caption = UiText.gwq();
+            var caption = UiText.EntriesPieCaption();
             if (IsAdHoc)
             {
-                caption += selectedYear.ToString() + UiText.hgu();
+                caption += selectedYear.ToString() + UiText.PieChartCaptionSuffix();
             }
             else
             {
                 // Non-ad-hoc captions include the form title before the year, while ad hoc
                 // captions show the year alone.
-                caption += title + ResourceStore.ResolveString(-415541997) + selectedYear.ToString() + UiText.hgu();
+                caption += title + ResourceStore.ResolveString(-415541997) + selectedYear.ToString() + UiText.PieChartCaptionSuffix();
             }
             ChartForm.ShowPieChart(caption, selected);
         }
@@ -198,7 +198,7 @@ public sealed partial class BudgetForm : Form
             message = node.Rollup(false, true);
             if (message != null) { AppContext.ShowError(message); return; }
         }
-        var selected = ItemSelectionForm2.ShowItemPicker(UiText.hbc(), nodes.ToArray(), false, ImageResources.nvh(), true, true);
+        var selected = ItemSelectionForm2.ShowItemPicker(UiText.ChartRowPickerTitle(), nodes.ToArray(), false, ImageResources.nvh(), true, true);
         if (selected == null) { return; }
         if (selected.Length == 0) { return; }
         {
@@ -216,24 +216,24 @@ public sealed partial class BudgetForm : Form
             }
             catch (OverflowException)
             {
-                AppContext.ShowError(UiText.gaq());
+                AppContext.ShowError(UiText.AmountOverflowError());
                 return;
             }
             if (remainder != (decimal)0)
             {
-                var rest = new Node(UiText.grv(), remainder, null, true, null, (decimal)0);
+                var rest = new Node(UiText.RemainderSlice(), remainder, null, true, null, (decimal)0);
                 var extended = new List<Node>(selected);
                 extended.Add(rest);
                 selected = extended.ToArray();
             }
-            var caption = UiText.gec();
+            var caption = UiText.ExpenditurePieCaption();
             if (IsAdHoc)
             {
-                caption += selectedYear.ToString() + UiText.hgu();
+                caption += selectedYear.ToString() + UiText.PieChartCaptionSuffix();
             }
             else
             {
-                caption += title + ResourceStore.ResolveString(-415541997) + selectedYear.ToString() + UiText.hgu();
+                caption += title + ResourceStore.ResolveString(-415541997) + selectedYear.ToString() + UiText.PieChartCaptionSuffix();
             }
             ChartForm.ShowPieChart(caption, selected);
         }
@@ -262,7 +262,7 @@ public sealed partial class BudgetForm : Form
             message = node.Rollup(false, true);
             if (message != null) { AppContext.ShowError(message); return; }
         }
-        var selected = ItemSelectionForm2.ShowItemPicker(UiText.hae(), nodes.ToArray(), false, ImageResources.nvh(), true, false);
+        var selected = ItemSelectionForm2.ShowItemPicker(UiText.ChartEntryPickerTitle(), nodes.ToArray(), false, ImageResources.nvh(), true, false);
         if (selected == null) { return; }
         if (selected.Length == 0) { return; }
         {
@@ -280,24 +280,24 @@ public sealed partial class BudgetForm : Form
             }
             catch (OverflowException)
             {
-                AppContext.ShowError(UiText.gaq());
+                AppContext.ShowError(UiText.AmountOverflowError());
                 return;
             }
             if (remainder != (decimal)0)
             {
-                var rest = new Node(UiText.grv(), remainder, null, true, null, (decimal)0);
+                var rest = new Node(UiText.RemainderSlice(), remainder, null, true, null, (decimal)0);
                 var extended = new List<Node>(selected);
                 extended.Add(rest);
                 selected = extended.ToArray();
             }
-            var caption = UiText.fqk();
+            var caption = UiText.SummaryPieCaption();
             if (IsAdHoc)
             {
-                caption += selectedYear.ToString() + UiText.hgu();
+                caption += selectedYear.ToString() + UiText.PieChartCaptionSuffix();
             }
             else
             {
-                caption += title + ResourceStore.ResolveString(-415541997) + selectedYear.ToString() + UiText.hgu();
+                caption += title + ResourceStore.ResolveString(-415541997) + selectedYear.ToString() + UiText.PieChartCaptionSuffix();
             }
             ChartForm.ShowPieChart(caption, selected);
         }
@@ -327,7 +327,7 @@ public sealed partial class BudgetForm : Form
             message = node.Rollup(false, true);
             if (message != null) { AppContext.ShowError(message); return; }
         }
-        var selected = ItemSelectionForm2.ShowItemPicker(UiText.hae(), nodes.ToArray(), false, ImageResources.nvh(), true, false);
+        var selected = ItemSelectionForm2.ShowItemPicker(UiText.ChartEntryPickerTitle(), nodes.ToArray(), false, ImageResources.nvh(), true, false);
         if (selected == null) { return; }
         if (selected.Length == 0) { return; }
         {
@@ -345,24 +345,24 @@ public sealed partial class BudgetForm : Form
             }
             catch (OverflowException)
             {
-                AppContext.ShowError(UiText.gaq());
+                AppContext.ShowError(UiText.AmountOverflowError());
                 return;
             }
             if (remainder != (decimal)0)
             {
-                var rest = new Node(UiText.grv(), remainder, null, true, null, (decimal)0);
+                var rest = new Node(UiText.RemainderSlice(), remainder, null, true, null, (decimal)0);
                 var extended = new List<Node>(selected);
                 extended.Add(rest);
                 selected = extended.ToArray();
             }
-            var caption = UiText.fqh();
+            var caption = UiText.FooterPieCaption();
             if (IsAdHoc)
             {
-                caption += selectedYear.ToString() + UiText.hgu();
+                caption += selectedYear.ToString() + UiText.PieChartCaptionSuffix();
             }
             else
             {
-                caption += title + ResourceStore.ResolveString(-415541997) + selectedYear.ToString() + UiText.hgu();
+                caption += title + ResourceStore.ResolveString(-415541997) + selectedYear.ToString() + UiText.PieChartCaptionSuffix();
             }
             ChartForm.ShowPieChart(caption, selected);
         }
@@ -375,7 +375,7 @@ public sealed partial class BudgetForm : Form
 
     private void ImportTransactions(object sender, EventArgs e)
     {
-        if (AppContext.AskYesNo(UiText.gkc()) != System.Windows.Forms.DialogResult.Yes) { return; }
+        if (AppContext.AskYesNo(UiText.ConfirmImportTransactions()) != System.Windows.Forms.DialogResult.Yes) { return; }
         // The import runs only after the user answers Yes. A non-zero mode in the result means
         // failure, and its description is shown instead.
         var result = DelegateBridge.ConvertIndexedRecord4ToDataModel(new IndexedRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), Profile.GetNumber(), Period.GetNumber(), (short)selectedYear, (byte)0, true, true, null));
@@ -426,10 +426,10 @@ public sealed partial class BudgetForm : Form
                                 catch (OverflowException)
                                 {
                                     var cell = GetCell(record.GetVersion(), 1);
-                                    cell.ErrorText = UiText.gaq();
+                                    cell.ErrorText = UiText.AmountOverflowError();
                                     var owningRow = cell.OwningRow;
                                     var definition = (TableDefinition3)owningRow.Tag;
-                                    SetPendingError(string.Format(UiText.gkt(), definition.GetName(), 1), cell);
+                                    SetPendingError(string.Format(UiText.CellDayOverflowFormat(), definition.GetName(), 1), cell);
                                 }
                                 newRow[ResourceStore.ResolveString(-415535447)] = total;
                                 newRow[ResourceStore.ResolveString(-415531013)] = record.GetStatus();
@@ -529,10 +529,10 @@ public sealed partial class BudgetForm : Form
                 catch (OverflowException)
                 {
                     var cell = GetCell(line.GetVersion(), columnId);
-                    cell.ErrorText = UiText.gaq();
+                    cell.ErrorText = UiText.AmountOverflowError();
                     var owningRow = cell.OwningRow;
                     var definition = (TableDefinition3)owningRow.Tag;
-                    SetPendingError(string.Format(UiText.gkt(), definition.GetName(), columnId), cell);
+                    SetPendingError(string.Format(UiText.CellDayOverflowFormat(), definition.GetName(), columnId), cell);
                 }
                 newRow[ResourceStore.ResolveString(-415535447)] = total;
                 newRow[ResourceStore.ResolveString(-415531013)] = line.GetStatus();
@@ -548,7 +548,7 @@ public sealed partial class BudgetForm : Form
         OnGridSelectionChanged(this, EventArgs.Empty);
         // This confirmation is shown only when the picker returned a selection. A cancelled file
         // or picker returns earlier.
-        AppContext.ShowInfo(UiText.gkf());
+        AppContext.ShowInfo(UiText.ImportCompleted());
     }
 
     private void FilterGrid(object sender, EventArgs e)

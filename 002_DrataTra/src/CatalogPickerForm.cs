@@ -312,7 +312,7 @@ class CatalogPickerForm : Form
             OkButton.Visible = true;
             IgnoreButton.Visible = true;
             SelectMenuItem.Visible = true;
-            CancelButton.Text = UiText.ftu();
+            CancelButton.Text = UiText.CancelButtonText();
         }
         else
         {
@@ -340,7 +340,7 @@ class CatalogPickerForm : Form
                 exportFileButton.Visible = false;
             }
 
-            CancelButton.Text = UiText.fwq();
+            CancelButton.Text = UiText.CloseButtonCaption();
         }
 
         // The two icons are added in this order, so they get indexes 0 and 1, the indexes the
@@ -830,8 +830,8 @@ class CatalogPickerForm : Form
         {
             DialogResult r =
                 AppContext.AskWarning(
-                UiText.gay(),
-                UiText.gmi());
+                UiText.DeleteWarningTitle(),
+                UiText.ConfirmHideRow());
 
             if (r != DialogResult.Yes)
             {
@@ -844,8 +844,8 @@ class CatalogPickerForm : Form
         {
             DialogResult r =
                 AppContext.AskWarning(
-                UiText.gay(),
-                UiText.gaz());
+                UiText.DeleteWarningTitle(),
+                UiText.ConfirmDeleteItem());
 
             if (r != DialogResult.Yes)
             {
@@ -1646,7 +1646,7 @@ class CatalogPickerForm : Form
                         {
                             if (t.GetParentRow() != target)
                             {
-                                if (AppContext.AskYesNo(UiText.gyx()) == DialogResult.Yes)
+                                if (AppContext.AskYesNo(UiText.ConfirmMoveRow()) == DialogResult.Yes)
                                 {
                                     // The dragged row is reselected, moved and removed only after
                                     // the user confirms and TryActivateItem succeeds.
@@ -2021,7 +2021,7 @@ class CatalogPickerForm : Form
         /// </summary>
         public static string GetEmptyCaption()
         {
-            return UiText.fzf();
+            return UiText.EmptyItemCaption();
         }
     }
 
@@ -2140,7 +2140,7 @@ class CatalogPickerForm : Form
         /// </summary>
         public static string GetEmptyCaption()
         {
-            return UiText.fze();
+            return UiText.EmptyGroupCaption();
         }
     }
 
@@ -2717,7 +2717,7 @@ class CatalogPickerForm : Form
 
         if (encoding == null)
         {
-            AppContext.ShowError(UiText.haw());
+            AppContext.ShowError(UiText.ImportEncodingUnsupported());
             return;
         }
 
@@ -2831,14 +2831,14 @@ class CatalogPickerForm : Form
 
         if (Grid.SelectedRows.Count <= 0)
         {
-            AppContext.ShowInfo(UiText.hbi());
+            AppContext.ShowInfo(UiText.PasteTargetGroupRequired());
 
             return;
         }
 
         if (Grid.SelectedRows.Count > 1)
         {
-            AppContext.ShowInfo(UiText.hca());
+            AppContext.ShowInfo(UiText.PasteSingleRowRequired());
 
             return;
         }
@@ -2850,12 +2850,12 @@ class CatalogPickerForm : Form
 
         if (group == null)
         {
-            AppContext.ShowInfo(UiText.hbi());
+            AppContext.ShowInfo(UiText.PasteTargetGroupRequired());
 
             return;
         }
 
-        if (AppContext.AskYesNo(UiText.fzc()) != DialogResult.Yes)
+        if (AppContext.AskYesNo(UiText.ConfirmPasteGroup()) != DialogResult.Yes)
         {
             return;
         }
@@ -3383,7 +3383,7 @@ class CatalogPickerForm : Form
         this.InsertMenuItem.Image = Images.zoa();
         this.InsertMenuItem.Name = ResourceStore.ResolveString(-415514135);
         this.InsertMenuItem.Size = new System.Drawing.Size(232, 22);
-        this.InsertMenuItem.Text = UiText.frc();
+        this.InsertMenuItem.Text = UiText.InsertItemMenuText();
         this.InsertMenuItem.Visible = false;
         this.InsertMenuItem.Click += new System.EventHandler(OnInsertMenuItemClick);
         // 
@@ -3392,7 +3392,7 @@ class CatalogPickerForm : Form
         this.InsertChildMenuItem.Image = Images.zoa();
         this.InsertChildMenuItem.Name = ResourceStore.ResolveString(-415514228);
         this.InsertChildMenuItem.Size = new System.Drawing.Size(232, 22);
-        this.InsertChildMenuItem.Text = UiText.fra();
+        this.InsertChildMenuItem.Text = UiText.InsertAtSelectionMenuText();
         this.InsertChildMenuItem.Visible = false;
         this.InsertChildMenuItem.Click += new System.EventHandler(OnInsertChildMenuItemClick);
         // 
@@ -3401,7 +3401,7 @@ class CatalogPickerForm : Form
         this.InsertAfterMenuItem.Image = Images.zpe();
         this.InsertAfterMenuItem.Name = ResourceStore.ResolveString(-415514193);
         this.InsertAfterMenuItem.Size = new System.Drawing.Size(232, 22);
-        this.InsertAfterMenuItem.Text = UiText.frd();
+        this.InsertAfterMenuItem.Text = UiText.InsertNextItemText();
         this.InsertAfterMenuItem.Visible = false;
         this.InsertAfterMenuItem.Click += new System.EventHandler(OnInsertAfterMenuItemClick);
         // 
@@ -3410,7 +3410,7 @@ class CatalogPickerForm : Form
         this.InsertSiblingMenuItem.Image = Images.zpe();
         this.InsertSiblingMenuItem.Name = ResourceStore.ResolveString(-415514545);
         this.InsertSiblingMenuItem.Size = new System.Drawing.Size(232, 22);
-        this.InsertSiblingMenuItem.Text = UiText.frb();
+        this.InsertSiblingMenuItem.Text = UiText.InsertIntoGroupMenuText();
         this.InsertSiblingMenuItem.Visible = false;
         this.InsertSiblingMenuItem.Click += new System.EventHandler(OnInsertSiblingMenuItemClick);
         // 
@@ -3419,7 +3419,7 @@ class CatalogPickerForm : Form
         this.DeleteMenuItem.Image = Images.zqd();
         this.DeleteMenuItem.Name = ResourceStore.ResolveString(-415514524);
         this.DeleteMenuItem.Size = new System.Drawing.Size(232, 22);
-        this.DeleteMenuItem.Text = UiText.gxm();
+        this.DeleteMenuItem.Text = UiText.DeleteButtonText();
         this.DeleteMenuItem.Visible = false;
         this.DeleteMenuItem.Click += new System.EventHandler((s14, e16) => { DeleteSelectedItem(); }
         );
@@ -3429,7 +3429,7 @@ class CatalogPickerForm : Form
         this.EditMenuItem.Image = Images.zoz();
         this.EditMenuItem.Name = ResourceStore.ResolveString(-415514614);
         this.EditMenuItem.Size = new System.Drawing.Size(232, 22);
-        this.EditMenuItem.Text = UiText.gbq();
+        this.EditMenuItem.Text = UiText.EditButtonText();
         this.EditMenuItem.Visible = false;
         this.EditMenuItem.Click += new System.EventHandler((s15, e17) => { EditSelectedItem(); }
         );
@@ -3439,14 +3439,14 @@ class CatalogPickerForm : Form
         this.RefreshMenuItem.Image = Images.zpz();
         this.RefreshMenuItem.Name = ResourceStore.ResolveString(-415514578);
         this.RefreshMenuItem.Size = new System.Drawing.Size(232, 22);
-        this.RefreshMenuItem.Text = UiText.gwt();
+        this.RefreshMenuItem.Text = UiText.RefreshMenuText();
         this.RefreshMenuItem.Click += new System.EventHandler(OnRefreshMenuItemClick);
         // 
         // ShowSelectedMenuItem
         // 
         this.ShowSelectedMenuItem.Name = ResourceStore.ResolveString(-415514419);
         this.ShowSelectedMenuItem.Size = new System.Drawing.Size(232, 22);
-        this.ShowSelectedMenuItem.Text = UiText.gyt();
+        this.ShowSelectedMenuItem.Text = UiText.ShowSelectedMenuText();
         this.ShowSelectedMenuItem.Click += new System.EventHandler(OnShowSelectedMenuItemClick);
         // 
         // SelectMenuItem
@@ -3454,7 +3454,7 @@ class CatalogPickerForm : Form
         this.SelectMenuItem.Image = Images.zqh();
         this.SelectMenuItem.Name = ResourceStore.ResolveString(-415514406);
         this.SelectMenuItem.Size = new System.Drawing.Size(232, 22);
-        this.SelectMenuItem.Text = UiText.hcc();
+        this.SelectMenuItem.Text = UiText.SelectButtonText();
         this.SelectMenuItem.Click += new System.EventHandler((s16, e18) => { ConfirmSelection(); }
         );
         // 
@@ -3463,7 +3463,7 @@ class CatalogPickerForm : Form
         this.PropertiesMenuItem.Image = Images.zox();
         this.PropertiesMenuItem.Name = ResourceStore.ResolveString(-415514380);
         this.PropertiesMenuItem.Size = new System.Drawing.Size(232, 22);
-        this.PropertiesMenuItem.Text = UiText.fza();
+        this.PropertiesMenuItem.Text = UiText.PropertiesButtonText();
         this.PropertiesMenuItem.Visible = false;
         this.PropertiesMenuItem.Click += new System.EventHandler(OnPropertiesMenuItemClick);
         // 
@@ -3494,7 +3494,7 @@ class CatalogPickerForm : Form
         this.IgnoreButton.Name = ResourceStore.ResolveString(-415623482);
         this.IgnoreButton.Size = new System.Drawing.Size(111, 23);
         this.IgnoreButton.TabIndex = 5;
-        this.IgnoreButton.Text = UiText.hbb();
+        this.IgnoreButton.Text = UiText.IgnoreButtonText();
         this.IgnoreButton.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
         this.IgnoreButton.UseVisualStyleBackColor = true;
         this.IgnoreButton.Visible = false;
@@ -3516,7 +3516,7 @@ class CatalogPickerForm : Form
         this.OkButton.Name = ResourceStore.ResolveString(-415535922);
         this.OkButton.Size = new System.Drawing.Size(76, 23);
         this.OkButton.TabIndex = 6;
-        this.OkButton.Text = UiText.hcc();
+        this.OkButton.Text = UiText.SelectButtonText();
         this.OkButton.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
         this.OkButton.UseVisualStyleBackColor = true;
         this.OkButton.Visible = false;
@@ -3534,7 +3534,7 @@ class CatalogPickerForm : Form
         this.CancelButton.Name = ResourceStore.ResolveString(-415514474);
         this.CancelButton.Size = new System.Drawing.Size(90, 23);
         this.CancelButton.TabIndex = 7;
-        this.CancelButton.Text = UiText.fwq();
+        this.CancelButton.Text = UiText.CloseButtonCaption();
         this.CancelButton.UseVisualStyleBackColor = true;
         this.CancelButton.Click += new System.EventHandler(
                 (s19, e21) =>
@@ -3569,7 +3569,7 @@ class CatalogPickerForm : Form
         this.OpenButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.OpenButton.Name = ResourceStore.ResolveString(-415541867);
         this.OpenButton.Size = new System.Drawing.Size(107, 22);
-        this.OpenButton.Text = UiText.gbq();
+        this.OpenButton.Text = UiText.EditButtonText();
         this.OpenButton.Visible = false;
         this.OpenButton.Click += new System.EventHandler(OnOpenButtonClick);
         // 
@@ -3579,7 +3579,7 @@ class CatalogPickerForm : Form
         this.InsertButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.InsertButton.Name = ResourceStore.ResolveString(-415513784);
         this.InsertButton.Size = new System.Drawing.Size(79, 22);
-        this.InsertButton.Text = UiText.frj();
+        this.InsertButton.Text = UiText.AddButtonText();
         this.InsertButton.Visible = false;
         this.InsertButton.Click += new System.EventHandler((s20, e22) => { InsertItem(); }
         );
@@ -3590,7 +3590,7 @@ class CatalogPickerForm : Form
         this.InsertSiblingButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.InsertSiblingButton.Name = ResourceStore.ResolveString(-415513775);
         this.InsertSiblingButton.Size = new System.Drawing.Size(120, 22);
-        this.InsertSiblingButton.Text = UiText.frd();
+        this.InsertSiblingButton.Text = UiText.InsertNextItemText();
         this.InsertSiblingButton.Visible = false;
         this.InsertSiblingButton.Click += new System.EventHandler((s21, e23) => { InsertNextItem(); }
         );
@@ -3601,7 +3601,7 @@ class CatalogPickerForm : Form
         this.DeleteButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.DeleteButton.Name = ResourceStore.ResolveString(-415502850);
         this.DeleteButton.Size = new System.Drawing.Size(71, 22);
-        this.DeleteButton.Text = UiText.gxm();
+        this.DeleteButton.Text = UiText.DeleteButtonText();
         this.DeleteButton.Visible = false;
         this.DeleteButton.Click += new System.EventHandler(OnDeleteButtonClick);
         // 
@@ -3611,7 +3611,7 @@ class CatalogPickerForm : Form
         this.PropertiesButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.PropertiesButton.Name = ResourceStore.ResolveString(-415513737);
         this.PropertiesButton.Size = new System.Drawing.Size(110, 22);
-        this.PropertiesButton.Text = UiText.fza();
+        this.PropertiesButton.Text = UiText.PropertiesButtonText();
         this.PropertiesButton.Visible = false;
         this.PropertiesButton.Click += new System.EventHandler((s22, e24) => { OpenRowProperties(); }
         );
@@ -3627,7 +3627,7 @@ class CatalogPickerForm : Form
         this.RefreshButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.RefreshButton.Name = ResourceStore.ResolveString(-415513826);
         this.RefreshButton.Size = new System.Drawing.Size(81, 22);
-        this.RefreshButton.Text = UiText.gwr();
+        this.RefreshButton.Text = UiText.RefreshButtonText();
         this.RefreshButton.Click += new System.EventHandler((s23, e25) => { ReloadCatalog(); }
         );
         // 
@@ -3637,7 +3637,7 @@ class CatalogPickerForm : Form
         this.FilterToggleButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.FilterToggleButton.Name = ResourceStore.ResolveString(-415513821);
         this.FilterToggleButton.Size = new System.Drawing.Size(81, 22);
-        this.FilterToggleButton.Text = UiText.hdk();
+        this.FilterToggleButton.Text = UiText.FilterToggleText();
         this.FilterToggleButton.CheckedChanged += new System.EventHandler(OnFilterToggleCheckedChanged);
         // 
         // SecondaryToolStrip
@@ -3667,7 +3667,7 @@ class CatalogPickerForm : Form
         this.ExpandAllButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.ExpandAllButton.Name = ResourceStore.ResolveString(-415513624);
         this.ExpandAllButton.Size = new System.Drawing.Size(109, 22);
-        this.ExpandAllButton.Text = UiText.gdz();
+        this.ExpandAllButton.Text = UiText.ExpandAllButtonText();
         this.ExpandAllButton.Click += new System.EventHandler(OnExpandAllClick);
         // 
         // CollapseAllButton
@@ -3676,7 +3676,7 @@ class CatalogPickerForm : Form
         this.CollapseAllButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.CollapseAllButton.Name = ResourceStore.ResolveString(-415513713);
         this.CollapseAllButton.Size = new System.Drawing.Size(99, 22);
-        this.CollapseAllButton.Text = UiText.fwu();
+        this.CollapseAllButton.Text = UiText.CollapseAllButtonText();
         this.CollapseAllButton.Click += new System.EventHandler(OnCollapseAllClick);
         // 
         // findButton
@@ -3685,7 +3685,7 @@ class CatalogPickerForm : Form
         this.findButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.findButton.Name = ResourceStore.ResolveString(-415535154);
         this.findButton.Size = new System.Drawing.Size(62, 22);
-        this.findButton.Text = UiText.gzw();
+        this.findButton.Text = UiText.FindButtonText();
         this.findButton.Click += new System.EventHandler(OnFindButtonClick);
         // 
         // copyButton
@@ -3694,7 +3694,7 @@ class CatalogPickerForm : Form
         this.copyButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.copyButton.Name = ResourceStore.ResolveString(-415513688);
         this.copyButton.Size = new System.Drawing.Size(110, 22);
-        this.copyButton.Text = UiText.gfa();
+        this.copyButton.Text = UiText.CopyButtonText();
         this.copyButton.Click += new System.EventHandler(OnCopyClick);
         // 
         // printSplitButton
@@ -3706,7 +3706,7 @@ class CatalogPickerForm : Form
         this.printSplitButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.printSplitButton.Name = ResourceStore.ResolveString(-415514039);
         this.printSplitButton.Size = new System.Drawing.Size(78, 22);
-        this.printSplitButton.Text = UiText.gvn();
+        this.printSplitButton.Text = UiText.PrintMenuText();
         this.printSplitButton.ButtonClick += new System.EventHandler(
                 (s24, e28) => { AppContext.PrintGrid(Grid, this.Text); }
         );
@@ -3715,7 +3715,7 @@ class CatalogPickerForm : Form
         // 
         this.printMenuItem.Name = ResourceStore.ResolveString(-415535115);
         this.printMenuItem.Size = new System.Drawing.Size(233, 22);
-        this.printMenuItem.Text = UiText.gvr();
+        this.printMenuItem.Text = UiText.PrintPreviewItem();
         this.printMenuItem.Click += new System.EventHandler(OnPrintMenuItemClick);
         // 
         // orderSeparator
@@ -3729,7 +3729,7 @@ class CatalogPickerForm : Form
         this.importButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.importButton.Name = ResourceStore.ResolveString(-415608067);
         this.importButton.Size = new System.Drawing.Size(98, 22);
-        this.importButton.Text = UiText.gfb();
+        this.importButton.Text = UiText.ImportButtonText();
         this.importButton.Visible = false;
         this.importButton.Click += new System.EventHandler(OnImportButtonClick);
         // 
@@ -3739,7 +3739,7 @@ class CatalogPickerForm : Form
         this.exportButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.exportButton.Name = ResourceStore.ResolveString(-415620241);
         this.exportButton.Size = new System.Drawing.Size(103, 22);
-        this.exportButton.Text = UiText.gjz();
+        this.exportButton.Text = UiText.ExportItemsButtonText();
         this.exportButton.Visible = false;
         this.exportButton.Click += new System.EventHandler((s26, e29) => { ExportItems(); }
         );
@@ -3750,7 +3750,7 @@ class CatalogPickerForm : Form
         this.importFileButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.importFileButton.Name = ResourceStore.ResolveString(-415514004);
         this.importFileButton.Size = new System.Drawing.Size(110, 22);
-        this.importFileButton.Text = UiText.gjw();
+        this.importFileButton.Text = UiText.ImportFileButtonText();
         this.importFileButton.Visible = false;
         this.importFileButton.Click += new System.EventHandler(OnImportFileButtonClick);
         // 
@@ -3760,7 +3760,7 @@ class CatalogPickerForm : Form
         this.exportFileButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.exportFileButton.Name = ResourceStore.ResolveString(-415513994);
         this.exportFileButton.Size = new System.Drawing.Size(105, 22);
-        this.exportFileButton.Text = UiText.gez();
+        this.exportFileButton.Text = UiText.ExportFileButtonText();
         this.exportFileButton.Visible = false;
         this.exportFileButton.Click += new System.EventHandler(OnExportFileButtonClick);
         // 
@@ -3769,7 +3769,7 @@ class CatalogPickerForm : Form
         this.pasteMenuItem.Image = Images.zox();
         this.pasteMenuItem.Name = ResourceStore.ResolveString(-415514082);
         this.pasteMenuItem.Size = new System.Drawing.Size(232, 22);
-        this.pasteMenuItem.Text = UiText.gas();
+        this.pasteMenuItem.Text = UiText.PasteMenuText();
         this.pasteMenuItem.Click += new System.EventHandler(OnPasteMenuItemClick);
         // 
         // CatalogPickerForm

@@ -94,7 +94,7 @@ public sealed class DatePickerDialog : Form
         this.cancelButton.Name = ResourceStore.ResolveString(-415536299);
         this.cancelButton.Size = new Size(93, 23);
         this.cancelButton.TabIndex = 2;
-        this.cancelButton.Text = UiText.ftu();
+        this.cancelButton.Text = UiText.CancelButtonText();
         this.cancelButton.UseVisualStyleBackColor = true;
         this.cancelButton.Click += new EventHandler(this.cancelButton_Click);
         // 
@@ -107,7 +107,7 @@ public sealed class DatePickerDialog : Form
         this.okButton.Name = ResourceStore.ResolveString(-415536728);
         this.okButton.Size = new Size(95, 23);
         this.okButton.TabIndex = 1;
-        this.okButton.Text = UiText.hcc();
+        this.okButton.Text = UiText.SelectButtonText();
         this.okButton.UseVisualStyleBackColor = true;
         this.okButton.Click += new EventHandler(this.okButton_Click);
         // 
@@ -128,7 +128,7 @@ public sealed class DatePickerDialog : Form
         this.MinimumSize = new Size(273, 127);
         this.Name = ResourceStore.ResolveString(-415546298);
         this.ShowInTaskbar = false;
-        this.Text = UiText.has();
+        this.Text = UiText.DatePickerTitle();
         this.Load += new EventHandler(this.DatePickerDialog_Load);
         this.ResumeLayout(false);
     }

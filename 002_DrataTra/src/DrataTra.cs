@@ -260,7 +260,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		this.filter	=	filter;
 		SetEditMode	(	mode	);
 		InitializeComponent	(	);
-		TitleText	=	UiText	.	gce	(	);
+		TitleText	=	UiText	.	EditItemTitle	(	);
 		Text=	TitleText;
 		OnComponentsInitialized	(	);
 		Load+=		new EventHandler(	FormLoaded	);
@@ -291,7 +291,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		filter	=	null;
 		SetEditMode	(	EditMode.Create	);
 		InitializeComponent	(	);
-		TitleText	=	UiText	.	gce	(	);
+		TitleText	=	UiText	.	EditItemTitle	(	);
 		Text=	TitleText;
 		OnComponentsInitialized	(	);
 		Load+=		new EventHandler(	FormLoaded	);
@@ -356,7 +356,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 	}
 	private bool ValidateDescription	(	)
 	{
-		return ValidateRequired	(	descriptionTextBox, UiText	.	ghh			(	)	);
+		return ValidateRequired	(	descriptionTextBox, UiText	.	TemplateNameHeader			(	)	);
 	}
 	private bool ValidateParent	(	)
 	{
@@ -364,7 +364,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 	}
 	private bool ValidateCode	(	)
 	{
-		return	ValidateNumber	(	codeTextBox, UiText	.	fwr			(	)	);
+		return	ValidateNumber	(	codeTextBox, UiText	.	CodeColumnHeader			(	)	);
 	}
 	private bool ValidateCaption	(	)
 	{
@@ -573,7 +573,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		layoutTable	.	ColumnStyles[0].Width		=	122;
 		descriptionLabel	.	AutoSize					=	true					;
 		descriptionLabel	.	Name						=	ResourceStore.ResolveString		(	-415591759		)			;
-		descriptionLabel	.	Text						=	UiText	.	ghh			(	)		+		ResourceStore.ResolveString		(	-415594195		)		;
+		descriptionLabel	.	Text						=	UiText	.	TemplateNameHeader			(	)		+		ResourceStore.ResolveString		(	-415594195		)		;
 		descriptionLabel	.	Location					=	new System	.	Drawing	.	Point	(	28,	13	)					;
 		descriptionLabel	.	Size						=	new System	.	Drawing	.	Size	(	100,	23	)					;
 		descriptionTextBox	.	Anchor						=	AnchorStyles	.	Top		|		AnchorStyles	.	Left		|		AnchorStyles	.	Right				;
@@ -585,7 +585,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		descriptionTextBox	.	MaxLength					=	100;
 		parentLabel	.	AutoSize					=	true					;
 		parentLabel	.	Name						=	ResourceStore.ResolveString		(	-415589018		)			;
-		parentLabel	.	Text						=	UiText	.	gid			(	)					;
+		parentLabel	.	Text						=	UiText	.	GroupLabel			(	)					;
 		parentLabel	.	Location					=	new System	.	Drawing	.	Point	(	77,	43				)		;
 		parentLabel	.	Size						=	new System	.	Drawing	.	Size	(	100	,	23	)				;
 		parentPicker	.	Anchor						=	AnchorStyles	.	Top		|		AnchorStyles	.	Left		|		AnchorStyles	.	Right				;
@@ -597,7 +597,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		parentPicker.AddBrowseRequested	(	new EventHandler	(	ParentBrowseRequested	)	)	;
 		codeLabel	.	AutoSize					=	true					;
 		codeLabel	.	Name						=	ResourceStore.ResolveString		(	-415589077		)			;
-		codeLabel	.	Text						=	UiText	.	fwr			(	)		+		ResourceStore.ResolveString		(	-415594195		)		;
+		codeLabel	.	Text						=	UiText	.	CodeColumnHeader			(	)		+		ResourceStore.ResolveString		(	-415594195		)		;
 		codeLabel	.	Location					=	new System	.	Drawing	.	Point	(	89,	73				)		;
 		codeLabel	.	Size						=	new System	.	Drawing	.	Size	(	100	,	23	)				;
 		codeTextBox	.	Anchor						=	AnchorStyles	.	Top		|		AnchorStyles	.	Left		|		AnchorStyles	.	Right				;
@@ -629,7 +629,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		captionTextBox	.	MaxLength					=	100;
 		notesLabel	.	AutoSize					=	true					;
 		notesLabel	.	Name						=	ResourceStore.ResolveString		(	-415594104		)			;
-		notesLabel	.	Text						=	UiText	.	fxe			(	)					;
+		notesLabel	.	Text						=	UiText	.	CommentHeader			(	)					;
 		notesLabel	.	Location					=	new System	.	Drawing	.	Point	(	42,	133				)		;
 		notesLabel	.	Size						=	new System	.	Drawing	.	Size	(	100	,	23	)				;
 		notesTextBox	.	Anchor						=	AnchorStyles	.	Top		|		AnchorStyles	.	Left		|		AnchorStyles	.	Right				;

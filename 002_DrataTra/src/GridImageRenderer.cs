@@ -29,8 +29,8 @@ public sealed class GridImageRenderer
         repeatFrozenColumns = repeatFrozen;
         useCellColors = cellColors;
         description = descriptionText;
-        title = string.Format(UiText.gge(), UiText.gbc());
-        subtitle = string.Format(UiText.ggd(), string.Empty);
+        title = string.Format(UiText.GridImageTitleFormat(), UiText.gbc());
+        subtitle = string.Format(UiText.GridImageSubtitleFormat(), string.Empty);
     }
 
     /// <summary>
@@ -480,7 +480,7 @@ public sealed class GridImageRenderer
 
         // Incremented before drawing, so the first page is numbered 1.
         pageNumber++;
-        string pageStr = string.Format(UiText.gry(), pageNumber.ToString());
+        string pageStr = string.Format(UiText.PageNumberFormat(), pageNumber.ToString());
         SizeF pageSize = canvas.MeasureString(pageStr, font);
 
         SizeF descriptionSize = canvas.MeasureString(description, font);

@@ -28,7 +28,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         this.page = page;
         this.option = option;
         this.InitializeComponent();
-        this.Text = string.Format(UiText.ftb(), this.listing.GetTitle(), this.page.GetNumber());
+        this.Text = string.Format(UiText.ItemPickerTitleFormat(), this.listing.GetTitle(), this.page.GetNumber());
         this.UpdateDropState();
         this.UpdateButtons();
         if (mode == CatalogPickerForm.FormMode.TaskList)
@@ -311,7 +311,7 @@ internal sealed class ItemPickerForm : CatalogPickerForm
         this.Grid.Columns.AddRange(new DataGridViewColumn[] { this.nameColumn });
         this.Grid.SetShowLines(true);
         this.nameColumn.SetImage(null);
-        this.nameColumn.HeaderText = UiText.gie();
+        this.nameColumn.HeaderText = UiText.CatalogNameHeader();
         this.nameColumn.Name = "";
         this.nameColumn.ReadOnly = true;
         this.nameColumn.SortMode = DataGridViewColumnSortMode.Programmatic;

@@ -91,7 +91,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         selectAll.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.ImageAndText;
         selectAll.Image = ImageResources.nvy();
         selectAll.ImageTransparentColor = System.Drawing.Color.Transparent;
-        selectAll.Text = UiText.han();
+        selectAll.Text = UiText.SelectAllButtonText();
         selectAll.Visible = true;
         selectAll.Click += new System.EventHandler(this.OnSelectAllClick);
         this.SecondaryToolStrip.Items.Add(selectAll);
@@ -101,7 +101,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         unselectAll.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.ImageAndText;
         unselectAll.Image = ImageResources.nwb();
         unselectAll.ImageTransparentColor = System.Drawing.Color.Transparent;
-        unselectAll.Text = UiText.hfh();
+        unselectAll.Text = UiText.DeselectAllButtonText();
         unselectAll.Visible = true;
         unselectAll.Click += new System.EventHandler((sender, args) =>
         {
@@ -410,9 +410,9 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         {
             if (entry is ColumnSetBase)
             {
-                return UiText.fze();
+                return UiText.EmptyGroupCaption();
             }
-            return UiText.fzf();
+            return UiText.EmptyItemCaption();
         }
 
         return GetName(linked);
@@ -456,15 +456,15 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     {
         if (this.isLinkMode)
         {
-            this.Text = UiText.gev();
-            this.selectButton.Text = UiText.geh();
-            this.selectColumn.HeaderText = UiText.geh();
+            this.Text = UiText.LinkSelectionTitle();
+            this.selectButton.Text = UiText.LinkSelectedButtonText();
+            this.selectColumn.HeaderText = UiText.LinkSelectedButtonText();
         }
         else
         {
-            this.Text = UiText.gkb();
-            this.selectButton.Text = UiText.gjq();
-            this.selectColumn.HeaderText = UiText.gjq();
+            this.Text = UiText.ItemSelectionTitle();
+            this.selectButton.Text = UiText.AddSelectedButtonText();
+            this.selectColumn.HeaderText = UiText.AddSelectedButtonText();
         }
 
         this.ExpandAllRows();
@@ -514,7 +514,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 object tagObj = this.Grid.GetRows()[e.RowIndex].Tag;
                 if (tagObj != null && tagObj is ColumnSetBase && !this.allowNodeSelection)
                 {
-                    AppContext.ShowInfo(UiText.gif());
+                    AppContext.ShowInfo(UiText.GroupCheckNotAllowed());
                     cell.Value = false;
                     return;
                 }
@@ -969,7 +969,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     string firstName = this.GetNodeName(this.listNodesById[firstId]);
                     string secondName = this.GetNodeName(this.listNodesById[pair.Key]);
                     string categoryName = this.categoryNodesByCode[pair.Value].GetTitle();
-                    AppContext.ShowError(string.Format(UiText.fvb(), firstName, secondName, categoryName));
+                    AppContext.ShowError(string.Format(UiText.DuplicateLinkCodeFormat(), firstName, secondName, categoryName));
                     return;
                 }
                 nodeIdsByCode[pair.Value] = pair.Key;
@@ -983,14 +983,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     string firstName = this.GetItemName(this.listItemsById[firstId]);
                     string secondName = this.GetItemName(this.listItemsById[pair.Key]);
                     string categoryName = this.categoryItemsByCode[pair.Value].GetTitle();
-                    AppContext.ShowError(string.Format(UiText.fvb(), firstName, secondName, categoryName));
+                    AppContext.ShowError(string.Format(UiText.DuplicateLinkCodeFormat(), firstName, secondName, categoryName));
                     return;
                 }
                 itemIdsByCode[pair.Value] = pair.Key;
             }
             if (checkedItemCodes.Count == 0 && checkedNodeCodes.Count == 0)
             {
-                AppContext.ShowInfo(UiText.got());
+                AppContext.ShowInfo(UiText.NoItemsChecked());
                 return;
             }
 
@@ -1090,11 +1090,11 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
                     }
 
-                    if (overheadIdsChanged.Count > 0 && AppContext.AskYesNo(UiText.ggx()) == System.Windows.Forms.DialogResult.Yes)
+                    if (overheadIdsChanged.Count > 0 && AppContext.AskYesNo(UiText.UnlinkedFmaFrcQuestion()) == System.Windows.Forms.DialogResult.Yes)
                     {
                         ShowSelectionWithMarks(CatalogKind.PaymentRegisterTemplate, true, overheadIdsChanged);
                     }
-                    if (equipmentIdsChanged.Count > 0 && AppContext.AskYesNo(UiText.ggw()) == System.Windows.Forms.DialogResult.Yes)
+                    if (equipmentIdsChanged.Count > 0 && AppContext.AskYesNo(UiText.UnlinkedFmaBudgetsQuestion()) == System.Windows.Forms.DialogResult.Yes)
                     {
                         ShowSelectionWithMarks(CatalogKind.BudgetTemplates, true, equipmentIdsChanged);
                     }
@@ -1107,7 +1107,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 AppContext.ShowError(save.GetDescription());
                 return;
             }
-            AppContext.ShowInfo(UiText.gey());
+            AppContext.ShowInfo(UiText.LinksSaved());
             this.Close();
         }
         else
@@ -1135,7 +1135,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     string firstCategory = this.categoryNodesByCode[firstCode].GetTitle();
                     string secondCategory = this.categoryNodesByCode[pair.Key].GetTitle();
                     string nodeName = this.GetNodeName(this.listNodesById[pair.Value]);
-                    AppContext.ShowError(string.Format(UiText.fva(), firstCategory, secondCategory, nodeName));
+                    AppContext.ShowError(string.Format(UiText.ItemBoundTwiceFormat(), firstCategory, secondCategory, nodeName));
                     return;
                 }
                 nodeCodesById[pair.Value] = pair.Key;
@@ -1149,7 +1149,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     string firstCategory = this.categoryItemsByCode[firstCode].GetTitle();
                     string secondCategory = this.categoryItemsByCode[pair.Key].GetTitle();
                     string itemName = this.GetItemName(this.listItemsById[pair.Value]);
-                    AppContext.ShowError(string.Format(UiText.fva(), firstCategory, secondCategory, itemName));
+                    AppContext.ShowError(string.Format(UiText.ItemBoundTwiceFormat(), firstCategory, secondCategory, itemName));
                     return;
                 }
                 itemCodesById[pair.Value] = pair.Key;
@@ -1157,7 +1157,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             if (checkedNodeBindings.Count == 0 && checkedItemBindings.Count == 0)
             {
-                AppContext.ShowInfo(UiText.gab());
+                AppContext.ShowInfo(UiText.NothingCheckedInfo());
                 return;
             }
 
@@ -1175,7 +1175,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             }
             else
             {
-                AppContext.ShowInfo(UiText.gkf());
+                AppContext.ShowInfo(UiText.ImportCompleted());
             }
 
             this.Close();
@@ -1770,7 +1770,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         {
                             this.Grid.ExpandToRow(row);
                             this.Grid.SetCurrentCell(row.GetCells()[this.linkColumn.Index]);
-                            AppContext.ShowError(UiText.haq());
+                            AppContext.ShowError(UiText.LinkedGroupNotFound());
                             return false;
                         }
                     }
@@ -1803,7 +1803,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             {
                                 this.Grid.ExpandToRow(row);
                                 this.Grid.SetCurrentCell(row.GetCells()[this.linkColumn.Index]);
-                                AppContext.ShowError(UiText.haq());
+                                AppContext.ShowError(UiText.LinkedGroupNotFound());
                                 return false;
                             }
                         }
@@ -1928,7 +1928,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     {
                         ValidationFault fault = new ValidationFault();
                         fault.SetFaultColumn(this.materialOverheadColumn.Index);
-                        fault.SetFaultMessage(UiText.hcu());
+                        fault.SetFaultMessage(UiText.OverheadRequired());
                         fault.SetFaultRow(row);
                         return fault;
                     }
@@ -1937,7 +1937,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     {
                         ValidationFault fault = new ValidationFault();
                         fault.SetFaultColumn(this.materialEquipmentColumn.Index);
-                        fault.SetFaultMessage(UiText.hcs());
+                        fault.SetFaultMessage(UiText.EquipmentRequired());
                         fault.SetFaultRow(row);
                         return fault;
                     }
@@ -2746,7 +2746,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     if (this.equipmentNotesColumn == null)
                     {
                         this.equipmentNotesColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.equipmentNotesColumn.HeaderText = UiText.fxe();
+                        this.equipmentNotesColumn.HeaderText = UiText.CommentHeader();
                         this.equipmentNotesColumn.Name = ResourceStore.ResolveString(-415588542);
                         this.equipmentNotesColumn.ReadOnly = true;
                         this.equipmentNotesColumn.MaxInputLength = 1024;
@@ -2781,7 +2781,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     if (this.laborNameColumn == null)
                     {
                         this.laborNameColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.laborNameColumn.HeaderText = UiText.ght();
+                        this.laborNameColumn.HeaderText = UiText.FullNameHeader();
                         this.laborNameColumn.Name = ResourceStore.ResolveString(-415588508);
                         this.laborNameColumn.ReadOnly = true;
                         this.laborNameColumn.MaxInputLength = 512;
@@ -2793,43 +2793,43 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         this.laborNumberColumn.MaxInputLength = 12;
 
                         this.laborIdColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.laborIdColumn.HeaderText = UiText.glp();
+                        this.laborIdColumn.HeaderText = UiText.KppHeader();
                         this.laborIdColumn.Name = ResourceStore.ResolveString(-415588563);
                         this.laborIdColumn.ReadOnly = true;
                         this.laborIdColumn.MaxInputLength = 9;
 
                         this.laborDescriptionColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.laborDescriptionColumn.HeaderText = UiText.frh();
+                        this.laborDescriptionColumn.HeaderText = UiText.AddressHeader();
                         this.laborDescriptionColumn.Name = ResourceStore.ResolveString(-415592069);
                         this.laborDescriptionColumn.ReadOnly = true;
                         this.laborDescriptionColumn.MaxInputLength = 1024;
 
                         this.laborDetailsColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.laborDetailsColumn.HeaderText = UiText.fsi();
+                        this.laborDetailsColumn.HeaderText = UiText.BankHeader();
                         this.laborDetailsColumn.Name = ResourceStore.ResolveString(-415588553);
                         this.laborDetailsColumn.ReadOnly = true;
                         this.laborDetailsColumn.MaxInputLength = 1024;
 
                         this.laborReferenceColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.laborReferenceColumn.HeaderText = UiText.fsm();
+                        this.laborReferenceColumn.HeaderText = UiText.BikHeader();
                         this.laborReferenceColumn.Name = ResourceStore.ResolveString(-415588390);
                         this.laborReferenceColumn.ReadOnly = true;
                         this.laborReferenceColumn.MaxInputLength = 9;
 
                         this.laborCodeColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.laborCodeColumn.HeaderText = UiText.hcq();
+                        this.laborCodeColumn.HeaderText = UiText.CatalogItemCodeHeader();
                         this.laborCodeColumn.Name = ResourceStore.ResolveString(-415588356);
                         this.laborCodeColumn.ReadOnly = true;
                         this.laborCodeColumn.MaxInputLength = 20;
 
                         this.laborShortNameColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.laborShortNameColumn.HeaderText = UiText.fyw();
+                        this.laborShortNameColumn.HeaderText = UiText.CorrespondentAccountHeader();
                         this.laborShortNameColumn.Name = ResourceStore.ResolveString(-415588460);
                         this.laborShortNameColumn.ReadOnly = true;
                         this.laborShortNameColumn.MaxInputLength = 20;
 
                         this.laborNotesColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.laborNotesColumn.HeaderText = UiText.fxe();
+                        this.laborNotesColumn.HeaderText = UiText.CommentHeader();
                         this.laborNotesColumn.Name = ResourceStore.ResolveString(-415588431);
                         this.laborNotesColumn.MaxInputLength = 1024;
                         this.laborNotesColumn.ReadOnly = true;
@@ -2870,7 +2870,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         if (this.isLinkMode)
                         {
                             this.laborFlagTextColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                            this.laborFlagTextColumn.HeaderText = UiText.gki();
+                            this.laborFlagTextColumn.HeaderText = UiText.InHoldingHeader();
                             this.laborFlagTextColumn.Name = ResourceStore.ResolveString(-415588777);
                             this.laborFlagTextColumn.MaxInputLength = 1024;
                             this.laborFlagTextColumn.ReadOnly = true;
@@ -2880,7 +2880,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         else
                         {
                             this.laborFlagColumn = new System.Windows.Forms.DataGridViewCheckBoxColumn();
-                            this.laborFlagColumn.HeaderText = UiText.gki();
+                            this.laborFlagColumn.HeaderText = UiText.InHoldingHeader();
                             this.laborFlagColumn.Name = ResourceStore.ResolveString(-415588745);
                             this.laborFlagColumn.ReadOnly = false;
                             this.Grid.Columns.Add(this.laborFlagColumn);
@@ -2912,7 +2912,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     if (this.materialNumberColumn == null)
                     {
                         this.materialNumberColumn = new MaskedTextBoxColumn();
-                        this.materialNumberColumn.HeaderText = UiText.fwr();
+                        this.materialNumberColumn.HeaderText = UiText.CodeColumnHeader();
                         this.materialNumberColumn.Name = ResourceStore.ResolveString(-415591791);
                         this.materialNumberColumn.ReadOnly = true;
                         this.materialNumberColumn.SetMask(new string('0', SystemDefaults.GetMaxEntries()));
@@ -2923,14 +2923,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         if (this.isLinkMode)
                         {
                             this.materialOverheadTextColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                            this.materialOverheadTextColumn.HeaderText = UiText.ghq();
+                            this.materialOverheadTextColumn.HeaderText = UiText.FrcCaption();
                             this.materialOverheadTextColumn.Name = ResourceStore.ResolveString(-415588818);
                             this.materialOverheadTextColumn.ReadOnly = true;
                         }
                         else
                         {
                             this.materialOverheadColumn = new AutoSizeTextColumn();
-                            this.materialOverheadColumn.HeaderText = UiText.ghq();
+                            this.materialOverheadColumn.HeaderText = UiText.FrcCaption();
                             this.materialOverheadColumn.Name = ResourceStore.ResolveString(-415588818);
                             this.materialOverheadColumn.ReadOnly = true;
                             this.materialOverheadColumn.SetButtonWidth(20);
@@ -2939,14 +2939,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         if (this.isLinkMode)
                         {
                             this.materialEquipmentTextColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                            this.materialEquipmentTextColumn.HeaderText = UiText.fth();
+                            this.materialEquipmentTextColumn.HeaderText = UiText.FmaBudgetHeader();
                             this.materialEquipmentTextColumn.Name = ResourceStore.ResolveString(-415588801);
                             this.materialEquipmentTextColumn.ReadOnly = true;
                         }
                         else
                         {
                             this.materialEquipmentColumn = new AutoSizeTextColumn();
-                            this.materialEquipmentColumn.HeaderText = UiText.fth();
+                            this.materialEquipmentColumn.HeaderText = UiText.FmaBudgetHeader();
                             this.materialEquipmentColumn.Name = ResourceStore.ResolveString(-415588801);
                             this.materialEquipmentColumn.ReadOnly = true;
                             this.materialEquipmentColumn.SetButtonWidth(20);
@@ -2955,14 +2955,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         if (this.isLinkMode)
                         {
                             this.materialPageSizeTextColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                            this.materialPageSizeTextColumn.HeaderText = UiText.gbh();
+                            this.materialPageSizeTextColumn.HeaderText = UiText.FmaDirectionHeader();
                             this.materialPageSizeTextColumn.Name = ResourceStore.ResolveString(-415591833);
                             this.materialPageSizeTextColumn.ReadOnly = true;
                         }
                         else
                         {
                             this.materialPageSizeColumn = new System.Windows.Forms.DataGridViewComboBoxColumn();
-                            this.materialPageSizeColumn.HeaderText = UiText.gbh();
+                            this.materialPageSizeColumn.HeaderText = UiText.FmaDirectionHeader();
                             this.materialPageSizeColumn.Name = ResourceStore.ResolveString(-415591833);
                             this.materialPageSizeColumn.ReadOnly = false;
                             this.materialPageSizeColumn.DataSource = ComboOption.GetOptions();
@@ -2971,7 +2971,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
 
                         this.materialNotesColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.materialNotesColumn.HeaderText = UiText.fxe();
+                        this.materialNotesColumn.HeaderText = UiText.CommentHeader();
                         this.materialNotesColumn.Name = ResourceStore.ResolveString(-415593741);
                         this.materialNotesColumn.ReadOnly = true;
                         this.materialNotesColumn.MaxInputLength = 1024;
@@ -3036,7 +3036,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     if (this.overheadNumberColumn == null)
                     {
                         this.overheadNumberColumn = new MaskedTextBoxColumn();
-                        this.overheadNumberColumn.HeaderText = UiText.fwr();
+                        this.overheadNumberColumn.HeaderText = UiText.CodeColumnHeader();
                         this.overheadNumberColumn.Name = ResourceStore.ResolveString(-415589337);
                         this.overheadNumberColumn.ReadOnly = true;
                         this.overheadNumberColumn.SetMask(new string('0', SystemDefaults.GetMaxEntries()));
@@ -3051,7 +3051,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         this.overheadTitleColumn.MaxInputLength = 100;
 
                         this.overheadNotesColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.overheadNotesColumn.HeaderText = UiText.fxe();
+                        this.overheadNotesColumn.HeaderText = UiText.CommentHeader();
                         this.overheadNotesColumn.Name = ResourceStore.ResolveString(-415588644);
                         this.overheadNotesColumn.ReadOnly = true;
                         this.overheadNotesColumn.MaxInputLength = 1024;
@@ -3099,20 +3099,20 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         {
                             this.productivityRankColumn = new AutoSizeTextColumn();
                             this.productivityRankColumn.SetButtonWidth(20);
-                            this.productivityRankColumn.HeaderText = UiText.fyd();
+                            this.productivityRankColumn.HeaderText = UiText.ContractorHeader();
                             this.productivityRankColumn.Name = ResourceStore.ResolveString(-415588629);
                             this.productivityRankColumn.ReadOnly = true;
                         }
                         else
                         {
                             this.productivityRankTextColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                            this.productivityRankTextColumn.HeaderText = UiText.fyd();
+                            this.productivityRankTextColumn.HeaderText = UiText.ContractorHeader();
                             this.productivityRankTextColumn.Name = ResourceStore.ResolveString(-415588629);
                             this.productivityRankTextColumn.ReadOnly = true;
                         }
 
                         this.productivityNotesColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.productivityNotesColumn.HeaderText = UiText.fxe();
+                        this.productivityNotesColumn.HeaderText = UiText.CommentHeader();
                         this.productivityNotesColumn.Name = ResourceStore.ResolveString(-415588621);
                         this.productivityNotesColumn.ReadOnly = true;
                         this.productivityNotesColumn.MaxInputLength = 1024;
@@ -3168,31 +3168,31 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     if (this.consumableDetailsColumn == null)
                     {
                         this.consumableDetailsColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.consumableDetailsColumn.HeaderText = UiText.fsi();
+                        this.consumableDetailsColumn.HeaderText = UiText.BankHeader();
                         this.consumableDetailsColumn.Name = ResourceStore.ResolveString(-415588714);
                         this.consumableDetailsColumn.ReadOnly = true;
                         this.consumableDetailsColumn.MaxInputLength = 1024;
 
                         this.consumableReferenceColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.consumableReferenceColumn.HeaderText = UiText.fsm();
+                        this.consumableReferenceColumn.HeaderText = UiText.BikHeader();
                         this.consumableReferenceColumn.Name = ResourceStore.ResolveString(-415588674);
                         this.consumableReferenceColumn.ReadOnly = true;
                         this.consumableReferenceColumn.MaxInputLength = 9;
 
                         this.consumableCodeColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.consumableCodeColumn.HeaderText = UiText.hcq();
+                        this.consumableCodeColumn.HeaderText = UiText.CatalogItemCodeHeader();
                         this.consumableCodeColumn.Name = ResourceStore.ResolveString(-415590075);
                         this.consumableCodeColumn.ReadOnly = true;
                         this.consumableCodeColumn.MaxInputLength = 20;
 
                         this.consumableShortNameColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.consumableShortNameColumn.HeaderText = UiText.fyw();
+                        this.consumableShortNameColumn.HeaderText = UiText.CorrespondentAccountHeader();
                         this.consumableShortNameColumn.Name = ResourceStore.ResolveString(-415590046);
                         this.consumableShortNameColumn.ReadOnly = true;
                         this.consumableShortNameColumn.MaxInputLength = 20;
 
                         this.consumableNotesColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-                        this.consumableNotesColumn.HeaderText = UiText.fxe();
+                        this.consumableNotesColumn.HeaderText = UiText.CommentHeader();
                         this.consumableNotesColumn.Name = ResourceStore.ResolveString(-415594151);
                         this.consumableNotesColumn.MaxInputLength = 1024;
                         this.consumableNotesColumn.ReadOnly = true;
@@ -3777,8 +3777,8 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         {
             List<ComboOption> options = new List<ComboOption>();
 
-            options.Add(new ComboOption(0, UiText.gwp()));
-            options.Add(new ComboOption(1, UiText.gee()));
+            options.Add(new ComboOption(0, UiText.ReceiptsOption()));
+            options.Add(new ComboOption(1, UiText.ExpenditureOption()));
 
             return options;
         }

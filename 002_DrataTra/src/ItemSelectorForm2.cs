@@ -45,7 +45,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         : base(mode)
     {
         InitializeComponent();
-        Text = UiText.fvw();
+        Text = UiText.ItemSelectorTitle();
 
         UpdateDropState();
         UpdateButtonVisibility();
@@ -484,7 +484,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
         Grid.Columns.AddRange(new DataGridViewColumn[] { _nameColumn });
         Grid.SetShowLines(true);
         _nameColumn.SetImage(null);
-        _nameColumn.HeaderText = UiText.gie();
+        _nameColumn.HeaderText = UiText.CatalogNameHeader();
         _nameColumn.Name = ResourceStore.ResolveString(-415591703);
         _nameColumn.ReadOnly = true;
         _nameColumn.SortMode = DataGridViewColumnSortMode.Programmatic;

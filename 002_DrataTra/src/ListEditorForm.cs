@@ -136,7 +136,7 @@ public sealed class ListEditorForm : Form
         if (item == null)
             return;
         // Nothing is removed unless the confirmation returns Yes.
-        if (AppContext.AskYesNo(UiText.gax()) != DialogResult.Yes)
+        if (AppContext.AskYesNo(UiText.ConfirmDeleteListItem()) != DialogResult.Yes)
             return;
         // The row is removed before the list entry; both must go so grid and list stay in step.
         dataGrid.Rows.Remove(row);
@@ -275,7 +275,7 @@ public sealed class ListEditorForm : Form
         this.closeButton.Name = ResourceStore.ResolveString(-415536299);
         this.closeButton.Size = new Size(75, 23);
         this.closeButton.TabIndex = 0;
-        this.closeButton.Text = UiText.fwq();
+        this.closeButton.Text = UiText.CloseButtonCaption();
         this.closeButton.UseVisualStyleBackColor = true;
         this.closeButton.Click += new EventHandler(this.closeButton_Click);
         // 
@@ -309,7 +309,7 @@ public sealed class ListEditorForm : Form
         // 
         // nameColumn
         // 
-        this.nameColumn.HeaderText = UiText.gqk();
+        this.nameColumn.HeaderText = UiText.ListNameHeader();
         this.nameColumn.Name = ResourceStore.ResolveString(-415535375);
         this.nameColumn.ReadOnly = true;
         this.nameColumn.Width = 300;
@@ -329,7 +329,7 @@ public sealed class ListEditorForm : Form
         this.addButton.ImageTransparentColor = Color.Transparent;
         this.addButton.Name = ResourceStore.ResolveString(-415536442);
         this.addButton.Size = new Size(77, 22);
-        this.addButton.Text = UiText.frj();
+        this.addButton.Text = UiText.AddButtonText();
         this.addButton.Click += new EventHandler(this.addButton_Click);
         // 
         // deleteButton
@@ -339,7 +339,7 @@ public sealed class ListEditorForm : Form
         this.deleteButton.ImageTransparentColor = Color.Transparent;
         this.deleteButton.Name = ResourceStore.ResolveString(-415532700);
         this.deleteButton.Size = new Size(71, 22);
-        this.deleteButton.Text = UiText.gxm();
+        this.deleteButton.Text = UiText.DeleteButtonText();
         this.deleteButton.Click += new EventHandler(this.deleteButton_Click);
         // 
         // editButton
@@ -349,7 +349,7 @@ public sealed class ListEditorForm : Form
         this.editButton.ImageTransparentColor = Color.Transparent;
         this.editButton.Name = ResourceStore.ResolveString(-415556943);
         this.editButton.Size = new Size(106, 22);
-        this.editButton.Text = UiText.gbq();
+        this.editButton.Text = UiText.EditButtonText();
         this.editButton.Click += new EventHandler(this.bttEdit_Click);
         // 
         // ListEditorForm
@@ -362,7 +362,7 @@ public sealed class ListEditorForm : Form
         this.MinimumSize = new Size(500, 400);
         this.Name = ResourceStore.ResolveString(-415505086);
         this.ShowInTaskbar = false;
-        this.Text = UiText.frf();
+        this.Text = UiText.ListEditorTitle();
         this.Load += new EventHandler(this.ListEditorForm_Load);
         this.tableLayoutPanel.ResumeLayout(false);
         this.buttonPanel.ResumeLayout(false);

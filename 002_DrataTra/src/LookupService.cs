@@ -46,7 +46,7 @@ internal sealed class LookupService : CatalogPickerForm
         // The grid column must exist before the title and button state are set, so component setup
         // runs first.
         InitializeComponent();
-        Text = UiText.ggb();
+        Text = UiText.LookupTitle();
         UpdateDropState();
         ShowEditButtons();
 
@@ -399,7 +399,7 @@ internal sealed class LookupService : CatalogPickerForm
         // ColumnSubject
         // 
         this.ColumnSubject.SetImage(null);
-        this.ColumnSubject.HeaderText = UiText.gie();
+        this.ColumnSubject.HeaderText = UiText.CatalogNameHeader();
         this.ColumnSubject.Name = "ColumnSubject";
         this.ColumnSubject.ReadOnly = true;
         this.ColumnSubject.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;

@@ -25,7 +25,7 @@ public sealed class MonthRangePicker : global::System.Windows.Forms.UserControl,
         if (startPicker.SelectedYear() > endPicker.SelectedYear())
         {
             startPicker.Focus();
-            AppContext.ShowError(UiText.hdr());
+            AppContext.ShowError(UiText.MonthRangeStartYearAfterEnd());
             return false;
         }
         else if (startPicker.SelectedYear() < endPicker.SelectedYear())
@@ -35,7 +35,7 @@ public sealed class MonthRangePicker : global::System.Windows.Forms.UserControl,
         else if (startPicker.SelectedMonth() > endPicker.SelectedMonth())
         {
             startPicker.Focus();
-            AppContext.ShowError(UiText.hdq());
+            AppContext.ShowError(UiText.MonthRangeStartMonthAfterEnd());
             return false;
         }
         return true;
@@ -136,7 +136,7 @@ public sealed class MonthRangePicker : global::System.Windows.Forms.UserControl,
         this.startLabel.Name = ResourceStore.ResolveString(-415538653);
         this.startLabel.Size = new global::System.Drawing.Size(99, 13);
         this.startLabel.TabIndex = 1;
-        this.startLabel.Text = UiText.hdw();
+        this.startLabel.Text = UiText.MonthRangeStartLabel();
         //
         // endLabel
         //
@@ -145,7 +145,7 @@ public sealed class MonthRangePicker : global::System.Windows.Forms.UserControl,
         this.endLabel.Name = ResourceStore.ResolveString(-415538640);
         this.endLabel.Size = new global::System.Drawing.Size(92, 13);
         this.endLabel.TabIndex = 2;
-        this.endLabel.Text = UiText.gcu();
+        this.endLabel.Text = UiText.MonthRangeEndLabel();
         //
         // endPicker
         //

@@ -258,7 +258,7 @@ public sealed class MonthlyEntriesForm : Form
         else
         {
             cell.Style.ForeColor = m_propertyOverrideColor;
-            cell.ToolTipText = UiText.gmt();
+            cell.ToolTipText = UiText.AmountDiffersToolTip();
         }
     }
 
@@ -344,22 +344,22 @@ public sealed class MonthlyEntriesForm : Form
         {
             if (m_externalBudget)
             {
-                caption = UiText.fxs();
+                caption = UiText.MonthlyEntriesExternalViewTitle();
             }
             else
             {
-                caption = UiText.fxv();
+                caption = UiText.MonthlyEntriesViewTitle();
             }
         }
         else
         {
             if (m_externalBudget)
             {
-                caption = UiText.gmu();
+                caption = UiText.ExternalBudgetEditTitleFormat();
             }
             else
             {
-                caption = UiText.gmv();
+                caption = UiText.BudgetEditTitleFormat();
             }
         }
 
@@ -369,7 +369,7 @@ public sealed class MonthlyEntriesForm : Form
         }
         else
         {
-            caption = string.Format(caption, string.Format(UiText.gnv(), DateComboHelper.GetMonthName(m_budgetMonth), m_fiscalYear.ToString()));
+            caption = string.Format(caption, string.Format(UiText.PeriodYearFormat(), DateComboHelper.GetMonthName(m_budgetMonth), m_fiscalYear.ToString()));
         }
         Text = caption;
     }
@@ -502,7 +502,7 @@ public sealed class MonthlyEntriesForm : Form
         m_saveTree.ExpandAll();
 
         m_summaryRow = m_saveTree.GetRootRows().AddValuesRow(new object[] { 
-            UiText.heu(),
+            UiText.TotalRowLabel(),
             (decimal)0,
             (decimal)0});
 
@@ -557,8 +557,8 @@ public sealed class MonthlyEntriesForm : Form
         {
             m_summaryRow.GetCells()[m_actualColumn.Index].Value = (decimal)0.0;
             m_summaryRow.GetCells()[m_roundedColumn.Index].Value = (decimal)0.0;
-            m_summaryRow.GetCells()[m_actualColumn.Index].ErrorText = UiText.gaq();
-            m_summaryRow.GetCells()[m_roundedColumn.Index].ErrorText = UiText.gaq();
+            m_summaryRow.GetCells()[m_actualColumn.Index].ErrorText = UiText.AmountOverflowError();
+            m_summaryRow.GetCells()[m_roundedColumn.Index].ErrorText = UiText.AmountOverflowError();
         }
 
         m_UpdateRoundedBasis(m_summaryRow);
@@ -605,8 +605,8 @@ public sealed class MonthlyEntriesForm : Form
         }
         catch (OverflowException)
         {
-            row.GetCells()[m_actualColumn.Index].ErrorText = UiText.gaq();
-            row.GetCells()[m_roundedColumn.Index].ErrorText = UiText.gaq();
+            row.GetCells()[m_actualColumn.Index].ErrorText = UiText.AmountOverflowError();
+            row.GetCells()[m_roundedColumn.Index].ErrorText = UiText.AmountOverflowError();
         }
     }
     #endregion
@@ -627,13 +627,13 @@ public sealed class MonthlyEntriesForm : Form
         {
             if (error.GetReference() != null)
             {
-                AppContext.ShowInfo(string.Format(UiText.gqw(), error.GetReference()));
+                AppContext.ShowInfo(string.Format(UiText.MonthlyEntriesClosedFormat(), error.GetReference()));
             }
         }
 
         if (error.IsActive())
         {
-            AppContext.ShowInfo(UiText.gha());
+            AppContext.ShowInfo(UiText.MonthlyEntriesActiveInfo());
         }
 
         // All fields must be set before m_fill_tree, which reads every one of them.
@@ -677,11 +677,11 @@ public sealed class MonthlyEntriesForm : Form
             txt = null;
             if (m_isMonthly)
             {
-                txt = string.Format(UiText.gyy(), m_fiscalYear.ToString());
+                txt = string.Format(UiText.ConfirmApplyBudgetFormat(), m_fiscalYear.ToString());
             }
             else
             {
-                txt = string.Format(UiText.gyy(), string.Format(UiText.gnv(), DateComboHelper.GetMonthName(m_budgetMonth), m_fiscalYear.ToString()));
+                txt = string.Format(UiText.ConfirmApplyBudgetFormat(), string.Format(UiText.PeriodYearFormat(), DateComboHelper.GetMonthName(m_budgetMonth), m_fiscalYear.ToString()));
             }
 
             if (AppContext.AskYesNo(txt) != System.Windows.Forms.DialogResult.Yes)
@@ -709,7 +709,7 @@ public sealed class MonthlyEntriesForm : Form
         m_changed = false;
         AppContext.NotifyViewState(m_fiscalYear, m_budgetMonth, m_isMonthly, m_externalBudget);
 
-        AppContext.ShowInfo(UiText.fqi());
+        AppContext.ShowInfo(UiText.MonthlyEntriesSaved());
 
         return true;
     }
@@ -1017,7 +1017,7 @@ public sealed class MonthlyEntriesForm : Form
             if (!AppContext.TryParseDecimal(_formatString, out _decimal))
             {
                 e.Cancel = true;
-                AppContext.ShowError(UiText.gks());
+                AppContext.ShowError(UiText.InvalidDecimalError());
             }
         }
     }
@@ -1079,7 +1079,7 @@ public sealed class MonthlyEntriesForm : Form
         if (m_changed)
         {
 
-            DialogResult result = AppContext.AskYesNoCancel(UiText.ggz());
+            DialogResult result = AppContext.AskYesNoCancel(UiText.MonthlyEntriesSaveQuestion());
             if (result == System.Windows.Forms.DialogResult.Cancel)
             {
                 e.Cancel = true;
@@ -1212,7 +1212,7 @@ public sealed class MonthlyEntriesForm : Form
         this.m_submitBudget.Name = ResourceStore.ResolveString(-415536784);
         this.m_submitBudget.Size = new Size(75, 23);
         this.m_submitBudget.TabIndex = 1;
-        this.m_submitBudget.Text = UiText.gzu();
+        this.m_submitBudget.Text = UiText.SubmitButtonText();
         this.m_submitBudget.UseVisualStyleBackColor = true;
         this.m_submitBudget.Click += new EventHandler(this.m_OnSubmitClicked);
         // 
@@ -1223,7 +1223,7 @@ public sealed class MonthlyEntriesForm : Form
         this.m_closeButton.Name = ResourceStore.ResolveString(-415536299);
         this.m_closeButton.Size = new Size(75, 23);
         this.m_closeButton.TabIndex = 0;
-        this.m_closeButton.Text = UiText.ftu();
+        this.m_closeButton.Text = UiText.CancelButtonText();
         this.m_closeButton.UseVisualStyleBackColor = true;
         this.m_closeButton.Click += new EventHandler(this.m_OnResetClicked);
         // 
@@ -1266,7 +1266,7 @@ public sealed class MonthlyEntriesForm : Form
         // m_budgetParentColumn
         // 
         this.m_budgetParentColumn.SetImage(null);
-        this.m_budgetParentColumn.HeaderText = UiText.fql();
+        this.m_budgetParentColumn.HeaderText = UiText.ItemNameHeader();
         this.m_budgetParentColumn.Name = ResourceStore.ResolveString(-415602088);
         this.m_budgetParentColumn.ReadOnly = true;
         this.m_budgetParentColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
@@ -1274,7 +1274,7 @@ public sealed class MonthlyEntriesForm : Form
         // 
         // m_actualColumn
         // 
-        this.m_actualColumn.HeaderText = UiText.gms();
+        this.m_actualColumn.HeaderText = UiText.ActualHeader();
         this.m_actualColumn.Name = ResourceStore.ResolveString(-415536372);
         this.m_actualColumn.ReadOnly = true;
         this.m_actualColumn.Resizable = DataGridViewTriState.True;
@@ -1283,7 +1283,7 @@ public sealed class MonthlyEntriesForm : Form
         // 
         // m_roundedColumn
         // 
-        this.m_roundedColumn.HeaderText = UiText.gne();
+        this.m_roundedColumn.HeaderText = UiText.BudgetHeader();
         this.m_roundedColumn.Name = ResourceStore.ResolveString(-415536337);
         this.m_roundedColumn.ReadOnly = true;
         this.m_roundedColumn.Resizable = DataGridViewTriState.True;
@@ -1322,7 +1322,7 @@ public sealed class MonthlyEntriesForm : Form
         this.m_refreshButton.ImageTransparentColor = Color.Transparent;
         this.m_refreshButton.Name = ResourceStore.ResolveString(-415536216);
         this.m_refreshButton.Size = new Size(77, 22);
-        this.m_refreshButton.Text = UiText.gwr();
+        this.m_refreshButton.Text = UiText.RefreshButtonText();
         this.m_refreshButton.Click += new EventHandler(this.m_OnNewClicked);
         // 
         // m_toolStripSeparator1
@@ -1336,7 +1336,7 @@ public sealed class MonthlyEntriesForm : Form
         this.m_expandAllButton.ImageTransparentColor = Color.Transparent;
         this.m_expandAllButton.Name = ResourceStore.ResolveString(-415535328);
         this.m_expandAllButton.Size = new Size(106, 22);
-        this.m_expandAllButton.Text = UiText.gdz();
+        this.m_expandAllButton.Text = UiText.ExpandAllButtonText();
         this.m_expandAllButton.Click += new EventHandler(this.m_OnExpandClicked);
         // 
         // m_collapseAllButton
@@ -1345,7 +1345,7 @@ public sealed class MonthlyEntriesForm : Form
         this.m_collapseAllButton.ImageTransparentColor = Color.Transparent;
         this.m_collapseAllButton.Name = ResourceStore.ResolveString(-415536546);
         this.m_collapseAllButton.Size = new Size(96, 22);
-        this.m_collapseAllButton.Text = UiText.fwu();
+        this.m_collapseAllButton.Text = UiText.CollapseAllButtonText();
         this.m_collapseAllButton.Click += new EventHandler(this.m_OnCollapseClicked);
         // 
         // m_toolStripSeparator2
@@ -1359,7 +1359,7 @@ public sealed class MonthlyEntriesForm : Form
         this.m_findButton.ImageTransparentColor = Color.Transparent;
         this.m_findButton.Name = ResourceStore.ResolveString(-415535154);
         this.m_findButton.Size = new Size(57, 22);
-        this.m_findButton.Text = UiText.gzw();
+        this.m_findButton.Text = UiText.FindButtonText();
         this.m_findButton.Click += new EventHandler(this.m_OnFindClicked);
         // 
         // m_copyButton
@@ -1368,7 +1368,7 @@ public sealed class MonthlyEntriesForm : Form
         this.m_copyButton.ImageTransparentColor = Color.Transparent;
         this.m_copyButton.Name = ResourceStore.ResolveString(-415536632);
         this.m_copyButton.Size = new Size(106, 22);
-        this.m_copyButton.Text = UiText.gfa();
+        this.m_copyButton.Text = UiText.CopyButtonText();
         this.m_copyButton.Click += new EventHandler(this.m_OnCopyClicked);
         // 
         // m_printButton
@@ -1379,14 +1379,14 @@ public sealed class MonthlyEntriesForm : Form
         this.m_printButton.ImageTransparentColor = Color.Transparent;
         this.m_printButton.Name = ResourceStore.ResolveString(-415535125);
         this.m_printButton.Size = new Size(76, 22);
-        this.m_printButton.Text = UiText.gvn();
+        this.m_printButton.Text = UiText.PrintMenuText();
         this.m_printButton.ButtonClick += new EventHandler(this.m_OnPrintClicked);
         // 
         // m_printPreviewMenuItem
         // 
         this.m_printPreviewMenuItem.Name = ResourceStore.ResolveString(-415535115);
         this.m_printPreviewMenuItem.Size = new Size(229, 22);
-        this.m_printPreviewMenuItem.Text = UiText.gvr();
+        this.m_printPreviewMenuItem.Text = UiText.PrintPreviewItem();
         this.m_printPreviewMenuItem.Click += new EventHandler(this.m_OnPrintPreviewClicked);
         // 
         // MonthlyEntriesForm
@@ -1398,7 +1398,7 @@ public sealed class MonthlyEntriesForm : Form
         this.Icon = ((Icon)(resources.GetObject(ResourceStore.ResolveString(-415536972))));
         this.MinimumSize = new Size(600, 360);
         this.Name = ResourceStore.ResolveString(-415536622);
-        this.Text = UiText.fqg();
+        this.Text = UiText.MonthlyEntriesTitle();
         this.FormClosing += new FormClosingEventHandler(this.m_OnFormClosing);
         this.FormClosed += new FormClosedEventHandler(this.m_OnFormClosed);
         this.m_tableLayoutPanel.ResumeLayout(false);

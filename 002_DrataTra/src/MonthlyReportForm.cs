@@ -208,29 +208,29 @@ public sealed partial class MonthlyReportForm : Form
 
     private void ShowHiddenState()
     { statusButton.Image = ImageResources.nus();
-        statusTextBox.Text = UiText.gde();
+        statusTextBox.Text = UiText.MonthlyReportHiddenStatus();
         reportState = ReportState.Hidden; }
 
     private void ShowEnabledState(DateTime createdOn)
     { statusButton.Image = ImageResources.nus();
-        statusTextBox.Text = string.Format(format: UiText.gox(), arg0: createdOn.ToString(format: UiText.gad()));
+        statusTextBox.Text = string.Format(format: UiText.MonthlyReportEnabledFormat(), arg0: createdOn.ToString(format: UiText.DisplayDateFormat()));
         reportState = ReportState.Enabled;
-        AppContext.GetMainWindow().ShowBalloon(UiText.gow(), ToolTipIcon.Error, BalloonKind.MonthlyReport); }
+        AppContext.GetMainWindow().ShowBalloon(UiText.MonthlyReportEnabledBalloon(), ToolTipIcon.Error, BalloonKind.MonthlyReport); }
 
     private void ShowPublishedState(DateTime createdOn, string title)
     { statusButton.Image = ImageResources.nur();
-        statusTextBox.Text = string.Format(format: UiText.gom(), arg0: title, arg1: createdOn.ToString(format: UiText.gad()));
+        statusTextBox.Text = string.Format(format: UiText.MonthlyReportPublishedFormat(), arg0: title, arg1: createdOn.ToString(format: UiText.DisplayDateFormat()));
         reportState = ReportState.Published;
-        AppContext.GetMainWindow().ShowBalloon(UiText.gon(), ToolTipIcon.Error, BalloonKind.MonthlyReport); }
+        AppContext.GetMainWindow().ShowBalloon(UiText.MonthlyReportPublishedBalloon(), ToolTipIcon.Error, BalloonKind.MonthlyReport); }
 
     private void ShowLockedState(DateTime createdOn)
     { statusButton.Image = ImageResources.nuu();
-        statusTextBox.Text = string.Format(format: UiText.gbg(), arg0: createdOn.ToString(format: UiText.gad()));
+        statusTextBox.Text = string.Format(format: UiText.MonthlyReportLockedFormat(), arg0: createdOn.ToString(format: UiText.DisplayDateFormat()));
         reportState = ReportState.Locked; }
 
     private void ShowDefaultState()
     { statusButton.Image = ImageResources.nup();
-        statusTextBox.Text = UiText.gmp();
+        statusTextBox.Text = UiText.MonthlyReportDefaultStatus();
         reportState = ReportState.Default; }
 
     private void RefreshReport()
@@ -241,7 +241,7 @@ public sealed partial class MonthlyReportForm : Form
         // On a failed load the message is shown and nothing on the form is touched, so the
         // previous report stays visible.
         if (record.GetMode() != ResultCode.Success) { AppContext.ShowError(record.GetDescription()); return; }
-        dateLabel.Text = string.Format(format: UiText.hfm(), arg0: date.ToString(format: UiText.hei()));
+        dateLabel.Text = string.Format(format: UiText.MonthlyReportDateLabelFormat(), arg0: date.ToString(format: UiText.MonthlyReportDateFormat()));
         if (record.GetIsHidden()) { ShowHiddenState(); }
         else if (record.GetIsEnabled()) { ShowEnabledState(record.GetCreatedOn()); }
         else if (record.GetIsPublished()) { ShowPublishedState(record.GetCreatedOn(), record.GetTitle()); }
@@ -252,16 +252,16 @@ public sealed partial class MonthlyReportForm : Form
         // "today" charts take today as both start and end.
         DateTime rangeStart = today.AddDays(value: 1d);
         DateTime rangeEnd = today.AddDays(value: 4d);
-        todayInChart.ShowSummaries(UiText.hel(), record.GetTransactions(), today, today, true);
-        nextDaysInChart.ShowSummaries(UiText.gto(), record.GetTransactions(), rangeStart, rangeEnd, true);
-        todayOutChart.ShowSummaries(UiText.heo(), record.GetTransactions(), today, today, false);
-        nextDaysOutChart.ShowSummaries(UiText.gts(), record.GetTransactions(), rangeStart, rangeEnd, false);
+        todayInChart.ShowSummaries(UiText.TodayInCaption(), record.GetTransactions(), today, today, true);
+        nextDaysInChart.ShowSummaries(UiText.NextDaysInCaption(), record.GetTransactions(), rangeStart, rangeEnd, true);
+        todayOutChart.ShowSummaries(UiText.TodayOutCaption(), record.GetTransactions(), today, today, false);
+        nextDaysOutChart.ShowSummaries(UiText.NextDaysOutCaption(), record.GetTransactions(), rangeStart, rangeEnd, false);
         rangeStart = today.AddDays(value: -4d);
         rangeEnd = today.AddDays(value: -1d);
-        recentTodayInChart.ShowSummaries(UiText.hek(), record.GetAdjustments(), today, today, true);
-        pastDaysInChart.ShowSummaries(UiText.gtn(), record.GetAdjustments(), rangeStart, rangeEnd, true);
-        recentTodayOutChart.ShowSummaries(UiText.hen(), record.GetAdjustments(), today, today, false);
-        pastDaysOutChart.ShowSummaries(UiText.gtr(), record.GetAdjustments(), rangeStart, rangeEnd, false);
+        recentTodayInChart.ShowSummaries(UiText.RecentTodayInCaption(), record.GetAdjustments(), today, today, true);
+        pastDaysInChart.ShowSummaries(UiText.PastDaysInCaption(), record.GetAdjustments(), rangeStart, rangeEnd, true);
+        recentTodayOutChart.ShowSummaries(UiText.RecentTodayOutCaption(), record.GetAdjustments(), today, today, false);
+        pastDaysOutChart.ShowSummaries(UiText.PastDaysOutCaption(), record.GetAdjustments(), rangeStart, rangeEnd, false);
         // The grid is cleared before the loop. An overflow or node error below returns part way
         // through, leaving a partly filled grid with no total row.
         balancesGrid.GetRootRows().Clear();
@@ -330,17 +330,17 @@ public sealed partial class MonthlyReportForm : Form
                     fourthTotal += itemFourth; } }
             // The total row is kept in a field so the header click handler can move it back to the
             // end after sorting.
-            totalRow = balancesGrid.GetRootRows().AddValuesRow(new object[] { UiText.heu(), firstTotal, secondTotal, thirdTotal, fourthTotal });
+            totalRow = balancesGrid.GetRootRows().AddValuesRow(new object[] { UiText.TotalRowLabel(), firstTotal, secondTotal, thirdTotal, fourthTotal });
             totalRow.SetImageIndex(3);
             if (firstTotal < 0) { totalRow.GetCells()[firstAmountColumn.Index].Style.ForeColor = BudgetForm.ColorRed; }
             if (thirdTotal < 0) { totalRow.GetCells()[thirdAmountColumn.Index].Style.ForeColor = BudgetForm.ColorRed; }
             if (secondTotal < 0) { totalRow.GetCells()[secondAmountColumn.Index].Style.ForeColor = BudgetForm.ColorRed; }
             if (fourthTotal < 0) { totalRow.GetCells()[fourthAmountColumn.Index].Style.ForeColor = BudgetForm.ColorRed; } }
-        catch (OverflowException) { AppContext.ShowError(UiText.gaq()); return; }
+        catch (OverflowException) { AppContext.ShowError(UiText.AmountOverflowError()); return; }
         balancesGrid.ExpandAll();
         balancesGrid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
         Axis axisX = dailyChart.ChartAreas[0].AxisX;
-        axisX.Title = string.Format(format: UiText.gac(), arg0: DateComboHelper.GetMonthName(reportDate.Month), arg1: reportDate.Year.ToString());
+        axisX.Title = string.Format(format: UiText.DayAxisTitleFormat(), arg0: DateComboHelper.GetMonthName(reportDate.Month), arg1: reportDate.Year.ToString());
         dailyChart.ChartAreas[0].AxisY.LabelStyle.Format = DateComboHelper.GetNumberFormat(false);
         axisX.CustomLabels.Clear();
         // Each day adds two labels. A blank first-row label spanning day to day+2 supplies the
@@ -374,8 +374,8 @@ public sealed partial class MonthlyReportForm : Form
             ratesSeries.Points.Add(point); }
         axisX = totalsChart.ChartAreas[0].AxisX;
         axisX.CustomLabels.Clear();
-        axisX.CustomLabels.Add(0d, 1d, UiText.gkg(), 0, LabelMarkStyle.None, GridTickTypes.None);
-        axisX.CustomLabels.Add(1d, 2d, UiText.grw(), 0, LabelMarkStyle.None, GridTickTypes.None);
+        axisX.CustomLabels.Add(0d, 1d, UiText.BaseAmountAxisLabel(), 0, LabelMarkStyle.None, GridTickTypes.None);
+        axisX.CustomLabels.Add(1d, 2d, UiText.TaxAxisLabel(), 0, LabelMarkStyle.None, GridTickTypes.None);
         totalsChart.ChartAreas[0].AxisY.LabelStyle.Format = DateComboHelper.GetNumberFormat(false);
         Series firstTotalsSeries = totalsChart.Series[ResourceStore.ResolveString(-415499538)];
         Series secondTotalsSeries = totalsChart.Series[ResourceStore.ResolveString(-415499529)];
@@ -393,9 +393,9 @@ public sealed partial class MonthlyReportForm : Form
         secondTotalsSeries.Points.Add(roundingPoint);
         axisX = ratioChart.ChartAreas[0].AxisX;
         axisX.CustomLabels.Clear();
-        axisX.CustomLabels.Add(0d, 1d, UiText.gkg(), 0, LabelMarkStyle.None, GridTickTypes.None);
-        axisX.CustomLabels.Add(1d, 2d, UiText.grw(), 0, LabelMarkStyle.None, GridTickTypes.None);
-        ratioChart.ChartAreas[0].AxisY.LabelStyle.Format = UiText.gti();
+        axisX.CustomLabels.Add(0d, 1d, UiText.BaseAmountAxisLabel(), 0, LabelMarkStyle.None, GridTickTypes.None);
+        axisX.CustomLabels.Add(1d, 2d, UiText.TaxAxisLabel(), 0, LabelMarkStyle.None, GridTickTypes.None);
+        ratioChart.ChartAreas[0].AxisY.LabelStyle.Format = UiText.RatioFormat();
         Series ratioSeries = ratioChart.Series[ResourceStore.ResolveString(-415499624)];
         ratioSeries.Points.Clear();
         decimal firstRatio = 0m;
@@ -404,15 +404,15 @@ public sealed partial class MonthlyReportForm : Form
         // 25 on a base of 200 gives 0.125.
         try { if (record.GetBaseAmount() != 0m) { firstRatio = record.GetDiscountAmount() / record.GetBaseAmount(); }
             if (record.GetTaxAmount() != 0m) { secondRatio = record.GetRoundingAmount() / record.GetTaxAmount(); } }
-        catch (OverflowException) { AppContext.ShowError(UiText.gaq()); return; }
+        catch (OverflowException) { AppContext.ShowError(UiText.AmountOverflowError()); return; }
         DataPoint firstRatioPoint = new DataPoint(xValue: 0.5, yValue: (double)firstRatio);
-        firstRatioPoint.ToolTip = firstRatio.ToString(format: UiText.gti());
+        firstRatioPoint.ToolTip = firstRatio.ToString(format: UiText.RatioFormat());
         firstRatioPoint.IsValueShownAsLabel = true;
-        firstRatioPoint.LabelFormat = UiText.gti();
+        firstRatioPoint.LabelFormat = UiText.RatioFormat();
         DataPoint secondRatioPoint = new DataPoint(xValue: 1.5, yValue: (double)secondRatio);
-        secondRatioPoint.ToolTip = secondRatio.ToString(format: UiText.gti());
+        secondRatioPoint.ToolTip = secondRatio.ToString(format: UiText.RatioFormat());
         secondRatioPoint.IsValueShownAsLabel = true;
-        secondRatioPoint.LabelFormat = UiText.gti();
+        secondRatioPoint.LabelFormat = UiText.RatioFormat();
         ratioSeries.Points.Add(firstRatioPoint);
         ratioSeries.Points.Add(secondRatioPoint); }
 
@@ -485,7 +485,7 @@ public sealed partial class MonthlyReportForm : Form
             // An empty row is hidden, not removed, so its Tag and cells remain in the grid.
             if (!hasContent) { parentRow.Visible = false; } }
         catch (OverflowException)
-        { RowResult overflow = new RowResult(errorMessage: UiText.gaq(), hasChanges: true);
+        { RowResult overflow = new RowResult(errorMessage: UiText.AmountOverflowError(), hasChanges: true);
             return overflow; }
         return new RowResult(errorMessage: null, hasChanges: hasContent); }
 
@@ -495,11 +495,11 @@ public sealed partial class MonthlyReportForm : Form
 
     private void FindInGrid() { GridFinder.Show(balancesGrid); }
 
-    private void CopyToClipboard() { ClipboardHelper.CopyGrid(balancesGrid, string.Format(format: UiText.fqx(), arg0: reportDate.Date.ToString(format: UiText.gad()))); }
+    private void CopyToClipboard() { ClipboardHelper.CopyGrid(balancesGrid, string.Format(format: UiText.BalancesTitleFormat(), arg0: reportDate.Date.ToString(format: UiText.DisplayDateFormat()))); }
 
-    private void PrintGrid() { AppContext.PrintGrid(balancesGrid, string.Format(format: UiText.fqx(), arg0: reportDate.Date.ToString(format: UiText.gad()))); }
+    private void PrintGrid() { AppContext.PrintGrid(balancesGrid, string.Format(format: UiText.BalancesTitleFormat(), arg0: reportDate.Date.ToString(format: UiText.DisplayDateFormat()))); }
 
-    private void PreviewGrid() { AppContext.PrintGridPreview(balancesGrid, string.Format(format: UiText.fqx(), arg0: reportDate.Date.ToString(format: UiText.gad()))); }
+    private void PreviewGrid() { AppContext.PrintGridPreview(balancesGrid, string.Format(format: UiText.BalancesTitleFormat(), arg0: reportDate.Date.ToString(format: UiText.DisplayDateFormat()))); }
 
     /// <summary>
     /// Only one report window exists at a time. A second request refreshes and activates the
@@ -566,7 +566,7 @@ public sealed partial class MonthlyReportForm : Form
             dialog.AddExtension = true;
             dialog.CheckPathExists = true;
             dialog.CreatePrompt = false;
-            string suggestedName = DateComboHelper.MakeSafeFileName(string.Format(format: UiText.guj(), arg0: reportDate.Date.ToString(format: UiText.gad())), ResourceStore.ResolveString(-415531095));
+            string suggestedName = DateComboHelper.MakeSafeFileName(string.Format(format: UiText.DailyImageFileNameFormat(), arg0: reportDate.Date.ToString(format: UiText.DisplayDateFormat())), ResourceStore.ResolveString(-415531095));
             dialog.FileName = suggestedName;
             dialog.Filter = ResourceStore.ResolveFilter(-415531076);
             if (dialog.ShowDialog() != DialogResult.OK) { return; }
@@ -579,9 +579,9 @@ public sealed partial class MonthlyReportForm : Form
             return; }
         FilePathDialog.ShowPath(fileName); }
 
-    private void OnDailyPrintClick(object sender, EventArgs args) { try { dailyChart.Printing.Print(true); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.glj(), arg0: exception.Message)); } }
+    private void OnDailyPrintClick(object sender, EventArgs args) { try { dailyChart.Printing.Print(true); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.ChartPrinterErrorFormat(), arg0: exception.Message)); } }
 
-    private void OnDailyPrintPreviewClick(object sender, EventArgs args) { try { dailyChart.Printing.PrintPreview(); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.glj(), arg0: exception.Message)); } }
+    private void OnDailyPrintPreviewClick(object sender, EventArgs args) { try { dailyChart.Printing.PrintPreview(); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.ChartPrinterErrorFormat(), arg0: exception.Message)); } }
 
     private void OnTotalsSaveImageClick(object sender, EventArgs args)
     { string fileName;
@@ -590,7 +590,7 @@ public sealed partial class MonthlyReportForm : Form
             dialog.AddExtension = true;
             dialog.CheckPathExists = true;
             dialog.CreatePrompt = false;
-            string suggestedName = DateComboHelper.MakeSafeFileName(string.Format(format: UiText.gun(), arg0: reportDate.Date.ToString(format: UiText.gad())), ResourceStore.ResolveString(-415531095));
+            string suggestedName = DateComboHelper.MakeSafeFileName(string.Format(format: UiText.TotalsImageFileNameFormat(), arg0: reportDate.Date.ToString(format: UiText.DisplayDateFormat())), ResourceStore.ResolveString(-415531095));
             dialog.FileName = suggestedName;
             dialog.Filter = ResourceStore.ResolveFilter(-415531076);
             if (dialog.ShowDialog() != DialogResult.OK) { return; }
@@ -601,7 +601,7 @@ public sealed partial class MonthlyReportForm : Form
             return; }
         FilePathDialog.ShowPath(fileName); }
 
-    private void OnTotalsPrintClick(object sender, EventArgs args) { try { totalsChart.Printing.Print(true); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.glj(), arg0: exception.Message)); } }
+    private void OnTotalsPrintClick(object sender, EventArgs args) { try { totalsChart.Printing.Print(true); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.ChartPrinterErrorFormat(), arg0: exception.Message)); } }
 
     protected override void Dispose(bool disposing)
     { if (disposing && components != null) { components.Dispose(); }
@@ -707,7 +707,7 @@ public sealed partial class MonthlyReportForm : Form
         refreshButton.Name = ResourceStore.ResolveString(-415536216);
         refreshButton.Size = new Size(width: 107, height: 23);
         refreshButton.TabIndex = 1;
-        refreshButton.Text = UiText.gwr();
+        refreshButton.Text = UiText.RefreshButtonText();
         refreshButton.TextImageRelation = TextImageRelation.ImageBeforeText;
         refreshButton.UseVisualStyleBackColor = true;
         refreshButton.Click += (sender, args) => { RefreshReport(); };
@@ -717,14 +717,14 @@ public sealed partial class MonthlyReportForm : Form
         dateLabel.Name = ResourceStore.ResolveString(-415499599);
         dateLabel.Size = new Size(width: 152, height: 18);
         dateLabel.TabIndex = 2;
-        dateLabel.Text = UiText.gwu();
+        dateLabel.Text = UiText.MonthlyReportDateLabel();
         statusHintLabel.AutoSize = true;
         statusHintLabel.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 8.25f, style: FontStyle.Regular, unit: GraphicsUnit.Point, gdiCharSet: 204);
         statusHintLabel.Location = new Point(x: 6, y: 117);
         statusHintLabel.Name = ResourceStore.ResolveString(-415513254);
         statusHintLabel.Size = new Size(width: 146, height: 26);
         statusHintLabel.TabIndex = 4;
-        statusHintLabel.Text = UiText.gvk();
+        statusHintLabel.Text = UiText.MonthlyReportStatusHint();
         refreshTimer.Enabled = true;
         refreshTimer.Interval = 1800000;
         refreshTimer.Tick += OnRefreshTimerTick;
@@ -746,7 +746,7 @@ public sealed partial class MonthlyReportForm : Form
         statusGroupBox.Size = new Size(width: 221, height: 146);
         statusGroupBox.TabIndex = 6;
         statusGroupBox.TabStop = false;
-        statusGroupBox.Text = UiText.gkq();
+        statusGroupBox.Text = UiText.StatusGroupTitle();
         upcomingGroupBox.Controls.Add(value: nextDaysOutChart);
         upcomingGroupBox.Controls.Add(value: todayOutChart);
         upcomingGroupBox.Controls.Add(value: nextDaysInChart);
@@ -757,7 +757,7 @@ public sealed partial class MonthlyReportForm : Form
         upcomingGroupBox.Size = new Size(width: 722, height: 324);
         upcomingGroupBox.TabIndex = 7;
         upcomingGroupBox.TabStop = false;
-        upcomingGroupBox.Text = UiText.guu();
+        upcomingGroupBox.Text = UiText.UpcomingGroupTitle();
         nextDaysOutChart.SetCaption(ResourceStore.ResolveString(-415535416));
         nextDaysOutChart.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 8.25f, style: FontStyle.Regular, unit: GraphicsUnit.Point, gdiCharSet: 204);
         nextDaysOutChart.Location = new Point(x: 365, y: 169);
@@ -792,7 +792,7 @@ public sealed partial class MonthlyReportForm : Form
         recentGroupBox.Size = new Size(width: 722, height: 332);
         recentGroupBox.TabIndex = 8;
         recentGroupBox.TabStop = false;
-        recentGroupBox.Text = UiText.gfj();
+        recentGroupBox.Text = UiText.RecentGroupTitle();
         pastDaysOutChart.SetCaption(ResourceStore.ResolveString(-415535416));
         pastDaysOutChart.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 8.25f, style: FontStyle.Regular, unit: GraphicsUnit.Point, gdiCharSet: 204);
         pastDaysOutChart.Location = new Point(x: 362, y: 173);
@@ -824,7 +824,7 @@ public sealed partial class MonthlyReportForm : Form
         balancesGroupBox.Size = new Size(width: 527, height: 209);
         balancesGroupBox.TabIndex = 9;
         balancesGroupBox.TabStop = false;
-        balancesGroupBox.Text = UiText.gnd();
+        balancesGroupBox.Text = UiText.BalancesGroupTitle();
         balancesPanel.Controls.Add(value: balancesGrid);
         balancesPanel.Controls.Add(value: balancesToolStrip);
         balancesPanel.Dock = DockStyle.Fill;
@@ -862,23 +862,23 @@ public sealed partial class MonthlyReportForm : Form
             if (args.Control && args.KeyValue == 187) { ExpandAll(); }
             if (args.Control && args.KeyValue == 189) { CollapseAll(); } };
         nameColumn.SetImage(null);
-        nameColumn.HeaderText = UiText.fql();
+        nameColumn.HeaderText = UiText.ItemNameHeader();
         nameColumn.Name = ResourceStore.ResolveString(-415602088);
         nameColumn.ReadOnly = true;
         nameColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
-        firstAmountColumn.HeaderText = UiText.hem();
+        firstAmountColumn.HeaderText = UiText.TodayIncomeHeader();
         firstAmountColumn.Name = ResourceStore.ResolveString(-415513519);
         firstAmountColumn.ReadOnly = true;
         firstAmountColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
-        secondAmountColumn.HeaderText = UiText.hep();
+        secondAmountColumn.HeaderText = UiText.TodayUsedHeader();
         secondAmountColumn.Name = ResourceStore.ResolveString(-415513478);
         secondAmountColumn.ReadOnly = true;
         secondAmountColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
-        thirdAmountColumn.HeaderText = UiText.fqj();
+        thirdAmountColumn.HeaderText = UiText.ThirdAmountHeader();
         thirdAmountColumn.Name = ResourceStore.ResolveString(-415513597);
         thirdAmountColumn.ReadOnly = true;
         thirdAmountColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
-        fourthAmountColumn.HeaderText = UiText.gur();
+        fourthAmountColumn.HeaderText = UiText.MonthUsedHeader();
         fourthAmountColumn.Name = ResourceStore.ResolveString(-415513563);
         fourthAmountColumn.ReadOnly = true;
         fourthAmountColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
@@ -895,36 +895,36 @@ public sealed partial class MonthlyReportForm : Form
         expandAllButton.ImageTransparentColor = Color.Transparent;
         expandAllButton.Name = ResourceStore.ResolveString(-415513552);
         expandAllButton.Size = new Size(width: 109, height: 22);
-        expandAllButton.Text = UiText.gdz();
+        expandAllButton.Text = UiText.ExpandAllButtonText();
         expandAllButton.Click += OnExpandAllClick;
         collapseAllButton.Image = Images.zou();
         collapseAllButton.ImageTransparentColor = Color.Transparent;
         collapseAllButton.Name = ResourceStore.ResolveString(-415513381);
         collapseAllButton.Size = new Size(width: 99, height: 22);
-        collapseAllButton.Text = UiText.fwu();
+        collapseAllButton.Text = UiText.CollapseAllButtonText();
         collapseAllButton.Click += OnCollapseAllClick;
         findButton.Image = Images.zqg();
         findButton.ImageTransparentColor = Color.Transparent;
         findButton.Name = ResourceStore.ResolveString(-415505743);
         findButton.Size = new Size(width: 62, height: 22);
-        findButton.Text = UiText.gzw();
+        findButton.Text = UiText.FindButtonText();
         findButton.Click += OnFindClick;
         copyButton.Image = Images.zpa();
         copyButton.ImageTransparentColor = Color.Transparent;
         copyButton.Name = ResourceStore.ResolveString(-415513352);
         copyButton.Size = new Size(width: 110, height: 22);
-        copyButton.Text = UiText.gfa();
+        copyButton.Text = UiText.CopyButtonText();
         copyButton.Click += (sender, args) => { CopyToClipboard(); };
         printSplitButton.DropDownItems.AddRange(new ToolStripItem[] { printPreviewMenuItem });
         printSplitButton.Image = Images.zpx();
         printSplitButton.ImageTransparentColor = Color.Transparent;
         printSplitButton.Name = ResourceStore.ResolveString(-415513469);
         printSplitButton.Size = new Size(width: 78, height: 22);
-        printSplitButton.Text = UiText.gvn();
+        printSplitButton.Text = UiText.PrintMenuText();
         printSplitButton.ButtonClick += OnPrintGridClick;
         printPreviewMenuItem.Name = ResourceStore.ResolveString(-415513436);
         printPreviewMenuItem.Size = new Size(width: 233, height: 22);
-        printPreviewMenuItem.Text = UiText.gvr();
+        printPreviewMenuItem.Text = UiText.PrintPreviewItem();
         printPreviewMenuItem.Click += (sender, args) => { PreviewGrid(); };
         dailyGroupBox.Controls.Add(value: dailyPanel);
         dailyGroupBox.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 9.75f, style: FontStyle.Bold, unit: GraphicsUnit.Point, gdiCharSet: 204);
@@ -933,7 +933,7 @@ public sealed partial class MonthlyReportForm : Form
         dailyGroupBox.Size = new Size(width: 758, height: 230);
         dailyGroupBox.TabIndex = 10;
         dailyGroupBox.TabStop = false;
-        dailyGroupBox.Text = UiText.gus();
+        dailyGroupBox.Text = UiText.DailyGroupTitle();
         dailyPanel.Controls.Add(value: dailyChart);
         dailyPanel.Controls.Add(value: dailyToolStrip);
         dailyPanel.Dock = DockStyle.Fill;
@@ -942,7 +942,7 @@ public sealed partial class MonthlyReportForm : Form
         dailyPanel.Name = ResourceStore.ResolveString(-415535706);
         dailyPanel.Size = new Size(width: 752, height: 209);
         dailyPanel.TabIndex = 1;
-        dailyChartArea.AxisX.Title = UiText.gae();
+        dailyChartArea.AxisX.Title = UiText.DateText();
         dailyChartArea.Name = ResourceStore.ResolveString(-415531327);
         dailyChart.ChartAreas.Add(dailyChartArea);
         dailyChart.Dock = DockStyle.Fill;
@@ -956,14 +956,14 @@ public sealed partial class MonthlyReportForm : Form
         dailyWeightsSeries.ChartType = SeriesChartType.Line;
         dailyWeightsSeries.Color = Color.FromArgb(red: 0, green: 192, blue: 0);
         dailyWeightsSeries.Legend = ResourceStore.ResolveString(-415531310);
-        dailyWeightsSeries.LegendText = UiText.gut();
+        dailyWeightsSeries.LegendText = UiText.DailyWeightsLegend();
         dailyWeightsSeries.Name = ResourceStore.ResolveString(-415499555);
         dailyRatesSeries.BorderWidth = 2;
         dailyRatesSeries.ChartArea = ResourceStore.ResolveString(-415531327);
         dailyRatesSeries.ChartType = SeriesChartType.Line;
         dailyRatesSeries.Color = Color.Blue;
         dailyRatesSeries.Legend = ResourceStore.ResolveString(-415531310);
-        dailyRatesSeries.LegendText = UiText.gvj();
+        dailyRatesSeries.LegendText = UiText.DailyRatesLegend();
         dailyRatesSeries.Name = ResourceStore.ResolveString(-415499722);
         dailyChart.Series.Add(dailyWeightsSeries);
         dailyChart.Series.Add(dailyRatesSeries);
@@ -980,18 +980,18 @@ public sealed partial class MonthlyReportForm : Form
         dailySaveImageButton.ImageTransparentColor = Color.Transparent;
         dailySaveImageButton.Name = ResourceStore.ResolveString(-415512730);
         dailySaveImageButton.Size = new Size(width: 126, height: 22);
-        dailySaveImageButton.Text = UiText.gzt();
+        dailySaveImageButton.Text = UiText.SaveAsButtonText();
         dailySaveImageButton.Click += OnDailySaveImageClick;
         dailyPrintSplitButton.DropDownItems.AddRange(new ToolStripItem[] { dailyPrintPreviewMenuItem });
         dailyPrintSplitButton.Image = Images.zpx();
         dailyPrintSplitButton.ImageTransparentColor = Color.Transparent;
         dailyPrintSplitButton.Name = ResourceStore.ResolveString(-415512804);
         dailyPrintSplitButton.Size = new Size(width: 78, height: 22);
-        dailyPrintSplitButton.Text = UiText.gvn();
+        dailyPrintSplitButton.Text = UiText.PrintMenuText();
         dailyPrintSplitButton.ButtonClick += OnDailyPrintClick;
         dailyPrintPreviewMenuItem.Name = ResourceStore.ResolveString(-415512773);
         dailyPrintPreviewMenuItem.Size = new Size(width: 233, height: 22);
-        dailyPrintPreviewMenuItem.Text = UiText.gvr();
+        dailyPrintPreviewMenuItem.Text = UiText.PrintPreviewItem();
         dailyPrintPreviewMenuItem.Click += OnDailyPrintPreviewClick;
         totalsGroupBox.Controls.Add(value: totalsPanel);
         totalsGroupBox.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 9.75f, style: FontStyle.Bold, unit: GraphicsUnit.Point, gdiCharSet: 204);
@@ -1000,7 +1000,7 @@ public sealed partial class MonthlyReportForm : Form
         totalsGroupBox.Size = new Size(width: 413, height: 208);
         totalsGroupBox.TabIndex = 11;
         totalsGroupBox.TabStop = false;
-        totalsGroupBox.Text = UiText.gul();
+        totalsGroupBox.Text = UiText.TotalsGroupTitle();
         totalsPanel.Controls.Add(value: totalsChart);
         totalsPanel.Controls.Add(value: totalsToolStrip);
         totalsPanel.Dock = DockStyle.Fill;
@@ -1021,12 +1021,12 @@ public sealed partial class MonthlyReportForm : Form
         totalsFirstSeries.ChartArea = ResourceStore.ResolveString(-415531327);
         totalsFirstSeries.Color = Color.FromArgb(red: 0, green: 192, blue: 0);
         totalsFirstSeries.Legend = ResourceStore.ResolveString(-415531310);
-        totalsFirstSeries.LegendText = UiText.gui();
+        totalsFirstSeries.LegendText = UiText.TotalsFirstLegend();
         totalsFirstSeries.Name = ResourceStore.ResolveString(-415499538);
         totalsSecondSeries.ChartArea = ResourceStore.ResolveString(-415531327);
         totalsSecondSeries.Color = Color.Blue;
         totalsSecondSeries.Legend = ResourceStore.ResolveString(-415531310);
-        totalsSecondSeries.LegendText = UiText.gfg();
+        totalsSecondSeries.LegendText = UiText.FactText();
         totalsSecondSeries.Name = ResourceStore.ResolveString(-415499529);
         totalsChart.Series.Add(totalsFirstSeries);
         totalsChart.Series.Add(totalsSecondSeries);
@@ -1043,19 +1043,19 @@ public sealed partial class MonthlyReportForm : Form
         totalsSaveImageButton.ImageTransparentColor = Color.Transparent;
         totalsSaveImageButton.Name = ResourceStore.ResolveString(-415512590);
         totalsSaveImageButton.Size = new Size(width: 126, height: 22);
-        totalsSaveImageButton.Text = UiText.gzt();
+        totalsSaveImageButton.Text = UiText.SaveAsButtonText();
         totalsSaveImageButton.Click += OnTotalsSaveImageClick;
         totalsPrintSplitButton.DropDownItems.AddRange(new ToolStripItem[] { totalsPrintPreviewMenuItem });
         totalsPrintSplitButton.Image = Images.zpx();
         totalsPrintSplitButton.ImageTransparentColor = Color.Transparent;
         totalsPrintSplitButton.Name = ResourceStore.ResolveString(-415512678);
         totalsPrintSplitButton.Size = new Size(width: 78, height: 22);
-        totalsPrintSplitButton.Text = UiText.gvn();
+        totalsPrintSplitButton.Text = UiText.PrintMenuText();
         totalsPrintSplitButton.ButtonClick += OnTotalsPrintClick;
         totalsPrintPreviewMenuItem.Name = ResourceStore.ResolveString(-415512669);
         totalsPrintPreviewMenuItem.Size = new Size(width: 233, height: 22);
-        totalsPrintPreviewMenuItem.Text = UiText.gvr();
-        totalsPrintPreviewMenuItem.Click += (sender, args) => { try { totalsChart.Printing.PrintPreview(); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.glj(), arg0: exception.Message)); } };
+        totalsPrintPreviewMenuItem.Text = UiText.PrintPreviewItem();
+        totalsPrintPreviewMenuItem.Click += (sender, args) => { try { totalsChart.Printing.PrintPreview(); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.ChartPrinterErrorFormat(), arg0: exception.Message)); } };
         ratioGroupBox.Controls.Add(value: ratioPanel);
         ratioGroupBox.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 9.75f, style: FontStyle.Bold, unit: GraphicsUnit.Point, gdiCharSet: 204);
         ratioGroupBox.Location = new Point(x: 422, y: 451);
@@ -1063,7 +1063,7 @@ public sealed partial class MonthlyReportForm : Form
         ratioGroupBox.Size = new Size(width: 339, height: 208);
         ratioGroupBox.TabIndex = 12;
         ratioGroupBox.TabStop = false;
-        ratioGroupBox.Text = UiText.gtk();
+        ratioGroupBox.Text = UiText.RatioGroupTitle();
         ratioPanel.Controls.Add(value: ratioChart);
         ratioPanel.Controls.Add(value: ratioToolStrip);
         ratioPanel.Dock = DockStyle.Fill;
@@ -1095,7 +1095,7 @@ public sealed partial class MonthlyReportForm : Form
         ratioSaveImageButton.ImageTransparentColor = Color.Transparent;
         ratioSaveImageButton.Name = ResourceStore.ResolveString(-415513059);
         ratioSaveImageButton.Size = new Size(width: 126, height: 22);
-        ratioSaveImageButton.Text = UiText.gzt();
+        ratioSaveImageButton.Text = UiText.SaveAsButtonText();
         ratioSaveImageButton.Click += (sender, args) =>
         { string fileName;
             using (SaveFileDialog dialog = new SaveFileDialog())
@@ -1103,7 +1103,7 @@ public sealed partial class MonthlyReportForm : Form
                 dialog.AddExtension = true;
                 dialog.CheckPathExists = true;
                 dialog.CreatePrompt = false;
-                string suggestedName = DateComboHelper.MakeSafeFileName(string.Format(format: UiText.gtg(), arg0: reportDate.Date.ToString(format: UiText.gad())), ResourceStore.ResolveString(-415531095));
+                string suggestedName = DateComboHelper.MakeSafeFileName(string.Format(format: UiText.RatioImageFileNameFormat(), arg0: reportDate.Date.ToString(format: UiText.DisplayDateFormat())), ResourceStore.ResolveString(-415531095));
                 dialog.FileName = suggestedName;
                 dialog.Filter = ResourceStore.ResolveFilter(-415531076);
                 if (dialog.ShowDialog() != DialogResult.OK) { return; }
@@ -1118,12 +1118,12 @@ public sealed partial class MonthlyReportForm : Form
         ratioPrintSplitButton.ImageTransparentColor = Color.Transparent;
         ratioPrintSplitButton.Name = ResourceStore.ResolveString(-415513027);
         ratioPrintSplitButton.Size = new Size(width: 78, height: 22);
-        ratioPrintSplitButton.Text = UiText.gvn();
-        ratioPrintSplitButton.ButtonClick += (sender, args) => { try { ratioChart.Printing.Print(true); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.glj(), arg0: exception.Message)); } };
+        ratioPrintSplitButton.Text = UiText.PrintMenuText();
+        ratioPrintSplitButton.ButtonClick += (sender, args) => { try { ratioChart.Printing.Print(true); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.ChartPrinterErrorFormat(), arg0: exception.Message)); } };
         ratioPrintPreviewMenuItem.Name = ResourceStore.ResolveString(-415512896);
         ratioPrintPreviewMenuItem.Size = new Size(width: 233, height: 22);
-        ratioPrintPreviewMenuItem.Text = UiText.gvr();
-        ratioPrintPreviewMenuItem.Click += (sender, args) => { try { ratioChart.Printing.PrintPreview(); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.glj(), arg0: exception.Message)); } };
+        ratioPrintPreviewMenuItem.Text = UiText.PrintPreviewItem();
+        ratioPrintPreviewMenuItem.Click += (sender, args) => { try { ratioChart.Printing.PrintPreview(); } catch (InvalidPrinterException exception) { AppContext.ShowError(string.Format(format: UiText.ChartPrinterErrorFormat(), arg0: exception.Message)); } };
         AutoScaleDimensions = new SizeF(width: 6f, height: 13f);
         AutoScaleMode = AutoScaleMode.Font;
         AutoScroll = true;
@@ -1140,7 +1140,7 @@ public sealed partial class MonthlyReportForm : Form
         Icon = (Icon)resources.GetObject(name: ResourceStore.ResolveString(-415536972));
         MinimumSize = new Size(width: 787, height: 497);
         Name = ResourceStore.ResolveString(-415512843);
-        Text = UiText.fyr();
+        Text = UiText.MonthlyReportTitle();
         FormClosed += OnFormClosed;
         statusGroupBox.ResumeLayout(performLayout: false);
         statusGroupBox.PerformLayout();

@@ -34,7 +34,7 @@ public sealed class OrderLine
         }
         catch (System.OverflowException)
         {
-            return UiText.fzx();
+            return UiText.OrderLineOverflowError();
         }
 
         this.Total = total;

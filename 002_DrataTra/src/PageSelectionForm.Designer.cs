@@ -123,7 +123,7 @@ public sealed class PageSelectionForm : Form
 		documentDate = date;
 		requestCount = count;
 		this.document = document;
-		Text = string.Format(UiText.gob(), documentTitle, documentDate.ToString(UiText.gad()));
+		Text = string.Format(UiText.PageSelectionTitleFormat(), documentTitle, documentDate.ToString(UiText.DisplayDateFormat()));
 		AppointmentRecord[] pages = document.GetColumns();
 		Dictionary<int, AppointmentRecord> pagesById = pages.ToDictionary((AppointmentRecord page) => page.GetId());
 		foreach (ExtendedRecord2 item in this.document.GetRows())
@@ -133,7 +133,7 @@ public sealed class PageSelectionForm : Form
 			newTag.SetItem(item);
 			newTag.SetPage(page);
 			PageRowTag tag = newTag;
-			string total = UiText.gaq();
+			string total = UiText.AmountOverflowError();
 			decimal product;
 			try
 			{
@@ -143,7 +143,7 @@ public sealed class PageSelectionForm : Form
 			catch (OverflowException)
 			{
 			}
-			int rowIndex = grid.Rows.Add(true, page.GetDate().ToString(UiText.gad()), page.GetName(), item.GetTitle(), item.GetName(), item.GetKind(), item.GetKey(), item.GetReference(), item.GetBalance().ToString(DateComboHelper.GetNumberFormat(true)), item.GetAmount().ToString(DateComboHelper.GetNumberFormat(true)), total, item.GetLabel());
+			int rowIndex = grid.Rows.Add(true, page.GetDate().ToString(UiText.DisplayDateFormat()), page.GetName(), item.GetTitle(), item.GetName(), item.GetKind(), item.GetKey(), item.GetReference(), item.GetBalance().ToString(DateComboHelper.GetNumberFormat(true)), item.GetAmount().ToString(DateComboHelper.GetNumberFormat(true)), total, item.GetLabel());
 			DataGridViewRow dataGridViewRow = grid.Rows[rowIndex];
 			dataGridViewRow.Tag = tag;
 		}
@@ -161,7 +161,7 @@ public sealed class PageSelectionForm : Form
 		}
 		if (checkedRows.Count == 0)
 		{
-			AppContext.ShowInfo(UiText.hbx());
+			AppContext.ShowInfo(UiText.NoPagesChecked());
 			return;
 		}
 		int userId = AppContext.GetSession().GetLimit();
@@ -270,7 +270,7 @@ public sealed class PageSelectionForm : Form
 		selectAllButton.ImageTransparentColor = Color.Transparent;
 		selectAllButton.Name = ResourceStore.ResolveString(-415533054);
 		selectAllButton.Size = new System.Drawing.Size(95, 22);
-		selectAllButton.Text = UiText.haf();
+		selectAllButton.Text = UiText.PageSelectAllButton();
 		selectAllButton.Click += delegate
 		{
 			foreach (DataGridViewRow row in grid.Rows)
@@ -282,7 +282,7 @@ public sealed class PageSelectionForm : Form
 		deselectAllButton.ImageTransparentColor = Color.Transparent;
 		deselectAllButton.Name = ResourceStore.ResolveString(-415539995);
 		deselectAllButton.Size = new System.Drawing.Size(102, 22);
-		deselectAllButton.Text = UiText.ftm();
+		deselectAllButton.Text = UiText.PageDeselectAllButtonText();
 		deselectAllButton.Click += OnDeselectAllClick;
 		toolStripSeparator.Name = ResourceStore.ResolveString(-415536204);
 		toolStripSeparator.Size = new System.Drawing.Size(6, 25);
@@ -290,7 +290,7 @@ public sealed class PageSelectionForm : Form
 		findButton.ImageTransparentColor = Color.Transparent;
 		findButton.Name = ResourceStore.ResolveString(-415535154);
 		findButton.Size = new System.Drawing.Size(62, 22);
-		findButton.Text = UiText.gzw();
+		findButton.Text = UiText.FindButtonText();
 		findButton.Click += delegate
 		{
 			FindInGrid();
@@ -299,7 +299,7 @@ public sealed class PageSelectionForm : Form
 		copyButton.ImageTransparentColor = Color.Transparent;
 		copyButton.Name = ResourceStore.ResolveString(-415536632);
 		copyButton.Size = new System.Drawing.Size(110, 22);
-		copyButton.Text = UiText.gfa();
+		copyButton.Text = UiText.CopyButtonText();
 		copyButton.Click += delegate
 		{
 			CopyGrid();
@@ -309,14 +309,14 @@ public sealed class PageSelectionForm : Form
 		printButton.ImageTransparentColor = Color.Transparent;
 		printButton.Name = ResourceStore.ResolveString(-415535125);
 		printButton.Size = new System.Drawing.Size(78, 22);
-		printButton.Text = UiText.gvn();
+		printButton.Text = UiText.PrintMenuText();
 		printButton.ButtonClick += delegate
 		{
 			PrintGrid();
 		};
 		printOptionsItem.Name = ResourceStore.ResolveString(-415535115);
 		printOptionsItem.Size = new System.Drawing.Size(233, 22);
-		printOptionsItem.Text = UiText.gvr();
+		printOptionsItem.Text = UiText.PrintPreviewItem();
 		printOptionsItem.Click += delegate
 		{
 			PrintGridWithOptions();
@@ -347,7 +347,7 @@ public sealed class PageSelectionForm : Form
 		confirmButton.Name = ResourceStore.ResolveString(-415539437);
 		confirmButton.Size = new System.Drawing.Size(196, 23);
 		confirmButton.TabIndex = 1;
-		confirmButton.Text = UiText.gny();
+		confirmButton.Text = UiText.PageSelectionConfirmButton();
 		confirmButton.UseVisualStyleBackColor = true;
 		confirmButton.Click += OnConfirmClick;
 		cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
@@ -358,7 +358,7 @@ public sealed class PageSelectionForm : Form
 		cancelButton.Name = ResourceStore.ResolveString(-415536299);
 		cancelButton.Size = new System.Drawing.Size(99, 23);
 		cancelButton.TabIndex = 0;
-		cancelButton.Text = UiText.ftu();
+		cancelButton.Text = UiText.CancelButtonText();
 		cancelButton.UseVisualStyleBackColor = true;
 		cancelButton.Click += delegate
 		{
@@ -390,39 +390,39 @@ public sealed class PageSelectionForm : Form
 				CopyGrid();
 			}
 		};
-		selectColumn.HeaderText = UiText.gnw();
+		selectColumn.HeaderText = UiText.PageSelectHeader();
 		selectColumn.Name = ResourceStore.ResolveString(-415539255);
-		dateColumn.HeaderText = UiText.gwx();
+		dateColumn.HeaderText = UiText.DocumentDateCaption();
 		dateColumn.Name = ResourceStore.ResolveString(-415539238);
 		dateColumn.ReadOnly = true;
-		pageNameColumn.HeaderText = UiText.gxa();
+		pageNameColumn.HeaderText = UiText.PageNameHeader();
 		pageNameColumn.Name = ResourceStore.ResolveString(-415625872);
 		pageNameColumn.ReadOnly = true;
-		titleColumn.HeaderText = UiText.ggi();
+		titleColumn.HeaderText = UiText.PageSelectionFmaHeader();
 		titleColumn.Name = ResourceStore.ResolveString(-415539227);
 		titleColumn.ReadOnly = true;
-		nameColumn.HeaderText = UiText.fyd();
+		nameColumn.HeaderText = UiText.ContractorHeader();
 		nameColumn.Name = ResourceStore.ResolveString(-415535486);
 		nameColumn.ReadOnly = true;
-		kindColumn.HeaderText = UiText.fqb();
+		kindColumn.HeaderText = UiText.AccountHeader();
 		kindColumn.Name = ResourceStore.ResolveString(-415544803);
 		kindColumn.ReadOnly = true;
-		keyColumn.HeaderText = UiText.gwb();
+		keyColumn.HeaderText = UiText.ObjectHeader();
 		keyColumn.Name = ResourceStore.ResolveString(-415544791);
 		keyColumn.ReadOnly = true;
-		referenceColumn.HeaderText = UiText.goj();
+		referenceColumn.HeaderText = UiText.ReferenceHeader();
 		referenceColumn.Name = ResourceStore.ResolveString(-415535375);
 		referenceColumn.ReadOnly = true;
-		balanceColumn.HeaderText = UiText.gvl();
+		balanceColumn.HeaderText = UiText.PriceHeader();
 		balanceColumn.Name = ResourceStore.ResolveString(-415531031);
 		balanceColumn.ReadOnly = true;
-		amountColumn.HeaderText = UiText.fyy();
+		amountColumn.HeaderText = UiText.QuantityHeader();
 		amountColumn.Name = ResourceStore.ResolveString(-415531041);
 		amountColumn.ReadOnly = true;
-		totalColumn.HeaderText = UiText.fyx();
+		totalColumn.HeaderText = UiText.LineTotalHeader();
 		totalColumn.Name = ResourceStore.ResolveString(-415535447);
 		totalColumn.ReadOnly = true;
-		labelColumn.HeaderText = UiText.fxe();
+		labelColumn.HeaderText = UiText.CommentHeader();
 		labelColumn.Name = ResourceStore.ResolveString(-415593741);
 		labelColumn.ReadOnly = true;
 		AcceptButton = confirmButton;
@@ -435,7 +435,7 @@ public sealed class PageSelectionForm : Form
 		base.Icon = (Icon)componentResourceManager.GetObject(ResourceStore.ResolveString(-415536972));
 		base.MinimumSize = new System.Drawing.Size(800, 400);
 		base.Name = ResourceStore.ResolveString(-415539211);
-		Text = UiText.gog();
+		Text = UiText.PageSelectionTitle();
 		FormClosed += OnFormClosed;
 		toolStrip.ResumeLayout(false);
 		toolStrip.PerformLayout();

@@ -14,7 +14,7 @@ sealed class PageTreeForm:CatalogPickerForm
         : base(mode)
     {
         InitializeComponent();
-        Text = UiText.fqf();
+        Text = UiText.PageTreeTitle();
         UpdateDropState();
         UpdateButtons();
 
@@ -276,7 +276,7 @@ sealed class PageTreeForm:CatalogPickerForm
         nameColumn});
         Grid.SetShowLines(true);
         nameColumn.SetImage(null);
-        nameColumn.HeaderText = UiText.gie();
+        nameColumn.HeaderText = UiText.CatalogNameHeader();
         nameColumn.Name = "cYFbKsvxH";
         nameColumn.ReadOnly = true;
         nameColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;

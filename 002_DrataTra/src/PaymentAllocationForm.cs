@@ -421,7 +421,7 @@ public sealed class PaymentAllocationForm : Form
     /// <param name="argShowReference">Показывать колонку с кодом позиции</param>
     private void formatMinorTable(bool argShowReference)
     {
-        clnSelected.HeaderText = UiText.gbl();
+        clnSelected.HeaderText = UiText.NewLinesSelectedHeader();
         if (!useCalendar)
         {
             clnDate.Visible = false;
@@ -457,14 +457,14 @@ public sealed class PaymentAllocationForm : Form
         // Both inserts use position 1, so when the reference column is added it ends up before the
         // check column.
         checkColumn = new DataGridViewCheckBoxColumn();
-        checkColumn.HeaderText = UiText.gsj();
+        checkColumn.HeaderText = UiText.FlaggedHeader();
         checkColumn.Name = ResourceStore.ResolveString(-415556658);
         checkColumn.ReadOnly = false;
         grdVwClnRecords.Columns.Insert(1, checkColumn);
         if (argShowReference)
         {
             taxIDCloumn = new DataGridViewTextBoxColumn();
-            taxIDCloumn.HeaderText = UiText.glu();
+            taxIDCloumn.HeaderText = UiText.ItemCodeHeader();
             taxIDCloumn.Name = ResourceStore.ResolveString(-415556656);
             taxIDCloumn.ReadOnly = true;
             grdVwClnRecords.Columns.Insert(1, taxIDCloumn);
@@ -474,7 +474,7 @@ public sealed class PaymentAllocationForm : Form
         // replaces it on screen. The hidden columns keep their index-based reads in LoadSelection
         // working.
         sourceColumn = new AutoSizeTextColumn();
-        sourceColumn.HeaderText = UiText.fsn();
+        sourceColumn.HeaderText = UiText.FmaHeader();
         sourceColumn.Name = ResourceStore.ResolveString(-415539227);
         sourceColumn.ReadOnly = true;
         sourceColumn.SetButtonWidth(20);
@@ -494,7 +494,7 @@ public sealed class PaymentAllocationForm : Form
         clnTotal.DefaultCellStyle.Format = DateComboHelper.GetNumberFormat(false);
 
         paymentColumn = new AutoSizeTextColumn();
-        paymentColumn.HeaderText = UiText.fyd();
+        paymentColumn.HeaderText = UiText.ContractorHeader();
         paymentColumn.Name = ResourceStore.ResolveString(-415535486);
         paymentColumn.ReadOnly = true;
         paymentColumn.SetButtonWidth(20);
@@ -502,7 +502,7 @@ public sealed class PaymentAllocationForm : Form
         clnAccount.Visible = false;
 
         objectColumn = new AutoSizeTextColumn();
-        objectColumn.HeaderText = UiText.gwb();
+        objectColumn.HeaderText = UiText.ObjectHeader();
         objectColumn.Name = ResourceStore.ResolveString(-415544791);
         objectColumn.ReadOnly = true;
         objectColumn.SetButtonWidth(20);
@@ -510,7 +510,7 @@ public sealed class PaymentAllocationForm : Form
         clnObject.Visible = false;
 
         profitColumn = new AutoSizeTextColumn();
-        profitColumn.HeaderText = UiText.fqb();
+        profitColumn.HeaderText = UiText.AccountHeader();
         profitColumn.Name = ResourceStore.ResolveString(-415556611);
         profitColumn.ReadOnly = true;
         profitColumn.SetButtonWidth(20);
@@ -541,8 +541,8 @@ public sealed class PaymentAllocationForm : Form
         profitsData = argProfits;
         profitName = argProfitName;
         profitID = argProfitID;
-        Text = UiText.grk();
-        btnSendPackage.Text = UiText.gjq();
+        Text = UiText.AllocationNewLinesTitle();
+        btnSendPackage.Text = UiText.AddSelectedButtonText();
         // A cache is created only for catalogs the caller actually loaded. The lookups below
         // return null for the rest.
         if (sourcesData != null)
@@ -680,7 +680,7 @@ public sealed class PaymentAllocationForm : Form
             if (!AppContext.TryParseDecimal(text, out parsed))
             {
                 e.Cancel = true;
-                grdVwClnRecords.Rows[e.RowIndex].Cells[e.ColumnIndex].ErrorText = UiText.gky();
+                grdVwClnRecords.Rows[e.RowIndex].Cells[e.ColumnIndex].ErrorText = UiText.InvalidDecimalCellError();
                 return;
             }
             // A successful parse clears any error set earlier, including the overflow error from
@@ -716,7 +716,7 @@ public sealed class PaymentAllocationForm : Form
         catch (OverflowException)
         {
             // On overflow the old total stays in the cell and only the error text is set.
-            row.Cells[clnTotal.Index].ErrorText = UiText.gaq();
+            row.Cells[clnTotal.Index].ErrorText = UiText.AmountOverflowError();
             return;
         }
         updatingAmounts = true;
@@ -817,14 +817,14 @@ public sealed class PaymentAllocationForm : Form
         // The site column is inserted only in this mode. siteColumn stays null in the other modes,
         // and the CellClick handler reads it only when formLoading is true.
         siteColumn = new DataGridViewComboBoxColumn();
-        siteColumn.HeaderText = UiText.grx();
+        siteColumn.HeaderText = UiText.SiteHeader();
         siteColumn.Name = ResourceStore.ResolveString(-415556729);
         siteColumn.Items.AddRange(sitesItems);
         siteColumn.DisplayMember = ResourceStore.ResolveString(-415602742);
         siteColumn.ValueMember = ResourceStore.ResolveString(-415588661);
         siteColumn.ValueType = typeof(int);
         grdVwClnRecords.Columns.Insert(1, siteColumn);
-        Text = string.Format(UiText.gte(), argCatrecord.GetTitle(), argCatrecord.GetDate().ToShortDateString());
+        Text = string.Format(UiText.AllocationTransfersTitleFormat(), argCatrecord.GetTitle(), argCatrecord.GetDate().ToShortDateString());
 
         foreach (ExtendedRecord2 transferItem in argRecords)
         {
@@ -832,8 +832,8 @@ public sealed class PaymentAllocationForm : Form
             DataGridViewRow tRow = grdVwClnRecords.Rows[destrRow];
             // A hidden transfer is never pre-ticked, even if it is flagged.
             tRow.Cells[clnSelected.Index].Value = !transferItem.GetHidden() && transferItem.GetFlagged();
-            tRow.Cells[clnHidden.Index].Value = transferItem.GetHidden() ? UiText.hhj() : UiText.gpa();
-            tRow.Cells[clnFlagged.Index].Value = transferItem.GetFlagged() ? UiText.hhj() : UiText.gpa();
+            tRow.Cells[clnHidden.Index].Value = transferItem.GetHidden() ? UiText.FlagYesText() : UiText.FlagNoText();
+            tRow.Cells[clnFlagged.Index].Value = transferItem.GetFlagged() ? UiText.FlagYesText() : UiText.FlagNoText();
             // Every row starts on the document date. The user can change it, and
             // btnSendPackage_Click then uses the cell value.
             tRow.Cells[clnDate.Index].Value = argCatrecord.GetDate();
@@ -857,7 +857,7 @@ public sealed class PaymentAllocationForm : Form
             }
             catch (OverflowException)
             {
-                tRow.Cells[clnQuantity.Index].Value = UiText.gdb();
+                tRow.Cells[clnQuantity.Index].Value = UiText.OverflowCellText();
             }
             tRow.Cells[clnComment.Index].Value = transferItem.GetLabel();
 
@@ -936,8 +936,8 @@ public sealed class PaymentAllocationForm : Form
         }
         profitName = argProfitName;
         profitID = argProfitID;
-        Text = UiText.grk();
-        btnSendPackage.Text = UiText.gjq();
+        Text = UiText.AllocationNewLinesTitle();
+        btnSendPackage.Text = UiText.AddSelectedButtonText();
         // false means the reference column is not added. taxIDCloumn is filled only by
         // loadProducts.
         formatMinorTable(false);
@@ -1326,7 +1326,7 @@ public sealed class PaymentAllocationForm : Form
             // form stays open.
             if (schedule.Count == 0)
             {
-                AppContext.ShowInfo(UiText.gri());
+                AppContext.ShowInfo(UiText.NoTransfersTicked());
                 return;
             }
 
@@ -1346,7 +1346,7 @@ public sealed class PaymentAllocationForm : Form
                         missingSources[source.GetIdentifier()] = null;
                     }
                 }
-                if (missingSources.Count > 0 && AppContext.AskYesNo(UiText.gem()) == DialogResult.Yes)
+                if (missingSources.Count > 0 && AppContext.AskYesNo(UiText.UnlinkedFmaQuestion()) == DialogResult.Yes)
                 {
                     ItemSelectionForm3.ShowSelectionWithMarks(CatalogKind.Sources, true, missingSources);
                 }
@@ -1375,7 +1375,7 @@ public sealed class PaymentAllocationForm : Form
                         missingGroups[item.GetIdentifier()] = null;
                     }
                 }
-                if (missingGroups.Count > 0 && AppContext.AskYesNo(UiText.gen()) == DialogResult.Yes)
+                if (missingGroups.Count > 0 && AppContext.AskYesNo(UiText.UnlinkedFrcQuestion()) == DialogResult.Yes)
                 {
                     ItemSelectionForm3.ShowSelectionWithMarks(CatalogKind.Groups, true, missingGroups);
                 }
@@ -1399,7 +1399,7 @@ public sealed class PaymentAllocationForm : Form
                         missingPages[item.GetIdentifier()] = null;
                     }
                 }
-                if (missingPages.Count > 0 && AppContext.AskYesNo(UiText.gek()) == DialogResult.Yes)
+                if (missingPages.Count > 0 && AppContext.AskYesNo(UiText.UnlinkedBudgetsQuestion()) == DialogResult.Yes)
                 {
                     ItemSelectionForm3.ShowSelectionWithMarks(CatalogKind.Pages, true, missingPages);
                 }
@@ -1423,7 +1423,7 @@ public sealed class PaymentAllocationForm : Form
                         missingAccounts[item.GetIdentifier()] = null;
                     }
                 }
-                if (missingAccounts.Count > 0 && AppContext.AskYesNo(UiText.gel()) == DialogResult.Yes)
+                if (missingAccounts.Count > 0 && AppContext.AskYesNo(UiText.UnlinkedContractorsQuestion()) == DialogResult.Yes)
                 {
                     ItemSelectionForm3.ShowSelectionWithMarks(CatalogKind.Accounts, true, missingAccounts);
                 }
@@ -1447,7 +1447,7 @@ public sealed class PaymentAllocationForm : Form
                         missingObjects[item.GetIdentifier()] = null;
                     }
                 }
-                if (missingObjects.Count > 0 && AppContext.AskYesNo(UiText.geo()) == DialogResult.Yes)
+                if (missingObjects.Count > 0 && AppContext.AskYesNo(UiText.UnlinkedProjectsQuestion()) == DialogResult.Yes)
                 {
                     ItemSelectionForm3.ShowSelectionWithMarks(CatalogKind.Objects, true, missingObjects);
                 }
@@ -1471,7 +1471,7 @@ public sealed class PaymentAllocationForm : Form
                         missingProfits[item.GetIdentifier()] = null;
                     }
                 }
-                if (missingProfits.Count > 0 && AppContext.AskYesNo(UiText.gej()) == DialogResult.Yes)
+                if (missingProfits.Count > 0 && AppContext.AskYesNo(UiText.UnlinkedAccountsQuestion()) == DialogResult.Yes)
                 {
                     ItemSelectionForm3.ShowSelectionWithMarks(CatalogKind.Profits, true, missingProfits);
                 }
@@ -1485,7 +1485,7 @@ public sealed class PaymentAllocationForm : Form
                 AppContext.ShowError(saveResult.GetDescription());
                 return;
             }
-            AppContext.ShowInfo(UiText.grp());
+            AppContext.ShowInfo(UiText.TransfersSaved());
             TransfersSaved = true;
             Close();
             return;
@@ -1515,7 +1515,7 @@ public sealed class PaymentAllocationForm : Form
             // and moves the current cell to that row's source cell.
             if (!product.GetMinQuantity().HasValue)
             {
-                AppContext.ShowError(UiText.hct());
+                AppContext.ShowError(UiText.FundingSourceRequired());
                 grdVwClnRecords.CurrentCell = row.Cells[sourceColumn.Index];
                 return;
             }
@@ -1523,13 +1523,13 @@ public sealed class PaymentAllocationForm : Form
             decimal quantity = 0m;
             if (!AppContext.TryParseDecimal(Utilities.ToStringOrEmpty(row.Cells[clnPrice.Index].Value), out price))
             {
-                AppContext.ShowError(UiText.gks());
+                AppContext.ShowError(UiText.InvalidDecimalError());
                 grdVwClnRecords.CurrentCell = row.Cells[clnPrice.Index];
                 return;
             }
             if (!AppContext.TryParseDecimal(Utilities.ToStringOrEmpty(row.Cells[clnQuantity.Index].Value), out quantity))
             {
-                AppContext.ShowError(UiText.gks());
+                AppContext.ShowError(UiText.InvalidDecimalError());
                 grdVwClnRecords.CurrentCell = row.Cells[clnQuantity.Index];
                 return;
             }
@@ -1541,7 +1541,7 @@ public sealed class PaymentAllocationForm : Form
             }
             catch (OverflowException)
             {
-                AppContext.ShowError(UiText.gaq());
+                AppContext.ShowError(UiText.AmountOverflowError());
                 grdVwClnRecords.CurrentCell = row.Cells[clnTotal.Index];
                 return;
             }
@@ -1589,7 +1589,7 @@ public sealed class PaymentAllocationForm : Form
         {
             if (result.Count == 0)
             {
-                AppContext.ShowInfo(UiText.grj());
+                AppContext.ShowInfo(UiText.NoEntriesTicked());
                 return;
             }
         }
@@ -1597,7 +1597,7 @@ public sealed class PaymentAllocationForm : Form
         {
             if (entries.Count == 0)
             {
-                AppContext.ShowInfo(UiText.grj());
+                AppContext.ShowInfo(UiText.NoEntriesTicked());
                 return;
             }
             RecordWithItems saved = DelegateBridge.ConvertListPacketToRecordWithItems(new ListPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record_pb.GetId(), entries.ToArray()));
@@ -1890,7 +1890,7 @@ public sealed class PaymentAllocationForm : Form
         btnFind.ImageTransparentColor = Color.Transparent;
         btnFind.Name = ResourceStore.ResolveString(-415535154);
         btnFind.Size = new Size(57, 22);
-        btnFind.Text = UiText.gzw();
+        btnFind.Text = UiText.FindButtonText();
         btnFind.Click += btnFind_Click;
         // 
         // btnCopy
@@ -1899,7 +1899,7 @@ public sealed class PaymentAllocationForm : Form
         btnCopy.ImageTransparentColor = Color.Transparent;
         btnCopy.Name = ResourceStore.ResolveString(-415535383);
         btnCopy.Size = new Size(106, 22);
-        btnCopy.Text = UiText.gfa();
+        btnCopy.Text = UiText.CopyButtonText();
         btnCopy.Click += btnCopy_Click;
         // 
         // btnExport
@@ -1910,14 +1910,14 @@ public sealed class PaymentAllocationForm : Form
         btnExport.ImageTransparentColor = Color.Transparent;
         btnExport.Name = ResourceStore.ResolveString(-415535125);
         btnExport.Size = new Size(76, 22);
-        btnExport.Text = UiText.gvn();
+        btnExport.Text = UiText.PrintMenuText();
         btnExport.ButtonClick += btnExport_ButtonClick;
         // 
         // mnuExportAll
         // 
         mnuExportAll.Name = ResourceStore.ResolveString(-415556681);
         mnuExportAll.Size = new Size(229, 22);
-        mnuExportAll.Text = UiText.gvr();
+        mnuExportAll.Text = UiText.PrintPreviewItem();
         mnuExportAll.Click += mnuExportAll_Click;
         // 
         // toolStripSeparator1
@@ -1931,7 +1931,7 @@ public sealed class PaymentAllocationForm : Form
         btnSelectAll.ImageTransparentColor = Color.Transparent;
         btnSelectAll.Name = ResourceStore.ResolveString(-415533054);
         btnSelectAll.Size = new Size(98, 22);
-        btnSelectAll.Text = UiText.han();
+        btnSelectAll.Text = UiText.SelectAllButtonText();
         btnSelectAll.Click += btnSelectAll_Click;
         // 
         // btnDeselectAll
@@ -1940,7 +1940,7 @@ public sealed class PaymentAllocationForm : Form
         btnDeselectAll.ImageTransparentColor = Color.Transparent;
         btnDeselectAll.Name = ResourceStore.ResolveString(-415533016);
         btnDeselectAll.Size = new Size(118, 22);
-        btnDeselectAll.Text = UiText.hfh();
+        btnDeselectAll.Text = UiText.DeselectAllButtonText();
         btnDeselectAll.Click += btnDeselectAll_Click;
         // 
         // tableLayoutPanel1
@@ -2005,7 +2005,7 @@ public sealed class PaymentAllocationForm : Form
         btnSendPackage.Name = ResourceStore.ResolveString(-415557037);
         btnSendPackage.Size = new Size(75, 23);
         btnSendPackage.TabIndex = 1;
-        btnSendPackage.Text = UiText.geh();
+        btnSendPackage.Text = UiText.LinkSelectedButtonText();
         btnSendPackage.UseVisualStyleBackColor = true;
         btnSendPackage.Click += btnSendPackage_Click;
         // 
@@ -2017,179 +2017,179 @@ public sealed class PaymentAllocationForm : Form
         btnCancel.Name = ResourceStore.ResolveString(-415536895);
         btnCancel.Size = new Size(75, 23);
         btnCancel.TabIndex = 0;
-        btnCancel.Text = UiText.ftu();
+        btnCancel.Text = UiText.CancelButtonText();
         btnCancel.UseVisualStyleBackColor = true;
         btnCancel.Click += btnCancel_Click;
         // 
         // dataGridViewCheckBoxColumn1
         // 
-        dataGridViewCheckBoxColumn1.HeaderText = UiText.gbk();
+        dataGridViewCheckBoxColumn1.HeaderText = UiText.SelectedHeader();
         dataGridViewCheckBoxColumn1.Name = ResourceStore.ResolveString(-415532960);
         // 
         // calendarColumn1
         // 
-        calendarColumn1.HeaderText = UiText.gae();
+        calendarColumn1.HeaderText = UiText.DateText();
         calendarColumn1.Name = ResourceStore.ResolveString(-415556994);
         // 
         // dataGridViewTextBoxColumn1
         // 
-        dataGridViewTextBoxColumn1.HeaderText = UiText.fsc();
+        dataGridViewTextBoxColumn1.HeaderText = UiText.HiddenHeader();
         dataGridViewTextBoxColumn1.Name = ResourceStore.ResolveString(-415532681);
         dataGridViewTextBoxColumn1.ReadOnly = true;
         // 
         // dataGridViewTextBoxColumn2
         // 
-        dataGridViewTextBoxColumn2.HeaderText = UiText.gsj();
+        dataGridViewTextBoxColumn2.HeaderText = UiText.FlaggedHeader();
         dataGridViewTextBoxColumn2.Name = ResourceStore.ResolveString(-415532784);
         dataGridViewTextBoxColumn2.ReadOnly = true;
         // 
         // dataGridViewTextBoxColumn3
         // 
-        dataGridViewTextBoxColumn3.HeaderText = UiText.fsn();
+        dataGridViewTextBoxColumn3.HeaderText = UiText.FmaHeader();
         dataGridViewTextBoxColumn3.Name = ResourceStore.ResolveString(-415532751);
         dataGridViewTextBoxColumn3.ReadOnly = true;
         // 
         // dataGridViewTextBoxColumn4
         // 
-        dataGridViewTextBoxColumn4.HeaderText = UiText.gvl();
+        dataGridViewTextBoxColumn4.HeaderText = UiText.PriceHeader();
         dataGridViewTextBoxColumn4.Name = ResourceStore.ResolveString(-415542328);
         dataGridViewTextBoxColumn4.ReadOnly = true;
         // 
         // dataGridViewTextBoxColumn5
         // 
-        dataGridViewTextBoxColumn5.HeaderText = UiText.fyy();
+        dataGridViewTextBoxColumn5.HeaderText = UiText.QuantityHeader();
         dataGridViewTextBoxColumn5.Name = ResourceStore.ResolveString(-415542295);
         dataGridViewTextBoxColumn5.ReadOnly = true;
         // 
         // dataGridViewTextBoxColumn6
         // 
-        dataGridViewTextBoxColumn6.HeaderText = UiText.fyx();
+        dataGridViewTextBoxColumn6.HeaderText = UiText.LineTotalHeader();
         dataGridViewTextBoxColumn6.Name = ResourceStore.ResolveString(-415542390);
         dataGridViewTextBoxColumn6.ReadOnly = true;
         // 
         // dataGridViewTextBoxColumn7
         // 
-        dataGridViewTextBoxColumn7.HeaderText = UiText.fyd();
+        dataGridViewTextBoxColumn7.HeaderText = UiText.ContractorHeader();
         dataGridViewTextBoxColumn7.Name = ResourceStore.ResolveString(-415542349);
         dataGridViewTextBoxColumn7.ReadOnly = true;
         // 
         // dataGridViewTextBoxColumn8
         // 
-        dataGridViewTextBoxColumn8.HeaderText = UiText.goj();
+        dataGridViewTextBoxColumn8.HeaderText = UiText.ReferenceHeader();
         dataGridViewTextBoxColumn8.Name = ResourceStore.ResolveString(-415542676);
         dataGridViewTextBoxColumn8.ReadOnly = true;
         // 
         // dataGridViewTextBoxColumn9
         // 
-        dataGridViewTextBoxColumn9.HeaderText = UiText.gwb();
+        dataGridViewTextBoxColumn9.HeaderText = UiText.ObjectHeader();
         dataGridViewTextBoxColumn9.Name = ResourceStore.ResolveString(-415542771);
         dataGridViewTextBoxColumn9.ReadOnly = true;
         // 
         // dataGridViewTextBoxColumn10
         // 
-        dataGridViewTextBoxColumn10.HeaderText = UiText.fyc();
+        dataGridViewTextBoxColumn10.HeaderText = UiText.DetailsHeader();
         dataGridViewTextBoxColumn10.Name = ResourceStore.ResolveString(-415542738);
         dataGridViewTextBoxColumn10.ReadOnly = true;
         // 
         // dataGridViewTextBoxColumn11
         // 
-        dataGridViewTextBoxColumn11.HeaderText = UiText.fxe();
+        dataGridViewTextBoxColumn11.HeaderText = UiText.CommentHeader();
         dataGridViewTextBoxColumn11.Name = ResourceStore.ResolveString(-415557116);
         dataGridViewTextBoxColumn11.ReadOnly = true;
         // 
         // clnSelected
         // 
-        clnSelected.HeaderText = UiText.gbk();
+        clnSelected.HeaderText = UiText.SelectedHeader();
         clnSelected.Name = ResourceStore.ResolveString(-415557082);
         // 
         // clnDate
         // 
-        clnDate.HeaderText = UiText.gae();
+        clnDate.HeaderText = UiText.DateText();
         clnDate.Name = ResourceStore.ResolveString(-415544722);
         // 
         // clnHidden
         // 
-        clnHidden.HeaderText = UiText.fsc();
+        clnHidden.HeaderText = UiText.HiddenHeader();
         clnHidden.Name = ResourceStore.ResolveString(-415557071);
         clnHidden.ReadOnly = true;
         // 
         // clnFlagged
         // 
-        clnFlagged.HeaderText = UiText.gsj();
+        clnFlagged.HeaderText = UiText.FlaggedHeader();
         clnFlagged.Name = ResourceStore.ResolveString(-415556898);
         clnFlagged.ReadOnly = true;
         // 
         // clnSource
         // 
-        clnSource.HeaderText = UiText.fsn();
+        clnSource.HeaderText = UiText.FmaHeader();
         clnSource.Name = ResourceStore.ResolveString(-415539227);
         clnSource.ReadOnly = true;
         // 
         // clnPrice
         // 
-        clnPrice.HeaderText = UiText.gvl();
+        clnPrice.HeaderText = UiText.PriceHeader();
         clnPrice.Name = ResourceStore.ResolveString(-415531031);
         clnPrice.ReadOnly = true;
         // 
         // clnQuantity
         // 
-        clnQuantity.HeaderText = UiText.fyy();
+        clnQuantity.HeaderText = UiText.QuantityHeader();
         clnQuantity.Name = ResourceStore.ResolveString(-415531041);
         clnQuantity.ReadOnly = true;
         // 
         // clnTotal
         // 
-        clnTotal.HeaderText = UiText.fyx();
+        clnTotal.HeaderText = UiText.LineTotalHeader();
         clnTotal.Name = ResourceStore.ResolveString(-415535447);
         clnTotal.ReadOnly = true;
         // 
         // clnProfit
         // 
-        clnProfit.HeaderText = UiText.fqb();
+        clnProfit.HeaderText = UiText.AccountHeader();
         clnProfit.Name = ResourceStore.ResolveString(-415544803);
         clnProfit.ReadOnly = true;
         // 
         // clnAccount
         // 
-        clnAccount.HeaderText = UiText.fyd();
+        clnAccount.HeaderText = UiText.ContractorHeader();
         clnAccount.Name = ResourceStore.ResolveString(-415535486);
         clnAccount.ReadOnly = true;
         // 
         // clnReference
         // 
-        clnReference.HeaderText = UiText.goj();
+        clnReference.HeaderText = UiText.ReferenceHeader();
         clnReference.MaxInputLength = 100;
         clnReference.Name = ResourceStore.ResolveString(-415556888);
         clnReference.ReadOnly = true;
         // 
         // clnObject
         // 
-        clnObject.HeaderText = UiText.gwb();
+        clnObject.HeaderText = UiText.ObjectHeader();
         clnObject.Name = ResourceStore.ResolveString(-415544791);
         clnObject.ReadOnly = true;
         // 
         // clnDetails
         // 
-        clnDetails.HeaderText = UiText.fyc();
+        clnDetails.HeaderText = UiText.DetailsHeader();
         clnDetails.MaxInputLength = 100;
         clnDetails.Name = ResourceStore.ResolveString(-415531013);
         clnDetails.ReadOnly = true;
         // 
         // clnFormat
         // 
-        clnFormat.HeaderText = UiText.ghq();
+        clnFormat.HeaderText = UiText.FrcCaption();
         clnFormat.Name = ResourceStore.ResolveString(-415533560);
         clnFormat.ReadOnly = true;
         // 
         // clnPrefix
         // 
-        clnPrefix.HeaderText = UiText.fth();
+        clnPrefix.HeaderText = UiText.FmaBudgetHeader();
         clnPrefix.Name = ResourceStore.ResolveString(-415556878);
         clnPrefix.ReadOnly = true;
         // 
         // clnComment
         // 
-        clnComment.HeaderText = UiText.fxe();
+        clnComment.HeaderText = UiText.CommentHeader();
         clnComment.MaxInputLength = 1024;
         clnComment.Name = ResourceStore.ResolveString(-415593741);
         clnComment.ReadOnly = true;
@@ -2205,7 +2205,7 @@ public sealed class PaymentAllocationForm : Form
         Icon = (Icon)resources.GetObject(ResourceStore.ResolveString(-415536972));
         MinimumSize = new Size(1000, 400);
         Name = ResourceStore.ResolveString(-415556963);
-        Text = UiText.gtd();
+        Text = UiText.AllocationTitle();
         toolStrip1.ResumeLayout(false);
         toolStrip1.PerformLayout();
         tableLayoutPanel1.ResumeLayout(false);

@@ -22,7 +22,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
     protected ProjectBrowserForm(FormMode mode) : base(mode)
     {
         this.InitializeComponent();
-        this.Text = UiText.gwg();
+        this.Text = UiText.ProjectsTitle();
         this.UpdateDropState();
         this.InitializeIcons();
         if (mode == FormMode.TaskList)
@@ -606,17 +606,17 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
         Grid.Columns.AddRange(new DataGridViewColumn[] { this.nameColumn, this.contractorColumn, this.commentColumn });
         Grid.SetShowLines(true);
         this.nameColumn.SetImage(null);
-        this.nameColumn.HeaderText = UiText.gwd();
+        this.nameColumn.HeaderText = UiText.ProjectNameLabel();
         this.nameColumn.Name = ResourceStore.ResolveString(-415539141);
         this.nameColumn.ReadOnly = true;
         this.nameColumn.SortMode = DataGridViewColumnSortMode.Programmatic;
         this.nameColumn.Width = this.nameColumn.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
-        this.contractorColumn.HeaderText = UiText.fyd();
+        this.contractorColumn.HeaderText = UiText.ContractorHeader();
         this.contractorColumn.Name = ResourceStore.ResolveString(-415588629);
         this.contractorColumn.ReadOnly = true;
         this.contractorColumn.SortMode = DataGridViewColumnSortMode.Programmatic;
         this.contractorColumn.Width = this.contractorColumn.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, false) + 5;
-        this.commentColumn.HeaderText = UiText.fxe();
+        this.commentColumn.HeaderText = UiText.CommentHeader();
         this.commentColumn.Name = ResourceStore.ResolveString(-415588621);
         this.commentColumn.ReadOnly = true;
         this.commentColumn.SortMode = DataGridViewColumnSortMode.Programmatic;

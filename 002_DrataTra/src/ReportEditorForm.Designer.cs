@@ -402,7 +402,7 @@ public sealed partial class ReportEditorForm
         this.generalTab.Padding = new global::System.Windows.Forms.Padding(3);
         this.generalTab.Size = new global::System.Drawing.Size(842, 394);
         this.generalTab.TabIndex = 0;
-        this.generalTab.Text = UiText.gxy();
+        this.generalTab.Text = UiText.ReportGeneralTab();
         this.generalTab.UseVisualStyleBackColor = true;
         // 
         // loadTemplateButton
@@ -412,7 +412,7 @@ public sealed partial class ReportEditorForm
         this.loadTemplateButton.Name = ResourceStore.ResolveString(-415503877);
         this.loadTemplateButton.Size = new global::System.Drawing.Size(140, 23);
         this.loadTemplateButton.TabIndex = 6;
-        this.loadTemplateButton.Text = UiText.glv();
+        this.loadTemplateButton.Text = UiText.LoadTemplateButtonText();
         this.loadTemplateButton.UseVisualStyleBackColor = true;
         this.loadTemplateButton.Click += new global::System.EventHandler((sender, args) =>
         {
@@ -426,7 +426,7 @@ public sealed partial class ReportEditorForm
         this.saveTemplateButton.Name = ResourceStore.ResolveString(-415503995);
         this.saveTemplateButton.Size = new global::System.Drawing.Size(140, 23);
         this.saveTemplateButton.TabIndex = 5;
-        this.saveTemplateButton.Text = UiText.gzt();
+        this.saveTemplateButton.Text = UiText.SaveAsButtonText();
         this.saveTemplateButton.UseVisualStyleBackColor = true;
         this.saveTemplateButton.Click += new global::System.EventHandler(OnSaveTemplateClick);
         // 
@@ -450,7 +450,7 @@ public sealed partial class ReportEditorForm
         this.descriptionLabel.Name = ResourceStore.ResolveString(-415536109);
         this.descriptionLabel.Size = new global::System.Drawing.Size(77, 13);
         this.descriptionLabel.TabIndex = 4;
-        this.descriptionLabel.Text = UiText.fxe();
+        this.descriptionLabel.Text = UiText.CommentHeader();
         // 
         // folderPicker
         // 
@@ -488,7 +488,7 @@ public sealed partial class ReportEditorForm
         this.folderLabel.Name = ResourceStore.ResolveString(-415538640);
         this.folderLabel.Size = new global::System.Drawing.Size(78, 13);
         this.folderLabel.TabIndex = 2;
-        this.folderLabel.Text = UiText.gyb();
+        this.folderLabel.Text = UiText.ReportFolderLabel();
         // 
         // titleTextBox
         // 
@@ -506,7 +506,7 @@ public sealed partial class ReportEditorForm
         this.titleLabel.Name = ResourceStore.ResolveString(-415538653);
         this.titleLabel.Size = new global::System.Drawing.Size(93, 13);
         this.titleLabel.TabIndex = 0;
-        this.titleLabel.Text = UiText.gyd();
+        this.titleLabel.Text = UiText.ReportTitleLabel();
         // 
         // periodsTab
         // 
@@ -516,7 +516,7 @@ public sealed partial class ReportEditorForm
         this.periodsTab.Padding = new global::System.Windows.Forms.Padding(3);
         this.periodsTab.Size = new global::System.Drawing.Size(842, 394);
         this.periodsTab.TabIndex = 1;
-        this.periodsTab.Text = UiText.gye();
+        this.periodsTab.Text = UiText.PeriodsTab();
         this.periodsTab.UseVisualStyleBackColor = true;
         // 
         // periodsLayout
@@ -582,7 +582,7 @@ public sealed partial class ReportEditorForm
         // 
         // periodNameColumn
         // 
-        this.periodNameColumn.HeaderText = UiText.gtp();
+        this.periodNameColumn.HeaderText = UiText.PeriodNameHeader();
         this.periodNameColumn.MaxInputLength = 100;
         this.periodNameColumn.Name = ResourceStore.ResolveString(-415504270);
         this.periodNameColumn.SortMode = global::System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
@@ -590,7 +590,7 @@ public sealed partial class ReportEditorForm
         // 
         // periodTypeColumn
         // 
-        this.periodTypeColumn.HeaderText = UiText.gtv();
+        this.periodTypeColumn.HeaderText = UiText.PeriodTypeHeader();
         this.periodTypeColumn.Name = ResourceStore.ResolveString(-415504359);
         this.periodTypeColumn.Resizable = global::System.Windows.Forms.DataGridViewTriState.True;
         this.periodTypeColumn.Width = 150;
@@ -614,7 +614,7 @@ public sealed partial class ReportEditorForm
         this.periodDeleteButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.periodDeleteButton.Name = ResourceStore.ResolveString(-415504177);
         this.periodDeleteButton.Size = new global::System.Drawing.Size(71, 22);
-        this.periodDeleteButton.Text = UiText.gxm();
+        this.periodDeleteButton.Text = UiText.DeleteButtonText();
         this.periodDeleteButton.Click += new global::System.EventHandler((sender, args) =>
         {
             DeletePeriod();
@@ -626,7 +626,7 @@ public sealed partial class ReportEditorForm
         this.periodFindButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.periodFindButton.Name = ResourceStore.ResolveString(-415504176);
         this.periodFindButton.Size = new global::System.Drawing.Size(62, 22);
-        this.periodFindButton.Text = UiText.gzw();
+        this.periodFindButton.Text = UiText.FindButtonText();
         this.periodFindButton.Click += new global::System.EventHandler((sender, args) =>
         {
             GridFinder.Show(periodsGrid);
@@ -638,7 +638,7 @@ public sealed partial class ReportEditorForm
         this.periodPreviewButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.periodPreviewButton.Name = ResourceStore.ResolveString(-415504134);
         this.periodPreviewButton.Size = new global::System.Drawing.Size(110, 22);
-        this.periodPreviewButton.Text = UiText.gfa();
+        this.periodPreviewButton.Text = UiText.CopyButtonText();
         this.periodPreviewButton.Click += new global::System.EventHandler(OnPeriodPreviewClick);
         // 
         // periodPrintButton
@@ -649,17 +649,17 @@ public sealed partial class ReportEditorForm
         this.periodPrintButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.periodPrintButton.Name = ResourceStore.ResolveString(-415504229);
         this.periodPrintButton.Size = new global::System.Drawing.Size(78, 22);
-        this.periodPrintButton.Text = UiText.gvn();
+        this.periodPrintButton.Text = UiText.PrintMenuText();
         this.periodPrintButton.ButtonClick += new global::System.EventHandler(OnPeriodPrintClick);
         // 
         // periodPageSetupItem
         // 
         this.periodPageSetupItem.Name = ResourceStore.ResolveString(-415504196);
         this.periodPageSetupItem.Size = new global::System.Drawing.Size(233, 22);
-        this.periodPageSetupItem.Text = UiText.gvr();
+        this.periodPageSetupItem.Text = UiText.PrintPreviewItem();
         this.periodPageSetupItem.Click += new global::System.EventHandler((sender, args) =>
         {
-            AppContext.PrintGridPreview(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
+            AppContext.PrintGridPreview(periodsGrid, string.Format(UiText.PeriodsPrintTitleFormat(), reportDefinition.GetTitle()));
         });
         // 
         // periodsMovePanel
@@ -744,7 +744,7 @@ public sealed partial class ReportEditorForm
         this.columnsTab.Name = ResourceStore.ResolveString(-415503572);
         this.columnsTab.Size = new global::System.Drawing.Size(842, 394);
         this.columnsTab.TabIndex = 2;
-        this.columnsTab.Text = UiText.gxt();
+        this.columnsTab.Text = UiText.ColumnsTab();
         this.columnsTab.UseVisualStyleBackColor = true;
         // 
         // columnsLayout
@@ -810,48 +810,48 @@ public sealed partial class ReportEditorForm
 
             if (args.Control && args.KeyCode == global::System.Windows.Forms.Keys.P)
             {
-                AppContext.PrintGrid(columnsGrid, string.Format(UiText.fxa(), reportDefinition.GetTitle()));
+                AppContext.PrintGrid(columnsGrid, string.Format(UiText.ColumnsPrintTitleFormat(), reportDefinition.GetTitle()));
             }
 
             if (args.Control && args.KeyCode == global::System.Windows.Forms.Keys.X)
             {
-                ClipboardHelper.CopyGrid(columnsGrid, string.Format(UiText.fxa(), reportDefinition.GetTitle()));
+                ClipboardHelper.CopyGrid(columnsGrid, string.Format(UiText.ColumnsPrintTitleFormat(), reportDefinition.GetTitle()));
             }
         });
         // 
         // columnTitleColumn
         // 
-        this.columnTitleColumn.HeaderText = UiText.fwx();
+        this.columnTitleColumn.HeaderText = UiText.ColumnTitleHeader();
         this.columnTitleColumn.Name = ResourceStore.ResolveString(-415503413);
         this.columnTitleColumn.SortMode = global::System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
         this.columnTitleColumn.Width = 80;
         // 
         // columnPeriodColumn
         // 
-        this.columnPeriodColumn.HeaderText = UiText.fwz();
+        this.columnPeriodColumn.HeaderText = UiText.ColumnPeriodHeader();
         this.columnPeriodColumn.Name = ResourceStore.ResolveString(-415503406);
         this.columnPeriodColumn.Width = 80;
         // 
         // columnTypeColumn
         // 
-        this.columnTypeColumn.HeaderText = UiText.fxb();
+        this.columnTypeColumn.HeaderText = UiText.ColumnTypeHeader();
         this.columnTypeColumn.Name = ResourceStore.ResolveString(-415503365);
         // 
         // columnLockedColumn
         // 
-        this.columnLockedColumn.HeaderText = UiText.hcx();
+        this.columnLockedColumn.HeaderText = UiText.ColumnLockedHeader();
         this.columnLockedColumn.Name = ResourceStore.ResolveString(-415503486);
         this.columnLockedColumn.Width = 80;
         // 
         // columnLockedClosedColumn
         // 
-        this.columnLockedClosedColumn.HeaderText = UiText.hdi();
+        this.columnLockedClosedColumn.HeaderText = UiText.ColumnLockedClosedHeader();
         this.columnLockedClosedColumn.Name = ResourceStore.ResolveString(-415622024);
         this.columnLockedClosedColumn.Width = 80;
         // 
         // columnSegmentationColumn
         // 
-        this.columnSegmentationColumn.HeaderText = UiText.ghd();
+        this.columnSegmentationColumn.HeaderText = UiText.SegmentationHeader();
         this.columnSegmentationColumn.Name = ResourceStore.ResolveString(-415504084);
         this.columnSegmentationColumn.Width = 295;
         // 
@@ -874,7 +874,7 @@ public sealed partial class ReportEditorForm
         this.columnDeleteButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.columnDeleteButton.Name = ResourceStore.ResolveString(-415503794);
         this.columnDeleteButton.Size = new global::System.Drawing.Size(71, 22);
-        this.columnDeleteButton.Text = UiText.gxm();
+        this.columnDeleteButton.Text = UiText.DeleteButtonText();
         this.columnDeleteButton.Click += new global::System.EventHandler((sender, args) =>
         {
             DeleteColumn();
@@ -886,7 +886,7 @@ public sealed partial class ReportEditorForm
         this.columnFindButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.columnFindButton.Name = ResourceStore.ResolveString(-415503785);
         this.columnFindButton.Size = new global::System.Drawing.Size(62, 22);
-        this.columnFindButton.Text = UiText.gzw();
+        this.columnFindButton.Text = UiText.FindButtonText();
         this.columnFindButton.Click += new global::System.EventHandler((sender, args) =>
         {
             GridFinder.Show(columnsGrid);
@@ -898,10 +898,10 @@ public sealed partial class ReportEditorForm
         this.columnPreviewButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.columnPreviewButton.Name = ResourceStore.ResolveString(-415503751);
         this.columnPreviewButton.Size = new global::System.Drawing.Size(110, 22);
-        this.columnPreviewButton.Text = UiText.gfa();
+        this.columnPreviewButton.Text = UiText.CopyButtonText();
         this.columnPreviewButton.Click += new global::System.EventHandler((sender, args) =>
         {
-            ClipboardHelper.CopyGrid(columnsGrid, string.Format(UiText.fxa(), reportDefinition.GetTitle()));
+            ClipboardHelper.CopyGrid(columnsGrid, string.Format(UiText.ColumnsPrintTitleFormat(), reportDefinition.GetTitle()));
         });
         // 
         // columnPrintButton
@@ -912,17 +912,17 @@ public sealed partial class ReportEditorForm
         this.columnPrintButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.columnPrintButton.Name = ResourceStore.ResolveString(-415503844);
         this.columnPrintButton.Size = new global::System.Drawing.Size(78, 22);
-        this.columnPrintButton.Text = UiText.gvn();
+        this.columnPrintButton.Text = UiText.PrintMenuText();
         this.columnPrintButton.ButtonClick += new global::System.EventHandler((sender, args) =>
         {
-            AppContext.PrintGrid(columnsGrid, string.Format(UiText.fxa(), reportDefinition.GetTitle()));
+            AppContext.PrintGrid(columnsGrid, string.Format(UiText.ColumnsPrintTitleFormat(), reportDefinition.GetTitle()));
         });
         // 
         // columnPageSetupItem
         // 
         this.columnPageSetupItem.Name = ResourceStore.ResolveString(-415503835);
         this.columnPageSetupItem.Size = new global::System.Drawing.Size(233, 22);
-        this.columnPageSetupItem.Text = UiText.gvr();
+        this.columnPageSetupItem.Text = UiText.PrintPreviewItem();
         this.columnPageSetupItem.Click += new global::System.EventHandler(OnColumnPageSetupClick);
         // 
         // columnsMovePanel
@@ -982,7 +982,7 @@ public sealed partial class ReportEditorForm
         this.librariesTab.Name = ResourceStore.ResolveString(-415503702);
         this.librariesTab.Size = new global::System.Drawing.Size(842, 394);
         this.librariesTab.TabIndex = 3;
-        this.librariesTab.Text = UiText.gyu();
+        this.librariesTab.Text = UiText.LibrariesTab();
         this.librariesTab.UseVisualStyleBackColor = true;
         // 
         // librariesTabLayout
@@ -1042,7 +1042,7 @@ public sealed partial class ReportEditorForm
         // 
         // availableColumn
         // 
-        this.availableColumn.HeaderText = UiText.gbi();
+        this.availableColumn.HeaderText = UiText.AvailableLibrariesHeader();
         this.availableColumn.Name = ResourceStore.ResolveString(-415500990);
         this.availableColumn.ReadOnly = true;
         this.availableColumn.SortMode = global::System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
@@ -1070,7 +1070,7 @@ public sealed partial class ReportEditorForm
         // 
         // selectedColumn
         // 
-        this.selectedColumn.HeaderText = UiText.gbj();
+        this.selectedColumn.HeaderText = UiText.SelectedLibrariesHeader();
         this.selectedColumn.Name = ResourceStore.ResolveString(-415500940);
         this.selectedColumn.ReadOnly = true;
         this.selectedColumn.SortMode = global::System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
@@ -1175,7 +1175,7 @@ public sealed partial class ReportEditorForm
         this.librariesHintSecondLabel.Name = ResourceStore.ResolveString(-415537119);
         this.librariesHintSecondLabel.Size = new global::System.Drawing.Size(526, 13);
         this.librariesHintSecondLabel.TabIndex = 1;
-        this.librariesHintSecondLabel.Text = UiText.hcn();
+        this.librariesHintSecondLabel.Text = UiText.LibrariesHintSecond();
         // 
         // librariesHintFirstLabel
         // 
@@ -1184,7 +1184,7 @@ public sealed partial class ReportEditorForm
         this.librariesHintFirstLabel.Name = ResourceStore.ResolveString(-415537029);
         this.librariesHintFirstLabel.Size = new global::System.Drawing.Size(465, 13);
         this.librariesHintFirstLabel.TabIndex = 0;
-        this.librariesHintFirstLabel.Text = UiText.gnx();
+        this.librariesHintFirstLabel.Text = UiText.LibrariesHintFirst();
         // 
         // frcTab
         // 
@@ -1193,7 +1193,7 @@ public sealed partial class ReportEditorForm
         this.frcTab.Name = ResourceStore.ResolveString(-415500907);
         this.frcTab.Size = new global::System.Drawing.Size(842, 394);
         this.frcTab.TabIndex = 4;
-        this.frcTab.Text = UiText.ghq();
+        this.frcTab.Text = UiText.FrcCaption();
         this.frcTab.UseVisualStyleBackColor = true;
         // 
         // frcLayout
@@ -1228,7 +1228,7 @@ public sealed partial class ReportEditorForm
         this.frcHintLabel.Name = ResourceStore.ResolveString(-415536918);
         this.frcHintLabel.Size = new global::System.Drawing.Size(647, 13);
         this.frcHintLabel.TabIndex = 2;
-        this.frcHintLabel.Text = UiText.hbs();
+        this.frcHintLabel.Text = UiText.FrcSelectionHint();
         // 
         // frcCheckBox
         // 
@@ -1237,7 +1237,7 @@ public sealed partial class ReportEditorForm
         this.frcCheckBox.Name = ResourceStore.ResolveString(-415500878);
         this.frcCheckBox.Size = new global::System.Drawing.Size(130, 17);
         this.frcCheckBox.TabIndex = 0;
-        this.frcCheckBox.Text = UiText.hal();
+        this.frcCheckBox.Text = UiText.FrcSelectionOption();
         this.frcCheckBox.UseVisualStyleBackColor = true;
         this.frcCheckBox.CheckedChanged += new global::System.EventHandler((sender, args) =>
         {
@@ -1260,7 +1260,7 @@ public sealed partial class ReportEditorForm
         this.budgetTab.Name = ResourceStore.ResolveString(-415501188);
         this.budgetTab.Size = new global::System.Drawing.Size(842, 394);
         this.budgetTab.TabIndex = 5;
-        this.budgetTab.Text = UiText.fso();
+        this.budgetTab.Text = UiText.BudgetTab();
         this.budgetTab.UseVisualStyleBackColor = true;
         // 
         // budgetLayout
@@ -1295,7 +1295,7 @@ public sealed partial class ReportEditorForm
         this.budgetHintLabel.Name = ResourceStore.ResolveString(-415536956);
         this.budgetHintLabel.Size = new global::System.Drawing.Size(691, 13);
         this.budgetHintLabel.TabIndex = 2;
-        this.budgetHintLabel.Text = UiText.hbo();
+        this.budgetHintLabel.Text = UiText.BudgetSelectionHint();
         // 
         // budgetCheckBox
         // 
@@ -1304,7 +1304,7 @@ public sealed partial class ReportEditorForm
         this.budgetCheckBox.Name = ResourceStore.ResolveString(-415624138);
         this.budgetCheckBox.Size = new global::System.Drawing.Size(150, 17);
         this.budgetCheckBox.TabIndex = 0;
-        this.budgetCheckBox.Text = UiText.hah();
+        this.budgetCheckBox.Text = UiText.BudgetSelectionOption();
         this.budgetCheckBox.UseVisualStyleBackColor = true;
         this.budgetCheckBox.CheckedChanged += new global::System.EventHandler((sender, args) =>
         {
@@ -1327,7 +1327,7 @@ public sealed partial class ReportEditorForm
         this.fmaTab.Name = ResourceStore.ResolveString(-415562821);
         this.fmaTab.Size = new global::System.Drawing.Size(842, 394);
         this.fmaTab.TabIndex = 6;
-        this.fmaTab.Text = UiText.ggl();
+        this.fmaTab.Text = UiText.FmaTab();
         this.fmaTab.UseVisualStyleBackColor = true;
         // 
         // fmaLayout
@@ -1362,7 +1362,7 @@ public sealed partial class ReportEditorForm
         this.fmaHintLabel.Name = ResourceStore.ResolveString(-415537016);
         this.fmaHintLabel.Size = new global::System.Drawing.Size(717, 13);
         this.fmaHintLabel.TabIndex = 2;
-        this.fmaHintLabel.Text = UiText.hbr();
+        this.fmaHintLabel.Text = UiText.FmaSelectionHint();
         // 
         // fmaCheckBox
         // 
@@ -1371,7 +1371,7 @@ public sealed partial class ReportEditorForm
         this.fmaCheckBox.Name = ResourceStore.ResolveString(-415502337);
         this.fmaCheckBox.Size = new global::System.Drawing.Size(165, 17);
         this.fmaCheckBox.TabIndex = 0;
-        this.fmaCheckBox.Text = UiText.hak();
+        this.fmaCheckBox.Text = UiText.FmaSelectionOption();
         this.fmaCheckBox.UseVisualStyleBackColor = true;
         this.fmaCheckBox.CheckedChanged += new global::System.EventHandler(OnFmaCheckedChanged);
         // 
@@ -1391,7 +1391,7 @@ public sealed partial class ReportEditorForm
         this.contractorTab.Name = ResourceStore.ResolveString(-415501074);
         this.contractorTab.Size = new global::System.Drawing.Size(842, 394);
         this.contractorTab.TabIndex = 7;
-        this.contractorTab.Text = UiText.fym();
+        this.contractorTab.Text = UiText.ContractorTab();
         this.contractorTab.UseVisualStyleBackColor = true;
         // 
         // contractorLayout
@@ -1426,7 +1426,7 @@ public sealed partial class ReportEditorForm
         this.contractorHintLabel.Name = ResourceStore.ResolveString(-415532073);
         this.contractorHintLabel.Size = new global::System.Drawing.Size(730, 13);
         this.contractorHintLabel.TabIndex = 2;
-        this.contractorHintLabel.Text = UiText.hbq();
+        this.contractorHintLabel.Text = UiText.ContractorSelectionHint();
         // 
         // contractorCheckBox
         // 
@@ -1435,7 +1435,7 @@ public sealed partial class ReportEditorForm
         this.contractorCheckBox.Name = ResourceStore.ResolveString(-415623962);
         this.contractorCheckBox.Size = new global::System.Drawing.Size(177, 17);
         this.contractorCheckBox.TabIndex = 0;
-        this.contractorCheckBox.Text = UiText.haj();
+        this.contractorCheckBox.Text = UiText.ContractorSelectionOption();
         this.contractorCheckBox.UseVisualStyleBackColor = true;
         this.contractorCheckBox.CheckedChanged += new global::System.EventHandler((sender, args) =>
         {
@@ -1458,7 +1458,7 @@ public sealed partial class ReportEditorForm
         this.projectTab.Name = ResourceStore.ResolveString(-415560928);
         this.projectTab.Size = new global::System.Drawing.Size(842, 394);
         this.projectTab.TabIndex = 8;
-        this.projectTab.Text = UiText.gwg();
+        this.projectTab.Text = UiText.ProjectsTitle();
         this.projectTab.UseVisualStyleBackColor = true;
         // 
         // projectLayout
@@ -1493,7 +1493,7 @@ public sealed partial class ReportEditorForm
         this.projectHintLabel.Name = ResourceStore.ResolveString(-415545893);
         this.projectHintLabel.Size = new global::System.Drawing.Size(683, 13);
         this.projectHintLabel.TabIndex = 2;
-        this.projectHintLabel.Text = UiText.hbt();
+        this.projectHintLabel.Text = UiText.ProjectSelectionHint();
         // 
         // projectCheckBox
         // 
@@ -1502,7 +1502,7 @@ public sealed partial class ReportEditorForm
         this.projectCheckBox.Name = ResourceStore.ResolveString(-415624025);
         this.projectCheckBox.Size = new global::System.Drawing.Size(146, 17);
         this.projectCheckBox.TabIndex = 0;
-        this.projectCheckBox.Text = UiText.ham();
+        this.projectCheckBox.Text = UiText.ProjectSelectionOption();
         this.projectCheckBox.UseVisualStyleBackColor = true;
         this.projectCheckBox.CheckedChanged += new global::System.EventHandler(OnProjectCheckedChanged);
         // 
@@ -1523,7 +1523,7 @@ public sealed partial class ReportEditorForm
         this.accountTab.Padding = new global::System.Windows.Forms.Padding(3);
         this.accountTab.Size = new global::System.Drawing.Size(842, 394);
         this.accountTab.TabIndex = 9;
-        this.accountTab.Text = UiText.fqz();
+        this.accountTab.Text = UiText.AccountLibraryTitle();
         this.accountTab.UseVisualStyleBackColor = true;
         // 
         // accountLayout
@@ -1558,7 +1558,7 @@ public sealed partial class ReportEditorForm
         this.accountHintLabel.Name = ResourceStore.ResolveString(-415545940);
         this.accountHintLabel.Size = new global::System.Drawing.Size(655, 13);
         this.accountHintLabel.TabIndex = 5;
-        this.accountHintLabel.Text = UiText.hbn();
+        this.accountHintLabel.Text = UiText.AccountSelectionHint();
         // 
         // accountCheckBox
         // 
@@ -1567,7 +1567,7 @@ public sealed partial class ReportEditorForm
         this.accountCheckBox.Name = ResourceStore.ResolveString(-415624146);
         this.accountCheckBox.Size = new global::System.Drawing.Size(131, 17);
         this.accountCheckBox.TabIndex = 3;
-        this.accountCheckBox.Text = UiText.hag();
+        this.accountCheckBox.Text = UiText.AccountSelectionOption();
         this.accountCheckBox.UseVisualStyleBackColor = true;
         this.accountCheckBox.CheckedChanged += new global::System.EventHandler(OnAccountCheckedChanged);
         // 
@@ -1588,7 +1588,7 @@ public sealed partial class ReportEditorForm
         this.companyTab.Padding = new global::System.Windows.Forms.Padding(3);
         this.companyTab.Size = new global::System.Drawing.Size(842, 394);
         this.companyTab.TabIndex = 10;
-        this.companyTab.Text = UiText.gih();
+        this.companyTab.Text = UiText.CompanyTab();
         this.companyTab.UseVisualStyleBackColor = true;
         // 
         // companyLayout
@@ -1623,7 +1623,7 @@ public sealed partial class ReportEditorForm
         this.companyHintLabel.Name = ResourceStore.ResolveString(-415555242);
         this.companyHintLabel.Size = new global::System.Drawing.Size(693, 13);
         this.companyHintLabel.TabIndex = 6;
-        this.companyHintLabel.Text = UiText.hbp();
+        this.companyHintLabel.Text = UiText.CompanySelectionHint();
         // 
         // companyCheckBox
         // 
@@ -1632,7 +1632,7 @@ public sealed partial class ReportEditorForm
         this.companyCheckBox.Name = ResourceStore.ResolveString(-415623971);
         this.companyCheckBox.Size = new global::System.Drawing.Size(150, 17);
         this.companyCheckBox.TabIndex = 0;
-        this.companyCheckBox.Text = UiText.hai();
+        this.companyCheckBox.Text = UiText.CompanySelectionOption();
         this.companyCheckBox.UseVisualStyleBackColor = true;
         this.companyCheckBox.CheckedChanged += new global::System.EventHandler((sender, args) =>
         {
@@ -1664,7 +1664,7 @@ public sealed partial class ReportEditorForm
         this.optionsTab.Padding = new global::System.Windows.Forms.Padding(3);
         this.optionsTab.Size = new global::System.Drawing.Size(842, 394);
         this.optionsTab.TabIndex = 11;
-        this.optionsTab.Text = UiText.fre();
+        this.optionsTab.Text = UiText.ReportOptionsTab();
         this.optionsTab.UseVisualStyleBackColor = true;
         // 
         // totalModeComboBox
@@ -1684,7 +1684,7 @@ public sealed partial class ReportEditorForm
         this.totalModeLabel.Name = ResourceStore.ResolveString(-415554017);
         this.totalModeLabel.Size = new global::System.Drawing.Size(204, 13);
         this.totalModeLabel.TabIndex = 9;
-        this.totalModeLabel.Text = UiText.hcw();
+        this.totalModeLabel.Text = UiText.TotalModeLabel();
         // 
         // optionsGroupBox
         // 
@@ -1700,7 +1700,7 @@ public sealed partial class ReportEditorForm
         this.optionsGroupBox.Size = new global::System.Drawing.Size(276, 178);
         this.optionsGroupBox.TabIndex = 7;
         this.optionsGroupBox.TabStop = false;
-        this.optionsGroupBox.Text = UiText.hde();
+        this.optionsGroupBox.Text = UiText.ReportOptionsGroupTitle();
         // 
         // companyGroupCheckBox
         // 
@@ -1709,7 +1709,7 @@ public sealed partial class ReportEditorForm
         this.companyGroupCheckBox.Name = ResourceStore.ResolveString(-415621867);
         this.companyGroupCheckBox.Size = new global::System.Drawing.Size(180, 17);
         this.companyGroupCheckBox.TabIndex = 8;
-        this.companyGroupCheckBox.Text = UiText.hcz();
+        this.companyGroupCheckBox.Text = UiText.CompanyGroupOption();
         this.companyGroupCheckBox.UseVisualStyleBackColor = true;
         this.companyGroupCheckBox.CheckedChanged += new global::System.EventHandler((sender, args) =>
         {
@@ -1723,7 +1723,7 @@ public sealed partial class ReportEditorForm
         this.frcGroupCheckBox.Name = ResourceStore.ResolveString(-415621646);
         this.frcGroupCheckBox.Size = new global::System.Drawing.Size(160, 17);
         this.frcGroupCheckBox.TabIndex = 1;
-        this.frcGroupCheckBox.Text = UiText.hdd();
+        this.frcGroupCheckBox.Text = UiText.FrcGroupOption();
         this.frcGroupCheckBox.UseVisualStyleBackColor = true;
         this.frcGroupCheckBox.CheckedChanged += new global::System.EventHandler((sender, args) =>
         {
@@ -1737,7 +1737,7 @@ public sealed partial class ReportEditorForm
         this.accountGroupCheckBox.Name = ResourceStore.ResolveString(-415502454);
         this.accountGroupCheckBox.Size = new global::System.Drawing.Size(167, 17);
         this.accountGroupCheckBox.TabIndex = 4;
-        this.accountGroupCheckBox.Text = UiText.hcv();
+        this.accountGroupCheckBox.Text = UiText.AccountGroupOption();
         this.accountGroupCheckBox.UseVisualStyleBackColor = true;
         this.accountGroupCheckBox.CheckedChanged += new global::System.EventHandler((sender, args) =>
         {
@@ -1751,7 +1751,7 @@ public sealed partial class ReportEditorForm
         this.fmaGroupCheckBox.Name = ResourceStore.ResolveString(-415621658);
         this.fmaGroupCheckBox.Size = new global::System.Drawing.Size(195, 17);
         this.fmaGroupCheckBox.TabIndex = 1;
-        this.fmaGroupCheckBox.Text = UiText.hdc();
+        this.fmaGroupCheckBox.Text = UiText.FmaGroupOption();
         this.fmaGroupCheckBox.UseVisualStyleBackColor = true;
         this.fmaGroupCheckBox.CheckedChanged += new global::System.EventHandler((sender, args) =>
         {
@@ -1765,7 +1765,7 @@ public sealed partial class ReportEditorForm
         this.projectGroupCheckBox.Name = ResourceStore.ResolveString(-415622142);
         this.projectGroupCheckBox.Size = new global::System.Drawing.Size(180, 17);
         this.projectGroupCheckBox.TabIndex = 1;
-        this.projectGroupCheckBox.Text = UiText.hdj();
+        this.projectGroupCheckBox.Text = UiText.ProjectGroupOption();
         this.projectGroupCheckBox.UseVisualStyleBackColor = true;
         this.projectGroupCheckBox.CheckedChanged += new global::System.EventHandler((sender, args) =>
         {
@@ -1779,7 +1779,7 @@ public sealed partial class ReportEditorForm
         this.budgetGroupCheckBox.Name = ResourceStore.ResolveString(-415621874);
         this.budgetGroupCheckBox.Size = new global::System.Drawing.Size(184, 17);
         this.budgetGroupCheckBox.TabIndex = 1;
-        this.budgetGroupCheckBox.Text = UiText.hcy();
+        this.budgetGroupCheckBox.Text = UiText.BudgetGroupOption();
         this.budgetGroupCheckBox.UseVisualStyleBackColor = true;
         this.budgetGroupCheckBox.CheckedChanged += new global::System.EventHandler((sender, args) =>
         {
@@ -1793,7 +1793,7 @@ public sealed partial class ReportEditorForm
         this.contractorGroupCheckBox.Name = ResourceStore.ResolveString(-415621827);
         this.contractorGroupCheckBox.Size = new global::System.Drawing.Size(202, 17);
         this.contractorGroupCheckBox.TabIndex = 1;
-        this.contractorGroupCheckBox.Text = UiText.hda();
+        this.contractorGroupCheckBox.Text = UiText.ContractorGroupOption();
         this.contractorGroupCheckBox.UseVisualStyleBackColor = true;
         this.contractorGroupCheckBox.CheckedChanged += new global::System.EventHandler((sender, args) =>
         {
@@ -1820,7 +1820,7 @@ public sealed partial class ReportEditorForm
         this.secondaryLevelLabel.Name = ResourceStore.ResolveString(-415555402);
         this.secondaryLevelLabel.Size = new global::System.Drawing.Size(52, 13);
         this.secondaryLevelLabel.TabIndex = 7;
-        this.secondaryLevelLabel.Text = UiText.gwg();
+        this.secondaryLevelLabel.Text = UiText.ProjectsTitle();
         // 
         // holdingComboBox
         // 
@@ -1842,7 +1842,7 @@ public sealed partial class ReportEditorForm
         this.holdingLabel.Name = ResourceStore.ResolveString(-415552144);
         this.holdingLabel.Size = new global::System.Drawing.Size(178, 13);
         this.holdingLabel.TabIndex = 6;
-        this.holdingLabel.Text = UiText.gij();
+        this.holdingLabel.Text = UiText.HoldingModeLabel();
         // 
         // secondaryLevelComboBox
         // 
@@ -1864,7 +1864,7 @@ public sealed partial class ReportEditorForm
         this.primaryLevelLabel.Name = ResourceStore.ResolveString(-415552029);
         this.primaryLevelLabel.Size = new global::System.Drawing.Size(73, 13);
         this.primaryLevelLabel.TabIndex = 5;
-        this.primaryLevelLabel.Text = UiText.fym();
+        this.primaryLevelLabel.Text = UiText.ContractorTab();
         // 
         // mainLayout
         // 
@@ -1901,7 +1901,7 @@ public sealed partial class ReportEditorForm
         this.okButton.Name = ResourceStore.ResolveString(-415536784);
         this.okButton.Size = new global::System.Drawing.Size(106, 23);
         this.okButton.TabIndex = 4;
-        this.okButton.Text = UiText.gzu();
+        this.okButton.Text = UiText.SubmitButtonText();
         this.okButton.UseVisualStyleBackColor = true;
         this.okButton.Click += new global::System.EventHandler(OnOkClick);
         // 
@@ -1913,7 +1913,7 @@ public sealed partial class ReportEditorForm
         this.cancelButton.Name = ResourceStore.ResolveString(-415536299);
         this.cancelButton.Size = new global::System.Drawing.Size(75, 23);
         this.cancelButton.TabIndex = 5;
-        this.cancelButton.Text = UiText.fwq();
+        this.cancelButton.Text = UiText.CloseButtonCaption();
         this.cancelButton.UseVisualStyleBackColor = true;
         this.cancelButton.Click += new global::System.EventHandler((sender, args) =>
         {
@@ -1965,7 +1965,7 @@ public sealed partial class ReportEditorForm
         // 
         // unusedPeriodNameColumn
         // 
-        this.unusedPeriodNameColumn.HeaderText = UiText.gtp();
+        this.unusedPeriodNameColumn.HeaderText = UiText.PeriodNameHeader();
         this.unusedPeriodNameColumn.MaxInputLength = 100;
         this.unusedPeriodNameColumn.Name = ResourceStore.ResolveString(-415532681);
         this.unusedPeriodNameColumn.SortMode = global::System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
@@ -1974,51 +1974,51 @@ public sealed partial class ReportEditorForm
         // unusedPeriodTypeColumn
         // 
         this.unusedPeriodTypeColumn.DisplayStyle = global::System.Windows.Forms.DataGridViewComboBoxDisplayStyle.ComboBox;
-        this.unusedPeriodTypeColumn.HeaderText = UiText.gtv();
+        this.unusedPeriodTypeColumn.HeaderText = UiText.PeriodTypeHeader();
         this.unusedPeriodTypeColumn.Name = ResourceStore.ResolveString(-415500676);
         this.unusedPeriodTypeColumn.Resizable = global::System.Windows.Forms.DataGridViewTriState.True;
         this.unusedPeriodTypeColumn.Width = 150;
         // 
         // unusedColumnTitleColumn
         // 
-        this.unusedColumnTitleColumn.HeaderText = UiText.fwx();
+        this.unusedColumnTitleColumn.HeaderText = UiText.ColumnTitleHeader();
         this.unusedColumnTitleColumn.Name = ResourceStore.ResolveString(-415532784);
         this.unusedColumnTitleColumn.SortMode = global::System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
         this.unusedColumnTitleColumn.Width = 80;
         // 
         // unusedColumnPeriodColumn
         // 
-        this.unusedColumnPeriodColumn.HeaderText = UiText.fwz();
+        this.unusedColumnPeriodColumn.HeaderText = UiText.ColumnPeriodHeader();
         this.unusedColumnPeriodColumn.Name = ResourceStore.ResolveString(-415500770);
         this.unusedColumnPeriodColumn.Width = 80;
         // 
         // unusedColumnTypeColumn
         // 
-        this.unusedColumnTypeColumn.HeaderText = UiText.fxb();
+        this.unusedColumnTypeColumn.HeaderText = UiText.ColumnTypeHeader();
         this.unusedColumnTypeColumn.Name = ResourceStore.ResolveString(-415500744);
         this.unusedColumnTypeColumn.Width = 80;
         // 
         // unusedColumnLockedColumn
         // 
-        this.unusedColumnLockedColumn.HeaderText = UiText.hcx();
+        this.unusedColumnLockedColumn.HeaderText = UiText.ColumnLockedHeader();
         this.unusedColumnLockedColumn.Name = ResourceStore.ResolveString(-415532960);
         this.unusedColumnLockedColumn.Width = 90;
         // 
         // unusedColumnLockedClosedColumn
         // 
-        this.unusedColumnLockedClosedColumn.HeaderText = UiText.hdi();
+        this.unusedColumnLockedClosedColumn.HeaderText = UiText.ColumnLockedClosedHeader();
         this.unusedColumnLockedClosedColumn.Name = ResourceStore.ResolveString(-415500582);
         this.unusedColumnLockedClosedColumn.Width = 90;
         // 
         // unusedColumnSegmentationColumn
         // 
-        this.unusedColumnSegmentationColumn.HeaderText = UiText.ghd();
+        this.unusedColumnSegmentationColumn.HeaderText = UiText.SegmentationHeader();
         this.unusedColumnSegmentationColumn.Name = ResourceStore.ResolveString(-415500556);
         this.unusedColumnSegmentationColumn.Width = 250;
         // 
         // unusedAvailableColumn
         // 
-        this.unusedAvailableColumn.HeaderText = UiText.gbi();
+        this.unusedAvailableColumn.HeaderText = UiText.AvailableLibrariesHeader();
         this.unusedAvailableColumn.Name = ResourceStore.ResolveString(-415532751);
         this.unusedAvailableColumn.ReadOnly = true;
         this.unusedAvailableColumn.SortMode = global::System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
@@ -2026,7 +2026,7 @@ public sealed partial class ReportEditorForm
         // 
         // unusedSelectedColumn
         // 
-        this.unusedSelectedColumn.HeaderText = UiText.gbj();
+        this.unusedSelectedColumn.HeaderText = UiText.SelectedLibrariesHeader();
         this.unusedSelectedColumn.Name = ResourceStore.ResolveString(-415542328);
         this.unusedSelectedColumn.ReadOnly = true;
         this.unusedSelectedColumn.SortMode = global::System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
@@ -2043,7 +2043,7 @@ public sealed partial class ReportEditorForm
         this.Icon = ((System.Drawing.Icon)(resources.GetObject(ResourceStore.ResolveString(-415536972))));
         this.MinimumSize = new System.Drawing.Size(900, 500);
         this.Name = ResourceStore.ResolveString(-415538427);
-        this.Text = UiText.gcn();
+        this.Text = UiText.ReportEditorTitle();
         this.FormClosing += new global::System.Windows.Forms.FormClosingEventHandler((sender, args) =>
         {
             if (returnDefinitionOnly)
@@ -2053,7 +2053,7 @@ public sealed partial class ReportEditorForm
 
             if (HasChanges() && !isSaved)
             {
-                global::System.Windows.Forms.DialogResult answer = AppContext.AskYesNoCancel(UiText.gxr());
+                global::System.Windows.Forms.DialogResult answer = AppContext.AskYesNoCancel(UiText.ReportEditorSaveChangesQuestion());
                 if (answer == global::System.Windows.Forms.DialogResult.Cancel)
                 {
                     args.Cancel = true;

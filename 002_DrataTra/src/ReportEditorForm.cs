@@ -28,7 +28,7 @@ public sealed partial class ReportEditorForm : Form
         // because nothing is saved from this dialog.
         if (this.returnDefinitionOnly)
         {
-            okButton.Text = UiText.hbz();
+            okButton.Text = UiText.DefinitionOnlyOkText();
             okButton.Image = null;
             okButton.Enabled = true;
             tabControl.TabPages.Remove(generalTab);
@@ -73,7 +73,7 @@ public sealed partial class ReportEditorForm : Form
         columnSegmentationColumn.DisplayMember = ResourceStore.ResolveString(-415602742);
         columnSegmentationColumn.DataSource = SegmentationOption.GetSegmentationOptions();
 
-        this.Text = string.Format(UiText.gya(), reportDefinition.GetTitle());
+        this.Text = string.Format(UiText.ReportEditorTitleFormat(), reportDefinition.GetTitle());
         titleTextBox.Text = reportDefinition.GetTitle();
         folderPicker.SetSelectedId(reportDefinition.GetParentId());
         folderPicker.SetText(reportDefinition.GetCaption());
@@ -216,100 +216,100 @@ public sealed partial class ReportEditorForm : Form
     private void InitializeSelectors()
     {
         ItemSelectorControl.SelectorOptions frcOptions = new ItemSelectorControl.SelectorOptions();
-        frcOptions.ReportTitle = string.Format(UiText.ghf(), reportDefinition.GetTitle());
+        frcOptions.ReportTitle = string.Format(UiText.FrcSelectorReportTitleFormat(), reportDefinition.GetTitle());
         frcOptions.SelectionChanged = () => MarkModified();
         frcOptions.FolderTextSelector = folder => ((GroupNode)folder).GetName();
         frcOptions.ItemTextSelector = item => ((Listing)item).GetTitle();
         frcOptions.Folders = reportPackage.GetSections();
         frcOptions.Items = reportPackage.GetItems();
-        frcOptions.Title = UiText.ghp();
+        frcOptions.Title = UiText.FrcLibraryTitle();
         frcOptions.CheckedFolderIds = reportDefinition.GetIndexes();
         frcOptions.CheckedItemIds = reportDefinition.GetOffsets();
-        frcOptions.Subtitle = UiText.hcc();
+        frcOptions.Subtitle = UiText.SelectButtonText();
         frcOptions.Images = frcImages;
         frcSelector.LoadOptions(frcOptions);
 
         ItemSelectorControl.SelectorOptions budgetOptions = new ItemSelectorControl.SelectorOptions();
-        budgetOptions.ReportTitle = string.Format(UiText.fss(), reportDefinition.GetTitle());
+        budgetOptions.ReportTitle = string.Format(UiText.BudgetSelectorReportTitleFormat(), reportDefinition.GetTitle());
         budgetOptions.SelectionChanged = () => MarkModified();
         budgetOptions.FolderTextSelector = folder => ((CategoryNode)folder).GetLabel();
         budgetOptions.ItemTextSelector = item => ((PageRecord)item).GetTitle();
         budgetOptions.Folders = reportPackage.GetGroups();
         budgetOptions.Items = reportPackage.GetRules();
-        budgetOptions.Title = UiText.fsw();
+        budgetOptions.Title = UiText.BudgetLibraryTitle();
         budgetOptions.CheckedFolderIds = reportDefinition.GetLengths();
         budgetOptions.CheckedItemIds = reportDefinition.GetWidths();
-        budgetOptions.Subtitle = UiText.hcc();
+        budgetOptions.Subtitle = UiText.SelectButtonText();
         budgetOptions.Images = budgetImages;
         budgetSelector.LoadOptions(budgetOptions);
 
         ItemSelectorControl.SelectorOptions fmaOptions = new ItemSelectorControl.SelectorOptions();
-        fmaOptions.ReportTitle = string.Format(UiText.ggp(), reportDefinition.GetTitle());
+        fmaOptions.ReportTitle = string.Format(UiText.FmaSelectorReportTitleFormat(), reportDefinition.GetTitle());
         fmaOptions.SelectionChanged = () => MarkModified();
         fmaOptions.FolderTextSelector = folder => ((CategoryNode3)folder).GetName();
         fmaOptions.ItemTextSelector = item => ((TableDefinition3)item).GetName();
         fmaOptions.Folders = reportPackage.GetDimensions();
         fmaOptions.Items = reportPackage.GetMetrics();
-        fmaOptions.Title = UiText.ggv();
+        fmaOptions.Title = UiText.FmaLibraryTitle();
         fmaOptions.CheckedFolderIds = reportDefinition.GetHeights();
         fmaOptions.CheckedItemIds = reportDefinition.GetFlags();
-        fmaOptions.Subtitle = UiText.hcc();
+        fmaOptions.Subtitle = UiText.SelectButtonText();
         fmaOptions.Images = fmaImages;
         fmaSelector.LoadOptions(fmaOptions);
 
         ItemSelectorControl.SelectorOptions contractorOptions = new ItemSelectorControl.SelectorOptions();
-        contractorOptions.ReportTitle = string.Format(UiText.fyn(), reportDefinition.GetTitle());
+        contractorOptions.ReportTitle = string.Format(UiText.ContractorSelectorReportTitleFormat(), reportDefinition.GetTitle());
         contractorOptions.SelectionChanged = () => MarkModified();
         contractorOptions.FolderTextSelector = folder => ((NavigationNode)folder).GetTitle();
         contractorOptions.ItemTextSelector = item => ((AccountChoice)item).GetName();
         contractorOptions.Folders = reportPackage.GetSeries();
         contractorOptions.Items = reportPackage.GetOrderings();
-        contractorOptions.Title = UiText.fyq();
+        contractorOptions.Title = UiText.ContractorLibraryTitle();
         contractorOptions.CheckedFolderIds = reportDefinition.GetMarks();
         contractorOptions.CheckedItemIds = reportDefinition.GetOrders();
-        contractorOptions.Subtitle = UiText.hcc();
+        contractorOptions.Subtitle = UiText.SelectButtonText();
         contractorOptions.Images = contractorImages;
         contractorSelector.LoadOptions(contractorOptions);
 
         ItemSelectorControl.SelectorOptions projectOptions = new ItemSelectorControl.SelectorOptions();
-        projectOptions.ReportTitle = string.Format(UiText.gwh(), reportDefinition.GetTitle());
+        projectOptions.ReportTitle = string.Format(UiText.ProjectSelectorReportTitleFormat(), reportDefinition.GetTitle());
         projectOptions.SelectionChanged = () => MarkModified();
         projectOptions.FolderTextSelector = folder => ((TreeNode2)folder).GetName();
         projectOptions.ItemTextSelector = item => ((ReportRow)item).GetTitle();
         projectOptions.Folders = reportPackage.GetFolders();
         projectOptions.Items = reportPackage.GetCalculations();
-        projectOptions.Title = UiText.gwi();
+        projectOptions.Title = UiText.ProjectLibraryTitle();
         projectOptions.CheckedFolderIds = reportDefinition.GetSizes();
         projectOptions.CheckedItemIds = reportDefinition.GetCounts();
-        projectOptions.Subtitle = UiText.hcc();
+        projectOptions.Subtitle = UiText.SelectButtonText();
         projectOptions.Images = projectImages;
         projectSelector.LoadOptions(projectOptions);
 
         ItemSelectorControl.SelectorOptions accountOptions = new ItemSelectorControl.SelectorOptions();
-        accountOptions.ReportTitle = string.Format(UiText.fqw(), reportDefinition.GetTitle());
+        accountOptions.ReportTitle = string.Format(UiText.AccountSelectorReportTitleFormat(), reportDefinition.GetTitle());
         accountOptions.SelectionChanged = () => MarkModified();
         accountOptions.FolderTextSelector = folder => ((ReportNode)folder).GetName();
         accountOptions.ItemTextSelector = item => ((ItemDetails)item).GetLabel();
         accountOptions.Folders = reportPackage.GetLevels();
         accountOptions.Items = reportPackage.GetAttributes();
-        accountOptions.Title = UiText.fqz();
+        accountOptions.Title = UiText.AccountLibraryTitle();
         accountOptions.CheckedFolderIds = reportDefinition.GetKeys();
         accountOptions.CheckedItemIds = reportDefinition.GetGroups();
-        accountOptions.Subtitle = UiText.hcc();
+        accountOptions.Subtitle = UiText.SelectButtonText();
         accountOptions.Images = accountImages;
         accountSelector.LoadOptions(accountOptions);
 
         ItemSelectorControl.SelectorOptions companyOptions = new ItemSelectorControl.SelectorOptions();
-        companyOptions.ReportTitle = string.Format(UiText.fxj(), reportDefinition.GetTitle());
+        companyOptions.ReportTitle = string.Format(UiText.CompanySelectorReportTitleFormat(), reportDefinition.GetTitle());
         companyOptions.SelectionChanged = () => MarkModified();
         companyOptions.FolderTextSelector = folder => ((Folder)folder).GetName();
         companyOptions.ItemTextSelector = item => ((ColumnDefinition)item).GetName();
         companyOptions.Folders = reportPackage.GetHierarchies();
         companyOptions.Items = reportPackage.GetJoins();
-        companyOptions.Title = UiText.fxk();
+        companyOptions.Title = UiText.CompanyLibraryTitle();
         companyOptions.CheckedFolderIds = reportDefinition.GetTags();
         companyOptions.CheckedItemIds = reportDefinition.GetWeights();
-        companyOptions.Subtitle = UiText.hcc();
+        companyOptions.Subtitle = UiText.SelectButtonText();
         companyOptions.Images = companyImages;
         companySelector.LoadOptions(companyOptions);
     }
@@ -433,7 +433,7 @@ public sealed partial class ReportEditorForm : Form
             return;
         }
         okButton.Enabled = true;
-        this.Text = string.Format(UiText.gya(), reportDefinition.GetTitle()) + ResourceStore.ResolveString(-415565613) + UiText.gdr();
+        this.Text = string.Format(UiText.ReportEditorTitleFormat(), reportDefinition.GetTitle()) + ResourceStore.ResolveString(-415565613) + UiText.ReportModifiedSuffix();
     }
 
     private void ShowUnmodifiedState()
@@ -443,7 +443,7 @@ public sealed partial class ReportEditorForm : Form
             return;
         }
         okButton.Enabled = false;
-        this.Text = string.Format(UiText.gya(), reportDefinition.GetTitle());
+        this.Text = string.Format(UiText.ReportEditorTitleFormat(), reportDefinition.GetTitle());
     }
 
     /// <summary>
@@ -478,7 +478,7 @@ public sealed partial class ReportEditorForm : Form
         // A count of 1 means only the new-row placeholder exists, so there is no real period.
         if (periodsGrid.Rows.Count == 0 || periodsGrid.Rows.Count == 1)
         {
-            AppContext.ShowError(UiText.hht());
+            AppContext.ShowError(UiText.ReportNoPeriods());
             tabControl.SelectedTab = periodsTab;
             return false;
         }
@@ -491,14 +491,14 @@ public sealed partial class ReportEditorForm : Form
             object name = row.Cells[periodNameColumn.Index].Value;
             if (name == null || string.IsNullOrEmpty(name.ToString()))
             {
-                AppContext.ShowError(UiText.hii());
+                AppContext.ShowError(UiText.PeriodNameRequired());
                 tabControl.SelectedTab = periodsTab;
                 periodsGrid.CurrentCell = row.Cells[periodNameColumn.Index];
                 return false;
             }
             if (row.Cells[periodTypeColumn.Index].Value == null)
             {
-                AppContext.ShowError(UiText.hij());
+                AppContext.ShowError(UiText.PeriodTypeRequired());
                 tabControl.SelectedTab = periodsTab;
                 periodsGrid.CurrentCell = row.Cells[periodTypeColumn.Index];
                 return false;
@@ -508,7 +508,7 @@ public sealed partial class ReportEditorForm : Form
         // The same rule applies to columns: the placeholder row alone does not count.
         if (columnsGrid.Rows.Count == 0 || columnsGrid.Rows.Count == 1)
         {
-            AppContext.ShowError(UiText.hhs());
+            AppContext.ShowError(UiText.ReportNoColumns());
             tabControl.SelectedTab = columnsTab;
             return false;
         }
@@ -527,7 +527,7 @@ public sealed partial class ReportEditorForm : Form
                 object lockedValue = row.Cells[columnLockedColumn.Index].Value;
                 if (lockedValue != null && (bool)lockedValue)
                 {
-                    AppContext.ShowError(UiText.fvr());
+                    AppContext.ShowError(UiText.FirstColumnLockedError());
                     tabControl.SelectedTab = columnsTab;
                     columnsGrid.CurrentCell = row.Cells[columnLockedColumn.Index];
                     return false;
@@ -535,7 +535,7 @@ public sealed partial class ReportEditorForm : Form
                 object lockedClosedValue = row.Cells[columnLockedClosedColumn.Index].Value;
                 if (lockedClosedValue != null && (bool)lockedClosedValue)
                 {
-                    AppContext.ShowError(UiText.fvs());
+                    AppContext.ShowError(UiText.FirstColumnLockedClosedError());
                     tabControl.SelectedTab = columnsTab;
                     columnsGrid.CurrentCell = row.Cells[columnLockedClosedColumn.Index];
                     return false;
@@ -545,7 +545,7 @@ public sealed partial class ReportEditorForm : Form
             object title = row.Cells[columnTitleColumn.Index].Value;
             if (title == null || string.IsNullOrEmpty(title.ToString()))
             {
-                AppContext.ShowError(UiText.hia());
+                AppContext.ShowError(UiText.ColumnTitleRequired());
                 tabControl.SelectedTab = columnsTab;
                 columnsGrid.CurrentCell = row.Cells[columnTitleColumn.Index];
                 return false;
@@ -553,7 +553,7 @@ public sealed partial class ReportEditorForm : Form
             DataGridViewRow periodRow = row.Cells[columnPeriodColumn.Index].Value as DataGridViewRow;
             if (periodRow == null)
             {
-                AppContext.ShowError(UiText.hib());
+                AppContext.ShowError(UiText.ColumnPeriodRequired());
                 tabControl.SelectedTab = columnsTab;
                 columnsGrid.CurrentCell = row.Cells[columnPeriodColumn.Index];
                 return false;
@@ -564,7 +564,7 @@ public sealed partial class ReportEditorForm : Form
             object typeValue = row.Cells[columnTypeColumn.Index].Value;
             if (typeValue == null)
             {
-                AppContext.ShowError(UiText.hic());
+                AppContext.ShowError(UiText.ColumnTypeRequired());
                 tabControl.SelectedTab = columnsTab;
                 columnsGrid.CurrentCell = row.Cells[columnTypeColumn.Index];
                 return false;
@@ -576,7 +576,7 @@ public sealed partial class ReportEditorForm : Form
                 TortaRo.Common.PeriodType periodType = (TortaRo.Common.PeriodType)periodRow.Cells[periodTypeColumn.Index].Value;
                 if (periodType == TortaRo.Common.PeriodType.Date || periodType == TortaRo.Common.PeriodType.DateRange)
                 {
-                    AppContext.ShowError(UiText.hho());
+                    AppContext.ShowError(UiText.MonthPlanNeedsMonthPeriod());
                     tabControl.SelectedTab = columnsTab;
                     columnsGrid.CurrentCell = row.Cells[columnTypeColumn.Index];
                     return false;
@@ -585,7 +585,7 @@ public sealed partial class ReportEditorForm : Form
             object segmentationValue = row.Cells[columnSegmentationColumn.Index].Value;
             if (segmentationValue == null)
             {
-                AppContext.ShowError(UiText.hhv());
+                AppContext.ShowError(UiText.ColumnSegmentationRequired());
                 tabControl.SelectedTab = columnsTab;
                 columnsGrid.CurrentCell = row.Cells[columnSegmentationColumn.Index];
                 return false;
@@ -604,7 +604,7 @@ public sealed partial class ReportEditorForm : Form
                 }
                 if (columnCount > 1)
                 {
-                    AppContext.ShowError(UiText.gis());
+                    AppContext.ShowError(UiText.SegmentationColumnsError());
                     tabControl.SelectedTab = columnsTab;
                     columnsGrid.CurrentCell = row.Cells[columnSegmentationColumn.Index];
                     return false;
@@ -616,7 +616,7 @@ public sealed partial class ReportEditorForm : Form
         {
             if (!row.IsNewRow && !usedPeriods.ContainsKey(row))
             {
-                AppContext.ShowError(UiText.hio());
+                AppContext.ShowError(UiText.PeriodNotUsed());
                 tabControl.SelectedTab = periodsTab;
                 periodsGrid.CurrentCell = row.Cells[periodNameColumn.Index];
                 return false;
@@ -625,7 +625,7 @@ public sealed partial class ReportEditorForm : Form
 
         if (selectedLibrariesGrid.Rows.Count == 0)
         {
-            AppContext.ShowError(UiText.hih());
+            AppContext.ShowError(UiText.ReportNoLibraries());
             tabControl.SelectedTab = librariesTab;
             return false;
         }
@@ -637,13 +637,13 @@ public sealed partial class ReportEditorForm : Form
         {
             if (holdingMode == SelectionMode.SelectInHolding)
             {
-                AppContext.ShowError(string.Format(UiText.fxx(), UiText.fvy(), UiText.fyf()));
+                AppContext.ShowError(string.Format(UiText.EmptyLevelHoldingErrorFormat(), UiText.ContractorEmptyOption(), UiText.InHoldingOption()));
                 tabControl.SelectedTab = contractorTab;
                 return false;
             }
             if (holdingMode == SelectionMode.SelectNotInHolding)
             {
-                AppContext.ShowError(string.Format(UiText.fxx(), UiText.fvy(), UiText.fyh()));
+                AppContext.ShowError(string.Format(UiText.EmptyLevelHoldingErrorFormat(), UiText.ContractorEmptyOption(), UiText.NotInHoldingOption()));
                 tabControl.SelectedTab = contractorTab;
                 return false;
             }
@@ -652,7 +652,7 @@ public sealed partial class ReportEditorForm : Form
         int companyPosition = GetLibraryPosition(ColumnKind.Company);
         if (companyPosition > 0)
         {
-            AppContext.ShowError(UiText.fxm());
+            AppContext.ShowError(UiText.CompanyLibraryNotFirstError());
             tabControl.SelectedTab = librariesTab;
             return false;
         }
@@ -672,14 +672,14 @@ public sealed partial class ReportEditorForm : Form
             }
             if (columnCount > 1)
             {
-                AppContext.ShowError(UiText.gio());
+                AppContext.ShowError(UiText.ProgressiveTotalColumnsError());
                 tabControl.SelectedTab = columnsTab;
                 return false;
             }
             int accountPosition = GetLibraryPosition(ColumnKind.Acount);
             if (accountPosition < 0)
             {
-                AppContext.ShowError(UiText.gin());
+                AppContext.ShowError(UiText.ProgressiveTotalAccountMissingError());
                 tabControl.SelectedTab = librariesTab;
                 return false;
             }
@@ -688,51 +688,51 @@ public sealed partial class ReportEditorForm : Form
             {
                 if (accountPosition != 1)
                 {
-                    AppContext.ShowError(UiText.gkl());
+                    AppContext.ShowError(UiText.ProgressiveTotalAccountPositionError());
                     tabControl.SelectedTab = librariesTab;
                     return false;
                 }
             }
             else if (accountPosition != 0)
             {
-                AppContext.ShowError(UiText.gkl());
+                AppContext.ShowError(UiText.ProgressiveTotalAccountPositionError());
                 tabControl.SelectedTab = librariesTab;
                 return false;
             }
             SelectionMode2 secondaryLevel = (SelectionMode2)secondaryLevelComboBox.SelectedValue;
             if (primaryLevel != SelectionMode2.SelectAll || holdingMode != SelectionMode.SelectAll || secondaryLevel != SelectionMode2.SelectAll)
             {
-                AppContext.ShowError(UiText.gjk());
+                AppContext.ShowError(UiText.ProgressiveTotalLevelsError());
                 tabControl.SelectedTab = optionsTab;
                 return false;
             }
             if (!frcCheckBox.Checked)
             {
-                AppContext.ShowError(UiText.gji());
+                AppContext.ShowError(UiText.ProgressiveTotalFrcError());
                 tabControl.SelectedTab = frcTab;
                 return false;
             }
             if (!budgetCheckBox.Checked)
             {
-                AppContext.ShowError(UiText.gjf());
+                AppContext.ShowError(UiText.ProgressiveTotalBudgetError());
                 tabControl.SelectedTab = budgetTab;
                 return false;
             }
             if (!fmaCheckBox.Checked)
             {
-                AppContext.ShowError(UiText.gjh());
+                AppContext.ShowError(UiText.ProgressiveTotalFmaError());
                 tabControl.SelectedTab = fmaTab;
                 return false;
             }
             if (!contractorCheckBox.Checked)
             {
-                AppContext.ShowError(UiText.gjg());
+                AppContext.ShowError(UiText.ProgressiveTotalContractorError());
                 tabControl.SelectedTab = contractorTab;
                 return false;
             }
             if (!projectCheckBox.Checked)
             {
-                AppContext.ShowError(UiText.gjj());
+                AppContext.ShowError(UiText.ProgressiveTotalProjectError());
                 tabControl.SelectedTab = projectTab;
                 return false;
             }
@@ -862,7 +862,7 @@ public sealed partial class ReportEditorForm : Form
             return false;
         }
         AppContext.NotifyReportChanged(definition.GetKind());
-        AppContext.ShowInfo(UiText.gyi());
+        AppContext.ShowInfo(UiText.ReportSaved());
         return true;
     }
 
@@ -1014,11 +1014,11 @@ public sealed partial class ReportEditorForm : Form
             if (row.Cells[columnPeriodColumn.Index].Value == periodRow)
             {
                 object title = row.Cells[columnTitleColumn.Index].Value;
-                AppContext.ShowInfo(string.Format(UiText.fue(), title != null ? title.ToString() : string.Empty));
+                AppContext.ShowInfo(string.Format(UiText.PeriodInUseFormat(), title != null ? title.ToString() : string.Empty));
                 return;
             }
         }
-        if (AppContext.AskYesNo(UiText.gbb()) == DialogResult.Yes)
+        if (AppContext.AskYesNo(UiText.ConfirmDeletePeriod()) == DialogResult.Yes)
         {
             periodsGrid.Rows.RemoveAt(periodRow.Index);
             MarkModified();
@@ -1027,12 +1027,12 @@ public sealed partial class ReportEditorForm : Form
 
     private void OnPeriodPreviewClick(object sender, EventArgs args)
     {
-        ClipboardHelper.CopyGrid(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
+        ClipboardHelper.CopyGrid(periodsGrid, string.Format(UiText.PeriodsPrintTitleFormat(), reportDefinition.GetTitle()));
     }
 
     private void OnPeriodPrintClick(object sender, EventArgs args)
     {
-        AppContext.PrintGrid(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
+        AppContext.PrintGrid(periodsGrid, string.Format(UiText.PeriodsPrintTitleFormat(), reportDefinition.GetTitle()));
     }
 
     private void OnPeriodsKeyDown(object sender, KeyEventArgs args)
@@ -1047,11 +1047,11 @@ public sealed partial class ReportEditorForm : Form
         }
         if (args.Control && args.KeyCode == Keys.P)
         {
-            AppContext.PrintGrid(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
+            AppContext.PrintGrid(periodsGrid, string.Format(UiText.PeriodsPrintTitleFormat(), reportDefinition.GetTitle()));
         }
         if (args.Control && args.KeyCode == Keys.X)
         {
-            ClipboardHelper.CopyGrid(periodsGrid, string.Format(UiText.gtt(), reportDefinition.GetTitle()));
+            ClipboardHelper.CopyGrid(periodsGrid, string.Format(UiText.PeriodsPrintTitleFormat(), reportDefinition.GetTitle()));
         }
     }
 
@@ -1130,7 +1130,7 @@ public sealed partial class ReportEditorForm : Form
         {
             return;
         }
-        if (AppContext.AskYesNo(UiText.gba()) != DialogResult.Yes)
+        if (AppContext.AskYesNo(UiText.ConfirmDeleteColumn()) != DialogResult.Yes)
         {
             return;
         }
@@ -1140,7 +1140,7 @@ public sealed partial class ReportEditorForm : Form
 
     private void OnColumnPageSetupClick(object sender, EventArgs args)
     {
-        AppContext.PrintGridPreview(columnsGrid, string.Format(UiText.fxa(), reportDefinition.GetTitle()));
+        AppContext.PrintGridPreview(columnsGrid, string.Format(UiText.ColumnsPrintTitleFormat(), reportDefinition.GetTitle()));
     }
 
     private void OnColumnsRowsAdded(object sender, DataGridViewRowsAddedEventArgs args)
@@ -1165,21 +1165,21 @@ public sealed partial class ReportEditorForm : Form
 
     private void FillAvailableLibraries()
     {
-        int rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.ghp() });
+        int rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.FrcLibraryTitle() });
         availableLibrariesGrid.Rows[rowIndex].Tag = ColumnKind.FrcColumn;
-        rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.fsw() });
+        rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.BudgetLibraryTitle() });
         availableLibrariesGrid.Rows[rowIndex].Tag = ColumnKind.Budget;
-        rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.ggv() });
+        rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.FmaLibraryTitle() });
         availableLibrariesGrid.Rows[rowIndex].Tag = ColumnKind.FmaColumn;
-        rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.fyq() });
+        rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.ContractorLibraryTitle() });
         availableLibrariesGrid.Rows[rowIndex].Tag = ColumnKind.Contractor;
-        rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.gwi() });
+        rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.ProjectLibraryTitle() });
         availableLibrariesGrid.Rows[rowIndex].Tag = ColumnKind.Project;
-        rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.fqz() });
+        rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.AccountLibraryTitle() });
         availableLibrariesGrid.Rows[rowIndex].Tag = ColumnKind.Acount;
         if (AppContext.IsHoldingMode())
         {
-            rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.fxk() });
+            rowIndex = availableLibrariesGrid.Rows.Add(new object[] { UiText.CompanyLibraryTitle() });
             availableLibrariesGrid.Rows[rowIndex].Tag = ColumnKind.Company;
         }
     }
@@ -1700,11 +1700,11 @@ public sealed partial class ReportEditorForm : Form
         public static ReportEditorForm.HoldingSelectOption[] GetHoldingSelectOptions()
         {
             global::System.Collections.Generic.List<ReportEditorForm.HoldingSelectOption> options = new global::System.Collections.Generic.List<ReportEditorForm.HoldingSelectOption>();
-            options.Add(new ReportEditorForm.HoldingSelectOption(SelectionMode.SelectAll, UiText.fye()));
-            options.Add(new ReportEditorForm.HoldingSelectOption(SelectionMode.SelectInHolding, UiText.fyf()));
-            options.Add(new ReportEditorForm.HoldingSelectOption(SelectionMode.SelectNotInHolding, UiText.fyh()));
-            options.Add(new ReportEditorForm.HoldingSelectOption(SelectionMode.SelectInHoldingOrEmpty, UiText.fyg()));
-            options.Add(new ReportEditorForm.HoldingSelectOption(SelectionMode.SelectNotInHoldingOrEmpty, UiText.fyi()));
+            options.Add(new ReportEditorForm.HoldingSelectOption(SelectionMode.SelectAll, UiText.HoldingAllOption()));
+            options.Add(new ReportEditorForm.HoldingSelectOption(SelectionMode.SelectInHolding, UiText.InHoldingOption()));
+            options.Add(new ReportEditorForm.HoldingSelectOption(SelectionMode.SelectNotInHolding, UiText.NotInHoldingOption()));
+            options.Add(new ReportEditorForm.HoldingSelectOption(SelectionMode.SelectInHoldingOrEmpty, UiText.InHoldingOrEmptyOption()));
+            options.Add(new ReportEditorForm.HoldingSelectOption(SelectionMode.SelectNotInHoldingOrEmpty, UiText.NotInHoldingOrEmptyOption()));
             return options.ToArray();
         }
     }
@@ -1764,15 +1764,15 @@ public sealed partial class ReportEditorForm : Form
             switch (columnType)
             {
                 case global::TortaRo.Common.ReportColumnType.MonthPlan:
-                    return UiText.gno();
+                    return UiText.ColumnTypeMonthPlan();
                 case global::TortaRo.Common.ReportColumnType.YearPlan:
-                    return UiText.hhf();
+                    return UiText.ColumnTypeYearPlan();
                 case global::TortaRo.Common.ReportColumnType.Fact:
-                    return UiText.gfg();
+                    return UiText.FactText();
                 case global::TortaRo.Common.ReportColumnType.MonthPrediction:
-                    return UiText.gnp();
+                    return UiText.ColumnTypeMonthPrediction();
                 case global::TortaRo.Common.ReportColumnType.YearPrediction:
-                    return UiText.hhg();
+                    return UiText.ColumnTypeYearPrediction();
             }
 
             return string.Empty;
@@ -1857,9 +1857,9 @@ public sealed partial class ReportEditorForm : Form
         public static ReportEditorForm.SelectKindOption[] GetSelectKindOptions()
         {
             global::System.Collections.Generic.List<ReportEditorForm.SelectKindOption> options = new global::System.Collections.Generic.List<ReportEditorForm.SelectKindOption>();
-            options.Add(new ReportEditorForm.SelectKindOption(SelectionMode2.SelectAll, UiText.fvx()));
-            options.Add(new ReportEditorForm.SelectKindOption(SelectionMode2.SelectNotEmpty, UiText.fwa()));
-            options.Add(new ReportEditorForm.SelectKindOption(SelectionMode2.SelectEmpty, UiText.fvy()));
+            options.Add(new ReportEditorForm.SelectKindOption(SelectionMode2.SelectAll, UiText.SelectAllOption()));
+            options.Add(new ReportEditorForm.SelectKindOption(SelectionMode2.SelectNotEmpty, UiText.ContractorNotEmptyOption()));
+            options.Add(new ReportEditorForm.SelectKindOption(SelectionMode2.SelectEmpty, UiText.ContractorEmptyOption()));
             return options.ToArray();
         }
 
@@ -1870,9 +1870,9 @@ public sealed partial class ReportEditorForm : Form
         public static ReportEditorForm.SelectKindOption[] GetSelectKindOptions2()
         {
             global::System.Collections.Generic.List<ReportEditorForm.SelectKindOption> options = new global::System.Collections.Generic.List<ReportEditorForm.SelectKindOption>();
-            options.Add(new ReportEditorForm.SelectKindOption(SelectionMode2.SelectAll, UiText.fvx()));
-            options.Add(new ReportEditorForm.SelectKindOption(SelectionMode2.SelectNotEmpty, UiText.fwb()));
-            options.Add(new ReportEditorForm.SelectKindOption(SelectionMode2.SelectEmpty, UiText.fvz()));
+            options.Add(new ReportEditorForm.SelectKindOption(SelectionMode2.SelectAll, UiText.SelectAllOption()));
+            options.Add(new ReportEditorForm.SelectKindOption(SelectionMode2.SelectNotEmpty, UiText.ProjectNotEmptyOption()));
+            options.Add(new ReportEditorForm.SelectKindOption(SelectionMode2.SelectEmpty, UiText.ProjectEmptyOption()));
             return options.ToArray();
         }
     }
@@ -1989,15 +1989,15 @@ public sealed partial class ReportEditorForm : Form
             switch (periodType)
             {
                 case global::TortaRo.Common.PeriodType.Date:
-                    return UiText.gae();
+                    return UiText.DateText();
                 case global::TortaRo.Common.PeriodType.Month:
-                    return UiText.gnn();
+                    return UiText.PeriodTypeMonth();
                 case global::TortaRo.Common.PeriodType.Year:
-                    return UiText.hhe();
+                    return UiText.PeriodTypeYear();
                 case global::TortaRo.Common.PeriodType.DateRange:
-                    return UiText.gaf();
+                    return UiText.PeriodTypeDateRange();
                 case global::TortaRo.Common.PeriodType.MonthRange:
-                    return UiText.gnq();
+                    return UiText.PeriodTypeMonthRange();
             }
 
             return string.Empty;
@@ -2082,9 +2082,9 @@ public sealed partial class ReportEditorForm : Form
         public static ReportEditorForm.ProgressiveTypeOption[] GetProgressiveTypeOptions()
         {
             global::System.Collections.Generic.List<ReportEditorForm.ProgressiveTypeOption> options = new global::System.Collections.Generic.List<ReportEditorForm.ProgressiveTypeOption>();
-            options.Add(new ReportEditorForm.ProgressiveTypeOption(TotalMode.None, UiText.gor()));
-            options.Add(new ReportEditorForm.ProgressiveTypeOption(TotalMode.ProgressiveTotal, UiText.fqp()));
-            options.Add(new ReportEditorForm.ProgressiveTypeOption(TotalMode.ProgressiveTotalWithStartSum, UiText.fqq()));
+            options.Add(new ReportEditorForm.ProgressiveTypeOption(TotalMode.None, UiText.ProgressiveTotalNone()));
+            options.Add(new ReportEditorForm.ProgressiveTypeOption(TotalMode.ProgressiveTotal, UiText.ProgressiveTotalOption()));
+            options.Add(new ReportEditorForm.ProgressiveTypeOption(TotalMode.ProgressiveTotalWithStartSum, UiText.ProgressiveTotalWithStartSumOption()));
             return options.ToArray();
         }
     }
@@ -2152,11 +2152,11 @@ public sealed partial class ReportEditorForm : Form
         public static ReportEditorForm.SegmentationOption[] GetSegmentationOptions()
         {
             global::System.Collections.Generic.List<ReportEditorForm.SegmentationOption> options = new global::System.Collections.Generic.List<ReportEditorForm.SegmentationOption>();
-            options.Add(new ReportEditorForm.SegmentationOption(global::TortaRo.Common.ReportColumnSegmentationType.NoSegmentation, UiText.gxs()));
-            options.Add(new ReportEditorForm.SegmentationOption(global::TortaRo.Common.ReportColumnSegmentationType.ByDays, UiText.gxu()));
-            options.Add(new ReportEditorForm.SegmentationOption(global::TortaRo.Common.ReportColumnSegmentationType.ByMonths, UiText.gxw()));
-            options.Add(new ReportEditorForm.SegmentationOption(global::TortaRo.Common.ReportColumnSegmentationType.ByDaysWithTotalColumn, UiText.gxv()));
-            options.Add(new ReportEditorForm.SegmentationOption(global::TortaRo.Common.ReportColumnSegmentationType.ByMonthsWithTotalColumn, UiText.gxx()));
+            options.Add(new ReportEditorForm.SegmentationOption(global::TortaRo.Common.ReportColumnSegmentationType.NoSegmentation, UiText.SegmentationNone()));
+            options.Add(new ReportEditorForm.SegmentationOption(global::TortaRo.Common.ReportColumnSegmentationType.ByDays, UiText.SegmentationByDays()));
+            options.Add(new ReportEditorForm.SegmentationOption(global::TortaRo.Common.ReportColumnSegmentationType.ByMonths, UiText.SegmentationByMonths()));
+            options.Add(new ReportEditorForm.SegmentationOption(global::TortaRo.Common.ReportColumnSegmentationType.ByDaysWithTotalColumn, UiText.SegmentationByDaysWithTotal()));
+            options.Add(new ReportEditorForm.SegmentationOption(global::TortaRo.Common.ReportColumnSegmentationType.ByMonthsWithTotalColumn, UiText.SegmentationByMonthsWithTotal()));
             return options.ToArray();
         }
     }

@@ -44,7 +44,7 @@ public sealed class SummaryForm : Form
 
     private void FillSummary(DataGridView grid, DataGridViewColumn column, string title)
     {
-        string l_sTitle = string.Format(UiText.hed(), title);
+        string l_sTitle = string.Format(UiText.SummaryTitleFormat(), title);
         base.Text = l_sTitle;
         DataGridViewSelectedCellCollection l_dgSelection = grid.SelectedCells;
         if (l_dgSelection == null)
@@ -149,7 +149,7 @@ public sealed class SummaryForm : Form
             }
             catch (OverflowException)
             {
-                AppContext.ShowError(UiText.gaq());
+                AppContext.ShowError(UiText.AmountOverflowError());
                 this.dgStat.Rows.Clear();
                 return;
             }
@@ -159,7 +159,7 @@ public sealed class SummaryForm : Form
         // total. With no numeric cells selected, it is the only row and shows zero.
         int l_iRowNo = this.dgStat.Rows.Add();
         DataGridViewRow l_sumRow = this.dgStat.Rows[l_iRowNo];
-        l_sumRow.Cells[this.clName.Index].Value = UiText.hec();
+        l_sumRow.Cells[this.clName.Index].Value = UiText.SummaryTotalRow();
         l_sumRow.Cells[this.clValue.Index].Value = l_decSum;
         this.dgStat.CurrentCell = l_sumRow.Cells[this.clValue.Index];
         this.dgStat.FirstDisplayedScrollingRowIndex = l_iRowNo;
@@ -238,7 +238,7 @@ public sealed class SummaryForm : Form
         this.btnSearch.ImageTransparentColor = Color.Transparent;
         this.btnSearch.Name = ResourceStore.ResolveString(-415535154);
         this.btnSearch.Size = new Size(62, 22);
-        this.btnSearch.Text = UiText.gzw();
+        this.btnSearch.Text = UiText.FindButtonText();
         this.btnSearch.Click += new EventHandler((object sender, EventArgs e) =>
         {
             this.FindInGrid();
@@ -247,7 +247,7 @@ public sealed class SummaryForm : Form
         this.btnExport.ImageTransparentColor = Color.Transparent;
         this.btnExport.Name = ResourceStore.ResolveString(-415539328);
         this.btnExport.Size = new Size(110, 22);
-        this.btnExport.Text = UiText.gfa();
+        this.btnExport.Text = UiText.CopyButtonText();
         this.btnExport.Click += new EventHandler((object sender, EventArgs e) =>
         {
             this.ExportGrid();
@@ -257,11 +257,11 @@ public sealed class SummaryForm : Form
         this.btnMore.ImageTransparentColor = Color.Transparent;
         this.btnMore.Name = ResourceStore.ResolveString(-415535125);
         this.btnMore.Size = new Size(78, 22);
-        this.btnMore.Text = UiText.gvn();
+        this.btnMore.Text = UiText.PrintMenuText();
         this.btnMore.ButtonClick += new EventHandler(this.MoreButton_ButtonClick);
         this.btnPrint.Name = ResourceStore.ResolveString(-415535115);
         this.btnPrint.Size = new Size(233, 22);
-        this.btnPrint.Text = UiText.gvr();
+        this.btnPrint.Text = UiText.PrintPreviewItem();
         this.btnPrint.Click += new EventHandler((object sender, EventArgs e) =>
         {
             this.PrintGrid();
@@ -318,24 +318,24 @@ public sealed class SummaryForm : Form
         this.btnClose.Name = ResourceStore.ResolveString(-415536299);
         this.btnClose.Size = new Size(98, 23);
         this.btnClose.TabIndex = 0;
-        this.btnClose.Text = UiText.fwq();
+        this.btnClose.Text = UiText.CloseButtonCaption();
         this.btnClose.UseVisualStyleBackColor = true;
         this.btnClose.Click += new EventHandler(this.CloseButton_Click);
-        this.Column1.HeaderText = UiText.fww();
+        this.Column1.HeaderText = UiText.SummarySourceColumnHeader();
         this.Column1.Name = ResourceStore.ResolveString(-415532681);
-        this.clKolona.HeaderText = UiText.gyw();
+        this.clKolona.HeaderText = UiText.SummaryColumnNameHeader();
         this.clKolona.Name = ResourceStore.ResolveString(-415532784);
         this.clKolona.Width = 120;
-        this.clIznosKolone.HeaderText = UiText.fxc();
+        this.clIznosKolone.HeaderText = UiText.SummaryValueHeader();
         this.clIznosKolone.Name = ResourceStore.ResolveString(-415532751);
-        this.clNo.HeaderText = UiText.fww();
+        this.clNo.HeaderText = UiText.SummarySourceColumnHeader();
         this.clNo.Name = ResourceStore.ResolveString(-415499745);
         this.clNo.ReadOnly = true;
-        this.clName.HeaderText = UiText.gyw();
+        this.clName.HeaderText = UiText.SummaryColumnNameHeader();
         this.clName.Name = ResourceStore.ResolveString(-415535181);
         this.clName.ReadOnly = true;
         this.clName.Width = 120;
-        this.clValue.HeaderText = UiText.fxc();
+        this.clValue.HeaderText = UiText.SummaryValueHeader();
         this.clValue.Name = ResourceStore.ResolveString(-415540005);
         this.clValue.ReadOnly = true;
         this.AutoScaleDimensions = new SizeF(6F, 13F);
@@ -349,7 +349,7 @@ public sealed class SummaryForm : Form
         this.MinimumSize = new Size(350, 300);
         this.Name = ResourceStore.ResolveString(-415499738);
         this.ShowInTaskbar = false;
-        this.Text = UiText.hea();
+        this.Text = UiText.SummaryText();
         this.toolStrip1.ResumeLayout(false);
         this.toolStrip1.PerformLayout();
         ((ISupportInitialize)(this.dgStat)).EndInit();

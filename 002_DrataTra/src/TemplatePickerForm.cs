@@ -64,7 +64,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // Text
 
-        this.Text = UiText.gga();
+        this.Text = UiText.TemplatePickerTitle();
 
         // Init
 
@@ -706,7 +706,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // nameColumn::HeaderText
 
-        this.nameColumn.HeaderText = UiText.ghh();
+        this.nameColumn.HeaderText = UiText.TemplateNameHeader();
 
         // nameColumn::Name
 
@@ -726,7 +726,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // codeColumn::HeaderText
 
-        this.codeColumn.HeaderText = UiText.fwr();
+        this.codeColumn.HeaderText = UiText.CodeColumnHeader();
 
         // codeColumn::Name
 
@@ -766,7 +766,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // commentColumn::HeaderText
 
-        this.commentColumn.HeaderText = UiText.fxe();
+        this.commentColumn.HeaderText = UiText.CommentHeader();
 
         // commentColumn::Name
 

@@ -54,7 +54,7 @@ public sealed class YearPickerControl : UserControl, IPeriodProvider
 		// this handler again, which then passes.
 		if ((int)yearComboBox.SelectedItem != 2015)
 		{
-			AppContext.ShowInfo(UiText.ftx());
+			AppContext.ShowInfo(UiText.YearNotSupportedInfo());
 			yearComboBox.SelectedItem = 2015;
 		}
 	}
@@ -78,7 +78,7 @@ public sealed class YearPickerControl : UserControl, IPeriodProvider
 		yearLabel.Name = ResourceStore.ResolveString(-415538653);
 		yearLabel.Size = new System.Drawing.Size(25, 13);
 		yearLabel.TabIndex = 0;
-		yearLabel.Text = UiText.hgt();
+		yearLabel.Text = UiText.YearPickerLabel();
 		yearComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 		yearComboBox.FormattingEnabled = true;
 		yearComboBox.Location = new System.Drawing.Point(34, 6);

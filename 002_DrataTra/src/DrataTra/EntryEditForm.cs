@@ -28,7 +28,7 @@ namespace DrataTra {
 			this.record = record;
 			SetEditMode(mode);
 			InitializeComponent();
-			TitleText = UiText.gck();
+			TitleText = UiText.EntryEditTitle();
 			Text = TitleText;
 			InitializeExtras();
 			base.Load += new EventHandler(HandleLoad);
@@ -50,7 +50,7 @@ namespace DrataTra {
 			record = null;
 			SetEditMode(EditMode.Create);
 			InitializeComponent();
-			TitleText = UiText.gck();
+			TitleText = UiText.EntryEditTitle();
 			Text = TitleText;
 			InitializeExtras();
 			base.Load += new EventHandler(HandleLoad);
@@ -95,7 +95,7 @@ namespace DrataTra {
 		/// HasErrors.
 		/// </summary>
 		private bool ValidateName() {
-			return ValidateRequired(nameTextBox, UiText.gwd());
+			return ValidateRequired(nameTextBox, UiText.ProjectNameLabel());
 		}
 
 		private bool ValidateGroup() {
@@ -282,7 +282,7 @@ namespace DrataTra {
 			layoutTable.ColumnStyles[0].Width = 115f;
 			nameLabel.AutoSize = true;
 			nameLabel.Name = ResourceStore.ResolveString(-415537487);
-			nameLabel.Text = UiText.gwd() + ResourceStore.ResolveString(-415594195);
+			nameLabel.Text = UiText.ProjectNameLabel() + ResourceStore.ResolveString(-415594195);
 			nameLabel.Location = new Point(5, 13);
 			nameLabel.Size = new Size(100, 23);
 			nameTextBox.Anchor = (((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right));
@@ -294,7 +294,7 @@ namespace DrataTra {
 			nameTextBox.MaxLength = 100;
 			groupLabel.AutoSize = true;
 			groupLabel.Name = ResourceStore.ResolveString(-415538818);
-			groupLabel.Text = UiText.gid();
+			groupLabel.Text = UiText.GroupLabel();
 			groupLabel.Location = new Point(68, 43);
 			groupLabel.Size = new Size(100, 23);
 			groupPicker.Anchor = (((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right));
@@ -306,7 +306,7 @@ namespace DrataTra {
 			groupPicker.AddBrowseRequested(new EventHandler(OnGroupBrowse));
 			contractorLabel.AutoSize = true;
 			contractorLabel.Name = ResourceStore.ResolveString(-415538818);
-			contractorLabel.Text = UiText.fyd();
+			contractorLabel.Text = UiText.ContractorHeader();
 			contractorLabel.Location = new Point(45, 73);
 			contractorLabel.Size = new Size(100, 23);
 			contractorPicker.Anchor = (((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right));
@@ -318,7 +318,7 @@ namespace DrataTra {
 			contractorPicker.AddBrowseRequested(new EventHandler(OnContractorBrowse));
 			notesLabel.AutoSize = true;
 			notesLabel.Name = ResourceStore.ResolveString(-415538722);
-			notesLabel.Text = UiText.fxe();
+			notesLabel.Text = UiText.CommentHeader();
 			notesLabel.Location = new Point(33, 103);
 			notesLabel.Size = new Size(100, 23);
 			notesTextBox.Anchor = (((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right));

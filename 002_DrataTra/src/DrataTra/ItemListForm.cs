@@ -19,7 +19,7 @@ namespace DrataTra {
 		/// </summary>
 		protected ItemListForm(CatalogPickerForm.FormMode mode) : base(mode) {
 			InitializeComponent();
-			Text = UiText.fyo();
+			Text = UiText.ItemListFormTitle();
 			UpdateDropState();
 			UpdateButtons();
 			if (mode == CatalogPickerForm.FormMode.TaskList) {
@@ -240,7 +240,7 @@ namespace DrataTra {
 			Grid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { nameColumn });
 			Grid.SetShowLines(true);
 			nameColumn.SetImage(null);
-			nameColumn.HeaderText = UiText.gie();
+			nameColumn.HeaderText = UiText.CatalogNameHeader();
 			nameColumn.Name = ResourceStore.ResolveString(-415590778);
 			nameColumn.ReadOnly = true;
 			nameColumn.SortMode = DataGridViewColumnSortMode.Programmatic;

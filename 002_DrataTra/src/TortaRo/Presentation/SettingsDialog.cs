@@ -132,7 +132,7 @@ namespace TortaRo.Presentation
 
          txtServerName.Text = UiText.gbc();
          txtPasswordForServerConnection.Text = string.Empty;
-         txtUserNameForConnection.Text = UiText.ftl();
+         txtUserNameForConnection.Text = UiText.DefaultLanUserName();
          txtPasswordForLanConnection.Text = ResourceStore.ResolveString(-415498375);
 
          // This overrides the visibility chosen just above, so the update check button is always
@@ -272,7 +272,7 @@ namespace TortaRo.Presentation
          // nothing is saved, and isDbChanged stays set so Apply remains enabled.
          if (!ushort.TryParse(txtServerPortForConnection.Text, out serverPort))
          {
-            AppContext.ShowErrorAt(txtServerPortForConnection, UiText.glh());
+            AppContext.ShowErrorAt(txtServerPortForConnection, UiText.InvalidPortError());
             return;
          }
 
@@ -288,7 +288,7 @@ namespace TortaRo.Presentation
             // EditServerName.
             if (AppContext.GetSession() != null)
             {
-               if (AppContext.AskYesNo(UiText.fwf()) == DialogResult.Yes)
+               if (AppContext.AskYesNo(UiText.ReconnectDatabaseQuestion()) == DialogResult.Yes)
                   reconnect = true;
             }
             else if (!isNotAutoside)
@@ -306,7 +306,7 @@ namespace TortaRo.Presentation
          {
             if (AppContext.GetSession() != null)
             {
-               if (AppContext.AskYesNo(UiText.fwg()) == DialogResult.Yes)
+               if (AppContext.AskYesNo(UiText.ReconnectServerQuestion()) == DialogResult.Yes)
                   reconnect = true;
             }
             else if (!isNotAutoside)
@@ -577,11 +577,11 @@ namespace TortaRo.Presentation
          string error = FileValidator.CheckDatabaseFile(sfdDatabase.FileName, false);
          if (error != null)
          {
-            AppContext.ShowError(string.Format(UiText.fvu(), sfdDatabase.FileName, error));
+            AppContext.ShowError(string.Format(UiText.NewDatabaseErrorFormat(), sfdDatabase.FileName, error));
             return;
          }
 
-         if (AppContext.AskYesNo(UiText.gam()) == DialogResult.Yes)
+         if (AppContext.AskYesNo(UiText.ConfirmUseNewDatabase()) == DialogResult.Yes)
          {
             // Picking the current database file does not change the text, so the change is flagged
             // here to force a reconnect.
@@ -602,7 +602,7 @@ namespace TortaRo.Presentation
          // raises this handler once more with 2015 and stops.
          if ((int)cboYear.SelectedItem != 2015)
          {
-            AppContext.ShowInfo(UiText.ftx());
+            AppContext.ShowInfo(UiText.YearNotSupportedInfo());
             cboYear.SelectedItem = 2015;
          }
       }
@@ -630,8 +630,8 @@ namespace TortaRo.Presentation
 
       private void lblSupportEmail_Click(object sender, EventArgs e)
       {
-         string address = UiText.gct();
-         string subject = UiText.gdk();
+         string address = UiText.SupportEmailAddress();
+         string subject = UiText.SupportEmailSubject();
          // The link is built from the support address and subject joined by two resource strings.
          string link = ResourceStore.ResolveString(-415536671) + address + ResourceStore.ResolveString(-415546366) + subject;
          try
@@ -787,7 +787,7 @@ namespace TortaRo.Presentation
          this.butOk.Name = ResourceStore.ResolveString(-415536728);
          this.butOk.Size = new Size(75, 23);
          this.butOk.TabIndex = 10;
-         this.butOk.Text = UiText.gpl();
+         this.butOk.Text = UiText.SettingsOkButton();
          this.butOk.UseVisualStyleBackColor = true;
          this.butOk.Click += new EventHandler(this.butOk_Click);
          // 
@@ -799,7 +799,7 @@ namespace TortaRo.Presentation
          this.butCancel.Name = ResourceStore.ResolveString(-415536895);
          this.butCancel.Size = new Size(75, 23);
          this.butCancel.TabIndex = 11;
-         this.butCancel.Text = UiText.ftu();
+         this.butCancel.Text = UiText.CancelButtonText();
          this.butCancel.UseVisualStyleBackColor = true;
          this.butCancel.Click += new EventHandler(this.butCancel_Click);
          // 
@@ -811,7 +811,7 @@ namespace TortaRo.Presentation
          this.butApply.Name = ResourceStore.ResolveString(-415498466);
          this.butApply.Size = new Size(75, 23);
          this.butApply.TabIndex = 12;
-         this.butApply.Text = UiText.fsd();
+         this.butApply.Text = UiText.SettingsApplyButton();
          this.butApply.UseVisualStyleBackColor = true;
          this.butApply.Click += new EventHandler(this.butApply_Click);
          // 
@@ -836,7 +836,7 @@ namespace TortaRo.Presentation
          this.tabPage1.Padding = new Padding(3);
          this.tabPage1.Size = new Size(591, 428);
          this.tabPage1.TabIndex = 0;
-         this.tabPage1.Text = UiText.gkh();
+         this.tabPage1.Text = UiText.SettingsUserTab();
          this.tabPage1.UseVisualStyleBackColor = true;
          // 
          // grpDatabase
@@ -850,7 +850,7 @@ namespace TortaRo.Presentation
          this.grpDatabase.Size = new Size(577, 72);
          this.grpDatabase.TabIndex = 6;
          this.grpDatabase.TabStop = false;
-         this.grpDatabase.Text = UiText.hfr();
+         this.grpDatabase.Text = UiText.DatabaseGroupTitle();
          // 
          // txtAppVersion
          // 
@@ -875,7 +875,7 @@ namespace TortaRo.Presentation
          this.lblAppVersion.Name = ResourceStore.ResolveString(-415536956);
          this.lblAppVersion.Size = new Size(71, 13);
          this.lblAppVersion.TabIndex = 1;
-         this.lblAppVersion.Text = UiText.ghu() + ResourceStore.ResolveString(-415535698);
+         this.lblAppVersion.Text = UiText.SessionFullNameLabel() + ResourceStore.ResolveString(-415535698);
          // 
          // lblDbName
          // 
@@ -884,7 +884,7 @@ namespace TortaRo.Presentation
          this.lblDbName.Name = ResourceStore.ResolveString(-415536918);
          this.lblDbName.Size = new Size(41, 13);
          this.lblDbName.TabIndex = 0;
-         this.lblDbName.Text = UiText.gmb() + ResourceStore.ResolveString(-415535698);
+         this.lblDbName.Text = UiText.SessionLoginLabel() + ResourceStore.ResolveString(-415535698);
          // 
          // grpUser
          // 
@@ -901,7 +901,7 @@ namespace TortaRo.Presentation
          this.grpUser.Size = new Size(580, 128);
          this.grpUser.TabIndex = 5;
          this.grpUser.TabStop = false;
-         this.grpUser.Text = UiText.gvx();
+         this.grpUser.Text = UiText.UserGroupTitle();
          // 
          // txtPasswordForLanConnection
          // 
@@ -918,7 +918,7 @@ namespace TortaRo.Presentation
          this.lblPassword.Name = ResourceStore.ResolveString(-415545893);
          this.lblPassword.Size = new Size(149, 13);
          this.lblPassword.TabIndex = 5;
-         this.lblPassword.Text = UiText.hga();
+         this.lblPassword.Text = UiText.LanPasswordLabel();
          // 
          // txtUserNameForConnection
          // 
@@ -935,7 +935,7 @@ namespace TortaRo.Presentation
          this.lblServerName.Name = ResourceStore.ResolveString(-415538653);
          this.lblServerName.Size = new Size(60, 13);
          this.lblServerName.TabIndex = 0;
-         this.lblServerName.Text = UiText.gok() + ResourceStore.ResolveString(-415535698);
+         this.lblServerName.Text = UiText.ServerNameLabel() + ResourceStore.ResolveString(-415535698);
          // 
          // lblUserName
          // 
@@ -944,7 +944,7 @@ namespace TortaRo.Presentation
          this.lblUserName.Name = ResourceStore.ResolveString(-415536109);
          this.lblUserName.Size = new Size(111, 13);
          this.lblUserName.TabIndex = 4;
-         this.lblUserName.Text = UiText.gln() + ResourceStore.ResolveString(-415535698);
+         this.lblUserName.Text = UiText.LanUserNameLabel() + ResourceStore.ResolveString(-415535698);
          // 
          // txtServerName
          // 
@@ -991,7 +991,7 @@ namespace TortaRo.Presentation
          this.tabPage2.Padding = new Padding(3);
          this.tabPage2.Size = new Size(591, 428);
          this.tabPage2.TabIndex = 1;
-         this.tabPage2.Text = UiText.gvy();
+         this.tabPage2.Text = UiText.SettingsOptionsTab();
          this.tabPage2.UseVisualStyleBackColor = true;
          // 
          // cbxAutoShowPaymentForConfirmation
@@ -1001,7 +1001,7 @@ namespace TortaRo.Presentation
          this.cbxAutoShowPaymentForConfirmation.Name = ResourceStore.ResolveString(-415498324);
          this.cbxAutoShowPaymentForConfirmation.Size = new Size(350, 17);
          this.cbxAutoShowPaymentForConfirmation.TabIndex = 18;
-         this.cbxAutoShowPaymentForConfirmation.Text = UiText.hdh();
+         this.cbxAutoShowPaymentForConfirmation.Text = UiText.AutoShowPaymentForConfirmationOption();
          this.cbxAutoShowPaymentForConfirmation.UseVisualStyleBackColor = true;
          this.cbxAutoShowPaymentForConfirmation.CheckedChanged += new EventHandler(this.option_Changed);
          // 
@@ -1013,7 +1013,7 @@ namespace TortaRo.Presentation
          this.butReziseImport.Name = ResourceStore.ResolveString(-415498659);
          this.butReziseImport.Size = new Size(200, 55);
          this.butReziseImport.TabIndex = 17;
-         this.butReziseImport.Text = UiText.hdg();
+         this.butReziseImport.Text = UiText.ReziseImportButton();
          this.butReziseImport.UseVisualStyleBackColor = true;
          this.butReziseImport.Click += new EventHandler(this.butReziseImport_Click);
          // 
@@ -1025,7 +1025,7 @@ namespace TortaRo.Presentation
          this.butAdoImport.Name = ResourceStore.ResolveString(-415498737);
          this.butAdoImport.Size = new Size(200, 55);
          this.butAdoImport.TabIndex = 16;
-         this.butAdoImport.Text = UiText.hcr();
+         this.butAdoImport.Text = UiText.AdoImportButton();
          this.butAdoImport.UseVisualStyleBackColor = true;
          this.butAdoImport.Click += new EventHandler(this.butAdoImport_Click);
          // 
@@ -1037,7 +1037,7 @@ namespace TortaRo.Presentation
          this.butLocalComponentImport.Name = ResourceStore.ResolveString(-415498719);
          this.butLocalComponentImport.Size = new Size(159, 55);
          this.butLocalComponentImport.TabIndex = 15;
-         this.butLocalComponentImport.Text = UiText.gpv();
+         this.butLocalComponentImport.Text = UiText.LocalComponentImportButton();
          this.butLocalComponentImport.UseVisualStyleBackColor = true;
          this.butLocalComponentImport.Click += new EventHandler(this.butLocalComponentImport_Click);
          // 
@@ -1050,7 +1050,7 @@ namespace TortaRo.Presentation
          this.grpReportNumbersAlignment.Size = new Size(200, 71);
          this.grpReportNumbersAlignment.TabIndex = 14;
          this.grpReportNumbersAlignment.TabStop = false;
-         this.grpReportNumbersAlignment.Text = UiText.frm();
+         this.grpReportNumbersAlignment.Text = UiText.ReportNumbersAlignmentGroupTitle();
          // 
          // rbReportNumbersRight
          // 
@@ -1060,7 +1060,7 @@ namespace TortaRo.Presentation
          this.rbReportNumbersRight.Size = new Size(114, 17);
          this.rbReportNumbersRight.TabIndex = 1;
          this.rbReportNumbersRight.TabStop = true;
-         this.rbReportNumbersRight.Text = UiText.gqs();
+         this.rbReportNumbersRight.Text = UiText.NumbersRightOption();
          this.rbReportNumbersRight.UseVisualStyleBackColor = true;
          this.rbReportNumbersRight.CheckedChanged += new EventHandler(this.option_Changed);
          // 
@@ -1072,7 +1072,7 @@ namespace TortaRo.Presentation
          this.rbReportNumbersLeft.Size = new Size(108, 17);
          this.rbReportNumbersLeft.TabIndex = 0;
          this.rbReportNumbersLeft.TabStop = true;
-         this.rbReportNumbersLeft.Text = UiText.gqo();
+         this.rbReportNumbersLeft.Text = UiText.NumbersLeftOption();
          this.rbReportNumbersLeft.UseVisualStyleBackColor = true;
          this.rbReportNumbersLeft.CheckedChanged += new EventHandler(this.option_Changed);
          // 
@@ -1085,7 +1085,7 @@ namespace TortaRo.Presentation
          this.grpBudgetNumbersAlignment.Size = new Size(221, 71);
          this.grpBudgetNumbersAlignment.TabIndex = 13;
          this.grpBudgetNumbersAlignment.TabStop = false;
-         this.grpBudgetNumbersAlignment.Text = UiText.frl();
+         this.grpBudgetNumbersAlignment.Text = UiText.BudgetNumbersAlignmentGroupTitle();
          // 
          // rbBudgetNumbersRight
          // 
@@ -1095,7 +1095,7 @@ namespace TortaRo.Presentation
          this.rbBudgetNumbersRight.Size = new Size(114, 17);
          this.rbBudgetNumbersRight.TabIndex = 1;
          this.rbBudgetNumbersRight.TabStop = true;
-         this.rbBudgetNumbersRight.Text = UiText.gqs();
+         this.rbBudgetNumbersRight.Text = UiText.NumbersRightOption();
          this.rbBudgetNumbersRight.UseVisualStyleBackColor = true;
          this.rbBudgetNumbersRight.CheckedChanged += new EventHandler(this.option_Changed);
          // 
@@ -1107,7 +1107,7 @@ namespace TortaRo.Presentation
          this.rbBudgetNumbersLeft.Size = new Size(108, 17);
          this.rbBudgetNumbersLeft.TabIndex = 0;
          this.rbBudgetNumbersLeft.TabStop = true;
-         this.rbBudgetNumbersLeft.Text = UiText.gqo();
+         this.rbBudgetNumbersLeft.Text = UiText.NumbersLeftOption();
          this.rbBudgetNumbersLeft.UseVisualStyleBackColor = true;
          this.rbBudgetNumbersLeft.CheckedChanged += new EventHandler(this.option_Changed);
          // 
@@ -1118,7 +1118,7 @@ namespace TortaRo.Presentation
          this.cbxAutoOpenBudgets.Name = ResourceStore.ResolveString(-415499939);
          this.cbxAutoOpenBudgets.Size = new Size(209, 17);
          this.cbxAutoOpenBudgets.TabIndex = 12;
-         this.cbxAutoOpenBudgets.Text = UiText.gqu();
+         this.cbxAutoOpenBudgets.Text = UiText.AutoOpenBudgetsOption();
          this.cbxAutoOpenBudgets.UseVisualStyleBackColor = true;
          this.cbxAutoOpenBudgets.CheckedChanged += new EventHandler(this.option_Changed);
          // 
@@ -1129,7 +1129,7 @@ namespace TortaRo.Presentation
          this.cbxAutoOpenCatalogs.Name = ResourceStore.ResolveString(-415499929);
          this.cbxAutoOpenCatalogs.Size = new Size(227, 17);
          this.cbxAutoOpenCatalogs.TabIndex = 11;
-         this.cbxAutoOpenCatalogs.Text = UiText.gqt();
+         this.cbxAutoOpenCatalogs.Text = UiText.AutoOpenCatalogsOption();
          this.cbxAutoOpenCatalogs.UseVisualStyleBackColor = true;
          this.cbxAutoOpenCatalogs.CheckedChanged += new EventHandler(this.option_Changed);
          // 
@@ -1140,7 +1140,7 @@ namespace TortaRo.Presentation
          this.cbxAutoShowIntegralIndicator.Name = ResourceStore.ResolveString(-415500022);
          this.cbxAutoShowIntegralIndicator.Size = new Size(262, 17);
          this.cbxAutoShowIntegralIndicator.TabIndex = 7;
-         this.cbxAutoShowIntegralIndicator.Text = UiText.hdb();
+         this.cbxAutoShowIntegralIndicator.Text = UiText.AutoShowIntegralIndicatorOption();
          this.cbxAutoShowIntegralIndicator.UseVisualStyleBackColor = true;
          this.cbxAutoShowIntegralIndicator.CheckedChanged += new EventHandler(this.option_Changed);
          // 
@@ -1153,7 +1153,7 @@ namespace TortaRo.Presentation
          this.grpPrint.Size = new Size(293, 66);
          this.grpPrint.TabIndex = 10;
          this.grpPrint.TabStop = false;
-         this.grpPrint.Text = UiText.gvn();
+         this.grpPrint.Text = UiText.PrintMenuText();
          // 
          // cbxPrintRowHeader
          // 
@@ -1162,7 +1162,7 @@ namespace TortaRo.Presentation
          this.cbxPrintRowHeader.Name = ResourceStore.ResolveString(-415499998);
          this.cbxPrintRowHeader.Size = new Size(280, 17);
          this.cbxPrintRowHeader.TabIndex = 6;
-         this.cbxPrintRowHeader.Text = UiText.gvo();
+         this.cbxPrintRowHeader.Text = UiText.PrintRowHeaderOption();
          this.cbxPrintRowHeader.UseVisualStyleBackColor = true;
          this.cbxPrintRowHeader.CheckedChanged += new EventHandler(this.option_Changed);
          // 
@@ -1173,7 +1173,7 @@ namespace TortaRo.Presentation
          this.cbxColoredPrint.Name = ResourceStore.ResolveString(-415499838);
          this.cbxColoredPrint.Size = new Size(250, 17);
          this.cbxColoredPrint.TabIndex = 5;
-         this.cbxColoredPrint.Text = UiText.fwv();
+         this.cbxColoredPrint.Text = UiText.ColoredPrintOption();
          this.cbxColoredPrint.UseVisualStyleBackColor = true;
          this.cbxColoredPrint.CheckedChanged += new EventHandler(this.option_Changed);
          // 
@@ -1189,7 +1189,7 @@ namespace TortaRo.Presentation
          this.grpGeneral.Size = new Size(578, 168);
          this.grpGeneral.TabIndex = 2;
          this.grpGeneral.TabStop = false;
-         this.grpGeneral.Text = UiText.fxg();
+         this.grpGeneral.Text = UiText.GeneralGroupTitle();
          // 
          // cbxSavePassword
          // 
@@ -1198,7 +1198,7 @@ namespace TortaRo.Presentation
          this.cbxSavePassword.Name = ResourceStore.ResolveString(-415540051);
          this.cbxSavePassword.Size = new Size(118, 17);
          this.cbxSavePassword.TabIndex = 19;
-         this.cbxSavePassword.Text = UiText.gzv();
+         this.cbxSavePassword.Text = UiText.SavePasswordOption();
          this.cbxSavePassword.UseVisualStyleBackColor = true;
          this.cbxSavePassword.CheckedChanged += new EventHandler(this.option_Changed);
          // 
@@ -1232,7 +1232,7 @@ namespace TortaRo.Presentation
          this.butOpenDatabaseCopy.Name = ResourceStore.ResolveString(-415499895);
          this.butOpenDatabaseCopy.Size = new Size(209, 23);
          this.butOpenDatabaseCopy.TabIndex = 8;
-         this.butOpenDatabaseCopy.Text = UiText.gys();
+         this.butOpenDatabaseCopy.Text = UiText.OpenDatabaseCopyButton();
          this.butOpenDatabaseCopy.UseVisualStyleBackColor = true;
          // 
          // butEditDatabaseCopy
@@ -1241,7 +1241,7 @@ namespace TortaRo.Presentation
          this.butEditDatabaseCopy.Name = ResourceStore.ResolveString(-415499883);
          this.butEditDatabaseCopy.Size = new Size(201, 23);
          this.butEditDatabaseCopy.TabIndex = 7;
-         this.butEditDatabaseCopy.Text = UiText.fxh();
+         this.butEditDatabaseCopy.Text = UiText.EditDatabaseCopyButton();
          this.butEditDatabaseCopy.UseVisualStyleBackColor = true;
          // 
          // butSaveCopy
@@ -1252,7 +1252,7 @@ namespace TortaRo.Presentation
          this.butSaveCopy.Name = ResourceStore.ResolveString(-415499871);
          this.butSaveCopy.Size = new Size(262, 23);
          this.butSaveCopy.TabIndex = 6;
-         this.butSaveCopy.Text = UiText.fzb();
+         this.butSaveCopy.Text = UiText.SaveDatabaseCopyButton();
          this.butSaveCopy.UseVisualStyleBackColor = true;
          this.butSaveCopy.Click += new EventHandler(this.butSaveCopy_Click);
          // 
@@ -1264,7 +1264,7 @@ namespace TortaRo.Presentation
          this.butNewDatabase.Name = ResourceStore.ResolveString(-415500216);
          this.butNewDatabase.Size = new Size(202, 23);
          this.butNewDatabase.TabIndex = 5;
-         this.butNewDatabase.Text = UiText.fzd();
+         this.butNewDatabase.Text = UiText.NewDatabaseButton();
          this.butNewDatabase.UseVisualStyleBackColor = true;
          this.butNewDatabase.Click += new EventHandler(this.butNewDatabase_Click);
          // 
@@ -1275,7 +1275,7 @@ namespace TortaRo.Presentation
          this.lblDatabasePath.Name = ResourceStore.ResolveString(-415537119);
          this.lblDatabasePath.Size = new Size(463, 13);
          this.lblDatabasePath.TabIndex = 2;
-         this.lblDatabasePath.Text = UiText.gse();
+         this.lblDatabasePath.Text = UiText.DatabasePathLabel();
          // 
          // butBrowseDatabase
          // 
@@ -1283,7 +1283,7 @@ namespace TortaRo.Presentation
          this.butBrowseDatabase.Name = ResourceStore.ResolveString(-415500203);
          this.butBrowseDatabase.Size = new Size(75, 23);
          this.butBrowseDatabase.TabIndex = 4;
-         this.butBrowseDatabase.Text = UiText.had() + ResourceStore.ResolveString(-415535911);
+         this.butBrowseDatabase.Text = UiText.BrowseButtonText() + ResourceStore.ResolveString(-415535911);
          this.butBrowseDatabase.UseVisualStyleBackColor = true;
          this.butBrowseDatabase.Click += new EventHandler(this.butBrowseDatabase_Click);
          // 
@@ -1318,7 +1318,7 @@ namespace TortaRo.Presentation
          this.butEditConnection.Name = ResourceStore.ResolveString(-415498850);
          this.butEditConnection.Size = new Size(108, 23);
          this.butEditConnection.TabIndex = 9;
-         this.butEditConnection.Text = UiText.fxz() + ResourceStore.ResolveString(-415535911);
+         this.butEditConnection.Text = UiText.EditConnectionButton() + ResourceStore.ResolveString(-415535911);
          this.butEditConnection.UseVisualStyleBackColor = true;
          this.butEditConnection.Click += new EventHandler(this.butEditConnection_Click);
          // 
@@ -1337,7 +1337,7 @@ namespace TortaRo.Presentation
          this.lblConnectionName.Name = ResourceStore.ResolveString(-415500253);
          this.lblConnectionName.Size = new Size(141, 13);
          this.lblConnectionName.TabIndex = 7;
-         this.lblConnectionName.Text = UiText.goi();
+         this.lblConnectionName.Text = UiText.ConnectionNameLabel();
          // 
          // txtServerPortForConnection
          // 
@@ -1357,7 +1357,7 @@ namespace TortaRo.Presentation
          this.lblServerPort.Name = ResourceStore.ResolveString(-415532073);
          this.lblServerPort.Size = new Size(76, 13);
          this.lblServerPort.TabIndex = 2;
-         this.lblServerPort.Text = UiText.gva() + ResourceStore.ResolveString(-415535698);
+         this.lblServerPort.Text = UiText.ServerPortLabel() + ResourceStore.ResolveString(-415535698);
          // 
          // txtServerNameForConnection
          // 
@@ -1383,7 +1383,7 @@ namespace TortaRo.Presentation
          this.lblServerNameForConnection.Name = ResourceStore.ResolveString(-415537016);
          this.lblServerNameForConnection.Size = new Size(77, 13);
          this.lblServerNameForConnection.TabIndex = 0;
-         this.lblServerNameForConnection.Text = UiText.hci() + ResourceStore.ResolveString(-415535698);
+         this.lblServerNameForConnection.Text = UiText.ConnectionServerNameLabel() + ResourceStore.ResolveString(-415535698);
          // 
          // butCheckUpdates
          // 
@@ -1391,7 +1391,7 @@ namespace TortaRo.Presentation
          this.butCheckUpdates.Name = ResourceStore.ResolveString(-415499310);
          this.butCheckUpdates.Size = new Size(202, 23);
          this.butCheckUpdates.TabIndex = 8;
-         this.butCheckUpdates.Text = UiText.glw();
+         this.butCheckUpdates.Text = UiText.CheckUpdatesButton();
          this.butCheckUpdates.UseVisualStyleBackColor = true;
          this.butCheckUpdates.Click += new EventHandler(this.butCheckUpdates_Click);
          // 
@@ -1412,7 +1412,7 @@ namespace TortaRo.Presentation
          this.lblYear.Name = ResourceStore.ResolveString(-415537029);
          this.lblYear.Size = new Size(28, 13);
          this.lblYear.TabIndex = 0;
-         this.lblYear.Text = UiText.hgt() + ResourceStore.ResolveString(-415535698);
+         this.lblYear.Text = UiText.YearPickerLabel() + ResourceStore.ResolveString(-415535698);
          // 
          // tabPage3
          // 
@@ -1430,7 +1430,7 @@ namespace TortaRo.Presentation
          this.tabPage3.Padding = new Padding(3);
          this.tabPage3.Size = new Size(591, 428);
          this.tabPage3.TabIndex = 2;
-         this.tabPage3.Text = UiText.gdo();
+         this.tabPage3.Text = UiText.SettingsSupportTab();
          this.tabPage3.UseVisualStyleBackColor = true;
          // 
          // butClientUpdate
@@ -1441,7 +1441,7 @@ namespace TortaRo.Presentation
          this.butClientUpdate.Name = ResourceStore.ResolveString(-415499379);
          this.butClientUpdate.Size = new Size(145, 23);
          this.butClientUpdate.TabIndex = 8;
-         this.butClientUpdate.Text = UiText.gws();
+         this.butClientUpdate.Text = UiText.ClientUpdateButton();
          this.butClientUpdate.UseVisualStyleBackColor = true;
          this.butClientUpdate.Visible = false;
          this.butClientUpdate.Click += new EventHandler(this.butClientUpdate_Click);
@@ -1452,7 +1452,7 @@ namespace TortaRo.Presentation
          this.butOpenDataFolder.Name = ResourceStore.ResolveString(-415499369);
          this.butOpenDataFolder.Size = new Size(119, 23);
          this.butOpenDataFolder.TabIndex = 7;
-         this.butOpenDataFolder.Text = UiText.gqy();
+         this.butOpenDataFolder.Text = UiText.OpenDataFolderButton();
          this.butOpenDataFolder.UseVisualStyleBackColor = true;
          this.butOpenDataFolder.Click += new EventHandler(this.butOpenDataFolder_Click);
          // 
@@ -1466,7 +1466,7 @@ namespace TortaRo.Presentation
          this.lblSupportEmail.Name = ResourceStore.ResolveString(-415555242);
          this.lblSupportEmail.Size = new Size(129, 16);
          this.lblSupportEmail.TabIndex = 6;
-         this.lblSupportEmail.Text = UiText.gct();
+         this.lblSupportEmail.Text = UiText.SupportEmailAddress();
          this.lblSupportEmail.Click += new EventHandler(this.lblSupportEmail_Click);
          // 
          // lblSupportText
@@ -1476,7 +1476,7 @@ namespace TortaRo.Presentation
          this.lblSupportText.Name = ResourceStore.ResolveString(-415555402);
          this.lblSupportText.Size = new Size(541, 26);
          this.lblSupportText.TabIndex = 5;
-         this.lblSupportText.Text = UiText.gdi();
+         this.lblSupportText.Text = UiText.SupportTextLabel();
          // 
          // txtDataFolder
          // 
@@ -1493,7 +1493,7 @@ namespace TortaRo.Presentation
          this.lblDataFolder.Name = ResourceStore.ResolveString(-415552144);
          this.lblDataFolder.Size = new Size(151, 13);
          this.lblDataFolder.TabIndex = 3;
-         this.lblDataFolder.Text = UiText.gsg();
+         this.lblDataFolder.Text = UiText.DataFolderLabel();
          // 
          // txtSupportEmail
          // 
@@ -1502,7 +1502,7 @@ namespace TortaRo.Presentation
          this.txtSupportEmail.ReadOnly = true;
          this.txtSupportEmail.Size = new Size(204, 20);
          this.txtSupportEmail.TabIndex = 2;
-         this.txtSupportEmail.Text = UiText.gct();
+         this.txtSupportEmail.Text = UiText.SupportEmailAddress();
          // 
          // lblSupportEmailCaption
          // 
@@ -1511,7 +1511,7 @@ namespace TortaRo.Presentation
          this.lblSupportEmailCaption.Name = ResourceStore.ResolveString(-415552029);
          this.lblSupportEmailCaption.Size = new Size(180, 13);
          this.lblSupportEmailCaption.TabIndex = 1;
-         this.lblSupportEmailCaption.Text = UiText.gdm();
+         this.lblSupportEmailCaption.Text = UiText.SupportEmailLabel();
          // 
          // lblSupportInfo
          // 
@@ -1520,7 +1520,7 @@ namespace TortaRo.Presentation
          this.lblSupportInfo.Name = ResourceStore.ResolveString(-415545940);
          this.lblSupportInfo.Size = new Size(390, 13);
          this.lblSupportInfo.TabIndex = 0;
-         this.lblSupportInfo.Text = UiText.guz();
+         this.lblSupportInfo.Text = UiText.SupportInfoLabel();
          // 
          // ofdDatabase
          // 
@@ -1548,7 +1548,7 @@ namespace TortaRo.Presentation
          this.lblDigitsAfterSeparator.Name = ResourceStore.ResolveString(-415554017);
          this.lblDigitsAfterSeparator.Size = new Size(128, 26);
          this.lblDigitsAfterSeparator.TabIndex = 20;
-         this.lblDigitsAfterSeparator.Text = UiText.gpk();
+         this.lblDigitsAfterSeparator.Text = UiText.DigitsAfterSeparatorLabel();
          // 
          // SettingsDialog
          // 
@@ -1562,7 +1562,7 @@ namespace TortaRo.Presentation
          this.MinimizeBox = false;
          this.MinimumSize = new Size(611, 330);
          this.Name = ResourceStore.ResolveString(-415499652);
-         this.Text = UiText.hcp();
+         this.Text = UiText.SettingsTitle();
          this.Load += new EventHandler(this.SettingsDialog_Load);
          this.tlpMain.ResumeLayout(false);
          this.pnlButtons.ResumeLayout(false);
