@@ -116,7 +116,7 @@ public sealed partial class BudgetForm : Form
         root.GetChildren().AddRange(nodes);
         nodes = new List<Node>(1);
         nodes.Add(root);
-        var selected = ItemSelectionForm2.ShowItemPicker(UiText.ChartEntryPickerTitle(), nodes.ToArray(), true, ImageResources.nul(), true, false);
+        var selected = ItemSelectionForm2.ShowItemPicker(UiText.ChartEntryPickerTitle(), nodes.ToArray(), true, ImageResources.PageItemImage(), true, false);
         // Both null (cancelled) and an empty pick end the action without a chart.
         if (selected == null) { return; }
         if (selected.Length == 0) { return; }
@@ -138,7 +138,7 @@ public sealed partial class BudgetForm : Form
             message = node.Rollup(false, true);
             if (message != null) { AppContext.ShowError(message); return; }
         }
-        var selected = ItemSelectionForm2.ShowItemPicker(UiText.ChartRowPickerTitle(), nodes.ToArray(), false, ImageResources.nvh(), true, false);
+        var selected = ItemSelectionForm2.ShowItemPicker(UiText.ChartRowPickerTitle(), nodes.ToArray(), false, ImageResources.FmaItemImage(), true, false);
         if (selected == null) { return; }
         if (selected.Length == 0) { return; }
         {
@@ -198,7 +198,7 @@ public sealed partial class BudgetForm : Form
             message = node.Rollup(false, true);
             if (message != null) { AppContext.ShowError(message); return; }
         }
-        var selected = ItemSelectionForm2.ShowItemPicker(UiText.ChartRowPickerTitle(), nodes.ToArray(), false, ImageResources.nvh(), true, true);
+        var selected = ItemSelectionForm2.ShowItemPicker(UiText.ChartRowPickerTitle(), nodes.ToArray(), false, ImageResources.FmaItemImage(), true, true);
         if (selected == null) { return; }
         if (selected.Length == 0) { return; }
         {
@@ -262,7 +262,7 @@ public sealed partial class BudgetForm : Form
             message = node.Rollup(false, true);
             if (message != null) { AppContext.ShowError(message); return; }
         }
-        var selected = ItemSelectionForm2.ShowItemPicker(UiText.ChartEntryPickerTitle(), nodes.ToArray(), false, ImageResources.nvh(), true, false);
+        var selected = ItemSelectionForm2.ShowItemPicker(UiText.ChartEntryPickerTitle(), nodes.ToArray(), false, ImageResources.FmaItemImage(), true, false);
         if (selected == null) { return; }
         if (selected.Length == 0) { return; }
         {
@@ -327,7 +327,7 @@ public sealed partial class BudgetForm : Form
             message = node.Rollup(false, true);
             if (message != null) { AppContext.ShowError(message); return; }
         }
-        var selected = ItemSelectionForm2.ShowItemPicker(UiText.ChartEntryPickerTitle(), nodes.ToArray(), false, ImageResources.nvh(), true, false);
+        var selected = ItemSelectionForm2.ShowItemPicker(UiText.ChartEntryPickerTitle(), nodes.ToArray(), false, ImageResources.FmaItemImage(), true, false);
         if (selected == null) { return; }
         if (selected.Length == 0) { return; }
         {

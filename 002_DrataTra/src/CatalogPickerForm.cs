@@ -345,8 +345,8 @@ class CatalogPickerForm : Form
 
         // The two icons are added in this order, so they get indexes 0 and 1, the indexes the
         // expand and collapse handlers assign.
-        IconList.Images.Add(ImageResources.nvi());
-        IconList.Images.Add(ImageResources.nvk());
+        IconList.Images.Add(ImageResources.GroupClosedImage());
+        IconList.Images.Add(ImageResources.GroupOpenImage());
         Grid.AddExpandedHandler(new ValueChangedHandler(OnNodeExpanded));
         // This handler mirrors OnNodeExpanded but sets image 0 instead of 1, so groups switch
         // between two icons; it does nothing while resizing is suspended or when groups and items
@@ -2413,7 +2413,7 @@ class CatalogPickerForm : Form
     {
         // Each call adds another copy of the placeholder icon to the image list, and the new image
         // index is used for this row.
-        int imageIndex = Grid.GetImageList().Images.Add(ImageResources.num(), Color.Transparent);
+        int imageIndex = Grid.GetImageList().Images.Add(ImageResources.PlaceholderImage(), Color.Transparent);
 
         int position = 0;
 
@@ -2433,7 +2433,7 @@ class CatalogPickerForm : Form
     /// </summary>
     protected void InsertDefaultRow(int e)
     {
-        int imageIndex = Grid.GetImageList().Images.Add(ImageResources.num(), Color.Transparent);
+        int imageIndex = Grid.GetImageList().Images.Add(ImageResources.PlaceholderImage(), Color.Transparent);
 
         int position = 0;
 
@@ -3380,7 +3380,7 @@ class CatalogPickerForm : Form
         // 
         // InsertMenuItem
         // 
-        this.InsertMenuItem.Image = Images.zoa();
+        this.InsertMenuItem.Image = Images.InsertImage();
         this.InsertMenuItem.Name = ResourceStore.ResolveString(-415514135);
         this.InsertMenuItem.Size = new System.Drawing.Size(232, 22);
         this.InsertMenuItem.Text = UiText.InsertItemMenuText();
@@ -3389,7 +3389,7 @@ class CatalogPickerForm : Form
         // 
         // InsertChildMenuItem
         // 
-        this.InsertChildMenuItem.Image = Images.zoa();
+        this.InsertChildMenuItem.Image = Images.InsertImage();
         this.InsertChildMenuItem.Name = ResourceStore.ResolveString(-415514228);
         this.InsertChildMenuItem.Size = new System.Drawing.Size(232, 22);
         this.InsertChildMenuItem.Text = UiText.InsertAtSelectionMenuText();
@@ -3398,7 +3398,7 @@ class CatalogPickerForm : Form
         // 
         // InsertAfterMenuItem
         // 
-        this.InsertAfterMenuItem.Image = Images.zpe();
+        this.InsertAfterMenuItem.Image = Images.InsertSiblingImage();
         this.InsertAfterMenuItem.Name = ResourceStore.ResolveString(-415514193);
         this.InsertAfterMenuItem.Size = new System.Drawing.Size(232, 22);
         this.InsertAfterMenuItem.Text = UiText.InsertNextItemText();
@@ -3407,7 +3407,7 @@ class CatalogPickerForm : Form
         // 
         // InsertSiblingMenuItem
         // 
-        this.InsertSiblingMenuItem.Image = Images.zpe();
+        this.InsertSiblingMenuItem.Image = Images.InsertSiblingImage();
         this.InsertSiblingMenuItem.Name = ResourceStore.ResolveString(-415514545);
         this.InsertSiblingMenuItem.Size = new System.Drawing.Size(232, 22);
         this.InsertSiblingMenuItem.Text = UiText.InsertIntoGroupMenuText();
@@ -3416,7 +3416,7 @@ class CatalogPickerForm : Form
         // 
         // DeleteMenuItem
         // 
-        this.DeleteMenuItem.Image = Images.zqd();
+        this.DeleteMenuItem.Image = Images.DeleteImage();
         this.DeleteMenuItem.Name = ResourceStore.ResolveString(-415514524);
         this.DeleteMenuItem.Size = new System.Drawing.Size(232, 22);
         this.DeleteMenuItem.Text = UiText.DeleteButtonText();
@@ -3426,7 +3426,7 @@ class CatalogPickerForm : Form
         // 
         // EditMenuItem
         // 
-        this.EditMenuItem.Image = Images.zoz();
+        this.EditMenuItem.Image = Images.EditImage();
         this.EditMenuItem.Name = ResourceStore.ResolveString(-415514614);
         this.EditMenuItem.Size = new System.Drawing.Size(232, 22);
         this.EditMenuItem.Text = UiText.EditButtonText();
@@ -3436,7 +3436,7 @@ class CatalogPickerForm : Form
         // 
         // RefreshMenuItem
         // 
-        this.RefreshMenuItem.Image = Images.zpz();
+        this.RefreshMenuItem.Image = Images.RefreshImage();
         this.RefreshMenuItem.Name = ResourceStore.ResolveString(-415514578);
         this.RefreshMenuItem.Size = new System.Drawing.Size(232, 22);
         this.RefreshMenuItem.Text = UiText.RefreshMenuText();
@@ -3451,7 +3451,7 @@ class CatalogPickerForm : Form
         // 
         // SelectMenuItem
         // 
-        this.SelectMenuItem.Image = Images.zqh();
+        this.SelectMenuItem.Image = Images.SelectImage();
         this.SelectMenuItem.Name = ResourceStore.ResolveString(-415514406);
         this.SelectMenuItem.Size = new System.Drawing.Size(232, 22);
         this.SelectMenuItem.Text = UiText.SelectButtonText();
@@ -3460,7 +3460,7 @@ class CatalogPickerForm : Form
         // 
         // PropertiesMenuItem
         // 
-        this.PropertiesMenuItem.Image = Images.zox();
+        this.PropertiesMenuItem.Image = Images.PropertiesImage();
         this.PropertiesMenuItem.Name = ResourceStore.ResolveString(-415514380);
         this.PropertiesMenuItem.Size = new System.Drawing.Size(232, 22);
         this.PropertiesMenuItem.Text = UiText.PropertiesButtonText();
@@ -3488,7 +3488,7 @@ class CatalogPickerForm : Form
         // 
         this.IgnoreButton.Anchor = ((System.Windows.Forms.AnchorStyles) (
                 (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-        this.IgnoreButton.Image = Images.zqi();
+        this.IgnoreButton.Image = Images.IgnoreImage();
         this.IgnoreButton.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
         this.IgnoreButton.Location = new System.Drawing.Point(659, 8);
         this.IgnoreButton.Name = ResourceStore.ResolveString(-415623482);
@@ -3510,7 +3510,7 @@ class CatalogPickerForm : Form
         // 
         this.OkButton.Anchor = ((System.Windows.Forms.AnchorStyles) (
                 (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-        this.OkButton.Image = Images.zqh();
+        this.OkButton.Image = Images.SelectImage();
         this.OkButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
         this.OkButton.Location = new System.Drawing.Point(776, 8);
         this.OkButton.Name = ResourceStore.ResolveString(-415535922);
@@ -3528,7 +3528,7 @@ class CatalogPickerForm : Form
         this.CancelButton.Anchor = ((System.Windows.Forms.AnchorStyles) (
                 (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
         this.CancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-        this.CancelButton.Image = Images.zot();
+        this.CancelButton.Image = Images.CloseButtonImage();
         this.CancelButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
         this.CancelButton.Location = new System.Drawing.Point(858, 8);
         this.CancelButton.Name = ResourceStore.ResolveString(-415514474);
@@ -3565,7 +3565,7 @@ class CatalogPickerForm : Form
         // 
         // OpenButton
         // 
-        this.OpenButton.Image = Images.zoz();
+        this.OpenButton.Image = Images.EditImage();
         this.OpenButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.OpenButton.Name = ResourceStore.ResolveString(-415541867);
         this.OpenButton.Size = new System.Drawing.Size(107, 22);
@@ -3575,7 +3575,7 @@ class CatalogPickerForm : Form
         // 
         // InsertButton
         // 
-        this.InsertButton.Image = Images.zoa();
+        this.InsertButton.Image = Images.InsertImage();
         this.InsertButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.InsertButton.Name = ResourceStore.ResolveString(-415513784);
         this.InsertButton.Size = new System.Drawing.Size(79, 22);
@@ -3586,7 +3586,7 @@ class CatalogPickerForm : Form
         // 
         // InsertSiblingButton
         // 
-        this.InsertSiblingButton.Image = Images.zpe();
+        this.InsertSiblingButton.Image = Images.InsertSiblingImage();
         this.InsertSiblingButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.InsertSiblingButton.Name = ResourceStore.ResolveString(-415513775);
         this.InsertSiblingButton.Size = new System.Drawing.Size(120, 22);
@@ -3597,7 +3597,7 @@ class CatalogPickerForm : Form
         // 
         // DeleteButton
         // 
-        this.DeleteButton.Image = Images.zqd();
+        this.DeleteButton.Image = Images.DeleteImage();
         this.DeleteButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.DeleteButton.Name = ResourceStore.ResolveString(-415502850);
         this.DeleteButton.Size = new System.Drawing.Size(71, 22);
@@ -3607,7 +3607,7 @@ class CatalogPickerForm : Form
         // 
         // PropertiesButton
         // 
-        this.PropertiesButton.Image = Images.zox();
+        this.PropertiesButton.Image = Images.PropertiesImage();
         this.PropertiesButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.PropertiesButton.Name = ResourceStore.ResolveString(-415513737);
         this.PropertiesButton.Size = new System.Drawing.Size(110, 22);
@@ -3623,7 +3623,7 @@ class CatalogPickerForm : Form
         // 
         // RefreshButton
         // 
-        this.RefreshButton.Image = Images.zpz();
+        this.RefreshButton.Image = Images.RefreshImage();
         this.RefreshButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.RefreshButton.Name = ResourceStore.ResolveString(-415513826);
         this.RefreshButton.Size = new System.Drawing.Size(81, 22);
@@ -3663,7 +3663,7 @@ class CatalogPickerForm : Form
         // 
         // ExpandAllButton
         // 
-        this.ExpandAllButton.Image = Images.zpb();
+        this.ExpandAllButton.Image = Images.ExpandAllImage();
         this.ExpandAllButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.ExpandAllButton.Name = ResourceStore.ResolveString(-415513624);
         this.ExpandAllButton.Size = new System.Drawing.Size(109, 22);
@@ -3672,7 +3672,7 @@ class CatalogPickerForm : Form
         // 
         // CollapseAllButton
         // 
-        this.CollapseAllButton.Image = Images.zou();
+        this.CollapseAllButton.Image = Images.CollapseAllImage();
         this.CollapseAllButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.CollapseAllButton.Name = ResourceStore.ResolveString(-415513713);
         this.CollapseAllButton.Size = new System.Drawing.Size(99, 22);
@@ -3681,7 +3681,7 @@ class CatalogPickerForm : Form
         // 
         // findButton
         // 
-        this.findButton.Image = Images.zqg();
+        this.findButton.Image = Images.FindImage();
         this.findButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.findButton.Name = ResourceStore.ResolveString(-415535154);
         this.findButton.Size = new System.Drawing.Size(62, 22);
@@ -3690,7 +3690,7 @@ class CatalogPickerForm : Form
         // 
         // copyButton
         // 
-        this.copyButton.Image = Images.zpa();
+        this.copyButton.Image = Images.CopyGridImage();
         this.copyButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.copyButton.Name = ResourceStore.ResolveString(-415513688);
         this.copyButton.Size = new System.Drawing.Size(110, 22);
@@ -3702,7 +3702,7 @@ class CatalogPickerForm : Form
         this.printSplitButton.DropDownItems.AddRange(new ToolStripItem[] { this.printMenuItem
         }
         );
-        this.printSplitButton.Image = Images.zpx();
+        this.printSplitButton.Image = Images.PrintButtonImage();
         this.printSplitButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.printSplitButton.Name = ResourceStore.ResolveString(-415514039);
         this.printSplitButton.Size = new System.Drawing.Size(78, 22);
@@ -3725,7 +3725,7 @@ class CatalogPickerForm : Form
         // 
         // importButton
         // 
-        this.importButton.Image = Images.zpq();
+        this.importButton.Image = Images.ImportItemsImage();
         this.importButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.importButton.Name = ResourceStore.ResolveString(-415608067);
         this.importButton.Size = new System.Drawing.Size(98, 22);
@@ -3735,7 +3735,7 @@ class CatalogPickerForm : Form
         // 
         // exportButton
         // 
-        this.exportButton.Image = Images.zpr();
+        this.exportButton.Image = Images.ExportItemsImage();
         this.exportButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.exportButton.Name = ResourceStore.ResolveString(-415620241);
         this.exportButton.Size = new System.Drawing.Size(103, 22);
@@ -3746,7 +3746,7 @@ class CatalogPickerForm : Form
         // 
         // importFileButton
         // 
-        this.importFileButton.Image = Images.zoy();
+        this.importFileButton.Image = Images.FileTransferImage();
         this.importFileButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.importFileButton.Name = ResourceStore.ResolveString(-415514004);
         this.importFileButton.Size = new System.Drawing.Size(110, 22);
@@ -3756,7 +3756,7 @@ class CatalogPickerForm : Form
         // 
         // exportFileButton
         // 
-        this.exportFileButton.Image = Images.zoy();
+        this.exportFileButton.Image = Images.FileTransferImage();
         this.exportFileButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.exportFileButton.Name = ResourceStore.ResolveString(-415513994);
         this.exportFileButton.Size = new System.Drawing.Size(105, 22);
@@ -3766,7 +3766,7 @@ class CatalogPickerForm : Form
         // 
         // pasteMenuItem
         // 
-        this.pasteMenuItem.Image = Images.zox();
+        this.pasteMenuItem.Image = Images.PropertiesImage();
         this.pasteMenuItem.Name = ResourceStore.ResolveString(-415514082);
         this.pasteMenuItem.Size = new System.Drawing.Size(232, 22);
         this.pasteMenuItem.Text = UiText.PasteMenuText();

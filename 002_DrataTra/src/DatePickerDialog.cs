@@ -88,7 +88,7 @@ public sealed class DatePickerDialog : Form
         // 
         this.cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
         this.cancelButton.DialogResult = DialogResult.Cancel;
-        this.cancelButton.Image = (Image)Images.zon();
+        this.cancelButton.Image = (Image)Images.CancelButtonImage();
         this.cancelButton.ImageAlign = ContentAlignment.MiddleLeft;
         this.cancelButton.Location = new Point(152, 56);
         this.cancelButton.Name = ResourceStore.ResolveString(-415536299);
@@ -101,7 +101,7 @@ public sealed class DatePickerDialog : Form
         // okButton
         // 
         this.okButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        this.okButton.Image = (Image)Images.zqh();
+        this.okButton.Image = (Image)Images.SelectImage();
         this.okButton.ImageAlign = ContentAlignment.MiddleLeft;
         this.okButton.Location = new Point(51, 56);
         this.okButton.Name = ResourceStore.ResolveString(-415536728);

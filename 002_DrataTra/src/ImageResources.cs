@@ -42,23 +42,23 @@ internal class ImageResources
     public static Bitmap GetRowImage() { return CreateBlank(16, 16); }
     public static Bitmap GetTemplateIcon() { return CreateBlank(16, 16); }
     public static Bitmap GetUnmarkedImage() { return CreateBlank(16, 16); }
-    public static Bitmap nul() { return CreateBlank(16, 16); }
-    public static Bitmap num() { return CreateBlank(16, 16); }
-    public static Bitmap nup() { return CreateBlank(16, 16); }
-    public static Bitmap nur() { return CreateBlank(16, 16); }
-    public static Bitmap nus() { return CreateBlank(16, 16); }
-    public static Bitmap nuu() { return CreateBlank(16, 16); }
-    public static Bitmap nuw() { return CreateBlank(16, 16); }
-    public static Bitmap nve() { return CreateBlank(16, 16); }
-    public static Bitmap nvh() { return CreateBlank(16, 16); }
-    public static Bitmap nvi() { return CreateBlank(16, 16); }
-    public static Bitmap nvk() { return CreateBlank(16, 16); }
-    public static Bitmap nvl() { return CreateBlank(16, 16); }
-    public static Bitmap nvo() { return CreateBlank(16, 16); }
-    public static Bitmap nvt() { return CreateBlank(16, 16); }
-    public static Bitmap nvy() { return CreateBlank(16, 16); }
-    public static Bitmap nwa() { return CreateBlank(16, 16); }
-    public static Bitmap nwb() { return CreateBlank(16, 16); }
+    public static Bitmap PageItemImage() { return CreateBlank(16, 16); }
+    public static Bitmap PlaceholderImage() { return CreateBlank(16, 16); }
+    public static Bitmap ReportDefaultImage() { return CreateBlank(16, 16); }
+    public static Bitmap ReportPublishedImage() { return CreateBlank(16, 16); }
+    public static Bitmap ReportHiddenImage() { return CreateBlank(16, 16); }
+    public static Bitmap ReportLockedImage() { return CreateBlank(16, 16); }
+    public static Bitmap BudgetTemplateImage() { return CreateBlank(16, 16); }
+    public static Bitmap ContractorItemImage() { return CreateBlank(16, 16); }
+    public static Bitmap FmaItemImage() { return CreateBlank(16, 16); }
+    public static Bitmap GroupClosedImage() { return CreateBlank(16, 16); }
+    public static Bitmap GroupOpenImage() { return CreateBlank(16, 16); }
+    public static Bitmap PaymentTemplateImage() { return CreateBlank(16, 16); }
+    public static Bitmap CatalogItemImage() { return CreateBlank(16, 16); }
+    public static Bitmap ProjectImage() { return CreateBlank(16, 16); }
+    public static Bitmap SelectAllImage() { return CreateBlank(16, 16); }
+    public static Bitmap TotalRowImage() { return CreateBlank(16, 16); }
+    public static Bitmap UnselectAllImage() { return CreateBlank(16, 16); }
 
     public static Bitmap folder { get { return CreateBlank(16, 16); } }
     public static Bitmap statement { get { return CreateBlank(16, 16); } }

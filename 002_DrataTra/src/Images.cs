@@ -48,39 +48,39 @@ internal class Images
     public static Bitmap SaveIcon() { return CreateBlank(16, 16); }
     public static Bitmap SelectAllIcon() { return CreateBlank(16, 16); }
     public static Bitmap UncheckAllIcon() { return CreateBlank(16, 16); }
-    public static Bitmap zoa() { return CreateBlank(16, 16); }
-    public static Bitmap zob() { return CreateBlank(16, 16); }
-    public static Bitmap zoc() { return CreateBlank(16, 16); }
-    public static Bitmap zod() { return CreateBlank(16, 16); }
-    public static Bitmap zoe() { return CreateBlank(16, 16); }
-    public static Bitmap zof() { return CreateBlank(16, 16); }
-    public static Bitmap zon() { return CreateBlank(16, 16); }
-    public static Bitmap zot() { return CreateBlank(16, 16); }
-    public static Bitmap zou() { return CreateBlank(16, 16); }
-    public static Bitmap zov() { return CreateBlank(16, 16); }
-    public static Bitmap zox() { return CreateBlank(16, 16); }
-    public static Bitmap zoy() { return CreateBlank(16, 16); }
-    public static Bitmap zoz() { return CreateBlank(16, 16); }
-    public static Bitmap zpa() { return CreateBlank(16, 16); }
-    public static Bitmap zpb() { return CreateBlank(16, 16); }
-    public static Bitmap zpd() { return CreateBlank(16, 16); }
-    public static Bitmap zpe() { return CreateBlank(16, 16); }
-    public static Bitmap zpo() { return CreateBlank(16, 16); }
-    public static Bitmap zpq() { return CreateBlank(16, 16); }
-    public static Bitmap zpr() { return CreateBlank(16, 16); }
-    public static Bitmap zpx() { return CreateBlank(16, 16); }
-    public static Bitmap zpz() { return CreateBlank(16, 16); }
-    public static Bitmap zqa() { return CreateBlank(16, 16); }
-    public static Bitmap zqc() { return CreateBlank(16, 16); }
-    public static Bitmap zqd() { return CreateBlank(16, 16); }
-    public static Bitmap zqf() { return CreateBlank(16, 16); }
-    public static Bitmap zqg() { return CreateBlank(16, 16); }
-    public static Bitmap zqh() { return CreateBlank(16, 16); }
-    public static Bitmap zqi() { return CreateBlank(16, 16); }
-    public static Bitmap zqj() { return CreateBlank(16, 16); }
-    public static Bitmap zql() { return CreateBlank(16, 16); }
-    public static Bitmap zqm() { return CreateBlank(16, 16); }
-    public static Bitmap zqn() { return CreateBlank(16, 16); }
+    public static Bitmap InsertImage() { return CreateBlank(16, 16); }
+    public static Bitmap MoveDownImage() { return CreateBlank(16, 16); }
+    public static Bitmap BackImage() { return CreateBlank(16, 16); }
+    public static Bitmap ForwardImage() { return CreateBlank(16, 16); }
+    public static Bitmap MoveUpImage() { return CreateBlank(16, 16); }
+    public static Bitmap StatusImage() { return CreateBlank(16, 16); }
+    public static Bitmap CancelButtonImage() { return CreateBlank(16, 16); }
+    public static Bitmap CloseButtonImage() { return CreateBlank(16, 16); }
+    public static Bitmap CollapseAllImage() { return CreateBlank(16, 16); }
+    public static Bitmap SaveRecordsImage() { return CreateBlank(16, 16); }
+    public static Bitmap PropertiesImage() { return CreateBlank(16, 16); }
+    public static Bitmap FileTransferImage() { return CreateBlank(16, 16); }
+    public static Bitmap EditImage() { return CreateBlank(16, 16); }
+    public static Bitmap CopyGridImage() { return CreateBlank(16, 16); }
+    public static Bitmap ExpandAllImage() { return CreateBlank(16, 16); }
+    public static Bitmap LoadPlanImage() { return CreateBlank(16, 16); }
+    public static Bitmap InsertSiblingImage() { return CreateBlank(16, 16); }
+    public static Bitmap NewDatabaseImage() { return CreateBlank(16, 16); }
+    public static Bitmap ImportItemsImage() { return CreateBlank(16, 16); }
+    public static Bitmap ExportItemsImage() { return CreateBlank(16, 16); }
+    public static Bitmap PrintButtonImage() { return CreateBlank(16, 16); }
+    public static Bitmap RefreshImage() { return CreateBlank(16, 16); }
+    public static Bitmap CopyToNewImage() { return CreateBlank(16, 16); }
+    public static Bitmap ImportRecordsImage() { return CreateBlank(16, 16); }
+    public static Bitmap DeleteImage() { return CreateBlank(16, 16); }
+    public static Bitmap SaveImage() { return CreateBlank(16, 16); }
+    public static Bitmap FindImage() { return CreateBlank(16, 16); }
+    public static Bitmap SelectImage() { return CreateBlank(16, 16); }
+    public static Bitmap IgnoreImage() { return CreateBlank(16, 16); }
+    public static Bitmap SelectAllImage() { return CreateBlank(16, 16); }
+    public static Bitmap SettingsImportImage() { return CreateBlank(16, 16); }
+    public static Bitmap SummaryImage() { return CreateBlank(16, 16); }
+    public static Bitmap DeselectAllImage() { return CreateBlank(16, 16); }
 
     public static Bitmap Cancel { get { return CreateBlank(16, 16); } }
     public static Bitmap CheckAll { get { return CreateBlank(16, 16); } }

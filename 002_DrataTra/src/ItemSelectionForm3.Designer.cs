@@ -89,7 +89,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         System.Windows.Forms.ToolStripButton selectAll = new System.Windows.Forms.ToolStripButton();
         selectAll.Name = ResourceStore.ResolveString(-415589208);
         selectAll.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.ImageAndText;
-        selectAll.Image = ImageResources.nvy();
+        selectAll.Image = ImageResources.SelectAllImage();
         selectAll.ImageTransparentColor = System.Drawing.Color.Transparent;
         selectAll.Text = UiText.SelectAllButtonText();
         selectAll.Visible = true;
@@ -99,7 +99,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         System.Windows.Forms.ToolStripButton unselectAll = new System.Windows.Forms.ToolStripButton();
         unselectAll.Name = ResourceStore.ResolveString(-415589195);
         unselectAll.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.ImageAndText;
-        unselectAll.Image = ImageResources.nwb();
+        unselectAll.Image = ImageResources.UnselectAllImage();
         unselectAll.ImageTransparentColor = System.Drawing.Color.Transparent;
         unselectAll.Text = UiText.DeselectAllButtonText();
         unselectAll.Visible = true;
@@ -3588,13 +3588,13 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
     private void InitializeFixedControls()
     {
-        this.IconList.Images.Add(ImageResources.nvo());
-        this.IconList.Images.Add(ImageResources.nuw());
-        this.IconList.Images.Add(ImageResources.nve());
-        this.IconList.Images.Add(ImageResources.nvh());
-        this.IconList.Images.Add(ImageResources.nvl());
-        this.IconList.Images.Add(ImageResources.nvt());
-        this.IconList.Images.Add(ImageResources.nul());
+        this.IconList.Images.Add(ImageResources.CatalogItemImage());
+        this.IconList.Images.Add(ImageResources.BudgetTemplateImage());
+        this.IconList.Images.Add(ImageResources.ContractorItemImage());
+        this.IconList.Images.Add(ImageResources.FmaItemImage());
+        this.IconList.Images.Add(ImageResources.PaymentTemplateImage());
+        this.IconList.Images.Add(ImageResources.ProjectImage());
+        this.IconList.Images.Add(ImageResources.PageItemImage());
 
         this.InsertButton.Visible = false;
         this.InsertSiblingButton.Visible = false;

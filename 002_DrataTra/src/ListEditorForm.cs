@@ -325,7 +325,7 @@ public sealed class ListEditorForm : Form
         // 
         // addButton
         // 
-        this.addButton.Image = (Image)Images.zoa();
+        this.addButton.Image = (Image)Images.InsertImage();
         this.addButton.ImageTransparentColor = Color.Transparent;
         this.addButton.Name = ResourceStore.ResolveString(-415536442);
         this.addButton.Size = new Size(77, 22);
@@ -335,7 +335,7 @@ public sealed class ListEditorForm : Form
         // deleteButton
         // 
         this.deleteButton.Enabled = false;
-        this.deleteButton.Image = (Image)Images.zqd();
+        this.deleteButton.Image = (Image)Images.DeleteImage();
         this.deleteButton.ImageTransparentColor = Color.Transparent;
         this.deleteButton.Name = ResourceStore.ResolveString(-415532700);
         this.deleteButton.Size = new Size(71, 22);
@@ -345,7 +345,7 @@ public sealed class ListEditorForm : Form
         // editButton
         // 
         this.editButton.Enabled = false;
-        this.editButton.Image = (Image)Images.zoz();
+        this.editButton.Image = (Image)Images.EditImage();
         this.editButton.ImageTransparentColor = Color.Transparent;
         this.editButton.Name = ResourceStore.ResolveString(-415556943);
         this.editButton.Size = new Size(106, 22);

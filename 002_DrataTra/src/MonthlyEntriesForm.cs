@@ -1318,7 +1318,7 @@ public sealed class MonthlyEntriesForm : Form
         // 
         // m_refreshButton
         // 
-        this.m_refreshButton.Image = ((Image)(Images.zpz()));
+        this.m_refreshButton.Image = ((Image)(Images.RefreshImage()));
         this.m_refreshButton.ImageTransparentColor = Color.Transparent;
         this.m_refreshButton.Name = ResourceStore.ResolveString(-415536216);
         this.m_refreshButton.Size = new Size(77, 22);
@@ -1332,7 +1332,7 @@ public sealed class MonthlyEntriesForm : Form
         // 
         // m_expandAllButton
         // 
-        this.m_expandAllButton.Image = ((Image)(Images.zpb()));
+        this.m_expandAllButton.Image = ((Image)(Images.ExpandAllImage()));
         this.m_expandAllButton.ImageTransparentColor = Color.Transparent;
         this.m_expandAllButton.Name = ResourceStore.ResolveString(-415535328);
         this.m_expandAllButton.Size = new Size(106, 22);
@@ -1341,7 +1341,7 @@ public sealed class MonthlyEntriesForm : Form
         // 
         // m_collapseAllButton
         // 
-        this.m_collapseAllButton.Image = ((Image)(Images.zou()));
+        this.m_collapseAllButton.Image = ((Image)(Images.CollapseAllImage()));
         this.m_collapseAllButton.ImageTransparentColor = Color.Transparent;
         this.m_collapseAllButton.Name = ResourceStore.ResolveString(-415536546);
         this.m_collapseAllButton.Size = new Size(96, 22);
@@ -1355,7 +1355,7 @@ public sealed class MonthlyEntriesForm : Form
         // 
         // m_findButton
         // 
-        this.m_findButton.Image = ((Image)(Images.zqg()));
+        this.m_findButton.Image = ((Image)(Images.FindImage()));
         this.m_findButton.ImageTransparentColor = Color.Transparent;
         this.m_findButton.Name = ResourceStore.ResolveString(-415535154);
         this.m_findButton.Size = new Size(57, 22);
@@ -1364,7 +1364,7 @@ public sealed class MonthlyEntriesForm : Form
         // 
         // m_copyButton
         // 
-        this.m_copyButton.Image = ((Image)(Images.zpa()));
+        this.m_copyButton.Image = ((Image)(Images.CopyGridImage()));
         this.m_copyButton.ImageTransparentColor = Color.Transparent;
         this.m_copyButton.Name = ResourceStore.ResolveString(-415536632);
         this.m_copyButton.Size = new Size(106, 22);
@@ -1375,7 +1375,7 @@ public sealed class MonthlyEntriesForm : Form
         // 
         this.m_printButton.DropDownItems.AddRange(new ToolStripItem[] {
             this.m_printPreviewMenuItem});
-        this.m_printButton.Image = ((Image)(Images.zpx()));
+        this.m_printButton.Image = ((Image)(Images.PrintButtonImage()));
         this.m_printButton.ImageTransparentColor = Color.Transparent;
         this.m_printButton.Name = ResourceStore.ResolveString(-415535125);
         this.m_printButton.Size = new Size(76, 22);

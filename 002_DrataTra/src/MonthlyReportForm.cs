@@ -138,10 +138,10 @@ public sealed partial class MonthlyReportForm : Form
         AppContext.SubscribeResult(new ResultHandler(OnResultChanged));
         // The order of these images fixes the row image indexes used later: 0 for node rows, 2 for
         // item rows and 3 for the total row.
-        rowImages.Images.Add(ImageResources.nvi());
-        rowImages.Images.Add(ImageResources.nvk());
-        rowImages.Images.Add(ImageResources.nul());
-        rowImages.Images.Add(ImageResources.nwa()); }
+        rowImages.Images.Add(ImageResources.GroupClosedImage());
+        rowImages.Images.Add(ImageResources.GroupOpenImage());
+        rowImages.Images.Add(ImageResources.PageItemImage());
+        rowImages.Images.Add(ImageResources.TotalRowImage()); }
 
     private bool IsOutdated()
     { if (loadedVersion >= AppContext.GetDataVersion()) { return false; }
@@ -207,29 +207,29 @@ public sealed partial class MonthlyReportForm : Form
         if (IsWithinLastDays(firstDate, date) || IsWithinLastDays(secondDate, date)) { RefreshReport(); } }
 
     private void ShowHiddenState()
-    { statusButton.Image = ImageResources.nus();
+    { statusButton.Image = ImageResources.ReportHiddenImage();
         statusTextBox.Text = UiText.MonthlyReportHiddenStatus();
         reportState = ReportState.Hidden; }
 
     private void ShowEnabledState(DateTime createdOn)
-    { statusButton.Image = ImageResources.nus();
+    { statusButton.Image = ImageResources.ReportHiddenImage();
         statusTextBox.Text = string.Format(format: UiText.MonthlyReportEnabledFormat(), arg0: createdOn.ToString(format: UiText.DisplayDateFormat()));
         reportState = ReportState.Enabled;
         AppContext.GetMainWindow().ShowBalloon(UiText.MonthlyReportEnabledBalloon(), ToolTipIcon.Error, BalloonKind.MonthlyReport); }
 
     private void ShowPublishedState(DateTime createdOn, string title)
-    { statusButton.Image = ImageResources.nur();
+    { statusButton.Image = ImageResources.ReportPublishedImage();
         statusTextBox.Text = string.Format(format: UiText.MonthlyReportPublishedFormat(), arg0: title, arg1: createdOn.ToString(format: UiText.DisplayDateFormat()));
         reportState = ReportState.Published;
         AppContext.GetMainWindow().ShowBalloon(UiText.MonthlyReportPublishedBalloon(), ToolTipIcon.Error, BalloonKind.MonthlyReport); }
 
     private void ShowLockedState(DateTime createdOn)
-    { statusButton.Image = ImageResources.nuu();
+    { statusButton.Image = ImageResources.ReportLockedImage();
         statusTextBox.Text = string.Format(format: UiText.MonthlyReportLockedFormat(), arg0: createdOn.ToString(format: UiText.DisplayDateFormat()));
         reportState = ReportState.Locked; }
 
     private void ShowDefaultState()
-    { statusButton.Image = ImageResources.nup();
+    { statusButton.Image = ImageResources.ReportDefaultImage();
         statusTextBox.Text = UiText.MonthlyReportDefaultStatus();
         reportState = ReportState.Default; }
 
@@ -695,14 +695,14 @@ public sealed partial class MonthlyReportForm : Form
         ratioToolStrip.SuspendLayout();
         SuspendLayout();
         statusButton.Font = new Font(familyName: ResourceStore.ResolveString(-415536120), emSize: 8.25f, style: FontStyle.Regular, unit: GraphicsUnit.Point, gdiCharSet: 204);
-        statusButton.Image = Images.zof();
+        statusButton.Image = Images.StatusImage();
         statusButton.Location = new Point(x: 6, y: 19);
         statusButton.Name = ResourceStore.ResolveString(-415499607);
         statusButton.Size = new Size(width: 67, height: 69);
         statusButton.TabIndex = 0;
         statusButton.UseVisualStyleBackColor = true;
         statusButton.Click += (sender, args) => { HandleStatusAction(); };
-        refreshButton.Image = Images.zpz();
+        refreshButton.Image = Images.RefreshImage();
         refreshButton.Location = new Point(x: 3, y: 154);
         refreshButton.Name = ResourceStore.ResolveString(-415536216);
         refreshButton.Size = new Size(width: 107, height: 23);
@@ -891,32 +891,32 @@ public sealed partial class MonthlyReportForm : Form
         balancesToolStrip.Size = new Size(width: 521, height: 25);
         balancesToolStrip.TabIndex = 0;
         balancesToolStrip.Text = ResourceStore.ResolveString(-415535337);
-        expandAllButton.Image = Images.zpb();
+        expandAllButton.Image = Images.ExpandAllImage();
         expandAllButton.ImageTransparentColor = Color.Transparent;
         expandAllButton.Name = ResourceStore.ResolveString(-415513552);
         expandAllButton.Size = new Size(width: 109, height: 22);
         expandAllButton.Text = UiText.ExpandAllButtonText();
         expandAllButton.Click += OnExpandAllClick;
-        collapseAllButton.Image = Images.zou();
+        collapseAllButton.Image = Images.CollapseAllImage();
         collapseAllButton.ImageTransparentColor = Color.Transparent;
         collapseAllButton.Name = ResourceStore.ResolveString(-415513381);
         collapseAllButton.Size = new Size(width: 99, height: 22);
         collapseAllButton.Text = UiText.CollapseAllButtonText();
         collapseAllButton.Click += OnCollapseAllClick;
-        findButton.Image = Images.zqg();
+        findButton.Image = Images.FindImage();
         findButton.ImageTransparentColor = Color.Transparent;
         findButton.Name = ResourceStore.ResolveString(-415505743);
         findButton.Size = new Size(width: 62, height: 22);
         findButton.Text = UiText.FindButtonText();
         findButton.Click += OnFindClick;
-        copyButton.Image = Images.zpa();
+        copyButton.Image = Images.CopyGridImage();
         copyButton.ImageTransparentColor = Color.Transparent;
         copyButton.Name = ResourceStore.ResolveString(-415513352);
         copyButton.Size = new Size(width: 110, height: 22);
         copyButton.Text = UiText.CopyButtonText();
         copyButton.Click += (sender, args) => { CopyToClipboard(); };
         printSplitButton.DropDownItems.AddRange(new ToolStripItem[] { printPreviewMenuItem });
-        printSplitButton.Image = Images.zpx();
+        printSplitButton.Image = Images.PrintButtonImage();
         printSplitButton.ImageTransparentColor = Color.Transparent;
         printSplitButton.Name = ResourceStore.ResolveString(-415513469);
         printSplitButton.Size = new Size(width: 78, height: 22);
@@ -976,14 +976,14 @@ public sealed partial class MonthlyReportForm : Form
         dailyToolStrip.Size = new Size(width: 752, height: 25);
         dailyToolStrip.TabIndex = 0;
         dailyToolStrip.Text = ResourceStore.ResolveString(-415542843);
-        dailySaveImageButton.Image = Images.zqf();
+        dailySaveImageButton.Image = Images.SaveImage();
         dailySaveImageButton.ImageTransparentColor = Color.Transparent;
         dailySaveImageButton.Name = ResourceStore.ResolveString(-415512730);
         dailySaveImageButton.Size = new Size(width: 126, height: 22);
         dailySaveImageButton.Text = UiText.SaveAsButtonText();
         dailySaveImageButton.Click += OnDailySaveImageClick;
         dailyPrintSplitButton.DropDownItems.AddRange(new ToolStripItem[] { dailyPrintPreviewMenuItem });
-        dailyPrintSplitButton.Image = Images.zpx();
+        dailyPrintSplitButton.Image = Images.PrintButtonImage();
         dailyPrintSplitButton.ImageTransparentColor = Color.Transparent;
         dailyPrintSplitButton.Name = ResourceStore.ResolveString(-415512804);
         dailyPrintSplitButton.Size = new Size(width: 78, height: 22);
@@ -1039,14 +1039,14 @@ public sealed partial class MonthlyReportForm : Form
         totalsToolStrip.Size = new Size(width: 407, height: 25);
         totalsToolStrip.TabIndex = 0;
         totalsToolStrip.Text = ResourceStore.ResolveString(-415505677);
-        totalsSaveImageButton.Image = Images.zqf();
+        totalsSaveImageButton.Image = Images.SaveImage();
         totalsSaveImageButton.ImageTransparentColor = Color.Transparent;
         totalsSaveImageButton.Name = ResourceStore.ResolveString(-415512590);
         totalsSaveImageButton.Size = new Size(width: 126, height: 22);
         totalsSaveImageButton.Text = UiText.SaveAsButtonText();
         totalsSaveImageButton.Click += OnTotalsSaveImageClick;
         totalsPrintSplitButton.DropDownItems.AddRange(new ToolStripItem[] { totalsPrintPreviewMenuItem });
-        totalsPrintSplitButton.Image = Images.zpx();
+        totalsPrintSplitButton.Image = Images.PrintButtonImage();
         totalsPrintSplitButton.ImageTransparentColor = Color.Transparent;
         totalsPrintSplitButton.Name = ResourceStore.ResolveString(-415512678);
         totalsPrintSplitButton.Size = new Size(width: 78, height: 22);
@@ -1091,7 +1091,7 @@ public sealed partial class MonthlyReportForm : Form
         ratioToolStrip.Size = new Size(width: 333, height: 25);
         ratioToolStrip.TabIndex = 0;
         ratioToolStrip.Text = ResourceStore.ResolveString(-415513076);
-        ratioSaveImageButton.Image = Images.zqf();
+        ratioSaveImageButton.Image = Images.SaveImage();
         ratioSaveImageButton.ImageTransparentColor = Color.Transparent;
         ratioSaveImageButton.Name = ResourceStore.ResolveString(-415513059);
         ratioSaveImageButton.Size = new Size(width: 126, height: 22);
@@ -1114,7 +1114,7 @@ public sealed partial class MonthlyReportForm : Form
                 return; }
             FilePathDialog.ShowPath(fileName); };
         ratioPrintSplitButton.DropDownItems.AddRange(new ToolStripItem[] { ratioPrintPreviewMenuItem });
-        ratioPrintSplitButton.Image = Images.zpx();
+        ratioPrintSplitButton.Image = Images.PrintButtonImage();
         ratioPrintSplitButton.ImageTransparentColor = Color.Transparent;
         ratioPrintSplitButton.Name = ResourceStore.ResolveString(-415513027);
         ratioPrintSplitButton.Size = new Size(width: 78, height: 22);

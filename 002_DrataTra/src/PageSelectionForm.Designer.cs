@@ -266,7 +266,7 @@ public sealed class PageSelectionForm : Form
 		toolStrip.Size = new System.Drawing.Size(984, 25);
 		toolStrip.TabIndex = 0;
 		toolStrip.Text = ResourceStore.ResolveString(-415535337);
-		selectAllButton.Image = Images.zqj();
+		selectAllButton.Image = Images.SelectAllImage();
 		selectAllButton.ImageTransparentColor = Color.Transparent;
 		selectAllButton.Name = ResourceStore.ResolveString(-415533054);
 		selectAllButton.Size = new System.Drawing.Size(95, 22);
@@ -278,7 +278,7 @@ public sealed class PageSelectionForm : Form
 				row.Cells[selectColumn.Index].Value = true;
 			}
 		};
-		deselectAllButton.Image = Images.zqn();
+		deselectAllButton.Image = Images.DeselectAllImage();
 		deselectAllButton.ImageTransparentColor = Color.Transparent;
 		deselectAllButton.Name = ResourceStore.ResolveString(-415539995);
 		deselectAllButton.Size = new System.Drawing.Size(102, 22);
@@ -286,7 +286,7 @@ public sealed class PageSelectionForm : Form
 		deselectAllButton.Click += OnDeselectAllClick;
 		toolStripSeparator.Name = ResourceStore.ResolveString(-415536204);
 		toolStripSeparator.Size = new System.Drawing.Size(6, 25);
-		findButton.Image = Images.zqg();
+		findButton.Image = Images.FindImage();
 		findButton.ImageTransparentColor = Color.Transparent;
 		findButton.Name = ResourceStore.ResolveString(-415535154);
 		findButton.Size = new System.Drawing.Size(62, 22);
@@ -295,7 +295,7 @@ public sealed class PageSelectionForm : Form
 		{
 			FindInGrid();
 		};
-		copyButton.Image = Images.zpa();
+		copyButton.Image = Images.CopyGridImage();
 		copyButton.ImageTransparentColor = Color.Transparent;
 		copyButton.Name = ResourceStore.ResolveString(-415536632);
 		copyButton.Size = new System.Drawing.Size(110, 22);
@@ -305,7 +305,7 @@ public sealed class PageSelectionForm : Form
 			CopyGrid();
 		};
 		printButton.DropDownItems.AddRange(new ToolStripItem[] { printOptionsItem });
-		printButton.Image = Images.zpx();
+		printButton.Image = Images.PrintButtonImage();
 		printButton.ImageTransparentColor = Color.Transparent;
 		printButton.Name = ResourceStore.ResolveString(-415535125);
 		printButton.Size = new System.Drawing.Size(78, 22);
@@ -341,7 +341,7 @@ public sealed class PageSelectionForm : Form
 		buttonPanel.Size = new System.Drawing.Size(978, 44);
 		buttonPanel.TabIndex = 0;
 		confirmButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-		confirmButton.Image = Images.zod();
+		confirmButton.Image = Images.ForwardImage();
 		confirmButton.ImageAlign = ContentAlignment.MiddleLeft;
 		confirmButton.Location = new System.Drawing.Point(659, 12);
 		confirmButton.Name = ResourceStore.ResolveString(-415539437);
@@ -352,7 +352,7 @@ public sealed class PageSelectionForm : Form
 		confirmButton.Click += OnConfirmClick;
 		cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 		cancelButton.DialogResult = DialogResult.Cancel;
-		cancelButton.Image = Images.zon();
+		cancelButton.Image = Images.CancelButtonImage();
 		cancelButton.ImageAlign = ContentAlignment.MiddleLeft;
 		cancelButton.Location = new System.Drawing.Point(870, 12);
 		cancelButton.Name = ResourceStore.ResolveString(-415536299);

@@ -1886,7 +1886,7 @@ public sealed class PaymentAllocationForm : Form
         // 
         // btnFind
         // 
-        btnFind.Image = Images.zqg();
+        btnFind.Image = Images.FindImage();
         btnFind.ImageTransparentColor = Color.Transparent;
         btnFind.Name = ResourceStore.ResolveString(-415535154);
         btnFind.Size = new Size(57, 22);
@@ -1895,7 +1895,7 @@ public sealed class PaymentAllocationForm : Form
         // 
         // btnCopy
         // 
-        btnCopy.Image = Images.zpa();
+        btnCopy.Image = Images.CopyGridImage();
         btnCopy.ImageTransparentColor = Color.Transparent;
         btnCopy.Name = ResourceStore.ResolveString(-415535383);
         btnCopy.Size = new Size(106, 22);
@@ -1906,7 +1906,7 @@ public sealed class PaymentAllocationForm : Form
         // 
         btnExport.DropDownItems.AddRange(new ToolStripItem[] {
             mnuExportAll});
-        btnExport.Image = Images.zpx();
+        btnExport.Image = Images.PrintButtonImage();
         btnExport.ImageTransparentColor = Color.Transparent;
         btnExport.Name = ResourceStore.ResolveString(-415535125);
         btnExport.Size = new Size(76, 22);
@@ -1927,7 +1927,7 @@ public sealed class PaymentAllocationForm : Form
         // 
         // btnSelectAll
         // 
-        btnSelectAll.Image = Images.zqj();
+        btnSelectAll.Image = Images.SelectAllImage();
         btnSelectAll.ImageTransparentColor = Color.Transparent;
         btnSelectAll.Name = ResourceStore.ResolveString(-415533054);
         btnSelectAll.Size = new Size(98, 22);
@@ -1936,7 +1936,7 @@ public sealed class PaymentAllocationForm : Form
         // 
         // btnDeselectAll
         // 
-        btnDeselectAll.Image = Images.zqn();
+        btnDeselectAll.Image = Images.DeselectAllImage();
         btnDeselectAll.ImageTransparentColor = Color.Transparent;
         btnDeselectAll.Name = ResourceStore.ResolveString(-415533016);
         btnDeselectAll.Size = new Size(118, 22);

@@ -633,7 +633,7 @@ internal sealed class ProjectBrowserForm : CatalogPickerForm
 
     private void InitializeIcons()
     {
-        IconList.Images.Add(ImageResources.nvt());
+        IconList.Images.Add(ImageResources.ProjectImage());
         // Insert and open buttons are revealed only for users who can edit.
         if (this.CanEdit())
         {

@@ -610,7 +610,7 @@ public sealed partial class ReportEditorForm
         // 
         // periodDeleteButton
         // 
-        this.periodDeleteButton.Image = global::Images.zqd();
+        this.periodDeleteButton.Image = global::Images.DeleteImage();
         this.periodDeleteButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.periodDeleteButton.Name = ResourceStore.ResolveString(-415504177);
         this.periodDeleteButton.Size = new global::System.Drawing.Size(71, 22);
@@ -622,7 +622,7 @@ public sealed partial class ReportEditorForm
         // 
         // periodFindButton
         // 
-        this.periodFindButton.Image = global::Images.zqg();
+        this.periodFindButton.Image = global::Images.FindImage();
         this.periodFindButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.periodFindButton.Name = ResourceStore.ResolveString(-415504176);
         this.periodFindButton.Size = new global::System.Drawing.Size(62, 22);
@@ -634,7 +634,7 @@ public sealed partial class ReportEditorForm
         // 
         // periodPreviewButton
         // 
-        this.periodPreviewButton.Image = global::Images.zpa();
+        this.periodPreviewButton.Image = global::Images.CopyGridImage();
         this.periodPreviewButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.periodPreviewButton.Name = ResourceStore.ResolveString(-415504134);
         this.periodPreviewButton.Size = new global::System.Drawing.Size(110, 22);
@@ -645,7 +645,7 @@ public sealed partial class ReportEditorForm
         // 
         this.periodPrintButton.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[] {
         this.periodPageSetupItem});
-        this.periodPrintButton.Image = global::Images.zpx();
+        this.periodPrintButton.Image = global::Images.PrintButtonImage();
         this.periodPrintButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.periodPrintButton.Name = ResourceStore.ResolveString(-415504229);
         this.periodPrintButton.Size = new global::System.Drawing.Size(78, 22);
@@ -675,7 +675,7 @@ public sealed partial class ReportEditorForm
         // 
         // periodDownButton
         // 
-        this.periodDownButton.Image = global::Images.zob();
+        this.periodDownButton.Image = global::Images.MoveDownImage();
         this.periodDownButton.Location = new global::System.Drawing.Point(12, 155);
         this.periodDownButton.Name = ResourceStore.ResolveString(-415503496);
         this.periodDownButton.Size = new global::System.Drawing.Size(38, 36);
@@ -707,7 +707,7 @@ public sealed partial class ReportEditorForm
         // 
         // periodUpButton
         // 
-        this.periodUpButton.Image = global::Images.zoe();
+        this.periodUpButton.Image = global::Images.MoveUpImage();
         this.periodUpButton.Location = new global::System.Drawing.Point(12, 104);
         this.periodUpButton.Name = ResourceStore.ResolveString(-415503609);
         this.periodUpButton.Size = new global::System.Drawing.Size(38, 36);
@@ -870,7 +870,7 @@ public sealed partial class ReportEditorForm
         // 
         // columnDeleteButton
         // 
-        this.columnDeleteButton.Image = global::Images.zqd();
+        this.columnDeleteButton.Image = global::Images.DeleteImage();
         this.columnDeleteButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.columnDeleteButton.Name = ResourceStore.ResolveString(-415503794);
         this.columnDeleteButton.Size = new global::System.Drawing.Size(71, 22);
@@ -882,7 +882,7 @@ public sealed partial class ReportEditorForm
         // 
         // columnFindButton
         // 
-        this.columnFindButton.Image = global::Images.zqg();
+        this.columnFindButton.Image = global::Images.FindImage();
         this.columnFindButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.columnFindButton.Name = ResourceStore.ResolveString(-415503785);
         this.columnFindButton.Size = new global::System.Drawing.Size(62, 22);
@@ -894,7 +894,7 @@ public sealed partial class ReportEditorForm
         // 
         // columnPreviewButton
         // 
-        this.columnPreviewButton.Image = global::Images.zpa();
+        this.columnPreviewButton.Image = global::Images.CopyGridImage();
         this.columnPreviewButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.columnPreviewButton.Name = ResourceStore.ResolveString(-415503751);
         this.columnPreviewButton.Size = new global::System.Drawing.Size(110, 22);
@@ -908,7 +908,7 @@ public sealed partial class ReportEditorForm
         // 
         this.columnPrintButton.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[] {
         this.columnPageSetupItem});
-        this.columnPrintButton.Image = global::Images.zpx();
+        this.columnPrintButton.Image = global::Images.PrintButtonImage();
         this.columnPrintButton.ImageTransparentColor = System.Drawing.Color.Transparent;
         this.columnPrintButton.Name = ResourceStore.ResolveString(-415503844);
         this.columnPrintButton.Size = new global::System.Drawing.Size(78, 22);
@@ -938,7 +938,7 @@ public sealed partial class ReportEditorForm
         // 
         // columnDownButton
         // 
-        this.columnDownButton.Image = global::Images.zob();
+        this.columnDownButton.Image = global::Images.MoveDownImage();
         this.columnDownButton.Location = new global::System.Drawing.Point(13, 165);
         this.columnDownButton.Name = ResourceStore.ResolveString(-415503646);
         this.columnDownButton.Size = new global::System.Drawing.Size(38, 36);
@@ -967,7 +967,7 @@ public sealed partial class ReportEditorForm
         // 
         // columnUpButton
         // 
-        this.columnUpButton.Image = global::Images.zoe();
+        this.columnUpButton.Image = global::Images.MoveUpImage();
         this.columnUpButton.Location = new global::System.Drawing.Point(13, 113);
         this.columnUpButton.Name = ResourceStore.ResolveString(-415503737);
         this.columnUpButton.Size = new global::System.Drawing.Size(38, 36);
@@ -1092,7 +1092,7 @@ public sealed partial class ReportEditorForm
         // 
         // addLibraryButton
         // 
-        this.addLibraryButton.Image = global::Images.zod();
+        this.addLibraryButton.Image = global::Images.ForwardImage();
         this.addLibraryButton.Location = new global::System.Drawing.Point(13, 82);
         this.addLibraryButton.Name = ResourceStore.ResolveString(-415501024);
         this.addLibraryButton.Size = new global::System.Drawing.Size(38, 36);
@@ -1116,7 +1116,7 @@ public sealed partial class ReportEditorForm
         // 
         // removeLibraryButton
         // 
-        this.removeLibraryButton.Image = global::Images.zoc();
+        this.removeLibraryButton.Image = global::Images.BackImage();
         this.removeLibraryButton.Location = new global::System.Drawing.Point(13, 134);
         this.removeLibraryButton.Name = ResourceStore.ResolveString(-415500850);
         this.removeLibraryButton.Size = new global::System.Drawing.Size(38, 36);
@@ -1140,7 +1140,7 @@ public sealed partial class ReportEditorForm
         // 
         // libraryDownButton
         // 
-        this.libraryDownButton.Image = global::Images.zob();
+        this.libraryDownButton.Image = global::Images.MoveDownImage();
         this.libraryDownButton.Location = new global::System.Drawing.Point(13, 134);
         this.libraryDownButton.Name = ResourceStore.ResolveString(-415500829);
         this.libraryDownButton.Size = new global::System.Drawing.Size(38, 36);
@@ -1150,7 +1150,7 @@ public sealed partial class ReportEditorForm
         // 
         // libraryUpButton
         // 
-        this.libraryUpButton.Image = global::Images.zoe();
+        this.libraryUpButton.Image = global::Images.MoveUpImage();
         this.libraryUpButton.Location = new global::System.Drawing.Point(13, 82);
         this.libraryUpButton.Name = ResourceStore.ResolveString(-415500919);
         this.libraryUpButton.Size = new global::System.Drawing.Size(38, 36);
@@ -1895,7 +1895,7 @@ public sealed partial class ReportEditorForm
         // 
         this.okButton.Anchor = ((global::System.Windows.Forms.AnchorStyles)((global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Right)));
         this.okButton.Enabled = false;
-        this.okButton.Image = global::Images.zqf();
+        this.okButton.Image = global::Images.SaveImage();
         this.okButton.ImageAlign = global::System.Drawing.ContentAlignment.MiddleLeft;
         this.okButton.Location = new global::System.Drawing.Point(654, 8);
         this.okButton.Name = ResourceStore.ResolveString(-415536784);

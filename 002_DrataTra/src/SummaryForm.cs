@@ -234,7 +234,7 @@ public sealed class SummaryForm : Form
         this.toolStrip1.Size = new Size(334, 25);
         this.toolStrip1.TabIndex = 0;
         this.toolStrip1.Text = ResourceStore.ResolveString(-415535337);
-        this.btnSearch.Image = (Image)Images.zqg();
+        this.btnSearch.Image = (Image)Images.FindImage();
         this.btnSearch.ImageTransparentColor = Color.Transparent;
         this.btnSearch.Name = ResourceStore.ResolveString(-415535154);
         this.btnSearch.Size = new Size(62, 22);
@@ -243,7 +243,7 @@ public sealed class SummaryForm : Form
         {
             this.FindInGrid();
         });
-        this.btnExport.Image = (Image)Images.zpa();
+        this.btnExport.Image = (Image)Images.CopyGridImage();
         this.btnExport.ImageTransparentColor = Color.Transparent;
         this.btnExport.Name = ResourceStore.ResolveString(-415539328);
         this.btnExport.Size = new Size(110, 22);
@@ -253,7 +253,7 @@ public sealed class SummaryForm : Form
             this.ExportGrid();
         });
         this.btnMore.DropDownItems.AddRange(new ToolStripItem[] { this.btnPrint });
-        this.btnMore.Image = (Image)Images.zpx();
+        this.btnMore.Image = (Image)Images.PrintButtonImage();
         this.btnMore.ImageTransparentColor = Color.Transparent;
         this.btnMore.Name = ResourceStore.ResolveString(-415535125);
         this.btnMore.Size = new Size(78, 22);
@@ -312,7 +312,7 @@ public sealed class SummaryForm : Form
         this.pnlBtns.TabIndex = 2;
         this.btnClose.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
         this.btnClose.DialogResult = DialogResult.Cancel;
-        this.btnClose.Image = (Image)Images.zot();
+        this.btnClose.Image = (Image)Images.CloseButtonImage();
         this.btnClose.ImageAlign = ContentAlignment.MiddleLeft;
         this.btnClose.Location = new Point(227, 8);
         this.btnClose.Name = ResourceStore.ResolveString(-415536299);

@@ -811,7 +811,7 @@ class TemplatePickerForm : CatalogPickerForm {
     private void InitializeView() {
         // IconList
 
-        this.IconList.Images.Add(ImageResources.nvl());
+        this.IconList.Images.Add(ImageResources.PaymentTemplateImage());
 
         // The insert, insert sibling and open buttons are shown only to users who may edit; in all
         // other cases they are left as the base class set them.

@@ -1007,7 +1007,7 @@ namespace TortaRo.Presentation
          // 
          // butReziseImport
          // 
-         this.butReziseImport.Image = Images.zql();
+         this.butReziseImport.Image = Images.SettingsImportImage();
          this.butReziseImport.ImageAlign = ContentAlignment.MiddleLeft;
          this.butReziseImport.Location = new Point(376, 363);
          this.butReziseImport.Name = ResourceStore.ResolveString(-415498659);
@@ -1019,7 +1019,7 @@ namespace TortaRo.Presentation
          // 
          // butAdoImport
          // 
-         this.butAdoImport.Image = Images.zql();
+         this.butAdoImport.Image = Images.SettingsImportImage();
          this.butAdoImport.ImageAlign = ContentAlignment.MiddleLeft;
          this.butAdoImport.Location = new Point(170, 363);
          this.butAdoImport.Name = ResourceStore.ResolveString(-415498737);
@@ -1031,7 +1031,7 @@ namespace TortaRo.Presentation
          // 
          // butLocalComponentImport
          // 
-         this.butLocalComponentImport.Image = Images.zql();
+         this.butLocalComponentImport.Image = Images.SettingsImportImage();
          this.butLocalComponentImport.ImageAlign = ContentAlignment.MiddleLeft;
          this.butLocalComponentImport.Location = new Point(5, 363);
          this.butLocalComponentImport.Name = ResourceStore.ResolveString(-415498719);
@@ -1246,7 +1246,7 @@ namespace TortaRo.Presentation
          // 
          // butSaveCopy
          // 
-         this.butSaveCopy.Image = Images.zox();
+         this.butSaveCopy.Image = Images.PropertiesImage();
          this.butSaveCopy.ImageAlign = ContentAlignment.MiddleLeft;
          this.butSaveCopy.Location = new Point(230, 47);
          this.butSaveCopy.Name = ResourceStore.ResolveString(-415499871);
@@ -1258,7 +1258,7 @@ namespace TortaRo.Presentation
          // 
          // butNewDatabase
          // 
-         this.butNewDatabase.Image = Images.zpo();
+         this.butNewDatabase.Image = Images.NewDatabaseImage();
          this.butNewDatabase.ImageAlign = ContentAlignment.MiddleLeft;
          this.butNewDatabase.Location = new Point(12, 47);
          this.butNewDatabase.Name = ResourceStore.ResolveString(-415500216);
@@ -1435,7 +1435,7 @@ namespace TortaRo.Presentation
          // 
          // butClientUpdate
          // 
-         this.butClientUpdate.Image = Images.zpz();
+         this.butClientUpdate.Image = Images.RefreshImage();
          this.butClientUpdate.ImageAlign = ContentAlignment.MiddleLeft;
          this.butClientUpdate.Location = new Point(440, 174);
          this.butClientUpdate.Name = ResourceStore.ResolveString(-415499379);
