@@ -22,7 +22,7 @@ public sealed class AccountChoice : StatefulRecordBase
     internal string code;
     internal bool inHolding;
     internal bool isHidden;
-    internal NavigationNode aauo;
+    internal NavigationNode node;
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
@@ -195,12 +195,12 @@ public sealed class AccountChoice : StatefulRecordBase
 
     public override TreeItem GetSource()
     {
-        return this.aauo;
+        return this.node;
     }
 
     public override void SetSource(TreeItem source)
     {
-        this.aauo = (NavigationNode)source;
+        this.node = (NavigationNode)source;
     }
 
     /// <summary>
@@ -224,7 +224,7 @@ public sealed class AccountChoice : StatefulRecordBase
         BinaryFieldIO.WriteString(writer, this.code);
         writer.Write(this.inHolding);
         writer.Write(this.isHidden);
-        // this.aauo cannot be written: no writer for NavigationNode
+        // this.node cannot be written: no writer for NavigationNode
     }
 
     /// <summary>
@@ -249,7 +249,7 @@ public sealed class AccountChoice : StatefulRecordBase
         result.code = BinaryFieldIO.ReadString(reader);
         result.inHolding = reader.ReadBoolean();
         result.isHidden = reader.ReadBoolean();
-        // result.aauo cannot be read: no reader for NavigationNode
+        // result.node cannot be read: no reader for NavigationNode
         return result;
     }
 }

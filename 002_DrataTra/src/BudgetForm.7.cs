@@ -242,7 +242,7 @@ public sealed partial class BudgetForm
             AppContext.ShowError(operation.GetDescription());
             return;
         }
-        else if (operation.dum() && operation.dun() != null)
+        else if (operation.IsBlocked() && operation.GetKeys() != null)
         {
             var payPreferences = new RowKey();
             payPreferences.SetIsTemporary(this.IsAdHoc);
@@ -250,7 +250,7 @@ public sealed partial class BudgetForm
             payPreferences.SetVersion(this.month);
             payPreferences.SetItemId(this.selectedYear);
 
-            AllocationWriter.ShowRecords(operation.dun(), payPreferences, true);
+            AllocationWriter.ShowRecords(operation.GetKeys(), payPreferences, true);
 
             string mode = string.Empty;
             if (this.IsAdHoc)

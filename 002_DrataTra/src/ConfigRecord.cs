@@ -8,11 +8,11 @@ internal sealed class ConfigRecord
 {
     internal bool value0;
     internal string value1;
-    internal int aayhValue;
+    internal int id;
     internal string title;
-    internal int? aayjValue;
+    internal int? groupId;
     internal string groupName;
-    internal int? aaylValue;
+    internal int? contractorId;
     internal string contractorName;
     internal string notes;
 
@@ -26,25 +26,25 @@ internal sealed class ConfigRecord
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public ConfigRecord(bool value0, string value1, int aayhValue, string title, int? aayjValue, string groupName, int? aaylValue, string contractorName, string notes)
+    public ConfigRecord(bool value0, string value1, int id, string title, int? groupId, string groupName, int? contractorId, string contractorName, string notes)
     {
         this.value0 = value0;
         this.value1 = value1;
-        this.aayhValue = aayhValue;
+        this.id = id;
         this.title = title;
-        this.aayjValue = aayjValue;
+        this.groupId = groupId;
         this.groupName = groupName;
-        this.aaylValue = aaylValue;
+        this.contractorId = contractorId;
         this.contractorName = contractorName;
         this.notes = notes;
     }
 
     /// <summary>
-    /// Returns the aayh value.
+    /// Returns the id.
     /// </summary>
-    public int aayh()
+    public int GetId()
     {
-        return this.aayhValue;
+        return this.id;
     }
 
     /// <summary>
@@ -56,19 +56,19 @@ internal sealed class ConfigRecord
     }
 
     /// <summary>
-    /// Returns the aayj value.
+    /// Returns the group id.
     /// </summary>
-    public int? aayj()
+    public int? GetGroupId()
     {
-        return this.aayjValue;
+        return this.groupId;
     }
 
     /// <summary>
-    /// Returns the aayl value.
+    /// Returns the contractor id.
     /// </summary>
-    public int? aayl()
+    public int? GetContractorId()
     {
-        return this.aaylValue;
+        return this.contractorId;
     }
 
     /// <summary>
@@ -102,11 +102,11 @@ internal sealed class ConfigRecord
     {
         writer.Write(this.value0);
         BinaryFieldIO.WriteString(writer, this.value1);
-        writer.Write(this.aayhValue);
+        writer.Write(this.id);
         BinaryFieldIO.WriteString(writer, this.title);
-        BinaryFieldIO.WriteNullableInt(writer, this.aayjValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.groupId);
         BinaryFieldIO.WriteString(writer, this.groupName);
-        BinaryFieldIO.WriteNullableInt(writer, this.aaylValue);
+        BinaryFieldIO.WriteNullableInt(writer, this.contractorId);
         BinaryFieldIO.WriteString(writer, this.contractorName);
         BinaryFieldIO.WriteString(writer, this.notes);
     }
@@ -119,11 +119,11 @@ internal sealed class ConfigRecord
         ConfigRecord result = new ConfigRecord();
         result.value0 = reader.ReadBoolean();
         result.value1 = BinaryFieldIO.ReadString(reader);
-        result.aayhValue = reader.ReadInt32();
+        result.id = reader.ReadInt32();
         result.title = BinaryFieldIO.ReadString(reader);
-        result.aayjValue = BinaryFieldIO.ReadNullableInt(reader);
+        result.groupId = BinaryFieldIO.ReadNullableInt(reader);
         result.groupName = BinaryFieldIO.ReadString(reader);
-        result.aaylValue = BinaryFieldIO.ReadNullableInt(reader);
+        result.contractorId = BinaryFieldIO.ReadNullableInt(reader);
         result.contractorName = BinaryFieldIO.ReadString(reader);
         result.notes = BinaryFieldIO.ReadString(reader);
         return result;

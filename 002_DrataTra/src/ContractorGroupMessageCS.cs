@@ -239,7 +239,7 @@ sealed class SingleResult : ItemBase {
                 Writer.Write(Value.value1);
             }//if
 
-            Writer.Write(Value.aayhValue);
+            Writer.Write(Value.id);
 
             if (Value.title == null) Writer.Write((byte)0);
             else {
@@ -247,9 +247,9 @@ sealed class SingleResult : ItemBase {
                 Writer.Write(Value.title);
             }//if
 
-            if (Value.aayjValue.HasValue) {
+            if (Value.groupId.HasValue) {
                 Writer.Write((byte)1);
-                Writer.Write(Value.aayjValue.Value);
+                Writer.Write(Value.groupId.Value);
             } else Writer.Write((byte)0);
 
             if (Value.groupName == null) Writer.Write((byte)0);
@@ -258,9 +258,9 @@ sealed class SingleResult : ItemBase {
                 Writer.Write(Value.groupName);
             }//if
 
-            if (Value.aaylValue.HasValue) {
+            if (Value.contractorId.HasValue) {
                 Writer.Write((byte)1);
-                Writer.Write(Value.aaylValue.Value);
+                Writer.Write(Value.contractorId.Value);
             } else Writer.Write((byte)0);
 
             if (Value.contractorName == null) Writer.Write((byte)0);
@@ -302,21 +302,21 @@ sealed class SingleResult : ItemBase {
             if (Reader.ReadByte() == 0) Value.value1 = null;
             else Value.value1 = Reader.ReadString();
 
-            Value.aayhValue = Reader.ReadInt32();
+            Value.id = Reader.ReadInt32();
 
             if (Reader.ReadByte() == 0) Value.title = null;
             else Value.title = Reader.ReadString();
 
 
-            if (Reader.ReadByte() == 0) Value.aayjValue = null;
-            else Value.aayjValue = Reader.ReadInt32();
+            if (Reader.ReadByte() == 0) Value.groupId = null;
+            else Value.groupId = Reader.ReadInt32();
 
             if (Reader.ReadByte() == 0) Value.groupName = null;
             else Value.groupName = Reader.ReadString();
 
 
-            if (Reader.ReadByte() == 0) Value.aaylValue = null;
-            else Value.aaylValue = Reader.ReadInt32();
+            if (Reader.ReadByte() == 0) Value.contractorId = null;
+            else Value.contractorId = Reader.ReadInt32();
 
             if (Reader.ReadByte() == 0) Value.contractorName = null;
             else Value.contractorName = Reader.ReadString();

@@ -8,12 +8,12 @@ public sealed class DocumentHeader
 {
     internal bool isLocked;
     internal string name;
-    internal int qgjValue;
-    internal string qgkValue;
+    internal int id;
+    internal string title;
     internal System.DateTime date;
-    internal bool qggValue;
-    internal int qghValue;
-    internal string qgnValue;
+    internal bool isClosed;
+    internal int payDirection;
+    internal string note;
     internal int? parentId;
     internal int? ownerId;
 
@@ -27,16 +27,16 @@ public sealed class DocumentHeader
     /// <summary>
     /// Creates the record from its values.
     /// </summary>
-    public DocumentHeader(bool isLocked, string name, int qgjValue, string qgkValue, System.DateTime date, bool qggValue, int qghValue, string qgnValue, int? parentId, int? ownerId)
+    public DocumentHeader(bool isLocked, string name, int id, string title, System.DateTime date, bool isClosed, int payDirection, string note, int? parentId, int? ownerId)
     {
         this.isLocked = isLocked;
         this.name = name;
-        this.qgjValue = qgjValue;
-        this.qgkValue = qgkValue;
+        this.id = id;
+        this.title = title;
         this.date = date;
-        this.qggValue = qggValue;
-        this.qghValue = qghValue;
-        this.qgnValue = qgnValue;
+        this.isClosed = isClosed;
+        this.payDirection = payDirection;
+        this.note = note;
         this.parentId = parentId;
         this.ownerId = ownerId;
     }
@@ -86,7 +86,7 @@ public sealed class DocumentHeader
     /// </summary>
     public int GetDirection()
     {
-        return this.qghValue;
+        return this.payDirection;
     }
 
     /// <summary>
@@ -102,7 +102,7 @@ public sealed class DocumentHeader
     /// </summary>
     public bool IsClosed()
     {
-        return this.qggValue;
+        return this.isClosed;
     }
 
     /// <summary>
@@ -110,7 +110,7 @@ public sealed class DocumentHeader
     /// </summary>
     public int GetPayDirectionCode()
     {
-        return this.qghValue;
+        return this.payDirection;
     }
 
     /// <summary>
@@ -126,7 +126,7 @@ public sealed class DocumentHeader
     /// </summary>
     public string GetNote()
     {
-        return this.qgnValue;
+        return this.note;
     }
 
     /// <summary>
@@ -134,7 +134,7 @@ public sealed class DocumentHeader
     /// </summary>
     public int GetId()
     {
-        return this.qgjValue;
+        return this.id;
     }
 
     /// <summary>
@@ -158,7 +158,7 @@ public sealed class DocumentHeader
     /// </summary>
     public int GetVersion()
     {
-        return this.qghValue;
+        return this.payDirection;
     }
 
     /// <summary>
@@ -166,7 +166,7 @@ public sealed class DocumentHeader
     /// </summary>
     public int GetPayDirection()
     {
-        return this.qghValue;
+        return this.payDirection;
     }
 
     /// <summary>
@@ -174,7 +174,7 @@ public sealed class DocumentHeader
     /// </summary>
     public string GetTitle()
     {
-        return this.qgkValue;
+        return this.title;
     }
 
     /// <summary>
@@ -190,7 +190,7 @@ public sealed class DocumentHeader
     /// </summary>
     public string GetNotes()
     {
-        return this.qgnValue;
+        return this.note;
     }
 
     /// <summary>
@@ -200,12 +200,12 @@ public sealed class DocumentHeader
     {
         writer.Write(this.isLocked);
         BinaryFieldIO.WriteString(writer, this.name);
-        writer.Write(this.qgjValue);
-        BinaryFieldIO.WriteString(writer, this.qgkValue);
+        writer.Write(this.id);
+        BinaryFieldIO.WriteString(writer, this.title);
         writer.Write(this.date.ToBinary());
-        writer.Write(this.qggValue);
-        writer.Write(this.qghValue);
-        BinaryFieldIO.WriteString(writer, this.qgnValue);
+        writer.Write(this.isClosed);
+        writer.Write(this.payDirection);
+        BinaryFieldIO.WriteString(writer, this.note);
         BinaryFieldIO.WriteNullableInt(writer, this.parentId);
         BinaryFieldIO.WriteNullableInt(writer, this.ownerId);
     }
@@ -218,12 +218,12 @@ public sealed class DocumentHeader
         DocumentHeader result = new DocumentHeader();
         result.isLocked = reader.ReadBoolean();
         result.name = BinaryFieldIO.ReadString(reader);
-        result.qgjValue = reader.ReadInt32();
-        result.qgkValue = BinaryFieldIO.ReadString(reader);
+        result.id = reader.ReadInt32();
+        result.title = BinaryFieldIO.ReadString(reader);
         result.date = System.DateTime.FromBinary(reader.ReadInt64());
-        result.qggValue = reader.ReadBoolean();
-        result.qghValue = reader.ReadInt32();
-        result.qgnValue = BinaryFieldIO.ReadString(reader);
+        result.isClosed = reader.ReadBoolean();
+        result.payDirection = reader.ReadInt32();
+        result.note = BinaryFieldIO.ReadString(reader);
         result.parentId = BinaryFieldIO.ReadNullableInt(reader);
         result.ownerId = BinaryFieldIO.ReadNullableInt(reader);
         return result;

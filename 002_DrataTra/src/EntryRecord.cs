@@ -6,14 +6,14 @@ using System.IO;
 /// </summary>
 internal sealed class EntryRecord : BinaryPayload2
 {
-    internal int tttValue;
+    internal int itemIdValue;
     internal int? maxquantity;
-    internal decimal ttxValue;
-    internal decimal ttyValue;
-    internal string ttzValue;
-    internal string tuaValue;
-    internal string tubValue;
-    internal bool valueValue;
+    internal decimal quantity;
+    internal decimal price;
+    internal string comment;
+    internal string reference;
+    internal string details;
+    internal bool flagged;
     internal int? reorderlevel;
     internal int? value10;
     internal bool value11;
@@ -31,17 +31,17 @@ internal sealed class EntryRecord : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public EntryRecord(int documentId, int tttValue, int? maxquantity, decimal ttxValue, decimal ttyValue, string ttzValue, string tuaValue, string tubValue, bool valueValue, int? reorderlevel, int? value10, bool value11, int itemId, int connectionId)
+    public EntryRecord(int documentId, int itemIdValue, int? maxquantity, decimal quantity, decimal price, string comment, string reference, string details, bool flagged, int? reorderlevel, int? value10, bool value11, int itemId, int connectionId)
     {
         this.revision = documentId;
-        this.tttValue = tttValue;
+        this.itemIdValue = itemIdValue;
         this.maxquantity = maxquantity;
-        this.ttxValue = ttxValue;
-        this.ttyValue = ttyValue;
-        this.ttzValue = ttzValue;
-        this.tuaValue = tuaValue;
-        this.tubValue = tubValue;
-        this.valueValue = valueValue;
+        this.quantity = quantity;
+        this.price = price;
+        this.comment = comment;
+        this.reference = reference;
+        this.details = details;
+        this.flagged = flagged;
         this.reorderlevel = reorderlevel;
         this.value10 = value10;
         this.value11 = value11;
@@ -50,43 +50,43 @@ internal sealed class EntryRecord : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the ttx value.
+    /// Returns the quantity.
     /// </summary>
-    public decimal ttx()
+    public decimal GetQuantity()
     {
-        return this.ttxValue;
+        return this.quantity;
     }
 
     /// <summary>
-    /// Returns the tty value.
+    /// Returns the price.
     /// </summary>
-    public decimal tty()
+    public decimal GetPrice()
     {
-        return this.ttyValue;
+        return this.price;
     }
 
     /// <summary>
-    /// Returns the ttz value.
+    /// Returns the comment.
     /// </summary>
-    public string ttz()
+    public string GetComment()
     {
-        return this.ttzValue;
+        return this.comment;
     }
 
     /// <summary>
-    /// Returns the tua value.
+    /// Returns the reference.
     /// </summary>
-    public string tua()
+    public string GetReference()
     {
-        return this.tuaValue;
+        return this.reference;
     }
 
     /// <summary>
-    /// Returns the tub value.
+    /// Returns the details.
     /// </summary>
-    public string tub()
+    public string GetDetails()
     {
-        return this.tubValue;
+        return this.details;
     }
 
     /// <summary>
@@ -94,7 +94,7 @@ internal sealed class EntryRecord : BinaryPayload2
     /// </summary>
     public int GetItemId()
     {
-        return this.tttValue;
+        return this.itemIdValue;
     }
 
     /// <summary>
@@ -106,11 +106,11 @@ internal sealed class EntryRecord : BinaryPayload2
     }
 
     /// <summary>
-    /// Returns the tuc value.
+    /// Returns the flag.
     /// </summary>
-    public bool tuc()
+    public bool IsFlagged()
     {
-        return this.valueValue;
+        return this.flagged;
     }
 
     /// <summary>
@@ -150,14 +150,14 @@ internal sealed class EntryRecord : BinaryPayload2
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.tttValue);
+        writer.Write(this.itemIdValue);
         BinaryFieldIO.WriteNullableInt(writer, this.maxquantity);
-        writer.Write(this.ttxValue);
-        writer.Write(this.ttyValue);
-        BinaryFieldIO.WriteString(writer, this.ttzValue);
-        BinaryFieldIO.WriteString(writer, this.tuaValue);
-        BinaryFieldIO.WriteString(writer, this.tubValue);
-        writer.Write(this.valueValue);
+        writer.Write(this.quantity);
+        writer.Write(this.price);
+        BinaryFieldIO.WriteString(writer, this.comment);
+        BinaryFieldIO.WriteString(writer, this.reference);
+        BinaryFieldIO.WriteString(writer, this.details);
+        writer.Write(this.flagged);
         BinaryFieldIO.WriteNullableInt(writer, this.reorderlevel);
         BinaryFieldIO.WriteNullableInt(writer, this.value10);
         writer.Write(this.value11);
@@ -174,14 +174,14 @@ internal sealed class EntryRecord : BinaryPayload2
     public static EntryRecord ReadFrom(BinaryReader reader)
     {
         EntryRecord result = new EntryRecord();
-        result.tttValue = reader.ReadInt32();
+        result.itemIdValue = reader.ReadInt32();
         result.maxquantity = BinaryFieldIO.ReadNullableInt(reader);
-        result.ttxValue = reader.ReadDecimal();
-        result.ttyValue = reader.ReadDecimal();
-        result.ttzValue = BinaryFieldIO.ReadString(reader);
-        result.tuaValue = BinaryFieldIO.ReadString(reader);
-        result.tubValue = BinaryFieldIO.ReadString(reader);
-        result.valueValue = reader.ReadBoolean();
+        result.quantity = reader.ReadDecimal();
+        result.price = reader.ReadDecimal();
+        result.comment = BinaryFieldIO.ReadString(reader);
+        result.reference = BinaryFieldIO.ReadString(reader);
+        result.details = BinaryFieldIO.ReadString(reader);
+        result.flagged = reader.ReadBoolean();
         result.reorderlevel = BinaryFieldIO.ReadNullableInt(reader);
         result.value10 = BinaryFieldIO.ReadNullableInt(reader);
         result.value11 = reader.ReadBoolean();

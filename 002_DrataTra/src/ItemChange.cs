@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class ItemChange : BinaryPayload2
 {
-    internal int yldValue;
+    internal int id;
     internal string code;
 
     /// <summary>
@@ -19,9 +19,9 @@ internal sealed class ItemChange : BinaryPayload2
     /// <summary>
     /// Creates the request from its values.
     /// </summary>
-    public ItemChange(int yldValue, string code)
+    public ItemChange(int id, string code)
     {
-        this.yldValue = yldValue;
+        this.id = id;
         this.code = code;
     }
 
@@ -45,7 +45,7 @@ internal sealed class ItemChange : BinaryPayload2
     /// </summary>
     public int GetId()
     {
-        return this.yldValue;
+        return this.id;
     }
 
     /// <summary>
@@ -53,7 +53,7 @@ internal sealed class ItemChange : BinaryPayload2
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.yldValue);
+        writer.Write(this.id);
         BinaryFieldIO.WriteString(writer, this.code);
         writer.Write(this.revision);
         BinaryFieldIO.WriteBytes(writer, this.payload);
@@ -65,7 +65,7 @@ internal sealed class ItemChange : BinaryPayload2
     public static ItemChange ReadFrom(BinaryReader reader)
     {
         ItemChange result = new ItemChange();
-        result.yldValue = reader.ReadInt32();
+        result.id = reader.ReadInt32();
         result.code = BinaryFieldIO.ReadString(reader);
         result.revision = reader.ReadInt32();
         result.payload = BinaryFieldIO.ReadBytes(reader);

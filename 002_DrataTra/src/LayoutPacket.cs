@@ -99,7 +99,7 @@ internal sealed class LayoutPacket : BinaryPayload2 {
                 continue;
             }
             writer.Write((byte)1);
-            writer.Write(changes[i].yldValue);
+            writer.Write(changes[i].id);
             if (changes[i].code == null) {
                 writer.Write((byte)0);
             } else {
@@ -125,7 +125,7 @@ internal sealed class LayoutPacket : BinaryPayload2 {
                 continue;
             }
             ItemChange change = new ItemChange();
-            change.yldValue = reader.ReadInt32();
+            change.id = reader.ReadInt32();
             change.code = reader.ReadByte() == 0 ? null : reader.ReadString();
             changes.Add(change);
         }

@@ -105,14 +105,14 @@ internal sealed class ListPacket : BinaryPayload2 {
     /// </summary>
     private static void WriteEntry(BinaryWriter writer, EntryRecord entry) {
         writer.Write(entry.revision);
-        writer.Write(entry.tttValue);
+        writer.Write(entry.itemIdValue);
         WriteNullable(writer, entry.maxquantity);
-        writer.Write(entry.ttxValue);
-        writer.Write(entry.ttyValue);
-        WriteText(writer, entry.ttzValue);
-        WriteText(writer, entry.tuaValue);
-        WriteText(writer, entry.tubValue);
-        writer.Write(entry.valueValue);
+        writer.Write(entry.quantity);
+        writer.Write(entry.price);
+        WriteText(writer, entry.comment);
+        WriteText(writer, entry.reference);
+        WriteText(writer, entry.details);
+        writer.Write(entry.flagged);
         WriteNullable(writer, entry.reorderlevel);
         writer.Write(entry.itemId);
         writer.Write(entry.connectionId);
@@ -124,14 +124,14 @@ internal sealed class ListPacket : BinaryPayload2 {
     private static EntryRecord ReadEntry(BinaryReader reader) {
         EntryRecord entry = new EntryRecord();
         entry.revision = reader.ReadInt32();
-        entry.tttValue = reader.ReadInt32();
+        entry.itemIdValue = reader.ReadInt32();
         entry.maxquantity = ReadNullable(reader);
-        entry.ttxValue = reader.ReadDecimal();
-        entry.ttyValue = reader.ReadDecimal();
-        entry.ttzValue = ReadText(reader);
-        entry.tuaValue = ReadText(reader);
-        entry.tubValue = ReadText(reader);
-        entry.valueValue = reader.ReadBoolean();
+        entry.quantity = reader.ReadDecimal();
+        entry.price = reader.ReadDecimal();
+        entry.comment = ReadText(reader);
+        entry.reference = ReadText(reader);
+        entry.details = ReadText(reader);
+        entry.flagged = reader.ReadBoolean();
         entry.reorderlevel = ReadNullable(reader);
         entry.itemId = reader.ReadInt32();
         entry.connectionId = reader.ReadInt32();

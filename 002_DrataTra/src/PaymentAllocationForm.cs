@@ -1617,8 +1617,8 @@ public sealed class PaymentAllocationForm : Form
                     // Results combine the server-assigned values (version, titles, caption,
                     // subtitle, footer) with the values the user entered for that row.
                     result.Add(new ExtendedRecord2(savedItem.GetVersion(), entry.GetItemId(), record_pb.GetDate(), entry.GetCriteriaId(),
-                        savedItem.GetTitle(), entry.ttx(), entry.tty(), entry.ttz(), entry.tua(), entry.tub(),
-                        record_pb.GetId(), entry.tuc(), savedItem.GetCaption(), entry.GetConfigId(), savedItem.GetSubtitle(),
+                        savedItem.GetTitle(), entry.GetQuantity(), entry.GetPrice(), entry.GetComment(), entry.GetReference(), entry.GetDetails(),
+                        record_pb.GetId(), entry.IsFlagged(), savedItem.GetCaption(), entry.GetConfigId(), savedItem.GetSubtitle(),
                         true, entry.GetConnectionId(), savedItem.GetFooter()));
                 }
             }

@@ -95,7 +95,7 @@ internal sealed partial class RecordRepository : IReportingService
 
 	/// <summary>
 	/// Same insert-then-read-key sequence as InsertRecord, but with a fixed command text. Both
-	/// cku() and tuc() are always bound, so no fragment choice is made here.
+	/// cku() and IsFlagged() are always bound, so no fragment choice is made here.
 	/// </summary>
 	public StatusFailure InsertRecordWithExtras(EntryRecord activityData, ConnectionScope contextSession)
 	{
@@ -108,13 +108,13 @@ internal sealed partial class RecordRepository : IReportingService
 			database.AddParameter(command, ResourceStore.ResolveString(-415526521), activityData.GetItemId());
 			database.AddParameter(command, ResourceStore.ResolveString(-415523858), activityData.GetCriteriaId().HasValue ? (object)activityData.GetCriteriaId().Value : DBNull.Value);
 			database.AddParameter(command, ResourceStore.ResolveString(-415732474), activityData.GetConfigId().HasValue ? (object)activityData.GetConfigId().Value : DBNull.Value);
-			database.AddParameter(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(activityData.ttx()));
-			database.AddParameter(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(activityData.tty()));
-			database.AddParameter(command, ResourceStore.ResolveString(-415529530), activityData.ttz());
-			database.AddParameter(command, ResourceStore.ResolveString(-415702706), activityData.tua());
-			database.AddParameter(command, ResourceStore.ResolveString(-415702718), activityData.tub());
+			database.AddParameter(command, ResourceStore.ResolveString(-415701340), EncodeDecimal(activityData.GetQuantity()));
+			database.AddParameter(command, ResourceStore.ResolveString(-415701319), EncodeDecimal(activityData.GetPrice()));
+			database.AddParameter(command, ResourceStore.ResolveString(-415529530), activityData.GetComment());
+			database.AddParameter(command, ResourceStore.ResolveString(-415702706), activityData.GetReference());
+			database.AddParameter(command, ResourceStore.ResolveString(-415702718), activityData.GetDetails());
 			database.AddParameter(command, ResourceStore.ResolveString(-415696262), activityData.cku());
-			database.AddParameter(command, ResourceStore.ResolveString(-415696047), activityData.tuc());
+			database.AddParameter(command, ResourceStore.ResolveString(-415696047), activityData.IsFlagged());
 			database.AddParameter(command, ResourceStore.ResolveString(-415741209), activityData.GetConnectionId());
 			try
 			{

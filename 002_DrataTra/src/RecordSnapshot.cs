@@ -164,27 +164,27 @@ public sealed class RecordSnapshot : ItemBase
 				writer.Write((byte)1);
 				writer.Write(Header.name);
 			}
-			writer.Write(Header.qgjValue);
-			if (Header.qgkValue == null)
+			writer.Write(Header.id);
+			if (Header.title == null)
 				writer.Write((byte)0);
 			else
 			{
 				writer.Write((byte)1);
-				writer.Write(Header.qgkValue);
+				writer.Write(Header.title);
 			}
 			// The date is stored as three Int32 values, year, month and day, 12 bytes in all, so
 			// any time of day is dropped and a read-back value always has midnight as its time.
 			writer.Write(Header.date.Year);
 			writer.Write(Header.date.Month);
 			writer.Write(Header.date.Day);
-			writer.Write(Header.qggValue);
-			writer.Write(Header.qghValue);
-			if (Header.qgnValue == null)
+			writer.Write(Header.isClosed);
+			writer.Write(Header.payDirection);
+			if (Header.note == null)
 				writer.Write((byte)0);
 			else
 			{
 				writer.Write((byte)1);
-				writer.Write(Header.qgnValue);
+				writer.Write(Header.note);
 			}
 			if (Header.parentId.HasValue)
 			{
@@ -1040,11 +1040,11 @@ public sealed class RecordSnapshot : ItemBase
 				Header.name = null;
 			else
 				Header.name = reader.ReadString();
-			Header.qgjValue = reader.ReadInt32();
+			Header.id = reader.ReadInt32();
 			if (reader.ReadByte() == 0)
-				Header.qgkValue = null;
+				Header.title = null;
 			else
-				Header.qgkValue = reader.ReadString();
+				Header.title = reader.ReadString();
 			year = reader.ReadInt32();
 			month = reader.ReadInt32();
 			day = reader.ReadInt32();
@@ -1059,12 +1059,12 @@ public sealed class RecordSnapshot : ItemBase
 			{
 				throw new System.IO.IOException();
 			}
-			Header.qggValue = reader.ReadBoolean();
-			Header.qghValue = reader.ReadInt32();
+			Header.isClosed = reader.ReadBoolean();
+			Header.payDirection = reader.ReadInt32();
 			if (reader.ReadByte() == 0)
-				Header.qgnValue = null;
+				Header.note = null;
 			else
-				Header.qgnValue = reader.ReadString();
+				Header.note = reader.ReadString();
 			if (reader.ReadByte() != 0)
 				Header.parentId = reader.ReadInt32();
 			else

@@ -121,8 +121,8 @@ internal sealed class RecordTable : ItemBase
           else
           {
             writer.Write((byte) 1);
-            // aauo is another node. It is written by id and queued like any other reference.
-            writer.Write(registry.GetOrAssignId(node.Items[itemIndex].aauo));
+            // node is another node. It is written by id and queued like any other reference.
+            writer.Write(registry.GetOrAssignId(node.Items[itemIndex].node));
             // From here the choice fields must stay in the same order and use the same flag
             // convention as LoadFrom.
             writer.Write(node.Items[itemIndex].id);
@@ -373,7 +373,7 @@ internal sealed class RecordTable : ItemBase
           {
             node.Items[itemIndex] = new AccountChoice();
             // The referenced node may still be a placeholder at this point.
-            node.Items[itemIndex].aauo = cache.GetOrCreate(reader.ReadInt32());
+            node.Items[itemIndex].node = cache.GetOrCreate(reader.ReadInt32());
             node.Items[itemIndex].id = reader.ReadInt32();
             if (reader.ReadByte() == (byte) 0)
             {

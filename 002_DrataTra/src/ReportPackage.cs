@@ -1060,7 +1060,7 @@ public sealed class ReportPackage : ItemBase
             else
             {
                 writer.Write((byte)1);
-                writer.Write(navigationNodes.GetOrAssignId(choice.aauo));
+                writer.Write(navigationNodes.GetOrAssignId(choice.node));
                 writer.Write(choice.id);
                 WriteString(writer, choice.name);
                 WriteNullableInt(writer, choice.groupId);
@@ -1102,7 +1102,7 @@ public sealed class ReportPackage : ItemBase
             else
             {
                 AccountChoice choice = new AccountChoice();
-                choice.aauo = navigationNodes.GetOrCreate(reader.ReadInt32());
+                choice.node = navigationNodes.GetOrCreate(reader.ReadInt32());
                 choice.id = reader.ReadInt32();
                 choice.name = ReadString(reader);
                 choice.groupId = ReadNullableInt(reader);

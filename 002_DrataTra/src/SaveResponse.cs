@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 internal sealed class SaveResponse : ItemBase
 {
-    internal bool dumValue;
+    internal bool blocked;
     internal ItemKey[] keys;
     internal string value2;
 
@@ -20,9 +20,9 @@ internal sealed class SaveResponse : ItemBase
     /// <summary>
     /// Creates the reply from its values.
     /// </summary>
-    public SaveResponse(bool dumValue, ItemKey[] keys, string value2)
+    public SaveResponse(bool blocked, ItemKey[] keys, string value2)
     {
-        this.dumValue = dumValue;
+        this.blocked = blocked;
         this.keys = keys;
         this.value2 = value2;
     }
@@ -35,17 +35,17 @@ internal sealed class SaveResponse : ItemBase
     }
 
     /// <summary>
-    /// Returns the dum value.
+    /// Returns whether dependent records block the change.
     /// </summary>
-    public bool dum()
+    public bool IsBlocked()
     {
-        return this.dumValue;
+        return this.blocked;
     }
 
     /// <summary>
     /// Returns the keys of the records that block the change.
     /// </summary>
-    public ItemKey[] dun()
+    public ItemKey[] GetKeys()
     {
         return this.keys;
     }
@@ -57,7 +57,7 @@ internal sealed class SaveResponse : ItemBase
 
     public override object Content
     {
-        get { return this.dumValue; }
+        get { return this.blocked; }
     }
 
     /// <summary>
@@ -65,7 +65,7 @@ internal sealed class SaveResponse : ItemBase
     /// </summary>
     public void WriteTo(BinaryWriter writer)
     {
-        writer.Write(this.dumValue);
+        writer.Write(this.blocked);
         if (this.keys == null)
         {
             writer.Write(-1);
@@ -97,7 +97,7 @@ internal sealed class SaveResponse : ItemBase
     public static SaveResponse ReadFrom(BinaryReader reader)
     {
         SaveResponse result = new SaveResponse();
-        result.dumValue = reader.ReadBoolean();
+        result.blocked = reader.ReadBoolean();
         int count45 = reader.ReadInt32();
         result.keys = count45 < 0 ? null : new ItemKey[count45];
         for (int i45 = 0; i45 < count45; i45++)

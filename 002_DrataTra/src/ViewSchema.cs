@@ -69,7 +69,7 @@ internal sealed class ViewSchema : NamedProvider
 				else
 				{
 					w.Write((byte)1);
-					w.Write(r.GetOrAssignId(ViewColumns[i].aauo));
+					w.Write(r.GetOrAssignId(ViewColumns[i].node));
 					w.Write(ViewColumns[i].id);
 					if (ViewColumns[i].name == null)
 						w.Write((byte)0);
@@ -208,7 +208,7 @@ internal sealed class ViewSchema : NamedProvider
 					else
 					{
 						w.Write((byte)1);
-						w.Write(r.GetOrAssignId(secRecRateChange.Items[l].aauo));
+						w.Write(r.GetOrAssignId(secRecRateChange.Items[l].node));
 						w.Write(secRecRateChange.Items[l].id);
 						if (secRecRateChange.Items[l].name == null)
 							w.Write((byte)0);
@@ -361,7 +361,7 @@ internal sealed class ViewSchema : NamedProvider
 				else
 				{
 					ViewColumns[j] = new AccountChoice();
-					ViewColumns[j].aauo = secIndex.GetOrCreate(r.ReadInt32());
+					ViewColumns[j].node = secIndex.GetOrCreate(r.ReadInt32());
 					ViewColumns[j].id = r.ReadInt32();
 					if (r.ReadByte() == 0)
 						ViewColumns[j].name = null;
@@ -460,7 +460,7 @@ internal sealed class ViewSchema : NamedProvider
 					else
 					{
 						secRecRateChange.Items[num3] = new AccountChoice();
-						secRecRateChange.Items[num3].aauo = secIndex.GetOrCreate(r.ReadInt32());
+						secRecRateChange.Items[num3].node = secIndex.GetOrCreate(r.ReadInt32());
 						secRecRateChange.Items[num3].id = r.ReadInt32();
 						if (r.ReadByte() == 0)
 							secRecRateChange.Items[num3].name = null;

@@ -34,9 +34,9 @@ namespace DrataTra {
 			base.Load += new EventHandler(HandleLoad);
 			if (GetEditMode() == EditMode.Edit) {
 				nameTextBox.Text = this.record.GetTitle();
-				groupPicker.SetSelectedId(this.record.aayj());
+				groupPicker.SetSelectedId(this.record.GetGroupId());
 				groupPicker.SetText(this.record.GetGroupName());
-				contractorPicker.SetSelectedId(this.record.aayl());
+				contractorPicker.SetSelectedId(this.record.GetContractorId());
 				contractorPicker.SetText(this.record.GetContractorName());
 				notesTextBox.Text = this.record.GetNotes();
 			}
@@ -71,12 +71,12 @@ namespace DrataTra {
 				return true;
 			}
 			int? currentGroup = groupPicker.GetSelectedId();
-			int? savedGroup = record.aayj();
+			int? savedGroup = record.GetGroupId();
 			if (currentGroup.GetValueOrDefault() != savedGroup.GetValueOrDefault() || (currentGroup.HasValue != savedGroup.HasValue)) {
 				return true;
 			}
 			int? currentContractor = contractorPicker.GetSelectedId();
-			int? savedContractor = record.aayl();
+			int? savedContractor = record.GetContractorId();
 			if (currentContractor.GetValueOrDefault() != savedContractor.GetValueOrDefault() || (currentContractor.HasValue != savedContractor.HasValue)) {
 				return true;
 			}
@@ -146,12 +146,12 @@ namespace DrataTra {
 				return true;
 			}
 			if (GetEditMode() == EditMode.Edit) {
-				ModifyResult updated = DelegateBridge.ConvertModifyRequestToResult(new ModifyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.aayh(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, false, null));
+				ModifyResult updated = DelegateBridge.ConvertModifyRequestToResult(new ModifyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId(), nameTextBox.Text, groupPicker.GetSelectedId(), contractorPicker.GetSelectedId(), notesTextBox.Text, false, null));
 				if (updated.GetMode() != ResultCode.Success) {
 					AppContext.ShowError(updated.GetDescription());
 					return false;
 				}
-				resultId = record.aayh();
+				resultId = record.GetId();
 				DataModified = false;
 				return true;
 			}
@@ -258,7 +258,7 @@ namespace DrataTra {
 		/// </summary>
 		protected override void DeleteRecord() {
 			if (GetEditMode() == EditMode.Edit) {
-				DelegateBridge.ConvertRecordIdRequestToKeyedTextEntry(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.aayh()));
+				DelegateBridge.ConvertRecordIdRequestToKeyedTextEntry(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId()));
 			}
 		}
 
