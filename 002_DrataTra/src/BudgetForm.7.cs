@@ -237,7 +237,7 @@ public sealed partial class BudgetForm
         SaveResponse operation = DelegateBridge.ConvertStatusRecord2ToSaveResponse(new StatusRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), (short)this.selectedYear, (byte)this.month, this.IsAdHoc, !this.IsLoading));
         // A non-zero mode means the server refused; its message is shown and the view is not
         // refreshed.
-        if (operation.GetMode() != 0)
+        if (operation.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(operation.GetDescription());
             return;
@@ -350,7 +350,7 @@ public sealed partial class BudgetForm
 
         var op =
             DelegateBridge.ConvertLookupRequestToDetailTable(new LookupRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), detailRequest.GetEntry().GetId(), detailRequest.GetIsAdHoc()));
-        if (op.GetMode() != 0)
+        if (op.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(op.GetDescription());
             return;
@@ -1044,7 +1044,7 @@ public sealed partial class BudgetForm
         if (this.RowsByYear.ContainsKey(newItem.GetPayerId()) == false)
         {
             var schemaResponse = DelegateBridge.ConvertBytePayloadToSchemaTable(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-            if (schemaResponse.GetMode() != 0)
+            if (schemaResponse.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(schemaResponse.GetDescription());
                 // This returns before MarkDirty and the recalculation, although the data row has

@@ -379,7 +379,7 @@ public sealed partial class BudgetForm : Form
         // The import runs only after the user answers Yes. A non-zero mode in the result means
         // failure, and its description is shown instead.
         var result = DelegateBridge.ConvertIndexedRecord4ToDataModel(new IndexedRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), Profile.GetNumber(), Period.GetNumber(), (short)selectedYear, (byte)0, true, true, null));
-        if (result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription()); return;
         }

@@ -797,7 +797,7 @@ public sealed partial class EntryForm : Form
 		} else {
 			result = DelegateBridge.ConvertDocumentPayloadToScalarEntry(new DocumentPayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), added.ToArray(), modified.ToArray(), deleted.ToArray(), agreement.GetFilter().GetId(), nameBox.Text, account.GetSelectedId(), focusSink.Text));
 		}
-		if (result.GetMode() != 0) {
+		if (result.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(result.GetDescription());
 			return false;
 		}
@@ -870,7 +870,7 @@ public sealed partial class EntryForm : Form
 			int? parentId = currentParent != null ? currentParent.Context.GetNumber() : (int?)null;
 			EditMode2 projectMode = resolveEditMode(parentId, agreement.GetFilter().GetOrdinal());
 			RecordSnapshot projectSnapshot = DelegateBridge.ConvertFlagRecord2ToRecordSnapshot(new FlagRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), agreement.GetFilter().GetId(), showAll));
-			if (projectSnapshot.GetMode() != 0) {
+			if (projectSnapshot.GetMode() != ResultCode.Success) {
 				AppContext.ShowError(projectSnapshot.GetDescription());
 				Activate();
 				return;
@@ -885,7 +885,7 @@ public sealed partial class EntryForm : Form
 			return;
 		}
 		RecordSnapshot snapshot = DelegateBridge.ConvertPrioritizedRecord2ToRecordSnapshot(new PrioritizedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), context.GetId(), showAll, false));
-		if (snapshot.GetMode() != 0) {
+		if (snapshot.GetMode() != ResultCode.Success) {
 			AppContext.ShowError(snapshot.GetDescription());
 			Activate();
 			return;

@@ -624,7 +624,7 @@ public sealed partial class EntryForm : Form
 
 		FileSegment segment = DelegateBridge.ConvertFileRequest2ToFileSegment(new FileRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), selected.GetId()));
 		// A non-zero mode is treated as an error, and its description is shown.
-		if (segment.GetMode() != 0)
+		if (segment.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(segment.GetDescription());
 			return;

@@ -593,7 +593,7 @@ public sealed partial class EntryForm : Form
 			}
 			// A failed reopen still activates the existing window and leaves its state unchanged.
 			snapshot = DelegateBridge.ConvertPrioritizedRecord2ToRecordSnapshot(new PrioritizedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId(), request.IsEnabled(), false));
-			if (snapshot.GetMode() != 0)
+			if (snapshot.GetMode() != ResultCode.Success)
 			{
 				AppContext.ShowError(snapshot.GetDescription());
 				form.Activate();
@@ -623,7 +623,7 @@ public sealed partial class EntryForm : Form
 			return;
 		}
 		snapshot = DelegateBridge.ConvertPrioritizedRecord2ToRecordSnapshot(new PrioritizedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), record.GetId(), request.IsEnabled(), false));
-		if (snapshot.GetMode() != 0)
+		if (snapshot.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(snapshot.GetDescription());
 			return;
@@ -695,7 +695,7 @@ public sealed partial class EntryForm : Form
 				return form;
 			}
 			snapshot = DelegateBridge.ConvertFlagRecord2ToRecordSnapshot(new FlagRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), holder.GetFilter().GetId(), holder.IsEnabled()));
-			if (snapshot.GetMode() != 0)
+			if (snapshot.GetMode() != ResultCode.Success)
 			{
 				AppContext.ShowError(snapshot.GetDescription());
 				form.Activate();
@@ -729,7 +729,7 @@ public sealed partial class EntryForm : Form
 			return form;
 		}
 		snapshot = DelegateBridge.ConvertFlagRecord2ToRecordSnapshot(new FlagRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), holder.GetFilter().GetId(), holder.IsEnabled()));
-		if (snapshot.GetMode() != 0)
+		if (snapshot.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(snapshot.GetDescription());
 			return null;

@@ -97,7 +97,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
         /// </summary>
         protected override bool LoadItems() {
             TableDefinition2 result = DelegateBridge.ConvertEntryListRequestToTableDefinition2(new EntryListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-            if ((int)result.GetMode() != 0) {
+            if (result.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(result.GetDescription());
                 this.columnDefinitions = null;
                 Grid.GetRootRows().Clear();
@@ -159,7 +159,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             }
             ColumnDefinition column = (ColumnDefinition)(object)node;
             LabeledSourceRecord result = DelegateBridge.ConvertCountedRecord2ToLabeledSourceRecord(new CountedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), column.GetId()));
-            if ((int)result.GetMode() != 0) {
+            if (result.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(result.GetDescription());
                 return false;
             }
@@ -172,7 +172,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             }
             Folder folder = (Folder)(object)node;
             ReferenceEntry result = DelegateBridge.ConvertSequencedMessage2ToReferenceEntry(new SequencedMessage2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
-            if ((int)result.GetMode() != 0) {
+            if (result.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(result.GetDescription());
                 return false;
             }
@@ -323,7 +323,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             ScalarRecord folderResult;
             if (folder != null) {
                 folderResult = DelegateBridge.ConvertCountRecord2ToScalarRecord(new CountRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
-                if ((int)folderResult.GetMode() != 0) {
+                if (folderResult.GetMode() != ResultCode.Success) {
                     AppContext.ShowError(folderResult.GetDescription());
                     return false;
                 }
@@ -332,7 +332,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             ColumnDefinition column = row.Tag as ColumnDefinition;
             if (column != null) {
                 TemplateRecord2 columnResult = DelegateBridge.ConvertDeleteRequest2ToTemplateRecord2(new DeleteRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), column.GetId()));
-                if ((int)columnResult.GetMode() != 0) {
+                if (columnResult.GetMode() != ResultCode.Success) {
                     AppContext.ShowError(columnResult.GetDescription());
                     return false;
                 }
@@ -346,7 +346,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             KeyedTextEntry folderResult;
             if (folder != null) {
                 folderResult = DelegateBridge.ConvertCountRecord2ToKeyedTextEntry(new CountRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId()));
-                if ((int)folderResult.GetMode() != 0) {
+                if (folderResult.GetMode() != ResultCode.Success) {
                     AppContext.ShowError(folderResult.GetDescription());
                 }
                 return;
@@ -354,7 +354,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
             ColumnDefinition column = row.Tag as ColumnDefinition;
             if (column != null) {
                 KeyedTextEntry columnResult = DelegateBridge.ConvertDeleteRequest2ToKeyedTextEntry(new DeleteRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), column.GetId()));
-                if ((int)columnResult.GetMode() != 0) {
+                if (columnResult.GetMode() != ResultCode.Success) {
                     AppContext.ShowError(columnResult.GetDescription());
                 }
             }
@@ -373,7 +373,7 @@ internal sealed class ItemBrowserForm : CatalogPickerForm {
                 // targetRow.Tag must be a Folder here; a drop onto a column row would dereference
                 // null.
                 result = DelegateBridge.ConvertSerializableEntryToResultValue(new SerializableEntry(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), folder.GetId(), folder.GetName(), new System.Nullable<int>(targetFolder.GetId()), false, (string)null));
-                if ((int)result.GetMode() != 0) {
+                if (result.GetMode() != ResultCode.Success) {
                     AppContext.ShowError(result.GetDescription());
                 }
                 this.ReloadCatalog();

@@ -116,7 +116,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         this.FormClosed += new System.Windows.Forms.FormClosedEventHandler((sender, args) =>
         {
             KeyedTextEntry result = DelegateBridge.ConvertListRequest4ToKeyedTextEntry(new ListRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.catalogKind, !this.isLinkMode));
-            if (result.GetMode() != 0)
+            if (result.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(result.GetDescription());
             }
@@ -1010,7 +1010,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid())
                     {
                         overheadData = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                        if (overheadData.GetMode() != 0)
+                        if (overheadData.GetMode() != ResultCode.Success)
                         {
                             AppContext.ShowError(overheadData.GetDescription());
                             overheadData = null;
@@ -1032,7 +1032,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                     if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid())
                     {
                         equipmentData = DelegateBridge.ConvertBlobRecord5ToTableRecord2(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                        if (equipmentData.GetMode() != 0)
+                        if (equipmentData.GetMode() != ResultCode.Success)
                         {
                             AppContext.ShowError(equipmentData.GetDescription());
                             equipmentData = null;
@@ -1102,7 +1102,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             }
 
             TaggedValue save = DelegateBridge.ConvertLayoutPacketToTaggedValue(new LayoutPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.catalogKind, checkedNodeCodes.ToArray(), checkedItemCodes.ToArray()));
-            if (save.GetMode() != 0)
+            if (save.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(save.GetDescription());
                 return;
@@ -1291,7 +1291,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string CreateOverheadNode(RowBinding binding, int? parentNodeId)
     {
         ConfigReply reply = DelegateBridge.GetConverter().ExchangeCode115(new FileRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
-        if (reply.GetMode() != 0)
+        if (reply.GetMode() != ResultCode.Success)
         {
             return reply.GetDescription();
         }
@@ -1302,14 +1302,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string UpdateOverheadNode(RowBinding binding, int? parentNodeId)
     {
         StructRecord lockResult = DelegateBridge.GetConverter().ExchangeCode112(new AmountRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
-        if (lockResult.GetMode() != 0)
+        if (lockResult.GetMode() != ResultCode.Success)
         {
             return lockResult.GetDescription();
         }
         try
         {
             ModifyResult result = DelegateBridge.GetConverter().ExchangeCode114(new RecordEntry3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
-            if (result.GetMode() != 0)
+            if (result.GetMode() != ResultCode.Success)
             {
                 return result.GetDescription();
             }
@@ -1325,7 +1325,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string CreateOverheadItem(ItemBinding binding, int? parentNodeId)
     {
         ReferenceResponse result = DelegateBridge.GetConverter().ExchangePing121(new ExtendedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), binding.GetItem().GetLabel()));
-        if (result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             return result.GetDescription();
         }
@@ -1335,14 +1335,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string UpdateOverheadItem(ItemBinding binding, int? parentNodeId)
     {
         FetchResult lockResult = DelegateBridge.GetConverter().ExchangeCode118(new BlobRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
-        if (lockResult.GetMode() != 0)
+        if (lockResult.GetMode() != ResultCode.Success)
         {
             return lockResult.GetDescription();
         }
         try
         {
             ObjectResponse result = DelegateBridge.GetConverter().ExchangeCode120(new ExtendedRecordPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNumberColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadTitleColumn.Index].Value), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.overheadNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
-            if (result.GetMode() != 0)
+            if (result.GetMode() != ResultCode.Success)
             {
                 return result.GetDescription();
             }
@@ -1358,7 +1358,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string CreateEquipmentNode(RowBinding binding, int? parentNodeId)
     {
         ReferenceRecord2 reply = DelegateBridge.GetConverter().ExchangeList127(new InsertEntryRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
-        if (reply.GetMode() != 0)
+        if (reply.GetMode() != ResultCode.Success)
         {
             return reply.GetDescription();
         }
@@ -1369,14 +1369,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string UpdateEquipmentNode(RowBinding binding, int? parentNodeId)
     {
         DetailedRecord lockResult = DelegateBridge.GetConverter().ExchangeQuery124(new EntryQuery(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
-        if (lockResult.GetMode() != 0)
+        if (lockResult.GetMode() != ResultCode.Success)
         {
             return lockResult.GetDescription();
         }
         try
         {
             GroupItem result = DelegateBridge.GetConverter().ExchangeUpdate126(new DetailedBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
-            if (result.GetMode() != 0)
+            if (result.GetMode() != ResultCode.Success)
             {
                 return result.GetDescription();
             }
@@ -1392,7 +1392,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string CreateEquipmentItem(ItemBinding binding, int? parentNodeId)
     {
         SerializedValue result = DelegateBridge.GetConverter().ExchangeCatalog(new CatalogRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), binding.GetItem().GetLabel()));
-        if (result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             return result.GetDescription();
         }
@@ -1402,14 +1402,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string UpdateEquipmentItem(ItemBinding binding, int? parentNodeId)
     {
         TemplateRecord lockResult = DelegateBridge.GetConverter().ExchangeCount130(new IndexedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
-        if (lockResult.GetMode() != 0)
+        if (lockResult.GetMode() != ResultCode.Success)
         {
             return lockResult.GetDescription();
         }
         try
         {
             StatusResponse result = DelegateBridge.GetConverter().ExchangeConfigure(new SerializedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.equipmentNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
-            if (result.GetMode() != 0)
+            if (result.GetMode() != ResultCode.Success)
             {
                 return result.GetDescription();
             }
@@ -1425,7 +1425,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string CreateLaborNode(RowBinding binding, int? parentNodeId)
     {
         WriteResponse reply = DelegateBridge.GetConverter().ExchangeWrite151(new IdentityInsertRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
-        if (reply.GetMode() != 0)
+        if (reply.GetMode() != ResultCode.Success)
         {
             return reply.GetDescription();
         }
@@ -1436,14 +1436,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string UpdateLaborNode(RowBinding binding, int? parentNodeId)
     {
         ReferenceRecord4 lockResult = DelegateBridge.GetConverter().ExchangeScan148(new BinaryBlobItem(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
-        if (lockResult.GetMode() != 0)
+        if (lockResult.GetMode() != ResultCode.Success)
         {
             return lockResult.GetDescription();
         }
         try
         {
             SingleItemEntry result = DelegateBridge.GetConverter().ExchangeRead150(new ReadRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
-            if (result.GetMode() != 0)
+            if (result.GetMode() != ResultCode.Success)
             {
                 return result.GetDescription();
             }
@@ -1470,7 +1470,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.laborNotesColumn.Index].Value),
             binding.GetItem().GetLabel(),
             (bool)binding.GetRow().GetCells()[this.laborFlagColumn.Index].Value));
-        if (result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             return result.GetDescription();
         }
@@ -1480,7 +1480,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string UpdateLaborItem(ItemBinding binding, int? parentNodeId)
     {
         ExtendedRecord4 lockResult = DelegateBridge.GetConverter().ExchangeConfig(new IndexedChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
-        if (lockResult.GetMode() != 0)
+        if (lockResult.GetMode() != ResultCode.Success)
         {
             return lockResult.GetDescription();
         }
@@ -1499,7 +1499,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 true,
                 binding.GetItem().GetLabel(),
                 (bool)binding.GetRow().GetCells()[this.laborFlagColumn.Index].Value));
-            if (result.GetMode() != 0)
+            if (result.GetMode() != ResultCode.Success)
             {
                 return result.GetDescription();
             }
@@ -1515,7 +1515,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string CreateProductivityNode(RowBinding binding, int? parentNodeId)
     {
         ObjectRecord2 reply = DelegateBridge.GetConverter().ExchangeTransfer(new InsertRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
-        if (reply.GetMode() != 0)
+        if (reply.GetMode() != ResultCode.Success)
         {
             return reply.GetDescription();
         }
@@ -1526,14 +1526,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string UpdateProductivityNode(RowBinding binding, int? parentNodeId)
     {
         AltValueRecord lockResult = DelegateBridge.GetConverter().ExchangeControl(new ControlRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
-        if (lockResult.GetMode() != 0)
+        if (lockResult.GetMode() != ResultCode.Success)
         {
             return lockResult.GetDescription();
         }
         try
         {
             TemplateResponse result = DelegateBridge.GetConverter().ExchangeScan(new TimedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
-            if (result.GetMode() != 0)
+            if (result.GetMode() != ResultCode.Success)
             {
                 return result.GetDescription();
             }
@@ -1549,7 +1549,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string CreateProductivityItem(ItemBinding binding, int? parentNodeId)
     {
         ReferenceEntry2 result = DelegateBridge.GetConverter().Exchange169(new AddRequest2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), binding.GetItem().GetLabel()));
-        if (result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             return result.GetDescription();
         }
@@ -1559,14 +1559,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string UpdateProductivityItem(ItemBinding binding, int? parentNodeId)
     {
         SingleResult lockResult = DelegateBridge.GetConverter().Exchange166(new RecordIdRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
-        if (lockResult.GetMode() != 0)
+        if (lockResult.GetMode() != ResultCode.Success)
         {
             return lockResult.GetDescription();
         }
         try
         {
             ModifyResult result = DelegateBridge.GetConverter().Exchange168(new ModifyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, ((RangeRecord)binding.GetItem()).GetRank(), Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.productivityNotesColumn.Index].Value), true, binding.GetItem().GetLabel()));
-            if (result.GetMode() != 0)
+            if (result.GetMode() != ResultCode.Success)
             {
                 return result.GetDescription();
             }
@@ -1582,7 +1582,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string CreateConsumableNode(RowBinding binding, int? parentNodeId)
     {
         InfoResult reply = DelegateBridge.GetConverter().SendRequest211(new InsertKeyRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
-        if (reply.GetMode() != 0)
+        if (reply.GetMode() != ResultCode.Success)
         {
             return reply.GetDescription();
         }
@@ -1593,14 +1593,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string UpdateConsumableNode(RowBinding binding, int? parentNodeId)
     {
         DetailedEntry lockResult = DelegateBridge.GetConverter().SendStateRequest(new ConfigRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
-        if (lockResult.GetMode() != 0)
+        if (lockResult.GetMode() != ResultCode.Success)
         {
             return lockResult.GetDescription();
         }
         try
         {
             ContractorResult result = DelegateBridge.GetConverter().SendRequest210(new ConditionalUpdateRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
-            if (result.GetMode() != 0)
+            if (result.GetMode() != ResultCode.Success)
             {
                 return result.GetDescription();
             }
@@ -1622,7 +1622,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableShortNameColumn.Index].Value),
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableReferenceColumn.Index].Value),
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableDetailsColumn.Index].Value)));
-        if (result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             return result.GetDescription();
         }
@@ -1632,7 +1632,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string UpdateConsumableItem(ItemBinding binding, int? parentNodeId)
     {
         ConfigNode lockResult = DelegateBridge.GetConverter().SendRequest214(new SequencedMessage(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
-        if (lockResult.GetMode() != 0)
+        if (lockResult.GetMode() != ResultCode.Success)
         {
             return lockResult.GetDescription();
         }
@@ -1647,7 +1647,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableShortNameColumn.Index].Value),
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableReferenceColumn.Index].Value),
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.consumableDetailsColumn.Index].Value)));
-            if (result.GetMode() != 0)
+            if (result.GetMode() != ResultCode.Success)
             {
                 return result.GetDescription();
             }
@@ -1662,7 +1662,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string CreateMaterialNode(RowBinding binding, int? parentNodeId)
     {
         ObjectReferenceItem reply = DelegateBridge.GetConverter().ExchangeTelemetry(new AddRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetItem().GetTitle(), parentNodeId, binding.GetItem().GetDescription()));
-        if (reply.GetMode() != 0)
+        if (reply.GetMode() != ResultCode.Success)
         {
             return reply.GetDescription();
         }
@@ -1673,14 +1673,14 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string UpdateMaterialNode(RowBinding binding, int? parentNodeId)
     {
         DetailResponse lockResult = DelegateBridge.GetConverter().ExchangeConfig(new Chunk(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier()));
-        if (lockResult.GetMode() != 0)
+        if (lockResult.GetMode() != ResultCode.Success)
         {
             return lockResult.GetDescription();
         }
         try
         {
             KeyEntry result = DelegateBridge.GetConverter().ExchangeProfile(new ProfileRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentEntry().GetIdentifier(), binding.GetItem().GetTitle(), parentNodeId, true, binding.GetItem().GetDescription()));
-            if (result.GetMode() != 0)
+            if (result.GetMode() != ResultCode.Success)
             {
                 return result.GetDescription();
             }
@@ -1702,7 +1702,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             (int)binding.GetRow().GetCells()[this.materialPageSizeColumn.Index].Value,
             Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.materialNotesColumn.Index].Value),
             binding.GetItem().GetLabel()));
-        if (result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             return result.GetDescription();
         }
@@ -1712,7 +1712,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     private string UpdateMaterialItem(ItemBinding binding, int? parentNodeId)
     {
         FieldSetResult lockResult = DelegateBridge.GetConverter().ExchangeFrame142(new NumberedRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), binding.GetParentItem().GetIdentifier()));
-        if (lockResult.GetMode() != 0)
+        if (lockResult.GetMode() != ResultCode.Success)
         {
             return lockResult.GetDescription();
         }
@@ -1726,7 +1726,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 Utilities.ToStringOrEmpty(binding.GetRow().GetCells()[this.materialNotesColumn.Index].Value),
                 true,
                 binding.GetItem().GetLabel()));
-            if (result.GetMode() != 0)
+            if (result.GetMode() != ResultCode.Success)
             {
                 return result.GetDescription();
             }
@@ -2062,7 +2062,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         if (lastNumber == -2L)
         {
             result = provider(new LockRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-            if (result.GetMode() != 0)
+            if (result.GetMode() != ResultCode.Success)
             {
                 lastNumber = -1L;
             }
@@ -2612,7 +2612,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 case CatalogKind.PaymentRegisterTemplate:
                     {
                         SchemaDefinition treeData = DelegateBridge.ConvertPayloadRecord4ToSchemaDefinition(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                        if (treeData.GetMode() != 0)
+                        if (treeData.GetMode() != ResultCode.Success)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
                         }
@@ -2626,7 +2626,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 case CatalogKind.BudgetTemplates:
                     {
                         DatabaseSchema treeData = DelegateBridge.ConvertPayloadRecord4ToDatabaseSchema(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                        if (treeData.GetMode() != 0)
+                        if (treeData.GetMode() != ResultCode.Success)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
                         }
@@ -2640,7 +2640,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 case CatalogKind.Fma:
                     {
                         SchemaDefinition2 treeData = DelegateBridge.ConvertPayloadRecord4ToSchemaDefinition2(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                        if (treeData.GetMode() != 0)
+                        if (treeData.GetMode() != ResultCode.Success)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
                         }
@@ -2650,13 +2650,13 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                         }
 
                         this.overheadTable = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                        if (this.overheadTable.GetMode() != 0)
+                        if (this.overheadTable.GetMode() != ResultCode.Success)
                         {
                             AppContext.ShowError(this.overheadTable.GetDescription());
                             return false;
                         }
                         this.equipmentTable = DelegateBridge.ConvertBlobRecord5ToTableRecord2(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                        if (this.equipmentTable.GetMode() != 0)
+                        if (this.equipmentTable.GetMode() != ResultCode.Success)
                         {
                             AppContext.ShowError(this.equipmentTable.GetDescription());
                             return false;
@@ -2671,7 +2671,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 case CatalogKind.Contractors:
                     {
                         TableDescriptor2 treeData = DelegateBridge.ConvertPayloadRecord4ToTableDescriptor2(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                        if (treeData.GetMode() != 0)
+                        if (treeData.GetMode() != ResultCode.Success)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
                         }
@@ -2685,7 +2685,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 case CatalogKind.Projects:
                     {
                         ItemResult3 treeData = DelegateBridge.ConvertPayloadRecord4ToItemResult3(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                        if (treeData.GetMode() != 0)
+                        if (treeData.GetMode() != ResultCode.Success)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
                         }
@@ -2699,7 +2699,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 case CatalogKind.Pages:
                     {
                         RuleSet treeData = DelegateBridge.ConvertPayloadRecord4ToRuleSet(new PayloadRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-                        if (treeData.GetMode() != 0)
+                        if (treeData.GetMode() != ResultCode.Success)
                         {
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])null, (TreeNode4[])null);
                         }
@@ -2712,7 +2712,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
             }
         }
 
-        if (data.GetMode() != 0)
+        if (data.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(data.GetDescription());
 
@@ -2733,7 +2733,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 {
                     TableRecord2 response = DelegateBridge.ConvertBlobRecord5ToTableRecord2(new BlobRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
-                    if (response.GetMode() != 0)
+                    if (response.GetMode() != ResultCode.Success)
                     {
                         loadError = response.GetDescription();
                     }
@@ -2768,7 +2768,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 {
                     ViewSchema response = DelegateBridge.ConvertByteBlobRecordToViewSchema(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
-                    if (response.GetMode() != 0)
+                    if (response.GetMode() != ResultCode.Success)
                     {
                         loadError = response.GetDescription();
                     }
@@ -2899,7 +2899,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 {
                     NestedGraphRecord response = DelegateBridge.ConvertChunkBlobToNestedGraphRecord(new ChunkBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
-                    if (response.GetMode() != 0)
+                    if (response.GetMode() != ResultCode.Success)
                     {
                         loadError = response.GetDescription();
                     }
@@ -3023,7 +3023,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 {
                     TableDefinition4 response = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
-                    if (response.GetMode() != 0)
+                    if (response.GetMode() != ResultCode.Success)
                     {
                         loadError = response.GetDescription();
                     }
@@ -3083,7 +3083,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 {
                     ItemSource response = DelegateBridge.ConvertRecordListRequestToItemSource(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
-                    if (response.GetMode() != 0)
+                    if (response.GetMode() != ResultCode.Success)
                     {
                         loadError = response.GetDescription();
                     }
@@ -3155,7 +3155,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                 {
                     SchemaTable response = DelegateBridge.ConvertBytePayloadToSchemaTable(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
-                    if (response.GetMode() != 0)
+                    if (response.GetMode() != ResultCode.Success)
                     {
                         loadError = response.GetDescription();
                     }
@@ -3435,7 +3435,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
     {
         TypedValue2 state = DelegateBridge.ConvertListRequest4ToTypedValue2(new ListRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), kind, !isLinkMode));
 
-        if (state.GetMode() != 0)
+        if (state.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(state.GetDescription());
             return;
@@ -3447,7 +3447,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         if (!form.LoadCatalog(false))
         {
             KeyedTextEntry release = DelegateBridge.ConvertListRequest4ToKeyedTextEntry(new ListRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), kind, !isLinkMode));
-            if (release.GetMode() != 0)
+            if (release.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(release.GetDescription());
             }

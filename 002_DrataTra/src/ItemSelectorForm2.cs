@@ -160,7 +160,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
             DelegateBridge.ConvertDataBlockRecordToRecordSetTable(new DataBlockRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         // Any non-zero mode is a failure; the node array and the grid are both cleared so no stale
         // rows stay visible next to the error message.
-        if ((int)result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
             _nodes = null;
@@ -254,7 +254,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
             , categoryNode.GetId()));
         // A non-zero mode means the removal failed; the description is shown and false leaves the
         // grid unchanged.
-        if ((int)repositoryResult.GetMode() != 0)
+        if (repositoryResult.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(repositoryResult.GetDescription());
             return false;

@@ -617,7 +617,7 @@ public sealed class MonthlyEntriesForm : Form
     public static bool ShowForPeriod(int fiscalYear, int budgetMonth, bool isMonthlyBudget, bool isExternalBudget, BudgetForm databaseAccessChecker, bool viewOnly, int[] buildTree)
     {
         PricedLineItemsMessage error = DelegateBridge.ConvertTaggedBlockToPricedLineItemsMessage(new TaggedBlock(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), fiscalYear, budgetMonth, isExternalBudget, isMonthlyBudget, !databaseAccessChecker.CanEditNow()));
-        if (error.GetMode() != 0)
+        if (error.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(error.GetDescription());
             return false;
@@ -697,7 +697,7 @@ public sealed class MonthlyEntriesForm : Form
         }
 
         ErrorResult error = DelegateBridge.ConvertRecordRequestToErrorResult(new RecordRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), m_fiscalYear, m_budgetMonth, m_externalBudget, m_isMonthly, buildList.ToArray(), m_viewOnly && m_externalBudget));
-        if (error.GetMode() != 0)
+        if (error.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(error.GetDescription());
             return false;
@@ -743,7 +743,7 @@ public sealed class MonthlyEntriesForm : Form
         }
 
         PricedLineItemsMessage error = DelegateBridge.ConvertTaggedBlockToPricedLineItemsMessage(new TaggedBlock(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), m_fiscalYear, m_budgetMonth, m_externalBudget, m_isMonthly, readOnly));
-        if (error.GetMode() != 0)
+        if (error.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(error.GetDescription());
             return;

@@ -1027,7 +1027,7 @@ internal sealed class NetworkFacade
     public SchemaDefinition QueryGroupsA(PayloadRecord4 request)
     {
         SchemaDefinition result = GetDriver().ExchangeOpcode79(request);
-        if (result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             return result;
         }
@@ -1044,7 +1044,7 @@ internal sealed class NetworkFacade
     public DatabaseSchema QueryGroupsB(PayloadRecord4 request)
     {
         DatabaseSchema result = GetDriver().ExchangeOpcode80(request);
-        if (result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             return result;
         }
@@ -1057,7 +1057,7 @@ internal sealed class NetworkFacade
     public SchemaDefinition2 QueryGroupsC(PayloadRecord4 request)
     {
         SchemaDefinition2 result = GetDriver().ExchangeOpcode81(request);
-        if (result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             return result;
         }
@@ -1071,7 +1071,7 @@ internal sealed class NetworkFacade
     public TableDescriptor2 QueryGroupsD(PayloadRecord4 request)
     {
         TableDescriptor2 result = GetDriver().ExchangeOpcode82(request);
-        if (result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             return result;
         }
@@ -1084,7 +1084,7 @@ internal sealed class NetworkFacade
     public ItemResult3 QueryGroupsE(PayloadRecord4 request)
     {
         ItemResult3 result = GetDriver().ExchangeOpcode83(request);
-        if (result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             return result;
         }
@@ -1129,7 +1129,7 @@ internal sealed class NetworkFacade
     public RuleSet QueryGroupsF(PayloadRecord4 request)
     {
         RuleSet result = GetDriver().ExchangeToken(request);
-        if (result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             return result;
         }

@@ -81,7 +81,7 @@ public sealed class PageSelectionForm : Form
 			return null;
 		}
 		TableDocument document = DelegateBridge.ConvertCatalogRequest2ToTableDocument(request);
-		if (document.GetMode() != 0)
+		if (document.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(document.GetDescription());
 			return null;
@@ -168,7 +168,7 @@ public sealed class PageSelectionForm : Form
 		byte[] token = AppContext.GetSession().GetOwnerId();
 		int[] pageIds = document.GetColumns().Select((AppointmentRecord page) => page.GetId()).ToArray();
 		KeyedTextValue result = DelegateBridge.ConvertSelectionRequestRecordToKeyedTextValue(new SelectionRequestRecord(userId, token, pageIds, checkedRows.Select((PageRowTag tag) => new IndexPair(tag.GetPage().GetIdentifier(), tag.GetItem().GetCbaValue())).ToArray(), requestCount));
-		if (result.GetMode() != 0)
+		if (result.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(result.GetDescription());
 			return;

@@ -332,7 +332,7 @@ public sealed partial class ReportEditorForm : Form
         ReportPackage package = DelegateBridge.ConvertAccessCheckRequestToReportPackage(new AccessCheckRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), reportId, true, true));
         // A mode other than 0 in the reply means the report cannot be opened; its description is
         // shown and no dialog appears.
-        if (package.GetMode() != 0)
+        if (package.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(package.GetDescription());
             return false;
@@ -350,7 +350,7 @@ public sealed partial class ReportEditorForm : Form
     public static ReportDefinition ShowEditReport(int reportId)
     {
         ReportPackage package = DelegateBridge.ConvertAccessCheckRequestToReportPackage(new AccessCheckRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), reportId, false, true));
-        if (package.GetMode() != 0)
+        if (package.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(package.GetDescription());
             return null;
@@ -856,7 +856,7 @@ public sealed partial class ReportEditorForm : Form
         ScalarNode result = DelegateBridge.ConvertReportLayoutRecordToScalarNode(new ReportLayoutRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), definition));
         // A mode other than 0 in the server reply is treated as an error, and its description is
         // shown.
-        if (result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
             return false;

@@ -689,7 +689,7 @@ public sealed class ShareDialog : Form
 		var result = DelegateBridge.ConvertBytePayloadToSchemaTable(new BytePayload(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		// A nonzero mode from the service means failure. The same convention is used for every
 		// service result in this file.
-		if (result.GetMode() != 0)
+		if (result.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(result.GetDescription());
 			return;
@@ -722,7 +722,7 @@ public sealed class ShareDialog : Form
 	private void LoadRowSelector()
 	{
 		var result = DelegateBridge.ConvertRecordListRequestToItemSource(new RecordListRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-		if (result.GetMode() != 0)
+		if (result.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(result.GetDescription());
 			return;
@@ -750,7 +750,7 @@ public sealed class ShareDialog : Form
 	private void LoadAccountSelector()
 	{
 		var result = DelegateBridge.ConvertByteBlobRecordToViewSchema(new ByteBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-		if (result.GetMode() != 0)
+		if (result.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(result.GetDescription());
 			return;
@@ -1121,7 +1121,7 @@ public sealed class ShareDialog : Form
 			document.SetBlocks(blocks);
 
 			var created = DelegateBridge.ConvertPageDocumentToLinkRecord(document);
-			if (created.GetMode() != 0)
+			if (created.GetMode() != ResultCode.Success)
 			{
 				AppContext.ShowError(created.GetDescription());
 				return false;
@@ -1193,7 +1193,7 @@ public sealed class ShareDialog : Form
 			data.SetRules(blocks);
 
 			var updated = DelegateBridge.ConvertCatalogItemDataToTaggedPayload(data);
-			if (updated.GetMode() != 0)
+			if (updated.GetMode() != ResultCode.Success)
 			{
 				AppContext.ShowError(updated.GetDescription());
 				return false;
@@ -1232,14 +1232,14 @@ public sealed class ShareDialog : Form
 		createdId = -1;
 
 		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-		if (listings.GetMode() != 0)
+		if (listings.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(listings.GetDescription());
 			return false;
 		}
 
 		var profiles = DelegateBridge.ConvertFlaggedRecord2ToTableDefinition(new FlaggedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-		if (profiles.GetMode() != 0)
+		if (profiles.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(profiles.GetDescription());
 			return false;
@@ -1270,14 +1270,14 @@ public sealed class ShareDialog : Form
 		createdId = -1;
 
 		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-		if (listings.GetMode() != 0)
+		if (listings.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(listings.GetDescription());
 			return false;
 		}
 
 		var profiles = DelegateBridge.ConvertFlaggedRecord2ToTableDefinition(new FlaggedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-		if (profiles.GetMode() != 0)
+		if (profiles.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(profiles.GetDescription());
 			return false;
@@ -1305,21 +1305,21 @@ public sealed class ShareDialog : Form
 	)
 	{
 		var checkOut = DelegateBridge.ConvertCounterRecordToCheckOutResult(new CounterRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), entryId));
-		if (checkOut.GetMode() != 0)
+		if (checkOut.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(checkOut.GetDescription());
 			return false;
 		}
 
 		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-		if (listings.GetMode() != 0)
+		if (listings.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(listings.GetDescription());
 			return false;
 		}
 
 		var profiles = DelegateBridge.ConvertFlaggedRecord2ToTableDefinition(new FlaggedRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-		if (profiles.GetMode() != 0)
+		if (profiles.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(profiles.GetDescription());
 			return false;
@@ -1434,7 +1434,7 @@ public sealed class ShareDialog : Form
 		if (passwordData == null) { return; }
 
 		var result = DelegateBridge.ConvertBlobRecord4ToBinaryPayloadEntry(new BlobRecord4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), entry.GetLimit(), passwordData));
-		if (result.GetMode() != 0)
+		if (result.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(result.GetDescription());
 			return;

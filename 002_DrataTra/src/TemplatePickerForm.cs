@@ -266,7 +266,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // Fetches the whole tree in one call; a nonzero mode is a server error whose text is shown
         // to the user.
         TableDefinition4 table = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-        if (table.GetMode() != 0) {
+        if (table.GetMode() != ResultCode.Success) {
             AppContext.ShowError(table.GetDescription());
             // On failure the cache and grid are both emptied, so no stale rows stay from a
             // previous load.
@@ -361,7 +361,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // Deleting a template is a server call; a nonzero mode shows the error and reports no
         // deletion.
         ChoiceEntry result = DelegateBridge.ConvertGgToAgl(new FlaggedPayload2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber()));
-        if (result.GetMode() != 0) {
+        if (result.GetMode() != ResultCode.Success) {
             AppContext.ShowError(result.GetDescription());
             return false;
         }
@@ -382,7 +382,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // Deleting a folder goes through the same result pattern, keyed by the folder's GetLevel
         // value.
         ObjectNode result = DelegateBridge.ConvertAzcToAhv(new BinaryRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel()));
-        if (result.GetMode() != 0) {
+        if (result.GetMode() != ResultCode.Success) {
             AppContext.ShowError(result.GetDescription());
             return false;
         }
@@ -475,7 +475,7 @@ class TemplatePickerForm : CatalogPickerForm {
             // Folders and templates use separate server calls; a row holding neither returns false
             // without calling the server.
             StructRecord groupResult = DelegateBridge.ConvertKsToCa(new AmountRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel()));
-            if (groupResult.GetMode() != 0) {
+            if (groupResult.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(groupResult.GetDescription());
                 return false;
             }
@@ -485,7 +485,7 @@ class TemplatePickerForm : CatalogPickerForm {
         Listing listing = row.Tag as Listing;
         if (listing != null) {
             FetchResult listingResult = DelegateBridge.ConvertAloToAyv(new BlobRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber()));
-            if (listingResult.GetMode() != 0) {
+            if (listingResult.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(listingResult.GetDescription());
                 return false;
             }
@@ -504,7 +504,7 @@ class TemplatePickerForm : CatalogPickerForm {
         if (group != null) {
             KeyedTextEntry groupResult = DelegateBridge.ConvertKsToFi(new AmountRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel()));
 
-            if (groupResult.GetMode() != 0) {
+            if (groupResult.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(groupResult.GetDescription());
             }
 
@@ -514,7 +514,7 @@ class TemplatePickerForm : CatalogPickerForm {
         Listing listing = row.Tag as Listing;
         if (listing != null) {
             KeyedTextEntry listingResult = DelegateBridge.ConvertAloToFi(new BlobRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber()));
-            if (listingResult.GetMode() != 0) {
+            if (listingResult.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(listingResult.GetDescription());
             }
         }
@@ -533,7 +533,7 @@ class TemplatePickerForm : CatalogPickerForm {
             // A move resends the item's current fields with the new parent; the list reloads even
             // after an error so the tree matches the server again.
             ModifyResult groupResult = DelegateBridge.ConvertTzToAir(new RecordEntry3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel(), group.GetName(), targetGroup.GetLevel(), false, null));
-            if (groupResult.GetMode() != 0) {
+            if (groupResult.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(groupResult.GetDescription());
             }
 
@@ -545,7 +545,7 @@ class TemplatePickerForm : CatalogPickerForm {
         Listing listing = row.Tag as Listing;
         if (listing != null) {
             ObjectResponse listingResult = DelegateBridge.ConvertVfToBq(new ExtendedRecordPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber(), listing.GetTitle(), targetGroup.GetLevel(), listing.GetCode(), listing.GetLabel(), listing.GetReference(), false, null));
-            if (listingResult.GetMode() != 0) {
+            if (listingResult.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(listingResult.GetDescription());
             }
 
@@ -948,7 +948,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // Copies a folder by name under parentId; -1 is returned on failure so the caller can tell
         // it from a real id.
         ConfigReply reply = DelegateBridge.ConvertAjxToAxt(new FileRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetName(), parentId, null));
-        if (reply.GetMode() != 0) {
+        if (reply.GetMode() != ResultCode.Success) {
             AppContext.ShowError(reply.GetDescription());
             return -1;
         }
@@ -964,7 +964,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // The first call fetches a value that is passed into the copy request below; if it fails
         // the copy is never sent.
         CallResult lockResult = DelegateBridge.ConvertLockRequestToCallResult(new LockRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
-        if (lockResult.GetMode() != 0) {
+        if (lockResult.GetMode() != ResultCode.Success) {
             AppContext.ShowError(lockResult.GetDescription());
             return -1;
         }
@@ -973,7 +973,7 @@ class TemplatePickerForm : CatalogPickerForm {
         Listing listing = record as Listing;
 
         ReferenceResponse response = DelegateBridge.ConvertAvyToBp(new ExtendedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetTitle(), parentId, lockResult.GetReservation().GetText(), listing.GetLabel(), listing.GetReference(), null));
-        if (response.GetMode() != 0) {
+        if (response.GetMode() != ResultCode.Success) {
             AppContext.ShowError(response.GetDescription());
             return -1;
         }

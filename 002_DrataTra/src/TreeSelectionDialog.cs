@@ -213,7 +213,7 @@ internal sealed partial class TreeSelectionDialog : Form
         TableDefinition4 result = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
         // Any nonzero mode is treated as a failure: its description is shown and no dialog opens.
-        if (result.GetMode() != 0)
+        if (result.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(result.GetDescription());
             return null;
