@@ -15,7 +15,7 @@ public sealed partial class BudgetForm : Form
 		foreach (TableDefinition3 definition in CurrentResult.GetItems())
 		{
 			if (ids.Contains(definition.GetId()))
-				definition.SetIsVisible(false);
+				definition.SetIsHidden(false);
 		}
 	}
 
@@ -35,7 +35,7 @@ public sealed partial class BudgetForm : Form
 			if (ids.Contains(definition.GetId()))
 			{
 				found = true;
-				definition.SetIsVisible(false);
+				definition.SetIsHidden(false);
 			}
 		}
 		if (found)

@@ -16,7 +16,7 @@ public sealed class HierarchyNode : ColumnSetBase, IValidatable
     internal string code;                                                   // code
     internal int? parentId;                                                 // identifiant du parent
     internal string label;                                                  // libellé
-    internal bool isVisible;
+    internal bool isHidden;
 
     ///Constructeur par défaut
     public HierarchyNode() { }
@@ -28,20 +28,20 @@ public sealed class HierarchyNode : ColumnSetBase, IValidatable
     /// <param name="code"></param>
     /// <param name="parentId"></param>
     /// <param name="label"></param>
-    /// <param name="isVisible"></param>
-    public HierarchyNode(int id, string code, int? parentId, string label, bool isVisible)
+    /// <param name="isHidden"></param>
+    public HierarchyNode(int id, string code, int? parentId, string label, bool isHidden)
     {
         this.id = id;
         this.code = code;
         this.parentId = parentId;
         this.label = label;
-        this.isVisible = isVisible;
+        this.isHidden = isHidden;
     }
 
     /// <summary>
-    /// This returns the isVisible field passed to the constructor.
+    /// This returns the isHidden field passed to the constructor.
     /// </summary>
-    public bool GetIsHidden() { return this.isVisible; }
+    public bool GetIsHidden() { return this.isHidden; }
 
     /// <summary>
     /// Retourne le noeud parent

@@ -251,7 +251,7 @@ internal sealed class PageNode : ItemBase
                 bw.Write(col.label);
             }
             
-            bw.Write(col.isVisible);
+            bw.Write(col.isHidden);
 
             #endregion
         }
@@ -415,7 +415,7 @@ internal sealed class PageNode : ItemBase
             else
                 col.label = br.ReadString();
 
-            col.isVisible = br.ReadBoolean();
+            col.isHidden = br.ReadBoolean();
             #endregion
         }
 

@@ -43,7 +43,7 @@ public sealed class TableDefinition3 : StatefulRecordBase, IValidatable {
         return isHidden;
     }
 
-    public void SetIsVisible(bool value) {
+    public void SetIsHidden(bool value) {
         isHidden = value;
     }
 

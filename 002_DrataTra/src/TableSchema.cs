@@ -200,7 +200,7 @@ internal sealed class TableSchema : NamedProvider
 				w.Write((byte)1);
 				w.Write(secRecEqPriceVolumeChange.label);
 			}
-			w.Write(secRecEqPriceVolumeChange.isVisible);
+			w.Write(secRecEqPriceVolumeChange.isHidden);
 		}
 	}
 
@@ -323,7 +323,7 @@ internal sealed class TableSchema : NamedProvider
 				secRecEqPriceVolumeChange.label = null;
 			else
 				secRecEqPriceVolumeChange.label = r.ReadString();
-			secRecEqPriceVolumeChange.isVisible = r.ReadBoolean();
+			secRecEqPriceVolumeChange.isHidden = r.ReadBoolean();
 		}
 	}
 }
