@@ -346,15 +346,15 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
     /// <param name="idToExclude">
     ///   The id of the item to leave out.
     /// </param>
-    /// <param name="caneceled">
-    ///   The caneceled.
+    /// <param name="picked">
+    ///   Whether a row was picked, or Ignore chosen.
     /// </param>
     /// <returns>
     ///   The <see cref="CategoryNode3" />.
     /// </returns>
-    public static CategoryNode3 SelectItem(int? indexToEdit, int? idToExclude, out bool caneceled)
+    public static CategoryNode3 SelectItem(int? indexToEdit, int? idToExclude, out bool picked)
     {
-        return SelectItemDialog(indexToEdit, idToExclude, out caneceled, null);
+        return SelectItemDialog(indexToEdit, idToExclude, out picked, null);
     }
 
     /// <summary>
@@ -366,8 +366,8 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
     /// <param name="idToExclude">
     ///   The id of the item to leave out.
     /// </param>
-    /// <param name="caneceled">
-    ///   The caneceled.
+    /// <param name="picked">
+    ///   Whether a row was picked, or Ignore chosen.
     /// </param>
     /// <param name="filter">
     ///   The item filter.
@@ -378,12 +378,12 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
     public static CategoryNode3 SelectItemDialog(
         int? indexToEdit,
         int? idToExclude,
-        out bool caneceled,
+        out bool picked,
         ItemPredicate filter)
     {
 
-        // Starts as true so that any return not listed below reports a cancel.
-        caneceled = true;
+        // Starts as true; only the returns listed below report that nothing was picked.
+        picked = true;
 
         ItemSelectorForm2 af =
             new ItemSelectorForm2(CatalogPickerForm.FormMode.TaskPicker);
@@ -396,9 +396,9 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
 
             if (!af.LoadCatalog(false))
             {
-                // A failed load returns null with caneceled false, the same as the result for
-                // Ignore.
-                caneceled = false;
+                // A failed load returns null with picked false, the same as the result for
+                // Cancel.
+                picked = false;
                 return null;
             }
 
@@ -407,12 +407,12 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
             if (r == DialogResult.OK && af.Grid.GetCurrentRow() != null)
             {
                 // The chosen category is the Tag of the current grid row; OK with no current row
-                // falls through to the not-canceled null return.
+                // falls through to the not-picked null return.
                 return (CategoryNode3)af.Grid.GetCurrentRow().Tag;
             }
 
-            // Ignore returns null with caneceled still true; every other result except OK with a
-            // row ends below with caneceled false.
+            // Ignore returns null with picked still true; every other result except OK with a
+            // row ends below with picked false.
             if (r == DialogResult.Ignore)
             {
                 return null;
@@ -425,7 +425,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
             af.Dispose();
         }
 
-        caneceled = false;
+        picked = false;
         return null;
     }
 
@@ -435,13 +435,13 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
     /// <param name="idToSelect">
     ///   The id to select.
     /// </param>
-    /// <param name="caneceled">
-    ///   The canceled.
+    /// <param name="picked">
+    ///   Whether a row was picked.
     /// </param>
     /// <returns>
     ///   The <see cref="ColumnSetBase" />.
     /// </returns>
-    public static ColumnSetBase OpenCachedItem(int? idToSelect, out bool caneceled)
+    public static ColumnSetBase OpenCachedItem(int? idToSelect, out bool picked)
     {
         // The factory delegate is created once and reused by every later call.
         if (_formFactory == null)
@@ -449,7 +449,7 @@ internal sealed class ItemSelectorForm2 : CatalogPickerForm
             _formFactory = new CatalogPickerForm.FormFactory(CreateForm);
         }
 
-        return CatalogPickerForm.PickRow(_formFactory, idToSelect, out caneceled);
+        return CatalogPickerForm.PickRow(_formFactory, idToSelect, out picked);
     }
 
     protected override bool IsMdiChildAllowed()

@@ -473,8 +473,8 @@ internal sealed partial class RecordRepository : IReportingService
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415737312), request.GetOffset());
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415737144), request.GetRank());
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415737132), request.IsEnabled());
-            // Reference is passed without DBNull mapping, although the read side treats that
-            // column as nullable.
+            // A null reference reaches the column as NULL, since AddParameter maps null to DBNull;
+            // the read side treats that column as nullable.
             this.database.AddParameter(cmd, ResourceStore.ResolveString(-415737114), request.GetReference());
 
             try

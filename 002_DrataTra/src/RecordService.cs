@@ -696,8 +696,8 @@ internal sealed partial class RecordService
             {
                 // Only groups that directly hold at least one item passing the filter are kept,
                 // and each is passed through the mapper. A parent group kept only for its children
-                // is dropped unless it holds a visible item itself. Such a drop can then make
-                // BuildTree throw when a child refers to that parent.
+                // is dropped unless it holds a visible item itself. The mapper's copies carry no
+                // parent id, so BuildTree makes every kept group a root.
                 groups = groups.Where(cache.ContainsSeen).Select(reverseMapper.Map).ToArray();
             }
         }

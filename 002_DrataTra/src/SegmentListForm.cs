@@ -219,26 +219,25 @@ internal sealed class SegmentListForm : CatalogPickerForm
         openInstance.Show();
     }
 
-    public static ExportOptions SelectItem(int? iParentPayGroupID, int? SubjectID, out bool bHasSomeError)
+    public static ExportOptions SelectItem(int? iParentPayGroupID, int? SubjectID, out bool picked)
     {
-        return SelectItemWithOwner(iParentPayGroupID, SubjectID, out bHasSomeError, null);
+        return SelectItemWithOwner(iParentPayGroupID, SubjectID, out picked, null);
     }
     /// <summary>
     /// 加载本类,并返回选择的账户组
     /// </summary>
     /// <returns></returns>
-    public static ExportOptions SelectItemWithOwner(int? iParentPayGroupID, int? SubjectID, out bool bHasSomeError, ItemPredicate sFieldDeleteList)
+    public static ExportOptions SelectItemWithOwner(int? iParentPayGroupID, int? SubjectID, out bool picked, ItemPredicate sFieldDeleteList)
     {
-        // bHasSomeError stays true only when OK is chosen with no current row, or the dialog
-        // returns a result other than OK or Ignore. A failed load, Ignore, and a returned
-        // selection all clear it.
-        bHasSomeError = true;
+        // picked stays true only when OK is chosen with a current row, or the dialog returns
+        // Ignore. A failed load, OK with no current row and every other result clear it.
+        picked = true;
         using (SegmentListForm _objModalForm = new SegmentListForm(FormMode.TaskPicker))
         {
             _objModalForm.subjectId = SubjectID;
             _objModalForm.ItemFilter = sFieldDeleteList;
             //再加载这个界面的数据
-            if (!_objModalForm.LoadCatalog(false)) { bHasSomeError = false; return null; }
+            if (!_objModalForm.LoadCatalog(false)) { picked = false; return null; }
             // Preselects the given parent group; a null id is passed through unchanged.
             _objModalForm.SelectRowById(iParentPayGroupID, false);
             //用户终操作后,读取结果
@@ -256,7 +255,7 @@ internal sealed class SegmentListForm : CatalogPickerForm
             }
         }
 
-        bHasSomeError = false;
+        picked = false;
         return null;
     }
     /// <summary>

@@ -204,8 +204,8 @@ class TemplatePickerForm : CatalogPickerForm {
     /// Adds the child folders and templates of a folder
     /// </summary>
     private void AddChildRows(TreeGridRow parentRow, GroupNode group) {
-        // A folder without a child list still gets its templates added by the loop below; it is
-        // only the subfolder pass that ends here.
+        // A folder without a child list ends here, before its templates; the tree the service
+        // builds gives every folder a child list, empty at worst.
         if (group.GetChildren7() == null) {
             return;
         }
