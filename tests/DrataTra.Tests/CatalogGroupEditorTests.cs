@@ -9,7 +9,7 @@ namespace DrataTra.Tests
     /// typed, OK pressed, and the save goes through DelegateBridge to RecordService and comes back
     /// with the database's error for its hidden SQL, which the editor shows; nothing is saved.
     /// </summary>
-    public class Ed1EditorTests
+    public class CatalogGroupEditorTests
     {
         private const int UserId = 41;
         private static readonly byte[] Token = new byte[] { 4, 1, 4, 2, 1 };

@@ -10,7 +10,7 @@ namespace DrataTra.Tests
     /// and comes back with the database's error for its hidden SQL, which the editor shows; nothing
     /// is saved.
     /// </summary>
-    public class Ed3EditorTests
+    public class ProjectTemplateGroupEditorTests
     {
         private const int UserId = 43;
         private static readonly byte[] Token = new byte[] { 4, 3, 4, 3, 1 };

@@ -11,7 +11,7 @@ namespace DrataTra.Tests
     /// code the account definitions are locked under. In local mode; where the job reads rows, the
     /// store hands back rows built as the repository builds them.
     /// </summary>
-    public class Step15HeaderTests
+    public class ServiceChecksTests
     {
         private const int UserId = 41;
         private static readonly byte[] Token = new byte[] { 4, 1, 5, 9 };

@@ -10,7 +10,7 @@ namespace DrataTra.Tests
     /// screen sends, so a record another session holds is refused with RecordBlocked, and a lock
     /// taken by an open that then fails is released.
     /// </summary>
-    public class Step15RequestTests
+    public class EditorLockTests
     {
         private const int UserId = 151;
         private static readonly byte[] Token = new byte[] { 1, 5, 1, 7 };
@@ -20,7 +20,7 @@ namespace DrataTra.Tests
         /// </summary>
         private static void StartWithLockHeldByOther(EmptyHolder key)
         {
-            RecordService service = TestSession.GetService(TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token)));
+            RecordService service = TestSession.GetService(TestSession.StartLocal(TestSession.Administrator(UserId, "user", Token)));
             RecordService.UserSession other = new RecordService.UserSession(TestSession.Administrator(UserId + 1, "other", new byte[] { 9 }));
             Assert.Null(service.AddOrGetSession(key, other));
         }
@@ -56,7 +56,7 @@ namespace DrataTra.Tests
         [Fact]
         public void NewReportWhoseConnectionFailsLeavesTheReportUnlocked()
         {
-            RecordService service = TestSession.GetService(TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token)));
+            RecordService service = TestSession.GetService(TestSession.StartLocal(TestSession.Administrator(UserId, "user", Token)));
             Dictionary<string, Func<object[], object>> store = new Dictionary<string, Func<object[], object>>
             {
                 { "OpenConnection", args => new PayloadFault(DatabaseErrorCode.OpenConnectionError, new Exception("closed")) }

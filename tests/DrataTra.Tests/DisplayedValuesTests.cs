@@ -13,7 +13,7 @@ namespace DrataTra.Tests
     /// RecordRepository builds them, and the contractor list and the entry editor show their values;
     /// the dashboard gets the reply the service builds, carried over the wire as in server mode.
     /// </summary>
-    public class Step15ChoiceTests
+    public class DisplayedValuesTests
     {
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         private const int UserId = 61;
@@ -25,7 +25,7 @@ namespace DrataTra.Tests
             // As SelectEntityRows reads a row: id, name, group id and name, requisites, comment, code, flags.
             AccountChoice acme = new AccountChoice(7, "Acme", null, null, "Acme Trading Ltd", "7707083893", "773601001", "Moscow", "Sberbank", "044525225",
                 "40702810038000000001", "30101810400000000225", "pays in advance", "C-7", true, false);
-            TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token));
+            TestSession.StartLocal(TestSession.Administrator(UserId, "user", Token));
             Dictionary<string, Func<object[], object>> rows = new Dictionary<string, Func<object[], object>>
             {
                 { "SelectEntityRows", args => new ItemsResult6(new AccountChoice[] { acme }) },
@@ -53,7 +53,7 @@ namespace DrataTra.Tests
         {
             AccountChoice acme = new AccountChoice(7, "Acme", 3, "Clients", "Acme Trading Ltd", "7707083893", "773601001", "Moscow", "Sberbank", "044525225",
                 "40702810038000000001", "30101810400000000225", "pays in advance", "C-7", true, false);
-            TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token));
+            TestSession.StartLocal(TestSession.Administrator(UserId, "user", Token));
             Dictionary<string, Func<object[], object>> rows = new Dictionary<string, Func<object[], object>>
             {
                 { "SelectEntityRows", args => new ItemsResult6(new AccountChoice[] { acme }) },
@@ -81,7 +81,7 @@ namespace DrataTra.Tests
         public void EntryEditorShowsTheNameGroupContractorAndNotesTheServiceLoads()
         {
             // As SelectRecord reads the entry: id, name, group id and name, contractor id and name, notes.
-            TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token));
+            TestSession.StartLocal(TestSession.Administrator(UserId, "user", Token));
             Dictionary<string, Func<object[], object>> rows = new Dictionary<string, Func<object[], object>>
             {
                 { "SelectRecord", args => new ProjectRequestException(new ConfigRecord(true, null, 12, "Rent", 3, "Office", 7, "Acme", "monthly")) }
@@ -111,7 +111,7 @@ namespace DrataTra.Tests
         [Fact]
         public void DashboardShowsTheAmountsTheServiceSetsForAnAccount()
         {
-            TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token));
+            TestSession.StartLocal(TestSession.Administrator(UserId, "user", Token));
             // As BuildMonthlyReport fills the reply for account 5, then written and read as server mode does.
             AccountSummary summary = new AccountSummary(5);
             summary.SetTodayUsed(40m);

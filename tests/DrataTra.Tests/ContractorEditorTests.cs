@@ -11,7 +11,7 @@ namespace DrataTra.Tests
     /// opened by id, each come back with the database's error for the hidden SQL, which the editor
     /// shows, and answer false with no id.
     /// </summary>
-    public class Ed2EditorTests
+    public class ContractorEditorTests
     {
         private const int UserId = 52;
         private static readonly byte[] Token = new byte[] { 5, 2, 9, 4, 6 };

@@ -12,7 +12,7 @@ namespace DrataTra.Tests
     /// What leaves the screens: the client update's check of the downloaded files, the sum window's
     /// copy and its print where no printer is installed.
     /// </summary>
-    public class Step16OutputTests
+    public class OutputTests
     {
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
 

@@ -8,7 +8,7 @@ namespace DrataTra.Tests
     /// mode: the update goes through DelegateBridge to RecordService, passes the request check and
     /// comes back with the database's error for its hidden SQL.
     /// </summary>
-    public class Step15TransferTests
+    public class RecordCardTests
     {
         private const int UserId = 51;
         private static readonly byte[] Token = new byte[] { 1, 5, 5, 1 };
@@ -20,7 +20,7 @@ namespace DrataTra.Tests
         [Fact]
         public void SavingAnEditedCatalogRecordComesBackWithTheDatabaseError()
         {
-            RecordService service = TestSession.GetService(TestSession.StartLocal(TestSession.Administrator(UserId, "step15", Token)));
+            RecordService service = TestSession.GetService(TestSession.StartLocal(TestSession.Administrator(UserId, "user", Token)));
             DetailRecord4 load = DelegateBridge.ConvertBalanceRequestToDetailRecord4(new BalanceRequest(UserId, Token, 5));
             // Held as the card's load leaves it on success.
             Assert.Null(service.AddOrGetSession(new BoundedRecordList(5), service.FindAuthorizedSession(UserId, Token)));

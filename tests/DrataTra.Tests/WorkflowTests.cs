@@ -13,11 +13,11 @@ using Xunit;
 namespace DrataTra.Tests
 {
     /// <summary>
-    /// Step 16's defects found by use, each through the program's own path: an entry document
+    /// Jobs run through the program's own path: an entry document
     /// exported and imported with one profile, a contractor's properties opened from the contractor
     /// window, and the server started on a host name.
     /// </summary>
-    public class Step16EditTests
+    public class WorkflowTests
     {
         private const int UserId = 61;
         private static readonly byte[] Token = new byte[] { 6, 1, 8, 0, 3 };
@@ -52,7 +52,7 @@ namespace DrataTra.Tests
         [Fact]
         public void EntriesExportedAndImportedWithOneProfileKeepPriceAndQuantity()
         {
-            TestSession.StartLocal(TestSession.Administrator(UserId, "step16", Token));
+            TestSession.StartLocal(TestSession.Administrator(UserId, "user", Token));
             // Price in field 1 (Depth), quantity in field 2 (Offset), fields separated by ';'.
             DetailRecord profile = new DetailRecord(true, "profile", 0, null, null, null, null, 1, ";", null, null, null, CodePage.UTF8,
                 0, 0, 1, 2, 0, 0, 0, 0, 0, 0, 0, null, 0, false);
@@ -98,7 +98,7 @@ namespace DrataTra.Tests
         [Fact]
         public void ContractorPropertiesOpenTheContractorForEditing()
         {
-            TestSession.StartLocal(TestSession.Administrator(UserId, "step16", Token));
+            TestSession.StartLocal(TestSession.Administrator(UserId, "user", Token));
             // The contractor's lock and load brings back a contractor with the id asked for.
             int loadedId = -1;
             Dictionary<string, Func<object[], object>> load = new Dictionary<string, Func<object[], object>>
