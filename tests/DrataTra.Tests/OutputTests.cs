@@ -83,10 +83,10 @@ namespace DrataTra.Tests
             Clipboard.Clear();
             Assert.Empty(OnSummary("ExportGrid"));
             string[] lines = Clipboard.GetText().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
-            Assert.Equal("fww\tName\tfxc", lines[1]);
+            Assert.Equal(UiText.SummarySourceColumnHeader() + "\tName\t" + UiText.SummaryValueHeader(), lines[1]);
             Assert.Contains(lines, line => line.StartsWith("Amount\tRent\t") && line.EndsWith("100"));
             Assert.Contains(lines, line => line.StartsWith("Amount\tFood\t") && line.EndsWith("25"));
-            Assert.Contains(lines, line => line.StartsWith("\thec\t") && line.EndsWith("125"));
+            Assert.Contains(lines, line => line.StartsWith("\t" + UiText.SummaryTotalRow() + "\t") && line.EndsWith("125"));
         }
 
         [Fact]
