@@ -286,11 +286,11 @@ public sealed partial class BudgetForm
         this.CloseButton.Size = new System.Drawing.Size(110, 23);
         this.CloseButton.Location = new System.Drawing.Point(580, 66);
         this.CloseButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        this.CloseButton.Click += new System.EventHandler(this.SadrataTra);
+        this.CloseButton.Click += new System.EventHandler(this.StartOrStopBudget);
         this.GoButton.Size = new System.Drawing.Size(110, 23);
         this.GoButton.Location = new System.Drawing.Point(460, 66);
         this.GoButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        this.GoButton.Click += new System.EventHandler(this.SadrataTra);
+        this.GoButton.Click += new System.EventHandler(this.StartOrStopBudget);
         this.ExtraButtonTwo.Text = "Copy to another year";
         this.ExtraButtonTwo.Size = new System.Drawing.Size(160, 23);
         this.ExtraButtonTwo.Location = new System.Drawing.Point(6, 66);

@@ -286,7 +286,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 		System.Windows.Forms.DialogResult answer;
 		if (ActiveSelection3 == null)
 		{
-			answer = AppContext.AskYesNoCancel(UiText.SadrataTraChangesQuestion());
+			answer = AppContext.AskYesNoCancel(UiText.BudgetSaveChangesQuestion());
 		}
 		else
 		{
@@ -538,7 +538,7 @@ public sealed partial class BudgetForm : System.Windows.Forms.Form
 				return;
 			}
 			
-			if (AppContext.AskYesNo(UiText.SadrataTraQuestion()) != System.Windows.Forms.DialogResult.Yes)
+			if (AppContext.AskYesNo(UiText.BudgetSaveQuestion()) != System.Windows.Forms.DialogResult.Yes)
 			{
 				return;
 			}

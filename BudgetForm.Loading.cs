@@ -217,7 +217,7 @@ public sealed partial class BudgetForm
         }
     }
 
-    private void SadrataTra(object sender, EventArgs e)
+    private void StartOrStopBudget(object sender, EventArgs e)
     {
         if (this.IsLoading)
         {
@@ -1275,7 +1275,7 @@ public sealed partial class BudgetForm
             // Running balance of the previous chart slot; it is seeded from the opening threshold
             // at slot 0, so each balance tooltip shows the change against the slot before it, for
             // example an opening 1000 then a slot of 1200 gives a change of 200.
-            decimal prevNegatidrataTra = 0;
+            decimal previousBalance = 0;
             foreach (ChartEntry item in charDataList)
             {
                 // Each slot is one x unit wide: bars sit at num + 0.5 and the balance point at the
@@ -1319,15 +1319,15 @@ public sealed partial class BudgetForm
                             ToolTip = prevSBudget.ToString(DateComboHelper.GetNumberFormat(false))
                         };
                         lineSeries.Points.Add(prevPoint);
-                        prevNegatidrataTra = prevSBudget;
+                        previousBalance = prevSBudget;
                     }
 
-                    decimal negatidrataTra = 0;
+                    decimal balanceChange = 0;
                     try
                     {
                         // Decimal subtraction can overflow on extreme values; the chart is then
                         // abandoned with a message instead of plotting a wrong delta.
-                        negatidrataTra = item.Balance - prevNegatidrataTra;
+                        balanceChange = item.Balance - previousBalance;
                     }
                     catch (OverflowException)
                     {
@@ -1337,17 +1337,17 @@ public sealed partial class BudgetForm
 
                     // The next slot compares against this slot's closing balance, not against the
                     // opening threshold.
-                    prevNegatidrataTra = item.Balance;
+                    previousBalance = item.Balance;
 
                     var lineSPoint = new DataPoint(position2, (double)item.Balance);
-                    string negatidrataTraString = string.Empty;
+                    string balanceChangeSign = string.Empty;
                     // Only positive changes get the extra prefix; negative values already carry
                     // their own sign from formatting.
-                    if (negatidrataTra > 0)
+                    if (balanceChange > 0)
                     {
-                        negatidrataTraString = ResourceStore.ResolveString(-415541989);
+                        balanceChangeSign = ResourceStore.ResolveString(-415541989);
                     }
-                    lineSPoint.ToolTip = item.Balance.ToString(DateComboHelper.GetNumberFormat(false)) + ResourceStore.ResolveString(-415602871) + negatidrataTraString + negatidrataTra.ToString(DateComboHelper.GetNumberFormat(false)) + ResourceStore.ResolveString(-415602878);
+                    lineSPoint.ToolTip = item.Balance.ToString(DateComboHelper.GetNumberFormat(false)) + ResourceStore.ResolveString(-415602871) + balanceChangeSign + balanceChange.ToString(DateComboHelper.GetNumberFormat(false)) + ResourceStore.ResolveString(-415602878);
                     lineSeries.Points.Add(lineSPoint);
                 }
 

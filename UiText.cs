@@ -505,8 +505,8 @@ internal class UiText {
     public static string RowsInfo() { return "RowsInfo"; }
     public static string RowsSelectorTitle() { return "RowsSelectorTitle"; }
     public static string RowsTab() { return "RowsTab"; }
-    public static string SadrataTraChangesQuestion() { return "SadrataTraChangesQuestion"; }
-    public static string SadrataTraQuestion() { return "SadrataTraQuestion"; }
+    public static string BudgetSaveChangesQuestion() { return "BudgetSaveChangesQuestion"; }
+    public static string BudgetSaveQuestion() { return "BudgetSaveQuestion"; }
     public static string SaveAdHocChangesQuestion() { return "SaveAdHocChangesQuestion"; }
     public static string SaveAsImage() { return "SaveAsImage"; }
     public static string SaveBeforeDeclareQuestion() { return "SaveBeforeDeclareQuestion"; }
