@@ -627,7 +627,7 @@ internal sealed partial class RecordService {
             // Without admin or edit rights, a filter pipeline is applied to the rows. A null
             // filter means rows are used unfiltered.
             if (!context.GetAccount().IsAdministrator() && !context.GetAccount().GetHasEditRights() && !forceNotCheckRights) {
-                filter = new Pipeline<ReportRow, TreeNode2>(AlwaysTrueAmf, CloneAmfRecord, CloneAguRecord);
+                filter = new Pipeline<ReportRow, TreeNode2>(AcceptAnyReportRow, CloneReportRow, CloneTreeNode2);
             }
 
             // The privileges group and distribution group of the account narrow the groups that

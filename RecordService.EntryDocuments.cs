@@ -522,7 +522,7 @@ internal sealed partial class RecordService
             // The key selector is created once and cached in the field for later calls.
             if (itemKeySelector == null)
             {
-                itemKeySelector = new Func<TableDefinition3, int>(GetAadcFirst);
+                itemKeySelector = new Func<TableDefinition3, int>(GetEntryDefinitionId);
             }
             // ToDictionary throws if two products share a key. This map only supplies table names
             // for error messages.

@@ -1020,13 +1020,13 @@ sealed partial class RecordService
             {
                 // The delegates are created once and cached in fields, then reused on later calls.
                 if (ItemFilter == null)
-                    ItemFilter = AlwaysTrueAys;
+                    ItemFilter = AcceptAnyAccountChoice;
                 System.Func<AccountChoice, bool> filter = ItemFilter;
                 if (ItemProjection == null)
-                    ItemProjection = CloneAysRecord;
+                    ItemProjection = CloneAccountChoice;
                 System.Func<AccountChoice, AccountChoice> projection = ItemProjection;
                 if (SecondaryProjection == null)
-                    SecondaryProjection = CloneBjRecord;
+                    SecondaryProjection = CloneNavigationNode;
                 helper = new Pipeline<AccountChoice, NavigationNode>(filter, projection, SecondaryProjection);
             }
             // The account's allowed group and contractor ids are always passed, even when the

@@ -266,12 +266,12 @@ internal sealed partial class RecordService
 		return range.GetIndex();
 	}
 
-	static private TableDefinition3 CloneAwzRecord(TableDefinition3 record)
+	static private TableDefinition3 CloneTableDefinition3(TableDefinition3 record)
 	{
 		return new TableDefinition3(record.GetId(), LocalizedStrings.LocalizedString086(), null, null, -1, -1, 0, null, null, null, null, null, null, true);
 	}
 
-	static private CategoryNode3 CloneFnRecord(CategoryNode3 node)
+	static private CategoryNode3 CloneCategoryNode3(CategoryNode3 node)
 	{
 		return new CategoryNode3(node.GetId(), node.GetName(), null, null, node.GetNote(), node.GetIsHidden());
 	}
@@ -291,72 +291,72 @@ internal sealed partial class RecordService
 		return session.GetState() == RecordService.SessionState.In;
 	}
 
-	static private Listing CloneHkRecord(Listing listing)
+	static private Listing CloneListing(Listing listing)
 	{
 		return new Listing(listing.GetNumber(), LocalizedStrings.LocalizedString086(), null, null, null, null, null, null, true);
 	}
 
-	static private GroupNode CloneBasRecord(GroupNode node)
+	static private GroupNode CloneGroupNode(GroupNode node)
 	{
 		return new GroupNode(node.GetLevel(), node.GetName(), null, null, node.GetLabel(), node.GetIsHidden());
 	}
 
-	static private int GetAadh(TableDefinition3 record)
+	static private int GetTableDefinitionOrder(TableDefinition3 record)
 	{
 		return record.GetOrder();
 	}
 
-	static private PageRecord CloneBbaRecord(PageRecord page)
+	static private PageRecord ClonePageRecord(PageRecord page)
 	{
 		return new PageRecord(page.GetNumber(), LocalizedStrings.LocalizedString086(), null, null, null, null, true);
 	}
 
-	static private CategoryNode CloneAaqRecord(CategoryNode node)
+	static private CategoryNode CloneCategoryNode(CategoryNode node)
 	{
 		return new CategoryNode(node.GetOrderIndex(), node.GetLabel(), null, null, node.GetNote(), node.GetIsHidden());
 	}
 
-	static private bool AlwaysTrueAys(AccountChoice choice)
+	static private bool AcceptAnyAccountChoice(AccountChoice choice)
 	{
 		return true;
 	}
 
-	static private AccountChoice CloneAysRecord(AccountChoice choice)
+	static private AccountChoice CloneAccountChoice(AccountChoice choice)
 	{
 		return new AccountChoice(choice.GetIdentifier(), LocalizedStrings.LocalizedString086(), null, null, null, null, null, null, null, null, null, null, null, null, false, true);
 	}
 
-	static private NavigationNode CloneBjRecord(NavigationNode node)
+	static private NavigationNode CloneNavigationNode(NavigationNode node)
 	{
 		return new NavigationNode(node.GetIdentifier(), node.GetTitle(), null, null, null, node.GetIsHidden());
 	}
 
-	static private bool AlwaysTrueAmf(ReportRow row)
+	static private bool AcceptAnyReportRow(ReportRow row)
 	{
 		return true;
 	}
 
-	static private ReportRow CloneAmfRecord(ReportRow row)
+	static private ReportRow CloneReportRow(ReportRow row)
 	{
 		return new ReportRow(row.GetIdentifier(), LocalizedStrings.LocalizedString086(), null, null, null, null, null, null, true);
 	}
 
-	static private TreeNode2 CloneAguRecord(TreeNode2 node)
+	static private TreeNode2 CloneTreeNode2(TreeNode2 node)
 	{
 		return new TreeNode2(node.GetIdentifier(), node.GetName(), null, null, null, node.GetIsHidden());
 	}
 
-	static private bool AlwaysTrueOx(ItemDetails item)
+	static private bool AcceptAnyItemDetails(ItemDetails item)
 	{
 		return true;
 	}
 
-	static private ItemDetails CloneOxRecord(ItemDetails item)
+	static private ItemDetails CloneItemDetails(ItemDetails item)
 	{
 		return new ItemDetails(item.GetIdentifier(), LocalizedStrings.LocalizedString086(), null, null, null, null, false, null, null, null, null, true);
 	}
 
-	static private ReportNode CloneFoRecord(ReportNode node)
+	static private ReportNode CloneReportNode(ReportNode node)
 	{
 		return new ReportNode(node.GetIdentifier(), node.GetName(), null, null, null, node.GetIsHidden());
 	}
@@ -379,57 +379,57 @@ internal sealed partial class RecordService
 		return new IndexRange(key.GetFirst(), key.GetSecond());
 	}
 
-	static private int GetAadcFirst(TableDefinition3 record)
+	static private int GetEntryDefinitionId(TableDefinition3 record)
 	{
 		return record.GetId();
 	}
 
-	static private int GetAadcSecond(TableDefinition3 record)
+	static private int GetPaymentDefinitionId(TableDefinition3 record)
 	{
 		return record.GetId();
 	}
 
-	static private int GetAaqvCode(AmountRecord amount)
+	static private int GetAmountId(AmountRecord amount)
 	{
 		return amount.GetId();
 	}
 
-	static private decimal GetAaqwAmount(AmountRecord amount)
+	static private decimal GetAmountValue(AmountRecord amount)
 	{
 		return amount.GetAmount();
 	}
 
-	static private PriceEntry ToAunPair(KeyValuePair<int, decimal> pair)
+	static private PriceEntry ToPriceEntry(KeyValuePair<int, decimal> pair)
 	{
 		return new PriceEntry(pair.Key, pair.Value);
 	}
 
-	static private Listing CloneHkRecordAlt(Listing listing)
+	static private Listing CloneListingForReport(Listing listing)
 	{
 		return new Listing(listing.GetIdentifier(), LocalizedStrings.LocalizedString086(), null, null, null, null, null, null, true);
 	}
 
-	static private PageRecord CloneBbaRecordAlt(PageRecord page)
+	static private PageRecord ClonePageRecordForReport(PageRecord page)
 	{
 		return new PageRecord(page.GetNumber(), LocalizedStrings.LocalizedString086(), null, null, null, null, true);
 	}
 
-	static private TableDefinition3 CloneAwzRecordAlt(TableDefinition3 record)
+	static private TableDefinition3 CloneTableDefinition3ForReport(TableDefinition3 record)
 	{
 		return new TableDefinition3(record.GetId(), LocalizedStrings.LocalizedString086(), null, null, -1, -1, 0, null, null, null, null, null, null, true);
 	}
 
-	static private AccountChoice CloneAysRecordAlt(AccountChoice choice)
+	static private AccountChoice CloneAccountChoiceForReport(AccountChoice choice)
 	{
 		return new AccountChoice(choice.GetId(), LocalizedStrings.LocalizedString086(), null, null, null, null, null, null, null, null, null, null, null, null, false, true);
 	}
 
-	static private ReportRow CloneAmfRecordAlt(ReportRow row)
+	static private ReportRow CloneReportRowForReport(ReportRow row)
 	{
 		return new ReportRow(row.GetId(), LocalizedStrings.LocalizedString086(), null, null, null, null, null, null, true);
 	}
 
-	static private ItemDetails CloneOxRecordAlt(ItemDetails item)
+	static private ItemDetails CloneItemDetailsForReport(ItemDetails item)
 	{
 		return new ItemDetails(item.GetNumber(), LocalizedStrings.LocalizedString086(), null, null, null, null, false, null, null, null, null, true);
 	}

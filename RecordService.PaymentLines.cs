@@ -471,7 +471,7 @@ internal sealed partial class RecordService
             // The key selector is created once and cached in the field for later calls.
             // ToDictionary throws if two products share a key.
             if (definitionKeySelector == null)
-                definitionKeySelector = new Func<TableDefinition3, int>(GetAadcSecond);
+                definitionKeySelector = new Func<TableDefinition3, int>(GetPaymentDefinitionId);
 
             System.Collections.Generic.Dictionary<int, TableDefinition3> definitionsById = definitions.ToDictionary(definitionKeySelector);
 

@@ -308,10 +308,10 @@ internal sealed partial class RecordService {
                 // The selectors and transforms are built on first use and then kept in fields for
                 // reuse. They are used from the shared state, not as locals.
                 if ((planKeySelector == null)) {
-                    planKeySelector = new System.Func<AmountRecord, System.Int32>(GetAaqvCode);
+                    planKeySelector = new System.Func<AmountRecord, System.Int32>(GetAmountId);
                 }
                 if ((planValueSelector == null)) {
-                    planValueSelector = new System.Func<AmountRecord, System.Decimal>(GetAaqwAmount);
+                    planValueSelector = new System.Func<AmountRecord, System.Decimal>(GetAmountValue);
                 }
                 // ToDictionary throws if two amounts share a code, so the balance query must
                 // return at most one amount per code.
@@ -356,7 +356,7 @@ internal sealed partial class RecordService {
                     }
                 }
                 if ((forecastTransform == null)) {
-                    forecastTransform = new System.Func<KeyValuePair<System.Int32, System.Decimal>, PriceEntry>(ToAunPair);
+                    forecastTransform = new System.Func<KeyValuePair<System.Int32, System.Decimal>, PriceEntry>(ToPriceEntry);
                 }
                 PriceEntry[] startPrices = totals.Select(forecastTransform).ToArray();
                 // Opening sums are tied to the column id, not to the block. Two columns on the
@@ -415,7 +415,7 @@ internal sealed partial class RecordService {
         System.Boolean listingRights = ((session.GetAccount().IsAdministrator() == true) 
                     || (session.GetAccount().CanEditEntries() == true));
         if ((factTransform == null)) {
-            factTransform = new System.Func<Listing, Listing>(CloneHkRecordAlt);
+            factTransform = new System.Func<Listing, Listing>(CloneListingForReport);
         }
         // Each split gets the filtered section, the rule's selection arrays, the transform used to
         // copy objects, the rule's root id, and the full unfiltered section for resolving groups.
@@ -430,7 +430,7 @@ internal sealed partial class RecordService {
         System.Boolean pageRights = ((session.GetAccount().IsAdministrator() == true) 
                     || (session.GetAccount().CanEditGroups() == true));
         if ((planTransform == null)) {
-            planTransform = new System.Func<PageRecord, PageRecord>(CloneBbaRecordAlt);
+            planTransform = new System.Func<PageRecord, PageRecord>(ClonePageRecordForReport);
         }
         RecordService.Collector<PageRecord, CategoryNode> pages = SplitGroupsAndObjects<PageRecord, CategoryNode>(pageCategories, pageItems, pagesAll, pageWidths, pageLengths, pageRights, planTransform, definition.GetActiveRule().GetRootId(), allSections.details.GetRows(), allSections.details.GetColumns());
         CategoryNode3[] tableCategories = sections.history.GetLinks();
@@ -441,7 +441,7 @@ internal sealed partial class RecordService {
         System.Boolean tableRights = ((session.GetAccount().IsAdministrator() == true) 
                     || (session.GetAccount().CanEditProducts() == true));
         if ((predictionTransform == null)) {
-            predictionTransform = new System.Func<TableDefinition3, TableDefinition3>(CloneAwzRecordAlt);
+            predictionTransform = new System.Func<TableDefinition3, TableDefinition3>(CloneTableDefinition3ForReport);
         }
         RecordService.Collector<TableDefinition3, CategoryNode3> tables = SplitGroupsAndObjects<TableDefinition3, CategoryNode3>(tableCategories, tableItems, tablesAll, tableFlags, tableHeights, tableRights, predictionTransform, definition.GetFallbackRule().GetRootId(), allSections.history.GetLinks(), allSections.history.GetChildren());
         NavigationNode[] accountNodes = sections.entries.GetViewRelations();
@@ -452,7 +452,7 @@ internal sealed partial class RecordService {
         System.Boolean accountRights = ((session.GetAccount().IsAdministrator() == true) 
                     || (session.GetAccount().CanEditContractors() == true));
         if ((expenseTransform == null)) {
-            expenseTransform = new System.Func<AccountChoice, AccountChoice>(CloneAysRecordAlt);
+            expenseTransform = new System.Func<AccountChoice, AccountChoice>(CloneAccountChoiceForReport);
         }
         RecordService.Collector<AccountChoice, NavigationNode> accounts = SplitGroupsAndObjects<AccountChoice, NavigationNode>(accountNodes, accountItems, accountsAll, accountOrders, accountMarks, accountRights, expenseTransform, definition.GetOverrideRule().GetRootId(), allSections.entries.GetViewRelations(), allSections.entries.GetViewColumns());
         TreeNode2[] rowNodes = sections.errors.GetTreeNodes();
@@ -463,7 +463,7 @@ internal sealed partial class RecordService {
         System.Boolean rowRights = ((session.GetAccount().IsAdministrator() == true) 
                     || (session.GetAccount().GetHasEditRights() == true));
         if ((yearTransform == null)) {
-            yearTransform = new System.Func<ReportRow, ReportRow>(CloneAmfRecordAlt);
+            yearTransform = new System.Func<ReportRow, ReportRow>(CloneReportRowForReport);
         }
         RecordService.Collector<ReportRow, TreeNode2> rows = SplitGroupsAndObjects<ReportRow, TreeNode2>(rowNodes, rowItems, rowsAll, rowCounts, rowSizes, rowRights, yearTransform, definition.GetExtraRule().GetRootId(), allSections.errors.GetTreeNodes(), allSections.errors.GetRows());
         ReportNode[] itemNodes = sections.profile.GetTables();

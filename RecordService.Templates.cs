@@ -342,11 +342,11 @@ internal sealed partial class RecordService
                 // them instead of allocating new ones.
                 if (CachedSelectKey == null)
                 {
-                    CachedSelectKey = new Func<Listing, Listing>(CloneHkRecord);
+                    CachedSelectKey = new Func<Listing, Listing>(CloneListing);
                 }
                 if (CachedSelectValue == null)
                 {
-                    CachedSelectValue = new Func<GroupNode, GroupNode>(CloneBasRecord);
+                    CachedSelectValue = new Func<GroupNode, GroupNode>(CloneGroupNode);
                 }
                 pipeline = new Pipeline<Listing, GroupNode>(matches, CachedSelectKey, CachedSelectValue);
             }
@@ -1015,18 +1015,18 @@ internal sealed partial class RecordService
                 TableDefinition3[] allowed = FilterAllowedIds(session.GetAccount(), productsResult.GetProducts());
                 if (CachedSelectItem == null)
                 {
-                    CachedSelectItem = new Func<TableDefinition3, int>(GetAadh);
+                    CachedSelectItem = new Func<TableDefinition3, int>(GetTableDefinitionOrder);
                 }
                 // Duplicates are removed, because several allowed products can map to the same id.
                 filter.ids = allowed.Select(CachedSelectItem).Distinct().ToArray();
                 Func<PageRecord, bool> matches = new Func<PageRecord, bool>(filter.Matches);
                 if (CachedSelectFilterKey == null)
                 {
-                    CachedSelectFilterKey = new Func<PageRecord, PageRecord>(CloneBbaRecord);
+                    CachedSelectFilterKey = new Func<PageRecord, PageRecord>(ClonePageRecord);
                 }
                 if (CachedSelectEntry == null)
                 {
-                    CachedSelectEntry = new Func<CategoryNode, CategoryNode>(CloneAaqRecord);
+                    CachedSelectEntry = new Func<CategoryNode, CategoryNode>(CloneCategoryNode);
                 }
                 pipeline = new Pipeline<PageRecord, CategoryNode>(matches, CachedSelectFilterKey, CachedSelectEntry);
             }

@@ -563,7 +563,7 @@ internal sealed partial class RecordService
             return null;
         }
         filter.ids = GetIdArray(account);
-        Pipeline<TableDefinition3, CategoryNode3> pipeline = new Pipeline<TableDefinition3, CategoryNode3>(filter.Matches, CloneAwzRecord, CloneFnRecord);
+        Pipeline<TableDefinition3, CategoryNode3> pipeline = new Pipeline<TableDefinition3, CategoryNode3>(filter.Matches, CloneTableDefinition3, CloneCategoryNode3);
         return pipeline;
     }
 
