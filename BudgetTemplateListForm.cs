@@ -434,7 +434,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         CategoryNode group = row.Tag as CategoryNode;
         if (group != null)
         {
-            DetailedRecord groupResult = DelegateBridge.ConvertDtToAdz(new EntryQuery(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex()));
+            DetailedRecord groupResult = DelegateBridge.ConvertEntryQueryToDetailedRecord(new EntryQuery(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex()));
             if (groupResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(groupResult.GetDescription());
@@ -465,7 +465,7 @@ internal class BudgetTemplateListForm : CatalogPickerForm
         CategoryNode group = row.Tag as CategoryNode;
         if (group != null)
         {
-            KeyedTextEntry groupResult = DelegateBridge.ConvertDtToFi(new EntryQuery(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex()));
+            KeyedTextEntry groupResult = DelegateBridge.ConvertEntryQueryToKeyedTextEntry(new EntryQuery(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetOrderIndex()));
             if (groupResult.GetMode() != ResultCode.Success)
             {
                 AppContext.ShowError(groupResult.GetDescription());

@@ -36,7 +36,7 @@ using System.Net;
         /// wait dialog is shown. Whatever the facade returns, or throws, comes back through that
         /// call.
         /// </summary>
-        public static TableRecord ConvertQkToFe(PayloadRecord5 request)
+        public static TableRecord ConvertPayloadRecord5ToTableRecord(PayloadRecord5 request)
         {
             // The generic arguments must match the facade member's parameter and return types
             // exactly, or this line will not compile. Changing a request or reply type in the
@@ -44,7 +44,7 @@ using System.Net;
             return BusyForm.CallWithWaitDialog<PayloadRecord5, TableRecord>(new Projection<PayloadRecord5, TableRecord>(DelegateBridge.facade.ExchangeCode111), request);
         }
 
-        public static StructRecord ConvertKsToCa(AmountRecord3 request)
+        public static StructRecord ConvertAmountRecord3ToStructRecord(AmountRecord3 request)
         {
             return BusyForm.CallWithWaitDialog<AmountRecord3, StructRecord>(new Projection<AmountRecord3, StructRecord>(DelegateBridge.facade.ExchangeCode112), request);
         }
@@ -54,71 +54,71 @@ using System.Net;
         /// facade member. The two share an input type but run different server calls, so the method
         /// name is the only thing that chooses between them.
         /// </summary>
-        public static KeyedTextEntry ConvertKsToFi(AmountRecord3 request)
+        public static KeyedTextEntry ConvertAmountRecord3ToKeyedTextEntry(AmountRecord3 request)
         {
             return BusyForm.CallWithWaitDialog<AmountRecord3, KeyedTextEntry>(new Projection<AmountRecord3, KeyedTextEntry>(DelegateBridge.facade.ExchangeCode113), request);
         }
 
-        public static ModifyResult ConvertTzToAir(RecordEntry3 request)
+        public static ModifyResult ConvertRecordEntry3ToModifyResult(RecordEntry3 request)
         {
             return BusyForm.CallWithWaitDialog<RecordEntry3, ModifyResult>(new Projection<RecordEntry3, ModifyResult>(DelegateBridge.facade.ExchangeCode114), request);
         }
 
-        public static ConfigReply ConvertAjxToAxt(FileRequest request)
+        public static ConfigReply ConvertFileRequestToConfigReply(FileRequest request)
         {
             return BusyForm.CallWithWaitDialog<FileRequest, ConfigReply>(new Projection<FileRequest, ConfigReply>(DelegateBridge.facade.ExchangeCode115), request);
         }
 
-        public static ObjectNode ConvertAzcToAhv(BinaryRecord request)
+        public static ObjectNode ConvertBinaryRecordToObjectNode(BinaryRecord request)
         {
             return BusyForm.CallWithWaitDialog<BinaryRecord, ObjectNode>(new Projection<BinaryRecord, ObjectNode>(DelegateBridge.facade.ExchangeCode116), request);
         }
 
-        public static TableDefinition4 ConvertEgToKg(ByteArrayRecord request)
+        public static TableDefinition4 ConvertByteArrayRecordToTableDefinition4(ByteArrayRecord request)
         {
             return BusyForm.CallWithWaitDialog<ByteArrayRecord, TableDefinition4>(new Projection<ByteArrayRecord, TableDefinition4>(DelegateBridge.facade.ExchangeCode117), request);
         }
 
-        public static FetchResult ConvertAloToAyv(BlobRecord2 request)
+        public static FetchResult ConvertBlobRecord2ToFetchResult(BlobRecord2 request)
         {
             return BusyForm.CallWithWaitDialog<BlobRecord2, FetchResult>(new Projection<BlobRecord2, FetchResult>(DelegateBridge.facade.ExchangeCode118), request);
         }
 
         /// <summary>
-        /// This one takes the same BlobRecord2 as ConvertAloToAyv but binds rbz instead of rby.
+        /// This one takes the same BlobRecord2 as ConvertBlobRecord2ToFetchResult but binds rbz instead of rby.
         /// Picking the wrong method sends a different request while the code still compiles.
         /// </summary>
-        public static KeyedTextEntry ConvertAloToFi(BlobRecord2 request)
+        public static KeyedTextEntry ConvertBlobRecord2ToKeyedTextEntry(BlobRecord2 request)
         {
             return BusyForm.CallWithWaitDialog<BlobRecord2, KeyedTextEntry>(new Projection<BlobRecord2, KeyedTextEntry>(DelegateBridge.facade.ExchangeCode119), request);
         }
 
-        public static ObjectResponse ConvertVfToBq(ExtendedRecordPacket request)
+        public static ObjectResponse ConvertExtendedRecordPacketToObjectResponse(ExtendedRecordPacket request)
         {
             return BusyForm.CallWithWaitDialog<ExtendedRecordPacket, ObjectResponse>(new Projection<ExtendedRecordPacket, ObjectResponse>(DelegateBridge.facade.ExchangeCode120), request);
         }
 
-        public static ReferenceResponse ConvertAvyToBp(ExtendedBlobRecord request)
+        public static ReferenceResponse ConvertExtendedBlobRecordToReferenceResponse(ExtendedBlobRecord request)
         {
             return BusyForm.CallWithWaitDialog<ExtendedBlobRecord, ReferenceResponse>(new Projection<ExtendedBlobRecord, ReferenceResponse>(DelegateBridge.facade.ExchangePing121), request);
         }
 
-        public static ChoiceEntry ConvertGgToAgl(FlaggedPayload2 request)
+        public static ChoiceEntry ConvertFlaggedPayload2ToChoiceEntry(FlaggedPayload2 request)
         {
             return BusyForm.CallWithWaitDialog<FlaggedPayload2, ChoiceEntry>(new Projection<FlaggedPayload2, ChoiceEntry>(DelegateBridge.facade.ExchangeStatus122), request);
         }
 
-        public static QueryTable ConvertApaToAxc(BinaryBlob request)
+        public static QueryTable ConvertBinaryBlobToQueryTable(BinaryBlob request)
         {
             return BusyForm.CallWithWaitDialog<BinaryBlob, QueryTable>(new Projection<BinaryBlob, QueryTable>(DelegateBridge.facade.ExchangeConfig123), request);
         }
 
-        public static DetailedRecord ConvertDtToAdz(EntryQuery request)
+        public static DetailedRecord ConvertEntryQueryToDetailedRecord(EntryQuery request)
         {
             return BusyForm.CallWithWaitDialog<EntryQuery, DetailedRecord>(new Projection<EntryQuery, DetailedRecord>(DelegateBridge.facade.ExchangeQuery124), request);
         }
 
-        public static KeyedTextEntry ConvertDtToFi(EntryQuery request)
+        public static KeyedTextEntry ConvertEntryQueryToKeyedTextEntry(EntryQuery request)
         {
             return BusyForm.CallWithWaitDialog<EntryQuery, KeyedTextEntry>(new Projection<EntryQuery, KeyedTextEntry>(DelegateBridge.facade.ExchangeFetch125), request);
         }
@@ -663,22 +663,22 @@ using System.Net;
 
         public static TableResult ConvertOutboundRequestToTableResult(OutboundRequest request)
         {
-            return BusyForm.CallWithWaitDialog<OutboundRequest, TableResult>(new Projection<OutboundRequest, TableResult>(DelegateBridge.facade.ExchangeAho), request);
+            return BusyForm.CallWithWaitDialog<OutboundRequest, TableResult>(new Projection<OutboundRequest, TableResult>(DelegateBridge.facade.ExchangeOutboundRequestToTableResult), request);
         }
 
         public static RecordEntry ConvertBinaryPayloadToRecordEntry(BinaryPayload request)
         {
-            return BusyForm.CallWithWaitDialog<BinaryPayload, RecordEntry>(new Projection<BinaryPayload, RecordEntry>(DelegateBridge.facade.ExchangeAuhToAov), request);
+            return BusyForm.CallWithWaitDialog<BinaryPayload, RecordEntry>(new Projection<BinaryPayload, RecordEntry>(DelegateBridge.facade.ExchangeBinaryPayloadToRecordEntry), request);
         }
 
         public static KeyedTextEntry ConvertBinaryPayloadToKeyedTextEntry(BinaryPayload request)
         {
-            return BusyForm.CallWithWaitDialog<BinaryPayload, KeyedTextEntry>(new Projection<BinaryPayload, KeyedTextEntry>(DelegateBridge.facade.ExchangeAuhToFi), request);
+            return BusyForm.CallWithWaitDialog<BinaryPayload, KeyedTextEntry>(new Projection<BinaryPayload, KeyedTextEntry>(DelegateBridge.facade.ExchangeBinaryPayloadToKeyedTextEntry), request);
         }
 
         public static SerializedDetailRecord ConvertIndexedRecord5ToSerializedDetailRecord(IndexedRecord5 request)
         {
-            return BusyForm.CallWithWaitDialog<IndexedRecord5, SerializedDetailRecord>(new Projection<IndexedRecord5, SerializedDetailRecord>(DelegateBridge.facade.ExchangeNfToAqp), request);
+            return BusyForm.CallWithWaitDialog<IndexedRecord5, SerializedDetailRecord>(new Projection<IndexedRecord5, SerializedDetailRecord>(DelegateBridge.facade.ExchangeIndexedRecord5ToSerializedDetailRecord), request);
         }
 
         public static GroupRefNode ConvertTransferRequest2ToGroupRefNode(TransferRequest2 request)
@@ -688,17 +688,17 @@ using System.Net;
 
         public static OwnedLabelMessage ConvertCountedRecordToOwnedLabelMessage(CountedRecord request)
         {
-            return BusyForm.CallWithWaitDialog<CountedRecord, OwnedLabelMessage>(new Projection<CountedRecord, OwnedLabelMessage>(DelegateBridge.facade.ExchangeAdyToAab), request);
+            return BusyForm.CallWithWaitDialog<CountedRecord, OwnedLabelMessage>(new Projection<CountedRecord, OwnedLabelMessage>(DelegateBridge.facade.ExchangeCountedRecordToOwnedLabelMessage), request);
         }
 
         public static CompositeTypeDefinition ConvertLedgerRequestToCompositeTypeDefinition(LedgerRequest request)
         {
-            return BusyForm.CallWithWaitDialog<LedgerRequest, CompositeTypeDefinition>(new Projection<LedgerRequest, CompositeTypeDefinition>(DelegateBridge.facade.ExchangeAylToCf), request);
+            return BusyForm.CallWithWaitDialog<LedgerRequest, CompositeTypeDefinition>(new Projection<LedgerRequest, CompositeTypeDefinition>(DelegateBridge.facade.ExchangeLedgerRequestToCompositeTypeDefinition), request);
         }
 
         public static DetailRecord4 ConvertBalanceRequestToDetailRecord4(BalanceRequest request)
         {
-            return BusyForm.CallWithWaitDialog<BalanceRequest, DetailRecord4>(new Projection<BalanceRequest, DetailRecord4>(DelegateBridge.facade.ExchangeYtToGb), request);
+            return BusyForm.CallWithWaitDialog<BalanceRequest, DetailRecord4>(new Projection<BalanceRequest, DetailRecord4>(DelegateBridge.facade.ExchangeBalanceRequestToDetailRecord4), request);
         }
 
         public static KeyedTextEntry ConvertBalanceRequestToKeyedTextEntry(BalanceRequest request)
@@ -883,7 +883,7 @@ using System.Net;
         }
 
         /// <summary>
-        /// PayloadRecord5 is also the input to ConvertQkToFe, which binds rbr. This method binds
+        /// PayloadRecord5 is also the input to ConvertPayloadRecord5ToTableRecord, which binds rbr. This method binds
         /// rhv and returns a different reply type.
         /// </summary>
         public static SerializedModel ConvertPayloadRecord5ToSerializedModel(PayloadRecord5 request)
@@ -994,7 +994,7 @@ using System.Net;
 
         public static ExtendedResult ConvertConnectionCheckRequestToExtendedResult(ConnectionCheckRequest request)
         {
-            return BusyForm.CallWithWaitDialog<ConnectionCheckRequest, ExtendedResult>(new Projection<ConnectionCheckRequest, ExtendedResult>(DelegateBridge.facade.CreateNotSupportedForJp), request);
+            return BusyForm.CallWithWaitDialog<ConnectionCheckRequest, ExtendedResult>(new Projection<ConnectionCheckRequest, ExtendedResult>(DelegateBridge.facade.CreateNotSupportedForConnectionCheckRequest), request);
         }
 
         public static ListResponse ConvertPlainDataRecordToListResponse(PlainDataRecord request)
@@ -1043,7 +1043,7 @@ using System.Net;
 
         public static FallbackValueProvider ConvertSerializedBlobToFallbackValueProvider(SerializedBlob request)
         {
-            return BusyForm.CallWithWaitDialog<SerializedBlob, FallbackValueProvider>(new Projection<SerializedBlob, FallbackValueProvider>(DelegateBridge.facade.CreateNotSupportedForB), request);
+            return BusyForm.CallWithWaitDialog<SerializedBlob, FallbackValueProvider>(new Projection<SerializedBlob, FallbackValueProvider>(DelegateBridge.facade.CreateNotSupportedForSerializedBlob), request);
         }
 
         /// <summary>
@@ -1051,9 +1051,9 @@ using System.Net;
         /// follow the otherwise alphabetical order of the facade members, so check the bound member
         /// itself rather than inferring it from position.
         /// </summary>
-        public static DefaultProvider ConvertNotSupportedRequestAzxToDefaultProvider(NotSupportedRequestAzx request)
+        public static DefaultProvider ConvertNotSupportedRequestAzxToDefaultProvider(NotSupportedRequest request)
         {
-            return BusyForm.CallWithWaitDialog<NotSupportedRequestAzx, DefaultProvider>(new Projection<NotSupportedRequestAzx, DefaultProvider>(DelegateBridge.facade.CreateNotSupportedForAzx), request);
+            return BusyForm.CallWithWaitDialog<NotSupportedRequest, DefaultProvider>(new Projection<NotSupportedRequest, DefaultProvider>(DelegateBridge.facade.CreateNotSupportedForNotSupportedRequest), request);
         }
 
         public static SaveResponse ConvertStatusRecord2ToSaveResponse(StatusRecord2 request)

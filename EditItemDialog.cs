@@ -405,7 +405,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		// saves nothing and returns false.
 		if	(	GetEditMode	(	)	==	EditMode.Create	)
 		{
-			ReferenceResponse	insertResult	=	DelegateBridge	.	ConvertAvyToBp			(	new ExtendedBlobRecord	(	AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()	, descriptionTextBox.Text	,parentPicker	.	GetSelectedId	(	),codeTextBox.Text	,	captionTextBox.Text	,	notesTextBox.Text	,	null	)	);
+			ReferenceResponse	insertResult	=	DelegateBridge	.	ConvertExtendedBlobRecordToReferenceResponse			(	new ExtendedBlobRecord	(	AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()	, descriptionTextBox.Text	,parentPicker	.	GetSelectedId	(	),codeTextBox.Text	,	captionTextBox.Text	,	notesTextBox.Text	,	null	)	);
 			// A nonzero mode means the service call failed; the message is shown and false keeps
 			// the dialog open without touching createdId.
 			if	(	(int)insertResult.GetMode	(	)	!=	0	)
@@ -420,7 +420,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		}
 		if	(	GetEditMode	(	)	==	EditMode	.	Edit	)
 		{
-			ObjectResponse		updateResult	=	DelegateBridge	.	ConvertVfToBq			(	new ExtendedRecordPacket	(	AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId()	,filter.GetPriority(		),	descriptionTextBox.Text	,parentPicker	.	GetSelectedId	(	),codeTextBox.Text	,	captionTextBox.Text	,	notesTextBox.Text	,false	,	null)	);
+			ObjectResponse		updateResult	=	DelegateBridge	.	ConvertExtendedRecordPacketToObjectResponse			(	new ExtendedRecordPacket	(	AppContext.GetSession().GetLimit(),AppContext.GetSession().GetOwnerId()	,filter.GetPriority(		),	descriptionTextBox.Text	,parentPicker	.	GetSelectedId	(	),codeTextBox.Text	,	captionTextBox.Text	,	notesTextBox.Text	,false	,	null)	);
 			if	(	(int)updateResult	.	GetMode	(	)	!=	0	)
 			{
 				AppContext	.	ShowError	(	updateResult.GetDescription	(	)	);
@@ -515,7 +515,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 	/// </summary>
 	public static bool EditItemById	(	int			id	)
 	{
-		FetchResult			result	=	DelegateBridge	.	ConvertAloToAyv			(	new BlobRecord2	(	AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()	, id	)	);
+		FetchResult			result	=	DelegateBridge	.	ConvertBlobRecord2ToFetchResult			(	new BlobRecord2	(	AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()	, id	)	);
 		if	(	(int)result.GetMode	(	)	!=	0	)
 		{
 			AppContext	.	ShowError	(	result.GetDescription	(	)	);
@@ -546,7 +546,7 @@ internal sealed	class	EditItemDialog								:	DialogBase
 		// remove.
 		if	(	GetEditMode	(	)	==	EditMode	.	Edit	)
 		{
-				DelegateBridge	.	ConvertAloToFi			(	new BlobRecord2	(	AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()	, filter.GetPriority(	)	)	);
+				DelegateBridge	.	ConvertBlobRecord2ToKeyedTextEntry			(	new BlobRecord2	(	AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()	, filter.GetPriority(	)	)	);
 		}
 	}
 	protected override void Dispose	(	bool					disposing	)

@@ -130,7 +130,7 @@ internal sealed class FmaSearchForm : CatalogPickerForm
     protected override bool LoadItems()
     {
         // The two context values passed here are the same pair used by the delete request below.
-        QueryTable fmas = DelegateBridge.ConvertApaToAxc(
+        QueryTable fmas = DelegateBridge.ConvertBinaryBlobToQueryTable(
             new BinaryBlob(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
         // On failure the cached nodes and the grid are both cleared, so no rows from an earlier

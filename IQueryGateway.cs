@@ -134,14 +134,14 @@ interface IQueryGateway {
     HolderNode ExchangeOpcode228 ( ExtendedPayload request ) ;
     RefItem ExchangeOpcode229 ( DetailedRecord3 request ) ;
     TextRefRecord ExchangeOpcode230 ( DiagnosticsCommand request ) ;
-    TableResult ExchangeAho ( OutboundRequest request ) ;
-    RecordEntry ExchangeAuhToAov ( BinaryPayload request ) ;
-    KeyedTextEntry ExchangeAuhToFi ( BinaryPayload request ) ;
-    SerializedDetailRecord ExchangeNfToAqp ( IndexedRecord5 request ) ;
+    TableResult ExchangeOutboundRequestToTableResult ( OutboundRequest request ) ;
+    RecordEntry ExchangeBinaryPayloadToRecordEntry ( BinaryPayload request ) ;
+    KeyedTextEntry ExchangeBinaryPayloadToKeyedTextEntry ( BinaryPayload request ) ;
+    SerializedDetailRecord ExchangeIndexedRecord5ToSerializedDetailRecord ( IndexedRecord5 request ) ;
     GroupRefNode ExchangeTransferGroup ( TransferRequest2 request ) ;
-    OwnedLabelMessage ExchangeAdyToAab ( CountedRecord request ) ;
-    CompositeTypeDefinition ExchangeAylToCf ( LedgerRequest request ) ;
-    DetailRecord4 ExchangeYtToGb ( BalanceRequest request ) ;
+    OwnedLabelMessage ExchangeCountedRecordToOwnedLabelMessage ( CountedRecord request ) ;
+    CompositeTypeDefinition ExchangeLedgerRequestToCompositeTypeDefinition ( LedgerRequest request ) ;
+    DetailRecord4 ExchangeBalanceRequestToDetailRecord4 ( BalanceRequest request ) ;
     KeyedTextEntry SendRequest48 ( BalanceRequest request ) ;
     SegmentItem ExchangeTransferRequest ( TransferRequest request ) ;
     RecordLink ExchangeHeartbeatRequest ( DetailedRecord2 request ) ;
@@ -210,7 +210,7 @@ interface IQueryGateway {
     /// The CreateNotSupportedFor members still take a request and return a result object like the
     /// rest of the interface, so callers handle them the same way.
     /// </summary>
-    ExtendedResult CreateNotSupportedForJp ( ConnectionCheckRequest request ) ;
+    ExtendedResult CreateNotSupportedForConnectionCheckRequest ( ConnectionCheckRequest request ) ;
     ListResponse SendRequest40 ( PlainDataRecord request ) ;
     CheckOutResult SendRequest41 ( CounterRecord request ) ;
     TaggedPayload SendRequest42 ( CatalogItemData request ) ;
@@ -219,9 +219,9 @@ interface IQueryGateway {
     SingleItemRecord SendRequest45 ( NamedRecord2 request ) ;
     ScalarResult SendRequest46 ( ConfigRequest3 request ) ;
     BinaryPayloadEntry SendRequest47 ( BlobRecord4 request ) ;
-    FallbackValueProvider CreateNotSupportedForB ( SerializedBlob request ) ;
+    FallbackValueProvider CreateNotSupportedForSerializedBlob ( SerializedBlob request ) ;
     ByteTripleItem SendRequestCode0 ( BlobRecord request ) ;
-    DefaultProvider CreateNotSupportedForAzx ( NotSupportedRequestAzx request ) ;
+    DefaultProvider CreateNotSupportedForNotSupportedRequest ( NotSupportedRequest request ) ;
     SaveResponse SendRequest49 ( StatusRecord2 request ) ;
     EntryCollection SendRequest50 ( OffsetRecord2 request ) ;
     DataModel SendRequest51 ( DateRecord request ) ;

@@ -130,7 +130,7 @@ public sealed partial class ImportDialog : Form {
 	}
 	//Создать таблицу-справочник ФРК
 	private Dictionary<string, LookupItem> CreateFRCDictionary() {
-		TableDefinition4 result = DelegateBridge.ConvertEgToKg(
+		TableDefinition4 result = DelegateBridge.ConvertByteArrayRecordToTableDefinition4(
 			new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
 		return CreateTableDictionary(result, s => ((Listing)s).GetTitle());
@@ -329,7 +329,7 @@ public sealed partial class ImportDialog : Form {
 			case CatalogKind.PaymentRegisterTemplate:
 				return new RowRules(
 					null, (e, p) => {
-						ReferenceResponse res = DelegateBridge.ConvertAvyToBp(new ExtendedBlobRecord(
+						ReferenceResponse res = DelegateBridge.ConvertExtendedBlobRecordToReferenceResponse(new ExtendedBlobRecord(
 							AppContext.GetSession().GetLimit(),
 							AppContext.GetSession().GetOwnerId(),
 							GetStringFromRow(e, ImportField.FRCName),

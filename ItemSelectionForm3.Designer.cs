@@ -1009,7 +1009,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
                     if (AppContext.GetLicense().IsValid() && AppContext.GetLicense().IsValid())
                     {
-                        overheadData = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                        overheadData = DelegateBridge.ConvertByteArrayRecordToTableDefinition4(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (overheadData.GetMode() != ResultCode.Success)
                         {
                             AppContext.ShowError(overheadData.GetDescription());
@@ -2649,7 +2649,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
                             data = new ParameterTable(treeData.GetMode(), treeData.GetDescription(), (OptionRecord[])treeData.GetColumns(), treeData.GetSections());
                         }
 
-                        this.overheadTable = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                        this.overheadTable = DelegateBridge.ConvertByteArrayRecordToTableDefinition4(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                         if (this.overheadTable.GetMode() != ResultCode.Success)
                         {
                             AppContext.ShowError(this.overheadTable.GetDescription());
@@ -3021,7 +3021,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
             case CatalogKind.PaymentRegisterTemplate:
                 {
-                    TableDefinition4 response = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                    TableDefinition4 response = DelegateBridge.ConvertByteArrayRecordToTableDefinition4(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
                     if (response.GetMode() != ResultCode.Success)
                     {

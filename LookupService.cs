@@ -128,7 +128,7 @@ internal sealed class LookupService : CatalogPickerForm
     /// <returns></returns>
     protected override bool LoadItems()
     {
-        TableRecord result = DelegateBridge.ConvertQkToFe(
+        TableRecord result = DelegateBridge.ConvertPayloadRecord5ToTableRecord(
             new PayloadRecord5(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
         // On failure the cached nodes and the grid are both cleared, so no rows from an earlier
@@ -190,7 +190,7 @@ internal sealed class LookupService : CatalogPickerForm
         if (n == null) return false;
         GroupNode map = (GroupNode)n;
         // The returned bool only reports the server result; the grid is not refreshed here.
-        ObjectNode rst = DelegateBridge.ConvertAzcToAhv(
+        ObjectNode rst = DelegateBridge.ConvertBinaryRecordToObjectNode(
             new BinaryRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), map.GetLevel()));
         if (rst.GetMode() != ResultCode.Success)
         {

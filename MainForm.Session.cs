@@ -117,7 +117,7 @@ public partial class MainForm
             AppContext.ShowError(GetErrorText(status));
             return false;
         }
-        DefaultProvider initialized = DelegateBridge.ConvertNotSupportedRequestAzxToDefaultProvider(new NotSupportedRequestAzx());
+        DefaultProvider initialized = DelegateBridge.ConvertNotSupportedRequestAzxToDefaultProvider(new NotSupportedRequest());
         if (initialized.GetMode() != ResultCode.Success)
         {
             AppContext.ShowError(GetErrorText(initialized));

@@ -493,37 +493,37 @@ internal sealed class NetworkFacade
     {
         return GetDriver().ExchangeOpcode230(request);
     }
-    public TableResult ExchangeAho(OutboundRequest request)
+    public TableResult ExchangeOutboundRequestToTableResult(OutboundRequest request)
     {
-        return GetDriver().ExchangeAho(request);
+        return GetDriver().ExchangeOutboundRequestToTableResult(request);
     }
-    public RecordEntry ExchangeAuhToAov(BinaryPayload request)
+    public RecordEntry ExchangeBinaryPayloadToRecordEntry(BinaryPayload request)
     {
-        return GetDriver().ExchangeAuhToAov(request);
+        return GetDriver().ExchangeBinaryPayloadToRecordEntry(request);
     }
-    public KeyedTextEntry ExchangeAuhToFi(BinaryPayload request)
+    public KeyedTextEntry ExchangeBinaryPayloadToKeyedTextEntry(BinaryPayload request)
     {
-        return GetDriver().ExchangeAuhToFi(request);
+        return GetDriver().ExchangeBinaryPayloadToKeyedTextEntry(request);
     }
-    public SerializedDetailRecord ExchangeNfToAqp(IndexedRecord5 request)
+    public SerializedDetailRecord ExchangeIndexedRecord5ToSerializedDetailRecord(IndexedRecord5 request)
     {
-        return GetDriver().ExchangeNfToAqp(request);
+        return GetDriver().ExchangeIndexedRecord5ToSerializedDetailRecord(request);
     }
     public GroupRefNode ExchangeTransferGroup(TransferRequest2 request)
     {
         return GetDriver().ExchangeTransferGroup(request);
     }
-    public OwnedLabelMessage ExchangeAdyToAab(CountedRecord request)
+    public OwnedLabelMessage ExchangeCountedRecordToOwnedLabelMessage(CountedRecord request)
     {
-        return GetDriver().ExchangeAdyToAab(request);
+        return GetDriver().ExchangeCountedRecordToOwnedLabelMessage(request);
     }
-    public CompositeTypeDefinition ExchangeAylToCf(LedgerRequest request)
+    public CompositeTypeDefinition ExchangeLedgerRequestToCompositeTypeDefinition(LedgerRequest request)
     {
-        return GetDriver().ExchangeAylToCf(request);
+        return GetDriver().ExchangeLedgerRequestToCompositeTypeDefinition(request);
     }
-    public DetailRecord4 ExchangeYtToGb(BalanceRequest request)
+    public DetailRecord4 ExchangeBalanceRequestToDetailRecord4(BalanceRequest request)
     {
-        return GetDriver().ExchangeYtToGb(request);
+        return GetDriver().ExchangeBalanceRequestToDetailRecord4(request);
     }
     public KeyedTextEntry SendRequest48(BalanceRequest request)
     {
@@ -855,9 +855,9 @@ internal sealed class NetworkFacade
     {
         return GetDriver().SendRequest39(request);
     }
-    public ExtendedResult CreateNotSupportedForJp(ConnectionCheckRequest request)
+    public ExtendedResult CreateNotSupportedForConnectionCheckRequest(ConnectionCheckRequest request)
     {
-        return GetDriver().CreateNotSupportedForJp(request);
+        return GetDriver().CreateNotSupportedForConnectionCheckRequest(request);
     }
     public ListResponse SendRequest40(PlainDataRecord request)
     {
@@ -891,13 +891,13 @@ internal sealed class NetworkFacade
     {
         return GetDriver().SendRequest47(request);
     }
-    public DefaultProvider CreateNotSupportedForAzx(NotSupportedRequestAzx request)
+    public DefaultProvider CreateNotSupportedForNotSupportedRequest(NotSupportedRequest request)
     {
-        return GetDriver().CreateNotSupportedForAzx(request);
+        return GetDriver().CreateNotSupportedForNotSupportedRequest(request);
     }
-    public FallbackValueProvider CreateNotSupportedForB(SerializedBlob request)
+    public FallbackValueProvider CreateNotSupportedForSerializedBlob(SerializedBlob request)
     {
-        return GetDriver().CreateNotSupportedForB(request);
+        return GetDriver().CreateNotSupportedForSerializedBlob(request);
     }
     public SaveResponse SendRequest49(StatusRecord2 request)
     {

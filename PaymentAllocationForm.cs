@@ -1357,7 +1357,7 @@ public sealed class PaymentAllocationForm : Form
                 // Groups, pages, accounts, objects and categories are fetched fresh from the
                 // server only when at least one ID of that kind was collected. A failed fetch
                 // aborts the whole save before anything is written.
-                TableDefinition4 groups = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+                TableDefinition4 groups = DelegateBridge.ConvertByteArrayRecordToTableDefinition4(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
                 if (groups.GetMode() != ResultCode.Success)
                 {
                     AppContext.ShowError(groups.GetDescription());

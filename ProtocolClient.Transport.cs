@@ -15,7 +15,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 	/// verification or in decoding is reported through ResultCode.InvalidResponse with errorSource
 	/// as the description, not as an exception.
 	/// </summary>
-	public TableResult ExchangeAho(OutboundRequest request)
+	public TableResult ExchangeOutboundRequestToTableResult(OutboundRequest request)
 	{
 
 		byte[] requestBytes = null;
@@ -153,10 +153,10 @@ internal sealed partial class ProtocolClient : IQueryGateway
 	}
 
 	/// <summary>
-	/// Same exchange pattern as ExchangeAho, with operation code 232. The payload is written with
+	/// Same exchange pattern as ExchangeOutboundRequestToTableResult, with operation code 232. The payload is written with
 	/// Save.
 	/// </summary>
-	public RecordEntry ExchangeAuhToAov(BinaryPayload request)
+	public RecordEntry ExchangeBinaryPayloadToRecordEntry(BinaryPayload request)
 	{
 
 		byte[] requestBytes = null;
@@ -266,7 +266,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 	/// <summary>
 	/// Same exchange pattern, with operation code 233.
 	/// </summary>
-	public KeyedTextEntry ExchangeAuhToFi(BinaryPayload request)
+	public KeyedTextEntry ExchangeBinaryPayloadToKeyedTextEntry(BinaryPayload request)
 	{
 
 		byte[] requestBytes = null;
@@ -376,7 +376,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 	/// <summary>
 	/// Same exchange pattern, with operation code 234.
 	/// </summary>
-	public SerializedDetailRecord ExchangeNfToAqp(IndexedRecord5 request)
+	public SerializedDetailRecord ExchangeIndexedRecord5ToSerializedDetailRecord(IndexedRecord5 request)
 	{
 
 		byte[] requestBytes = null;
@@ -596,7 +596,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 	/// <summary>
 	/// Same exchange pattern, with operation code 236.
 	/// </summary>
-	public OwnedLabelMessage ExchangeAdyToAab(CountedRecord request)
+	public OwnedLabelMessage ExchangeCountedRecordToOwnedLabelMessage(CountedRecord request)
 	{
 
 		byte[] requestBytes = null;
@@ -706,7 +706,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 	/// <summary>
 	/// Same exchange pattern, with operation code 237.
 	/// </summary>
-	public CompositeTypeDefinition ExchangeAylToCf(LedgerRequest request)
+	public CompositeTypeDefinition ExchangeLedgerRequestToCompositeTypeDefinition(LedgerRequest request)
 	{
 
 		byte[] requestBytes = null;
@@ -816,7 +816,7 @@ internal sealed partial class ProtocolClient : IQueryGateway
 	/// <summary>
 	/// Same exchange pattern, with operation code 238.
 	/// </summary>
-	public DetailRecord4 ExchangeYtToGb(BalanceRequest request)
+	public DetailRecord4 ExchangeBalanceRequestToDetailRecord4(BalanceRequest request)
 	{
 
 		byte[] requestBytes = null;
@@ -1007,17 +1007,17 @@ internal sealed partial class ProtocolClient : IQueryGateway
 	/// Operations that are not supported here return a result carrying NotSupportedInNetVersion and
 	/// connectionTag, without any network call.
 	/// </summary>
-	public FallbackValueProvider CreateNotSupportedForB(SerializedBlob request)
+	public FallbackValueProvider CreateNotSupportedForSerializedBlob(SerializedBlob request)
 	{
 		return new FallbackValueProvider(ResultCode.NotSupportedInNetVersion, connectionTag);
 	}
 
-	public ExtendedResult CreateNotSupportedForJp(ConnectionCheckRequest request)
+	public ExtendedResult CreateNotSupportedForConnectionCheckRequest(ConnectionCheckRequest request)
 	{
 		return new ExtendedResult(ResultCode.NotSupportedInNetVersion, connectionTag);
 	}
 
-	public DefaultProvider CreateNotSupportedForAzx(NotSupportedRequestAzx request)
+	public DefaultProvider CreateNotSupportedForNotSupportedRequest(NotSupportedRequest request)
 	{
 		return new DefaultProvider(ResultCode.NotSupportedInNetVersion, connectionTag);
 	}

@@ -97,13 +97,13 @@ sealed class QueryFacade
 	}
 
 
-	public TableRecord ResolveQk(PayloadRecord5 request)
+	public TableRecord ResolvePayloadRecord5(PayloadRecord5 request)
 	{
 		return this.GetService().ListAttachments(request, null);
 	}
 
 
-	public StructRecord ResolveKs(AmountRecord3 request)
+	public StructRecord ResolveAmountRecord3(AmountRecord3 request)
 	{
 		return this.GetService().SaveEntry(request, null);
 	}
@@ -115,30 +115,30 @@ sealed class QueryFacade
 	}
 
 
-	public ModifyResult ResolveTz(RecordEntry3 request)
+	public ModifyResult ResolveRecordEntry3(RecordEntry3 request)
 	{
 		return this.GetService().UpdateEntry(request, null);
 	}
 
-	public ConfigReply ResolveAjx(FileRequest request)
+	public ConfigReply ResolveFileRequest(FileRequest request)
 	{
 		return this.GetService().RemoveEntry(request, null);
 	}
 
 
-	public ObjectNode ResolveAzc(BinaryRecord request)
+	public ObjectNode ResolveBinaryRecord(BinaryRecord request)
 	{
 		return this.GetService().DeleteEntry(request, null);
 	}
 
-	public TableDefinition4 ResolveEg(ByteArrayRecord request)
+	public TableDefinition4 ResolveByteArrayRecord(ByteArrayRecord request)
 	{
 		// The third argument is passed as false here, as it is in the other three-argument calls
 		// below.
 		return this.GetService().LoadEntries(request, null, false);
 	}
 
-	public FetchResult ResolveAlo(BlobRecord2 request)
+	public FetchResult ResolveBlobRecord2(BlobRecord2 request)
 	{
 		return this.GetService().ImportEntry(request, null);
 	}
@@ -148,27 +148,27 @@ sealed class QueryFacade
 		return this.GetService().UnlockImport(request);
 	}
 
-	public ObjectResponse ResolveVf(ExtendedRecordPacket request)
+	public ObjectResponse ResolveExtendedRecordPacket(ExtendedRecordPacket request)
 	{
 		return this.GetService().InsertItem(request, null);
 	}
 
-	public ReferenceResponse ResolveAvy(ExtendedBlobRecord request)
+	public ReferenceResponse ResolveExtendedBlobRecord(ExtendedBlobRecord request)
 	{
 		return this.GetService().DropItem(request, null);
 	}
 
-	public ChoiceEntry ResolveGg(FlaggedPayload2 request)
+	public ChoiceEntry ResolveFlaggedPayload2(FlaggedPayload2 request)
 	{
 		return this.GetService().ChangeItem(request, null);
 	}
 
-	public QueryTable ResolveApa(BinaryBlob request)
+	public QueryTable ResolveBinaryBlob(BinaryBlob request)
 	{
 		return this.GetService().FetchItems(request, null);
 	}
 
-	public DetailedRecord ResolveDt(EntryQuery request)
+	public DetailedRecord ResolveEntryQuery(EntryQuery request)
 	{
 		return this.GetService().StoreBatch(request, null);
 	}
@@ -178,27 +178,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseBatch(request);
 	}
 
-	public GroupItem ResolveApd(DetailedBlob request)
+	public GroupItem ResolveDetailedBlob(DetailedBlob request)
 	{
 		return this.GetService().UpdateBatch(request, null);
 	}
 
-	public ReferenceRecord2 ResolveWm(InsertEntryRequest request)
+	public ReferenceRecord2 ResolveInsertEntryRequest(InsertEntryRequest request)
 	{
 		return this.GetService().RemoveBatch(request, null);
 	}
 
-	public DescriptorRecord ResolveI(IndexedBlob3 request)
+	public DescriptorRecord ResolveIndexedBlob3(IndexedBlob3 request)
 	{
 		return this.GetService().SetOwner(request, null);
 	}
 
-	public TableRecord2 ResolveAyc(BlobRecord5 request)
+	public TableRecord2 ResolveBlobRecord5(BlobRecord5 request)
 	{
 		return this.GetService().QueryItems(request, null, false);
 	}
 
-	public TemplateRecord ResolveAvi(IndexedBlobRecord request)
+	public TemplateRecord ResolveIndexedBlobRecord(IndexedBlobRecord request)
 	{
 		return this.GetService().RegisterTag(request, null);
 	}
@@ -208,27 +208,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseTag(request);
 	}
 
-	public StatusResponse ResolveAws(SerializedRecord request)
+	public StatusResponse ResolveSerializedRecord(SerializedRecord request)
 	{
 		return this.GetService().UnregisterTag(request, null);
 	}
 
-	public SerializedValue ResolveAcr(CatalogRequest request)
+	public SerializedValue ResolveCatalogRequest(CatalogRequest request)
 	{
 		return this.GetService().AddRecord(request, null);
 	}
 
-	public ParameterEntry ResolveRp(TaggedBlob2 request)
+	public ParameterEntry ResolveTaggedBlob2(TaggedBlob2 request)
 	{
 		return this.GetService().DeleteRecord(request, null);
 	}
 
-	public RecordSetTable ResolveAqa(DataBlockRecord request)
+	public RecordSetTable ResolveDataBlockRecord(DataBlockRecord request)
 	{
 		return this.GetService().ListRecords(request, null);
 	}
 
-	public DetailResponse ResolveBaz(Chunk request)
+	public DetailResponse ResolveChunk(Chunk request)
 	{
 		return this.GetService().LockRecord(request, null);
 	}
@@ -238,27 +238,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseRecordLock(request);
 	}
 
-	public KeyEntry ResolveAza(ProfileRequest request)
+	public KeyEntry ResolveProfileRequest(ProfileRequest request)
 	{
 		return this.GetService().ReadRecordTree(request, null);
 	}
 
-	public ObjectReferenceItem ResolveAbs(AddRequest request)
+	public ObjectReferenceItem ResolveAddRequest(AddRequest request)
 	{
 		return this.GetService().GetRecord(request, null);
 	}
 
-	public ItemRecord ResolveYp(ChannelRequest2 request)
+	public ItemRecord ResolveChannelRequest2(ChannelRequest2 request)
 	{
 		return this.GetService().RemoveRecord(request, null);
 	}
 
-	public NestedGraphRecord ResolveFj(ChunkBlob request)
+	public NestedGraphRecord ResolveChunkBlob(ChunkBlob request)
 	{
 		return this.GetService().FetchRecordGraph(request, null, false);
 	}
 
-	public FieldSetResult ResolveAcw(NumberedRecord request)
+	public FieldSetResult ResolveNumberedRecord(NumberedRecord request)
 	{
 		return this.GetService().UpdateRecord(request, null);
 	}
@@ -268,27 +268,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseRecordLockForUpdate(request);
 	}
 
-	public NamedRecord ResolveNt(ExportRecord request)
+	public NamedRecord ResolveExportRecord(ExportRecord request)
 	{
 		return this.GetService().SaveRecord(request, null);
 	}
 
-	public StatusQueryResponse ResolveQj(FileRecord request)
+	public StatusQueryResponse ResolveFileRecord(FileRecord request)
 	{
 		return this.GetService().StoreRecord(request, null);
 	}
 
-	public ConfigResponse ResolveHl(SerializedChunk request)
+	public ConfigResponse ResolveSerializedChunk(SerializedChunk request)
 	{
 		return this.GetService().DeleteEntity(request, null);
 	}
 
-	public RecordTable ResolveAmw(PayloadRecord3 request)
+	public RecordTable ResolvePayloadRecord3(PayloadRecord3 request)
 	{
 		return this.GetService().ListEntities(request, null);
 	}
 
-	public ReferenceRecord4 ResolveOu(BinaryBlobItem request)
+	public ReferenceRecord4 ResolveBinaryBlobItem(BinaryBlobItem request)
 	{
 		return this.GetService().ListChildren(request, null);
 	}
@@ -298,27 +298,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseChildrenLock(request);
 	}
 
-	public SingleItemEntry ResolveAjt(ReadRequest request)
+	public SingleItemEntry ResolveReadRequest(ReadRequest request)
 	{
 		return this.GetService().ReplaceChildren(request, null);
 	}
 
-	public WriteResponse ResolveAtn(IdentityInsertRequest request)
+	public WriteResponse ResolveIdentityInsertRequest(IdentityInsertRequest request)
 	{
 		return this.GetService().FetchDetail(request, null);
 	}
 
-	public ValueEntry ResolveAtm(ListRequest request)
+	public ValueEntry ResolveListRequest(ListRequest request)
 	{
 		return this.GetService().RemoveDetail(request, null);
 	}
 
-	public ViewSchema ResolveAvx(ByteBlobRecord request)
+	public ViewSchema ResolveByteBlobRecord(ByteBlobRecord request)
 	{
 		return this.GetService().LoadDependencyGraph(request, null, false);
 	}
 
-	public ExtendedRecord4 ResolveFq(IndexedChunkBlob request)
+	public ExtendedRecord4 ResolveIndexedChunkBlob(IndexedChunkBlob request)
 	{
 		return this.GetService().AddRecord(request, null);
 	}
@@ -328,27 +328,27 @@ sealed class QueryFacade
 		return this.GetService().RemoveRecord(request);
 	}
 
-	public PayloadRecord ResolveAcb(LogRequest request)
+	public PayloadRecord ResolveLogRequest(LogRequest request)
 	{
 		return this.GetService().ChangeRecord(request, null);
 	}
 
-	public AmountRecord2 ResolveSb(ExtendedRecord5 request)
+	public AmountRecord2 ResolveExtendedRecord5(ExtendedRecord5 request)
 	{
 		return this.GetService().ReadRecord(request, null);
 	}
 
-	public CalibrationResponse ResolveZu(IndexedPayload2 request)
+	public CalibrationResponse ResolveIndexedPayload2(IndexedPayload2 request)
 	{
 		return this.GetService().DeleteRecord(request, null);
 	}
 
-	public DataResponse2 ResolveBbk(BinaryBlob2 request)
+	public DataResponse2 ResolveBinaryBlob2(BinaryBlob2 request)
 	{
 		return this.GetService().ListRecords(request, null);
 	}
 
-	public AltValueRecord ResolveJv(ControlRequest request)
+	public AltValueRecord ResolveControlRequest(ControlRequest request)
 	{
 		return this.GetService().AddRelation(request, null);
 	}
@@ -358,27 +358,27 @@ sealed class QueryFacade
 		return this.GetService().RemoveRelation(request);
 	}
 
-	public TemplateResponse ResolveNj(TimedRecord request)
+	public TemplateResponse ResolveTimedRecord(TimedRecord request)
 	{
 		return this.GetService().CreateDependency(request, null);
 	}
 
-	public ObjectRecord2 ResolvePb(InsertRequest request)
+	public ObjectRecord2 ResolveInsertRequest(InsertRequest request)
 	{
 		return this.GetService().ReadRelation(request, null);
 	}
 
-	public AttachmentLink ResolveAhr(SavedRecord request)
+	public AttachmentLink ResolveSavedRecord(SavedRecord request)
 	{
 		return this.GetService().DeleteRelation(request, null);
 	}
 
-	public ItemSource ResolveDj(RecordListRequest request)
+	public ItemSource ResolveRecordListRequest(RecordListRequest request)
 	{
 		return this.GetService().ListRelations(request, null, false);
 	}
 
-	public SingleResult ResolveAhc(RecordIdRequest request)
+	public SingleResult ResolveRecordIdRequest(RecordIdRequest request)
 	{
 		return this.GetService().AddAttachment(request, null);
 	}
@@ -388,27 +388,27 @@ sealed class QueryFacade
 		return this.GetService().RemoveAttachment(request);
 	}
 
-	public ModifyResult ResolveOz(ModifyRequest request)
+	public ModifyResult ResolveModifyRequest(ModifyRequest request)
 	{
 		return this.GetService().UpdateAttachment(request, null);
 	}
 
-	public ReferenceEntry2 ResolveAhn(AddRequest2 request)
+	public ReferenceEntry2 ResolveAddRequest2(AddRequest2 request)
 	{
 		return this.GetService().ReadAttachment(request, null);
 	}
 
-	public AttachmentDeleteResult ResolveAit(RemoveRequest request)
+	public AttachmentDeleteResult ResolveRemoveRequest(RemoveRequest request)
 	{
 		return this.GetService().DeleteAttachment(request, null);
 	}
 
-	public TreeNode5 ResolveAuy(RangeMessage request)
+	public TreeNode5 ResolveRangeMessage(RangeMessage request)
 	{
 		return this.GetService().ListDependencies(request, null);
 	}
 
-	public ContractorInfoResult ResolveAna(VersionedBlobRecord request)
+	public ContractorInfoResult ResolveVersionedBlobRecord(VersionedBlobRecord request)
 	{
 		return this.GetService().StartEdit(request, null);
 	}
@@ -418,27 +418,27 @@ sealed class QueryFacade
 		return this.GetService().CloseEdit(request);
 	}
 
-	public EditApplyResult ResolveAvq(NullableLabelRecord request)
+	public EditApplyResult ResolveNullableLabelRecord(NullableLabelRecord request)
 	{
 		return this.GetService().ApplyEdit(request, null);
 	}
 
-	public CheckOutResult ResolveAkl(CreateRequest2 request)
+	public CheckOutResult ResolveCreateRequest2(CreateRequest2 request)
 	{
 		return this.GetService().CheckOutRecord(request, null);
 	}
 
-	public AttachmentRecord ResolveAhi(DestroyRequest request)
+	public AttachmentRecord ResolveDestroyRequest(DestroyRequest request)
 	{
 		return this.GetService().RemoveRecord(request, null);
 	}
 
-	public TableSchema2 ResolveKt(FlaggedAmountRecord request)
+	public TableSchema2 ResolveFlaggedAmountRecord(FlaggedAmountRecord request)
 	{
 		return this.GetService().FetchRecord(request, null);
 	}
 
-	public ConfigResponse2 ResolveWl(ChannelRequest request)
+	public ConfigResponse2 ResolveChannelRequest(ChannelRequest request)
 	{
 		return this.GetService().ChangeRecord(request, null);
 	}
@@ -448,27 +448,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseLock(request);
 	}
 
-	public ReferenceDefinition ResolveAxo(AlertData request)
+	public ReferenceDefinition ResolveAlertData(AlertData request)
 	{
 		return this.GetService().UpdateLockedRecord(request, null);
 	}
 
-	public RecordPacket ResolveVk(ScheduledRecordPacket request)
+	public RecordPacket ResolveScheduledRecordPacket(ScheduledRecordPacket request)
 	{
 		return this.GetService().LoadRecord(request, null);
 	}
 
-	public OwnerRecord ResolveBbm(IndexedBlob2 request)
+	public OwnerRecord ResolveIndexedBlob2(IndexedBlob2 request)
 	{
 		return this.GetService().AddRecord(request, null);
 	}
 
-	public DiagnosticReply ResolveAaa(PriorityMessage request)
+	public DiagnosticReply ResolvePriorityMessage(PriorityMessage request)
 	{
 		return this.GetService().ListRecords(request, null);
 	}
 
-	public ValueRecord3 ResolveCi(BinaryRecord2 request)
+	public ValueRecord3 ResolveBinaryRecord2(BinaryRecord2 request)
 	{
 		return this.GetService().SaveRecord(request, null);
 	}
@@ -478,27 +478,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseRecordLock(request);
 	}
 
-	public BindingEntry ResolveAcu(OptionalRecord request)
+	public BindingEntry ResolveOptionalRecord(OptionalRecord request)
 	{
 		return this.GetService().LockAndDeleteRecord(request, null);
 	}
 
-	public ReferenceRecord3 ResolveAdt(PackedRecord request)
+	public ReferenceRecord3 ResolvePackedRecord(PackedRecord request)
 	{
 		return this.GetService().GetRecordTotal(request, null);
 	}
 
-	public SourceNode ResolveLv(VersionedBlobRecord2 request)
+	public SourceNode ResolveVersionedBlobRecord2(VersionedBlobRecord2 request)
 	{
 		return this.GetService().ArchiveRecord(request, null);
 	}
 
-	public TableDefinition5 ResolveAgx(LimitedRecord request)
+	public TableDefinition5 ResolveLimitedRecord(LimitedRecord request)
 	{
 		return this.GetService().ExportRecords(request, null);
 	}
 
-	public SessionResult ResolveGh(IndexedPayload request)
+	public SessionResult ResolveIndexedPayload(IndexedPayload request)
 	{
 		return this.GetService().ApproveRecord(request, null);
 	}
@@ -508,27 +508,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseApproval(request);
 	}
 
-	public ObjectRecord ResolveAyj(BatchKey request)
+	public ObjectRecord ResolveBatchKey(BatchKey request)
 	{
 		return this.GetService().SaveDocument(request, null);
 	}
 
-	public UpdateResult2 ResolveHq(DetailedRecord4 request)
+	public UpdateResult2 ResolveDetailedRecord4(DetailedRecord4 request)
 	{
 		return this.GetService().ReadRecord(request, null);
 	}
 
-	public ValueTextRecord ResolveAer(VersionedChunk request)
+	public ValueTextRecord ResolveVersionedChunk(VersionedChunk request)
 	{
 		return this.GetService().DeleteDocument(request, null);
 	}
 
-	public LoadResult ResolveAgk(SelectableRecord request)
+	public LoadResult ResolveSelectableRecord(SelectableRecord request)
 	{
 		return this.GetService().LoadDependencies(request, null);
 	}
 
-	public StreamResult ResolveAak(OrdinalMessage request)
+	public StreamResult ResolveOrdinalMessage(OrdinalMessage request)
 	{
 		return this.GetService().LockRecord(request, null);
 	}
@@ -538,27 +538,27 @@ sealed class QueryFacade
 		return this.GetService().UnlockRecord(request);
 	}
 
-	public ValueReference ResolveAia(ModelPacket request)
+	public ValueReference ResolveModelPacket(ModelPacket request)
 	{
 		return this.GetService().SetRelation(request, null);
 	}
 
-	public QueryReply ResolveAas(NamedBlobEntry request)
+	public QueryReply ResolveNamedBlobEntry(NamedBlobEntry request)
 	{
 		return this.GetService().ConfirmRecord(request, null);
 	}
 
-	public ItemResponse ResolveAxv(ListRequest2 request)
+	public ItemResponse ResolveListRequest2(ListRequest2 request)
 	{
 		return this.GetService().RemoveRecord(request, null);
 	}
 
-	public TableDefinition ResolveBv(FlaggedRecord2 request)
+	public TableDefinition ResolveFlaggedRecord2ToTableDefinition(FlaggedRecord2 request)
 	{
 		return this.GetService().LoadAttachments(request, null);
 	}
 
-	public ComplexResult ResolveAgd(SequencedRecord request)
+	public ComplexResult ResolveSequencedRecord(SequencedRecord request)
 	{
 		return this.GetService().ClaimRecord(request, null);
 	}
@@ -568,27 +568,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseRecord(request);
 	}
 
-	public StatusResult ResolvePc(TransferRequest3 request)
+	public StatusResult ResolveTransferRequest3(TransferRequest3 request)
 	{
 		return this.GetService().SubmitRequest(request, null);
 	}
 
-	public TargetedMessage ResolveAgy(ConfigRequest2 request)
+	public TargetedMessage ResolveConfigRequest2(ConfigRequest2 request)
 	{
 		return this.GetService().PublishReport(request, null);
 	}
 
-	public TargetNode ResolveAtw(ChunkRecord request)
+	public TargetNode ResolveChunkRecord(ChunkRecord request)
 	{
 		return this.GetService().ArchiveRecord(request, null);
 	}
 
-	public ControlReply ResolveAae(BaseMessage request)
+	public ControlReply ResolveBaseMessage(BaseMessage request)
 	{
 		return this.GetService().FetchRecordList(request, null);
 	}
 
-	public DetailedEntry ResolveAce(ConfigRequest request)
+	public DetailedEntry ResolveConfigRequest(ConfigRequest request)
 	{
 		return this.GetService().ReadRecordBlock(request, null);
 	}
@@ -598,27 +598,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseRecordLock(request);
 	}
 
-	public ContractorResult ResolveAcq(ConditionalUpdateRequest request)
+	public ContractorResult ResolveConditionalUpdateRequest(ConditionalUpdateRequest request)
 	{
 		return this.GetService().UpdateRecord(request, null);
 	}
 
-	public InfoResult ResolveAgz(InsertKeyRequest request)
+	public InfoResult ResolveInsertKeyRequest(InsertKeyRequest request)
 	{
 		return this.GetService().CreateRecord(request, null);
 	}
 
-	public MemoLink ResolveAgr(OffsetRecord request)
+	public MemoLink ResolveOffsetRecord(OffsetRecord request)
 	{
 		return this.GetService().DeleteRecord(request, null);
 	}
 
-	public SchemaTable ResolveZs(BytePayload request)
+	public SchemaTable ResolveBytePayload(BytePayload request)
 	{
 		return this.GetService().QueryRecords(request, null, false);
 	}
 
-	public ConfigNode ResolveAaf(SequencedMessage request)
+	public ConfigNode ResolveSequencedMessage(SequencedMessage request)
 	{
 		return this.GetService().GetRecordSet(request, null);
 	}
@@ -628,27 +628,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseRecordSet(request);
 	}
 
-	public ProfileResult ResolveYb(StoredRecord request)
+	public ProfileResult ResolveStoredRecord(StoredRecord request)
 	{
 		return this.GetService().PublishRecord(request, null);
 	}
 
-	public EventResult ResolveAjg(LabelledRecord request)
+	public EventResult ResolveLabelledRecord(LabelledRecord request)
 	{
 		return this.GetService().FinalizeRecord(request, null);
 	}
 
-	public ContentNode ResolveFx(SizedChunkBlob request)
+	public ContentNode ResolveSizedChunkBlob(SizedChunkBlob request)
 	{
 		return this.GetService().RemoveRecord(request, null);
 	}
 
-	public PageNode ResolveXn(ValueBlob request)
+	public PageNode ResolveValueBlob(ValueBlob request)
 	{
 		return this.GetService().GetAccessRules(request, null);
 	}
 
-	public ParameterItem ResolveApc(IndexedBlob request)
+	public ParameterItem ResolveIndexedBlob(IndexedBlob request)
 	{
 		return this.GetService().CheckOutRecord(request, null);
 	}
@@ -658,27 +658,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseCheckOut(request);
 	}
 
-	public ObjectRefRecord ResolveAac(CountedNamedMessage request)
+	public ObjectRefRecord ResolveCountedNamedMessage(CountedNamedMessage request)
 	{
 		return this.GetService().ApplyRecordChange(request, null);
 	}
 
-	public ReferenceRecord ResolveKw(NamedAmountRecord request)
+	public ReferenceRecord ResolveNamedAmountRecord(NamedAmountRecord request)
 	{
 		return this.GetService().GetRecordDetail(request, null);
 	}
 
-	public SensorReport ResolveAzq(TaggedBlob request)
+	public SensorReport ResolveTaggedBlob(TaggedBlob request)
 	{
 		return this.GetService().DiscardRecord(request, null);
 	}
 
-	public TableSchema ResolveVg(BinaryPayloadPacket request)
+	public TableSchema ResolveBinaryPayloadPacket(BinaryPayloadPacket request)
 	{
 		return this.GetService().ListAccessEntries(request, null);
 	}
 
-	public ExtendedRecord ResolveAgq(VersionedRecord request)
+	public ExtendedRecord ResolveVersionedRecordToExtendedRecord(VersionedRecord request)
 	{
 		return this.GetService().FetchRecordItem(request, null);
 	}
@@ -688,27 +688,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseRecordItem(request);
 	}
 
-	public HolderNode ResolveZw(ExtendedPayload request)
+	public HolderNode ResolveExtendedPayload(ExtendedPayload request)
 	{
 		return this.GetService().SaveRecord(request, null);
 	}
 
-	public RefItem ResolveBao(DetailedRecord3 request)
+	public RefItem ResolveDetailedRecord3(DetailedRecord3 request)
 	{
 		return this.GetService().CreateRecord(request, null);
 	}
 
-	public TextRefRecord ResolveApv(DiagnosticsCommand request)
+	public TextRefRecord ResolveDiagnosticsCommand(DiagnosticsCommand request)
 	{
 		return this.GetService().DeleteRecord(request, null);
 	}
 
-	public TableResult ResolveAho(OutboundRequest request)
+	public TableResult ResolveOutboundRequest(OutboundRequest request)
 	{
 		return this.GetService().ListRecordItems(request, null);
 	}
 
-	public RecordEntry ResolveAuh(BinaryPayload request)
+	public RecordEntry ResolveBinaryPayload(BinaryPayload request)
 	{
 		return this.GetService().FetchRecord(request, null);
 	}
@@ -718,27 +718,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseAssignedLock(request);
 	}
 
-	public SerializedDetailRecord ResolveNf(IndexedRecord5 request)
+	public SerializedDetailRecord ResolveIndexedRecord5(IndexedRecord5 request)
 	{
 		return this.GetService().UpdateRecord(request, null);
 	}
 
-	public GroupRefNode ResolveDr(TransferRequest2 request)
+	public GroupRefNode ResolveTransferRequest2(TransferRequest2 request)
 	{
 		return this.GetService().LoadRecordDetails(request, null);
 	}
 
-	public OwnedLabelMessage ResolveAdy(CountedRecord request)
+	public OwnedLabelMessage ResolveCountedRecord(CountedRecord request)
 	{
 		return this.GetService().RemoveRecord(request, null);
 	}
 
-	public CompositeTypeDefinition ResolveAyl(LedgerRequest request)
+	public CompositeTypeDefinition ResolveLedgerRequest(LedgerRequest request)
 	{
 		return this.GetService().LoadRecordWithItems(request, null);
 	}
 
-	public DetailRecord4 ResolveYt(BalanceRequest request)
+	public DetailRecord4 ResolveBalanceRequestToDetailRecord4(BalanceRequest request)
 	{
 		return this.GetService().FetchRecordSummary(request, null);
 	}
@@ -748,27 +748,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseLock(request);
 	}
 
-	public SegmentItem ResolveAbr(TransferRequest request)
+	public SegmentItem ResolveTransferRequest(TransferRequest request)
 	{
 		return this.GetService().UpdateRecordField(request, null);
 	}
 
-	public RecordLink ResolveAt(DetailedRecord2 request)
+	public RecordLink ResolveDetailedRecord2(DetailedRecord2 request)
 	{
 		return this.GetService().SetRecordAttribute(request, null);
 	}
 
-	public InfoResponse ResolveBd(IndexedRecord2 request)
+	public InfoResponse ResolveIndexedRecord2(IndexedRecord2 request)
 	{
 		return this.GetService().DeleteRecordItem(request, null);
 	}
 
-	public HierarchyTable ResolveAil(BinaryPacket request)
+	public HierarchyTable ResolveBinaryPacket(BinaryPacket request)
 	{
 		return this.GetService().ListLinkedRecords(request, null);
 	}
 
-	public ScalarRecord ResolveNe(CountRecord2 request)
+	public ScalarRecord ResolveCountRecord2(CountRecord2 request)
 	{
 		return this.GetService().AppendRecordEntry(request, null);
 	}
@@ -778,27 +778,27 @@ sealed class QueryFacade
 		return this.GetService().ReleaseEntryLock(request);
 	}
 
-	public ResultValue ResolveDc(SerializableEntry request)
+	public ResultValue ResolveSerializableEntry(SerializableEntry request)
 	{
 		return this.GetService().SaveDocument(request, null);
 	}
 
-	public GroupResponse ResolveTr(OutgoingRequest8 request)
+	public GroupResponse ResolveOutgoingRequest8(OutgoingRequest8 request)
 	{
 		return this.GetService().GetRecord(request, null);
 	}
 
-	public ReferenceEntry ResolveAuo(SequencedMessage2 request)
+	public ReferenceEntry ResolveSequencedMessage2(SequencedMessage2 request)
 	{
 		return this.GetService().DeleteDocument(request, null);
 	}
 
-	public TableDefinition2 ResolveYi(EntryListRequest request)
+	public TableDefinition2 ResolveEntryListRequest(EntryListRequest request)
 	{
 		return this.GetService().GetEntryPairs(request, null);
 	}
 
-	public TemplateRecord2 ResolveAhp(DeleteRequest2 request)
+	public TemplateRecord2 ResolveDeleteRequest2(DeleteRequest2 request)
 	{
 		return this.GetService().CheckOutRecord(request, null);
 	}
@@ -808,17 +808,17 @@ sealed class QueryFacade
 		return this.GetService().CancelCheckOut(request);
 	}
 
-	public ItemValue ResolveKk(ExtendedRecord3 request)
+	public ItemValue ResolveExtendedRecord3(ExtendedRecord3 request)
 	{
 		return this.GetService().ApplyUpdate(request, null);
 	}
 
-	public TypedValueField ResolveAuj(ContactRecord request)
+	public TypedValueField ResolveContactRecord(ContactRecord request)
 	{
 		return this.GetService().GetDetails(request, null);
 	}
 
-	public LabeledSourceRecord ResolveBk(CountedRecord2 request)
+	public LabeledSourceRecord ResolveCountedRecord2(CountedRecord2 request)
 	{
 		return this.GetService().PurgeDocument(request, null);
 	}
@@ -894,12 +894,12 @@ sealed class QueryFacade
 	}
 
 
-	public PricedLineItemsMessage ResolveCl(TaggedBlock request)
+	public PricedLineItemsMessage ResolveTaggedBlock(TaggedBlock request)
 	{
 		return this.GetService().GetBalanceReport(request, null);
 	}
 
-	public ScheduleState ResolveBc( RawDataRecord request)
+	public ScheduleState ResolveRawDataRecord( RawDataRecord request)
 	{
 		return this.GetService().GetUserData(request);
 	}
@@ -909,22 +909,22 @@ sealed class QueryFacade
 		return this.GetService().GetDependencyTree(request, null);
 	}
 
-	public DataModel ResolveEl(IndexedRecord4 request)
+	public DataModel ResolveIndexedRecord4(IndexedRecord4 request)
 	{
 		return this.GetService().OpenDocument(request, null);
 	}
 
-	public FlaggedTextRecord ResolveD( SchemaDefinition3 request)
+	public FlaggedTextRecord ResolveSchemaDefinition3( SchemaDefinition3 request)
 	{
 		return this.GetService().UpdatePayment(request, null);
 	}
 
-	public DataModel ResolveAgj(PrioritizedRecord request)
+	public DataModel ResolvePrioritizedRecord(PrioritizedRecord request)
 	{
 		return this.GetService().GetItemDetails(request, null);
 	}
 
-	public TableCell ResolveJt(ConfigRequest4 request)
+	public TableCell ResolveConfigRequest4ToTableCell(ConfigRequest4 request)
 	{
 		return this.GetService().GetPreviewItems(request, null);
 	}
@@ -934,47 +934,47 @@ sealed class QueryFacade
 		return this.GetService().GetUsage(request, null);
 	}
 
-	public DataModel ResolveGv( ScheduleRecord request)
+	public DataModel ResolveScheduleRecord( ScheduleRecord request)
 	{
 		return this.GetService().SavePayment(request, null);
 	}
 
-	public ErrorResult ResolveJi(RecordRequest request)
+	public ErrorResult ResolveRecordRequest(RecordRequest request)
 	{
 		return this.GetService().SaveEntries(request, null);
 	}
 
-	public EntryListResponse ResolveUf(RangeRecord3 request)
+	public EntryListResponse ResolveRangeRecord3(RangeRecord3 request)
 	{
 		return this.GetService().ValidateAndSubmit(request, null);
 	}
 
-	public GroupNode2 ResolveZz(VersionedMessage request)
+	public GroupNode2 ResolveVersionedMessage(VersionedMessage request)
 	{
 		return this.GetService().LoadPayment(request, null);
 	}
 
-	public ReferenceNode ResolveAgm(DatedRecord request)
+	public ReferenceNode ResolveDatedRecord(DatedRecord request)
 	{
 		return this.GetService().CreateRecord(request, null);
 	}
 
-	public TicketResult ResolveOj(DocumentRecord request)
+	public TicketResult ResolveDocumentRecord(DocumentRecord request)
 	{
 		return this.GetService().AddRecord(request, null);
 	}
 
-	public LoginResponse ResolveAcl(DeleteRequest request)
+	public LoginResponse ResolveDeleteRequest(DeleteRequest request)
 	{
 		return this.GetService().DeleteRecord(request, null);
 	}
 
-	public RecordSnapshot ResolveAjh(PrioritizedRecord2 request)
+	public RecordSnapshot ResolvePrioritizedRecord2(PrioritizedRecord2 request)
 	{
 		return this.GetService().SavePeriodDocument(request, null);
 	}
 
-	public ScalarEntry ResolveAvr(TableSnapshotRecord request)
+	public ScalarEntry ResolveTableSnapshotRecord(TableSnapshotRecord request)
 	{
 		return this.GetService().SavePayment(request, null);
 	}
@@ -984,7 +984,7 @@ sealed class QueryFacade
 		return this.GetService().GetItemList(request, null);
 	}
 
-	public RecordSnapshot ResolveAow(FlaggedPayload request)
+	public RecordSnapshot ResolveFlaggedPayload(FlaggedPayload request)
 	{
 		return this.GetService().DenyRequest(request, null);
 	}
@@ -994,27 +994,27 @@ sealed class QueryFacade
 		return this.GetService().GetStatus(request);
 	}
 
-	public ListResponse ResolveAqg(PlainDataRecord request)
+	public ListResponse ResolvePlainDataRecord(PlainDataRecord request)
 	{
 		return this.GetService().GetDataSet(request, null);
 	}
 
-	public CheckOutResult ResolveGx( CounterRecord request)
+	public CheckOutResult ResolveCounterRecord( CounterRecord request)
 	{
 		return this.GetService().CheckOutRecord(request, null);
 	}
 
-	public TaggedPayload ResolveBar(CatalogItemData request)
+	public TaggedPayload ResolveCatalogItemData(CatalogItemData request)
 	{
 		return this.GetService().SaveRecordChanges(request, null);
 	}
 
-	public LinkRecord ResolveNc(PageDocument request)
+	public LinkRecord ResolvePageDocument(PageDocument request)
 	{
 		return this.GetService().CreateRecord(request, null);
 	}
 
-	public DeleteResult ResolveAhy(CodePacket request)
+	public DeleteResult ResolveCodePacket(CodePacket request)
 	{
 		return this.GetService().DeleteRecord(request, null);
 	}
@@ -1029,7 +1029,7 @@ sealed class QueryFacade
 		return this.GetService().Logout(request);
 	}
 
-	public BinaryPayloadEntry ResolveAu(BlobRecord4 request)
+	public BinaryPayloadEntry ResolveBlobRecord4(BlobRecord4 request)
 	{
 		return this.GetService().CheckInRecord(request, null);
 	}
@@ -1039,7 +1039,7 @@ sealed class QueryFacade
 		return this.GetService().ChangePassword(request);
 	}
 
-	public DefaultProvider PrepareAzx(NotSupportedRequestAzx request)
+	public DefaultProvider PrepareAzx(NotSupportedRequest request)
 	{
 		return this.GetService().CheckConnection(request);
 	}
@@ -1049,17 +1049,17 @@ sealed class QueryFacade
 		return this.GetService().ReadClientPackage(request);
 	}
 
-	public SaveResponse ResolveBe(StatusRecord2 request)
+	public SaveResponse ResolveStatusRecord2(StatusRecord2 request)
 	{
 		return this.GetService().UpdateRecord(request, null);
 	}
 
-	public EntryCollection ResolveUj(OffsetRecord2 request)
+	public EntryCollection ResolveOffsetRecord2(OffsetRecord2 request)
 	{
 		return this.GetService().GetFilteredItems(request, null);
 	}
 
-	public DataModel ResolveKl(DateRecord request)
+	public DataModel ResolveDateRecord(DateRecord request)
 	{
 		return this.GetService().GetPeriodSummary(request, null);
 	}
@@ -1069,87 +1069,87 @@ sealed class QueryFacade
 		return this.GetService().ReleasePeriodLock(request);
 	}
 
-	public ResourceState ResolveAjf(CodedRecord request)
+	public ResourceState ResolveCodedRecord(CodedRecord request)
 	{
 		return this.GetService().ProcessBatch(request, null);
 	}
 
-	public DataModel ResolveAcs(IndexedRecord request)
+	public DataModel ResolveIndexedRecord(IndexedRecord request)
 	{
 		return this.GetService().ReadPayment(request, null);
 	}
 
-	public TableResult4 ResolveJtAlt(ConfigRequest4 request)
+	public TableResult4 ResolveConfigRequest4ToTableResult4(ConfigRequest4 request)
 	{
 		return this.GetService().GetUsageSummary(request, null);
 	}
 
-	public DataModel ResolveLo(BatchAltRequest request)
+	public DataModel ResolveBatchAltRequest(BatchAltRequest request)
 	{
 		return this.GetService().ListChildren(request, null);
 	}
 
-	public DataModel ResolveAqb(ExtendedDataRecord request)
+	public DataModel ResolveExtendedDataRecord(ExtendedDataRecord request)
 	{
 		return this.GetService().GetRelatedItems(request, null);
 	}
 
-	public DetailTable ResolveAbn(LookupRequest request)
+	public DetailTable ResolveLookupRequest(LookupRequest request)
 	{
 		return this.GetService().GetDocumentInfo(request, null);
 	}
 
-	public ScalarEntry ResolveArx(DocumentPayload request)
+	public ScalarEntry ResolveDocumentPayload(DocumentPayload request)
 	{
 		return this.GetService().PostDocument(request, null);
 	}
 
-	public RecordSnapshot ResolveHb(FlagRecord2 request)
+	public RecordSnapshot ResolveFlagRecord2(FlagRecord2 request)
 	{
 		return this.GetService().SaveDocument(request, null);
 	}
 
-	public FileSegment ResolveSs(FileRequest2 request)
+	public FileSegment ResolveFileRequest2(FileRequest2 request)
 	{
 		return this.GetService().LoadPaymentForm(request, null);
 	}
 
-	public ReportPackage ResolveAoc(AccessCheckRequest request)
+	public ReportPackage ResolveAccessCheckRequest(AccessCheckRequest request)
 	{
 		return this.GetService().CreateRecord(request, null);
 	}
 
-	public ScalarNode ResolveXp(ReportLayoutRecord request)
+	public ScalarNode ResolveReportLayoutRecord(ReportLayoutRecord request)
 	{
 		return this.GetService().UpdateRecords(request, null);
 	}
 
-	public ReportSegmentation ResolveLh(ListRequest3 request)
+	public ReportSegmentation ResolveListRequest3(ListRequest3 request)
 	{
 		return this.GetService().LoadRecordWithChildren(request, null);
 	}
 
-	public ExchangeReply68 ResolveBaf(PeriodSnapshot request)
+	public ExchangeReply68 ResolvePeriodSnapshot(PeriodSnapshot request)
 	{
 		return this.GetService().GenerateReportById(request, null);
 	}
 
-	public ReportRecord ResolvePj(CommandRequest66 request)
+	public ReportRecord ResolveCommandRequest66(CommandRequest66 request)
 	{
 		return this.GetService().BuildMonthlyReport(request, null);
 	}
 
-	public TableDefinition ResolveBvAlt(FlaggedRecord2 request)
+	public TableDefinition ResolveFlaggedRecord2ToTableDefinitionAlt(FlaggedRecord2 request)
 	{
 		return this.GetService().FetchRecords(request, null);
 	}
 
-	public ExchangeReply68 ResolveNl(ReportSnapshot request)
+	public ExchangeReply68 ResolveReportSnapshotToExchangeReply68(ReportSnapshot request)
 	{
 		return this.GetService().Execute(request, null);
 	}
 
-	public ValueDeclaration ResolveFs(RawChunkBlob request)
+	public ValueDeclaration ResolveRawChunkBlob(RawChunkBlob request)
 	{
 		return this.GetService().SaveRecord(request, null);
 	}
@@ -1159,47 +1159,47 @@ sealed class QueryFacade
 		return this.GetService().Disconnect(request);
 	}
 
-	public FieldDescriptor ResolveAqt(SaveRecord request)
+	public FieldDescriptor ResolveSaveRecord(SaveRecord request)
 	{
 		return this.GetService().CommitPeriod(request, null);
 	}
 
-	public ParameterTable ResolveEy(PayloadEnvelope request)
+	public ParameterTable ResolvePayloadEnvelope(PayloadEnvelope request)
 	{
 		return this.GetService().ReadDocument(request, null);
 	}
 
-	public TaggedValue ResolveAhw(LayoutPacket request)
+	public TaggedValue ResolveLayoutPacket(LayoutPacket request)
 	{
 		return this.GetService().ApplyChanges(request, null);
 	}
 
-	public OptionsPacket ResolveAne(BlobRecord3 request)
+	public OptionsPacket ResolveBlobRecord3(BlobRecord3 request)
 	{
 		return this.GetService().UpdateProfile(request, null);
 	}
 
-	public ValueRecord2 ResolveAee(BatchPayload request)
+	public ValueRecord2 ResolveBatchPayload(BatchPayload request)
 	{
 		return this.GetService().QueryOperation(request, null);
 	}
 
-	public SavedState ResolveCd(ItemListRecord request)
+	public SavedState ResolveItemListRecord(ItemListRecord request)
 	{
 		return this.GetService().ApplyAllocations(request, null);
 	}
 
-	public CallResult ResolveAhe(LockRequest request)
+	public CallResult ResolveLockRequestToCallResult(LockRequest request)
 	{
 		return this.GetService().ListReferences(request, null);
 	}
 
-	public CallResult ResolveAheAlt(LockRequest request)
+	public CallResult ResolveLockRequestToCallResultAlt(LockRequest request)
 	{
 		return this.GetService().ListHistory(request, null);
 	}
 
-	public SchemaDefinition ResolveKu(PayloadRecord4 request)
+	public SchemaDefinition ResolvePayloadRecord4(PayloadRecord4 request)
 	{
 		return this.GetService().ReadSummary(request, null);
 	}
@@ -1224,17 +1224,17 @@ sealed class QueryFacade
 		return this.GetService().ReadItemResult(request, null);
 	}
 
-	public ColumnTable ResolveAbv(DatedBlob request)
+	public ColumnTable ResolveDatedBlob(DatedBlob request)
 	{
 		return this.GetService().PostEntries(request, null);
 	}
 
-	public RecordWithItems ResolveAii(ListPacket request)
+	public RecordWithItems ResolveListPacket(ListPacket request)
 	{
 		return this.GetService().SubmitBatch(request, null);
 	}
 
-	public TableDescriptor ResolveCo(FlagPayload request)
+	public TableDescriptor ResolveFlagPayload(FlagPayload request)
 	{
 		return this.GetService().ReadLedger(request, null);
 	}
@@ -1269,7 +1269,7 @@ sealed class QueryFacade
 		return this.GetService().ReadDocumentResult(request, null);
 	}
 
-	public TableTypeDefinition ResolveAat(FlaggedBlobEntry request)
+	public TableTypeDefinition ResolveFlaggedBlobEntry(FlaggedBlobEntry request)
 	{
 		return this.GetService().CreateRecord(request, null);
 	}
@@ -1279,37 +1279,37 @@ sealed class QueryFacade
 		return this.GetService().RemoveRights(request);
 	}
 
-	public ValueRecord ResolveWr(FlaggedItemsRecord request)
+	public ValueRecord ResolveFlaggedItemsRecord(FlaggedItemsRecord request)
 	{
 		return this.GetService().DeleteRecords(request, null);
 	}
 
-	public ScalarCell ResolveQn(FlaggedRecord3 request)
+	public ScalarCell ResolveFlaggedRecord3(FlaggedRecord3 request)
 	{
 		return this.GetService().SavePayment(request, null);
 	}
 
-	public EntryListResponse ResolveAah(SizedMessage request)
+	public EntryListResponse ResolveSizedMessage(SizedMessage request)
 	{
 		return this.GetService().GetDocuments(request, null);
 	}
 
-	public FlaggedEntry ResolveRh(PayloadRecord6 request)
+	public FlaggedEntry ResolvePayloadRecord6(PayloadRecord6 request)
 	{
 		return this.GetService().GetPayRequest(request, null);
 	}
 
-	public ExtendedRecord ResolveAgqAlt(VersionedRecord request)
+	public ExtendedRecord ResolveVersionedRecordToExtendedRecordAlt(VersionedRecord request)
 	{
 		return this.GetService().GetPaySummary(request, null);
 	}
 
-	public DetailRecord4 ResolveYtAlt(BalanceRequest request)
+	public DetailRecord4 ResolveBalanceRequestToDetailRecord4Alt(BalanceRequest request)
 	{
 		return this.GetService().GetStatement(request, null);
 	}
 
-	public ExchangeReply68 ResolveNlAlt(ReportSnapshot request)
+	public ExchangeReply68 ResolveReportSnapshotToExchangeReply68Alt(ReportSnapshot request)
 	{
 		return this.GetService().Execute(request, null);
 	}
@@ -1319,12 +1319,12 @@ sealed class QueryFacade
 		return this.GetService().ReleaseLocks(request);
 	}
 
-	public TableDocument ResolveAoa(CatalogRequest2 request)
+	public TableDocument ResolveCatalogRequest2(CatalogRequest2 request)
 	{
 		return this.GetService().GetDocumentsForEdit(request, null);
 	}
 
-	public KeyedTextValue ResolveAqh(SelectionRequestRecord request)
+	public KeyedTextValue ResolveSelectionRequestRecord(SelectionRequestRecord request)
 	{
 		return this.GetService().TransferDocuments(request, null);
 	}
@@ -1349,12 +1349,12 @@ sealed class QueryFacade
 		return this.GetService().CompleteLogin(request);
 	}
 
-	public TypedValue ResolveAgv(PayloadRecord2 request)
+	public TypedValue ResolvePayloadRecord2(PayloadRecord2 request)
 	{
 		return this.GetService().CheckConnection(request, null);
 	}
 
-	public GenericReply ResolveQh(SegmentedPayload request)
+	public GenericReply ResolveSegmentedPayload(SegmentedPayload request)
 	{
 		return this.GetService().ProcessRequest(request, null);
 	}

@@ -512,7 +512,7 @@ internal sealed partial class RecordService
         return new ExtendedResult(status.GetSource(), status.GetTitle(), status.GetLine(), status.GetColumn(), status.GetPath(), status.GetOffset(), status.GetLength());
     }
 
-    public DefaultProvider CheckConnection(NotSupportedRequestAzx request)
+    public DefaultProvider CheckConnection(NotSupportedRequest request)
     {
         InternalError initResult = GetStore().InitializeDatabase();
         if (initResult.HasError())

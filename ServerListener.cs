@@ -730,21 +730,21 @@ internal sealed class ServerListener
             case 230u:
                 return Reply(DiagnosticsCommand.ReadFrom(reader), writer, (request, output) => facade.ExchangeOpcode230(request).Write(output));
             case 231u:
-                return Reply(OutboundRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeAho(request).Serialize(output));
+                return Reply(OutboundRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeOutboundRequestToTableResult(request).Serialize(output));
             case 232u:
-                return Reply(BinaryPayload.Load(reader), writer, (request, output) => facade.ExchangeAuhToAov(request).Write(output));
+                return Reply(BinaryPayload.Load(reader), writer, (request, output) => facade.ExchangeBinaryPayloadToRecordEntry(request).Write(output));
             case 233u:
-                return Reply(BinaryPayload.Load(reader), writer, (request, output) => facade.ExchangeAuhToFi(request).Serialize(output));
+                return Reply(BinaryPayload.Load(reader), writer, (request, output) => facade.ExchangeBinaryPayloadToKeyedTextEntry(request).Serialize(output));
             case 234u:
-                return Reply(IndexedRecord5.ReadFrom(reader), writer, (request, output) => facade.ExchangeNfToAqp(request).Write(output));
+                return Reply(IndexedRecord5.ReadFrom(reader), writer, (request, output) => facade.ExchangeIndexedRecord5ToSerializedDetailRecord(request).Write(output));
             case 235u:
                 return Reply(TransferRequest2.ReadFrom(reader), writer, (request, output) => facade.ExchangeTransferGroup(request).Serialize(output));
             case 236u:
-                return Reply(CountedRecord.ReadFrom(reader), writer, (request, output) => facade.ExchangeAdyToAab(request).WriteTo(output));
+                return Reply(CountedRecord.ReadFrom(reader), writer, (request, output) => facade.ExchangeCountedRecordToOwnedLabelMessage(request).WriteTo(output));
             case 237u:
-                return Reply(LedgerRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeAylToCf(request).Serialize(output));
+                return Reply(LedgerRequest.ReadFrom(reader), writer, (request, output) => facade.ExchangeLedgerRequestToCompositeTypeDefinition(request).Serialize(output));
             case 238u:
-                return Reply(BalanceRequest.Deserialize(reader), writer, (request, output) => facade.ExchangeYtToGb(request).WriteTo(output));
+                return Reply(BalanceRequest.Deserialize(reader), writer, (request, output) => facade.ExchangeBalanceRequestToDetailRecord4(request).WriteTo(output));
             default:
                 throw new InvalidDataException();
         }

@@ -32,12 +32,12 @@ sealed class ServiceFacade: IQueryGateway
     /// </summary>
     public StructRecord ExchangeCode112(AmountRecord3 request)
     {
-        return this.GetQueryFacade().ResolveKs(request);
+        return this.GetQueryFacade().ResolveAmountRecord3(request);
     }
     
     public TableRecord ExchangeCode111(PayloadRecord5 request)
     {
-        return this.GetQueryFacade().ResolveQk(request);
+        return this.GetQueryFacade().ResolvePayloadRecord5(request);
     }
     
     public KeyedTextEntry ExchangeCode113(AmountRecord3 request)
@@ -47,27 +47,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public ModifyResult ExchangeCode114(RecordEntry3 request)
     {
-        return this.GetQueryFacade().ResolveTz(request);
+        return this.GetQueryFacade().ResolveRecordEntry3(request);
     }
     
     public ConfigReply ExchangeCode115(FileRequest request)
     {
-        return this.GetQueryFacade().ResolveAjx(request);
+        return this.GetQueryFacade().ResolveFileRequest(request);
     }
     
     public ObjectNode ExchangeCode116(BinaryRecord request)
     {
-        return this.GetQueryFacade().ResolveAzc(request);
+        return this.GetQueryFacade().ResolveBinaryRecord(request);
     }
     
     public TableDefinition4 ExchangeCode117(ByteArrayRecord request)
     {
-        return this.GetQueryFacade().ResolveEg(request);
+        return this.GetQueryFacade().ResolveByteArrayRecord(request);
     }
     
     public FetchResult ExchangeCode118(BlobRecord2 request)
     {
-        return this.GetQueryFacade().ResolveAlo(request);
+        return this.GetQueryFacade().ResolveBlobRecord2(request);
     }
     
     public KeyedTextEntry ExchangeCode119(BlobRecord2 request)
@@ -77,27 +77,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public ObjectResponse ExchangeCode120(ExtendedRecordPacket request)
     {
-        return this.GetQueryFacade().ResolveVf(request);
+        return this.GetQueryFacade().ResolveExtendedRecordPacket(request);
     }
     
     public ReferenceResponse ExchangePing121(ExtendedBlobRecord request)
     {
-        return this.GetQueryFacade().ResolveAvy(request);
+        return this.GetQueryFacade().ResolveExtendedBlobRecord(request);
     }
     
     public ChoiceEntry ExchangeStatus122(FlaggedPayload2 request)
     {
-        return this.GetQueryFacade().ResolveGg(request);
+        return this.GetQueryFacade().ResolveFlaggedPayload2(request);
     }
     
     public QueryTable ExchangeConfig123(BinaryBlob request)
     {
-        return this.GetQueryFacade().ResolveApa(request);
+        return this.GetQueryFacade().ResolveBinaryBlob(request);
     }
     
     public DetailedRecord ExchangeQuery124(EntryQuery request)
     {
-        return this.GetQueryFacade().ResolveDt(request);
+        return this.GetQueryFacade().ResolveEntryQuery(request);
     }
     
     public KeyedTextEntry ExchangeFetch125(EntryQuery request)
@@ -107,27 +107,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public GroupItem ExchangeUpdate126(DetailedBlob request)
     {
-        return this.GetQueryFacade().ResolveApd(request);
+        return this.GetQueryFacade().ResolveDetailedBlob(request);
     }
     
     public ReferenceRecord2 ExchangeList127(InsertEntryRequest request)
     {
-        return this.GetQueryFacade().ResolveWm(request);
+        return this.GetQueryFacade().ResolveInsertEntryRequest(request);
     }
     
     public DescriptorRecord ExchangeDelete128(IndexedBlob3 request)
     {
-        return this.GetQueryFacade().ResolveI(request);
+        return this.GetQueryFacade().ResolveIndexedBlob3(request);
     }
     
     public TableRecord2 ExchangeSync129(BlobRecord5 request)
     {
-        return this.GetQueryFacade().ResolveAyc(request);
+        return this.GetQueryFacade().ResolveBlobRecord5(request);
     }
     
     public TemplateRecord ExchangeCount130(IndexedBlobRecord request)
     {
-        return this.GetQueryFacade().ResolveAvi(request);
+        return this.GetQueryFacade().ResolveIndexedBlobRecord(request);
     }
     
     public KeyedTextEntry ExchangeFetchAlt131(IndexedBlobRecord request)
@@ -137,27 +137,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public StatusResponse ExchangeConfigure(SerializedRecord request)
     {
-        return this.GetQueryFacade().ResolveAws(request);
+        return this.GetQueryFacade().ResolveSerializedRecord(request);
     }
     
     public SerializedValue ExchangeCatalog(CatalogRequest request)
     {
-        return this.GetQueryFacade().ResolveAcr(request);
+        return this.GetQueryFacade().ResolveCatalogRequest(request);
     }
     
     public ParameterEntry ExchangeSession(TaggedBlob2 request)
     {
-        return this.GetQueryFacade().ResolveRp(request);
+        return this.GetQueryFacade().ResolveTaggedBlob2(request);
     }
     
     public RecordSetTable ExchangeDeviceInfo(DataBlockRecord request)
     {
-        return this.GetQueryFacade().ResolveAqa(request);
+        return this.GetQueryFacade().ResolveDataBlockRecord(request);
     }
     
     public DetailResponse ExchangeConfig(Chunk request)
     {
-        return this.GetQueryFacade().ResolveBaz(request);
+        return this.GetQueryFacade().ResolveChunk(request);
     }
     
     public KeyedTextEntry ExchangeStatus(Chunk request)
@@ -167,27 +167,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public KeyEntry ExchangeProfile(ProfileRequest request)
     {
-        return this.GetQueryFacade().ResolveAza(request);
+        return this.GetQueryFacade().ResolveProfileRequest(request);
     }
     
     public ObjectReferenceItem ExchangeTelemetry(AddRequest request)
     {
-        return this.GetQueryFacade().ResolveAbs(request);
+        return this.GetQueryFacade().ResolveAddRequest(request);
     }
     
     public ItemRecord ExchangeChannel(ChannelRequest2 request)
     {
-        return this.GetQueryFacade().ResolveYp(request);
+        return this.GetQueryFacade().ResolveChannelRequest2(request);
     }
     
     public NestedGraphRecord ExchangeFirmware(ChunkBlob request)
     {
-        return this.GetQueryFacade().ResolveFj(request);
+        return this.GetQueryFacade().ResolveChunkBlob(request);
     }
     
     public FieldSetResult ExchangeFrame142(NumberedRecord request)
     {
-        return this.GetQueryFacade().ResolveAcw(request);
+        return this.GetQueryFacade().ResolveNumberedRecord(request);
     }
     
     public KeyedTextEntry ExchangeFrame143(NumberedRecord request)
@@ -197,27 +197,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public NamedRecord ExchangeExport144(ExportRecord request)
     {
-        return this.GetQueryFacade().ResolveNt(request);
+        return this.GetQueryFacade().ResolveExportRecord(request);
     }
     
     public StatusQueryResponse ExchangeStatus145(FileRecord request)
     {
-        return this.GetQueryFacade().ResolveQj(request);
+        return this.GetQueryFacade().ResolveFileRecord(request);
     }
     
     public ConfigResponse ExchangeConfig146(SerializedChunk request)
     {
-        return this.GetQueryFacade().ResolveHl(request);
+        return this.GetQueryFacade().ResolveSerializedChunk(request);
     }
     
     public RecordTable ExchangeProbe147(PayloadRecord3 request)
     {
-        return this.GetQueryFacade().ResolveAmw(request);
+        return this.GetQueryFacade().ResolvePayloadRecord3(request);
     }
     
     public ReferenceRecord4 ExchangeScan148(BinaryBlobItem request)
     {
-        return this.GetQueryFacade().ResolveOu(request);
+        return this.GetQueryFacade().ResolveBinaryBlobItem(request);
     }
     
     public KeyedTextEntry ExchangeScan149(BinaryBlobItem request)
@@ -227,22 +227,22 @@ sealed class ServiceFacade: IQueryGateway
     
     public SingleItemEntry ExchangeRead150(ReadRequest request)
     {
-        return this.GetQueryFacade().ResolveAjt(request);
+        return this.GetQueryFacade().ResolveReadRequest(request);
     }
     
     public WriteResponse ExchangeWrite151(IdentityInsertRequest request)
     {
-        return this.GetQueryFacade().ResolveAtn(request);
+        return this.GetQueryFacade().ResolveIdentityInsertRequest(request);
     }
     
     public ValueEntry ExchangeList152(ListRequest request)
     {
-        return this.GetQueryFacade().ResolveAtm(request);
+        return this.GetQueryFacade().ResolveListRequest(request);
     }
     
     public ViewSchema ExchangeReset153(ByteBlobRecord request)
     {
-        return this.GetQueryFacade().ResolveAvx(request);
+        return this.GetQueryFacade().ResolveByteBlobRecord(request);
     }
     
     /// <summary>
@@ -253,7 +253,7 @@ sealed class ServiceFacade: IQueryGateway
     /// </summary>
     public ExtendedRecord4 ExchangeConfig(IndexedChunkBlob request)
     {
-        return this.GetQueryFacade().ResolveFq(request);
+        return this.GetQueryFacade().ResolveIndexedChunkBlob(request);
     }
     
     public KeyedTextEntry ExchangeStatus(IndexedChunkBlob request)
@@ -263,27 +263,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public PayloadRecord ExchangeLog(LogRequest request)
     {
-        return this.GetQueryFacade().ResolveAcb(request);
+        return this.GetQueryFacade().ResolveLogRequest(request);
     }
     
     public AmountRecord2 ExchangeFirmware(ExtendedRecord5 request)
     {
-        return this.GetQueryFacade().ResolveSb(request);
+        return this.GetQueryFacade().ResolveExtendedRecord5(request);
     }
     
     public CalibrationResponse ExchangeCalibration(IndexedPayload2 request)
     {
-        return this.GetQueryFacade().ResolveZu(request);
+        return this.GetQueryFacade().ResolveIndexedPayload2(request);
     }
     
     public DataResponse2 ExchangeBinaryBlob(BinaryBlob2 request)
     {
-        return this.GetQueryFacade().ResolveBbk(request);
+        return this.GetQueryFacade().ResolveBinaryBlob2(request);
     }
     
     public AltValueRecord ExchangeControl(ControlRequest request)
     {
-        return this.GetQueryFacade().ResolveJv(request);
+        return this.GetQueryFacade().ResolveControlRequest(request);
     }
     
     public KeyedTextEntry ExchangeControlStatus(ControlRequest request)
@@ -293,27 +293,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public TemplateResponse ExchangeScan(TimedRecord request)
     {
-        return this.GetQueryFacade().ResolveNj(request);
+        return this.GetQueryFacade().ResolveTimedRecord(request);
     }
     
     public ObjectRecord2 ExchangeTransfer(InsertRequest request)
     {
-        return this.GetQueryFacade().ResolvePb(request);
+        return this.GetQueryFacade().ResolveInsertRequest(request);
     }
     
     public AttachmentLink ExchangeReset(SavedRecord request)
     {
-        return this.GetQueryFacade().ResolveAhr(request);
+        return this.GetQueryFacade().ResolveSavedRecord(request);
     }
     
     public ItemSource Exchange165(RecordListRequest request)
     {
-        return this.GetQueryFacade().ResolveDj(request);
+        return this.GetQueryFacade().ResolveRecordListRequest(request);
     }
     
     public SingleResult Exchange166(RecordIdRequest request)
     {
-        return this.GetQueryFacade().ResolveAhc(request);
+        return this.GetQueryFacade().ResolveRecordIdRequest(request);
     }
     
     public KeyedTextEntry Exchange167(RecordIdRequest request)
@@ -323,27 +323,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public ModifyResult Exchange168(ModifyRequest request)
     {
-        return this.GetQueryFacade().ResolveOz(request);
+        return this.GetQueryFacade().ResolveModifyRequest(request);
     }
     
     public ReferenceEntry2 Exchange169(AddRequest2 request)
     {
-        return this.GetQueryFacade().ResolveAhn(request);
+        return this.GetQueryFacade().ResolveAddRequest2(request);
     }
     
     public AttachmentDeleteResult Exchange170(RemoveRequest request)
     {
-        return this.GetQueryFacade().ResolveAit(request);
+        return this.GetQueryFacade().ResolveRemoveRequest(request);
     }
     
     public TreeNode5 Exchange171(RangeMessage request)
     {
-        return this.GetQueryFacade().ResolveAuy(request);
+        return this.GetQueryFacade().ResolveRangeMessage(request);
     }
     
     public ContractorInfoResult Exchange172(VersionedBlobRecord request)
     {
-        return this.GetQueryFacade().ResolveAna(request);
+        return this.GetQueryFacade().ResolveVersionedBlobRecord(request);
     }
     
     public KeyedTextEntry Exchange173(VersionedBlobRecord request)
@@ -353,27 +353,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public EditApplyResult Exchange174(NullableLabelRecord request)
     {
-        return this.GetQueryFacade().ResolveAvq(request);
+        return this.GetQueryFacade().ResolveNullableLabelRecord(request);
     }
     
     public CheckOutResult Exchange175(CreateRequest2 request)
     {
-        return this.GetQueryFacade().ResolveAkl(request);
+        return this.GetQueryFacade().ResolveCreateRequest2(request);
     }
     
     public AttachmentRecord ExchangeStatus176(DestroyRequest request)
     {
-        return this.GetQueryFacade().ResolveAhi(request);
+        return this.GetQueryFacade().ResolveDestroyRequest(request);
     }
     
     public TableSchema2 ExchangeDevice177(FlaggedAmountRecord request)
     {
-        return this.GetQueryFacade().ResolveKt(request);
+        return this.GetQueryFacade().ResolveFlaggedAmountRecord(request);
     }
     
     public ConfigResponse2 ExchangeChannel178(ChannelRequest request)
     {
-        return this.GetQueryFacade().ResolveWl(request);
+        return this.GetQueryFacade().ResolveChannelRequest(request);
     }
     
     public KeyedTextEntry ExchangeConfig179(ChannelRequest request)
@@ -383,27 +383,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public ReferenceDefinition ExchangeAlert180(AlertData request)
     {
-        return this.GetQueryFacade().ResolveAxo(request);
+        return this.GetQueryFacade().ResolveAlertData(request);
     }
     
     public RecordPacket ExchangePower181(ScheduledRecordPacket request)
     {
-        return this.GetQueryFacade().ResolveVk(request);
+        return this.GetQueryFacade().ResolveScheduledRecordPacket(request);
     }
     
     public OwnerRecord ExchangeNetwork182(IndexedBlob2 request)
     {
-        return this.GetQueryFacade().ResolveBbm(request);
+        return this.GetQueryFacade().ResolveIndexedBlob2(request);
     }
     
     public DiagnosticReply ExchangeDiagnostic183(PriorityMessage request)
     {
-        return this.GetQueryFacade().ResolveAaa(request);
+        return this.GetQueryFacade().ResolvePriorityMessage(request);
     }
     
     public ValueRecord3 ExchangeConfig184(BinaryRecord2 request)
     {
-        return this.GetQueryFacade().ResolveCi(request);
+        return this.GetQueryFacade().ResolveBinaryRecord2(request);
     }
     
     public KeyedTextEntry ExchangeConfigReply185(BinaryRecord2 request)
@@ -413,27 +413,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public BindingEntry ExchangeBinding186(OptionalRecord request)
     {
-        return this.GetQueryFacade().ResolveAcu(request);
+        return this.GetQueryFacade().ResolveOptionalRecord(request);
     }
     
     public ReferenceRecord3 ExchangeCommand187(PackedRecord request)
     {
-        return this.GetQueryFacade().ResolveAdt(request);
+        return this.GetQueryFacade().ResolvePackedRecord(request);
     }
     
     public SourceNode ExchangeCommand188(VersionedBlobRecord2 request)
     {
-        return this.GetQueryFacade().ResolveLv(request);
+        return this.GetQueryFacade().ResolveVersionedBlobRecord2(request);
     }
     
     public TableDefinition5 ExchangeCommand189(LimitedRecord request)
     {
-        return this.GetQueryFacade().ResolveAgx(request);
+        return this.GetQueryFacade().ResolveLimitedRecord(request);
     }
     
     public SessionResult ExchangeCommand190(IndexedPayload request)
     {
-        return this.GetQueryFacade().ResolveGh(request);
+        return this.GetQueryFacade().ResolveIndexedPayload(request);
     }
     
     public KeyedTextEntry ExchangeCommand191(IndexedPayload request)
@@ -443,27 +443,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public ObjectRecord ExchangeCommand192(BatchKey request)
     {
-        return this.GetQueryFacade().ResolveAyj(request);
+        return this.GetQueryFacade().ResolveBatchKey(request);
     }
     
     public UpdateResult2 ExchangeCommand193(DetailedRecord4 request)
     {
-        return this.GetQueryFacade().ResolveHq(request);
+        return this.GetQueryFacade().ResolveDetailedRecord4(request);
     }
     
     public ValueTextRecord ExchangeCommand194(VersionedChunk request)
     {
-        return this.GetQueryFacade().ResolveAer(request);
+        return this.GetQueryFacade().ResolveVersionedChunk(request);
     }
     
     public LoadResult ExchangeCommand195(SelectableRecord request)
     {
-        return this.GetQueryFacade().ResolveAgk(request);
+        return this.GetQueryFacade().ResolveSelectableRecord(request);
     }
     
     public StreamResult ExchangeCommand196(OrdinalMessage request)
     {
-        return this.GetQueryFacade().ResolveAak(request);
+        return this.GetQueryFacade().ResolveOrdinalMessage(request);
     }
     
     public KeyedTextEntry ExchangeCommand197(OrdinalMessage request)
@@ -473,27 +473,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public ValueReference SendAckRequest(ModelPacket request)
     {
-        return this.GetQueryFacade().ResolveAia(request);
+        return this.GetQueryFacade().ResolveModelPacket(request);
     }
     
     public QueryReply SendQueryRequest(NamedBlobEntry request)
     {
-        return this.GetQueryFacade().ResolveAas(request);
+        return this.GetQueryFacade().ResolveNamedBlobEntry(request);
     }
     
     public ItemResponse SendListRequest(ListRequest2 request)
     {
-        return this.GetQueryFacade().ResolveAxv(request);
+        return this.GetQueryFacade().ResolveListRequest2(request);
     }
     
     public TableDefinition SendItemRequest(FlaggedRecord2 request)
     {
-        return this.GetQueryFacade().ResolveBv(request);
+        return this.GetQueryFacade().ResolveFlaggedRecord2ToTableDefinition(request);
     }
     
     public ComplexResult SendRecordRequest(SequencedRecord request)
     {
-        return this.GetQueryFacade().ResolveAgd(request);
+        return this.GetQueryFacade().ResolveSequencedRecord(request);
     }
     
     public KeyedTextEntry SendRecordSummaryRequest(SequencedRecord request)
@@ -503,27 +503,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public StatusResult SendTransferRequest(TransferRequest3 request)
     {
-        return this.GetQueryFacade().ResolvePc(request);
+        return this.GetQueryFacade().ResolveTransferRequest3(request);
     }
     
     public TargetedMessage SendConfigRequest(ConfigRequest2 request)
     {
-        return this.GetQueryFacade().ResolveAgy(request);
+        return this.GetQueryFacade().ResolveConfigRequest2(request);
     }
     
     public TargetNode SendSyncRequest(ChunkRecord request)
     {
-        return this.GetQueryFacade().ResolveAtw(request);
+        return this.GetQueryFacade().ResolveChunkRecord(request);
     }
     
     public ControlReply SendControlRequest(BaseMessage request)
     {
-        return this.GetQueryFacade().ResolveAae(request);
+        return this.GetQueryFacade().ResolveBaseMessage(request);
     }
     
     public DetailedEntry SendStateRequest(ConfigRequest request)
     {
-        return this.GetQueryFacade().ResolveAce(request);
+        return this.GetQueryFacade().ResolveConfigRequest(request);
     }
     
     public KeyedTextEntry SendRequest209(ConfigRequest request)
@@ -533,27 +533,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public ContractorResult SendRequest210(ConditionalUpdateRequest request)
     {
-        return this.GetQueryFacade().ResolveAcq(request);
+        return this.GetQueryFacade().ResolveConditionalUpdateRequest(request);
     }
     
     public InfoResult SendRequest211(InsertKeyRequest request)
     {
-        return this.GetQueryFacade().ResolveAgz(request);
+        return this.GetQueryFacade().ResolveInsertKeyRequest(request);
     }
     
     public MemoLink SendRequest212(OffsetRecord request)
     {
-        return this.GetQueryFacade().ResolveAgr(request);
+        return this.GetQueryFacade().ResolveOffsetRecord(request);
     }
     
     public SchemaTable SendRequest213(BytePayload request)
     {
-        return this.GetQueryFacade().ResolveZs(request);
+        return this.GetQueryFacade().ResolveBytePayload(request);
     }
     
     public ConfigNode SendRequest214(SequencedMessage request)
     {
-        return this.GetQueryFacade().ResolveAaf(request);
+        return this.GetQueryFacade().ResolveSequencedMessage(request);
     }
     
     public KeyedTextEntry SendRequest215(SequencedMessage request)
@@ -563,27 +563,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public ProfileResult SendRequest216(StoredRecord request)
     {
-        return this.GetQueryFacade().ResolveYb(request);
+        return this.GetQueryFacade().ResolveStoredRecord(request);
     }
     
     public EventResult SendRequest217(LabelledRecord request)
     {
-        return this.GetQueryFacade().ResolveAjg(request);
+        return this.GetQueryFacade().ResolveLabelledRecord(request);
     }
     
     public ContentNode SendRequest218(SizedChunkBlob request)
     {
-        return this.GetQueryFacade().ResolveFx(request);
+        return this.GetQueryFacade().ResolveSizedChunkBlob(request);
     }
     
     public PageNode SendRequest219(ValueBlob request)
     {
-        return this.GetQueryFacade().ResolveXn(request);
+        return this.GetQueryFacade().ResolveValueBlob(request);
     }
     
     public ParameterItem ExchangeOpcode220(IndexedBlob request)
     {
-        return this.GetQueryFacade().ResolveApc(request);
+        return this.GetQueryFacade().ResolveIndexedBlob(request);
     }
     
     public KeyedTextEntry ExchangeOpcode221(IndexedBlob request)
@@ -593,27 +593,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public ObjectRefRecord ExchangeOpcode222(CountedNamedMessage request)
     {
-        return this.GetQueryFacade().ResolveAac(request);
+        return this.GetQueryFacade().ResolveCountedNamedMessage(request);
     }
     
     public ReferenceRecord ExchangeOpcode223(NamedAmountRecord request)
     {
-        return this.GetQueryFacade().ResolveKw(request);
+        return this.GetQueryFacade().ResolveNamedAmountRecord(request);
     }
     
     public SensorReport ExchangeOpcode224(TaggedBlob request)
     {
-        return this.GetQueryFacade().ResolveAzq(request);
+        return this.GetQueryFacade().ResolveTaggedBlob(request);
     }
     
     public TableSchema ExchangeOpcode225(BinaryPayloadPacket request)
     {
-        return this.GetQueryFacade().ResolveVg(request);
+        return this.GetQueryFacade().ResolveBinaryPayloadPacket(request);
     }
     
     public ExtendedRecord ExchangeOpcode226(VersionedRecord request)
     {
-        return this.GetQueryFacade().ResolveAgq(request);
+        return this.GetQueryFacade().ResolveVersionedRecordToExtendedRecord(request);
     }
     
     public KeyedTextEntry ExchangeOpcode227(VersionedRecord request)
@@ -623,57 +623,57 @@ sealed class ServiceFacade: IQueryGateway
     
     public HolderNode ExchangeOpcode228(ExtendedPayload request)
     {
-        return this.GetQueryFacade().ResolveZw(request);
+        return this.GetQueryFacade().ResolveExtendedPayload(request);
     }
     
     public RefItem ExchangeOpcode229(DetailedRecord3 request)
     {
-        return this.GetQueryFacade().ResolveBao(request);
+        return this.GetQueryFacade().ResolveDetailedRecord3(request);
     }
     
     public TextRefRecord ExchangeOpcode230(DiagnosticsCommand request)
     {
-        return this.GetQueryFacade().ResolveApv(request);
+        return this.GetQueryFacade().ResolveDiagnosticsCommand(request);
     }
     
-    public TableResult ExchangeAho(OutboundRequest request)
+    public TableResult ExchangeOutboundRequestToTableResult(OutboundRequest request)
     {
-        return this.GetQueryFacade().ResolveAho(request);
+        return this.GetQueryFacade().ResolveOutboundRequest(request);
     }
     
-    public RecordEntry ExchangeAuhToAov(BinaryPayload request)
+    public RecordEntry ExchangeBinaryPayloadToRecordEntry(BinaryPayload request)
     {
-        return this.GetQueryFacade().ResolveAuh(request);
+        return this.GetQueryFacade().ResolveBinaryPayload(request);
     }
     
-    public KeyedTextEntry ExchangeAuhToFi(BinaryPayload request)
+    public KeyedTextEntry ExchangeBinaryPayloadToKeyedTextEntry(BinaryPayload request)
     {
         return this.GetQueryFacade().PrepareAuh(request);
     }
     
-    public SerializedDetailRecord ExchangeNfToAqp(IndexedRecord5 request)
+    public SerializedDetailRecord ExchangeIndexedRecord5ToSerializedDetailRecord(IndexedRecord5 request)
     {
-        return this.GetQueryFacade().ResolveNf(request);
+        return this.GetQueryFacade().ResolveIndexedRecord5(request);
     }
     
     public GroupRefNode ExchangeTransferGroup(TransferRequest2 request)
     {
-        return this.GetQueryFacade().ResolveDr(request);
+        return this.GetQueryFacade().ResolveTransferRequest2(request);
     }
     
-    public OwnedLabelMessage ExchangeAdyToAab(CountedRecord request)
+    public OwnedLabelMessage ExchangeCountedRecordToOwnedLabelMessage(CountedRecord request)
     {
-        return this.GetQueryFacade().ResolveAdy(request);
+        return this.GetQueryFacade().ResolveCountedRecord(request);
     }
     
-    public CompositeTypeDefinition ExchangeAylToCf(LedgerRequest request)
+    public CompositeTypeDefinition ExchangeLedgerRequestToCompositeTypeDefinition(LedgerRequest request)
     {
-        return this.GetQueryFacade().ResolveAyl(request);
+        return this.GetQueryFacade().ResolveLedgerRequest(request);
     }
     
-    public DetailRecord4 ExchangeYtToGb(BalanceRequest request)
+    public DetailRecord4 ExchangeBalanceRequestToDetailRecord4(BalanceRequest request)
     {
-        return this.GetQueryFacade().ResolveYt(request);
+        return this.GetQueryFacade().ResolveBalanceRequestToDetailRecord4(request);
     }
     
     public KeyedTextEntry SendRequest48(BalanceRequest request)
@@ -683,27 +683,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public SegmentItem ExchangeTransferRequest(TransferRequest request)
     {
-        return this.GetQueryFacade().ResolveAbr(request);
+        return this.GetQueryFacade().ResolveTransferRequest(request);
     }
     
     public RecordLink ExchangeHeartbeatRequest(DetailedRecord2 request)
     {
-        return this.GetQueryFacade().ResolveAt(request);
+        return this.GetQueryFacade().ResolveDetailedRecord2(request);
     }
     
     public InfoResponse SendRequestCode3(IndexedRecord2 request)
     {
-        return this.GetQueryFacade().ResolveBd(request);
+        return this.GetQueryFacade().ResolveIndexedRecord2(request);
     }
     
     public HierarchyTable SendRequestCode4(BinaryPacket request)
     {
-        return this.GetQueryFacade().ResolveAil(request);
+        return this.GetQueryFacade().ResolveBinaryPacket(request);
     }
     
     public ScalarRecord SendRequestCode5(CountRecord2 request)
     {
-        return this.GetQueryFacade().ResolveNe(request);
+        return this.GetQueryFacade().ResolveCountRecord2(request);
     }
     
     public KeyedTextEntry SendRequestCode6(CountRecord2 request)
@@ -713,27 +713,27 @@ sealed class ServiceFacade: IQueryGateway
     
     public ResultValue SendRequestCode7(SerializableEntry request)
     {
-        return this.GetQueryFacade().ResolveDc(request);
+        return this.GetQueryFacade().ResolveSerializableEntry(request);
     }
     
     public GroupResponse SendRequestCode8(OutgoingRequest8 request)
     {
-        return this.GetQueryFacade().ResolveTr(request);
+        return this.GetQueryFacade().ResolveOutgoingRequest8(request);
     }
     
     public ReferenceEntry SendRequestCode9(SequencedMessage2 request)
     {
-        return this.GetQueryFacade().ResolveAuo(request);
+        return this.GetQueryFacade().ResolveSequencedMessage2(request);
     }
     
     public TableDefinition2 SendRequestCode10(EntryListRequest request)
     {
-        return this.GetQueryFacade().ResolveYi(request);
+        return this.GetQueryFacade().ResolveEntryListRequest(request);
     }
     
     public TemplateRecord2 ExchangeCommand11(DeleteRequest2 request)
     {
-        return this.GetQueryFacade().ResolveAhp(request);
+        return this.GetQueryFacade().ResolveDeleteRequest2(request);
     }
     
     public KeyedTextEntry ExchangeCommand12(DeleteRequest2 request)
@@ -743,17 +743,17 @@ sealed class ServiceFacade: IQueryGateway
     
     public ItemValue ExchangeCommand13(ExtendedRecord3 request)
     {
-        return this.GetQueryFacade().ResolveKk(request);
+        return this.GetQueryFacade().ResolveExtendedRecord3(request);
     }
     
     public TypedValueField ExchangeCommand14(ContactRecord request)
     {
-        return this.GetQueryFacade().ResolveAuj(request);
+        return this.GetQueryFacade().ResolveContactRecord(request);
     }
     
     public LabeledSourceRecord ExchangeCommand15(CountedRecord2 request)
     {
-        return this.GetQueryFacade().ResolveBk(request);
+        return this.GetQueryFacade().ResolveCountedRecord2(request);
     }
     
     /// <summary>
@@ -831,12 +831,12 @@ sealed class ServiceFacade: IQueryGateway
     
     public PricedLineItemsMessage ExchangeCommand21(TaggedBlock request)
     {
-        return this.GetQueryFacade().ResolveCl(request);
+        return this.GetQueryFacade().ResolveTaggedBlock(request);
     }
     
     public ScheduleState SendRequest22(RawDataRecord request)
     {
-        return this.GetQueryFacade().ResolveBc(request);
+        return this.GetQueryFacade().ResolveRawDataRecord(request);
     }
     
     /// <summary>
@@ -858,31 +858,31 @@ sealed class ServiceFacade: IQueryGateway
     
     public DataModel SendRequest24(IndexedRecord4 request)
     {
-        return this.GetQueryFacade().ResolveEl(request);
+        return this.GetQueryFacade().ResolveIndexedRecord4(request);
     }
     
     public FlaggedTextRecord SendRequest25(SchemaDefinition3 request)
     {
-        return this.GetQueryFacade().ResolveD(request);
+        return this.GetQueryFacade().ResolveSchemaDefinition3(request);
     }
     
     /// <summary>
     /// SendRequest26 and SendRequest38 take the same request type and return the same type, but
-    /// they call ResolveAgj and ResolveAgjBranch respectively. Keep the two separate.
+    /// they call ResolvePrioritizedRecord and ResolveAgjBranch respectively. Keep the two separate.
     /// </summary>
     public DataModel SendRequest26(PrioritizedRecord request)
     {
-        return this.GetQueryFacade().ResolveAgj(request);
+        return this.GetQueryFacade().ResolvePrioritizedRecord(request);
     }
     
     /// <summary>
     /// Three methods take a ConfigRequest4: this one, SendRequest28 and SendRequest55. Each goes to
-    /// a different facade method (ResolveJt, ResolveJtOp and ResolveJtAlt). Calling the wrong one
+    /// a different facade method (ResolveConfigRequest4ToTableCell, ResolveJtOp and ResolveConfigRequest4ToTableResult4). Calling the wrong one
     /// sends the request down a different path.
     /// </summary>
     public TableCell SendRequest27(ConfigRequest4 request)
     {
-        return this.GetQueryFacade().ResolveJt(request);
+        return this.GetQueryFacade().ResolveConfigRequest4ToTableCell(request);
     }
     
     public TableResult4 SendRequest28(ConfigRequest4 request)
@@ -892,47 +892,47 @@ sealed class ServiceFacade: IQueryGateway
     
     public DataModel SendRequest29(ScheduleRecord request)
     {
-        return this.GetQueryFacade().ResolveGv(request);
+        return this.GetQueryFacade().ResolveScheduleRecord(request);
     }
     
     public ErrorResult SendRequest30(RecordRequest request)
     {
-        return this.GetQueryFacade().ResolveJi(request);
+        return this.GetQueryFacade().ResolveRecordRequest(request);
     }
     
     public EntryListResponse SendRequest31(RangeRecord3 request)
     {
-        return this.GetQueryFacade().ResolveUf(request);
+        return this.GetQueryFacade().ResolveRangeRecord3(request);
     }
     
     public GroupNode2 SendRequest32(VersionedMessage request)
     {
-        return this.GetQueryFacade().ResolveZz(request);
+        return this.GetQueryFacade().ResolveVersionedMessage(request);
     }
     
     public ReferenceNode SendRequest33(DatedRecord request)
     {
-        return this.GetQueryFacade().ResolveAgm(request);
+        return this.GetQueryFacade().ResolveDatedRecord(request);
     }
     
     public TicketResult SendRequest34(DocumentRecord request)
     {
-        return this.GetQueryFacade().ResolveOj(request);
+        return this.GetQueryFacade().ResolveDocumentRecord(request);
     }
     
     public LoginResponse SendRequest35(DeleteRequest request)
     {
-        return this.GetQueryFacade().ResolveAcl(request);
+        return this.GetQueryFacade().ResolveDeleteRequest(request);
     }
     
     public RecordSnapshot SendRequest36(PrioritizedRecord2 request)
     {
-        return this.GetQueryFacade().ResolveAjh(request);
+        return this.GetQueryFacade().ResolvePrioritizedRecord2(request);
     }
     
     public ScalarEntry SendRequest37(TableSnapshotRecord request)
     {
-        return this.GetQueryFacade().ResolveAvr(request);
+        return this.GetQueryFacade().ResolveTableSnapshotRecord(request);
     }
     
     public DataModel SendRequest38(PrioritizedRecord request)
@@ -942,41 +942,41 @@ sealed class ServiceFacade: IQueryGateway
     
     public RecordSnapshot SendRequest39(FlaggedPayload request)
     {
-        return this.GetQueryFacade().ResolveAow(request);
+        return this.GetQueryFacade().ResolveFlaggedPayload(request);
     }
     
     /// <summary>
     /// Despite the CreateNotSupportedFor prefix, this is passed to PrepareJp on the facade like any
     /// other request. The reply is whatever that method builds.
     /// </summary>
-    public ExtendedResult CreateNotSupportedForJp(ConnectionCheckRequest request)
+    public ExtendedResult CreateNotSupportedForConnectionCheckRequest(ConnectionCheckRequest request)
     {
         return this.GetQueryFacade().PrepareJp(request);
     }
     
     public ListResponse SendRequest40(PlainDataRecord request)
     {
-        return this.GetQueryFacade().ResolveAqg(request);
+        return this.GetQueryFacade().ResolvePlainDataRecord(request);
     }
     
     public CheckOutResult SendRequest41(CounterRecord request)
     {
-        return this.GetQueryFacade().ResolveGx(request);
+        return this.GetQueryFacade().ResolveCounterRecord(request);
     }
     
     public TaggedPayload SendRequest42(CatalogItemData request)
     {
-        return this.GetQueryFacade().ResolveBar(request);
+        return this.GetQueryFacade().ResolveCatalogItemData(request);
     }
     
     public LinkRecord SendRequest43(PageDocument request)
     {
-        return this.GetQueryFacade().ResolveNc(request);
+        return this.GetQueryFacade().ResolvePageDocument(request);
     }
     
     public DeleteResult SendRequest44(CodePacket request)
     {
-        return this.GetQueryFacade().ResolveAhy(request);
+        return this.GetQueryFacade().ResolveCodePacket(request);
     }
     
     public SingleItemRecord SendRequest45(NamedRecord2 request)
@@ -991,14 +991,14 @@ sealed class ServiceFacade: IQueryGateway
     
     public BinaryPayloadEntry SendRequest47(BlobRecord4 request)
     {
-        return this.GetQueryFacade().ResolveAu(request);
+        return this.GetQueryFacade().ResolveBlobRecord4(request);
     }
     
     /// <summary>
     /// Passed on to PrepareB on the facade. This method does not build a not-supported reply
     /// itself.
     /// </summary>
-    public FallbackValueProvider CreateNotSupportedForB(SerializedBlob request)
+    public FallbackValueProvider CreateNotSupportedForSerializedBlob(SerializedBlob request)
     {
         return this.GetQueryFacade().PrepareB(request);
     }
@@ -1007,7 +1007,7 @@ sealed class ServiceFacade: IQueryGateway
     /// Passed on to PrepareAzx on the facade. This method does not build a not-supported reply
     /// itself.
     /// </summary>
-    public DefaultProvider CreateNotSupportedForAzx(NotSupportedRequestAzx request)
+    public DefaultProvider CreateNotSupportedForNotSupportedRequest(NotSupportedRequest request)
     {
         return this.GetQueryFacade().PrepareAzx(request);
     }
@@ -1024,17 +1024,17 @@ sealed class ServiceFacade: IQueryGateway
 
     public SaveResponse SendRequest49(StatusRecord2 request)
     {
-        return this.GetQueryFacade().ResolveBe(request);
+        return this.GetQueryFacade().ResolveStatusRecord2(request);
     }
     
     public EntryCollection SendRequest50(OffsetRecord2 request)
     {
-        return this.GetQueryFacade().ResolveUj(request);
+        return this.GetQueryFacade().ResolveOffsetRecord2(request);
     }
     
     public DataModel SendRequest51(DateRecord request)
     {
-        return this.GetQueryFacade().ResolveKl(request);
+        return this.GetQueryFacade().ResolveDateRecord(request);
     }
     
     public KeyedTextEntry SendRequest52(PositionedPayload request)
@@ -1044,91 +1044,91 @@ sealed class ServiceFacade: IQueryGateway
     
     public ResourceState SendRequest53(CodedRecord request)
     {
-        return this.GetQueryFacade().ResolveAjf(request);
+        return this.GetQueryFacade().ResolveCodedRecord(request);
     }
     
     public DataModel SendRequest54(IndexedRecord request)
     {
-        return this.GetQueryFacade().ResolveAcs(request);
+        return this.GetQueryFacade().ResolveIndexedRecord(request);
     }
     
     public TableResult4 SendRequest55(ConfigRequest4 request)
     {
-        return this.GetQueryFacade().ResolveJtAlt(request);
+        return this.GetQueryFacade().ResolveConfigRequest4ToTableResult4(request);
     }
     
     public DataModel SendRequest56(BatchAltRequest request)
     {
-        return this.GetQueryFacade().ResolveLo(request);
+        return this.GetQueryFacade().ResolveBatchAltRequest(request);
     }
     
     public DataModel SendRequest57(ExtendedDataRecord request)
     {
-        return this.GetQueryFacade().ResolveAqb(request);
+        return this.GetQueryFacade().ResolveExtendedDataRecord(request);
     }
     
     public DetailTable SendRequest58(LookupRequest request)
     {
-        return this.GetQueryFacade().ResolveAbn(request);
+        return this.GetQueryFacade().ResolveLookupRequest(request);
     }
     
     public ScalarEntry SendRequest59(DocumentPayload request)
     {
-        return this.GetQueryFacade().ResolveArx(request);
+        return this.GetQueryFacade().ResolveDocumentPayload(request);
     }
     
     public RecordSnapshot SendRequest60(FlagRecord2 request)
     {
-        return this.GetQueryFacade().ResolveHb(request);
+        return this.GetQueryFacade().ResolveFlagRecord2(request);
     }
     
     public FileSegment SendRequest61(FileRequest2 request)
     {
-        return this.GetQueryFacade().ResolveSs(request);
+        return this.GetQueryFacade().ResolveFileRequest2(request);
     }
     
     public ReportPackage SendAccessCheckRequest(AccessCheckRequest request)
     {
-        return this.GetQueryFacade().ResolveAoc(request);
+        return this.GetQueryFacade().ResolveAccessCheckRequest(request);
     }
     
     public ScalarNode SendReportLayoutRequest(ReportLayoutRecord request)
     {
-        return this.GetQueryFacade().ResolveXp(request);
+        return this.GetQueryFacade().ResolveReportLayoutRecord(request);
     }
     
     public ReportSegmentation SendSegmentationRequest(ListRequest3 request)
     {
-        return this.GetQueryFacade().ResolveLh(request);
+        return this.GetQueryFacade().ResolveListRequest3(request);
     }
     
     public ExchangeReply68 SendPeriodSnapshotRequest(PeriodSnapshot request)
     {
-        return this.GetQueryFacade().ResolveBaf(request);
+        return this.GetQueryFacade().ResolvePeriodSnapshot(request);
     }
     
     public ReportRecord ExchangeCommand66(CommandRequest66 request)
     {
-        return this.GetQueryFacade().ResolvePj(request);
+        return this.GetQueryFacade().ResolveCommandRequest66(request);
     }
     
     /// <summary>
-    /// This has the same signature shape as SendItemRequest but calls ResolveBvAlt instead of
-    /// ResolveBv.
+    /// This has the same signature shape as SendItemRequest but calls ResolveFlaggedRecord2ToTableDefinitionAlt instead of
+    /// ResolveFlaggedRecord2ToTableDefinition.
     /// </summary>
     public TableDefinition ExchangeCommand67(FlaggedRecord2 request)
     {
-        return this.GetQueryFacade().ResolveBvAlt(request);
+        return this.GetQueryFacade().ResolveFlaggedRecord2ToTableDefinitionAlt(request);
     }
     
     public ExchangeReply68 ExchangeCommand68(ReportSnapshot request)
     {
-        return this.GetQueryFacade().ResolveNl(request);
+        return this.GetQueryFacade().ResolveReportSnapshotToExchangeReply68(request);
     }
     
     public ValueDeclaration ExchangeCommand69(RawChunkBlob request)
     {
-        return this.GetQueryFacade().ResolveFs(request);
+        return this.GetQueryFacade().ResolveRawChunkBlob(request);
     }
     
     public KeyedTextEntry ExchangeCommand70(RawChunkBlob request)
@@ -1138,47 +1138,47 @@ sealed class ServiceFacade: IQueryGateway
     
     public FieldDescriptor ExchangeCommand71(SaveRecord request)
     {
-        return this.GetQueryFacade().ResolveAqt(request);
+        return this.GetQueryFacade().ResolveSaveRecord(request);
     }
     
     public ParameterTable ExchangeCommand72(PayloadEnvelope request)
     {
-        return this.GetQueryFacade().ResolveEy(request);
+        return this.GetQueryFacade().ResolvePayloadEnvelope(request);
     }
     
     public TaggedValue ExchangeCommand73(LayoutPacket request)
     {
-        return this.GetQueryFacade().ResolveAhw(request);
+        return this.GetQueryFacade().ResolveLayoutPacket(request);
     }
     
     public OptionsPacket ExchangeCommand74(BlobRecord3 request)
     {
-        return this.GetQueryFacade().ResolveAne(request);
+        return this.GetQueryFacade().ResolveBlobRecord3(request);
     }
     
     public ValueRecord2 ExchangeCommand75(BatchPayload request)
     {
-        return this.GetQueryFacade().ResolveAee(request);
+        return this.GetQueryFacade().ResolveBatchPayload(request);
     }
     
     public SavedState ExchangeCommand76(ItemListRecord request)
     {
-        return this.GetQueryFacade().ResolveCd(request);
+        return this.GetQueryFacade().ResolveItemListRecord(request);
     }
     
     /// <summary>
     /// ExchangeOpcode77 and ExchangeOpcode78 share both the request type and the return type, but
-    /// they call ResolveAhe and ResolveAheAlt respectively. The compiler will not catch it if the
+    /// they call ResolveLockRequestToCallResult and ResolveLockRequestToCallResultAlt respectively. The compiler will not catch it if the
     /// two are swapped.
     /// </summary>
     public CallResult ExchangeOpcode77(LockRequest request)
     {
-        return this.GetQueryFacade().ResolveAhe(request);
+        return this.GetQueryFacade().ResolveLockRequestToCallResult(request);
     }
     
     public CallResult ExchangeOpcode78(LockRequest request)
     {
-        return this.GetQueryFacade().ResolveAheAlt(request);
+        return this.GetQueryFacade().ResolveLockRequestToCallResultAlt(request);
     }
     
     /// <summary>
@@ -1188,7 +1188,7 @@ sealed class ServiceFacade: IQueryGateway
     /// </summary>
     public SchemaDefinition ExchangeOpcode79(PayloadRecord4 request)
     {
-        return this.GetQueryFacade().ResolveKu(request);
+        return this.GetQueryFacade().ResolvePayloadRecord4(request);
     }
     
     public DatabaseSchema ExchangeOpcode80(PayloadRecord4 request)
@@ -1213,17 +1213,17 @@ sealed class ServiceFacade: IQueryGateway
     
     public ColumnTable ExchangeOpcode84(DatedBlob request)
     {
-        return this.GetQueryFacade().ResolveAbv(request);
+        return this.GetQueryFacade().ResolveDatedBlob(request);
     }
     
     public RecordWithItems ExchangeOpcode85(ListPacket request)
     {
-        return this.GetQueryFacade().ResolveAii(request);
+        return this.GetQueryFacade().ResolveListPacket(request);
     }
     
     public TableDescriptor ExchangeOpcode86(FlagPayload request)
     {
-        return this.GetQueryFacade().ResolveCo(request);
+        return this.GetQueryFacade().ResolveFlagPayload(request);
     }
     
     public IntArrayRecord ExchangeOpcode87(DataRequest request)
@@ -1261,7 +1261,7 @@ sealed class ServiceFacade: IQueryGateway
     
     public TableTypeDefinition ExchangeClose(FlaggedBlobEntry request)
     {
-        return this.GetQueryFacade().ResolveAat(request);
+        return this.GetQueryFacade().ResolveFlaggedBlobEntry(request);
     }
     
     public KeyedTextEntry ExchangeReset(FlaggedRecord request)
@@ -1271,46 +1271,46 @@ sealed class ServiceFacade: IQueryGateway
     
     public ValueRecord ExchangeSync(FlaggedItemsRecord request)
     {
-        return this.GetQueryFacade().ResolveWr(request);
+        return this.GetQueryFacade().ResolveFlaggedItemsRecord(request);
     }
     
     public ScalarCell ExchangePing(FlaggedRecord3 request)
     {
-        return this.GetQueryFacade().ResolveQn(request);
+        return this.GetQueryFacade().ResolveFlaggedRecord3(request);
     }
     
     public EntryListResponse ExchangeQuery(SizedMessage request)
     {
-        return this.GetQueryFacade().ResolveAah(request);
+        return this.GetQueryFacade().ResolveSizedMessage(request);
     }
     
     public FlaggedEntry ExchangeUpdate(PayloadRecord6 request)
     {
-        return this.GetQueryFacade().ResolveRh(request);
+        return this.GetQueryFacade().ResolvePayloadRecord6(request);
     }
     
     /// <summary>
-    /// This has the same request and result types as ExchangeOpcode226 but calls ResolveAgqAlt.
+    /// This has the same request and result types as ExchangeOpcode226 but calls ResolveVersionedRecordToExtendedRecordAlt.
     /// </summary>
     public ExtendedRecord ExchangeOutgoingRequest(VersionedRecord request)
     {
-        return this.GetQueryFacade().ResolveAgqAlt(request);
+        return this.GetQueryFacade().ResolveVersionedRecordToExtendedRecordAlt(request);
     }
     
     /// <summary>
-    /// This has the same request and result types as ExchangeYtToGb but calls ResolveYtAlt.
+    /// This has the same request and result types as ExchangeBalanceRequestToDetailRecord4 but calls ResolveBalanceRequestToDetailRecord4Alt.
     /// </summary>
     public DetailRecord4 ExchangeControlRequest(BalanceRequest request)
     {
-        return this.GetQueryFacade().ResolveYtAlt(request);
+        return this.GetQueryFacade().ResolveBalanceRequestToDetailRecord4Alt(request);
     }
     
     /// <summary>
-    /// This has the same request and result types as ExchangeCommand68 but calls ResolveNlAlt.
+    /// This has the same request and result types as ExchangeCommand68 but calls ResolveReportSnapshotToExchangeReply68Alt.
     /// </summary>
     public ExchangeReply68 ExchangeProfileRequest(ReportSnapshot request)
     {
-        return this.GetQueryFacade().ResolveNlAlt(request);
+        return this.GetQueryFacade().ResolveReportSnapshotToExchangeReply68Alt(request);
     }
     
     public KeyedTextEntry ExchangeSyncRequest(SelectionRequest request)
@@ -1320,12 +1320,12 @@ sealed class ServiceFacade: IQueryGateway
     
     public TableDocument ExchangeCatalogRequest(CatalogRequest2 request)
     {
-        return this.GetQueryFacade().ResolveAoa(request);
+        return this.GetQueryFacade().ResolveCatalogRequest2(request);
     }
     
     public KeyedTextValue ExchangeConfigRequest(SelectionRequestRecord request)
     {
-        return this.GetQueryFacade().ResolveAqh(request);
+        return this.GetQueryFacade().ResolveSelectionRequestRecord(request);
     }
     
     public ResourceBundle SendRequestCode1(ClientVersionRequest request)
@@ -1350,11 +1350,11 @@ sealed class ServiceFacade: IQueryGateway
     
     public TypedValue ExchangeStatusRequest(PayloadRecord2 request)
     {
-        return this.GetQueryFacade().ResolveAgv(request);
+        return this.GetQueryFacade().ResolvePayloadRecord2(request);
     }
     
     public GenericReply ExchangeCode110(SegmentedPayload request)
     {
-        return this.GetQueryFacade().ResolveQh(request);
+        return this.GetQueryFacade().ResolveSegmentedPayload(request);
     }
 }

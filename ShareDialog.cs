@@ -1231,7 +1231,7 @@ public sealed class ShareDialog : Form
 	{
 		createdId = -1;
 
-		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+		var listings = DelegateBridge.ConvertByteArrayRecordToTableDefinition4(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (listings.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(listings.GetDescription());
@@ -1269,7 +1269,7 @@ public sealed class ShareDialog : Form
 	{
 		createdId = -1;
 
-		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+		var listings = DelegateBridge.ConvertByteArrayRecordToTableDefinition4(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (listings.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(listings.GetDescription());
@@ -1311,7 +1311,7 @@ public sealed class ShareDialog : Form
 			return false;
 		}
 
-		var listings = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+		var listings = DelegateBridge.ConvertByteArrayRecordToTableDefinition4(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 		if (listings.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(listings.GetDescription());

@@ -54,7 +54,7 @@ internal sealed class TemplateGroupDialog : DialogBase
             return false;
         }
         if (GetEditMode() == EditMode.Create) {
-            ConfigReply response = DelegateBridge.ConvertAjxToAxt(new FileRequest(AppContext.GetSession().GetLimit(),
+            ConfigReply response = DelegateBridge.ConvertFileRequestToConfigReply(new FileRequest(AppContext.GetSession().GetLimit(),
                 AppContext.GetSession().GetOwnerId(), nameTextBox.Text, parentId, null));
             if (response.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(response.GetDescription());
@@ -66,7 +66,7 @@ internal sealed class TemplateGroupDialog : DialogBase
         }
         if (GetEditMode() == EditMode.Edit) {
             // false and null leave the group's import code as it is, as the catalog's move does.
-            ModifyResult response = DelegateBridge.ConvertTzToAir(new RecordEntry3(AppContext.GetSession().GetLimit(),
+            ModifyResult response = DelegateBridge.ConvertRecordEntry3ToModifyResult(new RecordEntry3(AppContext.GetSession().GetLimit(),
                 AppContext.GetSession().GetOwnerId(), group.GetNumber(), nameTextBox.Text, parentId, false, null));
             if (response.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(response.GetDescription());
@@ -85,7 +85,7 @@ internal sealed class TemplateGroupDialog : DialogBase
     protected override void DeleteRecord()
     {
         if (GetEditMode() == EditMode.Edit) {
-            DelegateBridge.ConvertKsToFi(new AmountRecord3(AppContext.GetSession().GetLimit(),
+            DelegateBridge.ConvertAmountRecord3ToKeyedTextEntry(new AmountRecord3(AppContext.GetSession().GetLimit(),
                 AppContext.GetSession().GetOwnerId(), group.GetNumber()));
         }
     }
@@ -114,7 +114,7 @@ internal sealed class TemplateGroupDialog : DialogBase
     public static bool ShowById(int id, out int savedId)
     {
         savedId = -1;
-        StructRecord response = DelegateBridge.ConvertKsToCa(new AmountRecord3(AppContext.GetSession().GetLimit(),
+        StructRecord response = DelegateBridge.ConvertAmountRecord3ToStructRecord(new AmountRecord3(AppContext.GetSession().GetLimit(),
             AppContext.GetSession().GetOwnerId(), id));
         if (response.GetMode() != ResultCode.Success) {
             AppContext.ShowError(response.GetDescription());

@@ -265,7 +265,7 @@ class TemplatePickerForm : CatalogPickerForm {
     protected override bool LoadItems() {
         // Fetches the whole tree in one call; a nonzero mode is a server error whose text is shown
         // to the user.
-        TableDefinition4 table = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+        TableDefinition4 table = DelegateBridge.ConvertByteArrayRecordToTableDefinition4(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
         if (table.GetMode() != ResultCode.Success) {
             AppContext.ShowError(table.GetDescription());
             // On failure the cache and grid are both emptied, so no stale rows stay from a
@@ -360,7 +360,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // Deleting a template is a server call; a nonzero mode shows the error and reports no
         // deletion.
-        ChoiceEntry result = DelegateBridge.ConvertGgToAgl(new FlaggedPayload2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber()));
+        ChoiceEntry result = DelegateBridge.ConvertFlaggedPayload2ToChoiceEntry(new FlaggedPayload2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber()));
         if (result.GetMode() != ResultCode.Success) {
             AppContext.ShowError(result.GetDescription());
             return false;
@@ -381,7 +381,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // Deleting a folder goes through the same result pattern, keyed by the folder's GetLevel
         // value.
-        ObjectNode result = DelegateBridge.ConvertAzcToAhv(new BinaryRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel()));
+        ObjectNode result = DelegateBridge.ConvertBinaryRecordToObjectNode(new BinaryRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel()));
         if (result.GetMode() != ResultCode.Success) {
             AppContext.ShowError(result.GetDescription());
             return false;
@@ -474,7 +474,7 @@ class TemplatePickerForm : CatalogPickerForm {
         if (group != null) {
             // Folders and templates use separate server calls; a row holding neither returns false
             // without calling the server.
-            StructRecord groupResult = DelegateBridge.ConvertKsToCa(new AmountRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel()));
+            StructRecord groupResult = DelegateBridge.ConvertAmountRecord3ToStructRecord(new AmountRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel()));
             if (groupResult.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(groupResult.GetDescription());
                 return false;
@@ -484,7 +484,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         Listing listing = row.Tag as Listing;
         if (listing != null) {
-            FetchResult listingResult = DelegateBridge.ConvertAloToAyv(new BlobRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber()));
+            FetchResult listingResult = DelegateBridge.ConvertBlobRecord2ToFetchResult(new BlobRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber()));
             if (listingResult.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(listingResult.GetDescription());
                 return false;
@@ -502,7 +502,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // succeeded.
         GroupNode group = row.Tag as GroupNode;
         if (group != null) {
-            KeyedTextEntry groupResult = DelegateBridge.ConvertKsToFi(new AmountRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel()));
+            KeyedTextEntry groupResult = DelegateBridge.ConvertAmountRecord3ToKeyedTextEntry(new AmountRecord3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel()));
 
             if (groupResult.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(groupResult.GetDescription());
@@ -513,7 +513,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         Listing listing = row.Tag as Listing;
         if (listing != null) {
-            KeyedTextEntry listingResult = DelegateBridge.ConvertAloToFi(new BlobRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber()));
+            KeyedTextEntry listingResult = DelegateBridge.ConvertBlobRecord2ToKeyedTextEntry(new BlobRecord2(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber()));
             if (listingResult.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(listingResult.GetDescription());
             }
@@ -532,7 +532,7 @@ class TemplatePickerForm : CatalogPickerForm {
         if (group != null) {
             // A move resends the item's current fields with the new parent; the list reloads even
             // after an error so the tree matches the server again.
-            ModifyResult groupResult = DelegateBridge.ConvertTzToAir(new RecordEntry3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel(), group.GetName(), targetGroup.GetLevel(), false, null));
+            ModifyResult groupResult = DelegateBridge.ConvertRecordEntry3ToModifyResult(new RecordEntry3(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetLevel(), group.GetName(), targetGroup.GetLevel(), false, null));
             if (groupResult.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(groupResult.GetDescription());
             }
@@ -544,7 +544,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         Listing listing = row.Tag as Listing;
         if (listing != null) {
-            ObjectResponse listingResult = DelegateBridge.ConvertVfToBq(new ExtendedRecordPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber(), listing.GetTitle(), targetGroup.GetLevel(), listing.GetCode(), listing.GetLabel(), listing.GetReference(), false, null));
+            ObjectResponse listingResult = DelegateBridge.ConvertExtendedRecordPacketToObjectResponse(new ExtendedRecordPacket(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetNumber(), listing.GetTitle(), targetGroup.GetLevel(), listing.GetCode(), listing.GetLabel(), listing.GetReference(), false, null));
             if (listingResult.GetMode() != ResultCode.Success) {
                 AppContext.ShowError(listingResult.GetDescription());
             }
@@ -947,7 +947,7 @@ class TemplatePickerForm : CatalogPickerForm {
 
         // Copies a folder by name under parentId; -1 is returned on failure so the caller can tell
         // it from a real id.
-        ConfigReply reply = DelegateBridge.ConvertAjxToAxt(new FileRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetName(), parentId, null));
+        ConfigReply reply = DelegateBridge.ConvertFileRequestToConfigReply(new FileRequest(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), group.GetName(), parentId, null));
         if (reply.GetMode() != ResultCode.Success) {
             AppContext.ShowError(reply.GetDescription());
             return -1;
@@ -972,7 +972,7 @@ class TemplatePickerForm : CatalogPickerForm {
         // A record that is not a template makes listing null and fails at the dereference below.
         Listing listing = record as Listing;
 
-        ReferenceResponse response = DelegateBridge.ConvertAvyToBp(new ExtendedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetTitle(), parentId, lockResult.GetReservation().GetText(), listing.GetLabel(), listing.GetReference(), null));
+        ReferenceResponse response = DelegateBridge.ConvertExtendedBlobRecordToReferenceResponse(new ExtendedBlobRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), listing.GetTitle(), parentId, lockResult.GetReservation().GetText(), listing.GetLabel(), listing.GetReference(), null));
         if (response.GetMode() != ResultCode.Success) {
             AppContext.ShowError(response.GetDescription());
             return -1;

@@ -210,7 +210,7 @@ internal sealed partial class TreeSelectionDialog : Form
 
     public static SearchCriteria2 ShowAndPick()
     {
-        TableDefinition4 result = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
+        TableDefinition4 result = DelegateBridge.ConvertByteArrayRecordToTableDefinition4(new ByteArrayRecord(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId()));
 
         // Any nonzero mode is treated as a failure: its description is shown and no dialog opens.
         if (result.GetMode() != ResultCode.Success)

@@ -179,7 +179,7 @@ namespace DrataTra.Tests
             bool saved = true;
             List<string> record = TestSession.RunClosingDialogs(() => saved = RecordEditForm.ShowEditDialogById(5, listing, page, false));
 
-            TableDefinition4 reply = DelegateBridge.ConvertEgToKg(new ByteArrayRecord(UserId, Token));
+            TableDefinition4 reply = DelegateBridge.ConvertByteArrayRecordToTableDefinition4(new ByteArrayRecord(UserId, Token));
             Assert.Null(picked);
             Assert.Null(pages);
             Assert.Equal(ResultCode.DBAccessError, reply.GetMode());

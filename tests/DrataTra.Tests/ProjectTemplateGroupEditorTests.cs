@@ -40,7 +40,7 @@ namespace DrataTra.Tests
 
             List<string> shown = TestSession.SaveNamed(() => saved = TemplateGroupRules.Create(out id), "name");
 
-            ConfigReply reply = DelegateBridge.ConvertAjxToAxt(new FileRequest(UserId, Token, "name", null, null));
+            ConfigReply reply = DelegateBridge.ConvertFileRequestToConfigReply(new FileRequest(UserId, Token, "name", null, null));
             Assert.False(saved);
             Assert.Equal(-1, id);
             Assert.Equal(ResultCode.DBAccessError, reply.GetMode());

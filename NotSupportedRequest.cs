@@ -4,13 +4,13 @@ using System.IO;
 /// <summary>
 /// Record carried inside the messages.
 /// </summary>
-internal sealed class NotSupportedRequestAzx
+internal sealed class NotSupportedRequest
 {
 
     /// <summary>
     /// Creates an empty record; the reader fills it.
     /// </summary>
-    public NotSupportedRequestAzx()
+    public NotSupportedRequest()
     {
     }
 
@@ -22,11 +22,11 @@ internal sealed class NotSupportedRequestAzx
     }
 
     /// <summary>
-    /// Reads a NotSupportedRequestAzx written by WriteTo.
+    /// Reads a NotSupportedRequest written by WriteTo.
     /// </summary>
-    public static NotSupportedRequestAzx ReadFrom(BinaryReader reader)
+    public static NotSupportedRequest ReadFrom(BinaryReader reader)
     {
-        NotSupportedRequestAzx result = new NotSupportedRequestAzx();
+        NotSupportedRequest result = new NotSupportedRequest();
         return result;
     }
 }
