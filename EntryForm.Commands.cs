@@ -538,7 +538,7 @@ public sealed partial class EntryForm : Form
 		foreach (ExtendedRecord2 record in monthItems.GetItems())
 		{
 			DataRow newRow = changeTable.NewRow();
-			newRow[ResourceStore.ResolveString(-415504538)] = record.GetCbaValue();
+			newRow[ResourceStore.ResolveString(-415504538)] = record.GetBaseNumber();
 			newRow[ResourceStore.ResolveString(-415504628)] = record.GetFlagged();
 			newRow[ResourceStore.ResolveString(-415504601)] = record.GetVersion();
 			newRow[ResourceStore.ResolveString(-415504440)] = record.GetTitle();
@@ -659,7 +659,7 @@ public sealed partial class EntryForm : Form
 				continue;
 
 			DataRow newRow = changeTable.NewRow();
-			newRow[ResourceStore.ResolveString(-415504538)] = record.GetCbaValue();
+			newRow[ResourceStore.ResolveString(-415504538)] = record.GetBaseNumber();
 			// The flag is always reset for imported rows. The month and query loads keep the
 			// record's own flag instead.
 			newRow[ResourceStore.ResolveString(-415504628)] = false;
@@ -894,7 +894,7 @@ public sealed partial class EntryForm : Form
 		foreach (ExtendedRecord2 record in pickedEntries)
 		{
 			DataRow newRow = changeTable.NewRow();
-			newRow[ResourceStore.ResolveString(-415504538)] = record.GetCbaValue();
+			newRow[ResourceStore.ResolveString(-415504538)] = record.GetBaseNumber();
 			newRow[ResourceStore.ResolveString(-415504628)] = record.GetFlagged();
 			newRow[ResourceStore.ResolveString(-415504601)] = record.GetVersion();
 			newRow[ResourceStore.ResolveString(-415504440)] = record.GetTitle();

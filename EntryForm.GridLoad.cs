@@ -667,7 +667,7 @@ public sealed partial class EntryForm : Form
       else if (VENouvelle)
       {
         DataRow VELigneDonnees = this.changeTable.NewRow();
-        VELigneDonnees[ResourceStore.ResolveString(-415504538)] = VEEcriture.GetCbaValue();
+        VELigneDonnees[ResourceStore.ResolveString(-415504538)] = VEEcriture.GetBaseNumber();
         VELigneDonnees[ResourceStore.ResolveString(-415504628)] = VEEcriture.GetFlagged();
         VELigneDonnees[ResourceStore.ResolveString(-415504601)] = VEEcriture.GetVersion();
         VELigneDonnees[ResourceStore.ResolveString(-415504440)] = VEEcriture.GetTitle();

@@ -267,7 +267,7 @@ public sealed partial class EntryForm: Form
 		foreach (ExtendedRecord2 entry in entries)
 		{
 			DataRow row = changeTable.NewRow();
-			row[ResourceStore.ResolveString(-415504538)] = entry.GetCbaValue();
+			row[ResourceStore.ResolveString(-415504538)] = entry.GetBaseNumber();
 			row[ResourceStore.ResolveString(-415504628)] = entry.GetFlagged();
 			row[ResourceStore.ResolveString(-415504601)] = entry.GetVersion();
 			row[ResourceStore.ResolveString(-415504440)] = entry.GetTitle();

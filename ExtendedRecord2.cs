@@ -49,7 +49,7 @@ public class ExtendedRecord2 : ItemRecord2
   /// <summary>
   /// Returns the base record's number.
   /// </summary>
-  public int GetCbaValue()
+  public int GetBaseNumber()
   {
     return base.GetNumber();
   }

@@ -167,7 +167,7 @@ public sealed class PageSelectionForm : Form
 		int userId = AppContext.GetSession().GetLimit();
 		byte[] token = AppContext.GetSession().GetOwnerId();
 		int[] pageIds = document.GetColumns().Select((AppointmentRecord page) => page.GetId()).ToArray();
-		KeyedTextValue result = DelegateBridge.ConvertSelectionRequestRecordToKeyedTextValue(new SelectionRequestRecord(userId, token, pageIds, checkedRows.Select((PageRowTag tag) => new IndexPair(tag.GetPage().GetIdentifier(), tag.GetItem().GetCbaValue())).ToArray(), requestCount));
+		KeyedTextValue result = DelegateBridge.ConvertSelectionRequestRecordToKeyedTextValue(new SelectionRequestRecord(userId, token, pageIds, checkedRows.Select((PageRowTag tag) => new IndexPair(tag.GetPage().GetIdentifier(), tag.GetItem().GetBaseNumber())).ToArray(), requestCount));
 		if (result.GetMode() != ResultCode.Success)
 		{
 			AppContext.ShowError(result.GetDescription());

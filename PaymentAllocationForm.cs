@@ -1235,7 +1235,7 @@ public sealed class PaymentAllocationForm : Form
                 // The site cell is typed as int (siteColumn.ValueType) and is seeded with the
                 // first site in LoadSelection, so this unboxing expects an int value there.
                 int siteId = (int)row.Cells[siteColumn.Index].Value;
-                schedule.Add(new ScheduleEntry(transfer.GetCbaValue(), date, siteId));
+                schedule.Add(new ScheduleEntry(transfer.GetBaseNumber(), date, siteId));
 
                 TableDefinition3 refSource = null;
                 cachedRegSources.TryGetValue(transfer.GetVersion(), out refSource);

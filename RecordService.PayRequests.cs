@@ -924,12 +924,12 @@ internal sealed partial class RecordService
                     // A charge moves only when its id was requested and it sits in one of the
                     // listed sources. Each matched id is removed, so one request entry moves at
                     // most one charge.
-                    if (ChargeIds.Contains(Charge.GetCbaValue()))
+                    if (ChargeIds.Contains(Charge.GetBaseNumber()))
                     {
-                        ChargeIds.Remove(Charge.GetCbaValue());
+                        ChargeIds.Remove(Charge.GetBaseNumber());
                         // The result of the move is not checked. A failure here does not stop the
                         // loop.
-                        GetStore().UpdateRecordStatus(Charge.GetCbaValue(), ApplicationRecord.GetId(), context);
+                        GetStore().UpdateRecordStatus(Charge.GetBaseNumber(), ApplicationRecord.GetId(), context);
                     }
                 }
             }
