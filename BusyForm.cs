@@ -23,9 +23,8 @@ public sealed class BusyForm : System.Windows.Forms.Form {
         private static void OnCallCompleted<RequestType, ResponseType>(System.IAsyncResult asyncResult) where ResponseType : class {
             BusyForm.AsyncState<RequestType, ResponseType> state = (BusyForm.AsyncState<RequestType, ResponseType>)asyncResult.AsyncState;
             bool lockTaken = false;
-            BusyForm.AsyncState<RequestType, ResponseType> lockedState = null;
             try {
-                System.Threading.Monitor.Enter((object)(lockedState = state), ref lockTaken);
+                System.Threading.Monitor.Enter(state, ref lockTaken);
                 if (state.Completed) {
                     return;
                 }
@@ -37,20 +36,15 @@ public sealed class BusyForm : System.Windows.Forms.Form {
                 }
                 state.Completed = true;
                 if (state.WaitDialog != null) {
-                    BusyForm.CloseFormHandler handler = new BusyForm.CloseFormHandler(BusyForm.CloseDialog);
-                    BusyForm dialog = state.WaitDialog;
-                    BusyForm.CloseFormHandler closeHandler = handler;
-                    object[] args = new object[1];
-                    args[0] = state.WaitDialog;
                     // Invoke marshals the close onto the dialog's UI thread and blocks until it
                     // has run.
-                    dialog.Invoke((System.Delegate)closeHandler, args);
+                    state.WaitDialog.Invoke(new BusyForm.CloseFormHandler(BusyForm.CloseDialog), state.WaitDialog);
                     state.WaitDialog = null;
                 }
             }
             finally {
                 if (lockTaken) {
-                    System.Threading.Monitor.Exit((object)lockedState);
+                    System.Threading.Monitor.Exit(state);
                 }
             }
         }
@@ -72,9 +66,9 @@ public sealed class BusyForm : System.Windows.Forms.Form {
             }
             // This lock stays held until the dialog has loaded, so the callback cannot try to
             // close a dialog that is not yet shown; OnDialogLoaded releases it.
-            System.Threading.Monitor.Enter((object)state);
+            System.Threading.Monitor.Enter(state);
             if (state.Completed) {
-                System.Threading.Monitor.Exit((object)state);
+                System.Threading.Monitor.Exit(state);
                 if (state.Error != null) {
                     throw state.Error;
                 }
@@ -147,7 +141,7 @@ public sealed class BusyForm : System.Windows.Forms.Form {
             /// thread, so Monitor.Exit is called by the thread that owns the lock.
             /// </summary>
             public void OnDialogLoaded(object sender, System.EventArgs e) {
-                System.Threading.Monitor.Exit((object)this);
+                System.Threading.Monitor.Exit(this);
             }
         }
 
