@@ -115,11 +115,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
 
         this.FormClosed += new System.Windows.Forms.FormClosedEventHandler((sender, args) =>
         {
-            KeyedTextEntry result = DelegateBridge.ConvertListRequest4ToKeyedTextEntry(new ListRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), this.catalogKind, !this.isLinkMode));
-            if (result.GetMode() != ResultCode.Success)
-            {
-                AppContext.ShowError(result.GetDescription());
-            }
+            ReleaseCatalogLock(this.catalogKind, this.isLinkMode);
         });
     }
 
@@ -3426,6 +3422,19 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         }
     }
 
+    /// <summary>
+    /// Releases the catalog lock that ShowSelectionWithMarks takes, when the form closes or its
+    /// first load fails; a refusal is shown.
+    /// </summary>
+    private static void ReleaseCatalogLock(CatalogKind kind, bool isLinkMode)
+    {
+        KeyedTextEntry result = DelegateBridge.ConvertListRequest4ToKeyedTextEntry(new ListRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), kind, !isLinkMode));
+        if (result.GetMode() != ResultCode.Success)
+        {
+            AppContext.ShowError(result.GetDescription());
+        }
+    }
+
     public static void ShowSelection(CatalogKind kind, bool isLinkMode)
     {
         ShowSelectionWithMarks(kind, isLinkMode, null);
@@ -3446,11 +3455,7 @@ internal sealed class ItemSelectionForm3 : CatalogPickerForm
         form.catalogKind = kind;
         if (!form.LoadCatalog(false))
         {
-            KeyedTextEntry release = DelegateBridge.ConvertListRequest4ToKeyedTextEntry(new ListRequest4(AppContext.GetSession().GetLimit(), AppContext.GetSession().GetOwnerId(), kind, !isLinkMode));
-            if (release.GetMode() != ResultCode.Success)
-            {
-                AppContext.ShowError(release.GetDescription());
-            }
+            ReleaseCatalogLock(kind, isLinkMode);
             form.Dispose();
             return;
         }
