@@ -293,7 +293,7 @@ public sealed partial class MonthlyReportForm : Form
                 decimal fourth = 0m;
                 // FillNode writes its sums into the node row itself and returns them, so each
                 // top-level node adds into the grand total once.
-                RowResult result = FillNode(nodeRow, node, record.GetTiers(), false, out first, out second, out third, out fourth);
+                RowResult result = FillNode(nodeRow, node, record.GetTiers(), node.GetIsHidden(), out first, out second, out third, out fourth);
                 // A failure inside any subtree stops the whole refresh after reporting the
                 // message.
                 if (result.ErrorMessage() != null) { AppContext.ShowError(result.ErrorMessage()); return; }

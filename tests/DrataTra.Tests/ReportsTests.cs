@@ -84,6 +84,32 @@ namespace DrataTra.Tests
         }
 
         [Fact]
+        public void DashboardHidesAHiddenTopNodeWhoseItemsAreAllZero()
+        {
+            StartLocalSession();
+            ReportNode node = new ReportNode(1, "Closed", null, null, null, true);
+            node.SetChildren(new ReportNode[0]);
+            node.SetItems(new ItemDetails[] { new ItemDetails(5, "Old account", null, null, null, null, true, null, null, null, null, false) });
+            ReportRecord reply = new ReportRecord(ResultCode.Success, null, false, false, false, false, false, DateTime.MinValue, -1, null);
+            reply.SetAdjustments(new RecordSummary[0]);
+            reply.SetTransactions(new RecordSummary[0]);
+            reply.SetTiers(new AccountSummary[0]);
+            reply.SetNodes(new ReportNode[] { node });
+            reply.SetDetails(new ItemDetails[0]);
+            reply.SetWeights(new decimal[0]);
+            reply.SetRates(new decimal[0]);
+            using (MainForm main = new MainForm())
+            {
+                main.Show();
+                TestSession.WithGateway(new Dictionary<string, Func<object[], object>> { { "ExchangeCommand66", args => reply } }, () => MonthlyReportForm.ShowInstance());
+                MonthlyReportForm form = (MonthlyReportForm)typeof(MonthlyReportForm).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                RecordGrid grid = (RecordGrid)typeof(MonthlyReportForm).GetField("balancesGrid", Private).GetValue(form);
+                Assert.False(grid.GetRootRows()[0].Visible);
+                main.Close();
+            }
+        }
+
+        [Fact]
         public void ContentEditDialogRefusesTwoDifferentPasswordsAndReturnsTheHashOfAConfirmedOne()
         {
             bool refused = false;
