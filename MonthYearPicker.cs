@@ -341,7 +341,7 @@ internal sealed class PaymentEntryDialog : DialogBase
                         currentIndex++;
                     }
 
-                    comboBox.SelectedValue = index;
+                    comboBox.SelectedIndex = index;
                     comboBox.Enabled = false;
                 }
             }
@@ -367,7 +367,7 @@ internal sealed class PaymentEntryDialog : DialogBase
                         currentIndex++;
                     }
 
-                    comboBox.SelectedValue = index;
+                    comboBox.SelectedIndex = index;
                     comboBox.Enabled = false;
                 }
             }

@@ -165,6 +165,38 @@ namespace DrataTra.Tests
         }
 
         [Fact]
+        public void NewPaymentOfAUserWhoMayEditOneSideOnlyGetsThatSidesDirection()
+        {
+            // The server's list need not follow the directions' ids.
+            PayDirection[] directions = { new PayDirection(1, "expenditure"), new PayDirection(0, "receipts") };
+            foreach (bool incomeOnly in new[] { true, false })
+            {
+                Account account = TestSession.Administrator(UserId, "entries", Token);
+                account.incomeRights = incomeOnly ? EditMode2.Edit : EditMode2.View;
+                account.expenseRights = incomeOnly ? EditMode2.None : EditMode2.Edit;
+                TestSession.StartLocal(account);
+                ComboBox combo = null;
+                object picked = null;
+                int paymentId;
+
+                TestSession.WithGateway(new Dictionary<string, Func<object[], object>> { { "SendRequest32", args => new GroupNode2(ResultCode.Success, null, null, directions) } }, () => TestSession.RunAnswering(() => PaymentEntryDialog.PickNewDate(out paymentId), form =>
+                {
+                    if (!(form is PaymentEntryDialog))
+                    {
+                        return false;
+                    }
+                    combo = (ComboBox)typeof(PaymentEntryDialog).GetField("directionComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    picked = combo.SelectedItem;
+                    form.Close();
+                    return true;
+                }));
+
+                Assert.Same(directions[incomeOnly ? 1 : 0], picked);
+                Assert.False(combo.Enabled);
+            }
+        }
+
+        [Fact]
         public void PaymentRegisterScreensLoadComeBackWithTheDatabaseError()
         {
             StartLocalSession();
