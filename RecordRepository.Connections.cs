@@ -12,9 +12,10 @@ internal sealed partial class RecordRepository : IReportingService
         // On failure, IsCriticalException decides the outcome. If it returns false, the error becomes
         // a result object. If it returns true, the original exception is rethrown with its stack
         // trace intact.
+        DbConnection connection = null;
         try
         {
-            DbConnection connection = database.CreateConnection();
+            connection = database.CreateConnection();
             database.OpenConnection(connection);
             // Stays null when no transaction is requested. The commit and rollback calls go
             // through the HandleNull variants, which take this null transaction.
@@ -29,6 +30,10 @@ internal sealed partial class RecordRepository : IReportingService
         }
         catch (Exception ex)
         {
+            if (connection != null)
+            {
+                connection.Dispose();
+            }
             if (!database.IsCriticalException(ex))
             {
                 return new PayloadFault(DatabaseErrorCode.OpenConnectionError, ex);
