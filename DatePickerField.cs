@@ -112,10 +112,10 @@ public sealed class DatePickerField : UserControl
             // ValueChanged, which re-enters this method.
             var raiseValueChangedEvent = (this.selectedDate != value);
 
-            // That re-entry finds selectedDate still set and equal on the nested call path, so it
-            // fires no second event.
-            this.datePicker.Value = value.Value;
+            // Set first, so that re-entry finds selectedDate already equal and fires no second
+            // event.
             this.selectedDate = value;
+            this.datePicker.Value = value.Value;
 
             if (raiseValueChangedEvent)
             {

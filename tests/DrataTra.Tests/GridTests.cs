@@ -1,11 +1,14 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
 namespace DrataTra.Tests
 {
     /// <summary>
-    /// The shared screen parts: the tree grid, find in a grid and the edit dialogs' save flow.
+    /// The shared screen parts: the tree grid, the date field, find in a grid and the edit dialogs'
+    /// save flow.
     /// </summary>
     public class GridTests
     {
@@ -76,6 +79,27 @@ namespace DrataTra.Tests
                 Assert.Equal(1, cell.RowIndex);
                 Assert.Equal(1, cell.ColumnIndex);
                 Assert.Null(GridFinder.FindNext(grid, "delta"));
+            }
+        }
+
+        [Fact]
+        public void DateFieldRaisesOneChangeForEachNewDate()
+        {
+            using (Form form = new Form())
+            {
+                DatePickerField field = new DatePickerField();
+                form.Controls.Add(field);
+                form.Show();
+                int changes = 0;
+                field.AddDateChangedHandler((sender, e) => changes++);
+
+                field.SetSelectedDate(new DateTime(2020, 3, 1));
+                field.SetSelectedDate(new DateTime(2020, 3, 2));
+                // As when the user picks a date in the calendar.
+                ((DateTimePicker)typeof(DatePickerField).GetField("datePicker", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(field)).Value = new DateTime(2020, 3, 5, 10, 30, 0);
+
+                Assert.Equal(3, changes);
+                Assert.Equal(new DateTime(2020, 3, 5), field.GetSelectedDate());
             }
         }
 
