@@ -2468,6 +2468,7 @@ public sealed class ShareDialog : Form
 		rightCheckBox5.TabIndex = 5;
 		rightCheckBox5.Text = UiText.RightOption5();
 		rightCheckBox5.UseVisualStyleBackColor = true;
+		rightCheckBox5.CheckedChanged += (o, i) => { UpdateState(); };
 		// 
 		// rightCheckBox3
 		// 
