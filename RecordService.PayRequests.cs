@@ -662,10 +662,13 @@ internal sealed partial class RecordService
                             {
                                 Rejected.Add(new ResolvedTarget(Item, string.Format(LocalizedStrings.LocalizedString135(), Owner.GetAccount().GetLogin())));
                             }
-                            // The lock is recorded right after it is taken, so the finally block
-                            // can undo it if a later read fails.
-                            LockedObjects.Add(CurrentLock);
-                            Accepted.Add(Item);
+                            else
+                            {
+                                // The lock is recorded right after it is taken, so the finally
+                                // block can undo it if a later read fails.
+                                LockedObjects.Add(CurrentLock);
+                                Accepted.Add(Item);
+                            }
                         }
                     }
                 }
@@ -730,8 +733,8 @@ internal sealed partial class RecordService
                 }
 
                 // This covers a lock that was created but not yet added to LockedObjects when an
-                // exception was thrown. Otherwise it is the last item and has already been
-                // released once by the loop above.
+                // exception was thrown. Otherwise it is the last key tried; a key that another
+                // session holds stays with that session.
                 if (CurrentLock != null)
                 {
                     RemoveSessionMapping(CurrentLock, UserInfo);

@@ -70,5 +70,27 @@ namespace DrataTra.Tests
 
             Assert.Equal(ResultCode.DBAccessError, reply.GetMode());
         }
+
+        [Fact]
+        public void ApplicationLockedByAnotherSessionIsNotOfferedForEdit()
+        {
+            ServiceFacade facade = (ServiceFacade)TestSession.StartLocal(TestSession.Administrator(UserId, "applications", Token));
+            RecordService service = TestSession.GetService(facade);
+            // Application 5 is open for edit in another user's session.
+            RecordService.UserSession other = new RecordService.UserSession(TestSession.Administrator(UserId + 1, "other", new byte[] { 7 }));
+            Assert.Null(service.AddOrGetSession(new MaxSizeLimit(5), other));
+            AppointmentRecord application = new AppointmentRecord(5, "five", new DateTime(2015, 11, 3), false, 0, null, null, null, null, null, null, null);
+            TableDocument reply = null;
+
+            TestSession.WithStore(new Dictionary<string, Func<object[], object>>
+            {
+                { "GetPaymentRecords", args => new CollectionFailure(new AppointmentRecord[] { application }) },
+                { "ListSummaries", args => new ListResult3(new ExtendedRecord2[0]) }
+            }, () => reply = facade.ExchangeCatalogRequest(new CatalogRequest2 { revision = UserId, payload = Token, period = (int)TortaRo.Common.PeriodType.Month, applicationId = 1 }));
+
+            Assert.Equal(ResultCode.Success, reply.GetMode());
+            Assert.Empty(reply.GetColumns());
+            Assert.True(service.ContainsSession(new MaxSizeLimit(5), other));
+        }
     }
 }
