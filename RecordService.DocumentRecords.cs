@@ -179,7 +179,8 @@ internal sealed partial class RecordService
 				if (parentId != null)
 				{
 					EditMode2 mode = EditMode2.None;
-					if (session.GetAccount().IsAdministrator())
+					// With a caller's scope there is no session and the rights checks are skipped.
+					if (session == null || session.GetAccount().IsAdministrator())
 					{
 						mode = EditMode2.EditAndReady;
 					}
@@ -238,7 +239,7 @@ internal sealed partial class RecordService
 				}
 				else if (PayDirectionConverter.ToPayDirection(found.GetDocument().GetVersion()) == TortaRo.Common.FMAPayDirection.Receipts)
 				{
-					if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetIncomeRights() != EditMode2.Edit && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
+					if (session != null && !session.GetAccount().IsAdministrator() && session.GetAccount().GetIncomeRights() != EditMode2.Edit && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
 					{
 						result2 = new LoginResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
 					}
@@ -273,7 +274,7 @@ internal sealed partial class RecordService
 						}
 					}
 				}
-				else if (!session.GetAccount().IsAdministrator() && session.GetAccount().GetExpenseRights() != EditMode2.Edit && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
+				else if (session != null && !session.GetAccount().IsAdministrator() && session.GetAccount().GetExpenseRights() != EditMode2.Edit && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
 				{
 					result2 = new LoginResponse(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
 				}

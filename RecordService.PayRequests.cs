@@ -22,7 +22,7 @@ internal sealed partial class RecordService
         if (context == null)
         {
             // With no context, this call acts as the top level and owns the session check, the
-            // lock check and its own transaction.
+            // lock check, the rights checks and its own transaction.
             isExternalTransaction = false;
             // Получить информацию о пользователе
             UserInfo = FindAuthorizedSession(request.GetRevision(), request.GetPayload());
@@ -82,7 +82,7 @@ internal sealed partial class RecordService
                 IsReceipts = false;
 
                 // Проверка прав на редактирование расходов
-                if (!UserInfo.GetAccount().IsAdministrator() &&
+                if (UserInfo != null && !UserInfo.GetAccount().IsAdministrator() &&
                     UserInfo.GetAccount().GetExpenseRights() != EditMode2.Edit &&
                     UserInfo.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                 {
@@ -94,7 +94,7 @@ internal sealed partial class RecordService
                 IsReceipts = true;
 
                 // Проверка прав на редактирование доходов
-                if (!UserInfo.GetAccount().IsAdministrator() &&
+                if (UserInfo != null && !UserInfo.GetAccount().IsAdministrator() &&
                     UserInfo.GetAccount().GetIncomeRights() != EditMode2.Edit &&
                     UserInfo.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                 {

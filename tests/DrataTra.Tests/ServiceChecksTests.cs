@@ -72,6 +72,27 @@ namespace DrataTra.Tests
         }
 
         [Fact]
+        public void CallsOnTheCallersScopeRunWithoutASession()
+        {
+            RecordService service = TestSession.GetService(TestSession.StartLocal(TestSession.Administrator(UserId, "scope", Token)));
+            IReportingService store = (IReportingService)typeof(RecordService).GetField("session", Private).GetValue(service);
+            ConnectionScope scope = store.OpenConnection(false).GetPayload();
+            // Application 9, open and in no listing, as the repository builds the header.
+            DocumentHeader application = new DocumentHeader(false, null, 9, "A-9", new DateTime(2015, 11, 3), false, PayDirectionConverter.ToInt(TortaRo.Common.FMAPayDirection.Expenditure), null, null, null);
+            List<ItemBase> replies = new List<ItemBase>();
+
+            TestSession.WithStore(new Dictionary<string, Func<object[], object>> { { "ReadVersioned", args => new RecordResult3(application) } }, () =>
+            {
+                replies.Add(service.SavePayment(new FlaggedRecord3(UserId, Token, true, 9), scope));
+                replies.Add(service.DeleteRecord(new DeleteRequest { revision = UserId, payload = Token, recordId = 9 }, scope));
+            });
+            store.CloseConnection(scope);
+
+            // Each call goes past the rights checks to the store, which refuses the hidden statement.
+            Assert.All(replies, reply => Assert.Equal(ResultCode.DBAccessError, reply.GetMode()));
+        }
+
+        [Fact]
         public void ApplicationLockedByAnotherSessionIsNotOfferedForEdit()
         {
             ServiceFacade facade = (ServiceFacade)TestSession.StartLocal(TestSession.Administrator(UserId, "applications", Token));
