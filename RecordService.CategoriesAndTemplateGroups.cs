@@ -21,7 +21,7 @@ internal sealed partial class RecordService
         {
             scopeGiven = false;
             // The session is resolved only when no outer scope is supplied. A caller that passes a
-            // scope therefore reaches the rights checks below with session still null.
+            // scope has no session here, so the rights check and the lock below are skipped.
             session = FindAuthorizedSession(request.GetRevision(), request.GetPayload());
             if (session == null)
             {
@@ -49,7 +49,7 @@ internal sealed partial class RecordService
                 return new AttachmentRecord(error.GetCode(), error.GetMessage(), null);
             }
 
-            EditMode2 rights = session.GetAccount().GetDirectionRights(owner.GetRow());
+            EditMode2 rights = session == null ? EditMode2.EditAndReady : session.GetAccount().GetDirectionRights(owner.GetRow());
             if (rights != EditMode2.Edit && rights != EditMode2.EditAndReady)
             {
                 return new AttachmentRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -65,7 +65,7 @@ internal sealed partial class RecordService
             // AddOrGetSession returns null when this session now holds the key. Otherwise it
             // returns the session that already holds it, and that session's user name is shown in
             // the RecordBlocked message.
-            UserSession holder = AddOrGetSession(lockKey, session);
+            UserSession holder = session == null ? null : AddOrGetSession(lockKey, session);
             if (holder != null)
             {
                 return new AttachmentRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetLogin()), null);
@@ -204,7 +204,7 @@ internal sealed partial class RecordService
 
         try
         {
-            if (!session.GetAccount().IsAdministrator())
+            if (session != null && !session.GetAccount().IsAdministrator())
             {
                 RowPositionFault owner = GetStore().LoadFlagRecord(request.GetFormatId(), scope);
                 if (owner.HasError())
@@ -220,7 +220,7 @@ internal sealed partial class RecordService
                 }
             }
 
-            UserSession holder = AddOrGetSession(lockKey, session);
+            UserSession holder = session == null ? null : AddOrGetSession(lockKey, session);
             if (holder != null)
             {
                 return new ConfigResponse2(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetLogin()), null);
@@ -305,7 +305,7 @@ internal sealed partial class RecordService
                 return new ReferenceDefinition(error.GetCode(), error.GetMessage(), null);
             }
 
-            EditMode2 rights = session.GetAccount().GetDirectionRights(owner.GetRow());
+            EditMode2 rights = session == null ? EditMode2.EditAndReady : session.GetAccount().GetDirectionRights(owner.GetRow());
             if (rights != EditMode2.Edit && rights != EditMode2.EditAndReady)
             {
                 return new ReferenceDefinition(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -314,7 +314,7 @@ internal sealed partial class RecordService
             // The update is allowed only while this session already holds the format-version lock,
             // which is taken by ChangeRecord or AddRecord. This method never takes the lock itself
             // and never releases it.
-            if (!ContainsSession(new FormatVersionItem(request.GetRecordId()), session))
+            if (session != null && !ContainsSession(new FormatVersionItem(request.GetRecordId()), session))
             {
                 return new ReferenceDefinition(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
@@ -436,7 +436,7 @@ internal sealed partial class RecordService
                 return new OwnerRecord(error.GetCode(), error.GetMessage(), null);
             }
 
-            EditMode2 rights = session.GetAccount().GetDirectionRights(owner.GetRow());
+            EditMode2 rights = session == null ? EditMode2.EditAndReady : session.GetAccount().GetDirectionRights(owner.GetRow());
             if (rights != EditMode2.Edit && rights != EditMode2.EditAndReady)
             {
                 return new OwnerRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -447,7 +447,7 @@ internal sealed partial class RecordService
                 return new OwnerRecord(ResultCode.RecordCanBeBusy, LocalizedStrings.LocalizedString133(), null);
             }
 
-            UserSession holder = AddOrGetSession(lockKey, session);
+            UserSession holder = session == null ? null : AddOrGetSession(lockKey, session);
             if (holder != null)
             {
                 return new OwnerRecord(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetLogin()), null);
@@ -584,7 +584,7 @@ internal sealed partial class RecordService
 
         try
         {
-            if (!session.GetAccount().IsAdministrator())
+            if (session != null && !session.GetAccount().IsAdministrator())
             {
                 TableException2 owner = GetStore().LoadNullableValue(request.GetCode(), scope);
                 if (owner.HasError())
@@ -614,7 +614,7 @@ internal sealed partial class RecordService
                 }
             }
 
-            UserSession holder = AddOrGetSession(lockKey, session);
+            UserSession holder = session == null ? null : AddOrGetSession(lockKey, session);
             if (holder != null)
             {
                 return new ValueRecord3(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetLogin()), null);
@@ -706,13 +706,13 @@ internal sealed partial class RecordService
             if (owner.GetRecordId().HasValue)
             {
                 ownerId = owner.GetRecordId().Value;
-                EditMode2 rights = session.GetAccount().GetDirectionRights(owner.GetRecordId().Value);
+                EditMode2 rights = session == null ? EditMode2.EditAndReady : session.GetAccount().GetDirectionRights(owner.GetRecordId().Value);
                 if (rights != EditMode2.Edit && rights != EditMode2.EditAndReady)
                 {
                     return new BindingEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }
             }
-            else if (!session.GetAccount().IsAdministrator())
+            else if (session != null && !session.GetAccount().IsAdministrator())
             {
                 EditMode2 incomeRights = session.GetAccount().GetIncomeRights();
                 EditMode2 expenseRights = session.GetAccount().GetExpenseRights();
@@ -722,7 +722,7 @@ internal sealed partial class RecordService
                 }
             }
 
-            if (!ContainsSession(new GroupLock(request.GetNumber()), session))
+            if (session != null && !ContainsSession(new GroupLock(request.GetNumber()), session))
             {
                 return new BindingEntry(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
@@ -878,13 +878,13 @@ internal sealed partial class RecordService
             if (owner.GetRecordId().HasValue)
             {
                 ownerId = owner.GetRecordId().Value;
-                EditMode2 rights = session.GetAccount().GetDirectionRights(owner.GetRecordId().Value);
+                EditMode2 rights = session == null ? EditMode2.EditAndReady : session.GetAccount().GetDirectionRights(owner.GetRecordId().Value);
                 if (rights != EditMode2.Edit && rights != EditMode2.EditAndReady)
                 {
                     return new SourceNode(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
                 }
             }
-            else if (!session.GetAccount().IsAdministrator())
+            else if (session != null && !session.GetAccount().IsAdministrator())
             {
                 EditMode2 incomeRights = session.GetAccount().GetIncomeRights();
                 EditMode2 expenseRights = session.GetAccount().GetExpenseRights();
@@ -901,7 +901,7 @@ internal sealed partial class RecordService
                 return new SourceNode(ResultCode.RecordCanBeBusy, LocalizedStrings.LocalizedString133(), null);
             }
 
-            UserSession holder = AddOrGetSession(lockKey, session);
+            UserSession holder = session == null ? null : AddOrGetSession(lockKey, session);
             if (holder != null)
             {
                 return new SourceNode(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetLogin()), null);
@@ -1062,7 +1062,7 @@ internal sealed partial class RecordService
 
         try
         {
-            if (!session.GetAccount().IsAdministrator())
+            if (session != null && !session.GetAccount().IsAdministrator())
             {
                 // Rights depend on the payment direction. A direction id means group rights are
                 // checked. Otherwise Expenditure needs expense rights and Income needs income
@@ -1104,7 +1104,7 @@ internal sealed partial class RecordService
                 }
             }
 
-            UserSession holder = AddOrGetSession(lockKey, session);
+            UserSession holder = session == null ? null : AddOrGetSession(lockKey, session);
             if (holder != null)
             {
                 return new SessionResult(ResultCode.RecordBlocked, string.Format(LocalizedStrings.LocalizedString132(), holder.GetAccount().GetLogin()), null);

@@ -80,16 +80,33 @@ namespace DrataTra.Tests
             // Application 9, open and in no listing, as the repository builds the header.
             DocumentHeader application = new DocumentHeader(false, null, 9, "A-9", new DateTime(2015, 11, 3), false, PayDirectionConverter.ToInt(TortaRo.Common.FMAPayDirection.Expenditure), null, null, null);
             List<ItemBase> replies = new List<ItemBase>();
+            // Record 3 and its owner listing 4, as the repository reads them.
+            Dictionary<string, Func<object[], object>> rows = new Dictionary<string, Func<object[], object>>
+            {
+                { "ReadVersioned", args => new RecordResult3(application) },
+                { "LoadFlagRecord", args => new RowPositionFault(4, 0, false) },
+                { "LoadNullableValue", args => new TableException2(4) }
+            };
 
-            TestSession.WithStore(new Dictionary<string, Func<object[], object>> { { "ReadVersioned", args => new RecordResult3(application) } }, () =>
+            TestSession.WithStore(rows, () =>
             {
                 replies.Add(service.SavePayment(new FlaggedRecord3(UserId, Token, true, 9), scope));
                 replies.Add(service.DeleteRecord(new DeleteRequest { revision = UserId, payload = Token, recordId = 9 }, scope));
+                replies.Add(service.RemoveRecord(new DestroyRequest(UserId, Token, 3), scope));
+                replies.Add(service.ChangeRecord(new ChannelRequest(UserId, Token, 3), scope));
+                replies.Add(service.UpdateLockedRecord(new AlertData(UserId, Token, 3, "text", null, "label"), scope));
+                replies.Add(service.AddRecord(new IndexedBlob2(UserId, Token, 3), scope));
+                replies.Add(service.SaveRecord(new BinaryRecord2 { revision = UserId, payload = Token, code = 3 }, scope));
+                replies.Add(service.LockAndDeleteRecord(new OptionalRecord(UserId, Token, 3, "text", null), scope));
+                replies.Add(service.ArchiveRecord(new VersionedBlobRecord2(UserId, Token, 3), scope));
+                replies.Add(service.ApproveRecord(new IndexedPayload(UserId, Token, 3), scope));
             });
             store.CloseConnection(scope);
 
-            // Each call goes past the rights checks to the store, which refuses the hidden statement.
+            // Each call goes past the rights and lock steps to the store, which refuses the hidden
+            // statement, and leaves no lock behind.
             Assert.All(replies, reply => Assert.Equal(ResultCode.DBAccessError, reply.GetMode()));
+            Assert.False(service.HasSessions());
         }
 
         [Fact]
