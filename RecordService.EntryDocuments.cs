@@ -606,7 +606,14 @@ internal sealed partial class RecordService
                     return new ScalarEntry(updateError.GetCode(), updateError.GetMessage());
                 }
             }
-            // Deletions are checked only for link and level, not against the allowed table set.
+            // A deletion names only the row, so the document's stored rows give each deleted row's
+            // table for the allowed-set check that inserts and updates get.
+            ListResult3 storedRows = GetStore().ListEntries(document.GetLevel(), scope);
+            if (storedRows.HasError())
+            {
+                ErrorInfo storedError = BuildErrorResult(storedRows);
+                return new ScalarEntry(storedError.GetCode(), storedError.GetMessage());
+            }
             foreach (DeleteRequest3 deletion in document.GetTags())
             {
                 LineRecordResult existing = GetStore().LoadNullableRange(deletion.GetId(), scope);
@@ -620,6 +627,11 @@ internal sealed partial class RecordService
                     return new ScalarEntry(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
                 }
                 if (existing.GetParentId() != document.GetLevel())
+                {
+                    return new ScalarEntry(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
+                }
+                ExtendedRecord2 stored = storedRows.GetRecords().FirstOrDefault(row => row.GetBaseNumber() == deletion.GetId());
+                if (stored == null || !allowedIds.ContainsKey(stored.GetVersion()))
                 {
                     return new ScalarEntry(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
                 }

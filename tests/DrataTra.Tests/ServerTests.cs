@@ -133,6 +133,37 @@ namespace DrataTra.Tests
         }
 
         [Fact]
+        public void PostedDeletionsAreCheckedAgainstTheAllowedTables()
+        {
+            ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
+            RecordService service = TestSession.GetService(facade);
+            byte[] token = new byte[] { 4, 4, 4 };
+            // The lock SaveDocument leaves on document 5 opened for editing.
+            Assert.Null(service.AddOrGetSession(new PrimaryNotice(5), RegisterSession(service, 14, "fourth", token)));
+            int receipts = PayDirectionConverter.ToInt(TortaRo.Common.FMAPayDirection.Receipts);
+            // Document 5 holds row 8 of table 3, on the document's direction, and row 9 of table 4, on another.
+            FieldInfo field = typeof(RecordService).GetField("session", BindingFlags.NonPublic | BindingFlags.Instance);
+            TestSession.Answering store = new TestSession.Answering(typeof(IReportingService), field.GetValue(service), new Dictionary<string, Func<object[], object>>
+            {
+                { "OpenConnection", args => new PayloadFault(new ConnectionScope(null, null)) },
+                { "LoadCountAndLimit", args => new PayDirectionResult3(null, receipts) },
+                { "FetchProducts", args => new ProductsException(new TableDefinition3[] { new TableDefinition3(3, "three", null, null, 0, 0, receipts, null, null, null, null, null, null, false), new TableDefinition3(4, "four", null, null, 0, 0, receipts + 1, null, null, null, null, null, null, false) }) },
+                { "UpdateLink", args => new ErrorResult3(new PlainMessage2()) },
+                { "LoadNullableRange", args => new LineRecordResult(null, 5) },
+                { "ListEntries", args => new ListResult3(new ExtendedRecord2[] { new ExtendedRecord2(8, 3, null, "a", 0m, 0m, null, null, null, null, null, null, 0, null), new ExtendedRecord2(9, 4, null, "b", 0m, 0m, null, null, null, null, null, null, 0, null) }) },
+                { "DeleteRecord", args => new InternalFailure() },
+                { "CommitTransaction", args => new TableException() },
+                { "RollbackTransaction", args => null },
+                { "CloseConnection", args => null }
+            });
+            field.SetValue(service, store.GetTransparentProxy());
+
+            Assert.Equal(ResultCode.Success, facade.SendRequest59(new DocumentPayload(14, token, new LineItem[0], new PaymentDetails[0], new DeleteRequest3[] { new DeleteRequest3(8) }, 5, "doc", null, null)).GetMode());
+            Assert.Equal(ResultCode.InvalidRequest, facade.SendRequest59(new DocumentPayload(14, token, new LineItem[0], new PaymentDetails[0], new DeleteRequest3[] { new DeleteRequest3(9) }, 5, "doc", null, null)).GetMode());
+            Assert.Single(store.Calls, call => call.Key == "DeleteRecord");
+        }
+
+        [Fact]
         public void BroadcastFromOneSessionReachesTheOthersUserData()
         {
             ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
