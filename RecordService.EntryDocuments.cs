@@ -472,11 +472,13 @@ internal sealed partial class RecordService
                 ErrorInfo directionError = BuildErrorResult(direction);
                 return new ScalarEntry(directionError.GetCode(), directionError.GetMessage());
             }
+            // user is null with a caller-supplied scope, which skips the rights checks and the
+            // account's table filter, as it skips the session and lock checks.
             bool hasRights;
             if (direction.GetDirectionId().HasValue)
             {
                 EditMode2 rights = EditMode2.None;
-                if (user.GetAccount().IsAdministrator())
+                if (user == null || user.GetAccount().IsAdministrator())
                 {
                     rights = EditMode2.EditAndReady;
                 }
@@ -490,11 +492,11 @@ internal sealed partial class RecordService
             }
             else if (direction.GetPayDirection() == FMAPayDirection.Expenditure)
             {
-                hasRights = user.GetAccount().IsAdministrator() || user.GetAccount().GetExpenseRights() == EditMode2.Edit || user.GetAccount().GetExpenseRights() == EditMode2.EditAndReady;
+                hasRights = user == null || user.GetAccount().IsAdministrator() || user.GetAccount().GetExpenseRights() == EditMode2.Edit || user.GetAccount().GetExpenseRights() == EditMode2.EditAndReady;
             }
             else
             {
-                hasRights = user.GetAccount().IsAdministrator() || user.GetAccount().GetIncomeRights() == EditMode2.Edit || user.GetAccount().GetIncomeRights() == EditMode2.EditAndReady;
+                hasRights = user == null || user.GetAccount().IsAdministrator() || user.GetAccount().GetIncomeRights() == EditMode2.Edit || user.GetAccount().GetIncomeRights() == EditMode2.EditAndReady;
             }
             if (!hasRights)
             {
@@ -512,7 +514,7 @@ internal sealed partial class RecordService
             {
                 products = GetStore().FetchProducts(new ChunkBlob(document.GetRevision(), document.GetPayload()), scope);
             }
-            foreach (TableDefinition3 table in FilterAllowedIds(user.GetAccount(), products.GetProducts()))
+            foreach (TableDefinition3 table in user == null ? products.GetProducts() : FilterAllowedIds(user.GetAccount(), products.GetProducts()))
             {
                 if (direction.GetDirection() == table.GetLevel())
                 {

@@ -600,10 +600,10 @@ internal sealed partial class RecordService
             FMAPayDirection direction = PayDirectionConverter.ToPayDirection( loaded.GetDocument().GetDirection() );
             // Income and expenditure are governed by separate modes. Administrators always pass.
             // Other accounts need Edit or EditAndReady in the mode that matches the record's
-            // direction.
+            // direction. With a caller's scope session is null and these checks are skipped.
             if( direction == FMAPayDirection.Expenditure )
             {
-                if( !( session.GetAccount().IsAdministrator()
+                if( session != null && !( session.GetAccount().IsAdministrator()
                     || ( session.GetAccount().GetExpenseRights() == EditMode2.Edit )
                     || ( session.GetAccount().GetExpenseRights() == EditMode2.EditAndReady ) ) )
                 {
@@ -613,7 +613,7 @@ internal sealed partial class RecordService
             }
             else
             {
-                if( !( session.GetAccount().IsAdministrator()
+                if( session != null && !( session.GetAccount().IsAdministrator()
                     || ( session.GetAccount().GetIncomeRights() == EditMode2.Edit )
                     || ( session.GetAccount().GetIncomeRights() == EditMode2.EditAndReady ) ) )
                 {
@@ -630,9 +630,10 @@ internal sealed partial class RecordService
                     request.GetPayload() ),
                 scope );
 
-            // Only products the account may see are considered, and of those only the ones whose
-            // level equals the record's direction become allowed item ids.
-            TableDefinition3[] tables = FilterAllowedIds( session.GetAccount(),
+            // Only products the account may see are considered (all of them with a caller's scope),
+            // and of those only the ones whose level equals the record's direction become allowed
+            // item ids.
+            TableDefinition3[] tables = session == null ? projectParameters.GetProducts() : FilterAllowedIds( session.GetAccount(),
                 projectParameters.GetProducts() );
 
             foreach( TableDefinition3 table in tables )

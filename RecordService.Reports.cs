@@ -5,7 +5,7 @@ internal sealed partial class RecordService
     /// <summary>
     /// Saves a transaction document. With s null it authenticates the caller, opens and closes its
     /// own scope, and requires the caller to already hold the lock on e.GetKey(). With a scope
-    /// passed in, the session lookup is skipped and container stays null.
+    /// passed in, container stays null and the session, rights and lock checks are skipped.
     /// </summary>
     public ObjectRecord SaveDocument(BatchKey e, ConnectionScope s)
     {
@@ -51,9 +51,8 @@ internal sealed partial class RecordService
             if (aix != null)
             {
                 itemId = sar.GetDirectionId().Value;
-                // container is dereferenced here and in the checks below. With a caller-supplied
-                // scope it is still null at this point.
-                EditMode2 mode = container.GetAccount().GetDirectionRights(sar.GetDirectionId().Value);
+                // container is null with a caller-supplied scope, which skips the rights checks.
+                EditMode2 mode = container == null ? EditMode2.Edit : container.GetAccount().GetDirectionRights(sar.GetDirectionId().Value);
                 if (mode != EditMode2.Edit && mode != EditMode2.EditAndReady)
                 {
                     return new ObjectRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -61,7 +60,7 @@ internal sealed partial class RecordService
             }
             else
             {
-                if (!container.GetAccount().GetCanEditAll())
+                if (container != null && !container.GetAccount().GetCanEditAll())
                 {
                     // The read and write checks are only made for users without edit-all rights,
                     // and the mode for the record's pay direction decides. Any other pay direction
@@ -90,7 +89,7 @@ internal sealed partial class RecordService
             }
             // Saving requires that this session already holds the lock on the key, taken by an
             // earlier call. Saving without it returns NoLockError.
-            if (!ContainsSession(new PrimaryNotice(e.GetKey()), container))
+            if (container != null && !ContainsSession(new PrimaryNotice(e.GetKey()), container))
             {
                 return new ObjectRecord(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
@@ -237,7 +236,8 @@ internal sealed partial class RecordService
             if (aix != null)
             {
                 itemId = sr.GetDirectionId().Value;
-                EditMode2 mode = container.GetAccount().GetDirectionRights(sr.GetDirectionId().Value);
+                // container is null with a caller-supplied scope, which skips the rights checks.
+                EditMode2 mode = container == null ? EditMode2.Edit : container.GetAccount().GetDirectionRights(sr.GetDirectionId().Value);
                 if (mode != EditMode2.Edit && mode != EditMode2.EditAndReady)
                 {
                     return new ValueTextRecord(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), null);
@@ -245,7 +245,7 @@ internal sealed partial class RecordService
             }
             else
             {
-                if (!container.GetAccount().GetCanEditAll())
+                if (container != null && !container.GetAccount().GetCanEditAll())
                 {
                     if (sr.GetPayDirection() == FMAPayDirection.Expenditure)
                     {
@@ -308,14 +308,14 @@ internal sealed partial class RecordService
         }
         finally
         {
+            // Unlocking happens before the scope closes, on both paths: with a caller-supplied
+            // scope the lock was taken for the null container.
+            if (needUnlock)
+            {
+                RemoveSessionMapping(notice, container);
+            }
             if (!externalTransaction)
             {
-                if (needUnlock)
-                {
-                    // Unlocking happens before the scope closes, and only on the self-opened path,
-                    // because container is only known on that path.
-                    RemoveSessionMapping(notice, container);
-                }
                 GetStore().CloseConnection(s);
             }
         }

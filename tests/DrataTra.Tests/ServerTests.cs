@@ -164,6 +164,38 @@ namespace DrataTra.Tests
         }
 
         [Fact]
+        public void CallsInTheCallersScopeSkipTheSessionChecks()
+        {
+            ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
+            RecordService service = TestSession.GetService(facade);
+            ConnectionScope scope = new ConnectionScope(null, null);
+            byte[] token = new byte[] { 5, 5, 5 };
+            int receipts = PayDirectionConverter.ToInt(TortaRo.Common.FMAPayDirection.Receipts);
+            // Record 5 without and then with a direction id; no session is registered.
+            foreach (int? directionId in new int?[] { null, 2 })
+            {
+                FieldInfo field = typeof(RecordService).GetField("session", BindingFlags.NonPublic | BindingFlags.Instance);
+                field.SetValue(service, new TestSession.Answering(typeof(IReportingService), field.GetValue(service), new Dictionary<string, Func<object[], object>>
+                {
+                    { "LoadCountAndLimit", args => new PayDirectionResult3(directionId, receipts) },
+                    { "UpdateLink", args => new ErrorResult3(new PlainMessage2()) },
+                    { "DeleteLink", args => new TemplateDeleteError(new EmptyRow()) },
+                    { "FetchProducts", args => new ProductsException(new TableDefinition3[0]) },
+                    { "LoadItemsByLink", args => new ProductsException(new TableDefinition3[0]) },
+                    { "ListEntries", args => new ListResult3(new ExtendedRecord2[0]) },
+                    { "ReadVersioned", args => new RecordResult3(new DocumentHeader(false, null, 5, "P-5", DateTime.Today, false, receipts, null, null, null)) },
+                    { "CommitTransaction", args => new TableException() }
+                }).GetTransparentProxy());
+
+                Assert.Equal(ResultCode.Success, service.SaveDocument(new BatchKey(15, token, 5, "doc", null, null), scope).GetMode());
+                Assert.Equal(ResultCode.Success, service.DeleteDocument(new VersionedChunk(15, token, 5), scope).GetMode());
+                Assert.False(service.HasSessions());
+                Assert.Equal(ResultCode.Success, service.PostDocument(new DocumentPayload(15, token, new LineItem[0], new PaymentDetails[0], new DeleteRequest3[0], 5, "doc", null, null), scope).GetMode());
+                Assert.Equal(ResultCode.Success, service.SubmitBatch(new ListPacket(15, token, 5, new EntryRecord[0]), scope).GetMode());
+            }
+        }
+
+        [Fact]
         public void BroadcastFromOneSessionReachesTheOthersUserData()
         {
             ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
