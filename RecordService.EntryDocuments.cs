@@ -472,11 +472,13 @@ internal sealed partial class RecordService
                 ErrorInfo directionError = BuildErrorResult(direction);
                 return new ScalarEntry(directionError.GetCode(), directionError.GetMessage());
             }
+            // user is null with a caller-supplied scope, which skips the rights checks and the
+            // account's table filter, as it skips the session and lock checks.
             bool hasRights;
             if (direction.GetDirectionId().HasValue)
             {
                 EditMode2 rights = EditMode2.None;
-                if (user.GetAccount().IsAdministrator())
+                if (user == null || user.GetAccount().IsAdministrator())
                 {
                     rights = EditMode2.EditAndReady;
                 }
@@ -490,11 +492,11 @@ internal sealed partial class RecordService
             }
             else if (direction.GetPayDirection() == FMAPayDirection.Expenditure)
             {
-                hasRights = user.GetAccount().IsAdministrator() || user.GetAccount().GetExpenseRights() == EditMode2.Edit || user.GetAccount().GetExpenseRights() == EditMode2.EditAndReady;
+                hasRights = user == null || user.GetAccount().IsAdministrator() || user.GetAccount().GetExpenseRights() == EditMode2.Edit || user.GetAccount().GetExpenseRights() == EditMode2.EditAndReady;
             }
             else
             {
-                hasRights = user.GetAccount().IsAdministrator() || user.GetAccount().GetIncomeRights() == EditMode2.Edit || user.GetAccount().GetIncomeRights() == EditMode2.EditAndReady;
+                hasRights = user == null || user.GetAccount().IsAdministrator() || user.GetAccount().GetIncomeRights() == EditMode2.Edit || user.GetAccount().GetIncomeRights() == EditMode2.EditAndReady;
             }
             if (!hasRights)
             {
@@ -512,7 +514,7 @@ internal sealed partial class RecordService
             {
                 products = GetStore().FetchProducts(new ChunkBlob(document.GetRevision(), document.GetPayload()), scope);
             }
-            foreach (TableDefinition3 table in FilterAllowedIds(user.GetAccount(), products.GetProducts()))
+            foreach (TableDefinition3 table in user == null ? products.GetProducts() : FilterAllowedIds(user.GetAccount(), products.GetProducts()))
             {
                 if (direction.GetDirection() == table.GetLevel())
                 {
@@ -606,7 +608,14 @@ internal sealed partial class RecordService
                     return new ScalarEntry(updateError.GetCode(), updateError.GetMessage());
                 }
             }
-            // Deletions are checked only for link and level, not against the allowed table set.
+            // A deletion names only the row, so the document's stored rows give each deleted row's
+            // table for the allowed-set check that inserts and updates get.
+            ListResult3 storedRows = GetStore().ListEntries(document.GetLevel(), scope);
+            if (storedRows.HasError())
+            {
+                ErrorInfo storedError = BuildErrorResult(storedRows);
+                return new ScalarEntry(storedError.GetCode(), storedError.GetMessage());
+            }
             foreach (DeleteRequest3 deletion in document.GetTags())
             {
                 LineRecordResult existing = GetStore().LoadNullableRange(deletion.GetId(), scope);
@@ -620,6 +629,11 @@ internal sealed partial class RecordService
                     return new ScalarEntry(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
                 }
                 if (existing.GetParentId() != document.GetLevel())
+                {
+                    return new ScalarEntry(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
+                }
+                ExtendedRecord2 stored = storedRows.GetRecords().FirstOrDefault(row => row.GetBaseNumber() == deletion.GetId());
+                if (stored == null || !allowedIds.ContainsKey(stored.GetVersion()))
                 {
                     return new ScalarEntry(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
                 }

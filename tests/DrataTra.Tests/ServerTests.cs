@@ -133,6 +133,69 @@ namespace DrataTra.Tests
         }
 
         [Fact]
+        public void PostedDeletionsAreCheckedAgainstTheAllowedTables()
+        {
+            ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
+            RecordService service = TestSession.GetService(facade);
+            byte[] token = new byte[] { 4, 4, 4 };
+            // The lock SaveDocument leaves on document 5 opened for editing.
+            Assert.Null(service.AddOrGetSession(new PrimaryNotice(5), RegisterSession(service, 14, "fourth", token)));
+            int receipts = PayDirectionConverter.ToInt(TortaRo.Common.FMAPayDirection.Receipts);
+            // Document 5 holds row 8 of table 3, on the document's direction, and row 9 of table 4, on another.
+            FieldInfo field = typeof(RecordService).GetField("session", BindingFlags.NonPublic | BindingFlags.Instance);
+            TestSession.Answering store = new TestSession.Answering(typeof(IReportingService), field.GetValue(service), new Dictionary<string, Func<object[], object>>
+            {
+                { "OpenConnection", args => new PayloadFault(new ConnectionScope(null, null)) },
+                { "LoadCountAndLimit", args => new PayDirectionResult3(null, receipts) },
+                { "FetchProducts", args => new ProductsException(new TableDefinition3[] { new TableDefinition3(3, "three", null, null, 0, 0, receipts, null, null, null, null, null, null, false), new TableDefinition3(4, "four", null, null, 0, 0, receipts + 1, null, null, null, null, null, null, false) }) },
+                { "UpdateLink", args => new ErrorResult3(new PlainMessage2()) },
+                { "LoadNullableRange", args => new LineRecordResult(null, 5) },
+                { "ListEntries", args => new ListResult3(new ExtendedRecord2[] { new ExtendedRecord2(8, 3, null, "a", 0m, 0m, null, null, null, null, null, null, 0, null), new ExtendedRecord2(9, 4, null, "b", 0m, 0m, null, null, null, null, null, null, 0, null) }) },
+                { "DeleteRecord", args => new InternalFailure() },
+                { "CommitTransaction", args => new TableException() },
+                { "RollbackTransaction", args => null },
+                { "CloseConnection", args => null }
+            });
+            field.SetValue(service, store.GetTransparentProxy());
+
+            Assert.Equal(ResultCode.Success, facade.SendRequest59(new DocumentPayload(14, token, new LineItem[0], new PaymentDetails[0], new DeleteRequest3[] { new DeleteRequest3(8) }, 5, "doc", null, null)).GetMode());
+            Assert.Equal(ResultCode.InvalidRequest, facade.SendRequest59(new DocumentPayload(14, token, new LineItem[0], new PaymentDetails[0], new DeleteRequest3[] { new DeleteRequest3(9) }, 5, "doc", null, null)).GetMode());
+            Assert.Single(store.Calls, call => call.Key == "DeleteRecord");
+        }
+
+        [Fact]
+        public void CallsInTheCallersScopeSkipTheSessionChecks()
+        {
+            ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
+            RecordService service = TestSession.GetService(facade);
+            ConnectionScope scope = new ConnectionScope(null, null);
+            byte[] token = new byte[] { 5, 5, 5 };
+            int receipts = PayDirectionConverter.ToInt(TortaRo.Common.FMAPayDirection.Receipts);
+            // Record 5 without and then with a direction id; no session is registered.
+            foreach (int? directionId in new int?[] { null, 2 })
+            {
+                FieldInfo field = typeof(RecordService).GetField("session", BindingFlags.NonPublic | BindingFlags.Instance);
+                field.SetValue(service, new TestSession.Answering(typeof(IReportingService), field.GetValue(service), new Dictionary<string, Func<object[], object>>
+                {
+                    { "LoadCountAndLimit", args => new PayDirectionResult3(directionId, receipts) },
+                    { "UpdateLink", args => new ErrorResult3(new PlainMessage2()) },
+                    { "DeleteLink", args => new TemplateDeleteError(new EmptyRow()) },
+                    { "FetchProducts", args => new ProductsException(new TableDefinition3[0]) },
+                    { "LoadItemsByLink", args => new ProductsException(new TableDefinition3[0]) },
+                    { "ListEntries", args => new ListResult3(new ExtendedRecord2[0]) },
+                    { "ReadVersioned", args => new RecordResult3(new DocumentHeader(false, null, 5, "P-5", DateTime.Today, false, receipts, null, null, null)) },
+                    { "CommitTransaction", args => new TableException() }
+                }).GetTransparentProxy());
+
+                Assert.Equal(ResultCode.Success, service.SaveDocument(new BatchKey(15, token, 5, "doc", null, null), scope).GetMode());
+                Assert.Equal(ResultCode.Success, service.DeleteDocument(new VersionedChunk(15, token, 5), scope).GetMode());
+                Assert.False(service.HasSessions());
+                Assert.Equal(ResultCode.Success, service.PostDocument(new DocumentPayload(15, token, new LineItem[0], new PaymentDetails[0], new DeleteRequest3[0], 5, "doc", null, null), scope).GetMode());
+                Assert.Equal(ResultCode.Success, service.SubmitBatch(new ListPacket(15, token, 5, new EntryRecord[0]), scope).GetMode());
+            }
+        }
+
+        [Fact]
         public void BroadcastFromOneSessionReachesTheOthersUserData()
         {
             ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
