@@ -9,8 +9,8 @@ internal sealed partial class RecordService
     /// </summary>
     public DataModel SavePayment(ScheduleRecord e, ConnectionScope scope)
     {
-        // When a caller passes its own scope, the session and rights checks are skipped and the
-        // connection is left open for the caller to close.
+        // When a caller passes its own scope, the rights checks are skipped and the connection is
+        // left open for the caller to close. The session is then looked up only for the groups.
         bool externalScope = true;
 
         RecordService.UserSession session = null;
@@ -73,8 +73,15 @@ internal sealed partial class RecordService
                 return failure;
             }
 
-            // session is set only when this method opened the connection, so a call with an
-            // external scope reaches this line with a null session.
+            // session is set above only when this method opened the connection. With an external
+            // scope it is looked up here, as BuildRecordGraph does, since the groups are still
+            // narrowed to the user's account.
+            session = session ?? FindAuthorizedSession(e.GetRevision(), e.GetPayload());
+            if (session == null)
+            {
+                var failure = new DataModel(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), true, null, null, null, null, false, null, 0m, false, null, -1, null, null, null, null);
+                return failure;
+            }
             var groups = BuildGroups<CategoryNode3, TableDefinition3>(fields.GetFields(), products.GetProducts(), CreateGroupHelper(session.GetAccount()), null, null);
             // Groups that end up with no members are removed before the result is built, so the
             // client never receives empty categories.
@@ -119,8 +126,9 @@ internal sealed partial class RecordService
     /// </summary>
     public DataModel ReadPayment(IndexedRecord e, ConnectionScope scope)
     {
-        // This follows the same scope rule as SavePayment: with an external scope the session and
-        // rights checks are skipped, and the connection is not closed here.
+        // This follows the same scope rule as SavePayment: with an external scope the rights checks
+        // are skipped, the session is looked up only for the groups, and the connection is not
+        // closed here.
         bool externalScope = true;
 
         RecordService.UserSession session = null;
@@ -202,7 +210,14 @@ internal sealed partial class RecordService
                 return failure;
             }
 
-            // session is null here when the caller supplied the scope.
+            // session is null here when the caller supplied the scope, and is then looked up for
+            // the groups, as in SavePayment.
+            session = session ?? FindAuthorizedSession(e.GetRevision(), e.GetPayload());
+            if (session == null)
+            {
+                var failure = new DataModel(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), true, null, null, null, null, false, null, 0m, false, null, -1, null, null, null, null);
+                return failure;
+            }
             var groups = BuildGroups<CategoryNode3, TableDefinition3>(fields.GetFields(), products.GetProducts(), CreateGroupHelper(session.GetAccount()), null, null);
             groups.SetFirstArray(RemoveEmptyGroups<CategoryNode3>(groups.GetFirstArray()));
 
@@ -334,10 +349,10 @@ internal sealed partial class RecordService
                 }
             }
 
-            // With an external scope, session is still null here, and this call would throw.
+            // With an external scope there is no session, and the rights checks are skipped.
             EditMode2 mode = EditMode2.None;
 
-            if (session.GetAccount().IsAdministrator())
+            if (session == null || session.GetAccount().IsAdministrator())
             {
                 mode = EditMode2.EditAndReady;
             }
@@ -383,8 +398,8 @@ internal sealed partial class RecordService
             }
 
             // The caller's session must already hold the lock on this key. Otherwise the save is
-            // refused with NoLockError.
-            if (!ContainsSession(lockKey, session))
+            // refused with NoLockError. A call on an external scope has no session to hold it.
+            if (session != null && !ContainsSession(lockKey, session))
             {
                 var failure = new FlaggedTextRecord(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), false);
                 return failure;
@@ -754,10 +769,10 @@ internal sealed partial class RecordService
 
         RecordService.UserSession session = null;
 
-        // Both modes stay None when the caller supplies the scope, so a record with no direction
-        // id is then refused.
-        EditMode2 incomeMode = EditMode2.None;
-        EditMode2 expenditureMode = EditMode2.None;
+        // Both modes stay EditAndReady when the caller supplies the scope, so the rights checks
+        // are skipped.
+        EditMode2 incomeMode = EditMode2.EditAndReady;
+        EditMode2 expenditureMode = EditMode2.EditAndReady;
 
         if (scope == null)
         {
@@ -808,13 +823,14 @@ internal sealed partial class RecordService
             }
 
             int? directionId = direction.GetDirectionId();
-            // With an external scope, session is null here and this branch would throw.
+            // With an external scope there is no session, so the mode is EditAndReady and this
+            // check passes.
             if (directionId != null)
             {
                 var mode = EditMode2.None;
 
                 // A stored direction id overrides the general income and expenditure modes.
-                if (session.GetAccount().IsAdministrator())
+                if (session == null || session.GetAccount().IsAdministrator())
                 {
                     mode = EditMode2.EditAndReady;
                 }
@@ -876,7 +892,14 @@ internal sealed partial class RecordService
                 return failure;
             }
 
-            // The products are filtered by the account's allowed ids before being returned.
+            // The products are filtered by the account's allowed ids before being returned. With
+            // an external scope the account is looked up here, as BuildRecordGraph does.
+            session = session ?? FindAuthorizedSession(e.GetRevision(), e.GetPayload());
+            if (session == null)
+            {
+                var failure = new FileSegment(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null, null);
+                return failure;
+            }
             var success = new FileSegment(ResultCode.Success, null,
                 entries.GetRecords(), FilterAllowedIds(session.GetAccount(), products.GetProducts()));
             return success;

@@ -71,10 +71,11 @@ internal sealed partial class RecordService
             }
 
             // Revenue documents are gated by income access and every other direction by expense
-            // access. An operator passes either way, and so do Edit or EditAndReady.
+            // access. An operator passes either way, and so do Edit or EditAndReady. A connection
+            // passed in has no session and skips this check too.
             if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Receipts)
             {
-                if (!session.GetAccount().IsOperator()
+                if (session != null && !session.GetAccount().IsOperator()
                     && session.GetAccount().GetIncomeRights() != EditMode2.Edit
                     && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                 {
@@ -83,7 +84,7 @@ internal sealed partial class RecordService
             }
             else
             {
-                if (!session.GetAccount().IsOperator()
+                if (session != null && !session.GetAccount().IsOperator()
                     && session.GetAccount().GetExpenseRights() != EditMode2.Edit
                     && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                 {
@@ -227,14 +228,15 @@ internal sealed partial class RecordService
 
             System.Nullable<int> groupId = documentResult.GetDocument().GetParentId();
             // For a grouped document, rights come from the account's per-group entries. An
-            // operator counts as EditAndReady. If no entry matches, access stays None and the
-            // request is refused.
+            // operator counts as EditAndReady, and so does a call on the caller's connection,
+            // which has no session. If no entry matches, access stays None and the request is
+            // refused.
             if (groupId.HasValue)
             {
                 isGrouped = true;
                 EditMode2 groupAccess = EditMode2.None;
 
-                if (session.GetAccount().IsOperator())
+                if (session == null || session.GetAccount().IsOperator())
                 {
                     groupAccess = EditMode2.EditAndReady;
                 }
@@ -259,7 +261,7 @@ internal sealed partial class RecordService
                     // Locking a grouped document needs EditAndReady. Edit alone is not enough.
                     if (request.GetIsLocked())
                     {
-                        if (!session.GetAccount().IsOperator() && groupAccess != EditMode2.EditAndReady)
+                        if (session != null && !session.GetAccount().IsOperator() && groupAccess != EditMode2.EditAndReady)
                             return new ScalarEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                         else
                         {
@@ -304,7 +306,7 @@ internal sealed partial class RecordService
                     isIncome = false;
 
                     if (
-                        (!session.GetAccount().IsOperator()
+                        (session != null && !session.GetAccount().IsOperator()
                         && session.GetAccount().GetExpenseRights() != EditMode2.Edit
                         && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                         )
@@ -314,7 +316,7 @@ internal sealed partial class RecordService
 
                     if (request.GetIsLocked())
                     {
-                        if (!session.GetAccount().IsOperator()
+                        if (session != null && !session.GetAccount().IsOperator()
                             && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                         {
                             return new ScalarEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
@@ -322,9 +324,10 @@ internal sealed partial class RecordService
                     }
 
                     // isReady later marks every inserted item and updated detail as selected. It
-                    // holds only for operators or EditAndReady, so users with plain Edit save
+                    // holds only for operators, EditAndReady or a call on the caller's connection
+                    // (no session, rights checks skipped), so users with plain Edit save
                     // unselected lines.
-                    if (session.GetAccount().IsOperator()
+                    if (session == null || session.GetAccount().IsOperator()
                         || session.GetAccount().GetExpenseRights() == EditMode2.EditAndReady)
                     {
                         isReady = true;
@@ -335,7 +338,7 @@ internal sealed partial class RecordService
                     isIncome = true;
                     if
                         (
-                        !session.GetAccount().IsOperator()
+                        session != null && !session.GetAccount().IsOperator()
                         && session.GetAccount().GetIncomeRights() != EditMode2.Edit
                         && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady
                         )
@@ -345,14 +348,14 @@ internal sealed partial class RecordService
 
                     if (request.GetIsLocked())
                     {
-                        if (!session.GetAccount().IsOperator()
+                        if (session != null && !session.GetAccount().IsOperator()
                             && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                         {
                             return new ScalarEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166());
                         }
                     }
 
-                    if (session.GetAccount().IsOperator()
+                    if (session == null || session.GetAccount().IsOperator()
                         || session.GetAccount().GetIncomeRights() == EditMode2.EditAndReady)
                     {
                         isReady = true;
@@ -457,8 +460,14 @@ internal sealed partial class RecordService
             }
 
             // A line index is allowed only if the account may use that product and the product's
-            // level equals the document's pay direction.
-            foreach (TableDefinition3 definition in FilterAllowedIds(session.GetAccount(), products.GetProducts()))
+            // level equals the document's pay direction. With a caller's connection the account is
+            // looked up here, as BuildRecordGraph does.
+            UserSession user = session ?? FindAuthorizedSession(request.GetRevision(), request.GetPayload());
+            if (user == null)
+            {
+                return new ScalarEntry(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167());
+            }
+            foreach (TableDefinition3 definition in FilterAllowedIds(user.GetAccount(), products.GetProducts()))
             {
                 if (documentResult.GetDocument().GetPayDirection() == definition.GetLevel())
                 {
@@ -926,7 +935,7 @@ internal sealed partial class RecordService
                 {
                     EditMode2 groupAccess = EditMode2.None;
 
-                    if (session.GetAccount().IsOperator())
+                    if (session == null || session.GetAccount().IsOperator())
                     {
                         groupAccess = EditMode2.EditAndReady;
                     }
@@ -951,7 +960,7 @@ internal sealed partial class RecordService
                 {
                     if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Receipts)
                     {
-                        if (!session.GetAccount().IsOperator()
+                        if (session != null && !session.GetAccount().IsOperator()
                             && session.GetAccount().GetIncomeRights() != EditMode2.Edit
                             && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                         {
@@ -960,7 +969,7 @@ internal sealed partial class RecordService
                     }
                     else
                     {
-                        if (!session.GetAccount().IsOperator()
+                        if (session != null && !session.GetAccount().IsOperator()
                             && session.GetAccount().GetExpenseRights() != EditMode2.Edit
                             && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                         {
@@ -971,8 +980,9 @@ internal sealed partial class RecordService
 
 
                 // The record lock is taken after the rights checks. If another session holds it,
-                // the request is reported as blocked by that user.
-                UserSession lockOwner = AddOrGetSession(recordKey, session);
+                // the request is reported as blocked by that user. A call on the caller's
+                // connection has no session, skips the rights checks above and takes no lock.
+                UserSession lockOwner = session == null ? null : AddOrGetSession(recordKey, session);
 
                 if (lockOwner != null)
                 {
@@ -1080,7 +1090,7 @@ internal sealed partial class RecordService
 
                 EditMode2 groupAccess = EditMode2.None;
 
-                if (session.GetAccount().IsOperator())
+                if (session == null || session.GetAccount().IsOperator())
                 {
                     groupAccess = EditMode2.EditAndReady;
                 }
@@ -1106,7 +1116,7 @@ internal sealed partial class RecordService
                 isGrouped = false;
                 if (PayDirectionConverter.ToPayDirection(documentResult.GetDocument().GetPayDirection()) == FMAPayDirection.Receipts)
                 {
-                    if (!session.GetAccount().IsOperator()
+                    if (session != null && !session.GetAccount().IsOperator()
                         && session.GetAccount().GetIncomeRights() != EditMode2.Edit
                         && session.GetAccount().GetIncomeRights() != EditMode2.EditAndReady)
                     {
@@ -1115,7 +1125,7 @@ internal sealed partial class RecordService
                 }
                 else
                 {
-                    if (!session.GetAccount().IsOperator()
+                    if (session != null && !session.GetAccount().IsOperator()
                         && session.GetAccount().GetExpenseRights() != EditMode2.Edit
                         && session.GetAccount().GetExpenseRights() != EditMode2.EditAndReady)
                     {
@@ -1125,8 +1135,8 @@ internal sealed partial class RecordService
             }
 
             // The lock is checked only after the document has loaded and the rights checks have
-            // passed.
-            if (!ContainsSession(new MaxSizeLimit(request.GetRevision3()), session))
+            // passed. A call on the caller's connection has no session and skips both.
+            if (session != null && !ContainsSession(new MaxSizeLimit(request.GetRevision3()), session))
             {
                 return new ReferenceNode(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
