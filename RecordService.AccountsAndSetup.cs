@@ -918,7 +918,18 @@ internal sealed partial class RecordService
     private ExecutionResult ValidateAndResolve(int userId, byte[] sessionKey, UserSession userSession, ConnectionScope scope)
     {
         PayDirectionFilter filter = new PayDirectionFilter();
-        filter.session = userSession;
+        // A caller that passed its own scope hands in no session. The result depends on the
+        // user's account, so the session is then looked up here, as BuildRecordGraph does.
+        filter.session = userSession ?? FindAuthorizedSession(userId, sessionKey);
+        if (filter.session == null)
+        {
+            ExecutionResult notConnected = new ExecutionResult();
+            notConnected.SetCode(-1);
+            notConnected.SetReason(string.Empty);
+            notConnected.SetStatus(ResultCode.UserNotConnected);
+            notConnected.SetDetail(LocalizedStrings.LocalizedString167());
+            return notConnected;
+        }
         filter.source = GetStore().LoadSettings(scope);
 
         if (filter.source.HasError())

@@ -233,10 +233,11 @@ internal sealed partial class RecordService
                         }
                     }
 
-                    // AddOrGetSession is always called first. It returns null when this session
+                    // AddOrGetSession is called first. It returns null when this session
                     // now holds the period, or returns the other owner. A read-only caller then
-                    // drops any mapping it just gained, so viewing never blocks editors.
-                    RecordService.UserSession lockOwner = AddOrGetSession(filter, session);
+                    // drops any mapping it just gained, so viewing never blocks editors. With an
+                    // outer scope there is no session and, as for categories, no lock is taken.
+                    RecordService.UserSession lockOwner = session == null ? null : AddOrGetSession(filter, session);
                     if (!readOnly)
                     {
                         if (lockOwner != null)

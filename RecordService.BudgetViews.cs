@@ -39,8 +39,8 @@ internal sealed partial class RecordService
 	    UserSession userProject = null;
 	    EditMode2 permission = EditMode2.None;
 	    
-		// The session lookup and connection opening happen only here. With a caller-supplied
-		// scope, userProject stays null and no lookup is done.
+		// The session lookup and connection opening happen here. With a caller-supplied scope,
+		// userProject stays null, and the rights check and the hold below are skipped.
 		if (scope == null)
 		{
 			externalTransaction = false;
@@ -99,7 +99,7 @@ internal sealed partial class RecordService
 		    permission = EditMode2.None;
 			// Administrators get full rights. Other users take the edit mode of the first slot
 			// range whose index matches the request, and the remaining ranges are ignored.
-			if (userProject.GetAccount().IsAdministrator() == true)
+			if (userProject == null || userProject.GetAccount().IsAdministrator() == true)
 			{
 				permission = EditMode2.EditAndReady;
 			}
@@ -150,7 +150,7 @@ internal sealed partial class RecordService
 			    // result is the current holder, which can be this same session if it already held
 			    // the record. In that case editing continues, but the existing hold is not
 			    // released on failure.
-			    UserSession owner = AddOrGetSession(sessionKey, userProject);
+			    UserSession owner = userProject == null ? null : AddOrGetSession(sessionKey, userProject);
 			    if (owner != null)
 			    {
 			        if (owner != userProject)
@@ -245,8 +245,14 @@ internal sealed partial class RecordService
 			}
 			
 			// Groups are built from the field definitions and products, filtered by what the
-			// account may see. Groups left with no members are then removed.
-			PagedResult<CategoryNode3, TableDefinition3> groups = BuildGroups<CategoryNode3, TableDefinition3>(fields.GetFields(), products.GetProducts(), CreateGroupHelper(userProject.GetAccount()), null, null);
+			// account may see. Groups left with no members are then removed. With a caller's
+			// scope the account is looked up here, as BuildRecordGraph does.
+			UserSession viewer = userProject ?? FindAuthorizedSession(info.GetRevision(), info.GetPayload());
+			if (viewer == null)
+			{
+			    return CreateFailedModel(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167());
+			}
+			PagedResult<CategoryNode3, TableDefinition3> groups = BuildGroups<CategoryNode3, TableDefinition3>(fields.GetFields(), products.GetProducts(), CreateGroupHelper(viewer.GetAccount()), null, null);
 			groups.SetFirstArray(RemoveEmptyGroups<CategoryNode3>(groups.GetFirstArray()));
 			
 			// A validation failure aborts the open. Because tryToRemoveSession is still set at
@@ -328,8 +334,9 @@ internal sealed partial class RecordService
 				return new DetailTable(positionError.GetCode(), positionError.GetMessage(), null);
 			}
 			
+			// With a caller's scope there is no session and the rights check is skipped.
 			EditMode2 permission = EditMode2.None;
-			if (userSession.GetAccount().IsAdministrator())
+			if (userSession == null || userSession.GetAccount().IsAdministrator())
 			{
 				permission = EditMode2.EditAndReady;
 			}
@@ -712,6 +719,13 @@ internal sealed partial class RecordService
 				return CreateFailedModel(fieldsError.GetCode(), fieldsError.GetMessage());
 			}
 			
+			// With a caller's scope the account that narrows the groups is looked up here, as
+			// BuildRecordGraph does.
+			userSession = userSession ?? FindAuthorizedSession(request.GetRevision(), request.GetPayload());
+			if (userSession == null)
+			{
+				return CreateFailedModel(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167());
+			}
 			PagedResult<CategoryNode3, TableDefinition3> groups = BuildGroups<CategoryNode3, TableDefinition3>(fields.GetFields(), products.GetProducts(), CreateGroupHelper(userSession.GetAccount()), null, null);
 			groups.SetFirstArray(RemoveEmptyGroups<CategoryNode3>(groups.GetFirstArray()));
 			
