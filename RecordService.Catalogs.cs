@@ -286,12 +286,13 @@ internal sealed partial class RecordService
     #region проверка прав
     /// <summary>
     /// Returns whether the session may edit the given catalog kind. An administrator passes for
-    /// every kind. Any kind not listed here is denied, so a new CatalogKind value needs a case
+    /// every kind, and so does a call on the caller's scope, which has no session and skips the
+    /// rights check. Any kind not listed here is denied, so a new CatalogKind value needs a case
     /// added or it will be refused.
     /// </summary>
     private static bool HasRequiredRight(UserSession authUserData, CatalogKind kind)
     {
-        if (authUserData.GetAccount().IsAdministrator())
+        if (authUserData == null || authUserData.GetAccount().IsAdministrator())
             return true;
 
         switch (kind)
@@ -408,10 +409,10 @@ internal sealed partial class RecordService
             if (!HasRequiredRight(authUserData, dataResponse.GetErrorInfo().GetCriteria()))
                 return new RecordEntry(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (QueryRequest2)null);
             //блокировка
-            var lockOwner = AddOrGetSession(lockKey, authUserData);
+            var lockOwner = authUserData == null ? null : AddOrGetSession(lockKey, authUserData);
             // The lock is taken last, after the rights check, so a user without rights never ends
             // up holding it. No finally block releases it on success, because the lock must
-            // outlive this call.
+            // outlive this call. A call on the caller's scope has no session and takes none.
             if (lockOwner != null)
                 return new RecordEntry(ResultCode.RecordBlocked,
                     string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetLogin()),
@@ -751,7 +752,7 @@ internal sealed partial class RecordService
             if (!HasRequiredRight(authUserData, dataResponse.GetCsvImportData().GetDescriptor()))
                 return new DetailRecord4(ResultCode.NoRightsForOperation, LocalizedStrings.LocalizedString166(), (ColumnDefinition2)null);
             //блокировка
-            var lockOwner = AddOrGetSession(lockKey, authUserData);
+            var lockOwner = authUserData == null ? null : AddOrGetSession(lockKey, authUserData);
             if (lockOwner != null)
                 return new DetailRecord4(ResultCode.RecordBlocked,
                     string.Format(LocalizedStrings.LocalizedString132(), (object)lockOwner.GetAccount().GetLogin()),

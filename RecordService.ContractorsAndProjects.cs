@@ -963,8 +963,9 @@ internal sealed partial class RecordService {
         try {
             EditMode2 dataAccess;
             // The rights check runs inside the try block because it needs the logger to look up
-            // the document's file id first.
-            if (!context.GetAccount().IsAdministrator())
+            // the document's file id first. A caller's logger comes with no session, and the
+            // check and the lock are skipped.
+            if (context != null && !context.GetAccount().IsAdministrator())
             {
                 var getFileIdResult = GetStore().LoadFlagRecord(e.GetVersion(), actionsLogger);
                 if (getFileIdResult.HasError()) {
@@ -982,7 +983,7 @@ internal sealed partial class RecordService {
 
             // The lock is taken only after the rights check passes, so a refused user never blocks
             // others.
-            UserSession busyTempContext = AddOrGetSession(lockKey, context);
+            UserSession busyTempContext = context == null ? null : AddOrGetSession(lockKey, context);
             if (busyTempContext != null) {
                 return new ContractorInfoResult(ResultCode.RecordBlocked,
                     string.Format(LocalizedStrings.LocalizedString132(), busyTempContext.GetAccount().GetLogin()), null);
@@ -1058,7 +1059,8 @@ internal sealed partial class RecordService {
                 return new EditApplyResult(exceptionInfo.GetCode(), exceptionInfo.GetMessage(), null);
             }
 
-            if (!context.GetAccount().IsAdministrator())
+            // A caller's logger comes with no session, and the rights and lock checks are skipped.
+            if (context != null && !context.GetAccount().IsAdministrator())
             {
                 dataAccess = context.GetAccount().GetDirectionRights(getFileIdResult.GetRow());
                 if (dataAccess != EditMode2.Edit && dataAccess != EditMode2.EditAndReady)
@@ -1069,7 +1071,7 @@ internal sealed partial class RecordService {
 
             // The rights check comes before the lock check, so a session without rights gets
             // NoRightsForOperation even if it somehow holds the lock.
-            if (!ContainsSession(new HighThresholdSetting(e.GetIndex()), context)) {
+            if (context != null && !ContainsSession(new HighThresholdSetting(e.GetIndex()), context)) {
                 return new EditApplyResult(ResultCode.NoLockError, LocalizedStrings.LocalizedString089(), null);
             }
 

@@ -673,7 +673,11 @@ internal sealed partial class RecordService {
 
             List<ProfileEntry> visible = new List<ProfileEntry>();
             // Administrators see every profile. Other users see only the profiles whose identifier
-            // their account can access.
+            // their account can access. With a caller's scope the session is looked up here, as
+            // BuildRecordGraph does.
+            session = session ?? FindAuthorizedSession(request.GetRevision(), request.GetPayload());
+            if (session == null)
+                return new TableDefinition(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167(), null, null);
             if (session.GetAccount().IsAdministrator()) {
                 visible.AddRange(profiles.GetRows());
             } else {

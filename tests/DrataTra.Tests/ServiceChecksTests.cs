@@ -85,8 +85,35 @@ namespace DrataTra.Tests
             {
                 { "ReadVersioned", args => new RecordResult3(application) },
                 { "LoadFlagRecord", args => new RowPositionFault(4, 0, false) },
-                { "LoadNullableValue", args => new TableException2(4) }
+                { "LoadNullableValue", args => new TableException2(4) },
+                // Record 3 at row 4, empty lists and groups, catalog item 3, and payment form 1 under
+                // direction 4 and form 2 under none.
+                { "LoadFlagRecordById", args => new RowPositionFault(4, 0, false) },
+                { "SearchRecords", args => args[0] is DataBlockRecord ? (object)new FmaGroupResponse(new CategoryNode3[0]) : store.SearchRecords((RangeMessage)args[0], scope) },
+                { "LoadEntriesByDirectory", args => new FmaViewFault(new ItemRecord2[0]) },
+                { "LoadEntriesByLink", args => new FmaViewFault(new ItemRecord2[0]) },
+                { "LoadEntriesInRange", args => new FmaViewFault(new ItemRecord2[0]) },
+                { "LoadItemsByParent", args => new ProductsException(new TableDefinition3[0]) },
+                { "LoadItemsByLink", args => new ProductsException(new TableDefinition3[0]) },
+                { "ListByRange", args => new ProductsException(new TableDefinition3[0]) },
+                { "FetchProducts", args => new ProductsException(new TableDefinition3[0]) },
+                { "SearchByDateRange", args => new ListResult3(new ExtendedRecord2[0]) },
+                { "ListEntries", args => new ListResult3(new ExtendedRecord2[0]) },
+                { "CheckEntriesInRange", args => new FlagResult2(false) },
+                { "LoadSettings", args => new CodeErrorResult(-1, string.Empty) },
+                { "ReadSummary", args => new ErrorResponse(new QueryRequest2()) },
+                { "ReadCsvImport", args => new CsvImportResponse(new ColumnDefinition2()) },
+                { "LoadCountAndLimit", args => new PayDirectionResult3((int)args[0] == 1 ? 4 : (int?)null, PayDirectionConverter.ToInt(TortaRo.Common.FMAPayDirection.Expenditure)) },
+                { "ReadList", args => new ListResult2(new FolderNode[0]) },
+                { "ReadRecords", args => new TableReportResult(new ProfileEntry[0]) },
+                // An open, empty November 2015 and an empty chart of accounts.
+                { "HasRecord", args => args[0] is PrioritizedRecord ? (object)new ExistsResult(false) : store.HasRecord((int)args[0], scope) },
+                { "SumAmounts", args => new BalanceResult(new AmountRecord[0], 0m) },
+                { "LoadPaymentSummariesByYear", args => new ItemsErrorException(new PaymentSummary[0]) },
+                { "SelectDetailedList", args => new AccountListException(new ItemDetails[0]) },
+                { "FetchCategory", args => new CategoryResult(new ReportNode[0]) }
             };
+            List<ItemBase> read = new List<ItemBase>();
 
             TestSession.WithStore(rows, () =>
             {
@@ -100,12 +127,35 @@ namespace DrataTra.Tests
                 replies.Add(service.LockAndDeleteRecord(new OptionalRecord(UserId, Token, 3, "text", null), scope));
                 replies.Add(service.ArchiveRecord(new VersionedBlobRecord2(UserId, Token, 3), scope));
                 replies.Add(service.ApproveRecord(new IndexedPayload(UserId, Token, 3), scope));
+                replies.Add(service.GetRelatedItems(new ExtendedDataRecord(UserId, Token, 1, 1, 4, false), scope));
+                replies.Add(service.UpdateRecord(new IndexedRecord5(UserId, Token, 3, "text", null), scope));
+                replies.Add(service.UpdateRecordField(new TransferRequest(UserId, Token, 3, "text", null, "text", 1, "text", "text", "text", "text", default(CodePage), "text", null), scope));
+                replies.Add(service.DeleteRecordItem(new IndexedRecord2(UserId, Token, 3), scope));
+                replies.Add(service.SavePayment(new ScheduleRecord(UserId, Token, 1, 1, 0, false), scope));
+                replies.Add(service.ReadPayment(new IndexedRecord(UserId, Token, 1, 1, 4, false), scope));
+                replies.Add(service.UpdatePayment(new SchemaDefinition3(UserId, Token, new AddedRecord[0], new PaymentEntry[0], new RowCursor[0], 4, 0, 1, 1, false, false, false, null, "text", null, "text"), scope));
+                replies.Add(service.ProcessBatch(new CodedRecord(UserId, Token, 1, 1, 9, new int[] { 5 }), scope));
+                replies.Add(service.SavePayment(new TableSnapshotRecord(UserId, Token, new LineItem[0], new DrataTra.PaymentDetails[0], new DeleteRequest3[0], 9, false, false, "A-9", new DateTime(2015, 11, 3), null, false), scope));
+                replies.Add(service.LoadPayment(new VersionedMessage(UserId, Token, 9), scope));
+                replies.Add(service.CreateRecord(new DatedRecord(UserId, Token, 9, "text", new DateTime(2015, 11, 3), null), scope));
+                replies.Add(service.StartEdit(new VersionedBlobRecord(UserId, Token, 3), scope));
+                replies.Add(service.ApplyEdit(new NullableLabelRecord { revision = UserId, payload = Token, index = 3 }, scope));
+                read.Add(service.OpenDocument(new IndexedRecord4(UserId, Token, 4, 0, 1, 1, false, false, null), scope));
+                read.Add(service.GetBalanceReport(new TaggedBlock(UserId, Token, 2015, 11, false, false, false), scope));
+                read.Add(service.GetDocumentInfo(new LookupRequest(UserId, Token, 3, false), scope));
+                read.Add(service.FetchRecord(new BinaryPayload(UserId, Token, 3), scope));
+                read.Add(service.FetchRecordSummary(new BalanceRequest(UserId, Token, 3), scope));
+                read.Add(service.LoadPaymentForm(new FileRequest2(UserId, Token, 1), scope));
+                read.Add(service.LoadPaymentForm(new FileRequest2(UserId, Token, 2), scope));
+                read.Add(service.FetchRecords(new FlaggedRecord2(UserId, Token), scope));
             });
             store.CloseConnection(scope);
 
             // Each call goes past the rights and lock steps to the store, which refuses the hidden
             // statement, and leaves no lock behind.
             Assert.All(replies, reply => Assert.Equal(ResultCode.DBAccessError, reply.GetMode()));
+            // Where every read is answered, the call succeeds.
+            Assert.All(read, reply => Assert.Equal(ResultCode.Success, reply.GetMode()));
             Assert.False(service.HasSessions());
         }
 
