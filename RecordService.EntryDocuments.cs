@@ -17,8 +17,10 @@ internal sealed partial class RecordService
         bool usesExternalScope = true;
         bool readOnly = false;
         string lockedBy = null;
-        EditMode2 incomeRights = EditMode2.None;
-        EditMode2 expenditureRights = EditMode2.None;
+        // Both modes are set from the account when this method opens the scope. With a caller's
+        // scope there is no session and the rights checks are skipped.
+        EditMode2 incomeRights = EditMode2.EditAndReady;
+        EditMode2 expenditureRights = EditMode2.EditAndReady;
         bool lockAcquired = false;
         UserSession user = null;
         if (scope == null)
@@ -58,7 +60,7 @@ internal sealed partial class RecordService
             if (direction.GetDirectionId().HasValue)
             {
                 EditMode2 rights = EditMode2.None;
-                if (user.GetAccount().IsAdministrator())
+                if (user == null || user.GetAccount().IsAdministrator())
                 {
                     rights = EditMode2.EditAndReady;
                 }
@@ -102,8 +104,9 @@ internal sealed partial class RecordService
                 // A null result means this call took the lock and must release it if the load
                 // fails. A different holder turns the view read-only and reports that holder's
                 // login. The same user already holding it keeps edit mode, but lockAcquired stays
-                // false, so a failure here never drops a lock taken by an earlier call.
-                UserSession holder = AddOrGetSession(notice, user);
+                // false, so a failure here never drops a lock taken by an earlier call. A call on
+                // a caller's scope has no session to hold it and takes none.
+                UserSession holder = user == null ? null : AddOrGetSession(notice, user);
                 if (holder != null)
                 {
                     if (!ReferenceEquals(holder, user))
@@ -164,8 +167,10 @@ internal sealed partial class RecordService
         bool usesExternalScope = true;
         bool readOnly = false;
         string lockedBy = null;
-        EditMode2 incomeRights = EditMode2.None;
-        EditMode2 expenditureRights = EditMode2.None;
+        // Both modes are set from the account when this method opens the scope. With a caller's
+        // scope there is no session and the rights checks are skipped.
+        EditMode2 incomeRights = EditMode2.EditAndReady;
+        EditMode2 expenditureRights = EditMode2.EditAndReady;
         bool lockAcquired = false;
         UserSession user = null;
         if (scope == null)
@@ -209,7 +214,7 @@ internal sealed partial class RecordService
             {
                 isDirectionSpecific = true;
                 EditMode2 rights = EditMode2.None;
-                if (user.GetAccount().IsAdministrator())
+                if (user == null || user.GetAccount().IsAdministrator())
                 {
                     rights = EditMode2.EditAndReady;
                 }
@@ -275,7 +280,7 @@ internal sealed partial class RecordService
                 // Follows the same lock rules as SaveDocument: null means newly taken, another
                 // holder means read-only, and the same user keeps edit mode without owning the
                 // release.
-                UserSession holder = AddOrGetSession(limit, user);
+                UserSession holder = user == null ? null : AddOrGetSession(limit, user);
                 if (holder != null)
                 {
                     if (!ReferenceEquals(holder, user))
@@ -472,8 +477,8 @@ internal sealed partial class RecordService
                 ErrorInfo directionError = BuildErrorResult(direction);
                 return new ScalarEntry(directionError.GetCode(), directionError.GetMessage());
             }
-            // user is null with a caller-supplied scope, which skips the rights checks and the
-            // account's table filter, as it skips the session and lock checks.
+            // user is null with a caller-supplied scope, which skips the rights checks, as it skips
+            // the session and lock checks.
             bool hasRights;
             if (direction.GetDirectionId().HasValue)
             {
@@ -514,7 +519,14 @@ internal sealed partial class RecordService
             {
                 products = GetStore().FetchProducts(new ChunkBlob(document.GetRevision(), document.GetPayload()), scope);
             }
-            foreach (TableDefinition3 table in user == null ? products.GetProducts() : FilterAllowedIds(user.GetAccount(), products.GetProducts()))
+            // With a caller's scope the account that narrows the tables is looked up here, as
+            // BuildRecordGraph does.
+            UserSession poster = user ?? FindAuthorizedSession(document.GetRevision(), document.GetPayload());
+            if (poster == null)
+            {
+                return new ScalarEntry(ResultCode.UserNotConnected, LocalizedStrings.LocalizedString167());
+            }
+            foreach (TableDefinition3 table in FilterAllowedIds(poster.GetAccount(), products.GetProducts()))
             {
                 if (direction.GetDirection() == table.GetLevel())
                 {

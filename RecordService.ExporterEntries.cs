@@ -630,10 +630,16 @@ internal sealed partial class RecordService
                     request.GetPayload() ),
                 scope );
 
-            // Only products the account may see are considered (all of them with a caller's scope),
-            // and of those only the ones whose level equals the record's direction become allowed
-            // item ids.
-            TableDefinition3[] tables = session == null ? projectParameters.GetProducts() : FilterAllowedIds( session.GetAccount(),
+            // Only products the account may see are considered, and of those only the ones whose
+            // level equals the record's direction become allowed item ids. With a caller's scope
+            // the account is looked up here, as BuildRecordGraph does.
+            UserSession submitter = session ?? FindAuthorizedSession( request.GetRevision(), request.GetPayload() );
+            if( submitter == null )
+            {
+                return new RecordWithItems( ResultCode.UserNotConnected,
+                    LocalizedStrings.LocalizedString167() );
+            }
+            TableDefinition3[] tables = FilterAllowedIds( submitter.GetAccount(),
                 projectParameters.GetProducts() );
 
             foreach( TableDefinition3 table in tables )

@@ -609,6 +609,16 @@ internal sealed partial class RecordService
                 }
             }
 
+            // A deletion names only the line, so the document's stored lines give each deleted
+            // line's product for the allowed-set check that inserts and updates get.
+            ListResult3 storedLines = GetStore().ListEntries(request.GetPriority(), connection);
+
+            if (storedLines.HasError())
+            {
+                ErrorInfo error = BuildErrorResult(storedLines);
+                return new ScalarEntry(error.GetCode(), error.GetMessage());
+            }
+
             foreach (DeleteRequest3 tag in request.GetTags())
             {
 
@@ -632,6 +642,12 @@ internal sealed partial class RecordService
                 value = lineResult.GetParentId();
 
                 if (value.GetValueOrDefault() != request.GetPriority() || !value.HasValue)
+                {
+                    return new ScalarEntry(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
+                }
+
+                ExtendedRecord2 storedLine = storedLines.GetRecords().FirstOrDefault(line => line.GetBaseNumber() == tag.GetId());
+                if (storedLine == null || !allowedIndexes.ContainsKey(storedLine.GetVersion()))
                 {
                     return new ScalarEntry(ResultCode.InvalidRequest, LocalizedStrings.LocalizedString076());
                 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Xunit;
 
@@ -138,8 +139,11 @@ namespace DrataTra.Tests
             ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
             RecordService service = TestSession.GetService(facade);
             byte[] token = new byte[] { 4, 4, 4 };
-            // The lock SaveDocument leaves on document 5 opened for editing.
-            Assert.Null(service.AddOrGetSession(new PrimaryNotice(5), RegisterSession(service, 14, "fourth", token)));
+            // The locks SaveDocument and the payment's open leave on document 5 opened for editing.
+            RecordService.UserSession editor = RegisterSession(service, 14, "fourth", token);
+            editor.GetAccount().operatorRights = true;
+            Assert.Null(service.AddOrGetSession(new PrimaryNotice(5), editor));
+            Assert.Null(service.AddOrGetSession(new MaxSizeLimit(5), editor));
             int receipts = PayDirectionConverter.ToInt(TortaRo.Common.FMAPayDirection.Receipts);
             // Document 5 holds row 8 of table 3, on the document's direction, and row 9 of table 4, on another.
             FieldInfo field = typeof(RecordService).GetField("session", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -150,6 +154,9 @@ namespace DrataTra.Tests
                 { "FetchProducts", args => new ProductsException(new TableDefinition3[] { new TableDefinition3(3, "three", null, null, 0, 0, receipts, null, null, null, null, null, null, false), new TableDefinition3(4, "four", null, null, 0, 0, receipts + 1, null, null, null, null, null, null, false) }) },
                 { "UpdateLink", args => new ErrorResult3(new PlainMessage2()) },
                 { "LoadNullableRange", args => new LineRecordResult(null, 5) },
+                { "ReadVersioned", args => new RecordResult3(new DocumentHeader(false, null, 5, "P-5", DateTime.Today, false, receipts, null, null, null)) },
+                { "UpdateRecord", args => new ItemResult2(new EmptyRequest()) },
+                { "ClearCounter", args => null },
                 { "ListEntries", args => new ListResult3(new ExtendedRecord2[] { new ExtendedRecord2(8, 3, null, "a", 0m, 0m, null, null, null, null, null, null, 0, null), new ExtendedRecord2(9, 4, null, "b", 0m, 0m, null, null, null, null, null, null, 0, null) }) },
                 { "DeleteRecord", args => new InternalFailure() },
                 { "CommitTransaction", args => new TableException() },
@@ -160,7 +167,9 @@ namespace DrataTra.Tests
 
             Assert.Equal(ResultCode.Success, facade.SendRequest59(new DocumentPayload(14, token, new LineItem[0], new PaymentDetails[0], new DeleteRequest3[] { new DeleteRequest3(8) }, 5, "doc", null, null)).GetMode());
             Assert.Equal(ResultCode.InvalidRequest, facade.SendRequest59(new DocumentPayload(14, token, new LineItem[0], new PaymentDetails[0], new DeleteRequest3[] { new DeleteRequest3(9) }, 5, "doc", null, null)).GetMode());
-            Assert.Single(store.Calls, call => call.Key == "DeleteRecord");
+            Assert.Equal(ResultCode.Success, facade.SendRequest37(new TableSnapshotRecord(14, token, new LineItem[0], new PaymentDetails[0], new DeleteRequest3[] { new DeleteRequest3(8) }, 5, false, false, "doc", DateTime.Today, null, false)).GetMode());
+            Assert.Equal(ResultCode.InvalidRequest, facade.SendRequest37(new TableSnapshotRecord(14, token, new LineItem[0], new PaymentDetails[0], new DeleteRequest3[] { new DeleteRequest3(9) }, 5, false, false, "doc", DateTime.Today, null, false)).GetMode());
+            Assert.Equal(2, store.Calls.Count(call => call.Key == "DeleteRecord"));
         }
 
         [Fact]
@@ -171,7 +180,9 @@ namespace DrataTra.Tests
             ConnectionScope scope = new ConnectionScope(null, null);
             byte[] token = new byte[] { 5, 5, 5 };
             int receipts = PayDirectionConverter.ToInt(TortaRo.Common.FMAPayDirection.Receipts);
-            // Record 5 without and then with a direction id; no session is registered.
+            // Record 5 without and then with a direction id; the session only names the account
+            // that narrows the posted tables.
+            RegisterSession(service, 15, "scope", token);
             foreach (int? directionId in new int?[] { null, 2 })
             {
                 FieldInfo field = typeof(RecordService).GetField("session", BindingFlags.NonPublic | BindingFlags.Instance);

@@ -89,7 +89,7 @@ namespace DrataTra.Tests
                 // Record 3 at row 4, empty lists and groups, catalog item 3, and payment form 1 under
                 // direction 4 and form 2 under none.
                 { "LoadFlagRecordById", args => new RowPositionFault(4, 0, false) },
-                { "SearchRecords", args => args[0] is DataBlockRecord ? (object)new FmaGroupResponse(new CategoryNode3[0]) : store.SearchRecords((RangeMessage)args[0], scope) },
+                { "SearchRecords", args => args[0] is DataBlockRecord ? (object)new FmaGroupResponse(new CategoryNode3[0]) : args[0] is int ? (object)new ListResult3(new ExtendedRecord2[0]) : store.SearchRecords((RangeMessage)args[0], scope) },
                 { "LoadEntriesByDirectory", args => new FmaViewFault(new ItemRecord2[0]) },
                 { "LoadEntriesByLink", args => new FmaViewFault(new ItemRecord2[0]) },
                 { "LoadEntriesInRange", args => new FmaViewFault(new ItemRecord2[0]) },
@@ -148,6 +148,8 @@ namespace DrataTra.Tests
                 read.Add(service.LoadPaymentForm(new FileRequest2(UserId, Token, 1), scope));
                 read.Add(service.LoadPaymentForm(new FileRequest2(UserId, Token, 2), scope));
                 read.Add(service.FetchRecords(new FlaggedRecord2(UserId, Token), scope));
+                replies.Add(service.SaveDocument(new FlagRecord2(UserId, Token, 1, false), scope));
+                replies.Add(service.SavePeriodDocument(new PrioritizedRecord2(UserId, Token, 9, false, false), scope));
             });
             store.CloseConnection(scope);
 
