@@ -621,8 +621,9 @@ internal sealed partial class RecordService
                 }
             }
             // A deletion names only the row, so the document's stored rows give each deleted row's
-            // table for the allowed-set check that inserts and updates get.
-            ListResult3 storedRows = GetStore().ListEntries(document.GetLevel(), scope);
+            // table for the allowed-set check that inserts and updates get. A post without
+            // deletions reads none.
+            ListResult3 storedRows = document.GetTags().Length > 0 ? GetStore().ListEntries(document.GetLevel(), scope) : new ListResult3(new ExtendedRecord2[0]);
             if (storedRows.HasError())
             {
                 ErrorInfo storedError = BuildErrorResult(storedRows);

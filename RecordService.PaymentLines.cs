@@ -610,8 +610,9 @@ internal sealed partial class RecordService
             }
 
             // A deletion names only the line, so the document's stored lines give each deleted
-            // line's product for the allowed-set check that inserts and updates get.
-            ListResult3 storedLines = GetStore().ListEntries(request.GetPriority(), connection);
+            // line's product for the allowed-set check that inserts and updates get. A save
+            // without deletions reads none.
+            ListResult3 storedLines = request.GetTags().Length > 0 ? GetStore().ListEntries(request.GetPriority(), connection) : new ListResult3(new ExtendedRecord2[0]);
 
             if (storedLines.HasError())
             {
