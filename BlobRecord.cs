@@ -21,7 +21,7 @@ internal sealed class BlobRecord : BinaryPayload2
 	}
 
 	/// <summary>
-	/// Layout: data length (-1 for null) and bytes, then recordId, then payload length (-1 for
+	/// Layout: data length (-1 for null) and bytes, then revision, then payload length (-1 for
 	/// null) and bytes. Load must read the fields in this exact order.
 	/// </summary>
 	public void Write(BinaryWriter writer)

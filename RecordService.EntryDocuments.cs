@@ -519,6 +519,11 @@ internal sealed partial class RecordService
             {
                 products = GetStore().FetchProducts(new ChunkBlob(document.GetRevision(), document.GetPayload()), scope);
             }
+            if (products.HasError())
+            {
+                ErrorInfo productsError = BuildErrorResult(products);
+                return new ScalarEntry(productsError.GetCode(), productsError.GetMessage());
+            }
             // With a caller's scope the account that narrows the tables is looked up here, as
             // BuildRecordGraph does.
             UserSession poster = user ?? FindAuthorizedSession(document.GetRevision(), document.GetPayload());

@@ -775,7 +775,12 @@ internal sealed partial class RecordService
             // inside the same scope, so the deletes become permanent only with the commit below.
             foreach (BatchEntry batchEntry in changed)
             {
-                GetStore().UpdatePageNumber(scope, batchEntry.GetScheduleId());
+                ErrorResult2 deleted = GetStore().UpdatePageNumber(scope, batchEntry.GetScheduleId());
+                if (deleted.HasError())
+                {
+                    ErrorInfo error = BuildErrorResult(deleted);
+                    return new SavedState(error.GetCode(), error.GetMessage());
+                }
             }
             // Only Income sets the flag. Any other direction is sent to the import as not income.
             bool isIncome = false;

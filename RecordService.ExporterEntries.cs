@@ -629,6 +629,12 @@ internal sealed partial class RecordService
                 new ChunkBlob( request.GetRevision(),
                     request.GetPayload() ),
                 scope );
+            if( projectParameters.HasError() )
+            {
+                var error = BuildErrorResult( projectParameters );
+                return new RecordWithItems( error.GetCode(),
+                    error.GetMessage() );
+            }
 
             // Only products the account may see are considered, and of those only the ones whose
             // level equals the record's direction become allowed item ids. With a caller's scope

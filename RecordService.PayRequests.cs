@@ -930,9 +930,14 @@ internal sealed partial class RecordService
                     if (ChargeIds.Contains(Charge.GetBaseNumber()))
                     {
                         ChargeIds.Remove(Charge.GetBaseNumber());
-                        // The result of the move is not checked. A failure here does not stop the
-                        // loop.
-                        GetStore().UpdateRecordStatus(Charge.GetBaseNumber(), ApplicationRecord.GetId(), context);
+                        // A failed move ends the transfer, and the finally block rolls back the
+                        // moves made before it.
+                        InternalFailure MoveResult = GetStore().UpdateRecordStatus(Charge.GetBaseNumber(), ApplicationRecord.GetId(), context);
+                        if (MoveResult.HasError())
+                        {
+                            ErrorInfo Error = BuildErrorResult(MoveResult);
+                            return new KeyedTextValue(Error.GetCode(), Error.GetMessage());
+                        }
                     }
                 }
             }

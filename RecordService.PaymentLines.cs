@@ -371,7 +371,12 @@ internal sealed partial class RecordService
                     || request.GetDate() != documentResult.GetDocument().GetDate()
                     || request.GetNote() != documentResult.GetDocument().GetNote())
                 {
-                    GetStore().ClearCounter(request.GetPriority(), connection);
+                    InternalFault2 clearResult = GetStore().ClearCounter(request.GetPriority(), connection);
+                    if (clearResult.HasError())
+                    {
+                        ErrorInfo error = BuildErrorResult(clearResult);
+                        return new ScalarEntry(error.GetCode(), error.GetMessage());
+                    }
                 }
 
                 // Archiving needs an existing matching entry for the revision in this direction.
@@ -457,6 +462,11 @@ internal sealed partial class RecordService
             else
             {
                 products = GetStore().FetchProducts(new ChunkBlob(request.GetRevision(), request.GetPayload()), connection);
+            }
+            if (products.HasError())
+            {
+                ErrorInfo error = BuildErrorResult(products);
+                return new ScalarEntry(error.GetCode(), error.GetMessage());
             }
 
             // A line index is allowed only if the account may use that product and the product's

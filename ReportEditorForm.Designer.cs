@@ -2066,6 +2066,8 @@ public sealed partial class ReportEditorForm
                         args.Cancel = true;
                         return;
                     }
+                    isSaved = true;
+                    DialogResult = global::System.Windows.Forms.DialogResult.OK;
                 }
 
                 args.Cancel = false;

@@ -31,7 +31,8 @@ public sealed class ShareDialog : Form
 	/// </summary>
 	private bool selectionChanged;
 	/// <summary>
-	/// Set after a successful Save click so that closing does not ask again about unsaved changes.
+	/// Set after a successful save, by Save or by the closing question, so that closing does not
+	/// ask again about unsaved changes.
 	/// </summary>
 	private bool isSaved;
 	/// <summary>
@@ -1381,7 +1382,8 @@ public sealed class ShareDialog : Form
 	}
 	/// <summary>
 	/// In edit mode with unsaved changes, asks whether to save. Cancel keeps the dialog open. Yes
-	/// saves, and the dialog stays open if the save fails. No closes and discards the changes.
+	/// saves, and the dialog stays open if the save fails or closes with OK, as Save does. No closes
+	/// and discards the changes.
 	/// </summary>
 	private void OnFormClosing
 	(
@@ -1408,6 +1410,8 @@ public sealed class ShareDialog : Form
 				args.Cancel = true;
 				return;
 			}
+			isSaved = true;
+			DialogResult = DialogResult.OK;
 		}
 	}
 	private void OnAccessChanged

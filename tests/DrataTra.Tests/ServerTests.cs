@@ -156,7 +156,7 @@ namespace DrataTra.Tests
                 { "LoadNullableRange", args => new LineRecordResult(null, 5) },
                 { "ReadVersioned", args => new RecordResult3(new DocumentHeader(false, null, 5, "P-5", DateTime.Today, false, receipts, null, null, null)) },
                 { "UpdateRecord", args => new ItemResult2(new EmptyRequest()) },
-                { "ClearCounter", args => null },
+                { "ClearCounter", args => new InternalFault2(DatabaseErrorCode.NoError, null) },
                 { "ListEntries", args => new ListResult3(new ExtendedRecord2[] { new ExtendedRecord2(8, 3, null, "a", 0m, 0m, null, null, null, null, null, null, 0, null), new ExtendedRecord2(9, 4, null, "b", 0m, 0m, null, null, null, null, null, null, 0, null) }) },
                 { "DeleteRecord", args => new InternalFailure() },
                 { "CommitTransaction", args => new TableException() },
@@ -170,6 +170,51 @@ namespace DrataTra.Tests
             Assert.Equal(ResultCode.Success, facade.SendRequest37(new TableSnapshotRecord(14, token, new LineItem[0], new PaymentDetails[0], new DeleteRequest3[] { new DeleteRequest3(8) }, 5, false, false, "doc", DateTime.Today, null, false)).GetMode());
             Assert.Equal(ResultCode.InvalidRequest, facade.SendRequest37(new TableSnapshotRecord(14, token, new LineItem[0], new PaymentDetails[0], new DeleteRequest3[] { new DeleteRequest3(9) }, 5, false, false, "doc", DateTime.Today, null, false)).GetMode());
             Assert.Equal(2, store.Calls.Count(call => call.Key == "DeleteRecord"));
+        }
+
+        [Fact]
+        public void SavesThatTheStoreRefusesPartWayEndInItsError()
+        {
+            ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
+            RecordService service = TestSession.GetService(facade);
+            byte[] token = new byte[] { 6, 6, 6 };
+            // The locks the opens for editing leave on document 5.
+            RecordService.UserSession editor = RegisterSession(service, 16, "sixth", token);
+            editor.GetAccount().operatorRights = true;
+            Assert.Null(service.AddOrGetSession(new PrimaryNotice(5), editor));
+            Assert.Null(service.AddOrGetSession(new MaxSizeLimit(5), editor));
+            int receipts = PayDirectionConverter.ToInt(TortaRo.Common.FMAPayDirection.Receipts);
+            string refused = null;
+            FieldInfo field = typeof(RecordService).GetField("session", BindingFlags.NonPublic | BindingFlags.Instance);
+            field.SetValue(service, new TestSession.Answering(typeof(IReportingService), field.GetValue(service), new Dictionary<string, Func<object[], object>>
+            {
+                { "OpenConnection", args => new PayloadFault(new ConnectionScope(null, null)) },
+                { "LoadCountAndLimit", args => new PayDirectionResult3(null, receipts) },
+                { "FetchProducts", args => refused == "FetchProducts" ? new ProductsException(DatabaseErrorCode.GetDataReaderError, new Exception("refused")) : new ProductsException(new TableDefinition3[0]) },
+                { "ClearCounter", args => new InternalFault2(refused == "ClearCounter" ? DatabaseErrorCode.UpdateError : DatabaseErrorCode.NoError, null) },
+                { "ReadVersioned", args => new RecordResult3(new DocumentHeader(false, null, 5, "P-5", DateTime.Today, false, receipts, null, null, null)) },
+                { "UpdateRecord", args => new ItemResult2(new EmptyRequest()) },
+                { "UpdateLink", args => new ErrorResult3(new PlainMessage2()) },
+                // An available exchange for income documents, and batch entry 3 of payment 5.
+                { "LoadRecord", args => new RecordResult2(new ConnectionInfo { Flag8 = true, Flag28 = true, Text8 = "income" }) },
+                { "LoadPages", args => new ListFailure(new ReportOptions2[0]) },
+                { "ListDetails", args => new ItemsResult5(new BatchEntry[] { new BatchEntry { Number3 = 3 } }) },
+                { "UpdatePageNumber", args => new ErrorResult2(DatabaseErrorCode.DeleteError, null) },
+                { "CommitTransaction", args => new TableException() },
+                { "RollbackTransaction", args => null },
+                { "CloseConnection", args => null }
+            }).GetTransparentProxy());
+
+            // The allocation of entry 3, whose old row the store does not delete.
+            Assert.Equal(ResultCode.DBAccessError, facade.ExchangeCommand76(new ItemListRecord(16, token, new ScheduleEntry[] { new ScheduleEntry(3, DateTime.Today, 1) }, 5)).GetMode());
+            // The payment lines' save of a new title, whose counter the store does not clear.
+            refused = "ClearCounter";
+            Assert.Equal(ResultCode.DBAccessError, facade.SendRequest37(new TableSnapshotRecord(16, token, new LineItem[0], new PaymentDetails[0], new DeleteRequest3[0], 5, false, false, "doc", DateTime.Today, null, false)).GetMode());
+            // The payment lines' save, the entry post and the batch, whose products the store does not load.
+            refused = "FetchProducts";
+            Assert.Equal(ResultCode.DBAccessError, facade.SendRequest37(new TableSnapshotRecord(16, token, new LineItem[0], new PaymentDetails[0], new DeleteRequest3[0], 5, false, false, "doc", DateTime.Today, null, false)).GetMode());
+            Assert.Equal(ResultCode.DBAccessError, facade.SendRequest59(new DocumentPayload(16, token, new LineItem[0], new PaymentDetails[0], new DeleteRequest3[0], 5, "doc", null, null)).GetMode());
+            Assert.Equal(ResultCode.DBAccessError, facade.ExchangeOpcode85(new ListPacket(16, token, 5, new EntryRecord[0])).GetMode());
         }
 
         [Fact]

@@ -182,5 +182,28 @@ namespace DrataTra.Tests
             Assert.Empty(reply.GetColumns());
             Assert.True(service.ContainsSession(new MaxSizeLimit(5), other));
         }
+
+        [Fact]
+        public void TransferWhoseChargeMoveFailsInTheStoreIsNotReportedAsDone()
+        {
+            ServiceFacade facade = (ServiceFacade)TestSession.StartLocal(TestSession.Administrator(UserId, "transfer", Token));
+            RecordService service = TestSession.GetService(facade);
+            RecordService.UserSession user = service.FindAuthorizedSession(UserId, Token);
+            // The target application 9 and the source 5, held as the page selection's load leaves them.
+            Assert.Null(service.AddOrGetSession(new MaxSizeLimit(9), user));
+            Assert.Null(service.AddOrGetSession(new MaxSizeLimit(5), user));
+            DocumentHeader application = new DocumentHeader(false, null, 9, "A-9", new DateTime(2015, 11, 3), false, PayDirectionConverter.ToInt(TortaRo.Common.FMAPayDirection.Expenditure), null, null, null);
+            KeyedTextValue reply = null;
+
+            TestSession.WithStore(new Dictionary<string, Func<object[], object>>
+            {
+                { "ReadVersioned", args => new RecordResult3(application) },
+                // Source 5 holds charge 7, whose move the store refuses.
+                { "ListSummaries", args => new ListResult3(new ExtendedRecord2[] { new ExtendedRecord2(7, 3, null, "a", 0m, 0m, null, null, null, null, null, null, 0, null) }) },
+                { "UpdateRecordStatus", args => new InternalFailure(DatabaseErrorCode.UpdateError, new Exception("refused")) }
+            }, () => reply = DelegateBridge.ConvertSelectionRequestRecordToKeyedTextValue(new SelectionRequestRecord(UserId, Token, new int[] { 5 }, new IndexPair[] { new IndexPair(5, 7) }, 9)));
+
+            Assert.Equal(ResultCode.DBAccessError, reply.GetMode());
+        }
     }
 }
