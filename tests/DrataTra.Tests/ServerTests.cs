@@ -43,6 +43,18 @@ namespace DrataTra.Tests
             return session;
         }
 
+        /// <summary>
+        /// An operator's session holding the locks that SaveDocument and the payment's open leave on
+        /// document 5 opened for editing.
+        /// </summary>
+        private static void RegisterEditorOfDocument5(RecordService service, int id, string login, byte[] token)
+        {
+            RecordService.UserSession editor = RegisterSession(service, id, login, token);
+            editor.GetAccount().operatorRights = true;
+            Assert.Null(service.AddOrGetSession(new PrimaryNotice(5), editor));
+            Assert.Null(service.AddOrGetSession(new MaxSizeLimit(5), editor));
+        }
+
         [Fact]
         public void RequestWithoutSessionGetsUserNotConnected()
         {
@@ -139,11 +151,7 @@ namespace DrataTra.Tests
             ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
             RecordService service = TestSession.GetService(facade);
             byte[] token = new byte[] { 4, 4, 4 };
-            // The locks SaveDocument and the payment's open leave on document 5 opened for editing.
-            RecordService.UserSession editor = RegisterSession(service, 14, "fourth", token);
-            editor.GetAccount().operatorRights = true;
-            Assert.Null(service.AddOrGetSession(new PrimaryNotice(5), editor));
-            Assert.Null(service.AddOrGetSession(new MaxSizeLimit(5), editor));
+            RegisterEditorOfDocument5(service, 14, "fourth", token);
             int receipts = PayDirectionConverter.ToInt(TortaRo.Common.FMAPayDirection.Receipts);
             // Document 5 holds row 8 of table 3, on the document's direction, and row 9 of table 4, on another.
             FieldInfo field = typeof(RecordService).GetField("session", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -178,11 +186,7 @@ namespace DrataTra.Tests
             ServiceFacade facade = CreateFacade(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sdf"));
             RecordService service = TestSession.GetService(facade);
             byte[] token = new byte[] { 6, 6, 6 };
-            // The locks the opens for editing leave on document 5.
-            RecordService.UserSession editor = RegisterSession(service, 16, "sixth", token);
-            editor.GetAccount().operatorRights = true;
-            Assert.Null(service.AddOrGetSession(new PrimaryNotice(5), editor));
-            Assert.Null(service.AddOrGetSession(new MaxSizeLimit(5), editor));
+            RegisterEditorOfDocument5(service, 16, "sixth", token);
             int receipts = PayDirectionConverter.ToInt(TortaRo.Common.FMAPayDirection.Receipts);
             string refused = null;
             FieldInfo field = typeof(RecordService).GetField("session", BindingFlags.NonPublic | BindingFlags.Instance);
